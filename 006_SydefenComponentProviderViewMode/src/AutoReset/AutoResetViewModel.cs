@@ -1,0 +1,32 @@
+using Sydefen.Definitions;
+namespace Sydefen.ComponentProvider.ViewModelInvisible.AutoReset
+{
+    /// <summary>
+    /// Auto reset view model; every override forwards unchanged to the base.
+    /// </summary>
+    public class AutoResetViewModel : InvisibleComponentViewModel
+    {
+        public AutoResetViewModel() : base() { }
+        /// <summary>
+        /// Adds no properties; only the base properties are registered.
+        /// </summary>
+        public override void InitStaticProperties()
+        {
+            base.InitStaticProperties();
+        }
+        /// <summary>
+        /// Base handling decides the result for every property name.
+        /// </summary>
+        public override bool TriggerValue(string sInternalPropertyName, object Value, ref string ErrorMessage)
+        {
+            return base.TriggerValue(sInternalPropertyName, Value, ref ErrorMessage);
+        }
+        /// <summary>
+        /// Only the base cleanup runs; this class holds nothing to release.
+        /// </summary>
+        public override void Dispose()
+        {
+            base.Dispose();            
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Sydefen.ComponentProvider.ViewModelInvisible.Torrito
+{
+    /// <summary>
+    /// Declares no properties of its own beyond those of the base class.
+    /// </summary>
+    public class TorritoViewModel : InvisibleComponentViewModel
+    {
+        /// <summary>
+        /// Only forwards to the base, so the property set is the base one.
+        /// </summary>
+        public override void InitStaticProperties()
+        {
+            base.InitStaticProperties();
+        }
+    }
+
+
+}

@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Sydefen.Definitions.Common;
+using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.Communication;
+using Sydefen.Definitions.SharedPropertyCandidate;
+using Sydefen.Definitions.Nanoleaf;
+using Sydefen.Definitions;
+using System.Collections;
+
+namespace Sydefen.ComponentProvider.Components.Nanoleaf
+{
+    /// <summary>
+    /// Brings the effect shared properties in line with a freshly read effect list; each effect
+    /// owns a trigger property and a bool property showing whether it is active.
+    /// </summary>
+    public class EffectsSharedPropertyCandidateListTrimmer
+    {
+        /// <summary>
+        /// oldList is changed in place and afterwards matches newList; renames and swaps happen
+        /// first, then removals, then additions.
+        /// </summary>
+        public static void Trim(GetComponentIDDelegate delcompid,
+            ISharedPropertyBag spbag,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate effectTrigger,
+            ISharedPropertyCandidateList newList,
+            ISharedPropertyCandidateList oldList,
+            IComponentCommunicationFacade cfac)
+        {
+            List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
+            List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
+
+	        // Fills NewCandidates and RemoveCandidates and already applies all renames, so the
+	        // removals and additions below work only on names that are settled.
+	        CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+
+	        // Sharedproperties entfernter Effekte befreien
+            foreach (ISharedPropertyCandidate rc in RemoveCandidates)
+            {
+                // The cast throws if the list holds anything but Effect, and that exception is not
+                // caught here.
+                Effect e = (Effect)rc;
+
+                RemoveSp(rc, spbag, cfac, HelperFunctions.GetSpNameFromEffectChannel(e.Name, "EffectTrigger"));
+                RemoveSp(rc, spbag, cfac, HelperFunctions.GetSpNameFromEffectChannel(e.Name, "EffectActive"));
+
+                // Removing from oldList only after the loop over the compare results avoids
+                // changing oldList while it is being enumerated.
+                oldList.RemoveCandidate(rc);
+            }
+
+	        // Sharedproperties spiegeln die Effekte im Nanoleaf wieder
+            foreach (ISharedPropertyCandidate nc in NewCandidates)
+            {
+                Effect e = (Effect)nc;
+
+                // The trigger accepts any object and calls effectTrigger; the active flag is a
+                // plain bool property without a callback.
+                spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromEffectChannel(e.Name, "EffectTrigger"), null, new Type[] { typeof(Object) }, effectTrigger, null, false, false);
+                spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromEffectChannel(e.Name, "EffectActive"), typeof(bool), null, null, null, false, false);
+
+                // Adding to oldList makes the next run see this effect as existing, so its
+                // properties are not created twice.
+                oldList.AddCandidate(nc);
+            }
+
+        }
+
+        /// <summary>
+        /// Deletes one property from the network first and then from the bag; failures are only
+        /// logged, so the caller never sees an exception.
+        /// </summary>
+        private static void RemoveSp(ISharedPropertyCandidate candidate, ISharedPropertyBag spbag, IComponentCommunicationFacade cfac, string spName)
+        {
+            try
+            {
+                SharedProperty sp = spbag.GetSharedPropertyByInternalName(spName);
+
+                if (sp != null)
+                {
+                    cfac.DeleteSPFromNet(sp);
+                    spbag.RemoveSharedProperty(sp);
+                }
+                else
+                {
+                    SimpleTrace.Error("Nanoleaf Trimmer - Remove Error for channel " + candidate.GetName() + ". SP not found: " + spName);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                SimpleTrace.Error("Nanoleaf Trimmer - Remove Exception for channel " + candidate.GetName() + ". SP = " + spName + " :" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Matching is done by GetCandidate, not by name, so a renamed effect keeps its properties
+        /// under the new names.
+        /// </summary>
+        private static void CompareListsAndUpdateEqualSharedProperties(ISharedPropertyCandidateList newList,
+            ISharedPropertyCandidateList oldList,
+            List<ISharedPropertyCandidate> NewCandidates,
+            List<ISharedPropertyCandidate> RemoveCandidates,
+            ISharedPropertyBag spbag,
+            IComponentCommunicationFacade cfac,
+            GetComponentIDDelegate delcompid)
+        {
+            /*
+             * Das was hier passiert im Detail:
+             * 
+             * Prinzipiell werden alle alten Candidate Listen abgelaufen. Zu jedem Candiadte muss nun entschieden werden ob:
+             *  - der Candidate noch in der neunen enthalten ist (und damit aktualisiert wird)
+             *  - der Candidate dann nicht mehr vorhanden ist (in der neuen List)
+             */
+
+            Hashtable swapPropertyTable = new Hashtable();
+            IEnumerator enumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+
+            while (enumerator.MoveNext())
+            {
+                ISharedPropertyCandidate oldCandidate = (ISharedPropertyCandidate)enumerator.Current;
+
+                //Look for identic Candidate in New list
+                ISharedPropertyCandidate newCandidate = (ISharedPropertyCandidate)newList.GetCandidate(oldCandidate);
+
+                if (newCandidate != null)
+                {
+                    //Copy and trim Candidates from preset and new
+                    string oldName = oldCandidate.GetName();
+                    string newName = newCandidate.GetName();
+
+                    // The old names are captured before CopyFrom, because after copying the old
+                    // candidate carries the new name.
+                    oldCandidate.CopyFrom(newCandidate);
+
+                    if (oldName != newName)
+                    {
+                        StringList stdSpNames = new StringList();
+                        StringList newSpNames = new StringList();
+                        stdSpNames.Add(HelperFunctions.GetSpNameFromEffectChannel(oldName, "EffectTrigger"));
+                        stdSpNames.Add(HelperFunctions.GetSpNameFromEffectChannel(oldName, "EffectActive"));
+
+                        newSpNames.Add(HelperFunctions.GetSpNameFromEffectChannel(newName, "EffectTrigger"));
+                        newSpNames.Add(HelperFunctions.GetSpNameFromEffectChannel(newName, "EffectActive"));
+                        
+                        for (int i = 0; i < stdSpNames.Count; i++)
+                        {
+                            if (stdSpNames[i] != newSpNames[i])
+                            {
+                                SharedProperty sp = spbag.GetSharedPropertyByInternalName(stdSpNames[i]);
+
+                                if (sp != null)
+                                {
+                                    // If the target name is already taken, for example when two
+                                    // effects trade names, a direct rename would collide, so the
+                                    // rename is queued for a joint swap.
+                                    if (spbag.ExistSharedProperty(newSpNames[i]))
+                                    {
+                                        //Swap Name
+                                        SwapCandidate swapTemp = SwapCandidate.Create(sp.SPID, sp.Name, newSpNames[i]);
+                                        swapPropertyTable[sp.Name] = swapTemp;
+                                    }
+                                    else
+                                    {
+                                        //Directly Rename, new not present
+                                        spbag.ChangeSharedPropertyName(sp.SPID, sp.Name, newSpNames[i]);
+                                    }
+                                }
+                                else
+                                {
+                                    SimpleTrace.Warning("Shared Property not found: " + stdSpNames[i]);
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    //Not identical, because not present in both lists --> remove
+                    RemoveCandidates.Add(oldCandidate);
+                }
+            }
+
+            // All queued swaps run together after every old candidate was seen, so a name freed by
+            // one effect can be taken by another.
+            SharedPropertyCandidateUtils.SwapNames(spbag, swapPropertyTable);
+
+            //Final loop AFTER the swap procesing has ended, thus the timing is proper and new sp candidates may be created
+            enumerator = newList.GetSharedPropertyCandidateListEnumerator();
+
+            while (enumerator.MoveNext())
+            {
+                ISharedPropertyCandidate newCandidate = (ISharedPropertyCandidate)enumerator.Current;
+
+                // Runs after the swaps, so Contains sees the copied and renamed old candidates and
+                // only truly new effects are collected.
+                if (!oldList.Contains(newCandidate))
+                {
+                    NewCandidates.Add(newCandidate);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using Sydefen.Definitions.PhillipsHue;
+
+namespace Sydefen.ComponentProvider.Components.PhillipsHue
+{
+    /// <summary>
+    /// Carries one command with the number of the object it targets and a free-form payload.
+    /// </summary>
+    public class CommandDetails
+    {
+        public Commands Command;
+        public int ObjectNumber;
+        public object Details;
+
+        public CommandDetails(Commands command, int number, object details)
+        {
+            Command = command;
+            ObjectNumber = number;
+            Details = details;
+        }
+    }
+}

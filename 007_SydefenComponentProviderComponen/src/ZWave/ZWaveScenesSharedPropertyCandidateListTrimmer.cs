@@ -1,0 +1,185 @@
+using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.Communication;
+using Sydefen.Component.Definitions.Communication.SharedProperty;
+using Sydefen.Definitions;
+using Sydefen.Definitions.Common;
+using Sydefen.Definitions.DataPoint;
+using Sydefen.Definitions.SharedPropertyCandidate;
+using Sydefen.Definitions.ZWave;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Sydefen.ComponentProvider.Components.ZWave
+{
+    /// <summary>
+    /// Brings the published values of Z-Wave scenes in line with a new scene list; oldList is
+    /// updated in place and afterwards holds the new set of scenes.
+    /// </summary>
+    public class ZWaveScenesSharedPropertyCandidateListTrimmer
+    {
+        public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spbag, Driver driver, ReceivedValueFromCommunicationFrameworkDelegate startReceivedHandler, ReceivedValueFromCommunicationFrameworkDelegate stopReceivedHandler, ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, IComponentCommunicationFacade cfac)
+        {
+            List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
+            List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
+            // Renames and swaps run before any removal or creation, so new values are added only
+            // after existing ones have taken their new names.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, driver);
+
+            foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
+            {
+                ZWaveScene scene = (ZWaveScene)candidate;
+                // With any other driver, only the candidate list changes and no shared property is
+                // removed or added.
+                if (driver == Driver.Engine2016)
+                {
+                    RemoveSp(candidate, spbag, cfac, HelperFunctions.GetSceneSpName(scene, "SpSuffixSceneCall"));
+                    RemoveSp(candidate, spbag, cfac, HelperFunctions.GetSceneSpName(scene, "SpSuffixSceneStop"));
+                    RemoveSp(candidate, spbag, cfac, HelperFunctions.GetSceneSpName(scene, "SpSuffixSceneState"));
+                }
+                // Removing after the enumeration ends means oldList is never changed while it is
+                // being enumerated.
+                oldList.RemoveCandidate(candidate);
+            }
+
+            foreach (var candidate in NewCandidates)
+            {
+                ZWaveScene scene = (ZWaveScene)candidate;
+                if (driver == Driver.Engine2016)
+                {
+                    // Call and Stop take an incoming value of any type and route it to the start
+                    // and stop handlers; State carries a boolean data point and has no handler.
+                    spbag.AddSharedProperty(delcompid, HelperFunctions.GetSceneSpName(scene, "SpSuffixSceneCall"), null, new Type[] { typeof(object) }, startReceivedHandler, null, false, false);
+                    spbag.AddSharedProperty(delcompid, HelperFunctions.GetSceneSpName(scene, "SpSuffixSceneStop"), null, new Type[] { typeof(object) }, stopReceivedHandler, null, false, false);
+                    spbag.AddSharedProperty(delcompid, HelperFunctions.GetSceneSpName(scene, "SpSuffixSceneState"), typeof(DataPointBooleanValue), null, null, null, false, false);
+                }
+                oldList.AddCandidate(candidate);
+            }
+        }
+
+        /// <summary>
+        /// Deletes the value from the network first, then from the bag; a missing name or a thrown
+        /// exception is only traced, so the remaining names and scenes are still processed.
+        /// </summary>
+        private static void RemoveSp(ISharedPropertyCandidate candidate, ISharedPropertyBag spbag, IComponentCommunicationFacade cfac, string spName)
+        {
+            try
+            {
+                var sp = spbag.GetSharedPropertyByInternalName(spName);
+                if (sp != null)
+                {
+                    cfac.DeleteSPFromNet(sp);
+                    spbag.RemoveSharedProperty(sp);
+                }
+                else
+                {
+                    SimpleTrace.Error("ZWave Trimmer - Remove Error for channel " + candidate.GetName() + ". SP not found: " + spName);
+                }
+            }
+            catch (Exception ex)
+            {
+                SimpleTrace.Error("ZWave - Remove Exception for channel " + candidate.GetName() + ". SP = " + spName + " :" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Compares the Candidate Lists and updates the equal SharedProperties for overgiven candidates
+        /// </summary>
+        private static void CompareListsAndUpdateEqualSharedProperties(ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, List<ISharedPropertyCandidate> NewCandidates, List<ISharedPropertyCandidate> RemoveCandidates, ISharedPropertyBag spbag, Driver driver)
+        {
+            Hashtable Swaps = new Hashtable();
+
+            // Old entries found in the new list are updated in place; the others are marked for
+            // removal.
+            IEnumerator enumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (enumerator.MoveNext())
+            {
+                ISharedPropertyCandidate candidate = (ISharedPropertyCandidate)enumerator.Current;
+
+                ISharedPropertyCandidate candidate2 = newList.GetCandidate(candidate);
+                if (candidate2 != null)
+                {
+                    ZWaveScene oldscene = (ZWaveScene)candidate;
+                    ZWaveScene newscene = (ZWaveScene)candidate2;
+
+                    string oldName = oldscene.Name;
+                    string newName = newscene.Name;
+
+                    // Clones are taken before CopyFrom so the old names can still be built after
+                    // the old scene has taken the new data.
+                    ZWaveScene oldSceneClone = (ZWaveScene)oldscene.Clone();
+                    ZWaveScene newSceneClone = (ZWaveScene)newscene.Clone();
+
+                    candidate.CopyFrom(candidate2);
+
+                    // Equal names mean equal value names, so only the candidate data is refreshed.
+                    if (oldName != newName)
+                    {
+                        StringList oldspnames = new StringList();
+                        StringList newspnames = new StringList();
+                        if (driver == Driver.Engine2016)
+                        {
+                            oldspnames.Add(HelperFunctions.GetSceneSpName(oldSceneClone, "SpSuffixSceneCall"));
+                            oldspnames.Add(HelperFunctions.GetSceneSpName(oldSceneClone, "SpSuffixSceneStop"));
+                            oldspnames.Add(HelperFunctions.GetSceneSpName(oldSceneClone, "SpSuffixSceneState"));
+                            newspnames.Add(HelperFunctions.GetSceneSpName(newSceneClone,"SpSuffixSceneCall"));
+                            newspnames.Add(HelperFunctions.GetSceneSpName(newSceneClone,"SpSuffixSceneStop"));
+                            newspnames.Add(HelperFunctions.GetSceneSpName(newSceneClone, "SpSuffixSceneState"));
+                        }
+
+                        for (int i = 0; i < oldspnames.Count; i++)
+                        {
+                            // Old and new name lists are filled in the same suffix order, so index
+                            // i pairs the same kind of value.
+                            if (oldspnames[i] != newspnames[i])
+                            {
+                                SharedProperty sp = spbag.GetSharedPropertyByInternalName(oldspnames[i]);
+                                if (sp != null)
+                                {
+                                    //Say, through all GUIs to do a 'Swap', the following changes!!!
+                                    if (spbag.ExistSharedProperty(newspnames[i]))
+                                    {
+                                        SwapCandidate sc = SwapCandidate.Create(sp.SPID, sp.Name, newspnames[i]);
+                                        // Keyed by the current name, so a later entry for the same
+                                        // name replaces the earlier one.
+                                        Swaps[sp.Name] = sc;
+                                    }
+                                    else
+                                    {
+                                        spbag.ChangeSharedPropertyName(sp.SPID, sp.Name, newspnames[i]);
+                                    }
+                                }
+                                else
+                                {
+                                    SimpleTrace.Warning("Shared Property not found: " + oldspnames[i]);
+                                }
+
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    RemoveCandidates.Add(candidate);
+                }
+            }
+
+            // Runs once after all plain renames, when every name that will be taken is known.
+            SharedPropertyCandidateUtils.SwapNames(spbag, Swaps);
+
+            //Now find all entries in list2 which are not in list1
+            enumerator = newList.GetSharedPropertyCandidateListEnumerator();
+            while (enumerator.MoveNext())
+            {
+                ISharedPropertyCandidate candidate = (ISharedPropertyCandidate)enumerator.Current;
+                // Run after the first pass, which has not yet added anything to oldList, so
+                // everything found here is really new.
+                if (!oldList.Contains(candidate))
+                {
+                    NewCandidates.Add(candidate);
+                }
+            }
+
+        }
+    }
+}

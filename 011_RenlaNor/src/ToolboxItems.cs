@@ -1,0 +1,12 @@
+namespace RenlaNor
+{
+    /// <summary>
+    /// Has no members; instances carry no state.
+    /// </summary>
+    public class ToolboxItems
+    {
+        public ToolboxItems()
+		{
+        }
+    }
+}

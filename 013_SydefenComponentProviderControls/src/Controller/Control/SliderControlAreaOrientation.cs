@@ -1,0 +1,9 @@
+namespace Sydefen.ComponentProvider.ControlsVisible.WPF.Controller.Control
+{
+    public enum SliderControlAreaOrientation
+    {
+        Horizontal,
+        Vertical,
+        Circular
+    }
+}

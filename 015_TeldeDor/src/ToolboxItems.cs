@@ -1,0 +1,12 @@
+namespace TeldeDor
+{
+    /// <summary>
+    /// Has no members apart from an empty constructor.
+    /// </summary>
+    public class ToolboxItems
+    {
+
+        public ToolboxItems() { }
+
+    }
+}

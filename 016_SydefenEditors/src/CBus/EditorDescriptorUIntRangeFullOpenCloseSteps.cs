@@ -1,0 +1,19 @@
+using System;
+using DevExpress.XtraEditors.Repository;
+using Sydefen.Definitions;
+
+
+namespace Sydefen.Editors.CBus
+{
+	public class EditorDescriptorUIntRangeFullOpenCloseSteps : EditorDescriptorIntRange
+	{
+		protected override void Initialize(Type AType, object value, object data)
+		{
+			// Bounds must be set before base.Initialize, which builds the editor; range is 0 to
+			// 10000.
+			m_MinValue = 0;
+			m_MaxValue = 10000;
+			base.Initialize(AType, value, data);
+		}
+	}
+}

@@ -1,0 +1,2 @@
+namespace Sydefen.Editors.EMailer
+{}

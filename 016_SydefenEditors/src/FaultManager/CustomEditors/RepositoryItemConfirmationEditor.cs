@@ -1,0 +1,106 @@
+using DevExpress.Utils;
+using DevExpress.Utils.Drawing;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraEditors.Registrator;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.ViewInfo;
+using Sydefen.Editors.FaultManager.PopupEditors;
+using Sydefen.Definitions.FaultManager;
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Sydefen.Editors.FaultManager.CustomEditors
+{
+	/// <summary>
+	/// Tells the designer which static method registers this item.
+	/// </summary>
+	[UserRepositoryItem("RegisterCustomEdit")]
+	public class RepositoryItemConfirmationEditor : RepositoryItemPopupContainerEdit
+	{
+		ConfirmationEditPopup _internalControl;
+        public const string CustomPopupEditName = "RepositoryItemConfirmationEditor";
+        /// <summary>
+        /// Registers here and in the editor's static constructor, so the name is known whichever
+        /// type loads first.
+        /// </summary>
+        static RepositoryItemConfirmationEditor()
+        {
+            RegisterCustomEdit();
+        }
+
+        /// <summary>
+        /// One container and one inner control per repository item. Every cell editor created from
+        /// this item shares them.
+        /// </summary>
+        DevExpress.XtraEditors.PopupContainerControl popupContainerControl = new DevExpress.XtraEditors.PopupContainerControl();
+        public RepositoryItemConfirmationEditor()
+		{
+            TextEditStyle = TextEditStyles.Standard;
+            _internalControl = new ConfirmationEditPopup();
+			_internalControl.Dock = System.Windows.Forms.DockStyle.Fill;
+			_internalControl.ButtonClicked += _internalControl_ButtonClicked;
+			// On close, the owner takes its value from the inner control, not from the text box.
+			QueryResultValue += repItem_QueryResultValue;
+			// The container takes the inner control's designed size, because the popup cannot be
+			// resized.
+			popupContainerControl.Size = _internalControl.Size;
+			popupContainerControl.Controls.Add(_internalControl);
+			PopupControl = popupContainerControl;
+			PopupControl.PopupContainerProperties.PopupSizeable = false;
+			// The popup closes only through the inner OK and Cancel buttons, so outside clicks or
+			// focus loss neither drop nor commit edits.
+			PopupControl.PopupContainerProperties.CloseOnOuterMouseClick = false;
+			PopupControl.PopupContainerProperties.CloseOnLostFocus = false;
+			PopupControl.PopupContainerProperties.ShowPopupCloseButton = false;
+			this.Popup += Editor_Popup;
+		}
+
+		void repItem_QueryResultValue(object sender, QueryResultValueEventArgs e)
+		{
+			e.Value = _internalControl.EditValue;
+		}
+
+		public static void RegisterCustomEdit()
+		{
+			EditorRegistrationInfo.Default.Editors.Add(new EditorClassInfo(CustomPopupEditName, typeof(ConfirmationEditor), typeof(RepositoryItemConfirmationEditor), typeof(PopupContainerEditViewInfo), new ButtonEditPainter(), true));
+		}
+
+		public override string EditorTypeName
+		{
+			get { return CustomPopupEditName; }
+		}
+
+		void _internalControl_ButtonClicked(object sender, DevExpress.XtraEditors.Controls.CloseUpEventArgs cuea)
+		{
+			// ClosePopup commits through QueryResultValue, and CancelPopup keeps the editor's
+			// previous value. OwnerEdit is null when no editor has the popup open.
+			if (cuea.AcceptValue)
+			{
+				cuea.Value = _internalControl.EditValue;
+				if (popupContainerControl.OwnerEdit != null)
+					popupContainerControl.OwnerEdit.ClosePopup();
+			}
+			else
+			{
+				if (popupContainerControl.OwnerEdit != null)
+					popupContainerControl.OwnerEdit.CancelPopup();
+			}
+		}
+
+		void Editor_Popup(object sender, System.EventArgs e)
+		{
+			DevExpress.XtraEditors.PopupContainerEdit edit = sender as DevExpress.XtraEditors.PopupContainerEdit;
+			// With a null value, the inner control keeps whatever it showed last.
+			if (edit == null || edit.EditValue == null)
+			{
+				return;
+			}
+
+			// The cast throws if the cell holds a different type.
+			_internalControl.EditValue = (FaultManagerMessageConfirmationEditorContainerDefinition) edit.EditValue;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+namespace Sydefen.Editors.GardenaNew
+{
+    public class EditorDescriptorUIntRangeTimeout : EditorDescriptorIntRange
+    {
+
+        protected override void Initialize(Type AType, object value, object data)
+        {
+            // Accepts 1 to 60. Set before base.Initialize so the base sees these limits.
+            m_MinValue = 1;
+            m_MaxValue = 60;
+            base.Initialize(AType, value, data);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+using Sydefen.Definitions;
+using Sydefen.Definitions.WagoPfc;
+using Sydefen.Editors.WagoPfc;
+
+namespace Sydefen.Editors.WagoPfc
+{
+	public class EditorDescriptorUIntRangePingCheckInterval:EditorDescriptorIntRange
+	{
+
+        /// <summary>
+        /// The bounds are set before the base initialization. The accepted range is 1 to 30, so 0
+        /// is rejected.
+        /// </summary>
+        protected override void Initialize(Type AType, object value, object data)
+        {
+            m_MinValue = 1;
+            m_MaxValue = 30;
+            base.Initialize(AType, value, data);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Sydefen.WcfService.DataContracts
+{
+    /// <summary>
+    /// With no namespace given, this list uses the default data contract namespace rather than the
+    /// one used by its items.
+    /// </summary>
+    [DataContract]
+    public class FileStatusInfoList : List<FileStatusInfo>
+    {
+        public FileStatusInfoList() : base()
+        {
+        }
+    }
+}

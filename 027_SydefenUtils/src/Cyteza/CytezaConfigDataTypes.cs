@@ -1,0 +1,15 @@
+namespace Sydefen.Utils.Cyteza
+{
+    /// <summary>
+    /// Kinds of CYTEZA connection configuration; Unknown is the zero default.
+    /// </summary>
+    public enum CytezaConfigDataTypes
+    {
+        Unknown,
+        IPTunnelingDefault,
+        IPTunnelingFallBack,
+        IPRouting,
+        Generic,
+        Usb
+    }
+}

@@ -1,0 +1,39 @@
+using System;
+
+namespace Sydefen.Utils.FTP
+{
+
+    /// <summary>
+    /// Selects the transfer implementation; the values may be stored in settings, so existing
+    /// numbers must stay.
+    /// </summary>
+    public enum ClientType
+    {
+        DotNetFtpWebRequestNoEncryption = 0x00,
+        DotNetFtpWebRequestEncryption = 0x01,
+        FluentFtpNoEncryption = 0x02,
+        FluentFtpExplicitEncryption = 0x03,
+        FluentFtpImplicitEncryption = 0x04,
+        RenciSsh = 0x05,
+    }
+
+    public enum DownloadType
+    {
+        /// <summary>
+        /// Buffer content in Memory
+        /// </summary>
+        BUFFER_IN_MEMORY = 0x0,
+        /// <summary>
+        /// Save content directly on disk
+        /// </summary>
+        DIRECT_TO_DISK
+    }
+
+    /// <summary>
+    /// Raised after an upload with the remote path of the uploaded file.
+    /// </summary>
+    public delegate void FTPUploadCompletedDelegate(string RemotePath);
+
+    public delegate void FTPDownloadStateDelegate(FTPDownloadStateEventArgs args);
+
+}

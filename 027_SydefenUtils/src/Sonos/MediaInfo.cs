@@ -1,0 +1,16 @@
+#region Using Directives
+
+using System.Xml.Serialization;
+
+#endregion
+
+namespace Sydefen.Utils.Sonos
+{
+    public class MediaInfo
+    {
+        /// <summary>
+        /// Unsigned, so the count is never negative.
+        /// </summary>
+        public uint NrOfTracks { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+namespace Sydefen.Utils.Update
+{
+    /// <summary>
+    /// Subscribers tell results apart through the UpdaterEvents value in the args.
+    /// </summary>
+    public delegate void UpdaterEventDelegate(UpdaterEventArgs args);
+
+    /// <summary>
+    /// Each download outcome has a completed and a failed member.
+    /// </summary>
+    public enum UpdaterEvents
+    {
+        NO_UPDATE_AVAILABLE,
+        NEW_UPDATE_AVAILABLE,
+        UPDATE_DOWNLOAD_COMPLETED,
+        UPDATE_DOWNLOAD_FAILED,
+        CHANGESET_DOWNLOAD_COMPLETED,
+        CHANGESET_DOWNLOAD_FAILED
+    }
+}

@@ -1,0 +1,37 @@
+using Sydefen.Definitions.Dali;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+
+namespace Sydefen.ComponentProvider.ViewModelVisible.DaliManager
+{
+	public class RangeBatchHistoryModelCollection : ObservableCollection<DaliBatchHistoryModel>
+	{
+		private bool _suppressNotifications = false;
+		/// <summary>
+		/// While suppressed, single-item Add events are dropped so bound views refresh once per
+		/// batch.
+		/// </summary>
+		protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+		{
+			if (!_suppressNotifications)
+				base.OnCollectionChanged(e);
+		}
+		public void AddRange(IEnumerable<DaliDbBatchRecord> list)
+		{
+			if (list == null)
+				return;
+
+			// If an import throws, suppression stays on and later changes are not reported.
+			_suppressNotifications = true;
+
+			foreach (DaliDbBatchRecord record in list)
+				Add(DaliBatchHistoryModel.Import(record));
+
+			_suppressNotifications = false;
+			// The event carries the whole collection as its one changed item, not the added
+			// models.
+			OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, this));
+		}
+	}
+}

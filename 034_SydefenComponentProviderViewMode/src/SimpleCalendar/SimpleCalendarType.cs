@@ -1,0 +1,11 @@
+namespace Sydefen.ComponentProvider.ViewModelVisible.SimpleCalendar
+{
+    /// <summary>
+    /// Chooses between the two calendar layouts.
+    /// </summary>
+    public enum SimpleCalendarType
+    {
+        OldStyle,
+        NewStyle,
+    }
+}

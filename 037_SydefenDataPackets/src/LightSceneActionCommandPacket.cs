@@ -1,0 +1,30 @@
+using System;
+using Sydefen.Definitions.Light;
+using Sydefen.Definitions.IDs;
+using System.Runtime.Serialization;
+
+namespace Sydefen.DataPackets
+{
+	[DataContract]
+    public class LightSceneActionCommandPacket : SydefenCommandPacket
+    {
+		/// <summary>
+		/// Chooses whether LightSceneID is deleted or recalled.
+		/// </summary>
+		public enum ActionType
+		{
+			ActionDelete,
+			ActionRecall
+		}
+        public LightSceneActionCommandPacket(PPCID eisid)
+        {
+            ID = eisid;
+        }
+
+        [DataMember]	
+		public int				LightSceneID { get; set; }
+
+        [DataMember]	
+		public ActionType	Action		 { get; set; }
+    }
+}

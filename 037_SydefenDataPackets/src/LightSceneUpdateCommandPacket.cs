@@ -1,0 +1,31 @@
+using System;
+using Sydefen.Definitions.Light;
+using Sydefen.Definitions.IDs;
+using System.Runtime.Serialization;
+
+namespace Sydefen.DataPackets
+{
+	[DataContract]
+    public class LightSceneUpdateCommandPacket : SydefenCommandPacket
+    {
+		/// <summary>
+		/// ActionNewCreated is distinct from ActionSave.
+		/// </summary>
+		public enum ActionType
+		{
+			ActionSave,
+			ActionUpdate,
+			ActionNewCreated
+		}
+        public LightSceneUpdateCommandPacket(PPCID eisid)
+        {
+            ID = eisid;
+        }
+
+        [DataMember]	
+		public LightSceneScenarioPacket		LightScene		{ get; set; }
+
+        [DataMember]	
+		public ActionType		            Action		    { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+ using Sydefen.Definitions; 
+
+namespace Sydefen.DataPackets.MediaPlayer 
+{ 
+    /// <summary>
+    /// None sits in the middle, so its value is 13, not 0, and an unset field reads as Play.
+    /// </summary>
+    public enum MediaPlayerAction{ 
+        Play, 
+        Pause, 
+        Stop, 
+        Mute, 
+        Source, 
+        Volume, 
+        VolumePlus, 
+        VolumeMinus, 
+        TriggerSnapshot, 
+        ReplayOn, 
+        ReplayOff, 
+        Init, 
+        DeInit, 
+        None, 
+        SourceInWindow, 
+        OpenWindow
+    } 
+} 

@@ -1,0 +1,29 @@
+using Sydefen.Editors.Data;
+using Sydefen.ComponentProvider.Descriptions;
+using Sydefen.Resources.PropertyGroup;
+using Sydefen.Editors;
+using Sydefen.Component.Definitions.TypeInfo;
+
+namespace Sydefen.ComponentProvider.Descriptions
+{
+    /// <summary>
+    /// Servers only have the base descriptions. The sort method adds no entries.
+    /// </summary>
+    public class ServerPropertyDescriptions : TypePropertyDescriptions
+    {
+        public override void  InitPropertyDescriptions()
+        {
+            base.InitPropertyDescriptions();
+            SortProperties();
+        }    
+        private void SortProperties()
+        {       
+            
+        }
+
+
+      
+    }
+
+   
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+
+using Sydefen.Component.Definitions.TypeInfo;
+using Sydefen.Definitions.Property;
+
+namespace Sydefen.ComponentProvider.Descriptions
+{
+    /// <summary>
+    /// Base class that collects property descriptions and sort entries in one bag per instance.
+    /// Subclasses fill it in InitPropertyDescriptions.
+    /// </summary>
+    public class TypePropertyDescriptions
+    {
+        public virtual void InitPropertyDescriptions()
+        {
+        }
+
+        public PropertyDescription GetPropertyDescription(string sInternalPropertyName)
+        {
+            return _PropDesc.GetPropertyDescription(sInternalPropertyName);
+        }
+
+        /// <summary>
+        /// Forwards to the bag. The rule and dependent-properties list are optional and may stay
+        /// null.
+        /// </summary>
+        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, ushort Flags, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
+        {
+            _PropDesc.AddDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, Flags, rule, DependentProperties);
+        }
+
+        public void UpdatePropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyDisplayName, string sPropertyDescription, ushort Flags, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
+        {
+            _PropDesc.UpdatePropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyDisplayName, sPropertyDescription, Flags, rule, DependentProperties);
+        }
+
+        /// <summary>
+        /// Each instance owns its own bag, so descriptions are not shared between instances.
+        /// </summary>
+        private IPropertyDescriptionBag _PropDesc = new PropertyDescriptionBagImplementation();
+
+        public IPropertyDescriptionBag GetPropertyDescriptionBag()
+        {   
+            return _PropDesc;
+        }
+
+        /// <summary>
+        /// Sort entries go into the same bag as the descriptions.
+        /// </summary>
+        public void AddToSortOrder(string sGroupName, string sInternalPropertyName)
+        {
+            _PropDesc.AddToSortOrder(sGroupName, sInternalPropertyName);
+        }
+    }
+}

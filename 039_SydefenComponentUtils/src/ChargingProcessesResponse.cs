@@ -1,0 +1,1 @@
+using Newtonsoft.Json; using System; using System.Collections.Generic; using System.Linq; using System.Text; namespace Sydefen.ComponentUtils.Wallbe.ChargingProcessesResponse{public enum Command{RemoteStopTransaction,StatusNotification,StopTransaction}public enum ReferenceEnum{Ocpp}public enum TypeEnum{Service,User}}

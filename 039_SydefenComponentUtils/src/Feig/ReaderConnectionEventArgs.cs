@@ -1,0 +1,12 @@
+using System;
+
+namespace Sydefen.ComponentUtils.Feig
+{
+    public class ReaderConnectionEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Identifies the reader whose connection changed.
+        /// </summary>
+        public ReaderData readerData;
+    }
+}

@@ -1,0 +1,48 @@
+namespace Sydefen.ComponentUtils.GardenaNew.WebSocketResponse
+{
+    using System;
+
+    using Newtonsoft.Json;
+    using Newtonsoft.Json.Converters;
+
+    public partial class WebSocketResponse
+    {
+        [JsonProperty("data")]
+        public Data Data { get; set; }
+    }
+
+    public partial class Data
+    {
+        [JsonProperty("type")]
+        public string Type { get; set; }
+
+        [JsonProperty("id")]
+        public string Id { get; set; }
+
+        [JsonProperty("attributes")]
+        public Attributes Attributes { get; set; }
+    }
+
+    public partial class Attributes
+    {
+        /// <summary>
+        /// Kept as a string, so an unparseable expiry never breaks deserialization.
+        /// </summary>
+        [JsonProperty("validUntil")]
+        public string ValidUntil { get; set; }
+
+        /// <summary>
+        /// Websocket address to connect to for live updates of the location.
+        /// </summary>
+        [JsonProperty("url")]
+        public string Url { get; set; }
+
+        [JsonProperty("connectorSessionId")]
+        public string ConnectorSessionId { get; set; }
+    }
+
+    public partial class WebSocketResponse
+    {
+        public static WebSocketResponse FromJson(string json) => JsonConvert.DeserializeObject<WebSocketResponse>(json, Converter.Settings);
+    }
+}

@@ -1,0 +1,1 @@
+using Lextm.SharpSnmpLib.Messaging; using Lextm.SharpSnmpLib.Security; using System; using System.Collections.Generic; using System.Linq; using System.Text; using System.Threading.Tasks; namespace Sydefen.ComponentUtils.Snmp.SharpSnmp.Engine{public interface IMembershipProvider{bool AuthenticateRequest(ISnmpContext context);}}

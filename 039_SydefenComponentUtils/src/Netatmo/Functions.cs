@@ -1,0 +1,190 @@
+using Sydefen.Definitions.Netatmo;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Web;
+
+namespace Sydefen.ComponentUtils.Netatmo
+{
+  /// <summary>
+  /// Stateless calls to the Netatmo token and data endpoints; each returns true only when the
+  /// response parses.
+  /// </summary>
+  public static class Functions
+  {
+    /// <summary>
+    /// statusCode is always returned as OK here, whatever the server sent.
+    /// </summary>
+    public static bool GetSessionToken_AuthCodeFlow( Connection connection, string code, out string response, out SessionTokenResponse answerObject, out HttpStatusCode statusCode )
+    {
+      statusCode = HttpStatusCode.OK;
+      string errorMessage = "";
+      response = "";
+      bool success = false;
+      // Holds a non-null object until a response parses; a failed parse sets it to null.
+      answerObject = new SessionTokenResponse();
+      string destination = "https://api.netatmo.com/oauth2/token";
+      Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
+      authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
+      // Encodes the whole string, then restores '=' and '&' so the pairs stay separate while
+      // values are escaped.
+      string payload = HttpUtility.UrlEncode( $"grant_type=authorization_code&client_id={connection.ClientId}&client_secret={connection.ClientSecret}&code={code}&redirect_uri={connection.RedirectUrl}&scope={connection.Scope}" ).Replace( "%3d", "=" ).Replace( "%26", "&" );
+      if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, null, payload, connection.Timeout, Sydefen.Definitions.WebRequestTypes.POST, Sydefen.Definitions.QueryFormat.Json, out response, out errorMessage ) )
+      {
+        answerObject = (SessionTokenResponse)Common.GetResponseObject( typeof( SessionTokenResponse ), response );
+        if ( answerObject != null )
+        {
+          success = true;
+        }
+      }
+      return success;
+    }
+
+    /// <summary>
+    /// Password-grant login with a fixed scope list; it is not called within the wrapper.
+    /// </summary>
+    public static bool GetSessionToken( Connection connection, out string response, out SessionTokenResponse answerObject, out HttpStatusCode statusCode )
+    {
+      statusCode = HttpStatusCode.OK;
+      string errorMessage = "";
+      response = "";
+      bool success = false;
+      answerObject = new SessionTokenResponse();
+      string destination = "https://api.netatmo.com/oauth2/token";
+      Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
+      authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
+      string payload = HttpUtility.UrlEncode( $"grant_type=password&client_id={connection.ClientId}&client_secret={connection.ClientSecret}&username={connection.User}&password={connection.Password}&scope=read_station read_thermostat write_thermostat read_camera read_presence read_homecoach" ).Replace( "%3d", "=" ).Replace( "%26", "&" );
+      if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, null, payload, connection.Timeout,Sydefen.Definitions.WebRequestTypes.POST, Sydefen.Definitions.QueryFormat.Json, out response, out errorMessage ) )
+      {
+        answerObject = (SessionTokenResponse)Common.GetResponseObject( typeof( SessionTokenResponse ), response );
+        if ( answerObject != null )
+        {
+          success = true;
+        }
+      }
+      return success;
+    }
+
+    /// <summary>
+    /// statusCode is always returned as OK here as well.
+    /// </summary>
+    public static bool RefreshSessionToken( Connection connection, out string response, out SessionTokenResponse answerObject, out HttpStatusCode statusCode )
+    {
+      statusCode = HttpStatusCode.OK;
+      string errorMessage = "";
+      response = "";
+      bool success = false;
+      answerObject = new SessionTokenResponse();
+      string destination = "https://api.netatmo.com/oauth2/token";
+      Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
+      authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
+      // Same encoding as the auth-code request.
+      string payload = HttpUtility.UrlEncode( $"grant_type=refresh_token&refresh_token={connection.RefreshToken}&client_id={connection.ClientId}&client_secret={connection.ClientSecret}" ).Replace( "%3d", "=" ).Replace( "%26", "&" );
+      if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, null, payload, connection.Timeout, Sydefen.Definitions.WebRequestTypes.POST, Sydefen.Definitions.QueryFormat.Json, out response, out errorMessage ) )
+      {
+        answerObject = (SessionTokenResponse)Common.GetResponseObject( typeof( SessionTokenResponse ), response );
+        if ( answerObject != null )
+        {
+          success = true;
+        }
+      }
+      return success;
+    }
+
+    /// <summary>
+    /// Reads the weather stations, authorized with the current access token as Bearer.
+    /// </summary>
+    public static bool GetWeatherStationsData( Connection connection, out string response, out StationsResponse answerObject, out HttpStatusCode statusCode )
+    {
+      statusCode = HttpStatusCode.OK;
+      string errorMessage = "";
+      response = "";
+      bool success = false;
+      answerObject = new StationsResponse();
+      string destination = "https://api.netatmo.com/api/getstationsdata";
+      Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
+      authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.Bearer;
+      authentication.Token = connection.AccessToken;
+      Dictionary<string, string> header = new Dictionary<string, string>();
+      // This overload fills statusCode from the request.
+      if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, header, null, connection.Timeout, Sydefen.Definitions.WebRequestTypes.POST, Sydefen.Definitions.QueryFormat.Json, out response, out statusCode, out errorMessage, null, false ) )
+      {
+        answerObject = (StationsResponse)Common.GetResponseObject( typeof( StationsResponse ), response );
+        if ( answerObject != null )
+        {
+          success = true;
+        }
+      }
+      return success;
+    }
+
+    /// <summary>
+    /// Reads the homes data; a parse exception leaves the empty default object, so the call still
+    /// returns true.
+    /// </summary>
+    public static bool GetHomesData( Connection connection, out string response, out HomesDataResponse.HomesDataResponse answerObject, out HttpStatusCode statusCode )
+    {
+      statusCode = HttpStatusCode.OK;
+      string errorMessage = "";
+      response = "";
+      bool success = false;
+      answerObject = new HomesDataResponse.HomesDataResponse();
+      string destination = "https://api.netatmo.com/api/homesdata";
+      Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
+      authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.Bearer;
+      authentication.Token = connection.AccessToken;
+      Dictionary<string, string> header = new Dictionary<string, string>();
+      if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, header, null, connection.Timeout, Sydefen.Definitions.WebRequestTypes.POST, Sydefen.Definitions.QueryFormat.Json, out response, out statusCode, out errorMessage, null, false ) )
+      {
+        try
+        {
+          answerObject = HomesDataResponse.HomesDataResponse.FromJson( response );
+        }
+        catch ( Exception ex )
+        {
+          errorMessage = ex.Message;
+        }
+        if ( answerObject != null )
+        {
+          success = true;
+        }
+      }
+      return success;
+    }
+
+    /// <summary>
+    /// homeId goes into the query string unencoded.
+    /// </summary>
+    public static bool GetHomeAndSecurityData( Connection connection, string homeId, out string response, out HomesStatusResponse.HomesStatusResponse answerObject, out HttpStatusCode statusCode )
+    {
+      statusCode = HttpStatusCode.OK;
+      string errorMessage = "";
+      response = "";
+      bool success = false;
+      answerObject = new HomesStatusResponse.HomesStatusResponse();
+      string destination = "https://api.netatmo.com/api/homestatus?home_id=" + homeId;
+      Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
+      authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.Bearer;
+      authentication.Token = connection.AccessToken;
+      Dictionary<string, string> header = new Dictionary<string, string>();
+      // Unlike the other data calls this endpoint is requested with GET.
+      if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, header, null, connection.Timeout, Sydefen.Definitions.WebRequestTypes.GET, Sydefen.Definitions.QueryFormat.Json, out response, out statusCode, out errorMessage, null, false ) )
+      {
+        try
+        {
+          // A parse exception leaves the empty default object, so success is still reported.
+          answerObject = HomesStatusResponse.HomesStatusResponse.FromJson( response );
+        }
+        catch ( Exception ex )
+        {
+          errorMessage = ex.Message;
+        }
+        if ( answerObject != null )
+        {
+          success = true;
+        }
+      }
+      return success;
+    }
+  }
+}

@@ -1,0 +1,11 @@
+namespace Sydefen.ComponentUtils.OCPP.V16.Core
+{
+    /// <summary>
+    /// Same order as ChargingProfileRecurrencyKind, so casts between them keep their meaning.
+    /// </summary>
+    public enum RecurrencyKindType
+    {
+        Daily,
+        Weekly 
+    }
+}

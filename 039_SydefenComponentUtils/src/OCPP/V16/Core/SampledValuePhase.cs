@@ -1,0 +1,48 @@
+using Newtonsoft.Json;
+
+
+namespace Sydefen.ComponentUtils.OCPP.V16.Core
+{    
+    /// <summary>
+    /// Wire names such as "L1-N" hold a hyphen that a C# identifier cannot, so the JsonProperty
+    /// attributes carry the exact text while the member names drop it.
+    /// </summary>
+    public enum SampledValuePhase
+    {
+        
+        [JsonProperty("L1")]
+        L1,
+        
+        [JsonProperty("L2")]
+        L2,
+        
+        [JsonProperty("L3")]
+        L3,
+        
+        [JsonProperty("N")]
+        N,
+        
+        [JsonProperty("L1-N")]
+        L1N,
+        
+        [JsonProperty("L2-N")]
+        L2N,
+        
+        [JsonProperty("L3-N")]
+        L3N,
+        
+        [JsonProperty("L1-L2")]
+        L1L2,
+        
+        [JsonProperty("L2-L3")]
+        L2L3,
+        
+        [JsonProperty("L3-L1")]
+        L3L1,
+        
+        /// <summary>
+        /// Overall has no JsonProperty attribute, unlike every other member here.
+        /// </summary>
+        Overall
+    }
+}

@@ -1,0 +1,101 @@
+namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
+{
+    public enum ResultCodes
+    {
+        /// <summary>
+        /// Values from 0 up follow member order; inserting a member shifts every later code.
+        /// </summary>
+        RESULT_Ok,
+        RESULT_SignOk,
+        RESULT_Aborted,
+        RESULT_MessageBuffered,
+        RESULT_UnknownError,
+        RESULT_InvalidParameter,
+        RESULT_PortNotAvailable,
+        RESULT_NoModemResponse,
+        RESULT_ModemErrorResponse,
+        RESULT_NoDialtone,
+        RESULT_LineBusy,
+        RESULT_NoConnection,
+        RESULT_HangUpFailed,
+        RESULT_ProtocolError,
+        RESULT_MaxTimeSending,
+        RESULT_MaxTimeWaitStatus,
+        RESULT_MaxTimeWaitSign,
+        RESULT_FileNotFound,
+        RESULT_TransmitFailure,
+        RESULT_IncommingCall,
+        RESULT_TransmissionTimeout,
+        RESULT_UnknownZone,
+        RESULT_MissingOrIncompleteZone,
+        RESULT_UnknownTargetNumber,
+        RESULT_IncompleteTargetNumber,
+        RESULT_TargetLocked,
+        RESULT_MessageCouldNotBeSendNow,
+        RESULT_TargetCouldNotBeReachedNow,
+        RESULT_DialingLocked,
+        RESULT_LicenseMissing,
+        RESULT_InvalidMessageCharacter,
+        RESULT_Discarded,
+        RESULT_Delayed,
+        RESULT_DestinationIncompatible,
+        RESULT_LineDropped,
+        RESULT_ModemNotReady,
+        RESULT_DigitalIoError,
+        RESULT_DataUnderflow,
+        RESULT_MapiNotInstalled,
+        RESULT_LogonFailed,
+        RESULT_UnknownTarget,
+        RESULT_InvalidPIN,
+        RESULT_InvalidRemoteCommand,
+        RESULT_InvalidDigitalIo,
+        RESULT_TargetDeactivated,
+        RESULT_ScriptError,
+        RESULT_AccessDenied,
+        RESULT_LineFailure,
+        RESULT_NoCompatibleLineAvailable,
+        RESULT_AllTargetsDeactivated,
+        RESULT_SignRejected,
+        RESULT_ServerFailure,
+        RESULT_GroupDeactivated,
+        RESULT_GroupIsEmpty,
+        RESULT_NotDispatched,
+        RESULT_NoGroupMemberAvailable,
+        RESULT_Processing,
+        RESULT_NotEnoughAcceptedSigns,
+        RESULT_TargetBusy,
+        RESULT_WaitingForCombine,
+        RESULT_Done,
+        RESULT_ConditionNotFulfilled,
+        RESULT_SignFailed,
+        RESULT_HighProcessorLoad,
+        RESULT_CallRejected,
+        RESULT_CommandQueueHighWaterMark,
+        RESULT_SpeechNotSupported,
+        RESULT_FaxNotSupported,
+        RESULT_DataNotSupported,
+        RESULT_NoAliveSignal,
+        RESULT_NotEnoughSuccessfulSends,
+        RESULT_NoUserResponding,
+        /// <summary>
+        /// Numbering jumps to 99 here, and the members after it continue from 100.
+        /// </summary>
+        RESULT_Revoked = 99,
+        /// <summary>
+        /// Gone is therefore 100, and each later member adds one.
+        /// </summary>
+        RESULT_Gone,
+        RESULT_OptionDone,
+        RESULT_Cleanup,
+        RESULT_OptionTimeout,
+        RESULT_InProcessTimeout,
+        RESULT_RevokedAfterActiveSending,
+        RESULT_Delivered,
+        RESULT_NotDelivered,
+        RESULT_VersionIncompatible,
+        /// <summary>
+        /// NoInfoAvailable ends at 108 because of the jump to 99 above.
+        /// </summary>
+        RESULT_NoInfoAvailable
+    }
+}

@@ -1,0 +1,11 @@
+namespace Sydefen.UI.UserManagementControl.Enums
+{
+    internal enum RightType
+    {
+        /// <summary>
+        /// Distinguishes general rights from rights tied to a page.
+        /// </summary>
+        Right,
+        PageRight
+    }
+}

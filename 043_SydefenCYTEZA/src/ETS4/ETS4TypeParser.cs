@@ -1,0 +1,59 @@
+using System;
+
+namespace Sydefen.CYTEZA.ETS4
+{
+    public class ETS4TypeParser
+    {
+        public ETS4TypeParser()
+        { 
+        
+        }
+
+        /// <summary>
+        /// Splits a space-separated type string such as "DPT 1.xxx" or "DPST-6-0" into main type
+        /// and subtype. Any piece that contains neither "DPT" nor "DPST" throws, so a string with
+        /// extra words fails. Stops once two pieces have been parsed; sSubType is left untouched
+        /// when only a DPT piece is found.
+        /// </summary>
+        public static void GetETS4TypeSubtype(string sETS4Type, ref string sType, ref string sSubType)
+        {
+            // Werte:
+            // DPT 1.xxx
+            // DPST-6-0 
+            string[] pieces = sETS4Type.Split(' ');
+            int iCount = 0;
+            foreach (var piece in pieces)
+            {
+                int iIndex = piece.IndexOf("DPT");
+                if (iIndex != -1)
+                {
+                    // Skips the first four characters of the piece, so "DPT-1" gives "1"; a piece
+                    // of exactly "DPT" gives an empty type.
+                    sType = piece.Substring(4, piece.Length - 4);
+                    iCount++;
+                }
+                else
+                {
+                    iIndex = piece.IndexOf("DPST");
+                    if (iIndex != -1)
+                    {
+                        int iStart = piece.IndexOf('-');
+                        int iEnd = piece.LastIndexOf('-');
+                        // Takes the text between the first and last dash, so "DPST-6-0" gives type
+                        // "6" and subtype "0".
+                        sType = piece.Substring(iStart + 1, iEnd - iStart - 1);
+                        sSubType = piece.Substring(iEnd + 1, piece.Length - iEnd - 1);
+                        iCount++;
+                    }
+                    else
+                    {
+                        Definitions.SimpleTrace.Error("Unrecognized Datatype.");
+                        throw new Exception("Unrecognized Datatype.");                        
+                    }
+                } 
+                if (iCount > 1)
+                    break;
+            }
+        }
+    }
+}

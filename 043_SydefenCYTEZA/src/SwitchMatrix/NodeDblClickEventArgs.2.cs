@@ -1,0 +1,7 @@
+namespace Sydefen.CYTEZA.SwitchMatrix
+{
+    /// <summary>
+    /// Follows the usual event pattern of a sender object plus an event argument object.
+    /// </summary>
+    public delegate void NodeDblClickEventHandler(object sender, NodeDblClickEventArgs e);
+}

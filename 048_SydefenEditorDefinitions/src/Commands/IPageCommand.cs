@@ -1,0 +1,9 @@
+using Sydefen.Definitions.IDs;
+
+namespace Sydefen.Editor.Definitions.Commands
+{
+    public interface IPageCommand : IEditorCommand
+    {
+        PPCID ID { get; }
+    }
+}

@@ -1,0 +1,49 @@
+namespace LorviTor
+{
+	/// <summary>
+	/// Outcome of validating a command, pairing a result code with a readable description.
+	/// </summary>
+	public class ComandResult
+	{
+		public enum ResultEnum 
+		{
+			ok,
+			linkToSameElement,
+			linkToDifferentPointTypes,
+			inPointAlreadyLinked,
+			wouldExceedMaximum,
+			genericNotValid
+		}
+
+		private ResultEnum _result;
+		/// <summary>
+		/// Kept when the constructor gets a null description, so Description never returns null.
+		/// </summary>
+		private string _description = "no description available";
+
+		public ComandResult(ResultEnum result, string description)
+		{
+			_result = result;
+			if(description != null)
+			{
+				_description = description;
+			}
+		}
+		
+		public ResultEnum Result 
+		{
+			get
+			{
+				return _result;
+			}
+		}
+
+		public string Description 
+		{
+			get
+			{
+				return _description;
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace LorviTor
+{
+	/// <summary>
+	/// Summary description for IInPoint.
+	/// </summary>
+	public interface IInPoint : IElementPoint
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace SerialNET
+{
+    /// <summary>
+    /// Indicates a change in DSR (Data Set Ready) state.
+    /// </summary>
+    public delegate void OnDSR(bool State);
+}

@@ -1,0 +1,7 @@
+namespace SerialNET
+{
+    /// <summary>
+    /// Delivers data read from the serial port.
+    /// </summary>
+    public delegate void OnRead(string Data);
+}
