@@ -1,0 +1,30 @@
+#!/usr/bin/env bash
+# Builds every project of Sydefen.sln; with "test" it then runs the NUnit tests under Mono.
+#   ./build.sh        build
+#   ./build.sh test   build, run the tests, print "N passed, N failed"
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build Sydefen.sln -nologo -v:q -clp:ErrorsOnly
+[ "${1:-}" = "test" ] || exit 0
+
+runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe)
+export MONO_IOMAP=all
+# WinForms tests need an X display: start a virtual one when none is set.
+if [ -z "${DISPLAY:-}" ] && command -v Xvfb >/dev/null; then
+  Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  xvfb_pid=$!
+  trap 'kill $xvfb_pid 2>/dev/null || true' EXIT
+  export DISPLAY=:99
+fi
+mkdir -p bin/eventlog
+export MONO_EVENTLOG_TYPE="local:$PWD/bin/eventlog"
+status=0
+mono "$runner" bin/*.Tests.dll --noheader --result=bin/TestResult.xml >bin/TestOutput.txt 2>&1 || status=$?
+grep -E '^\s*(Failed|Error) *:|^[0-9]+\) ' bin/TestOutput.txt || true
+passed=$(grep -o 'passed="[0-9]*"' bin/TestResult.xml | head -1 | tr -dc 0-9)
+failed=$(grep -o 'failed="[0-9]*"' bin/TestResult.xml | head -1 | tr -dc 0-9)
+echo "${passed:-0} passed, ${failed:-0} failed"
+if [ "$status" != 0 ] || [ "${failed:-1}" != 0 ]; then
+  tail -40 bin/TestOutput.txt
+  exit 1
+fi
