@@ -34,12 +34,12 @@ namespace PingServer
             this.hostname = hostname;
             this.port = port;
             this.parent = parent;
+            this.IsHttpClient = IsHttpClient;
+            this.IsHttpSecure = IsHttpSecure;
 
             Console.WriteLine("Connecting to {0}:{1}", hostname, port);
             connectDone.Reset();
             tcpClient.BeginConnect(hostname, port, new AsyncCallback(ConnectCallback), tcpClient);
-            this.IsHttpClient = IsHttpClient;
-            this.IsHttpSecure = IsHttpSecure;
         }
 
         public static bool ValidateServerCertificate(
