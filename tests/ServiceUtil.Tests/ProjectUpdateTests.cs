@@ -1,26 +1,31 @@
 using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 using NUnit.Framework;
+using Selvevel.Core.TestSupport;
+using Selvevel.Core.Utilities.IO;
 using Sydefen.ServiceUtil.Application;
 
 namespace ServiceUtil.Tests
 {
+    // Both tests write and unpack zip files on disk: integration tests by TestSupportConstants' rule.
     [TestFixture]
+    [IntegrationTest]
     public class ProjectUpdateTests
     {
+        private TemporaryDirectory _TempDir;
         private string _Folder;
 
         [SetUp]
         public void SetUp()
         {
-            _Folder = Path.Combine(Path.GetTempPath(), "ServiceUtilTests_" + Path.GetRandomFileName());
-            Directory.CreateDirectory(_Folder);
+            _TempDir = new TemporaryDirectory();
+            _Folder = _TempDir.FullName;
         }
 
         [TearDown]
         public void TearDown()
         {
-            Directory.Delete(_Folder, true);
+            TestUtils.SafeDispose(ref _TempDir);
         }
 
         private string MakeZip(params string[] entryNamesAndContents)

@@ -1,0 +1,9 @@
+namespace Selvevel.Core.Runtime
+{
+	/// <summary>
+	/// The Plugins section of the <see cref="IPlatformConfiguration"/>.
+	/// </summary>
+	public interface IPlatformPluginsConfiguration
+	{
+	}
+}
