@@ -96,7 +96,7 @@ namespace DevExpress.Xpf.Bars
                 if (edit == null) return;
                 edit.Width = EditWidth;
                 edit.EditValue = EditValue;
-                edit.EditValueChanged += (s, e) => { EditValue = e.NewValue; if (Command != null && Command.CanExecute(CommandParameter)) Command.Execute(CommandParameter); };
+                edit.EditValueChanged += (s, e) => { EditValue = e.NewValue; DevExpress.Xpf.RichEdit.RichEditUICommand.PendingValue = e.NewValue; if (Command != null && Command.CanExecute(CommandParameter)) Command.Execute(CommandParameter); };
                 Content = edit;
             }
         }
