@@ -66,12 +66,23 @@ namespace DevExpress.Xpf.Scheduling
         public System.Windows.Media.Color Color { get; set; }
     }
 
+    /// <summary>What the appointment window edits; removing takes the appointment out of the scheduler.</summary>
     public class AppointmentWindowViewModel
     {
-        public AppointmentWindowViewModel(AppointmentItem appointment, SchedulerControl scheduler) { Appointment = appointment; Scheduler = scheduler; }
+        public AppointmentWindowViewModel(AppointmentItem appointment, SchedulerControl scheduler, bool isNew)
+        {
+            Appointment = appointment;
+            Scheduler = scheduler;
+            IsNewAppointment = isNew;
+            RemoveAppointmentCommand = new DevExpress.Xpf.Core.Commands.DelegateCommand(() => Scheduler?.AppointmentItems.Remove(Appointment));
+            WindowClosingCommand = new DevExpress.Xpf.Core.Commands.DelegateCommand<CancelEventArgs>(e => { if (IsNewAppointment && e?.Cancel == false && !Scheduler.AppointmentItems.Contains(Appointment)) Scheduler.AppointmentItems.Add(Appointment); });
+        }
         public AppointmentItem Appointment { get; }
         public SchedulerControl Scheduler { get; }
+        public bool IsNewAppointment { get; }
         public IList<AppointmentLabelItem> LabelItems => Scheduler?.LabelItems;
+        public ICommand RemoveAppointmentCommand { get; }
+        public ICommand WindowClosingCommand { get; }
     }
 
     public class AppointmentItemEventArgs : EventArgs
@@ -95,8 +106,10 @@ namespace DevExpress.Xpf.Scheduling
 
     public class AppointmentItemDragDropViewModel
     {
-        public AppointmentItemDragDropViewModel(AppointmentItem appointment) { Appointment = appointment; }
+        public AppointmentItemDragDropViewModel(AppointmentItem appointment) { Appointment = appointment; Start = appointment.Start; End = appointment.End; }
         public AppointmentItem Appointment { get; }
+        public DateTime Start { get; set; }
+        public DateTime End { get; set; }
     }
 
     public class AppointmentItemDragDropEventArgs : EventArgs
@@ -124,6 +137,9 @@ namespace DevExpress.Xpf.Scheduling
 
     public class RecurrenceWindowShowingEventArgs : CancelEventArgs
     {
+        public RecurrenceWindowShowingEventArgs(AppointmentItem appointment, AppointmentWindowViewModel viewModel) { Appointment = appointment; ViewModel = viewModel; }
+        public AppointmentItem Appointment { get; }
+        public AppointmentWindowViewModel ViewModel { get; }
         public bool Handled { get; set; }
     }
 
@@ -208,8 +224,10 @@ namespace DevExpress.Xpf.Scheduling
         public void ShowAppointmentWindow(AppointmentItem appointment)
         {
             if (!Allowed(CustomAllowAppointmentEdit, appointment)) return;
-            AppointmentWindowShowing?.Invoke(this, new AppointmentWindowShowingEventArgs(new AppointmentWindowViewModel(appointment, this)));
+            AppointmentWindowShowing?.Invoke(this, new AppointmentWindowShowingEventArgs(new AppointmentWindowViewModel(appointment, this, !AppointmentItems.Contains(appointment))));
         }
+
+        public AppointmentItem CopyAppointment(AppointmentItem appointment) => appointment?.Copy();
 
         public void ShowNewAppointmentWindow()
         {

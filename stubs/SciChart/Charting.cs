@@ -52,6 +52,7 @@ namespace SciChart.Charting
 
 namespace SciChart.Core.Framework
 {
+    using System.Windows;
     public interface IUpdateSuspender : IDisposable { }
 
     public interface ISuspendable
@@ -64,6 +65,17 @@ namespace SciChart.Core.Framework
     {
         bool IsPointWithinBounds(Point point);
         Point TranslatePoint(Point point, IHitTestable relativeTo);
+        Rect GetBoundsRelativeTo(IHitTestable relativeTo);
+    }
+
+    /// <summary>The bounds of an element in the coordinates of another.</summary>
+    internal static class HitTest
+    {
+        public static Rect Bounds(FrameworkElement element, IHitTestable relativeTo)
+        {
+            var origin = relativeTo is UIElement other && element.IsVisible && other.IsVisible ? element.TranslatePoint(new Point(0, 0), other) : new Point(0, 0);
+            return new Rect(origin, new Size(element.ActualWidth, element.ActualHeight));
+        }
     }
 
     internal class UpdateSuspender : IUpdateSuspender
@@ -77,6 +89,7 @@ namespace SciChart.Core.Framework
 namespace SciChart.Core.Utility.Mouse
 {
     public enum MouseButtons { None, Left, Middle, Right }
+    public enum ExecuteOn { MouseLeftButton, MouseMiddleButton, MouseRightButton, MouseDoubleClick, MouseMove }
     public enum MouseModifier { None, Shift, Ctrl, Alt }
 
     public class ModifierMouseArgs : EventArgs
@@ -99,7 +112,7 @@ namespace SciChart.Charting.Visuals.Axes
     public enum AxisMode { Linear, Logarithmic }
     public enum AxisDragModes { Scale, Pan }
 
-    public interface IAxis
+    public interface IAxis : SciChart.Core.Framework.IHitTestable
     {
         string Id { get; set; }
         AxisAlignment AxisAlignment { get; set; }
@@ -118,6 +131,10 @@ namespace SciChart.Charting.Visuals.Axes
     /// <summary>Maps the data of VisibleRange onto the width (x) or height (y) of its surface.</summary>
     public abstract class AxisBase : Control, IAxis
     {
+        public bool IsPointWithinBounds(Point point) => point.X >= 0 && point.Y >= 0 && point.X <= ActualWidth && point.Y <= ActualHeight;
+        public Point TranslatePoint(Point point, SciChart.Core.Framework.IHitTestable relativeTo) => relativeTo is UIElement e && IsVisible ? TranslatePoint(point, e) : point;
+        public Rect GetBoundsRelativeTo(SciChart.Core.Framework.IHitTestable relativeTo) => SciChart.Core.Framework.HitTest.Bounds(this, relativeTo);
+
         public static readonly DependencyProperty VisibleRangeProperty = DependencyProperty.Register("VisibleRange", typeof(IRange), typeof(AxisBase), new PropertyMetadata(null, (d, e) => ((AxisBase)d).ParentSurface?.InvalidateVisual()));
         public static readonly DependencyProperty AxisAlignmentProperty = DependencyProperty.Register("AxisAlignment", typeof(AxisAlignment), typeof(AxisBase), new PropertyMetadata(AxisAlignment.Default));
         public static readonly DependencyProperty AutoRangeProperty = DependencyProperty.Register("AutoRange", typeof(AutoRange), typeof(AxisBase), new PropertyMetadata(AutoRange.Once));
@@ -213,7 +230,7 @@ namespace SciChart.Charting.Visuals.Axes
         protected override IRange MakeRange(double min, double max) => new DateRange((DateTime)RangeConvertHelper.FromDouble(min, typeof(DateTime)), (DateTime)RangeConvertHelper.FromDouble(max, typeof(DateTime)));
     }
 
-    public class AxisCollection : ObservableCollection<AxisBase> { }
+    public class AxisCollection : ObservableCollection<IAxis> { }
 
     internal static class RangeConvertHelper
     {
@@ -241,7 +258,11 @@ namespace SciChart.Charting.Numerics.TickProviders
 
 namespace SciChart.Charting.Visuals.PointMarkers
 {
-    public interface IPointMarker { }
+    public interface IPointMarker
+    {
+        double Width { get; set; }
+        double Height { get; set; }
+    }
 
     public abstract class BasePointMarker : Control, IPointMarker
     {

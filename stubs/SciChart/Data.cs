@@ -64,6 +64,7 @@ namespace SciChart.Charting.Model.DataSeries
         IList<double> YValuesAsDouble { get; }
         IRange XRange { get; }
         IRange YRange { get; }
+        object Tag { get; set; }
         void Clear();
         event EventHandler DataSeriesChanged;
     }
@@ -74,6 +75,8 @@ namespace SciChart.Charting.Model.DataSeries
         IList<TY> YValues { get; }
         void Append(TX x, TY y);
         void Append(IEnumerable<TX> x, IEnumerable<TY> y);
+        void InsertRange(int index, IEnumerable<TX> x, IEnumerable<TY> y);
+        void RemoveRange(int index, int count);
     }
 
     /// <summary>X/y values kept in x order unless AcceptsUnsortedData; every change raises DataSeriesChanged.</summary>

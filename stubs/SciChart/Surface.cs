@@ -42,6 +42,7 @@ namespace SciChart.Charting.Model.ChartSeries
         public IPointMarker PointMarker { get; set; }
         public double Opacity { get; set; } = 1;
         public object Tag { get; set; }
+        public System.Windows.Media.Brush Fill { get; set; }
         internal abstract SeriesKind Kind { get; }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -102,8 +103,8 @@ namespace SciChart.Charting.Visuals
         public string ChartTitle { get; set; }
         public bool IsSuspended => _Suspended > 0;
 
-        private IEnumerable<AxisBase> AllXAxes => new[] { XAxis }.Concat(XAxes).Where(a => a != null).Distinct();
-        private IEnumerable<AxisBase> AllYAxes => new[] { YAxis }.Concat(YAxes).Where(a => a != null).Distinct();
+        private IEnumerable<AxisBase> AllXAxes => new[] { XAxis }.Concat(XAxes.OfType<AxisBase>()).Where(a => a != null).Distinct();
+        private IEnumerable<AxisBase> AllYAxes => new[] { YAxis }.Concat(YAxes.OfType<AxisBase>()).Where(a => a != null).Distinct();
 
         private void Attach(AxisBase axis, bool isX)
         {
@@ -204,6 +205,7 @@ namespace SciChart.Charting.Visuals
 
         public bool IsPointWithinBounds(Point point) => point.X >= 0 && point.Y >= 0 && point.X <= ActualWidth && point.Y <= ActualHeight;
         public Point TranslatePoint(Point point, IHitTestable relativeTo) => relativeTo is UIElement element ? TranslatePoint(point, element) : point;
+        public Rect GetBoundsRelativeTo(IHitTestable relativeTo) => SciChart.Core.Framework.HitTest.Bounds(this, relativeTo);
     }
 
     /// <summary>A small chart under the main one showing the whole x range of ParentSurface.</summary>
@@ -227,8 +229,11 @@ namespace SciChart.Charting.ChartModifiers
         public virtual SciChartSurface ParentSurface { get; internal set; }
         public AxisBase XAxis => ParentSurface?.XAxis;
         public AxisBase YAxis => ParentSurface?.YAxis;
+        public IEnumerable<IAxis> XAxes => ParentSurface == null ? Enumerable.Empty<IAxis>() : new IAxis[] { ParentSurface.XAxis }.Concat(ParentSurface.XAxes).Where(a => a != null).Distinct();
+        public IEnumerable<IAxis> YAxes => ParentSurface == null ? Enumerable.Empty<IAxis>() : new IAxis[] { ParentSurface.YAxis }.Concat(ParentSurface.YAxes).Where(a => a != null).Distinct();
+        public IHitTestable RootGrid => ParentSurface;
         public bool ReceiveHandledEvents { get; set; }
-        public MouseModifier ExecuteOn { get; set; }
+        public ExecuteOn ExecuteOn { get; set; }
 
         internal virtual void Dispatch(Action<ChartModifierBase> action) { if (IsEnabled) action(this); }
 
@@ -251,16 +256,21 @@ namespace SciChart.Charting.ChartModifiers
 
     public class ChartModifierGroup : ModifierGroup { }
 
-    /// <summary>Dragging pans both axes.</summary>
+    public enum XyDirection { XDirection, YDirection, XYDirection }
+    public enum SourceMode { AllSeries, AllVisibleSeries, SelectedSeries, UnselectedSeries }
+    public enum ShowTooltipOptions { Always, MouseOver, MouseHover, MouseLeftButtonDown, MouseRightButtonDown, MouseMiddleButtonDown }
+
+    /// <summary>Dragging pans the axes of XyDirection.</summary>
     public class ZoomPanModifier : ChartModifierBase
     {
         private Point? _Last;
+        public XyDirection XyDirection { get; set; } = XyDirection.XYDirection;
         public override void OnModifierMouseDown(ModifierMouseArgs e) { if (e.MouseButtons == MouseButtons.Left) { _Last = e.MousePoint; e.Handled = true; } }
         public override void OnModifierMouseMove(ModifierMouseArgs e)
         {
             if (!_Last.HasValue) return;
-            XAxis?.Scroll(e.MousePoint.X - _Last.Value.X, ClipMode.None);
-            YAxis?.Scroll(_Last.Value.Y - e.MousePoint.Y, ClipMode.None);
+            if (XyDirection != XyDirection.YDirection) XAxis?.Scroll(e.MousePoint.X - _Last.Value.X, ClipMode.None);
+            if (XyDirection != XyDirection.XDirection) YAxis?.Scroll(_Last.Value.Y - e.MousePoint.Y, ClipMode.None);
             _Last = e.MousePoint;
         }
         public override void OnModifierMouseUp(ModifierMouseArgs e) => _Last = null;
@@ -292,7 +302,14 @@ namespace SciChart.Charting.ChartModifiers
         public override void OnModifierDoubleClick(ModifierMouseArgs e) { ParentSurface?.ZoomExtents(); e.Handled = true; }
     }
 
-    public class RolloverModifier : ChartModifierBase { }
+    /// <summary>Settings of the value readout under the mouse.</summary>
+    public class RolloverModifier : ChartModifierBase
+    {
+        public bool ShowAxisLabels { get; set; }
+        public SourceMode SourceMode { get; set; }
+        public bool DrawVerticalLine { get; set; }
+        public ShowTooltipOptions ShowTooltipOn { get; set; }
+    }
 
     /// <summary>Dragging over the surface pans or scales one axis.</summary>
     public abstract class AxisDragModifierBase : ChartModifierBase
@@ -313,7 +330,11 @@ namespace SciChart.Charting.ChartModifiers
     }
 
     public class XAxisDragModifier : AxisDragModifierBase { protected override AxisBase Axis => XAxis; }
-    public class YAxisDragModifier : AxisDragModifierBase { protected override AxisBase Axis => YAxis; }
+    public class YAxisDragModifier : AxisDragModifierBase
+    {
+        public string AxisId { get; set; }
+        protected override AxisBase Axis => (AxisId == null ? null : YAxes.OfType<AxisBase>().FirstOrDefault(a => a.Id == AxisId)) ?? YAxis;
+    }
 
     /// <summary>A click places a new annotation of AnnotationType with AnnotationStyle and raises AnnotationCreated.</summary>
     public class AnnotationCreationModifier : ChartModifierBase
@@ -358,6 +379,7 @@ namespace SciChart.Charting.Visuals.Annotations
         public IComparable Y1 { get; set; }
         public IComparable X2 { get; set; }
         public IComparable Y2 { get; set; }
+        public bool CanEditText { get; set; }
         public string YAxisId { get; set; }
         public string XAxisId { get; set; }
 

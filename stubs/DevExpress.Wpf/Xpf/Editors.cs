@@ -219,6 +219,7 @@ namespace DevExpress.Xpf.Editors
     {
         public ProcessNewValueEventArgs(string displayText) { DisplayText = displayText; }
         public string DisplayText { get; }
+        public bool PostponedValidation { get; set; }
     }
 
     /// <summary>A popup edit that picks one of its items from a list in the popup.</summary>

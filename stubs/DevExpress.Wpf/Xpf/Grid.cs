@@ -30,6 +30,7 @@ namespace DevExpress.Xpf.Grid
     public class RowData
     {
         public RowData(object row, int rowHandle) { Row = row; RowHandle = rowHandle; }
+        public DataViewBase View { get; internal set; }
         public object Row { get; }
         public int RowHandle { get; }
         public int Level { get; internal set; }
@@ -126,8 +127,9 @@ namespace DevExpress.Xpf.Grid
 
     public class EditorEventArgs : RoutedEventArgs
     {
-        public EditorEventArgs(IBaseEdit editor, GridColumn column, int rowHandle) { Editor = editor; Column = column; RowHandle = rowHandle; }
+        public EditorEventArgs(IBaseEdit editor, GridColumn column, int rowHandle, object row) { Editor = editor; Column = column; RowHandle = rowHandle; Row = row; }
         public IBaseEdit Editor { get; }
+        public object Row { get; }
         public GridColumn Column { get; }
         public int RowHandle { get; }
     }
@@ -164,7 +166,7 @@ namespace DevExpress.Xpf.Grid
     public enum MultiSelectMode { None, Row, Cell, MultipleRow, Extended }
 
     /// <summary>The view settings and events of a grid; the grid hands its mouse events to the view.</summary>
-    public abstract class DataViewBase : FrameworkContentElement
+    public abstract class DataViewBase : Control
     {
         public GridControl Grid { get; internal set; }
         public bool AllowEditing { get { return Grid == null || !Grid.IsReadOnly; } set { _AllowEditing = value; if (Grid != null) Grid.IsReadOnly = !value; } }
@@ -212,9 +214,37 @@ namespace DevExpress.Xpf.Grid
         public void ShowPrintPreview(FrameworkElement owner) => Print();
     }
 
+    public enum TableViewHitTest { None, Row, RowCell, CellValue, ColumnHeader, EmptyArea }
+
+    public class TableViewHitInfo
+    {
+        public TableViewHitInfo(TableViewHitTest hitTest, GridColumn column, int rowHandle) { HitTest = hitTest; Column = column; RowHandle = rowHandle; }
+        public TableViewHitTest HitTest { get; }
+        public GridColumn Column { get; }
+        public int RowHandle { get; }
+        public bool InRow => RowHandle >= 0;
+    }
+
     public class TableView : DataViewBase
     {
         public object PrintAllDetails { get; set; }
+        public IBaseEdit ActiveEditor => Grid?.ActiveEditor;
+
+        /// <summary>Commits the value of the cell being edited.</summary>
+        public void PostEditor() => Grid?.CommitEdit(DataGridEditingUnit.Cell, true);
+
+        /// <summary>Finds the cell, row or header under the element the mouse is on.</summary>
+        public TableViewHitInfo CalcHitInfo(DependencyObject element)
+        {
+            DataGridCell cell = null;
+            for (var d = element; d != null; d = d is Visual || d is System.Windows.Media.Media3D.Visual3D ? VisualTreeHelper.GetParent(d) : LogicalTreeHelper.GetParent(d))
+            {
+                if (cell == null) cell = d as DataGridCell;
+                if (d is System.Windows.Controls.Primitives.DataGridColumnHeader header) return new TableViewHitInfo(TableViewHitTest.ColumnHeader, header.Column as GridColumn, -1);
+                if (d is DataGridRow row) return new TableViewHitInfo(cell != null ? TableViewHitTest.CellValue : TableViewHitTest.Row, cell?.Column as GridColumn, row.GetIndex());
+            }
+            return new TableViewHitInfo(TableViewHitTest.EmptyArea, null, -1);
+        }
     }
 
     public enum TreeDerivationMode { Selfreference, ChildNodesSelector, HierarchicalDataTemplate }
@@ -279,7 +309,10 @@ namespace DevExpress.Xpf.Grid
         public event CustomColumnSortEventHandler CustomColumnSort;
         public event RowAllowEventHandler GroupRowExpanding;
 
-        internal RowData RowDataOf(object item) => item != null && _RowData.TryGetValue(item, out var data) ? data : new RowData(item, Items.IndexOf(item));
+        internal RowData RowDataOf(object item) => item != null && _RowData.TryGetValue(item, out var data) ? data : new RowData(item, Items.IndexOf(item)) { View = View };
+
+        /// <summary>The editor of the cell being edited, if any.</summary>
+        internal IBaseEdit ActiveEditor { get; private set; }
 
         internal void SetRowData(object item, RowData data) => _RowData[item] = data;
 
@@ -287,6 +320,7 @@ namespace DevExpress.Xpf.Grid
         {
             if (view == null) return;
             view.Grid = this;
+            AddLogicalChild(view);
             IsReadOnly = !view._AllowEditing;
             if (view.AutoWidth) ColumnWidth = new DataGridLength(1, DataGridLengthUnitType.Star);
             if (view.NavigationStyle == GridViewNavigationStyle.Row) SelectionUnit = DataGridSelectionUnit.FullRow;
@@ -374,6 +408,10 @@ namespace DevExpress.Xpf.Grid
             if (SortInfo.Count > 0) ApplySortInfo();
         }
 
+        /// <summary>The editor events come from a CellEditor whose DataContext is the cell's data.</summary>
+        private EditorEventArgs EditorArgs(FrameworkElement editor, GridColumn column, DataGridRow row) =>
+            new EditorEventArgs(editor as IBaseEdit, column, row.GetIndex(), row.Item) { Source = new CellEditor { DataContext = new GridCellData(RowDataOf(row.Item), column), Content = editor } };
+
         protected override void OnPreviewMouseDown(MouseButtonEventArgs e) { base.OnPreviewMouseDown(e); View?.OnGridPreviewMouseDown(e); }
         protected override void OnMouseDown(MouseButtonEventArgs e) { base.OnMouseDown(e); View?.OnGridMouseDown(e); }
 
@@ -381,7 +419,8 @@ namespace DevExpress.Xpf.Grid
         {
             base.OnPreparingCellForEdit(e);
             _OldCellValue = GridColumnBase.GetFieldValue(e.Row.Item, (e.Column as GridColumn)?.FieldName);
-            View?.OnShownEditor(new EditorEventArgs(e.EditingElement as IBaseEdit, e.Column as GridColumn, e.Row.GetIndex()));
+            ActiveEditor = e.EditingElement as IBaseEdit;
+            View?.OnShownEditor(EditorArgs(e.EditingElement, e.Column as GridColumn, e.Row));
         }
 
         protected override void OnCellEditEnding(DataGridCellEditEndingEventArgs e)
@@ -391,9 +430,13 @@ namespace DevExpress.Xpf.Grid
             var value = (e.EditingElement as TextBox)?.Text;
             if (e.EditAction == DataGridEditAction.Commit)
                 View?.OnCellValueChanging(new CellValueChangedEventArgs(column, e.Row.Item, e.Row.GetIndex(), value, _OldCellValue));
-            View?.OnHiddenEditor(new EditorEventArgs(e.EditingElement as IBaseEdit, column, e.Row.GetIndex()));
+            ActiveEditor = null;
+            View?.OnHiddenEditor(EditorArgs(e.EditingElement, column, e.Row));
         }
     }
+
+    /// <summary>Holds the editor of a cell; its DataContext is the cell's GridCellData.</summary>
+    public class CellEditor : ContentControl { }
 
     /// <summary>The place for the group-by field captions of a grid.</summary>
     public class GridGroupPanel : ContentControl { }
@@ -423,7 +466,7 @@ namespace DevExpress.Xpf.Grid
                 if (nodes == null) return;
                 foreach (var node in nodes)
                 {
-                    SetRowData(node, new RowData(node, rows.Count) { Level = level });
+                    SetRowData(node, new RowData(node, rows.Count) { Level = level, View = View });
                     rows.Add(node);
                     if (!string.IsNullOrEmpty(path)) Add(GridColumnBase.GetFieldValue(node, path) as IEnumerable, level + 1);
                 }
@@ -443,6 +486,7 @@ namespace DevExpress.Xpf.Grid.TreeList
         public DevExpress.Xpf.Grid.GridColumn Column { get; }
         public object Row { get; }
         public object Value { get; }
+        public object CellValue => Value;
         public bool IsValid { get; set; } = true;
         public object ErrorContent { get; set; }
     }
