@@ -85,7 +85,9 @@ namespace Ozeki.Media.MediaHandlers
     public class DtmfEventWavePlayer : AudioHandler
     {
         public void Start(int signal) { }
+        public void Start(DtmfNamedEvents signal) => Start((int)signal);
         public void Stop(int signal) { }
+        public void Stop(DtmfNamedEvents signal) => Stop((int)signal);
     }
 
     /// <summary>A wave or MP3 sound to stream; with no output device it only keeps its streaming state.</summary>

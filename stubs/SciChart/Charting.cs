@@ -89,7 +89,6 @@ namespace SciChart.Core.Framework
 namespace SciChart.Core.Utility.Mouse
 {
     public enum MouseButtons { None, Left, Middle, Right }
-    public enum ExecuteOn { MouseLeftButton, MouseMiddleButton, MouseRightButton, MouseDoubleClick, MouseMove }
     public enum MouseModifier { None, Shift, Ctrl, Alt }
 
     public class ModifierMouseArgs : EventArgs
@@ -205,6 +204,9 @@ namespace SciChart.Charting.Visuals.Axes
             double min = ToLinear(range.MinAsDouble), max = ToLinear(range.MaxAsDouble), size = max - min;
             VisibleRange = MakeRange(FromLinear(min - size * minFraction), FromLinear(max + size * maxFraction));
         }
+
+        /// <summary>Redraws the surface; the axis keeps no drawn ticks of its own here.</summary>
+        public void Clear() => ParentSurface?.InvalidateVisual();
 
         internal void FitTo(IEnumerable<IRange> ranges)
         {

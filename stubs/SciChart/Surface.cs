@@ -257,6 +257,7 @@ namespace SciChart.Charting.ChartModifiers
     public class ChartModifierGroup : ModifierGroup { }
 
     public enum XyDirection { XDirection, YDirection, XYDirection }
+    public enum ExecuteOn { MouseLeftButton, MouseMiddleButton, MouseRightButton, MouseDoubleClick, MouseMove }
     public enum SourceMode { AllSeries, AllVisibleSeries, SelectedSeries, UnselectedSeries }
     public enum ShowTooltipOptions { Always, MouseOver, MouseHover, MouseLeftButtonDown, MouseRightButtonDown, MouseMiddleButtonDown }
 

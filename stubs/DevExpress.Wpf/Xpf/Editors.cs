@@ -33,6 +33,8 @@ namespace DevExpress.Xpf.Editors
     {
         object EditValue { get; set; }
         string DisplayText { get; }
+        bool IsEditorActive { get; }
+        bool IsKeyboardFocused { get; }
     }
 
     /// <summary>A text editor: EditValue follows the typed text and raises EditValueChanged.</summary>
@@ -49,6 +51,7 @@ namespace DevExpress.Xpf.Editors
         public event EditValueChangedEventHandler EditValueChanged { add { AddHandler(EditValueChangedEvent, value); } remove { RemoveHandler(EditValueChangedEvent, value); } }
         public bool ShowEditorButtons { get { return (bool)GetValue(ShowEditorButtonsProperty); } set { SetValue(ShowEditorButtonsProperty, value); } }
         public virtual string DisplayText => Text;
+        public bool IsEditorActive => IsKeyboardFocusWithin;
         public bool HasValidationError => Validation.GetHasError(this);
         public string Mask { get; set; }
         public MaskType MaskType { get; set; }
@@ -313,6 +316,7 @@ namespace DevExpress.Xpf.Editors
     {
         public object EditValue { get { return IsChecked; } set { IsChecked = value as bool?; } }
         public string DisplayText => Convert.ToString(IsChecked, CultureInfo.CurrentCulture);
+        public bool IsEditorActive => IsKeyboardFocusWithin;
     }
 
     /// <summary>A password editor: a PasswordBox whose password is its EditValue and Text.</summary>
@@ -325,6 +329,7 @@ namespace DevExpress.Xpf.Editors
         public string Text { get { return _Box.Password; } set { _Box.Password = value ?? string.Empty; } }
         public object EditValue { get { return Text; } set { Text = value as string; } }
         public string DisplayText => new string('*', Text.Length);
+        public bool IsEditorActive => IsKeyboardFocusWithin;
     }
 
     /// <summary>A colour picker: a list of the named colours; the chosen one is Color.</summary>

@@ -63,8 +63,11 @@ namespace DevExpress.Xpf.Grid
         public ListSortDirection SortOrder { get; }
     }
 
+    [System.Windows.Markup.RuntimeNameProperty("Name")]
     public class GridColumnBase : DataGridTemplateColumn
     {
+        public string Name { get; set; }
+        public string ActualColumnChooserHeaderCaption => Convert.ToString(Header);
         public static readonly DependencyProperty FieldNameProperty = DependencyProperty.Register("FieldName", typeof(string), typeof(GridColumnBase));
 
         public string FieldName { get { return (string)GetValue(FieldNameProperty); } set { SetValue(FieldNameProperty, value); SortMemberPath = value; } }
@@ -214,7 +217,7 @@ namespace DevExpress.Xpf.Grid
         public void ShowPrintPreview(FrameworkElement owner) => Print();
     }
 
-    public enum TableViewHitTest { None, Row, RowCell, CellValue, ColumnHeader, EmptyArea }
+    public enum TableViewHitTest { None, Row, RowCell, CellValue, ColumnHeader, ColumnButtonChecker, EmptyArea }
 
     public class TableViewHitInfo
     {

@@ -108,8 +108,25 @@ namespace DevExpress.Xpf.Charts
 
 namespace DevExpress.Xpf.LayoutControl
 {
-    /// <summary>A stack of layout items in the given orientation.</summary>
-    public class LayoutControl : StackPanel { }
+    /// <summary>A stack of layout items in the given orientation, inside its padding.</summary>
+    public class LayoutControl : ItemsControl
+    {
+        private Orientation _Orientation = Orientation.Vertical;
+
+        public LayoutControl() { Orientation = Orientation.Vertical; }
+
+        public Orientation Orientation
+        {
+            get { return _Orientation; }
+            set
+            {
+                _Orientation = value;
+                var panel = new FrameworkElementFactory(typeof(StackPanel));
+                panel.SetValue(StackPanel.OrientationProperty, value);
+                ItemsPanel = new ItemsPanelTemplate(panel);
+            }
+        }
+    }
 
     /// <summary>An item of a layout control: its content with an optional label before it.</summary>
     public class LayoutItem : ContentControl
@@ -185,8 +202,9 @@ namespace DevExpress.Mvvm.UI
         }
     }
 
-    public class BooleanToVisibilityConverter : IValueConverter
+    public class BooleanToVisibilityConverter : MarkupExtension, IValueConverter
     {
+        public override object ProvideValue(IServiceProvider serviceProvider) => this;
         public bool Inverse { get; set; }
         public bool HiddenInsteadOfCollapsed { get; set; }
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture) => (value is bool b && b) != Inverse ? Visibility.Visible : HiddenInsteadOfCollapsed ? Visibility.Hidden : Visibility.Collapsed;
