@@ -223,9 +223,9 @@ namespace SciChart.Charting.ChartModifiers
     /// <summary>Gets the mouse from its surface; derived modifiers move or scale the axes.</summary>
     public abstract class ChartModifierBase : FrameworkContentElement
     {
-        public static readonly DependencyProperty IsEnabledProperty2 = DependencyProperty.Register("IsEnabled", typeof(bool), typeof(ChartModifierBase), new PropertyMetadata(true));
+        public static new readonly DependencyProperty IsEnabledProperty = DependencyProperty.Register("IsEnabled", typeof(bool), typeof(ChartModifierBase), new PropertyMetadata(true));
 
-        public new bool IsEnabled { get { return (bool)GetValue(IsEnabledProperty2); } set { SetValue(IsEnabledProperty2, value); } }
+        public new bool IsEnabled { get { return (bool)GetValue(IsEnabledProperty); } set { SetValue(IsEnabledProperty, value); } }
         public virtual SciChartSurface ParentSurface { get; internal set; }
         public AxisBase XAxis => ParentSurface?.XAxis;
         public AxisBase YAxis => ParentSurface?.YAxis;

@@ -456,9 +456,9 @@ namespace DevExpress.Xpf.Grid
     /// <summary>A grid showing a hierarchy: the view's ChildNodesPath names the children; every node is a row, indented by its level.</summary>
     public class TreeListControl : GridControl
     {
-        public static readonly DependencyProperty TreeItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(TreeListControl), new PropertyMetadata(null, (d, e) => ((TreeListControl)d).Flatten()));
+        public static new readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(TreeListControl), new PropertyMetadata(null, (d, e) => ((TreeListControl)d).Flatten()));
 
-        public new IEnumerable ItemsSource { get { return (IEnumerable)GetValue(TreeItemsSourceProperty); } set { SetValue(TreeItemsSourceProperty, value); } }
+        public new IEnumerable ItemsSource { get { return (IEnumerable)GetValue(ItemsSourceProperty); } set { SetValue(ItemsSourceProperty, value); } }
 
         private void Flatten()
         {
