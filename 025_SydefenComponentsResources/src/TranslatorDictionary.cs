@@ -379,10 +379,10 @@ namespace Sydefen.Components.Resources
         private static string _DefaultCultureCode = TranslatorDictionaryDef.FallBackDefaultLanguage;
         private static string _XMLExtension = "xml";
         /// <summary>
-        /// Default folder for per-language files under the machine-wide application data folder;
-        /// XMLPath may replace it.
+        /// Default folder for per-language files: the translation folder that CopyDeployedLanguageFiles
+        /// fills; XMLPath may replace it.
         /// </summary>
-        private static string _XMLAppLocalizationPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "VellaFen GmbH\\EisBär 3.0", "Translation");
+        private static string _XMLAppLocalizationPath = PathDef.TranslationFolder;
 
         private static string _XMLComponentSectionName = "COMPONENTS";
         private static string _XMLCustomVariableSectionName = "CUSTOMVARIABLES";

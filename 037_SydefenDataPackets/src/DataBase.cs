@@ -284,8 +284,8 @@ namespace Sydefen.DataPackets
 	{
 		// Visible is a byte, not a bool, so it can hold more than two states.
 		private byte _Visible;
-		private PPCID _ID = null;
-		private PPCID _MasterPageID = null;
+		private PPCID _ID = new PPCID();
+		private PPCID _MasterPageID = new PPCID();
 		bool _IsGetLVRequest = false;
 
 		[DataMember]

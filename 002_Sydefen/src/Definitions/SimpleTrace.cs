@@ -48,5 +48,28 @@ namespace Sydefen.Definitions
 				System.Diagnostics.Trace.WriteLine(System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss:ffffff") + " " + sMsg, "Verbose");
 			}
 		}
+
+		/// <summary>
+		/// Error that only matters while debugging (caught exceptions that the code handles). It is
+		/// written only at the Verbose level, so a normal Error setting does not show it.
+		/// </summary>
+		public static void DebugError(string sMsg)
+		{
+			if( InternalLogging.Instance.TraceLogLevel >= System.Diagnostics.TraceLevel.Verbose )
+			{
+				System.Diagnostics.Trace.WriteLine(System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss:ffffff") + " " + sMsg, "DebugError");
+			}
+		}
+
+		/// <summary>
+		/// Plain log line; written like Info.
+		/// </summary>
+		public static void Log(string sMsg)
+		{
+			if( InternalLogging.Instance.TraceLogLevel >= System.Diagnostics.TraceLevel.Info )
+			{
+				System.Diagnostics.Trace.WriteLine(System.DateTime.Now.ToString("dd.MM.yyyy HH:mm:ss:ffffff") + " " + sMsg, "Log");
+			}
+		}
 	}
 }

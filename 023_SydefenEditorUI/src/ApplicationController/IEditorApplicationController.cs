@@ -104,9 +104,9 @@ namespace Sydefen.Editor.UI.ApplicationController
 
 		/// <summary>
 		/// WithLogin and RespectVisibleRight decide whether access rights are checked when the page
-		/// is switched; ID is optional and defaults to null.
+		/// is switched; ID is optional and defaults to the empty id.
 		/// </summary>
-		bool SwitchPageTo(PPCID PageID, bool WithLogin = true, PPCID ID = null, bool RespectVisibleRight = false);
+		bool SwitchPageTo(PPCID PageID, bool WithLogin = true, PPCID ID = new PPCID(), bool RespectVisibleRight = false);
 
 		void OnEditCopy();
 		void OnEditCut();

@@ -1,0 +1,10 @@
+namespace Sydefen.Definitions.IDs
+{
+    /// <summary>
+    /// How the database client connects to its server (setting DBSettings/MongoClient/contype).
+    /// </summary>
+    public enum ConnectionType
+    {
+        Direct
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Sydefen.Definitions.IDs
+{
+    [Serializable]
+    public class GuidIDList : List<GuidID>
+    {
+    }
+}
