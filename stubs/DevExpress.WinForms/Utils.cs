@@ -63,6 +63,24 @@ namespace DevExpress.Utils
         public Color ForeColor { get => foreColor; set { foreColor = value; Options.UseForeColor = !value.IsEmpty; OnChanged(); } }
         public Color BorderColor { get; set; }
         public Image Image { get; set; }
+        public Image DisabledImage { get; set; }
+        public Image HoverImage { get; set; }
+        public Image PressedImage { get; set; }
+        public int FontSizeDelta { get; set; }
+        public FontStyle FontStyleDelta { get; set; }
+        public System.Drawing.Drawing2D.LinearGradientMode GradientMode { get; set; }
+        public Font GetFont() => font ?? Control.DefaultFont;
+
+        /// <summary>The text layout of TextOptions as a StringFormat.</summary>
+        public StringFormat GetStringFormat()
+        {
+            var f = new StringFormat();
+            f.Alignment = TextOptions.HAlignment == HorzAlignment.Center ? StringAlignment.Center : TextOptions.HAlignment == HorzAlignment.Far ? StringAlignment.Far : StringAlignment.Near;
+            f.LineAlignment = TextOptions.VAlignment == VertAlignment.Center ? StringAlignment.Center : TextOptions.VAlignment == VertAlignment.Bottom ? StringAlignment.Far : StringAlignment.Near;
+            if (TextOptions.WordWrap == WordWrap.NoWrap) f.FormatFlags |= StringFormatFlags.NoWrap;
+            if (TextOptions.Trimming == Trimming.EllipsisCharacter) f.Trimming = StringTrimming.EllipsisCharacter;
+            return f;
+        }
         void OnChanged() => Changed?.Invoke(this, EventArgs.Empty);
 
         /// <summary>Applies the set values to a WinForms control.</summary>
@@ -89,21 +107,25 @@ namespace DevExpress.Utils
         public void AddImage(Image image, string name) => list.Images.Add(name, image);
     }
 
+    /// <summary>Tool tips of controls, through a WinForms ToolTip.</summary>
     public class ToolTipController : Component
     {
         readonly ToolTip tip = new ToolTip();
         public ToolTipController() { }
         public ToolTipController(IContainer container) { container?.Add(this); }
-        public void ShowHint(string text, Point location) => tip.Show(text, Form.ActiveForm ?? new Form(), location);
-        public void HideHint() { }
+        public void SetToolTip(Control control, string text) => tip.SetToolTip(control, text);
+        public void SetTitle(Control control, string title) => tip.ToolTipTitle = title;
+        public void SetToolTipIconType(Control control, ToolTipIconType type)
+            => tip.ToolTipIcon = type == ToolTipIconType.Error ? ToolTipIcon.Error : type == ToolTipIconType.Warning || type == ToolTipIconType.Exclamation ? ToolTipIcon.Warning
+             : type == ToolTipIconType.Information || type == ToolTipIconType.Asterisk ? ToolTipIcon.Info : ToolTipIcon.None;
+        public void SetAllowHtmlText(Control control, DefaultBoolean allow) { }
+        protected override void Dispose(bool disposing) { if (disposing) tip.Dispose(); base.Dispose(disposing); }
     }
 
     public class ToolTipItem
     {
         public string Text { get; set; }
     }
-
-    public class ToolTipTitleItem : ToolTipItem { }
 
     public class SuperToolTip
     {
@@ -121,4 +143,43 @@ namespace DevExpress.Utils.Svg
 {
     /// <summary>A vector image; the stand-in keeps it only as a value (WinForms draws the bitmaps).</summary>
     public class SvgImage { }
+}
+
+namespace DevExpress.Utils.Menu
+{
+    /// <summary>What shows the context menus of editors (the bar manager).</summary>
+    public interface IDXMenuManager { }
+
+    /// <summary>A control that a drop-down button can show (a popup menu or a popup container).</summary>
+    public interface IDXDropDownControl { }
+}
+
+namespace DevExpress.Utils.Drawing
+{
+    /// <summary>Brushes and pens by color, kept until disposed.</summary>
+    public class GraphicsCache : IDisposable
+    {
+        readonly Dictionary<Color, SolidBrush> brushes = new Dictionary<Color, SolidBrush>();
+        readonly Dictionary<Color, Pen> pens = new Dictionary<Color, Pen>();
+        public SolidBrush GetSolidBrush(Color color) => brushes.TryGetValue(color, out SolidBrush b) ? b : brushes[color] = new SolidBrush(color);
+        public Pen GetPen(Color color) => pens.TryGetValue(color, out Pen p) ? p : pens[color] = new Pen(color);
+        public void Dispose() { foreach (SolidBrush b in brushes.Values) b.Dispose(); foreach (Pen p in pens.Values) p.Dispose(); }
+    }
+
+    public class XPaint
+    {
+        public void FillRectangle(Graphics g, Brush brush, Rectangle r) => g.FillRectangle(brush, r);
+        public void DrawRectangle(Graphics g, Pen pen, Rectangle r) => g.DrawRectangle(pen, r);
+    }
+
+    /// <summary>What an editor painter draws with.</summary>
+    public class ControlGraphicsInfoArgs
+    {
+        public ControlGraphicsInfoArgs(object viewInfo, GraphicsCache cache, Rectangle bounds, Graphics graphics) { ViewInfo = viewInfo; Cache = cache; Bounds = bounds; Graphics = graphics; }
+        public object ViewInfo { get; }
+        public GraphicsCache Cache { get; }
+        public Rectangle Bounds { get; }
+        public Graphics Graphics { get; }
+        public XPaint Paint { get; } = new XPaint();
+    }
 }

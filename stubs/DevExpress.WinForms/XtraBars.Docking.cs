@@ -94,6 +94,20 @@ namespace DevExpress.XtraBars.Docking
             }
         }
 
+        /// <summary>Puts this panel where another panel is (the stand-in keeps one panel a place visible).</summary>
+        public void DockAsTab(DockPanel panel)
+        {
+            if (panel?.Parent == null) return;
+            Dock = panel.Dock;
+            Size = panel.Size;
+            if (Parent != panel.Parent) panel.Parent.Controls.Add(this);
+            panel.Visibility = DockVisibility.Hidden;
+            Visibility = DockVisibility.Visible;
+        }
+
+        public void DockTo(DockPanel panel) => DockAsTab(panel);
+        public void DockTo(DockingStyle style) => Dock = style;
+
         public new void Show() { Visibility = DockVisibility.Visible; DockManager?.SetActive(this); }
         public new void Hide() => Visibility = DockVisibility.Hidden;
 
@@ -204,6 +218,32 @@ namespace DevExpress.XtraBars.Docking
             }
         }
 
+        /// <summary>Keeps the layout XML in the registry key named by the path (under the current user).</summary>
+        public void SaveLayoutToRegistry(string path) => SaveToRegistry(path);
+
+        public void SaveToRegistry(string path)
+        {
+            string file = Path.GetTempFileName();
+            SaveToXml(file);
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(path))
+                key.SetValue("Layout", File.ReadAllText(file));
+            File.Delete(file);
+        }
+
+        public void RestoreLayoutFromRegistry(string path) => RestoreFromRegistry(path);
+
+        public void RestoreFromRegistry(string path)
+        {
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(path))
+            {
+                if (!(key?.GetValue("Layout") is string xml)) return;
+                string file = Path.GetTempFileName();
+                File.WriteAllText(file, xml);
+                RestoreFromXml(file);
+                File.Delete(file);
+            }
+        }
+
         internal void RaiseVisibilityChanged(DockPanel p, DockVisibility v, DockVisibility old) => VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs(p, v, old));
         internal void RaiseClosingPanel(DockPanel p) => ClosingPanel?.Invoke(this, new DockPanelEventArgs(p));
         internal void RaiseClosedPanel(DockPanel p) => ClosedPanel?.Invoke(this, new DockPanelEventArgs(p));
@@ -228,6 +268,8 @@ namespace DevExpress.XtraBars.Ribbon
         public string Text { get; set; }
         public bool Visible { get; set; } = true;
         public bool ShowCaptionButton { get; set; } = true;
+        public bool AllowTextClipping { get; set; } = true;
+        public int MergeOrder { get; set; }
         public RibbonPage Page { get; internal set; }
         public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
     }
@@ -315,14 +357,16 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonControlStyle RibbonStyle { get; set; }
         public RibbonStatusBar StatusBar { get; set; }
         public object ApplicationButtonDropDownControl { get; set; }
-        public bool ShowApplicationButton { get; set; }
+        public DevExpress.Utils.DefaultBoolean ShowApplicationButton { get; set; }
+        public BarManager Manager { get; set; }
+        public DevExpress.Utils.DefaultBoolean TransparentEditorsMode { get; set; }
+        public void ForceInitialize() => Rebuild();
         public int MaxItemId { get; set; }
         public object Images { get; set; }
         public object LargeImages { get; set; }
         public BarItem ExpandCollapseItem { get; } = new BarButtonItem();
         public BarAndDockingController Controller { get; set; }
         public bool AllowTextClipping { get; set; }
-        public bool ShowCustomizationMenu { get; set; }
         public bool ShowTitle { get; set; } = true;
         public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
 
@@ -368,7 +412,7 @@ namespace DevExpress.XtraBars.Ribbon
 
         public event ItemClickEventHandler ItemClick;
         public event EventHandler SelectedPageChanged;
-        public event RibbonCustomizationMenuEventHandler ShowCustomizationMenuEvent;
+        public event RibbonCustomizationMenuEventHandler ShowCustomizationMenu;
     }
 
 
@@ -402,15 +446,17 @@ namespace DevExpress.XtraBars.Ribbon
 
     public class BackstageViewButtonItem : Component
     {
+        public string Name { get; set; }
         public string Caption { get; set; }
         public event EventHandler ItemClick;
     }
 
     public class BackstageViewTabItem : Component
     {
+        public string Name { get; set; }
         public string Caption { get; set; }
         public Control ContentControl { get; set; }
     }
 
-    public class BackstageViewItemSeparator : Component { }
+    public class BackstageViewItemSeparator : Component { public string Name { get; set; } }
 }

@@ -85,6 +85,7 @@ namespace DevExpress.XtraBars
         public BarItemEventFireMode ItemClickFireMode { get; set; }
         public Guid CategoryGuid { get; set; }
         public SuperToolTip SuperTip { get; set; }
+        public XtraEditors.Controls.BorderStyles Border { get; set; }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public BarItemImageOptions ImageOptions { get; } = new BarItemImageOptions();
@@ -113,7 +114,7 @@ namespace DevExpress.XtraBars
         protected virtual ToolStripItem CreateToolStripItemCore(bool inMenu) => inMenu ? (ToolStripItem)new ToolStripMenuItem() : new ToolStripButton();
 
         /// <summary>Shows the item's state in each of its ToolStrip items.</summary>
-        protected void Update() { foreach (ToolStripItem t in shown) UpdateItem(t); }
+        protected void Update() { if (updating == 0) foreach (ToolStripItem t in shown) UpdateItem(t); }
 
         protected virtual void UpdateItem(ToolStripItem t)
         {
@@ -127,6 +128,10 @@ namespace DevExpress.XtraBars
             t.DisplayStyle = image != null && PaintStyle != BarItemPaintStyle.CaptionGlyph && !(t is ToolStripMenuItem) && !string.IsNullOrEmpty(Caption) ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.ImageAndText;
             if (t is ToolStripMenuItem mi && ItemShortcut != null) { try { mi.ShortcutKeys = ItemShortcut.Key; } catch (InvalidEnumArgumentException) { } }
         }
+
+        int updating;
+        public void BeginUpdate() => updating++;
+        public void EndUpdate() { if (updating > 0) updating--; Update(); }
 
         /// <summary>Raises ItemClick on the item, then on its manager or ribbon.</summary>
         public void PerformClick() => OnClick(null);
@@ -153,9 +158,11 @@ namespace DevExpress.XtraBars
         public BarButtonItem(BarManager manager, string caption, int imageIndex) : this(manager, caption) { ImageOptions.ImageIndex = imageIndex; }
 
         public BarButtonStyle ButtonStyle { get; set; }
+        public Ribbon.RibbonItemStyles RibbonStyle { get; set; }
+        public void Toggle() => Down = !Down;
         public int GroupIndex { get; set; }
         public bool AllowAllUp { get; set; }
-        public PopupMenu DropDownControl { get; set; }
+        public DevExpress.Utils.Menu.IDXDropDownControl DropDownControl { get; set; }
         public bool ActAsDropDown { get; set; }
 
         public bool Down
@@ -184,7 +191,11 @@ namespace DevExpress.XtraBars
             base.UpdateItem(t);
             if (t is ToolStripButton b) b.Checked = down;
             if (t is ToolStripMenuItem m) m.Checked = down;
-            if (t is ToolStripSplitButton s && DropDownControl != null && s.DropDown != DropDownControl.Strip) s.DropDown = DropDownControl.Strip;
+            if (t is ToolStripSplitButton s && DropDownControl != null)
+            {
+                ToolStripDropDown d = DropDownControl is PopupMenu pm ? pm.Strip : (DropDownControl as PopupControlContainer)?.DropDown;
+                if (d != null && s.DropDown != d) s.DropDown = d;
+            }
         }
 
         protected override void OnClick(BarItemLink link)
@@ -257,7 +268,9 @@ namespace DevExpress.XtraBars
             edit.Width = EditWidth;
             edit.EditValue = editValue;
             edit.EditValueChanged += (s, e) => EditValue = edit.EditValue;
-            return new ToolStripControlHost(edit);
+            var host = new ToolStripControlHost(edit);
+            hosts.Add(host);
+            return host;
         }
 
         protected override void UpdateItem(ToolStripItem t)
@@ -266,7 +279,25 @@ namespace DevExpress.XtraBars
             else base.UpdateItem(t);
         }
 
+        /// <summary>The editor of this item that has the focus, if any.</summary>
+        internal XtraEditors.BaseEdit FocusedEditor => hosts.Select(h => h.Control).OfType<XtraEditors.BaseEdit>().FirstOrDefault(e => e.ContainsFocus);
+
+        readonly List<ToolStripControlHost> hosts = new List<ToolStripControlHost>();
+
         public event EventHandler EditValueChanged;
+    }
+
+    public class BarEditItemLink : BarItemLink
+    {
+        internal BarEditItemLink(BarEditItem item) : base(item, false) { }
+
+        /// <summary>Takes the value of the item's focused editor.</summary>
+        public void PostEditor()
+        {
+            var item = (BarEditItem)Item;
+            XtraEditors.BaseEdit edit = item.FocusedEditor;
+            if (edit != null) item.EditValue = edit.EditValue;
+        }
     }
 
     /// <summary>A list of strings shown as menu entries; clicking one sets ItemIndex.</summary>
@@ -276,6 +307,7 @@ namespace DevExpress.XtraBars
         public int ItemIndex { get; set; } = -1;
         public bool ShowChecks { get; set; }
         public bool ShowNumbers { get; set; }
+        public BarMenuAppearance MenuAppearance { get; } = new BarMenuAppearance();
         public int DataIndex => ItemIndex;
 
         protected override ToolStripItem CreateToolStripItemCore(bool inMenu)
@@ -339,6 +371,16 @@ namespace DevExpress.XtraBars
             return link;
         }
 
+        public BarItemLink Insert(int index, BarItem item)
+        {
+            BarItemLink link = Add(item);
+            links.Remove(link);
+            links.Insert(Math.Max(0, Math.Min(index, links.Count)), link);
+            Changed?.Invoke(this, EventArgs.Empty);
+            return link;
+        }
+
+        public void RemoveAt(int index) { links.RemoveAt(index); Changed?.Invoke(this, EventArgs.Empty); }
         public void Remove(BarItemLink link) { links.Remove(link); Changed?.Invoke(this, EventArgs.Empty); }
         public void Clear() { links.Clear(); Changed?.Invoke(this, EventArgs.Empty); }
 
@@ -363,6 +405,10 @@ namespace DevExpress.XtraBars
         public LinkPersistInfo(BarItem item) : this(item, false) { }
         public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, bool beginGroup) : this(item, beginGroup) { }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, bool mostRecentlyUsed, BarItem item, bool beginGroup) : this(item, beginGroup) { }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, BarItemPaintStyle paintStyle) : this(item, false) { }
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool mostRecentlyUsed, bool visible, int width)
+            : this(item, beginGroup) { }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool mostRecentlyUsed, bool visible, int width, Image glyph, BarItemPaintStyle paintStyle)
             : this(item, beginGroup) { }
         public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool mostRecentlyUsed, bool visible, int width, Image glyph, BarItemPaintStyle paintStyle, string keyTip, string dropDownKeyTip)
@@ -394,6 +440,8 @@ namespace DevExpress.XtraBars
         public BarItemLink AddItem(BarItem item) => ItemLinks.Add(item);
         public void AddItems(BarItem[] items) { foreach (BarItem i in items) ItemLinks.Add(i); }
         public void ClearLinks() => ItemLinks.Clear();
+        public void RemoveLink(BarItemLink link) => ItemLinks.Remove(link);
+        public BarMenuAppearance MenuAppearance { get; } = new BarMenuAppearance();
 
         protected override ToolStripItem CreateToolStripItemCore(bool inMenu)
         {
@@ -466,6 +514,13 @@ namespace DevExpress.XtraBars
         public void AddItems(BarItem[] items) { foreach (BarItem i in items) ItemLinks.Add(i); }
         public void ClearLinks() => ItemLinks.Clear();
 
+        /// <summary>Shows the links listed by the designer again.</summary>
+        public void Reset()
+        {
+            ItemLinks.Clear();
+            foreach (LinkPersistInfo i in LinksPersistInfo) ItemLinks.Add(i.Item, i.BeginGroup);
+        }
+
         /// <summary>The ToolStrip of the bar, created on first use.</summary>
         internal ToolStrip Strip
         {
@@ -535,7 +590,7 @@ namespace DevExpress.XtraBars
     public class BarPropertiesDocking { public Docking2010.Views.DockingViewStyle ViewStyle { get; set; } }
 
     /// <summary>Owns the bars and items of a form; the bars appear in the form's bar dock controls.</summary>
-    public class BarManager : Component, ISupportInitialize
+    public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
         Bar mainMenu, statusBar;
 
@@ -569,6 +624,35 @@ namespace DevExpress.XtraBars
         public void EndUpdate() => LayoutBars();
         public void ForceInitialize() => LayoutBars();
 
+        /// <summary>The editor of a bar edit item that has the focus, and its link.</summary>
+        public XtraEditors.BaseEdit ActiveEditor => Items.OfType<BarEditItem>().Select(i => i.FocusedEditor).FirstOrDefault(e => e != null);
+        public BarEditItemLink ActiveEditItemLink
+        {
+            get { BarEditItem item = Items.OfType<BarEditItem>().FirstOrDefault(i => i.FocusedEditor != null); return item == null ? null : new BarEditItemLink(item); }
+        }
+
+        /// <summary>Opens the customization of the bars; the stand-in's bars have no customization dialog.</summary>
+        public void Customize() { }
+
+        /// <summary>Writes which bars are visible.</summary>
+        public void SaveToStream(System.IO.Stream stream)
+        {
+            var w = new System.IO.StreamWriter(stream);
+            foreach (Bar b in Bars) w.WriteLine(b.BarName + "=" + b.Visible);
+            w.Flush();
+        }
+
+        public void RestoreFromStream(System.IO.Stream stream)
+        {
+            var r = new System.IO.StreamReader(stream);
+            for (string line = r.ReadLine(); line != null; line = r.ReadLine())
+            {
+                int i = line.LastIndexOf('=');
+                Bar b = i > 0 ? Bars[line.Substring(0, i)] : null;
+                if (b != null && bool.TryParse(line.Substring(i + 1), out bool v)) b.Visible = v;
+            }
+        }
+
         /// <summary>Puts each bar's ToolStrip into the dock control of its side (or its standalone dock control).</summary>
         internal void LayoutBars()
         {
@@ -594,7 +678,9 @@ namespace DevExpress.XtraBars
     /// <summary>The strip along one side of a form in which the bars of that side are shown.</summary>
     public class BarDockControl : Panel
     {
+        public BarDockControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
         public BarManager Manager { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
 
         public new DockStyle Dock { get => base.Dock; set { base.Dock = value; Manager?.LayoutBars(); } }
         internal DockStyle DockStyle => base.Dock;
@@ -607,13 +693,58 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class StandaloneBarDockControl : Panel
+    public class StandaloneBarDockControl : BarDockControl { }
+
+    /// <summary>A control shown as the drop-down of a bar button.</summary>
+    public class PopupControlContainer : Panel, DevExpress.Utils.Menu.IDXDropDownControl
     {
+        ToolStripDropDown dropDown;
+
+        public PopupControlContainer() { Visible = false; }
+        public PopupControlContainer(IContainer container) : this() { container?.Add(this); }
+
         public BarManager Manager { get; set; }
+        public Ribbon.RibbonControl Ribbon { get; set; }
+
+        public new XtraEditors.Controls.BorderStyles BorderStyle
+        {
+            get => base.BorderStyle == System.Windows.Forms.BorderStyle.None ? XtraEditors.Controls.BorderStyles.NoBorder : XtraEditors.Controls.BorderStyles.Simple;
+            set => base.BorderStyle = value == XtraEditors.Controls.BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+        }
+
+        internal ToolStripDropDown DropDown
+        {
+            get
+            {
+                if (dropDown == null)
+                {
+                    dropDown = new ToolStripDropDown { Padding = Padding.Empty };
+                    dropDown.Opening += (s, e) =>
+                    {
+                        Visible = true;
+                        dropDown.Items.Clear();
+                        dropDown.Items.Add(new ToolStripControlHost(this) { AutoSize = false, Size = Size, Margin = Padding.Empty });
+                        OnPopup();
+                    };
+                    dropDown.Closed += (s, e) => OnCloseUp(null);
+                    dropDown.Items.Add(new ToolStripMenuItem());
+                }
+                return dropDown;
+            }
+        }
+
+        protected virtual void OnPopup() => Popup?.Invoke(this, EventArgs.Empty);
+        protected virtual void OnCloseUp(Control prevControl) => CloseUp?.Invoke(this, EventArgs.Empty);
+
+        public void ShowPopup(Point screenPoint) => DropDown.Show(screenPoint);
+        public void HidePopup() => dropDown?.Close();
+
+        public event EventHandler Popup;
+        public event EventHandler CloseUp;
     }
 
     /// <summary>A context menu of bar items, on a ContextMenuStrip.</summary>
-    public class PopupMenu : Component
+    public class PopupMenu : Component, DevExpress.Utils.Menu.IDXDropDownControl
     {
         ContextMenuStrip strip;
 
@@ -667,7 +798,7 @@ namespace DevExpress.XtraBars
     public class BarMenuAppearance
     {
         public AppearanceObject HeaderItemAppearance { get; } = new AppearanceObject();
-        public AppearanceObject AppearanceMenu { get; } = new AppearanceObject();
+        public BarItemAppearance AppearanceMenu { get; } = new BarItemAppearance();
     }
 }
 

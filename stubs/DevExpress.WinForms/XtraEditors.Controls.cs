@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors.Controls
@@ -36,7 +37,16 @@ namespace DevExpress.XtraEditors.Controls
     {
         public EditorButton() : this(ButtonPredefines.Ellipsis) { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
+        public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation,
+            Image image, Utils.KeyShortcut shortcut, Utils.AppearanceObject appearance, string toolTip, object tag, Utils.SuperToolTip superTip, bool enableImageTransparency)
+        {
+            Kind = kind; Caption = caption; Width = width; Enabled = enabled; Visible = visible; ImageOptions.Image = image; ToolTip = toolTip; Tag = tag;
+        }
 
+        public int Width { get; set; } = -1;
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public Utils.AppearanceObject Appearance { get; } = new Utils.AppearanceObject();
         public ButtonPredefines Kind { get; set; }
         public string Caption { get; set; }
         public bool Visible { get; set; } = true;
@@ -95,6 +105,7 @@ namespace DevExpress.XtraEditors.Controls
     {
         public RadioGroupItem() { }
         public RadioGroupItem(object value, string description) { Value = value; Description = description; }
+        public RadioGroupItem(object value, string description, bool enabled) : this(value, description) { Enabled = enabled; }
         public object Value { get; set; }
         public string Description { get; set; }
         public bool Enabled { get; set; } = true;
@@ -114,6 +125,25 @@ namespace DevExpress.XtraEditors.Controls
         public CheckState CheckState { get; set; }
         public override string ToString() => Description ?? Value?.ToString() ?? string.Empty;
     }
+
+    public class CheckedListBoxItemCollection : NotifyingCollection<CheckedListBoxItem>
+    {
+        public void Add(object value) => Add(new CheckedListBoxItem(value));
+        public void Add(object value, string description) => Add(new CheckedListBoxItem(value, description));
+        public void Add(object value, bool isChecked) => Add(new CheckedListBoxItem(value, isChecked));
+        public void Add(object value, string description, CheckState state, bool enabled) => Add(new CheckedListBoxItem(value, description, state));
+
+        /// <summary>Whether an item holds the value.</summary>
+        public bool Contains(object value) => this.Any(i => Equals(i.Value, value) || Equals(i, value));
+    }
+
+    public class CustomDisplayTextEventArgs : EventArgs
+    {
+        public CustomDisplayTextEventArgs(object value, string displayText) { Value = value; DisplayText = displayText; }
+        public object Value { get; }
+        public string DisplayText { get; set; }
+    }
+    public delegate void CustomDisplayTextEventHandler(object sender, CustomDisplayTextEventArgs e);
 
     public class ButtonPressedEventArgs : EventArgs
     {

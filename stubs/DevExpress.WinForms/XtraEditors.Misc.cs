@@ -18,6 +18,9 @@ namespace DevExpress.XtraEditors.Registrator
             Name = name; EditorType = editorType; PropertiesType = propertiesType;
         }
 
+        public EditorClassInfo(string name, Type editorType, Type propertiesType, Type viewInfoType, Drawing.BaseEditPainter painter, bool designTimeVisible, Image image, Type accessibleType)
+            : this(name, editorType, propertiesType, viewInfoType, painter, designTimeVisible) { }
+
         public string Name { get; }
         public Type EditorType { get; }
         public Type PropertiesType { get; }
@@ -74,6 +77,12 @@ namespace DevExpress.XtraEditors.Registrator
     }
 }
 
+namespace DevExpress.Accessibility
+{
+    public class BaseAccessible { }
+    public class ButtonEditAccessible : BaseAccessible { }
+}
+
 namespace DevExpress.XtraEditors.ViewInfo
 {
     public class BaseEditViewInfo
@@ -86,6 +95,24 @@ namespace DevExpress.XtraEditors.ViewInfo
     public class ButtonEditViewInfo : TextEditViewInfo { public ButtonEditViewInfo(RepositoryItem item) : base(item) { } }
     public class PopupBaseEditViewInfo : ButtonEditViewInfo { public PopupBaseEditViewInfo(RepositoryItem item) : base(item) { } }
     public class PopupContainerEditViewInfo : PopupBaseEditViewInfo { public PopupContainerEditViewInfo(RepositoryItem item) : base(item) { } }
+
+    /// <summary>The color swatch of a color editor: the color of the edit value.</summary>
+    public class ColorEditViewInfo : PopupBaseEditViewInfo
+    {
+        object editValue;
+        protected Color fColor;
+
+        public ColorEditViewInfo(RepositoryItem item) : base(item) { }
+
+        public object EditValue { get => editValue; set { editValue = value; OnEditValueChanged(); } }
+        public Color Color => fColor;
+        public Rectangle ColorBoxRect { get; set; }
+        public Rectangle MaskBoxRect { get; set; }
+
+        protected virtual void OnEditValueChanged() => fColor = editValue is Color c ? c : Color.Empty;
+
+        public Color GetSystemColor(Color color) => color;
+    }
 }
 
 namespace DevExpress.XtraEditors.Drawing
@@ -93,6 +120,16 @@ namespace DevExpress.XtraEditors.Drawing
     public class BaseEditPainter { }
     public class TextEditPainter : BaseEditPainter { }
     public class ButtonEditPainter : TextEditPainter { }
+
+    /// <summary>Draws a color editor's swatch.</summary>
+    public class ColorEditPainter : ButtonEditPainter
+    {
+        protected virtual void DrawColorBox(Utils.Drawing.ControlGraphicsInfoArgs info)
+        {
+            if (info.ViewInfo is ViewInfo.ColorEditViewInfo vi && !vi.ColorBoxRect.IsEmpty)
+                info.Paint.FillRectangle(info.Graphics, info.Cache.GetSolidBrush(vi.Color), vi.ColorBoxRect);
+        }
+    }
 }
 
 namespace DevExpress.XtraEditors.Mask
@@ -132,6 +169,15 @@ namespace DevExpress.XtraEditors.DXErrorProvider
         public void SetError(Control control, string errorText) => provider.SetError(control, errorText);
         public void SetError(Control control, string errorText, ErrorType errorType) => provider.SetError(control, errorText);
         public string GetError(Control control) => provider.GetError(control);
+
+        /// <summary>Whether any control of the container shows an error.</summary>
+        public bool HasErrors => ContainerControl != null && HasError(ContainerControl);
+
+        bool HasError(Control c)
+        {
+            foreach (Control child in c.Controls) if (!string.IsNullOrEmpty(provider.GetError(child)) || HasError(child)) return true;
+            return false;
+        }
         public void ClearErrors() => provider.Clear();
 
         protected override void Dispose(bool disposing) { if (disposing) provider.Dispose(); base.Dispose(disposing); }

@@ -13,7 +13,9 @@ using DevExpress.XtraEditors.Registrator;
 namespace DevExpress.XtraEditors.Repository
 {
     /// <summary>Settings and events of an editor; shared by the editors it creates.</summary>
-    public class RepositoryItem : Component
+    public enum ExportMode { Default, Value, DisplayText }
+
+    public class RepositoryItem : Component, ISupportInitialize
     {
         bool readOnly;
 
@@ -40,6 +42,17 @@ namespace DevExpress.XtraEditors.Repository
         public string AccessibleName { get; set; }
         public string AccessibleDescription { get; set; }
         public object Tag { get; set; }
+        public BorderStyles BorderStyle { get; set; }
+        public bool AllowFocused { get; set; } = true;
+        public ExportMode ExportMode { get; set; }
+        public bool UseReadOnlyAppearance { get; set; } = true;
+        public DefaultBoolean AllowNullInput { get; set; }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
+
+        public void BeginInit() { }
+        public void EndInit() => OnPropertiesChanged();
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -69,6 +82,20 @@ namespace DevExpress.XtraEditors.Repository
 
         public event EventHandler EditValueChanged;
         public event ChangingEventHandler EditValueChanging;
+        public event EventHandler Leave;
+        public event CancelEventHandler Validating;
+        public event EventHandler Click;
+        public event EventHandler Enter;
+        public event EventHandler DoubleClick;
+        public event System.Windows.Forms.KeyEventHandler KeyDown;
+
+        internal void RaiseEnter(object sender, EventArgs e) => Enter?.Invoke(sender, e);
+        internal void RaiseDoubleClick(object sender, EventArgs e) => DoubleClick?.Invoke(sender, e);
+        internal void RaiseKeyDown(object sender, System.Windows.Forms.KeyEventArgs e) => KeyDown?.Invoke(sender, e);
+
+        internal void RaiseLeave(object sender, EventArgs e) => Leave?.Invoke(sender, e);
+        internal void RaiseValidating(object sender, CancelEventArgs e) => Validating?.Invoke(sender, e);
+        internal void RaiseClick(object sender, EventArgs e) => Click?.Invoke(sender, e);
 
         internal void RaiseEditValueChanged(object sender, EventArgs e) => EditValueChanged?.Invoke(sender, e);
         internal void RaiseEditValueChanging(object sender, ChangingEventArgs e) => EditValueChanging?.Invoke(sender, e);
@@ -85,8 +112,13 @@ namespace DevExpress.XtraEditors.Repository
         public int MaxLength { get => maxLength; set { maxLength = value; OnPropertiesChanged(); } }
         public string NullValuePrompt { get; set; }
         public bool NullValuePromptShowForEmptyValue { get; set; }
-        public bool ShowNullValuePrompt { get; set; }
+        public ShowNullValuePromptOptions ShowNullValuePrompt { get; set; }
         public string NullText { get; set; }
+        public bool ValidateOnEnterKey { get; set; }
+        public bool HideSelection { get; set; } = true;
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public MaskSettings MaskSettings { get; } = new MaskSettings();
     }
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
@@ -145,6 +177,11 @@ namespace DevExpress.XtraEditors.Repository
             set { popupControl = value; if (value != null) value.PopupContainerProperties = this; }
         }
 
+        public bool UsePopupControlMinSize { get; set; }
+
+        public event CancelEventHandler QueryCloseUp;
+        internal void RaiseQueryCloseUp(object sender, CancelEventArgs e) => QueryCloseUp?.Invoke(sender, e);
+
         public event QueryResultValueEventHandler QueryResultValue;
         public event QueryDisplayTextEventHandler QueryDisplayText;
 
@@ -157,11 +194,21 @@ namespace DevExpress.XtraEditors.Repository
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
 
+        public bool HotTrackItems { get; set; } = true;
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
+
         public event EventHandler SelectedIndexChanged;
+        public event EventHandler SelectedValueChanged;
         internal void RaiseSelectedIndexChanged(object sender, EventArgs e) => SelectedIndexChanged?.Invoke(sender, e);
+        internal void RaiseSelectedValueChanged(object sender, EventArgs e) => SelectedValueChanged?.Invoke(sender, e);
     }
 
-    public class RepositoryItemFontEdit : RepositoryItemComboBox { }
+    public class RepositoryItemFontEdit : RepositoryItemComboBox
+    {
+        public bool ShowSymbolFontPreview { get; set; }
+    }
 
     public class RepositoryItemCheckEdit : RepositoryItem
     {
@@ -169,6 +216,19 @@ namespace DevExpress.XtraEditors.Repository
 
         public string Caption { get => caption; set { caption = value; OnPropertiesChanged(); } }
         public object ValueChecked { get; set; } = true;
+        public object Images { get; set; }
+        public StyleIndeterminate NullStyle { get; set; }
+        public int ImageIndexChecked { get => ImageOptions.ImageIndexChecked; set => ImageOptions.ImageIndexChecked = value; }
+        public int ImageIndexUnchecked { get => ImageOptions.ImageIndexUnchecked; set => ImageOptions.ImageIndexUnchecked = value; }
+        public int ImageIndexGrayed { get => ImageOptions.ImageIndexGrayed; set => ImageOptions.ImageIndexGrayed = value; }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public CheckEditImageOptions ImageOptions { get; } = new CheckEditImageOptions();
+
+        public event EventHandler CheckedChanged;
+        public event EventHandler CheckStateChanged;
+        internal void RaiseCheckedChanged(object sender, EventArgs e) => CheckedChanged?.Invoke(sender, e);
+        internal void RaiseCheckStateChanged(object sender, EventArgs e) => CheckStateChanged?.Invoke(sender, e);
         public object ValueUnchecked { get; set; } = false;
         public object ValueGrayed { get; set; }
         public bool AllowGrayed { get; set; }
@@ -195,6 +255,10 @@ namespace DevExpress.XtraEditors.Repository
         public decimal MaxValue { get => maxValue; set { maxValue = value; OnPropertiesChanged(); } }
         public decimal Increment { get => increment; set { increment = value; OnPropertiesChanged(); } }
         public bool IsFloatValue { get => isFloatValue; set { isFloatValue = value; OnPropertiesChanged(); } }
+        public SpinStyles SpinStyle { get; set; }
+
+        public event EventHandler ValueChanged;
+        internal void RaiseValueChanged(object sender, EventArgs e) => ValueChanged?.Invoke(sender, e);
     }
 
     public class RepositoryItemCalcEdit : RepositoryItemPopupBase { }
@@ -203,35 +267,99 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemMemoExEdit : RepositoryItemPopupBase { }
 
-    public class RepositoryItemDateEdit : RepositoryItemPopupBase { }
+    public class RepositoryItemDateEdit : RepositoryItemPopupBase
+    {
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public RepositoryItemTimeEdit CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
 
-    public class RepositoryItemTimeEdit : RepositoryItemButtonEdit { }
+        public event ConvertEditValueEventHandler ParseEditValue;
+    }
 
-    public class RepositoryItemColorEdit : RepositoryItemPopupBase { }
+    public class RepositoryItemTimeEdit : RepositoryItemButtonEdit
+    {
+        public HourFormat HourFormat { get; set; }
+    }
 
-    public class RepositoryItemColorPickEdit : RepositoryItemColorEdit { }
+    public class RepositoryItemColorEdit : RepositoryItemPopupBase
+    {
+        public Color NullColor { get; set; } = Color.Empty;
+    }
 
-    public class RepositoryItemPictureEdit : RepositoryItem { }
+    public class RepositoryItemColorPickEdit : RepositoryItemColorEdit
+    {
+        public Color AutomaticColor { get; set; } = Color.Black;
+    }
+
+    public class RepositoryItemPictureEdit : RepositoryItem
+    {
+        public PictureSizeMode SizeMode { get; set; }
+        public double ZoomAccelerationFactor { get; set; } = 1;
+    }
 
     public class RepositoryItemRadioGroup : RepositoryItem
     {
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RadioGroupItemCollection Items { get; } = new RadioGroupItemCollection();
+        public HorzAlignment GlyphAlignment { get; set; }
     }
 
-    public class RepositoryItemProgressBar : RepositoryItem { }
+    public class RepositoryItemProgressBar : RepositoryItem
+    {
+        public int Minimum { get; set; }
+        public int Maximum { get; set; } = 100;
+    }
 
-    public class RepositoryItemMarqueeProgressBar : RepositoryItem { }
+    public class RepositoryItemMarqueeProgressBar : RepositoryItem
+    {
+        public bool ShowTitle { get; set; }
+        public bool Stopped { get; set; }
+        public event CustomDisplayTextEventHandler CustomDisplayText;
+    }
 
-    public class RepositoryItemTrackBar : RepositoryItem { }
+    public class RepositoryItemTrackBar : RepositoryItem
+    {
+        public int Minimum { get; set; }
+        public int Maximum { get; set; } = 10;
+        public int SmallChange { get; set; } = 1;
+        public int LargeChange { get; set; } = 5;
+        public int TickFrequency { get; set; } = 1;
+        public bool ShowValueToolTip { get; set; }
+    }
 
     public class RepositoryItemZoomTrackBar : RepositoryItemTrackBar { }
 
-    public class RepositoryItemCheckedComboBoxEdit : RepositoryItemPopupBase { }
+    public class RepositoryItemCheckedComboBoxEdit : RepositoryItemPopupBase
+    {
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public CheckedListBoxItemCollection Items { get; } = new CheckedListBoxItemCollection();
+        public bool SelectAllItemVisible { get; set; } = true;
+        public ShowDropDown ShowDropDown { get; set; }
+    }
 
     public class RepositoryItemLookUpEdit : RepositoryItemPopupBase { }
 
-    public class RepositoryItemRichTextEdit : RepositoryItem { }
+    public class RepositoryItemRichTextEdit : RepositoryItem
+    {
+        public bool ShowCaretInReadOnly { get; set; } = true;
+    }
+
+    public class CheckEditImageOptions
+    {
+        public int ImageIndexChecked { get; set; } = -1;
+        public int ImageIndexUnchecked { get; set; } = -1;
+        public int ImageIndexGrayed { get; set; } = -1;
+        public Image ImageChecked { get; set; }
+        public Image ImageUnchecked { get; set; }
+        public Image ImageGrayed { get; set; }
+    }
+
+    /// <summary>Settings of a mask manager, by name.</summary>
+    public class MaskSettings
+    {
+        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        public void Set(string name, object value) => values[name] = value;
+        public object Get(string name) => values.TryGetValue(name, out object v) ? v : null;
+    }
 
     public class RepositoryItemCollection : System.Collections.ObjectModel.Collection<RepositoryItem>
     {

@@ -94,6 +94,24 @@ namespace DevExpress.XtraEditors
 
         public bool ReadOnly { get => properties.ReadOnly; set => properties.ReadOnly = value; }
 
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
+
+        ToolTip toolTip;
+        /// <summary>The tool tip text of the editor, shown by a WinForms ToolTip.</summary>
+        public string ToolTip
+        {
+            get => toolTip?.GetToolTip(this) ?? string.Empty;
+            set { if (toolTip == null) toolTip = new ToolTip(); toolTip.SetToolTip(this, value); foreach (Control c in Controls) toolTip.SetToolTip(c, value); }
+        }
+
+        protected override void OnEnter(EventArgs e) { base.OnEnter(e); properties.RaiseEnter(this, e); }
+        protected override void OnDoubleClick(EventArgs e) { base.OnDoubleClick(e); properties.RaiseDoubleClick(this, e); }
+        protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); properties.RaiseKeyDown(this, e); }
+
+        protected override void OnLeave(EventArgs e) { base.OnLeave(e); properties.RaiseLeave(this, e); }
+        protected override void OnValidating(CancelEventArgs e) { base.OnValidating(e); properties.RaiseValidating(this, e); }
+        protected override void OnClick(EventArgs e) { base.OnClick(e); properties.RaiseClick(this, e); }
+
         protected void HostInner(Control inner)
         {
             inner.Dock = DockStyle.Fill;
@@ -146,6 +164,9 @@ namespace DevExpress.XtraEditors
         public override string Text { get => inner.Text; set { inner.Text = value; } }
 
         public void SelectAll() { if (inner is TextBox tb) tb.SelectAll(); }
+
+        public int SelectionStart { get => (inner as TextBox)?.SelectionStart ?? 0; set { if (inner is TextBox tb) tb.SelectionStart = value; } }
+        public int SelectionLength { get => (inner as TextBox)?.SelectionLength ?? 0; set { if (inner is TextBox tb) tb.SelectionLength = value; } }
     }
 
     /// <summary>A text editor with buttons beside it; pressing one raises ButtonPressed and ButtonClick.</summary>
@@ -324,6 +345,7 @@ namespace DevExpress.XtraEditors
         {
             Properties.Buttons.Clear();
             Combo.SelectedIndexChanged += (s, e) => { SetValueFromInner(Combo.SelectedItem); Properties.RaiseSelectedIndexChanged(this, e); };
+            Combo.SelectedValueChanged += (s, e) => Properties.RaiseSelectedValueChanged(this, e);
             Properties.Items.CollectionChanged += (s, e) => FillItems();
         }
 
@@ -372,7 +394,7 @@ namespace DevExpress.XtraEditors
         public int SelectedIndex { get => Combo.SelectedIndex; set => Combo.SelectedIndex = value; }
 
         public event EventHandler SelectedIndexChanged { add => Properties.SelectedIndexChanged += value; remove => Properties.SelectedIndexChanged -= value; }
-        public event EventHandler SelectedValueChanged { add => Combo.SelectedValueChanged += value; remove => Combo.SelectedValueChanged -= value; }
+        public event EventHandler SelectedValueChanged { add => Properties.SelectedValueChanged += value; remove => Properties.SelectedValueChanged -= value; }
     }
 
     /// <summary>A check box editor around a WinForms CheckBox; EditValue is the checked or unchecked value.</summary>
@@ -389,6 +411,8 @@ namespace DevExpress.XtraEditors
                     : box.CheckState == CheckState.Unchecked ? Properties.ValueUnchecked : Properties.ValueGrayed);
                 OnCheckedChanged(e);
                 CheckStateChanged?.Invoke(this, e);
+                Properties.RaiseCheckedChanged(this, e);
+                Properties.RaiseCheckStateChanged(this, e);
             };
             base.EditValue = false;
         }
@@ -425,7 +449,7 @@ namespace DevExpress.XtraEditors
 
         public SpinEdit()
         {
-            Spin.ValueChanged += (s, e) => SetValueFromInner(Spin.Value);
+            Spin.ValueChanged += (s, e) => { SetValueFromInner(Spin.Value); Properties.RaiseValueChanged(this, e); };
             base.EditValue = 0m;
         }
 
@@ -499,15 +523,18 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A time editor around a WinForms DateTimePicker in time format.</summary>
-    public class TimeEdit : BaseEdit
+    public class TimeEdit : TextEdit
     {
-        readonly DateTimePicker picker = new DateTimePicker { Format = DateTimePickerFormat.Time, ShowUpDown = true };
+        DateTimePicker picker => (DateTimePicker)inner;
 
         public TimeEdit()
         {
-            HostInner(picker);
             picker.ValueChanged += (s, e) => SetValueFromInner(picker.Value);
         }
+
+        protected override Control CreateInner() => new DateTimePicker { Format = DateTimePickerFormat.Time, ShowUpDown = true };
+
+        protected override void OnInnerTextChanged() { }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public new RepositoryItemTimeEdit Properties => (RepositoryItemTimeEdit)base.Properties;
@@ -623,6 +650,18 @@ namespace DevExpress.XtraEditors
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        public new BorderStyles BorderStyle
+        {
+            get => base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Simple;
+            set => base.BorderStyle = value == BorderStyles.NoBorder || value == BorderStyles.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+        }
+
+        public LabelAutoSizeMode AutoSizeMode
+        {
+            get => AutoSize ? LabelAutoSizeMode.Horizontal : LabelAutoSizeMode.None;
+            set => AutoSize = value != LabelAutoSizeMode.None;
+        }
     }
 
     /// <summary>A push button.</summary>
@@ -637,6 +676,8 @@ namespace DevExpress.XtraEditors
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public SimpleButtonImageOptions ImageOptions { get; } = new SimpleButtonImageOptions();
 
+        public BorderStyles ButtonStyle { get => FlatStyle == FlatStyle.Flat ? BorderStyles.Flat : BorderStyles.Default; set => FlatStyle = value == BorderStyles.Flat || value == BorderStyles.NoBorder ? FlatStyle.Flat : FlatStyle.Standard; }
+
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }
@@ -649,6 +690,7 @@ namespace DevExpress.XtraEditors
         public event EventHandler Changed;
         public Image Image { get => image; set { image = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public ImageLocation Location { get; set; }
+        public int ImageIndex { get; set; } = -1;
         public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
     }
 
@@ -682,6 +724,8 @@ namespace DevExpress.XtraEditors
             set => base.FixedPanel = (System.Windows.Forms.FixedPanel)(int)value;
         }
 
+        public int SplitterPosition { get => SplitterDistance; set => SplitterDistance = value; }
+
         public bool Horizontal
         {
             get => Orientation == Orientation.Vertical;
@@ -691,6 +735,7 @@ namespace DevExpress.XtraEditors
 
     public class ProgressBarControl : ProgressBar
     {
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemProgressBar Properties { get; } = new RepositoryItemProgressBar();
 
@@ -707,15 +752,58 @@ namespace DevExpress.XtraEditors
 
     public class TrackBarControl : TrackBar
     {
+        protected override void OnValueChanged(EventArgs e) { base.OnValueChanged(e); EditValueChanged?.Invoke(this, e); }
+        public event EventHandler EditValueChanged;
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemTrackBar Properties { get; } = new RepositoryItemTrackBar();
 
         public object EditValue { get => Value; set => Value = Convert.ToInt32(value); }
     }
 
-    public class ListBoxControl : ListBox { }
+    public enum HighlightStyle { Default, Standard, Skinned }
+    public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
+    public enum ShowNullValuePromptOptions { Default = 0, EmptyValue = 1, EditorFocused = 2, EditorReadOnly = 4, NullValue = 8 }
 
-    public class CheckedListBoxControl : CheckedListBox { }
+    public class ListBoxControl : ListBox
+    {
+        public ListBoxControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
+
+        public int ItemCount => Items.Count;
+        public HighlightStyle HighlightedItemStyle { get; set; }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        public new BorderStyles BorderStyle
+        {
+            get => base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default;
+            set => base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle;
+        }
+    }
+
+    /// <summary>A list of check boxes; ItemCheck gives the index and the new state.</summary>
+    public class CheckedListBoxControl : CheckedListBox
+    {
+        public CheckedListBoxControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        protected override void OnItemCheck(System.Windows.Forms.ItemCheckEventArgs ice)
+        {
+            base.OnItemCheck(ice);
+            ItemCheck?.Invoke(this, new XtraEditors.Controls.ItemCheckEventArgs(ice.Index, ice.NewValue));
+        }
+
+        public new event XtraEditors.Controls.ItemCheckEventHandler ItemCheck;
+    }
+
+    /// <summary>A time span editor: the text is parsed as a TimeSpan.</summary>
+    public class TimeSpanEdit : TextEdit
+    {
+        protected override void OnInnerTextChanged() { if (TimeSpan.TryParse(inner.Text, out TimeSpan t)) SetValueFromInner(t); }
+        public TimeSpan TimeSpan { get => EditValue is TimeSpan t ? t : TimeSpan.Zero; set => EditValue = value; }
+    }
 
     /// <summary>A form.</summary>
     public class XtraForm : Form

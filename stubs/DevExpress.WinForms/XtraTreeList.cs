@@ -135,9 +135,10 @@ namespace DevExpress.XtraTreeList
     public class CellValueChangedEventArgs : NodeEventArgs
     {
         public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; }
+        public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value, bool changedByUser) : this(column, node, value) { ChangedByUser = changedByUser; }
         public TreeListColumn Column { get; }
         public object Value { get; }
-        public string ChangedByUser { get; }
+        public bool ChangedByUser { get; }
     }
     public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 
@@ -241,6 +242,34 @@ namespace DevExpress.XtraTreeList
     }
     public delegate void CustomDrawNodeImagesEventHandler(object sender, CustomDrawNodeImagesEventArgs e);
 
+    public class CustomDrawNodeCellEventArgs : NodeEventArgs
+    {
+        public CustomDrawNodeCellEventArgs(TreeListNode node, TreeListColumn column, Graphics graphics, Rectangle bounds, AppearanceObject appearance) : base(node)
+        { Column = column; Graphics = graphics; Bounds = bounds; Appearance = appearance; }
+        public TreeListColumn Column { get; }
+        public Graphics Graphics { get; }
+        public Rectangle Bounds { get; }
+        public AppearanceObject Appearance { get; }
+        public string CellText { get; set; }
+        public bool Handled { get; set; }
+    }
+    public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
+
+    public class ValidateNodeEventArgs : NodeEventArgs
+    {
+        public ValidateNodeEventArgs(TreeListNode node) : base(node) { }
+        public bool Valid { get; set; } = true;
+        public string ErrorText { get; set; }
+    }
+    public delegate void ValidateNodeEventHandler(object sender, ValidateNodeEventArgs e);
+
+    /// <summary>An HTML template of nodes (kept; the stand-in draws nodes as text).</summary>
+    public class HtmlTemplate
+    {
+        public string Template { get; set; }
+        public string Styles { get; set; }
+    }
+
     #endregion
 
     /// <summary>Where a point lies in the tree list.</summary>
@@ -334,6 +363,43 @@ namespace DevExpress.XtraTreeList
         #region nodes
 
         public int AllNodesCount => Nodes.All().Count();
+
+        public Rectangle CustomizationFormBounds { get; set; }
+        public int MinWidth { get; set; }
+        public HtmlTemplate NodeHtmlTemplate { get; } = new HtmlTemplate();
+        public HtmlTemplate EmptyTreeHtmlTemplate { get; } = new HtmlTemplate();
+
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
+
+        public void MoveFirst() => FocusedNode = Nodes.FirstNode;
+
+        public void SelectNode(TreeListNode node) => Selection.Add(node);
+
+        /// <summary>Closes the open editor without writing its value.</summary>
+        public void CancelCurrentEdit() => HideEditor();
+
+        /// <summary>Hides the nodes that FilterNode marks invisible (a handled node keeps the Visible it was given).</summary>
+        public void FilterNodes()
+        {
+            foreach (TreeListNode n in Nodes.All().ToList())
+            {
+                var e = new FilterNodeEventArgs(n);
+                FilterNode?.Invoke(this, e);
+            }
+            Invalidate();
+        }
+
+        /// <summary>Writes the visible columns of all nodes as tab-separated text.</summary>
+        public void ExportToText(string path)
+        {
+            List<TreeListColumn> visible = Columns.VisibleColumns;
+            var lines = new List<string> { string.Join("\t", visible.Select(c => c.Caption)) };
+            foreach (TreeListNode n in Nodes.All()) lines.Add(new string(' ', n.Level * 2) + string.Join("\t", visible.Select(c => n.GetDisplayText(c))));
+            System.IO.File.WriteAllLines(path, lines);
+        }
+
+        /// <summary>Writes the nodes as a spreadsheet; the stand-in writes the same table as ExportToText.</summary>
+        public void ExportToXlsx(string path) => ExportToText(path);
 
         public TreeListNode AppendNode(object nodeData, TreeListNode parentNode) => AppendNode(nodeData, parentNode, null);
 
@@ -455,9 +521,10 @@ namespace DevExpress.XtraTreeList
             Comparison<TreeListNode> compare = (a, b) =>
             {
                 object v1 = a.GetValue(column), v2 = b.GetValue(column);
-                var e = new CompareNodeValuesEventArgs(a, b, v1, v2, column) { SortOrder = column.SortOrder };
+                var e = new CustomColumnSortEventArgs(a, b, v1, v2, column) { SortOrder = column.SortOrder };
                 e.Result = Comparer.Default.Compare(v1?.ToString(), v2?.ToString());
                 CompareNodeValues?.Invoke(this, e);
+                if (column.SortMode == XtraGrid.ColumnSortMode.Custom) CustomColumnSort?.Invoke(this, e);
                 return column.SortOrder == SortOrder.Descending ? -e.Result : e.Result;
             };
             list.Sort(compare);
@@ -594,11 +661,26 @@ namespace DevExpress.XtraTreeList
         public event GetCustomNodeCellEditEventHandler CustomNodeCellEditForEditing;
         public event GetCustomNodeCellStyleEventHandler NodeCellStyle;
         public event CompareNodeValuesEventHandler CompareNodeValues;
+        public event CustomColumnSortEventHandler CustomColumnSort;
+        public event AfterDropNodeEventHandler AfterDropNode;
+        public event BeforeDropNodeEventHandler BeforeDropNode;
+        public event CustomDrawNodeCellEventHandler CustomDrawNodeCell;
+        public event DragObjectDropEventHandler DragObjectDrop;
+        public event InvalidNodeExceptionEventHandler InvalidNodeException;
+        public event ValidateNodeEventHandler ValidateNode;
+        public event FilterNodeEventHandler FilterNode;
+        public event BeforeDragNodeEventHandler BeforeDragNode;
+        public event CustomDrawNodeImagesEventHandler CustomDrawNodeImages;
         public event FocusedColumnChangedEventHandler FocusedColumnChanged;
         public event EventHandler SelectionChanged;
         public new event TreeNodeMouseClickEventHandler NodeMouseDoubleClick;
     }
 
+}
+
+namespace DevExpress.XtraTreeList.Data
+{
+    public enum UnboundColumnType { Bound, Integer, Decimal, DateTime, String, Boolean, Object }
 }
 
 namespace DevExpress.XtraTreeList.Nodes
@@ -643,6 +725,9 @@ namespace DevExpress.XtraTreeList.Nodes
         public int SelectImageIndex { get => SelectedImageIndex; set => SelectedImageIndex = value; }
 
         public int StateImageIndex { get => base.StateImageIndex; set => base.StateImageIndex = value; }
+
+        /// <summary>The value in a column, as GetValue.</summary>
+        public object this[object column] { get => GetValue(column); set => SetValue(column, value); }
 
         public CheckState CheckState { get => Checked ? CheckState.Checked : CheckState.Unchecked; set => Checked = value == CheckState.Checked; }
 
@@ -744,6 +829,7 @@ namespace DevExpress.XtraTreeList.Columns
         public bool AllowSort { get; set; } = true;
         public bool AllowSize { get; set; } = true;
         public bool FixedWidth { get; set; }
+        public bool AllowFocus { get; set; } = true;
     }
 
     /// <summary>A column of the tree list; its cells are edited by ColumnEdit.</summary>
@@ -760,6 +846,12 @@ namespace DevExpress.XtraTreeList.Columns
         public int MinWidth { get; set; }
         public RepositoryItem ColumnEdit { get; set; }
         public SortOrder SortOrder { get; set; }
+        public int SortIndex { get; set; } = -1;
+        public string FieldNameSort { get; set; }
+        public FormatInfo Format { get; } = new FormatInfo();
+        public Data.UnboundColumnType UnboundType { get; set; }
+        public XtraGrid.ColumnSortMode SortMode { get; set; }
+        public TreeListColumnImageOptions ImageOptions { get; } = new TreeListColumnImageOptions();
         public object Tag { get; set; }
         public string ToolTip { get; set; }
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
@@ -777,6 +869,13 @@ namespace DevExpress.XtraTreeList.Columns
             get => visibleIndex;
             set { visibleIndex = value; visible = value >= 0; TreeList?.Invalidate(); }
         }
+    }
+
+    public class TreeListColumnImageOptions
+    {
+        public Image Image { get; set; }
+        public int ImageIndex { get; set; } = -1;
+        public StringAlignment Alignment { get; set; }
     }
 
     public class TreeListColumnCollection : IEnumerable<TreeListColumn>

@@ -182,6 +182,7 @@ namespace DevExpress.XtraVerticalGrid.Rows
         public RepositoryItem RowEdit { get; set; }
         public bool ReadOnly { get; set; }
         public bool AllowEdit { get; set; } = true;
+        public Type RowType => value?.GetType() ?? typeof(object);
 
         public object Value
         {
