@@ -67,6 +67,7 @@ namespace DevExpress.XtraEditors.Registrator
             Add("MemoEdit", typeof(MemoEdit), typeof(RepositoryItemMemoEdit));
             Add("DateEdit", typeof(DateEdit), typeof(RepositoryItemDateEdit));
             Add("TimeEdit", typeof(TimeEdit), typeof(RepositoryItemTimeEdit));
+            Add("TimeSpanEdit", typeof(TimeSpanEdit), typeof(RepositoryItemTimeSpanEdit));
             Add("ColorEdit", typeof(ColorEdit), typeof(RepositoryItemColorEdit));
             Add("ColorPickEdit", typeof(ColorPickEdit), typeof(RepositoryItemColorPickEdit));
             Add("PictureEdit", typeof(PictureEdit), typeof(RepositoryItemPictureEdit));

@@ -261,6 +261,8 @@ namespace DevExpress.XtraEditors.Repository
         internal void RaiseValueChanged(object sender, EventArgs e) => ValueChanged?.Invoke(sender, e);
     }
 
+    public class RepositoryItemTimeSpanEdit : RepositoryItemButtonEdit { }
+
     public class RepositoryItemCalcEdit : RepositoryItemPopupBase { }
 
     public class RepositoryItemMemoEdit : RepositoryItemTextEdit { }

@@ -799,8 +799,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A time span editor: the text is parsed as a TimeSpan.</summary>
-    public class TimeSpanEdit : TextEdit
+    public class TimeSpanEdit : ButtonEdit
     {
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public new RepositoryItemTimeSpanEdit Properties => (RepositoryItemTimeSpanEdit)base.Properties;
+
         protected override void OnInnerTextChanged() { if (TimeSpan.TryParse(inner.Text, out TimeSpan t)) SetValueFromInner(t); }
         public TimeSpan TimeSpan { get => EditValue is TimeSpan t ? t : TimeSpan.Zero; set => EditValue = value; }
     }
