@@ -70,6 +70,34 @@ public void  Dispose ()
     System.GC.SuppressFinalize(this);
 }
 
+/*
+    ETS database
+*/
+public void  Startup (
+    String      appBaseFeatureName
+    )
+{
+    m_pFramework.startup(appBaseFeatureName);
+}
+public void  OpenDatabase (
+    String      databaseFilename,
+    String      userName,
+    String      password
+    )
+{
+    m_pFramework.openDatabase(databaseFilename, userName, password);
+}
+public void  CloseDatabase ()
+{
+    if (m_pFramework != null) {
+        m_pFramework.closeDatabase();
+    }
+}
+public IDomRoot  DomRoot
+{
+    get { return m_pFramework.DomRoot; }
+}
+
 private         EtecFramework   m_pFramework;
 private         Boolean         m_startupFramework;
 
