@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 
 using SELDATRO.Editor;
-using UIFramework = SELDATRO.Editor.UIFramework;
+using UIFramework = RenlaNor.UIFramework;
 using LorviTor;
 using NorneRel;
 using Definitions;

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Definitions;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 using SELDATRO.Editor;
 using NorneRel;
 using LorviTor;

@@ -471,17 +471,17 @@ namespace RenlaNor
 				// caption ending in ": " with nothing after it.
 				switch (paramFilterType)
 				{
-				case ParameterDefinitions.Filter.FilterTypes.Between:
+				case ParameterDefinitions.Filter.FilterTypes.BandPass:
 					// Double.ToString uses the current culture, so 1.5 may display as "1,5" while
 					// the stored value stays in XML invariant form.
 					returnedString += String.Format("{0} - {1}", rangeLow.ToString(),   rangeHigh.ToString());
 					break;
 
-				case ParameterDefinitions.Filter.FilterTypes.MaxLimit:
+				case ParameterDefinitions.Filter.FilterTypes.HighPass:
 					returnedString += String.Format(">= {0}", rangeLow.ToString());
 					break;
 
-				case ParameterDefinitions.Filter.FilterTypes.MinLimit:
+				case ParameterDefinitions.Filter.FilterTypes.LowPass:
 					returnedString += String.Format("<= {0}", rangeHigh.ToString());
 					break;
 				}
@@ -752,7 +752,7 @@ namespace RenlaNor
 				|| id == TemplateDefinitions.TemplateIdAnd16Input
 			   )
 			{
-				return NameManager.MakeNameUnique(layout, ParameterDefinitions.LogicElement.GetDefaultName(TemplateDefinitions.ElementTypes.And));
+				return NameManager.MakeNameUnique(layout, ParameterDefinitions.LogicElement.GetDefaultName(TemplateDefinitions.ElementTypes.LogicalAnd));
 			}
 			else if (   id == TemplateDefinitions.TemplateIdOr2Input || id == TemplateDefinitions.TemplateIdOr3Input
 					 || id == TemplateDefinitions.TemplateIdOr4Input || id == TemplateDefinitions.TemplateIdOr5Input
@@ -764,7 +764,7 @@ namespace RenlaNor
 					 || id == TemplateDefinitions.TemplateIdOr16Input
 			   )
 			{
-				return NameManager.MakeNameUnique(layout, ParameterDefinitions.LogicElement.GetDefaultName(TemplateDefinitions.ElementTypes.Or));
+				return NameManager.MakeNameUnique(layout, ParameterDefinitions.LogicElement.GetDefaultName(TemplateDefinitions.ElementTypes.LogicalOr));
 			}
 			else if (id == TemplateDefinitions.TemplateIdComparator)
 			{
@@ -816,7 +816,7 @@ namespace RenlaNor
 					 || id == TemplateDefinitions.TemplateIdXor16Input
 			   )
 			{
-				return NameManager.MakeNameUnique(layout, ParameterDefinitions.LogicElement.GetDefaultName(TemplateDefinitions.ElementTypes.Xor));
+				return NameManager.MakeNameUnique(layout, ParameterDefinitions.LogicElement.GetDefaultName(TemplateDefinitions.ElementTypes.LogicalXor));
 			}
 			else if (id == TemplateDefinitions.TemplateIdActivator)
 			{

@@ -60,7 +60,7 @@ namespace RenlaNor
 
         private void InitializeComponent()
         {
-            ResourceManager resources = new System.Resources.ResourceManager(typeof(InputParameterEditor));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(InputParameterEditor));
             this.buttonCancel = new System.Windows.Forms.Button();
             this.buttonOk = new System.Windows.Forms.Button();
             this.comboBoxDataType = new System.Windows.Forms.ComboBox();

@@ -92,9 +92,9 @@ namespace RenlaNor
 
             // The items are added in the order none, pulseOnOff, level. Selection is made by
             // comparing FilterType, not by index, so this order only affects the display.
-            comboBoxFilter.Items.Add(new FilterTypeComboBoxItem(ParameterDefinitions.Output.GetLocalizedAdditionalBooleanSendType(ParameterDefinitions.Output.AdditionalBooleanSendTypes.none), ParameterDefinitions.Output.AdditionalBooleanSendTypes.none));
-            comboBoxFilter.Items.Add(new FilterTypeComboBoxItem(ParameterDefinitions.Output.GetLocalizedAdditionalBooleanSendType(ParameterDefinitions.Output.AdditionalBooleanSendTypes.pulseOnOff), ParameterDefinitions.Output.AdditionalBooleanSendTypes.pulseOnOff));
-            comboBoxFilter.Items.Add(new FilterTypeComboBoxItem(ParameterDefinitions.Output.GetLocalizedAdditionalBooleanSendType(ParameterDefinitions.Output.AdditionalBooleanSendTypes.level), ParameterDefinitions.Output.AdditionalBooleanSendTypes.level));
+            comboBoxFilter.Items.Add(new FilterTypeComboBoxItem(ParameterDefinitions.Output.GetLocalizedAdditionalBooleanSendType(ParameterDefinitions.Output.AdditionalBooleanSendTypes.TrueFalse), ParameterDefinitions.Output.AdditionalBooleanSendTypes.TrueFalse));
+            comboBoxFilter.Items.Add(new FilterTypeComboBoxItem(ParameterDefinitions.Output.GetLocalizedAdditionalBooleanSendType(ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyTrue), ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyTrue));
+            comboBoxFilter.Items.Add(new FilterTypeComboBoxItem(ParameterDefinitions.Output.GetLocalizedAdditionalBooleanSendType(ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyFalse), ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyFalse));
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace TeldeDor
                 // by its own shutdown.
                 UIFramework.Startup(templateFileName, true);
 
-                LayoutGraphic graphic = new LayoutGraphic(null, new GraphicElementContent());
+                LayoutGraphic graphic = new LayoutGraphic((string)null, new GraphicElementContent());
 
                 // A null or empty layout is never written or loaded, so the editor opens on a
                 // blank graphic.

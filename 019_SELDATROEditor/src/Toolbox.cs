@@ -76,9 +76,9 @@ namespace SELDATRO.Editor
 				if (!found)
 				{
 					OutlookBarCategory category = new OutlookBarCategory(ttc.CategoryName, null);
-					category.CategoryLayoutType = CategoryLayoutTypes.Large;
+					category.CategoryLayoutType = CategoryLayoutTypes.TextBelowImage;
 					category.BackColor = SystemColors.ControlLight;
-					category.CategoryHighlightType = CategoryHighlightTypes.Default;
+					category.CategoryHighlightType = CategoryHighlightTypes.ImageAndText;
 
 					AddCategory(category);
 				}

@@ -341,7 +341,7 @@ namespace GarroNix
 
 		public ICollection GetParameters()
 		{
-			return _parameters.Values;
+			return ((IDictionary) _parameters).Values;
 		}
 
 		public void Populate(IParameter addParameter)

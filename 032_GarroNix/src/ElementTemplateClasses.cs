@@ -131,7 +131,7 @@ namespace GarroNix
 
 		public ICollection GetParameterTemplates()
 		{
-			return _parameters.Values;
+			return ((IDictionary) _parameters).Values;
 		}
 
 

@@ -31,7 +31,11 @@ namespace SydefenSELDATRO
         public enum RuntimeEngineTypes
         {
             EventDriven,    // Not Cyclic
-            Cyclic
+            Cyclic,
+            // the names the hosts use: the sorted layout runs event driven, the unsorted one cyclic
+            Automatic = EventDriven,
+            Ghost = EventDriven,
+            IPCLayout = Cyclic
         }
 
 
@@ -119,7 +123,7 @@ namespace SydefenSELDATRO
 				// Activators use the input data type parameter and are listed with the last flag
 				// false. Elements with the activator template ID are then added as Boolean with
 				// the flag true. SortedList.Add throws if one ID is already in the list.
-				SortedList foundInputs = this.GetListOfElementsFromCurrentLayoutByType(Definitions.TemplateDefinitions.ElementTypes.LogicActivator, Definitions.ParameterDefinitions.Input.ParameterDataTypeName);
+				SortedList foundInputs = this.GetListOfElementsFromCurrentLayoutByType(Definitions.TemplateDefinitions.ElementTypes.Input, Definitions.ParameterDefinitions.Input.ParameterDataTypeName);
 				foreach (LorviTor.IElement element in this._currentLayout.GetElements())
 				{
 					if (element.TemplateId == Definitions.TemplateDefinitions.TemplateIdActivator)
@@ -135,7 +139,7 @@ namespace SydefenSELDATRO
 		{
 			get 
 			{
-				return GetListOfElementsFromCurrentLayoutByType(Definitions.TemplateDefinitions.ElementTypes.LogicIndicator, Definitions.ParameterDefinitions.Output.ParameterDataTypeName);
+				return GetListOfElementsFromCurrentLayoutByType(Definitions.TemplateDefinitions.ElementTypes.Output, Definitions.ParameterDefinitions.Output.ParameterDataTypeName);
 			}
 		}
 
@@ -366,7 +370,7 @@ namespace SydefenSELDATRO
 			// load templates from file
 			RenlaNor.UIFramework.Startup(templateSource, bWithUI);
 
-			this._graphic = new SELDATRO.Editor.LayoutGraphic(null, (IGraphicalElementContent) new RenlaNor.GraphicElementContent());
+			this._graphic = new SELDATRO.Editor.LayoutGraphic((string)null, (IGraphicalElementContent) new RenlaNor.GraphicElementContent());
 			if (sLayout != null && sLayout != "")
 			{
 				using (System.IO.StreamWriter sw = System.IO.File.CreateText(sTempFileName))

@@ -30,6 +30,13 @@ namespace SELDATRO.RuntimeEngine
 			get { return CreateOld(_signal); }
 		}
 
+		/// <summary>
+		/// A signal that is not new, as CreateOld gives.
+		/// </summary>
+		public Signal(Value signalValue) : this(signalValue, false)
+		{
+		}
+
 		public Signal(Value signalValue, bool isNew)
 		{
 			_signal = signalValue;

@@ -17,6 +17,11 @@ namespace OutlookBar{
 		/// <summary>
 		/// Starts a little bit faster, ends a little bit slower
 		/// </summary>
-		SlowFast
+		SlowFast,
+
+		/// <summary>
+		/// Moves in equal steps
+		/// </summary>
+		Linear
 	};
 }

@@ -12,7 +12,14 @@ namespace LorviTor
 			linkToDifferentPointTypes,
 			inPointAlreadyLinked,
 			wouldExceedMaximum,
-			genericNotValid
+			genericNotValid,
+			// the names the commands and editors use for the same results
+			OK = ok, Ok = ok, ResultOK = ok, Success = ok, SUCCESS = ok, Yes = ok, good = ok,
+			InValid = linkToSameElement,
+			Coerced = linkToDifferentPointTypes,
+			DoesAlreadyExist = inPointAlreadyLinked,
+			Warning = wouldExceedMaximum,
+			Error = genericNotValid, notActuallyGood = genericNotValid
 		}
 
 		private ResultEnum _result;

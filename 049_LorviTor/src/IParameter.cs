@@ -36,6 +36,10 @@ namespace LorviTor
 	{
 		custom,
 		longtype,
-		doubletype
+		doubletype,
+		// the names the loaders use for the same types
+		CUSTOM_TYPE = custom,
+		LONG = longtype,
+		DOUBLE = doubletype
 	}
 }

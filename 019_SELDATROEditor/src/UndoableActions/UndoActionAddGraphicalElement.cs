@@ -2,7 +2,7 @@ using System.Drawing;
 
 using LorviTor;						// for logic layer interfaces
 using LorviTor.SELDATROUndoInterfaces;	// for undo interfaces
-using SELDATRO.Definitions;							// for specific element types
+using Definitions;							// for specific element types
 using SELDATRO.Editor;								// for graphical elements
 
 namespace SELDATRO.Editor.UndoableActions

@@ -103,7 +103,7 @@ namespace GarroNix.SELDATROLoader
             XmlNode templatesNode = xDoc.CreateNode(XmlNodeType.Element, s_sElementTemplatesNodeName, null);
             rootNode.AppendChild(templatesNode);
 
-            IElementTemplates templates = buildingblocks.GetElementTemplates();
+            System.Collections.ICollection templates = buildingblocks.GetElementTemplates();
             foreach (IElementTemplate template in templates)
             {
                 SaveTemplate(template, templatesNode);

@@ -2,7 +2,8 @@ namespace NorneRel
 {
     using System;
     using System.Xml;
-    using Definitions.ParameterDefinitions;
+    using static Definitions.ParameterDefinitions;
+    using Definitions;
     using LorviTor;
 
     /// <summary>
@@ -368,7 +369,7 @@ namespace NorneRel
             get
             {
                 // Both FilterMinMax and Filter use the low range; WindowFilter does not.
-                return (_type == Filter.FilterTypes.FilterMinMax) || (_type == Filter.FilterTypes.Filter);
+                return (_type == Filter.FilterTypes.BandPass) || (_type == Filter.FilterTypes.HighPass);
             }
         }
 
@@ -383,7 +384,7 @@ namespace NorneRel
             get
             {
                 // Both FilterMinMax and WindowFilter use the high range; Filter does not.
-                return (_type == Filter.FilterTypes.FilterMinMax) || (_type == Filter.FilterTypes.WindowFilter);
+                return (_type == Filter.FilterTypes.BandPass) || (_type == Filter.FilterTypes.LowPass);
             }
         }
 

@@ -1,7 +1,7 @@
 namespace NorneRel
 {
     using System;
-    using Definitions.ParameterDefinitions;
+    using static Definitions.ParameterDefinitions;
     using LorviTor;
 
     /// <summary>

@@ -2,7 +2,8 @@ namespace NorneRel
 {
     using System;
     using System.Xml;
-    using Definitions.ParameterDefinitions;
+    using static Definitions.ParameterDefinitions;
+    using Definitions;
     using LorviTor;
 
     /// <summary>
@@ -491,8 +492,8 @@ namespace NorneRel
             {
                 // Only InitView and Both use an initial value; every other initialization type
                 // ignores it.
-                return this._initializationType == Input.InitializationTypes.InitView ||
-                   _initializationType == Input.InitializationTypes.Both;
+                return this._initializationType == Input.InitializationTypes.InitialValueWithoutTrigger ||
+                   _initializationType == Input.InitializationTypes.InitialValueWithTrigger;
             }
         }
 

@@ -90,9 +90,9 @@ namespace NorneRel
         /// </summary>
         public bool IsSupportedElementType(TemplateDefinitions.ElementTypes typeToCheck)
         {
-            if (typeToCheck == TemplateDefinitions.ElementTypes.AND ||
-                typeToCheck == TemplateDefinitions.ElementTypes.OR ||
-                typeToCheck == TemplateDefinitions.ElementTypes.XOR)
+            if (typeToCheck == TemplateDefinitions.ElementTypes.LogicalAnd ||
+                typeToCheck == TemplateDefinitions.ElementTypes.LogicalOr ||
+                typeToCheck == TemplateDefinitions.ElementTypes.LogicalXor)
             {
                 return true;
             }

@@ -29,7 +29,7 @@ namespace NorneRel.Runtime
             _outPoint = element.GetOutPoint(ParameterDefinitions.Counter.NameOfOut);
             switch (GetCounterType(element))
             {
-                case ParameterDefinitions.Counter.CounterTypes.EdgeTriggerd:
+                case ParameterDefinitions.Counter.CounterTypes.EdgeTriggered:
                     _calculator = new TypedCalculator(this.EdgeTriggeredCalculation);
                     break;
                 case ParameterDefinitions.Counter.CounterTypes.PulseTriggered:

@@ -3,6 +3,7 @@ using System.Xml;
 
 using LorviTor;
 using Definitions;
+using SELDATRO.RuntimeEngine;
 using Editor.Standards;
 
 namespace NorneRel.Runtime
@@ -10,7 +11,7 @@ namespace NorneRel.Runtime
     /// <summary>
     /// Calculates the output signals for the Oscillator
     /// </summary>
-    public class OscillatorCalculator : ITimerComponent
+    public class OscillatorCalculator : ICalculationStrategy, ITimerComponent
     {
         #region Private/Protected fields
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 using LorviTor;
 using Definitions;
 using SELDATRO.RuntimeEngine;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 using System.Xml;
 
 namespace NorneRel.Runtime
@@ -38,11 +38,11 @@ namespace NorneRel.Runtime
                                     element.GetParameter(ParameterDefinitions.PidController.ParameterControllerTypeName).Value,
                                     true);
 
-      if (controllerType == ParameterDefinitions.PidController.ControllerType.I || controllerType == ParameterDefinitions.PidController.ControllerType.PID)
+      if (controllerType == ParameterDefinitions.PidController.ControllerType.Integrate || controllerType == ParameterDefinitions.PidController.ControllerType.Both)
       {
         _isIntegralActive = true;
       }
-      if (controllerType == ParameterDefinitions.PidController.ControllerType.D || controllerType == ParameterDefinitions.PidController.ControllerType.PID)
+      if (controllerType == ParameterDefinitions.PidController.ControllerType.Differentiate || controllerType == ParameterDefinitions.PidController.ControllerType.Both)
       {
         _isDifferentialActive = true;
       }

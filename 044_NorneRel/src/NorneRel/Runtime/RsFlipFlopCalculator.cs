@@ -1,7 +1,7 @@
 using LorviTor;
 using Definitions;
 using SELDATRO.RuntimeEngine;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 
 namespace NorneRel.Runtime
 {

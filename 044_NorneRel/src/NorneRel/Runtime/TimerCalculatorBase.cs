@@ -12,7 +12,7 @@ namespace NorneRel.Runtime
     /// Runs a derived timer element either by polling the engine clock or on a System.Timers.Timer,
     /// depending on the eventDriven flag.
     /// </summary>
-    public abstract class TimerCalculatorBase : ITimerComponent
+    public abstract class TimerCalculatorBase : ICalculationStrategy, ITimerComponent
     {
         #region Private fields and properties
         private readonly IElement _element;

@@ -100,14 +100,14 @@ namespace NorneRel.Validators
                     string switchParameterDataTypeName = outPoint.GetElement().GetParameter(ParameterDefinitions.Switch.ParameterDataTypeName).Value;
                     return (TypeCode)Enum.Parse(typeof(TypeCode), switchParameterDataTypeName);
 
-                case TemplateDefinitions.ElementTypes.BufferTFO:
+                case TemplateDefinitions.ElementTypes.Timer:
                     return TypeCode.Boolean;
 
-                case TemplateDefinitions.ElementTypes.ConstantBool:
+                case TemplateDefinitions.ElementTypes.Activator:
                     return TypeCode.Boolean;
 
-                case TemplateDefinitions.ElementTypes.Calculator:
-                    // The error out of a Calculator is always Boolean, whatever the type of its
+                case TemplateDefinitions.ElementTypes.ArithmeticOperation:
+                    // The error out of an arithmetic operation is always Boolean, whatever the type of its
                     // other outs.
                     if (outPoint.GetName() == ParameterDefinitions.ArithmeticOperator.NameOfErrorOut)
                     {
@@ -154,9 +154,9 @@ namespace NorneRel.Validators
 
                 // These element types report Boolean for every outpoint, so linking them into a
                 // non-Boolean inpoint is refused here.
-                case TemplateDefinitions.ElementTypes.BranchOut:
-                case TemplateDefinitions.ElementTypes.ConnectionOut:
-                case TemplateDefinitions.ElementTypes.CalculationModel:
+                case TemplateDefinitions.ElementTypes.LogicalOr:
+                case TemplateDefinitions.ElementTypes.LogicalAnd:
+                case TemplateDefinitions.ElementTypes.LogicalXor:
                 case TemplateDefinitions.ElementTypes.Comparator:
                 case TemplateDefinitions.ElementTypes.Counter:
                     return TypeCode.Boolean; // will be overwritten anyway when passed on
@@ -165,11 +165,13 @@ namespace NorneRel.Validators
                     string pidControllerParameterDataTypeName = outPoint.GetElement().GetParameter(ParameterDefinitions.PidController.ParameterDataTypeName).Value;
                     return (TypeCode)Enum.Parse(typeof(TypeCode), pidControllerParameterDataTypeName);
 
-                // A Latch out is fixed at Int16, while its inpoints are Boolean.
-                case TemplateDefinitions.ElementTypes.Latch:
-                    return TypeCode.Int16;
+                // The flip-flop and the inverter send Boolean on their outpoints, as their
+                // calculators do.
+                case TemplateDefinitions.ElementTypes.RsFlipFlop:
+                case TemplateDefinitions.ElementTypes.Inverter:
+                    return TypeCode.Boolean;
 
-                case TemplateDefinitions.ElementTypes.Selector:
+                case TemplateDefinitions.ElementTypes.Oscillator:
                     return TypeCode.Boolean;
 
                 // An Output has no outpoints, so reaching this case means the caller passed an
@@ -208,17 +210,18 @@ namespace NorneRel.Validators
                         return (TypeCode)Enum.Parse(typeof(TypeCode), switchParameterDataTypeName);
                     }
 
-                case TemplateDefinitions.ElementTypes.BufferTFO:
+                case TemplateDefinitions.ElementTypes.Timer:
                     return TypeCode.Boolean;
 
-                case TemplateDefinitions.ElementTypes.ConstantBool:
-                case TemplateDefinitions.ElementTypes.Latch:
+                case TemplateDefinitions.ElementTypes.Activator:
+                case TemplateDefinitions.ElementTypes.RsFlipFlop:
+                case TemplateDefinitions.ElementTypes.Inverter:
                 case TemplateDefinitions.ElementTypes.Counter:
                     return TypeCode.Boolean;
 
-                // Every Calculator inpoint uses the operator's data type. Only its error out is
+                // Every arithmetic operation inpoint uses the operator's data type. Only its error out is
                 // singled out as Boolean.
-                case TemplateDefinitions.ElementTypes.Calculator:
+                case TemplateDefinitions.ElementTypes.ArithmeticOperation:
                     string arithmeticOperatorTypeName = inPoint.GetElement().GetParameter(ParameterDefinitions.ArithmeticOperator.ParameterDataTypeName).Value;
                     return (TypeCode)Enum.Parse(typeof(TypeCode), arithmeticOperatorTypeName);
 
@@ -258,9 +261,9 @@ namespace NorneRel.Validators
                 case TemplateDefinitions.ElementTypes.Input:
                     throw new ArgumentException("Inputs does not have an inpoint");
 
-                case TemplateDefinitions.ElementTypes.BranchOut:
-                case TemplateDefinitions.ElementTypes.ConnectionOut:
-                case TemplateDefinitions.ElementTypes.CalculationModel:
+                case TemplateDefinitions.ElementTypes.LogicalOr:
+                case TemplateDefinitions.ElementTypes.LogicalAnd:
+                case TemplateDefinitions.ElementTypes.LogicalXor:
                     return TypeCode.Boolean;
 
                 case TemplateDefinitions.ElementTypes.PidController:
@@ -283,8 +286,8 @@ namespace NorneRel.Validators
                     string outputParameterDataTypeName = inPoint.GetElement().GetParameter(ParameterDefinitions.Output.ParameterDataTypeName).Value;
                     return (TypeCode)Enum.Parse(typeof(TypeCode), outputParameterDataTypeName);
 
-                // A Selector takes UInt16 on every inpoint, yet its outpoint is Boolean.
-                case TemplateDefinitions.ElementTypes.Selector:
+                // An Oscillator takes UInt16 on every inpoint, yet its outpoints are Boolean.
+                case TemplateDefinitions.ElementTypes.Oscillator:
                     return TypeCode.UInt16;
 
                 default:

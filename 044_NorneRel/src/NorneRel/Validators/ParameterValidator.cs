@@ -82,14 +82,14 @@ namespace NorneRel.Validators
                 // A high-pass filter has no upper bound to set, so its high range is refused, and
                 // a low-pass filter likewise refuses its low range.
                 if (parameter.Name == ParameterDefinitions.Filter.ParameterRangeHighName &&
-                    theFilter == ParameterDefinitions.Filter.FilterTypes.HIGH_PASS)
+                    theFilter == ParameterDefinitions.Filter.FilterTypes.HighPass)
                 {
                     return new ValidationResult(ValidationResult.ResultEnum.NOT_TO_BE_SET_BUT_CAN_BE_HANDLED,
                         s_resources.GetString("filter.CantSetHighRangeOnHighPass"));
                 }
                 else
                     if (parameter.Name == ParameterDefinitions.Filter.ParameterRangeLowName &&
-                        theFilter == ParameterDefinitions.Filter.FilterTypes.LOW_PASS)
+                        theFilter == ParameterDefinitions.Filter.FilterTypes.LowPass)
                     {
                         return new ValidationResult(ValidationResult.ResultEnum.NOT_TO_BE_SET_BUT_CAN_BE_HANDLED,
                             s_resources.GetString("filter.CantSetLowRangeOnLowPass"));
@@ -366,49 +366,49 @@ namespace NorneRel.Validators
             switch (element)
             {
                 // validate an arithmetic operator
-                case TemplateDefinitions.ElementTypes.ARITHMETIC_OPERATOR:
+                case TemplateDefinitions.ElementTypes.ArithmeticOperation:
                     {
                         return ValidateArithmeticOperatorParameter(parameter, theValue);
                     }
                 // validate a filter
-                case TemplateDefinitions.ElementTypes.FILTER:
+                case TemplateDefinitions.ElementTypes.Filter:
                     {
                         return ValidateFilterParameter(parameter, theValue);
                     }
                 // validate a delay
-                case TemplateDefinitions.ElementTypes.DELAY:
+                case TemplateDefinitions.ElementTypes.Delay:
                     {
                         return ValidateDelayParameter(parameter, theValue);
                     }
                 // validate a comparator
-                case TemplateDefinitions.ElementTypes.COMPARATOR:
+                case TemplateDefinitions.ElementTypes.Comparator:
                     {
                         return ValidateComparatorParameter(parameter, theValue);
                     }
                 // validate a converter
-                case TemplateDefinitions.ElementTypes.CONVERTER:
+                case TemplateDefinitions.ElementTypes.Converter:
                     {
                         return ValidateConverterParameter(parameter, theValue);
                     }
                 // validate a gate
-                case TemplateDefinitions.ElementTypes.GATE:
+                case TemplateDefinitions.ElementTypes.Gate:
                     {
                         return ValidateGateParameter(parameter, theValue);
                     }
                 // validate an input
-                case TemplateDefinitions.ElementTypes.INPUT:
+                case TemplateDefinitions.ElementTypes.Input:
                     {
                         return ValidateInputParameter(parameter, theValue);
 
                     }
-                case TemplateDefinitions.ElementTypes.PID_CONTROLLER:
+                case TemplateDefinitions.ElementTypes.PidController:
                     {
                         return ValidatePidControllerParameter(parameter, theValue);
 
                     }
 
                 // validate an output
-                case TemplateDefinitions.ElementTypes.OUTPUT:
+                case TemplateDefinitions.ElementTypes.Output:
                     {
                         return ValidateOutputParameter(parameter, theValue);
 

@@ -75,29 +75,29 @@ namespace NorneRel.Validators
                 #region switch over the element id - check out points
                 // The arithmetic and converter checks come before the general list so that the
                 // arithmetic result point gets its own message.
-                if (type == TemplateDefinitions.ElementTypes.ARITHMETIC_OPERATOR &&
+                if (type == TemplateDefinitions.ElementTypes.ArithmeticOperation &&
                        point.GetName() == ParameterDefinitions.ArithmeticOperator.NameOfResultOut)
                 {
                     string errMsg = s_resources.GetString("arithemeticOperatorNoInversionOfResultOut");
                     return new ValidationResult(ValidationResult.ResultEnum.NOT_TO_BE_SET_BUT_CAN_BE_HANDLED, errMsg);
                 }
-                if (type == TemplateDefinitions.ElementTypes.CONVERTER &&
+                if (type == TemplateDefinitions.ElementTypes.Converter &&
                        point.GetName() == ParameterDefinitions.Converter.NameOfOut)
                 {
                     string errMsg = s_resources.GetString("noInversionOfOut");
                     return new ValidationResult(ValidationResult.ResultEnum.NOT_TO_BE_SET_BUT_CAN_BE_HANDLED, errMsg);
                 }
                 // For these kinds every out-point is refused, whatever its name.
-                if (type == TemplateDefinitions.ElementTypes.INPUT ||
-                    type == TemplateDefinitions.ElementTypes.DELAY ||
-                    type == TemplateDefinitions.ElementTypes.FILTER ||
-                    type == TemplateDefinitions.ElementTypes.DETECTOR ||
-                    type == TemplateDefinitions.ElementTypes.SWITCH ||
-                    type == TemplateDefinitions.ElementTypes.TIMER ||
-                    type == TemplateDefinitions.ElementTypes.PID_CONTROLLER ||
-                    type == TemplateDefinitions.ElementTypes.COUNTER ||
-                    type == TemplateDefinitions.ElementTypes.LOGICAL_FUNCTION ||
-                    type == TemplateDefinitions.ElementTypes.GATE)
+                if (type == TemplateDefinitions.ElementTypes.Input ||
+                    type == TemplateDefinitions.ElementTypes.Delay ||
+                    type == TemplateDefinitions.ElementTypes.Filter ||
+                    type == TemplateDefinitions.ElementTypes.MinMaxFinder ||
+                    type == TemplateDefinitions.ElementTypes.Switch ||
+                    type == TemplateDefinitions.ElementTypes.Timer ||
+                    type == TemplateDefinitions.ElementTypes.PidController ||
+                    type == TemplateDefinitions.ElementTypes.Counter ||
+                    type == TemplateDefinitions.ElementTypes.Inverter ||
+                    type == TemplateDefinitions.ElementTypes.Gate)
                 {
                     string errMsg = s_resources.GetString("noInversionOfOut");
                     return new ValidationResult(ValidationResult.ResultEnum.NOT_TO_BE_SET_BUT_CAN_BE_HANDLED, errMsg);
@@ -110,28 +110,28 @@ namespace NorneRel.Validators
                #region switch over the element id - check in points
                 // The gate's main input is refused with its own message, while its other in-points
                 // stay invertible.
-                if (type == TemplateDefinitions.ElementTypes.GATE &&
+                if (type == TemplateDefinitions.ElementTypes.Gate &&
                        point.GetName() == ParameterDefinitions.Gate.NameOfIn)
                 {
                     string errMsg = s_resources.GetString("gateNoInversionOfIn");
                     return new ValidationResult(ValidationResult.ResultEnum.NOT_TO_BE_SET_BUT_CAN_BE_HANDLED, errMsg);
                 }
                 // For these kinds no in-point may be inverted, whatever its name.
-                if (type == TemplateDefinitions.ElementTypes.OUTPUT ||
-                    type == TemplateDefinitions.ElementTypes.CONVERTER ||
-                    type == TemplateDefinitions.ElementTypes.COMPARATOR ||
-                    type == TemplateDefinitions.ElementTypes.DETECTOR ||
-                    type == TemplateDefinitions.ElementTypes.DELAY ||
-                    type == TemplateDefinitions.ElementTypes.FILTER ||
-                    type == TemplateDefinitions.ElementTypes.COUNTER ||
-                    type == TemplateDefinitions.ElementTypes.ARITHMETIC_OPERATOR)
+                if (type == TemplateDefinitions.ElementTypes.Output ||
+                    type == TemplateDefinitions.ElementTypes.Converter ||
+                    type == TemplateDefinitions.ElementTypes.Comparator ||
+                    type == TemplateDefinitions.ElementTypes.MinMaxFinder ||
+                    type == TemplateDefinitions.ElementTypes.Delay ||
+                    type == TemplateDefinitions.ElementTypes.Filter ||
+                    type == TemplateDefinitions.ElementTypes.Counter ||
+                    type == TemplateDefinitions.ElementTypes.ArithmeticOperation)
                 {
                     string errMsg = s_resources.GetString("noInversionOfIn");
                     return new ValidationResult(ValidationResult.ResultEnum.NOT_TO_BE_SET_BUT_CAN_BE_HANDLED, errMsg);
                 }
                 // A switch refuses inversion only on its two value inputs; its other inputs may
                 // still be inverted.
-                if (type == TemplateDefinitions.ElementTypes.SWITCH && 
+                if (type == TemplateDefinitions.ElementTypes.Switch && 
                     (point.GetName() == ParameterDefinitions.Switch.NameOfValue1In || point.GetName() == ParameterDefinitions.Switch.NameOfValue2In))
                 {
                     string errMsg = s_resources.GetString("noInversionOfIn");   
@@ -140,7 +140,7 @@ namespace NorneRel.Validators
 
                 // On a PID controller only the point named by NameOfRES may be inverted; every
                 // other in-point is refused.
-                if (type == TemplateDefinitions.ElementTypes.PID_CONTROLLER && point.GetName() != ParameterDefinitions.PidController.NameOfRES)
+                if (type == TemplateDefinitions.ElementTypes.PidController && point.GetName() != ParameterDefinitions.PidController.NameOfRES)
                 {
                     string errMsg = s_resources.GetString("noInversionOfIn");
                     return new ValidationResult(ValidationResult.ResultEnum.NOT_TO_BE_SET_BUT_CAN_BE_HANDLED, errMsg);

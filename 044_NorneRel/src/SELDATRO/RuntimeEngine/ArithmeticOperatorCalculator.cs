@@ -21,13 +21,13 @@ namespace SELDATRO.RuntimeEngine
                 case ParameterDefinitions.ArithmeticOperator.OperatorTypes.Addition:
                     _concreteStrategy = new AdditionCalculator(element);
                     break;
-                case ParameterDefinitions.ArithmeticOperator.OperatorTypes.Substraction:
+                case ParameterDefinitions.ArithmeticOperator.OperatorTypes.Subtraction:
                     _concreteStrategy = new SubstractionCalculator(element);
                     break;
-                case ParameterDefinitions.ArithmeticOperator.OperatorTypes.Multiplikation:
+                case ParameterDefinitions.ArithmeticOperator.OperatorTypes.Multiplication:
                     _concreteStrategy = new MultiplikationCalculator(element);
                     break;
-                case ParameterDefinitions.ArithmeticOperator.OperatorTypes.Devision:
+                case ParameterDefinitions.ArithmeticOperator.OperatorTypes.Division:
                     _concreteStrategy = new DivisionCalculator(element);
                     break;
             }
@@ -144,14 +144,14 @@ namespace SELDATRO.RuntimeEngine
                             res = _calculate(signalViaLeftSide.Signal.Value, _lastRightSignalUsedForCalc.Value);
                             break;
                         }
-                    case Value.ErrorCode.Overflow:
+                    case Value.ErrorCode.GreaterMax:
                         {
                             // Results saturate at the left operand's type limits, e.g. adding 1 to
                             // a byte 255 outputs 255 with the error raised.
                             res = signalViaLeftSide.Signal.Value.MaxValue;
                             break;
                         }
-                    case Value.ErrorCode.Underflow:
+                    case Value.ErrorCode.SmallerMin:
                         {
                             res = signalViaLeftSide.Signal.Value.MinValue;
                             break;

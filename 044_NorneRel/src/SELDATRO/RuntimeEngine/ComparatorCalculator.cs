@@ -21,7 +21,7 @@ namespace SELDATRO.RuntimeEngine
 
             switch (comparatorType)
             {
-                case ParameterDefinitions.Comparator.ComparatorTypes.Equals:
+                case ParameterDefinitions.Comparator.ComparatorTypes.Equal:
                     _concreteCalculator = new ConcreteCalculator(element, new Compare(this.AreEqual));
                     break;
 

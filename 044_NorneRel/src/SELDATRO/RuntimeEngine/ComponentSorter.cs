@@ -46,8 +46,8 @@ namespace SELDATRO.RuntimeEngine
         protected static bool IsObjectWithNumber(IElement element)
         {
             TemplateDefinitions.ElementTypes elementType = TemplateDefinitions.GetElementTypeFromTemplateId(element.TemplateId);
-            if (elementType == TemplateDefinitions.ElementTypes.OR || elementType == TemplateDefinitions.ElementTypes.AND ||
-                elementType == TemplateDefinitions.ElementTypes.XOR || elementType == TemplateDefinitions.ElementTypes.GATE)
+            if (elementType == TemplateDefinitions.ElementTypes.LogicalOr || elementType == TemplateDefinitions.ElementTypes.LogicalAnd ||
+                elementType == TemplateDefinitions.ElementTypes.LogicalXor || elementType == TemplateDefinitions.ElementTypes.Gate)
                 return true;
             return false;
         }

@@ -60,64 +60,64 @@ namespace SELDATRO.RuntimeEngine
         {
             TemplateDefinitions.ElementTypes elementType = TemplateDefinitions.GetElementTypeFromTemplateId(element.TemplateId);
 
-            if (elementType == TemplateDefinitions.ElementTypes.ACTIVATOR)
+            if (elementType == TemplateDefinitions.ElementTypes.Activator)
                 return new ActivatorComponent(element, finder, null);
 
-            if (elementType == TemplateDefinitions.ElementTypes.ARITHMETICOPS)
+            if (elementType == TemplateDefinitions.ElementTypes.ArithmeticOperation)
                 return new Component(new ArithmeticOperatorCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.AVERAGEFINDER)
+            if (elementType == TemplateDefinitions.ElementTypes.MinMaxFinder)
                 return new Component(new MinMaxFinderCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.COMPARATOR)
+            if (elementType == TemplateDefinitions.ElementTypes.Comparator)
                 return new Component(new ComparatorCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.INVERTER)
+            if (elementType == TemplateDefinitions.ElementTypes.Inverter)
                 return new Component(new InverterCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.COUNTER)
+            if (elementType == TemplateDefinitions.ElementTypes.Counter)
                 return new Component(new CounterCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.RSFLIPFLOP)
+            if (elementType == TemplateDefinitions.ElementTypes.RsFlipFlop)
                 return new Component(new RsFlipFlopCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.PIDCONTROLLER)
+            if (elementType == TemplateDefinitions.ElementTypes.PidController)
                 return new Component(new PidControllerCalculator(element, eventDriven), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.CONVERTER)
+            if (elementType == TemplateDefinitions.ElementTypes.Converter)
                 return new Component(new ConverterCalculator(element), element, finder);
 
             // Delay, timer and oscillator need DelayComponent to take part in timed stepping.
-            if (elementType == TemplateDefinitions.ElementTypes.DELAYOPERATOR)
+            if (elementType == TemplateDefinitions.ElementTypes.Delay)
                 return new DelayComponent(element, finder, eventDriven, new DelayCalculator(element, eventDriven));
 
-            if (elementType == TemplateDefinitions.ElementTypes.FILTER)
+            if (elementType == TemplateDefinitions.ElementTypes.Filter)
                 return new Component(new FilterCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.GATE)
+            if (elementType == TemplateDefinitions.ElementTypes.Gate)
                 return new Component(new GateCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.INPUT)
+            if (elementType == TemplateDefinitions.ElementTypes.Input)
                 return new InputComponent(element, finder, requestValueCallback);
 
-            if ((elementType == TemplateDefinitions.ElementTypes.OR)
-                || (elementType == TemplateDefinitions.ElementTypes.AND)
-                || (elementType == TemplateDefinitions.ElementTypes.XOR))
+            if ((elementType == TemplateDefinitions.ElementTypes.LogicalOr)
+                || (elementType == TemplateDefinitions.ElementTypes.LogicalAnd)
+                || (elementType == TemplateDefinitions.ElementTypes.LogicalXor))
                 return new Component(new LogicOperatorCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.OUTPUT)
+            if (elementType == TemplateDefinitions.ElementTypes.Output)
                 return new OutputComponent(element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.TEXTOUTPUT)
+            if (elementType == TemplateDefinitions.ElementTypes.TextElement)
                 return new Component(new TextCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.TIMER)
+            if (elementType == TemplateDefinitions.ElementTypes.Timer)
                 return new DelayComponent(element, finder, eventDriven, new TimerCalculator(element, eventDriven));
 
-            if (elementType == TemplateDefinitions.ElementTypes.SWITCH)
+            if (elementType == TemplateDefinitions.ElementTypes.Switch)
                 return new Component(new SwitchCalculator(element), element, finder);
 
-            if (elementType == TemplateDefinitions.ElementTypes.OSCILLATOR)
+            if (elementType == TemplateDefinitions.ElementTypes.Oscillator)
                 return new DelayComponent(element, finder, eventDriven, new OscillatorCalculator(element, eventDriven));
 
             // Any template type without a branch here stops composition.

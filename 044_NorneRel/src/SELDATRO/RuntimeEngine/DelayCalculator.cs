@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using LorviTor;
 using Definitions;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 using System.Xml;
 using System.Threading;
 using System.Timers;
@@ -58,7 +58,7 @@ namespace SELDATRO.RuntimeEngine
                 {
                 switch (delayType)
                     {
-                    case Definitions.ParameterDefinitions.Delay.DelayTypes.MilliSeconds :
+                    case Definitions.ParameterDefinitions.Delay.DelayTypes.Milliseconds :
                         return new TimeSpan(0, 0, 0, 0, delayValue);
                     case Definitions.ParameterDefinitions.Delay.DelayTypes.Days:
                         return new TimeSpan(delayValue, 0, 0, 0, 0);

@@ -1,6 +1,6 @@
 using System;
 using LorviTor;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 using Editor.Extensions;
 
 namespace SELDATRO.RuntimeEngine
@@ -86,19 +86,19 @@ namespace SELDATRO.RuntimeEngine
 
             switch (_type)
                 {
-                case Filter.FilterTypes.UntereUndObereBereichsgrenze:
+                case Filter.FilterTypes.BandPass:
                     if ((inValue >= _lowRange) && (inValue <= _highRange))
                         {
                         passesFilter = true;
                         }
                     break;
-                case Filter.FilterTypes.UntereBereichsgrenze:
+                case Filter.FilterTypes.HighPass:
                     if (inValue >= _lowRange)
                         {
                         passesFilter = true;
                         }
                     break;
-                case Filter.FilterTypes.ObereBereichsgrenze:
+                case Filter.FilterTypes.LowPass:
                     if (inValue <= _highRange)
                         {
                         passesFilter = true;

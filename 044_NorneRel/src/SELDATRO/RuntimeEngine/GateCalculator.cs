@@ -1,6 +1,6 @@
 using System;
 using LorviTor;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 using Editor.Extensions;
 
 namespace SELDATRO.RuntimeEngine
@@ -53,21 +53,21 @@ namespace SELDATRO.RuntimeEngine
                 {
                 // In Transmit mode input does not flow through. Only a change on the control input
                 // releases it.
-                if (IsInValueNew(inputSignals) && _additionalFunc!= Gate.AdditionalFunction.Transmit)
+                if (IsInValueNew(inputSignals) && _additionalFunc!= Gate.AdditionalFunction.SendTrigger)
                     {
                     _savedLastOutSignal = new Signal(GetInValue(inputSignals), true);
                     }
 
                 switch (_additionalFunc)
                     {
-                    case Gate.AdditionalFunction.NotStorePreviousValue:
+                    case Gate.AdditionalFunction.None:
                         outSignals.Add(new PointSignal(_savedLastOutSignal, _outPoint));
                         // After a step the output counts as old, so a value is new for only one
                         // step.
                         _savedLastOutSignal.SetNewState(false);
                         break;
 
-                    case Gate.AdditionalFunction.StorePreviousValue:                      
+                    case Gate.AdditionalFunction.SaveLocked:                      
                         // When the gate opens with no fresh input, the value held while it was
                         // closed is sent.
                         if ((_lastGateOpenedState == false) && (IsInValueNew(inputSignals) == false))
@@ -78,7 +78,7 @@ namespace SELDATRO.RuntimeEngine
                         _savedLastOutSignal.SetNewState(false);
                         break;
                     
-                    case Gate.AdditionalFunction.Transmit:
+                    case Gate.AdditionalFunction.SendTrigger:
                         if (IsUnlockValueNew(inputSignals))
                             {
                             _savedLastOutSignal = _savedLastNewInSignal;

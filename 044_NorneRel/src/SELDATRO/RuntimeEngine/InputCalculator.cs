@@ -1,6 +1,6 @@
 using System;
 using LorviTor;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 using Editor.Extensions;
 
 namespace SELDATRO.RuntimeEngine
@@ -56,21 +56,18 @@ namespace SELDATRO.RuntimeEngine
                 switch (_initialiaztionType)
                     {
                     // No initial signal until the UI supplies a value.
-                    case Input.InitializationTypes.UiInputAtStart:
+                    case Input.InitializationTypes.WaitForNewValue:
                         // do nothing. set signal when Ui value is set
                         break;
-                    case Input.InitializationTypes.DefaultValueAtStart:
+                    case Input.InitializationTypes.InitialValueWithoutTrigger:
                         results.Add(new PointSignal(new Signal(new Value(_type, _initialValue), false), _outPoint));                       
                         break;                        
-                    case Input.InitializationTypes.TriggeredAtStart:
+                    case Input.InitializationTypes.InitialValueWithTrigger:
                         // save value that we're pretending to be new for the first signal. set signal when the value is accessed
                         Trigger(new Value(_type, _initialValue));
                         results.Add(new PointSignal(new Signal(_inputValue, true), _outPoint));
                         break;
-                    case Input.InitializationTypes.Unvalidated:
-                        results.Add(new PointSignal(new Signal(Value.CreateDefault(_type), false), _outPoint));
-                        break;
-                    case Input.InitializationTypes.GlobalInitiallyTriggered:
+                    case Input.InitializationTypes.ReadValue:
                         // Without a callback this mode sends no initial signal at all.
                         if (_requestValueCallback != null)
                             {

@@ -36,13 +36,13 @@ namespace SELDATRO.RuntimeEngine
             TemplateDefinitions.ElementTypes type = TemplateDefinitions.GetElementTypeFromTemplateId(element.TemplateId);
             switch (type)
             {
-                case TemplateDefinitions.ElementTypes.AND:
+                case TemplateDefinitions.ElementTypes.LogicalAnd:
                     _operator = new LogicSignalOperator(AndOperator);
                     break;
-                case TemplateDefinitions.ElementTypes.OR:
+                case TemplateDefinitions.ElementTypes.LogicalOr:
                     _operator = new LogicSignalOperator(OrOperator);
                     break;
-                case TemplateDefinitions.ElementTypes.XOR:
+                case TemplateDefinitions.ElementTypes.LogicalXor:
                     _operator = new LogicSignalOperator(XorOperator);
                     break;
                 default:

@@ -103,21 +103,21 @@ namespace SELDATRO.RuntimeEngine
             bool sendOnStartup = _firstCalculation && _alwaysSendOnStartup;
 
             // Any other send type keeps the incoming new flag as it is.
-            if (_sendType == ParameterDefinitions.Output.SendTypes.SendAlways)
+            if (_sendType == ParameterDefinitions.Output.SendTypes.OnEveryCalculation)
                 signal = new Signal(signal.Value, signal.IsNew || sendOnStartup ); 
-            else if (_sendType == ParameterDefinitions.Output.SendTypes.SendOnChange)
+            else if (_sendType == ParameterDefinitions.Output.SendTypes.OnlyOnValueChange)
                 signal = new Signal(signal.Value, signal.Value != _signal.Value ? true : sendOnStartup );
              
             // Handle individual boolean additions only if signal is 'New'
             if (_datatype == TypeCode.Boolean && signal.IsNew == true)
             {
                 // A received false is sent as old, so it is suppressed even under SendAlways.
-                if (_booleanSendType == ParameterDefinitions.Output.AdditionalBooleanSendTypes.WriteFalseIfReceivedFalse && 
+                if (_booleanSendType == ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyTrue && 
                     signal.Value.AsBoolean == false)
                 {
                     signal = signal.AsOld;
                 }
-                else if (_booleanSendType == ParameterDefinitions.Output.AdditionalBooleanSendTypes.WriteFalseIfReceivedTrue && 
+                else if (_booleanSendType == ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyFalse && 
                     signal.Value.AsBoolean == true)
                 {
                     signal = signal.AsOld;

@@ -1,5 +1,5 @@
 using LorviTor;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 using Definitions;
 
 namespace SELDATRO.RuntimeEngine

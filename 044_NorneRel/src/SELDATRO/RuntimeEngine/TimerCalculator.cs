@@ -4,7 +4,7 @@ using LorviTor;
 using Definitions;
 using System.Threading;
 using SELDATRO.RuntimeEngine;
-using Definitions.ParameterDefinitions;
+using static Definitions.ParameterDefinitions;
 using System.Xml;
 
 namespace SELDATRO.RuntimeEngine
@@ -194,18 +194,18 @@ namespace SELDATRO.RuntimeEngine
 
       private bool IsNotFiltered(Value val)
       {
-        if (_filterType == Definitions.ParameterDefinitions.Output.AdditionalBooleanSendTypes.None)
+        if (_filterType == Definitions.ParameterDefinitions.Output.AdditionalBooleanSendTypes.TrueFalse)
         {
           return true;
         }
-        // Filters name the output edge to keep: OnlyOnRisingEdge lets false inputs through, so an
-        // off request is always processed, while true inputs are dropped; OnlyOnFallingEdge does
+        // Filters name the input values to keep: OnlyFalse lets false inputs through, so an
+        // off request is always processed, while true inputs are dropped; OnlyTrue does
         // the reverse.
-        if (_filterType == Definitions.ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyOnRisingEdge && val.AsBoolean == false)
+        if (_filterType == Definitions.ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyFalse && val.AsBoolean == false)
         {
           return true;
         }
-        if (_filterType == Definitions.ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyOnFallingEdge && val.AsBoolean == true)
+        if (_filterType == Definitions.ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyTrue && val.AsBoolean == true)
         {
           return true;
         }

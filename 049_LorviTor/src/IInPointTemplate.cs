@@ -1,0 +1,9 @@
+namespace LorviTor
+{
+	/// <summary>
+	/// Summary description for IInPointTemplate.
+	/// </summary>
+	public interface IInPointTemplate : IElementTemplatePoint
+	{
+	}
+}

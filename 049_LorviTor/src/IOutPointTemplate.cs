@@ -1,0 +1,9 @@
+namespace LorviTor
+{
+	/// <summary>
+	/// Summary description for IOutPointTemplate.
+	/// </summary>
+	public interface IOutPointTemplate : IElementTemplatePoint
+	{
+	}
+}
