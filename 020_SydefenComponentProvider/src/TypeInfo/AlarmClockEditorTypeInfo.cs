@@ -23,7 +23,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             this.GroupID = (byte)EComponentGroup.ComponentGroupFunction;
             // The title comes from a shared constant table, so the displayed text changes there,
             // not here.
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_ALARMCLOCKEDITOR_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_ALARMCLOCKEDITOR_TITLE;
             this.ComponentTypeName = "AlarmClockEditorComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.AlarmClockEditor";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -21,7 +21,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // Paired with AlarmClockEditorTypeInfo: this entry uses the Invisible assemblies, and
             // the editor uses the Visible ones.
             this.GroupID = (byte)EComponentGroup.ComponentGroupFunction;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_ALARMCLOCK_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_ALARMCLOCK_TITLE;
             this.ComponentTypeName = "AlarmClockComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.AlarmClock";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -20,7 +20,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
         {
             // Analog clock is grouped with value displays rather than functions.
             this.GroupID = (byte)EComponentGroup.ComponentGroupValue;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_ANALOGCLOCK_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_ANALOGCLOCK_TITLE;
             this.ComponentTypeName = "AnalogClockComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.AnalogClock";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

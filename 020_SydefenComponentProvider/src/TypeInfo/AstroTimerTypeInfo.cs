@@ -21,7 +21,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // Active is set true explicitly for this function-group component.
             this.Active = true;
             this.GroupID = (byte)EComponentGroup.ComponentGroupFunction;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_ASTROTIMER_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_ASTROTIMER_TITLE;
             this.ComponentTypeName = "AstroTimerComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.AstroTimer";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -21,7 +21,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // The view model lives in the Invisible assembly, so this component has no visible
             // runtime control of its own.
             this.GroupID = (byte)EComponentGroup.ComponentGroupFunction;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_AUTORESET_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_AUTORESET_TITLE;
             this.ComponentTypeName = "AutoResetComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.AutoReset";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

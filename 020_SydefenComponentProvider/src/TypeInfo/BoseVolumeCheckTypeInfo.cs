@@ -25,7 +25,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // Active is set false just above, which holds this entry out of active use although it
             // is fully filled in.
             this.GroupID = (byte)EComponentGroup.ComponentGroupBoxx;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_BOSEVOLUMECHECK_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_BOSEVOLUMECHECK_TITLE;
             this.ComponentTypeName = "BoseVolumeCheckComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.BoseVolumeCheck";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -21,7 +21,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // Active is set true explicitly; CMSTypeInfo in the same group does not set it.
             this.Active = true;
             this.GroupID = (byte)EComponentGroup.ComponentGroupModuleCom;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CBUS_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CBUS_TITLE;
             // The type name, namespace and assembly file together identify the component type to
             // load.
             this.ComponentTypeName = "CBusComponent";

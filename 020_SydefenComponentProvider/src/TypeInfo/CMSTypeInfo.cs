@@ -20,7 +20,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
         {
             // CMS is in the module communication group along with CBus.
             this.GroupID = (byte)EComponentGroup.ComponentGroupModuleCom;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CMS_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CMS_TITLE;
             this.ComponentTypeName = "CMSComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.CMS";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -21,7 +21,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // The editor is visible, while CalendarTypeInfo's logic is invisible; both sit in the
             // function group.
             this.GroupID = (byte)EComponentGroup.ComponentGroupFunction;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CALENDAREDITOR_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CALENDAREDITOR_TITLE;
             this.ComponentTypeName = "CalendarEditorComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.CalendarEditor";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

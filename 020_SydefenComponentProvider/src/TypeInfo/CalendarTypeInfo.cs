@@ -20,7 +20,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
         {
             // Calendar logic is non-visual; its editable counterpart is CalendarEditorTypeInfo.
             this.GroupID = (byte)EComponentGroup.ComponentGroupFunction;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CALENDAR_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CALENDAR_TITLE;
             this.ComponentTypeName = "CalendarComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.Calendar";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -20,7 +20,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
 		{
 			// Value group, shared with the analog clock.
 			this.GroupID = (byte)EComponentGroup.ComponentGroupValue;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CIRCULAR_GAUGE_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CIRCULAR_GAUGE_TITLE;
 			this.ComponentTypeName = "CircularGaugeComponent";
 			this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.CircularGauge";
 			this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -20,7 +20,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
         {
             // Code lock is placed in the multiple-state group.
             this.GroupID = (byte)EComponentGroup.ComponentGroupMultipleState;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CODELOCK_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CODELOCK_TITLE;
             this.ComponentTypeName = "CodeLockComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.CodeLock";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

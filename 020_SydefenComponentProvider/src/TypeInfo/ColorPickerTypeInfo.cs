@@ -20,7 +20,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
         {
             // Color picker shares the multiple-state group with the controller and the code lock.
             this.GroupID = (byte)EComponentGroup.ComponentGroupMultipleState;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_COLOR_PICKER_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_COLOR_PICKER_TITLE;
             this.ComponentTypeName = "ColorPickerComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.ColorPicker";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -21,7 +21,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // The group ID is stored as a byte, so the enum value must fit in 0 to 255; a member
             // outside that range would wrap silently when cast.
             this.GroupID = (byte)EComponentGroup.ComponentGroupMiscellaneous;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CONSUMPTIONVALUESTORAGE_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CONSUMPTIONVALUESTORAGE_TITLE;
             this.ComponentTypeName = "ConsumptionValueStorageComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.ConsumptionValueStorage";
             // The component, view model and control are each found by name, namespace and assembly

@@ -22,7 +22,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // type sets by default.
             this.Active = true;
             this.GroupID = (byte)EComponentGroup.ComponentGroupMiscellaneous;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CONSUMPTIONVALUE_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CONSUMPTIONVALUE_TITLE;
             // Renaming the component class requires changing this string too, since nothing here
             // refers to the type at compile time.
             this.ComponentTypeName = "ConsumptionValueComponent";

@@ -20,7 +20,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
         {
             // The group ID decides which palette group the editor shows this component under.
             this.GroupID = (byte)EComponentGroup.ComponentGroupMultipleState;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CONTROLLER_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CONTROLLER_TITLE;
             this.ComponentTypeName = "ControllerComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.Controller";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

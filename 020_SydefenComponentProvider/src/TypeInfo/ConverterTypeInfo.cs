@@ -21,7 +21,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // Converter sits in the function group, the same palette group as the calendar, alarm
             // clock and timers.
             this.GroupID = (byte)EComponentGroup.ComponentGroupFunction;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_CONVERTER_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_CONVERTER_TITLE;
             // Unlike most entries, the type name has no "Component" suffix, so it must be kept as
             // "Converter" to match the class.
             this.ComponentTypeName = "Converter";

@@ -21,7 +21,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             // Active is set true; DaliManager is the only entry here in the lighting group.
             this.Active = true;
             this.GroupID = (byte)EComponentGroup.ComponentGroupLighting;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_DALIMANAGER_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_DALIMANAGER_TITLE;
             this.ComponentTypeName = "DaliManagerComponent";
             this.ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.DaliManager";
             this.ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll";

@@ -23,7 +23,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
 			this.Active = true;
 
 			this.GroupID = (byte)EComponentGroup.ComponentGroupFunction;
-            this.ComponentTypeVisibleName = EODSydefen.ComponentElementTitle.COMPONENTS_COMPONENT_MINMAXAVG_TITLE;
+            this.ComponentTypeVisibleName = ComponentElementTitle.COMPONENTS_COMPONENT_MINMAXAVG_TITLE;
 			this.ComponentTypeName = "MinMaxAvgComponent";
 			// Namespace and assembly file must match the deployed type, or reflection lookup
 			// fails.

@@ -1,0 +1,357 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Sydefen.Component.Definitions.Communication;
+using Sydefen.Definitions;
+using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.Info;
+using Sydefen.Definitions.Lists;
+
+namespace Sydefen.Component.Definitions
+{
+    /// <summary>
+    /// Runtime base of every component. It holds the component's properties (registered with
+    /// AddProperty, read and written with GetValue/SetValue, set from outside through
+    /// TriggerValue), its shared properties and its runtime values, and it defines the life cycle
+    /// the runtime drives: InitStaticProperties, InitDynamicProperties, AfterLoad, TurnOn,
+    /// SendValuesAfterAllComponentsAreTurnedOn, ..., TurnOff, Dispose.
+    /// </summary>
+    public abstract class SydefenComponent : IDisposable
+    {
+        #region Nested types
+        /// <summary>
+        /// Flags of AddProperty (property description side).
+        /// </summary>
+        public static class PdPropertyFlags
+        {
+            public const ushort NULL = 0;
+            public const ushort IS_CHANNELLIST = 1;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (editor side).
+        /// </summary>
+        public static class Flags
+        {
+            public const ushort None = 0;
+            public const ushort SetList = 1;
+            public const ushort Advanced = 2;
+        }
+
+        /// <summary>
+        /// Kind of a property given to AddProperty.
+        /// </summary>
+        public static class PropertyType
+        {
+            public const ushort StandardType = 0;
+            public const ushort DefinitionTableType = 1;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty.
+        /// </summary>
+        public static class PropertyFlags
+        {
+            public const ushort NoFlags = 0;
+        }
+
+        /// <summary>
+        /// One registered property: its type, flags and current value.
+        /// </summary>
+        private class PropertyEntry
+        {
+            public Type Type;
+            public ushort Flags;
+            public object Value;
+        }
+        #endregion Nested types
+
+        #region Constants
+        /// <summary>
+        /// Flags value for properties of the default group.
+        /// </summary>
+        protected const ushort PropertyGroupNrDefault = 0;
+        #endregion Constants
+
+        #region Attributes
+        private readonly Dictionary<string, PropertyEntry> _Properties = new Dictionary<string, PropertyEntry>();
+        private readonly object _PropertyLock = new object();
+        private readonly SharedPropertyBag _SharedProperties = new SharedPropertyBag();
+        #endregion Attributes
+
+        #region Constructors
+        protected SydefenComponent()
+        {
+            Name = string.Empty;
+        }
+        #endregion Constructors
+
+        #region Properties
+        /// <summary>
+        /// Project/page/component ID, given by the runtime when it loads the component.
+        /// </summary>
+        public PPCID ID { get; set; }
+
+        /// <summary>
+        /// Name of the component in its project.
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// Number of the component in the project's databases; its runtime values are kept under it.
+        /// </summary>
+        public uint AutoIncrementID { get; set; }
+
+        /// <summary>
+        /// The component's shared properties.
+        /// </summary>
+        public ISharedPropertyBag SharedProperties
+        {
+            get { return _SharedProperties; }
+        }
+
+        /// <summary>
+        /// The communication framework the shared properties send to; handed over by the runtime.
+        /// </summary>
+        public IComponentCommunicationFacade CommunicationFacade
+        {
+            get { return _SharedProperties.CommunicationFacade; }
+            set { _SharedProperties.CommunicationFacade = value; }
+        }
+
+        /// <summary>
+        /// Where the runtime values are kept; handed over by the runtime. Without a store
+        /// GetRTValue returns null and SetRTValue keeps nothing.
+        /// </summary>
+        public IRTValueStore RTValueStore { get; set; }
+        #endregion Properties
+
+        #region Identity
+        /// <summary>
+        /// Returns the component's ID; handed to the shared property bag as GetComponentIDDelegate.
+        /// </summary>
+        public PPCID GetID()
+        {
+            return ID;
+        }
+
+        /// <summary>
+        /// Enumerates the component's shared properties.
+        /// </summary>
+        public IEnumerator GetSharedProperties()
+        {
+            return _SharedProperties.GetEnumerator();
+        }
+        #endregion Identity
+
+        #region Property store
+        /// <summary>
+        /// Registers a property with its type, flags and default value. Registering a name again
+        /// replaces type and flags and resets the value to the new default.
+        /// </summary>
+        public void AddProperty(string sInternalPropertyName, Type type, ushort flags, object defaultValue)
+        {
+            lock (_PropertyLock)
+            {
+                _Properties[sInternalPropertyName] = new PropertyEntry { Type = type, Flags = flags, Value = defaultValue };
+            }
+        }
+
+        /// <summary>
+        /// The current value of a property; null for a name that was never registered.
+        /// </summary>
+        public object GetValue(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                if (_Properties.TryGetValue(sInternalPropertyName, out entry))
+                {
+                    return entry.Value;
+                }
+            }
+
+            SimpleTrace.Warning("GetValue: unknown property " + sInternalPropertyName + " in " + GetType().Name);
+            return null;
+        }
+
+        /// <summary>
+        /// Sets the value of a registered property; a name that was never registered is refused
+        /// and traced.
+        /// </summary>
+        public void SetValue(string sInternalPropertyName, object value)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                if (_Properties.TryGetValue(sInternalPropertyName, out entry))
+                {
+                    entry.Value = value;
+                    return;
+                }
+            }
+
+            SimpleTrace.Warning("SetValue: unknown property " + sInternalPropertyName + " in " + GetType().Name);
+        }
+
+        /// <summary>
+        /// Sets a property from outside (editor, loaded project, client). Each component handles
+        /// its own property names after the base; the result tells whether the name was handled
+        /// and the value taken, errorMessage says why not. The base handles no name.
+        /// </summary>
+        public virtual bool TriggerValue(string sInternalPropertyName, object value, ref string errorMessage)
+        {
+            return false;
+        }
+        #endregion Property store
+
+        #region Runtime values
+        /// <summary>
+        /// The stored runtime value of this component, or null.
+        /// </summary>
+        public object GetRTValue(string sName)
+        {
+            IRTValueStore store = RTValueStore;
+            return store != null ? store.GetValue(AutoIncrementID, sName) : null;
+        }
+
+        public void SetRTValue(string sName, object value)
+        {
+            IRTValueStore store = RTValueStore;
+            if (store != null)
+            {
+                store.SetValue(AutoIncrementID, sName, value);
+            }
+        }
+
+        public void SetRTValueList(RTValuesList valueList)
+        {
+            IRTValueStore store = RTValueStore;
+            if (store != null)
+            {
+                store.SetRTValueList(AutoIncrementID, valueList);
+            }
+        }
+
+        public void DeleteRTValue(string sName)
+        {
+            IRTValueStore store = RTValueStore;
+            if (store != null)
+            {
+                store.DeleteValue(AutoIncrementID, sName);
+            }
+        }
+        #endregion Runtime values
+
+        #region Life cycle
+        /// <summary>
+        /// Registers the fixed properties and shared properties; subclasses call the base first.
+        /// </summary>
+        public virtual void InitStaticProperties()
+        {
+        }
+
+        /// <summary>
+        /// Creates the shared properties that depend on property values (channel lists), after the
+        /// properties are loaded.
+        /// </summary>
+        public virtual void InitDynamicProperties()
+        {
+        }
+
+        /// <summary>
+        /// Called when the project is loaded and all properties are set.
+        /// </summary>
+        public virtual void AfterLoad()
+        {
+        }
+
+        /// <summary>
+        /// Starts the component.
+        /// </summary>
+        public virtual void TurnOn()
+        {
+        }
+
+        /// <summary>
+        /// Called once every component is turned on; components send their start values here.
+        /// </summary>
+        public virtual void SendValuesAfterAllComponentsAreTurnedOn()
+        {
+        }
+
+        /// <summary>
+        /// Called once every component is turned on, to send configuration to views.
+        /// </summary>
+        public virtual void SendConfigurationAfterAllComponentsAreTurnedOn()
+        {
+        }
+
+        /// <summary>
+        /// Opens the connection of a connection component.
+        /// </summary>
+        public virtual void StartConnection()
+        {
+        }
+
+        /// <summary>
+        /// Stops the component.
+        /// </summary>
+        public virtual void TurnOff()
+        {
+        }
+
+        /// <summary>
+        /// Called when the simulation ends.
+        /// </summary>
+        public virtual void SimulationOff()
+        {
+        }
+
+        public virtual void Dispose()
+        {
+        }
+        #endregion Life cycle
+
+        #region Information
+        /// <summary>
+        /// true if the component's data points are listed in the data point list window.
+        /// </summary>
+        public virtual bool ShowInDataPointListWindow()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// true for components that connect to outside systems (buses, devices, services).
+        /// </summary>
+        public virtual bool IsConnection()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The data points of a connection component; null if it has none.
+        /// </summary>
+        public virtual ConnectionComponentInfo GetConnectionDatapoints(Lazy<SharedPropertyInfoList> lst)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Lets a component add its own details to the info of one of its shared properties.
+        /// </summary>
+        public virtual void GetAdditionalInfo(string spName, SharedPropertyInfo spinf)
+        {
+        }
+
+        /// <summary>
+        /// License points the component takes; 0 for components without a license value.
+        /// </summary>
+        public virtual int GetComponentLicenseValue()
+        {
+            return 0;
+        }
+        #endregion Information
+    }
+}
