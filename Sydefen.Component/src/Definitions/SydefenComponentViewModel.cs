@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using Sydefen.Definitions;
+using Sydefen.Definitions.IDs;
+
+namespace Sydefen.Component.Definitions
+{
+    /// <summary>
+    /// Base of the view models, the editor and client side of a component. Like the component it
+    /// keeps its properties (AddProperty, GetValue/SetValue, set from outside through
+    /// TriggerValue) and has a life cycle the view model layer drives.
+    /// </summary>
+    public class SydefenComponentViewModel : INotifyPropertyChanged, IDisposable
+    {
+        #region Nested types
+        /// <summary>
+        /// One registered property: its type, flags and current value.
+        /// </summary>
+        private class PropertyEntry
+        {
+            public Type Type;
+            public ushort Flags;
+            public object Value;
+        }
+        #endregion Nested types
+
+        #region Attributes
+        private readonly Dictionary<string, PropertyEntry> _Properties = new Dictionary<string, PropertyEntry>();
+        private readonly object _PropertyLock = new object();
+        #endregion Attributes
+
+        #region Constructors
+        public SydefenComponentViewModel()
+        {
+            Name = string.Empty;
+        }
+        #endregion Constructors
+
+        #region Properties
+        /// <summary>
+        /// ID of the component the view model shows.
+        /// </summary>
+        public PPCID ID { get; set; }
+
+        /// <summary>
+        /// ID of the page or container the component lies on.
+        /// </summary>
+        public PPCID Parent { get; set; }
+
+        /// <summary>
+        /// Name of the component.
+        /// </summary>
+        public string Name { get; set; }
+        #endregion Properties
+
+        #region INotifyPropertyChanged
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Tells bound views that a property of the view model changed.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null)
+            {
+                handler(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+        #endregion INotifyPropertyChanged
+
+        #region Property store
+        /// <summary>
+        /// Registers a property with its type, flags and default value.
+        /// </summary>
+        public void AddProperty(string sInternalPropertyName, Type type, ushort flags, object defaultValue)
+        {
+            lock (_PropertyLock)
+            {
+                _Properties[sInternalPropertyName] = new PropertyEntry { Type = type, Flags = flags, Value = defaultValue };
+            }
+        }
+
+        /// <summary>
+        /// The current value of a property; null for a name that was never registered.
+        /// </summary>
+        public object GetValue(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                if (_Properties.TryGetValue(sInternalPropertyName, out entry))
+                {
+                    return entry.Value;
+                }
+            }
+
+            SimpleTrace.Warning("GetValue: unknown property " + sInternalPropertyName + " in " + GetType().Name);
+            return null;
+        }
+
+        /// <summary>
+        /// Sets the value of a registered property; a name that was never registered is refused
+        /// and traced.
+        /// </summary>
+        public void SetValue(string sInternalPropertyName, object value)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                if (_Properties.TryGetValue(sInternalPropertyName, out entry))
+                {
+                    entry.Value = value;
+                    return;
+                }
+            }
+
+            SimpleTrace.Warning("SetValue: unknown property " + sInternalPropertyName + " in " + GetType().Name);
+        }
+
+        /// <summary>
+        /// Sets a property from outside; each view model handles its own names after the base.
+        /// The base handles no name.
+        /// </summary>
+        public virtual bool TriggerValue(string sInternalPropertyName, object Value, ref string ErrorMessage)
+        {
+            return false;
+        }
+        #endregion Property store
+
+        #region Life cycle
+        /// <summary>
+        /// Registers the view model's properties; subclasses call the base first.
+        /// </summary>
+        public virtual void InitStaticProperties()
+        {
+        }
+
+        /// <summary>
+        /// Called when the project is loaded and all properties are set.
+        /// </summary>
+        public virtual void AfterLoad()
+        {
+        }
+
+        public virtual void Dispose()
+        {
+        }
+        #endregion Life cycle
+    }
+}
