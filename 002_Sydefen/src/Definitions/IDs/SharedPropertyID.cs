@@ -9,7 +9,7 @@ namespace Sydefen.Definitions.IDs
     /// </summary>
     [Serializable]
     [DataContract(Namespace = "http://Sydefen/DataExchange")]
-    public struct SharedPropertyID
+    public struct SharedPropertyID : SydefenID
     {
         /// <summary>
         /// The empty id of a property that has none yet.

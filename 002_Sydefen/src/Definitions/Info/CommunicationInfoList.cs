@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Sydefen.Definitions.Info
+{
+    [System.Serializable]
+    public class CommunicationInfoList : List<CommunicationInfo>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Sydefen.Definitions.Info
+{
+    [Serializable]
+    public class ComponentPacketList : List<ComponentPackets>
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using Sydefen.Definitions.IDs;
+
+namespace Sydefen.Definitions.Info
+{
+    /// <summary>
+    /// A page of a project with its components and the pages below it.
+    /// </summary>
+    [Serializable]
+    public class PageInfo
+    {
+        public PPCID ID { get; set; }
+
+        public string Name { get; set; } = string.Empty;
+
+        public bool IsMasterPage { get; set; }
+
+        /// <summary>
+        /// The master page shown below this page, the empty id when there is none.
+        /// </summary>
+        public PPCID MasterPageID { get; set; }
+
+        public uint HorizontalResolution { get; set; }
+
+        public uint VerticalResolution { get; set; }
+
+        public List<PageInfo> SubPages { get; set; } = new List<PageInfo>();
+
+        public List<ComponentInfo> Components { get; set; } = new List<ComponentInfo>();
+    }
+}

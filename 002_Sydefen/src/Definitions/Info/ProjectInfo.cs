@@ -1,0 +1,24 @@
+using System;
+using System.Collections.Generic;
+using Sydefen.Definitions.IDs;
+
+namespace Sydefen.Definitions.Info
+{
+    /// <summary>
+    /// A project of a solution with its top level pages.
+    /// </summary>
+    [Serializable]
+    public class ProjectInfo
+    {
+        public PPCID ID { get; set; }
+
+        public string Name { get; set; } = string.Empty;
+
+        public List<PageInfo> Pages { get; set; } = new List<PageInfo>();
+
+        public void AddPage(PageInfo Page)
+        {
+            Pages.Add(Page);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Sydefen.Definitions.Lists
+{
+    [Serializable]
+    public class LongList : List<long>
+    {
+    }
+}
