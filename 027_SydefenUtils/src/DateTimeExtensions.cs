@@ -1,0 +1,36 @@
+using System;
+
+namespace Sydefen.Utils
+{
+    /// <summary>
+    /// Calendar bounds of a date. Each gives the date (time of day 0:00) of the last day of the
+    /// period the given moment lies in; weeks run from Monday to Sunday.
+    /// </summary>
+    public static class DateTimeExtensions
+    {
+        /// <summary>
+        /// The Sunday that ends the week of the date.
+        /// </summary>
+        public static DateTime EndOfWeek(this DateTime date)
+        {
+            int daysToSunday = (7 - (int)date.DayOfWeek) % 7;
+            return date.Date.AddDays(daysToSunday);
+        }
+
+        /// <summary>
+        /// The last day of the month of the date.
+        /// </summary>
+        public static DateTime EndOfMonth(this DateTime date)
+        {
+            return new DateTime(date.Year, date.Month, DateTime.DaysInMonth(date.Year, date.Month));
+        }
+
+        /// <summary>
+        /// December 31 of the year of the date.
+        /// </summary>
+        public static DateTime EndOfYear(this DateTime date)
+        {
+            return new DateTime(date.Year, 12, 31);
+        }
+    }
+}
