@@ -124,6 +124,11 @@ namespace Sydefen.Component.Definitions
         /// GetRTValue returns null and SetRTValue keeps nothing.
         /// </summary>
         public IRTValueStore RTValueStore { get; set; }
+
+        /// <summary>
+        /// When set, components trace what they do in detail.
+        /// </summary>
+        public bool DebugFlag { get; set; }
         #endregion Properties
 
         #region Identity
