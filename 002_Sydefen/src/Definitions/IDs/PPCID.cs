@@ -156,6 +156,14 @@ namespace Sydefen.Definitions.IDs
             return ((ulong)_ProjID << PROJ_SHIFT) | ((ulong)_PageID << PAGE_SHIFT) | _CompID;
         }
 
+        /// <summary>
+        /// The packed number of ToUInt64; 0 is the empty id.
+        /// </summary>
+        public ulong Bitfield
+        {
+            get { return ToUInt64(); }
+        }
+
         public PPCID Clone()
         {
             return this;

@@ -14,6 +14,11 @@ namespace Sydefen.Definitions.Info
 
         public string Name { get; set; } = string.Empty;
 
+        /// <summary>
+        /// The page the project starts with.
+        /// </summary>
+        public PPCID MainPage { get; set; }
+
         public List<PageInfo> Pages { get; set; } = new List<PageInfo>();
 
         public void AddPage(PageInfo Page)

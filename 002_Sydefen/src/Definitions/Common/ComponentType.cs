@@ -1,0 +1,6 @@
+namespace Sydefen.Definitions.Common
+{
+    public class ComponentType
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+namespace Sydefen.Definitions.Common
+{
+    public class DeviceProfileList : List<DeviceProfile>
+    {
+    }
+}
