@@ -141,6 +141,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// The component's shared property with this internal name, or null.
+        /// </summary>
+        public SharedProperty GetSharedPropertyByInternalName(string name)
+        {
+            return _SharedProperties.GetSharedPropertyByInternalName(name);
+        }
+
+        /// <summary>
         /// Enumerates the component's shared properties.
         /// </summary>
         public IEnumerator GetSharedProperties()

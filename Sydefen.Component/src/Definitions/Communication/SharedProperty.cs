@@ -99,17 +99,17 @@ namespace Sydefen.Component.Definitions.Communication
         /// <summary>
         /// Type of the values the shared property sends; null if it only receives.
         /// </summary>
-        public Type TypeSending { get; private set; }
+        public Type TypeSending { get; set; }
 
         /// <summary>
         /// Types of the values the shared property accepts; null if it only sends.
         /// </summary>
-        public Type[] TypeReceiving { get; private set; }
+        public Type[] TypeReceiving { get; set; }
 
         /// <summary>
         /// The component's handler for received values.
         /// </summary>
-        public ReceivedValueFromCommunicationFrameworkDelegate ReceivedValueDelegateInstance { get; private set; }
+        public ReceivedValueFromCommunicationFrameworkDelegate ReceivedValueDelegateInstance { get; set; }
 
         /// <summary>
         /// The component's handler for value requests.
