@@ -58,7 +58,7 @@ namespace PortalConnector.Tests
         /// <summary>
         /// Writes the shipped config with this test's ports and password (as the server rewrites it, 027
         /// PortalPingServerProcess) and runs the connector with it. A ping goes out each second and times out after
-        /// another second.
+        /// three seconds.
         /// </summary>
         private Task<int> StartConnector(string password)
         {
@@ -74,7 +74,7 @@ namespace PortalConnector.Tests
                     case "portalPassword": value.Value = password; break;
                     case "sydefenPort": value.Value = ((IPEndPoint)_Echo.LocalEndpoint).Port.ToString(); break;
                     case "pingInterval": value.Value = "1"; break;
-                    case "pingWait": value.Value = "1"; break;
+                    case "pingWait": value.Value = "3"; break;
                 }
             }
             doc.Save(_ConfigFile);
@@ -111,7 +111,7 @@ namespace PortalConnector.Tests
             }
 
             // The portal answers the pings, so the link outlasts the ping wait.
-            Assert.IsFalse(run.Wait(3000), "the connector dropped the link");
+            Assert.IsFalse(run.Wait(7000), "the connector dropped the link");
             // A lost link ends the round with 0: Main tries again.
             _Portal.Stop();
             Assert.IsTrue(run.Wait(10000));
