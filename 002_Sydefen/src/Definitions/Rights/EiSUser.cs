@@ -49,8 +49,8 @@ namespace Sydefen.Definitions.Rights
         }
 
         /// <summary>
-        /// True when the name is this user's and the password hash is his (both without a password
-        /// counts as equal).
+        /// True when the name is this user's and the password hash is his. A user without a
+        /// password matches no hash or the hash of the empty password.
         /// </summary>
         public bool IsMe(string sName, byte[] byPwdHash)
         {
@@ -58,11 +58,11 @@ namespace Sydefen.Definitions.Rights
             {
                 return false;
             }
-            if (_UserHash == null || byPwdHash == null)
+            if (_UserHash == null)
             {
-                return _UserHash == null && byPwdHash == null;
+                return byPwdHash == null || UserManagerDef.ComputeHash(string.Empty).SequenceEqual(byPwdHash);
             }
-            return _UserHash.SequenceEqual(byPwdHash);
+            return byPwdHash != null && _UserHash.SequenceEqual(byPwdHash);
         }
 
         public object Clone()
