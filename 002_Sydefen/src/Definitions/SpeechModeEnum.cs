@@ -1,8 +1,7 @@
 namespace Sydefen.Definitions
 {
     /// <summary>
-    /// How spoken announcements are played: queued one after the other, or by the system's own
-    /// speech output. Kept as a number in the settings ("Common/Speech/Mode").
+    /// How spoken messages are played: queued one after another or by the system's speech.
     /// </summary>
     public enum SpeechModeEnum
     {
