@@ -1,383 +1,383 @@
-// Namespaces of Sydefen.Definitions that the code only imports: nothing of them is used, so they
-// are declared empty here (one file for all).
+// Namespaces of Sydefen.Definitions that the code only imports: nothing of them is used. Each holds one
+// internal marker type, because a namespace without a type is not seen from another assembly.
 
-namespace Sydefen.Definitions.Access { }
-namespace Sydefen.Definitions.Actions { }
-namespace Sydefen.Definitions.Activation { }
-namespace Sydefen.Definitions.Actor.TypeRef { }
-namespace Sydefen.Definitions.AdsExtensions { }
-namespace Sydefen.Definitions.Advice.Triggerpoint { }
-namespace Sydefen.Definitions.Aggregator { }
-namespace Sydefen.Definitions.Alarm { }
-namespace Sydefen.Definitions.Alerting { }
-namespace Sydefen.Definitions.AlertingUI { }
-namespace Sydefen.Definitions.AnalogMux { }
-namespace Sydefen.Definitions.App { }
-namespace Sydefen.Definitions.AppPropPack { }
-namespace Sydefen.Definitions.ArcObj { }
-namespace Sydefen.Definitions.AsyncSupport { }
-namespace Sydefen.Definitions.Attributes { }
-namespace Sydefen.Definitions.Automation { }
-namespace Sydefen.Definitions.BACnet { }
-namespace Sydefen.Definitions.BACnetDatabase { }
-namespace Sydefen.Definitions.BacNet.ApplicationLayer.Property { }
-namespace Sydefen.Definitions.BacNet.Codec { }
-namespace Sydefen.Definitions.BacNetServer.ExtendedChannels { }
-namespace Sydefen.Definitions.BacNetServer.ExtendedChannels.Interface { }
-namespace Sydefen.Definitions.BacNetServer.PropertyContainer { }
-namespace Sydefen.Definitions.Base { }
-namespace Sydefen.Definitions.BaseElements { }
-namespace Sydefen.Definitions.BaseElements.Text { }
-namespace Sydefen.Definitions.BaseElements.Values { }
-namespace Sydefen.Definitions.BasicDataTypes { }
-namespace Sydefen.Definitions.BuildingComponents.ConfigurationComponent { }
-namespace Sydefen.Definitions.CMsService { }
-namespace Sydefen.Definitions.CYTEZADatapoint { }
-namespace Sydefen.Definitions.Channel { }
-namespace Sydefen.Definitions.ChannelBasis { }
-namespace Sydefen.Definitions.ChannelProtocolGateway { }
-namespace Sydefen.Definitions.Chart { }
-namespace Sydefen.Definitions.ChartDefinition { }
-namespace Sydefen.Definitions.Circuit { }
-namespace Sydefen.Definitions.CircuitDefinitions.ConnectorDefinitions { }
-namespace Sydefen.Definitions.ClassInformation { }
-namespace Sydefen.Definitions.Codelock { }
-namespace Sydefen.Definitions.Color { }
-namespace Sydefen.Definitions.Color.NamedColors { }
-namespace Sydefen.Definitions.Com.Cyteza { }
-namespace Sydefen.Definitions.Command { }
-namespace Sydefen.Definitions.Commands { }
-namespace Sydefen.Definitions.Common.Descriptions { }
-namespace Sydefen.Definitions.Common.Enums { }
-namespace Sydefen.Definitions.Common.HelperClasses { }
-namespace Sydefen.Definitions.Common.PropertyAttributeObjects { }
-namespace Sydefen.Definitions.Common.Serialization.Json { }
-namespace Sydefen.Definitions.CommonDefinitions { }
-namespace Sydefen.Definitions.CommonTools { }
-namespace Sydefen.Definitions.CommonTools.DynamicProgramming { }
-namespace Sydefen.Definitions.CommonTools.WebInteraction { }
-namespace Sydefen.Definitions.Communication { }
-namespace Sydefen.Definitions.Communication.ComponentService { }
-namespace Sydefen.Definitions.Communication.Configuration { }
-namespace Sydefen.Definitions.Communication.ConnectionInformation { }
-namespace Sydefen.Definitions.Communication.DAD { }
-namespace Sydefen.Definitions.Communication.EventLog { }
-namespace Sydefen.Definitions.Communication.Node { }
-namespace Sydefen.Definitions.Communication.OutletLayers { }
-namespace Sydefen.Definitions.Communication.RemoteTwinCATADSAgent { }
-namespace Sydefen.Definitions.Communication.TCP { }
-namespace Sydefen.Definitions.CommunicationConnectorBridge { }
-namespace Sydefen.Definitions.CompLogics { }
-namespace Sydefen.Definitions.Component { }
-namespace Sydefen.Definitions.Component.Communication.SPMapping { }
-namespace Sydefen.Definitions.Component.Configuration { }
-namespace Sydefen.Definitions.Component.Configuration.Section.Setting { }
-namespace Sydefen.Definitions.Component.Visibility { }
-namespace Sydefen.Definitions.ComponentDescriptions { }
-namespace Sydefen.Definitions.ComponentInterfaces { }
-namespace Sydefen.Definitions.ComponentLayout { }
-namespace Sydefen.Definitions.ComponentModel { }
-namespace Sydefen.Definitions.ComponentOperatorOptions { }
-namespace Sydefen.Definitions.ComponentProperties { }
-namespace Sydefen.Definitions.ComponentState { }
-namespace Sydefen.Definitions.ComponentType { }
-namespace Sydefen.Definitions.ComponentTypes { }
-namespace Sydefen.Definitions.Components { }
-namespace Sydefen.Definitions.Components.Configuration { }
-namespace Sydefen.Definitions.Components.Managed { }
-namespace Sydefen.Definitions.Components.SharedProperties { }
-namespace Sydefen.Definitions.Compressor { }
-namespace Sydefen.Definitions.Computation { }
-namespace Sydefen.Definitions.Concurrent { }
-namespace Sydefen.Definitions.Config { }
-namespace Sydefen.Definitions.ConfigProperty.ValueList { }
-namespace Sydefen.Definitions.ConfigurationCore { }
-namespace Sydefen.Definitions.ConfigurationData { }
-namespace Sydefen.Definitions.Connector { }
-namespace Sydefen.Definitions.ContextMenuStripHandler { }
-namespace Sydefen.Definitions.Contract { }
-namespace Sydefen.Definitions.ContractID { }
-namespace Sydefen.Definitions.Conversion { }
-namespace Sydefen.Definitions.Conversion.Converter { }
-namespace Sydefen.Definitions.ConversionRules.NumberConversions { }
-namespace Sydefen.Definitions.Core { }
-namespace Sydefen.Definitions.Custom.Components { }
-namespace Sydefen.Definitions.Custom.Components.Communication { }
-namespace Sydefen.Definitions.Custom.Configurations { }
-namespace Sydefen.Definitions.CustomVariables { }
-namespace Sydefen.Definitions.Cyteza { }
-namespace Sydefen.Definitions.CytezaDaemonSupport { }
-namespace Sydefen.Definitions.DAO { }
-namespace Sydefen.Definitions.DB { }
-namespace Sydefen.Definitions.DLMv2.Device.Meter { }
-namespace Sydefen.Definitions.DMX { }
-namespace Sydefen.Definitions.DMX.ENUMs { }
-namespace Sydefen.Definitions.DPTValues { }
-namespace Sydefen.Definitions.Data { }
-namespace Sydefen.Definitions.DataAccess { }
-namespace Sydefen.Definitions.DataDefsEssential { }
-namespace Sydefen.Definitions.DataFormat { }
-namespace Sydefen.Definitions.DataPacket { }
-namespace Sydefen.Definitions.DataPacket.Request { }
-namespace Sydefen.Definitions.DataPacket.Response { }
-namespace Sydefen.Definitions.DataPackets { }
-namespace Sydefen.Definitions.DataPackets.Bluetooth.Alarm { }
-namespace Sydefen.Definitions.DataPointConfiguration { }
-namespace Sydefen.Definitions.DataPoints { }
-namespace Sydefen.Definitions.DataScript { }
-namespace Sydefen.Definitions.DataType { }
-namespace Sydefen.Definitions.DataTypes { }
-namespace Sydefen.Definitions.Databasetools { }
-namespace Sydefen.Definitions.Datapoint { }
-namespace Sydefen.Definitions.Datastore { }
-namespace Sydefen.Definitions.Datastructures { }
-namespace Sydefen.Definitions.Datatypes { }
-namespace Sydefen.Definitions.Date { }
-namespace Sydefen.Definitions.DateTimeConverter { }
-namespace Sydefen.Definitions.DayTimer { }
-namespace Sydefen.Definitions.Definitions.DigitalStrom { }
-namespace Sydefen.Definitions.Demand { }
-namespace Sydefen.Definitions.Demand.OCPP16 { }
-namespace Sydefen.Definitions.Descriptor.Property { }
-namespace Sydefen.Definitions.Device { }
-namespace Sydefen.Definitions.DeviceDefinition { }
-namespace Sydefen.Definitions.DeviceListClasses { }
-namespace Sydefen.Definitions.DeviceServer { }
-namespace Sydefen.Definitions.Devices { }
-namespace Sydefen.Definitions.Devices.Stages { }
-namespace Sydefen.Definitions.Diagnostic { }
-namespace Sydefen.Definitions.DigitalStrom.JSON { }
-namespace Sydefen.Definitions.Display { }
-namespace Sydefen.Definitions.DlmBridge { }
-namespace Sydefen.Definitions.Documentation { }
-namespace Sydefen.Definitions.Drawing { }
-namespace Sydefen.Definitions.Editor { }
-namespace Sydefen.Definitions.EisSave { }
-namespace Sydefen.Definitions.EnergyAnalytics { }
-namespace Sydefen.Definitions.Enumerations { }
-namespace Sydefen.Definitions.Enums.BACnet { }
-namespace Sydefen.Definitions.Enums.Common { }
-namespace Sydefen.Definitions.Enums.Status { }
-namespace Sydefen.Definitions.EnumsExtender { }
-namespace Sydefen.Definitions.Error { }
-namespace Sydefen.Definitions.ErrorInformation { }
-namespace Sydefen.Definitions.Event { }
-namespace Sydefen.Definitions.EventDef { }
-namespace Sydefen.Definitions.Events { }
-namespace Sydefen.Definitions.Exceptions { }
-namespace Sydefen.Definitions.Expression { }
-namespace Sydefen.Definitions.ExpressionParser { }
-namespace Sydefen.Definitions.ExpressionParser.Facade { }
-namespace Sydefen.Definitions.Extensions { }
-namespace Sydefen.Definitions.External { }
-namespace Sydefen.Definitions.Facade { }
-namespace Sydefen.Definitions.Features { }
-namespace Sydefen.Definitions.FilePath { }
-namespace Sydefen.Definitions.Formatter { }
-namespace Sydefen.Definitions.Formatting { }
-namespace Sydefen.Definitions.FtpServer { }
-namespace Sydefen.Definitions.FunctionPart { }
-namespace Sydefen.Definitions.FunctionProvider { }
-namespace Sydefen.Definitions.GUIDrawControlConfig { }
-namespace Sydefen.Definitions.General { }
-namespace Sydefen.Definitions.GeneralCalculations { }
-namespace Sydefen.Definitions.Geometry { }
-namespace Sydefen.Definitions.GlobalConfiguration { }
-namespace Sydefen.Definitions.Graphic.Editor { }
-namespace Sydefen.Definitions.Graphical.Designer { }
-namespace Sydefen.Definitions.Graphics { }
-namespace Sydefen.Definitions.GreenYellow { }
-namespace Sydefen.Definitions.GridInformation { }
-namespace Sydefen.Definitions.HGS { }
-namespace Sydefen.Definitions.Helper { }
-namespace Sydefen.Definitions.Helper.String { }
-namespace Sydefen.Definitions.HistoryLogging { }
-namespace Sydefen.Definitions.HomeConnect.EventKeys { }
-namespace Sydefen.Definitions.HoneywellMbSecure.Datapoints { }
-namespace Sydefen.Definitions.HttpClient { }
-namespace Sydefen.Definitions.ICollections.SortedCYTEZADataStructure { }
-namespace Sydefen.Definitions.ID { }
-namespace Sydefen.Definitions.IDs.Extensions { }
-namespace Sydefen.Definitions.IDs.VisualChildControl { }
-namespace Sydefen.Definitions.IList { }
-namespace Sydefen.Definitions.IO { }
-namespace Sydefen.Definitions.IR { }
-namespace Sydefen.Definitions.ImmoTheo { }
-namespace Sydefen.Definitions.Import.Export { }
-namespace Sydefen.Definitions.Info.ComponentSpecific { }
-namespace Sydefen.Definitions.Info.Language { }
-namespace Sydefen.Definitions.Info.Types { }
-namespace Sydefen.Definitions.Info.Web { }
-namespace Sydefen.Definitions.Info.WebMask { }
-namespace Sydefen.Definitions.Inhouse { }
-namespace Sydefen.Definitions.InitRelated { }
-namespace Sydefen.Definitions.Interface { }
-namespace Sydefen.Definitions.Interfaces { }
-namespace Sydefen.Definitions.JobDefinition { }
-namespace Sydefen.Definitions.JsonConfiguration { }
-namespace Sydefen.Definitions.Layers { }
-namespace Sydefen.Definitions.LedController { }
-namespace Sydefen.Definitions.Level3 { }
-namespace Sydefen.Definitions.LicensingEntities { }
-namespace Sydefen.Definitions.Light { }
-namespace Sydefen.Definitions.Lighting { }
-namespace Sydefen.Definitions.LightwareMX2 { }
-namespace Sydefen.Definitions.Limits { }
-namespace Sydefen.Definitions.Locales { }
-namespace Sydefen.Definitions.Localization { }
-namespace Sydefen.Definitions.Log { }
-namespace Sydefen.Definitions.Log.SystemState { }
-namespace Sydefen.Definitions.Logger { }
-namespace Sydefen.Definitions.Logging { }
-namespace Sydefen.Definitions.Logging.Log { }
-namespace Sydefen.Definitions.LogicLink { }
-namespace Sydefen.Definitions.LogicRule { }
-namespace Sydefen.Definitions.Loxone.LoxoneMessageElements { }
-namespace Sydefen.Definitions.MAB { }
-namespace Sydefen.Definitions.MVVM { }
-namespace Sydefen.Definitions.MailConverter { }
-namespace Sydefen.Definitions.Maps { }
-namespace Sydefen.Definitions.Measurement { }
-namespace Sydefen.Definitions.MediaCommSettings { }
-namespace Sydefen.Definitions.Message { }
-namespace Sydefen.Definitions.MessageLog { }
-namespace Sydefen.Definitions.Messages.Component { }
-namespace Sydefen.Definitions.Messages.Layer { }
-namespace Sydefen.Definitions.MetaData.EditorMetaData.EditorMetaDataTypes { }
-namespace Sydefen.Definitions.ModeControl { }
-namespace Sydefen.Definitions.Modularity { }
-namespace Sydefen.Definitions.Module { }
-namespace Sydefen.Definitions.Mtd { }
-namespace Sydefen.Definitions.MusicCast { }
-namespace Sydefen.Definitions.Mysql { }
-namespace Sydefen.Definitions.NavigationControl { }
-namespace Sydefen.Definitions.Network { }
-namespace Sydefen.Definitions.NotificationServer { }
-namespace Sydefen.Definitions.OCPP.Calendar { }
-namespace Sydefen.Definitions.OCPP.ChargingProfile { }
-namespace Sydefen.Definitions.OCPP.Events { }
-namespace Sydefen.Definitions.OCPP.Events.IncommingEvents { }
-namespace Sydefen.Definitions.OCPP.Events.OutgoingEvents { }
-namespace Sydefen.Definitions.OCPP.Evse { }
-namespace Sydefen.Definitions.OCPP.Messages.Core { }
-namespace Sydefen.Definitions.OCPP.Web { }
-namespace Sydefen.Definitions.PPC { }
-namespace Sydefen.Definitions.PPCMQTTServices { }
-namespace Sydefen.Definitions.Page { }
-namespace Sydefen.Definitions.Panel { }
-namespace Sydefen.Definitions.Param { }
-namespace Sydefen.Definitions.Parameter { }
-namespace Sydefen.Definitions.ParameterStructures { }
-namespace Sydefen.Definitions.Participants { }
-namespace Sydefen.Definitions.Participants.Components { }
-namespace Sydefen.Definitions.PingDevice { }
-namespace Sydefen.Definitions.Plot { }
-namespace Sydefen.Definitions.Plot.Ocpp { }
-namespace Sydefen.Definitions.PlugInData.Innenwelt.DigitalStrom { }
-namespace Sydefen.Definitions.Power { }
-namespace Sydefen.Definitions.Presentation { }
-namespace Sydefen.Definitions.ProcessData { }
-namespace Sydefen.Definitions.ProductSuite { }
-namespace Sydefen.Definitions.Project { }
-namespace Sydefen.Definitions.Project.PersistencyObjectModel { }
-namespace Sydefen.Definitions.ProjectData { }
-namespace Sydefen.Definitions.Projectconfiguration { }
-namespace Sydefen.Definitions.PropertyGroup { }
-namespace Sydefen.Definitions.PropertyPage { }
-namespace Sydefen.Definitions.Protocol.DPT { }
-namespace Sydefen.Definitions.Protocols.EEBus { }
-namespace Sydefen.Definitions.Publish { }
-namespace Sydefen.Definitions.Python { }
-namespace Sydefen.Definitions.Raw { }
-namespace Sydefen.Definitions.Red { }
-namespace Sydefen.Definitions.Reflection { }
-namespace Sydefen.Definitions.Reminder { }
-namespace Sydefen.Definitions.Report { }
-namespace Sydefen.Definitions.ResourceDictionaryCollection.IconManager { }
-namespace Sydefen.Definitions.Resources { }
-namespace Sydefen.Definitions.Results { }
-namespace Sydefen.Definitions.Runtime { }
-namespace Sydefen.Definitions.RuntimeValue { }
-namespace Sydefen.Definitions.RuntimeValues.PhysicalValueDefaults.Temperature { }
-namespace Sydefen.Definitions.SYDEFEN.Tools { }
-namespace Sydefen.Definitions.Scripting { }
-namespace Sydefen.Definitions.Security { }
-namespace Sydefen.Definitions.Sensor { }
-namespace Sydefen.Definitions.Serializable { }
-namespace Sydefen.Definitions.Serializable.Version2 { }
-namespace Sydefen.Definitions.Serializable.Version3 { }
-namespace Sydefen.Definitions.SerializableLists { }
-namespace Sydefen.Definitions.Serializables { }
-namespace Sydefen.Definitions.Serializables.BacNet { }
-namespace Sydefen.Definitions.Serializing { }
-namespace Sydefen.Definitions.SeriesMeasuring { }
-namespace Sydefen.Definitions.Server { }
-namespace Sydefen.Definitions.Settings.Solution { }
-namespace Sydefen.Definitions.Setup { }
-namespace Sydefen.Definitions.Shared { }
-namespace Sydefen.Definitions.SharedProperty { }
-namespace Sydefen.Definitions.SharedPropertyCandidate.Communication { }
-namespace Sydefen.Definitions.SharedPropertyCandidate.Filter { }
-namespace Sydefen.Definitions.SharedPropertyContainer { }
-namespace Sydefen.Definitions.SignalItem { }
-namespace Sydefen.Definitions.Simulator { }
-namespace Sydefen.Definitions.Singletons { }
-namespace Sydefen.Definitions.Sky { }
-namespace Sydefen.Definitions.Smart { }
-namespace Sydefen.Definitions.SmartViewDeviceList { }
-namespace Sydefen.Definitions.Sorter { }
-namespace Sydefen.Definitions.Specialized { }
-namespace Sydefen.Definitions.SportProto { }
-namespace Sydefen.Definitions.Sql { }
-namespace Sydefen.Definitions.StateMachine { }
-namespace Sydefen.Definitions.Statistic { }
-namespace Sydefen.Definitions.Status { }
-namespace Sydefen.Definitions.SunForecast.PublishSunForecast { }
-namespace Sydefen.Definitions.SunForecast.SpecialSunForcastProviderUrlParams { }
-namespace Sydefen.Definitions.Symbol { }
-namespace Sydefen.Definitions.Syntax { }
-namespace Sydefen.Definitions.TableProperties { }
-namespace Sydefen.Definitions.TableScada { }
-namespace Sydefen.Definitions.Tapo { }
-namespace Sydefen.Definitions.Tasks { }
-namespace Sydefen.Definitions.Tcp { }
-namespace Sydefen.Definitions.Template { }
-namespace Sydefen.Definitions.TemplateEngine { }
-namespace Sydefen.Definitions.TextFormat { }
-namespace Sydefen.Definitions.Time { }
-namespace Sydefen.Definitions.TimeSeries { }
-namespace Sydefen.Definitions.Timeline { }
-namespace Sydefen.Definitions.Timer { }
-namespace Sydefen.Definitions.Timerlist { }
-namespace Sydefen.Definitions.Tools { }
-namespace Sydefen.Definitions.Tracing { }
-namespace Sydefen.Definitions.Translation { }
-namespace Sydefen.Definitions.TrendChannel { }
-namespace Sydefen.Definitions.Trigger { }
-namespace Sydefen.Definitions.UI.EnumTypeConverter { }
-namespace Sydefen.Definitions.UPnP { }
-namespace Sydefen.Definitions.Undefined { }
-namespace Sydefen.Definitions.UserSystem { }
-namespace Sydefen.Definitions.Utility { }
-namespace Sydefen.Definitions.Utils { }
-namespace Sydefen.Definitions.ValidationRules.Controls { }
-namespace Sydefen.Definitions.Values { }
-namespace Sydefen.Definitions.VisiRule { }
-namespace Sydefen.Definitions.Visibility { }
-namespace Sydefen.Definitions.VisuComponentsFacade { }
-namespace Sydefen.Definitions.VoiceOverIP { }
-namespace Sydefen.Definitions.Voxnet.AsyncWrapper { }
-namespace Sydefen.Definitions.WPF.Editors { }
-namespace Sydefen.Definitions.Wago750 { }
-namespace Sydefen.Definitions.Wago760 { }
-namespace Sydefen.Definitions.Wago767 { }
-namespace Sydefen.Definitions.WcfService { }
-namespace Sydefen.Definitions.WebService { }
-namespace Sydefen.Definitions.WebSite { }
-namespace Sydefen.Definitions.Widgets { }
-namespace Sydefen.Definitions.WorkingState { }
-namespace Sydefen.Definitions.Xml { }
-namespace Sydefen.Definitions.XmlEvents.Containers { }
-namespace Sydefen.Definitions.XmlTag { }
-namespace Sydefen.Definitions.YamahaMusicCast { }
-namespace Sydefen.Definitions.ZigbeeLightLink.Requests { }
+namespace Sydefen.Definitions.Access { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Actions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Activation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Actor.TypeRef { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.AdsExtensions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Advice.Triggerpoint { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Aggregator { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Alarm { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Alerting { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.AlertingUI { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.AnalogMux { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.App { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.AppPropPack { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ArcObj { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.AsyncSupport { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Attributes { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Automation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BACnet { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BACnetDatabase { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BacNet.ApplicationLayer.Property { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BacNet.Codec { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BacNetServer.ExtendedChannels { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BacNetServer.ExtendedChannels.Interface { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BacNetServer.PropertyContainer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Base { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BaseElements { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BaseElements.Text { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BaseElements.Values { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BasicDataTypes { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.BuildingComponents.ConfigurationComponent { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CMsService { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CYTEZADatapoint { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Channel { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ChannelBasis { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ChannelProtocolGateway { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Chart { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ChartDefinition { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Circuit { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CircuitDefinitions.ConnectorDefinitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ClassInformation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Codelock { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Color { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Color.NamedColors { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Com.Cyteza { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Command { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Commands { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Common.Descriptions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Common.Enums { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Common.HelperClasses { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Common.PropertyAttributeObjects { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Common.Serialization.Json { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CommonDefinitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CommonTools { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CommonTools.DynamicProgramming { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CommonTools.WebInteraction { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.ComponentService { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.Configuration { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.ConnectionInformation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.DAD { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.EventLog { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.Node { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.OutletLayers { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.RemoteTwinCATADSAgent { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.TCP { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CommunicationConnectorBridge { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CompLogics { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Component { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Component.Communication.SPMapping { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Component.Configuration { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Component.Configuration.Section.Setting { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Component.Visibility { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentDescriptions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentInterfaces { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentLayout { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentModel { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentOperatorOptions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentProperties { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentState { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentType { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ComponentTypes { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Components { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Components.Configuration { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Components.Managed { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Components.SharedProperties { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Compressor { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Computation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Concurrent { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Config { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ConfigProperty.ValueList { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ConfigurationCore { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ConfigurationData { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Connector { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ContextMenuStripHandler { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Contract { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ContractID { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Conversion { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Conversion.Converter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ConversionRules.NumberConversions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Core { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Custom.Components { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Custom.Components.Communication { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Custom.Configurations { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CustomVariables { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Cyteza { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.CytezaDaemonSupport { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DAO { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DB { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DLMv2.Device.Meter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DMX { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DMX.ENUMs { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DPTValues { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Data { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataAccess { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataDefsEssential { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataFormat { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataPacket { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataPacket.Request { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataPacket.Response { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataPackets { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataPackets.Bluetooth.Alarm { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataPointConfiguration { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataPoints { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataScript { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataType { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DataTypes { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Databasetools { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Datapoint { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Datastore { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Datastructures { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Datatypes { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Date { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DateTimeConverter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DayTimer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Definitions.DigitalStrom { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Demand { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Demand.OCPP16 { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Descriptor.Property { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Device { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DeviceDefinition { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DeviceListClasses { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DeviceServer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Devices { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Devices.Stages { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Diagnostic { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DigitalStrom.JSON { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Display { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.DlmBridge { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Documentation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Drawing { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Editor { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.EisSave { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.EnergyAnalytics { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Enumerations { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Enums.BACnet { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Enums.Common { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Enums.Status { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.EnumsExtender { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Error { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ErrorInformation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Event { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.EventDef { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Events { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Exceptions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Expression { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ExpressionParser { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ExpressionParser.Facade { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Extensions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.External { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Facade { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Features { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.FilePath { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Formatter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Formatting { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.FtpServer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.FunctionPart { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.FunctionProvider { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.GUIDrawControlConfig { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.General { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.GeneralCalculations { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Geometry { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.GlobalConfiguration { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Graphic.Editor { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Graphical.Designer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Graphics { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.GreenYellow { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.GridInformation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.HGS { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Helper { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Helper.String { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.HistoryLogging { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.HomeConnect.EventKeys { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.HoneywellMbSecure.Datapoints { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.HttpClient { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ICollections.SortedCYTEZADataStructure { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ID { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.IDs.Extensions { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.IDs.VisualChildControl { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.IList { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.IO { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.IR { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ImmoTheo { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Import.Export { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Info.ComponentSpecific { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Info.Language { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Info.Types { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Info.Web { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Info.WebMask { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Inhouse { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.InitRelated { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Interface { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Interfaces { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.JobDefinition { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.JsonConfiguration { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Layers { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.LedController { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Level3 { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.LicensingEntities { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Light { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Lighting { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.LightwareMX2 { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Limits { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Locales { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Localization { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Log { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Log.SystemState { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Logger { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Logging { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Logging.Log { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.LogicLink { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.LogicRule { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Loxone.LoxoneMessageElements { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MAB { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MVVM { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MailConverter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Maps { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Measurement { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MediaCommSettings { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Message { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MessageLog { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Messages.Component { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Messages.Layer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MetaData.EditorMetaData.EditorMetaDataTypes { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ModeControl { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Modularity { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Module { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Mtd { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MusicCast { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Mysql { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.NavigationControl { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Network { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.NotificationServer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.OCPP.Calendar { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.OCPP.ChargingProfile { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.OCPP.Events { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.OCPP.Events.IncommingEvents { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.OCPP.Events.OutgoingEvents { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.OCPP.Evse { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.OCPP.Messages.Core { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.OCPP.Web { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.PPC { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.PPCMQTTServices { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Page { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Panel { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Param { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Parameter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ParameterStructures { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Participants { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Participants.Components { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.PingDevice { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Plot { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Plot.Ocpp { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.PlugInData.Innenwelt.DigitalStrom { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Power { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Presentation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ProcessData { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ProductSuite { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Project { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Project.PersistencyObjectModel { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ProjectData { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Projectconfiguration { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.PropertyGroup { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.PropertyPage { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Protocol.DPT { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Protocols.EEBus { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Publish { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Python { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Raw { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Red { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Reflection { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Reminder { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Report { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ResourceDictionaryCollection.IconManager { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Resources { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Results { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Runtime { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.RuntimeValue { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.RuntimeValues.PhysicalValueDefaults.Temperature { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SYDEFEN.Tools { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Scripting { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Security { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Sensor { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Serializable { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Serializable.Version2 { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Serializable.Version3 { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SerializableLists { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Serializables { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Serializables.BacNet { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Serializing { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SeriesMeasuring { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Server { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Settings.Solution { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Setup { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Shared { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SharedProperty { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SharedPropertyCandidate.Communication { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SharedPropertyCandidate.Filter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SharedPropertyContainer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SignalItem { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Simulator { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Singletons { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Sky { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Smart { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SmartViewDeviceList { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Sorter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Specialized { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SportProto { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Sql { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.StateMachine { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Statistic { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Status { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SunForecast.PublishSunForecast { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SunForecast.SpecialSunForcastProviderUrlParams { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Symbol { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Syntax { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.TableProperties { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.TableScada { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Tapo { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Tasks { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Tcp { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Template { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.TemplateEngine { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.TextFormat { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Time { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.TimeSeries { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Timeline { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Timer { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Timerlist { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Tools { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Tracing { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Translation { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.TrendChannel { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Trigger { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.UI.EnumTypeConverter { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.UPnP { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Undefined { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.UserSystem { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Utility { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Utils { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ValidationRules.Controls { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Values { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.VisiRule { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Visibility { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.VisuComponentsFacade { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.VoiceOverIP { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Voxnet.AsyncWrapper { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.WPF.Editors { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Wago750 { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Wago760 { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Wago767 { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.WcfService { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.WebService { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.WebSite { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Widgets { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.WorkingState { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Xml { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.XmlEvents.Containers { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.XmlTag { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.YamahaMusicCast { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ZigbeeLightLink.Requests { internal static class NamespaceMarker { } }
