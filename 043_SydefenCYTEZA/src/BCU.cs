@@ -64,7 +64,82 @@ namespace Sydefen.CYTEZA
 		Generic8Octet,
 		Generic10Octet,
 		Generic11Octet,
-		Generic14Octet
+		Generic14Octet,
+
+		#region other names of the same types
+		// Callers name the types by their position (DataType1 = Boolean ... DataType35 =
+		// Generic14Octet), also written as DPT_ and the position (DPT_1 ... DPT_19). The names
+		// are left out of XML, so a type is always written under its name above; ToString may
+		// give any name of the value.
+		[XmlIgnore] Unknown = eUnknown,
+		[XmlIgnore] DataType1 = Boolean,
+		[XmlIgnore] DataType2 = Bit1Controlled,
+		[XmlIgnore] DataType3 = Bit3Controlled,
+		[XmlIgnore] DataType4 = CharacterSet,
+		[XmlIgnore] DataType5 = Octet1Unsigned,
+		[XmlIgnore] DataType6 = Octet1Signed,
+		[XmlIgnore] DataType7 = StatusMode,
+		[XmlIgnore] DataType8 = Octet2Unsigned,
+		[XmlIgnore] DataType9 = Octet2Signed,
+		[XmlIgnore] DataType10 = Octet2Float,
+		[XmlIgnore] DataType11 = Time,
+		[XmlIgnore] DataType12 = Date,
+		[XmlIgnore] DataType13 = Octet4Unsigned,
+		[XmlIgnore] DataType14 = Octet4Signed,
+		[XmlIgnore] DataType15 = Octet4Float,
+		[XmlIgnore] DataType16 = Access,
+		[XmlIgnore] DataType17 = String,
+		[XmlIgnore] DataType18 = e3x16BitSignedFloat,
+		[XmlIgnore] DataType19 = Octet8Signed,
+		[XmlIgnore] DataType20 = PSCValue,
+		[XmlIgnore] DataType21 = RGB3Octet,
+		[XmlIgnore] DataType22 = Generic3Octet,
+		[XmlIgnore] DataType23 = Generic6Octet,
+		[XmlIgnore] DataType24 = Generic9Octet,
+		[XmlIgnore] DataType25 = Generic12Octet,
+		[XmlIgnore] DataType26 = Generic13Octet,
+		[XmlIgnore] DataType27 = Generic1Octet,
+		[XmlIgnore] DataType28 = Generic2Octet,
+		[XmlIgnore] DataType29 = Generic4Octet,
+		[XmlIgnore] DataType30 = Generic5Octet,
+		[XmlIgnore] DataType31 = Generic7Octet,
+		[XmlIgnore] DataType32 = Generic8Octet,
+		[XmlIgnore] DataType33 = Generic10Octet,
+		[XmlIgnore] DataType34 = Generic11Octet,
+		[XmlIgnore] DataType35 = Generic14Octet,
+		[XmlIgnore] DPT_1 = Boolean,
+		[XmlIgnore] DPT_2 = Bit1Controlled,
+		[XmlIgnore] DPT_3 = Bit3Controlled,
+		[XmlIgnore] DPT_5 = Octet1Unsigned,
+		[XmlIgnore] DPT_6 = Octet1Signed,
+		[XmlIgnore] DPT_8 = Octet2Unsigned,
+		[XmlIgnore] DPT_9 = Octet2Signed,
+		[XmlIgnore] DPT_10 = Octet2Float,
+		[XmlIgnore] DPT_11 = Time,
+		[XmlIgnore] DPT_12 = Date,
+		[XmlIgnore] DPT_13 = Octet4Unsigned,
+		[XmlIgnore] DPT_14 = Octet4Signed,
+		[XmlIgnore] DPT_15 = Octet4Float,
+		[XmlIgnore] DPT_19 = Octet8Signed,
+		// KNX datapoint names: each stands for the type that carries it; where two names
+		// would meet on one type (DPT_Bool, DPT_StepValue and DPT_Value_Common), the later
+		// name has a value of its own that no device type takes.
+		[XmlIgnore] DPT_Switch = Boolean,
+		[XmlIgnore] DPT_Percent = Octet1Unsigned,
+		[XmlIgnore] DPT_Value_1_Count = Octet1Signed,
+		[XmlIgnore] DPT_Value_2_Ucount = Octet2Unsigned,
+		[XmlIgnore] DPT_Value_2_Count = Octet2Signed,
+		[XmlIgnore] DPT_Temperature = Octet2Float,
+		[XmlIgnore] DPT_TimeOfDay = Time,
+		[XmlIgnore] DPT_Date = Date,
+		[XmlIgnore] DPT_Value_4_Ucount = Octet4Unsigned,
+		[XmlIgnore] DPT_Value_4_Count = Octet4Signed,
+		[XmlIgnore] DPT_ValueString = String,
+		[XmlIgnore] DPT_Value_DateTime = Generic8Octet,
+		[XmlIgnore] DPT_Bool = 1001,
+		[XmlIgnore] DPT_StepValue = 1002,
+		[XmlIgnore] DPT_Value_Common = 1003
+		#endregion
 	}
 	#endregion // EIBDataType		
 	#region public enum EISType

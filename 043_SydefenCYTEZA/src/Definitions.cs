@@ -10,7 +10,7 @@ namespace Sydefen.CYTEZA
 	public delegate void CounterIndication();
 
 	#region EIBPacketsHandlers
-	public delegate void BusmonPacketHandler(Sydefen.CYTEZA.BusMonitor.BusmonitorMessage msg);
+	public delegate void BusmonPacketHandler(Sydefen.CYTEZA.BusmonitorMessage msg);
 
 	// Übertragung eines L_Data-Frames
 	public delegate void L_Data_Handler();

@@ -9,7 +9,7 @@ using System.ComponentModel;
 using Sydefen.Definitions.SharedPropertyCandidate;
 using Sydefen.Definitions.Serialization;
 using System.Collections.Generic;
-using Sydefen.CYTEZA.ETSImport.ETSDef;
+using static Sydefen.CYTEZA.ETSImport.ETSDef;
 using Sydefen.Definitions;
 using System.Collections;
 using System.Runtime.Serialization;

@@ -9,27 +9,6 @@ using Microsoft.Win32;
 
 namespace Sydefen.CYTEZA
 {
-	public delegate void BusmonPacketHandler(byte[] data);
-	public delegate void BCUStateChangedHandler(BCUState state);
-
-
-	public delegate void eisDataHandler(byte[] src, EISData data,
-		byte[] grpAddr, bool bOwnTelegram, string strIncomingRawTelegram,
-		EIBPhysAddr rcvPhysAddr);
-
-	public delegate void EIBRequestValueExecutedHandler();
-
-	public delegate void EIBValueConfirmedHandler(byte[] address);
-	public delegate void EIBValueNotConfirmedHandler(byte[] address);
-
-	public delegate void L_Data_Handler();
-
-
-	// EIB-Ereignisse der 1. Generation --> obsolete
-	public delegate void ft12Event();
-
-	// FT1.2-Hostevents
-	public delegate void EIBDebugMessageHandler(string strDebugMessage);
 
 	/// <summary>
 	/// Wraps one KNXnet/IP link, either a tunnelling connection to a gateway or a routing multicast
@@ -465,6 +444,14 @@ namespace Sydefen.CYTEZA
 			RawTelegram = this.EISSendData(grpAddr, data);
 
 			return true;
+		}
+
+		/// <summary>
+		/// Device memory is not read over KNXnet/IP, as over USB.
+		/// </summary>
+		public byte[] ReadDeviceMemory(byte[] physAddr, byte[] memoryPos, byte length)
+		{
+			throw new NotSupportedException();
 		}
 
 		private int _TelegramDelay = 50;

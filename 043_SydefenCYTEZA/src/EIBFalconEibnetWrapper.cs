@@ -21,7 +21,7 @@ using System.Collections.Concurrent;
 using System.Threading.Tasks;
 using Sydefen.Utils.Html;
 using Cyteza.Falcon.Logging;
-using Sydefen.CYTEZA.ETSImport.ETSDef;
+using static Sydefen.CYTEZA.ETSImport.ETSDef;
 using System.Threading;
 
 namespace Sydefen.CYTEZA
@@ -401,6 +401,14 @@ namespace Sydefen.CYTEZA
                 succ = false;
 
             return succ;
+        }
+
+        /// <summary>
+        /// Device memory is not read over KNXnet/IP, as over USB.
+        /// </summary>
+        public byte[] ReadDeviceMemory(byte[] physAddr, byte[] memoryPos, byte length)
+        {
+            throw new NotSupportedException();
         }
 
         /// <summary>

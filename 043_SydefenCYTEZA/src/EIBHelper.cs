@@ -2,19 +2,6 @@ using System;
 
 namespace Sydefen.CYTEZA
 {
-	/// <summary>
-	/// Order matters: CompareTo compares these members by their numeric position.
-	/// </summary>
-	public enum EIBPriority 
-	{
-		System,
-		High,
-		Prio_one,
-		Prio_two,
-		Low,
-		None		// nicht initialisiert
-	}
-
 	public class grpEntry : IComparable
 	{
 		public EIBPriority priority;
@@ -27,7 +14,7 @@ namespace Sydefen.CYTEZA
 			this.grpAddr = null;		
 		}
 		/// <summary>
-		/// Sorts the lower-listed priority first (Low before System), then by group address as a
+		/// Sorts the lower-listed priority first (High before Low), then by group address as a
 		/// 16-bit number, e.g. {0x12,0x34} gives 0x1234.
 		/// </summary>
 		public int CompareTo(object obj) 

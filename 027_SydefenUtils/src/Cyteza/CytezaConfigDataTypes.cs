@@ -10,6 +10,10 @@ namespace Sydefen.Utils.Cyteza
         IPTunnelingFallBack,
         IPRouting,
         Generic,
-        Usb
+        Usb,
+        // the connection a configuration's connector string describes
+        eConfigTunneling,
+        eConfigTunneling_2,
+        eConfigRouting
     }
 }

@@ -9,7 +9,7 @@ using Sydefen.CYTEZA.USB;
 
 namespace Sydefen.CYTEZA.Backend
 {
-	public class EIBFalconBackEndUSB: Sydefen.CYTEZA.EIBComponentBackendGeneric
+	public class EIBFalconBackEndUSB: EIBComponentBackendGeneric
 	{
 		public EIBFalconBackEndUSB()
 		{

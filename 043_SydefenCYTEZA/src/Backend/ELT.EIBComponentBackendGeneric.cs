@@ -217,7 +217,7 @@ namespace Sydefen.CYTEZA.Backend
         /// <summary>
         /// Only the SERVER state counts as OK. Every other state reports NOTOK.
         /// </summary>
-        void _EIBWrapper_BCUStateChangedEvent(Backend.BCUState state)
+        void _EIBWrapper_BCUStateChangedEvent(BCUState state)
         {
             if (state == BCUState.SERVER)
             {
@@ -232,7 +232,7 @@ namespace Sydefen.CYTEZA.Backend
 
         }
 
-        void _EIBWrapper_BusmonPacketEvent(Backend.BusmonitorMessage msg)
+        void _EIBWrapper_BusmonPacketEvent(BusmonitorMessage msg)
         {
             if ((BusmonPacketEvent != null) && (_Started))
                 BusmonPacketEvent(msg);

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Xml;
-using ETSDef = Sydefen.Definitions.ETSDef;
+using ETSDef = Sydefen.CYTEZA.ETSImport.ETSDef;
 
 namespace Sydefen.CYTEZA.ETSImport
 {

@@ -5,9 +5,6 @@ using Sydefen.Definitions;
 
 namespace Sydefen.CYTEZA.FT12
 {
-    public delegate void VariableLengthFrameHandler(System.Collections.ArrayList bytes);
-
-
 	public class FT12IncomingThread
 	{
 		private bool terminate;

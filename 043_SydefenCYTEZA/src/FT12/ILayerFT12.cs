@@ -47,4 +47,12 @@ namespace Sydefen.CYTEZA.FT12
         void Stop();
         void Deactivate();
     }
+
+    /**
+     * The whole FT1.2 data link layer as the BCU code layer and the wrapper
+     * hold it: both directions in one
+     */
+    public interface ILayerFT12 : ILayerFT12Upwards, ILayerFT12Downwards
+    {
+    }
 }

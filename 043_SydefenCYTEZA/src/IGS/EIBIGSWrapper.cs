@@ -321,6 +321,14 @@ namespace Sydefen.CYTEZA.IGS
 			// there is no confirmation in the IGS protocol (everything missed) so return always true
 			return true;
 		}
+
+		/// <summary>
+		/// Device memory is not read over IGS, as over USB.
+		/// </summary>
+		public byte[] ReadDeviceMemory(byte[] physAddr, byte[] memoryPos, byte length)
+		{
+			throw new NotSupportedException();
+		}
 	
 		public EISData requestValue(byte[] grpAddr, ref string RawTelegram)
 		{

@@ -1,6 +1,6 @@
 using Sydefen.Definitions;
 using Sydefen.CYTEZA.Configuration;
-using Sydefen.CYTEZA.ETSImport.ETSDef;
+using static Sydefen.CYTEZA.ETSImport.ETSDef;
 using Sydefen.Utils.Cyteza;
 using Sydefen.Utils.Settings;
 using Cyteza.Falcon;

@@ -182,7 +182,7 @@ namespace Sydefen.CYTEZA.USB
 		}
 
 		public event BCUStateChangedHandler BCUStateChangedEvent;
-		private void OnBCUStateChangedEvent(Sydefen.Definitions.BCUState state)
+		private void OnBCUStateChangedEvent(Sydefen.CYTEZA.BCUState state)
 		{
 			if (BCUStateChangedEvent != null)
 				BCUStateChangedEvent(state);
@@ -549,13 +549,13 @@ namespace Sydefen.CYTEZA.USB
 
 		private void _UsbDevice_OnDeviceClosed(CytezaUSBDevice device)
 		{
-			OnBCUStateChangedEvent(Sydefen.Definitions.BCUState.UNITIALIZED);
+			OnBCUStateChangedEvent(Sydefen.CYTEZA.BCUState.UNITIALIZED);
 			_IsDeviceAvailable = false;
 		}
 
 		private void _UsbDevice_OnDeviceConnected(CytezaUSBDevice device)
 		{
-			OnBCUStateChangedEvent(Sydefen.Definitions.BCUState.SERVER);
+			OnBCUStateChangedEvent(Sydefen.CYTEZA.BCUState.SERVER);
 			_IsDeviceAvailable = true;
 		}
 		#endregion ### EIB Datenaustausch ###
@@ -690,10 +690,10 @@ namespace Sydefen.CYTEZA.USB
 					// online.
 					_BusStatus = (data[12] > 0);
 					if (_BusStatus)
-						OnBCUStateChangedEvent(Sydefen.Definitions.BCUState.SERVER);
+						OnBCUStateChangedEvent(Sydefen.CYTEZA.BCUState.SERVER);
 					else
 					{
-						OnBCUStateChangedEvent(Sydefen.Definitions.BCUState.UNITIALIZED);
+						OnBCUStateChangedEvent(Sydefen.CYTEZA.BCUState.UNITIALIZED);
 						WtfBusStatus.Set();
 					}
 				}
@@ -702,7 +702,7 @@ namespace Sydefen.CYTEZA.USB
 			{
 				_BusStatus = true;
 				if (_BusStatus)
-					OnBCUStateChangedEvent(Sydefen.Definitions.BCUState.SERVER);
+					OnBCUStateChangedEvent(Sydefen.CYTEZA.BCUState.SERVER);
 			}
 			else if (data[11] == 0x4e)
 			{

@@ -1,0 +1,42 @@
+using System.Collections;
+
+namespace Sydefen.CYTEZA.Eibnet
+{
+    /// <summary>
+    /// Body of a tunnelling acknowledge: only the connection header, whose last octet is the
+    /// status (0 = E_NO_ERROR).
+    /// </summary>
+    public class CTunnelingAckBody : CEibnetIpMsgBody
+    {
+        protected CConnectionHeader m_ConnectionHeader;
+
+        public CTunnelingAckBody()
+        {
+            m_eServiceType = SvcType.ServiceTypeTunnelingAck;
+            m_ConnectionHeader = new CConnectionHeader();
+        }
+
+        public override CoreResult ToProtocolRep(ref ArrayList Packet)
+        {
+            return m_ConnectionHeader.ToProtocolRep(ref Packet);
+        }
+
+        public override CoreResult Initialize(ref ArrayList Packet)
+        {
+            return m_ConnectionHeader.Initialize(ref Packet);
+        }
+
+        public override int GetSize(int nDerivedTotalSize)
+        {
+            return m_ConnectionHeader.GetSize(nDerivedTotalSize);
+        }
+
+        #region properties definitions - here we cast explicitly
+        public CConnectionHeader ConnectionHeader
+        {
+            get { return (m_ConnectionHeader); }
+            set { m_ConnectionHeader = value; }
+        }
+        #endregion
+    }
+}
