@@ -1,6 +1,0 @@
-namespace Sydefen.Definitions.Common
-{
-    public class Seperators
-    {
-    }
-}
