@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace Sydefen.Definitions
+{
+    [Serializable]
+    public class SerializableIntBoolKeyValuePairList : List<SerializableIntBoolKeyValuePair>
+    {
+    }
+}
