@@ -1,0 +1,27 @@
+using System;
+
+namespace Sydefen.Utils.Conversion
+{
+    /// <summary>
+    /// The checks and conversions of SydefenValueChecker and SydefenValueConverter called on the
+    /// value itself (value.IsNumeric(), value.ConvertToInt32()).
+    /// </summary>
+    public static class SydefenValueExtensions
+    {
+        /// <summary>
+        /// True for an integer or floating point value, also as a data point value.
+        /// </summary>
+        public static bool IsNumeric(this object value)
+        {
+            return SydefenValueChecker.IsNumeric(value);
+        }
+
+        /// <summary>
+        /// The value as Int32, also from a data point value; null if it cannot be converted.
+        /// </summary>
+        public static Int32? ConvertToInt32(this object value)
+        {
+            return SydefenValueConverter.ConvertToInt32(value);
+        }
+    }
+}
