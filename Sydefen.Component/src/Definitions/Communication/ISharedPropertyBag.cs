@@ -41,7 +41,7 @@ namespace Sydefen.Component.Definitions.Communication
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
-            bool createReceiveCommunicationElement, bool createRequestCommunicationElement);
+            bool readable, bool writeable);
 
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework);
@@ -58,7 +58,7 @@ namespace Sydefen.Component.Definitions.Communication
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
-            bool createReceiveCommunicationElement, bool createRequestCommunicationElement);
+            bool readable, bool writeable);
         #endregion AddSharedProperty
 
         #region Lookup

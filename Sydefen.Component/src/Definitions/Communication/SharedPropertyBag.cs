@@ -79,7 +79,7 @@ namespace Sydefen.Component.Definitions.Communication
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
-            bool createReceiveCommunicationElement, bool createRequestCommunicationElement)
+            bool readable, bool writeable)
         {
             if (name == null)
             {
@@ -100,7 +100,7 @@ namespace Sydefen.Component.Definitions.Communication
 
                 SharedProperty sp = new SharedProperty(this, getComponentID, spid, name, typeSending, typeReceiving,
                     receivedValueFromCommFramework, requestValueFromCommFramework,
-                    createReceiveCommunicationElement, createRequestCommunicationElement);
+                    readable, writeable);
                 _SharedProperties.Add(sp);
                 _ByName.Add(name, sp);
                 return sp;
@@ -131,9 +131,9 @@ namespace Sydefen.Component.Definitions.Communication
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
-            bool createReceiveCommunicationElement, bool createRequestCommunicationElement)
+            bool readable, bool writeable)
         {
-            return AddSharedProperty(getComponentID, name, null, typeReceiving, receivedValueFromCommFramework, requestValueFromCommFramework, createReceiveCommunicationElement, createRequestCommunicationElement);
+            return AddSharedProperty(getComponentID, name, null, typeReceiving, receivedValueFromCommFramework, requestValueFromCommFramework, readable, writeable);
         }
         #endregion AddSharedProperty
 
