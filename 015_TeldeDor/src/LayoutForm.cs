@@ -70,7 +70,7 @@ namespace TeldeDor
             try
             {
 
-                string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+                string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 string templateFileName = Path.Combine(assemblyPath, "Templates.xml");
 
                 // Paired with the Shutdown in the finally block. The form's constructor starts the
@@ -168,7 +168,7 @@ namespace TeldeDor
             InitializeComponent();
 
             // Determine path to  template file relative to the location of the graphic component assembly
-            string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string templateFileName = Path.Combine(assemblyPath, "Templates.xml");
 
             // Paired with UIFramework.Shutdown in LayoutForm_Closed.

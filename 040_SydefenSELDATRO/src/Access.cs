@@ -364,7 +364,7 @@ namespace SydefenSELDATRO
 			string sTempFileName = System.IO.Path.GetTempFileName();
 
 			// get template file name in the same directory as the executable file
-			string dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+			string dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 			string templateSource = System.IO.Path.Combine(dir, "Templates.xml");
 
 			// load templates from file
@@ -501,7 +501,7 @@ namespace SydefenSELDATRO
 				}
 
 				// get template file name in the same directory as the executable file
-				string dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+				string dir = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
 				string templateSource = System.IO.Path.Combine(dir, "Templates.xml");
 
 				// load templates from file
