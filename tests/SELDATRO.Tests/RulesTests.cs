@@ -1,0 +1,82 @@
+using System;
+using System.IO;
+using System.Xml;
+using NUnit.Framework;
+using LorviTor;
+using Definitions;
+using GarroNix.SELDATROLoader;
+
+namespace SELDATRO.Tests
+{
+    [TestFixture]
+    public class RulesTests
+    {
+        private static ComandResult.ResultEnum ValidateLink(IElement from, string outPoint, IElement to, string inPoint)
+        {
+            return LogicRegistry.LogicComandFactory.CreateAddLinkComand(from.GetOutPoint(outPoint), to.GetInPoint(inPoint)).Validate().Result;
+        }
+
+        [Test]
+        public void Validators_RefuseLinksOfDifferentTypesSecondLinksToAnInputAndTakenNames()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement boolInput = builder.Add(TemplateDefinitions.TemplateIdInput, 20, 20);
+            IElement otherInput = builder.Add(TemplateDefinitions.TemplateIdInput, 20, 120);
+            IElement intOutput = builder.Add(TemplateDefinitions.TemplateIdOutput, 300, 20);
+            IElement boolOutput = builder.Add(TemplateDefinitions.TemplateIdOutput, 300, 120);
+            builder.Set(intOutput, ParameterDefinitions.Output.ParameterDataTypeName, "Int32");
+
+            Assert.AreNotEqual(ComandResult.ResultEnum.ok, ValidateLink(boolInput, "Out", intOutput, "In"));
+            Assert.AreEqual(ComandResult.ResultEnum.ok, ValidateLink(boolInput, "Out", boolOutput, "In"));
+            builder.Link(boolInput, "Out", boolOutput, "In");
+            Assert.AreNotEqual(ComandResult.ResultEnum.ok, ValidateLink(otherInput, "Out", boolOutput, "In"));
+
+            IComand rename = LogicRegistry.LogicComandFactory.CreateRenameElementComand(otherInput, boolInput.GetName());
+            Assert.AreNotEqual(ComandResult.ResultEnum.ok, rename.Validate().Result);
+        }
+
+        [Test]
+        public void UndoAndRedo_TakeBackAndRepeatTheLastStep()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement input = builder.Add(TemplateDefinitions.TemplateIdInput, 20, 20);
+            IElement output = builder.Add(TemplateDefinitions.TemplateIdOutput, 300, 20);
+            builder.Link(input, "Out", output, "In");
+            ILayout layout = builder.Graphic.LogicLayout;
+
+            builder.Graphic.UndoLastAction();
+            Assert.AreEqual(0, layout.GetLinks().Count);
+            builder.Graphic.UndoLastAction();
+            Assert.AreEqual(1, layout.GetElements().Count);
+            Assert.AreEqual(1, builder.Graphic.GraphicElements.Count);
+
+            builder.Graphic.RedoLastAction();
+            builder.Graphic.RedoLastAction();
+            Assert.AreEqual(2, layout.GetElements().Count);
+            Assert.IsTrue(output.GetInPoint("In").IsLinked());
+        }
+
+        [Test]
+        public void TemplateLoader_SkipsTemplatesWithoutIdAndFailsOnBadIdsAndMissingFiles()
+        {
+            new LayoutBuilder();
+            string file = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(file, "<SELDATROLayout><ElementTemplates>" +
+                    "<ElementTemplate><Name>A</Name><ID>96dc18b5-6d30-447f-a865-4b8a73dab714</ID><InPoints/><OutPoints/><Parameters/></ElementTemplate>" +
+                    "<ElementTemplate><Name>NoId</Name><InPoints/><OutPoints/><Parameters/></ElementTemplate>" +
+                    "</ElementTemplates></SELDATROLayout>");
+                Assert.AreEqual(1, new XmlTemplateLoader(file).Load().GetElementTemplates().Count);
+
+                File.WriteAllText(file, "<SELDATROLayout><ElementTemplates><ElementTemplate><Name>A</Name><ID>not-a-guid</ID></ElementTemplate></ElementTemplates></SELDATROLayout>");
+                Assert.Throws<FormatException>(() => new XmlTemplateLoader(file).Load());
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+            Assert.Throws<FileNotFoundException>(() => new XmlTemplateLoader(file).Load());
+        }
+    }
+}
