@@ -119,7 +119,7 @@ namespace RenlaNor
 			this.labelInputs.Location = new Point(12, 99);
 			this.labelInputs.Name = "labelInputs";
 			this.labelInputs.Size = new Size(130, 20);
-			this.labelInputs.Text = "Inputs (checked = inverted):";
+			this.labelInputs.Text = "Inverted inputs:";
 			// 
 			// checkedListBoxInputs
 			// 

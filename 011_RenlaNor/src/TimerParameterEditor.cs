@@ -90,7 +90,7 @@ namespace RenlaNor
         {
             InitializeComponent();
 
-            // The items are added in the order none, pulseOnOff, level. Selection is made by
+            // The items are added in the order TrueFalse, OnlyTrue, OnlyFalse. Selection is made by
             // comparing FilterType, not by index, so this order only affects the display.
             comboBoxFilter.Items.Add(new FilterTypeComboBoxItem(ParameterDefinitions.Output.GetLocalizedAdditionalBooleanSendType(ParameterDefinitions.Output.AdditionalBooleanSendTypes.TrueFalse), ParameterDefinitions.Output.AdditionalBooleanSendTypes.TrueFalse));
             comboBoxFilter.Items.Add(new FilterTypeComboBoxItem(ParameterDefinitions.Output.GetLocalizedAdditionalBooleanSendType(ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyTrue), ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyTrue));

@@ -119,7 +119,7 @@ namespace NorneRel
         /// </returns>
         public bool CanSetHighRange(double theValue)
         {
-            // The high range is used only by FilterMinMax and WindowFilter, so every other type
+            // The high range is used only by BandPass and LowPass, so every other type
             // refuses any value.
             if (IsHighRangeAvailable)
             {
@@ -368,7 +368,7 @@ namespace NorneRel
         {
             get
             {
-                // Both FilterMinMax and Filter use the low range; WindowFilter does not.
+                // Both BandPass and HighPass use the low range; LowPass does not.
                 return (_type == Filter.FilterTypes.BandPass) || (_type == Filter.FilterTypes.HighPass);
             }
         }
@@ -383,7 +383,7 @@ namespace NorneRel
         {
             get
             {
-                // Both FilterMinMax and WindowFilter use the high range; Filter does not.
+                // Both BandPass and LowPass use the high range; HighPass does not.
                 return (_type == Filter.FilterTypes.BandPass) || (_type == Filter.FilterTypes.LowPass);
             }
         }

@@ -490,7 +490,7 @@ namespace NorneRel
         {
             get
             {
-                // Only InitView and Both use an initial value; every other initialization type
+                // Only InitialValueWithoutTrigger and InitialValueWithTrigger use an initial value; every other initialization type
                 // ignores it.
                 return this._initializationType == Input.InitializationTypes.InitialValueWithoutTrigger ||
                    _initializationType == Input.InitializationTypes.InitialValueWithTrigger;

@@ -51,7 +51,7 @@ namespace SELDATRO.RuntimeEngine
 
             if (GateIsOpen(inputSignals))
                 {
-                // In Transmit mode input does not flow through. Only a change on the control input
+                // In SendTrigger mode input does not flow through. Only a change on the control input
                 // releases it.
                 if (IsInValueNew(inputSignals) && _additionalFunc!= Gate.AdditionalFunction.SendTrigger)
                     {

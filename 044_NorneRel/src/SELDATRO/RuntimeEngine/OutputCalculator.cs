@@ -111,7 +111,7 @@ namespace SELDATRO.RuntimeEngine
             // Handle individual boolean additions only if signal is 'New'
             if (_datatype == TypeCode.Boolean && signal.IsNew == true)
             {
-                // A received false is sent as old, so it is suppressed even under SendAlways.
+                // A received false is sent as old, so it is suppressed even under OnEveryCalculation.
                 if (_booleanSendType == ParameterDefinitions.Output.AdditionalBooleanSendTypes.OnlyTrue && 
                     signal.Value.AsBoolean == false)
                 {
