@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.GraphicalLogic
 {
@@ -8,7 +9,7 @@ namespace Sydefen.Definitions.GraphicalLogic
     /// InOutInfo entries in id order.
     /// </summary>
     [Serializable]
-    public class InOutInfoList : IEnumerable
+    public class InOutInfoList : IEnumerable, ISharedPropertyCandidateList
     {
         private SortedList _infos = new SortedList();
 
@@ -29,5 +30,34 @@ namespace Sydefen.Definitions.GraphicalLogic
         {
             return _infos.Values.GetEnumerator();
         }
+
+        #region ISharedPropertyCandidateList
+
+        public void AddCandidate(ISharedPropertyCandidate candidate)
+        {
+            Add((ulong)candidate.GetIdentifier(), (InOutInfo)candidate);
+        }
+
+        public void RemoveCandidate(ISharedPropertyCandidate candidate)
+        {
+            _infos.Remove(candidate.GetIdentifier());
+        }
+
+        public bool Contains(ISharedPropertyCandidate candidate)
+        {
+            return _infos.ContainsKey(candidate.GetIdentifier());
+        }
+
+        public ISharedPropertyCandidate GetCandidate(ISharedPropertyCandidate candidate)
+        {
+            return (ISharedPropertyCandidate)_infos[candidate.GetIdentifier()];
+        }
+
+        public IEnumerator GetSharedPropertyCandidateListEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        #endregion
     }
 }

@@ -21,6 +21,11 @@ namespace Sydefen.Definitions.GraphicalLogic
         private bool _sorted = true;
         private bool _sortAutomatic = true;
         private string _pwd = string.Empty;
+        /// <summary>
+        /// Made once per data object and kept with it, so a password encrypted with it can be
+        /// decrypted after the data was stored and loaded again.
+        /// </summary>
+        private string _key = Guid.NewGuid().ToString("N");
 
         [field: NonSerialized]
         public event GetProjectInfoDelegate OnGetProjectInfo;
@@ -74,6 +79,14 @@ namespace Sydefen.Definitions.GraphicalLogic
         {
             get { return _pwd; }
             set { _pwd = value; }
+        }
+
+        /// <summary>
+        /// The key the owner encrypts the password with when it stores it.
+        /// </summary>
+        public string GetKey()
+        {
+            return _key;
         }
 
         /// <summary>
