@@ -20,6 +20,7 @@ namespace SELDATRO.Tests
         private class Callback : IRuntimeCallback
         {
             private readonly Hashtable _last = new Hashtable();
+            private int _steps;
             public void RuntimeStarted() { }
             public void RuntimeStopped() { }
 
@@ -29,7 +30,21 @@ namespace SELDATRO.Tests
                 {
                     foreach (DictionaryEntry entry in results)
                         _last[entry.Key] = entry.Value;
+                    _steps++;
                 }
+            }
+
+            public int Steps
+            {
+                get { lock (_last) return _steps; }
+            }
+
+            public bool WaitForStepAfter(int steps, int timeoutMs)
+            {
+                Stopwatch watch = Stopwatch.StartNew();
+                while (Steps <= steps && watch.ElapsedMilliseconds < timeoutMs)
+                    Thread.Sleep(10);
+                return Steps > steps;
             }
 
             public bool WaitFor(ulong outputId, bool value, int timeoutMs)
@@ -93,8 +108,8 @@ namespace SELDATRO.Tests
             StartRuntime(Access.RuntimeEngineTypes.EventDriven, 300);
             _access.TriggerValue(_in1.GetId(), new Value(true));
             // The gate stays false; the delay takes that value and ignores new values until it
-            // has run out.
-            Thread.Sleep(600);
+            // has run out, which brings one more step.
+            Assert.IsTrue(_callback.WaitForStepAfter(_callback.Steps, 5000));
             Stopwatch watch = Stopwatch.StartNew();
             _access.TriggerValue(_in2.GetId(), new Value(true));
 
