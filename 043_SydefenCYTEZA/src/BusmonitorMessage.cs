@@ -208,7 +208,7 @@ namespace Sydefen.CYTEZA
 			destination[1] = bytes[8];
 
 			// dest addr type
-			destAddrType = ((bytes[9] & 0x80) != 0) ? DestAddrType.Group : DestAddrType.Individual;
+			destAddrType = ((bytes[9] & 0x80) != 0) ? DestAddrType.GROUP : DestAddrType.INDIVIDUAL;
 
 			// APCI
 			apci = ((bytes[10] & 0x03) << 2) | ((bytes[11] & 0xc0) >> 6);
@@ -270,7 +270,7 @@ namespace Sydefen.CYTEZA
 		/// <returns>Formatted destination</returns>
 		public string getDestAddString(bool threeStages)
 		{
-			if (destAddrType == DestAddrType.Individual)
+			if (destAddrType == DestAddrType.INDIVIDUAL)
 				return destIndividualAddrString();
 			else
 				return destGroupAddrString(threeStages);

@@ -94,7 +94,7 @@ namespace Sydefen.CYTEZA
 			destination[1] = bytes[6];
 
 			// dest addr type
-			destAddrType = ((bytes[7] & 0x80) != 0) ? FT12.DestAddrType.Group : FT12.DestAddrType.Individual;
+			destAddrType = ((bytes[7] & 0x80) != 0) ? FT12.DestAddrType.GROUP : FT12.DestAddrType.INDIVIDUAL;
 
 			// APCI
 			apci = ((bytes[8] & 0x03) << 2) | ((bytes[9] & 0xc0) >> 6);

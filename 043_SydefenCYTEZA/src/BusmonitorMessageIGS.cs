@@ -41,7 +41,7 @@ namespace Sydefen.CYTEZA
 			destination[1] = bytes[11];
 
 			// dest addr type
-			destAddrType = ((bytes[12] & 0x80) != 0) ? FT12.DestAddrType.Group : FT12.DestAddrType.Individual;
+			destAddrType = ((bytes[12] & 0x80) != 0) ? FT12.DestAddrType.GROUP : FT12.DestAddrType.INDIVIDUAL;
 
 			// APCI
 			apci = ((bytes[13] & 0x03) << 2) | ((bytes[14] & 0xc0) >> 6);

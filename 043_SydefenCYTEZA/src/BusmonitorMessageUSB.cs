@@ -40,7 +40,7 @@ namespace Sydefen.CYTEZA
 			destination[1] = bytes[16];
 
 			// dest addr type
-			destAddrType = ((bytes[17] & 0x80) != 0) ? FT12.DestAddrType.Group : FT12.DestAddrType.Individual;
+			destAddrType = ((bytes[17] & 0x80) != 0) ? FT12.DestAddrType.GROUP : FT12.DestAddrType.INDIVIDUAL;
 
 			// APCI
 			apci = ((bytes[18] & 0x03) << 2) | ((bytes[19] & 0xc0) >> 6);

@@ -237,7 +237,7 @@ namespace Sydefen.CYTEZA
                         _IsFinished = true;
                         return;
                     }
-                    if (entry.priority != InitPriority.None)
+                    if (entry.priority != EIBPriority.None)
                     {
                         try
                         {

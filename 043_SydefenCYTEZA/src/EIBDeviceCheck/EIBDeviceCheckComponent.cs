@@ -35,17 +35,17 @@ namespace Sydefen.CYTEZA.EIBDeviceCheck
 		private static void InitStaticStrings()
 		{
 			// Initialise static strings.
-			ResXHelper.GetString(ComponentsEIBRes.ResourceManager, "ELT_EIBDeviceCheck_EIBDeviceCheck_852_1_geraeteprüefung", 
+			ResXHelper.GetString(ComponentsEIBRes.Singleton, "ELT_EIBDeviceCheck_EIBDeviceCheck_852_1_geraeteprüefung", 
 				ref ELT_EIBDeviceCheck_EIBDeviceCheck_852_1_geraeteprüefung);
-			ResXHelper.GetString(ComponentsEIBRes.ResourceManager, "ELT_EIBDeviceCheck_EIBDeviceCheck_852_2_geraeteprüefungspakete", 
+			ResXHelper.GetString(ComponentsEIBRes.Singleton, "ELT_EIBDeviceCheck_EIBDeviceCheck_852_2_geraeteprüefungspakete", 
 				ref ELT_EIBDeviceCheck_EIBDeviceCheck_852_2_geraeteprüefungspakete);
-			ResXHelper.GetString(ComponentsEIBRes.ResourceManager, "ELT_EIBDeviceCheck_EIBDeviceCheck_904_0_mit_hilfe_der_komponente_geraeteprüefung_koennen_sie_die_geraete_üeberprüefen_die_am_eib_angeschlossen_sind", 
+			ResXHelper.GetString(ComponentsEIBRes.Singleton, "ELT_EIBDeviceCheck_EIBDeviceCheck_904_0_mit_hilfe_der_komponente_geraeteprüefung_koennen_sie_die_geraete_üeberprüefen_die_am_eib_angeschlossen_sind", 
 				ref ELT_EIBDeviceCheck_EIBDeviceCheck_904_0_mit_hilfe_der_komponente_geraeteprüefung_koennen_sie_die_geraete_üeberprüefen_die_am_eib_angeschlossen_sind);
-			ResXHelper.GetString(ComponentsEIBRes.ResourceManager, "ELT_EIBDeviceCheck_EIBDeviceCheck_905_2_konfigurierbar_von", 
+			ResXHelper.GetString(ComponentsEIBRes.Singleton, "ELT_EIBDeviceCheck_EIBDeviceCheck_905_2_konfigurierbar_von", 
 				ref ELT_EIBDeviceCheck_EIBDeviceCheck_905_2_konfigurierbar_von);
-			ResXHelper.GetString(ComponentsEIBRes.ResourceManager, "ELT_EIBDeviceCheck_EIBDeviceCheck_905_3_rechte", 
+			ResXHelper.GetString(ComponentsEIBRes.Singleton, "ELT_EIBDeviceCheck_EIBDeviceCheck_905_3_rechte", 
 				ref ELT_EIBDeviceCheck_EIBDeviceCheck_905_3_rechte);
-			ResXHelper.GetString(ComponentsEIBRes.ResourceManager, "ELT_EIBDeviceCheck_EIBDeviceCheck_905_4_bestimmt_welche_rechte_mindestens_erforderlich_sind_damit_die_menüeelemente_umkonfiguriert_werden_koennen", 
+			ResXHelper.GetString(ComponentsEIBRes.Singleton, "ELT_EIBDeviceCheck_EIBDeviceCheck_905_4_bestimmt_welche_rechte_mindestens_erforderlich_sind_damit_die_menüeelemente_umkonfiguriert_werden_koennen", 
 				ref ELT_EIBDeviceCheck_EIBDeviceCheck_905_4_bestimmt_welche_rechte_mindestens_erforderlich_sind_damit_die_menüeelemente_umkonfiguriert_werden_koennen);
 		}
 

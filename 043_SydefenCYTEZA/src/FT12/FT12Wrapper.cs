@@ -526,7 +526,7 @@ namespace Sydefen.CYTEZA.FT12
 			}
 		}
 
-		private void bcu2_BCUStateChangedEvent(Sydefen.CYTEZA.FT12.BCUState state)
+		private void bcu2_BCUStateChangedEvent(BCUState state)
 		{
 			if(BCUStateChangedEvent!=null)
 			{

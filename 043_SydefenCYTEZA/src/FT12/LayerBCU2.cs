@@ -1,10 +1,6 @@
 namespace Sydefen.CYTEZA.FT12
 {
     /// <summary>
-    /// This is separate from LayerFT12.BCUState, which only tracks whether the link is initialised.
-    /// </summary>
-    public enum BCUState { SERVER = 0, NORMAL = 1 , BUSMONITOR = 2 , UNITIALIZED = 3};
-    /// <summary>
     /// BCU v2
     /// driver layer instance for special BCU (PEI 16) commands
     /// This is directly attached to the 
