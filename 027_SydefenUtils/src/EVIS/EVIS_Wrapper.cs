@@ -525,7 +525,7 @@ namespace Sydefen.Utils.EVIS
                 {
                     if (response[0] == 0x63 && response[1] == (byte)mode)
                     {
-                        if (mode == ReaderDataMode.Uid_0) // 5 bytes
+                        if (mode == ReaderDataMode.ReaderId_0) // 5 bytes
                         {
                             if (response.Length == 5)
                             {

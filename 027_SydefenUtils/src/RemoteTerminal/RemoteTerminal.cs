@@ -28,7 +28,7 @@ namespace Sydefen.Utils.RemoteTerminal
         {
             switch (type)
             {
-                case TermianlType.RENCI_SSH:
+                case TermianlType.RenciSsh:
                     _client = new RemoteTerminalImplementationRenciSsh(host, port, user, password);
                     break;
             }

@@ -36,7 +36,7 @@ namespace Sydefen.Utils.SolutionConversion
         /// <param name="MoveNodeConv">MoveNodeConverter für spezifische Konversion</param>
         /// <param name="DeleteSourceNode">Gibt an, ob Nodes in der Quelle gelöscht werden sollen</param>
         public void RegisterConverter(int nSerializationVersion, SydefenFileType FromType, SydefenFileType ToType, string XPathSource, string XPathTarget,
-            string PropertyId, StringList PropertiesToMove, MoveNodeConverter MoveNodeConv, bool DeleteSourceNode)
+            string PropertyId, StringList PropertiesToMove, MoveNodeConverter MoveNodeConv, bool DeleteSourceNode = true)
         {
             // The passed converter instance is configured in place, so registering the same
             // instance twice would overwrite its earlier settings.

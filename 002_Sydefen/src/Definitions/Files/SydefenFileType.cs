@@ -5,6 +5,10 @@ namespace Sydefen.Definitions.Files
     /// </summary>
     public enum SydefenFileType
     {
+        /// <summary>
+        /// No solution file type: the zero value a file gets whose ending none of the types has.
+        /// </summary>
+        None,
         SolutionInfo,
         ProjectInfo,
         UserInfo,

@@ -1,0 +1,17 @@
+namespace Sydefen.Definitions.Mailer
+{
+    /// <summary>
+    /// Text encoding of the mails sent.
+    /// </summary>
+    public enum MailEncoding
+    {
+        UTF8,
+        ASCII,
+        ANSI,
+        Unicode,
+        BigEndianUnicode,
+        UTF32,
+        UTF7,
+        latin1
+    }
+}

@@ -1,0 +1,8 @@
+// Namespaces of Sydefen.Utils that the code only imports: nothing of them is used. Each holds one
+// internal marker type, because a namespace without a type is not seen from another assembly.
+
+namespace Sydefen.Utils.Basics { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.EiFunc { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.FileHandling { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.General { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ObjectCreation { internal static class NamespaceMarker { } }
