@@ -72,7 +72,7 @@ namespace Sydefen.Utils.Database
         /// Builds "Data Source=&lt;path&gt;;" followed by "Key=Value;" for each setting, e.g. path
         /// C:\db\a.db with {Version,3} gives "Data Source=C:\db\a.db;Version=3;". Keys and values
         /// are added unescaped, so a value with ';' or '=' in it ends up as extra connection
-        /// settings.
+        /// settings. A password setting is left out.
         /// </summary>
         private string GetConnectionString(string DatabaseName, List<KeyValuePair<string, string>> Settings)
         {
@@ -80,6 +80,10 @@ namespace Sydefen.Utils.Database
             settings.Append(String.Format("Data Source={0};", DatabaseName));
             foreach (KeyValuePair<string, string> pair in Settings)
             {
+                // The served SQLite engine encrypts only with its separately licensed SEE
+                // extension; with a password every open fails, so the database is kept plain.
+                if (string.Equals(pair.Key, "password", StringComparison.OrdinalIgnoreCase))
+                    continue;
                 settings.Append(String.Format("{0}={1};", pair.Key, pair.Value));
             }
 
