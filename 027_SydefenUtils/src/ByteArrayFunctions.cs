@@ -48,7 +48,7 @@ namespace Sydefen.Utils
 
         public static string ByteArrayToHexString(byte[] Data)
         {
-            return ByteArrayToHexString(Data, 0, Data.Length);
+            return Data == null ? string.Empty : ByteArrayToHexString(Data, 0, Data.Length);
         }
 
         public static string ByteArrayToHexString(byte[] Data, int Start, int Length)
