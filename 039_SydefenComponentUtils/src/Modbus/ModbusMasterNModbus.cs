@@ -175,7 +175,7 @@ namespace Sydefen.ComponentUtils.Modbus
                                     SerialPort.WriteTimeout = sc.Timeout;
 
                                     SerialPort.Open();
-                                    Sydefen.ComponentUtils.SerialPortAdapter serialTransport = (new Sydefen.ComponentUtils.SerialPortAdapter(SerialPort));
+                                    Sydefen.ComponentUtils.Modbus.SerialPortAdapter serialTransport = (new Sydefen.ComponentUtils.Modbus.SerialPortAdapter(SerialPort));
                                     if (_mode == ModbusModesAll.ASCII) _modbusMaster = Factory.CreateMaster(Factory.CreateAsciiTransport(serialTransport));
                                     else if (_mode == ModbusModesAll.RTU) _modbusMaster = Factory.CreateMaster(Factory.CreateRtuTransport(serialTransport));
                                     _modbusMaster.Transport.ReadTimeout = sc.Timeout;
