@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace Sydefen.Definitions
+namespace Sydefen.Utils
 {
     /// <summary>
     /// Texts of exceptions for logs and error outputs.

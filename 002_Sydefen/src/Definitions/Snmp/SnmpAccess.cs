@@ -1,0 +1,12 @@
+namespace Sydefen.Definitions.Snmp
+{
+    /// <summary>
+    /// MAX-ACCESS of a MIB node.
+    /// </summary>
+    public enum SnmpAccess
+    {
+        ReadOnly,
+        ReadWrite,
+        NotAccessible
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+
+namespace Sydefen.Definitions.Snmp
+{
+    /// <summary>
+    /// A node of a MIB that a manager reads/writes or an agent serves: its OID, name, value type,
+    /// access and place (leaf, table, table column with its number of rows), whether it is selected
+    /// and connected, and the last value read or written.
+    /// </summary>
+    [Serializable]
+    public class SnmpMibNode
+    {
+        public string ObjectId { get; set; } = "";
+
+        public string Name { get; set; } = "";
+
+        /// <summary>
+        /// Full name (MIB module and path); the shared property of the node is named after it.
+        /// </summary>
+        public string Fqn { get; set; } = "";
+
+        public SnmpValueTypes Type { get; set; }
+
+        public SnmpObjectType ObjectType { get; set; }
+
+        public SnmpAccess Access { get; set; }
+
+        /// <summary>
+        /// Number of table rows (1 for a leaf).
+        /// </summary>
+        public int NoOfEntries { get; set; } = 1;
+
+        public bool Selected { get; set; } = true;
+
+        /// <summary>
+        /// True when the node's shared property is connected.
+        /// </summary>
+        public bool IsUsed { get; set; }
+
+        [NonSerialized]
+        private object _lastValue;
+
+        public object LastValue
+        {
+            get { return _lastValue; }
+            set { _lastValue = value; LastRequestTimestamp = DateTime.Now; }
+        }
+
+        public DateTime LastRequestTimestamp { get; private set; } = DateTime.MinValue;
+
+        public void ResetLastRequestTimestamp()
+        {
+            LastRequestTimestamp = DateTime.MinValue;
+        }
+
+        /// <summary>
+        /// True when the node's access lets a manager read it (the same for both libraries).
+        /// </summary>
+        public bool IsReadable(Implementation implementation)
+        {
+            return Access != SnmpAccess.NotAccessible;
+        }
+
+        /// <summary>
+        /// True when the node's access lets a manager write it (the same for both libraries).
+        /// </summary>
+        public bool IsWriteable(Implementation implementation)
+        {
+            return Access == SnmpAccess.ReadWrite;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Sydefen.Definitions.Snmp
+{
+    /// <summary>
+    /// Where a MIB node stands: a scalar leaf, a table, or a column of a table entry (read per
+    /// row index).
+    /// </summary>
+    public enum SnmpObjectType
+    {
+        Leaf,
+        Table,
+        TableEntryColumnScalar
+    }
+}

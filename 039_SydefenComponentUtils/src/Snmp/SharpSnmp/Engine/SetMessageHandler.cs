@@ -1,0 +1,42 @@
+using Lextm.SharpSnmpLib;
+using Lextm.SharpSnmpLib.Messaging;
+using System;
+using System.Collections.Generic;
+
+namespace Sydefen.ComponentUtils.Snmp.SharpSnmp.Engine
+{
+    /// <summary>
+    /// Answers a v2c/v3 set: each value is written to its object; an unknown OID fails with notWritable, a read-only object with noAccess, a value of the wrong type with wrongType.
+    /// </summary>
+    public sealed class SetMessageHandler : IMessageHandler
+    {
+        public void Handle(ISnmpContext context, ObjectStore store)
+        {
+            IList<Variable> variables = context.Request.Pdu().Variables;
+            for (int i = 0; i < variables.Count; i++)
+            {
+                ScalarObject obj = store.GetObject(variables[i].Id);
+                if (obj == null)
+                {
+                    context.CopyRequest(ErrorCode.NotWritable, i + 1);
+                    return;
+                }
+                try
+                {
+                    obj.Data = variables[i].Data;
+                }
+                catch (AccessFailureException)
+                {
+                    context.CopyRequest(ErrorCode.NoAccess, i + 1);
+                    return;
+                }
+                catch (ArgumentException)
+                {
+                    context.CopyRequest(ErrorCode.WrongType, i + 1);
+                    return;
+                }
+            }
+            context.CopyRequest(ErrorCode.NoError, 0);
+        }
+    }
+}
