@@ -26,32 +26,32 @@ namespace Sydefen.ComponentUtils.OCPP.V201.Core
 
         public static Result OK(string description = null)
         {
-            return new Result(ResultCodes.Unknown, description);
+            return new Result(ResultCodes.OK, description);
         }
 
         public static Result Partly(string description = null)
         {
-            return new Result(ResultCodes.Unknown, description);
+            return new Result(ResultCodes.Partly, description);
         }
 
         public static Result NotAuthorized(string description = null)
         {
-            return new Result(ResultCodes.Unknown, description);
+            return new Result(ResultCodes.NotAuthorized, description);
         }
 
         public static Result InvalidId(string description = null)
         {
-            return new Result(ResultCodes.Unknown, description);
+            return new Result(ResultCodes.InvalidId, description);
         }
 
         public static Result Server(string description = null)
         {
-            return new Result(ResultCodes.Unknown, description);
+            return new Result(ResultCodes.Server, description);
         }
 
         public static Result Format(string description = null)
         {
-            return new Result(ResultCodes.Unknown, description);
+            return new Result(ResultCodes.Format, description);
         }
 
         public static bool operator ==(Result result1, Result result2)

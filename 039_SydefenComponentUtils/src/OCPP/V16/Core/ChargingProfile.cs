@@ -1,0 +1,40 @@
+namespace Sydefen.ComponentUtils.OCPP.V16.Core
+{
+    using global::System;
+    using global::Newtonsoft.Json;
+    using global::Newtonsoft.Json.Converters;
+
+    /// <summary>Charging profile of RemoteStartTransaction.req: the limits of the transaction it starts.</summary>
+    public class ChargingProfile
+    {
+        [JsonProperty("chargingProfileId", Required = Required.Always)]
+        public int ChargingProfileId { get; set; }
+
+        [JsonProperty("transactionId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public int? TransactionId { get; set; }
+
+        [JsonProperty("stackLevel", Required = Required.Always)]
+        public int StackLevel { get; set; }
+
+        [JsonProperty("chargingProfilePurpose", Required = Required.Always)]
+        [JsonConverter(typeof(StringEnumConverter))]
+        public ChargingProfilePurpose ChargingProfilePurpose { get; set; }
+
+        [JsonProperty("chargingProfileKind", Required = Required.Always)]
+        [JsonConverter(typeof(StringEnumConverter))]
+        public ChargingProfileKind ChargingProfileKind { get; set; }
+
+        [JsonProperty("recurrencyKind", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonConverter(typeof(StringEnumConverter))]
+        public ChargingProfileRecurrencyKind? RecurrencyKind { get; set; }
+
+        [JsonProperty("validFrom", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public DateTimeOffset? ValidFrom { get; set; }
+
+        [JsonProperty("validTo", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
+        public DateTimeOffset? ValidTo { get; set; }
+
+        [JsonProperty("chargingSchedule", Required = Required.Always)]
+        public ChargingSchedule ChargingSchedule { get; set; } = new ChargingSchedule();
+    }
+}
