@@ -21,6 +21,6 @@ namespace Sydefen.DataPackets
         /// The only payload; a new packet holds the enum's default state.
         /// </summary>
         [DataMember]
-        public AlarmIndicator.AlarmIndicatorStates AlarmState { get; set; }
+        public Definitions.AlarmIndicator.AlarmIndicatorStates AlarmState { get; set; }
     }
 }

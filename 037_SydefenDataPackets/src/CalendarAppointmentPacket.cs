@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using DevExpress.XtraScheduler;
 using Sydefen.Definitions.Calendar;
 
 namespace Sydefen.DataPackets

@@ -38,6 +38,7 @@ namespace Sydefen.DataPackets
         image
     }
 
+#if REPEATED_DEFINITIONS // EnumSwitchPageType is built from SwitchPageCommandPacket.cs, the fuller copy
     /// <summary>
     /// Ways to switch pages, by target, by history or by page order.
     /// </summary>
@@ -50,5 +51,6 @@ namespace Sydefen.DataPackets
         PageNext,
         AlarmSwitchPage
     }
+#endif
       
 }

@@ -1,7 +1,11 @@
-namespace Sydefen.Definitions
+using System;
+using System.Collections.Generic;
+
+namespace Sydefen
 {
     /// <summary>
-    /// Definitions of the voice over IP part.
+    /// Definitions of the voice over IP part. In the root namespace Sydefen, the one its users
+    /// (Sydefen.Utils, Sydefen.DataPackets) all see.
     /// </summary>
     public class VoIPDef
     {
@@ -53,6 +57,22 @@ namespace Sydefen.Definitions
             public string STUNServerAddress { get; set; }
 
             public int STUNServerPort { get; set; }
+        }
+
+        /// <summary>
+        /// The call partners a voice over IP page shows, as sent to the clients.
+        /// </summary>
+        [Serializable]
+        public class VoIPAddressEntryListTC : List<VoIPAddressEntryTC>
+        {
+        }
+
+        /// <summary>
+        /// A call partner of a voice over IP page, as sent to the clients.
+        /// </summary>
+        [Serializable]
+        public class VoIPAddressEntryTC
+        {
         }
     }
 }

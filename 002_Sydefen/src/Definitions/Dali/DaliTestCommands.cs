@@ -1,0 +1,13 @@
+namespace Sydefen.Definitions.Dali
+{
+    /// <summary>
+    /// Tests a DALI emergency-lighting device runs.
+    /// </summary>
+    public enum DaliTestCommands
+    {
+        /// <summary>
+        /// No test.
+        /// </summary>
+        None
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Sydefen.Definitions.FaultManager
+{
+    /// <summary>
+    /// Which printers print a fault message, and on which of its changes.
+    /// </summary>
+    [Serializable]
+    [DataContract]
+    public class FaultManagerMessagePrintSettings
+    {
+        [DataMember]
+        public List<string> Printers { get; set; }
+
+        [DataMember]
+        public MalfunctionMessageAutoTrigger Triggers { get; set; }
+    }
+}

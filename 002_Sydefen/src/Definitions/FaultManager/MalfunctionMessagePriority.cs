@@ -1,0 +1,10 @@
+namespace Sydefen.Definitions.FaultManager
+{
+    /// <summary>
+    /// Priority of a fault message.
+    /// </summary>
+    public enum MalfunctionMessagePriority
+    {
+        Info
+    }
+}

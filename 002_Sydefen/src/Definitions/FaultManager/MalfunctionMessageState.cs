@@ -1,0 +1,10 @@
+namespace Sydefen.Definitions.FaultManager
+{
+    /// <summary>
+    /// State of a fault message.
+    /// </summary>
+    public enum MalfunctionMessageState
+    {
+        NONE
+    }
+}

@@ -1,0 +1,10 @@
+namespace Sydefen.Definitions.MarqueeText
+{
+    /// <summary>
+    /// Direction in which a marquee text scrolls.
+    /// </summary>
+    public enum Directions
+    {
+        ScrollLeft
+    }
+}

@@ -1,0 +1,10 @@
+namespace Sydefen.Definitions.Webbrowser
+{
+    /// <summary>
+    /// What a web browser component asks its views to do.
+    /// </summary>
+    public enum WebbrowserToViewCommands
+    {
+        NavigateUrl
+    }
+}
