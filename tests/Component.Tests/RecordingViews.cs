@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using Sydefen.Component.Definitions;
+using Sydefen.DataPackets;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// Test helper in place of the runtime's way to the views of a visible component: records the
+    /// packets sent to them.
+    /// </summary>
+    public class RecordingViews : IComponentViewCommunication
+    {
+        public readonly List<SydefenDataPacket> Data = new List<SydefenDataPacket>();
+        public readonly List<SydefenCommandPacket> Commands = new List<SydefenCommandPacket>();
+
+        public void SendDataToView(SydefenDataPacket packet)
+        {
+            lock (Data)
+            {
+                Data.Add(packet);
+            }
+        }
+
+        public void SendDataToSingleView(SydefenDataPacket packet)
+        {
+            SendDataToView(packet);
+        }
+
+        public void SendCommandToView(SydefenCommandPacket packet)
+        {
+            lock (Commands)
+            {
+                Commands.Add(packet);
+            }
+        }
+
+        public void SendCommandToSingleView(SydefenCommandPacket packet)
+        {
+            SendCommandToView(packet);
+        }
+    }
+}
