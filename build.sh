@@ -9,17 +9,20 @@ dotnet build Sydefen.sln -nologo -v:q -clp:ErrorsOnly
 
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe)
 export MONO_IOMAP=all
-# WinForms tests need an X display: start a virtual one when none is set.
+# WinForms tests need an X display: start a virtual one when none is set (on a free display number, and
+# wait until it is up).
 if [ -z "${DISPLAY:-}" ] && command -v Xvfb >/dev/null; then
-  Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  displayfile=$(mktemp)
+  Xvfb -displayfd 3 -screen 0 1280x1024x24 3>"$displayfile" >/dev/null 2>&1 &
   xvfb_pid=$!
-  trap 'kill $xvfb_pid 2>/dev/null || true' EXIT
-  export DISPLAY=:99
+  trap 'kill $xvfb_pid 2>/dev/null || true; rm -f "$displayfile"' EXIT
+  for _ in $(seq 100); do [ -s "$displayfile" ] && break; sleep 0.1; done
+  export DISPLAY=":$(head -1 "$displayfile")"
 fi
 mkdir -p bin/eventlog
 export MONO_EVENTLOG_TYPE="local:$PWD/bin/eventlog"
 status=0
-mono "$runner" bin/*.Tests.dll --noheader --result=bin/TestResult.xml >bin/TestOutput.txt 2>&1 || status=$?
+mono "$runner" bin/*.Tests.dll --inprocess --noheader --result=bin/TestResult.xml >bin/TestOutput.txt 2>&1 || status=$?
 grep -E '^\s*(Failed|Error) *:|^[0-9]+\) ' bin/TestOutput.txt || true
 passed=$(grep -o 'passed="[0-9]*"' bin/TestResult.xml | head -1 | tr -dc 0-9)
 failed=$(grep -o 'failed="[0-9]*"' bin/TestResult.xml | head -1 | tr -dc 0-9)

@@ -24,7 +24,7 @@ namespace CYTEZA.Tests
 		private volatile bool stop;
 
 		public readonly List<CTunnelingRequestBody> TunnelingRequests = new List<CTunnelingRequestBody>();
-		public readonly AutoResetEvent TunnelingRequestReceived = new AutoResetEvent(false);
+		public readonly Semaphore TunnelingRequestReceived = new Semaphore(0, int.MaxValue);
 
 		public TunnelingPeer(byte connectStatus)
 		{
@@ -79,7 +79,7 @@ namespace CYTEZA.Tests
 						{
 							TunnelingRequests.Add(treq);
 						}
-						TunnelingRequestReceived.Set();
+						TunnelingRequestReceived.Release();
 						break;
 					case SvcType.ServiceTypeDisconnectRequest:
 						CDisconnectRequestBody dreq = (CDisconnectRequestBody)msg.Body;
