@@ -14,6 +14,8 @@ using Sydefen.WebServer.ApplicationManager.Mouse;
 using Fleck;
 using Sydefen.WebServer.Definitions;
 using Sydefen.WebServer.Definitions.ClientConnectionDef;
+using ClientConnectionStatusCodes = Sydefen.WebServer.Definitions.ClientConnectionStatusCodes;
+using MouseDef = Sydefen.WebServer.Definitions.MouseDef;
 
 
 namespace Sydefen.WebServer.ApplicationManager
@@ -163,7 +165,7 @@ namespace Sydefen.WebServer.ApplicationManager
         public void RegisterSocketEvents()
         {
             _Socket.OnMessage = data => Incoming(data);
-            _Socket.OnClose = () => CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.communicationShutDown, null);
+            _Socket.OnClose = () => CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.NormalClosure, null);
             _Socket.OnError = ex => HandleSocketError(ex);
         }
 
@@ -176,7 +178,7 @@ namespace Sydefen.WebServer.ApplicationManager
             {
                 lock (_LockCloseClientSession)
                 {
-                    if (statuscode == ClientConnectionStatusCodes.eClientConnectionStatusCodes.communicationError)
+                    if (statuscode == ClientConnectionStatusCodes.eClientConnectionStatusCodes.ApplicationErrorExceptionOccurred)
                     {
                         Dispose();
                         _Socket.Close();
@@ -194,7 +196,7 @@ namespace Sydefen.WebServer.ApplicationManager
 
         private void HandleSocketError(Exception ex)
         {
-            CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.communicationError, ex);
+            CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.ApplicationErrorExceptionOccurred, ex);
         }
 
 
@@ -212,7 +214,7 @@ namespace Sydefen.WebServer.ApplicationManager
             }
             catch (Exception ex)
             {
-                CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.communicationError, ex);
+                CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.ApplicationErrorExceptionOccurred, ex);
             }
         }
 
@@ -256,7 +258,7 @@ namespace Sydefen.WebServer.ApplicationManager
                 int i_Y = (int)System.Convert.ToDouble(arrStrings[2].Replace(".", ","));
                 Point point = new Point(i_X, i_Y);
 
-                HandleMouseInput(point, MouseDef.eMouseAction.mouseClick);
+                HandleMouseInput(point, MouseDef.eMouseAction.Click);
             }
         }
 
@@ -610,7 +612,7 @@ namespace Sydefen.WebServer.ApplicationManager
             }
             catch (Exception ex)
             {
-                CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.communicationError, ex);
+                CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.ApplicationErrorExceptionOccurred, ex);
             }
         }
 
@@ -657,7 +659,7 @@ namespace Sydefen.WebServer.ApplicationManager
             }
             catch (Exception ex)
             {
-                CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.communicationError, ex);
+                CloseClientSession(ClientConnectionStatusCodes.eClientConnectionStatusCodes.ApplicationErrorExceptionOccurred, ex);
             }
         }
 

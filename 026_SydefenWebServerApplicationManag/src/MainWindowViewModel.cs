@@ -6,6 +6,7 @@ using Sydefen.Utils.NetworkTools;
 using Sydefen.Utils.Settings;
 using Sydefen.WebServer.Definitions;
 using Sydefen.WebServer.Definitions.MainViewModelDef;
+using ClientConnectionStatusCodes = Sydefen.WebServer.Definitions.ClientConnectionStatusCodes;
 using Fleck;
 using System;
 using System.Collections.Generic;
@@ -615,12 +616,12 @@ namespace Sydefen.WebServer.ApplicationManager
 					var success = cc.Initialize(_StreamingApplicationPathAndName, _StreamingApplicationStartParameter, Convert.ToInt32(_QualityLevel), Convert.ToDouble(_Framerate), _MutexMouse, _MutexCapture);
 					if (success)
 					{
-						// Only a close with CC_OK removes the connection from the list. Any other
+						// Only a normal close (NormalClosure, also the client closing its socket) removes the connection from the list. Any other
 						// status is logged and leaves the connection in the list until
 						// TerminateAllClientSessions runs.
 						cc.OnCloseClientSession = (ClientConnection connection, ClientConnectionStatusCodes.eClientConnectionStatusCodes statusCode, Exception? ex) =>
 						{
-							if (statusCode == ClientConnectionStatusCodes.eClientConnectionStatusCodes.CC_OK)
+							if (statusCode == ClientConnectionStatusCodes.eClientConnectionStatusCodes.NormalClosure)
 							{
 								RemoveClientConnectionFromList(connection);
 							}
