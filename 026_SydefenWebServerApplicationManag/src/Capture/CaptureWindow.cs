@@ -38,7 +38,7 @@ namespace Sydefen.WebServer.ApplicationManager.Capture
         private static extern bool GetWindowRect(IntPtr hWnd, out RECT lpRect);
 
         [DllImport("user32.dll")]
-        private static extern IntPtr GetWindowDC(IntPtr hWnd);
+        private static extern IntPtr GetDC(IntPtr hWnd);
 
         [DllImport("user32.dll")]
         private static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
@@ -93,13 +93,13 @@ namespace Sydefen.WebServer.ApplicationManager.Capture
         }
 
         /// <summary>
-        /// Copies what the window shows on the screen (BitBlt from its device context), so it
-        /// also catches menus and pop-ups that do not draw themselves into another context.
-        /// Null if the window has no area.
+        /// Copies the window's area of the screen (BitBlt from the screen's device context, with
+        /// layered windows), so it also catches menus and pop-ups that do not draw themselves into
+        /// another context. Null if the window is hidden or has no area.
         /// </summary>
         public static Bitmap GetWindowCaptureBB(IntPtr windowHandle, Rectangle windowRect)
         {
-            if ((windowRect.Width <= 0) || (windowRect.Height <= 0))
+            if ((windowRect.Width <= 0) || (windowRect.Height <= 0) || !IsWindowVisible(windowHandle))
             {
                 return null;
             }
@@ -107,8 +107,8 @@ namespace Sydefen.WebServer.ApplicationManager.Capture
             Bitmap bitmap = new Bitmap(windowRect.Width, windowRect.Height, PixelFormat.Format32bppArgb);
             bool copied = false;
 
-            IntPtr windowDC = GetWindowDC(windowHandle);
-            if (windowDC != IntPtr.Zero)
+            IntPtr screenDC = GetDC(IntPtr.Zero);
+            if (screenDC != IntPtr.Zero)
             {
                 try
                 {
@@ -117,7 +117,7 @@ namespace Sydefen.WebServer.ApplicationManager.Capture
                         IntPtr bitmapDC = g.GetHdc();
                         try
                         {
-                            copied = BitBlt(bitmapDC, 0, 0, windowRect.Width, windowRect.Height, windowDC, 0, 0, SRCCOPY | CAPTUREBLT);
+                            copied = BitBlt(bitmapDC, 0, 0, windowRect.Width, windowRect.Height, screenDC, windowRect.Left, windowRect.Top, SRCCOPY | CAPTUREBLT);
                         }
                         finally
                         {
@@ -127,7 +127,7 @@ namespace Sydefen.WebServer.ApplicationManager.Capture
                 }
                 finally
                 {
-                    ReleaseDC(windowHandle, windowDC);
+                    ReleaseDC(IntPtr.Zero, screenDC);
                 }
             }
 
