@@ -182,5 +182,34 @@ namespace Sydefen
         }
 
         #endregion
+            #region whole objects
+
+        /// <summary>
+        /// The object's XML form from the XmlSerializer, without XML declaration, indented or on
+        /// one line.
+        /// </summary>
+        public static string SerializeToString(object value, bool indent)
+        {
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            System.Xml.XmlWriterSettings settings = new System.Xml.XmlWriterSettings { Indent = indent, OmitXmlDeclaration = true };
+            using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(sb, settings))
+            {
+                Sydefen.Definitions.Serialization.XmlSerializerProvider.Singleton.GetSerializer(value.GetType()).Serialize(writer, value);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Reads back what SerializeToString wrote for an object of the given type.
+        /// </summary>
+        public static T DeserializeFromString<T>(Type type, string xml)
+        {
+            using (System.IO.StringReader reader = new System.IO.StringReader(xml))
+            {
+                return (T)Sydefen.Definitions.Serialization.XmlSerializerProvider.Singleton.GetSerializer(type).Deserialize(reader);
+            }
+        }
+
+        #endregion
     }
 }

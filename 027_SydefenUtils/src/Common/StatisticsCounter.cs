@@ -344,7 +344,7 @@ namespace Sydefen.Utils.Common
             SerializableStringLongKeyValuePairList serialxList = new SerializableStringLongKeyValuePairList();
             foreach (string key in list.Keys)
             {
-                serialxList.Add(new SerializableKeyValuePairs.SerializableStringLongKeyValuePair(new KeyValuePair<string, long>(key, list[key])));
+                serialxList.Add(new Definitions.SerializableKeyValuePairs.SerializableStringLongKeyValuePair(new KeyValuePair<string, long>(key, list[key])));
             }
             return serialxList;
         }
@@ -357,7 +357,7 @@ namespace Sydefen.Utils.Common
             Dictionary<string, long> dict = new Dictionary<string, long>();
             if (kvpl != null)
             {
-                foreach (SerializableKeyValuePairs.SerializableStringLongKeyValuePair skvp in kvpl)
+                foreach (Definitions.SerializableKeyValuePairs.SerializableStringLongKeyValuePair skvp in kvpl)
                 {
                     if (!dict.ContainsKey(skvp.Key))
                         dict.Add(skvp.Key, skvp.Value);
