@@ -32,7 +32,7 @@ namespace WebServer.Tests
         private ClientWebSocket _Browser;
         private string _StreamingApplication;
         private string _StartParameter;
-        private readonly BlockingCollection<Tuple<eClientConnectionStatusCodes, Exception>> _ClosedSessions = new BlockingCollection<Tuple<eClientConnectionStatusCodes, Exception>>();
+        private BlockingCollection<Tuple<eClientConnectionStatusCodes, Exception>> _ClosedSessions;
 
         [SetUp]
         public void SetUp()
@@ -40,6 +40,7 @@ namespace WebServer.Tests
             _TempDir = new TemporaryDirectory();
             _StreamingApplication = Path.Combine(_TempDir.FullName, "missing.exe");
             _StartParameter = string.Empty;
+            _ClosedSessions = new BlockingCollection<Tuple<eClientConnectionStatusCodes, Exception>>();
 
             TcpListener freePort = new TcpListener(IPAddress.Loopback, 0);
             freePort.Start();
