@@ -62,6 +62,7 @@ namespace WebServer.Tests
 
         private void OnClientConnect(IWebSocketConnection socket)
         {
+            BlockingCollection<Tuple<eClientConnectionStatusCodes, Exception>> closedSessions = _ClosedSessions;
             socket.OnOpen = () =>
             {
                 // Sleeps as the runtime settings give them; the start of the streamed application is waited for
@@ -69,7 +70,7 @@ namespace WebServer.Tests
                 ClientConnection cc = new ClientConnection(socket, 10, 200, 10, 10, 10);
                 if (cc.Initialize(_StreamingApplication, _StartParameter, 75, 10, new Mutex(), new Mutex()))
                 {
-                    cc.OnCloseClientSession = (connection, statusCode, ex) => _ClosedSessions.Add(Tuple.Create(statusCode, ex));
+                    cc.OnCloseClientSession = (connection, statusCode, ex) => closedSessions.Add(Tuple.Create(statusCode, ex));
                 }
             };
         }
