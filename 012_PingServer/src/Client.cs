@@ -97,13 +97,17 @@ namespace PingServer
                 return;
             }
 
-            connected = true;
-            connectDone.Set();
-
-            if (sendBuffer.Length > 0)
+            // Under the same lock as SendData's buffering, so bytes buffered while connecting are not lost.
+            lock (this)
             {
-                SendData(sendBuffer);
-                sendBuffer = new byte[0];
+                connected = true;
+                connectDone.Set();
+
+                if (sendBuffer.Length > 0)
+                {
+                    SendData(sendBuffer);
+                    sendBuffer = new byte[0];
+                }
             }
 
             ReadData();
@@ -170,10 +174,13 @@ namespace PingServer
         {
             if (shutdown) return;
 
-            if (!connected)
+            lock (this)
             {
-                sendBuffer = sendBuffer.Concat(bytes).ToArray();
-                return;
+                if (!connected)
+                {
+                    sendBuffer = sendBuffer.Concat(bytes).ToArray();
+                    return;
+                }
             }
             try
             {
