@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using NModbus;
 using NUnit.Framework;
 using Sydefen.ComponentUtils.Modbus;
 using Sydefen.Definitions.Modbus;
@@ -12,7 +11,7 @@ namespace ComponentUtils.Tests
 {
     /// <summary>
     /// The Modbus slave of the slave component (a TCP listener on this machine) served to a
-    /// Modbus TCP master of the same library over loopback.
+    /// Modbus TCP master of the master components (over the same Modbus library) on loopback.
     /// </summary>
     [TestFixture]
     public class ModbusTests
@@ -41,14 +40,25 @@ namespace ComponentUtils.Tests
                 Assert.That(slave.WriteHoldingRegister(10, new ushort[] { 1234, 40000 }), Is.True);
                 lock (writes) writes.Clear();
 
-                using (TcpClient client = Connect(port))
-                using (IModbusMaster master = new ModbusFactory().CreateMaster(client))
+                IPConnection masterConnection = new IPConnection { Ip = "127.0.0.1", Port = port, Mode = ModbusModesAll.TCP, Timeout = 1000 };
+                ModbusMasterNModbus master = ModbusMasterNModbus.GetControl(ModbusModesAll.TCP, masterConnection, out int instanceId, out Guid subscriber);
+                try
                 {
-                    master.Transport.ReadTimeout = 2000;
-                    Assert.That(master.ReadHoldingRegisters(7, 10, 2), Is.EqualTo(new ushort[] { 1234, 40000 }));
+                    Assert.That(OpenWhenListening(master), Is.True);
+                    short[] registers = new short[2];
+                    Assert.That(master.ReadHoldingRegisters(7, 10, 2, registers), Is.EqualTo(Result.SUCCESS));
+                    Assert.That(registers, Is.EqualTo(new short[] { 1234, unchecked((short)40000) }));
 
-                    master.WriteMultipleRegisters(7, 20, new ushort[] { 5, 6, 7 });
-                    Assert.That(master.ReadHoldingRegisters(7, 19, 5), Is.EqualTo(new ushort[] { 0, 5, 6, 7, 0 }));
+                    Assert.That(master.WriteMultipleRegisters(7, 20, 3, new short[] { 5, 6, 7 }), Is.EqualTo(Result.SUCCESS));
+                    registers = new short[5];
+                    Assert.That(master.ReadHoldingRegisters(7, 19, 5, registers), Is.EqualTo(Result.SUCCESS));
+                    Assert.That(registers, Is.EqualTo(new short[] { 0, 5, 6, 7, 0 }));
+
+                    Assert.That(master.ReadHoldingRegisters(8, 10, 1, new short[1]), Is.Not.EqualTo(Result.SUCCESS), "no slave 8 on the network");
+                }
+                finally
+                {
+                    master.Close(subscriber);
                 }
 
                 lock (writes)
@@ -75,25 +85,14 @@ namespace ComponentUtils.Tests
         }
 
         /// <summary>
-        /// The slave network starts listening on its own thread: connect once it accepts.
+        /// The slave network starts listening on its own thread: open once it accepts.
         /// </summary>
-        private static TcpClient Connect(int port)
+        private static bool OpenWhenListening(ModbusMasterNModbus master)
         {
             DateTime end = DateTime.Now.AddSeconds(5);
-            while (true)
-            {
-                TcpClient client = new TcpClient();
-                try
-                {
-                    client.Connect(IPAddress.Loopback, port);
-                    return client;
-                }
-                catch (SocketException) when (DateTime.Now < end)
-                {
-                    client.Close();
-                    Thread.Sleep(50);
-                }
-            }
+            while (!master.Open(out string info) && DateTime.Now < end)
+                Thread.Sleep(50);
+            return master.IsConnected();
         }
     }
 }

@@ -659,7 +659,7 @@ namespace Sydefen.ComponentUtils.Modbus
         /// is raised before the flag is updated, so a handler that calls IsConnected still sees the
         /// previous value.
         /// </summary>
-        private Result CheckAnswer(Result result)
+        private Result CheckAnswer(WSMBS.Result result)
         {
             if (result.Equals(WSMBS.Result.ISCLOSED))
             {
@@ -677,7 +677,7 @@ namespace Sydefen.ComponentUtils.Modbus
                     this.Connected = true;
                 }
             }
-            return result;
+            return (Result)result;
         }
     }
 }
