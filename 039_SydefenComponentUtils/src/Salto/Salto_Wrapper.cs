@@ -6,7 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using static Sydefen.ComponentUtils.Salto.SaltoDBAuditTrailReadResponse;
+using Sydefen.ComponentUtils.Salto.SaltoDBAuditTrailReadResponse;
 
 namespace Sydefen.ComponentUtils.Salto
 {
