@@ -6,6 +6,7 @@ namespace Sydefen.ComponentUtils.Chirp.GatewaysResponse
     using Newtonsoft.Json.Converters;
     using System.Globalization;
     using Newtonsoft.Json.Linq;
+    using Sydefen.ComponentUtils.Chirp.ProfileResponse;
 
     public partial class GatewaysResponse
     {

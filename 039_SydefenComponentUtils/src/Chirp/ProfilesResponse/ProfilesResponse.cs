@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using Sydefen.ComponentUtils.Chirp.ProfileResponse;
 
 namespace Sydefen.ComponentUtils.Chirp.ProfilesResponse
 {
