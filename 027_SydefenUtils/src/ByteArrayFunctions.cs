@@ -27,6 +27,23 @@ namespace Sydefen.Utils
         }
 
         /// <summary>
+        /// Position of the first occurrence of Pattern in Buffer at or after Start, -1 when there is
+        /// none.
+        /// </summary>
+        public int IndexOf(byte[] Buffer, int Start, byte[] Pattern)
+        {
+            for (int i = Start; i <= Buffer.Length - Pattern.Length; i++)
+            {
+                int j = 0;
+                while (j < Pattern.Length && Buffer[i + j] == Pattern[j])
+                    j++;
+                if (j == Pattern.Length)
+                    return i;
+            }
+            return -1;
+        }
+
+        /// <summary>
         /// Copies Length bytes from Start on.
         /// </summary>
         public static byte[] GetByteArray(byte[] Data, int Start, int Length)

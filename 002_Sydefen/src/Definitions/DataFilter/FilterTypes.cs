@@ -1,0 +1,31 @@
+namespace Sydefen.Definitions.DataFilter
+{
+    /// <summary>
+    /// Kinds of filters that cut a value out of received data. The editor and the filter factory
+    /// name the same kinds differently, so each kind has both names.
+    /// </summary>
+    public enum FilterTypes
+    {
+        /// <summary>
+        /// An XPath expression over an XML document.
+        /// </summary>
+        Expression,
+        Xml = Expression,
+        /// <summary>
+        /// The text between a start and a stop marker (FilterSearchPatternXmlBuilder).
+        /// </summary>
+        SearchPattern,
+        Regex,
+        RegEx = Regex,
+        /// <summary>
+        /// A number of bytes from an offset on (FilterFixedLengthPatternBuilder).
+        /// </summary>
+        FixedItemCollection,
+        FixedLength = FixedItemCollection,
+        /// <summary>
+        /// The bytes between a start and a stop byte marker (FilterBinarySearchPatternXmlBuilder).
+        /// </summary>
+        BinSearchPattern,
+        BinarySearchPattern = BinSearchPattern
+    }
+}
