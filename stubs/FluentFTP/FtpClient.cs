@@ -24,41 +24,30 @@ namespace FluentFTP
         private bool _protectedData;
         private readonly object _lock = new object();
 
-        public FtpClient() { Port = 21; }
-
-        public FtpClient(string host) : this() { Host = host; }
-
-        public FtpClient(string host, int port, string user, string pass) : this()
+        public FtpClient(string host, int port, string user, string pass)
         {
             Host = host;
             Port = port;
             Credentials = new NetworkCredential(user, pass);
         }
 
-        public FtpClient(string host, string user, string pass) : this(host, 21, user, pass) { }
-
         public string Host { get; set; }
         /// <summary>0 or 21 with implicit TLS means 990.</summary>
         public int Port { get; set; }
-        public NetworkCredential Credentials { get; set; } = new NetworkCredential("anonymous", "anonymous@");
+        public NetworkCredential Credentials { get; set; }
         public FtpEncryptionMode EncryptionMode { get; set; }
-        /// <summary>Encrypt the data connections too (PROT P) when the control connection is encrypted.</summary>
-        public bool DataConnectionEncryption { get; set; } = true;
-        public SslProtocols SslProtocols { get; set; } = SslProtocols.Tls12 | SslProtocols.Tls11 | SslProtocols.Tls;
-        /// <summary>Accept every server certificate.</summary>
+        /// <summary>Accept every server certificate; otherwise only valid chains pass.</summary>
         public bool ValidateAnyCertificate { get; set; }
-        public int ConnectTimeout { get; set; } = 15000;
-        public int ReadTimeout { get; set; } = 15000;
-        public int DataConnectionConnectTimeout { get; set; } = 15000;
-        public int DataConnectionReadTimeout { get; set; } = 15000;
-        public Encoding Encoding { get; set; } = Encoding.UTF8;
 
-        /// <summary>Certificate check when ValidateAnyCertificate is false; unhandled, only valid chains pass.</summary>
-        public event FtpSslValidation ValidateCertificate;
+        // data connections are protected (PROT P) when the control connection is
+        private const bool DataConnectionEncryption = true;
+        private const SslProtocols SslProtocols = System.Security.Authentication.SslProtocols.Tls12 | System.Security.Authentication.SslProtocols.Tls11 | System.Security.Authentication.SslProtocols.Tls;
+        private const int ConnectTimeout = 15000, ReadTimeout = 15000, DataConnectionConnectTimeout = 15000, DataConnectionReadTimeout = 15000;
+        private static readonly Encoding Encoding = new UTF8Encoding(false);
 
         public bool IsConnected { get { return _control != null && _control.Connected && _stream != null; } }
 
-        public bool IsEncrypted { get { return _stream is SslStream; } }
+        private bool IsEncrypted { get { return _stream is SslStream; } }
 
         // ---- connection ----
 
@@ -98,7 +87,7 @@ namespace FluentFTP
                         Execute("PBSZ 0");
                         _protectedData = Execute("PROT P").Success;
                     }
-                    if (Encoding is UTF8Encoding) Execute("OPTS UTF8 ON");
+                    Execute("OPTS UTF8 ON");
                     Expect(Execute("TYPE I"), 2, "TYPE I");
                 }
                 catch
@@ -113,7 +102,7 @@ namespace FluentFTP
         {
             FtpReply reply = Execute("USER " + Credentials.UserName);
             if (reply.Code.StartsWith("3")) reply = Execute("PASS " + Credentials.Password);
-            if (!reply.Success) throw new FtpAuthenticationException(reply.Code, reply.Message);
+            if (!reply.Success) throw new FtpCommandException(reply.Code, "Login: " + reply.Code + " " + reply.Message);
         }
 
         public void Disconnect()
@@ -149,12 +138,7 @@ namespace FluentFTP
 
         private bool CheckCertificate(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors errors)
         {
-            if (ValidateAnyCertificate) return true;
-            var handler = ValidateCertificate;
-            if (handler == null) return errors == SslPolicyErrors.None;
-            var e = new FtpSslValidationEventArgs { Certificate = certificate, Chain = chain, PolicyErrors = errors, Accept = errors == SslPolicyErrors.None };
-            handler(this, e);
-            return e.Accept;
+            return ValidateAnyCertificate || errors == SslPolicyErrors.None;
         }
 
         private void SetReader() { _reader = new StreamReader(_stream, Encoding, false, 1024); }
@@ -213,12 +197,6 @@ namespace FluentFTP
         {
             if (!reply.Code.StartsWith(firstDigit.ToString(CultureInfo.InvariantCulture)))
                 throw new FtpCommandException(reply.Code, what + ": " + reply.Code + " " + reply.Message);
-        }
-
-        /// <summary>Sends a raw command and tells whether the server accepted it.</summary>
-        public bool ExecuteCommand(string command)
-        {
-            lock (_lock) { AutoConnect(); return Execute(command).Success; }
         }
 
         // ---- data connections ----
@@ -323,7 +301,6 @@ namespace FluentFTP
 
         // ---- listings ----
 
-        public FtpListItem[] GetListing() { return GetListing(null); }
 
         /// <summary>The items of a remote directory, "." and ".." left out.</summary>
         public FtpListItem[] GetListing(string path)
@@ -358,16 +335,6 @@ namespace FluentFTP
         {
             return e.Message.IndexOf("not understood", StringComparison.OrdinalIgnoreCase) >= 0 || e.Message.IndexOf("unknown", StringComparison.OrdinalIgnoreCase) >= 0
                 || e.Message.IndexOf("not implemented", StringComparison.OrdinalIgnoreCase) >= 0;
-        }
-
-        /// <summary>Path names of a remote directory (NLST).</summary>
-        public string[] GetNameListing(string path)
-        {
-            lock (_lock)
-            {
-                AutoConnect();
-                return ReadLines("NLST " + path).ToArray();
-            }
         }
 
         private List<string> ReadLines(string command)
@@ -460,22 +427,12 @@ namespace FluentFTP
 
         // ---- directories and files ----
 
-        public string GetWorkingDirectory()
-        {
-            lock (_lock) { AutoConnect(); return GetWorkingDirectoryLocked(); }
-        }
-
         private string GetWorkingDirectoryLocked()
         {
             FtpReply reply = Execute("PWD");
             Expect(reply, 2, "PWD");
             Match m = Regex.Match(reply.Message, "\"(.*)\"");
             return m.Success ? m.Groups[1].Value.Replace("\"\"", "\"") : "/";
-        }
-
-        public void SetWorkingDirectory(string path)
-        {
-            lock (_lock) { AutoConnect(); Expect(Execute("CWD " + path), 2, "CWD"); }
         }
 
         public bool DirectoryExists(string path)
@@ -521,28 +478,14 @@ namespace FluentFTP
             }
         }
 
-        public long GetFileSize(string path)
-        {
-            lock (_lock)
-            {
-                AutoConnect();
-                FtpReply reply = Execute("SIZE " + path);
-                long size;
-                return reply.Code == "213" && long.TryParse(reply.Message.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out size) ? size : -1;
-            }
-        }
-
         /// <summary>Creates the directory and its missing parents; false if it already existed.</summary>
-        public bool CreateDirectory(string path) { return CreateDirectory(path, true); }
-
-        public bool CreateDirectory(string path, bool force)
+        public bool CreateDirectory(string path)
         {
             lock (_lock)
             {
                 AutoConnect();
                 path = path.Replace('\\', '/');
                 if (DirectoryExistsLocked(path)) return false;
-                if (!force) { Expect(Execute("MKD " + path), 2, "MKD"); return true; }
                 CreateDirectoryLocked(path);
                 return true;
             }
@@ -558,26 +501,6 @@ namespace FluentFTP
             }
             FtpReply reply = Execute("MKD " + path);
             if (!reply.Code.StartsWith("2") && !DirectoryExistsLocked(path)) throw new FtpCommandException(reply.Code, "MKD: " + reply.Code + " " + reply.Message);
-        }
-
-        public void DeleteFile(string path)
-        {
-            lock (_lock) { AutoConnect(); Expect(Execute("DELE " + path), 2, "DELE"); }
-        }
-
-        public void DeleteDirectory(string path)
-        {
-            lock (_lock) { AutoConnect(); Expect(Execute("RMD " + path), 2, "RMD"); }
-        }
-
-        public void Rename(string path, string dest)
-        {
-            lock (_lock)
-            {
-                AutoConnect();
-                Expect(Execute("RNFR " + path), 3, "RNFR");
-                Expect(Execute("RNTO " + dest), 2, "RNTO");
-            }
         }
 
         // ---- transfers ----

@@ -68,19 +68,4 @@ namespace FluentFTP
 
         public string CompletionCode { get; private set; }
     }
-
-    public class FtpAuthenticationException : FtpCommandException
-    {
-        public FtpAuthenticationException(string code, string message) : base(code, message) { }
-    }
-
-    public class FtpSslValidationEventArgs : EventArgs
-    {
-        public System.Security.Cryptography.X509Certificates.X509Certificate Certificate { get; set; }
-        public System.Security.Cryptography.X509Certificates.X509Chain Chain { get; set; }
-        public System.Net.Security.SslPolicyErrors PolicyErrors { get; set; }
-        public bool Accept { get; set; }
-    }
-
-    public delegate void FtpSslValidation(FtpClient control, FtpSslValidationEventArgs e);
 }

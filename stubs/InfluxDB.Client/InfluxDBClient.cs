@@ -18,9 +18,7 @@ namespace InfluxDB.Client
         public string Org { get; private set; }
         public string Bucket { get; private set; }
         public char[] Token { get; private set; }
-        public string Username { get; private set; }
-        public char[] Password { get; private set; }
-        public TimeSpan Timeout { get; private set; } = TimeSpan.FromSeconds(10);
+        internal TimeSpan Timeout { get { return TimeSpan.FromSeconds(10); } }
 
         public sealed class Builder
         {
@@ -38,9 +36,6 @@ namespace InfluxDB.Client
             public Builder Org(string org) { _options.Org = org; return this; }
             public Builder Bucket(string bucket) { _options.Bucket = bucket; return this; }
             public Builder AuthenticateToken(char[] token) { _options.Token = token; return this; }
-            public Builder AuthenticateToken(string token) { return AuthenticateToken(token == null ? null : token.ToCharArray()); }
-            public Builder Authenticate(string username, char[] password) { _options.Username = username; _options.Password = password; return this; }
-            public Builder TimeOut(TimeSpan timeout) { _options.Timeout = timeout; return this; }
 
             public InfluxDBClientOptions Build()
             {
@@ -53,16 +48,6 @@ namespace InfluxDB.Client
     public static class InfluxDBClientFactory
     {
         public static InfluxDBClient Create(InfluxDBClientOptions options) { return new InfluxDBClient(options); }
-
-        public static InfluxDBClient Create(string url, char[] token)
-        {
-            return Create(InfluxDBClientOptions.Builder.CreateNew().Url(url).AuthenticateToken(token).Build());
-        }
-
-        public static InfluxDBClient Create(string url, string username, char[] password)
-        {
-            return Create(InfluxDBClientOptions.Builder.CreateNew().Url(url).Authenticate(username, password).Build());
-        }
     }
 
     public class InfluxDBClient : IDisposable
@@ -78,12 +63,10 @@ namespace InfluxDB.Client
 
         internal InfluxDBClientOptions Options { get { return _options; } }
 
-        public WriteApi GetWriteApi() { return GetWriteApi(null); }
-
         public WriteApi GetWriteApi(WriteOptions writeOptions)
         {
             CheckDisposed();
-            return new WriteApi(this, writeOptions ?? WriteOptions.CreateNew().Build());
+            return new WriteApi(this, writeOptions ?? new WriteOptions());
         }
 
         public WriteApiAsync GetWriteApiAsync()
@@ -120,12 +103,6 @@ namespace InfluxDB.Client
             }
         }
 
-        public async Task<bool> PingAsync()
-        {
-            try { await SendAsync("GET", "/ping", null, null).ConfigureAwait(false); return true; }
-            catch { return false; }
-        }
-
         internal static string JsonString(string json, string key)
         {
             Match m = Regex.Match(json ?? "", "\"" + Regex.Escape(key) + "\"\\s*:\\s*\"((?:[^\"\\\\]|\\\\.)*)\"");
@@ -143,8 +120,6 @@ namespace InfluxDB.Client
             request.UserAgent = "influxdb-client-csharp (stand-in)";
             request.Accept = "application/json";
             if (_options.Token != null && _options.Token.Length > 0) request.Headers[HttpRequestHeader.Authorization] = "Token " + new string(_options.Token);
-            else if (!string.IsNullOrEmpty(_options.Username))
-                request.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(_options.Username + ":" + new string(_options.Password ?? new char[0])));
             if (body != null)
             {
                 byte[] bytes = Encoding.UTF8.GetBytes(body);
@@ -199,19 +174,9 @@ namespace InfluxDB.Client
         public void Dispose() { _disposed = true; }
     }
 
+    /// <summary>The delete API (the project asks for it and calls nothing on it).</summary>
     public class DeleteApi
     {
-        private readonly InfluxDBClient _client;
-
-        internal DeleteApi(InfluxDBClient client) { _client = client; }
-
-        /// <summary>Deletes the points of a bucket between start and stop that match the predicate.</summary>
-        public Task Delete(DateTime start, DateTime stop, string predicate, string bucket, string org)
-        {
-            string body = "{\"start\":\"" + start.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ") + "\",\"stop\":\""
-                + stop.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ss.fffffffZ") + "\",\"predicate\":\"" + (predicate ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"}";
-            string query = "org=" + Uri.EscapeDataString(org) + "&bucket=" + Uri.EscapeDataString(bucket);
-            return _client.SendAsync("POST", "/api/v2/delete", query, body, "application/json");
-        }
+        internal DeleteApi(InfluxDBClient client) { }
     }
 }

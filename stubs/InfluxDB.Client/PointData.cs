@@ -35,7 +35,7 @@ namespace InfluxDB.Client.Writes
                 new SortedDictionary<string, object>(StringComparer.Ordinal), WritePrecision.Ns, null);
         }
 
-        public WritePrecision Precision { get { return _precision; } }
+        internal WritePrecision Precision { get { return _precision; } }
 
         public PointData Tag(string name, string value)
         {
@@ -63,7 +63,7 @@ namespace InfluxDB.Client.Writes
             return new PointData(_measurement, _tags, fields, _precision, _time);
         }
 
-        public PointData Timestamp(long timestamp, WritePrecision timeUnit)
+        private PointData Timestamp(long timestamp, WritePrecision timeUnit)
         {
             return new PointData(_measurement, _tags, _fields, timeUnit, timestamp);
         }
@@ -74,10 +74,6 @@ namespace InfluxDB.Client.Writes
             long ticks = (timestamp - Epoch).Ticks;   // DateTimeKind.Unspecified is taken as UTC
             return Timestamp(FromTicks(ticks, timeUnit), timeUnit);
         }
-
-        public PointData Timestamp(TimeSpan timestamp, WritePrecision timeUnit) { return Timestamp(FromTicks(timestamp.Ticks, timeUnit), timeUnit); }
-
-        public PointData Timestamp(DateTimeOffset timestamp, WritePrecision timeUnit) { return Timestamp(timestamp.UtcDateTime, timeUnit); }
 
         private static long FromTicks(long ticks, WritePrecision unit)
         {
@@ -90,10 +86,8 @@ namespace InfluxDB.Client.Writes
             }
         }
 
-        public bool HasFields() { return _fields.Count > 0; }
-
         /// <summary>The point in line protocol; null when it has no fields.</summary>
-        public string ToLineProtocol()
+        internal string ToLineProtocol()
         {
             var fields = new StringBuilder();
             foreach (KeyValuePair<string, object> f in _fields)

@@ -12,28 +12,15 @@ using InfluxDB.Client.Writes;
 
 namespace InfluxDB.Client
 {
+    /// <summary>Batching of WriteApi: batch size, flush interval, retries (defaults of the client).</summary>
     public class WriteOptions
     {
-        public int BatchSize { get; private set; } = 1000;
-        public int FlushInterval { get; private set; } = 1000;
-        public int RetryInterval { get; private set; } = 5000;
-        public int MaxRetries { get; private set; } = 5;
-        public int MaxRetryDelay { get; private set; } = 125000;
-        public int ExponentialBase { get; private set; } = 2;
-
-        public static Builder CreateNew() { return new Builder(); }
-
-        public sealed class Builder
-        {
-            private readonly WriteOptions _o = new WriteOptions();
-            public Builder BatchSize(int batchSize) { _o.BatchSize = Math.Max(1, batchSize); return this; }
-            public Builder FlushInterval(int milliseconds) { _o.FlushInterval = Math.Max(1, milliseconds); return this; }
-            public Builder RetryInterval(int milliseconds) { _o.RetryInterval = Math.Max(1, milliseconds); return this; }
-            public Builder MaxRetries(int count) { _o.MaxRetries = Math.Max(0, count); return this; }
-            public Builder MaxRetryDelay(int milliseconds) { _o.MaxRetryDelay = Math.Max(1, milliseconds); return this; }
-            public Builder ExponentialBase(int value) { _o.ExponentialBase = Math.Max(1, value); return this; }
-            public WriteOptions Build() { return _o; }
-        }
+        internal int BatchSize { get { return 1000; } }
+        internal int FlushInterval { get { return 1000; } }
+        internal int RetryInterval { get { return 5000; } }
+        internal int MaxRetries { get { return 5; } }
+        internal int MaxRetryDelay { get { return 125000; } }
+        internal int ExponentialBase { get { return 2; } }
     }
 
     public class WriteApi : IDisposable
@@ -69,28 +56,16 @@ namespace InfluxDB.Client
             if (!string.IsNullOrEmpty(record)) Add(bucket, org, precision, new[] { record });
         }
 
-        public void WriteRecords(WritePrecision precision, List<string> records) { WriteRecords(null, null, precision, records); }
-
-        public void WriteRecords(string bucket, string org, WritePrecision precision, List<string> records)
+        public void WriteRecords(WritePrecision precision, List<string> records)
         {
-            if (records != null) Add(bucket, org, precision, records.Where(r => !string.IsNullOrEmpty(r)).ToList());
+            if (records != null) Add(null, null, precision, records.Where(r => !string.IsNullOrEmpty(r)).ToList());
         }
-
-        public void WriteRecords(WritePrecision precision, params string[] records) { WriteRecords(null, null, precision, records.ToList()); }
-
-        public void WritePoint(PointData point) { WritePoint(null, null, point); }
 
         public void WritePoint(string bucket, string org, PointData point)
         {
             if (point == null) return;
             string line = point.ToLineProtocol();
             if (line != null) Add(bucket, org, point.Precision, new[] { line });
-        }
-
-        public void WritePoints(string bucket, string org, List<PointData> points)
-        {
-            if (points == null) return;
-            foreach (PointData p in points) WritePoint(bucket, org, p);
         }
 
         private void Add(string bucket, string org, WritePrecision precision, IList<string> lines)
@@ -108,12 +83,6 @@ namespace InfluxDB.Client
                 full = _pending.Sum(b => b.Lines.Count) >= _options.BatchSize;
             }
             if (full) _wake.Set();
-        }
-
-        /// <summary>Writes what is buffered now.</summary>
-        public void Flush()
-        {
-            WritePending();
         }
 
         private void Run()
@@ -204,25 +173,10 @@ namespace InfluxDB.Client
             return string.IsNullOrEmpty(record) ? Task.FromResult(0) : _client.WriteAsync(bucket, org, precision, record);
         }
 
-        public Task WriteRecordsAsync(string bucket, string org, WritePrecision precision, List<string> records)
-        {
-            return records == null || records.Count == 0 ? Task.FromResult(0) : _client.WriteAsync(bucket, org, precision, string.Join("\n", records));
-        }
-
         public Task WritePointAsync(string bucket, string org, PointData point)
         {
             string line = point == null ? null : point.ToLineProtocol();
             return line == null ? Task.FromResult(0) : _client.WriteAsync(bucket, org, point.Precision, line);
-        }
-
-        public Task WritePointsAsync(string bucket, string org, List<PointData> points)
-        {
-            if (points == null) return Task.FromResult(0);
-            return Task.WhenAll(points.GroupBy(p => p.Precision).Select(g =>
-            {
-                List<string> lines = g.Select(p => p.ToLineProtocol()).Where(l => l != null).ToList();
-                return lines.Count == 0 ? Task.FromResult(0) : _client.WriteAsync(bucket, org, g.Key, string.Join("\n", lines));
-            }));
         }
     }
 }

@@ -14,9 +14,9 @@ using OpenPop.Mime.Header;
 
 namespace OpenPop.Pop3
 {
-    public enum AuthenticationMethod { UsernameAndPassword, Apop, Auto, CramMd5 }
+    public enum AuthenticationMethod { UsernameAndPassword, Apop, Auto }
 
-    public enum ConnectionState { Disconnected, Authorization, Transaction }
+    internal enum ConnectionState { Disconnected, Authorization, Transaction }
 }
 
 namespace OpenPop.Pop3.Exceptions
@@ -65,14 +65,13 @@ namespace OpenPop.Pop3
 
         public bool Connected { get { return _stream != null && _tcp != null && _tcp.Connected; } }
 
-        public ConnectionState State { get; private set; }
+        private ConnectionState State { get; set; }
 
-        public bool ApopSupported { get { return _apopTimestamp != null; } }
+        private bool ApopSupported { get { return _apopTimestamp != null; } }
 
-        public void Connect(string hostname, int port, bool useSsl) { Connect(hostname, port, useSsl, 60000, 60000, null); }
-
-        public void Connect(string hostname, int port, bool useSsl, int receiveTimeout, int sendTimeout, RemoteCertificateValidationCallback certificateValidator)
+        public void Connect(string hostname, int port, bool useSsl)
         {
+            const int receiveTimeout = 60000, sendTimeout = 60000;
             if (State != ConnectionState.Disconnected) throw new InvalidUseException("You cannot ask to connect to a POP3 server, when we are already connected to one. Disconnect first.");
             try
             {
@@ -87,7 +86,7 @@ namespace OpenPop.Pop3
             Stream stream = _tcp.GetStream();
             if (useSsl)
             {
-                var ssl = certificateValidator == null ? new SslStream(stream, false) : new SslStream(stream, false, certificateValidator);
+                var ssl = new SslStream(stream, false);
                 ssl.AuthenticateAsClient(hostname);
                 stream = ssl;
             }
@@ -102,8 +101,6 @@ namespace OpenPop.Pop3
             _apopTimestamp = m.Success ? m.Value : null;
             State = ConnectionState.Authorization;
         }
-
-        public void Authenticate(string username, string password) { Authenticate(username, password, AuthenticationMethod.Auto); }
 
         public void Authenticate(string username, string password, AuthenticationMethod authenticationMethod)
         {
@@ -158,23 +155,12 @@ namespace OpenPop.Pop3
             State = ConnectionState.Disconnected;
         }
 
-        public void NoOperation() { Transaction(); Command("NOOP"); }
-
-        public void Reset() { Transaction(); Command("RSET"); }
-
         public int GetMessageCount()
         {
             Transaction();
             string reply = Command("STAT");
             string[] parts = reply.Split(' ');
             return int.Parse(parts[1], CultureInfo.InvariantCulture);
-        }
-
-        public int GetMessageSize(int messageNumber)
-        {
-            Transaction();
-            string reply = Command("LIST " + messageNumber.ToString(CultureInfo.InvariantCulture));
-            return int.Parse(reply.Split(' ')[2], CultureInfo.InvariantCulture);
         }
 
         public string GetMessageUid(int messageNumber)
@@ -198,19 +184,6 @@ namespace OpenPop.Pop3
             return uids;
         }
 
-        public List<int> GetMessageSizes()
-        {
-            Transaction();
-            Command("LIST");
-            var sizes = new List<int>();
-            foreach (string line in ReadMultiLine())
-            {
-                string[] parts = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-                if (parts.Length >= 2) sizes.Add(int.Parse(parts[1], CultureInfo.InvariantCulture));
-            }
-            return sizes;
-        }
-
         /// <summary>The headers of a message (TOP n 0), without downloading its body.</summary>
         public MessageHeader GetMessageHeaders(int messageNumber)
         {
@@ -222,14 +195,9 @@ namespace OpenPop.Pop3
 
         public Message GetMessage(int messageNumber)
         {
-            return new Message(GetMessageAsBytes(messageNumber));
-        }
-
-        public byte[] GetMessageAsBytes(int messageNumber)
-        {
             Transaction();
             Command("RETR " + messageNumber.ToString(CultureInfo.InvariantCulture));
-            return ReadMultiLineBytes();
+            return new Message(ReadMultiLineBytes());
         }
 
         /// <summary>Marks the message for deletion; the server deletes it at QUIT.</summary>
@@ -237,12 +205,6 @@ namespace OpenPop.Pop3
         {
             Transaction();
             Command("DELE " + messageNumber.ToString(CultureInfo.InvariantCulture));
-        }
-
-        public void DeleteAllMessages()
-        {
-            int count = GetMessageCount();
-            for (int i = 1; i <= count; i++) DeleteMessage(i);
         }
 
         private void Transaction()
