@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
 using NUnit.Framework;
@@ -11,8 +12,8 @@ using Sydefen.Definitions.Snmp;
 namespace ComponentUtils.Tests
 {
     /// <summary>
-    /// The SNMP agent of the agent component (SharpSnmpLib implementation) on this machine,
-    /// asked by a manager over loopback.
+    /// The SNMP agent and trap receiver of the SNMP components (SharpSnmpLib implementation) on
+    /// this machine, reached over loopback.
     /// </summary>
     [TestFixture]
     public class SnmpTests
@@ -44,6 +45,36 @@ namespace ComponentUtils.Tests
             finally
             {
                 agent.Close();
+            }
+        }
+
+        [Test]
+        public void TrapReceiverReportsAV2TrapWithItsVariables()
+        {
+            SharpSnmpTrapReceiverImplementation receiver = new SharpSnmpTrapReceiverImplementation("80001F8880");
+            List<TrapReceivedEventArgs> traps = new List<TrapReceivedEventArgs>();
+            receiver.OnTrapReceived += args => { lock (traps) { traps.Add(args); Monitor.PulseAll(traps); } };
+            int port = FreeUdpPort();
+            try
+            {
+                Assert.That(receiver.Init("127.0.0.1", port, new SnmpTrapReceiverChannelList(), out string info), Is.True, info);
+                Messenger.SendTrapV2(1, VersionCode.V2, new IPEndPoint(IPAddress.Loopback, port), new OctetString("public"),
+                    new ObjectIdentifier("1.3.6.1.4.1.44301.3"), 100, new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.4.1.44301.3.1"), new OctetString("alarm")) });
+
+                lock (traps)
+                {
+                    if (traps.Count == 0)
+                        Monitor.Wait(traps, 2000);
+                    Assert.That(traps, Has.Count.EqualTo(1));
+                    Assert.That(traps[0].Version, Is.EqualTo(SnmpVersion.Ver2));
+                    Assert.That(traps[0].EnterpriseOid, Is.EqualTo("1.3.6.1.4.1.44301.3"));
+                    int index = traps[0].Ids.IndexOf("1.3.6.1.4.1.44301.3.1");
+                    Assert.That(traps[0].Variables[index].ToString(), Is.EqualTo("alarm"));
+                }
+            }
+            finally
+            {
+                receiver.Close();
             }
         }
 
