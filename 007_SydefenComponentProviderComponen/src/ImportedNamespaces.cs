@@ -1,9 +1,12 @@
 // Namespaces that the built components only import: nothing of them is used. A namespace without
 // types is not visible outside its own assembly, so they are declared here, where they are imported.
 
+namespace Sydefen.Component.Communication { }
+namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Generics { }
 namespace Sydefen.Component.Definitions.Message { }
+namespace Sydefen.Component.Definitions.Persistency { }
 namespace Sydefen.Component.IO { }
 namespace Sydefen.ComponentModel { }
 namespace Sydefen.ComponentModel.Facade { }

@@ -79,7 +79,7 @@ namespace Sydefen.ComponentProvider.Components.AnimatedController
 		public override void SendValuesAfterAllComponentsAreTurnedOn()
 		{
 			base.SendValuesAfterAllComponentsAreTurnedOn();
-			SendDataToView(new AnimatedControllerTCDP(GetID()) { Action = AnimatedControllerAction.INIT, LockInput = _LockInput });
+			SendDataToView(new AnimatedControllerTCDP(GetID()) { Action = AnimatedControllerAction.LockChanged, LockInput = _LockInput });
 		}
 
 		public override void DataReceivedFromViewModel(SydefenDataPacket value)

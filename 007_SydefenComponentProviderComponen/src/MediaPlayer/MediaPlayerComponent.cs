@@ -41,14 +41,14 @@ namespace Sydefen.ComponentProvider.Components.MediaPlayer
         {
             object _value = SydefenValueConverter.ConvertToNumericDotNetType(value);
 
-            SendMediaElementCommand(MediaPlayerAction.SetVolume, _value, sp.ClientID);
+            SendMediaElementCommand(MediaPlayerAction.Volume, _value, sp.ClientID);
         }
 
         private void SpInSourceHandler(object value, DateTime timeStamp, SharedProperty sp)
         {
             object _value = SydefenValueConverter.ConvertToStringDotNetType(value);
 
-            SendMediaElementCommand(MediaPlayerAction.SetSource, _value, sp.ClientID);
+            SendMediaElementCommand(MediaPlayerAction.Source, _value, sp.ClientID);
         }
 
         private void SpInMuteHandler(object value, DateTime timeStamp, SharedProperty sp)

@@ -1,10 +1,18 @@
 namespace Sydefen.Definitions.AlarmClock
 {
     /// <summary>
-    /// What the alarm clock editor asks its component to do.
+    /// What changed between an alarm clock and its editor.
     /// </summary>
     public enum AlarmClockEditorActionRequests
     {
-        NoAction
+        /// <summary>
+        /// Nothing in particular: all values are current.
+        /// </summary>
+        NoAction,
+        TimeChanged,
+        Activation,
+        Deactivation,
+        OutputChanged,
+        StartAlarmSignalChanged
     }
 }

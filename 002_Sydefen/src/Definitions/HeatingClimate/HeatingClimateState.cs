@@ -1,7 +1,9 @@
 namespace Sydefen.Definitions.HeatingClimate
 {
     /// <summary>
-    /// Operating mode of a room temperature controller; the numbers are the mode values on the bus.
+    /// Operating mode of a room temperature controller. The lower-case names are those of the
+    /// controller profile lists, numbered as their bus values (1 eco ... 4 comfort); the other names
+    /// are those of the heating/climate switch and stand for the same modes.
     /// </summary>
     public enum HeatingClimateState
     {
@@ -9,6 +11,12 @@ namespace Sydefen.Definitions.HeatingClimate
         eco = 1,
         protection = 2,
         timer = 3,
-        comfort = 4
+        comfort = 4,
+
+        Undefined = undefined,
+        Comfort = comfort,
+        Standby = eco,
+        NightSetback = timer,
+        HeatAndAntiFreezeProtection = protection
     }
 }

@@ -1,10 +1,18 @@
 namespace Sydefen.Definitions.MultiStateFanSwitch
 {
     /// <summary>
-    /// Stage of a multi-state fan switch.
+    /// Stage of a multi-state fan switch: automatic, off or one of the three speeds.
     /// </summary>
     public enum MultiStateFanSwitchState
     {
-        Undefined
+        /// <summary>
+        /// No stage known.
+        /// </summary>
+        __NONE,
+        AutoState,
+        OffState,
+        StateI,
+        StateII,
+        StateIII
     }
 }
