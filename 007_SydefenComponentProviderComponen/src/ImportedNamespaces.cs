@@ -9,6 +9,7 @@ namespace Sydefen.Component.Definitions.Message { }
 namespace Sydefen.Component.Definitions.Persistency { }
 namespace Sydefen.Component.IO { }
 namespace Sydefen.ComponentModel { }
+namespace Sydefen.ComponentModel.Attributes { }
 namespace Sydefen.ComponentModel.Facade { }
 namespace Sydefen.ComponentUtils.Attributes { }
 namespace Sydefen.DataPackets { }

@@ -64,11 +64,11 @@ namespace Sydefen.ComponentProvider.Components.DaliDisplay
                 {
                     // Only Data and OperationTime packets are acted on; any other DataType is
                     // ignored without a trace.
-                    if (((DaliDeviceToDisplayData)value).DataType == SendedDataType.Data)
+                    if (((DaliDeviceToDisplayData)value).DataType == SendedDataType.FullData)
                     {
                         SendDataToViewModel((DaliDeviceToDisplayData)value);
                     }
-                    else if (((DaliDeviceToDisplayData)value).DataType == SendedDataType.OperationTime)
+                    else if (((DaliDeviceToDisplayData)value).DataType == SendedDataType.OnlyOperatingTimes)
                     {
                         // The operating time is stored apart from the last packet because it
                         // arrives separately, and GetActualValue merges it in later.

@@ -92,5 +92,11 @@ namespace Sydefen.Definitions.Dali
 
         [DataMember]
         public bool? FailureDurationTestFailed { get; set; }
+
+        /// <summary>
+        /// Operating time the device reports.
+        /// </summary>
+        [DataMember]
+        public long OperatingTime { get; set; }
     }
 }

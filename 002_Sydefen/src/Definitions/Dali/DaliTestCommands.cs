@@ -8,6 +8,9 @@ namespace Sydefen.Definitions.Dali
         /// <summary>
         /// No test.
         /// </summary>
-        None
+        None,
+        StartFunctionTest,
+        StartDurationTest,
+        BatteryCheck
     }
 }

@@ -10,5 +10,16 @@ namespace Sydefen.Definitions.Dali
     [DataContract]
     public class DaliTestResultInfo
     {
+        /// <summary>
+        /// When the test ended; DateTime.MinValue while it runs.
+        /// </summary>
+        [DataMember]
+        public DateTime FinishedTimeStamp { get; set; }
+
+        /// <summary>
+        /// true when the test was stopped before it could end by itself.
+        /// </summary>
+        [DataMember]
+        public bool TestStopped { get; set; }
     }
 }
