@@ -26,3 +26,4 @@ namespace Sydefen.Utils.Execution { }
 namespace Sydefen.Utils.IO { }
 namespace Sydefen.Utils.RuntimeValue { }
 namespace Sydefen.Utils.Time { }
+namespace SydefenSELDATRO { }
