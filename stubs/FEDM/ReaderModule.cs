@@ -78,7 +78,7 @@ namespace FEDM.Core
             return status == 0 ? "OK" : "Status 0x" + status.ToString("X2");
         }
 
-        public string GetErrorText(int error)
+        private string GetErrorText(int error)
         {
             switch (error)
             {
@@ -117,7 +117,7 @@ namespace FEDM.Core
 
         internal IPortGroup(ReaderModule reader) { _reader = reader; }
 
-        public int ConnectTimeout { get; set; } = 3000;
+        private const int ConnectTimeout = 3000;
 
         /// <summary>Opens the TCP connection to the reader; throws FeException when it cannot be reached.</summary>
         public int ConnectTCP(string hostAddress, uint portNumber)
@@ -208,11 +208,8 @@ namespace FEDM.Core
 
         public int SetKeepAlivePara(bool enable, int idleTime, int intervalTime, int probeCount)
         {
-            KeepAlive = enable;
             return FeErrors.Ok;
         }
-
-        public bool KeepAlive { get; private set; }
     }
 
     public class IInfoGroup
@@ -242,8 +239,6 @@ namespace FEDM.Core
             _size = size;
             return FeErrors.Ok;
         }
-
-        public int GetSize() { return _size; }
 
         public int GetLength() { return _items.Count; }
 
@@ -328,13 +323,6 @@ namespace FEDM.Core.Utility
         public static string ByteArrayToHexString(byte[] data)
         {
             return data == null ? "" : BitConverter.ToString(data).Replace("-", "");
-        }
-
-        public static byte[] HexStringToByteArray(string hex)
-        {
-            var result = new byte[hex.Length / 2];
-            for (int i = 0; i < result.Length; i++) result[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
-            return result;
         }
     }
 }

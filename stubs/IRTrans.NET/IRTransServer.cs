@@ -38,7 +38,7 @@ namespace IRTrans.NET
 
     public class IRTransServer : IDisposable
     {
-        public const int DefaultPort = 21000;
+        private const int DefaultPort = 21000;
 
         private readonly string _host;
         private TcpClient _tcp;
@@ -51,10 +51,9 @@ namespace IRTrans.NET
         /// <summary>Raised when the server closes the connection while the receiver runs.</summary>
         public event EventHandler ConnectionLost;
 
-        public IRTransServer(string host) : this(host, DefaultPort) { }
-
-        public IRTransServer(string host, int port)
+        public IRTransServer(string host)
         {
+            const int port = DefaultPort;
             _host = host;
             var tcp = new TcpClient();
             IAsyncResult connecting = tcp.BeginConnect(host, port, null, null);
@@ -67,7 +66,7 @@ namespace IRTrans.NET
             _tcp = tcp;
         }
 
-        public bool Connected
+        private bool Connected
         {
             get
             {

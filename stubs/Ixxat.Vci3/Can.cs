@@ -20,7 +20,6 @@ namespace Ixxat.Vci3.Bal.Can
         public static CanBitrate Cia125KBit { get { return new CanBitrate(0x03, 0x1C); } }
         public static CanBitrate Cia250KBit { get { return new CanBitrate(0x01, 0x1C); } }
         public static CanBitrate Cia500KBit { get { return new CanBitrate(0x00, 0x1C); } }
-        public static CanBitrate Cia800KBit { get { return new CanBitrate(0x00, 0x16); } }
         public static CanBitrate Cia1000KBit { get { return new CanBitrate(0x00, 0x14); } }
 
         public override string ToString() { return "BTR0=0x" + Btr0.ToString("X2") + " BTR1=0x" + Btr1.ToString("X2"); }
@@ -55,7 +54,6 @@ namespace Ixxat.Vci3.Bal.Can
         public bool ExtendedFrameFormat { get; set; }
         public bool RemoteTransmissionRequest { get; set; }
         public bool SelfReceptionRequest { get; set; }
-        public bool PossibleOverrun { get; set; }
 
         public byte this[int index]
         {
@@ -72,62 +70,34 @@ namespace Ixxat.Vci3.Bal.Can
     public struct CanChannelStatus
     {
         public bool IsActivated { get; set; }
-        public bool IsRxFifoOverrun { get; set; }
     }
 
-    public struct CanLineStatus
-    {
-        public CanOperatingModes OperatingMode { get; set; }
-        public CanBitrate Bitrate { get; set; }
-        public bool IsInInitMode { get; set; }
-        public bool IsTransmitPending { get; set; }
-        public bool IsBusOff { get; set; }
-    }
-
-    public interface ICanSocket : IBalResource
-    {
-        CanOperatingModes SupportedOperatingModes { get; }
-    }
-
-    public interface ICanChannel : ICanSocket
+    public interface ICanChannel : IDisposable
     {
         CanChannelStatus ChannelStatus { get; }
-        CanLineStatus LineStatus { get; }
         void Initialize(ushort receiveFifoSize, ushort transmitFifoSize, bool exclusive);
         void Activate();
-        void Deactivate();
         ICanMessageReader GetMessageReader();
         ICanMessageWriter GetMessageWriter();
     }
 
-    public interface ICanControl : ICanSocket
+    public interface ICanControl : IDisposable
     {
-        CanLineStatus LineStatus { get; }
         void InitLine(CanOperatingModes operatingMode, CanBitrate bitrate);
-        void ResetLine();
         void StartLine();
-        void StopLine();
         void SetAccFilter(CanFilter select, uint code, uint mask);
-        void AddFilterIds(CanFilter select, uint code, uint mask);
-        void RemFilterIds(CanFilter select, uint code, uint mask);
     }
 
     public interface ICanMessageReader : IDisposable
     {
-        ushort Capacity { get; }
-        ushort FillCount { get; }
         ushort Threshold { get; set; }
         void AssignEvent(AutoResetEvent autoResetEvent);
         bool ReadMessage(out CanMessage message);
-        int ReadMessages(CanMessage[] messages);
     }
 
     public interface ICanMessageWriter : IDisposable
     {
-        ushort Capacity { get; }
-        ushort FreeCount { get; }
         ushort Threshold { get; set; }
-        void AssignEvent(AutoResetEvent autoResetEvent);
         bool SendMessage(CanMessage message);
     }
 }

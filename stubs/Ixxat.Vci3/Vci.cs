@@ -27,8 +27,6 @@ namespace Ixxat.Vci3
         {
             throw new VciException("The IXXAT VCI server is not installed on this machine.");
         }
-
-        public static Version Version { get { return new Version(3, 5, 0, 0); } }
     }
 
     public interface IVciDeviceManager : IDisposable
@@ -38,7 +36,6 @@ namespace Ixxat.Vci3
 
     public interface IVciDeviceList : IEnumerable, IDisposable
     {
-        void AssignEvent(System.Threading.AutoResetEvent autoResetEvent);
     }
 
     public enum VciBusType { Reserved = 0, Can = 1, Lin = 2, FlexRay = 3 }
@@ -55,11 +52,8 @@ namespace Ixxat.Vci3
     public interface IVciDevice : IDisposable
     {
         string Description { get; }
-        string Manufacturer { get; }
-        Guid DeviceClass { get; }
         /// <summary>A Guid, or a string holding the serial number.</summary>
         object UniqueHardwareId { get; }
-        long VciObjectId { get; }
         VciCtrlInfo[] Equipment { get; }
         Bal.IBalObject OpenBusAccessLayer();
     }
@@ -71,10 +65,5 @@ namespace Ixxat.Vci3.Bal
     {
         /// <summary>Opens a socket of the given interface type (ICanChannel, ICanControl, ...) on a bus.</summary>
         object OpenSocket(byte portNumber, Type socketType);
-    }
-
-    public interface IBalResource : IDisposable
-    {
-        byte BusPort { get; }
     }
 }

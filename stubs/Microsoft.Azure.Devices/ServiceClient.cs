@@ -17,24 +17,14 @@ namespace Microsoft.Azure.Devices
     }
 
     /// <summary>A cloud-to-device message.</summary>
-    public class Message : IDisposable
+    public class Message
     {
         private readonly byte[] _body;
-
-        public Message() : this(new byte[0]) { }
 
         public Message(byte[] byteArray) { _body = byteArray ?? new byte[0]; }
 
         public string MessageId { get; set; }
-        public string CorrelationId { get; set; }
-        public string To { get; set; }
-        public DateTime ExpiryTimeUtc { get; set; }
         public DeliveryAcknowledgement Ack { get; set; }
-        public IDictionary<string, string> Properties { get; } = new Dictionary<string, string>();
-
-        public byte[] GetBytes() { return (byte[])_body.Clone(); }
-
-        public void Dispose() { }
     }
 
     /// <summary>The parts of an IoT hub connection string.</summary>
@@ -67,7 +57,7 @@ namespace Microsoft.Azure.Devices
         }
     }
 
-    public class ServiceClient : IDisposable
+    public class ServiceClient
     {
         private readonly IotHubConnectionString _connection;
 
@@ -77,8 +67,6 @@ namespace Microsoft.Azure.Devices
         {
             return new ServiceClient(IotHubConnectionString.Parse(connectionString));
         }
-
-        public Task OpenAsync() { return Unreachable(); }
 
         /// <summary>Fails: the IoT hub is not reachable from the stand-in.</summary>
         public Task SendAsync(string deviceId, Message message)
@@ -96,8 +84,6 @@ namespace Microsoft.Azure.Devices
             tcs.SetException(new IotHubCommunicationException("The IoT hub " + _connection.HostName + " is a cloud service the stand-in does not reach."));
             return tcs.Task;
         }
-
-        public void Dispose() { }
     }
 }
 

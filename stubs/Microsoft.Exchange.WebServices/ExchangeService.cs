@@ -22,8 +22,6 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public enum DayOfTheWeekIndex { First, Second, Third, Fourth, Last }
 
-    public enum BodyType { HTML, Text }
-
     public class ServiceRequestException : Exception
     {
         public ServiceRequestException(string message) : base(message) { }
@@ -35,8 +33,6 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public class WebCredentials : ExchangeCredentials
     {
-        public WebCredentials() { }
-        public WebCredentials(string username, string password) : this(username, password, "") { }
         public WebCredentials(string username, string password, string domain) { User = username; Password = password; Domain = domain; }
 
         public string User { get; private set; }
@@ -46,14 +42,11 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public class ExchangeService
     {
-        public ExchangeService() : this(ExchangeVersion.Exchange2013_SP1) { }
-
         public ExchangeService(ExchangeVersion requestedServerVersion) { RequestedServerVersion = requestedServerVersion; }
 
         public ExchangeVersion RequestedServerVersion { get; private set; }
         public ExchangeCredentials Credentials { get; set; }
         public Uri Url { get; set; }
-        public int Timeout { get; set; } = 100000;
 
         /// <summary>Throws: the stand-in does not speak EWS.</summary>
         public FindFoldersResults FindFolders(WellKnownFolderName parentFolderName, FolderView view)
@@ -90,32 +83,26 @@ namespace Microsoft.Exchange.WebServices.Data
             _properties = new List<PropertyDefinitionBase>(additionalProperties ?? new PropertyDefinitionBase[0]);
         }
 
-        public int Count { get { return _properties.Count; } }
-        public void Add(PropertyDefinitionBase property) { _properties.Add(property); }
         public IEnumerator<PropertyDefinitionBase> GetEnumerator() { return _properties.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
     public static class FolderSchema
     {
-        public static readonly PropertyDefinition Id = new PropertyDefinition("FolderId");
         public static readonly PropertyDefinition FolderClass = new PropertyDefinition("FolderClass");
         public static readonly PropertyDefinition DisplayName = new PropertyDefinition("DisplayName");
         public static readonly PropertyDefinition TotalCount = new PropertyDefinition("TotalCount");
         public static readonly PropertyDefinition ParentFolderId = new PropertyDefinition("ParentFolderId");
-        public static readonly PropertyDefinition ChildFolderCount = new PropertyDefinition("ChildFolderCount");
     }
 
     public static class ItemSchema
     {
         public static readonly PropertyDefinition Subject = new PropertyDefinition("Subject");
         public static readonly PropertyDefinition Body = new PropertyDefinition("Body");
-        public static readonly PropertyDefinition DateTimeReceived = new PropertyDefinition("DateTimeReceived");
     }
 
     public static class AppointmentSchema
     {
-        public static readonly PropertyDefinition Subject = ItemSchema.Subject;
         public static readonly PropertyDefinition Start = new PropertyDefinition("Start");
         public static readonly PropertyDefinition End = new PropertyDefinition("End");
         public static readonly PropertyDefinition Duration = new PropertyDefinition("Duration");
@@ -123,7 +110,6 @@ namespace Microsoft.Exchange.WebServices.Data
         public static readonly PropertyDefinition IsRecurring = new PropertyDefinition("IsRecurring");
         public static readonly PropertyDefinition Location = new PropertyDefinition("Location");
         public static readonly PropertyDefinition AppointmentType = new PropertyDefinition("AppointmentType");
-        public static readonly PropertyDefinition Recurrence = new PropertyDefinition("Recurrence");
     }
 
     // ---- views and results ----
@@ -135,17 +121,14 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public class FolderView : ViewBase
     {
-        public FolderView(int pageSize) : this(pageSize, 0) { }
-        public FolderView(int pageSize, int offset) { PageSize = pageSize; Offset = offset; }
+        public FolderView(int pageSize) { PageSize = pageSize; }
 
         public int PageSize { get; set; }
-        public int Offset { get; set; }
         public FolderTraversal Traversal { get; set; }
     }
 
     public class CalendarView : ViewBase
     {
-        public CalendarView(DateTime startDate, DateTime endDate) : this(startDate, endDate, int.MaxValue) { }
         public CalendarView(DateTime startDate, DateTime endDate, int maxItemsReturned) { StartDate = startDate; EndDate = endDate; MaxItemsReturned = maxItemsReturned; }
 
         public DateTime StartDate { get; set; }
@@ -158,20 +141,17 @@ namespace Microsoft.Exchange.WebServices.Data
         internal FindFoldersResults(IList<Folder> folders) { Folders = new Collection<Folder>(folders); }
 
         public Collection<Folder> Folders { get; private set; }
-        public int TotalCount { get { return Folders.Count; } }
-        public bool MoreAvailable { get { return false; } }
         public IEnumerator<Folder> GetEnumerator() { return Folders.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
     public sealed class FindItemsResults<TItem> : IEnumerable<TItem> where TItem : Item
     {
-        internal FindItemsResults(IList<TItem> items) { Items = new Collection<TItem>(items); }
+        private readonly List<TItem> _items;
 
-        public Collection<TItem> Items { get; private set; }
-        public int TotalCount { get { return Items.Count; } }
-        public bool MoreAvailable { get { return false; } }
-        public IEnumerator<TItem> GetEnumerator() { return Items.GetEnumerator(); }
+        internal FindItemsResults(IList<TItem> items) { _items = new List<TItem>(items); }
+
+        public IEnumerator<TItem> GetEnumerator() { return _items.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
@@ -181,10 +161,8 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         internal Folder(ExchangeService service) { Service = service; }
 
-        public ExchangeService Service { get; private set; }
+        internal ExchangeService Service { get; private set; }
         public string DisplayName { get; set; }
-        public string FolderClass { get; set; }
-        public int TotalCount { get; set; }
     }
 
     public class CalendarFolder : Folder
@@ -200,14 +178,9 @@ namespace Microsoft.Exchange.WebServices.Data
 
     public sealed class MessageBody
     {
-        public MessageBody() { }
-        public MessageBody(BodyType bodyType, string text) { BodyType = bodyType; Text = text; }
-
-        public BodyType BodyType { get; set; }
         public string Text { get; set; }
 
         public static implicit operator string(MessageBody messageBody) { return messageBody == null ? null : messageBody.Text; }
-        public static implicit operator MessageBody(string textBody) { return new MessageBody(BodyType.HTML, textBody); }
         public override string ToString() { return Text ?? ""; }
     }
 
@@ -215,25 +188,22 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         internal Item(ExchangeService service) { Service = service; }
 
-        public ExchangeService Service { get; private set; }
+        internal ExchangeService Service { get; private set; }
         public string Subject { get; set; }
         public MessageBody Body { get; set; }
 
         /// <summary>Throws: the stand-in does not speak EWS.</summary>
         public void Load(PropertySet propertySet) { throw Service.Unavailable(); }
-
-        public void Load() { throw Service.Unavailable(); }
     }
 
     public class Appointment : Item
     {
-        public Appointment(ExchangeService service) : base(service) { }
+        internal Appointment(ExchangeService service) : base(service) { }
 
         public DateTime Start { get; set; }
         public DateTime End { get; set; }
         public TimeSpan Duration { get { return End - Start; } }
         public bool IsAllDayEvent { get; set; }
-        public bool IsRecurring { get; set; }
         public string Location { get; set; }
         public AppointmentType AppointmentType { get; set; }
     }
@@ -242,11 +212,6 @@ namespace Microsoft.Exchange.WebServices.Data
     {
         private readonly List<DayOfTheWeek> _days = new List<DayOfTheWeek>();
 
-        public int Count { get { return _days.Count; } }
-        public DayOfTheWeek this[int index] { get { return _days[index]; } }
-        public void Add(DayOfTheWeek dayOfTheWeek) { if (!_days.Contains(dayOfTheWeek)) _days.Add(dayOfTheWeek); }
-        public void AddRange(IEnumerable<DayOfTheWeek> daysOfTheWeek) { foreach (DayOfTheWeek d in daysOfTheWeek) Add(d); }
-        public void Clear() { _days.Clear(); }
         public IEnumerator<DayOfTheWeek> GetEnumerator() { return _days.GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }

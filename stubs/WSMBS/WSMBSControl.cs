@@ -35,7 +35,7 @@ namespace WSMBS
         public Mode Mode { get; set; }
         public string PortName { get; set; } = "COM1";
         public int BaudRate { get; set; } = 9600;
-        public int DataBits { get; set; } = 8;
+        private const int DataBits = 8;
         /// <summary>1 or 2.</summary>
         public int StopBits { get; set; } = 1;
         public Parity Parity { get; set; } = Parity.EVEN;

@@ -44,10 +44,9 @@ namespace WSMBT
         public Mode Mode { get; set; }
         /// <summary>Milliseconds to wait for a response.</summary>
         public int ResponseTimeout { get; set; } = 1000;
-        /// <summary>Milliseconds to wait for the TCP connection.</summary>
-        public int ConnectTimeout { get; set; } = 1000;
-        /// <summary>Multicast TTL for UDP_CLIENT_MULTICAST.</summary>
-        public int MulticastTtl { get; set; } = 1;
+        // milliseconds to wait for the TCP connection; multicast TTL for UDP_CLIENT_MULTICAST
+        private const int ConnectTimeout = 1000;
+        private const int MulticastTtl = 1;
 
         public void LicenseKey(string key) { _licence.SetKey(key); }
 

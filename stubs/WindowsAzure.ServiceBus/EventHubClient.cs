@@ -19,32 +19,21 @@ namespace Microsoft.ServiceBus.Messaging
     }
 
     /// <summary>An event: body bytes, application properties and system properties (such as the device id).</summary>
-    public class EventData : IDisposable
+    public class EventData
     {
         private readonly byte[] _body;
-
-        public EventData() : this(new byte[0]) { }
 
         public EventData(byte[] byteArray) { _body = byteArray ?? new byte[0]; }
 
         public IDictionary<string, object> Properties { get; } = new Dictionary<string, object>();
         public IDictionary<string, object> SystemProperties { get; } = new Dictionary<string, object>();
-        public string PartitionKey { get; set; }
-        public long SequenceNumber { get; set; }
-        public string Offset { get; set; }
-        public DateTime EnqueuedTimeUtc { get; set; }
 
         public byte[] GetBytes() { return (byte[])_body.Clone(); }
-
-        public void Dispose() { }
     }
 
     public class EventHubRuntimeInformation
     {
-        public string Path { get; set; }
-        public DateTime CreatedAt { get; set; }
         public int PartitionCount { get; set; }
-        public string[] PartitionIds { get; set; }
     }
 
     public class EventHubClient
@@ -53,8 +42,6 @@ namespace Microsoft.ServiceBus.Messaging
         private readonly string _path;
 
         private EventHubClient(string endpoint, string path) { _endpoint = endpoint; _path = path; }
-
-        public string Path { get { return _path; } }
 
         /// <summary>Accepts an IoT hub (HostName=...) or Service Bus (Endpoint=sb://...) connection string.</summary>
         public static EventHubClient CreateFromConnectionString(string connectionString, string path)
@@ -82,13 +69,6 @@ namespace Microsoft.ServiceBus.Messaging
             throw new MessagingCommunicationException("The Event Hub " + _endpoint + "/" + _path + " is a cloud service the stand-in does not reach.");
         }
 
-        public Task<EventHubRuntimeInformation> GetRuntimeInformationAsync()
-        {
-            return Task.Run(() => GetRuntimeInformation());
-        }
-
-        public EventHubConsumerGroup GetDefaultConsumerGroup() { return GetConsumerGroup(EventHubConsumerGroup.DefaultGroupName); }
-
         public EventHubConsumerGroup GetConsumerGroup(string groupName) { return new EventHubConsumerGroup(this, groupName); }
 
         public void Close() { }
@@ -98,8 +78,6 @@ namespace Microsoft.ServiceBus.Messaging
 
     public class EventHubConsumerGroup
     {
-        public const string DefaultGroupName = "$Default";
-
         private readonly EventHubClient _client;
 
         internal EventHubConsumerGroup(EventHubClient client, string groupName) { _client = client; GroupName = groupName; }
@@ -112,17 +90,11 @@ namespace Microsoft.ServiceBus.Messaging
             throw new MessagingCommunicationException("The Event Hub " + _client.Describe() + " is a cloud service the stand-in does not reach.");
         }
 
-        public EventHubReceiver CreateReceiver(string partitionId)
-        {
-            return CreateReceiver(partitionId, DateTime.UtcNow);
-        }
     }
 
     /// <summary>A receiver of one partition (never created by the stand-in).</summary>
     public abstract class EventHubReceiver
     {
-        public abstract string PartitionId { get; }
-
         public abstract Task<EventData> ReceiveAsync(TimeSpan waitTime);
 
         public abstract void Close();

@@ -20,13 +20,12 @@ namespace WindowsFirewallHelper
     /// <summary>An IP protocol by number: TCP, UDP or any.</summary>
     public sealed class FirewallProtocol : IEquatable<FirewallProtocol>
     {
-        public FirewallProtocol(int protocolNumber) { ProtocolNumber = protocolNumber; }
+        internal FirewallProtocol(int protocolNumber) { ProtocolNumber = protocolNumber; }
 
         public int ProtocolNumber { get; private set; }
 
         public static FirewallProtocol TCP { get { return new FirewallProtocol(6); } }
         public static FirewallProtocol UDP { get { return new FirewallProtocol(17); } }
-        public static FirewallProtocol Any { get { return new FirewallProtocol(256); } }
 
         public bool Equals(FirewallProtocol other) { return other != null && other.ProtocolNumber == ProtocolNumber; }
         public override bool Equals(object obj) { return Equals(obj as FirewallProtocol); }
@@ -70,7 +69,7 @@ namespace WindowsFirewallHelper
         public static FirewallManager Instance { get { return _instance.Value; } }
 
         /// <summary>True when the rules are the Windows firewall's; false when they are kept in memory.</summary>
-        public bool IsSupported { get { return _policy != null; } }
+        internal bool IsSupported { get { return _policy != null; } }
 
         public ICollection<IFirewallRule> Rules { get; private set; }
 
