@@ -70,7 +70,7 @@ namespace TeldeDor
             try
             {
 
-                string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+                string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
                 string templateFileName = Path.Combine(assemblyPath, "Templates.xml");
 
                 // Paired with the Shutdown in the finally block. The form's constructor starts the
@@ -78,7 +78,7 @@ namespace TeldeDor
                 // by its own shutdown.
                 UIFramework.Startup(templateFileName, true);
 
-                LayoutGraphic graphic = new LayoutGraphic(null, new GraphicElementContent());
+                LayoutGraphic graphic = new LayoutGraphic((string)null, new GraphicElementContent());
 
                 // A null or empty layout is never written or loaded, so the editor opens on a
                 // blank graphic.
@@ -168,7 +168,7 @@ namespace TeldeDor
             InitializeComponent();
 
             // Determine path to  template file relative to the location of the graphic component assembly
-            string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            string assemblyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             string templateFileName = Path.Combine(assemblyPath, "Templates.xml");
 
             // Paired with UIFramework.Shutdown in LayoutForm_Closed.

@@ -2,7 +2,8 @@ namespace NorneRel
 {
     using System;
     using System.Xml;
-    using Definitions.ParameterDefinitions;
+    using static Definitions.ParameterDefinitions;
+    using Definitions;
     using LorviTor;
 
     /// <summary>
@@ -118,7 +119,7 @@ namespace NorneRel
         /// </returns>
         public bool CanSetHighRange(double theValue)
         {
-            // The high range is used only by FilterMinMax and WindowFilter, so every other type
+            // The high range is used only by BandPass and LowPass, so every other type
             // refuses any value.
             if (IsHighRangeAvailable)
             {
@@ -367,8 +368,8 @@ namespace NorneRel
         {
             get
             {
-                // Both FilterMinMax and Filter use the low range; WindowFilter does not.
-                return (_type == Filter.FilterTypes.FilterMinMax) || (_type == Filter.FilterTypes.Filter);
+                // Both BandPass and HighPass use the low range; LowPass does not.
+                return (_type == Filter.FilterTypes.BandPass) || (_type == Filter.FilterTypes.HighPass);
             }
         }
 
@@ -382,8 +383,8 @@ namespace NorneRel
         {
             get
             {
-                // Both FilterMinMax and WindowFilter use the high range; Filter does not.
-                return (_type == Filter.FilterTypes.FilterMinMax) || (_type == Filter.FilterTypes.WindowFilter);
+                // Both BandPass and LowPass use the high range; HighPass does not.
+                return (_type == Filter.FilterTypes.BandPass) || (_type == Filter.FilterTypes.LowPass);
             }
         }
 
