@@ -4,15 +4,6 @@
 using System;
 using System.Collections;
 
-namespace Ixxat
-{
-    /// <summary>Marker: the vendor's root namespace (039 imports it; the VCI types are in Ixxat.Vci3).</summary>
-    public static class VciVendor
-    {
-        public const string Name = "IXXAT";
-    }
-}
-
 namespace Ixxat.Vci3
 {
     public class VciException : Exception
