@@ -16,11 +16,14 @@ namespace Sydefen.Definitions
         private const string EMAILER_KEY = "Sydefen.Emailer";
         private const string QRCODE_KEY = "Sydefen.QRCode";
 
+        /// <summary>
+        /// An empty text (no password set) stays empty, so Decrypt gives it back as it was.
+        /// </summary>
         public static string EncryptStringAES(string plainText, string sharedSecret, byte[] salt = null)
         {
             if (string.IsNullOrEmpty(plainText))
             {
-                throw new ArgumentNullException("plainText");
+                return string.Empty;
             }
             using (Aes aes = CreateAes(sharedSecret, salt))
             {
@@ -40,13 +43,15 @@ namespace Sydefen.Definitions
         }
 
         /// <summary>
-        /// Reverses EncryptStringAES. Throws when the text is no such cipher or the secret is wrong.
+        /// Reverses EncryptStringAES: an empty text gives an empty text (the components decrypt their
+        /// still empty password property when they start). Throws when the text is no such cipher
+        /// or the secret is wrong.
         /// </summary>
         public static string DecryptStringAES(string cipherText, string sharedSecret, byte[] salt = null)
         {
             if (string.IsNullOrEmpty(cipherText))
             {
-                throw new ArgumentNullException("cipherText");
+                return string.Empty;
             }
             byte[] bytes = Convert.FromBase64String(cipherText);
             using (Aes aes = CreateAes(sharedSecret, salt))

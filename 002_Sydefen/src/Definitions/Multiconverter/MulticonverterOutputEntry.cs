@@ -1,0 +1,82 @@
+using System;
+using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.Multiconverter
+{
+    /// <summary>
+    /// An output of a multiconverter: a shared property that sends what the user code puts into the
+    /// output table under its name.
+    /// </summary>
+    [Serializable]
+    public class MulticonverterOutputEntry : ISharedPropertyCandidate
+    {
+        private bool _InUse;
+
+        /// <summary>
+        /// Number of the entry; its key in the list is the number as text.
+        /// </summary>
+        public long ID { get; set; }
+
+        public string Name { get; set; } = string.Empty;
+
+        public SharedPropertyID SPID { get; set; }
+
+        #region ISharedPropertyCandidate
+
+        public string GetName()
+        {
+            return Name;
+        }
+
+        public object GetIdentifier()
+        {
+            return ID.ToString();
+        }
+
+        public SharedPropertyID GetSPID()
+        {
+            return SPID;
+        }
+
+        public void SetSPID(SharedPropertyID spidNew)
+        {
+            SPID = spidNew;
+        }
+
+        public void SetInUse(bool bInUse)
+        {
+            _InUse = bInUse;
+        }
+
+        public bool GetInUse()
+        {
+            return _InUse;
+        }
+
+        public void CopyFrom(ISharedPropertyCandidate isc)
+        {
+            MulticonverterOutputEntry other = (MulticonverterOutputEntry)isc;
+            ID = other.ID;
+            Name = other.Name;
+        }
+
+        /// <summary>
+        /// An output sends values of any type.
+        /// </summary>
+        public Type GetTypeSending()
+        {
+            return typeof(object);
+        }
+
+        /// <summary>
+        /// An output receives nothing.
+        /// </summary>
+        public Type[] GetTypeReceiving()
+        {
+            return null;
+        }
+
+        #endregion
+    }
+}
