@@ -50,7 +50,7 @@ namespace Sydefen.Utils.Animator
 
         private double Origin;
 
-        private AnimationDirection _Direction = AnimationDirection.RightOrFront;
+        private AnimationDirection _Direction = AnimationDirection.Forward;
         private double _MaxValue = 10;
         private double _MinValue = -10;
 
@@ -97,15 +97,15 @@ namespace Sydefen.Utils.Animator
 
         public AnimationDirection GetDirection(double value)
         {
-            AnimationDirection dir = AnimationDirection.Stopped;
-            // A value exactly at the midpoint gives Stopped.
+            AnimationDirection dir = AnimationDirection.None;
+            // A value exactly at the midpoint gives None.
             if (value > Origin)
             {
-                dir = AnimationDirection.RightOrFront;
+                dir = AnimationDirection.Forward;
             }
             else if (value < Origin)
             {
-                dir = AnimationDirection.LeftOrBack;
+                dir = AnimationDirection.Backward;
             }
             return dir;
         }

@@ -146,7 +146,7 @@ namespace Sydefen.Utils.Animator
                     Speed = ((double)((double)Value - _NullValue) / _Step);
                     // Direction is updated only for nonzero speeds. At the null value it keeps its
                     // previous setting.
-                    Direction = Speed < 0 ? AnimationDirection.LeftOrBack : AnimationDirection.RightOrFront;
+                    Direction = Speed < 0 ? AnimationDirection.Backward : AnimationDirection.Forward;
                 }
             }
             catch (Exception ex)
