@@ -1,0 +1,30 @@
+using System;
+
+namespace Sydefen.Definitions.Evis
+{
+    /// <summary>
+    /// One access attempt at a card reader as kept in the access history table.
+    /// </summary>
+    [Serializable]
+    public class EvisDBRecord
+    {
+        public long DBID { get; set; }
+        /// <summary>
+        /// A PIN was typed instead of a card being shown.
+        /// </summary>
+        public bool WasPin { get; set; }
+        public string CardIdOrPin { get; set; }
+        /// <summary>
+        /// The card's user as the reader knows it.
+        /// </summary>
+        public int UserId { get; set; }
+        public int InternalUserId { get; set; }
+        public string InternalName { get; set; }
+        public string ReaderName { get; set; }
+        public int ReaderAddress { get; set; }
+        public bool AccessGranted { get; set; }
+        public bool AccessDenied { get; set; }
+        public DateTime Timestamp { get; set; }
+        public string AditionalInfo { get; set; }
+    }
+}
