@@ -56,6 +56,17 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Kinds of a property given to AddProperty.
+        /// </summary>
+        public static class PropertyKindFlags
+        {
+            /// <summary>
+            /// The property can't be bound to a shared property in the editor.
+            /// </summary>
+            public const ushort DenyBinding = 4;
+        }
+
+        /// <summary>
         /// One registered property: its type, flags and current value.
         /// </summary>
         private class PropertyEntry
