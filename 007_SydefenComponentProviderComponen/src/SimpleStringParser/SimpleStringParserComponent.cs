@@ -114,7 +114,7 @@ namespace Sydefen.ComponentProvider.Components.SimpleStringParser
             string tmpValueToSearchThrough = null;
             try
             {
-                tmpValueToSearchThrough = SydefenValueConverter.ConvertToStringDotNetType(value);
+                tmpValueToSearchThrough = (string)SydefenValueConverter.ConvertToStringDotNetType(value);
 
                 if (tmpValueToSearchThrough == null && value != null)
                 {

@@ -1,0 +1,123 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Sydefen.Definitions.SharedPropertyCandidate
+{
+    /// <summary>
+    /// A candidate list whose entries are found by their identifier as text (mostly the entry's
+    /// name) and are kept in the order they were added (the order the editor shows and the
+    /// components walk them). Base of the per-technology channel and output lists.
+    /// </summary>
+    [Serializable]
+    public class SharedPropertyCandidateDictionary<T> : ISharedPropertyCandidateList, IEnumerable
+        where T : class, ISharedPropertyCandidate
+    {
+        #region Attributes
+        private readonly List<string> _Keys = new List<string>();
+        private readonly Dictionary<string, T> _Entries = new Dictionary<string, T>();
+        #endregion Attributes
+
+        #region Properties
+        public T this[string key]
+        {
+            get { return _Entries[key]; }
+            set
+            {
+                if (!_Entries.ContainsKey(key))
+                {
+                    _Keys.Add(key);
+                }
+                _Entries[key] = value;
+            }
+        }
+
+        public int Count
+        {
+            get { return _Keys.Count; }
+        }
+
+        public List<string> Keys
+        {
+            get { return new List<string>(_Keys); }
+        }
+
+        public List<T> Values
+        {
+            get { return _Keys.ConvertAll(k => _Entries[k]); }
+        }
+        #endregion Properties
+
+        #region Methods
+        public void Add(string key, T value)
+        {
+            _Entries.Add(key, value);
+            _Keys.Add(key);
+        }
+
+        public bool Contains(string key)
+        {
+            return key != null && _Entries.ContainsKey(key);
+        }
+
+        public bool ContainsKey(string key)
+        {
+            return Contains(key);
+        }
+
+        public bool TryGetValue(string key, out T value)
+        {
+            value = null;
+            return key != null && _Entries.TryGetValue(key, out value);
+        }
+
+        public void Remove(string key)
+        {
+            if (_Entries.Remove(key))
+            {
+                _Keys.Remove(key);
+            }
+        }
+
+        public void Clear()
+        {
+            _Entries.Clear();
+            _Keys.Clear();
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return Values.GetEnumerator();
+        }
+        #endregion Methods
+
+        #region ISharedPropertyCandidateList
+        public void AddCandidate(ISharedPropertyCandidate candidate)
+        {
+            Add(Convert.ToString(candidate.GetIdentifier()), (T)candidate);
+        }
+
+        public void RemoveCandidate(ISharedPropertyCandidate candidate)
+        {
+            Remove(Convert.ToString(candidate.GetIdentifier()));
+        }
+
+        public bool Contains(ISharedPropertyCandidate candidate)
+        {
+            return Contains(Convert.ToString(candidate.GetIdentifier()));
+        }
+
+        public ISharedPropertyCandidate GetCandidate(ISharedPropertyCandidate candidate)
+        {
+            T entry;
+            TryGetValue(Convert.ToString(candidate.GetIdentifier()), out entry);
+            return entry;
+        }
+
+        public IEnumerator GetSharedPropertyCandidateListEnumerator()
+        {
+            return Values.GetEnumerator();
+        }
+        #endregion ISharedPropertyCandidateList
+    }
+}
