@@ -72,7 +72,7 @@ namespace Sydefen.ComponentProvider.Components.HttpClient
 
             // Trigger input: only a value that converts to true starts a request; false is
             // ignored.
-            SharedProperties.AddSharedProperty(GetID, "SpInTriggerRequest", new Type[] { typeof(bool), typeof(DataPointValue) }, SpInTriggerRequestReceived, null, true, writeonly: false);
+            SharedProperties.AddSharedProperty(GetID, "SpInTriggerRequest", new Type[] { typeof(bool), typeof(DataPointValue) }, SpInTriggerRequestReceived, null, true, false);
 
             Init();
         }
@@ -272,7 +272,7 @@ namespace Sydefen.ComponentProvider.Components.HttpClient
                 // callback. Polling channels only send values from the reply.
                 if (channel.ChannelType == ChannelTypeEnum.Event || channel.ChannelType == ChannelTypeEnum.Inout)
                 {
-                    SharedProperties.AddSharedProperty(GetID, channel.Name, channel.GetTypeSending(), channel.GetTypeReceiving(), SPInChannelReceived, null, false, writeonly: true);
+                    SharedProperties.AddSharedProperty(GetID, channel.Name, channel.GetTypeSending(), channel.GetTypeReceiving(), SPInChannelReceived, null, false, true);
                 }
                 else
                 {

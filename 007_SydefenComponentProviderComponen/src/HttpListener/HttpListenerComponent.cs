@@ -133,7 +133,7 @@ namespace Sydefen.ComponentProvider.Components.HttpListener
                 }
                 else if (channel.ChannelType == ChannelTypeEnum.OutGet)
                 {
-                    SharedProperties.AddSharedProperty(GetID, channel.Name, typeof(object), SPInChannelReceived, (SharedProperty.RequestValueFromCommunicationFrameworkDelegate)null, false);
+                    SharedProperties.AddSharedProperty(GetID, channel.Name, typeof(object), new Type[] { typeof(object) }, SPInChannelReceived, (SharedProperty.RequestValueFromCommunicationFrameworkDelegate)null, false);
                 }
             }
         }
@@ -389,7 +389,10 @@ namespace Sydefen.ComponentProvider.Components.HttpListener
         {
             if (url.AbsolutePath.ToLower().Contains("set"))
             {
-                SetChannels(QueryString);
+                // Answered like the query without path below, so the caller's request ends.
+                bool found = SetChannels(QueryString);
+                response.StatusCode = found ? 200 : 404;
+                SendResponseString(response, found ? "OK" : "At least one item not found");
                 return;
             }
             
@@ -757,7 +760,7 @@ namespace Sydefen.ComponentProvider.Components.HttpListener
                 HttpServiceChannelList receivedChannelList = value as HttpServiceChannelList;
                 if (receivedChannelList != null)
                 {
-                    HttpServiceChannelSharedPropertyTrimmer.Trim(GetID, SPInChannelReceived, null, SharedProperties, receivedChannelList, HttpServiceChannels, cFacade);
+                    HttpServiceChannelSharedPropertyTrimmer.Trim(GetID, SPInChannelReceived, null, SharedProperties, receivedChannelList, HttpServiceChannels, ComponentCommunicationFacade.Singleton);
 
                 }
 

@@ -45,6 +45,27 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort StandardType = 0;
             public const ushort DefinitionTableType = 1;
+            /// <summary>
+            /// A setting of the component (no other meaning than a standard property).
+            /// </summary>
+            public const ushort Config = 0;
+            /// <summary>
+            /// A list whose entries become shared properties (the flag the HTTP components give
+            /// their channel lists).
+            /// </summary>
+            public const ushort Addressable = 8;
+        }
+
+        /// <summary>
+        /// Kind of a property given to AddProperty (the macro panel's names).
+        /// </summary>
+        public enum PROPERTY_TYPE : ushort
+        {
+            NORMAL = 0,
+            /// <summary>
+            /// Data the component keeps for its views (not a setting of the editor).
+            /// </summary>
+            DATA_CONFIG = 16
         }
 
         /// <summary>

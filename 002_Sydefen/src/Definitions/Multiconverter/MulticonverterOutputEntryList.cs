@@ -1,79 +1,18 @@
 using System;
-using System.Collections;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Multiconverter
 {
     /// <summary>
-    /// The outputs of a multiconverter, by the entry's number as text.
+    /// The outputs of a multiconverter, by the number as text, in the order they were added.
     /// </summary>
     [Serializable]
-    public class MulticonverterOutputEntryList : DictionaryBase, ISharedPropertyCandidateList
+    public class MulticonverterOutputEntryList : SharedPropertyCandidateDictionary<MulticonverterOutputEntry>
     {
         /// <summary>
         /// Names the editor must not give to an entry (names of the component's other properties).
         /// </summary>
         public StringList UnallowedNames { get; set; } = new StringList();
-
-        public MulticonverterOutputEntry this[string key]
-        {
-            get { return (MulticonverterOutputEntry)Dictionary[key]; }
-            set { Dictionary[key] = value; }
-        }
-
-        public ICollection Keys
-        {
-            get { return Dictionary.Keys; }
-        }
-
-        public ICollection Values
-        {
-            get { return Dictionary.Values; }
-        }
-
-        public void Add(string key, MulticonverterOutputEntry value)
-        {
-            Dictionary.Add(key, value);
-        }
-
-        public bool Contains(string key)
-        {
-            return Dictionary.Contains(key);
-        }
-
-        public void Remove(string key)
-        {
-            Dictionary.Remove(key);
-        }
-
-        #region ISharedPropertyCandidateList
-
-        public void AddCandidate(ISharedPropertyCandidate candidate)
-        {
-            Add((string)candidate.GetIdentifier(), (MulticonverterOutputEntry)candidate);
-        }
-
-        public void RemoveCandidate(ISharedPropertyCandidate candidate)
-        {
-            Remove((string)candidate.GetIdentifier());
-        }
-
-        public bool Contains(ISharedPropertyCandidate candidate)
-        {
-            return Dictionary.Contains(candidate.GetIdentifier());
-        }
-
-        public ISharedPropertyCandidate GetCandidate(ISharedPropertyCandidate candidate)
-        {
-            return this[(string)candidate.GetIdentifier()];
-        }
-
-        public IEnumerator GetSharedPropertyCandidateListEnumerator()
-        {
-            return Dictionary.Values.GetEnumerator();
-        }
-
-        #endregion
     }
 }
