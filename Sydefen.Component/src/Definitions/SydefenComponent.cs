@@ -57,6 +57,25 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Editor attributes of a property given to AddProperty (the gauges' names).
+        /// </summary>
+        public static class Constants
+        {
+            public enum ConfigAttributes : ushort
+            {
+                None = 0,
+                /// <summary>
+                /// Shown among the advanced settings (Flags.Advanced).
+                /// </summary>
+                Advanced = 2,
+                /// <summary>
+                /// Not shown in the editor.
+                /// </summary>
+                Hidden = 32
+            }
+        }
+
+        /// <summary>
         /// Kind of a property given to AddProperty (the macro panel's names).
         /// </summary>
         public enum PROPERTY_TYPE : ushort
