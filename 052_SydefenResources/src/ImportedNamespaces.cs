@@ -2,4 +2,5 @@
 // internal marker type, because a namespace without a type is not seen from another assembly.
 
 namespace Sydefen.Resources.General { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Global { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.Graphics { internal static class NamespaceMarker { } }

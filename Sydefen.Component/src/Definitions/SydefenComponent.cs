@@ -71,6 +71,11 @@ namespace Sydefen.Component.Definitions
         /// Flags value for properties of the default group.
         /// </summary>
         protected const ushort PropertyGroupNrDefault = 0;
+
+        /// <summary>
+        /// Flags value for properties that a client may change and that are then saved.
+        /// </summary>
+        protected const ushort PropertyGroupNrSaveOnRemote = 1;
         #endregion Constants
 
         #region Attributes
@@ -96,6 +101,15 @@ namespace Sydefen.Component.Definitions
         /// Name of the component in its project.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// Texts of the components' properties and shared properties (Sydefen.Resources.PDRes), as
+        /// the components look up the names and suffixes of their shared properties.
+        /// </summary>
+        protected static System.Resources.ResourceManager PDRes
+        {
+            get { return Sydefen.Resources.PDRes.Singleton; }
+        }
 
         /// <summary>
         /// Number of the component in the project's databases; its runtime values are kept under it.
