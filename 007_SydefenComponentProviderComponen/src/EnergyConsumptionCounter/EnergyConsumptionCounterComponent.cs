@@ -243,6 +243,7 @@ namespace Sydefen.ComponentProvider.Components.EnergyConsumptionCounter
 		public override void TurnOn()
 		{
 			base.TurnOn();
+			InitEnergyConsumptionCounter();
 		}
 		public override void TurnOff()
 		{

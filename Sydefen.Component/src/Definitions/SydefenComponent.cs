@@ -76,6 +76,11 @@ namespace Sydefen.Component.Definitions
         /// Flags value for properties that a client may change and that are then saved.
         /// </summary>
         protected const ushort PropertyGroupNrSaveOnRemote = 1;
+
+        /// <summary>
+        /// Flags value for the main properties of a component.
+        /// </summary>
+        protected const ushort CATEGORY_PROPERTIES_MAIN = 0;
         #endregion Constants
 
         #region Attributes

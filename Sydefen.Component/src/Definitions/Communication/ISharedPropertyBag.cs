@@ -17,14 +17,13 @@ namespace Sydefen.Component.Definitions.Communication
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending);
 
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending,
-            SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework);
-
-        SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending,
-            bool createReceiveCommunicationElement);
+            bool triggerOnReceive);
 
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending,
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
             bool createReceiveCommunicationElement);
+
+        SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving);
 
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework);
@@ -45,6 +44,10 @@ namespace Sydefen.Component.Definitions.Communication
 
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework);
+
+        SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
+            bool triggerOnReceive);
 
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,

@@ -33,15 +33,9 @@ namespace Sydefen.Component.Definitions.Communication
         }
 
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending,
-            SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework)
+            bool triggerOnReceive)
         {
-            return AddSharedProperty(getComponentID, name, typeSending, null, null, requestValueFromCommFramework, false, false);
-        }
-
-        public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending,
-            bool createReceiveCommunicationElement)
-        {
-            return AddSharedProperty(getComponentID, name, typeSending, null, null, null, createReceiveCommunicationElement, false);
+            return AddSharedProperty(getComponentID, name, typeSending, null, null, null, triggerOnReceive, false);
         }
 
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending,
@@ -49,6 +43,11 @@ namespace Sydefen.Component.Definitions.Communication
             bool createReceiveCommunicationElement)
         {
             return AddSharedProperty(getComponentID, name, typeSending, null, null, requestValueFromCommFramework, createReceiveCommunicationElement, false);
+        }
+
+        public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving)
+        {
+            return AddSharedProperty(getComponentID, name, typeSending, typeReceiving, null, null, false, false);
         }
 
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
@@ -111,6 +110,13 @@ namespace Sydefen.Component.Definitions.Communication
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework)
         {
             return AddSharedProperty(getComponentID, name, null, typeReceiving, receivedValueFromCommFramework, null, false, false);
+        }
+
+        public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
+            bool triggerOnReceive)
+        {
+            return AddSharedProperty(getComponentID, name, null, typeReceiving, receivedValueFromCommFramework, null, triggerOnReceive, false);
         }
 
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,

@@ -1,0 +1,101 @@
+using System;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.EnergyConsumptionCounter;
+using Sydefen.Definitions.DataPoint;
+using Sydefen.Definitions.IDs;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The energy consumption counter as the runtime drives it: switch telegrams counted by kind,
+    /// direct values summed against the threshold.
+    /// </summary>
+    [TestFixture]
+    public class EnergyConsumptionCounterTests
+    {
+        private static EnergyConsumptionCounterComponent Start(RecordingFacade facade)
+        {
+            EnergyConsumptionCounterComponent counter = new EnergyConsumptionCounterComponent();
+            counter.ID = new PPCID(1, 2, 10);
+            counter.CommunicationFacade = facade;
+            counter.RTValueStore = new MemoryRTValueStore();
+            counter.InitStaticProperties();
+            counter.AfterLoad();
+            counter.TurnOn();
+            return counter;
+        }
+
+        private static void Receive(EnergyConsumptionCounterComponent counter, string spName, object value)
+        {
+            counter.SharedProperties.GetSharedPropertyByInternalName(spName).ReceiveValue(value, DateTime.Now);
+        }
+
+        [Test]
+        public void SwitchTelegramsAreCountedAllChangesAndStarts()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            EnergyConsumptionCounterComponent counter = Start(facade);
+            try
+            {
+                Receive(counter, "Input", new DataPointBooleanValue(true));
+                Receive(counter, "Input", new DataPointBooleanValue(true));
+                Receive(counter, "Input", new DataPointBooleanValue(false));
+                Receive(counter, "Input", new DataPointBooleanValue(true));
+
+                Assert.That(facade.SentOn("CounterStateless"), Is.EqualTo(new object[] { 1u, 2u, 3u, 4u }));
+                Assert.That(facade.SentOn("CounterAbsolut"), Is.EqualTo(new object[] { 1u, 2u, 3u }));
+                Assert.That(facade.SentOn("NumberOfSwitchCycles"), Is.EqualTo(new object[] { 1u, 2u }));
+            }
+            finally
+            {
+                counter.TurnOff();
+                counter.Dispose();
+            }
+        }
+
+        [Test]
+        public void DirectValuesAreSummedAndReportWhenTheThresholdIsReached()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            EnergyConsumptionCounterComponent counter = Start(facade);
+            try
+            {
+                counter.SetValue("Threshold", 10d);
+                Receive(counter, "DirectValue", 4);
+                Receive(counter, "DirectValue", 7u);
+
+                Assert.That(facade.SentOn("DirectValueSum"), Is.EqualTo(new object[] { 4d, 11d }));
+                Assert.That(facade.SentOn("ThresholdReached"), Is.EqualTo(new object[] { false, true }));
+            }
+            finally
+            {
+                counter.TurnOff();
+                counter.Dispose();
+            }
+        }
+
+        [Test]
+        public void TheHoursCountersAreSentOnceTurnedOn()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            EnergyConsumptionCounterComponent counter = Start(facade);
+            try
+            {
+                Receive(counter, "Input", new DataPointBooleanValue(true));
+                DateTime until = DateTime.Now.AddSeconds(5);
+                while (facade.SentOn("OnHours").Count == 0 && DateTime.Now < until)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+
+                Assert.That(facade.SentOn("OnHours"), Is.Not.Empty);
+                Assert.That(facade.SentOn("OnHours")[0], Is.EqualTo(TimeSpan.Zero).Within(TimeSpan.FromSeconds(5)));
+            }
+            finally
+            {
+                counter.TurnOff();
+                counter.Dispose();
+            }
+        }
+    }
+}
