@@ -40,7 +40,7 @@ namespace Sydefen.ComponentProvider.Components.IRTrans
 			{
 				// If the bag refuses the property (null result), the channel never enters the live
 				// list and gets no SPID.
-				SharedProperty sharedProperty = spbag.AddSharedProperty(delcompid, nc.GetName(), nc.GetTypeSending(), nc.GetTypeReceiving(), receiveHandler, null, importSP: false, exportSP: false);
+				SharedProperty sharedProperty = spbag.AddSharedProperty(delcompid, nc.GetName(), nc.GetTypeSending(), nc.GetTypeReceiving(), receiveHandler, null, false, false);
 				if (sharedProperty != null)
 				{
 					nc.SetSPID(sharedProperty.SPID);

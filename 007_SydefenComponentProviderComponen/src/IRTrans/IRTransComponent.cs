@@ -105,16 +105,16 @@ namespace Sydefen.ComponentProvider.Components.IRTrans
 			base.InitStaticProperties();
 			AddProperty("Channels", typeof(IRTransChannelList), 8, new IRTransChannelList());
 			AddProperty("Server", typeof(string), 0, "localhost");
-			AddProperty("DriverOnOff", typeof(bool), 0, value: true);
+			AddProperty("DriverOnOff", typeof(bool), 0, true);
 			// Static datapoints for connection state, last received code and on/off, which are
 			// always present whatever the channel list holds.
-			_SPOutConnectionState = base.SharedProperties.AddSharedProperty(GetID, "ConnectionState", typeof(bool), null, isStatic: true);
-			_SPOutLastReceived = base.SharedProperties.AddSharedProperty(GetID, "LastReceived", typeof(string), null, isStatic: true);
+			_SPOutConnectionState = base.SharedProperties.AddSharedProperty(GetID, "ConnectionState", typeof(bool), null, true);
+			_SPOutLastReceived = base.SharedProperties.AddSharedProperty(GetID, "LastReceived", typeof(string), null, true);
 			_SPInOutDriverOnOff = base.SharedProperties.AddSharedProperty(GetID, "SpDriverOnOff", typeof(DataPointBooleanValue), new Type[2]
 			{
 				typeof(bool),
 				typeof(DataPointBooleanValue)
-			}, SPHandler_DriverOnOff, null, isStatic: true, isDynamic: true);
+			}, SPHandler_DriverOnOff, null, true, true);
 		}
 
 		public override bool TriggerValue(string sInternalPropertyName, object value, ref string errorMessage)

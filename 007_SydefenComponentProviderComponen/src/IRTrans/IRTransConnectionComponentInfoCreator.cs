@@ -52,7 +52,7 @@ namespace Sydefen.ComponentProvider.Components.IRTrans
 			dataColumn4.DataType = typeof(string);
 			connectionComponentInfo.DPs.Columns.Add(dataColumn4);
 			// The SPID column is carried for lookups but hidden.
-			connectionComponentInfo.ColumnList.Add(new ColumnInfo(4, int.MaxValue, "SPID", display: false, extend: false, visible: false));
+			connectionComponentInfo.ColumnList.Add(new ColumnInfo(4, int.MaxValue, "SPID", display: false, visible: false));
 			DataColumn dataColumn5 = new DataColumn();
 			dataColumn5.Caption = "SPID";
 			dataColumn5.ColumnName = "SPID";

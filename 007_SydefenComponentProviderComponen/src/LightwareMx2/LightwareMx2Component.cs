@@ -1792,7 +1792,7 @@ namespace Sydefen.ComponentProvider.Components.LightwareMx2
                         // This uses _lightware directly. Until InitLightwareMx2 has created the
                         // wrapper, _lightware is null. That happens before the driver is first
                         // activated, or when the background init has not finished yet.
-                        if (!_lightware.SwitchInputToOutput(input, output, ref errorMessageStatic, ref errorMessageReturned, ref commandSent))
+                        if (!_lightware.SwitchInputToOutput(input, output, out errorMessageStatic, out errorMessageReturned, out commandSent))
                         {
                             PrintMessageToDebugSp("Error sending command: <" + commandSent + "> -> " + errorMessageReturned, true, false);
                             return;
@@ -1817,7 +1817,7 @@ namespace Sydefen.ComponentProvider.Components.LightwareMx2
                 // any value starts the switch.
                 case SwitchCommands.SwitchInputToAllOutputs:
                     //Command
-                    if (!_lightware.SwitchInputToAllOutputs(input, ref errorMessageStatic, ref errorMessageReturned, ref commandSent))
+                    if (!_lightware.SwitchInputToAllOutputs(input, out errorMessageStatic, out errorMessageReturned, out commandSent))
                     {
                         PrintMessageToDebugSp("Error sending command: <" + commandSent + "> -> " + errorMessageReturned, true, false);
                         return;
@@ -1835,7 +1835,7 @@ namespace Sydefen.ComponentProvider.Components.LightwareMx2
                     }
 
                     //Command
-                    if (!_lightware.SwitchLockOutput(output, SydefenValueConverter.ConvertToBooleanDotNetType(value), ref errorMessageStatic, ref errorMessageReturned, ref commandSent))
+                    if (!_lightware.SwitchLockOutput(output, SydefenValueConverter.ConvertToBooleanDotNetType(value), out errorMessageStatic, out errorMessageReturned, out commandSent))
                     {
                         PrintMessageToDebugSp("Error sending command: <" + commandSent + "> -> " + errorMessageReturned, true, false);
                         return;
@@ -1851,7 +1851,7 @@ namespace Sydefen.ComponentProvider.Components.LightwareMx2
                     }
 
                     //Command
-                    if (!_lightware.SwitchMuteOutput(output, SydefenValueConverter.ConvertToBooleanDotNetType(value), ref errorMessageStatic, ref errorMessageReturned, ref commandSent))
+                    if (!_lightware.SwitchMuteOutput(output, SydefenValueConverter.ConvertToBooleanDotNetType(value), out errorMessageStatic, out errorMessageReturned, out commandSent))
                     {
                         PrintMessageToDebugSp("Error sending command: <" + commandSent + "> -> " + errorMessageReturned, true, false);
                         return;

@@ -57,6 +57,29 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Kinds of a property given to AddProperty (the names of the calendar, the gauges and the
+        /// JSON/XML nodes component).
+        /// </summary>
+        public enum PropertyAttributes : ushort
+        {
+            None = 0,
+            General = 0,
+            /// <summary>
+            /// A value the component keeps at run time.
+            /// </summary>
+            RT = 1,
+            /// <summary>
+            /// Kept in the component's persistent store.
+            /// </summary>
+            _UsePersistentStore = 64,
+            /// <summary>
+            /// The component is told after the value was applied.
+            /// </summary>
+            _NotifyAfterValueIsApplied = 128,
+            DataMode = 256
+        }
+
+        /// <summary>
         /// Editor attributes of a property given to AddProperty (the gauges' names).
         /// </summary>
         public static class Constants
