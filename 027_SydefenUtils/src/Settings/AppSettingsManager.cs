@@ -14,8 +14,6 @@ using System.Security.Policy;
 
 namespace Sydefen.Utils.Settings
 {
-    public delegate void ScrollbarsVisibleChangedDel();
-
     /// <summary>
     /// Client-side settings; every value is read and written through getter and setter pairs.
     /// </summary>

@@ -1,0 +1,42 @@
+namespace Sydefen.Definitions.Paths
+{
+    /// <summary>
+    /// What the client was started with on its command line (see ClientStartupArgumentsParser):
+    /// the server to connect to, the user, and the gadget or tray window.
+    /// </summary>
+    public class ClientStartupArguments
+    {
+        /// <summary>
+        /// Address of the server, its communication port (CP) and its download port (DP).
+        /// </summary>
+        public string IP { get; set; }
+        public string CP { get; set; }
+        public string DP { get; set; }
+
+        public string User { get; set; }
+        public string Pwd { get; set; }
+
+        /// <summary>
+        /// The client runs as a small gadget window of the given size, its picture aligned
+        /// "left"/"right" and "top"/"bottom".
+        /// </summary>
+        public bool GadgetMode { get; set; }
+        public int GadgetWidth { get; set; }
+        public int GadgetHeight { get; set; }
+        public string GadgetHorizontal { get; set; }
+        public string GadgetVertical { get; set; }
+
+        /// <summary>
+        /// The client runs in the tray, in a window of the gadget size.
+        /// </summary>
+        public bool TrayMode { get; set; }
+
+        /// <summary>
+        /// A user was given, so the arguments stand in for the stored login.
+        /// </summary>
+        public bool HasCredentials()
+        {
+            return !string.IsNullOrEmpty(User);
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Globalization;
+
+namespace Sydefen.Definitions.Paths
+{
+    /// <summary>
+    /// Reads the client's command line: arguments of the form name=value, with an optional
+    /// leading '-' or '/', names in any case: IP, CP, DP, User, Pwd, Width, Height, Horizontal,
+    /// Vertical, and the flags Gadget and Tray. Other arguments are ignored.
+    /// </summary>
+    public static class ClientStartupArgumentsParser
+    {
+        /// <summary>
+        /// A width or height that is not a whole number throws FormatException.
+        /// </summary>
+        public static ClientStartupArguments Parse(string[] Args)
+        {
+            ClientStartupArguments result = new ClientStartupArguments();
+            foreach (string arg in Args)
+            {
+                string text = arg.TrimStart('-', '/');
+                int pos = text.IndexOf('=');
+                string name = (pos < 0 ? text : text.Substring(0, pos)).ToLowerInvariant();
+                string value = pos < 0 ? string.Empty : text.Substring(pos + 1);
+                switch (name)
+                {
+                    case "ip": result.IP = value; break;
+                    case "cp": result.CP = value; break;
+                    case "dp": result.DP = value; break;
+                    case "user": result.User = value; break;
+                    case "pwd": result.Pwd = value; break;
+                    case "width": result.GadgetWidth = int.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "height": result.GadgetHeight = int.Parse(value, CultureInfo.InvariantCulture); break;
+                    case "horizontal": result.GadgetHorizontal = value; break;
+                    case "vertical": result.GadgetVertical = value; break;
+                    case "gadget": result.GadgetMode = true; break;
+                    case "tray": result.TrayMode = true; break;
+                }
+            }
+            return result;
+        }
+    }
+}
