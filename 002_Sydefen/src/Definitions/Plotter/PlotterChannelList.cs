@@ -9,5 +9,12 @@ namespace Sydefen.Definitions.Plotter
     [Serializable]
     public class PlotterChannelList : Dictionary<Guid, PlotterChannel>
     {
+        /// <summary>
+        /// The curves themselves.
+        /// </summary>
+        public ICollection<PlotterChannel> GetPlotterChannelCollection()
+        {
+            return Values;
+        }
     }
 }
