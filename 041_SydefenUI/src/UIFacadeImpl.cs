@@ -468,16 +468,16 @@ namespace Sydefen.UI
         {
             bool bResult = false;
 
-            using (RequestSolutionPath dlg = new RequestSolutionPath())
+            using (RequestProjectPath dlg = new RequestProjectPath())
             {
                 dlg.EnableSaveAsElements();
-                dlg.SolutionName = sSolutionName;
-                dlg.SolutionPath = sSolutionPath;
+                dlg.ProjectName = sSolutionName;
+                dlg.ProjectPath = sSolutionPath;
                 if (dlg.ShowDialog(_ParentForm) == Forms.DialogResult.OK)
                 {
                     // Path and name are written back together, and only on OK.
-                    sSolutionName = dlg.SolutionName;
-                    sSolutionPath = dlg.SolutionPath;
+                    sSolutionName = dlg.ProjectName;
+                    sSolutionPath = dlg.ProjectPath;
                     bResult = true;
                 }
             }

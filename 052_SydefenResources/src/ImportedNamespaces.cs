@@ -3,3 +3,4 @@
 
 namespace Sydefen.Resources.General { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.Graphics { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Resources { internal static class NamespaceMarker { } }

@@ -811,8 +811,22 @@ namespace DevExpress.XtraEditors
     /// <summary>A form.</summary>
     public class XtraForm : Form
     {
+        public XtraForm() { IconOptions = new FormIconOptions(this); }
+
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public FormIconOptions IconOptions { get; }
+    }
+
+    /// <summary>The icon of an XtraForm: the form's own Icon and ShowIcon.</summary>
+    public class FormIconOptions
+    {
+        readonly Form form;
+        internal FormIconOptions(Form form) { this.form = form; }
+        public Icon Icon { get => form.Icon; set => form.Icon = value; }
+        public bool ShowIcon { get => form.ShowIcon; set => form.ShowIcon = value; }
     }
 
     public class XtraUserControl : UserControl { }
@@ -824,6 +838,7 @@ namespace DevExpress.XtraEditors
         public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(text, caption, buttons);
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) => MessageBox.Show(text, caption, buttons, icon, defaultButton);
         public static DialogResult Show(IWin32Window owner, string text) => MessageBox.Show(owner, text);
         public static DialogResult Show(IWin32Window owner, string text, string caption) => MessageBox.Show(owner, text, caption);
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(owner, text, caption, buttons);

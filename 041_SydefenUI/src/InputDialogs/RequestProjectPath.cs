@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Forms;
 using System.Resources;
 
 using Sydefen.Definitions;

@@ -151,7 +151,7 @@ namespace Sydefen.UI.UIElementTranslation
                 {
                     // When the language column is already visible the user is asked first. Cancel
                     // aborts, No skips the import, and Yes imports over the existing values.
-                    DialogResult diagResult = Utils.MsgBoxes.YesNoCancelQuestion(string.Format(Resources.SydefenUIRes.OVERWRITE_EXISTING_LANGUAGE,CultureInfo.GetCultureInfo(cultureName).DisplayName));
+                    DialogResult diagResult = Utils.MsgBoxes.YesNoCancelQuestion(string.Format(SydefenUIRes.OVERWRITE_EXISTING_LANGUAGE,CultureInfo.GetCultureInfo(cultureName).DisplayName));
                     if (diagResult == DialogResult.Cancel)
                         return false;
                     else if (diagResult == DialogResult.No)

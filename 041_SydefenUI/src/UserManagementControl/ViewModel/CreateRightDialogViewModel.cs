@@ -19,7 +19,7 @@ namespace Sydefen.UI.UserManagementControl.ViewModel
     /// View model for the dialog that creates an access right. It validates the name against every
     /// right loaded in the background, and it exposes the result through EiSUserRight.
     /// </summary>
-    public class CreateRightDialogViewModel : Base.BaseDialogViewModel, IDataErrorInfo
+    public class CreateRightDialogViewModel : BaseDialogViewModel, IDataErrorInfo
     {
         #region Declarations
 

@@ -22,7 +22,7 @@ namespace Sydefen.UI.UserManagementControl.ViewModel
     /// View model for creating a user. The name must be unique, ignoring case, and not empty, a
     /// group is required, and the password is turned into a hash on confirm.
     /// </summary>
-    public class CreateUserDialogViewModel : Base.BaseDialogViewModel, IDataErrorInfo
+    public class CreateUserDialogViewModel : BaseDialogViewModel, IDataErrorInfo
     {
         #region Declarations
 
@@ -211,9 +211,9 @@ namespace Sydefen.UI.UserManagementControl.ViewModel
             EiSUser sydeFenUser = loadArgs.User;
             // Conversion happens on the worker thread. The results are only added to the bound
             // collections in the completion handler.
-            List<Group> groupList = loadArgs.Groups.Select(group => Group.Import(group)).ToList();
+            List<Group> groupList = loadArgs.Groups.Select(group => Group.Import(group, null)).ToList();
 
-            List<User> userList = loadArgs.Users.Select(user1 => User.Import(user1, null)).ToList();
+            List<User> userList = loadArgs.Users.Select(user1 => User.Import(user1, null, null)).ToList();
 
             args.Result = new CreateUserDialogLoadDataResult(sydeFenUser, groupList, userList);
         }
