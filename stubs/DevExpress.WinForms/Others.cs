@@ -47,8 +47,11 @@ namespace DevExpress.XtraTab
     }
 
     /// <summary>Tab pages, on a WinForms TabControl.</summary>
-    public class XtraTabControl : TabControl
+    public class XtraTabControl : TabControl, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         XtraTabPage last;
 
         public XtraTabPage SelectedTabPage { get => SelectedTab as XtraTabPage; set => SelectedTab = value; }
@@ -132,7 +135,7 @@ namespace DevExpress.XtraWizard
             Controls.Add(buttons);
             back.Click += (s, e) => Move(-1);
             next.Click += (s, e) => Move(+1);
-            cancel.Click += (s, e) => { CancelClick?.Invoke(this, new CancelEventArgs()); FindForm()?.Close(); };
+            cancel.Click += (s, e) => { var ce = new CancelEventArgs(); CancelClick?.Invoke(this, ce); if (!ce.Cancel) CloseForm(DialogResult.Cancel); };
         }
 
         public List<BaseWizardPage> Pages { get; } = new List<BaseWizardPage>();
@@ -152,9 +155,18 @@ namespace DevExpress.XtraWizard
             var e = new WizardCommandButtonClickEventArgs(SelectedPage);
             if (step > 0) NextClick?.Invoke(this, e); else PrevClick?.Invoke(this, e);
             if (e.Handled) return;
-            if (step > 0 && i == Pages.Count - 1) { FinishClick?.Invoke(this, new CancelEventArgs()); FindForm()?.Close(); return; }
+            if (step > 0 && i == Pages.Count - 1) { var fe = new CancelEventArgs(); FinishClick?.Invoke(this, fe); if (!fe.Cancel) CloseForm(DialogResult.OK); return; }
             int j = i + step;
             if (j >= 0 && j < Pages.Count) Show(Pages[j], step > 0 ? Direction.Forward : Direction.Backward);
+        }
+
+        /// <summary>Finish closes the wizard's form with OK, Cancel with Cancel (a modal form closes by its DialogResult).</summary>
+        void CloseForm(DialogResult result)
+        {
+            Form form = FindForm();
+            if (form == null) return;
+            form.DialogResult = result;
+            if (!form.Modal) form.Close();
         }
 
         void Show(BaseWizardPage page, Direction direction)

@@ -12,8 +12,11 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors.Container
 {
     /// <summary>A tree of rows with in-place editors: clicking the focused cell opens its editor, PostEditor writes it back.</summary>
-    public class EditorContainer : TreeView
+    public class EditorContainer : TreeView, ISupportInitialize
     {
+        public virtual void BeginInit() { }
+        public virtual void EndInit() { }
+
         BaseEdit activeEditor;
         EditCell editCell;
 

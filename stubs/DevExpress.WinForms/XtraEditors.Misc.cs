@@ -158,8 +158,11 @@ namespace DevExpress.XtraEditors.DXErrorProvider
     public enum ErrorType { None, Default, Information, Warning, Critical, User1, User2, User3, User4, User5, User6, User7, User8, User9 }
 
     /// <summary>Shows error marks beside controls, through a WinForms ErrorProvider.</summary>
-    public class DXErrorProvider : Component
+    public class DXErrorProvider : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         readonly ErrorProvider provider = new ErrorProvider();
 
         public DXErrorProvider() { }

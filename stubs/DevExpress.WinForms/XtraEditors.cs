@@ -702,8 +702,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A panel with a caption.</summary>
-    public class GroupControl : GroupBox
+    public class GroupControl : GroupBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public GroupControl()
         {
             AppearanceCaption.Changed += (s, e) => AppearanceCaption.ApplyTo(this);
@@ -764,8 +767,11 @@ namespace DevExpress.XtraEditors
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
     public enum ShowNullValuePromptOptions { Default = 0, EmptyValue = 1, EditorFocused = 2, EditorReadOnly = 4, NullValue = 8 }
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public ListBoxControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
 
         public int ItemCount => Items.Count;
