@@ -166,6 +166,7 @@ namespace Sydefen.Editor.Tools.SemanticModifier
 							comp.SetElementValue("PID", pageNodeID);
 							compViewModel.Elements("EP").Where(p => p.Attribute("Name").Value == "Parent").FirstOrDefault().SetElementValue("PPCID", pageNodeID);
 						}
+						ErrorIndicator = true;
 					}
 				}
 

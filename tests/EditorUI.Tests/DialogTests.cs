@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using NUnit.Framework;
+using Selvevel.Core.TestSupport;
+using Sydefen.Definitions.Info;
+using Sydefen.UI;
+using Sydefen.UI.InputDialogs;
+using static EditorUI.Tests.FormDriver;
+
+namespace EditorUI.Tests
+{
+    [TestFixture]
+    [IntegrationTest]
+    public class DialogTests
+    {
+        /// <summary>
+        /// Answers the next modal dialog of type T as the user would, once it is open.
+        /// </summary>
+        private static Timer AnswerWhenOpen<T>(Action<T> answer) where T : Form
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (dlg != null && dlg.Visible)
+                {
+                    timer.Stop();
+                    answer(dlg);
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Test]
+        public void SolutionPasswordRemoval_IsOfferedOnlyForTheRightPassword()
+        {
+            using (SolutionPwdRemove dlg = new SolutionPwdRemove())
+            {
+                dlg.Pwd = "Secret1";
+                dlg.Show();
+                TextEdit pwd = Find<TextEdit>(dlg, "txtPwd");
+                Button remove = Find<Button>(dlg, "btnRemove");
+
+                pwd.Text = "secret1";
+                Assert.IsFalse(remove.Enabled);
+                pwd.Text = "Secret";
+                Assert.IsFalse(remove.Enabled);
+                pwd.Text = "Secret1";
+                Assert.IsTrue(remove.Enabled);
+
+                Press(remove);
+                Assert.AreEqual(DialogResult.OK, dlg.DialogResult);
+            }
+        }
+
+        [Test]
+        public void UIFacade_PasteQuestion_HandsTheUsersChoiceBack()
+        {
+            UIFacadeImpl facade = new UIFacadeImpl();
+            PasteInfo pi = new PasteInfo { nX = 40, nY = 60 };
+
+            using (AnswerWhenOpen<AskForPasteComponentsForm>(dlg =>
+            {
+                Find<SpinEdit>(dlg, "spinPasteNTimes").EditValue = 3m;
+                Find<RadioGroup>(dlg, "rgNetCopyOptions").EditValue = NetCopyOptions.CopyWithRelation;
+                Press(ButtonWithText(dlg, "OK"));
+            }))
+            {
+                Assert.AreEqual(DialogResult.OK, facade.AskForPasteComponents(ref pi, false));
+            }
+
+            Assert.AreEqual(3, pi.PasteNTimes);
+            Assert.AreEqual(NetCopyOptions.CopyWithRelation, pi.NetCopyOptions);
+            Assert.AreEqual(40, pi.nX);
+        }
+    }
+}
