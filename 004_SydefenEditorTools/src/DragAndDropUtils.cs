@@ -33,9 +33,9 @@ namespace Sydefen.Editor.Tools
 					{
 						ItemDragPacket idp = new ItemDragPacket();
 						idp.ID = (PPCID)tlmsN.Tag;
-						bError.Set(PosIsProject,idp.ID.IsProject());
-						bError.Set(PosIsPage,idp.ID.IsPage());
-						bError.Set(PosIsComponent,idp.ID.IsComponent());
+						bError[PosIsProject] |= idp.ID.IsProject();
+						bError[PosIsPage] |= idp.ID.IsPage();
+						bError[PosIsComponent] |= idp.ID.IsComponent();
 						TreeListNode tln=tlmsN.ParentNode;
 						if (tln!=null)
 						{
