@@ -6,3 +6,4 @@ namespace Sydefen.Utils.EiFunc { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.FileHandling { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.General { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ObjectCreation { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.StaticFunctions { internal static class NamespaceMarker { } }
