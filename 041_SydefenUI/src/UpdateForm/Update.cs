@@ -13,6 +13,7 @@ using Sydefen.Definitions;
 using Sydefen.Utils.Update;
 using Sydefen.Utils;
 using Sydefen.Definitions.Paths;
+using Sydefen.UI.ChangeSetForm;
 
 namespace Sydefen.UI.UpdateForm
 {
