@@ -108,5 +108,26 @@ namespace EditorUI.Tests
             XElement textViewModel = XDocument.Load(PageFile(Start, "Page.SydefenViewModels")).Descendants("PRES").Last();
             Assert.AreEqual(Start.ToString(), textViewModel.Elements("EP").Single(e => e.Attribute("Name").Value == "Parent").Element("PPCID").Value);
         }
+        [Test]
+        public void MasterPageCheck_ResetsTheMasterPageOfAMasterPage_CountCheckReportsMissingComponents()
+        {
+            XElement master = Page(Master, "Master", true, new XElement("COMP", new XElement("ID", new PPCID(1, 1, 3)), new XElement("PID", Master)));
+            master.SetElementValue("MasterPageID", Start);
+            new XElement("SLN", new XElement("PRJ", new XElement("ID", Project), master)).Save(_SolutionInfo);
+            new XElement("PAGEVM", Ep("MasterPageID", new XElement("MasterPageSolutionInfo", new XElement("PPCID", Start))))
+                .Save(PageFile(Master, "Page.SydefenPageViewModel"));
+            new XElement("PRESLIST", new XElement("PRES")).Save(PageFile(Master, "Page.SydefenViewModels"));
+            new XElement("COMPLIST").Save(PageFile(Master, "Page.SydefenComponents"));
+
+            var check = new IsMasterPageMasterPageIDModifier();
+            Assert.IsTrue(check.Validate(new StringBuilder(), _SolutionInfo, true));
+            Assert.IsFalse(check.Validate(new StringBuilder(), _SolutionInfo, false));
+            Assert.AreEqual("0", XDocument.Load(_SolutionInfo).Descendants("MasterPageID").Single().Value);
+            Assert.AreEqual("0", XDocument.Load(PageFile(Master, "Page.SydefenPageViewModel")).Descendants("PPCID").Single().Value);
+
+            StringBuilder sb = new StringBuilder();
+            Assert.IsTrue(new ComponentCountModifier().Validate(sb, _SolutionInfo, true));
+            StringAssert.Contains("1 components in SolutionInfo, 1 in ViewModels, 0 in Components", sb.ToString());
+        }
     }
 }
