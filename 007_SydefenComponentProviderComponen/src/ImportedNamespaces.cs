@@ -1,11 +1,15 @@
 // Namespaces that the built components only import: nothing of them is used. A namespace without
 // types is not visible outside its own assembly, so they are declared here, where they are imported.
 
+namespace Sydefen.Component.Communication { }
+namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Generics { }
 namespace Sydefen.Component.Definitions.Message { }
+namespace Sydefen.Component.Definitions.Persistency { }
 namespace Sydefen.Component.IO { }
 namespace Sydefen.ComponentModel { }
+namespace Sydefen.ComponentModel.Attributes { }
 namespace Sydefen.ComponentModel.Facade { }
 namespace Sydefen.ComponentUtils.Attributes { }
 namespace Sydefen.DataPackets { }
@@ -22,3 +26,4 @@ namespace Sydefen.Utils.Execution { }
 namespace Sydefen.Utils.IO { }
 namespace Sydefen.Utils.RuntimeValue { }
 namespace Sydefen.Utils.Time { }
+namespace SydefenSELDATRO { }
