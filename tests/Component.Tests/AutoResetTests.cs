@@ -32,7 +32,7 @@ namespace Component.Tests
                 Assert.That(facade.SentOn("Output"), Is.EqualTo(new object[] { true }));
 
                 DateTime end = DateTime.Now.AddSeconds(5);
-                while (facade.SentOn("Output").Count < 2 && DateTime.Now < end)
+                while (facade.SentOn("Remaining").Count < 2 && DateTime.Now < end)
                 {
                     Thread.Sleep(50);
                 }

@@ -71,7 +71,8 @@ namespace Component.Tests
                 sequence.SharedProperties.GetSharedPropertyByInternalName("EingangStartStop").ReceiveValue(true, DateTime.Now);
                 WaitFor(() => facade.Sent.Count >= 5);
                 sequence.SharedProperties.GetSharedPropertyByInternalName("EingangStartStop").ReceiveValue(false, DateTime.Now);
-                WaitFor(() => Sent(facade).Contains("Output1=False"));
+                // The shutdown step sends its outputs one after the other: wait for the last of them.
+                WaitFor(() => { List<string> s = Sent(facade); return s.Contains("Output1=False") && s[s.Count - 1] == "Output2=False"; });
 
                 List<string> sent = Sent(facade);
                 Assert.That(sent.GetRange(0, 5), Is.EqualTo(new[] { "Output1=True", "Output2=True", "Output2=False", "Output2=True", "Output2=False" }));
