@@ -9,6 +9,29 @@ using Microsoft.Win32;
 
 namespace Sydefen.CYTEZA
 {
+#if REPEATED_DEFINITIONS // the delegates are built from Definitions.cs, the copy the other wrappers use
+	public delegate void BusmonPacketHandler(byte[] data);
+	public delegate void BCUStateChangedHandler(BCUState state);
+
+
+	public delegate void eisDataHandler(byte[] src, EISData data,
+		byte[] grpAddr, bool bOwnTelegram, string strIncomingRawTelegram,
+		EIBPhysAddr rcvPhysAddr);
+
+	public delegate void EIBRequestValueExecutedHandler();
+
+	public delegate void EIBValueConfirmedHandler(byte[] address);
+	public delegate void EIBValueNotConfirmedHandler(byte[] address);
+
+	public delegate void L_Data_Handler();
+
+
+	// EIB-Ereignisse der 1. Generation --> obsolete
+	public delegate void ft12Event();
+
+	// FT1.2-Hostevents
+	public delegate void EIBDebugMessageHandler(string strDebugMessage);
+#endif
 
 	/// <summary>
 	/// Wraps one KNXnet/IP link, either a tunnelling connection to a gateway or a routing multicast

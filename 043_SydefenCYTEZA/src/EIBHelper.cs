@@ -2,6 +2,21 @@ using System;
 
 namespace Sydefen.CYTEZA
 {
+#if REPEATED_DEFINITIONS // EIBPriority is built from BCU.cs, the copy with the names the callers use (None, Low, Medium, High)
+	/// <summary>
+	/// Order matters: CompareTo compares these members by their numeric position.
+	/// </summary>
+	public enum EIBPriority 
+	{
+		System,
+		High,
+		Prio_one,
+		Prio_two,
+		Low,
+		None		// nicht initialisiert
+	}
+#endif
+
 	public class grpEntry : IComparable
 	{
 		public EIBPriority priority;

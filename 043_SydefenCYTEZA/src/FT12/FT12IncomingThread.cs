@@ -5,6 +5,11 @@ using Sydefen.Definitions;
 
 namespace Sydefen.CYTEZA.FT12
 {
+#if REPEATED_DEFINITIONS // VariableLengthFrameHandler is built from ILayerFT12.cs
+    public delegate void VariableLengthFrameHandler(System.Collections.ArrayList bytes);
+#endif
+
+
 	public class FT12IncomingThread
 	{
 		private bool terminate;

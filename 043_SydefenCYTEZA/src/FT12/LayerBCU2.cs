@@ -1,5 +1,11 @@
 namespace Sydefen.CYTEZA.FT12
 {
+#if REPEATED_DEFINITIONS // the wrappers pass the state on as Sydefen.CYTEZA.BCUState (Definitions.cs), which this repeats under other numbers
+    /// <summary>
+    /// This is separate from LayerFT12.BCUState, which only tracks whether the link is initialised.
+    /// </summary>
+    public enum BCUState { SERVER = 0, NORMAL = 1 , BUSMONITOR = 2 , UNITIALIZED = 3};
+#endif
     /// <summary>
     /// BCU v2
     /// driver layer instance for special BCU (PEI 16) commands
