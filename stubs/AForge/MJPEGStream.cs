@@ -46,7 +46,6 @@ namespace AForge.Video
             _Thread.Start();
         }
 
-        public void SignalToStop() => _Stop = true;
 
         public void Stop()
         {

@@ -271,7 +271,6 @@ namespace Lextm.SharpSnmpLib
         public ObjectIdentifier(uint[] numbers) { _numbers = (uint[])numbers.Clone(); }
 
         public SnmpType TypeCode { get { return SnmpType.ObjectIdentifier; } }
-        public uint[] ToNumerical() { return (uint[])_numbers.Clone(); }
 
         public void AppendBytesTo(Stream stream)
         {

@@ -19,9 +19,6 @@ namespace LibreHardwareMonitor.Hardware
         public bool IsMotherboardEnabled { get; set; }
         public bool IsStorageEnabled { get; set; }
         public bool IsNetworkEnabled { get; set; }
-        public bool IsControllerEnabled { get; set; }
-        public bool IsPsuEnabled { get; set; }
-        public bool IsBatteryEnabled { get; set; }
 
         public IList<IHardware> Hardware { get { return _hardware.AsReadOnly(); } }
 

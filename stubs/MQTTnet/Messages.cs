@@ -15,8 +15,6 @@ namespace MQTTnet
         public MqttQualityOfServiceLevel QualityOfServiceLevel { get; set; }
         public bool Retain { get; set; }
 
-        public string ConvertPayloadToString() { return Payload == null ? null : Encoding.UTF8.GetString(Payload); }
-
         internal MqttApplicationMessage Clone()
         {
             return new MqttApplicationMessage { Topic = Topic, Payload = Payload, QualityOfServiceLevel = QualityOfServiceLevel, Retain = Retain };
@@ -85,7 +83,6 @@ namespace MQTTnet
 
         public string ClientId { get; private set; }
         public MqttApplicationMessage ApplicationMessage { get; private set; }
-        public bool ProcessingFailed { get; set; }
     }
 
     /// <summary>MQTT topic filter matching: '+' one level, '#' the rest; '$' topics only by filters that name them.</summary>

@@ -293,9 +293,6 @@ namespace MQTTnet.Server
         public IMqttServerStartedHandler StartedHandler { get; set; }
         public IMqttServerStoppedHandler StoppedHandler { get; set; }
 
-        /// <summary>Ports listened on (after StartAsync); port 0 in the options takes a free port.</summary>
-        public int[] ListeningPorts { get { lock (_listeners) return _listeners.Select(l => ((IPEndPoint)l.LocalEndpoint).Port).ToArray(); } }
-
         public async Task StartAsync(IMqttServerOptions options)
         {
             if (IsStarted) throw new InvalidOperationException("The server is started already.");

@@ -28,7 +28,6 @@ namespace ManagedUPnP
         /// <summary>URL of the description document.</summary>
         public string DocumentURL { get { return _device.LocationURL; } }
         public string PresentationURL { get { return _device.PresentationURL; } }
-        public bool IsRootDevice { get { return _device.Root; } }
         public Services Services { get; private set; }
         public Devices Children { get; private set; }
 

@@ -243,7 +243,6 @@ namespace OpcLabs.EasyOpc.DataAccess.AddressSpace
     {
         public string ItemId { get; set; } = "";
         public bool IsLeaf { get; set; }
-        public bool IsBranch { get; set; }
     }
 
     public class DANodeElementCollection : IEnumerable<DANodeElement>

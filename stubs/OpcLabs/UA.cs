@@ -388,11 +388,6 @@ namespace OpcLabs.EasyOpc.UA
             throw NoServer.UaException(endpointDescriptor);
         }
 
-        public UANodeElementCollection BrowseVariables(UAEndpointDescriptor endpointDescriptor, UANodeDescriptor parentNodeDescriptor)
-        {
-            throw NoServer.UaException(endpointDescriptor);
-        }
-
         /// <summary>Subscribes one item; the failure to reach the server comes as DataChangeNotification.</summary>
         public int SubscribeMonitoredItem(EasyUAMonitoredItemArguments arguments)
         {

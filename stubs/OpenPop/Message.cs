@@ -34,18 +34,11 @@ namespace OpenPop.Mime
 
         public MessagePart FindFirstHtmlVersion() { return FindFirstMessagePartWithMediaType("text/html"); }
 
-        public List<MessagePart> FindAllTextVersions() { return All().Where(p => p.IsText && !p.IsAttachment).ToList(); }
-
         public List<MessagePart> FindAllAttachments() { return All().Where(p => p.IsAttachment).ToList(); }
 
         public MessagePart FindFirstMessagePartWithMediaType(string mediaType)
         {
             return All().FirstOrDefault(p => !p.IsMultiPart && string.Equals(p.ContentType.MediaType, mediaType, StringComparison.OrdinalIgnoreCase) && !p.IsAttachment);
-        }
-
-        public List<MessagePart> FindAllMessagePartsWithMediaType(string mediaType)
-        {
-            return All().Where(p => string.Equals(p.ContentType.MediaType, mediaType, StringComparison.OrdinalIgnoreCase)).ToList();
         }
 
         private IEnumerable<MessagePart> All()

@@ -50,7 +50,6 @@ namespace OpenSource.UPnP
         public Uri ControlURL { get; private set; }
         public Uri EventURL { get; private set; }
         public UPnPAction[] Actions { get { return _actions.ToArray(); } }
-        public bool IsSubscribed { get { return _sid != null; } }
 
         public event UPnPEventHandler OnUPnPEvent;
         public event UPnPEventSubscriptionHandler OnSubscriptionAdded;

@@ -63,11 +63,6 @@ namespace OpenSource.UPnP
             }
         }
 
-        public void ForceDisposeDevice(UPnPDevice device)
-        {
-            Remove(device.UniqueDeviceName, OnRemovedDevice);
-        }
-
         private void OpenSockets()
         {
             // One socket per IPv4 interface for the searches and their unicast answers ...

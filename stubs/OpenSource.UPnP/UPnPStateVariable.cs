@@ -40,8 +40,6 @@ namespace OpenSource.UPnP
 
         public event ModifiedHandler OnModified;
 
-        public Type GetNetType() { return NetType(ValueType); }
-
         internal void SetFromEvent(string text)
         {
             _value = FromText(text, ValueType);

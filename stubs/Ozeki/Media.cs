@@ -21,7 +21,6 @@ namespace Ozeki.Common.Logger
         public LogConfig(LogLevel logLevel) { LogLevel = logLevel; }
         public LogLevel LogLevel { get; set; }
         public LogLevel MediaLogLevel { get; set; }
-        public LogLevel SIPLogLevel { get; set; }
     }
 }
 
@@ -48,7 +47,6 @@ namespace Ozeki.Media
         public bool Muted { get; set; }
         public bool IsRunning { get; private set; }
         public event EventHandler<EventArgs> Stopped;
-        public event EventHandler<GEventArgs<float>> LevelChanged;
         public virtual void Start() => IsRunning = true;
         public virtual void Stop() { IsRunning = false; Stopped?.Invoke(this, EventArgs.Empty); }
     }

@@ -255,7 +255,6 @@ namespace SciChart.Charting.Visuals.Axes.LogarithmicAxis
 namespace SciChart.Charting.Numerics.TickProviders
 {
     public interface ITickProvider { }
-    public class NumericTickProvider : ITickProvider { }
 }
 
 namespace SciChart.Charting.Visuals.PointMarkers
@@ -274,8 +273,6 @@ namespace SciChart.Charting.Visuals.PointMarkers
     }
 
     public class EllipsePointMarker : BasePointMarker { }
-    public class SquarePointMarker : BasePointMarker { }
-    public class TrianglePointMarker : BasePointMarker { }
 }
 
 namespace SciChart.Charting.Visuals.RenderableSeries

@@ -140,10 +140,6 @@ namespace SciChart.Charting.Visuals
             InvalidateVisual();
         }
 
-        public void ZoomExtentsY() { foreach (var axis in AllYAxes) FitAxis(axis); InvalidateVisual(); }
-
-        public void InvalidateElement() => InvalidateVisual();
-
         private AxisBase AxisOf(IEnumerable<AxisBase> axes, string id) => axes.FirstOrDefault(a => a.Id == id) ?? axes.FirstOrDefault();
 
         protected override void OnRender(DrawingContext dc)

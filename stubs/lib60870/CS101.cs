@@ -20,8 +20,6 @@ namespace lib60870.linklayer
         public int AddressLength { get; set; } = 1;
         /// <summary>Milliseconds to wait for an acknowledge before repeating (balanced mode).</summary>
         public int TimeoutForACK { get; set; } = 1000;
-        /// <summary>Milliseconds between repeats of an unanswered frame.</summary>
-        public long TimeoutRepeat { get; set; } = 1000;
         /// <summary>Answer with 0xE5 instead of a fixed-length ACK / NACK-no-data frame.</summary>
         public bool UseSingleCharACK { get; set; } = true;
 
@@ -102,9 +100,6 @@ namespace lib60870.CS101
                 queue.Enqueue(asdu.AsByteArray());
             }
         }
-
-        public bool IsClass1QueueFull() { lock (_class1) return _class1.Count >= _class1Size; }
-        public bool IsClass2QueueFull() { lock (_class2) return _class2.Count >= _class2Size; }
 
         // Answers to received ASDUs go out as class 1 data.
         public void SendASDU(ASDU asdu) { EnqueueUserDataClass1(asdu); }

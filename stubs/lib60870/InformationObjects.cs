@@ -300,7 +300,6 @@ namespace lib60870.CS101
     {
         public ScaledValue(int value) { Value = value; }
         public int Value { get; set; }
-        public short ShortValue { get { return (short)Value; } }
         public override string ToString() { return Value.ToString(); }
     }
 
@@ -611,11 +610,6 @@ namespace lib60870.CS101
 
     public class ParameterActivation : InformationObject
     {
-        public const byte NOT_USED = 0;
-        public const byte DE_ACT_PREV_LOADED_PARAMETER = 1;
-        public const byte DE_ACT_OBJECT_PARAMETER = 2;
-        public const byte DE_ACT_OBJECT_TRANSMISSION = 3;
-
         public ParameterActivation(int ioa, byte qpa) : base(ioa) { QPA = qpa; }
         /// <summary>Qualifier of parameter activation.</summary>
         public byte QPA { get; set; }

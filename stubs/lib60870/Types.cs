@@ -82,10 +82,8 @@ namespace lib60870.CS101
         public bool Overflow { get { return Bit(0x01); } set { Set(0x01, value); } }
         public bool Blocked { get { return Bit(0x10); } set { Set(0x10, value); } }
         public bool Substituted { get { return Bit(0x20); } set { Set(0x20, value); } }
-        public bool NonTopical { get { return Bit(0x40); } set { Set(0x40, value); } }
         public bool Invalid { get { return Bit(0x80); } set { Set(0x80, value); } }
 
-        public static QualityDescriptor VALID() { return new QualityDescriptor(); }
         public static QualityDescriptor INVALID() { return new QualityDescriptor(0x80); }
 
         private bool Bit(int mask) { return (EncodedValue & mask) != 0; }
