@@ -62,7 +62,7 @@ namespace Sydefen.ComponentProvider.Components.DaliDisplay
             {
                 if (value is DaliDeviceToDisplayData)
                 {
-                    // Only Data and OperationTime packets are acted on; any other DataType is
+                    // Only FullData and OnlyOperatingTimes packets are acted on; any other DataType is
                     // ignored without a trace.
                     if (((DaliDeviceToDisplayData)value).DataType == SendedDataType.FullData)
                     {

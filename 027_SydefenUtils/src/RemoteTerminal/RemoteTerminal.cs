@@ -21,7 +21,7 @@ namespace Sydefen.Utils.RemoteTerminal
         bool _lastConnectionState;
 
         /// <summary>
-        /// Only RENCI_SSH is handled; any other value leaves _client null and the subscription
+        /// Only RenciSsh is handled; any other value leaves _client null and the subscription
         /// below throws.
         /// </summary>
         public RemoteTerminal(TermianlType type, string host, int port, string user, string password)
