@@ -15,7 +15,7 @@ namespace DevExpress.XtraEditors.Repository
     /// <summary>Settings and events of an editor; shared by the editors it creates.</summary>
     public enum ExportMode { Default, Value, DisplayText }
 
-    public class RepositoryItem : Component, ISupportInitialize
+    public partial class RepositoryItem : Component, ISupportInitialize
     {
         bool readOnly;
 
@@ -196,9 +196,6 @@ namespace DevExpress.XtraEditors.Repository
 
         public bool HotTrackItems { get; set; } = true;
 
-        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
-
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;
         internal void RaiseSelectedIndexChanged(object sender, EventArgs e) => SelectedIndexChanged?.Invoke(sender, e);
@@ -273,8 +270,6 @@ namespace DevExpress.XtraEditors.Repository
     {
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public RepositoryItemTimeEdit CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
-
-        public event ConvertEditValueEventHandler ParseEditValue;
     }
 
     public class RepositoryItemTimeEdit : RepositoryItemButtonEdit

@@ -13,7 +13,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>Base of all editors: holds EditValue and the repository item, hosts one inner WinForms control.</summary>
-    public class BaseEdit : Control
+    public partial class BaseEdit : Control
     {
         RepositoryItem properties;
         object editValue;

@@ -4,7 +4,7 @@ using Sydefen.UI;
 
 namespace Sydefen.Editors.AlarmClock
 {
-    public class EditorDescriptorUIntRangeAlarmDuration : EditorItemsBase.EditorDescriptorIntRange
+    public class EditorDescriptorUIntRangeAlarmDuration : Sydefen.Editors.EditorDescriptorIntRange
     {
         protected override void Initialize(Type AType, object value, object data)
         {

@@ -4,7 +4,7 @@ using Sydefen.UI;
 
 namespace Sydefen.Editors.AlarmClock
 {
-    public class EditorDescriptorUIntRangeSnoozeDuration : EditorItemsBase.EditorDescriptorIntRange
+    public class EditorDescriptorUIntRangeSnoozeDuration : Sydefen.Editors.EditorDescriptorIntRange
     {
         protected override void Initialize(Type AType, object value, object data)
         {

@@ -257,7 +257,7 @@ namespace Sydefen.Editors.DataPoint {
 				#region Common Features
 				private void simpleButton1_Click(object sender, EventArgs e) {
 						// Remembers the active tab so the next opening can return to it.
-						this.LastUsedTabPageIndex = this.tabControll.SelectedTabPageIndex ;
+						LastUsedTabPageIndex = this.tabControll.SelectedTabPageIndex ;
 						ClosePopup() ;
 				}
 				/// <summary>

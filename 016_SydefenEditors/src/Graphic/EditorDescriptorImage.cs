@@ -19,7 +19,7 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using static Sydefen.Definitions.EditorDescriptorHelper;
+using Sydefen.Definitions.EditorDescriptorHelper;
 
 namespace Sydefen.Editors.Graphic
 {

@@ -13,7 +13,7 @@ namespace Sydefen.Editors.ScriptInterpreter
     /// appear until restart. If the folder is missing, it stays null and the scan is retried on
     /// every call.
     /// </summary>
-    public class EditorDescriptorBuildInModules : Sydefen.Definitions.EditorDecriptorStringArray
+    public class EditorDescriptorBuildInModules : Sydefen.Editors.EditorDecriptorStringArray
     {
         public static string[] DeviceTypes;
 

@@ -8,7 +8,7 @@ using Sydefen.Definitions;
 
 namespace Sydefen.Editors.ScriptInterpreter
 {
-  public class EditorDescriptorProcessingImplementation : Sydefen.Definitions.EditorDescriptorEnum
+  public class EditorDescriptorProcessingImplementation : Sydefen.Editors.EditorDescriptorEnum
   {
     static string PROCESSING_DIRECT = "PROCESSING_DIRECT";
     static string PROCESSING_THREAD = "PROCESSING_THREAD";

@@ -8,7 +8,7 @@ using Sydefen.Definitions;
 
 namespace Sydefen.Editors.ScriptInterpreter
 {
-  public class EditorDescriptorTrigger : Sydefen.Definitions.EditorDescriptorEnum
+  public class EditorDescriptorTrigger : Sydefen.Editors.EditorDescriptorEnum
   {
     static string TRIGGER_INPUT = "Input Trigger";
     static string TRIGGER_CYCLIC = "Cyclic Trigger";

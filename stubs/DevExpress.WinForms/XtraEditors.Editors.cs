@@ -1,0 +1,29 @@
+// Stand-in for DevExpress WinForms (DevExpress.XtraEditors, .Repository): the members of the repository items and
+// editors that the editor descriptors of Sydefen.Editors (016) call beyond the others, kept apart from them.
+using System.ComponentModel;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.XtraEditors.Repository
+{
+    public partial class RepositoryItem
+    {
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
+
+        /// <summary>Raised to turn the editor's text into its value.</summary>
+        public event ConvertEditValueEventHandler ParseEditValue;
+
+        public event KeyPressEventHandler KeyPress;
+        internal void RaiseKeyPress(object sender, KeyPressEventArgs e) => KeyPress?.Invoke(sender, e);
+    }
+}
+
+namespace DevExpress.XtraEditors
+{
+    public partial class BaseEdit
+    {
+        protected override void OnKeyPress(KeyPressEventArgs e) { base.OnKeyPress(e); properties.RaiseKeyPress(this, e); }
+    }
+}
