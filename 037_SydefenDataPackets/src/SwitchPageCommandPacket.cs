@@ -11,7 +11,7 @@ namespace Sydefen.DataPackets
     public enum EnumSwitchPageType : int
 	{
 		/// <summary>
-		/// Each member owns one bit up to 0x4000, so a new flag needs the next free bit, 0x8000.
+		/// Each member owns one bit up to 0x10000 (the page selector's ways below), so a new flag needs the next free bit, 0x20000.
 		/// </summary>
 		MainPage = 0x01, ClosePage = 0x02, RemoveFromPageStack = 0x04,
 		AutoLockPage = 0x08, CloseTopMostModalPage = 0x10, CloseAllModalPages = 0x20,
@@ -31,6 +31,15 @@ namespace Sydefen.DataPackets
         /// Alias with the same value as MainPage, so the two compare equal.
         /// </summary>
         MainPageAndNasHome = MainPage,
+
+        /// <summary>
+        /// The page selector's ways (SwitchPageBySpCommandPacket): by name (no flag, like
+        /// SwitchPage), to the next or the previous page; spNext/spPrevious are the component's
+        /// names, NextPage/PrevPage the view model's.
+        /// </summary>
+        SwitchPageByPageName = SwitchPage,
+        spNext = 0x8000, NextPage = spNext,
+        spPrevious = 0x10000, PrevPage = spPrevious,
     }
 
     [DataContract]

@@ -25,7 +25,15 @@ namespace Sydefen.DataPackets
             None,
             ActualValueReceived,
             LockedReceived,
-            ValueReceived
+            ValueReceived,
+
+            /// <summary>
+            /// The component's names: a value, the lock state, the value for a client that
+            /// connects.
+            /// </summary>
+            Value = ValueReceived,
+            Lock = LockedReceived,
+            OnLoad = ActualValueReceived
         }
 
         public TouchInputValueTCDP()

@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.DataPackets;
+using Sydefen.Definitions;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Utils.Conversion;
 

@@ -63,7 +63,7 @@ namespace Sydefen.Component.Definitions
             /// <summary>
             /// The property can't be bound to a shared property in the editor.
             /// </summary>
-            public const ushort DenyBinding = 4;
+            public const ushort DenyBinding = 8;
         }
 
         /// <summary>
