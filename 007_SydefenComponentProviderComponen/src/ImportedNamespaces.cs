@@ -27,3 +27,4 @@ namespace Sydefen.Utils.IO { }
 namespace Sydefen.Utils.RuntimeValue { }
 namespace Sydefen.Utils.Time { }
 namespace SydefenSELDATRO { }
+namespace Sydefen.Resources.ComponentNames { }

@@ -12,7 +12,17 @@ namespace Sydefen.DataPackets.SpNetLogger
         Delete,
         GetLatestValue,
         Pause,
-        Filter
+        Filter,
+
+        /// <summary>
+        /// The component's names: a line added, the pause state, all lines cleared, the filter
+        /// text, all lines for a view that connects.
+        /// </summary>
+        AppendText = Data,
+        SetPause = Pause,
+        ClearAll = Clear,
+        SetFilter = Filter,
+        ShowAll = GetLatestValue
     }
 
 }
