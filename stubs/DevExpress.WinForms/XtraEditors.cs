@@ -13,7 +13,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>Base of all editors: holds EditValue and the repository item, hosts one inner WinForms control.</summary>
-    public class BaseEdit : Control
+    public partial class BaseEdit : Control
     {
         RepositoryItem properties;
         object editValue;
@@ -702,8 +702,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A panel with a caption.</summary>
-    public class GroupControl : GroupBox
+    public class GroupControl : GroupBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public GroupControl()
         {
             AppearanceCaption.Changed += (s, e) => AppearanceCaption.ApplyTo(this);
@@ -764,8 +767,11 @@ namespace DevExpress.XtraEditors
     public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
     public enum ShowNullValuePromptOptions { Default = 0, EmptyValue = 1, EditorFocused = 2, EditorReadOnly = 4, NullValue = 8 }
 
-    public class ListBoxControl : ListBox
+    public class ListBoxControl : ListBox, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         public ListBoxControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
 
         public int ItemCount => Items.Count;
@@ -811,8 +817,22 @@ namespace DevExpress.XtraEditors
     /// <summary>A form.</summary>
     public class XtraForm : Form
     {
+        public XtraForm() { IconOptions = new FormIconOptions(this); }
+
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public FormIconOptions IconOptions { get; }
+    }
+
+    /// <summary>The icon of an XtraForm: the form's own Icon and ShowIcon.</summary>
+    public class FormIconOptions
+    {
+        readonly Form form;
+        internal FormIconOptions(Form form) { this.form = form; }
+        public Icon Icon { get => form.Icon; set => form.Icon = value; }
+        public bool ShowIcon { get => form.ShowIcon; set => form.ShowIcon = value; }
     }
 
     public class XtraUserControl : UserControl { }
@@ -824,6 +844,7 @@ namespace DevExpress.XtraEditors
         public static DialogResult Show(string text, string caption) => MessageBox.Show(text, caption);
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(text, caption, buttons);
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) => MessageBox.Show(text, caption, buttons, icon);
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, MessageBoxDefaultButton defaultButton) => MessageBox.Show(text, caption, buttons, icon, defaultButton);
         public static DialogResult Show(IWin32Window owner, string text) => MessageBox.Show(owner, text);
         public static DialogResult Show(IWin32Window owner, string text, string caption) => MessageBox.Show(owner, text, caption);
         public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons) => MessageBox.Show(owner, text, caption, buttons);
