@@ -14,6 +14,11 @@ using System.Security.Policy;
 
 namespace Sydefen.Utils.Settings
 {
+#if REPEATED_DEFINITIONS
+    // A repeat of Settings/ScrollbarsVisibleChangedDel.cs in the form no caller uses (they pass the flag).
+    public delegate void ScrollbarsVisibleChangedDel();
+#endif
+
     /// <summary>
     /// Client-side settings; every value is read and written through getter and setter pairs.
     /// </summary>
