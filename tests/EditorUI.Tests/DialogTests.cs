@@ -27,7 +27,15 @@ namespace EditorUI.Tests
                 if (dlg != null && dlg.Visible)
                 {
                     timer.Stop();
-                    answer(dlg);
+                    try
+                    {
+                        answer(dlg);
+                    }
+                    finally
+                    {
+                        // An answer that failed leaves the dialog open: close it, so the test fails instead of hanging.
+                        if (dlg.Visible && dlg.DialogResult == DialogResult.None) dlg.Close();
+                    }
                 }
             };
             timer.Start();
