@@ -180,7 +180,7 @@ namespace Sydefen.Definitions
     {
       try
       {
-        object settings = WindowSettingsToXMLUserFile.LoadSettingsFromUserFile(form.GetType().FullName);
+        object settings = WindowSettingsToXMLUserFile.LoadSettingsFromUserFile(form.Name);
         if (settings != null)
         {
           SettingsStruct s = (SettingsStruct)settings;
@@ -199,9 +199,17 @@ namespace Sydefen.Definitions
     protected void WriteUcPosition(Form form)
     /*--------------------------------------------------------------------------------*/
     {
+      WriteUcPositon(form.Name, form.Location.X, form.Location.Y, form.Size.Width, form.Size.Height);
+    }
+
+    /// <summary>
+    /// Stores a dialog's position and size under its name, where ReadUcPosition finds them again.
+    /// </summary>
+    protected void WriteUcPositon(string name, int x, int y, int width, int height)
+    {
       try
       {
-        WindowSettingsToXMLUserFile.SaveSettingsToXML(new SettingsStruct(form.GetType().FullName, form.Location, form.Size, new SortedList()));
+        WindowSettingsToXMLUserFile.SaveSettingsToXML(new SettingsStruct(name, new System.Drawing.Point(x, y), new System.Drawing.Size(width, height), new SortedList()));
       }
       catch (Exception ex)
       {

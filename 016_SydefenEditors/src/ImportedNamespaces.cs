@@ -2,3 +2,4 @@
 // marker type, because a namespace without a type is not seen from another assembly.
 
 namespace Sydefen.Editors.CytezaAddress { internal static class NamespaceMarker { } }
+namespace Sydefen.Localization { internal static class NamespaceMarker { } }

@@ -1,0 +1,70 @@
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraVerticalGrid.Rows;
+using NUnit.Framework;
+using Selvevel.Core.TestSupport;
+using Sydefen.Editors;
+
+namespace Editors.Tests
+{
+    /// <summary>
+    /// Editor descriptors in the property grid: the cell's editor comes from the descriptor, shows the value, and a
+    /// changed value is posted back into the row (and reported by the grid), converted by the descriptor.
+    /// </summary>
+    [TestFixture]
+    [IntegrationTest]
+    public class PropertyGridEditorTests
+    {
+        [Test]
+        public void EnumEditor_ShowsTheDisplayNameAndPostsThePickedValueAtOnce()
+        {
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                EditorRow row = pg.Add(new EditorDescriptorBorderStyle(), "BorderStyle", typeof(BorderStyle), BorderStyle.None);
+
+                BaseEdit cell = pg.Open(row);
+                Assert.AreEqual("Kein", cell.EditValue);
+
+                // The user picks another entry of the list: no further step is needed to post it.
+                cell.EditValue = "Einfach";
+
+                Assert.AreEqual(BorderStyle.FixedSingle, row.Properties.Value);
+                Assert.AreEqual(BorderStyle.FixedSingle, pg.Posted);
+            }
+        }
+
+        [Test]
+        public void RangeEditor_PostsOnlyWhenTheCellIsPosted_ClampedToItsRange()
+        {
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                EditorRow row = pg.Add(new EditorDescriptorIntRangeIgs(), "Group", typeof(int), 10);
+
+                BaseEdit cell = pg.Open(row);
+                cell.EditValue = 300m;
+                Assert.AreEqual(10, row.Properties.Value, "posted before the cell was left");
+
+                pg.Grid.PostEditor();
+
+                Assert.AreEqual(255, row.Properties.Value);
+                Assert.AreEqual(1, pg.PostCount);
+            }
+        }
+
+        [Test]
+        public void DescriptorsSharingTheGrid_ConvertOnlyTheValuesOfTheirOwnRows()
+        {
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                pg.Add(new EditorDescriptorIntRangeIgs(), "Group", typeof(int), 10);
+                EditorRow text = pg.Add(new EditorDescriptorText(), "Name", typeof(string), "a");
+
+                BaseEdit cell = pg.Open(text);
+                cell.EditValue = "300";
+                pg.Grid.PostEditor();
+
+                Assert.AreEqual("300", text.Properties.Value);
+            }
+        }
+    }
+}
