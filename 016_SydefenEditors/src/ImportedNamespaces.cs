@@ -1,5 +1,15 @@
-// Namespaces of Sydefen.Editors that the code only imports: nothing of them is used. Each holds one internal
-// marker type, because a namespace without a type is not seen from another assembly.
+// Namespaces that the editors only import: nothing of them is used. Each holds one internal marker type,
+// because a namespace without a type is not seen from another assembly.
 
 namespace Sydefen.Editors.CytezaAddress { internal static class NamespaceMarker { } }
 namespace Sydefen.Localization { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Channel { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.ComponentSelector { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Components { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Smtp { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.SnmpEditors { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Utils { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Utils.ColInfos { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.ValueEditors { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Widgets { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.WpfControls { internal static class NamespaceMarker { } }

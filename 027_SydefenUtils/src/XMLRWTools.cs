@@ -11,7 +11,7 @@ namespace Sydefen
     /// the type's default (false, 0, empty string; null for an enum). Encrypted strings are AES
     /// text (see Crypto); an empty string is written empty.
     /// </summary>
-    public static class XMLRWTools
+    public static partial class XMLRWTools
     {
         private const string ENCRYPTION_KEY = "Sydefen.XMLRWTools";
 

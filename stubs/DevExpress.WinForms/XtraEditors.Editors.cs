@@ -27,3 +27,14 @@ namespace DevExpress.XtraEditors
         protected override void OnKeyPress(KeyPressEventArgs e) { base.OnKeyPress(e); properties.RaiseKeyPress(this, e); }
     }
 }
+
+namespace DevExpress.XtraEditors.Registrator
+{
+    /// <summary>Names the static method that registers a user repository item with the editor registry.</summary>
+    [System.AttributeUsage(System.AttributeTargets.Class)]
+    public class UserRepositoryItemAttribute : System.Attribute
+    {
+        public UserRepositoryItemAttribute(string registerMethodName) { RegisterMethodName = registerMethodName; }
+        public string RegisterMethodName { get; }
+    }
+}

@@ -8,6 +8,9 @@ using Sydefen.Definitions.Serialization;
 
 namespace Sydefen.Editors.EffectEditor
 {
+  // The WPF colours (Sydefen.Editors.Colors is the colour editor's namespace).
+  using Colors = System.Windows.Media.Colors;
+
   /// <summary>
   /// Holds reflection, shadow and glow settings for one visual element; values are stored as given,
   /// with no range checks.

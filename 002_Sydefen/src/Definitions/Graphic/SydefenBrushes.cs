@@ -2,6 +2,9 @@ using System.Windows.Media;
 
 namespace Sydefen.Definitions.Graphic
 {
+    // The WPF colours (Sydefen.Definitions.Colors is the colour property's namespace).
+    using Colors = System.Windows.Media.Colors;
+
     /// <summary>
     /// The predefined brushes every solution has. Each has a fixed negative id (project media
     /// elements have positive ones), under which the programs register it as a default resource.
