@@ -18,7 +18,7 @@ namespace Sydefen.ComponentProvider.Components.PolygonButton
             base.InitStaticProperties();
             // The removal runs after the base call so that the property the base adds is the one
             // taken out again.
-            this.SharedProperties.RemoveSharedProperty(ButtonComponent.Wertanzeige);
+            this.SharedProperties.RemoveSharedProperty(base.Wertanzeige);
         }
 
         public PolygonButtonComponent()
