@@ -1,5 +1,5 @@
 using Sydefen.Component.Definitions;
-using Sydefen.Component.Definitions.Communication.SharedPropertyIO;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentUtils.PJLink;
 using Sydefen.Definitions;
 using Sydefen.Definitions.DataPoint;

@@ -114,7 +114,7 @@ namespace Sydefen.ComponentProvider.Components.SimpleStringParser
             string tmpValueToSearchThrough = null;
             try
             {
-                tmpValueToSearchThrough = (string)SydefenValueConverter.ConvertToStringDotNetType(value);
+                tmpValueToSearchThrough = SydefenValueConverter.ConvertToStringDotNetType(value);
 
                 if (tmpValueToSearchThrough == null && value != null)
                 {

@@ -17,9 +17,9 @@ namespace Sydefen.Utils.Conversion
         /// Returns the text of string data points, the string itself, or ToString() of anything
         /// else. Null input gives null.
         /// </summary>
-        public static object ConvertToStringDotNetType(object value)
+        public static string ConvertToStringDotNetType(object value)
         {
-            object retVal = null;
+            string retVal = null;
 
             if (value is DataPointStringValue)
             {

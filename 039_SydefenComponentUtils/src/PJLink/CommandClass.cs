@@ -6,6 +6,8 @@ namespace Sydefen.ComponentUtils.PJLink
     public enum CommandClass
     {
         Class1 = 1,
-        Class2 = 2
+        Class2 = 2,
+        ClassOne = Class1,
+        ClassTwo = Class2
     }
 }

@@ -22,6 +22,25 @@ namespace Sydefen.ComponentUtils.PJLink
         SVER,
         IRES,
         RRES,
-        FILT
+        FILT,
+
+        /// <summary>
+        /// The component's names of the same commands; on the wire a command is always sent by
+        /// its four-letter name (PJLinkWrapper.CommandCode).
+        /// </summary>
+        Unknown = Undefined,
+        Power = POWR,
+        Input = INPT,
+        MuteUnmute = AVMT,
+        VolumeIncDec = SVOL,
+        Freeze = FREZ,
+        Infomation = CLSS,
+        Name = NAME,
+        InformationManufacturerName = INF1,
+        InformationModelName = INF2,
+        InformationOtherInformation = INFO,
+        Information_Serial = SNUM,
+        Information_Software = SVER,
+        InputResolution = IRES
     }
 }

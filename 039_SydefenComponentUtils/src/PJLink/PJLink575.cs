@@ -617,9 +617,25 @@ namespace Sydefen.ComponentUtils.PJLink
         /// Builds "%{class}{cmd} {param}", as in "%1POWR ?". A failed send is retried once after
         /// reconnecting. A set command succeeds only on "OK"; any ERR reply fails.
         /// </summary>
+        /// <summary>
+        /// The four-letter name of a command as sent on the wire (Commands also carries longer
+        /// names of the same values, so ToString may give either).
+        /// </summary>
+        private static string CommandCode(Commands command)
+        {
+            foreach (string name in Enum.GetNames(typeof(Commands)))
+            {
+                if (name.Length == 4 && name == name.ToUpperInvariant() && (Commands)Enum.Parse(typeof(Commands), name) == command)
+                {
+                    return name;
+                }
+            }
+            return command.ToString();
+        }
+
         public bool SendCommand(CommandClass commandClass, Commands command, string parameter, out string commandString, out string response, out string result, out string error, out bool connectionError)
         {
-            commandString = String.Format("%{0}{1} {2}", (int)commandClass, command, parameter);
+            commandString = String.Format("%{0}{1} {2}", (int)commandClass, CommandCode(command), parameter);
 
             connectionError = false;
             bool success = false;
@@ -642,7 +658,7 @@ namespace Sydefen.ComponentUtils.PJLink
                     {
                         // The reply must echo the command prefix, for example "%1POWR=", or it is
                         // rejected.
-                        if (response.StartsWith(String.Format("%{0}{1}", (int)commandClass, command)))
+                        if (response.StartsWith(String.Format("%{0}{1}", (int)commandClass, CommandCode(command))))
                         {
                             int i = response.IndexOf("=");
                             if (i > 0)

@@ -73,7 +73,7 @@ namespace Sydefen.Component.Definitions.Communication
         /// <summary>
         /// ID of the shared property, generated when it is added to the bag.
         /// </summary>
-        public SharedPropertyID SPID { get; private set; }
+        public SharedPropertyID SPID { get; set; }
 
         /// <summary>
         /// ID of the net the shared property is connected to; 0 while it is on no net.
