@@ -27,6 +27,7 @@ namespace Sydefen.Utils.IO { }
 namespace Sydefen.Utils.RuntimeValue { }
 namespace Sydefen.Utils.Time { }
 namespace SydefenSELDATRO { }
+namespace Sydefen.Resources.ComponentNames { }
 
 // Imported by the components G to O, nothing used from them.
 namespace Component.Utils.ChartUtils { }
