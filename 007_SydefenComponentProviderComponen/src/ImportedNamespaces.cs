@@ -2,6 +2,10 @@
 // types is not visible outside its own assembly, so they are declared here, where they are imported.
 
 namespace Sydefen.Component.Communication { }
+namespace Sydefen.Component.Communication.Definitions { }
+namespace Sydefen.Component.Communication.Layer1 { }
+namespace Sydefen.Component.Communication.Layer1.Definitions { }
+namespace Sydefen.Component.Definitions.Communication.Layer1 { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Generics { }
@@ -18,8 +22,11 @@ namespace Sydefen.Definitions.Contract { }
 namespace Sydefen.Definitions.ContractID { }
 namespace Sydefen.Definitions.Conversion { }
 namespace Sydefen.Definitions.Interfaces { }
+namespace Sydefen.Layer.Communication.Definitions { }
+namespace Sydefen.Layer.Communication.Definitions.Layer1 { }
 namespace Sydefen.Layer.Communication.Facade { }
 namespace Sydefen.Layer.Communication.ViewModel { }
+namespace Sydefen.Utils.Definitions { }
 namespace Sydefen.Utils.Diagnostic.SmartDebug { }
 namespace Sydefen.Utils.DynamicProperty { }
 namespace Sydefen.Utils.Execution { }

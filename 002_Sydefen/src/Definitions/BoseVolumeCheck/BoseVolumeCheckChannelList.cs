@@ -36,9 +36,13 @@ namespace Sydefen.Definitions.BoseVolumeCheck
             return ContainsKey((string)candidate.GetIdentifier());
         }
 
+        /// <summary>
+        /// The entry with the candidate's identifier, or null.
+        /// </summary>
         public ISharedPropertyCandidate GetCandidate(ISharedPropertyCandidate candidate)
         {
-            return this[(string)candidate.GetIdentifier()];
+            BoseVolumeCheckChannel entry;
+            return TryGetValue((string)candidate.GetIdentifier(), out entry) ? entry : null;
         }
 
         public IEnumerator GetSharedPropertyCandidateListEnumerator()
