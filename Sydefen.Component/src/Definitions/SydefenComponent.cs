@@ -45,6 +45,46 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort StandardType = 0;
             public const ushort DefinitionTableType = 1;
+            /// <summary>
+            /// A setting of the component (no other meaning than a standard property).
+            /// </summary>
+            public const ushort Config = 0;
+            /// <summary>
+            /// A list whose entries become shared properties (the flag the HTTP components give
+            /// their channel lists).
+            /// </summary>
+            public const ushort Addressable = 8;
+        }
+
+        /// <summary>
+        /// Editor attributes of a property given to AddProperty (the gauges' names).
+        /// </summary>
+        public static class Constants
+        {
+            public enum ConfigAttributes : ushort
+            {
+                None = 0,
+                /// <summary>
+                /// Shown among the advanced settings (Flags.Advanced).
+                /// </summary>
+                Advanced = 2,
+                /// <summary>
+                /// Not shown in the editor.
+                /// </summary>
+                Hidden = 32
+            }
+        }
+
+        /// <summary>
+        /// Kind of a property given to AddProperty (the macro panel's names).
+        /// </summary>
+        public enum PROPERTY_TYPE : ushort
+        {
+            NORMAL = 0,
+            /// <summary>
+            /// Data the component keeps for its views (not a setting of the editor).
+            /// </summary>
+            DATA_CONFIG = 16
         }
 
         /// <summary>
@@ -53,6 +93,17 @@ namespace Sydefen.Component.Definitions
         public static class PropertyFlags
         {
             public const ushort NoFlags = 0;
+        }
+
+        /// <summary>
+        /// Kinds of a property given to AddProperty.
+        /// </summary>
+        public static class PropertyKindFlags
+        {
+            /// <summary>
+            /// The property can't be bound to a shared property in the editor.
+            /// </summary>
+            public const ushort DenyBinding = 4;
         }
 
         /// <summary>
