@@ -15,10 +15,12 @@ using Sydefen.Definitions;
 using Sydefen.Utils.Conversion;
 using Sydefen.ComponentUtils.CommeoCcuHV;
 
-using Communication = Sydefen.Component.Definitions.Communication;
 
 namespace Sydefen.ComponentProvider.Components.CommeoCcuHV
 {
+    // Inside the namespace, so that the alias is found before the namespace Sydefen.Communication.
+    using Communication = Sydefen.Component.Definitions.Communication;
+
     /// <summary>
     /// Driver component for a battery storage controller. It owns one CommeoCcuHVWrapper, started
     /// and stopped on background tasks, and forwards its state events to the output data points.

@@ -107,6 +107,26 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (kind of the property and how its value is kept and shown).
+        /// </summary>
+        public static class PropertyAttributes
+        {
+            public const ushort General = 0;
+            public const ushort RT = 1;
+            public const ushort _UsePersistentStore = 2;
+            public const ushort _NotifyAfterValueIsApplied = 4;
+
+            /// <summary>
+            /// How a numeric value is shown: as the data point's value or formatted.
+            /// </summary>
+            public static class DataMode
+            {
+                public const ushort SydefenM_Datapoint = 0;
+                public const ushort SydefenM_Formatted = 8;
+            }
+        }
+
+        /// <summary>
         /// One registered property: its type, flags and current value.
         /// </summary>
         private class PropertyEntry
