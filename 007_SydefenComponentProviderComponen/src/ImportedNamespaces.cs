@@ -284,3 +284,4 @@ namespace Sydefen.Utils.Tracing { }
 namespace Sydefen.Utils.Types { }
 namespace Sydefen.Utils.UnitSystemNet { }
 namespace Sydefen.Utils.WindowsApiFunctions { }
+namespace Sydefen.Resources.ComponentNames { }
