@@ -28,3 +28,4 @@ namespace Sydefen.Utils.RuntimeValue { }
 namespace Sydefen.Utils.Time { }
 namespace SydefenSELDATRO { }
 namespace Sydefen.Resources.ComponentNames { }
+namespace Sydefen.Component.Definitions.Faceplate { }

@@ -12,12 +12,18 @@ namespace Component.Tests
         public readonly List<KeyValuePair<string, object>> Sent = new List<KeyValuePair<string, object>>();
         public readonly List<string> DeletedFromNet = new List<string>();
 
+        /// <summary>
+        /// Raised after a value is recorded (name of the sending shared property, value).
+        /// </summary>
+        public event System.Action<string, object> ValueSent;
+
         public void SendValue(SharedProperty sharedProperty, object value)
         {
             lock (Sent)
             {
                 Sent.Add(new KeyValuePair<string, object>(sharedProperty.Name, value));
             }
+            ValueSent?.Invoke(sharedProperty.Name, value);
         }
 
         public void DeleteSPFromNet(SharedProperty sharedProperty)

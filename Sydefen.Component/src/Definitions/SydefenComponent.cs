@@ -53,6 +53,12 @@ namespace Sydefen.Component.Definitions
         public static class PropertyFlags
         {
             public const ushort NoFlags = 0;
+            public const ushort None = NoFlags;
+
+            /// <summary>
+            /// The property may be changed while the component runs.
+            /// </summary>
+            public const ushort RTActive = 0x40;
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-namespace Sydefen.Definitions.IDs
+namespace Sydefen.Definitions.Database
 {
     /// <summary>
     /// How the database client connects to its server (setting DBSettings/MongoClient/contype).
