@@ -29,3 +29,6 @@ namespace Sydefen.Utils.Time { }
 namespace SydefenSELDATRO { }
 namespace Sydefen.Resources.ComponentNames { }
 namespace Sydefen.Component.Definitions.Faceplate { }
+namespace Sydefen.Component.Definitions.Attributes { }
+namespace Sydefen.Component.PlugIn.Factory { }
+namespace Sydefen.Utils.String { }
