@@ -9,6 +9,7 @@ namespace Sydefen.ComponentUtils.Modbus
     public enum Result
     {
         SUCCESS = 0,
+        Success = SUCCESS,
         ILLEGAL_FUNCTION = 1,
         ILLEGAL_DATA_ADDRESS = 2,
         ILLEGAL_DATA_VALUE = 3,

@@ -7,6 +7,11 @@ namespace Sydefen.Definitions.Modbus
     {
         Serial,
         TCPUDP,
-        TCP
+        TCP,
+
+        /// <summary>
+        /// The network connection (TCP or UDP), as the Tesla energy component names it.
+        /// </summary>
+        Ethernet = TCPUDP
     }
 }
