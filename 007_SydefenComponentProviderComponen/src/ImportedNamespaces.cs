@@ -285,3 +285,7 @@ namespace Sydefen.Utils.Types { }
 namespace Sydefen.Utils.UnitSystemNet { }
 namespace Sydefen.Utils.WindowsApiFunctions { }
 namespace Sydefen.Resources.ComponentNames { }
+namespace Sydefen.Component.Definitions.Faceplate { }
+namespace Sydefen.Component.Definitions.Attributes { }
+namespace Sydefen.Component.PlugIn.Factory { }
+namespace Sydefen.Utils.String { }
