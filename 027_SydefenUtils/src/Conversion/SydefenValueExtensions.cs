@@ -23,5 +23,21 @@ namespace Sydefen.Utils.Conversion
         {
             return SydefenValueConverter.ConvertToInt32(value);
         }
+
+        /// <summary>
+        /// True for a boolean value, also as a data point value.
+        /// </summary>
+        public static bool IsBoolean(this object value)
+        {
+            return SydefenValueChecker.IsBoolean(value);
+        }
+
+        /// <summary>
+        /// The value as bool, also from a data point value.
+        /// </summary>
+        public static bool ConvertToBooleanDotNetType(this object value)
+        {
+            return SydefenValueConverter.ConvertToBooleanDotNetType(value);
+        }
     }
 }

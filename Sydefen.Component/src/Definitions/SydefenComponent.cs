@@ -133,6 +133,18 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the alarm indicator's names).
+        /// </summary>
+        public enum PropertyAttributeTable : ushort
+        {
+            ATTRIBUTE_NONE = 0,
+            /// <summary>
+            /// The property may be changed while the project runs.
+            /// </summary>
+            ATTRIBUTE_CATEGORY_OPERANDUMDYNAMISCH = 1
+        }
+
+        /// <summary>
         /// One registered property: its type, flags and current value.
         /// </summary>
         private class PropertyEntry
@@ -183,6 +195,12 @@ namespace Sydefen.Component.Definitions
         /// Name of the component in its project.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// A text the component gives the runtime about itself (for example "LoadViewModelAtStartup"
+        /// for components whose view model is created when the client starts).
+        /// </summary>
+        public string AdditionalComponentInfo { get; set; }
 
         /// <summary>
         /// Texts of the components' properties and shared properties (Sydefen.Resources.PDRes), as
