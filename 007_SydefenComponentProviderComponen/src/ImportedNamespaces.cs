@@ -2,6 +2,10 @@
 // types is not visible outside its own assembly, so they are declared here, where they are imported.
 
 namespace Sydefen.Component.Communication { }
+namespace Sydefen.Component.Communication.Definitions { }
+namespace Sydefen.Component.Communication.Layer1 { }
+namespace Sydefen.Component.Communication.Layer1.Definitions { }
+namespace Sydefen.Component.Definitions.Communication.Layer1 { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Generics { }
@@ -18,8 +22,11 @@ namespace Sydefen.Definitions.Contract { }
 namespace Sydefen.Definitions.ContractID { }
 namespace Sydefen.Definitions.Conversion { }
 namespace Sydefen.Definitions.Interfaces { }
+namespace Sydefen.Layer.Communication.Definitions { }
+namespace Sydefen.Layer.Communication.Definitions.Layer1 { }
 namespace Sydefen.Layer.Communication.Facade { }
 namespace Sydefen.Layer.Communication.ViewModel { }
+namespace Sydefen.Utils.Definitions { }
 namespace Sydefen.Utils.Diagnostic.SmartDebug { }
 namespace Sydefen.Utils.DynamicProperty { }
 namespace Sydefen.Utils.Execution { }
@@ -27,7 +34,6 @@ namespace Sydefen.Utils.IO { }
 namespace Sydefen.Utils.RuntimeValue { }
 namespace Sydefen.Utils.Time { }
 namespace SydefenSELDATRO { }
-namespace Sydefen.Resources.ComponentNames { }
 
 // Imported by the components G to O, nothing used from them.
 namespace Component.Utils.ChartUtils { }
@@ -119,8 +125,6 @@ namespace Sydefen.ComponentProvider.Components.DLMv2 { }
 namespace Sydefen.ComponentProvider.Components.Lua.AreaGraph { }
 namespace Sydefen.ComponentProvider.Components.ScriptInterpreter { }
 namespace Sydefen.ComponentProvider.Components.TextIO { }
-namespace Sydefen.ComponentProvider.Utils.FolderWatchFtp { }
-namespace Sydefen.ComponentProvider.Utils.OCPP { }
 namespace Sydefen.ComponentTools { }
 namespace Sydefen.ComponentUtils.CYTEZA { }
 namespace Sydefen.ComponentUtils.ComponentHelper { }
@@ -278,3 +282,8 @@ namespace Sydefen.Utils.Tracing { }
 namespace Sydefen.Utils.Types { }
 namespace Sydefen.Utils.UnitSystemNet { }
 namespace Sydefen.Utils.WindowsApiFunctions { }
+namespace Sydefen.Resources.ComponentNames { }
+namespace Sydefen.Component.Definitions.Faceplate { }
+namespace Sydefen.Component.Definitions.Attributes { }
+namespace Sydefen.Component.PlugIn.Factory { }
+namespace Sydefen.Utils.String { }
