@@ -32,3 +32,4 @@ namespace Sydefen.Component.Definitions.Faceplate { }
 namespace Sydefen.Component.Definitions.Attributes { }
 namespace Sydefen.Component.PlugIn.Factory { }
 namespace Sydefen.Utils.String { }
+namespace Sydefen.Definitions.Trace { }
