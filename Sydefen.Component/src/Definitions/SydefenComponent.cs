@@ -45,6 +45,46 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort StandardType = 0;
             public const ushort DefinitionTableType = 1;
+            /// <summary>
+            /// A setting of the component (no other meaning than a standard property).
+            /// </summary>
+            public const ushort Config = 0;
+            /// <summary>
+            /// A list whose entries become shared properties (the flag the HTTP components give
+            /// their channel lists).
+            /// </summary>
+            public const ushort Addressable = 8;
+        }
+
+        /// <summary>
+        /// Editor attributes of a property given to AddProperty (the gauges' names).
+        /// </summary>
+        public static class Constants
+        {
+            public enum ConfigAttributes : ushort
+            {
+                None = 0,
+                /// <summary>
+                /// Shown among the advanced settings (Flags.Advanced).
+                /// </summary>
+                Advanced = 2,
+                /// <summary>
+                /// Not shown in the editor.
+                /// </summary>
+                Hidden = 32
+            }
+        }
+
+        /// <summary>
+        /// Kind of a property given to AddProperty (the macro panel's names).
+        /// </summary>
+        public enum PROPERTY_TYPE : ushort
+        {
+            NORMAL = 0,
+            /// <summary>
+            /// Data the component keeps for its views (not a setting of the editor).
+            /// </summary>
+            DATA_CONFIG = 16
         }
 
         /// <summary>
@@ -53,6 +93,12 @@ namespace Sydefen.Component.Definitions
         public static class PropertyFlags
         {
             public const ushort NoFlags = 0;
+            public const ushort None = NoFlags;
+
+            /// <summary>
+            /// The property may be changed while the component runs.
+            /// </summary>
+            public const ushort RTActive = 0x40;
         }
 
         /// <summary>
@@ -64,6 +110,26 @@ namespace Sydefen.Component.Definitions
             /// The property can't be bound to a shared property in the editor.
             /// </summary>
             public const ushort DenyBinding = 8;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (kind of the property and how its value is kept and shown).
+        /// </summary>
+        public static class PropertyAttributes
+        {
+            public const ushort General = 0;
+            public const ushort RT = 1;
+            public const ushort _UsePersistentStore = 2;
+            public const ushort _NotifyAfterValueIsApplied = 4;
+
+            /// <summary>
+            /// How a numeric value is shown: as the data point's value or formatted.
+            /// </summary>
+            public static class DataMode
+            {
+                public const ushort SydefenM_Datapoint = 0;
+                public const ushort SydefenM_Formatted = 8;
+            }
         }
 
         /// <summary>
@@ -82,6 +148,16 @@ namespace Sydefen.Component.Definitions
         /// Flags value for properties of the default group.
         /// </summary>
         protected const ushort PropertyGroupNrDefault = 0;
+
+        /// <summary>
+        /// Flags value for properties that a client may change and that are then saved.
+        /// </summary>
+        protected const ushort PropertyGroupNrSaveOnRemote = 1;
+
+        /// <summary>
+        /// Flags value for the main properties of a component.
+        /// </summary>
+        protected const ushort CATEGORY_PROPERTIES_MAIN = 0;
         #endregion Constants
 
         #region Attributes
@@ -107,6 +183,15 @@ namespace Sydefen.Component.Definitions
         /// Name of the component in its project.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// Texts of the components' properties and shared properties (Sydefen.Resources.PDRes), as
+        /// the components look up the names and suffixes of their shared properties.
+        /// </summary>
+        protected static System.Resources.ResourceManager PDRes
+        {
+            get { return Sydefen.Resources.PDRes.Singleton; }
+        }
 
         /// <summary>
         /// Number of the component in the project's databases; its runtime values are kept under it.
