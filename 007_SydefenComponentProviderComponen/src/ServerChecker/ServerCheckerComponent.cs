@@ -693,7 +693,7 @@ namespace Sydefen.ComponentProvider.Components.ServerChecker
                     System.Net.HttpStatusCode statusCode;
                     string responseLocation;
                     // Timeout is given in seconds and converted to milliseconds for the request.
-                    rc = Utils.NetworkAndWebClasses.WebRequests.Request(uri.AbsoluteUri, auth, queryParams, requestBody, channel.Timeout * 1000, WebRequestTypes.Get, Sydefen.Definitions.QueryFormat.JSON, out responseContent, out statusCode, out responseLocation);
+                    rc = Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request(uri.AbsoluteUri, auth, queryParams, requestBody, channel.Timeout * 1000, WebRequestTypes.Get, Sydefen.Definitions.QueryFormat.JSON, out responseContent, out statusCode, out responseLocation);
                     // if statuscode contains an error tell it -> standard framework will not
                     if (!rc)
                     {
