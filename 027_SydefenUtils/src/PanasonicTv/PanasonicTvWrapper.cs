@@ -19,7 +19,7 @@ namespace Sydefen.Utils.PanasonicTv
             _deviceUuid = playerUuid;
         }
 
-        public bool Init(out string ip, out string error)
+        public bool Init(ref string ip, ref string error)
         {
             error = "";
             // The UUID is given without prefix, e.g. "abc" is looked up as "uuid:abc".
@@ -79,7 +79,7 @@ namespace Sydefen.Utils.PanasonicTv
             return _controlService.InvokeAction("X_SendInquiryCmd", new object[] { inquiry });
         }
 
-        public bool ShowUrl(string applicationUrl, Uri urlToShow, out string error)
+        public bool ShowUrl(string applicationUrl, Uri urlToShow, ref string error)
         {            
             string body = "<?xml version=\"1.0\" encoding=\"UTF-8\"?> <mhp:ServiceDiscovery xmlns:mhp=\"urn:dvb:mhp:2009\" xmlns:ipi=\"urn:dvb:metadata:iptv:sdns:2008-1\" xmlns:tva=\"urn:tva:metadata:2005\" xmlns:mpeg7=\"urn:tva:mpeg7:2005\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:schemaLocation=\"urn:dvb:mhp:2009 mis_xmlait.xsd\"><mhp:ApplicationDiscovery DomainName=\"hbbtv.org\"><mhp:ApplicationList><mhp:Application><mhp:appName Language=\"eng\">SYDEFEN</mhp:appName><mhp:applicationIdentifier><mhp:orgId>112</mhp:orgId><mhp:appId>3893</mhp:appId></mhp:applicationIdentifier><mhp:applicationDescriptor><mhp:type><mhp:OtherApp>application/vnd.hbbtv.xhtml+xml</mhp:OtherApp></mhp:type><mhp:controlCode>AUTOSTART</mhp:controlCode><mhp:visibility>VISIBLE_ALL</mhp:visibility><mhp:serviceBound>false</mhp:serviceBound><mhp:priority>1</mhp:priority><mhp:version>00</mhp:version><mhp:mhpVersion><mhp:profile>1</mhp:profile><mhp:versionMajor>1</mhp:versionMajor><mhp:versionMinor>4</mhp:versionMinor><mhp:versionMicro>1</mhp:versionMicro></mhp:mhpVersion></mhp:applicationDescriptor><mhp:applicationTransport xsi:type=\"mhp:HTTPTransportType\"><mhp:URLBase>#SERVER#</mhp:URLBase></mhp:applicationTransport><mhp:applicationLocation>#FILE#</mhp:applicationLocation></mhp:Application></mhp:ApplicationList></mhp:ApplicationDiscovery></mhp:ServiceDiscovery>";
             string server = urlToShow.AbsoluteUri;

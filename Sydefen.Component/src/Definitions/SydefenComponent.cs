@@ -102,6 +102,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// What a property given to AddProperty holds: a plain value.
+        /// </summary>
+        public static class ValueFunc
+        {
+            public const ushort Value = 0;
+        }
+
+        /// <summary>
         /// Kinds of a property given to AddProperty.
         /// </summary>
         public static class PropertyKindFlags
