@@ -41,6 +41,17 @@ namespace Sydefen.DataPackets
         /// Discribes a request to send all properties of camera from or to an instance of IPCam Component
         /// </summary>
         [EnumMember(Value="ALL")]        
-        All
+        All,
+
+        /// <summary>
+        /// Motion detected by the camera (the MJPEG decoder's report; no data)
+        /// </summary>
+        [EnumMember(Value="MO")]
+        Motion,
+
+        // The MJPEG decoder's names: its camera settings are the stream's address with user and
+        // password, and it sends all its data as All.
+        Setting = IpCamUrl,
+        SendAllData = All
     }
 }

@@ -12,6 +12,11 @@ namespace Sydefen.DataPackets.LookupEditor
         TriggerSendValue, 
         LoadFile, 
         CytezaDiscovery, 
-        SelectValue 
+        SelectValue,
+
+        // The lookup editor component's names: a text received is added to the input, and the
+        // view is asked to send its value.
+        AddText = InputValue,
+        GetUserValue = TriggerSendValue
     } 
 }

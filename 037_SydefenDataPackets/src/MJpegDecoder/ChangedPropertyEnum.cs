@@ -10,7 +10,10 @@ namespace Sydefen.DataPackets.MJpegDecoder
         Url,
         Username,
         Password,
-        All 
+        All,
+
+        // The decoder's name for a change of all its settings.
+        Hole_Setting_changed = All
     }
 
 }

@@ -21,6 +21,16 @@ namespace Sydefen.DataPackets.MediaPlayer
         DeInit, 
         None, 
         SourceInWindow, 
-        OpenWindow
+        OpenWindow,
+
+        // The media viewer's names of the same actions.
+        SetVolume = Volume,
+        ToggleMute = Mute,
+        SetSource = Source,
+        SetSourceInOtherWindow = SourceInWindow,
+        OpenWindowWithSource = OpenWindow,
+        SaveSnapshot = TriggerSnapshot,
+        ReplayActive = ReplayOn,
+        ReplayInActive = ReplayOff
     } 
 } 

@@ -26,6 +26,11 @@ namespace Sydefen.DataPackets.MediaViewer
         CurrentStreamUrl,
         Volume,
         MediaEnded,
-        MediaStarted
+        MediaStarted,
+
+        // The media viewer component's names of the same reports.
+        GetCurrentMediaSource = CurrentStreamUrl,
+        GetSnapshotFileName = SnapshotPath,
+        VolumeChanged = Volume
     }
 }

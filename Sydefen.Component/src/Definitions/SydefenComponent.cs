@@ -57,6 +57,17 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of a property given to AddProperty (the lookup editor's names).
+        /// </summary>
+        public static class ComponentStaticProperty
+        {
+            /// <summary>
+            /// The property is listed with the component in the list of components in use.
+            /// </summary>
+            public const ushort IsVisibleInUseComponentsList = 0x400;
+        }
+
+        /// <summary>
         /// Editor attributes of a property given to AddProperty (the gauges' names).
         /// </summary>
         public static class Constants

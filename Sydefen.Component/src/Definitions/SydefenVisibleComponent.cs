@@ -23,12 +23,19 @@ namespace Sydefen.Component.Definitions
         private const string SP_OPACITY = "Opacity [0-255]";
         private const string SP_LOCKED = "LockedBySp";
         private const string SP_TEXTCOLOR = "TextColor";
+        private const string SP_MOUSEOVER = "SpOutMouseOver";
         #endregion Constants
 
         #region Attributes
         private bool _Visible = true;
         private byte? _Opacity;
         private string _TextColor = string.Empty;
+
+        /// <summary>
+        /// Sends whether the mouse is over the component's view (the view reports it with a
+        /// MouseOverTCDP); a component without use for it removes it.
+        /// </summary>
+        protected SharedProperty _SpOutMouseOver;
         #endregion Attributes
 
         #region Properties
@@ -71,6 +78,7 @@ namespace Sydefen.Component.Definitions
 
             SharedProperties.AddSharedProperty(GetID, SP_VISIBLE, new Type[] { typeof(bool) }, VisibleReceived, null, true, false);
             SharedProperties.AddSharedProperty(GetID, SP_OPACITY, new Type[] { typeof(byte), typeof(int), typeof(double) }, OpacityReceived, null, true, false);
+            _SpOutMouseOver = SharedProperties.AddSharedProperty(GetID, SP_MOUSEOVER, typeof(bool), null, true);
             if (IsLockable)
             {
                 SharedProperties.AddSharedProperty(GetID, SP_LOCKED, new Type[] { typeof(bool) }, LockedBySpRecieved, null, true, false);
@@ -205,6 +213,11 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public virtual void DataReceivedFromViewModel(SydefenDataPacket value)
         {
+            MouseOverTCDP mouseOver = value as MouseOverTCDP;
+            if (mouseOver != null && _SpOutMouseOver != null && SharedProperties.GetSharedProperty(_SpOutMouseOver.SPID) != null)
+            {
+                _SpOutMouseOver.SendValue(mouseOver.MouseOver);
+            }
         }
 
         /// <summary>

@@ -1,0 +1,54 @@
+using System;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.MJpegDecoder;
+using Sydefen.DataPackets;
+using Sydefen.DataPackets.MJpegDecoder;
+using Sydefen.Definitions.IDs;
+using Sydefen.Layer.Communication.Facade;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The MJPEG decoder as the runtime drives it: a camera address received with user and
+    /// password goes to its views as camera settings; the settings a view reports go out as an
+    /// address.
+    /// </summary>
+    [TestFixture]
+    public class MJpegDecoderTests
+    {
+        [Test]
+        public void CameraAddressGoesToTheViewAsSettingsAndBack()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            RecordingViews views = new RecordingViews();
+            LayerCommunicationFacade.Singleton.CommunicationStrategy = views;
+            MJpegDecoderComponent decoder = new MJpegDecoderComponent();
+            decoder.ID = new PPCID(1, 2, 12);
+            decoder.CommunicationFacade = facade;
+            decoder.RTValueStore = new MemoryRTValueStore();
+            decoder.ViewCommunication = views;
+            decoder.InitStaticProperties();
+            decoder.AfterLoad();
+            decoder.TurnOn();
+            try
+            {
+                decoder.SharedProperties.GetSharedPropertyByInternalName("SPInVideoSourceUrl").ReceiveValue("admin:secret@127.0.0.1:8080/video.mjpg", DateTime.Now);
+
+                MJpegDecoderTCDP shown = (MJpegDecoderTCDP)views.Data[views.Data.Count - 1];
+                Assert.That(shown.DataTypeSended, Is.EqualTo(SendedData.Setting));
+                Assert.That(shown.Setting.Username, Is.EqualTo("admin"));
+                Assert.That(shown.Setting.Password, Is.EqualTo("secret"));
+                Assert.That(shown.Setting.Url, Is.EqualTo("http://127.0.0.1:8080/video.mjpg"));
+
+                decoder.DataReceivedFromViewModel(shown);
+                Assert.That(facade.SentOn("SPOutCameraUrl"), Is.EqualTo(new object[] { "http://admin:secret@127.0.0.1:8080/video.mjpg" }));
+            }
+            finally
+            {
+                LayerCommunicationFacade.Singleton.CommunicationStrategy = null;
+                decoder.TurnOff();
+                decoder.Dispose();
+            }
+        }
+    }
+}
