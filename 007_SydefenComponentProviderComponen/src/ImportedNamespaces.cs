@@ -36,6 +36,8 @@ namespace Sydefen.Utils.Time { }
 namespace SydefenSELDATRO { }
 
 // Imported by the components G to O, nothing used from them.
+namespace Sydefen.Definitions.DataSet { }
+namespace Sydefen.Definitions.FileSystem { }
 namespace Component.Utils.ChartUtils { }
 namespace ControlObjectBuilder { }
 namespace Deprecated { }

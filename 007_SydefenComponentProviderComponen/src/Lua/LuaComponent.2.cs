@@ -224,6 +224,9 @@ namespace Sydefen.ComponentProvider.Components.Lua
         #endregion DynmaicSharedProperties
 
         #region DataProcessing
+#if REPEATED_DEFINITIONS
+        // These two repeat the classes of LuaComponent.4.cs, whose one-argument SpecialTriggerData
+        // is the form the component creates; the repeat stays out of the build.
         struct SpTriggerData
         {
             public SharedProperty sp;
@@ -247,6 +250,7 @@ namespace Sydefen.ComponentProvider.Components.Lua
                 this.value = value;
             }
         }
+#endif
 
         /// <summary>
         /// Values arriving before the component is initialized are queued and processed by the next

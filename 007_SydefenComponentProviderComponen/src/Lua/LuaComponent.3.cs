@@ -946,9 +946,9 @@ namespace Sydefen.ComponentProvider.Components.Lua
 
         #region Helper
 
-        private void PrintMessageToDebugSp(string message, bool traceLog, bool verboseOnly)
+        private void PrintMessageToDebugSp(string message, bool traceLog = false, bool verbose = false)
         {
-            if (!verboseOnly || Verbose)
+            if (!verbose || Verbose)
             {
                 // The marker between the prefix and the message is part of the sent text. Changing
                 // it changes what receivers of the debug value get.

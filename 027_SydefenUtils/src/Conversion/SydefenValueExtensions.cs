@@ -39,5 +39,40 @@ namespace Sydefen.Utils.Conversion
         {
             return SydefenValueConverter.ConvertToBooleanDotNetType(value);
         }
+
+        public static bool IsInteger(this object value)
+        {
+            return SydefenValueChecker.IsInteger(value);
+        }
+
+        public static bool IsUnsignedInteger(this object value)
+        {
+            return SydefenValueChecker.IsUnsignedInteger(value);
+        }
+
+        public static bool IsFloat(this object value)
+        {
+            return SydefenValueChecker.IsFloat(value);
+        }
+
+        public static bool IsString(this object value)
+        {
+            return SydefenValueChecker.IsString(value);
+        }
+
+        public static object ConvertToNumericDotNetType(this object value)
+        {
+            return SydefenValueConverter.ConvertToNumericDotNetType(value);
+        }
+
+        public static string ConvertToStringDotNetType(this object value)
+        {
+            return SydefenValueConverter.ConvertToStringDotNetType(value);
+        }
+
+        public static double ConvertToDoubleDotNetType(this object value)
+        {
+            return SydefenValueConverter.ConvertToDoubleDotNetType(value);
+        }
     }
 }

@@ -492,6 +492,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Number of channels the component has (a component with a channel list overrides it).
+        /// </summary>
+        public virtual int GetChannelCount()
+        {
+            return 0;
+        }
+
+        /// <summary>
         /// License points the component takes; 0 for components without a license value.
         /// </summary>
         public virtual int GetComponentLicenseValue()

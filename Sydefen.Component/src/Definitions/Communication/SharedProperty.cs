@@ -127,6 +127,16 @@ namespace Sydefen.Component.Definitions.Communication
         public object LastValue { get; set; }
         #endregion Properties
 
+        #region Net value
+        /// <summary>
+        /// The value on the shared property's net as it last passed here (sent or received).
+        /// </summary>
+        public object GetCurrentNetValue()
+        {
+            return LastValue;
+        }
+        #endregion Net value
+
         #region Methods
         /// <summary>
         /// true if the shared property sends values.

@@ -1,0 +1,55 @@
+using System;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.Lua;
+using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.Lua;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The script component as the runtime drives it: a value received on a trigger input runs
+    /// the Lua script, and what the script writes to an output goes out on that output.
+    /// </summary>
+    [TestFixture]
+    public class LuaTests
+    {
+        [Test]
+        public void ValueOnATriggerInputRunsTheScriptAndItsOutputIsSent()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            LuaComponent script = new LuaComponent();
+            script.ID = new PPCID(1, 2, 14);
+            script.AutoIncrementID = 14;
+            script.CommunicationFacade = facade;
+            script.RTValueStore = new MemoryRTValueStore();
+            using (TempConfigStore store = new TempConfigStore())
+            {
+                script.ConnectToRTConfigDataStore(store.Manager);
+                script.InitStaticProperties();
+                LuaChannelList channels = new LuaChannelList();
+                channels.Add("1", new LuaChannel { ID = 1, Name = "Level", Direction = Direction.Input, UseAsTriggerInput = true });
+                channels.Add("2", new LuaChannel { ID = 2, Name = "Doubled", Direction = Direction.Output });
+                script._Property_Channels = channels;
+                script._Property_Code = new LuaCodeData { Code = "function ScriptFunc()\n  Doubled = Level * 2\nend" };
+                script.InitDynamicProperties();
+                script.AfterLoad();
+                script.TurnOn();
+                script.SendValuesAfterAllComponentsAreTurnedOn();
+                try
+                {
+                    Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("Debug").Exists(d => ((string)d).Contains("Init done"))), Is.True);
+                    script.SharedProperties.GetSharedPropertyByInternalName("Level").ReceiveValue(21, DateTime.Now);
+
+                    Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("Doubled").Count > 0), Is.True, string.Join("\n", facade.SentOn("Debug")));
+                    Assert.That(Convert.ToDouble(facade.SentOn("Doubled")[0]), Is.EqualTo(42.0));
+                }
+                finally
+                {
+                    script.TurnOff();
+                    script.Dispose();
+                    script.DisconnectFromRTConfigDataStore();
+                }
+            }
+        }
+    }
+}
