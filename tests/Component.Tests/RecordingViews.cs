@@ -40,5 +40,16 @@ namespace Component.Tests
         {
             SendCommandToView(packet);
         }
+
+        /// <summary>
+        /// The components' tests send nothing from views.
+        /// </summary>
+        public void SendCommandToModel(SydefenCommandPacket packet)
+        {
+        }
+
+        public void SendDataToModel(SydefenDataPacket packet)
+        {
+        }
     }
 }

@@ -227,6 +227,28 @@ namespace Sydefen.Component.Definitions
         {
             return false;
         }
+        /// <summary>
+        /// Names of the registered properties; the runtime saves and loads their values.
+        /// </summary>
+        public List<string> GetStoredPropertyNames()
+        {
+            lock (_PropertyLock)
+            {
+                return new List<string>(_Properties.Keys);
+            }
+        }
+
+        /// <summary>
+        /// The type a property was registered with; null for a name that was never registered.
+        /// </summary>
+        public Type GetStoredPropertyType(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
+            }
+        }
         #endregion Property store
 
         #region Runtime values

@@ -28,5 +28,15 @@ namespace Sydefen.Layer.Communication.Definitions
         /// Sends a command to the view of the client the packet names (its ClientID).
         /// </summary>
         void SendCommandToSingleView(SydefenCommandPacket packet);
+
+        /// <summary>
+        /// Sends a command of a view to its component (the packet's ID).
+        /// </summary>
+        void SendCommandToModel(SydefenCommandPacket packet);
+
+        /// <summary>
+        /// Sends data of a view to its component (the packet's ID).
+        /// </summary>
+        void SendDataToModel(SydefenDataPacket packet);
     }
 }

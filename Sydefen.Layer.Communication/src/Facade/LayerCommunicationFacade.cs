@@ -1,5 +1,8 @@
+using System.IO;
+using System.Threading.Tasks;
 using Sydefen.DataPackets;
 using Sydefen.Definitions;
+using Sydefen.Definitions.IDs;
 using Sydefen.Layer.Communication.Definitions;
 
 namespace Sydefen.Layer.Communication.Facade
@@ -10,7 +13,7 @@ namespace Sydefen.Layer.Communication.Facade
     /// packets travel; the facade hands every packet to it. Without a strategy (no views are
     /// connected) packets are dropped with a trace line.
     /// </summary>
-    public class LayerCommunicationFacade : ILayerCommunication
+    public class LayerCommunicationFacade : ILayerCommunication, ILayerCommunicationFacade
     {
         #region Attributes
         private static readonly LayerCommunicationFacade _Singleton = new LayerCommunicationFacade();
@@ -32,6 +35,11 @@ namespace Sydefen.Layer.Communication.Facade
         /// The way the packets travel, set by the host program.
         /// </summary>
         public ILayerCommunication CommunicationStrategy { get; set; }
+
+        /// <summary>
+        /// The page the views show, set by the program that shows them.
+        /// </summary>
+        public PPCID ActualPage { get; set; }
         #endregion Properties
 
         #region ILayerCommunication
@@ -70,7 +78,60 @@ namespace Sydefen.Layer.Communication.Facade
                 strategy.SendCommandToSingleView(packet);
             }
         }
+
+        public void SendCommandToModel(SydefenCommandPacket packet)
+        {
+            ILayerCommunication strategy = GetStrategy(packet);
+            if (strategy != null)
+            {
+                strategy.SendCommandToModel(packet);
+            }
+        }
+
+        public void SendDataToModel(SydefenDataPacket packet)
+        {
+            ILayerCommunication strategy = GetStrategy(packet);
+            if (strategy != null)
+            {
+                strategy.SendDataToModel(packet);
+            }
+        }
+
         #endregion ILayerCommunication
+
+        #region ILayerCommunicationFacade
+        /// <summary>
+        /// The strategy's answer; null when the strategy carries no answers.
+        /// </summary>
+        public Task<SydefenDataPacket> SendDataToModelWithReturn(SydefenDataPacket packet)
+        {
+            ILayerCommunicationFacade strategy = GetStrategy(packet) as ILayerCommunicationFacade;
+            return strategy != null ? strategy.SendDataToModelWithReturn(packet) : Task.FromResult<SydefenDataPacket>(null);
+        }
+
+        public void UploadFileToServer(PPCID ID, object param, string FileName)
+        {
+            ILayerCommunicationFacade strategy = GetStrategy(FileName) as ILayerCommunicationFacade;
+            if (strategy != null)
+            {
+                strategy.UploadFileToServer(ID, param, FileName);
+            }
+        }
+
+        public Stream GetDataExportStream(PPCID ID, object parameter)
+        {
+            ILayerCommunicationFacade strategy = GetStrategy(ID) as ILayerCommunicationFacade;
+            return strategy != null ? strategy.GetDataExportStream(ID, parameter) : null;
+        }
+        #endregion ILayerCommunicationFacade
+
+        /// <summary>
+        /// The page the views show.
+        /// </summary>
+        public PPCID GetActualPage()
+        {
+            return ActualPage;
+        }
 
         #region Methods
         private ILayerCommunication GetStrategy(object packet)

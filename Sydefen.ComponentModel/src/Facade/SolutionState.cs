@@ -1,0 +1,12 @@
+namespace Sydefen.ComponentModel.Facade
+{
+    /// <summary>
+    /// Whether the component model holds a solution.
+    /// </summary>
+    public enum SolutionState
+    {
+        NO_SOLUTION,
+        NEW_SOLUTION,
+        SOLUTION_LOADED
+    }
+}

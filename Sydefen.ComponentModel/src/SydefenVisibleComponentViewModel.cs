@@ -1,0 +1,479 @@
+using System;
+using System.Windows;
+using Sydefen.Component.Definitions;
+using Sydefen.ComponentModel.Facade;
+using Sydefen.DataPackets;
+using Sydefen.DataPackets.UserActionLogging;
+using Sydefen.Definitions;
+using Sydefen.Definitions.Graphic;
+using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.Info;
+using Sydefen.Definitions.Rights;
+using Sydefen.Layer.Communication.Facade;
+
+namespace Sydefen.ComponentModel
+{
+    /// <summary>
+    /// Base of the view models of the components that have a control on the pages. It keeps the
+    /// properties every control has (position, size, look, rights), tells bound views of each
+    /// change, takes the data and commands its component sends to the view
+    /// (DataReceivedFromComponentModel, CommandReceivedFromComponentModel) and sends the user's
+    /// input to the component through the layer facade (SendCommandToModel, SendDataToModel).
+    /// The component model drives its life cycle: InitStaticProperties, AfterLoad, TurnOn,
+    /// AfterAllComponentsAreTurnedOn, ..., TurnOff, Dispose.
+    /// </summary>
+    public class SydefenVisibleComponentViewModel : SydefenComponentViewModel
+    {
+        #region Constants
+        /// <summary>
+        /// Value of SydefenDataPacket.Visible that hides the view.
+        /// </summary>
+        private const byte PACKET_INVISIBLE = 0;
+        #endregion Constants
+
+        #region Attributes
+        private bool _VisibleBySp = true;
+        private bool _VisibleByRights = true;
+        /// <summary>
+        /// A Visibility, kept as object: a field of a WPF type would keep the class from loading
+        /// where WPF is missing (server runtime under Mono).
+        /// </summary>
+        private object _IsLockedBySp;
+        private bool _SimulationOn;
+        #endregion Attributes
+
+        #region Properties of every view
+        public int X
+        {
+            get { return (int)GetValue("X"); }
+            set { SetValue("X", value); OnPropertyChanged("X"); }
+        }
+
+        public int Y
+        {
+            get { return (int)GetValue("Y"); }
+            set { SetValue("Y", value); OnPropertyChanged("Y"); }
+        }
+
+        public int Z
+        {
+            get { return (int)GetValue("Z"); }
+            set { SetValue("Z", value); OnPropertyChanged("Z"); }
+        }
+
+        public int Width
+        {
+            get { return (int)GetValue("Width"); }
+            set { SetValue("Width", value); OnPropertyChanged("Width"); }
+        }
+
+        public int Height
+        {
+            get { return (int)GetValue("Height"); }
+            set { SetValue("Height", value); OnPropertyChanged("Height"); }
+        }
+
+        /// <summary>
+        /// Visibility set in the editor; the view is shown only if the component's Visible shared
+        /// property and the user's rights allow it too (Visibility).
+        /// </summary>
+        public bool Visible
+        {
+            get { return (bool)GetValue("Visible"); }
+            set { SetValue("Visible", value); OnPropertyChanged("Visible"); OnPropertyChanged("Visibility"); }
+        }
+
+        /// <summary>
+        /// What the view shows: visible when the editor setting, the component's Visible shared
+        /// property and the user's visible rights all allow it.
+        /// </summary>
+        public Visibility Visibility
+        {
+            get { return Visible && _VisibleBySp && _VisibleByRights ? Visibility.Visible : Visibility.Collapsed; }
+        }
+
+        /// <summary>
+        /// Opacity of the view, 0 to 1.
+        /// </summary>
+        public double Opacity
+        {
+            get { return (double)GetValue("Opacity"); }
+            set { SetValue("Opacity", value); OnPropertyChanged("Opacity"); }
+        }
+
+        public string ToolTip
+        {
+            get { return (string)GetValue("ToolTip"); }
+            set { SetValue("ToolTip", value); OnPropertyChanged("ToolTip"); }
+        }
+
+        public int CornerRadius
+        {
+            get { return (int)GetValue("CornerRadius"); }
+            set { SetValue("CornerRadius", value); OnPropertyChanged("CornerRadius"); }
+        }
+
+        public GraphicInfo BackgroundBrush
+        {
+            get { return (GraphicInfo)GetValue("BackgroundBrush"); }
+            set { SetValue("BackgroundBrush", value); OnPropertyChanged("BackgroundBrush"); }
+        }
+
+        public GraphicInfo BorderBrush
+        {
+            get { return (GraphicInfo)GetValue("BorderBrush"); }
+            set { SetValue("BorderBrush", value); OnPropertyChanged("BorderBrush"); }
+        }
+
+        public int BorderThicknessSurrogateValue
+        {
+            get { return (int)GetValue("BorderThicknessSurrogateValue"); }
+            set { SetValue("BorderThicknessSurrogateValue", value); OnPropertyChanged("BorderThicknessSurrogateValue"); }
+        }
+
+        public double RotationAngle
+        {
+            get { return (double)GetValue("RotationAngle"); }
+            set { SetValue("RotationAngle", value); OnPropertyChanged("RotationAngle"); }
+        }
+
+        public SydefenTextFormatData TextFormat
+        {
+            get { return (SydefenTextFormatData)GetValue("TextFormat"); }
+            set { SetValue("TextFormat", value); OnPropertyChanged("TextFormat"); }
+        }
+
+        /// <summary>
+        /// Who may see and use the view.
+        /// </summary>
+        public RightsConfiguration Rights
+        {
+            get { return (RightsConfiguration)GetValue("Rights"); }
+            set { SetValue("Rights", value); OnPropertyChanged("Rights"); }
+        }
+
+        /// <summary>
+        /// Shows the lock sign over the view while the component's LockedBySp shared property
+        /// locks it.
+        /// </summary>
+        public Visibility IsLockedBySp
+        {
+            get { return _IsLockedBySp != null ? (Visibility)_IsLockedBySp : Visibility.Collapsed; }
+            set { _IsLockedBySp = value; OnPropertyChanged("IsLockedBySp"); }
+        }
+
+        /// <summary>
+        /// true between SimulationOn and SimulationOff (the editor runs the components).
+        /// </summary>
+        public bool IsSimulationOn
+        {
+            get { return _SimulationOn; }
+        }
+        #endregion Properties of every view
+
+        #region Properties
+        /// <summary>
+        /// Registers the properties every view has; subclasses call the base first.
+        /// </summary>
+        public override void InitStaticProperties()
+        {
+            base.InitStaticProperties();
+
+            AddProperty("X", typeof(int), 0, 0);
+            AddProperty("Y", typeof(int), 0, 0);
+            AddProperty("Z", typeof(int), 0, 0);
+            AddProperty("Width", typeof(int), 0, 100);
+            AddProperty("Height", typeof(int), 0, 50);
+            AddProperty("Visible", typeof(bool), 0, true);
+            AddProperty("Opacity", typeof(double), 0, 1.0);
+            AddProperty("ToolTip", typeof(string), 0, string.Empty);
+            AddProperty("CornerRadius", typeof(int), 0, 0);
+            AddProperty("BackgroundBrush", typeof(GraphicInfo), 0, SydefenBrushes.Transparent);
+            AddProperty("BorderBrush", typeof(GraphicInfo), 0, SydefenBrushes.Transparent);
+            AddProperty("BorderThicknessSurrogateValue", typeof(int), 0, 0);
+            AddProperty("RotationAngle", typeof(double), 0, 0.0);
+            AddProperty("TextFormat", typeof(SydefenTextFormatData), 0, new SydefenTextFormatData());
+            AddProperty("Rights", typeof(RightsConfiguration), 0, new RightsConfiguration());
+
+            InitCommands();
+        }
+
+        /// <summary>
+        /// Creates the commands the view binds to; called at the end of InitStaticProperties.
+        /// </summary>
+        public virtual void InitCommands()
+        {
+        }
+
+        /// <summary>
+        /// Sets a property of every view (editor, loaded solution): the value is kept and bound
+        /// views are told. Returns false for the names of the subclasses, which handle them after
+        /// the base.
+        /// </summary>
+        public override bool TriggerValue(string sInternalPropertyName, object Value, ref string ErrorMessage)
+        {
+            bool bRet = base.TriggerValue(sInternalPropertyName, Value, ref ErrorMessage);
+            switch (sInternalPropertyName)
+            {
+                case "X":
+                case "Y":
+                case "Z":
+                case "Width":
+                case "Height":
+                case "CornerRadius":
+                case "BorderThicknessSurrogateValue":
+                case "Opacity":
+                case "RotationAngle":
+                case "ToolTip":
+                case "BackgroundBrush":
+                case "BorderBrush":
+                case "TextFormat":
+                case "Rights":
+                    try
+                    {
+                        SetValue(sInternalPropertyName, ConvertTo(sInternalPropertyName, Value));
+                        OnPropertyChanged(sInternalPropertyName);
+                        bRet = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorMessage = ex.Message;
+                        bRet = false;
+                    }
+                    break;
+                case "Visible":
+                    try
+                    {
+                        Visible = Convert.ToBoolean(Value);
+                        bRet = true;
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorMessage = ex.Message;
+                        bRet = false;
+                    }
+                    break;
+            }
+            return bRet;
+        }
+
+        /// <summary>
+        /// Numbers arrive as any numeric type (editor, files); the registered type is kept.
+        /// </summary>
+        private object ConvertTo(string sInternalPropertyName, object Value)
+        {
+            object current = GetValue(sInternalPropertyName);
+            if (Value is IConvertible && current is IConvertible && !(current is string) && Value.GetType() != current.GetType())
+            {
+                return Convert.ChangeType(Value, current.GetType());
+            }
+            return Value;
+        }
+        #endregion Properties
+
+        #region Life cycle
+        /// <summary>
+        /// The components run (server, editor simulation, client connected).
+        /// </summary>
+        public virtual void TurnOn()
+        {
+            ApplyUserRights();
+        }
+
+        /// <summary>
+        /// Called once every view model is turned on.
+        /// </summary>
+        public virtual void AfterAllComponentsAreTurnedOn()
+        {
+        }
+
+        public virtual void TurnOff()
+        {
+        }
+
+        /// <summary>
+        /// The editor starts running the components.
+        /// </summary>
+        public virtual void SimulationOn()
+        {
+            _SimulationOn = true;
+        }
+
+        /// <summary>
+        /// The editor stops running the components.
+        /// </summary>
+        public virtual void SimulationOff()
+        {
+            _SimulationOn = false;
+        }
+
+        /// <summary>
+        /// Called after the solution was saved.
+        /// </summary>
+        public virtual void AfterSaving()
+        {
+        }
+
+        /// <summary>
+        /// The logged-in user changed: the view is shown only if the user may see it.
+        /// </summary>
+        public virtual void ApplyUserRights()
+        {
+            RightsConfiguration rc = Rights;
+            _VisibleByRights = rc == null || ComponentModelFacade.Singleton.UserManager.VisibleAuthorization(rc);
+            OnPropertyChanged("Visibility");
+        }
+
+        /// <summary>
+        /// A page is about to be shown. Returns whether the user may see it (asking for a login
+        /// when WithLogin is set and the user may not).
+        /// </summary>
+        public virtual bool PageSwitchOccurs(PPCID ppcid, bool WithLogin = true, PPCID ID = default(PPCID), bool RespectVisibleRight = false)
+        {
+            if (RespectVisibleRight && Rights != null && !ComponentModelFacade.Singleton.UserManager.VisibleAuthorization(Rights))
+            {
+                return false;
+            }
+            return ComponentModelFacade.Singleton.HasUserPageRights(ppcid, WithLogin);
+        }
+        #endregion Life cycle
+
+        #region From the component
+        /// <summary>
+        /// Data the component sent to its views. The base takes the view state the component
+        /// base sends (visibility, opacity); subclasses call it first and handle their packets.
+        /// </summary>
+        public virtual void DataReceivedFromComponentModel(SydefenDataPacket value)
+        {
+            if (value == null)
+            {
+                return;
+            }
+            if (value is SydefenDataPacket.OpacityDataPacket)
+            {
+                Opacity = ((SydefenDataPacket.OpacityDataPacket)value).OpacityValue / 255.0;
+            }
+            else if (value.GetType() == typeof(SydefenDataPacket))
+            {
+                SetVisibility(value.Visible);
+            }
+        }
+
+        /// <summary>
+        /// A command the component sent to its views.
+        /// </summary>
+        public virtual void CommandReceivedFromComponentModel(SydefenCommandPacket value)
+        {
+        }
+
+        /// <summary>
+        /// Applies the visibility the component sends in its packets (its Visible shared
+        /// property): 0 hides the view.
+        /// </summary>
+        public void SetVisibility(byte visible)
+        {
+            bool bVisible = visible != PACKET_INVISIBLE;
+            if (bVisible != _VisibleBySp)
+            {
+                _VisibleBySp = bVisible;
+                OnPropertyChanged("Visibility");
+            }
+        }
+        #endregion From the component
+
+        #region To the component
+        /// <summary>
+        /// Sends the user's input to the component; the packet names it by its ID.
+        /// </summary>
+        public void SendCommandToModel(SydefenCommandPacket packet)
+        {
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.ID.IsEmpty())
+            {
+                packet.ID = ID;
+            }
+            LayerCommunicationFacade.Singleton.SendCommandToModel(packet);
+        }
+
+        public void SendDataToModel(SydefenDataPacket packet)
+        {
+            if (packet == null)
+            {
+                return;
+            }
+            if (packet.ID.IsEmpty())
+            {
+                packet.ID = ID;
+            }
+            LayerCommunicationFacade.Singleton.SendDataToModel(packet);
+        }
+
+        /// <summary>
+        /// Records what the user did with the view (who, where, what) on the server.
+        /// </summary>
+        public void LogUserAction(string sAction, string sParameter)
+        {
+            try
+            {
+                UserActionRecord record = new UserActionRecord(ID);
+                record.TimeStamp = DateTime.Now;
+                record.MachineName = Environment.MachineName;
+                UserInfo user = GetLoggedInUserInfo();
+                record.UserName = user != null && user.Name != null ? user.Name : string.Empty;
+                PageInfo page = ComponentModelFacade.Singleton.GetPageInfo(ID.ToPageID());
+                record.PageName = page != null ? page.Name : string.Empty;
+                record.ComponentType = GetType().Name;
+                record.ComponentVisibleName = Name;
+                record.ComponentName = Name;
+                record.Action = sAction;
+                record.Parameter = sParameter;
+                LayerCommunicationFacade.Singleton.SendDataToModel(record);
+            }
+            catch (Exception ex)
+            {
+                SimpleTrace.Warning(ex.ToString());
+            }
+        }
+        #endregion To the component
+
+        #region Rights
+        /// <summary>
+        /// true if the logged-in user may use the view (no login is asked for).
+        /// </summary>
+        public bool HasUsableRight(RightsConfiguration rc)
+        {
+            return rc == null || ComponentModelFacade.Singleton.UserManager.UsableAuthorization(rc);
+        }
+
+        public bool UsableAuthorization(RightsConfiguration rc)
+        {
+            return HasUsableRight(rc);
+        }
+
+        /// <summary>
+        /// true if the logged-in user may use the view; if not, the user is asked to log in and
+        /// the rights of the new user decide.
+        /// </summary>
+        public bool UsableAuthorizationWithLogin(RightsConfiguration rc)
+        {
+            return rc == null || ComponentModelFacade.Singleton.UsableAuthorizationWithLogin(rc, ID.ToPageID());
+        }
+
+        /// <summary>
+        /// true if the project has no user management switched on (everybody may do everything).
+        /// </summary>
+        public bool HasFullAccess()
+        {
+            return ComponentModelFacade.Singleton.UserManager.FullAccess;
+        }
+
+        public UserInfo GetLoggedInUserInfo()
+        {
+            return ComponentModelFacade.Singleton.UserManager.GetLoggedInUserInfo();
+        }
+        #endregion Rights
+    }
+}

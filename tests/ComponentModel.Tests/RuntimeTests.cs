@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using NUnit.Framework;
+using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.Communication;
+using Sydefen.ComponentModel.Facade;
+using Sydefen.ComponentProvider.TypeInfo;
+using Sydefen.Definitions.IDs;
+
+namespace ComponentModel.Tests
+{
+    /// <summary>
+    /// The component model as a runtime: components placed on a page and connected by a net,
+    /// the page saved, the solution loaded again and started.
+    /// </summary>
+    [TestFixture]
+    public class RuntimeTests
+    {
+        private string _Folder;
+
+        [SetUp]
+        public void SetUp()
+        {
+            _Folder = Path.Combine(Path.GetTempPath(), "ComponentModelTests_" + Guid.NewGuid().ToString("N"));
+        }
+
+        [TearDown]
+        public void TearDown()
+        {
+            ComponentModelFacade.Singleton.UnloadSolution(false);
+            try
+            {
+                Directory.Delete(_Folder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        private static SharedPropertyPacketID SP(PPCID ComponentID, string sName)
+        {
+            SharedProperty sp = ComponentModelFacade.Singleton.GetComponent(ComponentID).SharedProperties.GetSharedPropertyByInternalName(sName);
+            return new SharedPropertyPacketID(ComponentID, sp.SPID, 0, false);
+        }
+
+        [Test]
+        public void SavedNetCarriesCounterValueToMinMaxAvgWhichSendsItsMaximumOn()
+        {
+            ComponentModelFacade cmf = ComponentModelFacade.Singleton;
+            string sSolutionFile = TestSolution.Create(_Folder);
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+
+            PPCID counterID = cmf.AddNewComponentConglomerate(TestSolution.Page, TestSolution.Register(new CounterTypeInfo()));
+            PPCID minMaxID = cmf.AddNewComponentConglomerate(TestSolution.Page, TestSolution.Register(new MinMaxAvgTypeInfo()));
+            cmf.CreateNet(SP(counterID, "Count"), SP(minMaxID, "Value"));
+            Assert.That(cmf.SavePage(_Folder, TestSolution.Page, null), Is.True);
+            cmf.UnloadSolution(false);
+
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+            cmf.Start(TestSolution.Project);
+            SydefenComponent counter = cmf.GetComponent(counterID);
+            SydefenComponent minMax = cmf.GetComponent(minMaxID);
+            counter.SharedProperties.GetSharedPropertyByInternalName("Input").ReceiveValue(true, DateTime.Now);
+
+            Assert.That(counter.Name, Is.EqualTo("Counter1"));
+            Assert.That(minMax.SharedProperties.GetSharedPropertyByInternalName("Value").LastValue, Is.EqualTo(1));
+            Assert.That(minMax.SharedProperties.GetSharedPropertyByInternalName("Max").LastValue, Is.EqualTo(1.0));
+        }
+    }
+}
