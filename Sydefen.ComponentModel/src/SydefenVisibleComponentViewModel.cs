@@ -1,4 +1,5 @@
 using System;
+using System.Linq.Expressions;
 using System.Windows;
 using Sydefen.Component.Definitions;
 using Sydefen.ComponentModel.Facade;
@@ -24,6 +25,139 @@ namespace Sydefen.ComponentModel
     /// </summary>
     public class SydefenVisibleComponentViewModel : SydefenComponentViewModel
     {
+        #region Nested types
+        /// <summary>
+        /// Flags of AddProperty: how the editor groups a property.
+        /// </summary>
+        public static class SydefenProperty
+        {
+            public const ushort cNone = 0;
+
+            public static class PropertyCategorization
+            {
+                /// <summary>
+                /// Look and behaviour.
+                /// </summary>
+                public const ushort LuK = 0x0001;
+
+                public const ushort Advanced = 0x0002;
+            }
+
+            /// <summary>
+            /// The user actions the rights check of a view applies to (Rights.ActivationFlags).
+            /// </summary>
+            public enum ActivationFlagType : byte
+            {
+                MouseDown = 0x01,
+                MouseUp = 0x02
+            }
+        }
+
+        /// <summary>
+        /// Flags of AddProperty for properties of every instance alike.
+        /// </summary>
+        public static class SydefenStaticPropertyFlags
+        {
+            public const ushort None = 0;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty.
+        /// </summary>
+        public static class PropertyAttribute
+        {
+            public const ushort None = 0;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty: who sees the property.
+        /// </summary>
+        public enum PropertyFlag : ushort
+        {
+            Normal = 0,
+            /// <summary>
+            /// Not shown in the editor.
+            /// </summary>
+            Invisible = 0x0004,
+            /// <summary>
+            /// Kept and saved for the view model's own use only.
+            /// </summary>
+            InternalOnly = 0x0008
+        }
+
+        /// <summary>
+        /// Flags of AddProperty.
+        /// </summary>
+        public enum SydefenAttributes : ushort
+        {
+            None = 0,
+            /// <summary>
+            /// Changes of the property are not kept in the solution's change history.
+            /// </summary>
+            SkipVersionHistory = 0x0010
+        }
+
+        /// <summary>
+        /// The user actions the rights check of a view applies to (Rights.ActivationFlags).
+        /// </summary>
+        [Flags]
+        public enum EnumRightsActivationFlags : byte
+        {
+            OnNormalClick = 0x01,
+            OnRightClick = 0x02,
+            NoInvalidationOnLowerRight = 0x04,
+            CheckRightsForClient = 0x08
+        }
+
+        /// <summary>
+        /// The checks of a view's rights (Rights.ActivationFlags).
+        /// </summary>
+        public static class SydefenActivationFlags
+        {
+            public const byte VisibilityFlag = 0x01;
+            public const byte ActivationFlag = 0x02;
+            public const byte AuthorizationKeyFlag = 0x04;
+        }
+
+        /// <summary>
+        /// Rights.ActivationFlags of the views shown in the cockpit.
+        /// </summary>
+        public enum CkModuleRightsFlags : byte
+        {
+            ShowInCockpit = 0x01
+        }
+
+        /// <summary>
+        /// Rights.ActivationFlags of the editors shown in views.
+        /// </summary>
+        [Flags]
+        public enum RightsActivationFlags : byte
+        {
+            Editor = 0x01,
+            Lock = 0x02
+        }
+
+        /// <summary>
+        /// Rights.ActivationFlags of the views that configure the client.
+        /// </summary>
+        [Flags]
+        public enum UserConfigAppSelectionFunction : byte
+        {
+            Client = 0x01,
+            ClientAdvanced = 0x02
+        }
+
+        /// <summary>
+        /// Names of the user actions the views record (LogUserAction).
+        /// </summary>
+        public static class UserActionDescriptions
+        {
+            public const string ClickOn = "ClickOn";
+            public const string ClickOff = "ClickOff";
+            public const string ClickAuto = "ClickAuto";
+        }
+        #endregion Nested types
+
         #region Constants
         /// <summary>
         /// Value of SydefenDataPacket.Visible that hides the view.
@@ -40,6 +174,7 @@ namespace Sydefen.ComponentModel
         /// </summary>
         private object _IsLockedBySp;
         private bool _SimulationOn;
+        private string _TextColor = string.Empty;
         #endregion Attributes
 
         #region Properties of every view
@@ -160,6 +295,14 @@ namespace Sydefen.ComponentModel
         {
             get { return _IsLockedBySp != null ? (Visibility)_IsLockedBySp : Visibility.Collapsed; }
             set { _IsLockedBySp = value; OnPropertyChanged("IsLockedBySp"); }
+        }
+
+        /// <summary>
+        /// Name of the client screen the view runs on.
+        /// </summary>
+        public string Uid
+        {
+            get { return Startpage.GetClientScreenNameForMain(); }
         }
 
         /// <summary>
@@ -439,7 +582,52 @@ namespace Sydefen.ComponentModel
         }
         #endregion To the component
 
+        #region Property changes
+        /// <summary>
+        /// Tells bound views that a property changed.
+        /// </summary>
+        protected void RaisePropertyChanged(string propertyName)
+        {
+            OnPropertyChanged(propertyName);
+        }
+
+        /// <summary>
+        /// Tells bound views that the property the expression names changed.
+        /// </summary>
+        protected void RaisePropertyChanged<T>(Expression<Func<T>> property)
+        {
+            MemberExpression member = property.Body as MemberExpression;
+            if (member != null)
+            {
+                OnPropertyChanged(member.Member.Name);
+            }
+        }
+
+        /// <summary>
+        /// Colour of the view's text as the component sends it (its TextColor shared property),
+        /// e.g. "#FFFF0000"; empty for the view's own colour.
+        /// </summary>
+        public string TextColor
+        {
+            get { return _TextColor; }
+            set { _TextColor = value ?? string.Empty; OnPropertyChanged("TextColor"); }
+        }
+
+        public void SetTextColorFromString(string sColorCode)
+        {
+            TextColor = sColorCode;
+        }
+        #endregion Property changes
+
         #region Rights
+        /// <summary>
+        /// true if the logged-in user may see the view.
+        /// </summary>
+        public bool VisibleAuthorization(RightsConfiguration rc)
+        {
+            return rc == null || ComponentModelFacade.Singleton.UserManager.VisibleAuthorization(rc);
+        }
+
         /// <summary>
         /// true if the logged-in user may use the view (no login is asked for).
         /// </summary>

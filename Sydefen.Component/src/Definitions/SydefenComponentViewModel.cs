@@ -52,6 +52,16 @@ namespace Sydefen.Component.Definitions
         /// Name of the component.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// The component lies on a master page (shown below other pages); saved with the view
+        /// model.
+        /// </summary>
+        public bool IsMasterPageComponent
+        {
+            get { return (bool)GetValue("IsMasterPageComponent"); }
+            set { SetValue("IsMasterPageComponent", value); OnPropertyChanged("IsMasterPageComponent"); }
+        }
         #endregion Properties
 
         #region INotifyPropertyChanged
@@ -157,6 +167,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public virtual void InitStaticProperties()
         {
+            AddProperty("IsMasterPageComponent", typeof(bool), 0, false);
         }
 
         /// <summary>

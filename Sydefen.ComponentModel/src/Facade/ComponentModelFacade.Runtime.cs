@@ -201,6 +201,7 @@ namespace Sydefen.ComponentModel.Facade
             {
                 SetUpViewModel(vm, ci);
                 vm.InitStaticProperties();
+                vm.IsMasterPageComponent = page.Info.IsMasterPage;
                 vm.AfterLoad();
             }
 

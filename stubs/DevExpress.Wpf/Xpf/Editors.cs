@@ -391,5 +391,43 @@ namespace DevExpress.Xpf.Editors.Settings
     }
 }
 
-namespace DevExpress.Xpf.Editors.Themes { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Editors.Themes
+{
+    /// <summary>
+    /// The styles of the calculator a theme provides.
+    /// </summary>
+    public enum CalculatorThemeKeys
+    {
+        ControlStyle,
+        ButtonStyle,
+        OperationButtonStyle
+    }
+
+    /// <summary>
+    /// Resource key of a calculator style of a theme: equal keys name the same resource, so it
+    /// finds the style a theme's resource dictionary registers under it.
+    /// </summary>
+    public class CalculatorThemeKeyExtension : System.Windows.Markup.MarkupExtension
+    {
+        public CalculatorThemeKeys ResourceKey { get; set; }
+
+        public string ThemeName { get; set; }
+
+        public override object ProvideValue(System.IServiceProvider serviceProvider)
+        {
+            return this;
+        }
+
+        public override bool Equals(object obj)
+        {
+            CalculatorThemeKeyExtension other = obj as CalculatorThemeKeyExtension;
+            return other != null && other.ResourceKey == ResourceKey && other.ThemeName == ThemeName;
+        }
+
+        public override int GetHashCode()
+        {
+            return ResourceKey.GetHashCode() ^ (ThemeName ?? string.Empty).GetHashCode();
+        }
+    }
+}
 namespace DevExpress.Xpf.Editors.ExpressionEditor { internal static class NamespaceMarker { } }

@@ -5,6 +5,7 @@ namespace Sydefen.Definitions.MarqueeText
     /// </summary>
     public enum Directions
     {
-        ScrollLeft
+        ScrollLeft,
+        ToLeft = ScrollLeft
     }
 }
