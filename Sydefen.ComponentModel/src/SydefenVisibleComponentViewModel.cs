@@ -331,8 +331,9 @@ namespace Sydefen.ComponentModel
             AddProperty("Opacity", typeof(double), 0, 1.0);
             AddProperty("ToolTip", typeof(string), 0, string.Empty);
             AddProperty("CornerRadius", typeof(int), 0, 0);
-            AddProperty("BackgroundBrush", typeof(GraphicInfo), 0, SydefenBrushes.Transparent);
-            AddProperty("BorderBrush", typeof(GraphicInfo), 0, SydefenBrushes.Transparent);
+            // No brush until the view model or the user sets one: nothing is painted.
+            AddProperty("BackgroundBrush", typeof(GraphicInfo), 0, null);
+            AddProperty("BorderBrush", typeof(GraphicInfo), 0, null);
             AddProperty("BorderThicknessSurrogateValue", typeof(int), 0, 0);
             AddProperty("RotationAngle", typeof(double), 0, 0.0);
             AddProperty("TextFormat", typeof(SydefenTextFormatData), 0, new SydefenTextFormatData());

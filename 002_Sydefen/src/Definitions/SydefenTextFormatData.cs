@@ -10,7 +10,17 @@ namespace Sydefen.Definitions
     [Serializable]
     public class SydefenTextFormatData : ICloneable
     {
-        public TextAlignment FontAlignment { get; set; } = TextAlignment.Left;
+        /// <summary>
+        /// The alignment is kept as its number: a field of a WPF type would keep the class from
+        /// loading where WPF is missing (server runtime under Mono).
+        /// </summary>
+        private int _FontAlignment = (int)TextAlignment.Left;
+
+        public TextAlignment FontAlignment
+        {
+            get { return (TextAlignment)_FontAlignment; }
+            set { _FontAlignment = (int)value; }
+        }
 
         public double FontSize { get; set; } = 12;
 

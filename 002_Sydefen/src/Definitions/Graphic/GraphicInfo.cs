@@ -15,14 +15,18 @@ namespace Sydefen.Definitions.Graphic
     {
         public long ID { get; set; }
 
+        /// <summary>
+        /// A Brush, kept as object: a field of a WPF type would keep the class from loading where
+        /// WPF is missing (server runtime under Mono).
+        /// </summary>
         [XmlIgnore]
         [NonSerialized]
-        private Brush _WPFBrush;
+        private object _WPFBrush;
 
         [XmlIgnore]
         public Brush WPFBrush
         {
-            get { return _WPFBrush; }
+            get { return (Brush)_WPFBrush; }
             set { _WPFBrush = value; }
         }
 
@@ -38,7 +42,7 @@ namespace Sydefen.Definitions.Graphic
 
         public object Clone()
         {
-            return new GraphicInfo(ID, _WPFBrush);
+            return new GraphicInfo(ID, WPFBrush);
         }
 
         public override string ToString()

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using NUnit.Framework;
+using ComponentModel.Tests.Views;
+using Sydefen.Component.Definitions.TypeInfo;
+using Sydefen.ComponentModel;
+using Sydefen.ComponentModel.Facade;
+using Sydefen.DataPackets;
+using Sydefen.Definitions.IDs;
+
+namespace ComponentModel.Tests
+{
+    /// <summary>
+    /// The way from a visible component to its view model in one process (the editor's
+    /// simulation). The view models of 034 need WPF, which Mono lacks, so the text component is
+    /// paired here with a view model that records what arrives (tests/ComponentModel.Views).
+    /// </summary>
+    [TestFixture]
+    public class ViewTests
+    {
+        private string _Folder;
+
+        [SetUp]
+        public void SetUp()
+        {
+            _Folder = Path.Combine(Path.GetTempPath(), "ComponentModelViewTests_" + Guid.NewGuid().ToString("N"));
+        }
+
+        [TearDown]
+        public void TearDown()
+        {
+            ComponentModelFacade.Singleton.UnloadSolution(false);
+            try
+            {
+                Directory.Delete(_Folder, true);
+            }
+            catch (IOException)
+            {
+            }
+        }
+
+        [Test]
+        public void ViewModelTakesTheVisibilityItsComponentSendsToTheView()
+        {
+            ComponentTypeInfo cti = new ComponentTypeInfo()
+            {
+                ComponentTypeVisibleName = "Text (recorded)",
+                ComponentTypeName = "TextComponent",
+                ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.Text",
+                ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll",
+                ViewModelTypeName = "RecordingViewModel",
+                ViewModelTypeNamespace = "ComponentModel.Tests.Views",
+                ViewModelTypeAssemblyFile = "ComponentModel.Tests.Views.dll"
+            };
+            ComponentModelFacade cmf = ComponentModelFacade.Singleton;
+            Assert.That(cmf.LoadSolution(TestSolution.Create(_Folder), null, new SolutionHandlingInfo()), Is.True);
+            PPCID textID = cmf.AddNewComponentConglomerate(TestSolution.Page, cti);
+            cmf.Start(TestSolution.Project);
+
+            RecordingViewModel vm = (RecordingViewModel)cmf.GetViewModel(textID);
+            vm.ChangedProperties.Clear();
+            cmf.GetComponent(textID).SharedProperties.GetSharedPropertyByInternalName("Sichtbar").ReceiveValue(false, DateTime.Now);
+
+            Assert.That(vm.Packets.Count, Is.EqualTo(1));
+            Assert.That(vm.Packets[0].ID, Is.EqualTo(textID));
+            Assert.That(vm.Packets[0].Visible, Is.EqualTo(0));
+            Assert.That(vm.ChangedProperties, Does.Contain("Visibility"));
+        }
+    }
+}
