@@ -119,8 +119,6 @@ namespace Sydefen.ComponentProvider.Components.DLMv2 { }
 namespace Sydefen.ComponentProvider.Components.Lua.AreaGraph { }
 namespace Sydefen.ComponentProvider.Components.ScriptInterpreter { }
 namespace Sydefen.ComponentProvider.Components.TextIO { }
-namespace Sydefen.ComponentProvider.Utils.FolderWatchFtp { }
-namespace Sydefen.ComponentProvider.Utils.OCPP { }
 namespace Sydefen.ComponentTools { }
 namespace Sydefen.ComponentUtils.CYTEZA { }
 namespace Sydefen.ComponentUtils.ComponentHelper { }
