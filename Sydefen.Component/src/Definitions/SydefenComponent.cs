@@ -57,29 +57,6 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
-        /// Kinds of a property given to AddProperty (the names of the calendar, the gauges and the
-        /// JSON/XML nodes component).
-        /// </summary>
-        public enum PropertyAttributes : ushort
-        {
-            None = 0,
-            General = 0,
-            /// <summary>
-            /// A value the component keeps at run time.
-            /// </summary>
-            RT = 1,
-            /// <summary>
-            /// Kept in the component's persistent store.
-            /// </summary>
-            _UsePersistentStore = 64,
-            /// <summary>
-            /// The component is told after the value was applied.
-            /// </summary>
-            _NotifyAfterValueIsApplied = 128,
-            DataMode = 256
-        }
-
-        /// <summary>
         /// Editor attributes of a property given to AddProperty (the gauges' names).
         /// </summary>
         public static class Constants
@@ -116,6 +93,12 @@ namespace Sydefen.Component.Definitions
         public static class PropertyFlags
         {
             public const ushort NoFlags = 0;
+            public const ushort None = NoFlags;
+
+            /// <summary>
+            /// The property may be changed while the component runs.
+            /// </summary>
+            public const ushort RTActive = 0x40;
         }
 
         /// <summary>
@@ -127,6 +110,39 @@ namespace Sydefen.Component.Definitions
             /// The property can't be bound to a shared property in the editor.
             /// </summary>
             public const ushort DenyBinding = 8;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (kind of the property and how its value is kept and shown; the names of the
+        /// calendar, the gauges and the JSON/XML nodes component).
+        /// </summary>
+        public static class PropertyAttributes
+        {
+            public const ushort General = 0;
+            public const ushort RT = 1;
+            public const ushort _UsePersistentStore = 2;
+            public const ushort _NotifyAfterValueIsApplied = 4;
+
+            /// <summary>
+            /// How a numeric value is shown: as the data point's value or formatted.
+            /// </summary>
+            public static class DataMode
+            {
+                public const ushort SydefenM_Datapoint = 0;
+                public const ushort SydefenM_Formatted = 8;
+            }
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the alarm indicator's names).
+        /// </summary>
+        public enum PropertyAttributeTable : ushort
+        {
+            ATTRIBUTE_NONE = 0,
+            /// <summary>
+            /// The property may be changed while the project runs.
+            /// </summary>
+            ATTRIBUTE_CATEGORY_OPERANDUMDYNAMISCH = 1
         }
 
         /// <summary>
@@ -180,6 +196,12 @@ namespace Sydefen.Component.Definitions
         /// Name of the component in its project.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// A text the component gives the runtime about itself (for example "LoadViewModelAtStartup"
+        /// for components whose view model is created when the client starts).
+        /// </summary>
+        public string AdditionalComponentInfo { get; set; }
 
         /// <summary>
         /// Texts of the components' properties and shared properties (Sydefen.Resources.PDRes), as
