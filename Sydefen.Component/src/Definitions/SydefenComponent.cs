@@ -102,6 +102,15 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Property group of a property given to AddProperty (as its flags).
+        /// </summary>
+        public enum PropertyGroup : ushort
+        {
+            PropertyGroupAppearance = 2,
+            PropertyGroupConfiguration = 3
+        }
+
+        /// <summary>
         /// What a property given to AddProperty holds: a plain value.
         /// </summary>
         public static class ValueFunc

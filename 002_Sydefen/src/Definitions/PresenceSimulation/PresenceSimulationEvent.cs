@@ -4,7 +4,7 @@ using Sydefen.Definitions.DataPoint;
 namespace Sydefen.Definitions.PresenceSimulation
 {
     /// <summary>
-    /// A value a channel of the presence simulation recorded at a time, to be played back later.
+    /// A recorded value of a channel and when it arrived.
     /// </summary>
     [Serializable]
     public class PresenceSimulationEvent
@@ -13,20 +13,17 @@ namespace Sydefen.Definitions.PresenceSimulation
         {
         }
 
-        public PresenceSimulationEvent(DateTime TimeStamp, int ChannelID, DataPointValue Value)
+        public PresenceSimulationEvent(DateTime timeStamp, int channelID, DataPointValue value)
         {
-            this.TimeStamp = TimeStamp;
-            this.ChannelID = ChannelID;
-            this.Value = Value;
+            TimeStamp = timeStamp;
+            ChannelID = channelID;
+            Value = value;
         }
 
         public DateTime TimeStamp { get; set; }
 
         public int ChannelID { get; set; }
 
-        /// <summary>
-        /// The recorded value in its bus form.
-        /// </summary>
         public DataPointValue Value { get; set; } = new DataPointValue();
     }
 }
