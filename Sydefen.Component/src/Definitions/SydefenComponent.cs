@@ -57,6 +57,25 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Editor attributes of a property given to AddProperty (the gauges' names).
+        /// </summary>
+        public static class Constants
+        {
+            public enum ConfigAttributes : ushort
+            {
+                None = 0,
+                /// <summary>
+                /// Shown among the advanced settings (Flags.Advanced).
+                /// </summary>
+                Advanced = 2,
+                /// <summary>
+                /// Not shown in the editor.
+                /// </summary>
+                Hidden = 32
+            }
+        }
+
+        /// <summary>
         /// Kind of a property given to AddProperty (the macro panel's names).
         /// </summary>
         public enum PROPERTY_TYPE : ushort
@@ -74,6 +93,29 @@ namespace Sydefen.Component.Definitions
         public static class PropertyFlags
         {
             public const ushort NoFlags = 0;
+            public const ushort None = NoFlags;
+
+            /// <summary>
+            /// The property may be changed while the component runs.
+            /// </summary>
+            public const ushort RTActive = 0x40;
+        }
+
+        /// <summary>
+        /// Property group of a property given to AddProperty (as its flags).
+        /// </summary>
+        public enum PropertyGroup : ushort
+        {
+            PropertyGroupAppearance = 2,
+            PropertyGroupConfiguration = 3
+        }
+
+        /// <summary>
+        /// What a property given to AddProperty holds: a plain value.
+        /// </summary>
+        public static class ValueFunc
+        {
+            public const ushort Value = 0;
         }
 
         /// <summary>
@@ -85,6 +127,39 @@ namespace Sydefen.Component.Definitions
             /// The property can't be bound to a shared property in the editor.
             /// </summary>
             public const ushort DenyBinding = 8;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (kind of the property and how its value is kept and shown; the names of the
+        /// calendar, the gauges and the JSON/XML nodes component).
+        /// </summary>
+        public static class PropertyAttributes
+        {
+            public const ushort General = 0;
+            public const ushort RT = 1;
+            public const ushort _UsePersistentStore = 2;
+            public const ushort _NotifyAfterValueIsApplied = 4;
+
+            /// <summary>
+            /// How a numeric value is shown: as the data point's value or formatted.
+            /// </summary>
+            public static class DataMode
+            {
+                public const ushort SydefenM_Datapoint = 0;
+                public const ushort SydefenM_Formatted = 8;
+            }
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the alarm indicator's names).
+        /// </summary>
+        public enum PropertyAttributeTable : ushort
+        {
+            ATTRIBUTE_NONE = 0,
+            /// <summary>
+            /// The property may be changed while the project runs.
+            /// </summary>
+            ATTRIBUTE_CATEGORY_OPERANDUMDYNAMISCH = 1
         }
 
         /// <summary>
@@ -138,6 +213,12 @@ namespace Sydefen.Component.Definitions
         /// Name of the component in its project.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// A text the component gives the runtime about itself (for example "LoadViewModelAtStartup"
+        /// for components whose view model is created when the client starts).
+        /// </summary>
+        public string AdditionalComponentInfo { get; set; }
 
         /// <summary>
         /// Texts of the components' properties and shared properties (Sydefen.Resources.PDRes), as
