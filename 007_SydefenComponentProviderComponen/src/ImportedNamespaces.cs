@@ -9,6 +9,7 @@ namespace Sydefen.Component.Definitions.Communication.Layer1 { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Generics { }
+namespace Sydefen.Component.Definitions.HelperClasses { }
 namespace Sydefen.Component.Definitions.Message { }
 namespace Sydefen.Component.Definitions.Persistency { }
 namespace Sydefen.Component.IO { }
