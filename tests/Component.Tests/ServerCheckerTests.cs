@@ -27,7 +27,7 @@ namespace Component.Tests
 
             RecordingFacade facade = new RecordingFacade();
             Semaphore results = new Semaphore(0, 10);
-            facade.ValueSent += (name, value) => { if (name.EndsWith(".DynSpResult")) results.Release(); };
+            facade.ValueSent += (name, value) => { if (name.EndsWith(".SpNameSuffixNextCheck")) results.Release(); };
             ServerCheckerChannelList channels = new ServerCheckerChannelList();
             channels.Add("1", new ServerCheckerChannel { ID = 1, Name = "Up", Address = "127.0.0.1", Port = ((IPEndPoint)open.LocalEndpoint).Port, ConnectionType = ConnectionType.Tcp, Timeout = 2 });
             channels.Add("2", new ServerCheckerChannel { ID = 2, Name = "Down", Address = "127.0.0.1", Port = closedPort, ConnectionType = ConnectionType.Tcp, Timeout = 2 });

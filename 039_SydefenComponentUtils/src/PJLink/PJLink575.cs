@@ -109,9 +109,10 @@ namespace Sydefen.ComponentUtils.PJLink
 
             try
             {
-                string b1 = "";
-                // b1 is passed to two out parameters; it only serves to throw those values away.
-                result = SendCommand(CommandClass.Class1, Commands.CLSS, "?", out b1, out d1, out b1, out error, out connectionError);
+                string b1 = "", b2 = "";
+                // b1 and b2 only take values that are thrown away (one variable for both would
+                // clear the command before it is sent: SendCommand empties its result first).
+                result = SendCommand(CommandClass.Class1, Commands.CLSS, "?", out b1, out d1, out b2, out error, out connectionError);
                 EnableCyclicRequest(enableCyclicCheck, cyclicCheckInterval);
             }
             catch (Exception exc)
@@ -614,10 +615,6 @@ namespace Sydefen.ComponentUtils.PJLink
         }
 
         /// <summary>
-        /// Builds "%{class}{cmd} {param}", as in "%1POWR ?". A failed send is retried once after
-        /// reconnecting. A set command succeeds only on "OK"; any ERR reply fails.
-        /// </summary>
-        /// <summary>
         /// The four-letter name of a command as sent on the wire (Commands also carries longer
         /// names of the same values, so ToString may give either).
         /// </summary>
@@ -633,6 +630,10 @@ namespace Sydefen.ComponentUtils.PJLink
             return command.ToString();
         }
 
+        /// <summary>
+        /// Builds "%{class}{cmd} {param}", as in "%1POWR ?". A failed send is retried once after
+        /// reconnecting. A set command succeeds only on "OK"; any ERR reply fails.
+        /// </summary>
         public bool SendCommand(CommandClass commandClass, Commands command, string parameter, out string commandString, out string response, out string result, out string error, out bool connectionError)
         {
             commandString = String.Format("%{0}{1} {2}", (int)commandClass, CommandCode(command), parameter);
