@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Sydefen.Definitions;
+using EditorDescriptorHelper = Sydefen.Definitions.EditorDescriptorHelper;
 using DevExpress.XtraEditors.Repository;
 using Sydefen.Definitions.Rights;
 using DevExpress.XtraEditors;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Sydefen.Definitions;
+using EditorDescriptorHelper = Sydefen.Definitions.EditorDescriptorHelper;
 using Sydefen.Definitions.Info;
 
 namespace Sydefen.Editors.MasterPage
