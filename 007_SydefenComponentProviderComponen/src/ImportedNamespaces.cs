@@ -9,6 +9,7 @@ namespace Sydefen.Component.Definitions.Communication.Layer1 { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Generics { }
+namespace Sydefen.Component.Definitions.HelperClasses { }
 namespace Sydefen.Component.Definitions.Message { }
 namespace Sydefen.Component.Definitions.Persistency { }
 namespace Sydefen.Component.IO { }
@@ -34,6 +35,7 @@ namespace Sydefen.Utils.IO { }
 namespace Sydefen.Utils.RuntimeValue { }
 namespace Sydefen.Utils.Time { }
 namespace SydefenSELDATRO { }
+namespace Sydefen.Resources.ComponentNames { }
 
 // Imported by the components G to O, nothing used from them.
 namespace Sydefen.Definitions.DataSet { }

@@ -113,6 +113,15 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Property group of a property given to AddProperty (as its flags).
+        /// </summary>
+        public enum PropertyGroup : ushort
+        {
+            PropertyGroupAppearance = 2,
+            PropertyGroupConfiguration = 3
+        }
+
+        /// <summary>
         /// What a property given to AddProperty holds: a plain value.
         /// </summary>
         public static class ValueFunc
@@ -132,7 +141,8 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
-        /// Flags of AddProperty (kind of the property and how its value is kept and shown).
+        /// Flags of AddProperty (kind of the property and how its value is kept and shown; the names of the
+        /// calendar, the gauges and the JSON/XML nodes component).
         /// </summary>
         public static class PropertyAttributes
         {
@@ -348,6 +358,28 @@ namespace Sydefen.Component.Definitions
         public virtual bool TriggerValue(string sInternalPropertyName, object value, ref string errorMessage)
         {
             return false;
+        }
+        /// <summary>
+        /// Names of the registered properties; the runtime saves and loads their values.
+        /// </summary>
+        public List<string> GetStoredPropertyNames()
+        {
+            lock (_PropertyLock)
+            {
+                return new List<string>(_Properties.Keys);
+            }
+        }
+
+        /// <summary>
+        /// The type a property was registered with; null for a name that was never registered.
+        /// </summary>
+        public Type GetStoredPropertyType(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
+            }
         }
         #endregion Property store
 
