@@ -18,6 +18,9 @@ namespace Sydefen.ComponentModel.Attributes { }
 namespace Sydefen.ComponentModel.Facade { }
 namespace Sydefen.ComponentUtils.Attributes { }
 namespace Sydefen.DataPackets { }
+namespace Sydefen.DataPackets.ComponentParams { }
+namespace Sydefen.DataPackets.DataDeliveryService { }
+namespace Sydefen.DataPackets.DateTimeEdit { }
 namespace Sydefen.DataPackets.Forwarding { }
 namespace Sydefen.Definitions.Contract { }
 namespace Sydefen.Definitions.ContractID { }

@@ -7,3 +7,4 @@ namespace Sydefen.Utils.FileHandling { internal static class NamespaceMarker { }
 namespace Sydefen.Utils.General { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ObjectCreation { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.StaticFunctions { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Util { internal static class NamespaceMarker { } }
