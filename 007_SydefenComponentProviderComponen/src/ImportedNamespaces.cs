@@ -5,7 +5,9 @@ namespace Sydefen.Component.Communication { }
 namespace Sydefen.Component.Communication.Definitions { }
 namespace Sydefen.Component.Communication.Layer1 { }
 namespace Sydefen.Component.Communication.Layer1.Definitions { }
+namespace Sydefen.Component.Definitions.Communication.Context { }
 namespace Sydefen.Component.Definitions.Communication.Layer1 { }
+namespace Sydefen.Component.Definitions.Communication.SharedPropertyCandidate { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Generics { }
@@ -15,6 +17,7 @@ namespace Sydefen.Component.Definitions.Persistency { }
 namespace Sydefen.Component.IO { }
 namespace Sydefen.ComponentModel { }
 namespace Sydefen.ComponentModel.Attributes { }
+namespace Sydefen.ComponentModel.Editors.Definitions { }
 namespace Sydefen.ComponentModel.Facade { }
 namespace Sydefen.ComponentUtils.Attributes { }
 namespace Sydefen.DataPackets { }
@@ -27,6 +30,7 @@ namespace Sydefen.Definitions.ContractID { }
 namespace Sydefen.Definitions.Conversion { }
 namespace Sydefen.Definitions.Interfaces { }
 namespace Sydefen.Layer.Communication.Definitions { }
+namespace Sydefen.Layer.Communication.Definitions.Defs { }
 namespace Sydefen.Layer.Communication.Definitions.Layer1 { }
 namespace Sydefen.Layer.Communication.Facade { }
 namespace Sydefen.Layer.Communication.ViewModel { }

@@ -5,6 +5,10 @@ namespace Sydefen.Definitions.ClientController
     /// </summary>
     public enum ClientControllerAction
     {
-        None
+        None,
+        MonitorOff,
+        MonitorOn,
+        ScreenSaverOn,
+        ScreenSaverOff
     }
 }

@@ -4,11 +4,16 @@ using System.Runtime.Serialization;
 namespace Sydefen.Definitions.ConsumptionValueStorage
 {
     /// <summary>
-    /// A user picked for a channel or message.
+    /// A user (or client machine) that may be picked for a channel or message, and whether it is.
     /// </summary>
     [Serializable]
     [DataContract]
     public class SelectedUser
     {
+        [DataMember]
+        public string UserName { get; set; } = string.Empty;
+
+        [DataMember]
+        public bool Selected { get; set; }
     }
 }
