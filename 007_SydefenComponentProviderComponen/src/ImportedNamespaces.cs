@@ -10,6 +10,7 @@ namespace Sydefen.Component.Definitions.Communication.Layer1 { }
 namespace Sydefen.Component.Definitions.Communication.SharedPropertyCandidate { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
+namespace Sydefen.Component.Definitions.Export { }
 namespace Sydefen.Component.Definitions.Generics { }
 namespace Sydefen.Component.Definitions.HelperClasses { }
 namespace Sydefen.Component.Definitions.Message { }
@@ -20,6 +21,7 @@ namespace Sydefen.ComponentModel.Attributes { }
 namespace Sydefen.ComponentModel.Editors.Definitions { }
 namespace Sydefen.ComponentModel.Facade { }
 namespace Sydefen.ComponentUtils.Attributes { }
+namespace Sydefen.ComponentUtils.Export { }
 namespace Sydefen.DataPackets { }
 namespace Sydefen.DataPackets.ComponentParams { }
 namespace Sydefen.DataPackets.DataDeliveryService { }

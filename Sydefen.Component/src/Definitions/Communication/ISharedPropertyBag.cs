@@ -42,6 +42,15 @@ namespace Sydefen.Component.Definitions.Communication
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
             bool readable, bool writeable);
 
+        /// <summary>
+        /// The full form with the group of the shared property (WorkingGroup: created from a
+        /// channel list, as the first flag false).
+        /// </summary>
+        SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
+            SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
+            bool createRequestCommunicationElement, IsSPGroupEnum group);
+
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework);
 

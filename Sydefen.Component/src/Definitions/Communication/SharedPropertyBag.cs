@@ -106,6 +106,15 @@ namespace Sydefen.Component.Definitions.Communication
             }
         }
 
+        public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
+            SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
+            bool createRequestCommunicationElement, IsSPGroupEnum group)
+        {
+            return AddSharedProperty(getComponentID, name, typeSending, typeReceiving, receivedValueFromCommFramework, requestValueFromCommFramework,
+                group == IsSPGroupEnum.StaticGroup, createRequestCommunicationElement);
+        }
+
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework)
         {
