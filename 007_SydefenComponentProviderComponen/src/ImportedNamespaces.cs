@@ -34,6 +34,7 @@ namespace Sydefen.Utils.IO { }
 namespace Sydefen.Utils.RuntimeValue { }
 namespace Sydefen.Utils.Time { }
 namespace SydefenSELDATRO { }
+namespace Sydefen.Resources.ComponentNames { }
 
 // Imported by the components G to O, nothing used from them.
 namespace Component.Utils.ChartUtils { }
@@ -125,8 +126,6 @@ namespace Sydefen.ComponentProvider.Components.DLMv2 { }
 namespace Sydefen.ComponentProvider.Components.Lua.AreaGraph { }
 namespace Sydefen.ComponentProvider.Components.ScriptInterpreter { }
 namespace Sydefen.ComponentProvider.Components.TextIO { }
-namespace Sydefen.ComponentProvider.Utils.FolderWatchFtp { }
-namespace Sydefen.ComponentProvider.Utils.OCPP { }
 namespace Sydefen.ComponentTools { }
 namespace Sydefen.ComponentUtils.CYTEZA { }
 namespace Sydefen.ComponentUtils.ComponentHelper { }

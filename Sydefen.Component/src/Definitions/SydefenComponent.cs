@@ -130,7 +130,8 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
-        /// Flags of AddProperty (kind of the property and how its value is kept and shown).
+        /// Flags of AddProperty (kind of the property and how its value is kept and shown; the names of the
+        /// calendar, the gauges and the JSON/XML nodes component).
         /// </summary>
         public static class PropertyAttributes
         {
@@ -147,6 +148,18 @@ namespace Sydefen.Component.Definitions
                 public const ushort SydefenM_Datapoint = 0;
                 public const ushort SydefenM_Formatted = 8;
             }
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the alarm indicator's names).
+        /// </summary>
+        public enum PropertyAttributeTable : ushort
+        {
+            ATTRIBUTE_NONE = 0,
+            /// <summary>
+            /// The property may be changed while the project runs.
+            /// </summary>
+            ATTRIBUTE_CATEGORY_OPERANDUMDYNAMISCH = 1
         }
 
         /// <summary>
@@ -200,6 +213,12 @@ namespace Sydefen.Component.Definitions
         /// Name of the component in its project.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// A text the component gives the runtime about itself (for example "LoadViewModelAtStartup"
+        /// for components whose view model is created when the client starts).
+        /// </summary>
+        public string AdditionalComponentInfo { get; set; }
 
         /// <summary>
         /// Texts of the components' properties and shared properties (Sydefen.Resources.PDRes), as
@@ -328,6 +347,28 @@ namespace Sydefen.Component.Definitions
         public virtual bool TriggerValue(string sInternalPropertyName, object value, ref string errorMessage)
         {
             return false;
+        }
+        /// <summary>
+        /// Names of the registered properties; the runtime saves and loads their values.
+        /// </summary>
+        public List<string> GetStoredPropertyNames()
+        {
+            lock (_PropertyLock)
+            {
+                return new List<string>(_Properties.Keys);
+            }
+        }
+
+        /// <summary>
+        /// The type a property was registered with; null for a name that was never registered.
+        /// </summary>
+        public Type GetStoredPropertyType(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
+            }
         }
         #endregion Property store
 
