@@ -9,6 +9,7 @@ namespace Sydefen.Component.Definitions.Communication.Layer1 { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Generics { }
+namespace Sydefen.Component.Definitions.HelperClasses { }
 namespace Sydefen.Component.Definitions.Message { }
 namespace Sydefen.Component.Definitions.Persistency { }
 namespace Sydefen.Component.IO { }
@@ -17,6 +18,9 @@ namespace Sydefen.ComponentModel.Attributes { }
 namespace Sydefen.ComponentModel.Facade { }
 namespace Sydefen.ComponentUtils.Attributes { }
 namespace Sydefen.DataPackets { }
+namespace Sydefen.DataPackets.ComponentParams { }
+namespace Sydefen.DataPackets.DataDeliveryService { }
+namespace Sydefen.DataPackets.DateTimeEdit { }
 namespace Sydefen.DataPackets.Forwarding { }
 namespace Sydefen.Definitions.Contract { }
 namespace Sydefen.Definitions.ContractID { }
