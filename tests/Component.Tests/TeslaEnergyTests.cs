@@ -37,8 +37,8 @@ namespace Component.Tests
             Assert.That(gateway.WriteHoldingRegister(100, new ushort[] { 3, 2, 0x312E, 0x3200 }), Is.True);
 
             RecordingFacade facade = new RecordingFacade();
-            Semaphore version = new Semaphore(0, 1000);
-            facade.ValueSent += (name, value) => { if (name == "PW#_Config_ProtocolVersion") version.Release(); };
+            Semaphore blockRead = new Semaphore(0, 1000);
+            facade.ValueSent += (name, value) => { if (name == "PW#_Config_NumBlocks") blockRead.Release(); };
             TeslaEnergyChannelList channels = new TeslaEnergyChannelList();
             channels.Add("PW", new TeslaEnergyChannel { Name = "PW", DeviceID = 1 });
             TeslaEnergyComponent reader = ComponentRun.Start(new TeslaEnergyComponent(), facade, configure: c =>
@@ -57,7 +57,7 @@ namespace Component.Tests
             {
                 reader.SendValuesAfterAllComponentsAreTurnedOn();
 
-                Assert.That(version.WaitOne(20000), Is.True, "protocol version read: " + string.Join(" | ", facade.SentOn("Debug")));
+                Assert.That(blockRead.WaitOne(20000), Is.True, "configuration block read: " + string.Join(" | ", facade.SentOn("Debug")));
                 Assert.That(facade.SentOn("PW#_Config_ProtocolVersion")[0], Is.EqualTo((ushort)3));
                 Assert.That(facade.SentOn("PW#_Config_NumBlocks")[0], Is.EqualTo((ushort)2));
             }
