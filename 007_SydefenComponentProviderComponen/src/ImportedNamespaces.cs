@@ -82,3 +82,4 @@ namespace Sydefen.Resources.ComponentNames { }
 namespace Sydefen.Component.Definitions.Faceplate { }
 namespace Sydefen.Component.PlugIn.Factory { }
 namespace Sydefen.Definitions.Trace { }
+namespace Sydefen.Component.Definitions.Enumerations { }
