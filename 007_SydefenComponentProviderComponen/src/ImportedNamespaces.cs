@@ -83,3 +83,5 @@ namespace Sydefen.Component.Definitions.Faceplate { }
 namespace Sydefen.Component.PlugIn.Factory { }
 namespace Sydefen.Definitions.Trace { }
 namespace Sydefen.Component.Definitions.Enumerations { }
+namespace Sydefen.Definitions.ComponentConfiguration { }
+namespace Sydefen.Utils.EventHandling { }

@@ -14,7 +14,11 @@ namespace Sydefen.DataPackets
 		public enum ActionType
 		{
 			ActionDelete,
-			ActionRecall
+			ActionRecall,
+
+			// The light scene display's names of the same actions.
+			Delete = ActionDelete,
+			Recall = ActionRecall
 		}
         public LightSceneActionCommandPacket(PPCID eisid)
         {

@@ -11,7 +11,11 @@ namespace Sydefen.DataPackets
         public enum ActionType
         {
             ActionImport,
-            ActionExport
+            ActionExport,
+
+            // The light scene display's names of the same actions.
+            Import = ActionImport,
+            Export = ActionExport
         }
         /// <summary>
         /// The only constructor, so a PPCID is always required.

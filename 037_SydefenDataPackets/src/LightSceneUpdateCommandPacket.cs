@@ -15,7 +15,13 @@ namespace Sydefen.DataPackets
 		{
 			ActionSave,
 			ActionUpdate,
-			ActionNewCreated
+			ActionNewCreated,
+
+			// The light scene display's names: it saves the current state as the scene it
+			// recalls, edits a scene and adds one.
+			Recall = ActionSave,
+			Edit = ActionUpdate,
+			Add = ActionNewCreated
 		}
         public LightSceneUpdateCommandPacket(PPCID eisid)
         {

@@ -29,6 +29,7 @@ using Sydefen.Utils.Conversion;
 using Sydefen.Utils.ConfigDBManager;
 using Sydefen.Utils.Formatting;
 using Sydefen.Definitions.LightScene;
+using SerializableKeyValuePairs = Sydefen.Definitions.SerializableKeyValuePairs;
 
 namespace Sydefen.ComponentProvider.Components.LightScene
 {

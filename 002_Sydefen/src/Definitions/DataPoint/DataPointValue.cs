@@ -176,6 +176,35 @@ namespace Sydefen.Definitions.DataPoint
 		}
 
 		/// <summary>
+		/// True when the other value is of the same data point type and carries the same bytes.
+		/// </summary>
+		public bool IsEqual(DataPointValue other)
+		{
+			if (other == null || other.GetType() != GetType())
+			{
+				return false;
+			}
+			byte[] mine = Data;
+			byte[] theirs = other.Data;
+			if (mine == null || theirs == null)
+			{
+				return mine == theirs;
+			}
+			if (mine.Length != theirs.Length)
+			{
+				return false;
+			}
+			for (int i = 0; i < mine.Length; i++)
+			{
+				if (mine[i] != theirs[i])
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
 		/// The value in the .NET form that travels in packets to clients.
 		/// </summary>
 		public virtual DtpDotNet ToDtpDotNet()

@@ -89,6 +89,40 @@ namespace Sydefen.Definitions.SharedPropertyCandidate
         {
             return Values.GetEnumerator();
         }
+
+        /// <summary>
+        /// Makes this list the new one: entries the new list lacks are removed (removed is called
+        /// with each first), and for each entry of the new list updated is called with it and the
+        /// entry of the same identifier this list had (null for a new one) before the new entry
+        /// takes its place. The order becomes the new list's.
+        /// </summary>
+        public void UpdatePropertyList(SharedPropertyCandidateDictionary<T> newList, Action<T> removed, Action<T, T> updated)
+        {
+            foreach (string key in Keys)
+            {
+                if (!newList.Contains(key))
+                {
+                    if (removed != null)
+                    {
+                        removed(_Entries[key]);
+                    }
+                    Remove(key);
+                }
+            }
+            Dictionary<string, T> old = new Dictionary<string, T>(_Entries);
+            Clear();
+            foreach (string key in newList.Keys)
+            {
+                T entry = newList[key];
+                T oldEntry;
+                old.TryGetValue(key, out oldEntry);
+                if (updated != null)
+                {
+                    updated(entry, oldEntry);
+                }
+                Add(key, entry);
+            }
+        }
         #endregion Methods
 
         #region ISharedPropertyCandidateList
