@@ -12,6 +12,7 @@ namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.Export { }
 namespace Sydefen.Component.Definitions.Generics { }
+namespace Sydefen.Component.Definitions.Helper { }
 namespace Sydefen.Component.Definitions.HelperClasses { }
 namespace Sydefen.Component.Definitions.Message { }
 namespace Sydefen.Component.Definitions.Persistency { }

@@ -69,7 +69,7 @@ namespace Sydefen.ComponentUtils.FTConnect
             versions = null;
 
             String sOutMsg = null;
-            if (SshTunneling.CreateTunnel(RemoteIp, RemotePort, "127.0.0.1", LocalPort, User, Password, SshHostKey, Guid, ref sOutMsg, ref TunnelData, false))
+            if (SshTunneling.CreateTunnel(RemoteIp, RemotePort, "127.0.0.1", LocalPort, User, Password, SshHostKey, Guid, out sOutMsg, out TunnelData, false))
             {
                 TunnelData.process.OutputDataReceived += (sender, e) => {
                     if (!String.IsNullOrEmpty(e.Data))
