@@ -169,39 +169,39 @@ namespace Sydefen.ComponentUtils.AvmAHA
             return Functions.GetDevices(Connection, out response, out devices);
         }
 
-        public bool SetSwitch(string ain, SwitchCmd cmd, out string response, out string url)
+        public bool SetSwitch(string ain, SwitchCmd cmd, ref string response, ref string url)
         {
             return Functions.SetSwitch(Connection, ain, cmd, out response, out url);
         }
                 
 
-        public bool SetSimpleSwitch(string ain, SwitchCmd cmd, out string response, out string url)
+        public bool SetSimpleSwitch(string ain, SwitchCmd cmd, ref string response, ref string url)
         {
             return Functions.SetSimpleSwitch(Connection, ain, cmd, out response, out url);
         }
-        public bool SetLevel(string ain, byte level, out string response, out string url)
+        public bool SetLevel(string ain, byte level, ref string response, ref string url)
         {
             return Functions.SetLevel(Connection, ain, level, out response, out url);
         }
-        public bool SetTemperature(string ain, double temp, out string response, out string url)
+        public bool SetTemperature(string ain, double temp, ref string response, ref string url)
         {
             return Functions.SetTemperature(Connection, ain, temp, out response, out url);
         }
-        public bool SetBoost(string ain, DateTime endTime, out string response, out string url)
+        public bool SetBoost(string ain, DateTime endTime, ref string response, ref string url)
         {
             return Functions.SetBoost(Connection, ain, endTime, out response, out url);
         }
-        public bool SetWindowOpen(string ain, DateTime endTime, out string response, out string url)
+        public bool SetWindowOpen(string ain, DateTime endTime, ref string response, ref string url)
         {
             return Functions.SetWindowOpen(Connection, ain, endTime, out response, out url);
         }
 
-        public bool SetColorTemperature(string ain, uint colorTemp, out string response, out string url)
+        public bool SetColorTemperature(string ain, uint colorTemp, ref string response, ref string url)
         {
             return Functions.SetColorTemperature(Connection, ain, colorTemp, out response, out url);
         }
 
-        public bool SetColor(string ain, uint? hue, uint? sat, out string response, out string url)
+        public bool SetColor(string ain, uint? hue, uint? sat, ref string response, ref string url)
         {
             return Functions.SetColor(Connection, ain, hue, sat, out response, out url);
         }

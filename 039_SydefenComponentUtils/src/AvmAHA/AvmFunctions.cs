@@ -198,7 +198,10 @@ namespace Sydefen.ComponentUtils.AvmAHA
     {
       On = 0,
       Off = 1,
-      Toggle = 2
+      Toggle = 2,
+      SwitchOn = On,
+      SwitchOff = Off,
+      SwitchToggle = Toggle
     }
 
     public static bool GetSessionId(ConnectionConfig connection)
