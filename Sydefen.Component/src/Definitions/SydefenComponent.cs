@@ -57,6 +57,17 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of a property given to AddProperty (the lookup editor's names).
+        /// </summary>
+        public static class ComponentStaticProperty
+        {
+            /// <summary>
+            /// The property is listed with the component in the list of components in use.
+            /// </summary>
+            public const ushort IsVisibleInUseComponentsList = 0x400;
+        }
+
+        /// <summary>
         /// Editor attributes of a property given to AddProperty (the gauges' names).
         /// </summary>
         public static class Constants
@@ -102,6 +113,23 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Property group of a property given to AddProperty (as its flags).
+        /// </summary>
+        public enum PropertyGroup : ushort
+        {
+            PropertyGroupAppearance = 2,
+            PropertyGroupConfiguration = 3
+        }
+
+        /// <summary>
+        /// What a property given to AddProperty holds: a plain value.
+        /// </summary>
+        public static class ValueFunc
+        {
+            public const ushort Value = 0;
+        }
+
+        /// <summary>
         /// Kinds of a property given to AddProperty.
         /// </summary>
         public static class PropertyKindFlags
@@ -113,7 +141,8 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
-        /// Flags of AddProperty (kind of the property and how its value is kept and shown).
+        /// Flags of AddProperty (kind of the property and how its value is kept and shown; the names of the
+        /// calendar, the gauges and the JSON/XML nodes component).
         /// </summary>
         public static class PropertyAttributes
         {
@@ -330,6 +359,28 @@ namespace Sydefen.Component.Definitions
         {
             return false;
         }
+        /// <summary>
+        /// Names of the registered properties; the runtime saves and loads their values.
+        /// </summary>
+        public List<string> GetStoredPropertyNames()
+        {
+            lock (_PropertyLock)
+            {
+                return new List<string>(_Properties.Keys);
+            }
+        }
+
+        /// <summary>
+        /// The type a property was registered with; null for a name that was never registered.
+        /// </summary>
+        public Type GetStoredPropertyType(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
+            }
+        }
         #endregion Property store
 
         #region Runtime values
@@ -470,6 +521,14 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public virtual void GetAdditionalInfo(string spName, SharedPropertyInfo spinf)
         {
+        }
+
+        /// <summary>
+        /// Number of channels the component has (a component with a channel list overrides it).
+        /// </summary>
+        public virtual int GetChannelCount()
+        {
+            return 0;
         }
 
         /// <summary>

@@ -52,6 +52,16 @@ namespace Sydefen.Component.Definitions
         /// Name of the component.
         /// </summary>
         public string Name { get; set; }
+
+        /// <summary>
+        /// The component lies on a master page (shown below other pages); saved with the view
+        /// model.
+        /// </summary>
+        public bool IsMasterPageComponent
+        {
+            get { return (bool)GetValue("IsMasterPageComponent"); }
+            set { SetValue("IsMasterPageComponent", value); OnPropertyChanged("IsMasterPageComponent"); }
+        }
         #endregion Properties
 
         #region INotifyPropertyChanged
@@ -127,6 +137,28 @@ namespace Sydefen.Component.Definitions
         {
             return false;
         }
+        /// <summary>
+        /// Names of the registered properties; the runtime saves and loads their values.
+        /// </summary>
+        public List<string> GetStoredPropertyNames()
+        {
+            lock (_PropertyLock)
+            {
+                return new List<string>(_Properties.Keys);
+            }
+        }
+
+        /// <summary>
+        /// The type a property was registered with; null for a name that was never registered.
+        /// </summary>
+        public Type GetStoredPropertyType(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
+            }
+        }
         #endregion Property store
 
         #region Life cycle
@@ -135,6 +167,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public virtual void InitStaticProperties()
         {
+            AddProperty("IsMasterPageComponent", typeof(bool), 0, false);
         }
 
         /// <summary>
