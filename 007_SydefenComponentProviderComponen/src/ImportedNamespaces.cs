@@ -293,3 +293,5 @@ namespace Sydefen.Component.Definitions.Attributes { }
 namespace Sydefen.Component.PlugIn.Factory { }
 namespace Sydefen.Utils.String { }
 namespace Sydefen.Definitions.Trace { }
+namespace Sydefen.Component.ModelDefinition { }
+namespace Sydefen.ComponentProvider.Implementation { }

@@ -48,6 +48,15 @@ namespace Sydefen.Definitions
         JSONP,
         HTTPResult,
         Authentication,
-        SoapIsAssumedOnPayloadContainingEnvelope
+        SoapIsAssumedOnPayloadContainingEnvelope,
+        /// <summary>The REST client's formats: parameters URL-encoded in the URL or in the body
+        /// (raw JSON as the body for verbs other than GET with the URL and OData forms), each also
+        /// for a list of parameter sets.</summary>
+        GetUrlEncoded_in_URL,
+        GetUrlEncoded_in_URL_List,
+        GetUrlEncoded_in_Body,
+        GetUrlEncoded_in_Body_List,
+        Odata,
+        Odata_List
     }
 }

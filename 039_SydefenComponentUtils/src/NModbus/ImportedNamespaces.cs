@@ -4,3 +4,4 @@
 namespace NModbus.Extensions { internal static class NamespaceMarker { } }
 namespace NModbus.Extensions.Enron { internal static class NamespaceMarker { } }
 namespace NModbus.Serial { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.IOClasses { internal static class NamespaceMarker { } }

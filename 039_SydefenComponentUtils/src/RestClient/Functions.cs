@@ -12,6 +12,7 @@ using Sydefen.Definitions;
 using System.Text.Json;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.Automation;
+using AuthenticationTypes = Sydefen.Definitions.AuthenticationTypes;
 
 namespace Sydefen.ComponentUtils.RestClient
 {

@@ -111,6 +111,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// How a property given to AddProperty may vary (as its flags); None: a plain setting.
+        /// </summary>
+        public enum VariableCharacteristic : ushort
+        {
+            None = 0
+        }
+
+        /// <summary>
         /// What a property given to AddProperty holds: a plain value.
         /// </summary>
         public static class ValueFunc

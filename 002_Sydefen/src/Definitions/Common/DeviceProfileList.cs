@@ -1,5 +1,7 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Common
@@ -31,9 +33,9 @@ namespace Sydefen.Definitions.Common
             get { return Dictionary.Keys; }
         }
 
-        public ICollection Values
+        public List<DeviceProfile> Values
         {
-            get { return Dictionary.Values; }
+            get { return new List<DeviceProfile>(Dictionary.Values.Cast<DeviceProfile>()); }
         }
 
         public void Add(string key, DeviceProfile value)
