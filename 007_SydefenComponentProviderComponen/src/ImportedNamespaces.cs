@@ -86,3 +86,5 @@ namespace Sydefen.Definitions.Trace { }
 namespace Sydefen.Component.Definitions.Enumerations { }
 namespace Sydefen.Definitions.ComponentConfiguration { }
 namespace Sydefen.Utils.EventHandling { }
+namespace Sydefen.Component.ModelDefinition { }
+namespace Sydefen.ComponentProvider.Implementation { }
