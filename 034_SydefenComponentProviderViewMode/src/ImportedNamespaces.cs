@@ -54,3 +54,4 @@ namespace Sydefen.Utils.Languages { }
 namespace Sydefen.Utils.StringHandlerringHelper { }
 namespace Sydefen.Utils.Text { }
 namespace Sydefen.Utils.XmlUtils { }
+namespace Sydefen.ComponentProvider.ViewModelVisible.Properties { }

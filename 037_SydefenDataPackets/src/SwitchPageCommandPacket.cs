@@ -40,6 +40,11 @@ namespace Sydefen.DataPackets
         SwitchPageByPageName = SwitchPage,
         spNext = 0x8000, NextPage = spNext,
         spPrevious = 0x10000, PrevPage = spPrevious,
+
+        /// <summary>
+        /// The switch page view's names of the same ways.
+        /// </summary>
+        PageName = SwitchPageByPageName, PageForward = spNext, PageBackward = spPrevious,
     }
 
     [DataContract]

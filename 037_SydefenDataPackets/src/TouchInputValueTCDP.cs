@@ -33,7 +33,13 @@ namespace Sydefen.DataPackets
             /// </summary>
             Value = ValueReceived,
             Lock = LockedReceived,
-            OnLoad = ActualValueReceived
+            OnLoad = ActualValueReceived,
+
+            /// <summary>
+            /// The view's names: a value received, the value for a client that connects.
+            /// </summary>
+            SetValue = ValueReceived,
+            SetValueAndToComponent = ActualValueReceived
         }
 
         public TouchInputValueTCDP()

@@ -663,6 +663,26 @@ namespace Sydefen.ComponentModel
         {
             return ComponentModelFacade.Singleton.UserManager.GetLoggedInUserInfo();
         }
+
+        /// <summary>
+        /// Asks the user to log in; returns the page the new user starts with (empty if the page
+        /// of the view may stay).
+        /// </summary>
+        public PPCID UserLogin()
+        {
+            bool bUserChanged = false;
+            return ComponentModelFacade.Singleton.UserManager.UserLogin(ID.ToPageID(), ref bUserChanged);
+        }
+
+        /// <summary>
+        /// Logs in the user with this name and password; returns the page the new user starts
+        /// with (empty if the page of the view may stay).
+        /// </summary>
+        public PPCID ChangeUser(string sUser, string sPassword)
+        {
+            bool bUserChanged = false;
+            return ComponentModelFacade.Singleton.UserManager.ChangeUser(ID.ToPageID(), sUser, sPassword, ref bUserChanged);
+        }
         #endregion Rights
     }
 }

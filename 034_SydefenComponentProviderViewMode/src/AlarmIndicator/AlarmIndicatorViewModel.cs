@@ -672,7 +672,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.AlarmIndicator
 
                     // Visibility is always applied. The alarm state is taken only when the visible
                     // right is not respected or is granted.
-                    SetVisibility( (bool)d.Visible ); 
+                    SetVisibility( d.Visible ); 
                     
                     if ( RespectVisibleRight)
                     {

@@ -1,11 +1,13 @@
 using System.IO;
 using System.Reflection;
 
-namespace Sydefen.ComponentProvider.ViewModelVisible.Properties
+namespace Sydefen.ComponentProvider.ViewModelVisible
 {
     /// <summary>
     /// The sounds of the view models, embedded in the assembly. SIREN2.wav is a silent
-    /// placeholder: the sound file is missing from the part.
+    /// placeholder: the sound file is missing from the part. The class is in the assembly's root
+    /// namespace, where the view models' namespaces find it before the namespace Sydefen.Resources
+    /// (their imported Sydefen.ComponentProvider.ViewModelVisible.Properties holds nothing).
     /// </summary>
     internal class Resources
     {

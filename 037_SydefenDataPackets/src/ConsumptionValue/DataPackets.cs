@@ -219,6 +219,10 @@ namespace Sydefen.DataPackets.AnimatedController
         StatusInputRecieved,
         ValueFromView,
         ValueFromNet,
+        /// <summary>
+        /// The view's name of LockChanged.
+        /// </summary>
+        LockInput = LockChanged,
     }
 }
 

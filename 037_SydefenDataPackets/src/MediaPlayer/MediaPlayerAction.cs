@@ -21,6 +21,16 @@ namespace Sydefen.DataPackets.MediaPlayer
         DeInit, 
         None, 
         SourceInWindow, 
-        OpenWindow
+        OpenWindow,
+
+        /// <summary>
+        /// The view's names of the same actions.
+        /// </summary>
+        PLAY = Play,
+        PAUSE = Pause,
+        STOP = Stop,
+        MUTE = Mute,
+        SRC = Source,
+        VOLUME = Volume
     } 
 } 

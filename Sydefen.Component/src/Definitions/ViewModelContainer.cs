@@ -32,6 +32,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// The IDs of the held components.
+        /// </summary>
+        public PPCIDList GetIDs()
+        {
+            return IDs;
+        }
+
+        /// <summary>
         /// ID of the held component at this position.
         /// </summary>
         public PPCID GetID(int index)

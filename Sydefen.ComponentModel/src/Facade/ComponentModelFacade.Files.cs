@@ -434,26 +434,7 @@ namespace Sydefen.ComponentModel.Facade
                     SolutionFiles.WriteSolutionInfo(Path.Combine(SolutionPath, FileNameGenerator.GetSolutionInfoFileName()), _Solution.Info);
                     foreach (ComponentInfo ci in page.Info.Components)
                     {
-                        SydefenComponent component;
-                        if (page.Components.TryGetValue(ci.ID, out component))
-                        {
-                            XElement comp = new XElement(SolutionFiles.COMPONENT, new XAttribute("Type", component.GetType().FullName), new XElement("PID", ci.ParentID.ToString()));
-                            AddProperty(comp, EP_ID, typeof(PPCID), ci.ID);
-                            AddProperty(comp, EP_NAME, typeof(string), component.Name);
-                            AddProperty(comp, EP_AUTOINCREMENTID, typeof(uint), component.AutoIncrementID);
-                            SaveProperties(comp, component.GetStoredPropertyNames(), component.GetStoredPropertyType, component.GetValue);
-                            comps.Add(comp);
-                        }
-                        SydefenComponentViewModel vm = page.PageViewModel.ViewModels[ci.ID] as SydefenComponentViewModel;
-                        if (vm != null)
-                        {
-                            XElement pres = new XElement(SolutionFiles.VIEWMODEL, new XAttribute("Type", vm.GetType().FullName));
-                            AddProperty(pres, EP_ID, typeof(PPCID), ci.ID);
-                            AddProperty(pres, EP_PARENT, typeof(PPCID), ci.ParentID);
-                            AddProperty(pres, EP_NAME, typeof(string), vm.Name);
-                            SaveProperties(pres, vm.GetStoredPropertyNames(), vm.GetStoredPropertyType, vm.GetValue);
-                            press.Add(pres);
-                        }
+                        AddComponentElements(page, ci, comps, press);
                     }
                     SolutionFiles.WriteNets(Path.Combine(project.ProjectPath, FileNameGenerator.GetProjectNetworkFileName()), project.Nets);
                 }
@@ -491,6 +472,60 @@ namespace Sydefen.ComponentModel.Facade
                 }
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The saved form of a component (COMP) and of its view model (PRES).
+        /// </summary>
+        private static void AddComponentElements(SydefenPage page, ComponentInfo ci, XElement comps, XElement press)
+        {
+            SydefenComponent component;
+            if (page.Components.TryGetValue(ci.ID, out component))
+            {
+                XElement comp = new XElement(SolutionFiles.COMPONENT, new XAttribute("Type", component.GetType().FullName), new XElement("PID", ci.ParentID.ToString()));
+                AddProperty(comp, EP_ID, typeof(PPCID), ci.ID);
+                AddProperty(comp, EP_NAME, typeof(string), component.Name);
+                AddProperty(comp, EP_AUTOINCREMENTID, typeof(uint), component.AutoIncrementID);
+                SaveProperties(comp, component.GetStoredPropertyNames(), component.GetStoredPropertyType, component.GetValue);
+                comps.Add(comp);
+            }
+            SydefenComponentViewModel vm = page.PageViewModel.ViewModels[ci.ID] as SydefenComponentViewModel;
+            if (vm != null)
+            {
+                XElement pres = new XElement(SolutionFiles.VIEWMODEL, new XAttribute("Type", vm.GetType().FullName));
+                AddProperty(pres, EP_ID, typeof(PPCID), ci.ID);
+                AddProperty(pres, EP_PARENT, typeof(PPCID), ci.ParentID);
+                AddProperty(pres, EP_NAME, typeof(string), vm.Name);
+                SaveProperties(pres, vm.GetStoredPropertyNames(), vm.GetStoredPropertyType, vm.GetValue);
+                press.Add(pres);
+            }
+        }
+
+        /// <summary>
+        /// Writes a macro (a macro panel with the components it holds, in the order given) to a
+        /// file: the components and view models as the page files hold them.
+        /// </summary>
+        public void ExportMakro(string sFile, PPCIDList IDs)
+        {
+            XElement comps = new XElement(SolutionFiles.COMPONENTS_ROOT);
+            XElement press = new XElement(SolutionFiles.VIEWMODELS_ROOT);
+            foreach (PPCID id in IDs)
+            {
+                SydefenPage page = GetLoadedPage(id);
+                if (page == null)
+                {
+                    continue;
+                }
+                lock (_Lock)
+                {
+                    ComponentInfo ci = page.Info.Components.Find(c => c.ID == id);
+                    if (ci != null)
+                    {
+                        AddComponentElements(page, ci, comps, press);
+                    }
+                }
+            }
+            new XDocument(new XElement("MAKRO", comps, press)).Save(sFile);
         }
 
         private static void AddProperty(XElement element, string sName, Type type, object value)

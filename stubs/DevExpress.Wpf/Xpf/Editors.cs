@@ -218,6 +218,14 @@ namespace DevExpress.Xpf.Editors
 
     public delegate void ProcessNewValueEventHandler(DependencyObject sender, ProcessNewValueEventArgs e);
 
+    /// <summary>A popup edit for a number: the text is the value, entered or calculated.</summary>
+    public class PopupCalcEdit : PopupBaseEdit
+    {
+        public decimal Value { get { return EditValue == null ? 0 : Convert.ToDecimal(EditValue, CultureInfo.CurrentCulture); } set { EditValue = value; } }
+
+        protected override object ParseText(string text) => decimal.TryParse(text, NumberStyles.Number, CultureInfo.CurrentCulture, out var v) ? v : EditValue;
+    }
+
     public class ProcessNewValueEventArgs : RoutedEventArgs
     {
         public ProcessNewValueEventArgs(string displayText) { DisplayText = displayText; }
