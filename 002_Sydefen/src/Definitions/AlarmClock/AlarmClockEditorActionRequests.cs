@@ -13,6 +13,22 @@ namespace Sydefen.Definitions.AlarmClock
         Activation,
         Deactivation,
         OutputChanged,
-        StartAlarmSignalChanged
+        StartAlarmSignalChanged,
+
+        /// <summary>
+        /// The user stops or postpones a ringing alarm (sent by the view).
+        /// </summary>
+        DismissAlarm,
+        SnoozeAlarm,
+
+        /// <summary>
+        /// The view's names of the same requests.
+        /// </summary>
+        SetAlarmClockOptions = NoAction,
+        ChangeTime = TimeChanged,
+        SetActive = Activation,
+        SetUnactive = Deactivation,
+        SetAlarmClockOutputList = OutputChanged,
+        SetAlarmState = StartAlarmSignalChanged
     }
 }

@@ -8,6 +8,14 @@ namespace Sydefen.Definitions.HandAutomaticSwitch
         Undefined,
         Manual_On,
         Manual_Off,
-        Auto
+        Auto,
+
+        /// <summary>
+        /// The view's names of the same states (its clicks: on, off, automatic).
+        /// </summary>
+        UNDEFINED = Undefined,
+        IN_PROGRESS = Manual_On,
+        OUT_PROGRESS = Manual_Off,
+        OFF = Auto
     }
 }

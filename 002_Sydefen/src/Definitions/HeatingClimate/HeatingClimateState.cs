@@ -17,6 +17,16 @@ namespace Sydefen.Definitions.HeatingClimate
         Comfort = comfort,
         Standby = eco,
         NightSetback = timer,
-        HeatAndAntiFreezeProtection = protection
+        HeatAndAntiFreezeProtection = protection,
+
+        /// <summary>
+        /// The heating/climate view's names (its clicks: comfort, standby, night, frost
+        /// protection).
+        /// </summary>
+        UNKNOWN = undefined,
+        COMFORT = comfort,
+        HEATINGHEATING = eco,
+        NIGHT = timer,
+        ANTIFROST = protection
     }
 }

@@ -13,6 +13,15 @@ namespace Sydefen.Definitions.MultiStateFanSwitch
         OffState,
         StateI,
         StateII,
-        StateIII
+        StateIII,
+
+        /// <summary>
+        /// The view's names of the same states.
+        /// </summary>
+        Undefined = __NONE,
+        Auto = AutoState,
+        IState = StateI,
+        IIState = StateII,
+        IIIState = StateIII
     }
 }
