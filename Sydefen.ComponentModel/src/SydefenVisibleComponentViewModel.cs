@@ -86,6 +86,15 @@ namespace Sydefen.ComponentModel
         }
 
         /// <summary>
+        /// Flags of AddProperty: whether the editor shows the property.
+        /// </summary>
+        public enum StaticPropertiesState : ushort
+        {
+            SHOW = 0,
+            NO_SHOW = PropertyFlag.Invisible
+        }
+
+        /// <summary>
         /// Flags of AddProperty.
         /// </summary>
         public enum SydefenAttributes : ushort

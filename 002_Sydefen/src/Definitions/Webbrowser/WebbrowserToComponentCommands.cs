@@ -5,6 +5,8 @@ namespace Sydefen.Definitions.Webbrowser
     /// </summary>
     public enum WebbrowserToComponentCommands
     {
-        BeginDocumentLoad
+        BeginDocumentLoad,
+        EndDocumentLoad,
+        Refresh
     }
 }

@@ -5,6 +5,14 @@ namespace Sydefen.Definitions.Webbrowser
     /// </summary>
     public enum WebbrowserToViewCommands
     {
-        NavigateUrl
+        NavigateUrl,
+        GoToItemIndex,
+        BlockPopUps,
+        AllowPopUps,
+        Back,
+        Next,
+        Print,
+        Reload,
+        SetZoom
     }
 }
