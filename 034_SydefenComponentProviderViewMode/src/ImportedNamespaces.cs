@@ -20,7 +20,6 @@ namespace Sydefen.DataPackets.Data { }
 namespace Sydefen.DataPackets.Default { }
 namespace Sydefen.DataPackets.Graphic.Display { }
 namespace Sydefen.DataPackets.GraphicTrends { }
-namespace Sydefen.Definitions.FlipDateTimeDisplay { }
 namespace Sydefen.Definitions.MediaViewer { }
 namespace Sydefen.Definitions.NestedList { }
 namespace Sydefen.Definitions.Shared.Function { }

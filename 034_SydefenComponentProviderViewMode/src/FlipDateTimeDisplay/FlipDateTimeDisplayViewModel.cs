@@ -7,7 +7,6 @@ using Sydefen.Definitions;
 using Sydefen.DataPackets;
 using Sydefen.ComponentModel;
 using System.Globalization;
-using Sydefen.ComponentProvider.Definitions;
 using System.Windows;
 
 namespace Sydefen.ComponentProvider.ViewModelVisible.FlipDateTimeDisplay
