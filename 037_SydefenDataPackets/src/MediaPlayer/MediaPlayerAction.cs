@@ -31,6 +31,16 @@ namespace Sydefen.DataPackets.MediaPlayer
         STOP = Stop,
         MUTE = Mute,
         SRC = Source,
-        VOLUME = Volume
+        VOLUME = Volume,
+
+        // The media viewer's names of the same actions.
+        SetVolume = Volume,
+        ToggleMute = Mute,
+        SetSource = Source,
+        SetSourceInOtherWindow = SourceInWindow,
+        OpenWindowWithSource = OpenWindow,
+        SaveSnapshot = TriggerSnapshot,
+        ReplayActive = ReplayOn,
+        ReplayInActive = ReplayOff
     } 
 } 

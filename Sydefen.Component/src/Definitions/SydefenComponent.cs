@@ -57,6 +57,17 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of a property given to AddProperty (the lookup editor's names).
+        /// </summary>
+        public static class ComponentStaticProperty
+        {
+            /// <summary>
+            /// The property is listed with the component in the list of components in use.
+            /// </summary>
+            public const ushort IsVisibleInUseComponentsList = 0x400;
+        }
+
+        /// <summary>
         /// Editor attributes of a property given to AddProperty (the gauges' names).
         /// </summary>
         public static class Constants
@@ -510,6 +521,14 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public virtual void GetAdditionalInfo(string spName, SharedPropertyInfo spinf)
         {
+        }
+
+        /// <summary>
+        /// Number of channels the component has (a component with a channel list overrides it).
+        /// </summary>
+        public virtual int GetChannelCount()
+        {
+            return 0;
         }
 
         /// <summary>
