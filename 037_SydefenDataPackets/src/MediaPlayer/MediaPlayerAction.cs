@@ -23,6 +23,16 @@ namespace Sydefen.DataPackets.MediaPlayer
         SourceInWindow, 
         OpenWindow,
 
+        /// <summary>
+        /// The view's names of the same actions.
+        /// </summary>
+        PLAY = Play,
+        PAUSE = Pause,
+        STOP = Stop,
+        MUTE = Mute,
+        SRC = Source,
+        VOLUME = Volume,
+
         // The media viewer's names of the same actions.
         SetVolume = Volume,
         ToggleMute = Mute,
