@@ -17,7 +17,23 @@ namespace DevExpress.XtraEditors.Repository
 
         public event KeyPressEventHandler KeyPress;
         internal void RaiseKeyPress(object sender, KeyPressEventArgs e) => KeyPress?.Invoke(sender, e);
+
+        public event MouseEventHandler MouseDown;
+        internal void RaiseMouseDown(object sender, MouseEventArgs e) => MouseDown?.Invoke(sender, e);
     }
+
+    public partial class RepositoryItemPictureEdit
+    {
+        public PictureStoreMode PictureStoreMode { get; set; }
+        public string NullText { get; set; }
+        public System.Drawing.ContentAlignment PictureAlignment { get; set; } = System.Drawing.ContentAlignment.MiddleCenter;
+    }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+    /// <summary>How a picture editor keeps its value: as an Image or as the bytes of one.</summary>
+    public enum PictureStoreMode { Default, Image, ByteArray }
 }
 
 namespace DevExpress.XtraEditors
@@ -25,6 +41,7 @@ namespace DevExpress.XtraEditors
     public partial class BaseEdit
     {
         protected override void OnKeyPress(KeyPressEventArgs e) { base.OnKeyPress(e); properties.RaiseKeyPress(this, e); }
+        protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); properties.RaiseMouseDown(this, e); }
     }
 }
 

@@ -287,7 +287,7 @@ namespace DevExpress.XtraEditors.Repository
         public Color AutomaticColor { get; set; } = Color.Black;
     }
 
-    public class RepositoryItemPictureEdit : RepositoryItem
+    public partial class RepositoryItemPictureEdit : RepositoryItem
     {
         public PictureSizeMode SizeMode { get; set; }
         public double ZoomAccelerationFactor { get; set; } = 1;

@@ -9,6 +9,9 @@ using System.Windows.Media;
 
 namespace Sydefen.Editors.BrushEditor
 {
+    // The WPF colours (Sydefen.Editors.Colors is the colour editor's namespace).
+    using Colors = System.Windows.Media.Colors;
+
     /// <summary>
     /// Interaction logic for CyridorBrushEditor.xaml
     /// </summary>

@@ -11,6 +11,9 @@ using Sydefen.Editors.BrushEditor.Utils;
 
 namespace Sydefen.Editors.BrushEditor.GradientBrush
 {
+    // The WPF colours (Sydefen.Editors.Colors is the colour editor's namespace).
+    using Colors = System.Windows.Media.Colors;
+
     /// <summary>
     /// Interaction logic for GradientSliderUserControl.xaml
     /// </summary>
