@@ -11,28 +11,38 @@ using Sydefen.Editors.Data;
 namespace Editors.Tests
 {
     /// <summary>
-    /// Editors registered per component property (EditorsProvider), as the property descriptions register them and
-    /// EditorCreator takes them: the registered descriptor with its data.
+    /// How a property gets its editor: an editor registered for the component's property (EditorsProvider, with
+    /// its data) comes first, else the editor of the property's type (EditorCreator).
     /// </summary>
     [TestFixture]
     [UnitTest]
     public class EditorsProviderTests
     {
-        [Test]
-        public void RegisteredDescriptor_IsFoundByPropertyAndBuildsItsEditorFromTheRegisteredData()
+        private static PropertyDescription Property(string sComponentType, string sName, Type type, object value)
         {
-            EditorsProvider provider = new EditorsProvider();
-            provider.RegisterEditorDescriptor("LoggerComponent.FileName", typeof(EditorDescriptorFileDialog),
+            return new PropertyDescription { CleanComponentTypeName = sComponentType, InternalName = sName, PropertyType = type, Value = value };
+        }
+
+        [Test]
+        public void RegisteredDescriptor_ComesBeforeTheTypesEditorAndBuildsItsEditorFromTheRegisteredData()
+        {
+            EditorsProvider.Singleton.RegisterEditorDescriptor("LoggerComponent.FileName", typeof(EditorDescriptorFileDialog),
                 new EditorDescriptorFileDialogData("Log (*.log)|*.log", "Log file", true, false));
 
-            EditorDescriptor desc = provider.GetEditorDescriptor("LoggerComponent.FileName");
-            PropertyDescription pd = new PropertyDescription { InternalName = "FileName", PropertyType = typeof(string), Value = "a.log" };
-            desc.Init(pd, pd.Value, null, desc.Data);
+            EditorDescriptor registered = PropertyGrid.Creator.GetEditorDescriptor(null, Property("LoggerComponent", "FileName", typeof(string), "a.log"));
+            EditorDescriptor byType = PropertyGrid.Creator.GetEditorDescriptor(null, Property("LoggerComponent", "Title", typeof(string), "a"));
 
-            RepositoryItemButtonEdit edit = provider.GetRepositoryItem("LoggerComponent.FileName") as RepositoryItemButtonEdit;
+            Assert.IsInstanceOf<EditorDescriptorFileDialog>(registered);
+            RepositoryItemButtonEdit edit = registered.Editor as RepositoryItemButtonEdit;
             Assert.IsNotNull(edit);
             Assert.AreEqual(ButtonPredefines.Ellipsis, edit.Buttons[0].Kind);
-            Assert.IsNull(provider.GetEditorDescriptor("LoggerComponent.Other"));
+            Assert.IsInstanceOf<EditorDescriptorText>(byType);
+        }
+
+        [Test]
+        public void PropertyOfATypeWithoutEditor_GetsNone()
+        {
+            Assert.IsNull(PropertyGrid.Creator.GetEditorDescriptor(null, Property("LoggerComponent", "Key", typeof(Guid), Guid.Empty)));
         }
 
         [Test]

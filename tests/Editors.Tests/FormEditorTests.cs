@@ -6,6 +6,7 @@ using DevExpress.XtraVerticalGrid.Rows;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
 using Sydefen.Definitions.Multiconverter;
+using Sydefen.Editors;
 using Sydefen.Editors.AuthForm;
 
 namespace Editors.Tests
@@ -55,7 +56,8 @@ namespace Editors.Tests
             using (PropertyGrid pg = new PropertyGrid())
             {
                 AuthPwd old = new AuthPwd();
-                EditorRow row = pg.Add(new PwdChangeEditorDescriptor(), "Pwd", typeof(AuthPwd), old);
+                EditorsProvider.Singleton.RegisterEditorDescriptor("MulticonverterComponent.Pwd", typeof(PwdChangeEditorDescriptor), null);
+                EditorRow row = pg.Add("MulticonverterComponent", "Pwd", typeof(AuthPwd), old);
                 ButtonEdit cell = (ButtonEdit)pg.Open(row);
 
                 using (AnswerWhenOpen<ChangePasswordForm>(dlg =>

@@ -4,12 +4,14 @@ using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Rows;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Property;
+using Sydefen.Editors;
 
 namespace Editors.Tests
 {
     /// <summary>
-    /// The property grid as the editor's properties window fills it (023 ComponentPropertiesUserControl.AddProperty):
-    /// a vertical grid on a form, one category row, and per property an editor row whose editor is the
+    /// The property grid as the editor's properties window fills it (023 ComponentPropertiesPresenter and
+    /// ComponentPropertiesUserControl.AddProperty): EditorCreator gives each property its editor descriptor, and the
+    /// grid (a vertical grid on a form, one category row) gets per property an editor row whose editor is the
     /// descriptor's repository item; the descriptor gets the grid as its EditorContainer.
     /// </summary>
     internal sealed class PropertyGrid : IDisposable
@@ -34,11 +36,11 @@ namespace Editors.Tests
 
         public int PostCount { get; private set; }
 
-        /// <summary>Initializes the descriptor for a property of the given type and value, as EditorCreator does, and adds its row.</summary>
-        public EditorRow Add(EditorDescriptor descriptor, string sName, Type type, object value)
+        /// <summary>Takes the property's editor from EditorCreator, as the properties window does, and adds its row.</summary>
+        public EditorRow Add(string sComponentType, string sName, Type type, object value)
         {
-            PropertyDescription pd = new PropertyDescription { InternalName = sName, PropertyType = type, Value = value };
-            descriptor.Init(pd, pd.Value, null, descriptor.Data);
+            PropertyDescription pd = new PropertyDescription { CleanComponentTypeName = sComponentType, InternalName = sName, PropertyType = type, Value = value };
+            EditorDescriptor descriptor = Creator.GetEditorDescriptor(null, pd);
             pd.EditorDesc = descriptor;
 
             EditorRow row = new EditorRow(sName);
@@ -49,6 +51,9 @@ namespace Editors.Tests
             _Category.ChildRows.Add(row);
             return row;
         }
+
+        /// <summary>The properties window's editor creator (kept for the whole run: its Dispose empties the shared registrations).</summary>
+        public static readonly EditorCreator Creator = new EditorCreator();
 
         /// <summary>Focuses the row and opens its cell editor, as a click on the cell does.</summary>
         public DevExpress.XtraEditors.BaseEdit Open(EditorRow row)

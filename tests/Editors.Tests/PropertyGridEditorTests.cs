@@ -15,12 +15,19 @@ namespace Editors.Tests
     [IntegrationTest]
     public class PropertyGridEditorTests
     {
+        [OneTimeSetUp]
+        public void RegisterProperties()
+        {
+            // As the property descriptions of a component register their editors.
+            EditorsProvider.Singleton.RegisterEditorDescriptor("GridTestComponent.Group", typeof(EditorDescriptorIntRangeIgs), null);
+        }
+
         [Test]
         public void EnumEditor_ShowsTheDisplayNameAndPostsThePickedValueAtOnce()
         {
             using (PropertyGrid pg = new PropertyGrid())
             {
-                EditorRow row = pg.Add(new EditorDescriptorBorderStyle(), "BorderStyle", typeof(BorderStyle), BorderStyle.None);
+                EditorRow row = pg.Add("GridTestComponent", "BorderStyle", typeof(BorderStyle), BorderStyle.None);
 
                 BaseEdit cell = pg.Open(row);
                 Assert.AreEqual("Kein", cell.EditValue);
@@ -38,7 +45,7 @@ namespace Editors.Tests
         {
             using (PropertyGrid pg = new PropertyGrid())
             {
-                EditorRow row = pg.Add(new EditorDescriptorIntRangeIgs(), "Group", typeof(int), 10);
+                EditorRow row = pg.Add("GridTestComponent", "Group", typeof(int), 10);
 
                 BaseEdit cell = pg.Open(row);
                 cell.EditValue = 300m;
@@ -56,8 +63,8 @@ namespace Editors.Tests
         {
             using (PropertyGrid pg = new PropertyGrid())
             {
-                pg.Add(new EditorDescriptorIntRangeIgs(), "Group", typeof(int), 10);
-                EditorRow text = pg.Add(new EditorDescriptorText(), "Name", typeof(string), "a");
+                pg.Add("GridTestComponent", "Group", typeof(int), 10);
+                EditorRow text = pg.Add("GridTestComponent", "Name", typeof(string), "a");
 
                 BaseEdit cell = pg.Open(text);
                 cell.EditValue = "300";
