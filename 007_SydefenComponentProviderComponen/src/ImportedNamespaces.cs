@@ -84,3 +84,5 @@ namespace Sydefen.Component.Definitions.Faceplate { }
 namespace Sydefen.Component.PlugIn.Factory { }
 namespace Sydefen.Definitions.Trace { }
 namespace Sydefen.Component.Definitions.Enumerations { }
+namespace Sydefen.Component.ModelDefinition { }
+namespace Sydefen.ComponentProvider.Implementation { }
