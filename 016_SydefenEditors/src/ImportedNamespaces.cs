@@ -3,13 +3,9 @@
 
 namespace Sydefen.Editors.CytezaAddress { internal static class NamespaceMarker { } }
 namespace Sydefen.Localization { internal static class NamespaceMarker { } }
-namespace Sydefen.Editors.Channel { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.ComponentSelector { internal static class NamespaceMarker { } }
-namespace Sydefen.Editors.Components { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.Smtp { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.SnmpEditors { internal static class NamespaceMarker { } }
-namespace Sydefen.Editors.Utils { internal static class NamespaceMarker { } }
-namespace Sydefen.Editors.Utils.ColInfos { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.ValueEditors { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.Widgets { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.WpfControls { internal static class NamespaceMarker { } }
