@@ -149,6 +149,7 @@ namespace Sydefen.Definitions.Diagnostic { internal static class NamespaceMarker
 namespace Sydefen.Definitions.DigitalStrom.JSON { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Display { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.DlmBridge { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Dmx { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Documentation { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Drawing { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Editor { internal static class NamespaceMarker { } }

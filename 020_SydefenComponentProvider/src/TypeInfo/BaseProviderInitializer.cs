@@ -358,15 +358,21 @@ namespace Sydefen.ComponentProvider.TypeInfo
 
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.SolutionInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.SolutionInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyID)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogate)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.PPCID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.PPCID)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Property.SydefenProperty), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Property.SydefenProperty)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SydefenNet), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SydefenNet)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.ComponentPackets), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.ComponentPackets)));
             // ArrayList is registered as the collection type itself; its elements are serialized
             // by this same serializer instance.
             XmlSerializerProvider.Singleton.AddSerializer(typeof(System.Collections.ArrayList), new System.Xml.Serialization.XmlSerializer(typeof(System.Collections.ArrayList)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Property.SydefenPropertyList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Property.SydefenPropertyList)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.ComponentPacketList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.ComponentPacketList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.NetPacketList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.NetPacketList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.LayerInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.LayerInfo)));
@@ -374,7 +380,9 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DynamicSequenceCommandSimple), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DynamicSequenceCommandSimple)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.PageSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.PageSerializationInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.ProjectSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.ProjectSerializationInfo)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogateList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogateList)));
+#endif
             // The array type is a different key from PPCID on the line that registers PPCID, so
             // both entries are needed.
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.PPCID[]), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.PPCID[])));
@@ -389,14 +397,18 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.LayerInfoList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.LayerInfoList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.ProjectListSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.ProjectListSerializationInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SolutionID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SolutionID)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertyBagXmlSerializableSurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertyBagXmlSerializableSurrogate)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ButtonBaseOutput), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ButtonBaseOutput)));
             // Keyed on System.Drawing.Color, which is separate from the WPF brush surrogate
             // registered below.
             XmlSerializerProvider.Singleton.AddSerializer(typeof(System.Drawing.Color), new System.Xml.Serialization.XmlSerializer(typeof(System.Drawing.Color)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Graphic.GraphicInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Graphic.GraphicInfo)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Editors.FontEditor.SydefenTextFormatData), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Editors.FontEditor.SydefenTextFormatData)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Editors.EffectEditor.SydefenEffectData), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Editors.EffectEditor.SydefenEffectData)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Graphic.WPFBrushSerializableSurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Graphic.WPFBrushSerializableSurrogate)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Controller.ControllerDirection), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Controller.ControllerDirection)));
             // This is the only Dmx entry besides DmxChannel. It appears in the full set only, and
@@ -414,8 +426,11 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.LightScene.LightSceneChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.LightScene.LightSceneChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationEvent), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationEvent)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CMS.CMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CMS.CMSChannel)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.M4M.M4MChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.M4M.M4MChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Dmx.DmxChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Dmx.DmxChannel)));
@@ -424,22 +439,32 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IRTrans.IRTransChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IRTrans.IRTransChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapAgentChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapAgentChannel)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FolderWatchFtp.FolderWatchFtpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FolderWatchFtp.FolderWatchFtpChannel)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Dali.DaliChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Dali.DaliChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetClient.BacNetClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetClient.BacNetClientChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ServerChecker.ServerCheckerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ServerChecker.ServerCheckerChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel)));
@@ -471,29 +496,41 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLM.DLMStation), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLM.DLMStation)));
+#endif
             // Several definition namespaces use the bare class name Channel, for example DLMv2,
             // ComponentTemplate, AvmAHA, SunForecast and RestClient. Each one is a separate key
             // only because the full type name differs, so keep the namespace qualification on
             // each.
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLMv2.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLMv2.Channel)));
+#endif
 
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PowerShade.PowerShadeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PowerShade.PowerShadeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Lua.LuaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Lua.LuaChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FrogBlue.FrogBlueMessage), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FrogBlue.FrogBlueMessage)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AudacAmp.AudacAmpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AudacAmp.AudacAmpChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Cim.CimChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Cim.CimChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusSlaveChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusSlaveChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.TTN.TTNChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.TTN.TTNChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.TTNv2.TTNv2Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.TTNv2.TTNv2Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ComponentTemplate.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ComponentTemplate.Channel)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AvmAHA.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AvmAHA.Channel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PanasonicTv.PanasonicHbbtvChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PanasonicTv.PanasonicHbbtvChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice)));
@@ -504,8 +541,10 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectProgram), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectProgram)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RestClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RestClient.Channel)));
 
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttBridge.MqttBridgeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttBridge.MqttBridgeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.eSankey.eSankeyChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.eSankey.eSankeyChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel)));
@@ -513,12 +552,15 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FTConnect.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FTConnect.Channel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OcppClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OcppClient.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot2.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot2.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect)));
+#endif
 
             // Page info subtypes are keyed separately from SolutionInfo. A lookup for SolutionInfo
             // does not return these.
@@ -544,13 +586,19 @@ namespace Sydefen.ComponentProvider.TypeInfo
 
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.SolutionInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.SolutionInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyID)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogate)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.PPCID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.PPCID)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Property.SydefenProperty), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Property.SydefenProperty)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SydefenNet), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SydefenNet)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.ComponentPackets), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.ComponentPackets)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(System.Collections.ArrayList), new System.Xml.Serialization.XmlSerializer(typeof(System.Collections.ArrayList)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Property.SydefenPropertyList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Property.SydefenPropertyList)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.ComponentPacketList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.ComponentPacketList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.NetPacketList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.NetPacketList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.LayerInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.LayerInfo)));
@@ -558,7 +606,9 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DynamicSequenceCommandSimple), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DynamicSequenceCommandSimple)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.PageSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.PageSerializationInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.ProjectSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.ProjectSerializationInfo)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogateList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogateList)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.PPCID[]), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.PPCID[])));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyIDList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyIDList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(int), new System.Xml.Serialization.XmlSerializer(typeof(int)));
@@ -569,12 +619,16 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.LayerInfoList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.LayerInfoList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.ProjectListSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.ProjectListSerializationInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SolutionID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SolutionID)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertyBagXmlSerializableSurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertyBagXmlSerializableSurrogate)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ButtonBaseOutput), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ButtonBaseOutput)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(System.Drawing.Color), new System.Xml.Serialization.XmlSerializer(typeof(System.Drawing.Color)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Graphic.GraphicInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Graphic.GraphicInfo)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Editors.FontEditor.SydefenTextFormatData), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Editors.FontEditor.SydefenTextFormatData)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Editors.EffectEditor.SydefenEffectData), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Editors.EffectEditor.SydefenEffectData)));
+#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Graphic.WPFBrushSerializableSurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Graphic.WPFBrushSerializableSurrogate)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Controller.ControllerDirection), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Controller.ControllerDirection)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Plotter.PlotterChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Plotter.PlotterChannel)));
