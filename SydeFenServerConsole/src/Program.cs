@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using Sydefen.Definitions.Paths;
@@ -15,6 +16,7 @@ namespace SydeFenServerConsole
         public static int Main(string[] args)
         {
             Console.WriteLine("SydeFen server console");
+            Trace.Listeners.Add(new ConsoleTraceListener());
             ServerRuntime.ReadSettings(args.Length > 1 ? args[1] : Path.Combine(PathDef.ProgramDataPath, "SydefenServerSettingsV3.config"));
 
             ServerRuntime runtime = new ServerRuntime();

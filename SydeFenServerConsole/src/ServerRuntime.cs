@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
+using System.Threading;
 using Sydefen.Component.Definitions;
 using Sydefen.ComponentModel;
 using Sydefen.ComponentModel.Facade;
@@ -14,6 +15,7 @@ using Sydefen.Utils.Files;
 using Sydefen.Utils.Settings;
 using Sydefen.WcfService.Implementation;
 using Sydefen.WcfService.ServiceContracts;
+using SydefenWebServerService;
 
 namespace SydeFenServerConsole
 {
@@ -21,13 +23,15 @@ namespace SydeFenServerConsole
     /// The server runtime: registers the type infos, sets the server communication
     /// (ServerCommunicationLayerImpl) as the layer's strategy and joins it to the component model,
     /// loads the solution and starts its project, and offers the communication service to the
-    /// clients (net.tcp on the ServerPort of the settings, at their ServerIP).
+    /// clients (net.tcp on the ServerPort of the settings, at their ServerIP; WebSockets on their
+    /// WebsocketPort when it is open).
     /// </summary>
     public class ServerRuntime
     {
         #region Attributes
         private static bool _TypeInfosRegistered;
         private ServiceHost _CommunicationHost;
+        private bool _WebSocketsStarted;
         #endregion Attributes
 
         #region Properties
@@ -170,7 +174,26 @@ namespace SydeFenServerConsole
                 Uri address = new Uri(string.Format("net.tcp://{0}:{1}/", settings.GetWCFCommunicationIPAddress(), settings.GetWCFCommunicationPort()));
                 _CommunicationHost = new ServiceHost(new SydefenServerCommunicationService(Layer), address);
                 _CommunicationHost.AddServiceEndpoint(typeof(ISydefenServerCommunicationService), new NetTcpBinding(SecurityMode.None), string.Empty);
-                _CommunicationHost.Open();
+                // Opened on a thread of its own: Mono's service host leaves an ambient transaction
+                // on the thread that opens it, in which the runtime database would then enlist.
+                Exception openError = null;
+                Thread open = new Thread(() =>
+                {
+                    try
+                    {
+                        _CommunicationHost.Open();
+                    }
+                    catch (Exception ex)
+                    {
+                        openError = ex;
+                    }
+                });
+                open.Start();
+                open.Join();
+                if (openError != null)
+                {
+                    throw openError;
+                }
                 SimpleTrace.Info("Communication service at " + address);
             }
             catch (Exception ex)
@@ -178,10 +201,23 @@ namespace SydeFenServerConsole
                 SimpleTrace.Error("The communication service could not be hosted, the components run without clients: " + ex.Message);
                 _CommunicationHost = null;
             }
+
+            // The WebSocket clients (browsers, hybrid apps); the communication mirrors every
+            // packet to them.
+            if (settings.GetWebSocketPortIsOpen())
+            {
+                WebServerHost.Singleton.Initialize(settings.GetWCFCommunicationIPAddress() + ":" + settings.GetWebsocketPort(), settings.GetWebsocketUseTls(), settings.GetCertificatePath(), settings.GetWebsocketUseIPv6(), settings.GetCertificatePwd());
+                _WebSocketsStarted = true;
+            }
         }
 
         private void CloseCommunicationService()
         {
+            if (_WebSocketsStarted)
+            {
+                WebServerHost.Singleton.Stop();
+                _WebSocketsStarted = false;
+            }
             if (_CommunicationHost != null)
             {
                 try

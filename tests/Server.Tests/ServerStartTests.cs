@@ -20,7 +20,7 @@ namespace Server.Tests
     [TestFixture]
     public class ServerStartTests
     {
-        private static readonly PPCID Project = new PPCID(1, 0, 0);
+        internal static readonly PPCID Project = new PPCID(1, 0, 0);
         private static readonly PPCID Page = new PPCID(1, 1, 0);
 
         private string _Folder;
@@ -52,7 +52,7 @@ namespace Server.Tests
         /// A new solution on disk as the editor's new-solution step leaves it (one project, one
         /// empty page), with a text edit field placed and saved on the page.
         /// </summary>
-        private PPCID SaveSolutionWithTextEdit()
+        internal static PPCID SaveSolutionWithTextEdit(string _Folder)
         {
             Directory.CreateDirectory(_Folder);
             File.WriteAllText(Path.Combine(_Folder, "Test.SydefenV3Solution"), string.Empty);
@@ -88,7 +88,7 @@ namespace Server.Tests
         /// </summary>
         private static IComponentTypeInfo RecordedTextEdit()
         {
-            IComponentTypeInfo cti = ItemsProvider.Singleton.GetViewModelTypeInfo("RecordingViewModel");
+            IComponentTypeInfo cti = ItemsProvider.Singleton.GetViewModelTypeInfo("ComponentModel.Tests.Views.RecordingViewModel");
             if (cti == null)
             {
                 cti = new ComponentTypeInfo()
@@ -109,7 +109,7 @@ namespace Server.Tests
         [Test]
         public void TextAClientSendsReachesTheTextEditOfTheStartedSolution()
         {
-            PPCID textEditID = SaveSolutionWithTextEdit();
+            PPCID textEditID = SaveSolutionWithTextEdit(_Folder);
 
             Assert.That(_Runtime.Start(_Folder, false), Is.True);
             Assert.That(LayerCommunicationFacade.Singleton.CommunicationStrategy, Is.SameAs(_Runtime.Layer));
