@@ -22,7 +22,7 @@ fi
 mkdir -p bin/eventlog
 export MONO_EVENTLOG_TYPE="local:$PWD/bin/eventlog"
 status=0
-mono "$runner" bin/*.Tests.dll --inprocess --noheader --result=bin/TestResult.xml >bin/TestOutput.txt 2>&1 || status=$?
+timeout 900 mono "$runner" bin/*.Tests.dll --inprocess --noheader --result=bin/TestResult.xml >bin/TestOutput.txt 2>&1 || status=$?
 grep -E '^\s*(Failed|Error) *:|^[0-9]+\) ' bin/TestOutput.txt || true
 passed=$(grep -o 'passed="[0-9]*"' bin/TestResult.xml | head -1 | tr -dc 0-9)
 failed=$(grep -o 'failed="[0-9]*"' bin/TestResult.xml | head -1 | tr -dc 0-9)

@@ -94,6 +94,10 @@ namespace Component.Tests
             finally
             {
                 ComponentRun.Stop(musicCast);
+                // A connect task still running asks on; the device answers until it has been quiet for a second.
+                while (requested.WaitOne(1000))
+                {
+                }
                 device.Close();
             }
         }
