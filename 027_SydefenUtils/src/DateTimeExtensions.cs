@@ -32,5 +32,32 @@ namespace Sydefen.Utils
         {
             return new DateTime(date.Year, 12, 31);
         }
+
+        /// <summary>
+        /// Midnight at the start of the day.
+        /// </summary>
+        public static DateTime StartOfDay(this DateTime date)
+        {
+            return date.Date;
+        }
+
+        /// <summary>
+        /// Midnight at the start of the week that begins on the given day (for example Monday).
+        /// </summary>
+        public static DateTime StartOfWeek(this DateTime date, DayOfWeek firstDayOfWeek)
+        {
+            int daysSinceStart = (7 + (int)date.DayOfWeek - (int)firstDayOfWeek) % 7;
+            return date.Date.AddDays(-daysSinceStart);
+        }
+
+        public static DateTime StartOfMonth(this DateTime date)
+        {
+            return new DateTime(date.Year, date.Month, 1);
+        }
+
+        public static DateTime StartOfYear(this DateTime date)
+        {
+            return new DateTime(date.Year, 1, 1);
+        }
     }
 }

@@ -1,13 +1,27 @@
 namespace Sydefen.Definitions.ConsumptionValueStorage
 {
     /// <summary>
-    /// How the values of a consumption channel are read.
+    /// How the values of a consumption channel are read. The storage and the monitor name the
+    /// kinds differently; the names of one kind are one value.
     /// </summary>
     public enum ConsumptionValueType
     {
         /// <summary>
         /// A meter reading that only grows; consumptions are the differences.
         /// </summary>
-        Counter
+        Counter,
+        cValueTypeCounter = Counter,
+
+        /// <summary>
+        /// Pulses (true values) counted; each interval stores the pulses it got.
+        /// </summary>
+        Periodical,
+        cValueTypeSwitchCounter = Periodical,
+
+        /// <summary>
+        /// A value as it is (a power, a temperature), stored at each interval.
+        /// </summary>
+        Instantaneous,
+        cValueTypeValue = Instantaneous
     }
 }
