@@ -81,7 +81,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.HandAutomaticSwitch
 
             switch (switchState)
             {
-                case HandAutomaticSwitchState.OFF:
+                case HandAutomaticSwitchState.Manual_Off:
                 case HandAutomaticSwitchState.AUTO:
                 case HandAutomaticSwitchState.ON:
                     break;
@@ -112,7 +112,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.HandAutomaticSwitch
                 case HandAutomaticSwitchState.AUTO:
                     VisualStateManager.GoToElementState(this.dimmer, "M2", true);
                     break;
-                case HandAutomaticSwitchState.OFF:
+                case HandAutomaticSwitchState.Manual_Off:
                     VisualStateManager.GoToElementState(this.dimmer, "M1", true);
                     break;
                 default:

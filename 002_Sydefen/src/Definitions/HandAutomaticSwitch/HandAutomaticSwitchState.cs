@@ -16,6 +16,13 @@ namespace Sydefen.Definitions.HandAutomaticSwitch
         UNDEFINED = Undefined,
         IN_PROGRESS = Manual_On,
         OUT_PROGRESS = Manual_Off,
-        OFF = Auto
+        OFF = Auto,
+
+        /// <summary>
+        /// The switch control's names (on red, automatic gold, unknown grey).
+        /// </summary>
+        UNKNOWN = Undefined,
+        ON = Manual_On,
+        AUTO = Auto
     }
 }

@@ -27,6 +27,13 @@ namespace Sydefen.Definitions.HeatingClimate
         COMFORT = comfort,
         HEATINGHEATING = eco,
         NIGHT = timer,
-        ANTIFROST = protection
+        ANTIFROST = protection,
+
+        /// <summary>
+        /// The heating/climate control's names (standby, night set-back, frost protection).
+        /// </summary>
+        STANDBY = eco,
+        NIGHT_SET_BACK = timer,
+        HEAT_ANTI_FREEZE = protection
     }
 }

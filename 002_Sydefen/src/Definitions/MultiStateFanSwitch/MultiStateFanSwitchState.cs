@@ -22,6 +22,15 @@ namespace Sydefen.Definitions.MultiStateFanSwitch
         Auto = AutoState,
         IState = StateI,
         IIState = StateII,
-        IIIState = StateIII
+        IIIState = StateIII,
+
+        /// <summary>
+        /// The switch control's names of the same states.
+        /// </summary>
+        AUTO = AutoState,
+        O = OffState,
+        Istate = StateI,
+        IIstate = StateII,
+        IIIstate = StateIII
     }
 }
