@@ -54,3 +54,6 @@ namespace Sydefen.Utils.StringHandlerringHelper { }
 namespace Sydefen.Utils.Text { }
 namespace Sydefen.Utils.XmlUtils { }
 namespace Sydefen.ComponentProvider.ViewModelVisible.Properties { }
+
+// Imported by the visible components' controls (013), from another assembly: a type makes it visible there.
+namespace Sydefen.ComponentProvider.ViewModelVisible.Controler { internal static class NamespaceMarker { } }

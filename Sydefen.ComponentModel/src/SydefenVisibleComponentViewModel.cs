@@ -652,6 +652,14 @@ namespace Sydefen.ComponentModel
         }
 
         /// <summary>
+        /// true if the logged-in user may change the view's values (no login is asked for).
+        /// </summary>
+        public bool HasModifyableRight(RightsConfiguration rc)
+        {
+            return rc == null || ComponentModelFacade.Singleton.UserManager.ModifiableAuthorization(rc);
+        }
+
+        /// <summary>
         /// true if the logged-in user may use the view; if not, the user is asked to log in and
         /// the rights of the new user decide.
         /// </summary>

@@ -102,8 +102,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.Controller.Control
             base.OnApplyTemplate();
 
             DragThumb = this.GetTemplateChild("PART_Thumb") as FrameworkElement ?? new FrameworkElement();
-            Increment = this.GetTemplateChild("PART_Increment") as ButtonBase ?? new Button();
-            Decrement = this.GetTemplateChild("PART_Decrement") as ButtonBase ?? new Button();
+            Increment = this.GetTemplateChild("PART_Increment") as ButtonBase ?? new System.Windows.Controls.Button();
+            Decrement = this.GetTemplateChild("PART_Decrement") as ButtonBase ?? new System.Windows.Controls.Button();
 
             Binding myBinding = new Binding();
             // The source is the DataContext captured when the template is applied. A later
