@@ -11,7 +11,11 @@ namespace DevExpress.Utils.Extensions { internal static class NamespaceMarker { 
 namespace DevExpress.Utils.MVVM { internal static class NamespaceMarker { } }
 namespace DevExpress.Utils.MVVM.UI.Interactivity.ViewInjection { internal static class NamespaceMarker { } }
 namespace DevExpress.Utils.Text { internal static class NamespaceMarker { } }
-namespace DevExpress.XtraBars.Controls { internal static class NamespaceMarker { } }
+namespace DevExpress.XtraBars.Controls
+{
+    /// <summary>The bar control a popup closes back to (none in the stand-in: its drop-downs close to no control).</summary>
+    public class CustomPopupBarControl : System.Windows.Forms.Control { }
+}
 namespace DevExpress.XtraBars.Customization { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraBars.Dock { internal static class NamespaceMarker { } }
 namespace DevExpress.XtraBars.Docking.Drawing { internal static class NamespaceMarker { } }

@@ -734,7 +734,7 @@ namespace DevExpress.XtraBars
         }
 
         protected virtual void OnPopup() => Popup?.Invoke(this, EventArgs.Empty);
-        protected virtual void OnCloseUp(Control prevControl) => CloseUp?.Invoke(this, EventArgs.Empty);
+        protected virtual void OnCloseUp(Controls.CustomPopupBarControl prevControl) => CloseUp?.Invoke(this, EventArgs.Empty);
 
         public void ShowPopup(Point screenPoint) => DropDown.Show(screenPoint);
         public void HidePopup() => dropDown?.Close();

@@ -15,7 +15,6 @@ using Sydefen.Definitions;
 using Sydefen.ComponentModel.Facade;
 using Sydefen.DataPackets;
 using Sydefen.Component.Definitions;
-using Sydefen.Editor.UI.Definitions.Forms;
 using Sydefen.Editors;
 using Sydefen.Editor.Definitions.Venues;
 using Sydefen.Editor.Definitions.Service;

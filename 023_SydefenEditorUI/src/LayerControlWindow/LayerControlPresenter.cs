@@ -30,7 +30,7 @@ namespace Sydefen.Editor.UI.LayerControlWindow
     /// <summary>
     /// Set only by ShowPageLayer. Delete commands and CreateLayer read it.
     /// </summary>
-    private IDs.PPCID _ActivePageID;
+    private PPCID _ActivePageID;
 
     /// <summary>
     /// Initialize has to run before the window ID and title are set. It wires the view events and

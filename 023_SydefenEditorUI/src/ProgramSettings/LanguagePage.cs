@@ -16,8 +16,8 @@ namespace Sydefen.Editor.UI.ProgramSettings
 {
     public partial class LanguagePage : DevExpress.XtraEditors.XtraUserControl, IConfigurationSettingsPage
     {
-        private Definitions.IUIFacade _UIFacade = null;
-        public static IConfigurationSettingsPage Create(Definitions.IUIFacade fac)
+        private Sydefen.Definitions.IUIFacade _UIFacade = null;
+        public static IConfigurationSettingsPage Create(Sydefen.Definitions.IUIFacade fac)
         {
             IConfigurationSettingsPage page = new LanguagePage();
             page.UIFacade = fac;
@@ -26,7 +26,7 @@ namespace Sydefen.Editor.UI.ProgramSettings
         /// <summary>
         /// setzen der facade
         /// </summary>
-        public Definitions.IUIFacade UIFacade
+        public Sydefen.Definitions.IUIFacade UIFacade
         {
             set { _UIFacade = value; }
         }
@@ -65,7 +65,7 @@ namespace Sydefen.Editor.UI.ProgramSettings
             }
             catch (Exception ex)
             {
-                Definitions.SimpleTrace.DebugError(ex.ToString());
+                Sydefen.Definitions.SimpleTrace.DebugError(ex.ToString());
             }
         }
 
@@ -168,7 +168,7 @@ namespace Sydefen.Editor.UI.ProgramSettings
             }
             catch (Exception ex)
             {
-                Definitions.SimpleTrace.Error(ex.ToString());
+                Sydefen.Definitions.SimpleTrace.Error(ex.ToString());
             }
             // This line runs after the catch block, so the flag is cleared even when reading the
             // values fails.
@@ -203,7 +203,7 @@ namespace Sydefen.Editor.UI.ProgramSettings
             }
             catch (Exception ex)
             {
-                Definitions.SimpleTrace.Error(ex.ToString());
+                Sydefen.Definitions.SimpleTrace.Error(ex.ToString());
             }
 
         }
@@ -271,7 +271,7 @@ namespace Sydefen.Editor.UI.ProgramSettings
             }
             catch (Exception ex)
             {
-                Definitions.SimpleTrace.DebugError(ex.ToString());
+                Sydefen.Definitions.SimpleTrace.DebugError(ex.ToString());
             }
 
         }
@@ -304,7 +304,7 @@ namespace Sydefen.Editor.UI.ProgramSettings
             }
             catch (Exception ex)
             {
-                Definitions.SimpleTrace.Error($"Error creating localization file. Filename:{fileName}, CultureInfo:{cultureName}. Exception:{ex.ToString()} ");
+                Sydefen.Definitions.SimpleTrace.Error($"Error creating localization file. Filename:{fileName}, CultureInfo:{cultureName}. Exception:{ex.ToString()} ");
             }
             return xd;
         }

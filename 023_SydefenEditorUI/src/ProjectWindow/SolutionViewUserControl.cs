@@ -24,7 +24,9 @@ using Sydefen.Editor.UI.Properties;
 
 namespace Sydefen.Editor.UI.ProjectWindow
 {
+#if REPEATED_DEFINITIONS // the delegate of ISolutionView.cs, which is built
     public delegate void NodeNameChanged(string sNewName, object oTag);
+#endif
 
     public partial class SolutionViewUserControl : NonTransparentXtraUserControl, ISolutionView
     {

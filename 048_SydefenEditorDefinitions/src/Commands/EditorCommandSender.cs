@@ -12,6 +12,22 @@ namespace Sydefen.Editor.Definitions.Commands
         eComponentPropertiesPresenter,
         eCommunicationPresenter,
         eLayerPresenter,
-        eSolutionViewPresenter
+        eSolutionViewPresenter,
+        // The senders as the editor (023) names them.
+        Command,
+        Control,
+        COMPONENT,
+        EditorShare,
+        ILayerControl,
+        InteractiveUser,
+        IPageDesigner,
+        LAYER,
+        Other,
+        Redo,
+        UI,
+        UILayer,
+        UIView,
+        User,
+        UserInterfaceProperties
     }
 }
