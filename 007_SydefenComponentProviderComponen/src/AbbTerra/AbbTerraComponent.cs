@@ -583,7 +583,7 @@ namespace Sydefen.ComponentProvider.Components.AbbTerra
                 // not lost.
                 this._AbbTerra.OnDebugMessage += _AbbTerra_OnDebugMessage;
                 
-                bConnected = this._AbbTerra.Connect(ref response);
+                bConnected = this._AbbTerra.Connect(out response);
 
                 if (bConnected)
                 {

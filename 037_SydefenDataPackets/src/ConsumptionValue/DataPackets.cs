@@ -170,6 +170,10 @@ namespace Sydefen.DataPackets.Animator
         IsRunning,
         Speed,
         GetLV,
+        // The component's names of its sends (the packet carries the whole state each time).
+        Init,
+        SetTimerIntervalAndDirection,
+        SetIsRunning,
     }
 }
 
