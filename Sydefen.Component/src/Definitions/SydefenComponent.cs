@@ -39,6 +39,15 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the calendar editor's names). Every property is saved with the
+        /// component, so SavePersistent adds no flag.
+        /// </summary>
+        public static class ECPPropertyModifiers
+        {
+            public const ushort SavePersistent = 0;
+        }
+
+        /// <summary>
         /// Kind of a property given to AddProperty.
         /// </summary>
         public static class PropertyType

@@ -1,12 +1,72 @@
+using System;
+using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
 namespace Sydefen.Definitions.Calendar
 {
     /// <summary>
-    /// An appointment of a calendar under its unique name.
+    /// An appointment of a calendar under its unique name. It is an entry of the calendar's
+    /// appointment list (found by its name); it becomes no shared property of its own.
     /// </summary>
-    public class CalendarAppointment
+    public class CalendarAppointment : ISharedPropertyCandidate
     {
+        private bool _InUse;
+
         public string Name { get; set; }
 
         public ExtendedAppointment Appointment { get; set; }
+
+        public SharedPropertyID SPID { get; set; }
+
+        #region ISharedPropertyCandidate
+
+        public string GetName()
+        {
+            return Name;
+        }
+
+        public object GetIdentifier()
+        {
+            return Name;
+        }
+
+        public SharedPropertyID GetSPID()
+        {
+            return SPID;
+        }
+
+        public void SetSPID(SharedPropertyID spidNew)
+        {
+            SPID = spidNew;
+        }
+
+        public void SetInUse(bool bInUse)
+        {
+            _InUse = bInUse;
+        }
+
+        public bool GetInUse()
+        {
+            return _InUse;
+        }
+
+        public void CopyFrom(ISharedPropertyCandidate isc)
+        {
+            CalendarAppointment other = (CalendarAppointment)isc;
+            Name = other.Name;
+            Appointment = other.Appointment;
+        }
+
+        public Type GetTypeSending()
+        {
+            return null;
+        }
+
+        public Type[] GetTypeReceiving()
+        {
+            return null;
+        }
+
+        #endregion
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using System.Runtime.Serialization;
 using Sydefen.Definitions.ConsumptionValueStorage;
+using Sydefen.Definitions.DataPoint;
+using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Calendar
 {
@@ -10,8 +13,10 @@ namespace Sydefen.Definitions.Calendar
     /// </summary>
     [Serializable]
     [DataContract]
-    public class CalendarOutput
+    public class CalendarOutput : ISharedPropertyCandidate
     {
+        private bool _InUse;
+
         [DataMember]
         public Guid ID { get; set; }
 
@@ -32,5 +37,67 @@ namespace Sydefen.Definitions.Calendar
 
         [DataMember]
         public bool AppointmentVisible { get; set; }
+
+        /// <summary>
+        /// Shared property of the output (sends the start and end values).
+        /// </summary>
+        [DataMember]
+        public SharedPropertyID SPID { get; set; }
+
+        #region ISharedPropertyCandidate
+
+        public string GetName()
+        {
+            return Name;
+        }
+
+        public object GetIdentifier()
+        {
+            return ID;
+        }
+
+        public SharedPropertyID GetSPID()
+        {
+            return SPID;
+        }
+
+        public void SetSPID(SharedPropertyID spidNew)
+        {
+            SPID = spidNew;
+        }
+
+        public void SetInUse(bool bInUse)
+        {
+            _InUse = bInUse;
+        }
+
+        public bool GetInUse()
+        {
+            return _InUse;
+        }
+
+        public void CopyFrom(ISharedPropertyCandidate isc)
+        {
+            CalendarOutput other = (CalendarOutput)isc;
+            Name = other.Name;
+            OutputColor = other.OutputColor;
+            SelectedUsers = other.SelectedUsers;
+            AppointmentVisible = other.AppointmentVisible;
+        }
+
+        /// <summary>
+        /// The output sends the values of its appointments' starts and ends.
+        /// </summary>
+        public Type GetTypeSending()
+        {
+            return typeof(DataPointValue);
+        }
+
+        public Type[] GetTypeReceiving()
+        {
+            return null;
+        }
+
+        #endregion
     }
 }
