@@ -1,6 +1,7 @@
 // Namespaces that the built components only import: nothing of them is used. A namespace without
 // types is not visible outside its own assembly, so they are declared here, where they are imported.
 
+namespace PD_common { }
 namespace Sydefen.Component.Communication { }
 namespace Sydefen.Component.Communication.Definitions { }
 namespace Sydefen.Component.Communication.Layer1 { }
@@ -10,6 +11,7 @@ namespace Sydefen.Component.Definitions.Communication.Layer1 { }
 namespace Sydefen.Component.Definitions.Communication.SharedPropertyCandidate { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
+namespace Sydefen.Component.Definitions.DataType { }
 namespace Sydefen.Component.Definitions.Export { }
 namespace Sydefen.Component.Definitions.Generics { }
 namespace Sydefen.Component.Definitions.Helper { }
