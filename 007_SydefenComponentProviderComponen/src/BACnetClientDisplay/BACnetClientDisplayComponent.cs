@@ -34,7 +34,7 @@ namespace Sydefen.ComponentProvider.Components.BACnetClientDisplay
             base.InitStaticProperties();
 
             //Received Shared Properties
-            _SPInOutClient = SharedProperties.AddSharedProperty(GetID, "BACnetClient", typeof(BACnetClientToDisplayData), new List<Type> { typeof(BACnetClientToDisplayData) },SPHandler_Client, null, true);
+            _SPInOutClient = SharedProperties.AddSharedProperty(GetID, "BACnetClient", typeof(BACnetClientToDisplayData), new Type[] { typeof(BACnetClientToDisplayData) },SPHandler_Client, null, true);
         }
 
         public override void Dispose()
