@@ -52,7 +52,7 @@ namespace Sydefen.Editors
         /// Registriert einen Eigenschaftseditor
         /// </summary>
         /// <param name="EditorDesc">Editor Descriptor für den Editor</param>
-        public void RegisterEditorDescriptor(string sComponentPropertyName, System.Type EditorDesc, EditorData edat)
+        public void RegisterEditorDescriptor(string sComponentPropertyName, System.Type EditorDesc, EditorData edat = null)
         {
             // A second registration for the same property name throws rather than replacing the
             // first.

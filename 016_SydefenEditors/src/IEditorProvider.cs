@@ -10,7 +10,7 @@ namespace Sydefen.Editors
     /// </summary>
     public interface IEditorProvider : IDisposable
     {
-        void RegisterEditorDescriptor(string sComponentPropertyName, Type EditorDesc, EditorData edat);
+        void RegisterEditorDescriptor(string sComponentPropertyName, Type EditorDesc, EditorData edat = null);
         /// <summary>
         /// The overload with ImmediateChange lets a registration choose whether edits apply
         /// immediately.

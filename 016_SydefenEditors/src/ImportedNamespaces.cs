@@ -9,3 +9,11 @@ namespace Sydefen.Editors.SnmpEditors { internal static class NamespaceMarker { 
 namespace Sydefen.Editors.ValueEditors { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.Widgets { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.WpfControls { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.CodeLock { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.ComponentEditor { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.EmailAccount { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.EnergyConsumptionCounter { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.HttpPost { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Interfaces { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.OnOffCounter { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.PropertyGroup { internal static class NamespaceMarker { } }

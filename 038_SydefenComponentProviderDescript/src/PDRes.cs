@@ -8,7 +8,7 @@ namespace Sydefen.ComponentProvider.Descriptions
     /// <summary>
     /// Looks up display names and help texts in the PDRes resources of this assembly.
     /// </summary>
-    public class PDRes
+    public partial class PDRes
     {
         public PDRes()
         {

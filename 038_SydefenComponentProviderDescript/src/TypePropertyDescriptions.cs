@@ -22,10 +22,10 @@ namespace Sydefen.ComponentProvider.Descriptions
         }
 
         /// <summary>
-        /// Forwards to the bag. The rule and dependent-properties list are optional and may stay
+        /// Forwards to the bag. The flags (0 when not given), the rule and dependent-properties list are optional and may stay
         /// null.
         /// </summary>
-        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, ushort Flags, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
+        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, ushort Flags = 0, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
         {
             _PropDesc.AddDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, Flags, rule, DependentProperties);
         }
@@ -33,6 +33,20 @@ namespace Sydefen.ComponentProvider.Descriptions
         public void UpdatePropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyDisplayName, string sPropertyDescription, ushort Flags, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
         {
             _PropDesc.UpdatePropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyDisplayName, sPropertyDescription, Flags, rule, DependentProperties);
+        }
+
+        /// <summary>
+        /// The forms for flags given as one of the descriptions' flag enums (their values are those of
+        /// Sydefen.Definitions.PropertyFlags).
+        /// </summary>
+        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, Enum Flags, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
+        {
+            AddPropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, Convert.ToUInt16(Flags), rule, DependentProperties);
+        }
+
+        public void UpdatePropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyDisplayName, string sPropertyDescription, Enum Flags, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
+        {
+            UpdatePropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyDisplayName, sPropertyDescription, Convert.ToUInt16(Flags), rule, DependentProperties);
         }
 
         /// <summary>

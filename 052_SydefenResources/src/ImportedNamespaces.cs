@@ -5,3 +5,16 @@ namespace Sydefen.Resources.General { internal static class NamespaceMarker { } 
 namespace Sydefen.Resources.Global { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.Graphics { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.Resources { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.CYTEZA { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Categories { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Debugger { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.EnergyPrices { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.ErrorInfo { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.FTConnect { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Filter { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.IEC60870Server { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.IRTrans { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.MaximumMonitor { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.OpcDaClient { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyCategory { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Weather { internal static class NamespaceMarker { } }

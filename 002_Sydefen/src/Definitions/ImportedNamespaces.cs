@@ -381,3 +381,4 @@ namespace Sydefen.Definitions.XmlEvents.Containers { internal static class Names
 namespace Sydefen.Definitions.XmlTag { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.YamahaMusicCast { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.ZigbeeLightLink.Requests { internal static class NamespaceMarker { } }
+namespace Sydefen.Default { internal static class NamespaceMarker { } }

@@ -1,5 +1,4 @@
 using Sydefen.Editors;
-using Sydefen.Editors.Button;
 using Sydefen.Editors.Data;
 using Sydefen.Editors.DataPoint;
 using Sydefen.Editors.Interfaces;

@@ -1,4 +1,3 @@
-using Sydefen.ComponentProvider.Resources;
 using Sydefen.Definitions;
 using Sydefen.Editors;
 using Sydefen.Editors.Common;

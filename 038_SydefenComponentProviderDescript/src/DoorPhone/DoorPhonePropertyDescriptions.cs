@@ -1,4 +1,3 @@
-using Sydefen.ComponentProvider.Definitions;
 using Sydefen.ComponentProvider.Descriptions.DoorPhone;
 using Sydefen.Editors;
 using Sydefen.Editors.DoorPhone;

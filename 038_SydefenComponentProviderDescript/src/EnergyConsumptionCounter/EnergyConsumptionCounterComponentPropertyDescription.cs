@@ -1,4 +1,3 @@
-using Sydefen.ComponentProvider.Definitions;
 using Sydefen.Definitions;
 using Sydefen.Editors;
 using Sydefen.Editors.EnergyConsumptionCounter;

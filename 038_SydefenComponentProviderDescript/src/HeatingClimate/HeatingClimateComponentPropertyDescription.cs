@@ -1,4 +1,3 @@
-using Sydefen.Component.Definitions.PropertyDescription;
 using Sydefen.Component.Definitions.SystemEvents;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Attributes;

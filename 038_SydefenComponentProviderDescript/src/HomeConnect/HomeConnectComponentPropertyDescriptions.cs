@@ -1,4 +1,3 @@
-using Sydefen.ComponentProvider.Resources;
 using Sydefen.Definitions.ValidationRules;
 
 namespace Sydefen.ComponentProvider.Descriptions.HomeConnect

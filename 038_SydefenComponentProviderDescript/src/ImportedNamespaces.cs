@@ -1,0 +1,5 @@
+// Namespaces of the descriptions that the code only imports: nothing of them is used. Each holds one internal
+// marker type, because a namespace without a type is not seen from another assembly.
+
+namespace Sydefen.ComponentProvider.Descriptions.Helper { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentProvider.Descriptions.PropertyDescriptions { internal static class NamespaceMarker { } }

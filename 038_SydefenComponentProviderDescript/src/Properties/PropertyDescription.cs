@@ -1,0 +1,11 @@
+namespace Sydefen.ComponentProvider.Descriptions.Properties
+{
+    /// <summary>
+    /// The flags of a property description without any flag, as the descriptions of MqttBridge,
+    /// Torrito, Upnp, LightwareMx2, TTNv2, RemoteTerminal and TeslaEnergy name them.
+    /// </summary>
+    public static class PropertyDescription
+    {
+        public const ushort AttributeNone = 0;
+    }
+}

@@ -1,0 +1,5 @@
+// Namespaces of Sydefen.Component that the code only imports: nothing of them is used. Each holds one internal
+// marker type, because a namespace without a type is not seen from another assembly.
+
+namespace Sydefen.Component.Definitions.Gnuplot2 { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.SystemEvents { internal static class NamespaceMarker { } }
