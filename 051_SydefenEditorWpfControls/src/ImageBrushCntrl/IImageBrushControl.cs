@@ -12,7 +12,7 @@ namespace Sydefen.Editor.WpfControls.ImageBrushCntrl
         /// <summary>
         /// Tells which kind of brush acts as the image's opacity mask; None means no mask.
         /// </summary>
-        None = 0, SolidColorBrush = 1, GradientBrush = 2
+        None = 0, SolidColorBrush = 1, GradientBrush = 2, ImageBrush = 3
     }
 
     /// <summary>

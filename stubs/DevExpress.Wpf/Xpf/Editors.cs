@@ -182,7 +182,7 @@ namespace DevExpress.Xpf.Editors
     public delegate void ClosePopupEventHandler(object sender, ClosePopupEventArgs e);
 
     /// <summary>A button edit whose default button opens a popup below it, showing PopupContentTemplate.</summary>
-    public class PopupBaseEdit : ButtonEdit
+    public class PopupBaseEdit : ButtonEdit, DevExpress.Xpf.Core.Native.IPopupContentOwner
     {
         private readonly Popup _Popup = new Popup { StaysOpen = false };
 
@@ -212,6 +212,11 @@ namespace DevExpress.Xpf.Editors
         }
 
         public void ClosePopup() => _Popup.IsOpen = false;
+
+        /// <summary>Closes the popup; the edit value stays as it was.</summary>
+        public void CancelPopup() => _Popup.IsOpen = false;
+
+        FrameworkElement DevExpress.Xpf.Core.Native.IPopupContentOwner.Child => _Popup.Child as FrameworkElement;
 
         protected override void OnDefaultButtonClick() => ShowPopup();
     }
