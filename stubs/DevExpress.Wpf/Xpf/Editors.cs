@@ -119,6 +119,9 @@ namespace DevExpress.Xpf.Editors
         public bool AllowSpinOnMouseWheel { get; set; } = true;
         public bool ShowText { get { return (bool)GetValue(ShowTextProperty); } set { SetValue(ShowTextProperty, value); } }
 
+        /// <summary>Raised when the default button is clicked, before it does its work.</summary>
+        public event RoutedEventHandler DefaultButtonClick;
+
         /// <summary>What the default button does; a popup editor opens its popup.</summary>
         protected virtual void OnDefaultButtonClick() { }
 
@@ -149,7 +152,7 @@ namespace DevExpress.Xpf.Editors
         private void OnButtonClick(ButtonInfo info)
         {
             if (info.Command != null) { if (info.Command.CanExecute(info.CommandParameter)) info.Command.Execute(info.CommandParameter); }
-            else if (!Buttons.Contains(info)) OnDefaultButtonClick();
+            else if (!Buttons.Contains(info)) { DefaultButtonClick?.Invoke(this, new RoutedEventArgs()); OnDefaultButtonClick(); }
             info.RaiseClick(this);
         }
     }
