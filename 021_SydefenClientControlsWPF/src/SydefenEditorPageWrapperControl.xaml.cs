@@ -2,6 +2,7 @@ using Sydefen.ComponentProvider.BasicControls.WPF;
 using Sydefen.Definitions;
 using Sydefen.Definitions.IDs;
 using Sydefen.Editor.Definitions;
+using Sydefen.Definitions.DragAndDrop;
 using Sydefen.Editor.Definitions.DragAndDrop;
 using System;
 using System.Collections;

@@ -1,5 +1,6 @@
 using System.Collections;
 using Sydefen.Component.Definitions;
+using Sydefen.Definitions.Graphic;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Info;
 
@@ -63,6 +64,24 @@ namespace Sydefen.ComponentModel
             get { return (bool)GetValue("HoldInCache"); }
             set { SetValue("HoldInCache", value); OnPropertyChanged("HoldInCache"); }
         }
+
+        /// <summary>
+        /// The page's background (the brush resource of its ID).
+        /// </summary>
+        public GraphicInfo BackgroundBrush
+        {
+            get { return (GraphicInfo)GetValue("BackgroundBrush"); }
+            set { SetValue("BackgroundBrush", value); OnPropertyChanged("BackgroundBrush"); }
+        }
+
+        /// <summary>
+        /// The page shows the background of its master page instead of its own.
+        /// </summary>
+        public bool TakeBackgroundFromMasterPage
+        {
+            get { return (bool)GetValue("TakeBackgroundFromMasterPage"); }
+            set { SetValue("TakeBackgroundFromMasterPage", value); OnPropertyChanged("TakeBackgroundFromMasterPage"); }
+        }
         #endregion Properties
 
         #region Life cycle
@@ -74,6 +93,8 @@ namespace Sydefen.ComponentModel
             AddProperty("MasterPageID", typeof(MasterPageSolutionInfo), 0, new MasterPageSolutionInfo());
             AddProperty("IsMasterPage", typeof(bool), 0, false);
             AddProperty("HoldInCache", typeof(bool), 0, false);
+            AddProperty("BackgroundBrush", typeof(GraphicInfo), 0, new GraphicInfo());
+            AddProperty("TakeBackgroundFromMasterPage", typeof(bool), 0, false);
         }
         #endregion Life cycle
     }

@@ -62,6 +62,18 @@ namespace Sydefen.Component.Definitions
             get { return (bool)GetValue("IsMasterPageComponent"); }
             set { SetValue("IsMasterPageComponent", value); OnPropertyChanged("IsMasterPageComponent"); }
         }
+
+        /// <summary>
+        /// The control that shows the view model on a page of the editor or the client, set by the
+        /// page's view creator. Kept as object: a field of a WPF type would keep the class from
+        /// loading where WPF is missing (server runtime under Mono).
+        /// </summary>
+        private object _Ctrl;
+        public System.Windows.Controls.Control Ctrl
+        {
+            get { return (System.Windows.Controls.Control)_Ctrl; }
+            set { _Ctrl = value; }
+        }
         #endregion Properties
 
         #region INotifyPropertyChanged

@@ -25,7 +25,7 @@ namespace Sydefen.Definitions.Info
 
         public uint VerticalResolution { get; set; }
 
-        public List<PageInfo> SubPages { get; set; } = new List<PageInfo>();
+        public PageInfoList SubPages { get; set; } = new PageInfoList();
 
         public List<ComponentInfo> Components { get; set; } = new List<ComponentInfo>();
     }

@@ -19,7 +19,7 @@ namespace Sydefen.Definitions.Info
         /// </summary>
         public PPCID MainPage { get; set; }
 
-        public List<PageInfo> Pages { get; set; } = new List<PageInfo>();
+        public PageInfoList Pages { get; set; } = new PageInfoList();
 
         public void AddPage(PageInfo Page)
         {

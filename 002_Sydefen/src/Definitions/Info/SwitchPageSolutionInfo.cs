@@ -50,6 +50,14 @@ namespace Sydefen.Definitions.Info
         }
 
         /// <summary>
+        /// true when no page is chosen.
+        /// </summary>
+        public bool IsEmpty()
+        {
+            return GetPageID().IsEmpty();
+        }
+
+        /// <summary>
         /// Chooses no page.
         /// </summary>
         public void SetNull()

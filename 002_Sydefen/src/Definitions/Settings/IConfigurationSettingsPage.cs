@@ -13,5 +13,10 @@ namespace Sydefen.Definitions.Settings
         void SetPageValues(Hashtable htValues);
 
         Hashtable GetPageChanges();
+
+        /// <summary>
+        /// Shows the stored values again.
+        /// </summary>
+        void Reload();
     }
 }

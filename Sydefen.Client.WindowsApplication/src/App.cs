@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using System.Windows;
+using Sydefen.Client.UI;
+using Sydefen.Client.UI.SplashScreen;
+using Sydefen.ComponentProvider.TypeInfo;
+using Sydefen.Definitions.Paths;
+using Sydefen.Utils.Settings;
+
+namespace Sydefen.Client.WindowsApplication
+{
+    /// <summary>
+    /// The client program. Reads the client's settings together with its command line (gadget
+    /// and tray mode, window size, server addresses and user), registers the type infos of the
+    /// components, shows the splash screen and then the main window, or the gadget window in
+    /// gadget or tray mode. The window connects to the server itself (its autostart) and hides
+    /// the splash screen when it is loaded.
+    /// </summary>
+    public class App : Application
+    {
+        #region Main
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            ClientConfigSettingsManager settings = (ClientConfigSettingsManager)ClientConfigSettingsManager.Singleton;
+            settings.ConfigFile = Path.Combine(PathDef.ProgramDataPath, "SydefenClientSettingsV3.config");
+            settings.CommandLineArgs = args;
+            settings.Initialize();
+
+            new BaseProviderInitializer().InitializeForClientUIApps();
+
+            App app = new App();
+            SplashScreenHandler.Singleton.ShowSplashScreen();
+
+            Window window;
+            if (settings.GetGadgetMode() || settings.GetTrayMode())
+            {
+                window = new GadgetMainWindow();
+            }
+            else
+            {
+                window = new MainWindow();
+            }
+            app.Run(window);
+        }
+        #endregion Main
+    }
+}
