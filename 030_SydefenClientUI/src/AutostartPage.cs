@@ -332,7 +332,7 @@ public class AutostartPage : XtraUserControl, IConfigurationSettingsPage
 		IUIFacade UIFacade = new UIFacadeImpl();
 
 		string sSolutionPath = string.Empty;
-		DialogResult DialogResult = UIFacade.GetOpenFile(UIElementTitle.OPEN_SOLUTION_TITLE, Sydefen.Resources.FileFilter.OPEN_SOLUTION_FILTER, _SolutionBasePath, out sSolutionPath);
+		DialogResult DialogResult = UIFacade.GetOpenFile(UIElementTitle.OPEN_SOLUTION_TITLE, Sydefen.Resources.FileFilter.OPEN_SOLUTION_FILTER, _SolutionBasePath, ref sSolutionPath);
 
 		if (DialogResult == DialogResult.OK)
 		{

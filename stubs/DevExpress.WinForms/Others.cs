@@ -358,6 +358,16 @@ namespace DevExpress.XtraNavBar
         public NavBarGroup ActiveGroup { get; set; }
         public LinkSelectionModeType LinkSelectionMode { get; set; }
         public NavBarItemLink SelectedLink { get; set; }
+        public string ContentButtonHint { get; set; }
+        public object LargeImages { get; set; }
+        public bool StoreDefaultPaintStyleName { get; set; }
+        public NavPaneOptions OptionsNavPane { get; } = new NavPaneOptions();
+
+        /// <summary>The navigation pane's options (its width when expanded).</summary>
+        public class NavPaneOptions
+        {
+            public int ExpandedWidth { get; set; }
+        }
 
         public void BeginInit() { }
         public void EndInit() => Rebuild();
