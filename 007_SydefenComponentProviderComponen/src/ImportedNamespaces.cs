@@ -38,6 +38,7 @@ namespace Sydefen.Layer.Communication.Definitions.Layer1 { }
 namespace Sydefen.Layer.Communication.Facade { }
 namespace Sydefen.Layer.Communication.ViewModel { }
 namespace Sydefen.Utils.Definitions { }
+namespace Sydefen.Utils.Timers { }
 namespace Sydefen.Utils.Diagnostic.SmartDebug { }
 namespace Sydefen.Utils.DynamicProperty { }
 namespace Sydefen.Utils.Execution { }
@@ -88,3 +89,4 @@ namespace Sydefen.Definitions.ComponentConfiguration { }
 namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
+namespace Sydefen.Core { internal static class NamespaceMarker { } }

@@ -99,6 +99,18 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Kind of a property given to AddProperty (the names of the start program and door phone
+        /// components).
+        /// </summary>
+        public static class PROPERTY_ATTRIBUTES
+        {
+            /// <summary>
+            /// A setting of the component, as PropertyType.Config.
+            /// </summary>
+            public const ushort CONFIGURATION_PROPERTY_ATTRIBUTE = PropertyType.Config;
+        }
+
+        /// <summary>
         /// Flags of AddProperty.
         /// </summary>
         public static class PropertyFlags
@@ -212,7 +224,7 @@ namespace Sydefen.Component.Definitions
         #region Attributes
         private readonly Dictionary<string, PropertyEntry> _Properties = new Dictionary<string, PropertyEntry>();
         private readonly object _PropertyLock = new object();
-        private readonly SharedPropertyBag _SharedProperties = new SharedPropertyBag();
+        protected readonly SharedPropertyBag _SharedProperties = new SharedPropertyBag();
         #endregion Attributes
 
         #region Constructors

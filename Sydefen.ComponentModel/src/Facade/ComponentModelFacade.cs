@@ -412,6 +412,25 @@ namespace Sydefen.ComponentModel.Facade
             }
             return result;
         }
+
+        /// <summary>
+        /// The components of a button matrix of the active project by name: those whose name is
+        /// "first_row_last" (first and last underscore parts as given), as the multiconverter's
+        /// matrix function reads their states.
+        /// </summary>
+        public Dictionary<string, object> GetMatrixButtonState(string first, string last)
+        {
+            Dictionary<string, object> result = new Dictionary<string, object>();
+            foreach (SydefenComponent component in GetAllComponents(_ActiveProject))
+            {
+                string[] parts = component.Name != null ? component.Name.Split('_') : new string[0];
+                if (parts.Length > 2 && parts[0] == first && parts[parts.Length - 1] == last)
+                {
+                    result[component.Name] = component;
+                }
+            }
+            return result;
+        }
         #endregion Components and view models
 
         #region Users
