@@ -56,6 +56,14 @@ namespace Sydefen.Resources
 
 
         /// <summary>
+        /// The text of the key.
+        /// </summary>
+        public static string GetString(string sKey)
+        {
+            return Singleton.GetString(sKey);
+        }
+
+        /// <summary>
         /// GetString resolves against CultureInfo.CurrentUICulture and falls back through parent
         /// cultures to the neutral table. A key that exists in no table yields null rather than an
         /// exception, so a typo in a key string shows up as an empty column header, not a crash.

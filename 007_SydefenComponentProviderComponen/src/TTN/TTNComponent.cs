@@ -19,6 +19,7 @@ using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using Sydefen.ComponentUtils;
+using Sydefen.ComponentProvider.Components.MqttClient;
 
 namespace Sydefen.ComponentProvider.Components.TTN
 {

@@ -111,6 +111,17 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Access of a property given to AddProperty (the MQTT bridge's names).
+        /// </summary>
+        public enum PropertyAccess : ushort
+        {
+            /// <summary>
+            /// A setting the editor reads and writes, as PropertyType.Config.
+            /// </summary>
+            readwrite = PropertyType.Config
+        }
+
+        /// <summary>
         /// Flags of AddProperty.
         /// </summary>
         public static class PropertyFlags

@@ -1,0 +1,17 @@
+using System;
+using System.Xml.Serialization;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.TTN
+{
+    /// <summary>
+    /// The topics of the TTN component, by ID as text, with the component's connection (the
+    /// editor lists the application's devices through it).
+    /// </summary>
+    [Serializable]
+    public class TTNChannelList : SharedPropertyCandidateDictionary<TTNChannel>
+    {
+        [XmlIgnore]
+        public TTNConnectionConfig Connection { get; set; }
+    }
+}
