@@ -9,6 +9,8 @@ using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.MqttClient;
 using Sydefen.Definitions.TTN;
 using Sydefen.Definitions.TTNv2;
+using Sydefen.ComponentProvider.Components.MqttClient;
+using HelperFunctions = Sydefen.Definitions.TTNv2.HelperFunctions;
 using Sydefen.Resources;
 using Sydefen.Utils;
 using Sydefen.Utils.Conversion;
