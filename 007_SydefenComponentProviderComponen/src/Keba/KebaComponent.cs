@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using Sydefen.Utils;
 using Sydefen.Utils.Keba;
 using Sydefen.Definitions.Common;
+using Common = Sydefen.Definitions.Common;
 using Sydefen.Definitions;
 using Sydefen.Definitions.ConfigProperty.ValueList;
 using Sydefen.Component.Definitions;

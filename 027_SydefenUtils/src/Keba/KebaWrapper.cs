@@ -184,7 +184,7 @@ namespace Sydefen.Utils.Keba
         /// probe fails, so polling and reconnection go on. Returns false on exception or when the
         /// receiver or probe fails.
         /// </summary>
-        public bool Init(out string error)
+        public bool Init(ref string error)
         {
             error = "";
             _StopRequested = false;
