@@ -8,3 +8,4 @@ namespace Sydefen.Utils.General { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ObjectCreation { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.StaticFunctions { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Util { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.BluegigaBLEController { internal static class NamespaceMarker { } }

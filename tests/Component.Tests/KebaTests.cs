@@ -71,8 +71,9 @@ namespace Component.Tests
             peer.Start();
 
             RecordingFacade facade = new RecordingFacade();
-            Semaphore maxCurrentSent = new Semaphore(0, 100);
-            facade.ValueSent += (name, value) => { if (name == "Report2MaxCurrent") maxCurrentSent.Release(); };
+            Semaphore reportSent = new Semaphore(0, 100);
+            // The report handler sends the maximum current before the system enable state.
+            facade.ValueSent += (name, value) => { if (name == "Report2EnableSys") reportSent.Release(); };
             KebaComponent keba = ComponentRun.Start(new KebaComponent(), facade, configure: c =>
             {
                 ComponentRun.Set(c, "LocalIpAddress", "127.0.0.1");
@@ -85,7 +86,7 @@ namespace Component.Tests
                 keba.SendValuesAfterAllComponentsAreTurnedOn();
                 ComponentRun.Receive(keba, "SpDriverOnOff", true);
 
-                Assert.That(maxCurrentSent.WaitOne(20000), Is.True, "report 2 sent");
+                Assert.That(reportSent.WaitOne(20000), Is.True, "report 2 sent");
                 Assert.That(facade.SentOn("Report2MaxCurrent")[0], Is.EqualTo(16.0f));
                 Assert.That(facade.SentOn("Report2EnableSys")[0], Is.EqualTo(true));
             }

@@ -382,3 +382,4 @@ namespace Sydefen.Definitions.XmlEvents.Containers { internal static class Names
 namespace Sydefen.Definitions.XmlTag { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.YamahaMusicCast { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.ZigbeeLightLink.Requests { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.iKettle { internal static class NamespaceMarker { } }

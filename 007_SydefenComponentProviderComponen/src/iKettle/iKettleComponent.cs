@@ -655,7 +655,7 @@ namespace Sydefen.ComponentProvider.Components.iKettle
             _spOutStateWaterSensor.SendValue(Args.Details.WaterSensor);
             // WaterPercent is scaled by 100 here; a value of 0.5 from the status event is
             // published as 50.
-            _spOutStateWaterLevel.SendValue(Args.Details.WaterPercent * 100.0f);
+            _spOutStateWaterLevel.SendValue((float)Args.Details.WaterPercent * 100.0f);
             _spOutStateOnBase.SendValue(Args.Details.OnBase);
         }
 
