@@ -383,3 +383,4 @@ namespace Sydefen.Definitions.XmlTag { internal static class NamespaceMarker { }
 namespace Sydefen.Definitions.YamahaMusicCast { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.ZigbeeLightLink.Requests { internal static class NamespaceMarker { } }
 namespace Sydefen.Default { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.iKettle { internal static class NamespaceMarker { } }
