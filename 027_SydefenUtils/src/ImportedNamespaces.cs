@@ -8,3 +8,5 @@ namespace Sydefen.Utils.General { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ObjectCreation { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.StaticFunctions { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Util { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ErrorProtocol { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Html { internal static class NamespaceMarker { } }

@@ -1891,7 +1891,7 @@ namespace Sydefen.CYTEZA
             string[] recAdresses = sValue.Split(' ');
             foreach (string s in recAdresses)
             {
-                ga = Sydefen.CYTEZA.ETSImport.ETSDef.GAUtils.StringToGroupAddr(s);
+                ga = Sydefen.CYTEZA.GAUtils.StringToGroupAddr(s);
                 if (ga is not null)
                 {
                     // With a two- or three-level structure, an address whose first two bytes are
@@ -1912,7 +1912,7 @@ namespace Sydefen.CYTEZA
             string[] recAdresses = sValue.Split(' ');
             foreach (string s in recAdresses)
             {
-                ga = Sydefen.CYTEZA.ETSImport.ETSDef.GAUtils.StringToGroupAddr(s);
+                ga = Sydefen.CYTEZA.GAUtils.StringToGroupAddr(s);
                 if (ga is not null)
                 {
                     EIBGroupAddr egAdr = new EIBGroupAddr();

@@ -17,7 +17,7 @@ namespace Sydefen.Utils.FTP
     /// </summary>
     class FtpClientImplementationFluentFtp : IFtpClient
     {
-        private FtpClient _client;
+        private FluentFTP.FtpClient _client;
 
         public event FTPDownloadStateDelegate OnDownloadStateChanged;
 
@@ -30,7 +30,7 @@ namespace Sydefen.Utils.FTP
         public FtpClientImplementationFluentFtp(string host, int port, string user, string password,
             FtpEncryptionMode encryptionMode, bool acceptAnyCertificate = false)
         {
-            _client = new FtpClient(host, port, user, password);
+            _client = new FluentFTP.FtpClient(host, port, user, password);
             _client.EncryptionMode = encryptionMode;
             _client.ValidateAnyCertificate = acceptAnyCertificate;
         }
@@ -155,9 +155,9 @@ namespace Sydefen.Utils.FTP
                     connectionError = !ConnectAndCheckConnection("", out socketMessage);
                     if (!connectionError)
                     {
-                        if (type == DownloadType.IN_RAM)
+                        if (type == DownloadType.BUFFER_IN_MEMORY)
                         {
-                            // IN_RAM downloads go through a temporary file that is read back
+                            // BUFFER_IN_MEMORY downloads go through a temporary file that is read back
                             // afterwards; that temporary file is not deleted here.
                             pathToStore = Path.GetTempFileName();
                         }
@@ -181,7 +181,7 @@ namespace Sydefen.Utils.FTP
                             progress);
                         success = status == FtpStatus.Success;
 
-                        if (type == DownloadType.IN_RAM)
+                        if (type == DownloadType.BUFFER_IN_MEMORY)
                             downloadedData = File.ReadAllBytes(pathToStore);
                     }
                 }

@@ -268,7 +268,7 @@ namespace Sydefen.Utils.FTP
                     ftpResponse = ftpRequest.GetResponse() as FtpWebResponse;
                     ftpStream = ftpResponse.GetResponseStream();
 
-                    if (type == DownloadType.IN_RAM)
+                    if (type == DownloadType.BUFFER_IN_MEMORY)
                     {
                         outputStream = new MemoryStream();
                     }
@@ -311,7 +311,7 @@ namespace Sydefen.Utils.FTP
                         SendDownloadState(progress);
                     }
 
-                    if (type == DownloadType.IN_RAM)
+                    if (type == DownloadType.BUFFER_IN_MEMORY)
                     {
                         downloadedData = ((MemoryStream)outputStream).ToArray();
                     }

@@ -183,7 +183,7 @@ namespace Sydefen.Utils.FTP
                                         connectionError = !ConnectAndCheckConnection("", out socketMessage);
                                         if (!connectionError)
                                         {
-                                                if (type == DownloadType.IN_RAM)
+                                                if (type == DownloadType.BUFFER_IN_MEMORY)
                                                 {
                                                         pathToStore = Path.GetTempFileName();
                                                 }
@@ -205,7 +205,7 @@ namespace Sydefen.Utils.FTP
                                                 try
                                                 {
                                                         // FileMode.Open needs the target to already exist;
-                                                        // it does for IN_RAM because GetTempFileName creates
+                                                        // it does for BUFFER_IN_MEMORY because GetTempFileName creates
                                                         // it, but a DIRECT_TO_DISK path must exist
                                                         // beforehand. Existing bytes beyond the downloaded
                                                         // length are not truncated.
@@ -225,7 +225,7 @@ namespace Sydefen.Utils.FTP
                                                 // Runs even when the transfer failed, so
                                                 // downloadedData may hold partial or stale content
                                                 // while success is false.
-                                                if (type == DownloadType.IN_RAM)
+                                                if (type == DownloadType.BUFFER_IN_MEMORY)
                                                         downloadedData = File.ReadAllBytes(pathToStore);
                                         }
                                 }

@@ -63,6 +63,7 @@ namespace Sydefen.CYTEZA.ETSImport
 
         private static string _eagleUserName = "Manufacturer";
         private static string _eaglePwd = "<ETS_LICENSE_KEY>";
+        private DomHost _host;
         
         private DevExpress.XtraEditors.GroupControl gbExport;
         private DevExpress.XtraEditors.GroupControl gbCommands;
