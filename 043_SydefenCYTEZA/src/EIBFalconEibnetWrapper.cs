@@ -69,7 +69,7 @@ namespace Sydefen.CYTEZA
 
         private BlockingCollection<FalconTelegram> _FalconTelegramQueue = null;
 
-        private GroupAddressStructure _GrpAddressStructure = null;
+        private GroupAddressStructure _GrpAddressStructure = GroupAddressStructure.eUnknown;
         private CancellationTokenSource _CancellationTokenSource = null;
 
         public CYTEZAInterfaceConfigurationData ConfigurationData

@@ -2,6 +2,7 @@ using Sydefen.Definitions;
 using Sydefen.CYTEZA.Configuration;
 using static Sydefen.CYTEZA.ETSImport.ETSDef;
 using Sydefen.Utils.Cyteza;
+using CytezaFalconHelper = Sydefen.Utils.Cyteza.CytezaFalconHelper;
 using Sydefen.Utils.Settings;
 using Cyteza.Falcon;
 using Cyteza.Falcon.Configuration;
