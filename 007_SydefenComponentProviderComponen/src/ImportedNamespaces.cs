@@ -39,6 +39,7 @@ namespace Sydefen.Layer.Communication.Definitions.Defs { }
 namespace Sydefen.Layer.Communication.Definitions.Layer1 { }
 namespace Sydefen.Layer.Communication.Facade { }
 namespace Sydefen.Layer.Communication.ViewModel { }
+namespace Sydefen.Utilities { }
 namespace Sydefen.Utils.Definitions { }
 namespace Sydefen.Utils.Diagnostic.SmartDebug { }
 namespace Sydefen.Utils.DynamicProperty { }

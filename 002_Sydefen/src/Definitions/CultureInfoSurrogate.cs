@@ -1,0 +1,56 @@
+using System;
+using System.Globalization;
+using System.Xml.Serialization;
+
+namespace Sydefen.Definitions
+{
+    /// <summary>
+    /// A culture kept by its LCID, so it can be serialized with the project; Ci gives the culture
+    /// (the format of numbers and dates a component writes).
+    /// </summary>
+    [Serializable]
+    public class CultureInfoSurrogate
+    {
+        #region Attributes
+        [NonSerialized]
+        private CultureInfo _Ci;
+        #endregion Attributes
+
+        #region Properties
+        /// <summary>
+        /// LCID of the culture (CultureInfo.LCID).
+        /// </summary>
+        public int LCID { get; set; }
+
+        [XmlIgnore]
+        public CultureInfo Ci
+        {
+            get
+            {
+                if (_Ci == null || _Ci.LCID != LCID)
+                {
+                    _Ci = CultureInfo.GetCultureInfo(LCID);
+                }
+                return _Ci;
+            }
+            set
+            {
+                _Ci = value;
+                LCID = value.LCID;
+            }
+        }
+        #endregion Properties
+
+        #region Methods
+        public static CultureInfoSurrogate Create(int lcid)
+        {
+            return new CultureInfoSurrogate() { LCID = lcid };
+        }
+
+        public override string ToString()
+        {
+            return Ci.DisplayName;
+        }
+        #endregion Methods
+    }
+}

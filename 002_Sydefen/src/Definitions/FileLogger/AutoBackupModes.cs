@@ -1,0 +1,14 @@
+namespace Sydefen.Definitions.FileLogger
+{
+    /// <summary>
+    /// When a logger starts a new log file and keeps the old one as a backup.
+    /// </summary>
+    public enum AutoBackupModes
+    {
+        Off,
+        Day,
+        Week,
+        Month,
+        Year
+    }
+}

@@ -1,0 +1,12 @@
+namespace Sydefen.Definitions.FileLogger
+{
+    /// <summary>
+    /// Separator between the fields of a line of the log file.
+    /// </summary>
+    public enum FileLoggerSepartor
+    {
+        Semicolon,
+        Comma,
+        Tab
+    }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.FileLogger;
+using Sydefen.Definitions.DataPoint;
+using Sydefen.Definitions.FileLogger;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The file logger as the runtime drives it: each value received on a channel writes a line
+    /// with the running number and the values of all channels (scaled by their factor, in the
+    /// logger's culture) to its file.
+    /// </summary>
+    [TestFixture]
+    public class FileLoggerTests
+    {
+        [Test]
+        public void AChangedValueWritesALineOfAllChannels()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "FileLoggerTests_" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(folder, "log.csv");
+            RecordingFacade net = new RecordingFacade();
+            Semaphore initDone = new Semaphore(0, 10);
+            net.ValueSent += (name, value) =>
+            {
+                if (name == "DEBUG" && "Init done.".Equals(value))
+                {
+                    initDone.Release();
+                }
+            };
+            FileLoggerComponent logger = ComponentRun.Start(new FileLoggerComponent(), net, configure: l =>
+            {
+                FileLoggerChannelList channels = new FileLoggerChannelList();
+                channels.Add("1", new FileLoggerChannel { ID = 1, Name = "Temperature", SortOrder = 1 });
+                channels.Add("2", new FileLoggerChannel { ID = 2, Name = "Power", SortOrder = 2, Factor = 0.001 });
+                l.SetValue("Channels", channels);
+                l.SetValue("FileName", file);
+                l.SetValue("Active", true);
+                l.SetValue("LogDate", false);
+                l.SetValue("LogTime", false);
+                l.SetValue("LogHeader", false);
+            });
+            try
+            {
+                // The runtime starts the logger's writer once all components are on.
+                logger.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(initDone.WaitOne(10000), Is.True, "logger started");
+
+                ComponentRun.Receive(logger, "Temperature", new DataPoint4OctetFloatValue(21.5f));
+                ComponentRun.Receive(logger, "Power", 1500);
+
+                // A channel without a value yet leaves its field empty.
+                Assert.That(net.SentOn("SP_LogLine").Cast<string>(), Is.EqualTo(new[] { "1;21,5;", "2;21,5;1,5" }));
+                string[] lines = new string[0];
+                for (int i = 0; i < 50 && lines.Length < 2; i++)
+                {
+                    Thread.Sleep(100);
+                    lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+                }
+                Assert.That(lines, Is.EqualTo(new[] { "1;21,5;", "2;21,5;1,5" }));
+            }
+            finally
+            {
+                ComponentRun.Stop(logger);
+                try
+                {
+                    Directory.Delete(folder, true);
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+    }
+}
