@@ -41,6 +41,7 @@ namespace Sydefen.Layer.Communication.Facade { }
 namespace Sydefen.Layer.Communication.ViewModel { }
 namespace Sydefen.Utilities { }
 namespace Sydefen.Utils.Definitions { }
+namespace Sydefen.Utils.Timers { }
 namespace Sydefen.Utils.Diagnostic.SmartDebug { }
 namespace Sydefen.Utils.DynamicProperty { }
 namespace Sydefen.Utils.Execution { }
@@ -91,3 +92,4 @@ namespace Sydefen.Definitions.ComponentConfiguration { }
 namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
+namespace Sydefen.Core { internal static class NamespaceMarker { } }
