@@ -5,6 +5,7 @@ namespace Sydefen.Definitions.ColorShow
     /// </summary>
     public enum ColorShowEditorActionRequests
     {
-        OpenEditor
+        OpenEditor,
+        CloseEditor
     }
 }

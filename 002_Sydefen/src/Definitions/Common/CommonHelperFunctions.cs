@@ -10,6 +10,22 @@ namespace Sydefen.Definitions.Common
     /// </summary>
     public static class CommonHelperFunctions
     {
+        /// <summary>
+        /// The character of a CSV separator.
+        /// </summary>
+        public static string GetSeperator(Seperators seperator)
+        {
+            switch (seperator)
+            {
+                case Seperators.Komma:
+                    return ",";
+                case Seperators.Tab:
+                    return "\t";
+                default:
+                    return ";";
+            }
+        }
+
         private const string NAME_SEPARATOR = "#";
 
         /// <summary>
