@@ -52,6 +52,15 @@ namespace Sydefen.Layer.Communication.Facade
             }
         }
 
+        /// <summary>
+        /// Sends the packet to the views at once (the fault manager display's large lists, in
+        /// chunks); the views' way is the same as SendDataToView's.
+        /// </summary>
+        public void SendDataDirectlyWcf(SydefenDataPacket packet)
+        {
+            SendDataToView(packet);
+        }
+
         public void SendDataToSingleView(SydefenDataPacket packet)
         {
             ILayerCommunication strategy = GetStrategy(packet);

@@ -10,6 +10,17 @@ namespace Sydefen.Definitions.FaultManager
     [DataContract]
     public class FaultManagerMessageUserLog
     {
+        public FaultManagerMessageUserLog()
+        {
+        }
+
+        public FaultManagerMessageUserLog(string user, string logMessage, DateTime timeStamp)
+        {
+            User = user;
+            LogMessage = logMessage;
+            TimeStamp = timeStamp;
+        }
+
         [DataMember]
         public string User { get; set; }
 

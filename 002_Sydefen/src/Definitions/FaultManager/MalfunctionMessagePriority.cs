@@ -5,6 +5,7 @@ namespace Sydefen.Definitions.FaultManager
     /// </summary>
     public enum MalfunctionMessagePriority
     {
-        Info
+        Info,
+        Normal
     }
 }

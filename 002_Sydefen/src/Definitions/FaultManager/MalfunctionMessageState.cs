@@ -5,6 +5,7 @@ namespace Sydefen.Definitions.FaultManager
     /// </summary>
     public enum MalfunctionMessageState
     {
-        NONE
+        NONE,
+        Active
     }
 }

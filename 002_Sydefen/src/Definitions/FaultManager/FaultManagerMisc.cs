@@ -1,0 +1,15 @@
+using System;
+
+namespace Sydefen.Definitions.FaultManager
+{
+    /// <summary>
+    /// Fixed values of the fault manager.
+    /// </summary>
+    public static class FaultManagerMisc
+    {
+        /// <summary>
+        /// A time stamp that has not happened yet (a message not confirmed or not finished).
+        /// </summary>
+        public static readonly DateTime NULL_DATE_TIME = DateTime.MinValue;
+    }
+}
