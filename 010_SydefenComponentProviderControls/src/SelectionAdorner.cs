@@ -1,4 +1,5 @@
 using Sydefen.Definitions;
+using IDs = Sydefen.Definitions.IDs;
 
 using System;
 using System.Windows;
