@@ -45,6 +45,12 @@ namespace Sydefen.Editors.ServerChecker
         
         }
 
+        // The designer wires the cell editors to this handler; the edited values are taken from
+        // the tree when the form closes.
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
+        }
+
         public ServerCheckerChannelList EditValue
         {
             get

@@ -1,3 +1,4 @@
+using Sydefen.Definitions.Common;
 using System;
 using System.Collections.Generic;
 using Sydefen.Definitions.ConsumptionValueStorage;
@@ -12,6 +13,11 @@ namespace Sydefen.Definitions.ClientController
     [Serializable]
     public class ClientControllerChannelList : SharedPropertyCandidateDictionary<ClientControllerChannel>
     {
+        /// <summary>
+        /// Names the editor must not give to a channel (names of the component's other properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
+
         /// <summary>
         /// The client machines known to the project.
         /// </summary>

@@ -1,3 +1,4 @@
+using Sydefen.Definitions.Common;
 using System;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
@@ -10,6 +11,11 @@ namespace Sydefen.Definitions.JsonXmlNodes
     [Serializable]
     public class JsonXmlNodesChannelList : SharedPropertyCandidateDictionary<JsonXmlNodesChannel>
     {
+        /// <summary>
+        /// Names the editor must not give to a channel (names of the component's other properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
+
         public RequestType Type { get; set; } = JsonXmlNodes.RequestType.WebRequest;
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Sydefen.Definitions.Common;
 using System;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
@@ -9,5 +10,10 @@ namespace Sydefen.Definitions.ServerChecker
     [Serializable]
     public class ServerCheckerChannelList : SharedPropertyCandidateDictionary<ServerCheckerChannel>
     {
+        /// <summary>
+        /// Names the editor must not give to a channel (names of the component's other properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
+
     }
 }
