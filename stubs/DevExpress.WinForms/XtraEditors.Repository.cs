@@ -361,6 +361,8 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemCollection : System.Collections.ObjectModel.Collection<RepositoryItem>
     {
         public void AddRange(RepositoryItem[] items) { foreach (RepositoryItem i in items) Add(i); }
+        /// <summary>The item of that name, null if none.</summary>
+        public RepositoryItem this[string name] { get { foreach (RepositoryItem i in this) if (i.Name == name) return i; return null; } }
     }
 
     /// <summary>Repository items kept by a form, for in-place editors.</summary>

@@ -19,6 +19,7 @@ using Sydefen.Resources;
 using Sydefen.Utils;
 using Sydefen.Utils.Sorting;
 using Color = System.Drawing.Color;
+using Functions = Sydefen.Definitions.AvmAHA.Functions;
 
 
 namespace Sydefen.Editors.AvmAHA

@@ -2,6 +2,7 @@ using System;
 using System.Data.SqlTypes;
 using System.ComponentModel;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraVerticalGrid;
 using Sydefen.Definitions;
 using Sydefen.Definitions.AvmAHA;

@@ -710,6 +710,12 @@ namespace Sydefen.Editors.JsonXmlNodes
             }
         }
 
+        // The designer wires the data type cell editor to this handler; the chosen type is read
+        // from the tree when the form closes.
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
+        }
+
         private void btnCancel_Click(object sender, EventArgs e)
         {
             DialogResult = DialogResult.Cancel;

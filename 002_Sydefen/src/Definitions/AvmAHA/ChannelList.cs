@@ -1,3 +1,4 @@
+using Sydefen.Definitions.Common;
 using System;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
@@ -9,6 +10,11 @@ namespace Sydefen.Definitions.AvmAHA
     [Serializable]
     public class ChannelList : SharedPropertyCandidateDictionary<Channel>
     {
+        /// <summary>
+        /// Names the editor must not give to a channel (names of the component's other properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
+
         /// <summary>
         /// The connection the devices are read from (the editor lists the router's devices
         /// through it).

@@ -9,6 +9,7 @@ namespace Sydefen.Definitions.AvmAHA
     {
         Button = 5,
         SwitchButton = Button,
+        SWITCH_DEVICE = Button,
         Hkr = 6,
         FunctionAVMHkr = Hkr,
         Powermeter = 7,
