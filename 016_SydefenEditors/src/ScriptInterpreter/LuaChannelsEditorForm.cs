@@ -374,6 +374,12 @@ namespace Sydefen.Editors.ScriptInterpreter
 
 		
 		//------------------------------------------
+		// The designer wires the cell editors to this handler; the edited values are taken from
+		// the tree when the form closes.
+		private void RepositoryItem_EditValueChanged(object sender, System.EventArgs e)
+		{
+		}
+
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			try
