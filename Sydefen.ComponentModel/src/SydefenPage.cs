@@ -33,6 +33,11 @@ namespace Sydefen.ComponentModel
 
         public PageInfo Info { get; private set; }
 
+        /// <summary>
+        /// The page was changed in the editor since it was loaded or last saved.
+        /// </summary>
+        public bool Modified { get; set; }
+
         public SydefenPageViewModel PageViewModel { get; private set; }
 
         /// <summary>

@@ -199,12 +199,6 @@ namespace Sydefen.ComponentModel
             set { SetValue("Y", value); OnPropertyChanged("Y"); }
         }
 
-        public int Z
-        {
-            get { return (int)GetValue("Z"); }
-            set { SetValue("Z", value); OnPropertyChanged("Z"); }
-        }
-
         public int Width
         {
             get { return (int)GetValue("Width"); }
@@ -628,6 +622,16 @@ namespace Sydefen.ComponentModel
             TextColor = sColorCode;
         }
         #endregion Property changes
+
+        #region Editing
+        /// <summary>
+        /// Marks the page of the view modified (a view changed its stored values in the editor).
+        /// </summary>
+        public void SetModified(bool bModified)
+        {
+            ComponentModelFacade.Singleton.SetPageModified(ID.ToPageID(), bModified);
+        }
+        #endregion Editing
 
         #region Rights
         /// <summary>

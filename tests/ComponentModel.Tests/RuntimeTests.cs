@@ -66,5 +66,19 @@ namespace ComponentModel.Tests
             Assert.That(minMax.SharedProperties.GetSharedPropertyByInternalName("Value").LastValue, Is.EqualTo(1));
             Assert.That(minMax.SharedProperties.GetSharedPropertyByInternalName("Max").LastValue, Is.EqualTo(1.0));
         }
+
+        [Test]
+        public void PageMarkedModifiedIsReportedUntilItIsSaved()
+        {
+            ComponentModelFacade cmf = ComponentModelFacade.Singleton;
+            Assert.That(cmf.LoadSolution(TestSolution.Create(_Folder), null, new SolutionHandlingInfo()), Is.True);
+            Assert.That(cmf.IsPageModified(TestSolution.Page), Is.False);
+
+            cmf.SetPageModified(TestSolution.Page, true);
+            Assert.That(cmf.IsPageModified(TestSolution.Page), Is.True);
+
+            Assert.That(cmf.SavePage(_Folder, TestSolution.Page, null), Is.True);
+            Assert.That(cmf.IsPageModified(TestSolution.Page), Is.False);
+        }
     }
 }

@@ -54,6 +54,24 @@ namespace Sydefen.Component.Definitions
         public string Name { get; set; }
 
         /// <summary>
+        /// Layer of the page the component lies in (its component info's LayerID).
+        /// </summary>
+        public byte LayerID { get; set; }
+
+        /// <summary>
+        /// Z index of the component on its parent; 0 where the view model has no Z property.
+        /// </summary>
+        public int Z
+        {
+            get
+            {
+                object value = GetValue("Z");
+                return value is int ? (int)value : 0;
+            }
+            set { SetValue("Z", value); OnPropertyChanged("Z"); }
+        }
+
+        /// <summary>
         /// The component lies on a master page (shown below other pages); saved with the view
         /// model.
         /// </summary>

@@ -461,6 +461,7 @@ namespace Sydefen.ComponentModel.Facade
                         InvokeOnViews(vvm.AfterSaving);
                     }
                 }
+                page.Modified = false;
                 return true;
             }
             catch (Exception ex)

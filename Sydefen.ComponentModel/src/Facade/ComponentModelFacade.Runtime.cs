@@ -303,6 +303,7 @@ namespace Sydefen.ComponentModel.Facade
             vm.ID = ci.ID;
             vm.Parent = ci.ParentID;
             vm.Name = ci.Name;
+            vm.LayerID = ci.LayerID;
         }
 
         private SydefenComponent CreateComponent(IComponentTypeInfo cti)
