@@ -83,6 +83,15 @@ namespace Sydefen.ComponentModel.Facade
                     LayerID = comp.Element("LayerID") != null ? byte.Parse(comp.Element("LayerID").Value) : (byte)0
                 });
             }
+            foreach (XElement layer in pag.Elements("LAYER"))
+            {
+                page.Layers.Add(new LayerInfo()
+                {
+                    LayerID = byte.Parse(layer.Element("ID").Value),
+                    Name = (string)layer.Element("Name") ?? string.Empty,
+                    LayerState = layer.Element("State") != null ? byte.Parse(layer.Element("State").Value) : LayerInfo.STATE_VISIBLE
+                });
+            }
             foreach (XElement sub in pag.Elements("PAG"))
             {
                 page.SubPages.Add(ReadPageInfo(sub));
@@ -131,6 +140,13 @@ namespace Sydefen.ComponentModel.Facade
                     new XElement("Type", ci.Type),
                     new XElement("MakroID", ci.MakroContainerAutoID),
                     new XElement("LayerID", ci.LayerID)));
+            }
+            foreach (LayerInfo layer in page.Layers)
+            {
+                pag.Add(new XElement("LAYER",
+                    new XElement("ID", layer.LayerID),
+                    new XElement("Name", layer.Name),
+                    new XElement("State", layer.LayerState)));
             }
             foreach (PageInfo sub in page.SubPages)
             {

@@ -28,5 +28,10 @@ namespace Sydefen.Definitions.Info
         public PageInfoList SubPages { get; set; } = new PageInfoList();
 
         public List<ComponentInfo> Components { get; set; } = new List<ComponentInfo>();
+
+        /// <summary>
+        /// The drawing layers of the page (ID, name, state; the components name their layer).
+        /// </summary>
+        public LayerInfoList Layers { get; set; } = new LayerInfoList();
     }
 }
