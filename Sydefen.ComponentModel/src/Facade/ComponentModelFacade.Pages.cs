@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.Info;
 
 namespace Sydefen.ComponentModel.Facade
 {
@@ -51,5 +53,45 @@ namespace Sydefen.ComponentModel.Facade
             SetPageModified(PageID, true);
         }
         #endregion Start page
+
+        #region Page tree
+        /// <summary>
+        /// Moves a page (with its sub pages) from below OldParentID to below NewParentID (a page,
+        /// or the project for the top level) in the page tree of its project; the page keeps its
+        /// ID, which is returned. A move into another project is refused (empty ID returned).
+        /// </summary>
+        public PPCID MovePageTo(PPCID PageID, PPCID OldParentID, PPCID NewParentID)
+        {
+            SydefenProject project = GetActiveProjectObject(PageID);
+            if (project == null || NewParentID.ToProjID() != PageID.ToProjID() || NewParentID == PageID)
+            {
+                return new PPCID();
+            }
+            PageInfo page = GetPageInfo(PageID);
+            List<PageInfo> oldList = GetSubPageList(project, OldParentID);
+            List<PageInfo> newList = GetSubPageList(project, NewParentID);
+            if (page == null || oldList == null || newList == null)
+            {
+                return new PPCID();
+            }
+            lock (_Lock)
+            {
+                oldList.Remove(page);
+                newList.Add(page);
+            }
+            SetPageModified(PageID, true);
+            return PageID;
+        }
+
+        private List<PageInfo> GetSubPageList(SydefenProject project, PPCID ParentID)
+        {
+            if (ParentID.IsProject())
+            {
+                return project.Info.Pages;
+            }
+            PageInfo parent = GetPageInfo(ParentID);
+            return parent != null ? parent.SubPages : null;
+        }
+        #endregion Page tree
     }
 }
