@@ -1,5 +1,7 @@
-// Namespaces of Sydefen.Component that the visible components' controls (013) only import; nothing of them
+// Namespaces of Sydefen.Component that the visible components' controls (013) and the editor's page views (010)
+// only import; nothing of them
 // is used. A namespace without types is not visible from another assembly, so each gets a marker type.
 
 namespace Sydefen.Component.Definitions.Enums { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Interfaces { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Rotation { internal static class NamespaceMarker { } }

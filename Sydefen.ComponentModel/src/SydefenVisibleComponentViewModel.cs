@@ -187,36 +187,6 @@ namespace Sydefen.ComponentModel
         #endregion Attributes
 
         #region Properties of every view
-        public int X
-        {
-            get { return (int)GetValue("X"); }
-            set { SetValue("X", value); OnPropertyChanged("X"); }
-        }
-
-        public int Y
-        {
-            get { return (int)GetValue("Y"); }
-            set { SetValue("Y", value); OnPropertyChanged("Y"); }
-        }
-
-        public int Z
-        {
-            get { return (int)GetValue("Z"); }
-            set { SetValue("Z", value); OnPropertyChanged("Z"); }
-        }
-
-        public int Width
-        {
-            get { return (int)GetValue("Width"); }
-            set { SetValue("Width", value); OnPropertyChanged("Width"); }
-        }
-
-        public int Height
-        {
-            get { return (int)GetValue("Height"); }
-            set { SetValue("Height", value); OnPropertyChanged("Height"); }
-        }
-
         /// <summary>
         /// Visibility set in the editor; the view is shown only if the component's Visible shared
         /// property and the user's rights allow it too (Visibility).
@@ -626,6 +596,16 @@ namespace Sydefen.ComponentModel
         public void SetTextColorFromString(string sColorCode)
         {
             TextColor = sColorCode;
+        }
+
+        /// <summary>
+        /// An image file dropped on the view in the editor becomes the view's background brush.
+        /// </summary>
+        public void DropBackgroundImage(string strFile)
+        {
+            var image = new System.Windows.Media.Imaging.BitmapImage(new Uri(System.IO.Path.GetFullPath(strFile)));
+            string strError = string.Empty;
+            TriggerValue("BackgroundBrush", new GraphicInfo(0, new System.Windows.Media.ImageBrush(image)), ref strError);
         }
         #endregion Property changes
 

@@ -91,7 +91,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.MakroPanel
                 else if (AppFunctions.IsEditor())
                 {
                     // visualize lock depending on mode
-                    OnSimulationChanged(vm.GetSimulationMode());
+                    OnSimulationChanged(vm.IsSimulationOn);
                 }
             }
             catch (Exception ex)
@@ -218,7 +218,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.MakroPanel
                     }
                     else
                     {
-                        Sydefen.Utils.AuthPropertyChangeForm apcf = new Sydefen.Utils.AuthPropertyChangeForm();
+                        Sydefen.Editors.AuthForm.AuthPropertyChangeForm apcf = new Sydefen.Editors.AuthForm.AuthPropertyChangeForm();
                         apcf.Pwd = pwd;
 
                         if (apcf.ShowDialog() == System.Windows.Forms.DialogResult.OK)

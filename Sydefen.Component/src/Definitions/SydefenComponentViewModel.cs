@@ -64,6 +64,40 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Position, z order and size of a visible component's view; registered by the visible view
+        /// models (SydefenVisibleComponentViewModel), read here by the editor's page tools.
+        /// </summary>
+        public int X
+        {
+            get { return (int)GetValue("X"); }
+            set { SetValue("X", value); OnPropertyChanged("X"); }
+        }
+
+        public int Y
+        {
+            get { return (int)GetValue("Y"); }
+            set { SetValue("Y", value); OnPropertyChanged("Y"); }
+        }
+
+        public int Z
+        {
+            get { return (int)GetValue("Z"); }
+            set { SetValue("Z", value); OnPropertyChanged("Z"); }
+        }
+
+        public int Width
+        {
+            get { return (int)GetValue("Width"); }
+            set { SetValue("Width", value); OnPropertyChanged("Width"); }
+        }
+
+        public int Height
+        {
+            get { return (int)GetValue("Height"); }
+            set { SetValue("Height", value); OnPropertyChanged("Height"); }
+        }
+
+        /// <summary>
         /// The control that shows the view model on a page of the editor or the client, set by the
         /// page's view creator. Kept as object: a field of a WPF type would keep the class from
         /// loading where WPF is missing (server runtime under Mono).
