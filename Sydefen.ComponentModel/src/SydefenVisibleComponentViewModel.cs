@@ -609,6 +609,16 @@ namespace Sydefen.ComponentModel
         }
         #endregion Property changes
 
+        #region Editing
+        /// <summary>
+        /// Marks the page of the view modified (a view changed its stored values in the editor).
+        /// </summary>
+        public void SetModified(bool bModified)
+        {
+            ComponentModelFacade.Singleton.SetPageModified(ID.ToPageID(), bModified);
+        }
+        #endregion Editing
+
         #region Rights
         /// <summary>
         /// true if the logged-in user may see the view.

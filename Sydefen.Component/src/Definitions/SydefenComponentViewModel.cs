@@ -54,6 +54,24 @@ namespace Sydefen.Component.Definitions
         public string Name { get; set; }
 
         /// <summary>
+        /// Layer of the page the component lies in (its component info's LayerID).
+        /// </summary>
+        public byte LayerID { get; set; }
+
+        /// <summary>
+        /// Z index of the component on its parent; 0 where the view model has no Z property.
+        /// </summary>
+        public int Z
+        {
+            get
+            {
+                object value = GetValue("Z");
+                return value is int ? (int)value : 0;
+            }
+            set { SetValue("Z", value); OnPropertyChanged("Z"); }
+        }
+
+        /// <summary>
         /// The component lies on a master page (shown below other pages); saved with the view
         /// model.
         /// </summary>
@@ -64,7 +82,7 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
-        /// Position, z order and size of a visible component's view; registered by the visible view
+        /// Position and size of a visible component's view; registered by the visible view
         /// models (SydefenVisibleComponentViewModel), read here by the editor's page tools.
         /// </summary>
         public int X
@@ -77,12 +95,6 @@ namespace Sydefen.Component.Definitions
         {
             get { return (int)GetValue("Y"); }
             set { SetValue("Y", value); OnPropertyChanged("Y"); }
-        }
-
-        public int Z
-        {
-            get { return (int)GetValue("Z"); }
-            set { SetValue("Z", value); OnPropertyChanged("Z"); }
         }
 
         public int Width
