@@ -30,5 +30,115 @@ namespace Sydefen.Definitions.Modbus
         {
             return stopBits == StopBits.None ? StopBits.One : stopBits;
         }
+
+        #region Shared property names of channels
+        // A channel of Count values has one point per element: Name[1] .. Name[Count]; a bit
+        // access channel one per bit: Name.0 .. Name.15, Name[q].0 for element q. Unit and factor
+        // points follow the value's name.
+
+        public static string GetMultiCountChannelName(string name, int index)
+        {
+            return name + "[" + index + "]";
+        }
+
+        public static string GetBitAccessChannelName(string name, int bit)
+        {
+            return name + "." + bit;
+        }
+
+        public static string GetMultiCountBitAccessChannelName(string name, int index, int bit)
+        {
+            return GetMultiCountChannelName(name, index) + "." + bit;
+        }
+
+        public static string GetUnitSpName(string name, int index)
+        {
+            return (index == 0 ? name : GetMultiCountChannelName(name, index)) + ".Unit";
+        }
+
+        public static string GetFactorValueSpName(string name, int index)
+        {
+            return (index == 0 ? name : GetMultiCountChannelName(name, index)) + ".Factor";
+        }
+
+        public static string GetDevicespecificSpName(int deviceId, string suffix)
+        {
+            return "Device" + deviceId + "_" + suffix;
+        }
+
+        /// <summary>
+        /// The device of a device point (Device3_... gives 3); -1 when the name has none.
+        /// </summary>
+        public static int GetDeviceIdFromSpName(string spName)
+        {
+            int id = -1;
+            if (spName != null && spName.StartsWith("Device"))
+            {
+                int end = spName.IndexOf('_');
+                if (end > 6)
+                {
+                    int.TryParse(spName.Substring(6, end - 6), out id);
+                }
+            }
+            return id;
+        }
+
+        /// <summary>
+        /// The element (from 0) a point Name[q] stands for; 0 without an index.
+        /// </summary>
+        public static int GetRegisterNumberFromSpName(string spName)
+        {
+            int start = spName.LastIndexOf('[');
+            int end = spName.LastIndexOf(']');
+            int index;
+            if (start < 0 || end <= start || !int.TryParse(spName.Substring(start + 1, end - start - 1), out index))
+            {
+                return 0;
+            }
+            return index - 1;
+        }
+
+        /// <summary>
+        /// The bit a point Name.b or Name[q].b stands for.
+        /// </summary>
+        public static int GetBitnumberFromSpName(string spName)
+        {
+            int bit;
+            int.TryParse(spName.Substring(spName.LastIndexOf('.') + 1), out bit);
+            return bit;
+        }
+        #endregion Shared property names of channels
+
+        #region Value kinds
+        /// <summary>
+        /// Numbers get a factor point; booleans, strings and times do not.
+        /// </summary>
+        public static bool ChannelSupportsFactor(ModbusValueTypes valueType)
+        {
+            return valueType.ToString().StartsWith("MODBUS_") && !valueType.ToString().Contains("STRING")
+                && !valueType.ToString().Contains("DATE_TIME");
+        }
+
+        /// <summary>
+        /// Registers (16 bit words) one value of the channel takes.
+        /// </summary>
+        public static ushort GetWordCountOfOneValue(ModbusChannel channel)
+        {
+            string kind = channel.ValueType.ToString();
+            if (kind.Contains("64"))
+            {
+                return 4;
+            }
+            if (kind.Contains("32") || channel.ValueType == ModbusValueTypes.DateTime
+                || channel.ValueType == ModbusValueTypes.GMTTimeUnixStamp
+                || channel.ValueType == ModbusValueTypes.LocalTimeUnixStamp
+                || channel.ValueType == ModbusValueTypes.ePlcDintArray
+                || channel.ValueType == ModbusValueTypes.ePlcRealArray)
+            {
+                return 2;
+            }
+            return 1;
+        }
+        #endregion Value kinds
     }
 }

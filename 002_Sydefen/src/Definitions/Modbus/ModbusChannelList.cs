@@ -1,0 +1,28 @@
+using System;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.Modbus
+{
+    /// <summary>
+    /// The channels of a Modbus master component, found by their number as text.
+    /// </summary>
+    [Serializable]
+    public class ModbusChannelList : SharedPropertyCandidateDictionary<ModbusChannel>, ICloneable
+    {
+        /// <summary>
+        /// A new list with copies of the channels.
+        /// </summary>
+        public object Clone()
+        {
+            ModbusChannelList copy = new ModbusChannelList();
+            foreach (ModbusChannel channel in Values)
+            {
+                ModbusChannel c = new ModbusChannel();
+                c.CopyFrom(channel);
+                c.SPID = channel.SPID;
+                copy.Add(Convert.ToString(c.GetIdentifier()), c);
+            }
+            return copy;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+namespace Sydefen.Definitions.Modbus
+{
+    /// <summary>
+    /// The Modbus function a channel uses. Versions of the channel model name the same function
+    /// differently (ReadCoils and COILS_READ, ...): such names are extra names of one value.
+    /// </summary>
+    public enum ModbusFunction
+    {
+        ReadCoils = 1,
+        COILS_READ = ReadCoils,
+        ReadDiscreteInputs = 2,
+        DISCRETE_INPUT = ReadDiscreteInputs,
+        ReadHoldingRegisters = 3,
+        REGISTERS_OUTPUT_READ = ReadHoldingRegisters,
+        ReadInputRegisters = 4,
+        REGISTER_INPUT_READ = ReadInputRegisters,
+        WriteSingleCoil = 5,
+        COIL_WRITE = WriteSingleCoil,
+        WriteSingleRegister = 6,
+        REGISTER_OUTPUT_WRITE = WriteSingleRegister,
+        WriteMultipleCoils = 15,
+        COILS_WRITE = WriteMultipleCoils,
+        WriteMultipleRegisters = 16,
+        WriteMultipleRegister = WriteMultipleRegisters,
+        REGISTERS_OUTPUT_WRITE = WriteMultipleRegisters,
+        /// <summary>Bits of a holding register, written by mask (0x16).</summary>
+        WriteHoldingRegisterBits = 22,
+        BIT_ACCESS_IO_WRITE = WriteHoldingRegisterBits,
+        /// <summary>Bits of an input register, read only.</summary>
+        BIT_ACCESS_INPUT_READ = 100,
+        SINGLE_BIT_ACCESS_INPUT_WRITE,
+        READ_SERIAL_NUMBER,
+        /// <summary>Read and written: single and multiple coils and registers.</summary>
+        COIL_IO_WRITE,
+        COILS_IO_WRITE,
+        REGISTER_IO_WRITE,
+        REGISTERS_IO_WRITE,
+        InvertedReadInputRegisters,
+        InvertedWriteSingleCoil,
+        InvertedWriteMulitpleCoils,
+        TcpComposer,
+        TcpComposerInput,
+        TcpComposerOk,
+        TcpComposerStrict
+    }
+}
