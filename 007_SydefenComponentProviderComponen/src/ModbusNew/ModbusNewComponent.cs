@@ -299,22 +299,22 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
             _SPOutAtLeastOneInvalid = this.SharedProperties.AddSharedProperty(GetID, "AtLeastOneInvalid", typeof(bool), ReceivedValueFromCommunicationFrameworkDelegate: null, IsStatic: true);
             _SPOutWriteAllTime = this.SharedProperties.AddSharedProperty(GetID, "LastWriteAllTime", typeof(uint), ReceivedValueFromCommunicationFrameworkDelegate: null, IsStatic: true);
             _SPOutWriteAllInProgress = this.SharedProperties.AddSharedProperty(GetID, "WriteAllTimeInProgress", typeof(bool), ReceivedValueFromCommunicationFrameworkDelegate: null, IsStatic: true);
-            _SPInSingleRequest = this.SharedProperties.AddSharedProperty(GetID, "SingleRequestAllChannels", new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_PerformSingleRequestAllChannels, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
-            _SPInOutCyclicRequest = this.SharedProperties.AddSharedProperty(GetID, "CyclicRequestAllChannels", typeof(bool), new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_PerformCyclicRequestAllChannels, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
-            _SPInOutCyclicRequestDelay = this.SharedProperties.AddSharedProperty(GetID, "CyclicRequestDelay", typeof(ushort), new[] { typeof(ushort) }, SPHandler_PerformCyclicRequestDelay, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
-            _SPInSingleSend = this.SharedProperties.AddSharedProperty(GetID, "SingleSendAllChannels", new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_PerformSingleSendAllChannels, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
-            _SPInOutCyclicSend = this.SharedProperties.AddSharedProperty(GetID, "CyclicSendAllChannels", typeof(bool), new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_PerformCyclicSendAllChannels, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
-            _SPInOutCyclicSendDelay = this.SharedProperties.AddSharedProperty(GetID, "CyclicSendDelay", typeof(ushort), new[] { typeof(ushort) }, SPHandler_PerformCyclicSendDelay, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
+            _SPInSingleRequest = this.SharedProperties.AddSharedProperty(GetID, "SingleRequestAllChannels", new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_PerformSingleRequestAllChannels, null, true, false);
+            _SPInOutCyclicRequest = this.SharedProperties.AddSharedProperty(GetID, "CyclicRequestAllChannels", typeof(bool), new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_PerformCyclicRequestAllChannels, null, true, false);
+            _SPInOutCyclicRequestDelay = this.SharedProperties.AddSharedProperty(GetID, "CyclicRequestDelay", typeof(ushort), new[] { typeof(ushort) }, SPHandler_PerformCyclicRequestDelay, null, true, false);
+            _SPInSingleSend = this.SharedProperties.AddSharedProperty(GetID, "SingleSendAllChannels", new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_PerformSingleSendAllChannels, null, true, false);
+            _SPInOutCyclicSend = this.SharedProperties.AddSharedProperty(GetID, "CyclicSendAllChannels", typeof(bool), new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_PerformCyclicSendAllChannels, null, true, false);
+            _SPInOutCyclicSendDelay = this.SharedProperties.AddSharedProperty(GetID, "CyclicSendDelay", typeof(ushort), new[] { typeof(ushort) }, SPHandler_PerformCyclicSendDelay, null, true, false);
 
             _SPOutDebug = this.SharedProperties.AddSharedProperty(GetID, "Debug", typeof(string), ReceivedValueFromCommunicationFrameworkDelegate: null, IsStatic: true);
             _SPOutTraffic = this.SharedProperties.AddSharedProperty(GetID, "Traffic", typeof(string), ReceivedValueFromCommunicationFrameworkDelegate: null, IsStatic: true);
             _SPInDebugVerbose = this.SharedProperties.AddSharedProperty(GetID, "DebugVerbose", null, new Type[] { typeof(bool) }, SPHandler_DebugVerbose);
             _SPOutConnected = this.SharedProperties.AddSharedProperty(GetID, "Connected", typeof(bool), ReceivedValueFromCommunicationFrameworkDelegate: null, IsStatic: true);
-            _SPInOutDriverOnOff = this.SharedProperties.AddSharedProperty(GetID, "SpDriverOnOff", typeof(DataPointBooleanValue), new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_DriverOnOff, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
+            _SPInOutDriverOnOff = this.SharedProperties.AddSharedProperty(GetID, "SpDriverOnOff", typeof(DataPointBooleanValue), new[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_DriverOnOff, null, true, false);
             _SPOutPingState = this.SharedProperties.AddSharedProperty(GetID, "PingState", typeof(bool), ReceivedValueFromCommunicationFrameworkDelegate: null, IsStatic: true);
             _SPOutErrorneousDevices = this.SharedProperties.AddSharedProperty(GetID, "ErrorneousDevices", typeof(string), ReceivedValueFromCommunicationFrameworkDelegate: null, IsStatic: true);
-            _SpInOutComPort = this.SharedProperties.AddSharedProperty(GetID, "ComPort", typeof(string), new[] { typeof(string) }, SPHandler_ComPort, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
-            _SpInOutIpAddress = this.SharedProperties.AddSharedProperty(GetID, "IpAddress", typeof(string), new[] { typeof(string) }, SPHandler_IpAddress, ReceivedValueFromCommunicationFrameworkDelegate: null, true, false);
+            _SpInOutComPort = this.SharedProperties.AddSharedProperty(GetID, "ComPort", typeof(string), new[] { typeof(string) }, SPHandler_ComPort, null, true, false);
+            _SpInOutIpAddress = this.SharedProperties.AddSharedProperty(GetID, "IpAddress", typeof(string), new[] { typeof(string) }, SPHandler_IpAddress, null, true, false);
 
             _spMqttDriverConnect = this.SharedProperties.AddSharedProperty(this.GetID, "SpDriverConnectMqtt", typeof(DriverConnectNetPacket), new[] { typeof(DriverConnectNetPacket) }, SpMqttDriverConnectRecievedHandler);
 
@@ -557,7 +557,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
 
                     try
                     {
-                        this._modbus.Close(maxWaitMilliSeconds: maxWait, outReason: out reason);
+                        this._modbus.Close(maxWait, out reason);
 
                         // The handlers are unhooked only after Close returns, so final events from
                         // the closing master still reach this component. If Close throws, _modbus
@@ -1770,7 +1770,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
 
                 // The result of GetChannelList is computed, but the wrapper below is built from
                 // channelList_orginal.
-                List<ModbusChannel> modifiedList = ModbusWrapperHelperFunctions.GetChannelList(channelList_orginal, checkProperties: true);
+                List<ModbusChannel> modifiedList = ModbusWrapperHelperFunctions.GetChannelList(channelList_orginal, true);
 
                 //  Treibern bescheid geben
                 //  Bindings und Treiberverbindungabefragen
@@ -1999,7 +1999,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
         private void UpdateRegisterValue(ModbusChannel channel, int channelNumber, object registerData, out Dictionary<string, object> updatedSpData, bool firstUpdate = false)
         {
             /* Update register value in shared property */
-            bool wasModified = ModbusHelperFunctions.UpdateRegisterValue(channel, channelNumber, registerData, this.SharedProperties, out updatedSpData, out var message, updateDelayOnFirstReceive: firstUpdate ? this._spUpdateDelayOnInit : 0);
+            bool wasModified = ModbusHelperFunctions.UpdateRegisterValue(channel, channelNumber, registerData, this.SharedProperties, out updatedSpData, out var message, delay: firstUpdate ? this._spUpdateDelayOnInit : 0);
 
             if (wasModified)
             {

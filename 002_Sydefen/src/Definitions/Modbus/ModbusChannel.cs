@@ -33,6 +33,10 @@ namespace Sydefen.Definitions.Modbus
         public ModbusValueTypes ValueType { get; set; } = ModbusValueTypes.MODBUS_UINT16_BA;
         public double Factor { get; set; } = 1;
         public double Offset { get; set; }
+        /// <summary>
+        /// The unit text sent on the channel's unit points.
+        /// </summary>
+        public string Unit { get; set; } = string.Empty;
         public double MinValidValue { get; set; }
         public double MaxValidValue { get; set; }
         /// <summary>
@@ -249,6 +253,7 @@ namespace Sydefen.Definitions.Modbus
             ValueType = other.ValueType;
             Factor = other.Factor;
             Offset = other.Offset;
+            Unit = other.Unit;
             MinValidValue = other.MinValidValue;
             MaxValidValue = other.MaxValidValue;
             StaticRegister = other.StaticRegister;

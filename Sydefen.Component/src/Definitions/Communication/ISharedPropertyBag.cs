@@ -51,6 +51,14 @@ namespace Sydefen.Component.Definitions.Communication
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
             bool createRequestCommunicationElement, IsSPGroupEnum group);
 
+        /// <summary>
+        /// The form with named parts: IsStatic true puts it in the static group (as InitStaticProperties does).
+        /// </summary>
+        SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving = null,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate ReceivedValueFromCommunicationFrameworkDelegate = null,
+            bool IsStatic = false,
+            SharedProperty.RequestValueFromCommunicationFrameworkDelegate RequestValueFromCommunicationFrameworkDelegate = null);
+
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework);
 

@@ -115,6 +115,15 @@ namespace Sydefen.Component.Definitions.Communication
                 group == IsSPGroupEnum.StaticGroup, createRequestCommunicationElement);
         }
 
+        public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving = null,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate ReceivedValueFromCommunicationFrameworkDelegate = null,
+            bool IsStatic = false,
+            SharedProperty.RequestValueFromCommunicationFrameworkDelegate RequestValueFromCommunicationFrameworkDelegate = null)
+        {
+            return AddSharedProperty(getComponentID, name, typeSending, typeReceiving, ReceivedValueFromCommunicationFrameworkDelegate,
+                RequestValueFromCommunicationFrameworkDelegate, false, IsStatic ? IsSPGroupEnum.StaticGroup : IsSPGroupEnum.WorkingGroup);
+        }
+
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework)
         {
