@@ -59,5 +59,13 @@ namespace Sydefen.Utils
         {
             return new DateTime(date.Year, 1, 1);
         }
+
+        /// <summary>
+        /// Whether the other moment falls on a later calendar day than the date.
+        /// </summary>
+        public static bool IsNextDayOrMore(this DateTime date, DateTime other)
+        {
+            return other.Date > date.Date;
+        }
     }
 }
