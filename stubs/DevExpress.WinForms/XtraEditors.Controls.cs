@@ -118,11 +118,14 @@ namespace DevExpress.XtraEditors.Controls
         public CheckedListBoxItem() { }
         public CheckedListBoxItem(object value) { Value = value; }
         public CheckedListBoxItem(object value, string description) { Value = value; Description = description; }
+        public CheckedListBoxItem(object value, CheckState checkState) { Value = value; CheckState = checkState; }
         public CheckedListBoxItem(object value, bool isChecked) { Value = value; CheckState = isChecked ? CheckState.Checked : CheckState.Unchecked; }
         public CheckedListBoxItem(object value, string description, CheckState checkState) { Value = value; Description = description; CheckState = checkState; }
+        CheckState checkState;
         public object Value { get; set; }
         public string Description { get; set; }
-        public CheckState CheckState { get; set; }
+        public CheckState CheckState { get => checkState; set { if (checkState != value) { checkState = value; CheckStateChanged?.Invoke(this, EventArgs.Empty); } } }
+        internal event EventHandler CheckStateChanged;
         public override string ToString() => Description ?? Value?.ToString() ?? string.Empty;
     }
 

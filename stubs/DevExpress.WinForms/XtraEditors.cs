@@ -787,10 +787,38 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A list of check boxes; ItemCheck gives the index and the new state.</summary>
+    /// <summary>A list of check boxes; ItemCheck gives the index and the new state. Items holds the
+    /// CheckedListBoxItems shown in the WinForms list; their CheckState and the box's are kept alike.</summary>
     public class CheckedListBoxControl : CheckedListBox
     {
-        public CheckedListBoxControl() { Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
+        bool syncing;
+
+        public CheckedListBoxControl()
+        {
+            Appearance.Changed += (s, e) => Appearance.ApplyTo(this);
+            Items.CollectionChanged += (s, e) => ShowItems();
+        }
+
+        public new XtraEditors.Controls.CheckedListBoxItemCollection Items { get; } = new XtraEditors.Controls.CheckedListBoxItemCollection();
+
+        void ShowItems()
+        {
+            syncing = true;
+            base.Items.Clear();
+            foreach (XtraEditors.Controls.CheckedListBoxItem item in Items)
+            {
+                base.Items.Add(item, item.CheckState);
+                item.CheckStateChanged -= Item_CheckStateChanged;
+                item.CheckStateChanged += Item_CheckStateChanged;
+            }
+            syncing = false;
+        }
+
+        void Item_CheckStateChanged(object sender, EventArgs e)
+        {
+            int index = base.Items.IndexOf(sender);
+            if (!syncing && index >= 0) SetItemCheckState(index, ((XtraEditors.Controls.CheckedListBoxItem)sender).CheckState);
+        }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public AppearanceObject Appearance { get; } = new AppearanceObject();
@@ -798,6 +826,7 @@ namespace DevExpress.XtraEditors
         protected override void OnItemCheck(System.Windows.Forms.ItemCheckEventArgs ice)
         {
             base.OnItemCheck(ice);
+            if (!syncing && ice.Index < Items.Count) { syncing = true; Items[ice.Index].CheckState = ice.NewValue; syncing = false; }
             ItemCheck?.Invoke(this, new XtraEditors.Controls.ItemCheckEventArgs(ice.Index, ice.NewValue));
         }
 

@@ -9,7 +9,6 @@ using Sydefen.Definitions.Participants.Components;
 using Sydefen.Resources;
 using Sydefen.Utils;
 
-using Participant = Sydefen.Definitions.Participants.Participant;
 
 namespace Sydefen.CYTEZA.BusMonitor
 {
