@@ -54,6 +54,24 @@ namespace Sydefen.Component.Definitions
         public string Name { get; set; }
 
         /// <summary>
+        /// Layer of the page the component lies in (its component info's LayerID).
+        /// </summary>
+        public byte LayerID { get; set; }
+
+        /// <summary>
+        /// Z index of the component on its parent; 0 where the view model has no Z property.
+        /// </summary>
+        public int Z
+        {
+            get
+            {
+                object value = GetValue("Z");
+                return value is int ? (int)value : 0;
+            }
+            set { SetValue("Z", value); OnPropertyChanged("Z"); }
+        }
+
+        /// <summary>
         /// The component lies on a master page (shown below other pages); saved with the view
         /// model.
         /// </summary>
@@ -61,6 +79,34 @@ namespace Sydefen.Component.Definitions
         {
             get { return (bool)GetValue("IsMasterPageComponent"); }
             set { SetValue("IsMasterPageComponent", value); OnPropertyChanged("IsMasterPageComponent"); }
+        }
+
+        /// <summary>
+        /// Position and size of a visible component's view; registered by the visible view
+        /// models (SydefenVisibleComponentViewModel), read here by the editor's page tools.
+        /// </summary>
+        public int X
+        {
+            get { return (int)GetValue("X"); }
+            set { SetValue("X", value); OnPropertyChanged("X"); }
+        }
+
+        public int Y
+        {
+            get { return (int)GetValue("Y"); }
+            set { SetValue("Y", value); OnPropertyChanged("Y"); }
+        }
+
+        public int Width
+        {
+            get { return (int)GetValue("Width"); }
+            set { SetValue("Width", value); OnPropertyChanged("Width"); }
+        }
+
+        public int Height
+        {
+            get { return (int)GetValue("Height"); }
+            set { SetValue("Height", value); OnPropertyChanged("Height"); }
         }
 
         /// <summary>
