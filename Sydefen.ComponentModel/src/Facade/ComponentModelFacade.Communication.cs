@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions;
@@ -43,11 +45,71 @@ namespace Sydefen.ComponentModel.Facade
                 ComponentMakroID = ci != null ? ci.MakroContainerAutoID : 0,
                 IsMakroComponent = ci != null && ci.MakroContainerAutoID != 0
             };
+            info.SharedProperties.AddRange(GetSharedPropertyInfos(project, component));
+            return info;
+        }
+
+        private SharedPropertyInfoList GetSharedPropertyInfos(SydefenProject project, SydefenComponent component)
+        {
+            SharedPropertyInfoList list = new SharedPropertyInfoList();
             foreach (SharedProperty sp in component.SharedProperties)
             {
-                info.SharedProperties.Add(CreateSharedPropertyInfo(project, sp));
+                SharedPropertyInfo spi = CreateSharedPropertyInfo(project, sp);
+                component.GetAdditionalInfo(sp.Name, spi);
+                list.Add(spi);
             }
-            return info;
+            return list;
+        }
+
+        /// <summary>
+        /// The data points of a connection component (its own table of channels and their shared
+        /// properties); null if the component is not loaded or has none.
+        /// </summary>
+        public ConnectionComponentInfo GetConnectionComponentDatapoints(PPCID ComponentID)
+        {
+            SydefenComponent component = GetComponent(ComponentID);
+            SydefenProject project = GetActiveProjectObject(ComponentID);
+            if (component == null || project == null)
+            {
+                return null;
+            }
+            return component.GetConnectionDatapoints(new Lazy<SharedPropertyInfoList>(() => GetSharedPropertyInfos(project, component)));
+        }
+
+        /// <summary>
+        /// The data points of every loaded connection component of the solution.
+        /// </summary>
+        public ConnectionComponentInfoList GetConnectionsComponentDatapoints()
+        {
+            ConnectionComponentInfoList result = new ConnectionComponentInfoList();
+            SydefenSolution solution = _Solution;
+            if (solution == null)
+            {
+                return result;
+            }
+            List<SydefenComponent> components = new List<SydefenComponent>();
+            lock (_Lock)
+            {
+                foreach (SydefenProject project in solution.Projects)
+                {
+                    foreach (SydefenPage page in project.Pages.Values)
+                    {
+                        components.AddRange(page.Components.Values);
+                    }
+                }
+            }
+            foreach (SydefenComponent component in components)
+            {
+                if (component.IsConnection())
+                {
+                    ConnectionComponentInfo cci = GetConnectionComponentDatapoints(component.ID);
+                    if (cci != null)
+                    {
+                        result.Add(cci);
+                    }
+                }
+            }
+            return result;
         }
 
         private SharedPropertyInfo CreateSharedPropertyInfo(SydefenProject project, SharedProperty sp)
