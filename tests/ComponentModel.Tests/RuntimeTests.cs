@@ -80,5 +80,30 @@ namespace ComponentModel.Tests
             Assert.That(cmf.SavePage(_Folder, TestSolution.Page, null), Is.True);
             Assert.That(cmf.IsPageModified(TestSolution.Page), Is.False);
         }
+
+        [Test]
+        public void SharedPropertyTakenOffItsNetGetsNoValueUntilPutBack()
+        {
+            ComponentModelFacade cmf = ComponentModelFacade.Singleton;
+            Assert.That(cmf.LoadSolution(TestSolution.Create(_Folder), null, new SolutionHandlingInfo()), Is.True);
+            PPCID counterID = cmf.AddNewComponentConglomerate(TestSolution.Page, TestSolution.Register(new CounterTypeInfo()));
+            PPCID minMaxID = cmf.AddNewComponentConglomerate(TestSolution.Page, TestSolution.Register(new MinMaxAvgTypeInfo()));
+            uint netID = cmf.CreateNet(SP(counterID, "Count"), SP(minMaxID, "Value"));
+            cmf.Start(TestSolution.Project);
+            SharedProperty input = cmf.GetComponent(counterID).SharedProperties.GetSharedPropertyByInternalName("Input");
+            SharedProperty value = cmf.GetComponent(minMaxID).SharedProperties.GetSharedPropertyByInternalName("Value");
+
+            uint oldNetID;
+            cmf.DeleteSPFromNet(SP(minMaxID, "Value"), out oldNetID);
+            input.ReceiveValue(true, DateTime.Now);
+            Assert.That(oldNetID, Is.EqualTo(netID));
+            Assert.That(value.LastValue, Is.Not.EqualTo(1));
+            Assert.That(cmf.IsPageModified(TestSolution.Page), Is.True);
+
+            cmf.AddLooseSPToExistingNet(SP(minMaxID, "Value"), oldNetID, false, null);
+            input.ReceiveValue(false, DateTime.Now);
+            input.ReceiveValue(true, DateTime.Now);
+            Assert.That(value.LastValue, Is.EqualTo(2));
+        }
     }
 }
