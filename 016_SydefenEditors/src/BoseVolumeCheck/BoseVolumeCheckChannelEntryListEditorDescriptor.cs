@@ -5,6 +5,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid;
 using Sydefen.Definitions.BoseVolumeCheck;
 using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
 
 namespace Sydefen.Editors.BoseVolumeCheck
 {

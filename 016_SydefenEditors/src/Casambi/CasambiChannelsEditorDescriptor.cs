@@ -5,6 +5,7 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraVerticalGrid;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Casambi;
+using DevExpress.XtraEditors.Controls;
 
 namespace Sydefen.Editors.Casambi
 {  

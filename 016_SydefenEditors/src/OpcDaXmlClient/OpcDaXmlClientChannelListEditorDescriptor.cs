@@ -5,6 +5,7 @@ using Sydefen.Definitions;
 using DevExpress.XtraVerticalGrid;
 using Sydefen.Definitions.OpcDaXmlClient;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.Controls;
 
 namespace Sydefen.Editors.OpcDaXmlClient
 {

@@ -5,6 +5,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Rapix;
+using DevExpress.XtraEditors.Controls;
 
 namespace Sydefen.Editors.Rapix
 {
