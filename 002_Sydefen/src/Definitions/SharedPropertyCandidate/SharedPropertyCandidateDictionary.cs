@@ -10,7 +10,7 @@ namespace Sydefen.Definitions.SharedPropertyCandidate
     /// components walk them). Base of the per-technology channel and output lists.
     /// </summary>
     [Serializable]
-    public class SharedPropertyCandidateDictionary<T> : ISharedPropertyCandidateList, IEnumerable
+    public class SharedPropertyCandidateDictionary<T> : ISharedPropertyCandidateList, IEnumerable<T>
         where T : class, ISharedPropertyCandidate
     {
         #region Attributes
@@ -85,9 +85,22 @@ namespace Sydefen.Definitions.SharedPropertyCandidate
             _Keys.Clear();
         }
 
-        public IEnumerator GetEnumerator()
+        /// <summary>
+        /// Adds an entry under its identifier (the XmlSerializer fills a saved list this way).
+        /// </summary>
+        public void Add(T value)
+        {
+            AddCandidate(value);
+        }
+
+        public IEnumerator<T> GetEnumerator()
         {
             return Values.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         /// <summary>
