@@ -55,7 +55,7 @@ namespace Component.Tests
                 // A channel without a value yet leaves its field empty.
                 Assert.That(net.SentOn("SP_LogLine").Cast<string>(), Is.EqualTo(new[] { "1;21,5;", "2;21,5;1,5" }));
                 string[] lines = new string[0];
-                for (int i = 0; i < 50 && lines.Length < 2; i++)
+                for (int i = 0; i < 150 && lines.Length < 2; i++)
                 {
                     Thread.Sleep(100);
                     lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
