@@ -93,3 +93,37 @@ namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
+
+// Imported by the MQTT, cloud and media components, nothing used from them.
+namespace Dart.Snmp { }
+namespace Sydefen.Base.Schedule { }
+namespace Sydefen.Component.ComponentProvider.Interface { }
+namespace Sydefen.Component.Definitions.Visualisation { }
+namespace Sydefen.ComponentModel.Facade.Component { }
+namespace Sydefen.DMX { }
+namespace Sydefen.EIB_Protocol { }
+namespace Sydefen.Utils.Encryption { }
+namespace Sydefen.Utils.EventLogger { }
+namespace Sydefen.Utils.EventManager { }
+namespace Sydefen.Utils.Events { }
+namespace Sydefen.Utils.Http { }
+namespace Sydefen.Utils.Log { }
+namespace Sydefen.Utils.Mqtt { }
+namespace Sydefen.Utils.Properties { }
+namespace Sydefen.Utils.Text { }
+namespace Sydefen.Utils.TimeSpanExtensions { }
+namespace Sydefen.Utils.Types { }
+namespace Sydefen.Communication.Driver.Base { }
+namespace Sydefen.Component.Definitions.Communication.Client { }
+namespace Sydefen.Component.Definitions.Interfaces.ApplicationDriver { }
+namespace Sydefen.ComponentModel.InfrastructureDataAccess { }
+namespace Sydefen.ComponentProvider.ComponentDefinitions.MqttClient { }
+namespace Sydefen.DataPackets.Layer.Application.DataPoint { }
+namespace Sydefen.DataPackets.MqttClient { }
+namespace Sydefen.Definitions.EnOcean { }
+namespace Sydefen.Utils.Elements { }
+namespace Sydefen.Utils.Logging { }
+namespace Sydefen.Utils.Memory { }
+namespace Sydefen.Utils.Tools { }
+namespace Sydefen.ComponentUtils.ComponentHelper { }
+namespace Sydefen.ComponentUtils.Cyteza { }

@@ -6,7 +6,7 @@ using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions;
 using Sydefen.Definitions.DataPoint;
-using Sydefen.Component.Definitions.Communication.SharedProperty;
+using static Sydefen.Component.Definitions.Communication.SharedProperty;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.MqttBroker;
 using Sydefen.Definitions.MqttBridge;

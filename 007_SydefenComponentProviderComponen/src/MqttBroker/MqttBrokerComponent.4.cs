@@ -33,7 +33,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
             foreach (var Channel in _Property_Channels.Values)
             {
                 SharedProperties.AddSharedProperty(GetID,
-                                                   Definitions.MqttBroker.HelperFunctions.GetSpNameFromChannelName(Channel.Name, Channel.Topic),
+                                                   Definitions.MqttBroker.HelperFunctions.GetSpNameFromChannelName(Channel.Name, Channel.Topic, "_Value"),
                                                    Channel.GetTypeSending(), 
                                                    Channel.GetTypeReceiving(),
                                                    SpHandler_EncodedValueReceived,
@@ -41,10 +41,10 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                                                    false, false);
 
                 SharedProperties.AddSharedProperty(GetID,
-                                                   Definitions.MqttBroker.HelperFunctions.GetSpNameFromChannelName(Channel.Name, Channel.Topic, "_RawValue"),
+                                                   Definitions.MqttBroker.HelperFunctions.GetSpNameFromChannelName(Channel.Name, Channel.Topic, "_Payload"),
                                                    typeof(DataPointByteArrayValue),
                                                    new Type[] { typeof(DataPointByteArrayValue) },
-                                                   SpHandler_RawValueReceived,
+                                                   SpHandler_RawPayloadReceived,
                                                    null,
                                                    false, false);
 

@@ -735,32 +735,32 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                     else if (span == StatisticsCounter.SpanType.Minute)
                     {
                         _spOutNumberOfPublishedMessagesCurrentMinute.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Current));
-                        _spOutNumberOfPublishedMessagesLastMinute.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Previous));
+                        _spOutNumberOfPublishedMessagesLastMinute.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Last));
                     }
                     else if (span == StatisticsCounter.SpanType.Hour)
                     {
                         _spOutNumberOfPublishedMessagesCurrentHour.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Current));
-                        _spOutNumberOfPublishedMessagesLastHour.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Previous));
+                        _spOutNumberOfPublishedMessagesLastHour.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Last));
                     }
                     else if (span == StatisticsCounter.SpanType.Day)
                     {
                         _spOutNumberOfPublishedMessagesCurrentDay.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Current));
-                        _spOutNumberOfPublishedMessagesLastDay.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Previous));
+                        _spOutNumberOfPublishedMessagesLastDay.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Last));
                     }
                     else if (span == StatisticsCounter.SpanType.Week)
                     {
                         _spOutNumberOfPublishedMessagesCurrentWeek.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Current));
-                        _spOutNumberOfPublishedMessagesLastWeek.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Previous));
+                        _spOutNumberOfPublishedMessagesLastWeek.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Last));
                     }
                     else if (span == StatisticsCounter.SpanType.Month)
                     {
                         _spOutNumberOfPublishedMessagesCurrentMonth.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Current));
-                        _spOutNumberOfPublishedMessagesLastMonth.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Previous));
+                        _spOutNumberOfPublishedMessagesLastMonth.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Last));
                     }
                     else if (span == StatisticsCounter.SpanType.Year)
                     {
                         _spOutNumberOfPublishedMessagesCurrentYear.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Current));
-                        _spOutNumberOfPublishedMessagesLastYear.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Previous));
+                        _spOutNumberOfPublishedMessagesLastYear.SendValue(Args.EventData[span].GetValue(StatisticsCounter.PeriodType.Last));
                     }
                 }
             }

@@ -66,30 +66,30 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                 Component.Definitions.Communication.SharedProperty spPublishCountLast = null;
                 switch (key)
                 {
-                    case Utils.Common.StatisticsCounter.SpanType.TotalTime:
+                    case Utils.Common.StatisticsCounter.SpanType.Total:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesTotal"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentMinute:
+                    case Utils.Common.StatisticsCounter.SpanType.Minute:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesCurrentMinute"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesLastMinute"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentHour:
+                    case Utils.Common.StatisticsCounter.SpanType.Hour:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesCurrentHour"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesLastHour"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentDay:
+                    case Utils.Common.StatisticsCounter.SpanType.Day:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesCurrentDay"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesLastDay"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentWeek:
+                    case Utils.Common.StatisticsCounter.SpanType.Week:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesCurrentWeek"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesLastWeek"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentMonth:
+                    case Utils.Common.StatisticsCounter.SpanType.Month:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesCurrentMonth"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesLastMonth"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentYear:
+                    case Utils.Common.StatisticsCounter.SpanType.Year:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesCurrentYear"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForClient(user, "_dynNumberOfPublishedMessagesLastYear"));
                         break;
@@ -116,30 +116,30 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                 Component.Definitions.Communication.SharedProperty spPublishCountLast = null;
                 switch (key)
                 {
-                    case Utils.Common.StatisticsCounter.SpanType.TotalTime:
+                    case Utils.Common.StatisticsCounter.SpanType.Total:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesTotal"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentMinute:
+                    case Utils.Common.StatisticsCounter.SpanType.Minute:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesCurrentMinute"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesLastMinute"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentHour:
+                    case Utils.Common.StatisticsCounter.SpanType.Hour:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesCurrentHour"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesLastHour"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentDay:
+                    case Utils.Common.StatisticsCounter.SpanType.Day:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesCurrentDay"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesLastDay"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentWeek:
+                    case Utils.Common.StatisticsCounter.SpanType.Week:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesCurrentWeek"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesLastWeek"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentMonth:
+                    case Utils.Common.StatisticsCounter.SpanType.Month:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesCurrentMonth"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesLastMonth"));
                         break;
-                    case Utils.Common.StatisticsCounter.SpanType.CurrentYear:
+                    case Utils.Common.StatisticsCounter.SpanType.Year:
                         spPublishCount = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesCurrentYear"));
                         spPublishCountLast = SharedProperties.GetSharedPropertyByInternalName(Definitions.MqttBroker.HelperFunctions.GetSpNameForUser(user, "_dynNumberOfPublishedMessagesLastYear"));
                         break;
@@ -357,7 +357,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
 
         }
 
-        private void PrintMessageToDebugSp(string message, bool traceLog, bool verboseOnly, int level = 1)
+        private void PrintMessageToDebugSp(string message, bool traceLog = false, bool verboseOnly = false, int level = 1)
         {
             // With verboseOnly false the message is always sent; with it true it is sent only when
             // Verbose is on and VerboseLevel is at least level.

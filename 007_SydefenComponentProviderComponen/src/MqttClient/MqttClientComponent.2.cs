@@ -23,6 +23,7 @@ using Sydefen.Definitions.FunctionProvider;
 
 using Sydefen.Definitions.MqttCommon;
 using Sydefen.Definitions.MqttClient;
+using HelperFunctions = Sydefen.Definitions.MqttClient.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.MqttClient
 {

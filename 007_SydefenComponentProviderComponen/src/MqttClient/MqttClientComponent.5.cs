@@ -12,6 +12,7 @@ using System.Linq;
 using Sydefen.Utils.Conversion;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions.MqttClient;
+using HelperFunctions = Sydefen.Definitions.MqttClient.HelperFunctions;
 using Sydefen.Component.Definitions;
 using System.Timers;
 

@@ -406,7 +406,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
                     _spDriverConnectBacnetServer.SendValue(container);
                 }
             }
-            if (_spDriverConnectBacnetClient.NETID != 0 && channel.SendToGateway(Gateways.BacnetServer, newValue))
+            if (_spDriverConnectBacnetClient.NETID != 0 && channel.SendToGateway(Gateways.BacnetClient, newValue))
             {
                 DriverConnectNetPacket container = new DriverConnectNetPacket();
                 Sydefen.Definitions.BacNetClient.DriverInterconnectObject obj = new Sydefen.Definitions.BacNetClient.DriverInterconnectObject() { Value = newValue };

@@ -5,6 +5,7 @@ using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions;
 using Sydefen.Definitions.MqttClient;
+using HelperFunctions = Sydefen.Definitions.MqttCommon.HelperFunctions;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.MqttCommon;
@@ -768,7 +769,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
             return MqttClientConnectionComponentInfoCreator.Create(this, lst);
         }
 
-        private void PrintMessageToDebugSp(string message, bool traceLog, bool verboseOnly, int level = 1)
+        private void PrintMessageToDebugSp(string message, bool traceLog = false, bool verboseOnly = false, int level = 1)
         {
             // Messages that are not verbose-only always pass. Verbose-only messages need verbose
             // mode on and a VerboseLevel of at least level.

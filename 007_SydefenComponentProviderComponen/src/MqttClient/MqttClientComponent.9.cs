@@ -101,7 +101,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
                     uint _deviceInstance = 0;
                     // The client overload also yields a device instance, giving a three-level map:
                     // device instance, then object type, then instance.
-                    if (channel.GetBacnetReference(ref _objectType, ref _deviceInstance, ref _instance))
+                    if (channel.GetBacnetReference(ref _objectType, ref _instance, ref _deviceInstance))
                     {
                         if (!_mapBacnetClientObjectToChannel.ContainsKey(_deviceInstance))
                         {
@@ -149,7 +149,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
                 }
                 catch (Exception _e)
                 {
-                    PrintMessageToDebugSp($"FillChannelMap() exception filling up _ProfileFields processing profile {profile.Name}: {_e.Message}", printAsTrace: true, false, 1);
+                    PrintMessageToDebugSp($"FillChannelMap() exception filling up _ProfileFields processing profile {profile.Name}: {_e.Message}", traceLog: true, false, 1);
                 }
             }
 
@@ -198,7 +198,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
                     {
                         // An exception skips only this channel and profile pair; the other pairs
                         // are still processed.
-                        PrintMessageToDebugSp($"FillChannelMap() exception filling up _SpToChannelAndProfileFieldMap processing channel={channel.Name} profile={profile.Name}: {_e.Message}", printAsTrace: true, false, 1);
+                        PrintMessageToDebugSp($"FillChannelMap() exception filling up _SpToChannelAndProfileFieldMap processing channel={channel.Name} profile={profile.Name}: {_e.Message}", traceLog: true, false, 1);
                     }
                 }
             }

@@ -6,6 +6,7 @@ using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.MqttClient;
 using Sydefen.Component.Definitions.Communication;
+using Sydefen.Resources;
 
 namespace Sydefen.ComponentProvider.Components.MqttClient
 {

@@ -9,6 +9,7 @@ using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.MqttClient;
 using Sydefen.Definitions.Property;
 using Sydefen.Definitions.TTN;
+using HelperFunctions = Sydefen.Definitions.TTN.HelperFunctions;
 using Sydefen.Utils.Conversion;
 using Newtonsoft.Json;
 using System;

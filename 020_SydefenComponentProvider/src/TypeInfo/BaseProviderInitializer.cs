@@ -508,8 +508,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PowerShade.PowerShadeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PowerShade.PowerShadeChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Lua.LuaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Lua.LuaChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FrogBlue.FrogBlueMessage), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FrogBlue.FrogBlueMessage)));
@@ -530,8 +530,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice)));
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PanasonicTv.PanasonicHbbtvChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PanasonicTv.PanasonicHbbtvChannel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SunForecast.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SunForecast.Channel)));

@@ -1,45 +1,50 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Sydefen.Definitions.MqttCommon;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.MqttClient
 {
     /// <summary>
     /// A topic the MQTT client publishes or subscribes: how its value is coded in the payload,
-    /// the factor numbers are divided by when sent (multiplied when received), and the texts a
-    /// boolean is sent as.
+    /// besides what all MQTT topics have (MqttChannelEntry).
     /// </summary>
     [Serializable]
-    public class MqttClientChannel : SharedPropertyCandidateEntry
+    public class MqttClientChannel : MqttChannelEntry
     {
-        public string Topic { get; set; } = string.Empty;
-
+        #region Properties
         public CodingTypes CodingType { get; set; } = CodingTypes.STringUTF8;
+        #endregion Properties
 
-        public double Factor { get; set; } = 1.0;
+        #region Methods
+        /// <summary>
+        /// The topic as published and subscribed: the base topic in front (when one is given),
+        /// the channel's name behind when addName is set ("base/topic/name").
+        /// </summary>
+        public string GetTopic(string baseTopic, bool addName)
+        {
+            List<string> parts = new List<string>();
+            if (!string.IsNullOrEmpty(baseTopic))
+            {
+                parts.Add(baseTopic.TrimEnd('/'));
+            }
+            parts.Add(Topic);
+            if (addName && !string.IsNullOrEmpty(Name))
+            {
+                parts.Add(Name);
+            }
+            return string.Join("/", parts.Where(p => !string.IsNullOrEmpty(p)));
+        }
+        #endregion Methods
 
-        public string TrueString { get; set; } = "true";
-
-        public string FalseString { get; set; } = "false";
-
+        #region ISharedPropertyCandidate
         public override void CopyFrom(ISharedPropertyCandidate isc)
         {
             MqttClientChannel other = (MqttClientChannel)isc;
-            Name = other.Name;
-            Topic = other.Topic;
+            CopyChannelFrom(other);
             CodingType = other.CodingType;
-            Factor = other.Factor;
-            TrueString = other.TrueString;
-            FalseString = other.FalseString;
         }
-
-        public override Type GetTypeSending()
-        {
-            return typeof(object);
-        }
-
-        public override Type[] GetTypeReceiving()
-        {
-            return new Type[] { typeof(object) };
-        }
+        #endregion ISharedPropertyCandidate
     }
 }

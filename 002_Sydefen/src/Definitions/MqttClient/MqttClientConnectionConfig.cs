@@ -35,5 +35,10 @@ namespace Sydefen.Definitions.MqttClient
         /// Seconds to wait for the broker's answers.
         /// </summary>
         public int ResponseTimeout { get; set; } = 10;
+
+        /// <summary>
+        /// The connection is used (the MQTT broker's bridge to another broker is optional).
+        /// </summary>
+        public bool EnableClient { get; set; }
     }
 }

@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.MqttBroker;
+using Sydefen.ComponentProvider.Components.MqttClient;
+using Sydefen.Definitions.MqttBroker;
+using Sydefen.Definitions.MqttClient;
+using BrokerCoding = Sydefen.Definitions.MqttBroker.CodingTypes;
+using ClientCoding = Sydefen.Definitions.MqttClient.CodingTypes;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The MQTT client and broker components as the runtime drives them: the broker component
+    /// listens on loopback, the client component connects to it; a value of the client's channel
+    /// is published (divided by the channel's factor) and comes out of the broker's channel, a
+    /// value of the broker's channel is published to the client and comes out of its channel
+    /// (multiplied by the factor).
+    /// </summary>
+    [TestFixture]
+    public class MqttTests
+    {
+        private const string Topic = "house/kitchen/temperature";
+        private const string ValueSp = "house#kitchen#temperature (Kitchen)_Value";
+
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        private static object WaitForValue(RecordingFacade facade, string spName, Func<object, bool> accept)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (DateTime.Now < end)
+            {
+                foreach (object value in facade.SentOn(spName))
+                {
+                    if (accept(value))
+                    {
+                        return value;
+                    }
+                }
+                Thread.Sleep(50);
+            }
+            return null;
+        }
+
+        private TempConfigStore _Store;
+
+        [SetUp]
+        public void CreateStore()
+        {
+            _Store = new TempConfigStore();
+        }
+
+        [TearDown]
+        public void RemoveStore()
+        {
+            _Store.Dispose();
+        }
+
+        private MqttBrokerComponent StartBroker(RecordingFacade facade, int port, bool restrict)
+        {
+            MqttBrokerChannelList channels = new MqttBrokerChannelList();
+            channels.Add("1", new MqttBrokerChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = BrokerCoding.Double_String });
+            MqttUserList users = new MqttUserList();
+            users.Add("1", new MqttUser { ID = 1, Name = "house", Password = "secret" });
+            MqttBrokerComponent broker = ComponentRun.Start(new MqttBrokerComponent(), facade, configure: c =>
+            {
+                // The users and access rules are kept in the runtime configuration store.
+                c.ConnectToRTConfigDataStore(_Store.Manager);
+                c.SetValue("Channels", channels);
+                c.SetValue("Users", users);
+                c.SetValue("Connection", new MqttBrokerConnectionConfig
+                {
+                    UnencryptedEndpointIp = "127.0.0.1",
+                    UnencryptedEndpointPort = port,
+                    RestrictAuthenticationOnConnect = restrict
+                });
+                c.SetValue("DriverOnOff", true);
+            });
+            broker.SendValuesAfterAllComponentsAreTurnedOn();
+            Assert.That(WaitForValue(facade, "State", v => true.Equals(v)), Is.Not.Null, "broker running");
+            return broker;
+        }
+
+        private static MqttClientComponent StartClient(RecordingFacade facade, int port, string user, string password)
+        {
+            MqttClientChannelList channels = new MqttClientChannelList();
+            channels.Add("1", new MqttClientChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = ClientCoding.Double_String, Factor = 10 });
+            MqttClientComponent client = ComponentRun.Start(new MqttClientComponent(), facade, configure: c =>
+            {
+                c.SetValue("Channels", channels);
+                c.SetValue("Connection", new MqttClientConnectionConfig
+                {
+                    Server = "127.0.0.1",
+                    Port = port,
+                    ClientId = "sydefen-test-client",
+                    User = user,
+                    Password = password
+                });
+                c.SetValue("DriverOnOff", true);
+            });
+            // The client subscribes the topics whose data points are on a net.
+            client.SharedProperties.GetSharedPropertyByInternalName(ValueSp).NETID = 1;
+            client.SendValuesAfterAllComponentsAreTurnedOn();
+            return client;
+        }
+
+        [Test]
+        public void ClientAndBrokerComponentsExchangeChannelValues()
+        {
+            RecordingFacade brokerFacade = new RecordingFacade(), clientFacade = new RecordingFacade();
+            int port = FreePort();
+            MqttBrokerComponent broker = StartBroker(brokerFacade, port, false);
+            MqttClientComponent client = null;
+            try
+            {
+                client = StartClient(clientFacade, port, "", "");
+                Assert.That(WaitForValue(clientFacade, "State", v => true.Equals(v)), Is.Not.Null, "client connected");
+                string valueSp = ValueSp;
+
+                // 215 divided by the client's factor 10 is published as "21.5".
+                ComponentRun.Receive(client, valueSp, 215.0);
+                Assert.That(WaitForValue(brokerFacade, valueSp, v => 21.5.Equals(v)), Is.Not.Null, "broker channel got 21.5");
+
+                // The broker publishes 4.2 on the topic; the client multiplies it by its factor.
+                ComponentRun.Receive(broker, valueSp, 4.2);
+                Assert.That(WaitForValue(clientFacade, valueSp, v => v is double && Math.Abs((double)v - 42.0) < 1e-9), Is.Not.Null, "client channel got 42");
+            }
+            finally
+            {
+                if (client != null)
+                {
+                    ComponentRun.Stop(client);
+                }
+                ComponentRun.Stop(broker);
+            }
+        }
+
+        [Test]
+        public void RestrictedBrokerRefusesAnUnknownUserAndTakesAKnownOne()
+        {
+            RecordingFacade brokerFacade = new RecordingFacade();
+            int port = FreePort();
+            MqttBrokerComponent broker = StartBroker(brokerFacade, port, true);
+            try
+            {
+                RecordingFacade refusedFacade = new RecordingFacade();
+                MqttClientComponent refused = StartClient(refusedFacade, port, "house", "wrong");
+                try
+                {
+                    Assert.That(WaitForValue(refusedFacade, "State", v => false.Equals(v)), Is.Not.Null, "wrong password refused");
+                    Assert.That(refusedFacade.SentOn("State"), Has.No.Member(true));
+                }
+                finally
+                {
+                    ComponentRun.Stop(refused);
+                }
+
+                RecordingFacade acceptedFacade = new RecordingFacade();
+                MqttClientComponent accepted = StartClient(acceptedFacade, port, "house", "secret");
+                try
+                {
+                    Assert.That(WaitForValue(acceptedFacade, "State", v => true.Equals(v)), Is.Not.Null, "known user connected");
+                }
+                finally
+                {
+                    ComponentRun.Stop(accepted);
+                }
+            }
+            finally
+            {
+                ComponentRun.Stop(broker);
+            }
+        }
+    }
+}
