@@ -127,3 +127,14 @@ namespace Sydefen.Utils.Memory { }
 namespace Sydefen.Utils.Tools { }
 namespace Sydefen.ComponentUtils.ComponentHelper { }
 namespace Sydefen.ComponentUtils.Cyteza { }
+namespace Sydefen.Component.Communication.Facade.Definitions { }
+namespace Sydefen.Component.Definitions.Base { }
+namespace Sydefen.Component.Definitions.PythonHelper { }
+namespace Sydefen.Component.Definitions.XMLStructure { }
+namespace Sydefen.ComponentModel.Common { }
+// Imported with "using static" by the Chirp profile trimmer, nothing used from it.
+namespace Sydefen.ComponentModel { internal static class ComponentList { } }
+namespace Sydefen.ComponentProvider.Components.Base { }
+namespace Sydefen.ComponentUtils.Chirp.Api { }
+namespace Sydefen.Utils.Language { }
+namespace Sydefen.Xml.Serializer { }

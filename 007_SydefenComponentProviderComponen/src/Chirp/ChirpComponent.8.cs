@@ -4,6 +4,7 @@ using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentModel;
 using Sydefen.ComponentModel.Definitions;
 using Sydefen.ComponentUtils.Chirp;
+using GatewaysResponse = Sydefen.ComponentUtils.Chirp.GatewaysResponse;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Chirp;
 using System;

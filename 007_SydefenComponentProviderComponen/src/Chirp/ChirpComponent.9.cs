@@ -150,7 +150,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
         /// A verboseOnly message is dropped completely, debug output included, unless Verbose is
         /// on.
         /// </summary>
-        private void PrintMessageToDebugSp(string message, bool traceLog, bool verboseOnly)
+        private void PrintMessageToDebugSp(string message, bool traceLog = false, bool verboseOnly = false)
         {
             if (!verboseOnly || Verbose)
             {

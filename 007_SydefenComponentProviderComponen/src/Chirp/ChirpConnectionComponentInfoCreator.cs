@@ -1,6 +1,7 @@
 using Sydefen.Definitions;
 using Sydefen.Definitions.Chirp;
 using Sydefen.Definitions.Info;
+using Sydefen.Resources;
 using System;
 using System.Data;
 

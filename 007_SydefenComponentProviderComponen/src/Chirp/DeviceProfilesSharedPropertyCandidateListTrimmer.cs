@@ -281,15 +281,15 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 
                                     if (!oldProfile.IsContainer)
                                     {
-                                        List<string> oldFields = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(oldProfile, oldProfilesById, null);
+                                        List<string> oldProfileFields = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(oldProfile, oldProfilesById, null);
 
-                                        List<string> newFields = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(newProfile, newProfilesById, null);
+                                        List<string> newProfileFields = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(newProfile, newProfilesById, null);
 
                                         DeviceProfile oldProfile2 = oldProfilesByProfileId.ContainsKey(oldProfile.ProfileId) ? oldProfilesByProfileId[oldProfile.ProfileId] : null;
 
                                         DeviceProfile newProfile2 = newProfilesByProfileId.ContainsKey(newProfile.ProfileId) ? newProfilesByProfileId[newProfile.ProfileId] : null;
                                         if (oldProfile2 != null && newProfile2 != null)
-                                            foreach (string field in oldFields)
+                                            foreach (string field in oldProfileFields)
                                             {
                                                 if (!exist.Contains(HelperFunctions.GetSpNameFromDeviceField(channel, oldProfile2, field)))
                                                 {
@@ -297,7 +297,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
                                                 }
                                             }
                                         if (oldProfile2 != null && newProfile2 != null)
-                                            foreach (string field in newFields)
+                                            foreach (string field in newProfileFields)
                                             {
                                                 if (!newlist.Contains(HelperFunctions.GetSpNameFromDeviceField(channel, newProfile2, field)))
                                                 {

@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using MQTTnet;
+using MQTTnet.Server;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.Chirp;
+using Sydefen.Definitions.Chirp;
+using Sydefen.Definitions.DataPoint;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The Chirp component as the runtime drives it, against a ChirpStack server played by the
+    /// test: its REST API (an HTTP peer on loopback) answers the poll of organizations,
+    /// applications and devices, its event system (a broker on loopback) carries a device's
+    /// uplink. The component's data points show what it read from both.
+    /// </summary>
+    [TestFixture]
+    public class ChirpTests
+    {
+        private const string DeviceEui = "0102030405060708";
+
+        private sealed class SubscribedHandler : IMqttServerClientSubscribedTopicHandler
+        {
+            public readonly Semaphore Subscribed = new Semaphore(0, 100);
+
+            public Task HandleClientSubscribedTopicAsync(MqttServerClientSubscribedTopicEventArgs e)
+            {
+                Subscribed.Release();
+                return Task.FromResult(0);
+            }
+        }
+
+        private static KeyValuePair<int, string> Server(string method, string path, string body)
+        {
+            if (path.StartsWith("/api/organizations"))
+            {
+                return HttpPeer.Answer(200, "{\"totalCount\":\"1\",\"result\":[{\"id\":\"3\",\"name\":\"org\",\"displayName\":\"Our farm\"}]}");
+            }
+            if (path.StartsWith("/api/applications?organizationID=3"))
+            {
+                return HttpPeer.Answer(200, "{\"totalCount\":\"1\",\"result\":[{\"id\":\"7\",\"name\":\"fields\"}]}");
+            }
+            if (path.StartsWith("/api/devices?applicationID=7"))
+            {
+                return HttpPeer.Answer(200, "{\"totalCount\":\"1\",\"result\":[{\"applicationID\":\"7\",\"devEUI\":\"" + DeviceEui + "\","
+                    + "\"name\":\"soil-1\",\"description\":\"soil sensor\",\"deviceStatusBattery\":254,\"deviceStatusBatteryLevel\":87.5,"
+                    + "\"deviceStatusBatteryLevelUnavailable\":false,\"deviceStatusExternalPowerSource\":false,\"deviceStatusMargin\":7}]}");
+            }
+            if (path.StartsWith("/api/gateways"))
+            {
+                return HttpPeer.Answer(200, "{\"totalCount\":\"0\",\"result\":[]}");
+            }
+            return HttpPeer.Answer(404, "{\"error\":\"not found\"}");
+        }
+
+        private static object WaitForValue(RecordingFacade facade, string spName)
+        {
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (DateTime.Now < end)
+            {
+                List<object> values = facade.SentOn(spName);
+                if (values.Count > 0 && values.Last() != null)
+                {
+                    return values.Last();
+                }
+                Thread.Sleep(50);
+            }
+            return null;
+        }
+
+        [Test]
+        public void PollOfTheApiAndUplinkOfTheEventSystemReachTheDevicesDataPoints()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int mqttPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            SubscribedHandler subscriptions = new SubscribedHandler();
+            IMqttServer broker = new MqttFactory().CreateMqttServer();
+            broker.ClientSubscribedTopicHandler = subscriptions;
+            broker.StartAsync(new MqttServerOptionsBuilder().WithDefaultEndpoint()
+                .WithDefaultEndpointBoundIPAddress(IPAddress.Loopback).WithDefaultEndpointPort(mqttPort).Build()).Wait();
+
+            using (HttpPeer api = new HttpPeer(Server))
+            {
+                ChirpDeviceList devices = new ChirpDeviceList();
+                devices.Add("1", new ChirpDevice { ID = 1, Name = "Soil", DeviceEuid = DeviceEui, ApplicationId = "7" });
+                RecordingFacade facade = new RecordingFacade();
+                ChirpComponent chirp = ComponentRun.Start(new ChirpComponent(), facade, configure: c =>
+                {
+                    c.SetValue("Channels", devices);
+                    c.SetValue("Connection", new Connection { Server = "127.0.0.1", Port = api.Port, PortMqtt = mqttPort, UseApiKey = true, Token = "api-key" });
+                    c.SetValue("DriverOnOff", true);
+                });
+                try
+                {
+                    chirp.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(WaitForValue(facade, "Soil_SpNameSuffixDeviceInfoBatteryLevel"), Is.EqualTo(87.5f));
+                    Assert.That(WaitForValue(facade, "Soil_SpNameSuffixDeviceInfoApplication"), Is.EqualTo("fields"));
+                    Assert.That(WaitForValue(facade, "Soil_SpNameSuffixDeviceInfoName"), Is.EqualTo("soil-1"));
+                    Assert.That(api.Requests, Has.Some.Contains("/api/devices?applicationID=7"));
+
+                    Assert.That(subscriptions.Subscribed.WaitOne(20000), Is.True, "event system subscribed");
+                    broker.PublishAsync(new MqttApplicationMessage
+                    {
+                        Topic = "application/7/device/" + DeviceEui + "/event/up",
+                        Payload = Encoding.UTF8.GetBytes("{\"fCnt\":12,\"fPort\":2,\"data\":\"AQI=\"}")
+                    }).Wait();
+
+                    Assert.That(Convert.ToInt32(WaitForValue(facade, "Soil_SpNameSuffixFrameCounter")), Is.EqualTo(12));
+                    DataPointByteArrayValue raw = (DataPointByteArrayValue)WaitForValue(facade, "Soil_SpNameSuffixDataRaw");
+                    Assert.That(raw, Is.Not.Null);
+                    Assert.That(raw.Data, Is.EqualTo(new byte[] { 0, 1, 2 }));
+                }
+                finally
+                {
+                    ComponentRun.Stop(chirp);
+                    broker.StopAsync().Wait();
+                }
+            }
+        }
+    }
+}
