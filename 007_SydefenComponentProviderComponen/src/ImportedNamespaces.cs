@@ -138,3 +138,5 @@ namespace Sydefen.ComponentProvider.Components.Base { }
 namespace Sydefen.ComponentUtils.Chirp.Api { }
 namespace Sydefen.Utils.Language { }
 namespace Sydefen.Xml.Serializer { }
+namespace Sydefen.ComponentModel.Unit { }
+namespace Sydefen.Utils.ComponentModel { }

@@ -137,7 +137,7 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
         {
             base.SendValuesAfterAllComponentsAreTurnedOn();
 
-            _spOutState.SendValue();
+            _spOutState.SendValue(null);
 
             // Starting the hub connection on a worker task keeps connection and monitoring time
             // out of the component start-up path.
@@ -230,7 +230,7 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
             {
                 // Sending State with no value before connecting marks the state as unknown while
                 // init runs.
-                _spOutState.SendValue();
+                _spOutState.SendValue(null);
 
                 // Create the Azure IoT Hub ServiceClient instance using the connection string
                 _azureIotHubService = new AzureIotHubServiceWrapper(_Property_Connection.ServiceConnectionString, _Property_Connection.ProtocolGateway);
@@ -995,7 +995,7 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
 
                 if (_spOutState != null)
                 {
-                    _spOutState.SendValue();
+                    _spOutState.SendValue(null);
                 }
             }
             catch (Exception e)
