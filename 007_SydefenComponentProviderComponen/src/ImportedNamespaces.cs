@@ -140,3 +140,19 @@ namespace Sydefen.Utils.Language { }
 namespace Sydefen.Xml.Serializer { }
 namespace Sydefen.ComponentModel.Unit { }
 namespace Sydefen.Utils.ComponentModel { }
+namespace Sydefen.Component.Definitions.Controlling { }
+namespace Sydefen.ComponentModel.Connection { }
+namespace Sydefen.ComponentUtils.HomeConnect.Appliances { }
+namespace Sydefen.ComponentUtils.HomeConnect.Connections { }
+namespace Sydefen.ComponentUtils.HomeConnect.Credentials { }
+namespace Sydefen.ComponentUtils.HomeConnect.DeviceCommands { }
+namespace Sydefen.ComponentUtils.HomeConnect.Events { }
+// Imported with "using static" by the Home Connect component, nothing used from it.
+namespace Sydefen.ComponentUtils.HomeConnect { internal static class HomeConnectTranslator { } }
+namespace Sydefen.ComponentUtils.HomeConnect.OptionResponse { }
+namespace Sydefen.Configuration { }
+namespace Sydefen.DataPackets.Communication.Framework { }
+namespace Sydefen.Layer.Communication.Definitions.Sydefen { }
+namespace Sydefen.Resources.Controls { }
+namespace Sydefen.Script { }
+namespace Sydefen.Utils.DataStructures { }

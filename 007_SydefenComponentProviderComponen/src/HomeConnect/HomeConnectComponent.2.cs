@@ -8,6 +8,7 @@ using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions;
 using Sydefen.Resources;
+using Info = Sydefen.Definitions.Info;
 
 namespace Sydefen.ComponentProvider.Components.HomeConnect 
 {

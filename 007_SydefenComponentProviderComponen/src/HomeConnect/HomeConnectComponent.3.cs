@@ -19,7 +19,7 @@ namespace Sydefen.ComponentProvider.Components.HomeConnect
         /// text for resKeySuffix; resKeyMidFix is never used. Example: "Oven#Door#Raw" becomes
         /// "Oven#Door#" plus the translation.
         /// </summary>
-        private static String TranslateDynSpName(String spName, String resKeyMidFix, String resKeySuffix)
+        private String TranslateDynSpName(String spName, String resKeyMidFix, String resKeySuffix)
         {
             String retVal = "";
 
@@ -133,7 +133,7 @@ namespace Sydefen.ComponentProvider.Components.HomeConnect
             }
         }
 
-        public void AddOptionSps(GetComponentIDDelegate delcompid, HomeConnectChannel ch, string spsuffix, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate SPHandler_ProgramOption, bool addMinMax)
+        public void AddOptionSps(GetComponentIDDelegate delcompid, HomeConnectChannel ch, string spsuffix, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate SPHandler_ProgramOption, bool addMinMax = false)
         {
             if (ch.SupportsProgramOption(spsuffix))
             {

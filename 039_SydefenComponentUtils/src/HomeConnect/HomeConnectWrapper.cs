@@ -73,7 +73,7 @@ namespace Sydefen.ComponentUtils.HomeConnect
 
         private bool _connected = false;
 
-        public HomeConnectWrapper(ConnectionConfig connection, int connectioncheckInterval)
+        public HomeConnectWrapper(ConnectionConfig connection, int connectioncheckInterval = 30)
         {
             _ConnectioncheckInterval = connectioncheckInterval;
             Connection = connection;

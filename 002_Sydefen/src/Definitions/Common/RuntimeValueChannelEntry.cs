@@ -29,7 +29,11 @@ namespace Sydefen.Definitions.Common
             get { return _Timestamps ?? (_Timestamps = new Dictionary<string, int>()); }
         }
 
-        private Dictionary<string, object> Values
+        /// <summary>
+        /// The values kept by name (SaveValue, ValueChanged).
+        /// </summary>
+        [XmlIgnore]
+        public Dictionary<string, object> LastValues
         {
             get { return _Values ?? (_Values = new Dictionary<string, object>()); }
         }
@@ -41,9 +45,9 @@ namespace Sydefen.Definitions.Common
         /// </summary>
         public void SaveValue(string name, object value)
         {
-            lock (Values)
+            lock (LastValues)
             {
-                Values[name] = value;
+                LastValues[name] = value;
             }
         }
 
@@ -52,10 +56,10 @@ namespace Sydefen.Definitions.Common
         /// </summary>
         public object GetValue(string name)
         {
-            lock (Values)
+            lock (LastValues)
             {
                 object value;
-                Values.TryGetValue(name, out value);
+                LastValues.TryGetValue(name, out value);
                 return value;
             }
         }
@@ -66,11 +70,11 @@ namespace Sydefen.Definitions.Common
         /// </summary>
         public bool ValueChanged(string name, object value, bool alwaysTrue = false)
         {
-            lock (Values)
+            lock (LastValues)
             {
                 object old;
-                bool changed = !Values.TryGetValue(name, out old) || !Equals(old, value);
-                Values[name] = value;
+                bool changed = !LastValues.TryGetValue(name, out old) || !Equals(old, value);
+                LastValues[name] = value;
                 return changed || alwaysTrue;
             }
         }

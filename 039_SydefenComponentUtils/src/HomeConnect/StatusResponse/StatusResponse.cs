@@ -21,7 +21,7 @@ namespace Sydefen.ComponentUtils.HomeConnect.StatusResponse
         public string? Key { get; set; }
 
         [Newtonsoft.Json.JsonProperty("value")]
-        public Value? Value { get; set; }
+        public Value Value { get; set; }
 
         [Newtonsoft.Json.JsonProperty("unit", NullValueHandling = NullValueHandling.Ignore)]
         public string? Unit { get; set; }
