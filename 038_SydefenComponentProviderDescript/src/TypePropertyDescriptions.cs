@@ -44,6 +44,14 @@ namespace Sydefen.ComponentProvider.Descriptions
             AddPropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, Convert.ToUInt16(Flags), rule, DependentProperties);
         }
 
+        /// <summary>
+        /// The form with a rule and no flags.
+        /// </summary>
+        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, System.Windows.Controls.ValidationRule rule)
+        {
+            AddPropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, (ushort)0, rule);
+        }
+
         public void UpdatePropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyDisplayName, string sPropertyDescription, Enum Flags, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
         {
             UpdatePropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyDisplayName, sPropertyDescription, Convert.ToUInt16(Flags), rule, DependentProperties);

@@ -1,5 +1,6 @@
 using Sydefen.Definitions.ValidationRules;
 using Sydefen.Resources;
+using PropertyGroup = Sydefen.Resources.PropertyGroup;
 
 namespace Sydefen.ComponentProvider.Descriptions.DenonHeos
 {

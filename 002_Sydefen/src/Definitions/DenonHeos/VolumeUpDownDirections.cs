@@ -1,0 +1,8 @@
+namespace Sydefen.Definitions.DenonHeos
+{
+    public enum VolumeUpDownDirections
+    {
+        Up,
+        Down
+    }
+}
