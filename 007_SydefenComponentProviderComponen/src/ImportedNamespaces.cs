@@ -156,3 +156,9 @@ namespace Sydefen.Layer.Communication.Definitions.Sydefen { }
 namespace Sydefen.Resources.Controls { }
 namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
+namespace Sydefen.ComponentModel.XamlForForms { }
+namespace Sydefen.ComponentUtils.Torrito.SupportedActionResponse { }
+namespace Sydefen.Component.Communication.Interfaces { }
+namespace Sydefen.Component.Definitions.Communication.ComparisonConditions { }
+namespace Sydefen.Component.Definitions.Communication.StringFormat { }
+namespace Sydefen.Utilities.ErrorHandling { }

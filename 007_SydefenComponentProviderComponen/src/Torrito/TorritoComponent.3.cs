@@ -11,7 +11,7 @@ namespace Sydefen.ComponentProvider.Components.Torrito
 
     public partial class TorritoComponent : SydefenComponent
     {
-        private static string TranslateDynSpName(string spName, string resKeyMidFix, string resKeySuffix)
+        private string TranslateDynSpName(string spName, string resKeyMidFix, string resKeySuffix)
         {
             string newName;
             try

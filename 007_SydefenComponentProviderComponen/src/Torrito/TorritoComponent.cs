@@ -116,7 +116,7 @@ namespace Sydefen.ComponentProvider.Components.Torrito
         #region Variables
 
         private Dictionary<string, List<TorritoChannel>> _mapTopicTochannel;
-        private Dictionary<IDs.SharedPropertyID, TorritoChannel> _mapSpIdToChannel;
+        private Dictionary<SharedPropertyID, TorritoChannel> _mapSpIdToChannel;
         private bool StopRequested;
         private bool Verbose;
 

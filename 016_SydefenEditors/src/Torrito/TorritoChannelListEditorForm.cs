@@ -9,6 +9,8 @@ using System.IO;
 
 using Sydefen.Definitions.Torrito;
 using Sydefen.ComponentUtils.Torrito;
+using DevicesResponse = Sydefen.ComponentUtils.Torrito.DevicesResponse;
+using SupportedActionsResponse = Sydefen.ComponentUtils.Torrito.SupportedActionsResponse;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 
@@ -934,7 +936,7 @@ namespace Sydefen.Editors.Torrito
             System.Net.HttpStatusCode resx = default(System.Net.HttpStatusCode);
 
             // A failure here returns without a message, unlike the connection failure above.
-            if (!mw.GetDevices(ref errt, ref devices, ref resx))
+            if (!mw.GetDevices(out errt, out devices, out resx))
             {
                 return;
             }
@@ -968,7 +970,7 @@ namespace Sydefen.Editors.Torrito
 
                 //now check the available actions
                 SupportedActionsResponse.SupportedActionsResponse sa = default(SupportedActionsResponse.SupportedActionsResponse);
-                if (mw.GetSupportedActions(key, ref errt, ref sa, ref resx))
+                if (mw.GetSupportedActions(key, out errt, out sa, out resx))
                 {
                     // Process actions are probed for values 1 through 7 only.
                     for (int i = 1; i <= 7; i++)

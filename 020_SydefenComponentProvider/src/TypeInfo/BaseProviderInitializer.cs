@@ -540,8 +540,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Debugger.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Debugger.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IEC60870Server.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IEC60870Server.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RestClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RestClient.Channel)));
 
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)

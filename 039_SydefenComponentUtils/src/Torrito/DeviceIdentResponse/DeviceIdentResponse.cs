@@ -5,6 +5,7 @@ namespace Sydefen.ComponentUtils.Torrito.DeviceIdentResponse
     using System.Globalization;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
+    using ParseStringConverter = Sydefen.ComponentUtils.Chirp.ProfileResponse.ParseStringConverter;
 
     //
     // To parse this JSON data, add NuGet 'Newtonsoft.Json' then do:

@@ -5,6 +5,7 @@ namespace Sydefen.ComponentUtils.Torrito.DevicesResponse
     using System.Globalization;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
+    using ParseStringConverter = Sydefen.ComponentUtils.Chirp.ProfileResponse.ParseStringConverter;
 
     /// <summary>
     /// Identity label as it appears inside a device entry; here fabIndex stays a string, unlike the
