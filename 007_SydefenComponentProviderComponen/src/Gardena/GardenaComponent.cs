@@ -1346,7 +1346,7 @@ namespace Sydefen.ComponentProvider.Components.Gardena
 
 					// A failed request for one location is skipped without a message, and the
 					// other locations are still queried.
-					if (this.Gardena.GetDevices(location, ref infoMessage, ref response, ref statusCode))
+					if (this.Gardena.GetDevices(location, out infoMessage, out response, out statusCode))
 					{
 						foreach (Device dev in response.devices)
 						{

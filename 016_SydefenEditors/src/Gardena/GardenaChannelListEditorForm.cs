@@ -816,13 +816,13 @@ namespace Sydefen.Editors.Gardena
         Sydefen.ComponentUtils.Gardena.LocationsResponse locrequest = default(Sydefen.ComponentUtils.Gardena.LocationsResponse);
         System.Net.HttpStatusCode httpStatusCode = default(System.Net.HttpStatusCode);
         ComponentUtils.Gardena.DevicesResponse devrequest = default(ComponentUtils.Gardena.DevicesResponse);
-        if (gardenaWrapper.GetLocations(ref javaScriptResult, ref locrequest, ref httpStatusCode))
+        if (gardenaWrapper.GetLocations(out javaScriptResult, out locrequest, out httpStatusCode))
         {
           foreach (ComponentUtils.Gardena.Location loc in locrequest.locations)
           {
             // If the devices of one site cannot be fetched, that site is skipped and the import
             // continues with the remaining sites.
-            if (gardenaWrapper.GetDevices(loc.id, ref javaScriptResult, ref devrequest, ref httpStatusCode))
+            if (gardenaWrapper.GetDevices(loc.id, out javaScriptResult, out devrequest, out httpStatusCode))
             {
               foreach (ComponentUtils.Gardena.Device device in devrequest.devices)
               {

@@ -4,6 +4,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.Gardena;
 using Sydefen.Utils.NetworkAndWebClasses;
 using Newtonsoft.Json;
+using Common = Sydefen.ComponentUtils.GardenaNew.Common;
 
 namespace Sydefen.ComponentUtils.Gardena
 {
