@@ -1995,7 +1995,7 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
 
                     // A failed location request is reported and that location is skipped. The
                     // other locations are still polled.
-                    if (GardenaNew.GetLocationDevices(locationId, ref errorString, ref response, ref statusCode))
+                    if (GardenaNew.GetLocationDevices(locationId, out errorString, out response, out statusCode))
                     {
                         foreach (GardenaNewChannel channel in _Property_Channels.Values)
                         {

@@ -2,6 +2,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.Lists;
 using Sydefen.Definitions.Singletons;
+using Sydefen.Resources;
 using System.Data;
 
 namespace Sydefen.ComponentProvider.Components.GardenaNew

@@ -729,13 +729,13 @@ namespace Sydefen.Editors.GardenaNew
                     LocationsResponse locations = null;
                     System.Net.HttpStatusCode httpResult = default(System.Net.HttpStatusCode);
                     Sydefen.ComponentUtils.GardenaNew.LocationResponse.LocationResponse locationDate = null;
-                    if (wrapper.GetLocations(ref result, ref locations, ref httpResult) == true)
+                    if (wrapper.GetLocations(out result, out locations, out httpResult) == true)
                     {
                         foreach (var location in locations.Locations)
                         {
                             // If one location's devices cannot be read, that location is skipped
                             // and the others are still imported.
-                            if (wrapper.GetLocationDevices(location.Id, ref result, ref locationDate, ref httpResult) == true)
+                            if (wrapper.GetLocationDevices(location.Id, out result, out locationDate, out httpResult) == true)
                             {
                                 foreach (Sydefen.ComponentUtils.GardenaNew.LocationResponse.Dat device in locationDate.Data.Relationships.Devices.Data)
                                 {
