@@ -7,6 +7,7 @@ using Sydefen.Definitions.Husqvarna;
 using Sydefen.Definitions.IDs;
 using Sydefen.Utils.Conversion;
 using Sydefen.Utils.TimeTools;
+using DataPoint = Sydefen.Definitions.DataPoint;
 
 namespace Sydefen.ComponentProvider.Components.Husqvarna;
 
@@ -1301,7 +1302,7 @@ public class HusqvarnaComponent : Component.Definitions.SydefenComponent
                 // The wrapper is read from the field here, so it is created in InitHusqvarna and
                 // set to null in CleanUp. If that has not happened yet, or has just been undone,
                 // the exception is swallowed by the catch below.
-                if (Husqvarna.GetMowers(ref response, ref response2, ref status))
+                if (Husqvarna.GetMowers(out response, out response2, out status))
                 {
                     // Every mower in the response is written to every channel in turn, so with
                     // several mowers a channel ends up holding the values of the last mower in the

@@ -479,7 +479,6 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Profibus.ProfibusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Profibus.ProfibusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser)));
@@ -495,6 +494,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLM.DLMStation), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLM.DLMStation)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
             // Several definition namespaces use the bare class name Channel, for example DLMv2,
