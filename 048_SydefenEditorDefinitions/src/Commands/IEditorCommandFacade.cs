@@ -30,7 +30,7 @@ namespace Sydefen.Editor.Definitions.Commands
         void OnNotifyApplicationController(EditorCommandSender sender, IEditorCommand pcmd, bool Undo);
 
         event NotifyDestinationDelegateSenderNoReturnValue NotifyApplicationControllerAfterCommand;
-        void OnNotifyApplicationControllerAfterCommand(EditorCommandSender sender, IEditorCommand pcmd, bool Undo);
+        void OnNotifyApplicationControllerAfterCommand(EditorCommandSender sender, IEditorCommand pcmd, bool Undo = false);
 
 
 

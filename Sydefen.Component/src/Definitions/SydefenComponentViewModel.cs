@@ -217,6 +217,18 @@ namespace Sydefen.Component.Definitions
                 return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
             }
         }
+
+        /// <summary>
+        /// The flags a property was registered with; 0 for a name that was never registered.
+        /// </summary>
+        public ushort GetStoredPropertyFlags(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Flags : (ushort)0;
+            }
+        }
         #endregion Property store
 
         #region Life cycle

@@ -112,16 +112,17 @@ namespace Sydefen.ComponentModel.Facade
 
         /// <summary>
         /// Removes the net (created between Source and Destination) and takes its members off it;
-        /// an External net is one of the project of Destination.
+        /// an External net is one of the project of Destination. Returns the removed net (null if
+        /// there is none).
         /// </summary>
-        public void DeleteNet(uint NETID, SharedPropertyPacketID Source, SharedPropertyPacketID Destination, bool External)
+        public SydefenNet DeleteNet(uint NETID, SharedPropertyPacketID Source, SharedPropertyPacketID Destination, bool External)
         {
             PPCID owner = External ? Destination.ComponentID : Source.ComponentID;
             SydefenProject project = GetActiveProjectObject(owner);
             SydefenNet net = FindNet(owner, NETID);
             if (project == null || net == null)
             {
-                return;
+                return null;
             }
             lock (_Lock)
             {
@@ -136,6 +137,35 @@ namespace Sydefen.ComponentModel.Facade
                 }
             }
             MarkModified(Source);
+            return net;
+        }
+
+        /// <summary>
+        /// Puts a net DeleteNet removed back into the project of OwnerID, with its members.
+        /// </summary>
+        public void RestoreNet(PPCID OwnerID, SydefenNet net)
+        {
+            SydefenProject project = GetActiveProjectObject(OwnerID);
+            if (project == null || net == null)
+            {
+                return;
+            }
+            lock (_Lock)
+            {
+                if (!project.Nets.Contains(net))
+                {
+                    project.Nets.Add(net);
+                }
+            }
+            foreach (NetworkSharedPropertyInfo member in net.SPs.ToArray())
+            {
+                SharedProperty sp = GetNetMember(member);
+                if (sp != null)
+                {
+                    sp.NETID = net.NETID;
+                }
+            }
+            SetPageModified(OwnerID, true);
         }
 
         /// <summary>

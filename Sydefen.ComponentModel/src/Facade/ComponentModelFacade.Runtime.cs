@@ -171,21 +171,31 @@ namespace Sydefen.ComponentModel.Facade
         public PPCID AddNewComponentConglomerate(PPCID ParentID, IComponentTypeInfo cti)
         {
             SydefenProject project = GetActiveProjectObject(ParentID);
+            if (project == null || cti == null)
+            {
+                throw new ArgumentException("Page not loaded: " + ParentID.ToString());
+            }
+            return AddNewComponentConglomerate(ParentID, new PPCID(ParentID.ProjID, ParentID.PageID, GetNextComponentNumber(project)), GetNewComponentName(project, cti), cti);
+        }
+
+        /// <summary>
+        /// Adds a component of the type with the given ID and name (the editor's redo of a created
+        /// component); a container parent holds it then. The page is marked modified.
+        /// </summary>
+        public PPCID AddNewComponentConglomerate(PPCID ParentID, PPCID ID, string sName, IComponentTypeInfo cti)
+        {
+            SydefenProject project = GetActiveProjectObject(ParentID);
             SydefenPage page = GetLoadedPage(ParentID);
             if (project == null || page == null || cti == null)
             {
                 throw new ArgumentException("Page not loaded: " + ParentID.ToString());
             }
-
-            uint nCompID = GetNextComponentNumber(project);
-            PPCID ID = new PPCID(ParentID.ProjID, ParentID.PageID, nCompID);
-            string sName = GetNewComponentName(project, cti);
             ComponentInfo ci = new ComponentInfo()
             {
                 ID = ID,
                 ParentID = ParentID,
                 Name = sName,
-                Type = cti.ComponentTypeNamespace + "." + cti.ComponentTypeName
+                Type = cti.ComponentTypeName
             };
 
             SydefenComponent component = AppFunctions.IsClient() ? null : CreateComponent(cti);
@@ -217,7 +227,17 @@ namespace Sydefen.ComponentModel.Facade
                     page.PageViewModel.ViewModels[ID] = vm;
                 }
             }
+            AddToContainer(ParentID, ID);
+            SetPageModified(ID, true);
+            TurnOnIfRunning(ID, component, vm);
+            return ID;
+        }
 
+        /// <summary>
+        /// A component added while its project runs is turned on and sends its start values.
+        /// </summary>
+        private void TurnOnIfRunning(PPCID ID, SydefenComponent component, SydefenComponentViewModel vm)
+        {
             if (_Running && ID.ToProjID() == _RunningProject)
             {
                 if (component != null)
@@ -231,7 +251,6 @@ namespace Sydefen.ComponentModel.Facade
                     InvokeOnViews(vvm.TurnOn);
                 }
             }
-            return ID;
         }
 
         private uint GetNextComponentNumber(SydefenProject project)

@@ -9,7 +9,10 @@ namespace Sydefen.Definitions.Info
     [Serializable]
     public class ComponentInfo
     {
-        public PPCID ID { get; set; }
+        /// <summary>
+        /// A field: the solution tree sets parts of it (MakroPanelID) in place.
+        /// </summary>
+        public PPCID ID;
 
         /// <summary>
         /// The page, or the container component, the component lies in.

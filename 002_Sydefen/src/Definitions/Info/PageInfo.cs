@@ -27,7 +27,7 @@ namespace Sydefen.Definitions.Info
 
         public PageInfoList SubPages { get; set; } = new PageInfoList();
 
-        public List<ComponentInfo> Components { get; set; } = new List<ComponentInfo>();
+        public ComponentInfoList Components { get; set; } = new ComponentInfoList();
 
         /// <summary>
         /// The drawing layers of the page (ID, name, state; the components name their layer).
