@@ -298,6 +298,10 @@ namespace DevExpress.XtraNavBar
         public bool Visible { get; set; } = true;
         public Image SmallImage { get; set; }
         public Image LargeImage { get; set; }
+        /// <summary>The index of the item's image in the control's SmallImages (used without SmallImage).</summary>
+        public int SmallImageIndex { get; set; } = -1;
+        /// <summary>false: the control starts no drag of its own (the owner drags what it likes).</summary>
+        public bool CanDrag { get; set; } = true;
         public event NavBarLinkEventHandler LinkClicked;
         internal void RaiseLinkClicked(NavBarControl sender, NavBarItemLink link) => LinkClicked?.Invoke(sender, new NavBarLinkEventArgs(link));
     }
@@ -308,6 +312,14 @@ namespace DevExpress.XtraNavBar
         public NavBarItem Item { get; }
         public NavBarGroup Group { get; internal set; }
         public string Caption => Item.Caption;
+    }
+
+    /// <summary>What lies under a point of a NavBarControl.</summary>
+    public class NavBarHitInfo
+    {
+        public NavBarHitInfo(NavBarItemLink link) { Link = link; }
+        public NavBarItemLink Link { get; }
+        public bool InLink => Link != null;
     }
 
     public class NavBarLinkEventArgs : EventArgs
@@ -360,6 +372,7 @@ namespace DevExpress.XtraNavBar
         public NavBarItemLink SelectedLink { get; set; }
         public string ContentButtonHint { get; set; }
         public object LargeImages { get; set; }
+        public object SmallImages { get; set; }
         public bool StoreDefaultPaintStyleName { get; set; }
         public NavPaneOptions OptionsNavPane { get; } = new NavPaneOptions();
 
@@ -372,15 +385,32 @@ namespace DevExpress.XtraNavBar
         public void BeginInit() { }
         public void EndInit() => Rebuild();
 
+        int updating;
+        public void BeginUpdate() => updating++;
+        public void EndUpdate() { if (updating > 0 && --updating == 0) Rebuild(); }
+
+        /// <summary>The link (a link label) under a point of the control.</summary>
+        public NavBarHitInfo CalcHitInfo(Point point)
+        {
+            Control c = GetChildAtPoint(point);
+            return new NavBarHitInfo(c?.Tag as NavBarItemLink);
+        }
+
         internal void Rebuild()
         {
+            if (updating > 0) return;
             Controls.Clear();
             foreach (NavBarGroup g in Groups.Where(x => x.Visible))
             {
                 Controls.Add(new Label { Text = g.Caption, AutoSize = true, Font = new Font(Font, FontStyle.Bold) });
                 foreach (NavBarItemLink link in g.ItemLinks)
                 {
-                    var l = new LinkLabel { Text = link.Caption, AutoSize = true };
+                    Image image = link.Item.SmallImage;
+                    if (image == null && SmallImages is DevExpress.Utils.ImageCollection ic && link.Item.SmallImageIndex >= 0 && link.Item.SmallImageIndex < ic.Images.Count) image = ic.Images[link.Item.SmallImageIndex];
+                    var l = new LinkLabel { Text = link.Caption, AutoSize = true, Tag = link, Image = image, ImageAlign = ContentAlignment.MiddleLeft, Padding = new Padding(image != null ? image.Width + 2 : 0, 0, 0, 0) };
+                    // The owner sees the mouse over a link as over the control (to drag the link's item).
+                    l.MouseDown += (s, e) => OnMouseDown(new MouseEventArgs(e.Button, e.Clicks, e.X + l.Left, e.Y + l.Top, e.Delta));
+                    l.MouseMove += (s, e) => OnMouseMove(new MouseEventArgs(e.Button, e.Clicks, e.X + l.Left, e.Y + l.Top, e.Delta));
                     NavBarItemLink target = link;
                     l.LinkClicked += (s, e) => { SelectedLink = target; target.Item.RaiseLinkClicked(this, target); LinkClicked?.Invoke(this, new NavBarLinkEventArgs(target)); };
                     Controls.Add(l);
@@ -476,6 +506,8 @@ namespace DevExpress.XtraBars.Alerter
         public AlertFormShowingEffect FormShowingEffect { get; set; }
         public AlertFormControlBoxPosition ControlBoxPosition { get; set; }
 
+        public void Show(Form owner, string caption, string text) => Show(owner, new AlertInfo(caption, text));
+
         public void Show(Form owner, AlertInfo info)
         {
             var form = new AlertForm { Info = info, Text = info.Caption, FormBorderStyle = FormBorderStyle.FixedToolWindow, ShowInTaskbar = false, TopMost = true, Size = new Size(320, 120), StartPosition = FormStartPosition.Manual, ControlBox = ShowCloseButton };
@@ -531,6 +563,18 @@ namespace DevExpress.Skins
         public static SkinManager Default { get; } = new SkinManager();
         public SkinContainerCollection Skins { get; } = new SkinContainerCollection { new SkinContainer("DevExpress Style"), new SkinContainer("Office 2019 Colorful"), new SkinContainer("Basic") };
         public static void EnableFormSkins() { }
+    }
+
+    /// <summary>A skin: WinForms draws one look, so its colours are the system colours.</summary>
+    public class Skin
+    {
+        public System.Drawing.Color GetSystemColor(System.Drawing.Color color) => color;
+    }
+
+    /// <summary>The skins of the common controls.</summary>
+    public static class CommonSkins
+    {
+        public static Skin GetSkin(DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel) => new Skin();
     }
 }
 

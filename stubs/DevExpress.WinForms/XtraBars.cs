@@ -786,6 +786,8 @@ namespace DevExpress.XtraBars
             Strip.Show(screenPoint);
         }
 
+        public void ShowPopup(BarManager manager, Point screenPoint) => ShowPopup(screenPoint);
+
         public void HidePopup() => strip?.Close();
 
         public bool Visible => strip != null && strip.Visible;

@@ -846,13 +846,30 @@ namespace DevExpress.XtraEditors
     /// <summary>A form.</summary>
     public class XtraForm : Form
     {
-        public XtraForm() { IconOptions = new FormIconOptions(this); }
+        public XtraForm()
+        {
+            IconOptions = new FormIconOptions(this);
+            Appearance.Changed += (s, e) =>
+            {
+                if (Appearance.Options.UseBackColor) BackColor = Appearance.BackColor;
+                if (Appearance.Options.UseForeColor) ForeColor = Appearance.ForeColor;
+                if (Appearance.Options.UseFont) Font = Appearance.Font;
+            };
+        }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public FormIconOptions IconOptions { get; }
+
+        /// <summary>The form's colours and font (Options say which apply).</summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        /// <summary>The form's background image and its layout (kept apart from the skin's in DevExpress).</summary>
+        public Image BackgroundImageStore { get => BackgroundImage; set => BackgroundImage = value; }
+        public ImageLayout BackgroundImageLayoutStore { get => BackgroundImageLayout; set => BackgroundImageLayout = value; }
     }
 
     /// <summary>The icon of an XtraForm: the form's own Icon and ShowIcon.</summary>
@@ -864,7 +881,22 @@ namespace DevExpress.XtraEditors
         public bool ShowIcon { get => form.ShowIcon; set => form.ShowIcon = value; }
     }
 
-    public class XtraUserControl : UserControl { }
+    /// <summary>A user control whose Appearance sets its colours and font.</summary>
+    public class XtraUserControl : UserControl
+    {
+        public XtraUserControl()
+        {
+            Appearance.Changed += (s, e) =>
+            {
+                if (Appearance.Options.UseBackColor) BackColor = Appearance.BackColor;
+                if (Appearance.Options.UseForeColor) ForeColor = Appearance.ForeColor;
+                if (Appearance.Options.UseFont) Font = Appearance.Font;
+            };
+        }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+    }
 
     /// <summary>Message boxes, shown through the WinForms MessageBox.</summary>
     public static class XtraMessageBox

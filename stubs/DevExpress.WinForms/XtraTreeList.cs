@@ -714,6 +714,9 @@ namespace DevExpress.XtraTreeList.Nodes
             set { if (value) Expand(); else Collapse(); }
         }
 
+        /// <summary>Expands the node, with expandChildren its whole subtree.</summary>
+        public void Expand(bool expandChildren) { if (expandChildren) ExpandAll(); else Expand(); }
+
         public bool Visible { get; set; } = true;
 
         public bool Selected

@@ -22,7 +22,7 @@ namespace Sydefen.Editor.UI.LayerControlWindow
         Font _ActualNodeFontBold;
         int _LayerImageIndex = 0;
 
-        PPCID _ActivePageID = 0;
+        PPCID _ActivePageID = new PPCID();
         TreeListNode _ActiveLayerNode = null;
 
         /// <summary>

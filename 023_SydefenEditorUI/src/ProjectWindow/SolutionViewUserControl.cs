@@ -2111,12 +2111,12 @@ namespace Sydefen.Editor.UI.ProjectWindow
             bToggleButtonState = !bToggleButtonState;
             if (bToggleButtonState)
             {
-                btnToggleState.Image = Resources.Arrow_Undo_16;
+                btnToggleState.Image = Properties.Resources.Arrow_Undo_16;
                 this.treeList1.ExpandAll();
             }
             else
             {
-                btnToggleState.Image = Resources.Arrow_Redo_16;
+                btnToggleState.Image = Properties.Resources.Arrow_Redo_16;
 
                 this.CollapseAllNodes();
                 this.ExpandSolutionNode();

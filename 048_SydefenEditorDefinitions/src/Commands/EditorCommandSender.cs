@@ -28,6 +28,8 @@ namespace Sydefen.Editor.Definitions.Commands
         UILayer,
         UIView,
         User,
-        UserInterfaceProperties
+        UserInterfaceProperties,
+        COMPONENT_PROPERTIES_WINDOW,
+        LAYER_CONTROL_WINDOW
     }
 }

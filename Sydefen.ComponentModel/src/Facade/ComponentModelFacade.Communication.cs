@@ -49,6 +49,33 @@ namespace Sydefen.ComponentModel.Facade
             return info;
         }
 
+        /// <summary>
+        /// One shared property of a component with its net, as GetCommunicationInfo lists it; null
+        /// if the component or the shared property is not there.
+        /// </summary>
+        public SharedPropertyInfo GetSharedPropertyInfo(PPCID ComponentID, SharedPropertyID SPID)
+        {
+            SydefenComponent component = GetComponent(ComponentID);
+            SydefenProject project = GetActiveProjectObject(ComponentID);
+            SharedProperty sp = component != null ? component.SharedProperties.GetSharedProperty(SPID) : null;
+            if (sp == null || project == null)
+            {
+                return null;
+            }
+            SharedPropertyInfo spi = CreateSharedPropertyInfo(project, sp);
+            component.GetAdditionalInfo(sp.Name, spi);
+            return spi;
+        }
+
+        /// <summary>
+        /// Whether a shared property sends, receives or both (Input if it is not there).
+        /// </summary>
+        public SharedPropertyBehaviour GetSharedPropertyBehaviour(SharedPropertyPacketID spid)
+        {
+            SharedPropertyInfo spi = spid != null ? GetSharedPropertyInfo(spid.ComponentID, spid.SPID) : null;
+            return spi != null ? spi.Behaviour : SharedPropertyBehaviour.Input;
+        }
+
         private SharedPropertyInfoList GetSharedPropertyInfos(SydefenProject project, SydefenComponent component)
         {
             SharedPropertyInfoList list = new SharedPropertyInfoList();

@@ -1,14 +1,24 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using System.Xml.Linq;
 using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.TypeInfo;
+using Sydefen.ComponentProvider.TypeInfo;
+using Sydefen.Definitions;
+using Sydefen.Definitions.EditorDescriptorHelper;
 using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.Info;
+using Sydefen.Definitions.Property;
 
 namespace Sydefen.ComponentModel.Facade
 {
     /// <summary>
     /// The properties of components, view models and pages as the editor's property commands and
     /// property window read and set them. A property may be held by the component, by its view
-    /// model or by both; a page's properties are its page view model's.
+    /// model or by both; a page's properties are its page view model's. The property grid shows
+    /// the properties the type's property descriptions (registered under the component type name,
+    /// a page's under "SydefenPageViewModel") name, in their groups and order.
     /// </summary>
     public partial class ComponentModelFacade
     {
@@ -76,23 +86,10 @@ namespace Sydefen.ComponentModel.Facade
         /// </summary>
         public object GetPropertyValueCopy(PPCID ID, string sInternalPropertyName, out uint Flags)
         {
-            Flags = 0;
-            object value = null;
-            SydefenComponent component = ID.IsComponent() ? GetComponent(ID) : null;
-            SydefenComponentViewModel vm = GetPropertyHolderViewModel(ID);
-            Type type = null;
-            if (component != null && component.GetStoredPropertyType(sInternalPropertyName) != null)
-            {
-                value = component.GetValue(sInternalPropertyName);
-                Flags = component.GetStoredPropertyFlags(sInternalPropertyName);
-                type = component.GetStoredPropertyType(sInternalPropertyName);
-            }
-            else if (vm != null && vm.GetStoredPropertyType(sInternalPropertyName) != null)
-            {
-                value = vm.GetValue(sInternalPropertyName);
-                Flags = vm.GetStoredPropertyFlags(sInternalPropertyName);
-                type = vm.GetStoredPropertyType(sInternalPropertyName);
-            }
+            Type type;
+            ushort flags;
+            object value = GetHeldValue(ID, sInternalPropertyName, out type, out flags);
+            Flags = flags;
             return Copy(sInternalPropertyName, type, value);
         }
 
@@ -125,5 +122,181 @@ namespace Sydefen.ComponentModel.Facade
             return ID.IsComponent() ? GetViewModel(ID) : ID.IsPage() ? GetExistingPageViewModel(ID) : null;
         }
         #endregion Reading
+
+        #region Property grid
+        private const string PAGE_DESCRIPTIONS = "SydefenPageViewModel";
+
+        /// <summary>
+        /// The rows of the property grid for a component: each described property the component
+        /// or its view model holds, with its type and a copy of its value.
+        /// </summary>
+        public UIPropertyRowsBag GetComponentUIProperties(PPCID ComponentID)
+        {
+            UIPropertyRowsBag bag = new UIPropertyRowsBag(ComponentID);
+            FillRows(bag, ComponentID, GetPropertyDescriptions(ComponentID), null);
+            return bag;
+        }
+
+        /// <summary>
+        /// The rows of the property grid for a page.
+        /// </summary>
+        public UIPropertyRowsBag GetPageUIProperties(PPCID PageID)
+        {
+            UIPropertyRowsBag bag = new UIPropertyRowsBag(PageID);
+            FillRows(bag, PageID, GetPropertyDescriptions(PageID), null);
+            return bag;
+        }
+
+        /// <summary>
+        /// The rows of the property grid for several components: the properties of the first that
+        /// every other one describes and holds too, with the first one's values.
+        /// </summary>
+        public UIPropertyRowsBag GetComponentsUIMergedProperties(PPCIDList ComponentIDs)
+        {
+            if (ComponentIDs == null || ComponentIDs.Count == 0)
+            {
+                return new UIPropertyRowsBag(new PPCID());
+            }
+            PPCID first = ComponentIDs[0];
+            UIPropertyRowsBag bag = new UIPropertyRowsBag(first);
+            FillRows(bag, first, GetPropertyDescriptions(first), sName => ComponentIDs.All(id =>
+            {
+                IPropertyDescriptionBag descriptions = GetPropertyDescriptions(id);
+                Type type;
+                ushort flags;
+                if (descriptions == null || descriptions.GetPropertyDescription(sName) == null)
+                {
+                    return false;
+                }
+                GetHeldValue(id, sName, out type, out flags);
+                return type != null;
+            }));
+            return bag;
+        }
+
+        /// <summary>
+        /// A property's value and flags (those of its description, else those it was registered
+        /// with); null if the property is unknown.
+        /// </summary>
+        public object GetPropertyValueAndFlags(PPCID ID, string sInternalPropertyName, ref ushort Flags)
+        {
+            Type type;
+            ushort storedFlags;
+            object value = GetHeldValue(ID, sInternalPropertyName, out type, out storedFlags);
+            IPropertyDescriptionBag descriptions = GetPropertyDescriptions(ID);
+            PropertyDescription pd = descriptions != null ? descriptions.GetPropertyDescription(sInternalPropertyName) : null;
+            Flags = pd != null ? pd.Flags : storedFlags;
+            return value;
+        }
+
+        /// <summary>
+        /// The value to set: the one given if the description's rule accepts it, else the
+        /// property's current value.
+        /// </summary>
+        public object ValidatePropertyValue(PPCID ID, string sInternalPropertyName, object Value)
+        {
+            IPropertyDescriptionBag descriptions = GetPropertyDescriptions(ID);
+            PropertyDescription pd = descriptions != null ? descriptions.GetPropertyDescription(sInternalPropertyName) : null;
+            if (pd == null || pd.Checker == null || pd.Checker.Validate(Value, CultureInfo.CurrentCulture).IsValid)
+            {
+                return Value;
+            }
+            Type type;
+            ushort flags;
+            return GetHeldValue(ID, sInternalPropertyName, out type, out flags);
+        }
+
+        /// <summary>
+        /// What the editors of the property grid need of the project of the ID: its media, its
+        /// pages, the size of the component.
+        /// </summary>
+        public IEditorDescriptorHelper GetEditorDescriptorHelper(PPCID ID, Type PropertyType)
+        {
+            SydefenProject project = GetActiveProjectObject(ID);
+            SydefenComponentViewModel vm = ID.IsComponent() ? GetViewModel(ID) : null;
+            bool bSized = vm != null && vm.GetStoredPropertyType("Width") != null;
+            return new ProjectEditorDescriptorHelper(this)
+            {
+                ProjectMediaManager = project != null ? project.ProjectMediaManager : null,
+                Width = bSized ? vm.Width : 0,
+                Heigth = bSized ? vm.Height : 0
+            };
+        }
+
+        private IPropertyDescriptionBag GetPropertyDescriptions(PPCID ID)
+        {
+            if (ID.IsPage())
+            {
+                return ItemsProvider.Singleton.GetTypePropertyDescriptions(PAGE_DESCRIPTIONS);
+            }
+            ComponentInfo ci = GetComponentInfo(ID);
+            return ci != null ? ItemsProvider.Singleton.GetTypePropertyDescriptions(ci.Type) : null;
+        }
+
+        /// <summary>
+        /// Adds a row for each described, not hidden property the ID holds (and the filter keeps).
+        /// </summary>
+        private void FillRows(UIPropertyRowsBag bag, PPCID ID, IPropertyDescriptionBag descriptions, Predicate<string> filter)
+        {
+            if (descriptions == null)
+            {
+                return;
+            }
+            OrderedHashtable<PropertyDescriptionSortInfo> sortInfo = descriptions.GetSortInfo();
+            foreach (string sGroup in sortInfo.GetKeyOrder())
+            {
+                foreach (PropertyDescriptionSortInfo psi in sortInfo.GetList(sGroup))
+                {
+                    PropertyDescription pd = descriptions.GetPropertyDescription(psi.InternalName);
+                    if (pd == null || (pd.Flags & PropertyFlags.Hidden) != 0 || (filter != null && !filter(psi.InternalName)))
+                    {
+                        continue;
+                    }
+                    Type type;
+                    ushort flags;
+                    object value = GetHeldValue(ID, psi.InternalName, out type, out flags);
+                    if (type == null)
+                    {
+                        continue;
+                    }
+                    bag.Add(sGroup, new PropertyDescription
+                    {
+                        CleanComponentTypeName = pd.CleanComponentTypeName,
+                        InternalName = pd.InternalName,
+                        DisplayName = pd.DisplayName,
+                        Description = pd.Description,
+                        Flags = pd.Flags,
+                        Checker = pd.Checker,
+                        DependentPropertiesList = pd.DependentPropertiesList,
+                        PropertyType = type,
+                        Value = Copy(pd.InternalName, type, value)
+                    });
+                }
+            }
+        }
+
+        /// <summary>
+        /// The value of a property the component, else its view model (a page: its page view
+        /// model) holds, with its registered type and flags; type null if none holds it.
+        /// </summary>
+        private object GetHeldValue(PPCID ID, string sInternalPropertyName, out Type type, out ushort flags)
+        {
+            SydefenComponent component = ID.IsComponent() ? GetComponent(ID) : null;
+            if (component != null && (type = component.GetStoredPropertyType(sInternalPropertyName)) != null)
+            {
+                flags = component.GetStoredPropertyFlags(sInternalPropertyName);
+                return component.GetValue(sInternalPropertyName);
+            }
+            SydefenComponentViewModel vm = GetPropertyHolderViewModel(ID);
+            if (vm != null && (type = vm.GetStoredPropertyType(sInternalPropertyName)) != null)
+            {
+                flags = vm.GetStoredPropertyFlags(sInternalPropertyName);
+                return vm.GetValue(sInternalPropertyName);
+            }
+            type = null;
+            flags = 0;
+            return null;
+        }
+        #endregion Property grid
     }
 }

@@ -16,9 +16,9 @@ namespace Sydefen.ComponentModel.Facade
     /// <summary>
     /// The XML of a solution's files, as the solution conversion and the semantic checks read
     /// them: the solution info (SLN with SerV, CurV, ID, Name and the tree of PRJ, PAG and COMP
-    /// elements), the components (COMPS/COMP) and view models (PRESS/PRES) of a page with one EP
-    /// element a property (Name, Type, IXMLS; the value as XmlSerializer writes it), the nets
-    /// of a project (NETS/NET).
+    /// elements, a project's languages as LCID elements), the components (COMPS/COMP) and view
+    /// models (PRESS/PRES) of a page with one EP element a property (Name, Type, IXMLS; the value
+    /// as XmlSerializer writes it), the nets of a project (NETS/NET).
     /// </summary>
     internal static class SolutionFiles
     {
@@ -53,6 +53,10 @@ namespace Sydefen.ComponentModel.Facade
                 pi.ID = PPCID.Parse(prj.Element("ID").Value);
                 pi.Name = (string)prj.Element("Name") ?? string.Empty;
                 pi.MainPage = prj.Element("MainPage") != null ? PPCID.Parse(prj.Element("MainPage").Value) : new PPCID();
+                foreach (XElement lcid in prj.Elements("LCID"))
+                {
+                    pi.LCIDs.Add(int.Parse(lcid.Value));
+                }
                 foreach (XElement pag in prj.Elements("PAG"))
                 {
                     pi.Pages.Add(ReadPageInfo(pag));
@@ -112,7 +116,8 @@ namespace Sydefen.ComponentModel.Facade
                 XElement prj = new XElement("PRJ",
                     new XElement("ID", pi.ID.ToString()),
                     new XElement("Name", pi.Name),
-                    new XElement("MainPage", pi.MainPage.ToString()));
+                    new XElement("MainPage", pi.MainPage.ToString()),
+                    pi.LCIDs.Select(lcid => new XElement("LCID", lcid)));
                 foreach (PageInfo page in pi.Pages)
                 {
                     prj.Add(WritePageInfo(page));

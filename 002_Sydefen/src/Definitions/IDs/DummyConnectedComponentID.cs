@@ -11,12 +11,12 @@ namespace Sydefen.Definitions.IDs
     {
         public PPCID ComponentID { get; set; }
 
-        public SharedPropertyID SPID { get; set; }
+        public SharedPropertyID SpID { get; set; }
 
         public DummyConnectedComponentID(PPCID ComponentID, SharedPropertyID SPID)
         {
             this.ComponentID = ComponentID;
-            this.SPID = SPID;
+            this.SpID = SPID;
         }
 
         public bool IsEmpty()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.Lists;
 
 namespace Sydefen.Definitions.Info
 {
@@ -20,6 +21,11 @@ namespace Sydefen.Definitions.Info
         public PPCID MainPage { get; set; }
 
         public PageInfoList Pages { get; set; } = new PageInfoList();
+
+        /// <summary>
+        /// The languages (LCIDs) the project is translated into.
+        /// </summary>
+        public IntegerList LCIDs { get; set; } = new IntegerList();
 
         public void AddPage(PageInfo Page)
         {

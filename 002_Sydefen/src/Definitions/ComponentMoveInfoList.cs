@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Sydefen.Definitions.Constants
+namespace Sydefen.Definitions
 {
     [Serializable]
     public class ComponentMoveInfoList : List<ComponentMoveInfo>

@@ -5,11 +5,12 @@ using DevExpress.XtraEditors;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Settings;
 
-namespace Sydefen.Client.UI.ProgramSettings
+namespace Sydefen.UI.ProgramSettings
 {
     /// <summary>
-    /// The client's diagnostics page: the log file (on or off, its level and its path), stored
-    /// under "Common/Logging/EnableLogging", ".../LogLevel" and ".../LogFilePathName".
+    /// The diagnostics page of the editor's and the client's settings: the log file (on or off,
+    /// its level and its path), stored under "Common/Logging/EnableLogging", ".../LogLevel" and
+    /// ".../LogFilePathName".
     /// </summary>
     public class DiagnosticsPage : XtraUserControl, IConfigurationSettingsPage
     {

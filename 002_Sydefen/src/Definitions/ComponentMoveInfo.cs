@@ -1,7 +1,7 @@
 using System;
 using Sydefen.Definitions.IDs;
 
-namespace Sydefen.Definitions.Constants
+namespace Sydefen.Definitions
 {
     /// <summary>
     /// A component moved to another parent: its id and parent before and after the move (the id
