@@ -19,6 +19,11 @@ namespace Sydefen.ComponentModel
 
         #region Properties
         /// <summary>
+        /// The drawing layers of the page (its page info's list, saved with the solution info).
+        /// </summary>
+        public LayerInfoList EditorLayer { get; set; } = new LayerInfoList();
+
+        /// <summary>
         /// The view models of the page's components (PPCID to SydefenComponentViewModel).
         /// </summary>
         public Hashtable ViewModels

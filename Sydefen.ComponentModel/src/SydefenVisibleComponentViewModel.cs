@@ -188,22 +188,34 @@ namespace Sydefen.ComponentModel
 
         #region Properties of every view
         /// <summary>
-        /// Visibility set in the editor; the view is shown only if the component's Visible shared
-        /// property and the user's rights allow it too (Visibility).
+        /// The visibility set in the editor (the saved property "Visible"): whether the view is
+        /// shown when the project runs.
         /// </summary>
-        public bool Visible
+        public bool VisibleDefaultValue
         {
             get { return (bool)GetValue("Visible"); }
-            set { SetValue("Visible", value); OnPropertyChanged("Visible"); OnPropertyChanged("Visibility"); }
+            set { SetValue("Visible", value); _Visible = null; OnPropertyChanged("VisibleDefaultValue"); OnPropertyChanged("Visible"); OnPropertyChanged("Visibility"); }
         }
 
         /// <summary>
-        /// What the view shows: visible when the editor setting, the component's Visible shared
-        /// property and the user's visible rights all allow it.
+        /// The view's own visibility: as VisibleDefaultValue says, except in the editor, where
+        /// every view is shown until the page designer sets it (the simulation shows the runtime's
+        /// visibility). Kept as object for the reason given at _IsLockedBySp.
+        /// </summary>
+        public Visibility Visible
+        {
+            get { return _Visible != null ? (Visibility)_Visible : VisibleDefaultValue || AppFunctions.IsEditor() ? Visibility.Visible : Visibility.Hidden; }
+            set { _Visible = value; OnPropertyChanged("Visible"); OnPropertyChanged("Visibility"); }
+        }
+        private object _Visible;
+
+        /// <summary>
+        /// What the view shows: its own visibility, collapsed when the component's Visible shared
+        /// property or the user's visible rights forbid it.
         /// </summary>
         public Visibility Visibility
         {
-            get { return Visible && _VisibleBySp && _VisibleByRights ? Visibility.Visible : Visibility.Collapsed; }
+            get { return !_VisibleBySp || !_VisibleByRights ? Visibility.Collapsed : Visible; }
         }
 
         /// <summary>
@@ -367,7 +379,7 @@ namespace Sydefen.ComponentModel
                 case "Visible":
                     try
                     {
-                        Visible = Convert.ToBoolean(Value);
+                        VisibleDefaultValue = Convert.ToBoolean(Value);
                         bRet = true;
                     }
                     catch (Exception ex)

@@ -630,7 +630,7 @@ namespace Sydefen.Editor.UI.Commands
             }
 
             // Check all components of the pages - > Layer - 1
-            foreach (var ecvm in vmPage.ViewModels.Values)
+            foreach (SydefenComponentViewModel ecvm in vmPage.ViewModels.Values)
             {
                 // Only components placed directly on the page are renumbered. Nested components
                 // keep their relative Z.

@@ -1751,8 +1751,8 @@ namespace Sydefen.Editor.UI.Pages
                         // group. The group is then moved to the container insertion offset plus
                         // one paste step per paste counter. Worked example: roots at (120,40) and
                         // (150,90), offset 20 and counter 1 give (30,30) and (60,80).
-                        ecvm.TriggerValue("X", (ecvm.X - nLowestX) + _ContainerInsertionOffsetX + _PasteDeviation * pasteCounter, out sError);
-                        ecvm.TriggerValue("Y", (ecvm.Y - nLowestY) + _ContainerInsertionOffsetY + _PasteDeviation * pasteCounter, out sError);
+                        ecvm.TriggerValue("X", (ecvm.X - nLowestX) + _ContainerInsertionOffsetX + _PasteDeviation * pasteCounter, ref sError);
+                        ecvm.TriggerValue("Y", (ecvm.Y - nLowestY) + _ContainerInsertionOffsetY + _PasteDeviation * pasteCounter, ref sError);
                     }
                 }
              }
@@ -1935,10 +1935,10 @@ namespace Sydefen.Editor.UI.Pages
                 // changes reach the new control.
                 ComponentViewCreator.CreateAndConnectComponentView(this, epv, ctp, ecvm);
 
-                ecvm.TriggerValue("Width", Width, out sError);
-                ecvm.TriggerValue("Height", Height, out sError);
-                ecvm.TriggerValue("X", X, out sError);
-                ecvm.TriggerValue("Y", Y, out sError);
+                ecvm.TriggerValue("Width", Width, ref sError);
+                ecvm.TriggerValue("Height", Height, ref sError);
+                ecvm.TriggerValue("X", X, ref sError);
+                ecvm.TriggerValue("Y", Y, ref sError);
 
                 // Z is cleared to -1 so the restored component receives a fresh index on its own
                 // layer rather than a stale one.
@@ -1975,10 +1975,10 @@ namespace Sydefen.Editor.UI.Pages
                 ComponentViewCreator.CreateAndConnectComponentView(this, epv, ctp, ecvm);
 
                 // Set size first as X & Y will shift the control properly.
-                ecvm.TriggerValue("Width", Width, out sError);
-                ecvm.TriggerValue("Height", Height, out sError);
-                ecvm.TriggerValue("X", X, out sError);
-                ecvm.TriggerValue("Y", Y, out sError);
+                ecvm.TriggerValue("Width", Width, ref sError);
+                ecvm.TriggerValue("Height", Height, ref sError);
+                ecvm.TriggerValue("X", X, ref sError);
+                ecvm.TriggerValue("Y", Y, ref sError);
 
                 // Get Z value from global array and auto-increment it accordingly.
                 // and add Control to display canvas.
@@ -2017,15 +2017,15 @@ namespace Sydefen.Editor.UI.Pages
                 ComponentViewCreator.CreateAndConnectComponentView(this, ep, cti, ecvm);
 
                 //Set size first as X & Y will shift the control properly.
-                ecvm.TriggerValue("Width", ecvm.Width, out sError);
-                ecvm.TriggerValue("Height", ecvm.Height, out sError);
+                ecvm.TriggerValue("Width", ecvm.Width, ref sError);
+                ecvm.TriggerValue("Height", ecvm.Height, ref sError);
                 // Each paste step shifts the copy by _PasteDeviation pixels on both axes. Worked
                 // example: pasteCounter 2 gives +20 on X and Y, so repeated pastes do not cover
                 // each other exactly.
                 ecvm.TriggerValue("X",
-                                  ecvm.X + (PageDesigner._PasteDeviation * pasteCounter), out sError);
+                                  ecvm.X + (PageDesigner._PasteDeviation * pasteCounter), ref sError);
                 ecvm.TriggerValue("Y",
-                                  ecvm.Y + (PageDesigner._PasteDeviation * pasteCounter), out sError);
+                                  ecvm.Y + (PageDesigner._PasteDeviation * pasteCounter), ref sError);
 
                 // For a page copy the stored Z is re-applied to the new view, because AdaptZOrder
                 // is skipped for that case.
@@ -2039,7 +2039,7 @@ namespace Sydefen.Editor.UI.Pages
                 if (ecvm is SydefenVisibleComponentViewModel)
                 {
                     SydefenVisibleComponentViewModel easyvm = (SydefenVisibleComponentViewModel)ecvm;
-                    easyvm.TriggerValue("RotationAngle", easyvm.RotationAngle, out sError);
+                    easyvm.TriggerValue("RotationAngle", easyvm.RotationAngle, ref sError);
                 }
             }
         }

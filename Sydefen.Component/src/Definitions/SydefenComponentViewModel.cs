@@ -11,7 +11,7 @@ namespace Sydefen.Component.Definitions
     /// keeps its properties (AddProperty, GetValue/SetValue, set from outside through
     /// TriggerValue) and has a life cycle the view model layer drives.
     /// </summary>
-    public class SydefenComponentViewModel : INotifyPropertyChanged, IDisposable
+    public class SydefenComponentViewModel : INotifyPropertyChanged, IDisposable, ISydefenComponentViewModel
     {
         #region Nested types
         /// <summary>
@@ -195,6 +195,34 @@ namespace Sydefen.Component.Definitions
         {
             return false;
         }
+
+        /// <summary>
+        /// Sets the Z index through TriggerValue (the Z setter where TriggerValue leaves "Z" to the
+        /// base), so the view takes its new place.
+        /// </summary>
+        public bool TriggerZValue(int nZ, out string ErrorMessage)
+        {
+            ErrorMessage = string.Empty;
+            if (!TriggerValue("Z", nZ, ref ErrorMessage) && string.IsNullOrEmpty(ErrorMessage))
+            {
+                Z = nZ;
+            }
+            return string.IsNullOrEmpty(ErrorMessage);
+        }
+
+        /// <summary>
+        /// Tells the bound view every property once more, and the visibility that follows from
+        /// them (a view connected after the values were set shows them then).
+        /// </summary>
+        public void TriggerVisiblePropertyValues()
+        {
+            foreach (string sName in GetStoredPropertyNames())
+            {
+                OnPropertyChanged(sName);
+            }
+            OnPropertyChanged("Visibility");
+        }
+
         /// <summary>
         /// Names of the registered properties; the runtime saves and loads their values.
         /// </summary>

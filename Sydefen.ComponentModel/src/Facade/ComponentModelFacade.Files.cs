@@ -195,6 +195,7 @@ namespace Sydefen.ComponentModel.Facade
             pvm.Name = pi.Name;
             pvm.InitStaticProperties();
             pvm.IsMasterPage = pi.IsMasterPage;
+            pvm.EditorLayer = pi.Layers;
             MasterPageSolutionInfo master = new MasterPageSolutionInfo();
             if (!pi.MasterPageID.IsEmpty())
             {
