@@ -5,6 +5,12 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build Sydefen.sln -nologo -v:q -clp:ErrorsOnly
+# The Win32 stand-in (stubs/Win32): a native library with the user32/gdi32 entry points the WinForms parts call,
+# mapped by Mono's <dllmap> (dllmap.config, copied beside each assembly that calls them).
+${CC:-cc} -shared -fPIC -O2 -o bin/libWin32.so stubs/Win32/win32.c -ldl
+for assembly in OutlookBar SELDATRO.Editor Sydefen.Editors Sydefen.Utils CYTEZA.EtecDomHost; do
+  cp stubs/Win32/dllmap.config "bin/$assembly.dll.config"
+done
 [ "${1:-}" = "test" ] || exit 0
 
 runner=$(ls -d "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/nunit.consolerunner/3.16.3/tools/nunit3-console.exe)
