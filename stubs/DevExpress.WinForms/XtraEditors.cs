@@ -695,8 +695,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A panel with a border.</summary>
-    public class PanelControl : Panel
+    public class PanelControl : Panel, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
+
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public AppearanceObject Appearance { get; } = new AppearanceObject();
     }

@@ -11,7 +11,11 @@ namespace EIBA.Interop.EtecDOM
         etecTPSystem = 0,
         etecTPHigh = 1,
         etecTPAlarm = 2,
-        etecTPLow = 3
+        etecTPLow = 3,
+        // The older interop's names, as the ETS3 importer's dialog (002) labels them: middle is "Hoch", high "Alarm".
+        etSystem = etecTPSystem,
+        etMiddle = etecTPHigh,
+        etHigh = etecTPAlarm
     }
 
     /// <summary>Root of an opened ETS database.</summary>

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
@@ -12,6 +11,7 @@ using LorviTor;
 using OutlookBar;
 using SELDATRO.Editor;
 using SydefenSELDATRO;
+using TestHelpers;
 
 namespace SELDATRO.Tests
 {
@@ -22,31 +22,19 @@ namespace SELDATRO.Tests
     [TestFixture]
     public class EditorDragTests
     {
-        [DllImport("libX11.so.6")]
-        private static extern IntPtr XOpenDisplay(string name);
-        [DllImport("libX11.so.6")]
-        private static extern int XCloseDisplay(IntPtr display);
-        [DllImport("libX11.so.6")]
-        private static extern int XFlush(IntPtr display);
-        [DllImport("libXtst.so.6")]
-        private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
-        [DllImport("libXtst.so.6")]
-        private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool isPress, ulong delay);
-
-        private const int TimeoutMs = 30000;
+        private const int TimeoutMs = XInput.TimeoutMs;
 
         [Test]
         public void ToolboxItemDraggedOntoTheLayout_IsInTheLayoutThatOkReturns()
         {
-            IntPtr display = XOpenDisplay(null);
-            Assert.AreNotEqual(IntPtr.Zero, display, "no X display");
+            XInput input = new XInput();
             Access access = new Access();
             Exception driverError = null;
             Thread driver = new Thread(() =>
             {
                 try
                 {
-                    DragInputOntoLayoutAndPressOk(display);
+                    DragInputOntoLayoutAndPressOk(input);
                 }
                 catch (Exception e)
                 {
@@ -69,7 +57,7 @@ namespace SELDATRO.Tests
             }
             finally
             {
-                XCloseDisplay(display);
+                input.Dispose();
             }
 
             // The layout that OK returned holds the dropped input, and only that element.
@@ -82,7 +70,7 @@ namespace SELDATRO.Tests
         /// Presses on the toolbox's input item, moves a few pixels (the drag starts), moves onto the layout and
         /// releases there; once the element is on the layout, presses OK.
         /// </summary>
-        private static void DragInputOntoLayoutAndPressOk(IntPtr display)
+        private static void DragInputOntoLayoutAndPressOk(XInput input)
         {
             TeldeDor.LayoutForm form = WaitFor(() => Application.OpenForms.OfType<TeldeDor.LayoutForm>().FirstOrDefault(f => f.Visible && f.IsHandleCreated));
             Point from = Point.Empty, to = Point.Empty;
@@ -105,21 +93,12 @@ namespace SELDATRO.Tests
                 graphic = editPanel.LayoutGraphic;
             }));
 
-            XTestFakeMotionEvent(display, -1, from.X, from.Y, 0);
-            XFlush(display);
-            Thread.Sleep(300);
-            XTestFakeButtonEvent(display, 1, true, 0);
-            XFlush(display);
-            Thread.Sleep(300);
+            input.MoveTo(from);
+            input.LeftButton(true);
             // Past the drag rectangle in small steps, then across to the layout.
             for (int step = 1; step <= 20; step++)
-            {
-                XTestFakeMotionEvent(display, -1, from.X + (to.X - from.X) * step / 20, from.Y + (to.Y - from.Y) * step / 20, 0);
-                XFlush(display);
-                Thread.Sleep(100);
-            }
-            XTestFakeButtonEvent(display, 1, false, 0);
-            XFlush(display);
+                input.MoveTo(new Point(from.X + (to.X - from.X) * step / 20, from.Y + (to.Y - from.Y) * step / 20));
+            input.LeftButton(false);
 
             WaitFor(() => (bool)form.Invoke(new Func<bool>(() => graphic.GraphicElements.Count > 0)) ? form : null);
             form.BeginInvoke(new MethodInvoker(() => form.AcceptButton.PerformClick()));

@@ -860,7 +860,7 @@ namespace Sydefen.CYTEZA.ETSImport {
       try {
         // The temporary file name here must match the one written in Form1_Close and read by the
         // caller.
-        string pathTransfer = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ETS3Import.transfer");
+        string pathTransfer = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ETS3Import.Transfer");
         if (File.Exists(pathTransfer)) {
           // The second line is read into EtsDatabasePath and the third as the CloseAfterExport
           // flag. bool.Parse throws on any text other than True/False; the catch below only traces
@@ -884,7 +884,7 @@ namespace Sydefen.CYTEZA.ETSImport {
           _host = null;
         }
         // Save settings to tempfile
-        string pathTransfer = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ETS3Import.transfer");
+        string pathTransfer = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ETS3Import.Transfer");
         if (string.IsNullOrEmpty(this.exportFilename.Text) == false) {
           Utils.Files.FileWriter.WriteLine(pathTransfer, "true");
           Utils.Files.FileWriter.AppendLine(pathTransfer, exportFilename.Text);
