@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
+using System.ServiceModel.Discovery;
+using System.ServiceModel.Web;
 using System.Threading;
 using Sydefen.Component.Definitions;
 using Sydefen.ComponentModel;
@@ -10,6 +12,7 @@ using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.DataPackets;
 using Sydefen.Definitions;
 using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.WCF;
 using Sydefen.Layer.Communication.Facade;
 using Sydefen.Utils.Files;
 using Sydefen.Utils.Settings;
@@ -22,15 +25,27 @@ namespace SydeFenServerConsole
     /// <summary>
     /// The server runtime: registers the type infos, sets the server communication
     /// (ServerCommunicationLayerImpl) as the layer's strategy and joins it to the component model,
-    /// loads the solution and starts its project, and offers the communication service to the
-    /// clients (net.tcp on the ServerPort of the settings, at their ServerIP; WebSockets on their
-    /// WebsocketPort when it is open).
+    /// loads the solution and starts its project, and offers the services to the clients at the
+    /// ServerIP of the settings: communication (net.tcp, ServerPort), download (net.tcp,
+    /// ServerDownloadPort, announced for discovery), REST (webHttp, ServerRestPort, when open) and
+    /// WebSockets (WebsocketPort, when open).
     /// </summary>
     public class ServerRuntime
     {
+        #region Constants
+        /// <summary>
+        /// The services' paths below their ports (the clients' settings name them so).
+        /// </summary>
+        public const string COMMUNICATION_SERVICE = "Sydefen.Services";
+        public const string DOWNLOAD_SERVICE = "Sydefen.DownloadService";
+        public const string REST_SERVICE = "Sydefen.RESTServices";
+        #endregion Constants
+
         #region Attributes
         private static bool _TypeInfosRegistered;
         private ServiceHost _CommunicationHost;
+        private ServiceHost _DownloadHost;
+        private ServiceHost _RestHost;
         private bool _WebSocketsStarted;
         #endregion Attributes
 
@@ -164,42 +179,63 @@ namespace SydeFenServerConsole
 
         #region Communication service
         /// <summary>
-        /// Hosts the communication service for the clients. Where the platform's WCF cannot host
-        /// the duplex contract (Mono), this is logged and the model runs on without it.
+        /// Hosts the services for the clients: the communication service (net.tcp, duplex) at
+        /// ServerIP:ServerPort/Sydefen.Services, the download service (net.tcp, streamed) at
+        /// ServerIP:ServerDownloadPort/Sydefen.DownloadService, announced for WCF discovery (UDP),
+        /// and, when its port is open, the REST service (webHttp) at
+        /// ServerIP:ServerRestPort/Sydefen.RESTServices. Where the platform's WCF cannot host a
+        /// service (Mono: the service side of the discovery), this is logged and the model runs on
+        /// without it.
         /// </summary>
         private void OpenCommunicationService(IServerSettingsManager settings)
         {
-            try
+            string ip = settings.GetWCFCommunicationIPAddress();
+            string communicationAddress = string.Format("net.tcp://{0}:{1}/{2}", ip, settings.GetWCFCommunicationPort(), COMMUNICATION_SERVICE);
+            _CommunicationHost = OpenHost(() =>
             {
-                Uri address = new Uri(string.Format("net.tcp://{0}:{1}/", settings.GetWCFCommunicationIPAddress(), settings.GetWCFCommunicationPort()));
-                _CommunicationHost = new ServiceHost(new SydefenServerCommunicationService(Layer), address);
-                _CommunicationHost.AddServiceEndpoint(typeof(ISydefenServerCommunicationService), new NetTcpBinding(SecurityMode.None), string.Empty);
-                // Opened on a thread of its own: Mono's service host leaves an ambient transaction
-                // on the thread that opens it, in which the runtime database would then enlist.
-                Exception openError = null;
-                Thread open = new Thread(() =>
-                {
-                    try
-                    {
-                        _CommunicationHost.Open();
-                    }
-                    catch (Exception ex)
-                    {
-                        openError = ex;
-                    }
-                });
-                open.Start();
-                open.Join();
-                if (openError != null)
-                {
-                    throw openError;
-                }
-                SimpleTrace.Info("Communication service at " + address);
+                ServiceHost host = new ServiceHost(new SydefenServerCommunicationService(Layer), new Uri(communicationAddress));
+                host.AddServiceEndpoint(typeof(ISydefenServerCommunicationService), new NetTcpBinding(SecurityMode.None), string.Empty);
+                return host;
+            });
+            if (_CommunicationHost == null)
+            {
+                SimpleTrace.Error("The communication service could not be hosted, the components run without clients.");
             }
-            catch (Exception ex)
+
+            SydefenServerDownloadService download = new SydefenServerDownloadService(RunningProject);
+            string downloadAddress = string.Format("net.tcp://{0}:{1}/{2}", ip, settings.GetWCFDownloadPort(), DOWNLOAD_SERVICE);
+            int restPort;
+            int.TryParse(settings.GetWCFCommunicationRestPort(), out restPort);
+            DiscoveryDataPacket ddp = new DiscoveryDataPacket()
             {
-                SimpleTrace.Error("The communication service could not be hosted, the components run without clients: " + ex.Message);
-                _CommunicationHost = null;
+                ComputerName = Environment.MachineName,
+                SolutionName = ComponentModelFacade.Singleton.GetSolutionName(),
+                ProjectName = GetProjectName(),
+                CommunicationServerAddress = communicationAddress,
+                CommunicationBindingType = WCFDef.NET_TCP_BINDING,
+                DownloadServerAddress = downloadAddress,
+                DownloadBindingType = WCFDef.NET_TCP_BINDING,
+                HttpSecure = settings.GetRESTPortSSLMode(),
+                RestPort = restPort,
+                ServerVersion = typeof(ServerRuntime).Assembly.GetName().Version.ToString()
+            };
+            _DownloadHost = OpenHost(() => CreateDownloadHost(download, downloadAddress, ddp));
+            if (_DownloadHost == null)
+            {
+                SimpleTrace.Error("The download service could not be hosted with its discovery announcement; it is hosted without (no WCF discovery).");
+                _DownloadHost = OpenHost(() => CreateDownloadHost(download, downloadAddress, null));
+            }
+
+            if (settings.GetWCFCommunicationRestPortIsOpen())
+            {
+                bool ssl = settings.GetRESTPortSSLMode();
+                string restAddress = string.Format("{0}://{1}:{2}/{3}", ssl ? "https" : "http", ip, restPort, REST_SERVICE);
+                _RestHost = OpenHost(() =>
+                {
+                    WebServiceHost host = new WebServiceHost(new SydefenServerCommunicationRESTService(download, Layer), new Uri(restAddress));
+                    host.AddServiceEndpoint(typeof(ISydefenServerCommunicationRESTService), new WebHttpBinding(ssl ? WebHttpSecurityMode.Transport : WebHttpSecurityMode.None), string.Empty);
+                    return host;
+                });
             }
 
             // The WebSocket clients (browsers, hybrid apps); the communication mirrors every
@@ -211,6 +247,70 @@ namespace SydeFenServerConsole
             }
         }
 
+        /// <summary>
+        /// The download service's host: streamed net.tcp as the editor's and the client's proxies
+        /// use it; with a discovery packet announced for WCF discovery over UDP (the packet is
+        /// added to each endpoint's metadata).
+        /// </summary>
+        private static ServiceHost CreateDownloadHost(SydefenServerDownloadService download, string address, DiscoveryDataPacket ddp)
+        {
+            NetTcpBinding binding = (NetTcpBinding)BindingCreator.GetBinding(WCFDef.NET_TCP_BINDING);
+            binding.Security.Mode = SecurityMode.None;
+            binding.TransferMode = TransferMode.Streamed;
+            binding.MaxReceivedMessageSize = long.MaxValue;
+            ServiceHost host = new ServiceHost(download, new Uri(address));
+            host.AddServiceEndpoint(typeof(ISydefenServerDownloadService), binding, string.Empty);
+            if (ddp != null)
+            {
+                host.Description.Behaviors.Add(new SydefenDiscoveryServiceBehavior(ddp));
+                host.Description.Behaviors.Add(new ServiceDiscoveryBehavior());
+                host.AddServiceEndpoint(new UdpDiscoveryEndpoint());
+            }
+            return host;
+        }
+
+        /// <summary>
+        /// Creates and opens a service host; null (logged) when it could not be opened. Opened on
+        /// a thread of its own: Mono's service host leaves an ambient transaction on the thread
+        /// that opens it, in which the runtime database would then enlist.
+        /// </summary>
+        private static ServiceHost OpenHost(Func<ServiceHost> create)
+        {
+            ServiceHost host = null;
+            Exception openError = null;
+            Thread open = new Thread(() =>
+            {
+                try
+                {
+                    host = create();
+                    host.Open();
+                }
+                catch (Exception ex)
+                {
+                    openError = ex;
+                }
+            });
+            open.Start();
+            open.Join();
+            if (openError != null)
+            {
+                SimpleTrace.Error("Service not hosted: " + openError.Message);
+                if (host != null)
+                {
+                    host.Abort();
+                }
+                return null;
+            }
+            SimpleTrace.Info("Service at " + string.Join(", ", host.BaseAddresses));
+            return host;
+        }
+
+        private string GetProjectName()
+        {
+            SydefenProject project = ComponentModelFacade.Singleton.GetActiveProjectObject(RunningProject);
+            return project != null ? project.Name : string.Empty;
+        }
+
         private void CloseCommunicationService()
         {
             if (_WebSocketsStarted)
@@ -218,18 +318,25 @@ namespace SydeFenServerConsole
                 WebServerHost.Singleton.Stop();
                 _WebSocketsStarted = false;
             }
-            if (_CommunicationHost != null)
+            CloseHost(ref _RestHost);
+            CloseHost(ref _DownloadHost);
+            CloseHost(ref _CommunicationHost);
+        }
+
+        private static void CloseHost(ref ServiceHost host)
+        {
+            if (host != null)
             {
                 try
                 {
-                    _CommunicationHost.Close();
+                    host.Close();
                 }
                 catch (Exception ex)
                 {
                     SimpleTrace.Error(ex.ToString());
-                    _CommunicationHost.Abort();
+                    host.Abort();
                 }
-                _CommunicationHost = null;
+                host = null;
             }
         }
         #endregion Communication service

@@ -83,7 +83,7 @@ namespace Server.Tests
             }
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -99,6 +99,8 @@ namespace Server.Tests
             int port = FreePort();
             ServerConfigSettingsManager.Singleton.SetConfigValue("Startup/ServerPort", port.ToString());
             ServerConfigSettingsManager.Singleton.SetConfigValue("Startup/ServerWebsocketPortOpen", false);
+            ServerConfigSettingsManager.Singleton.SetConfigValue("Startup/ServerDownloadPort", FreePort().ToString());
+            ServerConfigSettingsManager.Singleton.SetConfigValue("Startup/ServerRestPortOpen", false);
             Assert.That(_Runtime.Start(_Folder, true), Is.True);
 
             // The client runs on a thread of its own: Mono's WCF leaves an ambient transaction on
@@ -111,7 +113,7 @@ namespace Server.Tests
             RunOnOwnThread(() =>
             {
                 factory = new DuplexChannelFactory<ISydefenServerCommunicationService>(
-                    new InstanceContext(callback), new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://127.0.0.1:" + port + "/"));
+                    new InstanceContext(callback), new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://127.0.0.1:" + port + "/Sydefen.Services"));
                 server = factory.CreateChannel();
                 using (new OperationContextScope((IContextChannel)server))
                 {
@@ -150,7 +152,7 @@ namespace Server.Tests
             }
         }
 
-        private static void RunOnOwnThread(Action action)
+        internal static void RunOnOwnThread(Action action)
         {
             Exception error = null;
             Thread thread = new Thread(() =>

@@ -118,7 +118,7 @@ namespace SydefenWebServerService
         /// The packet of the message, of the class its "Type" names in Sydefen.DataPackets (only
         /// classes derived from baseType).
         /// </summary>
-        private static object ReadPacket(JObject message, Type baseType)
+        internal static object ReadPacket(JObject message, Type baseType)
         {
             string name = (string)message["Type"] ?? baseType.Name;
             Type type = baseType.Assembly.GetType("Sydefen.DataPackets." + name) ?? baseType;

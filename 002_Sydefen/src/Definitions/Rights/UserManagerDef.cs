@@ -28,7 +28,7 @@ namespace Sydefen.Definitions.Rights
         /// <summary>Name of the built-in operating user (id UserID).</summary>
         public const string UM_USER_CONTROLLER = "User";
         public const string UM_USER_GUEST = "Guest";
-        public const string UM_USER_GROUP_ADMIN = "Administrators";
+        public const string UM_USER_GROUP_ADMIN = "Administratoren";
         public const string UM_USER_GROUP_USERS = "Users";
         public const string UM_USER_GROUP_GUEST = "Guests";
         public const string UM_USER_RIGHT_USER_MANAGEMENT = "User management";
