@@ -133,3 +133,13 @@ namespace Sydefen.Definitions.WCF { }
 namespace Sydefen.Definitions.NestedList { }
 namespace Sydefen.Definitions.Editor.PropertyGroup { }
 namespace Sydefen.Editor.Definitions.CommandManagers { }
+namespace Sydefen.ComponentProvider.ControlsBase.Base { }
+namespace Sydefen.Editor.UI.DocumentWindow { }
+namespace Sydefen.Editor.UI.Resources { }
+namespace Sydefen.UI.UIEditor { }
+namespace Sydefen.ComponentProvider.BasicControls.WPF.UIElementWrapper { }
+namespace Sydefen.ComponentModel.GraficsPatch { }
+namespace Sydefen.Core { }
+namespace Sydefen.Editor.WpfControls.Dialogs { }
+namespace Sydefen.Editor.WpfControls.MainForm { }
+namespace Sydefen.Editor.WpfControls.BehaviorWindow { }

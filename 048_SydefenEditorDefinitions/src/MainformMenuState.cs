@@ -8,6 +8,17 @@ namespace Sydefen.Editor.Definitions
         eNoProject,
         eNewProject,
         eNewPage,
-        eLoadedProject
+        eLoadedProject,
+
+        // The names the editor's main form, its presenter and its controller give the states.
+        Init = eNoProject,
+        NoSolution = eNoProject,
+        NewProject = eNewProject,
+        solutionActive = eNewProject,
+        NewPage = eNewPage,
+        pageActive = eNewPage,
+        LoadedProject = eLoadedProject,
+        solutionLoaded = eLoadedProject,
+        Communication = eLoadedProject
     }
 }

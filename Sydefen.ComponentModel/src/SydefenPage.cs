@@ -38,6 +38,14 @@ namespace Sydefen.ComponentModel
         /// </summary>
         public bool Modified { get; set; }
 
+        /// <summary>
+        /// Modified, as the editor asks it.
+        /// </summary>
+        public bool IsModified()
+        {
+            return Modified;
+        }
+
         public SydefenPageViewModel PageViewModel { get; private set; }
 
         /// <summary>

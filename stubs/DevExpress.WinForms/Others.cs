@@ -234,6 +234,12 @@ namespace DevExpress.XtraWaitForm
 
 namespace DevExpress.XtraSplashScreen
 {
+    /// <summary>A splash form shown while a program starts.</summary>
+    public class SplashScreen : XtraEditors.XtraForm
+    {
+        public virtual void ProcessCommand(Enum cmd, object arg) { }
+    }
+
     /// <summary>Shows a wait or splash form on its own UI thread.</summary>
     public class SplashScreenManager : Component
     {
@@ -441,13 +447,23 @@ namespace DevExpress.XtraBars.Alerter
 
     public class AlertButton
     {
-        public AlertButton() { }
+        public AlertButton() { ImageOptions = new AlertButtonImageOptions(this); }
         public string Name { get; set; }
         public string Hint { get; set; }
         public Image Image { get; set; }
+        public AlertButtonImageOptions ImageOptions { get; }
         public AlertButtonStyle Style { get; set; }
         public bool Down { get; set; }
         public AlertButtonState State => Down ? AlertButtonState.Pushed : AlertButtonState.Default;
+    }
+
+    /// <summary>The images of an alert button: Image is the button's, ImageDown the one while pressed.</summary>
+    public class AlertButtonImageOptions
+    {
+        readonly AlertButton button;
+        internal AlertButtonImageOptions(AlertButton button) { this.button = button; }
+        public Image Image { get => button.Image; set => button.Image = value; }
+        public Image ImageDown { get; set; }
     }
 
     /// <summary>A small form shown at a corner of the screen, with the control's buttons.</summary>

@@ -105,6 +105,9 @@ namespace DevExpress.XtraBars.Docking
             Visibility = DockVisibility.Visible;
         }
 
+        /// <summary>As DockAsTab(panel); the stand-in keeps no tab order.</summary>
+        public void DockAsTab(DockPanel panel, int index) => DockAsTab(panel);
+
         public void DockTo(DockPanel panel) => DockAsTab(panel);
         public void DockTo(DockingStyle style) => Dock = style;
 
@@ -133,6 +136,7 @@ namespace DevExpress.XtraBars.Docking
     public class DockPanelCollection : List<DockPanel>
     {
         public DockPanel this[string name] => this.FirstOrDefault(p => p.Name == name);
+        public DockPanel this[Guid id] => this.FirstOrDefault(p => p.ID == id);
     }
 
     /// <summary>Makes and keeps the dock panels of a form.</summary>

@@ -696,7 +696,7 @@ namespace Sydefen.Editor.UI.ApplicationController
                     }
                     bool compAdded = false;
                     PPCIDList pastedObjects = ComponentModelFacade.Singleton.PasteFromString(containerId, pi,
-                        sClipBoard, false, ref compAdded);
+                        sClipBoard, false, out compAdded);
 
                     if (pastedObjects != null && pastedObjects.Count > 0)
                     {

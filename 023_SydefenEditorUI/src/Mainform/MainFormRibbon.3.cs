@@ -27,7 +27,7 @@ using System.Windows;
 
 namespace Sydefen.Editor.UI.Mainform
 {
-    public partial class MainFormRibbon : RibbonForm, ISydefenEditorMainApplicationUI
+    public partial class MainFormRibbon : DevExpress.XtraBars.Ribbon.RibbonForm, ISydefenEditorMainApplicationUI
     {
         #region Methods
         /// <summary>

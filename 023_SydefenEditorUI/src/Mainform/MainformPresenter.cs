@@ -43,7 +43,7 @@ using System.Windows;
 
 namespace Sydefen.Editor.UI.Mainform
 {
-    public class MainformPresenter : IMainformPresenterEditor, IDisposable
+    public partial class MainformPresenter : IMainformPresenterEditor, IDisposable
     {
         #region Member
 

@@ -571,6 +571,26 @@ namespace Sydefen.Editor.UI.Properties
 			get { return GetImage("user"); }
 		}
 
+		internal static Bitmap Flag_16
+		{
+			get { return GetImage("Flag_16"); }
+		}
+
+		internal static Bitmap Flag_48
+		{
+			get { return GetImage("Flag_48"); }
+		}
+
+		internal static Bitmap bFitToPage
+		{
+			get { return GetImage("bFitToPage"); }
+		}
+
+		internal static Bitmap bbLayoutHorizCenter
+		{
+			get { return GetImage("bbLayoutHorizCenter"); }
+		}
+
 		private static Bitmap GetImage(string sName)
 		{
 			Bitmap bmp;

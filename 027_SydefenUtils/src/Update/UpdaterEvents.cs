@@ -15,6 +15,15 @@ namespace Sydefen.Utils.Update
         UPDATE_DOWNLOAD_COMPLETED,
         UPDATE_DOWNLOAD_FAILED,
         CHANGESET_DOWNLOAD_COMPLETED,
-        CHANGESET_DOWNLOAD_FAILED
+        CHANGESET_DOWNLOAD_FAILED,
+
+        // The names the editor's main form and update dialog give the same events.
+        UPDATE_AVAILABLE = NEW_UPDATE_AVAILABLE,
+        UpdateAvailable = NEW_UPDATE_AVAILABLE,
+        UpdateNotAvailable = NO_UPDATE_AVAILABLE,
+        DownloadComplete = UPDATE_DOWNLOAD_COMPLETED,
+        DownloadFailed = UPDATE_DOWNLOAD_FAILED,
+        ChangeSet = CHANGESET_DOWNLOAD_COMPLETED,
+        ErrorOccured = CHANGESET_DOWNLOAD_FAILED
     }
 }

@@ -190,23 +190,7 @@ namespace Sydefen.ComponentModel.Facade
         {
             string sPagePath = Path.Combine(project.ProjectPath, PathNameGenerator.GetPageDirName(pi.ID));
 
-            SydefenPageViewModel pvm = new SydefenPageViewModel();
-            pvm.ID = pi.ID;
-            pvm.Name = pi.Name;
-            pvm.InitStaticProperties();
-            pvm.IsMasterPage = pi.IsMasterPage;
-            pvm.EditorLayer = pi.Layers;
-            MasterPageSolutionInfo master = new MasterPageSolutionInfo();
-            if (!pi.MasterPageID.IsEmpty())
-            {
-                master.SetSelectedPageFromPageId(pi.MasterPageID);
-            }
-            pvm.MasterPageID = master;
-            if (pi.HorizontalResolution > 0 && pi.VerticalResolution > 0)
-            {
-                pvm.Width = (int)pi.HorizontalResolution;
-                pvm.Height = (int)pi.VerticalResolution;
-            }
+            SydefenPageViewModel pvm = CreatePageViewModel(pi);
             string sPageVmFile = FileNameGenerator.GetPageViewModelFile(sPagePath);
             if (File.Exists(sPageVmFile))
             {
@@ -261,6 +245,31 @@ namespace Sydefen.ComponentModel.Facade
             {
                 project.Pages[pi.ID] = page;
             }
+        }
+
+        /// <summary>
+        /// The view model of a page with the settings of its info (master page, size, layers).
+        /// </summary>
+        private static SydefenPageViewModel CreatePageViewModel(PageInfo pi)
+        {
+            SydefenPageViewModel pvm = new SydefenPageViewModel();
+            pvm.ID = pi.ID;
+            pvm.Name = pi.Name;
+            pvm.InitStaticProperties();
+            pvm.IsMasterPage = pi.IsMasterPage;
+            pvm.EditorLayer = pi.Layers;
+            MasterPageSolutionInfo master = new MasterPageSolutionInfo();
+            if (!pi.MasterPageID.IsEmpty())
+            {
+                master.SetSelectedPageFromPageId(pi.MasterPageID);
+            }
+            pvm.MasterPageID = master;
+            if (pi.HorizontalResolution > 0 && pi.VerticalResolution > 0)
+            {
+                pvm.Width = (int)pi.HorizontalResolution;
+                pvm.Height = (int)pi.VerticalResolution;
+            }
+            return pvm;
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Sydefen.ComponentModel.Facade
 {
     /// <summary>
     /// The XML of a solution's files, as the solution conversion and the semantic checks read
-    /// them: the solution info (SLN with SerV, CurV, ID, Name and the tree of PRJ, PAG and COMP
+    /// them: the solution info (SLN with SerV, CurV, ID, Name, the password hash PWD and the tree of PRJ, PAG and COMP
     /// elements, a project's languages as LCID elements), the components (COMPS/COMP) and view
     /// models (PRESS/PRES) of a page with one EP element a property (Name, Type, IXMLS; the value
     /// as XmlSerializer writes it), the nets of a project (NETS/NET).
@@ -47,6 +47,7 @@ namespace Sydefen.ComponentModel.Facade
             si.ID = new SolutionID(new Guid(id.Attribute("ID").Value));
             si.Name = (string)sln.Element("Name") ?? string.Empty;
             si.CurrentVersion = (string)sln.Element("CurV") ?? string.Empty;
+            si.PasswordHash = (string)sln.Element("PWD") ?? string.Empty;
             foreach (XElement prj in sln.Elements("PRJ"))
             {
                 ProjectInfo pi = new ProjectInfo();
@@ -110,7 +111,8 @@ namespace Sydefen.ComponentModel.Facade
                 new XElement("CurV", SerializationVersion.Singleton.ThisVersion.ToString()),
                 new XElement("SaveV"),
                 new XElement("ID", new XAttribute("ID", si.ID.ID.ToString())),
-                new XElement("Name", si.Name));
+                new XElement("Name", si.Name),
+                string.IsNullOrEmpty(si.PasswordHash) ? null : new XElement("PWD", si.PasswordHash));
             foreach (ProjectInfo pi in si.Projects)
             {
                 XElement prj = new XElement("PRJ",

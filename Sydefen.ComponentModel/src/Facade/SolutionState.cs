@@ -7,6 +7,11 @@ namespace Sydefen.ComponentModel.Facade
     {
         NO_SOLUTION,
         NEW_SOLUTION,
-        SOLUTION_LOADED
+        SOLUTION_LOADED,
+
+        /// <summary>
+        /// The editor's name of NO_SOLUTION.
+        /// </summary>
+        NotOpen = NO_SOLUTION
     }
 }

@@ -21,6 +21,12 @@ namespace Sydefen.Definitions.Info
 
         public List<ProjectInfo> Projects { get; set; } = new List<ProjectInfo>();
 
+        /// <summary>
+        /// The hash of the password that protects the solution in the editor; empty when it has
+        /// none.
+        /// </summary>
+        public string PasswordHash { get; set; } = string.Empty;
+
         public void AddProject(ProjectInfo Project)
         {
             Projects.Add(Project);
