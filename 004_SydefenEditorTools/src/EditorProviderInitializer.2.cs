@@ -8,7 +8,9 @@ using Sydefen.ComponentProvider.Descriptions.Daikin;
 using Sydefen.ComponentProvider.Descriptions.eSankey;
 using Sydefen.ComponentProvider.Descriptions.Feig;
 using Sydefen.ComponentProvider.Descriptions.FreeAtHome;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Gnuplot;
+#endif
 using Sydefen.ComponentProvider.Descriptions.Gnuplot2;
 using Sydefen.ComponentProvider.Descriptions.HomeConnect;
 using Sydefen.ComponentProvider.Descriptions.InfluxDbWriter;
@@ -17,17 +19,25 @@ using Sydefen.ComponentProvider.Descriptions.LightwareModular;
 using Sydefen.ComponentProvider.Descriptions.LightwareMx2;
 using Sydefen.ComponentProvider.Descriptions.Torrito;
 using Sydefen.ComponentProvider.Descriptions.MqttBridge;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.MqttBroker;
+#endif
 using Sydefen.ComponentProvider.Descriptions.Nanoleaf;
 using Sydefen.ComponentProvider.Descriptions.OCPP;
 using Sydefen.ComponentProvider.Descriptions.PJLink;
 using Sydefen.ComponentProvider.Descriptions.PlazaShading;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.ProCyteza;
+#endif
 using Sydefen.ComponentProvider.Descriptions.RemoteTerminal;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.TeslaEnergy;
+#endif
 using Sydefen.ComponentProvider.Descriptions.Upnp;
 using Sydefen.ComponentProvider.Descriptions.Wallbe;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.WagoPfcNew;
+#endif
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
 using Sydefen.Editor.Definitions.EditorItemProvider;
@@ -59,7 +69,9 @@ namespace Sydefen.Editor.Tools
             // The editor infos are set up through a static call on their own class, with no link
             // to the description instance above. This step sits last in every Register method
             // here, after the descriptions have been registered under the key.
+#if UNBUILT_016_EDITOR
             NanoleafPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
 
@@ -76,7 +88,9 @@ namespace Sydefen.Editor.Tools
             TypePropertyDescriptions typePropertyDescriptions = new Gnuplot2PropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("Gnuplot2Component", typePropertyDescriptions.GetPropertyDescriptionBag());
+#if UNBUILT_016_EDITOR
             Gnuplot2PropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -85,10 +99,12 @@ namespace Sydefen.Editor.Tools
         private static void RegisterGnuplot()
         {
             EditorItemsProvider.Singleton.RegisterIcon("GnuplotComponent", Images.GetImage("Plotter_16.png"), Images.GetImage("Plotter_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new GnuplotPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("GnuplotComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
             GnuplotPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -114,7 +130,9 @@ namespace Sydefen.Editor.Tools
             TypePropertyDescriptions typePropertyDescriptions = new AvmAHAComponentPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("AvmAHAComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
+#if UNBUILT_016_EDITOR
             AvmAHAPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -124,9 +142,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisteriKettke()
         {
             EditorItemsProvider.Singleton.RegisterIcon("iKettleComponent", Images.GetImage("Driver_iKettle-16.png"), Images.GetImage("Driver_iKettle-48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new iKettleComponentPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("iKettleComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
+#endif
             iKettlePropertyEditorInfos.InitPropertyEditorInfos();
         }
 
@@ -142,7 +162,9 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("OCPPComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             OCPPPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -160,7 +182,9 @@ namespace Sydefen.Editor.Tools
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("InfluxDbWriterComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
             // The editor-info class name here drops "Property": it is InfluxDbWriterEditorInfos.
+#if UNBUILT_016_EDITOR
             InfluxDbWriterEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -174,7 +198,9 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("WallbeComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             WallbePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         private static void RegisterClage()
@@ -185,7 +211,9 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("ClageComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             ClagePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -200,7 +228,9 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("CasambiComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             CasambiPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -215,7 +245,9 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("FreeAtHomeComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             FreeAtHomePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -230,7 +262,9 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("PlazaShadingComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             PlazaShadingPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         private static void RegistereFeig()
@@ -241,7 +275,9 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("FeigComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             FeigPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -255,7 +291,9 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("ChirpComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             ChirpPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         private static void RegisterePjLink()
@@ -277,11 +315,13 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("TeslaEnergyComponent", Images.GetImage("Driver_Tesla-Powerall-16.png"), Images.GetImage("Driver_Tesla-Powerall-48.png"));
 
+#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new TeslaEnergyComponentPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("TeslaEnergyComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			TeslaEnergyPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         /// <summary>
@@ -296,7 +336,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("eSankeyComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			eSankeyPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         /// <summary>
@@ -326,7 +368,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBridgeComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			MqttBridgePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         private static void RegisterHomeConnect()
@@ -337,7 +381,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("HomeConnectComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			HomeConnectPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         private static void RegisterTorrito()
@@ -348,7 +394,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("TorritoComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			TorritoPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         private static void RegisterUpnp()
@@ -359,7 +407,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("UpnpComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			UpnpPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         /// <summary>
@@ -374,7 +424,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("RemoteTerminalComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			RemoteTerminalPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         /// <summary>
@@ -384,11 +436,13 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("MqttBrokerComponent", Images.GetImage("Driver_MQTT-Broker_16.png"), Images.GetImage("Driver_MQTT-Broker_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new MqttBrokerComponentPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBrokerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			MqttBrokerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         /// <summary>
@@ -403,7 +457,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("LightwareModularComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			LightwareModularPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         /// <summary>
@@ -428,11 +484,13 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("WagoPfcNewComponent", Images.GetImage("WAGO_PFC_eCockpit_16.png"), Images.GetImage("WAGO_PFC_eCockpit_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new WagoPfcNewComponentPropertyDescription();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("WagoPfcNewComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			WagoPfcNewPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
         /// <summary>
@@ -446,11 +504,13 @@ namespace Sydefen.Editor.Tools
 			// up.
 			EditorItemsProvider.Singleton.RegisterIcon("ProCytezaComponent", Images.GetImage("Driver_Panasonic_16.png"), Images.GetImage("Driver_Panasonic_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new ProCytezaComponentPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("ProCytezaComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			ProCytezaPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
     }
 }

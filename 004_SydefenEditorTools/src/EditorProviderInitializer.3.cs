@@ -2,17 +2,26 @@ namespace Sydefen.Editor.Tools
 {
     using Sydefen.ComponentProvider.Descriptions.AbbTerra;
     using Sydefen.ComponentProvider.Descriptions.AudacAmp;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.AzureIotHubService;
     using Sydefen.ComponentProvider.Descriptions.Cim;
+#endif
     using Sydefen.ComponentProvider.Descriptions.ClientController;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ComponentTemplate;
+#endif
     using Sydefen.ComponentProvider.Descriptions.DLM;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.EisTouchLightBar;
+#endif
     using Sydefen.ComponentProvider.Descriptions.FidelioRoomInfo;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.FrogBlue;
     using Sydefen.ComponentProvider.Descriptions.Homematic;
     using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
+#endif
     using Sydefen.ComponentProvider.Descriptions.Keba;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.Loxone;
     using Sydefen.ComponentProvider.Descriptions.Lua;
     using Sydefen.ComponentProvider.Descriptions.MakroPanel;
@@ -20,12 +29,17 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
     using Sydefen.ComponentProvider.Descriptions.MqttClient;
+#endif
     using Sydefen.ComponentProvider.Descriptions.PanasonicTv;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.PolygonButton;
     using Sydefen.ComponentProvider.Descriptions.PowerShade;
+#endif
     using Sydefen.ComponentProvider.Descriptions.Salto;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.SunForecast;
     using Sydefen.ComponentProvider.Descriptions.TTN;
+#endif
     using Sydefen.ComponentProvider.Descriptions.TTNv2;
     using Sydefen.ComponentProvider.Descriptions.YamahaMusicCast;
     using Sydefen.ComponentProvider.TypeInfo;
@@ -55,7 +69,9 @@ namespace Sydefen.Editor.Tools
             // This is a static call on the driver's editor info class. It runs after the
             // descriptions are registered for the same type, so keep that order when adding a new
             // driver.
+#if UNBUILT_016_EDITOR
             PanasonicTvPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -65,11 +81,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterHomematic()
         {
             EditorItemsProvider.Singleton.RegisterIcon("HomematicComponent", Images.GetImage("Driver_HomeMatic_16.png"), Images.GetImage("Driver_Honeywell-MBSecure_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new HomematicComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("HomematicComponent", propertyDescription.GetPropertyDescriptionBag());
 
             HomematicPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -80,9 +98,11 @@ namespace Sydefen.Editor.Tools
         public static void RegisterPolygonButton()
         {
             EditorItemsProvider.Singleton.RegisterIcon("PolygonButtonComponent", Images.GetImage("Polygon-Button_16.png"), Images.GetImage("Polygon-Button_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new PolygonButtonPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("PolygonButtonComponent", propertyDescription.GetPropertyDescriptionBag());
+#endif
         }
 
         /// <summary>
@@ -93,11 +113,13 @@ namespace Sydefen.Editor.Tools
         public static void RegisterMakroPanel()
         {
             EditorItemsProvider.Singleton.RegisterIcon("MakroPanelComponent", Images.GetImage("Panel_16.png"), Images.GetImage("Panel_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new MakroPanelPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("MakroPanelComponent", propertyDescription.GetPropertyDescriptionBag());
 
             MakroPanelPropertyEditorIInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -107,11 +129,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterEisTouchLightBarControl()
         {
             EditorItemsProvider.Singleton.RegisterIcon("EisTouchLightBarController", Images.GetImage("Driver_Touch_RGB_16.png"), Images.GetImage("Driver_Touch_RGB_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new EisTouchLightBarComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("EisTouchLightBarController", propertyDescription.GetPropertyDescriptionBag());
 
             EisTouchLightBarEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -125,7 +149,9 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ClientControllerComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             ClientControllerEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -134,11 +160,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterHoneywellMbSecure()
         {
             EditorItemsProvider.Singleton.RegisterIcon("HoneywellMbSecureComponent", Images.GetImage("Driver_Honeywell-MBSecure_16.png"), Images.GetImage("Driver_Honeywell-MBSecure_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new HoneywellMbSecureComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("HoneywellMbSecureComponent", propertyDescription.GetPropertyDescriptionBag());
 
             HoneywellMbSecurePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -148,11 +176,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterSunForecast()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SunForecastComponent", Images.GetImage("Comp_Energymanager_16.png"), Images.GetImage("Comp_Energymanager_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new SunForecastPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("SunForecastComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SunForecastPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -162,11 +192,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterComponentTemplate()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ComponentTemplateComponent", Images.GetImage("EVCS_16.png"), Images.GetImage("EVCS_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ComponentTemplatePropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ComponentTemplateComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ComponentTemplatePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -175,9 +207,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterAbbTerra()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AbbTerraComponent", Images.GetImage("Driver_ABB-Terra_16.png"), Images.GetImage("Driver_ABB-Terra_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new AbbTerraComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AbbTerraComponent", propertyDescription.GetPropertyDescriptionBag());
+#endif
 
             AbbTerraPropertyEditorInfos.InitPropertyEditorInfos();
         }
@@ -193,7 +227,9 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("TTNv2Component", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             TTNv2PropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -203,11 +239,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterTTN()
         {
             EditorItemsProvider.Singleton.RegisterIcon("TTNComponent", Images.GetImage("Driver_TTN_16.png"), Images.GetImage("Driver_TTN_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new TTNComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("TTNComponent", propertyDescription.GetPropertyDescriptionBag());
 
             TTNPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -216,11 +254,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterAzureIotHubService()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AzureIotHubServiceComponent", Images.GetImage("Driver_Azure-IoT_16.png"), Images.GetImage("Driver_Azure-IoT_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new AzureIotHubServiceComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AzureIotHubServiceComponent", propertyDescription.GetPropertyDescriptionBag());
 
             AzureIotHubServicePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -230,11 +270,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterSlave()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusSlaveComponent", Images.GetImage("Driver-Modbus-Slave_16.png"), Images.GetImage("Driver-Modbus-Slave_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusSlaveComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusSlaveComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusSlavePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -243,11 +285,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterCim()
         {
             EditorItemsProvider.Singleton.RegisterIcon("CimComponent", Images.GetImage("Driver_CIM_16.png"), Images.GetImage("Driver_CIM_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new CimComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("CimComponent", propertyDescription.GetPropertyDescriptionBag());
 
             CimPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -261,7 +305,9 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AudacAmpComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             AudacAmpPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -275,7 +321,9 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("YamahaMusicCastComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             YamahaMusicCastPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -285,11 +333,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterFrogBlue()
         {
             EditorItemsProvider.Singleton.RegisterIcon("FrogBlueComponent", Images.GetImage("Driver_frogblue-16.png"), Images.GetImage("Driver_frogblue-48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new FrogBlueComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("FrogBlueComponent", propertyDescription.GetPropertyDescriptionBag());
 
             FrogBluePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -298,11 +348,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterLua()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LuaComponent", Images.GetImage("Script-LUA-_16.png"), Images.GetImage("Script-LUA-_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new LuaComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("LuaComponent", propertyDescription.GetPropertyDescriptionBag());
 
             LuaPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -311,11 +363,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterMqttClient()
         {
             EditorItemsProvider.Singleton.RegisterIcon("MqttClientComponent", Images.GetImage("Driver_MQTT-Client_16.png"), Images.GetImage("Driver_MQTT-Client_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new MqttClientComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("MqttClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
             MqttClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -325,11 +379,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterPowerShade()
         {
             EditorItemsProvider.Singleton.RegisterIcon("PowerShadeComponent", Images.GetImage("Driver_Powershades_16.png"), Images.GetImage("Driver_Powershades_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new PowerShadeComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("PowerShadeComponent", propertyDescription.GetPropertyDescriptionBag());
 
             PowerShadePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         /// <summary>
         /// Registers the newer Modbus master driver under "ModbusNewComponent". It is kept separate
@@ -338,11 +394,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterModbusNew()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusNewComponent", Images.GetImage("Driver-Modbus-Master_16.png"), Images.GetImage("Driver-Modbus-Master_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusNewComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusNewComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusNewPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -351,11 +409,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterModbusGeneric()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusGenericComponent", Images.GetImage("Driver-Modbus-16.png"), Images.GetImage("Driver-Modbus-48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusGenericComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusGenericComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusGenericPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -369,7 +429,9 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DLMComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             DLMPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -381,6 +443,7 @@ namespace Sydefen.Editor.Tools
             // The DLMv2 namespace declares classes with the same names as those in the imported
             // DLM namespace. It is not in the using list, so its classes are written with a
             // qualified name. A using directive for DLMv2 would make these names ambiguous.
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ComponentProvider.Descriptions.DLMv2.DLMComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DLMv2Component", propertyDescription.GetPropertyDescriptionBag());
@@ -389,6 +452,7 @@ namespace Sydefen.Editor.Tools
             // qualified, or the DLM editor infos would be initialised a second time instead of the
             // DLMv2 ones.
             ComponentProvider.Descriptions.DLMv2.DLMPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -415,7 +479,9 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("FidelioRoomInfoComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             FidelioRoomInfoPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -429,7 +495,9 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("SaltoComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             SaltoPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -438,11 +506,13 @@ namespace Sydefen.Editor.Tools
         static void RegisterLoxone()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LoxoneComponent", Images.GetImage("Loxone_16.png"), Images.GetImage("Loxone_48.png"));
+#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new LoxoneComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("LoxoneComponent", propertyDescription.GetPropertyDescriptionBag());
 
             LoxonePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
     }
 }

@@ -1,15 +1,24 @@
 using Sydefen.ComponentProvider.Descriptions;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EnOcean;
+#endif
 using Sydefen.ComponentProvider.Descriptions.EspaMaster;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EspaXHost;
+#endif
 using Sydefen.ComponentProvider.Descriptions.Gardena;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.GlobalCache;
+#endif
 using Sydefen.ComponentProvider.Descriptions.HttpListener;
 using Sydefen.ComponentProvider.Descriptions.Husqvarna;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Lutron;
+#endif
 using Sydefen.ComponentProvider.Descriptions.Netatmo;
 using Sydefen.ComponentProvider.Descriptions.SMS;
 using Sydefen.ComponentProvider.Descriptions.Serial;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Tesla;
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
 using Sydefen.ComponentProvider.Descriptions.Voxnet;
@@ -17,16 +26,21 @@ using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
 using Sydefen.ComponentProvider.Descriptions.Animator;
 using Sydefen.ComponentProvider.Descriptions.DenonHeos;
+#endif
 using Sydefen.ComponentProvider.Descriptions.EVIS;
 using Sydefen.ComponentProvider.Descriptions.GardenaNew;
 using Sydefen.ComponentProvider.Descriptions.HardwareMonitor;
 using Sydefen.ComponentProvider.Descriptions.HCL;
 using Sydefen.ComponentProvider.Descriptions.HttpClient;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.LookUpEditorOrg;
+#endif
 using Sydefen.ComponentProvider.Descriptions.Profibus;
 using Sydefen.ComponentProvider.Descriptions.SimpleCalendar;
 using Sydefen.ComponentProvider.Descriptions.SimplePieChart;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SiemensLogo;
+#endif
 using Sydefen.ComponentProvider.Descriptions.Tor;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
@@ -50,6 +64,7 @@ namespace Sydefen.Editor.Tools
             EditorItemsProvider.Singleton.RegisterIcon("EspaXHostComponent",Images.GetImage("Driver_ESPA-X_16.png"),Images.GetImage("Driver_ESPA-X_48.png"));
             // The description object is held through its TypePropertyDescriptions base type, so
             // the registration below depends only on the base members.
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new EspaXHostComponentPropertyDescriptions();
             // Descriptions must be initialised before the bag is read on the next line, or the bag
             // would be taken from an object that has not yet built its entries.
@@ -60,6 +75,7 @@ namespace Sydefen.Editor.Tools
             // registered. Keep this order when adding drivers, so the editors come after the
             // properties they belong to.
             EspaXHostPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region Netatmo
@@ -77,7 +93,9 @@ namespace Sydefen.Editor.Tools
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("NetatmoComponent", descriptions.GetPropertyDescriptionBag());
 
             // Runs last, after the descriptions for this component are registered.
+#if UNBUILT_016_EDITOR
             NetatmoPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region Serial
@@ -93,7 +111,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SerialComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             SerialPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region GlobalCache
@@ -103,11 +123,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterGlobalCache()
         {
             EditorItemsProvider.Singleton.RegisterIcon("GlobalCacheComponent", Images.GetImage("Driver_GlobalCache_16.png"), Images.GetImage("Driver_GlobalCache_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new GlobalCacheComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GlobalCacheComponent", descriptions.GetPropertyDescriptionBag());
 
             GlobalCachePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region Veldaza
@@ -118,11 +140,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterVeldaza()
         {
             EditorItemsProvider.Singleton.RegisterIcon("VeldazaComponent", Images.GetImage("Driver_1HOME_16.png"), Images.GetImage("Driver_1HOME_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new VeldazaComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("VeldazaComponent", descriptions.GetPropertyDescriptionBag());
 
             VeldazaPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region EVIS
@@ -136,7 +160,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EVISComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             EVISPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
 
@@ -167,7 +193,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SMSComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             SMSPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region Husqvarna
@@ -181,7 +209,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HusqvarnaComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             HusqvarnaPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region GardenaNew
@@ -197,7 +227,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GardenaNewComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             GardenaNewPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region Gardena
@@ -212,7 +244,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GardenaComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             GardenaPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region SiemensLogo
@@ -222,11 +256,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterSiemensLogo()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SiemensLogoComponent", Images.GetImage("Siemens_Logo_16.png"), Images.GetImage("Siemens_Logo_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new SiemensLogoComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SiemensLogoComponent", descriptions.GetPropertyDescriptionBag());
 
             SiemensLogoPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
 
@@ -242,7 +278,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SimplePieChartComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             SimplePieChartPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
 
@@ -284,7 +322,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ProfibusComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             ProfibusPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region DenonHeos
@@ -294,11 +334,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterDenonHeos()
         {
             EditorItemsProvider.Singleton.RegisterIcon("DenonHeosComponent", Images.GetImage("Denon_HEOS_16.png"), Images.GetImage("Denon_HEOS_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new DenonHeosComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DenonHeosComponent", descriptions.GetPropertyDescriptionBag());
 
             DenonHeosPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region EspaMaster
@@ -313,7 +355,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EspaMasterComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             EspaMasterPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region LookUpEditorOrg
@@ -323,6 +367,7 @@ namespace Sydefen.Editor.Tools
         private static void RegisterLookUpEditorOrg()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LookUpEditorOrgComponent", Images.GetImage("Panel_16.png"), Images.GetImage("Panel_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new LookUpEditorOrgPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("LookUpEditorOrgComponent", descriptions.GetPropertyDescriptionBag());
@@ -330,6 +375,7 @@ namespace Sydefen.Editor.Tools
             // The editor info class here is named "LookUpEditorOrgEditorInfos", without
             // "Property", unlike the other drivers. Use the name as it stands when searching.
             LookUpEditorOrgEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
 
@@ -345,7 +391,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HttpClientComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             HttpClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region HttpListener
@@ -359,7 +407,9 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HttpListenerComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             HttpListenerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
 
@@ -370,11 +420,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterWagoPfc()
         {
             EditorItemsProvider.Singleton.RegisterIcon("WagoPfcComponent", Images.GetImage("WAGO_PFC_16.png"), Images.GetImage("WAGO_PFC_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new WagoPfcComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("WagoPfcComponent", descriptions.GetPropertyDescriptionBag());
 
             WagoPfcPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
 
@@ -386,11 +438,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterAnimator()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AnimatorComponent", Images.GetImage("Pumpe1_Refresh_16.png"), Images.GetImage("Pumpe1_Refresh_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new AnimatorComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AnimatorComponent", descriptions.GetPropertyDescriptionBag());
 
             AnimatorPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
 
@@ -416,11 +470,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterTesla()
         {
             EditorItemsProvider.Singleton.RegisterIcon("TeslaComponent", Images.GetImage("Tesla_16.png"), Images.GetImage("Tesla_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new TeslaComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("TeslaComponent", descriptions.GetPropertyDescriptionBag());
 
             TeslaPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region EnOcean
@@ -431,11 +487,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterEnOcean()
         {
             EditorItemsProvider.Singleton.RegisterIcon("EnOceanComponent", Images.GetImage("enocean_16.png"), Images.GetImage("enocean_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new EnOceanComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EnOceanComponent", descriptions.GetPropertyDescriptionBag());
 
             EnOceanPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region Lutron
@@ -445,11 +503,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterLutron()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LutronComponent", Images.GetImage("Lutron_16.png"), Images.GetImage("Lutron_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new LutronComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("LutronComponent", descriptions.GetPropertyDescriptionBag());
 
             LutronPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
         #region Voxnet
@@ -459,11 +519,13 @@ namespace Sydefen.Editor.Tools
         private static void RegisterVoxnet()
         {
             EditorItemsProvider.Singleton.RegisterIcon("VoxnetComponent", Images.GetImage("Revox_16.png"), Images.GetImage("Revox_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new VoxnetComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("VoxnetComponent", descriptions.GetPropertyDescriptionBag());
 
             VoxnetPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
 
@@ -489,12 +551,14 @@ namespace Sydefen.Editor.Tools
         private static void RegisterZWave()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ZWaveComponent", Images.GetImage("z-wave_16.png"), Images.GetImage("z-wave_48.png"));
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new ZWaveComponentPropertyDescriptions();
             // Initialise before reading the bag, as in every other registration.
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ZWaveComponent", descriptions.GetPropertyDescriptionBag());
 
             ZWavePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         #endregion
     }

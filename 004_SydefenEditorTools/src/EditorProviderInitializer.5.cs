@@ -1,17 +1,25 @@
 using Sydefen.ComponentProvider.Descriptions;
 using Sydefen.ComponentProvider.Descriptions.AstroTimer;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.BacNetClient;
 using Sydefen.ComponentProvider.Descriptions.BacNetServer;
+#endif
 using Sydefen.ComponentProvider.Descriptions.BoseSoundTouch;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.CanBus;
 using Sydefen.ComponentProvider.Descriptions.DaliDisplay;
+#endif
 using Sydefen.ComponentProvider.Descriptions.DaliManager;
 using Sydefen.ComponentProvider.Descriptions.DBLogger;
 using Sydefen.ComponentProvider.Descriptions.DoorPhoneKit;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EnergyCounter;
 using Sydefen.ComponentProvider.Descriptions.EspaSlave;
+#endif
 using Sydefen.ComponentProvider.Descriptions.eKey;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Fidelio;
+#endif
 using Sydefen.ComponentProvider.Descriptions.FilePicker;
 using Sydefen.ComponentProvider.Descriptions.LookupEdit;
 using Sydefen.ComponentProvider.Descriptions.MaximumMonitor;
@@ -20,13 +28,19 @@ using Sydefen.ComponentProvider.Descriptions.MediaPlayer;
 using Sydefen.ComponentProvider.Descriptions.MediaViewer;
 using Sydefen.ComponentProvider.Descriptions.MinMaxAvg;
 using Sydefen.ComponentProvider.Descriptions.MJpegDecoder;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PBX;
+#endif
 using Sydefen.ComponentProvider.Descriptions.PrayTimer;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PushNotificationSender;
+#endif
 using Sydefen.ComponentProvider.Descriptions.ServerChecker;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SnmpManager;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapReceiver;
 using Sydefen.ComponentProvider.Descriptions.SpNetLogger;
+#endif
 using Sydefen.ComponentProvider.Descriptions.StartProgram;
 using Sydefen.ComponentProvider.Descriptions.ZigbeeLightLink;
 using Sydefen.ComponentProvider.TypeInfo;
@@ -64,7 +78,9 @@ namespace Sydefen.Editor.Tools
             // Property editor infos are set up last, after the descriptions for
             // "ZigbeeLightLinkComponent" are registered. Every Register method that has editor
             // infos keeps this order: icon, then descriptions, then editors.
+#if UNBUILT_016_EDITOR
             ZigbeeLightLinkPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -82,7 +98,9 @@ namespace Sydefen.Editor.Tools
                 "PrayTimerComponent",
                 descr.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             PrayTimerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -94,11 +112,13 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Bose-ST_16.png"),
                 Images.GetImage("Bose-ST_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new BoseSoundTouchComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
                 "BoseSoundTouchComponent",
                 descr.GetPropertyDescriptionBag());
+#endif
 
             BoseSoundTouchPropertyEditorInfos.InitPropertyEditorInfos();
         }
@@ -119,7 +139,9 @@ namespace Sydefen.Editor.Tools
                 "eKeyComponent",
                 descr.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             eKeyPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -131,6 +153,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("CAN-Bus_16.png"),
                 Images.GetImage("CAN-Bus_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new CanBusComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -138,6 +161,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             CanBusPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -149,6 +173,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Driver_ESPA444_Slave_16.png"),
                 Images.GetImage("Driver_ESPA444_Slave_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new EspaSlaveComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -156,6 +181,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             EspaSlavePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -170,11 +196,13 @@ namespace Sydefen.Editor.Tools
 
             // The description class name has no "Component" prefix, unlike most others here. It is
             // still used as a TypePropertyDescriptions.
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new SpNetLoggerPropertyDescription();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
                 "SpNetLoggerComponent",
                 descr.GetPropertyDescriptionBag());
+#endif
         }
 
         /// <summary>
@@ -192,7 +220,9 @@ namespace Sydefen.Editor.Tools
                 "MediaViewerComponent",
                 descr.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             MediaViewerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -204,6 +234,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Fidelio-FIAS_16.png"),
                 Images.GetImage("Fidelio-FIAS_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new FidelioComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -211,6 +242,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             FidelioPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -222,6 +254,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("PushNotification_16.png"),
                 Images.GetImage("PushNotification_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new PushNotificationSenderComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -229,6 +262,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             PushNotificationSenderPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -277,6 +311,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SIP-SERVER_16.png"),
                 Images.GetImage("SIP-SERVER_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new PBXPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -284,6 +319,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             PBXEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -296,6 +332,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Power meter_16.png"),
                 Images.GetImage("Power meter_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new EnergyCounterComponentPropertyDescription();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -303,6 +340,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             EnergyCounterPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -314,6 +352,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("BACnet-Client_16.png"),
                 Images.GetImage("BACnet-Client_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new BacNetClientComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -321,6 +360,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             BacNetClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -332,6 +372,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("BACnet-Server_16.png"),
                 Images.GetImage("BACnet-Server_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new BacNetServerComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -339,6 +380,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             BacNetServerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -419,11 +461,13 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("DALI-Driver_16.png"),
                 Images.GetImage("DALI-Driver_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new DaliDisplayDescription();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
                 "DaliDisplayComponent",
                 descr.GetPropertyDescriptionBag());
+#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "SnmpTrapReceiverComponent".
@@ -434,6 +478,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SNMP-Receiver_16.png"),
                 Images.GetImage("SNMP-Receiver_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new SnmpTrapReceiverComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -441,6 +486,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             SnmpTrapReceiverPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -453,6 +499,7 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SNMP-Manager_16.png"),
                 Images.GetImage("SNMP-Manager_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new SnmpManagerComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -460,6 +507,7 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             SnmpManagerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "DBLoggerComponent".
@@ -476,7 +524,9 @@ namespace Sydefen.Editor.Tools
                 "DBLoggerComponent",
                 descr.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             DBLoggerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "MJpegDecoderComponent".
@@ -512,7 +562,9 @@ namespace Sydefen.Editor.Tools
                 "DoorPhoneKitComponent",
                 descr.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             DoorPhoneKitEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -549,7 +601,9 @@ namespace Sydefen.Editor.Tools
                 "MaximumMonitorComponent",
                 descr.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             MaximumMonitorPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "StartProgramComponent".

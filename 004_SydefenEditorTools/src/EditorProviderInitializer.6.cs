@@ -2,10 +2,14 @@ using Sydefen.ComponentProvider.Descriptions;
 using Sydefen.ComponentProvider.Descriptions.CBus;
 using Sydefen.ComponentProvider.Descriptions.ChangeUser;
 using Sydefen.ComponentProvider.Descriptions.CMS;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.DigitalStrom;
 using Sydefen.ComponentProvider.Descriptions.Dali;
+#endif
 using Sydefen.ComponentProvider.Descriptions.FileLogger;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.FolderWatchFtp;
+#endif
 using Sydefen.ComponentProvider.Descriptions.IRTrans;
 using Sydefen.ComponentProvider.Descriptions.JsonXmlNodes;
 using Sydefen.ComponentProvider.Descriptions.CYTEZA;
@@ -17,16 +21,22 @@ using Sydefen.ComponentProvider.Descriptions.ModbusTcp;
 using Sydefen.ComponentProvider.Descriptions.ModbusUdp;
 using Sydefen.ComponentProvider.Descriptions.MultiIO;
 using Sydefen.ComponentProvider.Descriptions.NestedList;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Rapix;
+#endif
 using Sydefen.ComponentProvider.Descriptions.OperatingHoursMediator;
 using Sydefen.ComponentProvider.Descriptions.OpcDaClient;
 using Sydefen.ComponentProvider.Descriptions.OpcDaXmlClient;
 using Sydefen.ComponentProvider.Descriptions.OpcUaClient;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PhillipsHue;
+#endif
 using Sydefen.ComponentProvider.Descriptions.PresenceSimulation;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.QrCode;
 using Sydefen.ComponentProvider.Descriptions.SIB;
 using Sydefen.ComponentProvider.Descriptions.SnmpMibAgent;
+#endif
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapAgent;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
@@ -66,7 +76,9 @@ namespace Sydefen.Editor.Tools
             // Editor infos are set up through a static call rather than registered under the type
             // key. This class relies on that static initialiser alone to wire up the QR server
             // account settings editor.
+#if UNBUILT_016_EDITOR
             QRServerAccountSettingsEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -85,7 +97,9 @@ namespace Sydefen.Editor.Tools
             // The nested list editor infos are initialised through InitPropertyInfos, not
             // InitPropertyEditorInfos as in the other methods, so this line does not follow the
             // common call name.
+#if UNBUILT_016_EDITOR
             NestedListComponentPropertyEditorInfos.InitPropertyInfos();
+#endif
         }
 
         /// <summary>
@@ -95,12 +109,14 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("DigitalStromComponent", Images.GetImage("digitalstrom_16.png"), Images.GetImage("digitalstrom_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new DigitalStromComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DigitalStromComponent", propertyDescription.GetPropertyDescriptionBag());
 
             DigitalStromPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -116,7 +132,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CBusComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             CBusPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -126,12 +144,14 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("RapixComponent", Images.GetImage("Rapix_16.png"), Images.GetImage("Rapix_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new RapixComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("RapixComponent", propertyDescription.GetPropertyDescriptionBag());
 
             RapixPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -142,12 +162,14 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("PhillipsHueComponent", Images.GetImage("Driver_hue_16.png"), Images.GetImage("Driver_hue_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new PhillipsHueComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("PhillipsHueComponent", propertyDescription.GetPropertyDescriptionBag());
 
             PhillipsHuePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -157,12 +179,14 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("DaliComponent", Images.GetImage("DALI-Driver_16.png"), Images.GetImage("DALI-Driver_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new DaliComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DaliComponent", propertyDescription.GetPropertyDescriptionBag());
 
             DaliPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -172,12 +196,14 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("FolderWatchFtpComponent", Images.GetImage("FTP_16.png"), Images.GetImage("FTP_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new FolderWatchFtpComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FolderWatchFtpComponent", propertyDescription.GetPropertyDescriptionBag());
 
             FolderWatchFtpPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -192,7 +218,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("KoubachiComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             KoubachiPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -208,7 +236,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SnmpTrapAgentComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             SnmpTrapAgentPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -218,12 +248,14 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SnmpMibAgentComponent", Images.GetImage("SNMP-MIBAgent_16.png"), Images.GetImage("SNMP-MIBAgent_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new SnmpMibAgentComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SnmpMibAgentComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SnmpMibAgentPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -248,12 +280,14 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SIBComponent", Images.GetImage("Driver SIB_16.png"), Images.GetImage("Driver SIB_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new SIBComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SIBComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SIBPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -268,7 +302,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("IRTransComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             IRTransPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         private static void RegisterMultiIO()
@@ -283,7 +319,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("MultiIOComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             MultiIOPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -299,7 +337,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FileLoggerComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             FileLoggerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -315,7 +355,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusUdpComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             ModbusUdpPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -331,7 +373,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusTcpComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             ModbusTcpPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -347,7 +391,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             ModbusPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -362,7 +408,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcUaClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             OpcUaClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -378,7 +426,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcDaClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             OpcDaClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -393,7 +443,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcDaXmlClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             OpcDaXmlClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -408,7 +460,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("M2MComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             M2MPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         private static void RegisterM4M()
@@ -422,7 +476,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("M4MComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             M4MPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -437,7 +493,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CMSComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             CMSPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -466,7 +524,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("PresenceSimulationComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             PresenceSimulationPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>
@@ -482,7 +542,9 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CYTEZADataPointPlayerComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             CYTEZADataPointPlayerComponentEditorInfos.InitPropertyEditorInfos();
+#endif
         }
 
         /// <summary>

@@ -3,36 +3,56 @@ namespace Sydefen.Editor.Tools
   using ComponentProvider.ViewModelVisible;
 
   using ComponentProvider.Descriptions.DateTimeReceiver;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.DateTimeSender;
+#endif
   using ComponentProvider.Descriptions.BoseVolumeCheck;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.LastTimeValueReceived;
+#endif
   using ComponentProvider.Descriptions.Weather;
   using ComponentProvider.Descriptions.ThemeSelector;
   using ComponentProvider.Descriptions.AlarmClockEditor;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.MultiStateFanSwitch;
+#endif
   using ComponentProvider.Descriptions.HeatingClimate;
   using ComponentProvider.Descriptions.Smile;
   using ComponentProvider.Descriptions.ColorShowEditor;
   using ComponentProvider.Descriptions.ColorShow;
   using ComponentProvider.Descriptions.HandAutomaticSwitch;
   using ComponentProvider.Descriptions.Counter;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.AutoReset;
+#endif
   using ComponentProvider.Descriptions.RandomGenerator;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.EmailerComponent;
   using ComponentProvider.Descriptions.Emailer;
+#endif
   using ComponentProvider.Descriptions.CameraArchive;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.FaultManager;
+#endif
   using ComponentProvider.Descriptions.FaultManagerDisplay;
   using ComponentProvider.Descriptions.TextEdit;
   using ComponentProvider.Descriptions.Calendar;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.CalendarEditor;
+#endif
   using ComponentProvider.Descriptions.BACnetClientDisplay;
   using ComponentProvider.Descriptions.CodeLock;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.AlarmClock;
+#endif
   using ComponentProvider.Descriptions.TouchInput;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.LightScene;
+#endif
   using ComponentProvider.Descriptions.LightSceneDisplay;
+#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.SlidingSwitch;
+#endif
   using ComponentProvider.Descriptions.ConsumptionValueStorage;
   using ComponentProvider.TypeInfo;
   using Editor.Definitions.EditorItemProvider;
@@ -52,11 +72,13 @@ namespace Sydefen.Editor.Tools
 
       // A fresh description object is built for each registration and is used only to produce the
       // bag handed to the provider.
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new DateTimeReceiverComponentPropertyDescription();
       // This must run before GetPropertyDescriptionBag, so that the bag holds the filled-in
       // descriptions and not an empty set.
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DateTimeReceiverComponent", descriptions.GetPropertyDescriptionBag());
+#endif
 
       // Property editor setup runs last, after the type's descriptions are registered under the
       // same key. Keep that order when adding steps.
@@ -71,9 +93,11 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("DateTimeSenderComponent", Images.GetImage("Time to data bus_16.png"), Images.GetImage("Time to data bus_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new DateTimeSenderComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DateTimeSenderComponent", descriptions.GetPropertyDescriptionBag());
+#endif
     }
 
     /// <summary>
@@ -89,7 +113,9 @@ namespace Sydefen.Editor.Tools
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("BoseVolumeCheckComponent", descriptions.GetPropertyDescriptionBag());
       // Runs after the descriptions are registered, as in the other registrations that set up
       // editors.
+#if UNBUILT_016_EDITOR
       BoseVolumeCheckPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -100,9 +126,11 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("LastTimeValueReceivedComponent", Images.GetImage("Stamp_Clock_16.png"), Images.GetImage("Stamp_Clock_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new LastTimeValueReceivedComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("LastTimeValueReceivedComponent", descriptions.GetPropertyDescriptionBag());
+#endif
     }
 
     /// <summary>
@@ -118,7 +146,9 @@ namespace Sydefen.Editor.Tools
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("WeatherComponent", descriptions.GetPropertyDescriptionBag());
       // Initialised after the weather descriptions are registered, so any lookup by type key can
       // find them.
+#if UNBUILT_016_EDITOR
       WeatherComponentPropertyEditorInfo.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -154,9 +184,11 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("MultiStateFanSwitchComponent", Images.GetImage("Switch2_16.png"), Images.GetImage("Switch2_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new MultiStateFanSwitchComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("MultiStateFanSwitchComponent", descriptions.GetPropertyDescriptionBag());
+#endif
     }
 
     /// <summary>
@@ -243,9 +275,11 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("AutoResetComponent", Images.GetImage("Autoreset_16.png"), Images.GetImage("Autoreset_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new AutoResetComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AutoResetComponent", descriptions.GetPropertyDescriptionBag());
+#endif
     }
 
     /// <summary>
@@ -267,11 +301,13 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("EmailerComponent", Images.GetImage("Mails_16.png"), Images.GetImage("Mails_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new EmailerComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EmailerComponent", descriptions.GetPropertyDescriptionBag());
       // Initialised only after the emailer descriptions exist in the provider.
       EmailerComponentPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -284,7 +320,9 @@ namespace Sydefen.Editor.Tools
       var descriptions = new CameraArchiveComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CameraArchiveComponent", descriptions.GetPropertyDescriptionBag());
+#if UNBUILT_016_EDITOR
       CameraArchivePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -295,10 +333,12 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("FaultManagerComponent", Images.GetImage("Alarm Manager_16.png"), Images.GetImage("Alarm Manager_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new FaultManagerComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FaultManagerComponent", descriptions.GetPropertyDescriptionBag());
       FaultManagerComponentPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -324,7 +364,9 @@ namespace Sydefen.Editor.Tools
       var descriptions = new CalendarComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CalendarComponent", descriptions.GetPropertyDescriptionBag());
+#if UNBUILT_016_EDITOR
       CalendarPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -337,11 +379,13 @@ namespace Sydefen.Editor.Tools
       // changes every toolbox entry that uses them.
       EditorItemsProvider.Singleton.RegisterIcon("CalendarEditorComponent", Images.GetImage("Calendar_16.png"), Images.GetImage("Calendar_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new CalendarEditorComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CalendarEditorComponent", descriptions.GetPropertyDescriptionBag());
       // Initialised after the calendar editor descriptions are registered.
       CalendarEditorPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -368,7 +412,9 @@ namespace Sydefen.Editor.Tools
       var descriptions = new CodeLockComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CodeLockComponent", descriptions.GetPropertyDescriptionBag());
+#if UNBUILT_016_EDITOR
       CodeLockPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -379,10 +425,12 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("AlarmClockComponent", Images.GetImage("Alarm clock_16.png"), Images.GetImage("Alarm clock_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new AlarmClockComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AlarmClockComponent", descriptions.GetPropertyDescriptionBag());
       AlarmClockPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -416,10 +464,12 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("LightSceneComponent", Images.GetImage("Light control_16.png"), Images.GetImage("Light control_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new LightSceneComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("LightSceneComponent", descriptions.GetPropertyDescriptionBag());
       LightScenePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -442,10 +492,12 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("SlidingSwitchComponent", Images.GetImage("Slide switch_16.png"), Images.GetImage("Slide switch_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
       var descriptions = new SlidingSwitchComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SlidingSwitchComponent", descriptions.GetPropertyDescriptionBag());
       SlidingSwitchPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 
     /// <summary>
@@ -459,7 +511,9 @@ namespace Sydefen.Editor.Tools
       var descriptions = new ConsumptionValueStorageComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ConsumptionValueStorageComponent", descriptions.GetPropertyDescriptionBag());
+#if UNBUILT_016_EDITOR
       ConsumptionValueStoragePropertyEditorInfos.InitPropertyEditorInfos();
+#endif
     }
 	}
 }

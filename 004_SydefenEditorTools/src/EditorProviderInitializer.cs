@@ -5,46 +5,62 @@ using Sydefen.ComponentProvider.Descriptions.FTConnect;
 using Sydefen.ComponentProvider.Descriptions.DlmBridge;
 using Sydefen.ComponentProvider.Descriptions.ChargeHistoryBridge;
 using Sydefen.ComponentProvider.Descriptions.RestClient;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SystemInfo;
+#endif
 using Sydefen.ComponentProvider.Descriptions.CommeoCcuHV;
 using Sydefen.ComponentProvider.Descriptions.OcppClient;
 using Sydefen.ComponentProvider.Descriptions.Debugger;
 using Sydefen.ComponentProvider.Descriptions.EnergyPrices;
 using Sydefen.ComponentProvider.ViewModelVisible;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.UI.Resources.Includes.Microgrid;
 using Sydefen.UITinyShared.Resources.Includes.Microgrid;
 using Sydefen.UITinyShared.Resources.Includes.Controls;
+#endif
 
 namespace Sydefen.Editor.Tools
 {
 	#region Namespace Using
 
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.Component.Descriptions.ScreenSaver;
 	using ComponentProvider.Descriptions.SunForecast;
+#endif
 	using Definitions;
 	using Definitions.EditorItemProvider;
+#if UNBUILT_038_DESCRIPTION
 	using Definitions.Model.CalendarEditor;
 	using Sydefen.Component.Descriptions;
 	using Sydefen.Component.Descriptions.SwitchPageComponent;
+#endif
 	using Sydefen.ComponentProvider.Descriptions;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.GnuplotV2;
 	using Sydefen.ComponentProvider.Descriptions.KoubachiPlant;
+#endif
 	using Sydefen.ComponentProvider.Descriptions.MaximumMonitor;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.OperationCenter;
+#endif
 	using Sydefen.ComponentProvider.TypeInfo;
 	using Sydefen.Definitions;
 	using global::System.Collections.Generic;
 	using Sydefen.Editors;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.EnergyParsed;
 	using Sydefen.ComponentProvider.Descriptions.VpnWken;
 	using Sydefen.ComponentProvider.Descriptions.OcppEvse;
+#endif
 	using Sydefen.UI.Resources;
 	using global::System.Drawing;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.Polynomen;
 	using Sydefen.ComponentProvider.Descriptions.IotV1;
 	using Sydefen.ComponentProvider.Descriptions.DLMv2;
 	using Sydefen.ComponentProvider.Descriptions.OcppBridge;
 	using Sydefen.ComponentProvider.Descriptions.DataGrid;
+#endif
 
 	#endregion Namespace Using
 
@@ -65,8 +81,10 @@ namespace Sydefen.Editor.Tools
 
 			RegisterDefaultIcons();
 			RegisterComponents();
+#if UNBUILT_038_DESCRIPTION
 			RegisterEditors();
 			RegisterSerializerProvider();
+#endif
 		}
 
 		/// <summary>
@@ -187,6 +205,7 @@ namespace Sydefen.Editor.Tools
 
 			//Register Tag Definitions
 
+#if UNBUILT_038_DESCRIPTION
 			EditorItemsProvider.Singleton.RegisterGroup(TagType.DisplayAndSignal, Sydefen.UI.Resources.UIElementTitle.COMPONENTS_GROUP_DISPLAY_AND_SIGNAL_TITLE);
 			// Groups are registered before any component, so components tagged with these TagType
 			// values find a titled group. Each TagType is registered exactly once.
@@ -204,6 +223,7 @@ namespace Sydefen.Editor.Tools
 			EditorItemsProvider.Singleton.RegisterGroup(TagType.eMobility, Sydefen.UI.Resources.UIElementTitle.COMPONENTS_GROUP_EMOBILITY_TITLE);
 			EditorItemsProvider.Singleton.RegisterGroup(TagType.IoT, Sydefen.UI.Resources.UIElementTitle.COMPONENTS_GROUP_IOT_TITLE);
 			EditorItemsProvider.Singleton.RegisterGroup(TagType.Multimedia, Sydefen.UI.Resources.UIElementTitle.COMPONENTS_GROUP_MULTIMEDIA_TITLE);
+#endif
 
 			//Display-and-Signal
 			RegisterSwitchText();
@@ -236,8 +256,10 @@ namespace Sydefen.Editor.Tools
 			RegisterEmailer();
 			RegisterCameraArchive();
 			//Navigation
+#if UNBUILT_038_DESCRIPTION
 			RegisterSwitchPageComponent();
 			RegisterSwitchPageComboBoxComponent();
+#endif
 			RegisterTriStateButton();
 			RegisterPolygonButton();
 			RegisterController();
@@ -258,7 +280,9 @@ namespace Sydefen.Editor.Tools
 			RegisterRichText();
 			RegisterGraphicalLogic();
 			RegisterSequenceComponent();
+#if UNBUILT_038_DESCRIPTION
 			RegisterMulticonverterComponent();
+#endif
 			RegisterCounter();
 			RegisterRandomGenerator();
 			RegisterAutoReset();
@@ -319,7 +343,9 @@ namespace Sydefen.Editor.Tools
 			RegisterFilePicker();
 			RegisterStartProgram();
 			RegisterMaximumMonitor();
+#if UNBUILT_038_DESCRIPTION
 			RegisterSimpleStringParserComponent();
+#endif
 			RegisterMaximumMonitorEditor();
 			RegisterMJpegDecoder();
 			RegisterDBLogger();
@@ -526,7 +552,9 @@ namespace Sydefen.Editor.Tools
 
 			// Static editor infos for this component are initialized after its descriptions have
 			// been registered.
+#if UNBUILT_016_EDITOR
 			RestClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterIEC60870Server()
@@ -539,7 +567,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("IEC60870ServerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			IEC60870ServerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterFTConnectNew()
@@ -552,7 +582,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FTConnectComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			FTConnectPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
     private static void RegisterEnergyPrices()
@@ -576,7 +608,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DebuggerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			DebuggerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterSystemInfo()
@@ -584,11 +618,13 @@ namespace Sydefen.Editor.Tools
 			// The key is "SystemInfoComponent"; the image names do not match it.
 			EditorItemsProvider.Singleton.RegisterIcon("SystemInfoComponent", Sydefen.ComponentProvider.ViewModelVisible.Images.GetImage("Speedometer_16.png"), Sydefen.ComponentProvider.ViewModelVisible.Images.GetImage("Speedometer_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
 			Sydefen.ComponentProvider.Descriptions.TypePropertyDescriptions typePropertyDescriptions = new SystemInfoPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SystemInfoComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			SystemInfoPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterOcppClient()
@@ -599,7 +635,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OcppClientComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			OcppClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterChargeHistoryBridge()
