@@ -81,10 +81,8 @@ namespace Sydefen.Editor.Tools
 
 			RegisterDefaultIcons();
 			RegisterComponents();
-#if UNBUILT_038_DESCRIPTION
 			RegisterEditors();
 			RegisterSerializerProvider();
-#endif
 		}
 
 		/// <summary>
@@ -205,7 +203,6 @@ namespace Sydefen.Editor.Tools
 
 			//Register Tag Definitions
 
-#if UNBUILT_038_DESCRIPTION
 			EditorItemsProvider.Singleton.RegisterGroup(TagType.DisplayAndSignal, Sydefen.UI.Resources.UIElementTitle.COMPONENTS_GROUP_DISPLAY_AND_SIGNAL_TITLE);
 			// Groups are registered before any component, so components tagged with these TagType
 			// values find a titled group. Each TagType is registered exactly once.
@@ -223,7 +220,6 @@ namespace Sydefen.Editor.Tools
 			EditorItemsProvider.Singleton.RegisterGroup(TagType.eMobility, Sydefen.UI.Resources.UIElementTitle.COMPONENTS_GROUP_EMOBILITY_TITLE);
 			EditorItemsProvider.Singleton.RegisterGroup(TagType.IoT, Sydefen.UI.Resources.UIElementTitle.COMPONENTS_GROUP_IOT_TITLE);
 			EditorItemsProvider.Singleton.RegisterGroup(TagType.Multimedia, Sydefen.UI.Resources.UIElementTitle.COMPONENTS_GROUP_MULTIMEDIA_TITLE);
-#endif
 
 			//Display-and-Signal
 			RegisterSwitchText();
@@ -256,10 +252,8 @@ namespace Sydefen.Editor.Tools
 			RegisterEmailer();
 			RegisterCameraArchive();
 			//Navigation
-#if UNBUILT_038_DESCRIPTION
 			RegisterSwitchPageComponent();
 			RegisterSwitchPageComboBoxComponent();
-#endif
 			RegisterTriStateButton();
 			RegisterPolygonButton();
 			RegisterController();
@@ -280,9 +274,7 @@ namespace Sydefen.Editor.Tools
 			RegisterRichText();
 			RegisterGraphicalLogic();
 			RegisterSequenceComponent();
-#if UNBUILT_038_DESCRIPTION
 			RegisterMulticonverterComponent();
-#endif
 			RegisterCounter();
 			RegisterRandomGenerator();
 			RegisterAutoReset();
@@ -343,9 +335,7 @@ namespace Sydefen.Editor.Tools
 			RegisterFilePicker();
 			RegisterStartProgram();
 			RegisterMaximumMonitor();
-#if UNBUILT_038_DESCRIPTION
 			RegisterSimpleStringParserComponent();
-#endif
 			RegisterMaximumMonitorEditor();
 			RegisterMJpegDecoder();
 			RegisterDBLogger();

@@ -578,9 +578,13 @@ namespace DevExpress.XtraBars
         public Guid Guid { get; set; }
     }
 
-    public class BarAndDockingController : Component
+    public class BarAndDockingController : Component, ISupportInitialize
     {
         public BarAndDockingController() { }
+
+        /// <summary>The designer's initialization bracket; nothing to defer.</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
         public BarAndDockingController(IContainer container) { container?.Add(this); }
         public BarPropertiesBar PropertiesBar { get; } = new BarPropertiesBar();
         public BarPropertiesDocking PropertiesDocking { get; } = new BarPropertiesDocking();
@@ -696,9 +700,13 @@ namespace DevExpress.XtraBars
     public class StandaloneBarDockControl : BarDockControl { }
 
     /// <summary>A control shown as the drop-down of a bar button.</summary>
-    public class PopupControlContainer : Panel, DevExpress.Utils.Menu.IDXDropDownControl
+    public class PopupControlContainer : Panel, DevExpress.Utils.Menu.IDXDropDownControl, ISupportInitialize
     {
         ToolStripDropDown dropDown;
+
+        /// <summary>The designer's initialization bracket; nothing to defer.</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public PopupControlContainer() { Visible = false; }
         public PopupControlContainer(IContainer container) : this() { container?.Add(this); }
@@ -744,9 +752,13 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>A context menu of bar items, on a ContextMenuStrip.</summary>
-    public class PopupMenu : Component, DevExpress.Utils.Menu.IDXDropDownControl
+    public class PopupMenu : Component, DevExpress.Utils.Menu.IDXDropDownControl, ISupportInitialize
     {
         ContextMenuStrip strip;
+
+        /// <summary>The designer's initialization bracket; nothing to defer.</summary>
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public PopupMenu() { LinksPersistInfo.Target = ItemLinks; }
         public PopupMenu(IContainer container) : this() { container?.Add(this); }

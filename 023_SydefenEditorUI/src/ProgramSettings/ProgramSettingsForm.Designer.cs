@@ -121,6 +121,12 @@ namespace Sydefen.Editor.UI.ProgramSettings
             // imageList1
             // 
             this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            // The list's image stream is not in the resources (the images are missing): four blank
+            // placeholders stand for the navigation bar's images that the keys below name.
+            for (int i = this.imageList1.Images.Count; i < 4; i++)
+            {
+                this.imageList1.Images.Add(new System.Drawing.Bitmap(32, 32));
+            }
             this.imageList1.TransparentColor = System.Drawing.Color.White;
             this.imageList1.Images.SetKeyName(0, "");
             this.imageList1.Images.SetKeyName(1, "");

@@ -120,6 +120,11 @@ namespace Sydefen.Component.Definitions
             get { return (System.Windows.Controls.Control)_Ctrl; }
             set { _Ctrl = value; }
         }
+
+        object ISydefenComponentViewModel.Ctrl
+        {
+            get { return _Ctrl; }
+        }
         #endregion Properties
 
         #region INotifyPropertyChanged
