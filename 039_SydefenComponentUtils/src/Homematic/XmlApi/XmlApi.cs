@@ -6,6 +6,7 @@ using Sydefen.ComponentUtils.Homematic.Apis;
 using Sydefen.Definitions;
 using Sydefen.Utils;
 using Sydefen.Utils.NetworkAndWebClasses;
+using XML_Helper = Sydefen.Utils.XML_Helper;
 
 namespace Sydefen.ComponentUtils.Homematic.XmlApi
 {
