@@ -102,7 +102,13 @@ namespace Sydefen.ComponentUtils.Nanoleaf
             Brightness,
             Hue,
             Satturation,
-            ColorTemperature
+            ColorTemperature,
+            // The names the component gives the same states.
+            State_On = OnOff,
+            State_Brightness = Brightness,
+            State_Hue = Hue,
+            State_Saturation = Satturation,
+            State_ColorTemperature = ColorTemperature
         }
         /// <summary>
         /// State is returned boxed: a nullable bool for OnOff and a nullable long for the numeric
