@@ -19,7 +19,7 @@ namespace Sydefen.ComponentUtils.Homematic.XmlRpcApi
         [XmlRpcMethod("listDevices")]
         DeviceDescription[] ListDevices();
 
-        [XmlRpcMethod("getParamSetDescription")]
+        [XmlRpcMethod("getParamsetDescription")]
         XmlRpcStruct GetParamSetDescription(string ADDRESS, string PARAMSET_TYPE);
 
         [XmlRpcMethod("getParamset")]

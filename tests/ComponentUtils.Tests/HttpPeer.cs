@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace ComponentUtils.Tests
+{
+    /// <summary>
+    /// Test helper in place of a device or server that speaks HTTP: listens on the given prefix
+    /// (e.g. http://127.0.0.1:2001/) and answers each request through a given function of the
+    /// method, the path with its query and the body; the answer's status code and body. The
+    /// requests received are kept as "METHOD path body".
+    /// </summary>
+    public sealed class HttpPeer : IDisposable
+    {
+        private readonly HttpListener _Listener = new HttpListener();
+        private readonly Func<string, string, string, Tuple<int, string>> _Answer;
+        private readonly List<string> _Received = new List<string>();
+
+        public HttpPeer(string prefix, Func<string, string, string, Tuple<int, string>> answer)
+        {
+            _Answer = answer;
+            _Listener.Prefixes.Add(prefix);
+            _Listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        public List<string> Received
+        {
+            get
+            {
+                lock (_Received)
+                {
+                    return new List<string>(_Received);
+                }
+            }
+        }
+
+        private void Serve()
+        {
+            while (_Listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = _Listener.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                string body;
+                using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                {
+                    body = reader.ReadToEnd();
+                }
+                string path = context.Request.Url.PathAndQuery;
+                lock (_Received)
+                {
+                    _Received.Add(context.Request.HttpMethod + " " + path + " " + body);
+                }
+                Tuple<int, string> answer = _Answer(context.Request.HttpMethod, path, body);
+                context.Response.StatusCode = answer.Item1;
+                byte[] bytes = Encoding.UTF8.GetBytes(answer.Item2 ?? "");
+                context.Response.ContentLength64 = bytes.Length;
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.OutputStream.Close();
+            }
+        }
+
+        public void Dispose()
+        {
+            _Listener.Close();
+        }
+    }
+}
