@@ -12,7 +12,7 @@ namespace Sydefen.Utils
         /// The message of the exception and of each inner exception, outermost first, joined by
         /// " - ".
         /// </summary>
-        public static string GetaAllMessages(Exception ex)
+        public static string GetaAllMessages(this Exception ex)
         {
             StringBuilder sb = new StringBuilder();
             for (Exception e = ex; e != null; e = e.InnerException)

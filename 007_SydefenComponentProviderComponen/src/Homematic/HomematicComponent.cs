@@ -878,11 +878,11 @@ namespace Sydefen.ComponentProvider.Components.Homematic
             try
             {
                 string propertyName = "";
-                if (_Property_Connection.Api == Api.Xml)
+                if (_Property_Connection.Api == Api.XmlRpc)
                 {
                     propertyName = channel.PropertyName;
                 }
-                else if (_Property_Connection.Api == Api.JsonRpc)
+                else if (_Property_Connection.Api == Api.Xml)
                 {
                     propertyName = channel.IseId;
                 }
@@ -1279,11 +1279,11 @@ namespace Sydefen.ComponentProvider.Components.Homematic
 
             try
             {
-                // The JsonRpc path collects all fetched data into lookup tables first and then
+                // The XML-API path collects all fetched data into lookup tables first and then
                 // distributes them over the configured channels in one loop. Tables for groups
                 // that were not due stay empty, so their channels are skipped in that pass rather
                 // than reset.
-                if (_Property_Connection.Api == Api.JsonRpc)
+                if (_Property_Connection.Api == Api.Xml)
                 {
                     Dictionary<string, object> eventValues = new Dictionary<string, object>();
                     Dictionary<string, object> masterValues = new Dictionary<string, object>();
@@ -1653,9 +1653,9 @@ namespace Sydefen.ComponentProvider.Components.Homematic
                         }
                     }
                 }
-                else if (_Property_Connection.Api == Api.Xml)
+                else if (_Property_Connection.Api == Api.XmlRpc)
                 {
-                    // The Xml path polls each readable, in-use channel on its own. A
+                    // The XML-RPC path polls each readable, in-use channel on its own. A
                     // PollingIntervalSeconds of 0 means the global UpdateDelay applies, and a stop
                     // request ends the loop early.
                     foreach (HomematicDeviceChannel channel in this._Property_Channels.Values)
