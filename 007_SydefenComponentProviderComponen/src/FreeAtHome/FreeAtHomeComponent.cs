@@ -1209,9 +1209,9 @@ namespace Sydefen.ComponentProvider.Components.FreeAtHome
                                                            parentChannel.FreeAtHomeId, 
                                                            Channel.FreeAtHomeId, 
                                                            astring,
-                                                           ref self,
-                                                           ref errormessages,
-                                                           ref stc);
+                                                           out self,
+                                                           out errormessages,
+                                                           out stc);
                             if(!suc)
                                 PrintMessageToDebugSp("Error sending value: <" + astring + "> to " + parentSysApp.FreeAtHomeId + "/" + parentDevice.FreeAtHomeId + "." + parentChannel.FreeAtHomeId + "." + Channel.FreeAtHomeId + ": " + errormessages, false, false);
                             else
