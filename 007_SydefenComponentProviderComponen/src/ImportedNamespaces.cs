@@ -94,3 +94,4 @@ namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
 namespace Sydefen.VoIP { }
+namespace Sydefen.ComponentModel.Facade.MergeListTrimmer { }

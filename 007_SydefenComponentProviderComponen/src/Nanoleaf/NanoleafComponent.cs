@@ -1,7 +1,7 @@
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentUtils.Nanoleaf;
 using Sydefen.ComponentUtils.Nanoleaf.ControllerInfoResponse;
-using Sydefen.ComponentUtils.Nanoleaf.Functions;
+using static Sydefen.ComponentUtils.Nanoleaf.Functions;
 using Sydefen.Component.Communication.Facade;
 using Sydefen.Definitions;
 using Sydefen.Definitions.DataPoint;
@@ -19,6 +19,9 @@ using Sydefen.Utils;
 
 namespace Sydefen.ComponentProvider.Components.Nanoleaf
 {
+    // The panel of the definitions, not the namespace of the Panel component beside this one.
+    using Panel = Sydefen.Definitions.Nanoleaf.Panel;
+
     public class NanoleafComponent : SydefenComponent
     {
         #region Properties
@@ -1191,6 +1194,7 @@ namespace Sydefen.ComponentProvider.Components.Nanoleaf
         }
     }
 
+#if NANOLEAF_MERGE_LIST_TRIMMER // repeats the trimmers of EffectsSharedPropertyCandidateListTrimmer.cs and PanelsSharedPropertyCandidateListTrimmer.cs (built), written for a list merge API nothing else has
     public static class EffectsSharedPropertyCandidateListTrimmer
     {
         /// <summary>
@@ -1381,4 +1385,5 @@ namespace Sydefen.ComponentProvider.Components.Nanoleaf
 
         #endregion Member
     }
+#endif
 }

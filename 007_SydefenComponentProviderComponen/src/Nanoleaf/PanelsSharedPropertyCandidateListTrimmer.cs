@@ -11,6 +11,9 @@ using System.Collections;
 
 namespace Sydefen.ComponentProvider.Components.Nanoleaf
 {
+    // The panel of the definitions, not the namespace of the Panel component beside this one.
+    using Panel = Sydefen.Definitions.Nanoleaf.Panel;
+
     /// <summary>
     /// Brings the panel shared properties in line with a freshly read panel list; each panel owns
     /// four byte properties, one per channel Red, Green, Blue and Blink.
