@@ -93,3 +93,6 @@ namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
+namespace Sydefen.Serializer { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentTools { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Info { internal static class NamespaceMarker { } }

@@ -11,3 +11,4 @@ namespace Sydefen.Utils.Util { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.BluegigaBLEController { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ErrorProtocol { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Html { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.IEC60870 { internal static class NamespaceMarker { } }

@@ -46,8 +46,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                 // The set of property names removed for each TypeId must match the set created for
                 // that TypeId further down. Otherwise properties are left behind, or RemoveSp logs
                 // "SP not found".
-                if (chan.TypeId == TypeID.SinglePointWithStatusChangedDetectionInfAort ||
-                    chan.TypeId == TypeID.SinglePointWithStatusChangedDetectionIdentRet)
+                if (chan.TypeId == TypeID.C_RC_NA_1 ||
+                    chan.TypeId == TypeID.C_RC_TA_1)
                 {
                     // SinglePointWithStatusChangedDetection
                     RemoveSp(candidate, spbag, cfac,
@@ -59,11 +59,11 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                         HelperFunctions.GetSpNameFromChannelName(chan, "SpNameSuffixStepHigher"));
                 }
                 else
-                if (chan.TypeId == TypeID.SinglePointDetectionInfAort ||
-                    chan.TypeId == TypeID.SinglePointDetectionIdentRet ||
-                    chan.TypeId == TypeID.SinglePointInfAort ||
-                    chan.TypeId == TypeID.SinglePointIdentRet ||
-                    chan.TypeId == TypeID.SinglePointWithTimestampRet)
+                if (chan.TypeId == TypeID.C_DC_NA_1 ||
+                    chan.TypeId == TypeID.C_DC_TA_1 ||
+                    chan.TypeId == TypeID.M_DP_NA_1 ||
+                    chan.TypeId == TypeID.M_DP_TA_1 ||
+                    chan.TypeId == TypeID.M_DP_TB_1)
                 {
                     // The single-point group owns Value, two Bit properties and four State
                     // properties. All seven are removed together.
@@ -77,16 +77,16 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                     RemoveSp(candidate, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(chan, "SpNameSuffixDoublePoint_State4"));
                 }
                 else
-                    if (chan.TypeId == TypeID.IntegratedTotalsRet ||
-                        chan.TypeId == TypeID.IntegratedTotalsInf ||
-                        chan.TypeId == TypeID.IntegratedTotalsAortRet)
+                    if (chan.TypeId == TypeID.M_IT_TA_1 ||
+                        chan.TypeId == TypeID.M_IT_NA_1 ||
+                        chan.TypeId == TypeID.M_IT_TB_1)
                 {
                         // Integrated totals own Value and a CounterReset flag.
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(chan, "Value"));
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(chan, "SpNameSuffixIntegratedTotal_CounterReset"));
                     }
-                    else if (chan.TypeId == TypeID.Bits32StringSendMonitorFormated ||
-                            chan.TypeId == TypeID.Bits32StringSendRet || chan.TypeId == TypeID.Bits32StringSendAortRet)
+                    else if (chan.TypeId == TypeID.M_BO_NA_1 ||
+                            chan.TypeId == TypeID.M_BO_TA_1 || chan.TypeId == TypeID.M_BO_TB_1)
                     {
                         // The 32-bit string types own Value plus one BinaryOutput property per
                         // bit.
@@ -99,8 +99,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                             HelperFunctions.GetSpNameFromChannelName(chan, "SpNameSuffixBinaryOutput", i));
                         }
                     }
-                    else if (chan.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionAortRet ||
-                            chan.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionRet)
+                    else if (chan.TypeId == TypeID.C_BO_TA_1 ||
+                            chan.TypeId == TypeID.C_BO_NA_1)
                     {
                         // The 32-bit status types use the same Value plus 32 BinaryOutput name
                         // layout as the string types.
@@ -111,9 +111,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                             HelperFunctions.GetSpNameFromChannelName(chan, "SpNameSuffixBinaryOutput", i));
                         }
                     }
-                    else if (chan.TypeId == TypeID.ParameterOfMeasuredValue_Normalized_Inf ||
-                    chan.TypeId == TypeID.ParameterOfMeasuredValue_Scaled_Inf ||
-                        chan.TypeId == TypeID.ParameterOfMeasuredValue_ShortFloat_Inf)
+                    else if (chan.TypeId == TypeID.P_ME_NA_1 ||
+                    chan.TypeId == TypeID.P_ME_NB_1 ||
+                        chan.TypeId == TypeID.P_ME_NC_1)
                     {
                         // Parameter types own Value and an Active flag.
                         RemoveSp(candidate, spbag, cfac,
@@ -165,8 +165,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                 Channel channel = (Channel)candidate;
                 // Creation mirrors the removal branches above type for type. A TypeId added here
                 // needs a matching removal branch, and a matching name list in the rename path.
-                if (channel.TypeId == TypeID.SinglePointWithStatusChangedDetectionInfAort ||
-                    channel.TypeId == TypeID.SinglePointWithStatusChangedDetectionIdentRet)
+                if (channel.TypeId == TypeID.C_RC_NA_1 ||
+                    channel.TypeId == TypeID.C_RC_TA_1)
                 {
                     // SinglePointWithStatusChangedDetection
                         spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channel, "SpNameSuffixStepLower"), typeof(bool),
@@ -178,9 +178,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                     }
                     else
                     {
-                        if (channel.TypeId == TypeID.SinglePointDetectionInfAort ||
-                            channel.TypeId == TypeID.SinglePointDetectionIdentRet ||
-                            channel.TypeId == TypeID.SinglePointInfAort)
+                        if (channel.TypeId == TypeID.C_DC_NA_1 ||
+                            channel.TypeId == TypeID.C_DC_TA_1 ||
+                            channel.TypeId == TypeID.M_DP_NA_1)
                         {
                             // Value takes the channel's own send and receive types.
                             // valueReciveHandler is attached so that incoming writes reach the
@@ -199,8 +199,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                             spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channel, "SpNameSuffixDoublePoint_State4"), null, new Type[] { typeof(object) }, valueReciveHandler, null, false, false);
                         }
                         else
-                            if (channel.TypeId == TypeID.SinglePointIdentRet ||
-                            channel.TypeId == TypeID.SinglePointWithTimestampRet)
+                            if (channel.TypeId == TypeID.M_DP_TA_1 ||
+                            channel.TypeId == TypeID.M_DP_TB_1)
                         {
                             // For these two TypeIds the Bit and State properties are the reverse:
                             // send-only bool with no handler. The direction depends on the TypeId,
@@ -221,9 +221,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                 typeof(bool), null, null, null, false, false);
                         }
                         else
-                            if (channel.TypeId == TypeID.IntegratedTotalsRet ||
-                            channel.TypeId == TypeID.IntegratedTotalsInf ||
-                            channel.TypeId == TypeID.IntegratedTotalsAortRet)
+                            if (channel.TypeId == TypeID.M_IT_TA_1 ||
+                            channel.TypeId == TypeID.M_IT_NA_1 ||
+                            channel.TypeId == TypeID.M_IT_TB_1)
                         {
                             spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channel, "Value"),
                                 channel.GetTypeSending(), channel.GetTypeReceiving(), valueReciveHandler, null, false, false);
@@ -232,8 +232,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                 typeof(bool), null, null, null, false, false);
                         }
                         else
-                            if (channel.TypeId == TypeID.Bits32StringSendMonitorFormated ||
-                            channel.TypeId == TypeID.Bits32StringSendRet || channel.TypeId == TypeID.Bits32StringSendAortRet)
+                            if (channel.TypeId == TypeID.M_BO_NA_1 ||
+                            channel.TypeId == TypeID.M_BO_TA_1 || channel.TypeId == TypeID.M_BO_TB_1)
                         {
                             spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channel, "Value"),
                                 channel.GetTypeSending(), channel.GetTypeReceiving(), valueReciveHandler, null, false, false);
@@ -246,8 +246,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                             }
                     }
                         else
-                            if (channel.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionAortRet ||
-                            channel.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionRet)
+                            if (channel.TypeId == TypeID.C_BO_TA_1 ||
+                            channel.TypeId == TypeID.C_BO_NA_1)
                         {
                             spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channel, "Value"),
                                 channel.GetTypeSending(), channel.GetTypeReceiving(), valueReciveHandler, null, false, false);
@@ -259,9 +259,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                             }
                         }
                         else
-                            if (channel.TypeId == TypeID.ParameterOfMeasuredValue_Normalized_Inf ||
-                            channel.TypeId == TypeID.ParameterOfMeasuredValue_Scaled_Inf ||
-                            channel.TypeId == TypeID.ParameterOfMeasuredValue_ShortFloat_Inf)
+                            if (channel.TypeId == TypeID.P_ME_NA_1 ||
+                            channel.TypeId == TypeID.P_ME_NB_1 ||
+                            channel.TypeId == TypeID.P_ME_NC_1)
                         {
                         spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channel, "Value"), 
                             channel.GetTypeSending(), channel.GetTypeReceiving(), valueReciveHandler, null, false, false);
@@ -426,19 +426,19 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                         {
                         // This removal block follows the old channel's settings and matches the
                         // removal in Trim.
-                        if (channelOld.TypeId == TypeID.SinglePointWithStatusChangedDetectionInfAort ||
-                                    channelOld.TypeId == TypeID.SinglePointWithStatusChangedDetectionIdentRet)
+                        if (channelOld.TypeId == TypeID.C_RC_NA_1 ||
+                                    channelOld.TypeId == TypeID.C_RC_TA_1)
                             {
                                 // SinglePointWithStatusChangedDetection
                                 RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixStepLower"));
                                 RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixStepHigher"));
                             }
                             else
-                                if (channelOld.TypeId == TypeID.SinglePointDetectionInfAort ||
-                                    channelOld.TypeId == TypeID.SinglePointDetectionIdentRet ||
-                                    channelOld.TypeId == TypeID.SinglePointInfAort ||
-                                    channelOld.TypeId == TypeID.SinglePointIdentRet ||
-                                    channelOld.TypeId == TypeID.SinglePointWithTimestampRet)
+                                if (channelOld.TypeId == TypeID.C_DC_NA_1 ||
+                                    channelOld.TypeId == TypeID.C_DC_TA_1 ||
+                                    channelOld.TypeId == TypeID.M_DP_NA_1 ||
+                                    channelOld.TypeId == TypeID.M_DP_TA_1 ||
+                                    channelOld.TypeId == TypeID.M_DP_TB_1)
                             {
                                 RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
                                 RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixDoublePoint_Bit1"));
@@ -449,17 +449,17 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                 RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixDoublePoint_State4"));
                             }
                             else
-                                if (channelOld.TypeId == TypeID.IntegratedTotalsRet ||
-                                    channelOld.TypeId == TypeID.IntegratedTotalsInf ||
-                            channelOld.TypeId == TypeID.IntegratedTotalsAortRet)
+                                if (channelOld.TypeId == TypeID.M_IT_TA_1 ||
+                                    channelOld.TypeId == TypeID.M_IT_NA_1 ||
+                            channelOld.TypeId == TypeID.M_IT_TB_1)
                             {
                             RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
                             RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixIntegratedTotal_CounterReset"));
                             }
                             else
-                                if (channelOld.TypeId == TypeID.Bits32StringSendMonitorFormated ||
-                                channelOld.TypeId == TypeID.Bits32StringSendRet ||
-                                channelOld.TypeId == TypeID.Bits32StringSendAortRet)
+                                if (channelOld.TypeId == TypeID.M_BO_NA_1 ||
+                                channelOld.TypeId == TypeID.M_BO_TA_1 ||
+                                channelOld.TypeId == TypeID.M_BO_TB_1)
                             {
                                 RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
                                 for (int i = 0; i < 32; i++)
@@ -469,8 +469,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                 }
                             }
                             else
-                                if (channelOld.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionAortRet ||
-                                channelOld.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionRet)
+                                if (channelOld.TypeId == TypeID.C_BO_TA_1 ||
+                                channelOld.TypeId == TypeID.C_BO_NA_1)
                             {
                                 RemoveSp(channelOld, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
                                 for (int i = 0; i < 32; i++)
@@ -480,9 +480,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                 }
                             }
                             else
-                                if (channelOld.TypeId == TypeID.ParameterOfMeasuredValue_Normalized_Inf ||
-                                    channelOld.TypeId == TypeID.ParameterOfMeasuredValue_Scaled_Inf ||
-                                    channelOld.TypeId == TypeID.ParameterOfMeasuredValue_ShortFloat_Inf)
+                                if (channelOld.TypeId == TypeID.P_ME_NA_1 ||
+                                    channelOld.TypeId == TypeID.P_ME_NB_1 ||
+                                    channelOld.TypeId == TypeID.P_ME_NC_1)
                             {
                                 RemoveSp(channelOld, spbag, cfac,
                                     HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
@@ -518,8 +518,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
 
                             // The creation block follows the new channel's settings. It mirrors
                             // the creation in Trim, and the directions per TypeId are the same.
-                            if (channelNew.TypeId == TypeID.SinglePointWithStatusChangedDetectionInfAort ||
-                                channelNew.TypeId == TypeID.SinglePointWithStatusChangedDetectionIdentRet)
+                            if (channelNew.TypeId == TypeID.C_RC_NA_1 ||
+                                channelNew.TypeId == TypeID.C_RC_TA_1)
                             {
                                 // SinglePointWithStatusChangedDetection
                                 spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channelNew, "SpNameSuffixStepLower"), typeof(bool),
@@ -529,9 +529,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                             }
                             else
                             {
-                                if (channelNew.TypeId == TypeID.SinglePointDetectionInfAort ||
-                                    channelNew.TypeId == TypeID.SinglePointDetectionIdentRet ||
-                                    channelNew.TypeId == TypeID.SinglePointInfAort)
+                                if (channelNew.TypeId == TypeID.C_DC_NA_1 ||
+                                    channelNew.TypeId == TypeID.C_DC_TA_1 ||
+                                    channelNew.TypeId == TypeID.M_DP_NA_1)
                                 {
                                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channelNew, "Value"),
                                         channelNew.GetTypeSending(), channelNew.GetTypeReceiving(), (SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate)valueReciveHandler, null, false, false);
@@ -544,8 +544,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channelNew, "SpNameSuffixDoublePoint_State4"), null, new Type[] { typeof(object) }, (SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate)valueReciveHandler, null, false, false);
                                 }
                                 else
-                                if (channelNew.TypeId == TypeID.SinglePointIdentRet ||
-                                    channelNew.TypeId == TypeID.SinglePointWithTimestampRet)
+                                if (channelNew.TypeId == TypeID.M_DP_TA_1 ||
+                                    channelNew.TypeId == TypeID.M_DP_TB_1)
                                 {
                                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channelNew, "Value"),
                                         channelNew.GetTypeSending(), channelNew.GetTypeReceiving(), (SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate)valueReciveHandler, null, false, false);
@@ -563,9 +563,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                         typeof(bool), null, null, null, false, false);
                                 }
                                 else
-                                if (channelNew.TypeId == TypeID.IntegratedTotalsRet ||
-                                    channelNew.TypeId == TypeID.IntegratedTotalsInf ||
-                                    channelNew.TypeId == TypeID.IntegratedTotalsAortRet)
+                                if (channelNew.TypeId == TypeID.M_IT_TA_1 ||
+                                    channelNew.TypeId == TypeID.M_IT_NA_1 ||
+                                    channelNew.TypeId == TypeID.M_IT_TB_1)
                                 {
                                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channelNew, "Value"),
                                         channelNew.GetTypeSending(), channelNew.GetTypeReceiving(), (SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate)valueReciveHandler, null, false, false);
@@ -573,8 +573,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                         typeof(bool), null, null, null, false, false);
                                 }
                                 else
-                                if (channelNew.TypeId == TypeID.Bits32StringSendMonitorFormated ||
-                                    channelNew.TypeId == TypeID.Bits32StringSendRet || channelNew.TypeId == TypeID.Bits32StringSendAortRet)
+                                if (channelNew.TypeId == TypeID.M_BO_NA_1 ||
+                                    channelNew.TypeId == TypeID.M_BO_TA_1 || channelNew.TypeId == TypeID.M_BO_TB_1)
                                 {
                                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channelNew, "Value"),
                                         channelNew.GetTypeSending(), channelNew.GetTypeReceiving(), (SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate)valueReciveHandler, null, false, false);
@@ -585,8 +585,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                     }
                                 }
                                 else
-                                if (channelNew.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionAortRet ||
-                                    channelNew.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionRet)
+                                if (channelNew.TypeId == TypeID.C_BO_TA_1 ||
+                                    channelNew.TypeId == TypeID.C_BO_NA_1)
                                 {
                                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channelNew, "Value"),
                                         channelNew.GetTypeSending(), channelNew.GetTypeReceiving(), (SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate)valueReciveHandler, null, false, false);
@@ -597,9 +597,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                     }
                                 }
                                 else
-                                if (channelNew.TypeId == TypeID.ParameterOfMeasuredValue_Normalized_Inf ||
-                                    channelNew.TypeId == TypeID.ParameterOfMeasuredValue_Scaled_Inf ||
-                                    channelNew.TypeId == TypeID.ParameterOfMeasuredValue_ShortFloat_Inf)
+                                if (channelNew.TypeId == TypeID.P_ME_NA_1 ||
+                                    channelNew.TypeId == TypeID.P_ME_NB_1 ||
+                                    channelNew.TypeId == TypeID.P_ME_NC_1)
                                 {
                                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(channelNew, "Value"),
                                         channelNew.GetTypeSending(), channelNew.GetTypeReceiving(), (SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate)valueReciveHandler, null, false, false);
@@ -658,11 +658,11 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                 {
                                     // Each branch adds the same suffix sequence for old and new,
                                     // keeping the indices aligned.
-                                    if (channelOld.TypeId == TypeID.SinglePointDetectionInfAort ||
-                                        channelOld.TypeId == TypeID.SinglePointDetectionIdentRet ||
-                                        channelOld.TypeId == TypeID.SinglePointInfAort ||
-                                        channelOld.TypeId == TypeID.SinglePointIdentRet ||
-                                        channelOld.TypeId == TypeID.SinglePointWithTimestampRet)
+                                    if (channelOld.TypeId == TypeID.C_DC_NA_1 ||
+                                        channelOld.TypeId == TypeID.C_DC_TA_1 ||
+                                        channelOld.TypeId == TypeID.M_DP_NA_1 ||
+                                        channelOld.TypeId == TypeID.M_DP_TA_1 ||
+                                        channelOld.TypeId == TypeID.M_DP_TB_1)
                                     {
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
 
@@ -683,9 +683,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                         newNames.Add(HelperFunctions.GetSpNameFromChannelName(channelNew, "SpNameSuffixDoublePoint_State4"));
                                     }
                                     else
-                                    if (channelOld.TypeId == TypeID.IntegratedTotalsRet ||
-                                        channelOld.TypeId == TypeID.IntegratedTotalsInf ||
-                            channelOld.TypeId == TypeID.IntegratedTotalsAortRet)
+                                    if (channelOld.TypeId == TypeID.M_IT_TA_1 ||
+                                        channelOld.TypeId == TypeID.M_IT_NA_1 ||
+                            channelOld.TypeId == TypeID.M_IT_TB_1)
                                     {
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixIntegratedTotal_CounterReset"));
@@ -694,9 +694,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                         newNames.Add(HelperFunctions.GetSpNameFromChannelName(channelNew, "SpNameSuffixIntegratedTotal_CounterReset"));
                                     }
                                     else
-                                    if (channelOld.TypeId == TypeID.Bits32StringSendMonitorFormated ||
-                                        channelOld.TypeId == TypeID.Bits32StringSendRet ||
-                                channelOld.TypeId == TypeID.Bits32StringSendAortRet)
+                                    if (channelOld.TypeId == TypeID.M_BO_NA_1 ||
+                                        channelOld.TypeId == TypeID.M_BO_TA_1 ||
+                                channelOld.TypeId == TypeID.M_BO_TB_1)
                                     {
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
                                         newNames.Add(HelperFunctions.GetSpNameFromChannelName(channelNew, "Value"));
@@ -710,8 +710,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                         }
                                     }
                                     else
-                                    if (channelOld.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionAortRet ||
-                                        channelOld.TypeId == TypeID.Bits32StatusAndStatusChangedDetectionRet)
+                                    if (channelOld.TypeId == TypeID.C_BO_TA_1 ||
+                                        channelOld.TypeId == TypeID.C_BO_NA_1)
                                     {
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
                                         newNames.Add(HelperFunctions.GetSpNameFromChannelName(channelNew, "Value"));
@@ -723,9 +723,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                         }
                                     }
                                     else
-                                    if (channelOld.TypeId == TypeID.ParameterOfMeasuredValue_Normalized_Inf ||
-                                        channelOld.TypeId == TypeID.ParameterOfMeasuredValue_Scaled_Inf ||
-                                        channelOld.TypeId == TypeID.ParameterOfMeasuredValue_ShortFloat_Inf)
+                                    if (channelOld.TypeId == TypeID.P_ME_NA_1 ||
+                                        channelOld.TypeId == TypeID.P_ME_NB_1 ||
+                                        channelOld.TypeId == TypeID.P_ME_NC_1)
                                     {
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "Value"));
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixParameter_Active"));
@@ -733,8 +733,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                         newNames.Add(HelperFunctions.GetSpNameFromChannelName(channelNew, "SpNameSuffixParameter_Active"));
                                     }
                                     else
-                                    if (channelNew.TypeId == TypeID.SinglePointWithStatusChangedDetectionInfAort ||
-                                        channelNew.TypeId == TypeID.SinglePointWithStatusChangedDetectionIdentRet)
+                                    if (channelNew.TypeId == TypeID.C_RC_NA_1 ||
+                                        channelNew.TypeId == TypeID.C_RC_TA_1)
                                     {
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixStepLower"));
                                         oldNames.Add(HelperFunctions.GetSpNameFromChannelName(channelOld, "SpNameSuffixStepHigher"));

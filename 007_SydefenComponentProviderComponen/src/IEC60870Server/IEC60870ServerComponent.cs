@@ -20,6 +20,7 @@ using Sydefen.Serializer;
 using Sydefen.ComponentTools;
 using Sydefen.Component.Definitions.Info;
 using System.Net.NetworkInformation;
+using TypeID = lib60870.CS101.TypeID;
 
 namespace Sydefen.ComponentProvider.Components.IEC60870Server
 {
@@ -812,7 +813,7 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                 GroupedChannels = new Dictionary<TypeID, Dictionary<uint, Channel>>();
                 foreach (Sydefen.Definitions.IEC60870Server.Channel channel in _Property_Channels.Values)
                 {
-                    TypeID type = channel.TypeId;
+                    TypeID type = (TypeID)channel.TypeId;
                     if (!GroupedChannels.ContainsKey(type))
                     {
                         GroupedChannels.Add(type, new Dictionary<uint, Sydefen.Definitions.IEC60870Server.Channel>());
@@ -1548,7 +1549,7 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
             bool objectFound = false;
             var respond = new InformationObjectInfo()
             {
-                typeId = TypeID.C_RD_NA_1,
+                typeId = Sydefen.Definitions.IEC60870Server.TypeID.C_RD_NA_1,
                 ioa = Args.ioa,
                 isNegative = true,
             };
@@ -2315,7 +2316,7 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                     }
                     return;
                 }
-                else if (Args.command == Commands.CounterInterrogation)
+                else if (Args.command == Commands.ResetCounters)
                 {
                     // The parameter must be exactly a byte. Any other type falls through, and
                     // nothing is done.
@@ -2423,7 +2424,7 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                 {
                     foreach (Channel channel in this._Property_Channels.Values)
                     {
-                        switch (channel.TypeId)
+                        switch ((TypeID)channel.TypeId)
                         {
                             case TypeID.M_IT_NA_1:
                             case TypeID.M_IT_TA_1:
@@ -2490,9 +2491,9 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
             // every change to the shared properties.
             foreach (Channel ch in this._Property_Channels.Values)
             {
-                if (ch.TypeId == TypeID.M_DP_NA_1
-                    || ch.TypeId == TypeID.M_DP_TA_1
-                    || ch.TypeId == TypeID.M_DP_TB_1
+                if ((TypeID)ch.TypeId == TypeID.M_DP_NA_1
+                    || (TypeID)ch.TypeId == TypeID.M_DP_TA_1
+                    || (TypeID)ch.TypeId == TypeID.M_DP_TB_1
                     )
                 {
                     List<string> names = new List<string>();
@@ -2510,23 +2511,23 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                             _SpToChannelMap.Add(sp.SPID, ch);
                     }
                 }
-                else if (ch.TypeId == TypeID.C_DC_NA_1
-                    || ch.TypeId == TypeID.C_DC_TA_1
+                else if ((TypeID)ch.TypeId == TypeID.C_DC_NA_1
+                    || (TypeID)ch.TypeId == TypeID.C_DC_TA_1
                     )
                 {
                 }
-                else if (ch.TypeId == TypeID.M_IT_NA_1
-                    || ch.TypeId == TypeID.M_IT_TA_1
-                    || ch.TypeId == TypeID.M_IT_TB_1
+                else if ((TypeID)ch.TypeId == TypeID.M_IT_NA_1
+                    || (TypeID)ch.TypeId == TypeID.M_IT_TA_1
+                    || (TypeID)ch.TypeId == TypeID.M_IT_TB_1
                     )
                 {
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(ch, "Value"));
                     if (sp != null && !_SpToChannelMap.ContainsKey(sp.SPID))
                         _SpToChannelMap.Add(sp.SPID, ch);
                 }
-                else if (ch.TypeId == TypeID.M_BO_NA_1
-                    || ch.TypeId == TypeID.M_BO_TA_1
-                    || ch.TypeId == TypeID.M_BO_TB_1
+                else if ((TypeID)ch.TypeId == TypeID.M_BO_NA_1
+                    || (TypeID)ch.TypeId == TypeID.M_BO_TA_1
+                    || (TypeID)ch.TypeId == TypeID.M_BO_TB_1
                     )
                 {
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(ch, "Value"));
@@ -2540,11 +2541,11 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                             _SpToChannelMap.Add(sp.SPID, ch);
                     }
                 }
-                else if (ch.TypeId == TypeID.C_BO_NA_1
-                    || ch.TypeId == TypeID.C_BO_TA_1
-                    || ch.TypeId == TypeID.P_ME_NA_1
-                    || ch.TypeId == TypeID.P_ME_NB_1
-                    || ch.TypeId == TypeID.P_ME_NC_1
+                else if ((TypeID)ch.TypeId == TypeID.C_BO_NA_1
+                    || (TypeID)ch.TypeId == TypeID.C_BO_TA_1
+                    || (TypeID)ch.TypeId == TypeID.P_ME_NA_1
+                    || (TypeID)ch.TypeId == TypeID.P_ME_NB_1
+                    || (TypeID)ch.TypeId == TypeID.P_ME_NC_1
                     )
                 {
                 }

@@ -1057,6 +1057,12 @@ namespace Sydefen.Editors.IEC60870Server
             return (Definitions.IEC60870Server.TypeID)int.Parse(digit);
         }
 
+        // The designer wires the cell editors to this handler; the edited values are taken from
+        // the tree when the form closes.
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
+        }
+
         private void btnCancel_Click(object sender, EventArgs e)
         {
             try

@@ -100,13 +100,13 @@ namespace Sydefen.Editors.IEC60870Server
             // The baud rate, parity and stop bits items are the exact strings produced by the
             // Get...String helpers. Saving parses them back with the matching Get...FromString
             // helper, so both directions must stay in step.
-            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.CBR_2400));
-            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.CBR_4800));
-            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.CBR_9600));
-            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.CBR_19200));
-            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.CBR_38400));
-            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.CBR_57600));
-            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.CBR_115200));
+            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.BaudRate2400));
+            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.BaudRate4800));
+            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.BaudRate9600));
+            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.BaudRate19200));
+            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.BaudRate38400));
+            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.BaudRate57600));
+            comboBoxEdit_BaudRate.Properties.Items.Add(GetBaudRateString(BaudRates.BaudRate115200));
 
             comboBoxEdit_Parity.Properties.Items.Add(GetParityString(Parity.None));
             comboBoxEdit_Parity.Properties.Items.Add(GetParityString(Parity.Even));
@@ -174,8 +174,8 @@ namespace Sydefen.Editors.IEC60870Server
         private void FillControl()
         {
             // If the stored subtype is neither of these two, both boxes stay unchecked.
-            chk_Type101.Checked = Connection.Subtype == IEC60870SubType.IEC870Type101_Serial;
-            chk_Type104.Checked = Connection.Subtype == IEC60870SubType.IEC870Type104_Ip;
+            chk_Type101.Checked = Connection.Subtype == IEC60870SubType.Slave101;
+            chk_Type104.Checked = Connection.Subtype == IEC60870SubType.Slave104;
 
             //Serial Port Data
             if (comboBoxEdit_ComPort.Properties.Items.Contains(Connection.st101_ComPort))
@@ -228,11 +228,11 @@ namespace Sydefen.Editors.IEC60870Server
             // When neither box is checked, the subtype from the loaded value is kept.
             if (chk_Type101.Checked)
             {
-                Connection.Subtype = IEC60870SubType.IEC870Type101_Serial;
+                Connection.Subtype = IEC60870SubType.Slave101;
             }
             else if (chk_Type104.Checked)
             {
-                Connection.Subtype = IEC60870SubType.IEC870Type104_Ip;
+                Connection.Subtype = IEC60870SubType.Slave104;
             }
             // If no port is selected, an empty string is stored rather than null.
             Connection.st101_ComPort = (comboBoxEdit_ComPort.SelectedItem == null) ? String.Empty : comboBoxEdit_ComPort.SelectedItem.ToString();
@@ -372,25 +372,25 @@ namespace Sydefen.Editors.IEC60870Server
             int baudRateNumber = 19200;
             switch (baudRate)
             {
-                case BaudRates.CBR_2400:
+                case BaudRates.BaudRate2400:
                     baudRateNumber = 2400;
                     break;
-                case BaudRates.CBR_4800:
+                case BaudRates.BaudRate4800:
                     baudRateNumber = 4800;
                     break;
-                case BaudRates.CBR_9600:
+                case BaudRates.BaudRate9600:
                     baudRateNumber = 9600;
                     break;
-                case BaudRates.CBR_19200:
+                case BaudRates.BaudRate19200:
                     baudRateNumber = 19200;
                     break;
-                case BaudRates.CBR_38400:
+                case BaudRates.BaudRate38400:
                     baudRateNumber = 38400;
                     break;
-                case BaudRates.CBR_57600:
+                case BaudRates.BaudRate57600:
                     baudRateNumber = 57600;
                     break;
-                case BaudRates.CBR_115200:
+                case BaudRates.BaudRate115200:
                     baudRateNumber = 115200;
                     break;
             }
@@ -403,29 +403,29 @@ namespace Sydefen.Editors.IEC60870Server
         /// </summary>
         private BaudRates GetBaudRateFromString(string baudRate)
         {
-            BaudRates baud = BaudRates.CBR_9600;
+            BaudRates baud = BaudRates.BaudRate9600;
             switch (baudRate)
             {
                 case "2400":
-                    baud = BaudRates.CBR_2400;
+                    baud = BaudRates.BaudRate2400;
                     break;
                 case "4800":
-                    baud = BaudRates.CBR_4800;
+                    baud = BaudRates.BaudRate4800;
                     break;
                 case "9600":
-                    baud = BaudRates.CBR_9600;
+                    baud = BaudRates.BaudRate9600;
                     break;
                 case "19200":
-                    baud = BaudRates.CBR_19200;
+                    baud = BaudRates.BaudRate19200;
                     break;
                 case "38400":
-                    baud = BaudRates.CBR_38400;
+                    baud = BaudRates.BaudRate38400;
                     break;
                 case "57600":
-                    baud = BaudRates.CBR_57600;
+                    baud = BaudRates.BaudRate57600;
                     break;
                 case "115200":
-                    baud = BaudRates.CBR_115200;
+                    baud = BaudRates.BaudRate115200;
                     break;
             }
             return baud;

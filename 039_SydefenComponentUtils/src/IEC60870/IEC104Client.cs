@@ -15,7 +15,7 @@ namespace Sydefen.ComponentUtils.IEC60870
         public ASDU asdu;
         public object parameter;
 
-        public CommandEventArgs(Commands command, ASDU asdu, object param = null)
+        public CommandEventArgs(Commands command, ASDU asdu = null, object param = null)
         {
             this.command = command;
             this.asdu = asdu;
