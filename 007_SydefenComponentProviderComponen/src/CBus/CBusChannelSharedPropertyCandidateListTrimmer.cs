@@ -58,20 +58,20 @@ namespace Sydefen.ComponentProvider.Components.CBus
             foreach (ISharedPropertyCandidate removeCandidate in RemoveCandidates)
             {
                 CBusChannel chanel = (CBusChannel)removeCandidate;
-                if (chanel.GroupType == GroupTypes.LightingOnOff)
+                if (chanel.GroupType == GroupTypes.Switching)
                 {
                     // The suffixes used here must match the ones used when adding points below.
                     // Otherwise RemoveSp cannot find the point and only logs an error.
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#ON/OFF"));
                 }
-                else if (chanel.GroupType == GroupTypes.LightingShutter)
+                else if (chanel.GroupType == GroupTypes.Shutter)
                 {
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#POSITION"));
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#ANGLE"));
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#UP/DOWN"));
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#STOP/ANGLE"));
                 }
-                else if (chanel.GroupType == GroupTypes.LightingRamp)
+                else if (chanel.GroupType == GroupTypes.Lighting)
                 {
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#ON/OFF"));
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#RAMP"));
@@ -88,7 +88,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                         RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetTagSpName(removeCandidate.GetName(), tagId, chanel.Tags[tagId], false));
                     }
                 }
-                else if (chanel.GroupType == GroupTypes.TriggerGroup)
+                else if (chanel.GroupType == GroupTypes.Trigger)
                 {
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#TriggerGroupAction"));
                     RemoveSp(removeCandidate, spbag, cfac, HelperFunctions.GetSpName(removeCandidate.GetName(), "#TriggerGroupMin"));
@@ -124,14 +124,14 @@ namespace Sydefen.ComponentProvider.Components.CBus
                     // group type gets no points but is still added to oldList.
                     if (tchannel.IsLightingApplication())
                     {
-                        if (tchannel.GroupType == GroupTypes.LightingOnOff)
+                        if (tchannel.GroupType == GroupTypes.Switching)
                         {
                             SharedProperty del_lightingOnOff = spbag.AddSharedProperty(
                                 delcompid,
                                 addCandidate.GetName() + "#ON/OFF", typeof(bool),
                                 new Type[] { typeof(bool) }, lightingOnOffReceiveHandler, null, false, false);
                         }
-                        else if (tchannel.GroupType == GroupTypes.LightingShutter)
+                        else if (tchannel.GroupType == GroupTypes.Shutter)
                         {
                             spbag.AddSharedProperty(delcompid,
                                 HelperFunctions.GetSpName(addCandidate.GetName(), "#POSITION"),
@@ -150,7 +150,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
 
 
                         }
-                        else if (tchannel.GroupType == GroupTypes.LightingRamp)
+                        else if (tchannel.GroupType == GroupTypes.Lighting)
                         {
                             spbag.AddSharedProperty(delcompid,
                             HelperFunctions.GetSpName(addCandidate.GetName(), "#ON/OFF"),
@@ -186,7 +186,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                                 null, new Type[] { typeof(object) }, triggerTagReciveHandler, null, false, false);
                             }
                         }
-                        else if (tchannel.GroupType == GroupTypes.TriggerGroup)
+                        else if (tchannel.GroupType == GroupTypes.Trigger)
                         {
                             spbag.AddSharedProperty(delcompid,
                              HelperFunctions.GetSpName(addCandidate.GetName(), "#TriggerGroupAction"),
@@ -293,14 +293,14 @@ namespace Sydefen.ComponentProvider.Components.CBus
                     {
                         //Sp Lists must contain the same number of entries -> if not rething design
 
-                        if (oldChannel.GroupType == GroupTypes.LightingOnOff)
+                        if (oldChannel.GroupType == GroupTypes.Switching)
                         {  
                             // Old and new name lists are built in the same suffix order, so index
                             // i pairs a point with its new name.
                             spNamesOldList.Add(HelperFunctions.GetSpName(oldName, "#ON/OFF"));
                             spNamesNewList.Add(HelperFunctions.GetSpName(newName, "#ON/OFF"));
                         }
-                        else if (oldChannel.GroupType == GroupTypes.LightingShutter)
+                        else if (oldChannel.GroupType == GroupTypes.Shutter)
                         {
                             spNamesOldList.Add(HelperFunctions.GetSpName(oldName, "#POSITION"));
                             spNamesOldList.Add(HelperFunctions.GetSpName(oldName, "#ANGLE"));
@@ -313,7 +313,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                             spNamesNewList.Add(HelperFunctions.GetSpName(newName, "#STOP/ANGLE"));
                         }
 
-                        else if (oldChannel.GroupType == GroupTypes.LightingRamp)
+                        else if (oldChannel.GroupType == GroupTypes.Lighting)
                         {
                           
                             spNamesOldList.Add(HelperFunctions.GetSpName(oldName, "#ON/OFF"));
@@ -344,7 +344,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                                 spNamesNewList.Add(HelperFunctions.GetTagSpName(newName, tagId, newChannel.Tags[tagId], false));
                             }
                         }
-                        else if (oldChannel.GroupType == GroupTypes.TriggerGroup)
+                        else if (oldChannel.GroupType == GroupTypes.Trigger)
                         {
                             spNamesOldList.Add(HelperFunctions.GetSpName(oldName, "#TriggerGroupAction"));
                             spNamesOldList.Add(HelperFunctions.GetSpName(oldName, "#TriggerGroupMin"));

@@ -98,7 +98,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
 
             foreach (var chan in component._Property_Channels.Values)
             {
-                if (chan.GroupType == GroupTypes.OnOff)
+                if (chan.GroupType == GroupTypes.Switching)
                 {
                     // Unlike the other branches, on/off names are built by plain concatenation
                     // with chan.Name rather than GetSpName and GetName, so the two naming schemes
@@ -106,7 +106,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                     string sSPName = chan.Name + "#ON/OFF";
                     AddExtraSPChannel(sSPName, component, cci, chan);
                 }
-                else if (chan.GroupType == GroupTypes.UpDownShutter)
+                else if (chan.GroupType == GroupTypes.Shutter)
                 {
                     string sSPName = Sydefen.Definitions.CBus.HelperFunctions.GetSpName(chan.GetName(), "#POSITION");
                     AddExtraSPChannel(sSPName, component, cci, chan);
@@ -129,7 +129,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                     AddExtraSPChannel(sSPName, component, cci, chan);
 
                 }
-                else if (chan.GroupType == GroupTypes.Telemetry)
+                else if (chan.GroupType == GroupTypes.NetworkVariable)
                 {
                     string sSPName = Sydefen.Definitions.CBus.HelperFunctions.GetSpName(chan.GetName(), "#SetNetworkVariable");
                     AddExtraSPChannel(sSPName, component, cci, chan);
@@ -142,7 +142,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                         AddExtraSPChannel(sSPName, component, cci, chan);
                     }
                 }
-                else if (chan.GroupType == GroupTypes.StatusRequestTrigger)
+                else if (chan.GroupType == GroupTypes.Trigger)
                 {
                     string sSPName = Sydefen.Definitions.CBus.HelperFunctions.GetSpName(chan.GetName(), "#TriggerGroupAction");
                     AddExtraSPChannel(sSPName, component, cci, chan);

@@ -11,7 +11,6 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.CBus;
-using Sydefen.Editors.Utils.ColInfos;
 using Sydefen.Utils.Sorting;
 
 using DevExpress.XtraBars;
@@ -618,7 +617,7 @@ namespace Sydefen.Editors.CBus
                 byte GROUP = 0;
                 // New channels start as On/Off with an instantaneous ramp and addresses of 0, and
                 // are marked as not in use.
-                string GroupType = GetCBusGroupTypeStringValue(GroupTypes.OnOff);
+                string GroupType = GetCBusGroupTypeStringValue(GroupTypes.Switching);
                 string Ramp = GetCBusRampStringValue(Ramps.INSTANTANEOUS);
                 bool inUse = false;
                 SharedPropertyID SPID = new SharedPropertyID();
@@ -915,15 +914,15 @@ namespace Sydefen.Editors.CBus
         private GroupTypes GetCBusGroupTypeEnumValue(string sGroupType)
         {
             // An unknown or null string falls back to OnOff.
-            GroupTypes type = GroupTypes.OnOff;
+            GroupTypes type = GroupTypes.Switching;
 
             if (sGroupType == InvisibleRes.ENUM_CBUS_GROUP_TYPE_ONOFF)
             {
-                type = GroupTypes.OnOff;
+                type = GroupTypes.Switching;
             }
             else if (sGroupType == InvisibleRes.ENUM_CBUS_GROUP_TYPE_DIMM)
             {
-                type = GroupTypes.Dim;
+                type = GroupTypes.Lighting;
             }
             else if (sGroupType == InvisibleRes.ENUM_CBUS_GROUP_TYPE_SHUTTER)
             {
@@ -931,11 +930,11 @@ namespace Sydefen.Editors.CBus
             }
             else if (sGroupType == InvisibleRes.ENUM_CBUS_GROUP_TYPE_TriggerControl_TriggerScene)
             {
-                type = GroupTypes.TriggerControl_TriggerScene;
+                type = GroupTypes.Trigger;
             }
             else if (sGroupType == InvisibleRes.ENUM_CBUS_GROUP_TYPE_EnableControl_EnableNetworkVariable)
             {
-                type = GroupTypes.EnableControl_EnableNetworkVariable;
+                type = GroupTypes.NetworkVariable;
             }
 
             return type;
@@ -949,19 +948,19 @@ namespace Sydefen.Editors.CBus
 
             switch (groupType)
             {
-                case GroupTypes.OnOff:
+                case GroupTypes.Switching:
                     name = InvisibleRes.ENUM_CBUS_GROUP_TYPE_ONOFF;
                     break;
-                case GroupTypes.Dim:
+                case GroupTypes.Lighting:
                     name = InvisibleRes.ENUM_CBUS_GROUP_TYPE_DIMM;
                     break;
                 case GroupTypes.Shutter:
                     name = InvisibleRes.ENUM_CBUS_GROUP_TYPE_SHUTTER;
                     break;
-                case GroupTypes.TriggerControl_TriggerScene:
+                case GroupTypes.Trigger:
                     name = InvisibleRes.ENUM_CBUS_GROUP_TYPE_TriggerControl_TriggerScene;
                     break;
-                case GroupTypes.EnableControl_EnableNetworkVariable:
+                case GroupTypes.NetworkVariable:
                     name = InvisibleRes.ENUM_CBUS_GROUP_TYPE_EnableControl_EnableNetworkVariable;
                     break;
                 default:

@@ -28,13 +28,13 @@ namespace Sydefen.Editors.CBus
             // Only ports present when the control is built are listed; ports attached later need a
             // new control instance.
             this.comboBox_ComPort.Properties.Items.AddRange(SerialPort.GetPortNames());
-            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates._2400));
-            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates._4800));
-            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates._9600));
-            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates._19200));
-            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates._38400));
-            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates._57600));
-            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates._115200));
+            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates.Baud_2400));
+            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates.Baud_4800));
+            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates.Baud_9600));
+            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates.Baud_19200));
+            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates.Baud_38400));
+            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates.Baud_57600));
+            this.comboBox_BaudRate.Properties.Items.Add(this.GetBaudRate(BaudRates.Baud_115200));
 
             // Settings must be assigned before the control loads, because the Load handler reads
             // it.
@@ -43,7 +43,7 @@ namespace Sydefen.Editors.CBus
 
         private void ConnectionSettingsUserControl_Load(object sender, EventArgs e)
         {
-            if (this.Settings.Interface == ComTypes.Serial)
+            if (this.Settings.Interface == ComTypes.Com)
             {
                 this.radioButton_Serial.Checked = true;
                 this.groupBox_CGate.Enabled = false;
@@ -82,25 +82,25 @@ namespace Sydefen.Editors.CBus
             int baudRate = 19200;
             switch (br)
             {
-                case BaudRates._2400:
+                case BaudRates.Baud_2400:
                     baudRate = 2400;
                     break;
-                case BaudRates._4800:
+                case BaudRates.Baud_4800:
                     baudRate = 4800;
                     break;
-                case BaudRates._9600:
+                case BaudRates.Baud_9600:
                     baudRate = 9600;
                     break;
-                case BaudRates._19200:
+                case BaudRates.Baud_19200:
                     baudRate = 19200;
                     break;
-                case BaudRates._38400:
+                case BaudRates.Baud_38400:
                     baudRate = 38400;
                     break;
-                case BaudRates._57600:
+                case BaudRates.Baud_57600:
                     baudRate = 57600;
                     break;
-                case BaudRates._115200:
+                case BaudRates.Baud_115200:
                     baudRate = 115200;
                     break;
                 default:
@@ -134,11 +134,11 @@ namespace Sydefen.Editors.CBus
                 // disabled group are kept too.
                 if (this.radioButton_CGate.Checked)
                 {
-                    this._Settings.Interface = ComTypes.CGate;
+                    this._Settings.Interface = ComTypes.Cgate;
                 }
                 else
                 {
-                    this._Settings.Interface = ComTypes.Serial;
+                    this._Settings.Interface = ComTypes.Com;
                 }
                 
                 // With no port or baud rate selected, the previous stored values are kept rather
@@ -152,33 +152,33 @@ namespace Sydefen.Editors.CBus
                 {
                     // Items were added as int, so the unboxing cast matches them; a value outside
                     // the seven listed leaves the stored BaudRate unchanged.
-                    if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates._2400))
+                    if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates.Baud_2400))
                     {
-                        this._Settings.BaudRate = BaudRates._2400;
+                        this._Settings.BaudRate = BaudRates.Baud_2400;
                     }
-                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates._4800))
+                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates.Baud_4800))
                     {
-                        this._Settings.BaudRate = BaudRates._4800;
+                        this._Settings.BaudRate = BaudRates.Baud_4800;
                     }
-                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates._9600))
+                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates.Baud_9600))
                     {
-                        this._Settings.BaudRate = BaudRates._9600;
+                        this._Settings.BaudRate = BaudRates.Baud_9600;
                     }
-                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates._19200))
+                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates.Baud_19200))
                     {
-                        this._Settings.BaudRate = BaudRates._19200;
+                        this._Settings.BaudRate = BaudRates.Baud_19200;
                     }
-                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates._38400))
+                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates.Baud_38400))
                     {
-                        this._Settings.BaudRate = BaudRates._38400;
+                        this._Settings.BaudRate = BaudRates.Baud_38400;
                     }
-                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates._57600))
+                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates.Baud_57600))
                     {
-                        this._Settings.BaudRate = BaudRates._57600;
+                        this._Settings.BaudRate = BaudRates.Baud_57600;
                     }
-                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates._115200))
+                    else if ((int)this.comboBox_BaudRate.SelectedItem == this.GetBaudRate(BaudRates.Baud_115200))
                     {
-                        this._Settings.BaudRate = BaudRates._115200;
+                        this._Settings.BaudRate = BaudRates.Baud_115200;
                     }
                 }
                 this._Settings.CGateServer = this.textBox_ServerIP.Text;

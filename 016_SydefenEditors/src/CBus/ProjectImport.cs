@@ -248,7 +248,7 @@ namespace Sydefen.Editors.CBus
                             else if (trigggerApp)
                             {
                                 // scene
-                                channel.GroupType = GroupTypes.SCENE;
+                                channel.GroupType = GroupTypes.Trigger;
                             }
                             else if (clockApp)
                             {
@@ -298,24 +298,24 @@ namespace Sydefen.Editors.CBus
                         {
                             case UnitTypes.SHUTTER:
                                 if (groupType == GroupTypes.UNKNOWN)
-                                    groupType = GroupTypes.SHUTTER;
+                                    groupType = GroupTypes.Shutter;
                                 break;
                             case UnitTypes.IGNORE:  // do not add
                             case UnitTypes.RELAY:   // do not add
                                 break;
                             case UnitTypes.UNKNOWN:
                             case UnitTypes.DIMMER:
-                                groupType = GroupTypes.LIGHT;
+                                groupType = GroupTypes.Lighting;
                                 break;
                             default:
-                                groupType = GroupTypes.LIGHT;
+                                groupType = GroupTypes.Lighting;
                                 break;
                         }
                     }
                 }
                 else
                 {
-                    groupType = GroupTypes.LIGHT;
+                    groupType = GroupTypes.Lighting;
                     // general output
                 }
             }

@@ -325,8 +325,8 @@ namespace Sydefen.ComponentUtils.CBus
 				try
 				{
 					string host = (string)param[0];
-					Int32 ctrlport = Convert.ToInt16(param[1]);
-					Int32 evtport = Convert.ToInt16(param[2]);
+					Int32 ctrlport = Convert.ToInt32(param[1]);
+					Int32 evtport = Convert.ToInt32(param[2]);
 
 					_Project = (string)param[3];
 

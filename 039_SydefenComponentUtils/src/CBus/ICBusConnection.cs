@@ -1,9 +1,5 @@
 namespace Sydefen.ComponentUtils.CBus
 {
-    public delegate void CBusReceivedDelegate(CBusReceivedEventArgs Args);
-
-    public delegate void CBusStatusReportDelegate(CBusStatusReportEventArgs Args);
-
     /// <summary>
     /// Contract for a C-Bus link. Open takes driver-specific parameters, and Init then sets up
     /// cyclic monitoring with a timeout and a check interval.
