@@ -7,6 +7,7 @@ using Sydefen.Definitions.CanBus;
 using Sydefen.Definitions.SharedPropertyCandidate;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
+using DataPoint = Sydefen.Definitions.DataPoint;
 
 namespace Sydefen.ComponentProvider.Components.CanBus
 {
@@ -174,7 +175,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                             false);
                         // A Tx channel gets no request property, so a missing request on removal
                         // or rename is expected for Tx channels.
-                        if (canCandi.Direction != CanBusDirections.Tx)
+                        if (canCandi.Direction != CanBusDirections.Write)
                         {   // Add a request channel to trigger sending messages out of the normal send interval
                             spbag.AddSharedProperty(
                                 delcompid,
@@ -190,7 +191,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                     else
                     {   // Do not define a normal value proxy which can be triggered automatically
                         // because the value of a multi byte message cannot be interpreted correctly
-                        if (canCandi.Direction != CanBusDirections.Tx)
+                        if (canCandi.Direction != CanBusDirections.Write)
                         {   // Add a request channel to trigger sending messages out of the normal send interval
                             spbag.AddSharedProperty(
                                 delcompid,
@@ -227,11 +228,11 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                     SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate ValueReceiveHandlerBit = null;
                     // Direction is checked separately for sending and receiving, so a channel that
                     // is neither Tx nor Rx gets both.
-                    if (canCandi.Direction != CanBusDirections.Tx)
+                    if (canCandi.Direction != CanBusDirections.Write)
                     {   // Definieren senden proxy bit accessors
                         ListSendTypeBit = typeof(DataPoint.DataPointBooleanValue);
                     }
-                    if (canCandi.Direction != CanBusDirections.Rx)
+                    if (canCandi.Direction != CanBusDirections.Read)
                     {   // Definieren empfang proxy single bit channels
                         ListReceiveTypesBit = new Type[] { typeof(DataPoint.DataPointBooleanValue), typeof(bool) };
                         ValueReceiveHandlerBit = BitAccessValueReceiveHandler;
@@ -249,7 +250,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                             null,
                             false,
                             false);
-                        if (canCandi.Direction != CanBusDirections.Tx)
+                        if (canCandi.Direction != CanBusDirections.Write)
                         {   // Request value proxy
                             spbag.AddSharedProperty(
                                 delcompid,
@@ -276,7 +277,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                     }
                     else
                     {   // For 2+ channels the shared property for normal value and value request is created
-                        if (canCandi.Direction != CanBusDirections.Tx)
+                        if (canCandi.Direction != CanBusDirections.Write)
                         {   // Add a request channel to trigger sending messages out of the normal send interval
                             spbag.AddSharedProperty(
                                 delcompid,
@@ -333,22 +334,21 @@ namespace Sydefen.ComponentProvider.Components.CanBus
             // 32 for _int and _float.
             switch (ch.DataType)
             {   // Byte to bit count
-                case CanBusValueTypes._byte:
-                case CanBusValueTypes._sbyte:
+                case CanBusValueTypes.Byte:
                     iBitCount = 8;
                     break;
-                case CanBusValueTypes._ushort:
-                case CanBusValueTypes._short:
+                case CanBusValueTypes.UInt16:
+                case CanBusValueTypes.Int16:
                     iBitCount = 16;
                     break;
-                case CanBusValueTypes._uint:
-                case CanBusValueTypes._int:
-                case CanBusValueTypes._float:
+                case CanBusValueTypes.Uint32:
+                case CanBusValueTypes.Int32:
+                case CanBusValueTypes.Float:
                     iBitCount = 32;
                     break;
-                case CanBusValueTypes._ulong:
-                case CanBusValueTypes._long:
-                case CanBusValueTypes._double:
+                case CanBusValueTypes.Uint64:
+                case CanBusValueTypes.Int64:
+                case CanBusValueTypes.Double:
                     iBitCount = 64;
                     break;
                 default:

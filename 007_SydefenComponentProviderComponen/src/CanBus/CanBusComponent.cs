@@ -76,7 +76,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
             base.InitStaticProperties();
             AddProperty("Channels", typeof(CanBusChannelList), PropertyFlags.HealWrongConfig, new CanBusChannelList());
             AddProperty("Device", typeof(DriverAndDeviceConfig), PropertyFlags.Normal, new DriverAndDeviceConfig());
-            AddProperty("BaudRate", typeof(CanBaudRates), PropertyFlags.Normal, CanBaudRates.CanBaud_500K);
+            AddProperty("BaudRate", typeof(CanBaudRates), PropertyFlags.Normal, CanBaudRates.Baud500K);
             AddProperty("FrameFormat", typeof(FrameFormat), PropertyFlags.Normal, FrameFormat.Standard11Bit);
             AddProperty("DriverOnOff", typeof(bool), PropertyFlags.Normal, false);
 

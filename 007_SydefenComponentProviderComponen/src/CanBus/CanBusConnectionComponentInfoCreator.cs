@@ -81,7 +81,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                         AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(chan.Name, "SpSuffixMessageValue"), "CanBus.SpSuffixMessageValue", component, cci, chan);
                         // Channels with direction RECEIVE get no request row. Every other
                         // direction gets one.
-                        if (chan.Direction != CanBusDirections.RECEIVE)
+                        if (chan.Direction != CanBusDirections.Write)
                         {
                             AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(chan.Name, "SpSuffixMessageValueRequest"), "CanBus.SpSuffixMessageValueRequest", component, cci, chan);
                         }
@@ -89,7 +89,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                     else
                     {
                         // Multibyte -> only the individual channels are available.
-                        if (chan.Direction != CanBusDirections.RECEIVE)
+                        if (chan.Direction != CanBusDirections.Write)
                         {
                             // A multibyte channel has one request row for the whole message, added
                             // before its per-byte value rows.
@@ -112,7 +112,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                     if (chan.Count == 1)
                     {
                         AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(chan.Name, "SpSuffixMessageValue"), "CanBus.SpSuffixMessageValue", component, cci, chan);
-                        if (chan.Direction != CanBusDirections.RECEIVE)
+                        if (chan.Direction != CanBusDirections.Write)
                         {
                             AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(chan.Name, "SpSuffixMessageValueRequest"), "CanBus.SpSuffixMessageValueRequest", component, cci, chan);
                         }
@@ -129,7 +129,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                     else
                     {
                         // Multibyte -> only the individual channels are available.
-                        if (chan.Direction != CanBusDirections.RECEIVE)
+                        if (chan.Direction != CanBusDirections.Write)
                         {
                             AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(chan.Name, "SpSuffixMessageValueRequest"), "CanBus.SpSuffixMessageValueRequest", component, cci, chan);
                         }

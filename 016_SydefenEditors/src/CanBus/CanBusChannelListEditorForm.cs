@@ -194,7 +194,7 @@ namespace Sydefen.Editors.CanBus
 				SharedPropertyID spid = new SharedPropertyID();
 
 				CanBusValueTypes newRowDatatype = CanBusValueTypes.Byte;
-				CanBusDirections newRowDirection = CanBusDirections.In;
+				CanBusDirections newRowDirection = CanBusDirections.Read;
 
 					int tempNodeModbusIdentifier = -1;
 
@@ -253,13 +253,13 @@ namespace Sydefen.Editors.CanBus
 			string ret = string.Empty;
 			switch (canBusDirections)
 			{
-				case CanBusDirections.In:
+				case CanBusDirections.Read:
 					ret = InvisibleRes.ENUM_CANBUS_DIRECTION_IN;
 					break;
-				case CanBusDirections.Out:
+				case CanBusDirections.Write:
 					ret = InvisibleRes.ENUM_CANBUS_DIRECTION_OUT;
 					break;
-				case CanBusDirections.InOut:
+				case CanBusDirections.ReadWrite:
 					ret = InvisibleRes.ENUM_CANBUS_DIRECTION_INOUT;
 					break;
 			}
@@ -270,16 +270,16 @@ namespace Sydefen.Editors.CanBus
 		private CanBusDirections GetDirectionEnumValue(string p)
 		{
 			// Unknown strings map to In.
-			CanBusDirections ret = CanBusDirections.In;
+			CanBusDirections ret = CanBusDirections.Read;
 			if (p == InvisibleRes.ENUM_CANBUS_DIRECTION_IN)
 			{
-				ret = CanBusDirections.In;
+				ret = CanBusDirections.Read;
 			} else if (p == InvisibleRes.ENUM_CANBUS_DIRECTION_OUT)
 			{
-				ret = CanBusDirections.Out;
+				ret = CanBusDirections.Write;
 			} else if (p == InvisibleRes.ENUM_CANBUS_DIRECTION_INOUT)
 			{
-				ret = CanBusDirections.InOut;
+				ret = CanBusDirections.ReadWrite;
 			}
 
 			return ret;
@@ -289,95 +289,95 @@ namespace Sydefen.Editors.CanBus
 		{
 			// Unknown strings, including the empty string from GetCanBusDataTypeStringValue for an
 			// unlisted value, map to UInt16AB, not to Byte as new rows do.
-			CanBusValueTypes ret = CanBusValueTypes.UInt16AB;
+			CanBusValueTypes ret = CanBusValueTypes.UInt16;
 
 			if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_BYTE)
 			{
 				ret = CanBusValueTypes.Byte;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT16_AB)
 			{
-				ret = CanBusValueTypes.Int16AB;
+				ret = CanBusValueTypes.Int16;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT16_BA)
 			{
-				ret = CanBusValueTypes.Int16BA;
+				ret = CanBusValueTypes.Int16_ReverseBytes;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT16_AB)
 			{
-				ret = CanBusValueTypes.UInt16AB;
+				ret = CanBusValueTypes.UInt16;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT16_BA)
 			{
-				ret = CanBusValueTypes.UInt16BA;
+				ret = CanBusValueTypes.UInt16_ReverseBytes;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT32_AB_CD)
 			{
-				ret = CanBusValueTypes.Int32AB_CD;
+				ret = CanBusValueTypes.Int32;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT32_CD_AB)
 			{
-				ret = CanBusValueTypes.Int32CD_AB;
+				ret = CanBusValueTypes.Int32_SwapBytesAndWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT32_BA_DC)
 			{
-				ret = CanBusValueTypes.Int32BA_DC;
+				ret = CanBusValueTypes.Int32_SwapWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT32_DC_BA)
 			{
-				ret = CanBusValueTypes.Int32DC_BA;
+				ret = CanBusValueTypes.Int32_ReverseBytes;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT32_AB_CD)
 			{
-				ret = CanBusValueTypes.UInt32AB_CD;
+				ret = CanBusValueTypes.Uint32;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT32_CD_AB)
 			{
-				ret = CanBusValueTypes.UInt32CD_AB;
+				ret = CanBusValueTypes.UInt32_SwapBytesAndWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT32_BA_DC)
 			{
-				ret = CanBusValueTypes.UInt32BA_DC;
+				ret = CanBusValueTypes.UInt32_SwapWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT32_DC_BA)
 			{
-				ret = CanBusValueTypes.UInt32DC_BA;
+				ret = CanBusValueTypes.UInt32_ReverseBytes;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_FLOAT32_AB_CD)
 			{
-				ret = CanBusValueTypes.Float32AB_CD;
+				ret = CanBusValueTypes.Float;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_FLOAT32_CD_AB)
 			{
-				ret = CanBusValueTypes.Float32CD_AB;
+				ret = CanBusValueTypes.Float_SwapBytesAndWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_FLOAT32_BA_DC)
 			{
-				ret = CanBusValueTypes.Float32BA_DC;
+				ret = CanBusValueTypes.Float_SwapWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_FLOAT32_DC_BA)
 			{
-				ret = CanBusValueTypes.Float32DC_BA;
+				ret = CanBusValueTypes.Float_ReverseBytes;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT64_AB_CD_EF_GH)
 			{
-				ret = CanBusValueTypes.Int64AB_CD_EF_GH;
+				ret = CanBusValueTypes.Int64;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT64_BA_DC_FE_HG)
 			{
-				ret = CanBusValueTypes.Int64BA_DC_FE_HG;
+				ret = CanBusValueTypes.Int64_ReverseHalfs;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT64_GH_EF_CD_AB)
 			{
-				ret = CanBusValueTypes.Int64GH_EF_CD_AB;
+				ret = CanBusValueTypes.Int64_SwapBytesAndWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT64_HG_FE_DC_BA)
 			{
-				ret = CanBusValueTypes.Int64HG_FE_DC_BA;
+				ret = CanBusValueTypes.Int64_ReverseBytes;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT64_AB_CD_EF_GH)
 			{
-				ret = CanBusValueTypes.UInt64AB_CD_EF_GH;
+				ret = CanBusValueTypes.Uint64;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT64_BA_DC_FE_HG)
 			{
-				ret = CanBusValueTypes.UInt64BA_DC_FE_HG;
+				ret = CanBusValueTypes.UInt64_ReverseHalfs;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT64_GH_EF_CD_AB)
 			{
-				ret = CanBusValueTypes.UInt64GH_EF_CD_AB;
+				ret = CanBusValueTypes.UInt64_SwapBytesAndWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT64_HG_FE_DC_BA)
 			{
-				ret = CanBusValueTypes.UInt64HG_FE_DC_BA;
+				ret = CanBusValueTypes.UInt64_ReverseBytes;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_DOUBLE64_AB_CD_EF_GH)
 			{
-				ret = CanBusValueTypes.Double64AB_CD_EF_GH;
+				ret = CanBusValueTypes.Double;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_DOUBLE64_BA_DC_FE_HG)
 			{
-				ret = CanBusValueTypes.Double64BA_DC_FE_HG;
+				ret = CanBusValueTypes.Double_ReverseHalfs;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_DOUBLE64_GH_EF_CD_AB)
 			{
-				ret = CanBusValueTypes.Double64GH_EF_CD_AB;
+				ret = CanBusValueTypes.Double_SwapBytesAndWords;
 			} else if (sValue == InvisibleRes.ENUM_CANBUS_VALUE_TYPE_DOUBLE64_HG_FE_DC_BA)
 			{
-				ret = CanBusValueTypes.Double64HG_FE_DC_BA;
+				ret = CanBusValueTypes.Double_ReverseBytes;
 			}
 
 			return ret;
@@ -391,88 +391,88 @@ namespace Sydefen.Editors.CanBus
 				case CanBusValueTypes.Byte:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_BYTE;
 					break;
-				case CanBusValueTypes.Int16AB:
+				case CanBusValueTypes.Int16:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT16_AB;
 					break;
-				case CanBusValueTypes.Int16BA:
+				case CanBusValueTypes.Int16_ReverseBytes:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT16_BA;
 					break;
-				case CanBusValueTypes.UInt16AB:
+				case CanBusValueTypes.UInt16:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT16_AB;
 					break;
-				case CanBusValueTypes.UInt16BA:
+				case CanBusValueTypes.UInt16_ReverseBytes:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT16_BA;
 					break;
-				case CanBusValueTypes.Int32AB_CD:
+				case CanBusValueTypes.Int32:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT32_AB_CD;
 					break;
-				case CanBusValueTypes.Int32CD_AB:
+				case CanBusValueTypes.Int32_SwapBytesAndWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT32_CD_AB;
 					break;
-				case CanBusValueTypes.Int32BA_DC:
+				case CanBusValueTypes.Int32_SwapWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT32_BA_DC;
 					break;
-				case CanBusValueTypes.Int32DC_BA:
+				case CanBusValueTypes.Int32_ReverseBytes:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT32_DC_BA;
 					break;
-				case CanBusValueTypes.UInt32AB_CD:
+				case CanBusValueTypes.Uint32:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT32_AB_CD;
 					break;
-				case CanBusValueTypes.UInt32CD_AB:
+				case CanBusValueTypes.UInt32_SwapBytesAndWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT32_CD_AB;
 					break;
-				case CanBusValueTypes.UInt32BA_DC:
+				case CanBusValueTypes.UInt32_SwapWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT32_BA_DC;
 					break;
-				case CanBusValueTypes.UInt32DC_BA:
+				case CanBusValueTypes.UInt32_ReverseBytes:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT32_DC_BA;
 					break;
-				case CanBusValueTypes.Float32AB_CD:
+				case CanBusValueTypes.Float:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_FLOAT32_AB_CD;
 					break;
-				case CanBusValueTypes.Float32CD_AB:
+				case CanBusValueTypes.Float_SwapBytesAndWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_FLOAT32_CD_AB;
 					break;
-				case CanBusValueTypes.Float32BA_DC:
+				case CanBusValueTypes.Float_SwapWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_FLOAT32_BA_DC;
 					break;
-				case CanBusValueTypes.Float32DC_BA:
+				case CanBusValueTypes.Float_ReverseBytes:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_FLOAT32_DC_BA;
 					break;
-				case CanBusValueTypes.Int64AB_CD_EF_GH:
+				case CanBusValueTypes.Int64:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT64_AB_CD_EF_GH;
 					break;
-				case CanBusValueTypes.Int64BA_DC_FE_HG:
+				case CanBusValueTypes.Int64_ReverseHalfs:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT64_BA_DC_FE_HG;
 					break;
-				case CanBusValueTypes.Int64GH_EF_CD_AB:
+				case CanBusValueTypes.Int64_SwapBytesAndWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT64_GH_EF_CD_AB;
 					break;
-				case CanBusValueTypes.Int64HG_FE_DC_BA:
+				case CanBusValueTypes.Int64_ReverseBytes:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_INT64_HG_FE_DC_BA;
 					break;
-				case CanBusValueTypes.UInt64AB_CD_EF_GH:
+				case CanBusValueTypes.Uint64:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT64_AB_CD_EF_GH;
 					break;
-				case CanBusValueTypes.UInt64BA_DC_FE_HG:
+				case CanBusValueTypes.UInt64_ReverseHalfs:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT64_BA_DC_FE_HG;
 					break;
-				case CanBusValueTypes.UInt64GH_EF_CD_AB:
+				case CanBusValueTypes.UInt64_SwapBytesAndWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT64_GH_EF_CD_AB;
 					break;
-				case CanBusValueTypes.UInt64HG_FE_DC_BA:
+				case CanBusValueTypes.UInt64_ReverseBytes:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_UINT64_HG_FE_DC_BA;
 					break;
-				case CanBusValueTypes.Double64AB_CD_EF_GH:
+				case CanBusValueTypes.Double:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_DOUBLE64_AB_CD_EF_GH;
 					break;
-				case CanBusValueTypes.Double64BA_DC_FE_HG:
+				case CanBusValueTypes.Double_ReverseHalfs:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_DOUBLE64_BA_DC_FE_HG;
 					break;
-				case CanBusValueTypes.Double64GH_EF_CD_AB:
+				case CanBusValueTypes.Double_SwapBytesAndWords:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_DOUBLE64_GH_EF_CD_AB;
 					break;
-				case CanBusValueTypes.Double64HG_FE_DC_BA:
+				case CanBusValueTypes.Double_ReverseBytes:
 					ret = InvisibleRes.ENUM_CANBUS_VALUE_TYPE_DOUBLE64_HG_FE_DC_BA;
 					break;
 			}
@@ -793,16 +793,16 @@ namespace Sydefen.Editors.CanBus
 				// These types allow bit access. The same list appears again in
 				// treeList1_ShowingEditor, and both must be kept in step.
 				bool IsVarByte = ((dataType == CanBusValueTypes.Byte) ||
-					(dataType == CanBusValueTypes.UInt16AB) ||
-					(dataType == CanBusValueTypes.UInt16BA) ||
-					(dataType == CanBusValueTypes.UInt32AB_CD) ||
-					(dataType == CanBusValueTypes.UInt32BA_DC) ||
-					(dataType == CanBusValueTypes.UInt32CD_AB) ||
-					(dataType == CanBusValueTypes.UInt32DC_BA) ||
-					(dataType == CanBusValueTypes.UInt64AB_CD_EF_GH) ||
-					(dataType == CanBusValueTypes.UInt64BA_DC_FE_HG) ||
-					(dataType == CanBusValueTypes.UInt64GH_EF_CD_AB) ||
-					(dataType == CanBusValueTypes.UInt64HG_FE_DC_BA));
+					(dataType == CanBusValueTypes.UInt16) ||
+					(dataType == CanBusValueTypes.UInt16_ReverseBytes) ||
+					(dataType == CanBusValueTypes.Uint32) ||
+					(dataType == CanBusValueTypes.UInt32_SwapWords) ||
+					(dataType == CanBusValueTypes.UInt32_SwapBytesAndWords) ||
+					(dataType == CanBusValueTypes.UInt32_ReverseBytes) ||
+					(dataType == CanBusValueTypes.Uint64) ||
+					(dataType == CanBusValueTypes.UInt64_ReverseHalfs) ||
+					(dataType == CanBusValueTypes.UInt64_SwapBytesAndWords) ||
+					(dataType == CanBusValueTypes.UInt64_ReverseBytes));
 
 				// Changing to a type that cannot take bit access clears the flag, so no row keeps
 				// bit access that the editor would no longer let the user change.
@@ -829,16 +829,16 @@ namespace Sydefen.Editors.CanBus
 			CanBusValueTypes dataType = GetCanBusDataTypeEnumValue(Convert.ToString(node.GetValue(tcDataType.AbsoluteIndex)));
 
 			bool IsVarByte = ((dataType == CanBusValueTypes.Byte) ||
-				(dataType == CanBusValueTypes.UInt16AB) ||
-				(dataType == CanBusValueTypes.UInt16BA) ||
-				(dataType == CanBusValueTypes.UInt32AB_CD) ||
-				(dataType == CanBusValueTypes.UInt32BA_DC) ||
-				(dataType == CanBusValueTypes.UInt32CD_AB) ||
-				(dataType == CanBusValueTypes.UInt32DC_BA) ||
-				(dataType == CanBusValueTypes.UInt64AB_CD_EF_GH) ||
-				(dataType == CanBusValueTypes.UInt64BA_DC_FE_HG) ||
-				(dataType == CanBusValueTypes.UInt64GH_EF_CD_AB) ||
-				(dataType == CanBusValueTypes.UInt64HG_FE_DC_BA));
+				(dataType == CanBusValueTypes.UInt16) ||
+				(dataType == CanBusValueTypes.UInt16_ReverseBytes) ||
+				(dataType == CanBusValueTypes.Uint32) ||
+				(dataType == CanBusValueTypes.UInt32_SwapWords) ||
+				(dataType == CanBusValueTypes.UInt32_SwapBytesAndWords) ||
+				(dataType == CanBusValueTypes.UInt32_ReverseBytes) ||
+				(dataType == CanBusValueTypes.Uint64) ||
+				(dataType == CanBusValueTypes.UInt64_ReverseHalfs) ||
+				(dataType == CanBusValueTypes.UInt64_SwapBytesAndWords) ||
+				(dataType == CanBusValueTypes.UInt64_ReverseBytes));
 
 			bool IsByte = (dataType == CanBusValueTypes.Byte);
 

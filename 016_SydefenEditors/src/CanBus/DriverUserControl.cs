@@ -9,6 +9,9 @@ using                           System.Collections.Generic;
 
 namespace Sydefen.Editors.CanBus
 {
+    // The driver enum; the namespace Sydefen.Driver would hide it here.
+    using Driver = Sydefen.Definitions.CanBus.Driver;
+
 	/// <summary>
 	/// Popup editor for a DriverAndDeviceConfig; it edits a private copy and writes it back only
 	/// when OK is pressed, so Cancel leaves the caller's object untouched.
@@ -73,7 +76,7 @@ namespace Sydefen.Editors.CanBus
             {
                 // The dictionary maps each combo text to its device description; the combo items
                 // are rebuilt from its keys so every item can be looked up.
-                _IxxatChannels = IxxatSupport.GetAllDevices(ref errMessage);
+                _IxxatChannels = IxxatSupport.GetAllDevices(out errMessage);
                 cmbIxxatChannels.Properties.Items.Clear();
                 cmbIxxatChannels.Properties.Items.AddRange(_IxxatChannels.Keys);
                 if (cmbIxxatChannels.Properties.Items.Count > 0)

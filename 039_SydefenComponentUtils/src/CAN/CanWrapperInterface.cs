@@ -22,6 +22,16 @@ namespace Sydefen.ComponentUtils.CAN
 
         Info = 1,     // information message
         Error = 2,    // error message
+
+        // The CAN component names the frame types so; the time overrun is the VCI number, remote
+        // request and ISO frames are not VCI frame types.
+        MSG_TYPE_DATA = DataLengthCode0,
+        MSG_TYPE_INFO = Info,
+        MSG_TYPE_ERROR = Error,
+        MF_TIMER_OVERRUN = 5,
+        MSG_TYPE_RTR_STANDARD = 0x10,
+        MSG_TYPE_RTR_EXTENDED = 0x11,
+        MSG_TYPE_ISO_DATA = 0x12,
     }
 
     public class DebugEventArgs : EventArgs

@@ -142,6 +142,16 @@ namespace Sydefen.Component.Definitions
             /// The property may be changed while the component runs.
             /// </summary>
             public const ushort RTActive = 0x40;
+
+            /// <summary>
+            /// A plain setting (the CAN component names it so).
+            /// </summary>
+            public const ushort Normal = NoFlags;
+
+            /// <summary>
+            /// The CAN component marks its channel list with it; nothing of the tree reads the flag.
+            /// </summary>
+            public const ushort HealWrongConfig = 0x80;
         }
 
         /// <summary>

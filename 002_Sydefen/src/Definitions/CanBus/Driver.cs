@@ -1,0 +1,11 @@
+namespace Sydefen.Definitions.CanBus
+{
+    /// <summary>
+    /// The CAN interface driver.
+    /// </summary>
+    public enum Driver
+    {
+        Ixxat,
+        Sontheim
+    }
+}
