@@ -96,3 +96,4 @@ namespace Sydefen.Core { internal static class NamespaceMarker { } }
 namespace Sydefen.Serializer { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentTools { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Info { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.SharedPropertyHandler { internal static class NamespaceMarker { } }

@@ -20,6 +20,7 @@ namespace Sydefen.Utils.RemoteTerminal
     public delegate void RemoteTerminalResultDelegate(RemoteTerminalResultEventArgs args);
     public enum TermianlType
     {
-        RenciSsh
+        RenciSsh,
+        Telnet
     }
 }

@@ -21,8 +21,7 @@ namespace Sydefen.Utils.RemoteTerminal
         bool _lastConnectionState;
 
         /// <summary>
-        /// Only RenciSsh is handled; any other value leaves _client null and the subscription
-        /// below throws.
+        /// RenciSsh (SSH) or Telnet.
         /// </summary>
         public RemoteTerminal(TermianlType type, string host, int port, string user, string password)
         {
@@ -30,6 +29,9 @@ namespace Sydefen.Utils.RemoteTerminal
             {
                 case TermianlType.RenciSsh:
                     _client = new RemoteTerminalImplementationRenciSsh(host, port, user, password);
+                    break;
+                case TermianlType.Telnet:
+                    _client = new Telnet.RemoteTerminalImplementationTelnet(host, port, user, password);
                     break;
             }
 
