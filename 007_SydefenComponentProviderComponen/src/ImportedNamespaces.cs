@@ -95,3 +95,7 @@ namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
 namespace Sydefen.VoIP { }
 namespace Sydefen.ComponentModel.Facade.MergeListTrimmer { }
+namespace Sydefen.Serializer { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentTools { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Info { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.SharedPropertyHandler { internal static class NamespaceMarker { } }
