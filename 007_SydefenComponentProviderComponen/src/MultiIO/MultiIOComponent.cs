@@ -12,6 +12,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
     using Sydefen.Definitions.MultiIO;
     using Sydefen.Definitions.SharedPropertyCandidate;
     using Sydefen.Utils.Conversion;
+    using MultiIODataTypeConverter = Sydefen.Utils.MultiIO.MultiIODataTypeConverter;
 
     using Sydefen.Component.Definitions;
     using Sydefen.Component.Definitions.Communication;

@@ -11,7 +11,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
     /// </summary>
     public class MultiIOFilterBinarySearchPattern : IMultiIOFilterBinary
     {
-        MultiIOFilterBinarySearchPatternXmlBuilder _XmlBuilder;
+        Sydefen.Utils.MultiIO.BinarySearchPatternXmlBuilder _XmlBuilder;
         string _FilterPattern;
         byte[] _Buffer;
         private ByteArrayFunctions _bah = new ByteArrayFunctions();
@@ -44,7 +44,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
                 _FilterPattern = value;
                 // Setting the pattern parses the XML right away, so GetValue can only run after
                 // FilterPattern has been set.
-                _XmlBuilder = MultiIOFilterBinarySearchPatternXmlBuilder.FromXml(value); 
+                _XmlBuilder = Sydefen.Utils.MultiIO.BinarySearchPatternXmlBuilder.FromXml(value); 
             }
         }
 

@@ -8,7 +8,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
 	   	private byte[] _Buffer;
 		   private string _FilterPattern;
 
-		   private MultiIOFilterFixedLengthPatternBuilder _patternBuilder = new MultiIOFilterFixedLengthPatternBuilder();
+		   private Sydefen.Utils.MultiIO.FixedLengthFilterPatternBuilder _patternBuilder = new Sydefen.Utils.MultiIO.FixedLengthFilterPatternBuilder();
 		
         public MultiIOFilterFixedLength()
         {

@@ -57,7 +57,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
 			try
 			{
 		
-				MultiIOFilterSearchPatternXmlBuilder patternBuilder = MultiIOFilterSearchPatternXmlBuilder.FromXml(FilterPattern);
+				Sydefen.Utils.MultiIO.SearchPatternXmlBuilder patternBuilder = Sydefen.Utils.MultiIO.SearchPatternXmlBuilder.FromXml(FilterPattern);
 				
 				// CR, LF and TAB in the markers are turned into escape sequences before searching.
 				string startToken = _formatter.SubstituteCtrlCharsToEscapeSequenceExtended(patternBuilder.StartElement, _escapeCharsToSubstitute);

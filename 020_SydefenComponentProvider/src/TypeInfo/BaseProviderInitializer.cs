@@ -438,8 +438,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaClient.OpcDaClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaClient.OpcDaClientNode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IRTrans.IRTransChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IRTrans.IRTransChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel)));

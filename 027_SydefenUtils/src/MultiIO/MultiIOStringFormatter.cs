@@ -23,7 +23,7 @@ namespace Sydefen.Utils.MultiIO
         /// Turns escape text back into control characters; only \r, \n, \t and \0 are handled and
         /// other characters in EscapeChars are ignored.
         /// </summary>
-        public string Substitute(string s, char[] EscapeChars)
+        public string Substitute(string s, params char[] EscapeChars)
         {
             if(s != null)
             {

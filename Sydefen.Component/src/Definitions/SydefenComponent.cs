@@ -342,14 +342,14 @@ namespace Sydefen.Component.Definitions
 
         #region Property store
         /// <summary>
-        /// Registers a property with its type, flags and default value. Registering a name again
+        /// Registers a property with its type, flags (eedd) and default value. Registering a name again
         /// replaces type and flags and resets the value to the new default.
         /// </summary>
-        public void AddProperty(string sInternalPropertyName, Type type, ushort flags, object defaultValue)
+        public void AddProperty(string name, Type type, ushort eedd, object defaultValue)
         {
             lock (_PropertyLock)
             {
-                _Properties[sInternalPropertyName] = new PropertyEntry { Type = type, Flags = flags, Value = defaultValue };
+                _Properties[name] = new PropertyEntry { Type = type, Flags = eedd, Value = defaultValue };
             }
         }
 

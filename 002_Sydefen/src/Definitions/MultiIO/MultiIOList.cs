@@ -1,0 +1,153 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using System.Xml.Schema;
+using System.Xml.Serialization;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.MultiIO
+{
+    /// <summary>
+    /// Base of the MultiIO lists (entries, prefix/postfixes, data filters): a dictionary of the
+    /// entries by their ID as text. The saved solution keeps the entries alone, one element each;
+    /// the transport type is set again by the component after loading.
+    /// </summary>
+    [Serializable]
+    public abstract class MultiIOList<T> : DictionaryBase, ISharedPropertyCandidateList, IXmlSerializable, ICloneable
+        where T : SharedPropertyCandidateEntry, ICloneable, new()
+    {
+        [XmlIgnore]
+        public MultiIOTransportTypes TransportType { get; set; }
+
+        public T this[string key]
+        {
+            get { return (T)Dictionary[key]; }
+            set { Dictionary[key] = value; }
+        }
+
+        public ICollection Keys
+        {
+            get { return Dictionary.Keys; }
+        }
+
+        public List<T> Values
+        {
+            get { return new List<T>(InnerHashtable.Values.Cast<T>()); }
+        }
+
+        public void Add(string key, T value)
+        {
+            Dictionary.Add(key, value);
+        }
+
+        public bool Contains(string key)
+        {
+            return key != null && Dictionary.Contains(key);
+        }
+
+        public void Remove(string key)
+        {
+            Dictionary.Remove(key);
+        }
+
+        /// <summary>
+        /// A copy of the list with copies of its entries.
+        /// </summary>
+        public virtual object Clone()
+        {
+            MultiIOList<T> clone = (MultiIOList<T>)Activator.CreateInstance(GetType());
+            clone.TransportType = TransportType;
+            foreach (DictionaryEntry de in InnerHashtable)
+            {
+                clone.Add((string)de.Key, (T)((T)de.Value).Clone());
+            }
+            return clone;
+        }
+
+        /// <summary>
+        /// Takes over the entries of another list (the editor's data back into the property).
+        /// </summary>
+        public void CopyFrom(MultiIOList<T> other)
+        {
+            Clear();
+            foreach (DictionaryEntry de in other.InnerHashtable)
+            {
+                Add((string)de.Key, (T)de.Value);
+            }
+        }
+
+        #region ISharedPropertyCandidateList
+        public void AddCandidate(ISharedPropertyCandidate candidate)
+        {
+            Add(Convert.ToString(candidate.GetIdentifier()), (T)candidate);
+        }
+
+        public void RemoveCandidate(ISharedPropertyCandidate candidate)
+        {
+            Remove(Convert.ToString(candidate.GetIdentifier()));
+        }
+
+        public bool Contains(ISharedPropertyCandidate candidate)
+        {
+            return Contains(Convert.ToString(candidate.GetIdentifier()));
+        }
+
+        public ISharedPropertyCandidate GetCandidate(ISharedPropertyCandidate candidate)
+        {
+            string key = Convert.ToString(candidate.GetIdentifier());
+            return Contains(key) ? this[key] : null;
+        }
+
+        public IEnumerator GetSharedPropertyCandidateListEnumerator()
+        {
+            return Values.GetEnumerator();
+        }
+        #endregion ISharedPropertyCandidateList
+
+        #region IXmlSerializable
+        [NonSerialized]
+        private static XmlSerializer _EntrySerializer;
+
+        private static XmlSerializer EntrySerializer
+        {
+            get { return _EntrySerializer ?? (_EntrySerializer = new XmlSerializer(typeof(T))); }
+        }
+
+        public XmlSchema GetSchema()
+        {
+            return null;
+        }
+
+        public void ReadXml(XmlReader reader)
+        {
+            Clear();
+            bool empty = reader.IsEmptyElement;
+            reader.ReadStartElement();
+            if (empty)
+            {
+                return;
+            }
+            reader.MoveToContent();
+            while (reader.NodeType == XmlNodeType.Element)
+            {
+                T entry = (T)EntrySerializer.Deserialize(reader);
+                AddCandidate(entry);
+                reader.MoveToContent();
+            }
+            reader.ReadEndElement();
+        }
+
+        public void WriteXml(XmlWriter writer)
+        {
+            XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
+            ns.Add(string.Empty, string.Empty);
+            foreach (T entry in Values)
+            {
+                EntrySerializer.Serialize(writer, entry, ns);
+            }
+        }
+        #endregion IXmlSerializable
+    }
+}
