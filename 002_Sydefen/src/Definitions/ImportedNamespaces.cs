@@ -384,3 +384,4 @@ namespace Sydefen.Definitions.YamahaMusicCast { internal static class NamespaceM
 namespace Sydefen.Definitions.ZigbeeLightLink.Requests { internal static class NamespaceMarker { } }
 namespace Sydefen.Default { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.iKettle { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Dimension { internal static class NamespaceMarker { } }

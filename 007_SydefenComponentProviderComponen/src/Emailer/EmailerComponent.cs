@@ -14,8 +14,8 @@ using System.Collections.Concurrent;
 using System.Timers;
 using System.IO;
 
-using PDRes_ExtMan = Sydefen.Resources.PreDefinedResources_ExtMan;
-using PDRes = Sydefen.Resources.PreDefinedResources_ExtMan;
+using PDRes_ExtMan = Sydefen.Resources.PDRes;
+using PDRes = Sydefen.Resources.PDRes;
 
 using System.Xml;
 using Sydefen.Definitions;

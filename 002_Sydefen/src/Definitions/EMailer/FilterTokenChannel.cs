@@ -1,0 +1,42 @@
+using System;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.EMailer
+{
+    /// <summary>
+    /// A channel of the emailer: the fetched mails whose subject contains its token are sent on
+    /// its three shared properties (bodies, attachment names, attachment contents). The two
+    /// buffers collect a batch of mails.
+    /// </summary>
+    [Serializable]
+    public class FilterTokenChannel : SharedPropertyCandidateEntry
+    {
+        public string FilterToken { get; set; } = string.Empty;
+
+        [NonSerialized]
+        public string TempMailsContent;
+
+        [NonSerialized]
+        public string TempMailsFileAttachments;
+
+        public override void CopyFrom(ISharedPropertyCandidate isc)
+        {
+            FilterTokenChannel other = (FilterTokenChannel)isc;
+            Name = other.Name;
+            FilterToken = other.FilterToken;
+        }
+
+        /// <summary>
+        /// The channel's shared properties are made by the emailer's trimmer, not from these.
+        /// </summary>
+        public override Type GetTypeSending()
+        {
+            return typeof(string);
+        }
+
+        public override Type[] GetTypeReceiving()
+        {
+            return null;
+        }
+    }
+}

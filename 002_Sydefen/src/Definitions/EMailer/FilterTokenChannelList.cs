@@ -1,0 +1,24 @@
+using System;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.EMailer
+{
+    /// <summary>
+    /// The emailer's filter token channels, by name.
+    /// </summary>
+    [Serializable]
+    public class FilterTokenChannelList : SharedPropertyCandidateDictionary<FilterTokenChannel>
+    {
+        /// <summary>
+        /// Empties the buffers of every channel before a batch of fetched mails.
+        /// </summary>
+        public void ClearTempContent()
+        {
+            foreach (FilterTokenChannel channel in Values)
+            {
+                channel.TempMailsContent = string.Empty;
+                channel.TempMailsFileAttachments = string.Empty;
+            }
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Sydefen.Definitions.Mailer
+{
+    public delegate void MailReceivedDelegate(MailReceivedEventArgs args);
+}

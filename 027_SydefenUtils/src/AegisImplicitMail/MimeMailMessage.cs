@@ -1,0 +1,9 @@
+namespace AegisImplicitMail
+{
+    /// <summary>
+    /// A mail that MimeMailer sends as a MIME message (text body, attachments as base64 parts).
+    /// </summary>
+    public class MimeMailMessage : AbstractMailMessage
+    {
+    }
+}
