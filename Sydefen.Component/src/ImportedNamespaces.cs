@@ -5,3 +5,5 @@
 namespace Sydefen.Component.Definitions.Enums { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Interfaces { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Rotation { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DataStructures { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Events.DatenPunktKonfiguration { internal static class NamespaceMarker { } }

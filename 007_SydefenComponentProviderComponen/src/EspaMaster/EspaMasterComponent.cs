@@ -1143,7 +1143,7 @@ namespace Sydefen.ComponentProvider.Components.EspaMaster
 
                 //** Polling Delay & Polling Timeout from component properties
                 success = _espa444Wrapper.OpenAsMaster(_Property_ComPort, GetBaudRate(), GetDataBits(), GetStopBits(),
-                    GetParity(), slaves, _Property_PollingDelay * 1000, _Property_PollingTimeout * 1000, ref errorMsg);
+                    GetParity(), slaves, _Property_PollingDelay * 1000, _Property_PollingTimeout * 1000, out errorMsg);
             }
             catch (Exception e)
             {

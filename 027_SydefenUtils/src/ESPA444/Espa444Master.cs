@@ -114,7 +114,10 @@ namespace Sydefen.Utils.ESPA444
         StatusRequest = 3,
         CallToSubscriberLine = 4,
         OtherInformation = 5,
-        NoOfTypes = 6
+        NoOfTypes = 6,
+        // The names the ESPA components use for the call to pager.
+        _Call_To_Pager = CallToPager,
+        T01_CallToPager = CallToPager
     };
 
     /// <summary>
@@ -132,7 +135,14 @@ namespace Sydefen.Utils.ESPA444
         Priority = 6,
         CallStatus = 7,
         SystemStatus = 8,
-        NoOfTypes = 9
+        NoOfTypes = 9,
+        // The names the ESPA master and slave use for the records they read.
+        _Call_Address = CallAddress,
+        _Message_Display___pager_number = DisplayMessage,
+        _Call_Type = CallType,
+        T01_Chn = CallAddress,
+        T02_MesText = DisplayMessage,
+        T04_Typ = CallType
     };
 
     /// <summary>

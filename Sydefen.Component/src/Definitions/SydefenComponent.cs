@@ -63,6 +63,12 @@ namespace Sydefen.Component.Definitions
             /// their channel lists).
             /// </summary>
             public const ushort Addressable = 8;
+            /// <summary>
+            /// The ESPA slave's names: its channel lists (pFix, as the master flags the same
+            /// lists 1 &lt;&lt; 3) and its settings (pUserEditable).
+            /// </summary>
+            public const ushort pFix = Addressable;
+            public const ushort pUserEditable = Config;
         }
 
         /// <summary>
