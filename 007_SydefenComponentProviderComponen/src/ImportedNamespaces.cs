@@ -93,3 +93,8 @@ namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Timer { }
+namespace Sydefen.Utils.Threads { }
+namespace Sydefen.Layer.Communication.TelnetClient { }
+namespace Sydefen.Component.Definitions.Exceptions { }
+namespace SydefenSELDATRO.CodeGeneration { }

@@ -179,7 +179,8 @@ namespace Sydefen.CYTEZA
 		None,
 		Low,
 		Medium,
-		High
+		High,
+		[XmlIgnore] none = None
 	}
 	#endregion
 	#endregion // Sydefen Inter Bus Data Types

@@ -8,7 +8,7 @@ namespace Sydefen.CYTEZA
 	/// Encode, Decode are the tools, for converting by the front and back end
 	/// of the driver
 	/// </summary>
-	public class DataToEisDataConverter
+	public partial class DataToEisDataConverter
 	{
 		/// <summary>
 		/// Holds no state; the constructor does nothing.

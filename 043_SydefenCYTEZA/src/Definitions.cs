@@ -83,7 +83,12 @@ namespace Sydefen.CYTEZA
 	[XmlRoot ("BCUST")]
 	public enum BCUStates
 	{
-		OK, NOTOK
+		OK, NOTOK,
+		// A connection being set up (the reconnect of the CYTEZA component).
+		connecting,
+		// The CYTEZA component's names of the two connection states.
+		[XmlIgnore] BCUConnected = OK, [XmlIgnore] BCUDisconnected = NOTOK,
+		[XmlIgnore] connected = OK, [XmlIgnore] disconnected = NOTOK
 	}
 	#endregion // Connection Status
 	#region EIBAvailable

@@ -8,7 +8,7 @@ namespace Sydefen.CYTEZA
 	/// the methods lets o convert the data to its various representations
 	/// </summary>
 	[Serializable]
-	public class EISData 
+	public partial class EISData 
 	{
 		DatapointType _DtpType;
 		private byte[] bytes;

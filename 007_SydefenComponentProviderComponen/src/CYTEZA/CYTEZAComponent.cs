@@ -22,7 +22,7 @@ using System.Collections.Generic;
 using Sydefen.Layer.Communication.TelnetClient;
 using Sydefen.Utils.Threads;
 using System.Collections.Concurrent;
-using Sydefen.Component.Definitions.Info;
+using Sydefen.Definitions.Info;
 using Sydefen.Utils;
 using Sydefen.Component.Definitions.Exceptions;
 using Sydefen.Utils.Settings;
@@ -1595,7 +1595,7 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
                 if (_channelMap == null)
                 {
                     _channelMap = new Dictionary<string, Sydefen.CYTEZA.EIBDevice>();
-                    foreach (var item in this.DeviceList.Values)
+                    foreach (EIBDevice item in this.DeviceList.Values)
                     {
                         if (!_channelMap.ContainsKey(item.Name))
                         {

@@ -8,7 +8,7 @@ using Sydefen.Definitions.Components;
 using Sydefen.Definitions.IDs;
 using Sydefen.ComponentProvider.Components;
 using Sydefen.CYTEZA;
-using Sydefen.CYTEZA.ETSImport.ETSDef;
+using static Sydefen.CYTEZA.ETSImport.ETSDef;
 using Sydefen.Resources;
 
 namespace Sydefen.ComponentProvider.Components.CYTEZA

@@ -14,6 +14,12 @@ namespace Sydefen.Utils.Cyteza
         // the connection a configuration's connector string describes
         eConfigTunneling,
         eConfigTunneling_2,
-        eConfigRouting
+        eConfigRouting,
+        // the CYTEZA component's names of the connection kinds
+        TunnelingConfigDefault = IPTunnelingDefault,
+        TunnelingConfigFallback = IPTunnelingFallBack,
+        RoutingConfig = IPRouting,
+        GenericConfig = Generic,
+        UsbConfig = Usb
     }
 }

@@ -12,7 +12,11 @@ namespace Sydefen.CYTEZA.ETSImport
             eUnknown,
             eFree,
             eTwoLevel,
-            eThreeLevel
+            eThreeLevel,
+            // the CYTEZA component's names
+            Free = eFree,
+            TwoLevel = eTwoLevel,
+            ThreeLevel = eThreeLevel
         }
 
         /// <summary>

@@ -578,6 +578,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// The two additional texts of a shared property (the bus components: its group address
+        /// and the address's name); nothing by default.
+        /// </summary>
+        public virtual void GetAdditionalInfo(string spName, ref string s1, ref string s2)
+        {
+        }
+
+        /// <summary>
         /// Number of channels the component has (a component with a channel list overrides it).
         /// </summary>
         public virtual int GetChannelCount()

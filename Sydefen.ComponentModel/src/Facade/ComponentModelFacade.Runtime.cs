@@ -29,7 +29,8 @@ namespace Sydefen.ComponentModel.Facade
         #region Start / Stop
         /// <summary>
         /// Starts the components and view models of a project: every component is turned on,
-        /// then each sends its start values (SendValuesAfterAllComponentsAreTurnedOn); the view
+        /// then each sends its start values (SendValuesAfterAllComponentsAreTurnedOn) and the
+        /// connection components open their connections (StartConnection); the view
         /// models likewise (TurnOn, AfterAllComponentsAreTurnedOn). When no way to the views is
         /// set (no server or client layer), components and view models of this process are joined
         /// directly. In the editor this is the simulation.
@@ -62,6 +63,11 @@ namespace Sydefen.ComponentModel.Facade
             foreach (SydefenComponent component in components)
             {
                 Call(component, "SendValuesAfterAllComponentsAreTurnedOn", component.SendValuesAfterAllComponentsAreTurnedOn);
+            }
+            // The connection components open their links (bus, gateway) once every component is on.
+            foreach (SydefenComponent component in components)
+            {
+                Call(component, "StartConnection", component.StartConnection);
             }
 
             List<SydefenVisibleComponentViewModel> viewModels = GetVisibleViewModels(_RunningProject);

@@ -98,6 +98,11 @@ namespace Sydefen.Component.Definitions.Communication
         bool ExistSharedProperty(string name);
 
         /// <summary>
+        /// Enumerates the shared properties (a copy, as GetEnumerator).
+        /// </summary>
+        IEnumerator GetSharedProperties();
+
+        /// <summary>
         /// Enumerates the shared properties in the order they were added.
         /// </summary>
         IEnumerator GetEnumerator();

@@ -200,6 +200,11 @@ namespace Sydefen.Component.Definitions.Communication
                 return new List<SharedProperty>(_SharedProperties).GetEnumerator();
             }
         }
+
+        public IEnumerator GetSharedProperties()
+        {
+            return GetEnumerator();
+        }
         #endregion Lookup
 
         #region Change
