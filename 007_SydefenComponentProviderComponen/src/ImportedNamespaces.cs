@@ -99,3 +99,8 @@ namespace Sydefen.Serializer { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentTools { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Info { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.SharedPropertyHandler { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Timer { }
+namespace Sydefen.Utils.Threads { }
+namespace Sydefen.Layer.Communication.TelnetClient { }
+namespace Sydefen.Component.Definitions.Exceptions { }
+namespace SydefenSELDATRO.CodeGeneration { }

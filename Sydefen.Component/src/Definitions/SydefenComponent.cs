@@ -63,6 +63,12 @@ namespace Sydefen.Component.Definitions
             /// their channel lists).
             /// </summary>
             public const ushort Addressable = 8;
+            /// <summary>
+            /// The ESPA slave's names: its channel lists (pFix, as the master flags the same
+            /// lists 1 &lt;&lt; 3) and its settings (pUserEditable).
+            /// </summary>
+            public const ushort pFix = Addressable;
+            public const ushort pUserEditable = Config;
         }
 
         /// <summary>
@@ -348,18 +354,26 @@ namespace Sydefen.Component.Definitions
         {
             return _SharedProperties.GetEnumerator();
         }
+
+        /// <summary>
+        /// Folder of the solution the component runs in (where it keeps its files).
+        /// </summary>
+        public string GetSolutionPath()
+        {
+            return LoadedSolutionProperties.Singleton.SolutionPath;
+        }
         #endregion Identity
 
         #region Property store
         /// <summary>
-        /// Registers a property with its type, flags and default value. Registering a name again
+        /// Registers a property with its type, flags (eedd) and default value. Registering a name again
         /// replaces type and flags and resets the value to the new default.
         /// </summary>
-        public void AddProperty(string sInternalPropertyName, Type type, ushort flags, object defaultValue)
+        public void AddProperty(string name, Type type, ushort eedd, object defaultValue)
         {
             lock (_PropertyLock)
             {
-                _Properties[sInternalPropertyName] = new PropertyEntry { Type = type, Flags = flags, Value = defaultValue };
+                _Properties[name] = new PropertyEntry { Type = type, Flags = eedd, Value = defaultValue };
             }
         }
 
@@ -570,6 +584,14 @@ namespace Sydefen.Component.Definitions
         /// Lets a component add its own details to the info of one of its shared properties.
         /// </summary>
         public virtual void GetAdditionalInfo(string spName, SharedPropertyInfo spinf)
+        {
+        }
+
+        /// <summary>
+        /// The two additional texts of a shared property (the bus components: its group address
+        /// and the address's name); nothing by default.
+        /// </summary>
+        public virtual void GetAdditionalInfo(string spName, ref string s1, ref string s2)
         {
         }
 
