@@ -1,9 +1,19 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NUnit.Framework;
 using Sydefen.ComponentUtils.OCPP.V16;
+using Sydefen.ComponentUtils.OCPP;
 using Sydefen.ComponentUtils.OCPP.V16.Core;
+using Sydefen.ComponentUtils.OcppClient;
+using Sydefen.Definitions.OCPP;
+using Sydefen.Definitions.OcppClient;
 
 namespace ComponentUtils.Tests
 {
@@ -55,6 +65,72 @@ namespace ComponentUtils.Tests
             Assert.That(result[2].ToString(Formatting.None), Is.EqualTo("{\"status\":\"Accepted\"}"));
             Assert.That(response.Name, Is.EqualTo("RemoteStartTransaction"));
             Assert.That(response.Result.ResultCode, Is.EqualTo(ResultCodes.OK));
+        }
+    
+        /// <summary>
+        /// The OCPP client (a charge point) connects to the local controller (the central system)
+        /// over a web socket on loopback: its boot notification is accepted with the heartbeat
+        /// interval of the station's channel, and a configuration change the controller asks for
+        /// comes back with the charge point's answer.
+        /// </summary>
+        [Test]
+        public void ChargePointBootsAtTheLocalControllerAndAnswersItsConfigurationChange()
+        {
+            int port = FreePort();
+            OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-0815", HeartbeatInterval = 42 };
+            var controller = new OCPPLocalControllerWrapper(
+                new Sydefen.Definitions.OCPP.ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 },
+                new List<OCPPChannel> { station });
+            var connected = new ManualResetEventSlim();
+            ChargePoint chargePoint = null;
+            controller.OnConnection += args => { if (args.Connection.channel != null && args.Connection.channel.Connected) { chargePoint = args.Connection; connected.Set(); } };
+
+            var client = new OcppClientWrapper(
+                new OcppConnectionConfig { BackendIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "ocpp", Timeout = 10 },
+                new BootInfo { ChargePointVendor = "Vendor", ChargePointModel = "Wallbox 22", ChargeBoxSerialNumber = "SN-1" });
+            var requests = new BlockingCollection<IAction>();
+            client.OnMessage += args => { if (args.action is ChangeConfigurationRequest) requests.Add(args.action); };
+            try
+            {
+                Assert.That(controller.Init(out string initError), Is.True, initError);
+                Assert.That(client.Connect("CP-0815", 0, 0, 0, out string connectError), Is.True, connectError);
+                Assert.That(connected.Wait(TimeSpan.FromSeconds(20)), Is.True, "the controller did not take the charge point");
+
+                Assert.That(client.SendRequest_BootNotification(client.BootInfo, true, out BootNotificationResponse boot, out string bootInfo), Is.True, bootInfo);
+                Assert.That(boot.Status, Is.EqualTo(BootNotificationResponseStatus.Accepted));
+                Assert.That(boot.Interval, Is.EqualTo(42));
+                Assert.That(new OcppMessage(station.BootNotification).Parse(new BootNotificationRequest()), Has.Property("ChargeBoxSerialNumber").EqualTo("SN-1"));
+
+                // The charge point answers the request it receives, as its component does.
+                var answering = new Thread(() =>
+                {
+                    if (requests.TryTake(out IAction request, TimeSpan.FromSeconds(20)))
+                    {
+                        var change = (ChangeConfigurationRequest)request;
+                        client.SendResponse_ChangeConfiguration(change.MessageId,
+                            change.Key == "MeterValueSampleInterval" && change.Value == "60" ? ChangeConfigurationResponseStatus.Accepted : ChangeConfigurationResponseStatus.Rejected, out _);
+                    }
+                });
+                answering.Start();
+                bool changed = controller.ChangeConfiguration(chargePoint, "MeterValueSampleInterval", "60", out ChangeConfigurationResponse response, out string info);
+                answering.Join();
+                Assert.That(changed, Is.True, info);
+                Assert.That(response.Status, Is.EqualTo(ChangeConfigurationResponseStatus.Accepted));
+            }
+            finally
+            {
+                client.Close();
+                controller.Close();
+            }
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
     }
 }

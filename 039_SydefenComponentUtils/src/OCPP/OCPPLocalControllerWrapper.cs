@@ -20,6 +20,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using WebSocketSharp;
+using TransactionData = Sydefen.Definitions.OCPP.TransactionData;
 
 namespace Sydefen.ComponentUtils.OCPP
 {

@@ -1,0 +1,62 @@
+using System;
+using System.Security.Cryptography.X509Certificates;
+using System.Xml.Serialization;
+
+namespace Sydefen.Definitions.OCPP
+{
+    /// <summary>
+    /// An external OCPP backend to which the local controller forwards the messages of a charge
+    /// point (as a proxy): its url (the station id is appended), the credentials (or the station
+    /// id as user), the certificates and how the proxy treats the backend's settings.
+    /// </summary>
+    [Serializable]
+    public class OCPPProxyConfig : ICloneable
+    {
+        public Guid Id { get; set; } = Guid.NewGuid();
+
+        public string Name { get; set; } = "";
+
+        public string Url { get; set; } = "";
+
+        public string User { get; set; } = "";
+
+        public string Password { get; set; } = "";
+
+        /// <summary>
+        /// The station id is sent as user name instead of User.
+        /// </summary>
+        public bool UseIdAsUser { get; set; } = false;
+
+        public string BackendCertificateFile { get; set; } = "";
+
+        public string ClientCertificateFile { get; set; } = "";
+
+        /// <summary>
+        /// The backend's certificate loaded from BackendCertificateFile at connection time.
+        /// </summary>
+        [XmlIgnore]
+        public X509Certificate2 ServerCert { get; set; }
+
+        /// <summary>
+        /// Without a backend connection the charge point is disconnected too.
+        /// </summary>
+        public bool BackendRequired { get; set; } = false;
+
+        /// <summary>
+        /// Shortest time in seconds between two periodic meter values forwarded to the backend.
+        /// </summary>
+        public int MeterUpdateInterval { get; set; } = 0;
+
+        /// <summary>
+        /// A heartbeat interval the backend sets is taken even when it is longer than the local one.
+        /// </summary>
+        public bool UseBackendDefinedHeartbeat { get; set; } = false;
+
+        public object Clone()
+        {
+            OCPPProxyConfig clone = (OCPPProxyConfig)MemberwiseClone();
+            clone.ServerCert = null;
+            return clone;
+        }
+    }
+}
