@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Sydefen.Definitions.SerializableKeyValuePairs;
 
 namespace Sydefen.Definitions
 {

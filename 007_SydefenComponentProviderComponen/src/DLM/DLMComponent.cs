@@ -5,6 +5,7 @@ using System.Timers;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions;
+using SerializableKeyValuePairs = Sydefen.Definitions.SerializableKeyValuePairs;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.DLM;

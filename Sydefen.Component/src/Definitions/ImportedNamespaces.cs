@@ -6,3 +6,4 @@ namespace Sydefen.Component.Definitions.SystemEvents { internal static class Nam
 
 // Imported by the invisible components' controls (022).
 namespace Sydefen.Component.Definitions.Controls { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Sample { internal static class NamespaceMarker { } }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Sydefen.Definitions
+namespace Sydefen.Definitions.SerializableKeyValuePairs
 {
     /// <summary>
     /// A number / bool pair that the XML serializer can write (KeyValuePair has no setters).
