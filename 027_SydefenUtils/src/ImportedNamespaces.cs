@@ -11,3 +11,5 @@ namespace Sydefen.Utils.Util { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.BluegigaBLEController { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ErrorProtocol { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Html { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Http { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.MethodHelpers { internal static class NamespaceMarker { } }
