@@ -93,3 +93,4 @@ namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentAddIn.Helper { }

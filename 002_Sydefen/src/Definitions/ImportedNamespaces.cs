@@ -384,3 +384,10 @@ namespace Sydefen.Definitions.YamahaMusicCast { internal static class NamespaceM
 namespace Sydefen.Definitions.ZigbeeLightLink.Requests { internal static class NamespaceMarker { } }
 namespace Sydefen.Default { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.iKettle { internal static class NamespaceMarker { } }
+
+// Imported by the e-mobility and energy components (EnergyCounter).
+namespace Sydefen.Definitions.ScriptValueAccess { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.App.PacketDst { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.FailedActionType { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.AdditionalValues { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ScriptValueAccess.ObjectValues { internal static class NamespaceMarker { } }

@@ -18,6 +18,7 @@ using Sydefen.Definitions.FunctionPart;
 using Sydefen.ComponentUtils.Properties;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.EnergyCounter;
+using Sydefen.Resources;
 
 namespace Sydefen.ComponentProvider.Components.EnergyCounter
 {

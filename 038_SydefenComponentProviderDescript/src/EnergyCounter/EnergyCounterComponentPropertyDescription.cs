@@ -1,4 +1,5 @@
 using Sydefen.Component.Definitions;
+using Sydefen.ComponentProvider.Descriptions.Properties;
 using Sydefen.Definitions;
 using Sydefen.Definitions.ValidationRules;
 using Sydefen.Definitions.VisiRule;

@@ -7,5 +7,10 @@ namespace Sydefen.ComponentProvider.Descriptions.Properties
     public static class PropertyDescription
     {
         public const ushort AttributeNone = 0;
+
+        /// <summary>
+        /// The same, as the energy counter and the circular gauge name it.
+        /// </summary>
+        public const ushort NONE_FLAGS = AttributeNone;
     }
 }

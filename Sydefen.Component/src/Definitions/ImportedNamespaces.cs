@@ -7,3 +7,7 @@ namespace Sydefen.Component.Definitions.SystemEvents { internal static class Nam
 // Imported by the invisible components' controls (022).
 namespace Sydefen.Component.Definitions.Controls { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Sample { internal static class NamespaceMarker { } }
+
+// Imported by the e-mobility and energy components (EnergyCounter).
+namespace Sydefen.Component.Definitions.ConfigurationCore { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Communication.DataPackets { internal static class NamespaceMarker { } }

@@ -294,6 +294,11 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// The shared properties the component had when it was saved; empty unless handed over.
+        /// </summary>
+        public SharedPropertyBagXmlSerializableSurrogate SharedPropertySurrogates { get; set; } = new SharedPropertyBagXmlSerializableSurrogate();
+
+        /// <summary>
         /// The communication framework the shared properties send to; handed over by the runtime.
         /// </summary>
         public IComponentCommunicationFacade CommunicationFacade
