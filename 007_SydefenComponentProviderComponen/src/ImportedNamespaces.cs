@@ -104,3 +104,4 @@ namespace Sydefen.Utils.Threads { }
 namespace Sydefen.Layer.Communication.TelnetClient { }
 namespace Sydefen.Component.Definitions.Exceptions { }
 namespace SydefenSELDATRO.CodeGeneration { }
+namespace Sydefen.ComponentAddIn.Helper { }

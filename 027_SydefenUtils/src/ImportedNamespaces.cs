@@ -12,3 +12,5 @@ namespace Sydefen.Utils.BluegigaBLEController { internal static class NamespaceM
 namespace Sydefen.Utils.ErrorProtocol { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Html { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.IEC60870 { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Http { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.MethodHelpers { internal static class NamespaceMarker { } }

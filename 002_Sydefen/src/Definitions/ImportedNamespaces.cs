@@ -385,3 +385,10 @@ namespace Sydefen.Definitions.ZigbeeLightLink.Requests { internal static class N
 namespace Sydefen.Default { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.iKettle { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Dimension { internal static class NamespaceMarker { } }
+
+// Imported by the e-mobility and energy components (EnergyCounter).
+namespace Sydefen.Definitions.ScriptValueAccess { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.App.PacketDst { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.FailedActionType { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.AdditionalValues { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ScriptValueAccess.ObjectValues { internal static class NamespaceMarker { } }
