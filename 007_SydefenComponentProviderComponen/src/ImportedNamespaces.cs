@@ -152,3 +152,5 @@ namespace Sydefen.Utils.Language { }
 namespace Sydefen.Xml.Serializer { }
 namespace Sydefen.ComponentModel.Unit { }
 namespace Sydefen.Utils.ComponentModel { }
+// Imported by the energy counter component; kept out of 039, where it would hide Homematic's EventTypes enum.
+namespace Sydefen.ComponentUtils.EventTypes { internal static class NamespaceMarker { } }

@@ -4,6 +4,5 @@
 namespace Sydefen.ComponentUtils.DroppedNotificationWrapper { internal static class NamespaceMarker { } }
 // Imported by the energy counter component.
 namespace Sydefen.ComponentUtils.Properties { internal static class NamespaceMarker { } }
-namespace Sydefen.ComponentUtils.EventTypes { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.Configurations { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.Properties.AbstractProperty { internal static class NamespaceMarker { } }

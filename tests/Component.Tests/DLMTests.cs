@@ -65,6 +65,8 @@ namespace Component.Tests
                 // The grid connection leaves 16 A on phase 1: 16 / 3 is below the 6 A minimum.
                 ComponentRun.Receive(dlm, "SpPhase1MaxCurrent", 16);
                 Assert.That(recalculated.Wait(TimeSpan.FromSeconds(20)), Is.True, "no station was switched off");
+                // The other stations' new currents follow the switch-off.
+                SpinWait.SpinUntil(() => LastCurrent(facade, "Carport") == 8 && LastCurrent(facade, "Garage") == 8, TimeSpan.FromSeconds(20));
                 Assert.That(LastCurrent(facade, "Carport"), Is.EqualTo(8));
                 Assert.That(LastCurrent(facade, "Garage"), Is.EqualTo(8));
                 Assert.That(facade.SentOn("Carport#SpSuffix_Enable"), Has.None.EqualTo(false));

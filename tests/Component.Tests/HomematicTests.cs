@@ -65,7 +65,7 @@ namespace Component.Tests
             RecordingFacade facade = new RecordingFacade();
             Semaphore passDone = new Semaphore(0, 100);
             facade.ValueSent += (name, value) => { if (name == "LastUpdateDuration") passDone.Release(); };
-            using (new HttpPeer("http://127.0.0.1:" + port + "/", CentralUnit))
+            using (new ComponentUtils.Tests.HttpPeer("http://127.0.0.1:" + port + "/", CentralUnit))
             {
                 HomematicComponent homematic = ComponentRun.Start(new HomematicComponent(), facade, configure: c =>
                 {

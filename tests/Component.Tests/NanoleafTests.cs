@@ -47,7 +47,7 @@ namespace Component.Tests
             RecordingFacade facade = new RecordingFacade();
             Semaphore connected = new Semaphore(0, 100);
             facade.ValueSent += (name, value) => { if (name == "ConnectionState" && true.Equals(value)) connected.Release(); };
-            using (new HttpPeer("http://127.0.0.1:16021/", controller))
+            using (new ComponentUtils.Tests.HttpPeer("http://127.0.0.1:16021/", controller))
             {
                 NanoleafComponent nanoleaf = ComponentRun.Start(new NanoleafComponent(), facade, configure: c =>
                 {

@@ -1,4 +1,3 @@
-using System.Windows.Controls;
 using Sydefen.Definitions.IDs;
 
 namespace Sydefen.Component.Definitions
@@ -11,6 +10,7 @@ namespace Sydefen.Component.Definitions
     {
         PPCID ID { get; }
 
-        Control Ctrl { get; }
+        /// <summary>The control on the page (a WPF control), as object so that the type loads without WPF.</summary>
+        object Ctrl { get; }
     }
 }

@@ -120,6 +120,13 @@ namespace Sydefen.Component.Definitions
             get { return (System.Windows.Controls.Control)_Ctrl; }
             set { _Ctrl = value; }
         }
+
+        // The page tools' view of the control, as object: an interface member of a WPF type would keep the
+        // class from loading where WPF is missing.
+        object ISydefenComponentViewModel.Ctrl
+        {
+            get { return _Ctrl; }
+        }
         #endregion Properties
 
         #region INotifyPropertyChanged
