@@ -6,6 +6,8 @@ using System.Windows.Threading;
 
 using Sydefen.Utils;
 using Sydefen.Definitions;
+using Sydefen.Definitions.Paths;
+using Settings = Sydefen.Utils.Settings;
 using Sydefen.Client.Controls.WPF;
 using Sydefen.UI;
 using Sydefen.UI.ProgramSettings;

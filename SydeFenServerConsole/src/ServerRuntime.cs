@@ -353,24 +353,7 @@ namespace SydeFenServerConsole
         /// </summary>
         private List<SydefenDataPacket> GetActualValues(PPCID PageID, int ClientId, bool IsHybridAppRequest)
         {
-            List<SydefenDataPacket> values = new List<SydefenDataPacket>();
-            SydefenSolution solution = ComponentModelFacade.Singleton.Solution;
-            SydefenProject project = solution != null ? solution.GetProject(PageID.ToProjID()) : null;
-            SydefenPage page;
-            if (project == null || !project.Pages.TryGetValue(PageID.ToPageID(), out page))
-            {
-                return values;
-            }
-            foreach (SydefenComponent component in page.Components.Values)
-            {
-                SydefenVisibleComponent visible = component as SydefenVisibleComponent;
-                SydefenDataPacket value = visible != null ? visible.GetActualValue(ClientId) : null;
-                if (value != null)
-                {
-                    values.Add(value);
-                }
-            }
-            return values;
+            return ComponentModelFacade.Singleton.GetActualValues(PageID, ClientId);
         }
         #endregion Model events
     }

@@ -2,9 +2,11 @@ using System;
 using System.IO;
 using System.Windows;
 using Sydefen.Client.UI;
+using Sydefen.Client.UI.Communication;
 using Sydefen.Client.UI.SplashScreen;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.Definitions.Paths;
+using Sydefen.Layer.Communication.Facade;
 using Sydefen.Utils.Settings;
 
 namespace Sydefen.Client.WindowsApplication
@@ -12,9 +14,10 @@ namespace Sydefen.Client.WindowsApplication
     /// <summary>
     /// The client program. Reads the client's settings together with its command line (gadget
     /// and tray mode, window size, server addresses and user), registers the type infos of the
-    /// components, shows the splash screen and then the main window, or the gadget window in
-    /// gadget or tray mode. The window connects to the server itself (its autostart) and hides
-    /// the splash screen when it is loaded.
+    /// components, sets the client's way to the server (ClientCommunicationLayerImpl) as the
+    /// layer's strategy, shows the splash screen and then the main window, or the gadget window
+    /// in gadget or tray mode. The window connects to the server itself (its autostart) and
+    /// hides the splash screen when it is loaded.
     /// </summary>
     public class App : Application
     {
@@ -28,6 +31,7 @@ namespace Sydefen.Client.WindowsApplication
             settings.Initialize();
 
             new BaseProviderInitializer().InitializeForClientUIApps();
+            LayerCommunicationFacade.Singleton.CommunicationStrategy = new ClientCommunicationLayerImpl();
 
             App app = new App();
             SplashScreenHandler.Singleton.ShowSplashScreen();

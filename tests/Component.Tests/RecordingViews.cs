@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Sydefen.Component.Definitions;
 using Sydefen.DataPackets;
+using Sydefen.Definitions;
+using Sydefen.Definitions.IDs;
 using Sydefen.Layer.Communication.Definitions;
 
 namespace Component.Tests
@@ -50,6 +53,37 @@ namespace Component.Tests
 
         public void SendDataToModel(SydefenDataPacket packet)
         {
+        }
+
+        /// <summary>
+        /// No server behind it: nothing to open, register with or lose.
+        /// </summary>
+        public event SwitchPageDelegate OnSwitchPage;
+        public event LicenseInfoDelegate OnLicenseInfo;
+        public event ReloadDelegate Reload;
+        public event UpdateAvailableDelegate OnUpdateAvailable;
+
+        public string LocalSolutionFile
+        {
+            get { return string.Empty; }
+        }
+
+        public bool Open(SydefenServerInfo esi, IUIFacade uifac)
+        {
+            return false;
+        }
+
+        public void Close()
+        {
+        }
+
+        public void RegisterClient(SolutionID ID, PPCID ProjID, string MachineName)
+        {
+        }
+
+        public Task<List<SydefenDataPacket>> GetLatestValues(PPCID PageID, int ClientId, bool IsHybridAppRequest)
+        {
+            return Task.FromResult(new List<SydefenDataPacket>());
         }
     }
 }

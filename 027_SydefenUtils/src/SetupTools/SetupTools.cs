@@ -44,7 +44,7 @@ namespace Sydefen.Utils.SetupTools
             string sSql = "SELECT Value FROM Property WHERE Property=?";
             View oView = oDatabase.OpenView(sSql);
             Record oParams = oInstaller.CreateRecord(1);
-            oParams.StringData[1] = propertyName;
+            oParams[1] = propertyName;
             oView.Execute(oParams);
 
             Record oResult = oView.Fetch();
@@ -80,7 +80,7 @@ namespace Sydefen.Utils.SetupTools
                 database = installerObj.OpenDatabase(fullPathToMSI, 0);
                 databaseView = database.OpenView("select * from Property where Property = ?");
                 parameters = installerObj.CreateRecord(1);
-                parameters.StringData[1] = propertyName;
+                parameters[1] = propertyName;
                 databaseView.Execute(parameters);
                 record = databaseView.Fetch();
                 // This query selects all columns (Property, Value), so the value is field 2 of the
@@ -113,7 +113,7 @@ namespace Sydefen.Utils.SetupTools
                 // The product code comes from the installed product sharing the package's
                 // UpgradeCode, not from the package's own ProductCode.
                 string productCode = SetupTools.GetProductCode(installerObj, pathToRelatedMSI);
-                MsiInstallState installState = installerObj.FeatureState[productCode, featureName];
+                MsiInstallState installState = installerObj[productCode, featureName];
                 if (installState == MsiInstallState.msiInstallStateLocal)
                 {
                     isFeatureInstalled = true;
@@ -155,9 +155,9 @@ namespace Sydefen.Utils.SetupTools
             // GetProperty creates and releases its own installer object, separate from
             // windowsInstaller.
             string upgradeCode = GetProperty(fullPathToMSI, "UpgradeCode");
-            if (windowsInstaller.RelatedProducts[upgradeCode].Count == 1)
+            if (windowsInstaller.get_RelatedProducts(upgradeCode).Count == 1)
             {
-                return windowsInstaller.RelatedProducts[upgradeCode][0];
+                return windowsInstaller.get_RelatedProducts(upgradeCode)[0];
             }
             return string.Empty;
         }

@@ -15,6 +15,16 @@ namespace Sydefen.Utils.Update
         UPDATE_DOWNLOAD_COMPLETED,
         UPDATE_DOWNLOAD_FAILED,
         CHANGESET_DOWNLOAD_COMPLETED,
-        CHANGESET_DOWNLOAD_FAILED
+        CHANGESET_DOWNLOAD_FAILED,
+
+        /// <summary>
+        /// The update dialog's names of the same events (041 UpdateForm).
+        /// </summary>
+        UpdateNotAvailable = NO_UPDATE_AVAILABLE,
+        UpdateAvailable = NEW_UPDATE_AVAILABLE,
+        DownloadComplete = UPDATE_DOWNLOAD_COMPLETED,
+        DownloadFailed = UPDATE_DOWNLOAD_FAILED,
+        ChangeSet = CHANGESET_DOWNLOAD_COMPLETED,
+        ErrorOccured = CHANGESET_DOWNLOAD_FAILED
     }
 }

@@ -14,6 +14,14 @@ namespace WindowsInstaller
     [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Installer
     {
+
+        /// <summary>
+        /// A new record of Count fields (the parameters of a view's query).
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(1)]
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.PreserveSig | System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
+        WindowsInstaller.Record CreateRecord([System.Runtime.InteropServices.In()] int Count);
         
         /// <summary>
         /// OpenMode is marshalled as a VARIANT, so a boxed MsiOpenDatabaseMode or a boxed int can

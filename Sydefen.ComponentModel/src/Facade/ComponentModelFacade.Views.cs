@@ -125,7 +125,7 @@ namespace Sydefen.ComponentModel.Facade
         /// simulation, a process without server or client layer): packets go straight to the
         /// view models and components of the component model.
         /// </summary>
-        private class LocalLayerCommunication : ILayerCommunication, ILayerCommunicationFacade
+        private partial class LocalLayerCommunication : ILayerCommunication, ILayerCommunicationFacade
         {
             private readonly ComponentModelFacade _Facade;
 

@@ -11,11 +11,6 @@ namespace Sydefen.Layer.Communication.Definitions
     public interface ILayerCommunicationStrategy : ILayerCommunication
     {
         /// <summary>
-        /// Raised when the other side offers an update.
-        /// </summary>
-        event UpdateAvailableDelegate OnUpdateAvailable;
-
-        /// <summary>
         /// Raised when a debug step of the model is done.
         /// </summary>
         event DebugStepFinishedDelegate OnDebugStepFinished;
@@ -29,15 +24,5 @@ namespace Sydefen.Layer.Communication.Definitions
         /// Ends the delivery of packets.
         /// </summary>
         void Uninitialize();
-
-        /// <summary>
-        /// Opens the connection to the server esi names; false when it was not opened.
-        /// </summary>
-        bool Open(SydefenServerInfo esi, IUIFacade uifac);
-
-        /// <summary>
-        /// Closes the connection.
-        /// </summary>
-        void Close();
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Sydefen.DataPackets;
+using Sydefen.Definitions;
 using Sydefen.Definitions.IDs;
 
 namespace Sydefen.Layer.Communication.Definitions
@@ -45,9 +47,10 @@ namespace Sydefen.Layer.Communication.Definitions
     public delegate SydefenDataPacket SendCommandToComponentWithReturn(SydefenCommandPacket cmd);
 
     /// <summary>
-    /// A view asks to show the page PageID.
+    /// A view (the component SourceID) asks to show the page PageID, with a login when the user
+    /// lacks its rights; true when it is shown.
     /// </summary>
-    public delegate void SwitchPageDelegate(PPCID PageID, bool IsRemote, PPCID SourceID, bool IsPopup);
+    public delegate bool SwitchPageDelegate(PPCID PageID, bool WithLogin, PPCID SourceID, bool RespectVisibleRight);
 
     /// <summary>
     /// An alarm command of a view.
@@ -70,19 +73,19 @@ namespace Sydefen.Layer.Communication.Definitions
     public delegate PPCID GetCurrentMasterPageIDDelegate(PPCID PageID);
 
     /// <summary>
-    /// A licence command packet of the other side.
+    /// The licence state of the other side, and whether it shuts down.
     /// </summary>
-    public delegate void LicenseInfoDelegate(SydefenCommandPacket cmd);
+    public delegate void LicenseInfoDelegate(bool bLicense, bool bServerShutsDown);
 
     /// <summary>
-    /// The solution is to be loaded again.
+    /// The solution is to be loaded again from the server esi names; true when it is.
     /// </summary>
-    public delegate void ReloadDelegate();
+    public delegate Task<bool> ReloadDelegate(SydefenServerInfo esi);
 
     /// <summary>
-    /// The other side offers an update.
+    /// The other side offers an update; its notice is shown that long.
     /// </summary>
-    public delegate void UpdateAvailableDelegate();
+    public delegate void UpdateAvailableDelegate(int DisplayInfoScreenInMilliseconds);
 
     /// <summary>
     /// A debug step of the model is done.

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
 using Sydefen.DataPackets;
@@ -106,6 +107,77 @@ namespace Sydefen.Layer.Communication.Facade
             }
         }
 
+        /// <summary>
+        /// The strategy's solution file; empty without a strategy.
+        /// </summary>
+        public string LocalSolutionFile
+        {
+            get
+            {
+                ILayerCommunication strategy = CommunicationStrategy;
+                return strategy != null ? strategy.LocalSolutionFile : string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The events of the strategy set when a handler is added (the strategy raises them).
+        /// </summary>
+        public event SwitchPageDelegate OnSwitchPage
+        {
+            add { ILayerCommunication strategy = CommunicationStrategy; if (strategy != null) strategy.OnSwitchPage += value; }
+            remove { ILayerCommunication strategy = CommunicationStrategy; if (strategy != null) strategy.OnSwitchPage -= value; }
+        }
+
+        public event LicenseInfoDelegate OnLicenseInfo
+        {
+            add { ILayerCommunication strategy = CommunicationStrategy; if (strategy != null) strategy.OnLicenseInfo += value; }
+            remove { ILayerCommunication strategy = CommunicationStrategy; if (strategy != null) strategy.OnLicenseInfo -= value; }
+        }
+
+        public event ReloadDelegate Reload
+        {
+            add { ILayerCommunication strategy = CommunicationStrategy; if (strategy != null) strategy.Reload += value; }
+            remove { ILayerCommunication strategy = CommunicationStrategy; if (strategy != null) strategy.Reload -= value; }
+        }
+
+        public event UpdateAvailableDelegate OnUpdateAvailable
+        {
+            add { ILayerCommunication strategy = CommunicationStrategy; if (strategy != null) strategy.OnUpdateAvailable += value; }
+            remove { ILayerCommunication strategy = CommunicationStrategy; if (strategy != null) strategy.OnUpdateAvailable -= value; }
+        }
+
+        /// <summary>
+        /// Opens the strategy's connection; false without a strategy.
+        /// </summary>
+        public bool Open(SydefenServerInfo esi, IUIFacade uifac)
+        {
+            ILayerCommunication strategy = GetStrategy(esi);
+            return strategy != null && strategy.Open(esi, uifac);
+        }
+
+        public void Close()
+        {
+            ILayerCommunication strategy = CommunicationStrategy;
+            if (strategy != null)
+            {
+                strategy.Close();
+            }
+        }
+
+        public void RegisterClient(SolutionID ID, PPCID ProjID, string MachineName)
+        {
+            ILayerCommunication strategy = GetStrategy(ID);
+            if (strategy != null)
+            {
+                strategy.RegisterClient(ID, ProjID, MachineName);
+            }
+        }
+
+        public Task<List<SydefenDataPacket>> GetLatestValues(PPCID PageID, int ClientId, bool IsHybridAppRequest)
+        {
+            ILayerCommunication strategy = GetStrategy(PageID);
+            return strategy != null ? strategy.GetLatestValues(PageID, ClientId, IsHybridAppRequest) : Task.FromResult(new List<SydefenDataPacket>());
+        }
         #endregion ILayerCommunication
 
         #region ILayerCommunicationFacade
@@ -133,6 +205,15 @@ namespace Sydefen.Layer.Communication.Facade
             return strategy != null ? strategy.GetDataExportStream(ID, parameter) : null;
         }
         #endregion ILayerCommunicationFacade
+
+        /// <summary>
+        /// The page the views start with begins their history of shown pages: it is the page
+        /// they show.
+        /// </summary>
+        public void SetHistoryStartPage(PPCID PageID)
+        {
+            ActualPage = PageID;
+        }
 
         /// <summary>
         /// The page the views show.

@@ -32,6 +32,25 @@ namespace Sydefen.Definitions.Paths
         public bool TrayMode { get; set; }
 
         /// <summary>
+        /// The window's size (width=, height=): the gadget size.
+        /// </summary>
+        public int Width { get { return GadgetWidth; } }
+        public int Height { get { return GadgetHeight; } }
+
+        /// <summary>
+        /// The window's style as given (windowstyle=), e.g. "none" for a window without frame.
+        /// </summary>
+        public string WindowStyle { get; set; }
+
+        /// <summary>
+        /// A window size was given on the command line.
+        /// </summary>
+        public bool HasStartupArguments()
+        {
+            return GadgetWidth > 0 && GadgetHeight > 0;
+        }
+
+        /// <summary>
         /// A user was given, so the arguments stand in for the stored login.
         /// </summary>
         public bool HasCredentials()

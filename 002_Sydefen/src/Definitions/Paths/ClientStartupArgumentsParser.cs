@@ -6,7 +6,7 @@ namespace Sydefen.Definitions.Paths
     /// <summary>
     /// Reads the client's command line: arguments of the form name=value, with an optional
     /// leading '-' or '/', names in any case: IP, CP, DP, User, Pwd, Width, Height, Horizontal,
-    /// Vertical, and the flags Gadget and Tray. Other arguments are ignored.
+    /// Vertical, WindowStyle, and the flags Gadget and Tray. Other arguments are ignored.
     /// </summary>
     public static class ClientStartupArgumentsParser
     {
@@ -33,6 +33,7 @@ namespace Sydefen.Definitions.Paths
                     case "height": result.GadgetHeight = int.Parse(value, CultureInfo.InvariantCulture); break;
                     case "horizontal": result.GadgetHorizontal = value; break;
                     case "vertical": result.GadgetVertical = value; break;
+                    case "windowstyle": result.WindowStyle = value; break;
                     case "gadget": result.GadgetMode = true; break;
                     case "tray": result.TrayMode = true; break;
                 }
