@@ -264,6 +264,21 @@ namespace Sydefen.Component.Definitions
                 return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Flags : (ushort)0;
             }
         }
+
+        /// The registered properties with their current values (a copy).
+        public Dictionary<string, object> GetPropertyBag()
+                Dictionary<string, object> bag = new Dictionary<string, object>();
+                foreach (KeyValuePair<string, PropertyEntry> entry in _Properties)
+                {
+                    bag[entry.Key] = entry.Value.Value;
+                }
+                return bag;
+
+        /// Tells the bound views the value of every registered property (after a view was bound
+        /// to the view model, so that it shows them).
+        public void TriggerVisiblePropertyValues()
+            foreach (string sName in GetStoredPropertyNames())
+                OnPropertyChanged(sName);
         #endregion Property store
 
         #region Life cycle
