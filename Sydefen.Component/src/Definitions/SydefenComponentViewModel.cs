@@ -265,20 +265,21 @@ namespace Sydefen.Component.Definitions
             }
         }
 
+        /// <summary>
         /// The registered properties with their current values (a copy).
+        /// </summary>
         public Dictionary<string, object> GetPropertyBag()
+        {
+            lock (_PropertyLock)
+            {
                 Dictionary<string, object> bag = new Dictionary<string, object>();
                 foreach (KeyValuePair<string, PropertyEntry> entry in _Properties)
                 {
                     bag[entry.Key] = entry.Value.Value;
                 }
                 return bag;
-
-        /// Tells the bound views the value of every registered property (after a view was bound
-        /// to the view model, so that it shows them).
-        public void TriggerVisiblePropertyValues()
-            foreach (string sName in GetStoredPropertyNames())
-                OnPropertyChanged(sName);
+            }
+        }
         #endregion Property store
 
         #region Life cycle
