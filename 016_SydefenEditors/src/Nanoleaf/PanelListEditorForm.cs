@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using Sydefen.ComponentUtils.Nanoleaf;
+using Sydefen.Definitions.Nanoleaf;
+using Panel = Sydefen.Definitions.Nanoleaf.Panel;
+
+namespace Sydefen.Editors.Nanoleaf
+{
+    /// <summary>
+    /// The dialog of the Nanoleaf panels: each panel by its ID with the name of its data points;
+    /// the panels of the controller's layout are added when read through the list's connection
+    /// (named "Panel" and their ID). OK returns the panels with a name.
+    /// </summary>
+    public class PanelListEditorForm : XtraForm
+    {
+        private readonly DataGridView grid_Panels;
+        private readonly SimpleButton btnRead;
+        private readonly SimpleButton btnOk;
+        private readonly SimpleButton btnCancel;
+        private readonly LabelControl labelControl_Result;
+        private PanelList _Panels = new PanelList();
+
+        public PanelListEditorForm()
+        {
+            this.grid_Panels = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+            this.grid_Panels.Columns.Add("PanelId", "Panel ID");
+            this.grid_Panels.Columns.Add("Name", "Name");
+            this.grid_Panels.Columns[0].ReadOnly = true;
+            this.btnRead = new SimpleButton { Text = "Read layout", Dock = DockStyle.Left, Width = 110 };
+            this.btnOk = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
+            this.btnCancel = new SimpleButton { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
+            this.labelControl_Result = new LabelControl { Dock = DockStyle.Fill };
+            this.btnRead.Click += btnRead_Click;
+
+            System.Windows.Forms.Panel buttons = new System.Windows.Forms.Panel { Dock = DockStyle.Bottom, Height = 30 };
+            buttons.Controls.Add(this.labelControl_Result);
+            buttons.Controls.Add(this.btnRead);
+            buttons.Controls.Add(this.btnOk);
+            buttons.Controls.Add(this.btnCancel);
+
+            this.Text = "Nanoleaf panels";
+            this.ClientSize = new System.Drawing.Size(400, 400);
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Controls.Add(this.grid_Panels);
+            this.Controls.Add(buttons);
+            this.AcceptButton = this.btnOk;
+            this.CancelButton = this.btnCancel;
+        }
+
+        public PanelList EditValue
+        {
+            get
+            {
+                PanelList result = new PanelList { Connection = _Panels.Connection };
+                foreach (DataGridViewRow row in grid_Panels.Rows)
+                {
+                    string name = Convert.ToString(row.Cells[1].Value);
+                    if (string.IsNullOrEmpty(name))
+                    {
+                        continue;
+                    }
+                    int id = Convert.ToInt32(row.Cells[0].Value);
+                    Panel panel;
+                    panel = _Panels.TryGetValue(id.ToString(), out panel) ? (Panel)panel.Clone() : new Panel { PanelId = id };
+                    panel.Name = name;
+                    result.AddCandidate(panel);
+                }
+                return result;
+            }
+            set
+            {
+                _Panels = value ?? new PanelList();
+                grid_Panels.Rows.Clear();
+                foreach (Panel panel in _Panels.Values)
+                {
+                    grid_Panels.Rows.Add(panel.PanelId, panel.Name);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds the panels of the controller's layout that the list does not hold yet.
+        /// </summary>
+        public bool ReadLayout(out string error)
+        {
+            NanoleafWrapper nanoleaf = new NanoleafWrapper(_Panels.Connection);
+            Sydefen.ComponentUtils.Nanoleaf.ControllerInfoResponse.ControllerInfoResponse info;
+            if (!nanoleaf.Init(false, out info, out error) || info.PanelLayout == null || info.PanelLayout.Layout == null || info.PanelLayout.Layout.PositionData == null)
+            {
+                return false;
+            }
+            List<long> present = new List<long>();
+            foreach (DataGridViewRow row in grid_Panels.Rows)
+            {
+                present.Add(Convert.ToInt64(row.Cells[0].Value));
+            }
+            foreach (Sydefen.ComponentUtils.Nanoleaf.ControllerInfoResponse.PositionDatum position in info.PanelLayout.Layout.PositionData)
+            {
+                if (position.PanelId.HasValue && !present.Contains(position.PanelId.Value))
+                {
+                    grid_Panels.Rows.Add((int)position.PanelId.Value, "Panel" + position.PanelId.Value);
+                }
+            }
+            return true;
+        }
+
+        private void btnRead_Click(object sender, EventArgs e)
+        {
+            string error;
+            labelControl_Result.Text = ReadLayout(out error) ? "OK" : "Fail: " + error;
+        }
+    }
+}
