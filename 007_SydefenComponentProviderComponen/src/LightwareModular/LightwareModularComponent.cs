@@ -77,9 +77,9 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
             AddProperty("Devices", typeof(LightwareModularDeviceList), 0, new LightwareModularDeviceList());
             AddProperty("DriverOnOff", typeof(bool), 0, false);
 
-            _spInOutDriverOnOff = SharedProperties.AddSharedProperty(GetID(),"Sp_DriverOnOff", typeof(DataPointBooleanValue), new Type[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_DriverOnOff, null, true, false);
-            _spOutDebug = SharedProperties.AddSharedProperty(GetID(),"Debug", typeof(string),null, true);
-            _spInVerbose = SharedProperties.AddSharedProperty(GetID(), "DebugVerbose", new Type[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_DebugVerbose, null, true, false);
+            _spInOutDriverOnOff = SharedProperties.AddSharedProperty(GetID,"Sp_DriverOnOff", typeof(DataPointBooleanValue), new Type[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_DriverOnOff, null, true, false);
+            _spOutDebug = SharedProperties.AddSharedProperty(GetID,"Debug", typeof(string),null, true);
+            _spInVerbose = SharedProperties.AddSharedProperty(GetID, "DebugVerbose", new Type[] { typeof(bool), typeof(DataPointBooleanValue) }, SPHandler_DebugVerbose, null, true, false);
         }
 
         public override void SendValuesAfterAllComponentsAreTurnedOn()
@@ -270,24 +270,24 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
                     // The data point names created here must match the keys built in
                     // FillChannelMap and the names looked up in TriggerChannelOutputs and
                     // _lightware_OnConnection.
-                    SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetOutputCentricSpName(device.Name, null, null, "<Connected>"), typeof(bool), null, null, null, false, false);
-                    SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetOutputCentricSpName(device.Name, "<SelectInput>", null, "<DirectSelect>"), null, new Type[] { typeof(byte) }, SpHandler_TriggerCommand, null, false, false);
-                    SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetOutputCentricSpName(device.Name, "<SelectInput>",null, "<SelectedChannel>"), typeof(Byte), null, null, null, false, false);
+                    SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetOutputCentricSpName(device.Name, null, null, "<Connected>"), typeof(bool), null, null, null, false, false);
+                    SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetOutputCentricSpName(device.Name, "<SelectInput>", null, "<DirectSelect>"), null, new Type[] { typeof(byte) }, SpHandler_TriggerCommand, null, false, false);
+                    SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetOutputCentricSpName(device.Name, "<SelectInput>",null, "<SelectedChannel>"), typeof(Byte), null, null, null, false, false);
                     foreach (var input in Inputs)
                     {
-                        SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetOutputCentricSpName(device.Name, "<SelectInput>", input.Name, null), null, new Type[] { typeof(object) }, SpHandler_TriggerCommand, null, false, false);
-                        SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetOutputCentricSpName(device.Name, "<SelectInput>", input.Name, "<SpSuffixIsSelected>"), typeof(bool), null, null, null, false, false);
+                        SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetOutputCentricSpName(device.Name, "<SelectInput>", input.Name, null), null, new Type[] { typeof(object) }, SpHandler_TriggerCommand, null, false, false);
+                        SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetOutputCentricSpName(device.Name, "<SelectInput>", input.Name, "<SpSuffixIsSelected>"), typeof(bool), null, null, null, false, false);
                     }
                 }
                 else if(device.ProductType == Types.Input)
                 {
-                    SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetInputCentricSpName(device.Name, null, null, "<Connected>"), typeof(bool), null, null, null, false, false);
-                    SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetInputCentricSpName(device.Name, "<SelectOutput>",null, "<DirectSelect>"), null, new Type[] { typeof(byte) }, SpHandler_TriggerCommand, null, false, false);
-                    SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetInputCentricSpName(device.Name, "<SelectOutput>",null, "<SelectedChannel>"), typeof(Byte), null, null, null, false, false);
+                    SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetInputCentricSpName(device.Name, null, null, "<Connected>"), typeof(bool), null, null, null, false, false);
+                    SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetInputCentricSpName(device.Name, "<SelectOutput>",null, "<DirectSelect>"), null, new Type[] { typeof(byte) }, SpHandler_TriggerCommand, null, false, false);
+                    SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetInputCentricSpName(device.Name, "<SelectOutput>",null, "<SelectedChannel>"), typeof(Byte), null, null, null, false, false);
                     foreach (var output in Outputs)
                     {
-                        SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetInputCentricSpName(device.Name, "<SelectOutput>", output.Name, null), null, new Type[] { typeof(object) }, SpHandler_TriggerCommand, null, false, false);
-                        SharedProperties.AddSharedProperty(GetID(), HelperFunctions.GetInputCentricSpName(device.Name, "<SelectOutput>", output.Name, "<SpSuffixIsSelected>"), typeof(bool), null, null, null, false, false);
+                        SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetInputCentricSpName(device.Name, "<SelectOutput>", output.Name, null), null, new Type[] { typeof(object) }, SpHandler_TriggerCommand, null, false, false);
+                        SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetInputCentricSpName(device.Name, "<SelectOutput>", output.Name, "<SpSuffixIsSelected>"), typeof(bool), null, null, null, false, false);
                     }
                 }
             }
@@ -481,7 +481,7 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
                     if (channel != null)
                         retVal = lightware.SetVideoChannel(
                             (int) channel,
-                            ref error,ref params_, ref command_);
+                            out error,out params_, out command_);
                     break;
                 case SwitchCommands.SetChannel:
                     // The target channel is the peer's last reported channel, so selecting input A
@@ -492,7 +492,7 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
                         if(channel!=null)
                             retVal = lightware.SetVideoChannel(
                                 (int) channel,
-                                ref error,ref params_, ref command_);
+                                out error,out params_, out command_);
                     break;
             }
             // command_ stays empty when nothing was sent, so a skipped command produces no debug
@@ -595,7 +595,7 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
                         string warning = null;
                         // A failed connect is only logged. The device stays in the maps, and its
                         // data points keep their previous values.
-                        if (lightware.Connect(ref receivedSerial, ref warning, false))
+                        if (lightware.Connect(out receivedSerial, out warning, false))
                         {
                             PrintMessageToDebugSp($"Connection to device {device.Name} ({device.IpAddress}) established. Serial is {receivedSerial}", false, false);
                             // The serials are compared case-insensitively. A mismatch is only a

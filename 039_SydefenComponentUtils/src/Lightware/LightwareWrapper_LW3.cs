@@ -34,7 +34,9 @@ namespace Sydefen.ComponentUtils.Lightware
         public enum DeviceFamily
         {
             SwitchMartix,
-            VideoExtender
+            VideoExtender,
+            // The modular component's name of the extender family.
+            LW3Device = VideoExtender
         }
 
         private int _numberOfInputs  = 0;
