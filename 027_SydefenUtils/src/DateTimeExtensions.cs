@@ -42,6 +42,14 @@ namespace Sydefen.Utils
         }
 
         /// <summary>
+        /// The last tick of the day.
+        /// </summary>
+        public static DateTime EndOfDay(this DateTime date)
+        {
+            return date.Date.AddDays(1).AddTicks(-1);
+        }
+
+        /// <summary>
         /// Midnight at the start of the week that begins on the given day (for example Monday).
         /// </summary>
         public static DateTime StartOfWeek(this DateTime date, DayOfWeek firstDayOfWeek)

@@ -394,6 +394,16 @@ namespace Sydefen.ComponentModel
         }
         #endregion Properties
 
+        #region Solution
+        /// <summary>
+        /// Folder of the loaded solution (where views keep their files); empty while none is loaded.
+        /// </summary>
+        public string GetSolutionPath()
+        {
+            return ComponentModelFacade.Singleton.SolutionPath;
+        }
+        #endregion Solution
+
         #region Life cycle
         /// <summary>
         /// The components run (server, editor simulation, client connected).

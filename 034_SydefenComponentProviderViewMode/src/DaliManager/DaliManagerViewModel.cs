@@ -34,7 +34,6 @@ using Sydefen.Layer.Communication.Facade;
 using Sydefen.Utils;
 using Sydefen.Layer.Communication.Definitions;
 
-using ClipboardTable = Sydefen.Definitions.ClipboardTable;
 
 #endregion using Sydefen
 
@@ -1255,9 +1254,9 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DaliManager
                     Data.DaliTestDbId = param.Item1.DBID;
 
                     DaliManagerAddUserLogEntryCommandPacket Packet = new DaliManagerAddUserLogEntryCommandPacket() { data = Data };
-                    // ID is cast to uint for this packet type. The other commands pass ID to the
-                    // DaliManagerCommandPacket constructor instead.
-                    Packet.ID = (uint)ID;
+                    // The packet carries the view model's ID, as the other commands do through the
+                    // DaliManagerCommandPacket constructor.
+                    Packet.ID = ID;
                     LayerCommunicationFacade.Singleton.SendCommandToModel(Packet);
 
                 }

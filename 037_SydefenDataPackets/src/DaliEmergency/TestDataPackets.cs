@@ -103,6 +103,9 @@ namespace Sydefen.DataPackets.DaliEmergency
         None,
         ReloadHistory,
         ReloadBatchHistory,
+        // The DALI manager view's names of the same packets.
+        History = ReloadHistory,
+        BatchHistory = ReloadBatchHistory,
     }
 
     /// <summary>

@@ -10,5 +10,25 @@ namespace Sydefen.Definitions.Dali
     [DataContract]
     public class DaliBatchTestResultInfo
     {
+        /// <summary>
+        /// When the run ended; DateTime.MinValue while it runs.
+        /// </summary>
+        [DataMember]
+        public DateTime FinishedTimeStamp { get; set; }
+
+        [DataMember]
+        public bool TestStopped { get; set; }
+
+        /// <summary>
+        /// true when every device of the run passed.
+        /// </summary>
+        [DataMember]
+        public bool Pass { get; set; }
+
+        /// <summary>
+        /// Share of the run's devices that failed (0 to 1).
+        /// </summary>
+        [DataMember]
+        public double FailRate { get; set; }
     }
 }

@@ -48,6 +48,25 @@ namespace Sydefen.Definitions.Dali
         [DataMember]
         public uint DeviceId { get; set; }
 
+        /// <summary>
+        /// The device's DALI short address at its gateway (1 to 64).
+        /// </summary>
+        [DataMember]
+        public byte Address { get; set; }
+
+        /// <summary>
+        /// Number of the DALI component the device belongs to (with the device ID, the device's
+        /// code on its label).
+        /// </summary>
+        [DataMember]
+        public int ComponentAutoId { get; set; }
+
+        /// <summary>
+        /// When the test running now was started.
+        /// </summary>
+        [DataMember]
+        public DateTime TestStartTimeStampDT { get; set; }
+
         [DataMember]
         public string LuminaireManufacturerCode { get; set; }
 

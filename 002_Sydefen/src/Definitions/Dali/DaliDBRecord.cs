@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace Sydefen.Definitions.Dali
@@ -38,6 +39,50 @@ namespace Sydefen.Definitions.Dali
         /// The outcome; filled when the test has ended.
         /// </summary>
         [DataMember]
-        public DaliTestResultInfo Result { get; set; }
+        public DaliTestResultInfo Result { get; set; } = new DaliTestResultInfo();
+
+        /// <summary>
+        /// The device tested (its ID, not zero based).
+        /// </summary>
+        [DataMember]
+        public uint DeviceId { get; set; }
+
+        [DataMember]
+        public byte TestGroup { get; set; }
+
+        [DataMember]
+        public DaliDeviceType DeviceType { get; set; }
+
+        /// <summary>
+        /// Duration (minutes) and lowest battery value of a partial duration test.
+        /// </summary>
+        [DataMember]
+        public ushort PartialDurationTestTime { get; set; }
+
+        [DataMember]
+        public ushort PartialDurationMinBatValue { get; set; }
+
+        /// <summary>
+        /// true for the first duration test of the device.
+        /// </summary>
+        [DataMember]
+        public bool IsFirstDurationTest { get; set; }
+
+        /// <summary>
+        /// The state messages the device sent during the test.
+        /// </summary>
+        [DataMember]
+        public string StateMessages { get; set; }
+
+        /// <summary>
+        /// The comments users wrote on the test.
+        /// </summary>
+        [DataMember]
+        public List<DaliManagerUserLog> UserLogEntries { get; set; } = new List<DaliManagerUserLog>();
+
+        public List<DaliManagerUserLog> GetUserLog()
+        {
+            return UserLogEntries;
+        }
     }
 }

@@ -5,6 +5,12 @@ namespace Sydefen.Definitions.Dali
     /// </summary>
     public enum DaliDeviceType
     {
-        EmergencyLuminaire
+        EmergencyLuminaire,
+        DaliLight,
+        Luminaire,
+        ExitSign,
+        EmergencyLightConverter,
+        // The DALI manager's name of an emergency luminaire.
+        EmergencyLighting = EmergencyLuminaire
     }
 }

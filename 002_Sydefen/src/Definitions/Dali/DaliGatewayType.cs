@@ -5,6 +5,10 @@ namespace Sydefen.Definitions.Dali
     /// </summary>
     public enum DaliGatewayType
     {
-        ABB_DGNS1161
+        ABB_DGNS1161,
+        /// <summary>
+        /// A DALI (version 1) gateway, as the test records name theirs.
+        /// </summary>
+        Dali1
     }
 }

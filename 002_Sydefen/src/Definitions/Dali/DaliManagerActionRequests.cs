@@ -5,6 +5,21 @@ namespace Sydefen.Definitions.Dali
     /// </summary>
     public enum DaliManagerActionRequests
     {
-        RequestHistory
+        RequestHistory,
+        RequestBatchHistory,
+        ReloadHistory,
+        ReloadBatchHistory,
+        StartTestsFromHistory,
+        TriggerStopTest,
+        StopAllTests,
+        StopBatchOfTest,
+        StartAllTests_Function,
+        StartAllTests_Discharge,
+        StartAllTests_PartialDischarge,
+        StartAllTests_Batterie,
+        StartBatchOfTest_Function,
+        StartBatchOfTest_Discharge,
+        StartBatchOfTest_PartialDischarge,
+        StartBatchOfTest_Battery
     }
 }

@@ -10,5 +10,13 @@ namespace Sydefen.Definitions.Dali
     [DataContract]
     public class DaliManagerAddUserLogEntryData
     {
+        [DataMember]
+        public DaliManagerUserLog NewEntry { get; set; }
+
+        /// <summary>
+        /// Database ID of the test record the entry belongs to.
+        /// </summary>
+        [DataMember]
+        public long DaliTestDbId { get; set; }
     }
 }

@@ -10,5 +10,10 @@ namespace Sydefen.Definitions.Dali
     [DataContract]
     public class DaliState
     {
+        /// <summary>
+        /// true while a test run of a group (or of all devices) is going on.
+        /// </summary>
+        [DataMember]
+        public bool BatchRunning { get; set; }
     }
 }
