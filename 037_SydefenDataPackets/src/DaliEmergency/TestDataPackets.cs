@@ -181,5 +181,12 @@ namespace Sydefen.DataPackets.DaliEmergency
         ResetDurationCycles,
         TriggerGroupChange,
         TriggerReport,
+        // The DALI display's names of the same commands.
+        CTCStopTest = TriggerDeviceStopp,
+        CTCStartFunctionTest = TriggerDeviceFunctionTest,
+        CTCStartDurationTest = TriggerDeviceDurationTest,
+        CTCSendBatteryRequest = TriggerDeviceBatteryTest,
+        CTCChangeGroup = TriggerGroupChange,
+        CTCRefreshDevice = TriggerReport,
     }
 }
