@@ -6,6 +6,7 @@ using Sydefen.Definitions.Info;
 using Sydefen.Definitions.Lists;
 using Sydefen.ComponentUtils;
 using Sydefen.Definitions.IDs;
+using Sydefen.Resources;
 
 namespace Sydefen.ComponentProvider.Components.eKey
 {
