@@ -98,3 +98,8 @@ namespace Sydefen.Utils.Threads { }
 namespace Sydefen.Layer.Communication.TelnetClient { }
 namespace Sydefen.Component.Definitions.Exceptions { }
 namespace SydefenSELDATRO.CodeGeneration { }
+namespace Sydefen.Communication { }
+namespace Sydefen.Modules.Math { }
+namespace Sydefen.Utils.Driver { }
+namespace Sydefen.Driver { }
+namespace Sydefen.Definitions.Name { }

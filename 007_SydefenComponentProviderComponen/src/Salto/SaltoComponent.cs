@@ -13,6 +13,8 @@ using Sydefen.Communication;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentUtils.Salto;
+using SaltoDBUserListReadResponse = Sydefen.ComponentUtils.Salto.SaltoDBUserListReadResponse;
+using GetInfoResponse = Sydefen.ComponentUtils.Salto.GetInfoResponse;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Components;
 using Sydefen.Definitions.DataPoint;
