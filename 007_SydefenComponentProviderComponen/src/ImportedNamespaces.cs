@@ -103,3 +103,9 @@ namespace Sydefen.Modules.Math { }
 namespace Sydefen.Utils.Driver { }
 namespace Sydefen.Driver { }
 namespace Sydefen.Definitions.Name { }
+namespace Sydefen.DMX.Provider { }
+namespace Sydefen.Utils.DataPacket { }
+namespace Sydefen.Utils.DynamicObjectDesigner.TypeConverterEditors.AdvancedPropertyGridEditors { }
+namespace Sydefen.Utils.FileSystem { }
+namespace Sydefen.Component.Definitions.Communication.Protocols { }
+namespace Sydefen.ComponentUtils.Communication { }
