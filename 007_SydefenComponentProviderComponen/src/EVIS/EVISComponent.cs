@@ -553,7 +553,7 @@ namespace Sydefen.ComponentProvider.Components.EVIS
                     {
                         sp.SendValue(false);
                     }
-                    _evis.Command_ControllReader(Args.Address, ControlValues.Bit1_AcknowledgeTimeAccessData, ref err);
+                    _evis.Command_ControllReader(Args.Address, ControlValues.Bit1_AcknowledgeTimeAccessData, out err);
                 }
             }
         }
@@ -599,7 +599,7 @@ namespace Sydefen.ComponentProvider.Components.EVIS
 
             string error;
             _evis.Command_SummerControl(scannerAddress, 0, out error);
-            _evis.Command_LEDControl(scannerAddress, LED.LEDGreen, 3, 5, 5, ref error);
+            _evis.Command_LEDControl(scannerAddress, LED.LEDGreen, 3, 5, 5, out error);
             System.Threading.Thread.Sleep(500);
             _spOutAccessTrigger.SendValue(false);
 
@@ -647,7 +647,7 @@ namespace Sydefen.ComponentProvider.Components.EVIS
 
             string error;
             _evis.Command_SummerControl(scannerAddress, 1, out error);
-            _evis.Command_LEDControl(scannerAddress, LED.LEDRed, 3, 5, 5, ref error);
+            _evis.Command_LEDControl(scannerAddress, LED.LEDRed, 3, 5, 5, out error);
             System.Threading.Thread.Sleep(500);
             _spOutAccessDeniedTrigger.SendValue(false);
 
@@ -1565,7 +1565,7 @@ namespace Sydefen.ComponentProvider.Components.EVIS
             bool state = false;
             if (_evis != null)
             {
-                if (_evis.Command_SyncReader(reader.Address, ref fwVersion, ref error))
+                if (_evis.Command_SyncReader(reader.Address, out fwVersion, out error))
                 {
                     state = true;
 

@@ -43,6 +43,8 @@ namespace Sydefen.Utils.EVIS
         LedGreen = 0x20,
         Einzug = 0x40,
         NochmalLesen = 0x80,
+        // The EVIS component's name of bit 1: the reader's time access data are taken.
+        Bit1_AcknowledgeTimeAccessData = 0x02,
     }
 
     /// <summary>
@@ -57,7 +59,10 @@ namespace Sydefen.Utils.EVIS
         Red,
         Orange,
         Green,
-        Off
+        Off,
+        // the EVIS component's names
+        LEDRed = Red,
+        LEDGreen = Green
     }
 
     /// <summary>

@@ -6,7 +6,7 @@ namespace Sydefen.Definitions.EVIS
     /// </summary>
     public static class HelperFunctions
     {
-        public static string GetScannerSpNameFromChannelName(string channelName, byte address, string resKeySuffix)
+        public static string GetScannerSpNameFromChannelName(string channelName, int address, string resKeySuffix)
         {
             return channelName + "#" + resKeySuffix;
         }

@@ -111,7 +111,7 @@ namespace Sydefen.Utils.Database.EVIS
 		/// <param name="text">only for additional information</param>
 		/// <returns></returns>
 		public long AddNewHistoryEntry(bool wasPin, string cardIdOrPin, int cardUseruserId, int internalUserId, string internalUserName, string readerName, int readerAddress
-			, bool accesGranted, bool accessDenied, string text)
+			, bool accesGranted, bool accessDenied, string text = "")
 		{
 			// -1 is returned when the insert fails. The exception is logged and not rethrown.
 			long row_id = -1;
