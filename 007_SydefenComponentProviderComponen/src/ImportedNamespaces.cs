@@ -154,3 +154,14 @@ namespace Sydefen.ComponentModel.Unit { }
 namespace Sydefen.Utils.ComponentModel { }
 // Imported by the energy counter component; kept out of 039, where it would hide Homematic's EventTypes enum.
 namespace Sydefen.ComponentUtils.EventTypes { internal static class NamespaceMarker { } }
+namespace Sydefen.Communication { }
+namespace Sydefen.Modules.Math { }
+namespace Sydefen.Utils.Driver { }
+namespace Sydefen.Driver { }
+namespace Sydefen.Definitions.Name { }
+namespace Sydefen.DMX.Provider { }
+namespace Sydefen.Utils.DataPacket { }
+namespace Sydefen.Utils.DynamicObjectDesigner.TypeConverterEditors.AdvancedPropertyGridEditors { }
+namespace Sydefen.Utils.FileSystem { }
+namespace Sydefen.Component.Definitions.Communication.Protocols { }
+namespace Sydefen.ComponentUtils.Communication { }
