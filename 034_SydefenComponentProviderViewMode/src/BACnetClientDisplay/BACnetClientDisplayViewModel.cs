@@ -267,7 +267,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.BACnetClientDisplay
         // leaves visibility updated.
         SetVisibility(TCDP.Visible);
         
-        BACnetClientDisplayData data = TCDP.Data;
+        BACnetClientDisplayPacket data = TCDP.Data;
 
         if (TCDP.LockUsage.HasValue)
         {
