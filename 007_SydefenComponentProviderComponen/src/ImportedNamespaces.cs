@@ -97,3 +97,7 @@ namespace Sydefen.Serializer { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentTools { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Info { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.SharedPropertyHandler { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.StateChange { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Settings { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Factory.Definitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.UnitSystemNet { internal static class NamespaceMarker { } }

@@ -1320,7 +1320,7 @@ namespace Sydefen.ComponentProvider.Components.M2M
 
             try
             {
-                sp = _Modbus.ReadHoldingRegisters(channel.DeviceID, startRegister, regCnt, temp);
+                sp = (int)_Modbus.ReadHoldingRegisters(channel.DeviceID, startRegister, regCnt, temp);
             }
             catch (Exception ex)
             {

@@ -212,6 +212,15 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the M2M meter component's names): the property holds the
+        /// component's own objects (its meters).
+        /// </summary>
+        public enum PropertyAttribute : ushort
+        {
+            OWNEROBJECT = 0
+        }
+
+        /// <summary>
         /// Flags of AddProperty (the alarm indicator's names).
         /// </summary>
         public enum PropertyAttributeTable : ushort

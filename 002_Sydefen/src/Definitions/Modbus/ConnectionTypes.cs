@@ -12,6 +12,11 @@ namespace Sydefen.Definitions.Modbus
         /// <summary>
         /// The network connection (TCP or UDP), as the Tesla energy component names it.
         /// </summary>
-        Ethernet = TCPUDP
+        Ethernet = TCPUDP,
+
+        /// <summary>
+        /// The network connection, as the M2M meter component names it.
+        /// </summary>
+        Tcp = TCPUDP
     }
 }
