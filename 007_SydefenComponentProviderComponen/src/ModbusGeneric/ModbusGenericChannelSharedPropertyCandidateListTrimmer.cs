@@ -33,7 +33,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
                 var channel = (ModbusChannel)c;
                 // Coils and discrete inputs are single bits with one point each and never get
                 // factor or unit points.
-                if (channel.ValueType == ModbusValueTypes.Bit1Coil || channel.ValueType == ModbusValueTypes.Bit1Discrete)
+                if (channel.ValueType == ModbusValueTypes.BOOLEAN || channel.ValueType == ModbusValueTypes.BOOLEAN)
                 {
                     RemoveSp(c, spbag, cfac, c.GetName());
                 }
@@ -100,7 +100,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
             {
                 // verknüpften Kanal finden
                 var channel = (ModbusChannel)c;
-                if (channel.ValueType == ModbusValueTypes.Bit1Coil || channel.ValueType == ModbusValueTypes.Bit1Discrete)
+                if (channel.ValueType == ModbusValueTypes.BOOLEAN || channel.ValueType == ModbusValueTypes.BOOLEAN)
                 {
                     SharedProperty sp = spbag.AddSharedProperty(delcompid, c.GetName(), c.GetTypeSending(), c.GetTypeReceiving(), receiveHandler, null, false, false);
                 }

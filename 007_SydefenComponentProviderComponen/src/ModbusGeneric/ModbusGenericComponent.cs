@@ -924,7 +924,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
                 {
                     if (channel.ID >= id)
                     {
-                        id = channel.ID + 1;
+                        id = (int)channel.ID + 1;
                     }
                 }
 
@@ -1602,7 +1602,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
             // The helper queues the request and, when immediate send is on, uses that setting. A
             // true result means stored output values changed, so the write blocks are rebuilt to
             // carry the new values.
-            bool saveToRetain = ModbusWrapperHelperFunctions.HandleWriteRequest(channel, value, spName, ref _WriteRequests, _Property_ImmediateSendOnChange);
+            bool saveToRetain = ModbusWrapperHelperFunctions.HandleWriteRequest(channel, value, spName, ref _WriteRequests, _Property_ImmediateSendOnChange, !_Property_ImmediateSendOnChange);
 
             if (saveToRetain)
             {
@@ -2042,7 +2042,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
                                 regAddress = channel.Address + i * registersPerValue;
 
                                 //Getting data from Blocks using Helper
-                                result = ModbusWrapperHelperFunctions.GetRegisterDataFromBlock(channel, executedRegisterReads, regAddress, ref errorMessage);
+                                result = ModbusWrapperHelperFunctions.GetRegisterDataFromBlock(channel, executedRegisterReads, regAddress, out errorMessage);
 
                                 if (result != null)
                                 {

@@ -192,6 +192,11 @@ namespace Sydefen.Utils.Settings
         // is set to AppExpUI.xaml anytime the DevEx skin is switched. If not present a default one is used
         string GetRelevantWpfSkinName();
 
+        /// <summary>
+        /// The log level is Verbose (the Modbus device component then writes its verbose lines).
+        /// </summary>
+        bool IsVerboseActive();
+
         bool GetUndoRedoActive();
         void SetUndoRedoActive(bool bActivate);
 

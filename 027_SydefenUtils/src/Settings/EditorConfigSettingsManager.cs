@@ -1470,6 +1470,11 @@ namespace Sydefen.Utils.Settings
       return sWpfSkinName;
     }
 
+    public bool IsVerboseActive()
+    {
+      return Equals(_SettingsManager.GetConfigValue("Common/Logging/LogLevel"), TraceLevel.Verbose);
+    }
+
     public bool GetUndoRedoActive()
     {
       return (bool)_SettingsManager.GetConfigValue("Common/UndoRedo/Activate");

@@ -2,7 +2,7 @@ namespace Sydefen.ComponentProvider.Descriptions.ModbusGeneric
 {
   using Sydefen.Definitions;
   using Sydefen.ComponentProvider.Descriptions;
-  using PDRes = ComponentProvider.Descriptions.Ressources.PropertyDescriptionResources;
+  using PDRes = ComponentProvider.Descriptions.PDRes;
 
   /// <summary>
   /// Property descriptions for the ModbusGeneric component type. Each entry ties a component type

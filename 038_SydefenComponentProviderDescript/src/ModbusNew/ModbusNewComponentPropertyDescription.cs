@@ -3,7 +3,7 @@ namespace Sydefen.ComponentProvider.Descriptions.ModbusNew
   using Sydefen.Definitions;
   using Sydefen.ComponentProvider.Descriptions;
   using Definitions.ValidationRules;
-  using PDRes = ComponentProvider.Descriptions.Ressources.PropertyDescriptionResources;
+  using PDRes = ComponentProvider.Descriptions.PDRes;
 
   /// <summary>
   /// Property descriptions for the ModbusNew component type, built the same way as for

@@ -36,6 +36,15 @@ namespace Sydefen.ComponentUtils.Modbus
         TRANSACTIONID = 111,
         DEMO_TIMEOUT = 112,
         ILLEGAL_ARGUMENT = 113,
-        INTERNAL_ERROR = 200
+        INTERNAL_ERROR = 200,
+
+        // The generic Modbus device component's names; LastErrorCode: an error the master only
+        // reports in its last error text.
+        Okay = SUCCESS,
+        UnsupportedFunction = ILLEGAL_FUNCTION,
+        IllegalDataAddress = ILLEGAL_DATA_ADDRESS,
+        IllegalDataValue = ILLEGAL_DATA_VALUE,
+        ResponseTimeout = RESPONSE_TIMEOUT,
+        LastErrorCode = 201
     }
 }

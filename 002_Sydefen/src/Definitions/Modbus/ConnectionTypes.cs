@@ -15,6 +15,11 @@ namespace Sydefen.Definitions.Modbus
         Ethernet = TCPUDP,
 
         /// <summary>
+        /// The network connection, as the generic Modbus device component names it.
+        /// </summary>
+        ModbusTCP = TCPUDP,
+
+        /// <summary>
         /// The network connection, as the M2M meter component names it.
         /// </summary>
         Tcp = TCPUDP

@@ -116,7 +116,30 @@ namespace Sydefen.Definitions.Modbus
         public static bool ChannelSupportsFactor(ModbusValueTypes valueType)
         {
             return valueType.ToString().StartsWith("MODBUS_") && !valueType.ToString().Contains("STRING")
-                && !valueType.ToString().Contains("DATE_TIME");
+                && !valueType.ToString().Contains("DATE_TIME")
+                && valueType != ModbusValueTypes.MODBUS_Date && valueType != ModbusValueTypes.MODBUS_Time;
+        }
+
+        /// <summary>
+        /// The channel's function reads the device, so its value goes out to the system (the generic
+        /// Modbus device component gives such channels their factor points).
+        /// </summary>
+        public static bool ChannelIsOutput(ModbusChannel channel)
+        {
+            switch (channel.Function)
+            {
+                case ModbusFunction.WriteSingleCoil:
+                case ModbusFunction.WriteSingleRegister:
+                case ModbusFunction.WriteMultipleCoils:
+                case ModbusFunction.WriteMultipleRegisters:
+                case ModbusFunction.SINGLE_BIT_ACCESS_INPUT_WRITE:
+                case ModbusFunction.InvertedWriteSingleCoil:
+                case ModbusFunction.InvertedWriteMulitpleCoils:
+                case ModbusFunction.ResourceOperations:
+                    return false;
+                default:
+                    return true;
+            }
         }
 
         /// <summary>

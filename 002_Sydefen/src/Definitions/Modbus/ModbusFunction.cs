@@ -41,6 +41,24 @@ namespace Sydefen.Definitions.Modbus
         TcpComposer,
         TcpComposerInput,
         TcpComposerOk,
-        TcpComposerStrict
+        TcpComposerStrict,
+
+        // The generic Modbus device component's names: the standard functions and the written
+        // functions that are also read back (preset, force, masking) are the values above.
+        ReadCoilStatus = ReadCoils,
+        ReadDiscreteInput = ReadDiscreteInputs,
+        ForceSingleCoil = WriteSingleCoil,
+        PresetSingleRegister = WriteSingleRegister,
+        ForceMultipleCoils = WriteMultipleCoils,
+        PresetMultipleRegisters = WriteMultipleRegisters,
+        ForceSingleCoilUsingForce = COIL_IO_WRITE,
+        ForceMultipleCoilsUsingForce = COILS_IO_WRITE,
+        PresetSingleRegisterUsingPreset = REGISTER_IO_WRITE,
+        PresetMultipleRegistersUsingPreset = REGISTERS_IO_WRITE,
+        Masking = BIT_ACCESS_IO_WRITE,
+        // read as input registers, read as holding registers, nothing to read
+        ReadEventObject = 200,
+        ReadDeviceIdentification,
+        ResourceOperations
     }
 }

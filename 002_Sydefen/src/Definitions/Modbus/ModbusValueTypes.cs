@@ -49,6 +49,13 @@ namespace Sydefen.Definitions.Modbus
         LocalTimeUnixStamp,
         Json,
         ePlcDintArray,
-        ePlcRealArray
+        ePlcRealArray,
+
+        // The generic Modbus device component's kinds: the registers of a channel as one packed
+        // or byte array, a date and a time.
+        ModbusPackedArray,
+        ModbusByteArray,
+        MODBUS_Date,
+        MODBUS_Time
     }
 }

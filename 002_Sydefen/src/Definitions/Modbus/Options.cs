@@ -4,7 +4,7 @@ namespace Sydefen.Definitions.Modbus
     /// The settings of a Modbus master component handed to its wrapper: cyclic reading and
     /// writing, block reads and writes, timeouts and error handling.
     /// </summary>
-    public class Options
+    public class Options : System.ICloneable
     {
         public bool AutoDisconnect { get; set; }
         public bool CyclicUpdate { get; set; }
@@ -20,5 +20,10 @@ namespace Sydefen.Definitions.Modbus
         public bool UseBlockRead { get; set; }
         public bool UseBlockWrite { get; set; }
         public bool UseLegacy { get; set; }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }
