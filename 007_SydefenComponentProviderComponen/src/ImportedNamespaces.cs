@@ -165,3 +165,7 @@ namespace Sydefen.Utils.DynamicObjectDesigner.TypeConverterEditors.AdvancedPrope
 namespace Sydefen.Utils.FileSystem { }
 namespace Sydefen.Component.Definitions.Communication.Protocols { }
 namespace Sydefen.ComponentUtils.Communication { }
+namespace Sydefen.Definitions.StateChange { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Settings { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Factory.Definitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.UnitSystemNet { internal static class NamespaceMarker { } }
