@@ -169,3 +169,19 @@ namespace Sydefen.Definitions.StateChange { internal static class NamespaceMarke
 namespace Sydefen.Component.Definitions.Settings { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Factory.Definitions { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.UnitSystemNet { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Controlling { }
+namespace Sydefen.ComponentModel.Connection { }
+namespace Sydefen.ComponentUtils.HomeConnect.Appliances { }
+namespace Sydefen.ComponentUtils.HomeConnect.Connections { }
+namespace Sydefen.ComponentUtils.HomeConnect.Credentials { }
+namespace Sydefen.ComponentUtils.HomeConnect.DeviceCommands { }
+namespace Sydefen.ComponentUtils.HomeConnect.Events { }
+// Imported with "using static" by the Home Connect component, nothing used from it.
+namespace Sydefen.ComponentUtils.HomeConnect { internal static class HomeConnectTranslator { } }
+namespace Sydefen.ComponentUtils.HomeConnect.OptionResponse { }
+namespace Sydefen.Configuration { }
+namespace Sydefen.DataPackets.Communication.Framework { }
+namespace Sydefen.Layer.Communication.Definitions.Sydefen { }
+namespace Sydefen.Resources.Controls { }
+namespace Sydefen.Script { }
+namespace Sydefen.Utils.DataStructures { }
