@@ -67,5 +67,46 @@ namespace Sydefen.Utils
         {
             return other.Date > date.Date;
         }
+    
+        /// <summary>
+        /// The last moment of the day of the date (23:59:59.9999999).
+        /// </summary>
+        public static DateTime EndOfDay(this DateTime date)
+        {
+            return date.Date.AddDays(1).AddTicks(-1);
+        }
+
+        /// <summary>
+        /// The start of the quarter hour the moment lies in (e.g. 10:37:12 gives 10:30:00).
+        /// </summary>
+        public static DateTime GetQuarterHourDate(this DateTime date)
+        {
+            return date.Date.AddMinutes(date.Hour * 60 + (date.Minute / 15) * 15);
+        }
+
+        /// <summary>
+        /// The year of the date as text ("2024"); equal for dates of one year.
+        /// </summary>
+        public static string GetYearOfDateAsString(DateTime date)
+        {
+            return date.ToString("yyyy", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The month of the date as text ("2024-05"); equal for dates of one month.
+        /// </summary>
+        public static string GetMonthOfDateAsString(DateTime date)
+        {
+            return date.ToString("yyyy-MM", System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The week (Monday to Sunday) of the date as the date of its Monday ("2024-05-06"); equal
+        /// for dates of one week.
+        /// </summary>
+        public static string GetWeekOfDateAsString(DateTime date)
+        {
+            return date.StartOfWeek(DayOfWeek.Monday).ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

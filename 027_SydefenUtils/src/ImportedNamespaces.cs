@@ -13,3 +13,4 @@ namespace Sydefen.Utils.ErrorProtocol { internal static class NamespaceMarker { 
 namespace Sydefen.Utils.Html { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Http { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MethodHelpers { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Calculation { internal static class NamespaceMarker { } }

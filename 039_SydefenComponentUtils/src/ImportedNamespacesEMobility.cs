@@ -7,3 +7,4 @@ namespace Sydefen.ComponentUtils.Properties { internal static class NamespaceMar
 namespace Sydefen.ComponentUtils.EventTypes { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.Configurations { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.Properties.AbstractProperty { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentUtils.EMail { internal static class NamespaceMarker { } }

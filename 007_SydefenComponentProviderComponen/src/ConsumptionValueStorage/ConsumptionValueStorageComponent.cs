@@ -22,6 +22,7 @@ using Sydefen.Resources;
 using System.IO;
 using Sydefen.Definitions.Paths;
 using Sydefen.Component.Definitions.Info;
+using Sydefen.Definitions.Info;
 using Sydefen.Definitions.DataPoint;
 using System.Windows.Media;
 

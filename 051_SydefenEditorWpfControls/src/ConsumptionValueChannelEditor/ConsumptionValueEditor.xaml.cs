@@ -25,7 +25,7 @@ namespace Sydefen.Editor.WpfControls.ConsumptionValueChannelEditor
     {
         private ConsumptionValueStorageChannel _Channel;
 
-        public ChannelViewModel(ConsumptionValueStorageChannel channel, IEnumerable<string> UserList, bool bCreate)
+        public ChannelViewModel(ConsumptionValueStorageChannel channel, IEnumerable<string> UserList, bool bCreate = false)
         {
             _Channel = channel;
             // For an existing channel, users unknown to the channel are appended unselected, and

@@ -54,6 +54,9 @@ namespace DevExpress.Xpf.Core
 
         public DialogButtons Buttons { get; set; } = DialogButtons.OkCancel;
 
+        /// <summary>The OK (or Yes) button, once the window is initialized.</summary>
+        public Button OkButton { get; private set; }
+
         protected override void OnInitialized(EventArgs e)
         {
             base.OnInitialized(e);
@@ -63,7 +66,8 @@ namespace DevExpress.Xpf.Core
             Content = null;
             var row = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(4) };
             bool withNo = Buttons == DialogButtons.YesNo || Buttons == DialogButtons.YesNoCancel;
-            row.Children.Add(MakeButton(withNo ? "Yes" : "OK", true, true, false));
+            OkButton = MakeButton(withNo ? "Yes" : "OK", true, true, false);
+            row.Children.Add(OkButton);
             if (withNo) row.Children.Add(MakeButton("No", false, false, false));
             if (Buttons != DialogButtons.Ok && Buttons != DialogButtons.YesNo) row.Children.Add(MakeButton("Cancel", null, false, true));
             var dock = new DockPanel();

@@ -22,6 +22,11 @@ namespace Sydefen.Definitions.ConsumptionValueStorage
         /// A value as it is (a power, a temperature), stored at each interval.
         /// </summary>
         Instantaneous,
-        cValueTypeValue = Instantaneous
+        cValueTypeValue = Instantaneous,
+        Power = Instantaneous,
+        /// <summary>
+        /// Values taken from an imported file only; such a channel has no budget.
+        /// </summary>
+        ValueFile
     }
 }

@@ -15,5 +15,19 @@ namespace Sydefen.Definitions.ConsumptionValueStorage
 
         [DataMember]
         public bool Selected { get; set; }
+
+        [NonSerialized]
+        private SelectedUserList _List;
+
+        /// <summary>
+        /// The list of the channel editor the entry is shown in (not saved).
+        /// </summary>
+        [IgnoreDataMember]
+        [System.Xml.Serialization.XmlIgnore]
+        public SelectedUserList List
+        {
+            get { return _List; }
+            set { _List = value; }
+        }
     }
 }

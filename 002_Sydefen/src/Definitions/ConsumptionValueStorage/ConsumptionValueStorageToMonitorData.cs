@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Sydefen.Definitions.ConsumptionValueStorage;
 using Sydefen.Definitions.Database;
 
-namespace Sydefen.Definitions.ConsumptionValue
+namespace Sydefen.Definitions.ConsumptionValueStorage
 {
     /// <summary>
     /// What a consumption value storage and its monitors exchange on the shared property that
