@@ -34,7 +34,8 @@ namespace Component.Tests
             facade.ValueSent += (name, value) =>
             {
                 if (name == "Debug" && "Init done.".Equals(value)) initDone.Set();
-                if (name == "Street#SpSuffix_Enable" && false.Equals(value)) recalculated.Set();
+                // The stations are set in list order; the garage comes last of the two that stay on.
+                if (name == "Garage#SpSuffix_ChargeCurrentSet" && 8.0.Equals(value)) recalculated.Set();
             };
             DLMComponent dlm = ComponentRun.Start(new DLMComponent(), facade, configure: c =>
             {
@@ -67,6 +68,7 @@ namespace Component.Tests
                 Assert.That(recalculated.Wait(TimeSpan.FromSeconds(20)), Is.True, "no station was switched off");
                 Assert.That(LastCurrent(facade, "Carport"), Is.EqualTo(8));
                 Assert.That(LastCurrent(facade, "Garage"), Is.EqualTo(8));
+                Assert.That(facade.SentOn("Street#SpSuffix_Enable").Last(), Is.EqualTo(false));
                 Assert.That(facade.SentOn("Carport#SpSuffix_Enable"), Has.None.EqualTo(false));
             }
             finally

@@ -38,17 +38,10 @@ namespace Sydefen.Definitions.ConsumptionValueStorage
 
         [IgnoreDataMember]
         [XmlIgnore]
-        public System.Windows.Media.Color Color
+        public Sydefen.Definitions.Colors.ArgbColor Color
         {
-            get
-            {
-                return System.Windows.Media.Color.FromArgb((byte)(ColorArgb >> 24), (byte)(ColorArgb >> 16),
-                    (byte)(ColorArgb >> 8), (byte)ColorArgb);
-            }
-            set
-            {
-                ColorArgb = ((uint)value.A << 24) | ((uint)value.R << 16) | ((uint)value.G << 8) | value.B;
-            }
+            get { return new Sydefen.Definitions.Colors.ArgbColor(ColorArgb); }
+            set { ColorArgb = value.Argb; }
         }
 
         [DataMember]

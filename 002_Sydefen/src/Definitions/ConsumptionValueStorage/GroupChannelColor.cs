@@ -24,17 +24,10 @@ namespace Sydefen.Definitions.ConsumptionValueStorage
 
         [IgnoreDataMember]
         [System.Xml.Serialization.XmlIgnore]
-        public System.Windows.Media.Color GroupColor
+        public Sydefen.Definitions.Colors.ArgbColor GroupColor
         {
-            get
-            {
-                return System.Windows.Media.Color.FromArgb((byte)(GroupColorArgb >> 24), (byte)(GroupColorArgb >> 16),
-                    (byte)(GroupColorArgb >> 8), (byte)GroupColorArgb);
-            }
-            set
-            {
-                GroupColorArgb = ((uint)value.A << 24) | ((uint)value.R << 16) | ((uint)value.G << 8) | value.B;
-            }
+            get { return new Sydefen.Definitions.Colors.ArgbColor(GroupColorArgb); }
+            set { GroupColorArgb = value.Argb; }
         }
     }
 }
