@@ -14,3 +14,4 @@ namespace Sydefen.Utils.Html { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.IEC60870 { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Http { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MethodHelpers { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Calculation { internal static class NamespaceMarker { } }

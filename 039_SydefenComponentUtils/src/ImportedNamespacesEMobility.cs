@@ -6,3 +6,4 @@ namespace Sydefen.ComponentUtils.DroppedNotificationWrapper { internal static cl
 namespace Sydefen.ComponentUtils.Properties { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.Configurations { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.Properties.AbstractProperty { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentUtils.EMail { internal static class NamespaceMarker { } }
