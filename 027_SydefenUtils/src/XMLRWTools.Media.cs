@@ -10,14 +10,14 @@ namespace Sydefen
     /// </summary>
     public static partial class XMLRWTools
     {
-        public static double ReadDoubleAttribute(System.Xml.XmlReader reader, string name)
+        public static double ReadDoubleAttribute(this System.Xml.XmlReader reader, string name)
         {
             double value;
             double.TryParse(reader.GetAttribute(name), NumberStyles.Float, CultureInfo.InvariantCulture, out value);
             return value;
         }
 
-        public static System.Windows.Media.Color ReadColorAttribute(System.Xml.XmlReader reader, string name)
+        public static System.Windows.Media.Color ReadColorAttribute(this System.Xml.XmlReader reader, string name)
         {
             try
             {
@@ -33,12 +33,12 @@ namespace Sydefen
             return default(System.Windows.Media.Color);
         }
 
-        public static void WriteDoubleAttribute(System.Xml.XmlWriter writer, string name, double value)
+        public static void WriteDoubleAttribute(this System.Xml.XmlWriter writer, string name, double value)
         {
             writer.WriteAttributeString(name, value.ToString("R", CultureInfo.InvariantCulture));
         }
 
-        public static void WriteColorAttribute(System.Xml.XmlWriter writer, string name, System.Windows.Media.Color value)
+        public static void WriteColorAttribute(this System.Xml.XmlWriter writer, string name, System.Windows.Media.Color value)
         {
             writer.WriteAttributeString(name, value.ToString(CultureInfo.InvariantCulture));
         }

@@ -9,7 +9,8 @@ namespace Sydefen
     /// Reads and writes the attributes of the XML forms the project's IXmlSerializable classes
     /// write by hand. Numbers are written invariant; a missing or unreadable attribute reads as
     /// the type's default (false, 0, empty string; null for an enum). Encrypted strings are AES
-    /// text (see Crypto); an empty string is written empty.
+    /// text (see Crypto); an empty string is written empty. The common ones can be called on the
+    /// reader or writer (extension methods).
     /// </summary>
     public static partial class XMLRWTools
     {
@@ -17,7 +18,7 @@ namespace Sydefen
 
         #region read
 
-        public static string ReadStringAttribute(System.Xml.XmlReader reader, string name)
+        public static string ReadStringAttribute(this System.Xml.XmlReader reader, string name)
         {
             return reader.GetAttribute(name) ?? string.Empty;
         }
@@ -35,7 +36,7 @@ namespace Sydefen
             return value;
         }
 
-        public static bool ReadBooleanAttribute(System.Xml.XmlReader reader, string name)
+        public static bool ReadBooleanAttribute(this System.Xml.XmlReader reader, string name)
         {
             bool value;
             return bool.TryParse(reader.GetAttribute(name), out value) && value;
@@ -62,7 +63,7 @@ namespace Sydefen
             return value;
         }
 
-        public static int ReadInt32Attribute(System.Xml.XmlReader reader, string name)
+        public static int ReadInt32Attribute(this System.Xml.XmlReader reader, string name)
         {
             bool exists = true;
             return ReadInt32AttributeCheckExists(reader, name, ref exists);
@@ -83,10 +84,21 @@ namespace Sydefen
         }
 
         /// <summary>
+        /// A point in time written as round-trip text ("o"); missing or unreadable reads as
+        /// DateTime.MinValue.
+        /// </summary>
+        public static DateTime ReadDateTimeAttribute(this System.Xml.XmlReader reader, string name)
+        {
+            DateTime value;
+            DateTime.TryParse(reader.GetAttribute(name), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out value);
+            return value;
+        }
+
+        /// <summary>
         /// The member of enumType written under name, or null when the attribute is missing or
         /// names no member.
         /// </summary>
-        public static object ReadEnumAttribute(System.Xml.XmlReader reader, Type enumType, string name)
+        public static object ReadEnumAttribute(this System.Xml.XmlReader reader, Type enumType, string name)
         {
             string value = reader.GetAttribute(name);
             if (string.IsNullOrEmpty(value))
@@ -141,12 +153,12 @@ namespace Sydefen
 
         #region write
 
-        public static void WriteStringAttribute(System.Xml.XmlWriter writer, string name, string value)
+        public static void WriteStringAttribute(this System.Xml.XmlWriter writer, string name, string value)
         {
             writer.WriteAttributeString(name, value ?? string.Empty);
         }
 
-        public static void WriteBooleanAttribute(System.Xml.XmlWriter writer, string name, bool value)
+        public static void WriteBooleanAttribute(this System.Xml.XmlWriter writer, string name, bool value)
         {
             writer.WriteAttributeString(name, value.ToString());
         }
@@ -166,14 +178,19 @@ namespace Sydefen
             writer.WriteAttributeString(name, value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public static void WriteInt32Attribute(System.Xml.XmlWriter writer, string name, int value)
+        public static void WriteInt32Attribute(this System.Xml.XmlWriter writer, string name, int value)
         {
             writer.WriteAttributeString(name, value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public static void WriteEnumAttribute(System.Xml.XmlWriter writer, string name, Enum value)
+        public static void WriteEnumAttribute(this System.Xml.XmlWriter writer, string name, Enum value)
         {
             writer.WriteAttributeString(name, value.ToString());
+        }
+
+        public static void WriteDateTimeAttribute(this System.Xml.XmlWriter writer, string name, DateTime value)
+        {
+            writer.WriteAttributeString(name, value.ToString("o", CultureInfo.InvariantCulture));
         }
 
         public static void WriteEncrytedStringAttribute(System.Xml.XmlWriter writer, string name, string value)

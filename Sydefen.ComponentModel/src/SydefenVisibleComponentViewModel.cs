@@ -617,6 +617,14 @@ namespace Sydefen.ComponentModel
         {
             ComponentModelFacade.Singleton.SetPageModified(ID.ToPageID(), bModified);
         }
+
+        /// <summary>
+        /// The ID of the loaded solution (the key of settings a view keeps per solution).
+        /// </summary>
+        public Guid GetSolutionID()
+        {
+            return ComponentModelFacade.Singleton.GetSolutionID().ID;
+        }
         #endregion Editing
 
         #region Rights

@@ -219,9 +219,11 @@ namespace SciChart.Charting.Visuals.Axes
         }
     }
 
+    public enum ScientificNotation { None, Normalized, E, LogarithmicBase }
+
     public class NumericAxis : AxisBase
     {
-        public bool ScientificNotation { get; set; }
+        public ScientificNotation ScientificNotation { get; set; }
         protected override Type DataType => typeof(double);
         protected override IRange MakeRange(double min, double max) => new DoubleRange(min, max);
     }

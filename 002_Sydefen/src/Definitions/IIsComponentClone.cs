@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.Plotter;
 
 namespace Sydefen.Definitions
 {
@@ -17,5 +19,11 @@ namespace Sydefen.Definitions
         void AddClonesToComponent(uint CloneAutoId);
 
         void RemoveClonesFromComponent(uint CloneAutoId);
+
+        /// <summary>
+        /// Answers a clone's request for archived values from this component's archive (the one of
+        /// AutoId, this component's) to the clone's view (ID, ClientID).
+        /// </summary>
+        void GetArchivDataRequestFromClone(uint AutoId, int ClientID, PPCID ID, QueryParameter Param);
     }
 }

@@ -809,7 +809,7 @@ namespace Sydefen.ComponentProvider.Components.Plotter
                 if (!Param.Export)
                 {
                     Task.Run(() =>
-                              GetDataRecordsFromDb(Param.dtFrom, Param.dtTo, 1000, ClientID, ID, true));
+                              GetDataRecordsFromDb(Param.dtFrom, Param.dtTo, 1000, ClientID, ID, true, AutoId));
                 }
             }
             catch (Exception ex)

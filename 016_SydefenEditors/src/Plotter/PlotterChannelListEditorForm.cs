@@ -427,6 +427,13 @@ namespace Sydefen.Editors.Plotter
       return ft;
     }
 
+    // The designer wires the cell editors to this handler: an edited cell is a change the cancel
+    // question asks about; the values are taken from the tree when the form closes.
+    private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+    {
+      this._Modified = true;
+    }
+
     private void btnCancel_Click(object sender, EventArgs e)
     {
       try

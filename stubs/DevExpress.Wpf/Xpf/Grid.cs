@@ -138,6 +138,15 @@ namespace DevExpress.Xpf.Grid
     }
     public delegate void EditorEventHandler(object sender, EditorEventArgs e);
 
+    /// <summary>A cell's new value to be checked: IsValid false rejects it (Source is the cell's editor).</summary>
+    public class GridCellValidationEventArgs : RoutedEventArgs
+    {
+        public GridCellValidationEventArgs(object source, object value) : base(null, source) { Value = value; }
+        public object Value { get; }
+        public bool IsValid { get; set; } = true;
+        public object ErrorContent { get; set; }
+    }
+
     public class RowAllowEventArgs : RoutedEventArgs
     {
         public RowAllowEventArgs(int rowHandle) { RowHandle = rowHandle; }

@@ -5,6 +5,11 @@ namespace Sydefen.Definitions.Filter
     /// </summary>
     public enum FilterType
     {
-        None
+        None,
+        MovingAverage,
+        MovingAverage_CustomWeighted,
+        MovingAverage_LinearWeighted,
+        MovingAverage_of_Medians,
+        MovingMedian
     }
 }

@@ -1,0 +1,11 @@
+namespace Sydefen.ComponentProvider.ControlsVisible.WPF.Plotter
+{
+    /// <summary>
+    /// How a chart axis may be dragged with the mouse: freely, or only vertically.
+    /// </summary>
+    public enum Plot2DMode
+    {
+        MouseDraggable,
+        VerticalDraggable
+    }
+}
