@@ -93,3 +93,5 @@ namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
+namespace Sydefen.Utils.Json { }

@@ -196,6 +196,10 @@ namespace DevExpress.XtraEditors.Repository
 
         public bool HotTrackItems { get; set; } = true;
 
+        /// <summary>The item's own settings (the item itself), as code written for the editor's Properties reads them.</summary>
+        [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public RepositoryItemComboBox Properties => this;
+
         public event EventHandler SelectedIndexChanged;
         public event EventHandler SelectedValueChanged;
         internal void RaiseSelectedIndexChanged(object sender, EventArgs e) => SelectedIndexChanged?.Invoke(sender, e);

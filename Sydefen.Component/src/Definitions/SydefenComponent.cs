@@ -170,6 +170,16 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Access of a property given to AddProperty (the maximum monitor's names): a plain setting,
+        /// or a list whose entries become shared properties (as PropertyType.Addressable).
+        /// </summary>
+        public static class AccessMask
+        {
+            public const ushort Default = PropertyType.Config;
+            public const ushort Declaration = PropertyType.Addressable;
+        }
+
+        /// <summary>
         /// Kinds of a property given to AddProperty.
         /// </summary>
         public static class PropertyKindFlags
@@ -312,6 +322,11 @@ namespace Sydefen.Component.Definitions
         /// When set, components trace what they do in detail.
         /// </summary>
         public bool DebugFlag { get; set; }
+
+        /// <summary>
+        /// Folder of the solution the component belongs to; handed over by the runtime.
+        /// </summary>
+        public string SolutionPath { get; set; }
         #endregion Properties
 
         #region Identity
@@ -321,6 +336,14 @@ namespace Sydefen.Component.Definitions
         public PPCID GetID()
         {
             return ID;
+        }
+
+        /// <summary>
+        /// Folder of the component's solution (SolutionPath).
+        /// </summary>
+        public string GetSolutionPath()
+        {
+            return SolutionPath;
         }
 
         /// <summary>

@@ -290,6 +290,7 @@ namespace Sydefen.ComponentModel.Facade
             component.AutoIncrementID = ci.ID.CompID;
             component.CommunicationFacade = _Router;
             component.RTValueStore = project.RTValueStore;
+            component.SolutionPath = SolutionPath;
             SydefenVisibleComponent visible = component as SydefenVisibleComponent;
             if (visible != null)
             {

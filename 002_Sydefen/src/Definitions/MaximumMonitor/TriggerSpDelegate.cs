@@ -1,0 +1,6 @@
+using Sydefen.Definitions.IDs;
+
+namespace Sydefen.Definitions.MaximumMonitor
+{
+    public delegate void TriggerSpDelegate(SharedPropertyID spID, object value);
+}
