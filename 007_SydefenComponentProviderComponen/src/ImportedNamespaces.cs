@@ -185,3 +185,5 @@ namespace Sydefen.Layer.Communication.Definitions.Sydefen { }
 namespace Sydefen.Resources.Controls { }
 namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
+namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
+namespace Sydefen.Utils.Json { }
