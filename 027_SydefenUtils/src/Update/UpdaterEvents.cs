@@ -17,11 +17,10 @@ namespace Sydefen.Utils.Update
         CHANGESET_DOWNLOAD_COMPLETED,
         CHANGESET_DOWNLOAD_FAILED,
 
-        /// <summary>
-        /// The update dialog's names of the same events (041 UpdateForm).
-        /// </summary>
-        UpdateNotAvailable = NO_UPDATE_AVAILABLE,
+        // The names the editor's main form and update dialog give the same events.
+        UPDATE_AVAILABLE = NEW_UPDATE_AVAILABLE,
         UpdateAvailable = NEW_UPDATE_AVAILABLE,
+        UpdateNotAvailable = NO_UPDATE_AVAILABLE,
         DownloadComplete = UPDATE_DOWNLOAD_COMPLETED,
         DownloadFailed = UPDATE_DOWNLOAD_FAILED,
         ChangeSet = CHANGESET_DOWNLOAD_COMPLETED,
