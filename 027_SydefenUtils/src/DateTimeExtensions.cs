@@ -77,14 +77,6 @@ namespace Sydefen.Utils
         }
     
         /// <summary>
-        /// The last moment of the day of the date (23:59:59.9999999).
-        /// </summary>
-        public static DateTime EndOfDay(this DateTime date)
-        {
-            return date.Date.AddDays(1).AddTicks(-1);
-        }
-
-        /// <summary>
         /// The start of the quarter hour the moment lies in (e.g. 10:37:12 gives 10:30:00).
         /// </summary>
         public static DateTime GetQuarterHourDate(this DateTime date)

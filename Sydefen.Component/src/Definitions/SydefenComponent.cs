@@ -392,13 +392,6 @@ namespace Sydefen.Component.Definitions
             return _SharedProperties.GetEnumerator();
         }
 
-        /// <summary>
-        /// Folder of the solution the component runs in (where it keeps its files).
-        /// </summary>
-        public string GetSolutionPath()
-        {
-            return LoadedSolutionProperties.Singleton.SolutionPath;
-        }
         #endregion Identity
 
         #region Property store
