@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.Salto;
+using ConnectionConfig = Sydefen.Definitions.Salto.ConnectionConfig;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The Salto component as the runtime drives it, against a SHIP server on loopback: it asks for
+    /// the server's information (an STP frame around the request XML) and reports the protocol and
+    /// version the answer names; a server that does not answer is reported as a failed init.
+    /// </summary>
+    [TestFixture]
+    public class SaltoTests
+    {
+        /// <summary>
+        /// A SHIP server for one connection: keeps the request names and answers GetInfo (others get
+        /// an empty response) in STP frames, unless told to stay silent.
+        /// </summary>
+        private sealed class ShipServer : IDisposable
+        {
+            private readonly TcpListener _Listener = new TcpListener(IPAddress.Loopback, 0);
+            public readonly List<string> Requests = new List<string>();
+
+            public ShipServer(bool answer)
+            {
+                _Listener.Start();
+                new Thread(() => Serve(answer)) { IsBackground = true }.Start();
+            }
+
+            public int Port
+            {
+                get { return ((IPEndPoint)_Listener.LocalEndpoint).Port; }
+            }
+
+            private void Serve(bool answer)
+            {
+                try
+                {
+                    using (TcpClient client = _Listener.AcceptTcpClient())
+                    {
+                        NetworkStream stream = client.GetStream();
+                        StringBuilder pending = new StringBuilder();
+                        byte[] buffer = new byte[4096];
+                        int read;
+                        while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            pending.Append(Encoding.UTF8.GetString(buffer, 0, read));
+                            string text = pending.ToString();
+                            int end = text.IndexOf("</RequestCall>", StringComparison.Ordinal);
+                            if (end < 0)
+                            {
+                                continue;
+                            }
+                            pending.Remove(0, end + "</RequestCall>".Length);
+                            int nameStart = text.IndexOf("<RequestName>", StringComparison.Ordinal) + "<RequestName>".Length;
+                            string name = text.Substring(nameStart, text.IndexOf("</RequestName>", StringComparison.Ordinal) - nameStart);
+                            lock (Requests)
+                            {
+                                Requests.Add(name);
+                            }
+                            if (!answer)
+                            {
+                                continue;
+                            }
+                            string xml = name == "GetInfo"
+                                ? "<RequestResponse><RequestName>GetInfo</RequestName><Params><ProtocolID>SHIP</ProtocolID><ProtocolVersion>1.21</ProtocolVersion><DateTime>2024-06-15T10:00:00</DateTime></Params></RequestResponse>"
+                                : "<RequestResponse><RequestName>" + name + "</RequestName></RequestResponse>";
+                            byte[] frame = Encoding.UTF8.GetBytes("STP/00/" + xml.Length + "/" + xml);
+                            stream.Write(frame, 0, frame.Length);
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // The test has ended and closed the server.
+                }
+            }
+
+            public void Dispose()
+            {
+                _Listener.Stop();
+            }
+        }
+
+        private static SaltoComponent StartSalto(ShipServer server, RecordingFacade facade)
+        {
+            return ComponentRun.Start(new SaltoComponent(), facade, configure: c =>
+            {
+                ConnectionConfig connection = new ConnectionConfig();
+                connection.ShipServerIp = "127.0.0.1";
+                connection.ShipServerPort = (ushort)server.Port;
+                connection.Timeout = 2000;
+                c.SetValue("Connection", connection);
+                c.SetValue("CyclicUserReadInterval", 0);
+                c.SetValue("DriverOnOff", true);
+            });
+        }
+
+        private static Semaphore DebugSignal(RecordingFacade facade, string text)
+        {
+            Semaphore seen = new Semaphore(0, 100);
+            facade.ValueSent += (name, value) => { if (name == "Debug" && value != null && value.ToString().Contains(text)) seen.Release(); };
+            return seen;
+        }
+
+        [Test]
+        public void ProtocolOfTheShipServerIsReported()
+        {
+            using (ShipServer server = new ShipServer(true))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore initDone = DebugSignal(facade, "Init done. , Protocol=SHIP, ProtocolVersion=1.21");
+                SaltoComponent salto = StartSalto(server, facade);
+                try
+                {
+                    salto.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(initDone.WaitOne(15000), Is.True, "the server's information was not reported");
+                    lock (server.Requests)
+                    {
+                        Assert.That(server.Requests[0], Is.EqualTo("GetInfo"));
+                    }
+                }
+                finally
+                {
+                    ComponentRun.Stop(salto);
+                }
+            }
+        }
+
+        [Test]
+        public void SilentServerFailsTheInit()
+        {
+            using (ShipServer server = new ShipServer(false))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore failed = DebugSignal(facade, "Init failed");
+                SaltoComponent salto = StartSalto(server, facade);
+                try
+                {
+                    salto.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(failed.WaitOne(15000), Is.True, "the missing answer was not reported");
+                }
+                finally
+                {
+                    ComponentRun.Stop(salto);
+                }
+            }
+        }
+    }
+}
