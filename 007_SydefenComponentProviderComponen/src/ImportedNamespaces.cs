@@ -93,3 +93,97 @@ namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
 namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
+namespace Sydefen.VoIP { }
+namespace Sydefen.ComponentModel.Facade.MergeListTrimmer { }
+namespace Sydefen.Serializer { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentTools { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Info { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.SharedPropertyHandler { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Timer { }
+namespace Sydefen.Utils.Threads { }
+namespace Sydefen.Layer.Communication.TelnetClient { }
+namespace Sydefen.Component.Definitions.Exceptions { }
+namespace SydefenSELDATRO.CodeGeneration { }
+namespace Sydefen.ComponentAddIn.Helper { }
+
+// Imported by the MQTT, cloud and media components, nothing used from them.
+namespace Dart.Snmp { }
+namespace Sydefen.Base.Schedule { }
+namespace Sydefen.Component.ComponentProvider.Interface { }
+namespace Sydefen.Component.Definitions.Visualisation { }
+namespace Sydefen.ComponentModel.Facade.Component { }
+namespace Sydefen.DMX { }
+namespace Sydefen.EIB_Protocol { }
+namespace Sydefen.Utils.Encryption { }
+namespace Sydefen.Utils.EventLogger { }
+namespace Sydefen.Utils.EventManager { }
+namespace Sydefen.Utils.Events { }
+namespace Sydefen.Utils.Http { }
+namespace Sydefen.Utils.Log { }
+namespace Sydefen.Utils.Mqtt { }
+namespace Sydefen.Utils.Properties { }
+namespace Sydefen.Utils.Text { }
+namespace Sydefen.Utils.TimeSpanExtensions { }
+namespace Sydefen.Utils.Types { }
+namespace Sydefen.Communication.Driver.Base { }
+namespace Sydefen.Component.Definitions.Communication.Client { }
+namespace Sydefen.Component.Definitions.Interfaces.ApplicationDriver { }
+namespace Sydefen.ComponentModel.InfrastructureDataAccess { }
+namespace Sydefen.ComponentProvider.ComponentDefinitions.MqttClient { }
+namespace Sydefen.DataPackets.Layer.Application.DataPoint { }
+namespace Sydefen.DataPackets.MqttClient { }
+namespace Sydefen.Definitions.EnOcean { }
+namespace Sydefen.Utils.Elements { }
+namespace Sydefen.Utils.Logging { }
+namespace Sydefen.Utils.Memory { }
+namespace Sydefen.Utils.Tools { }
+namespace Sydefen.ComponentUtils.ComponentHelper { }
+namespace Sydefen.ComponentUtils.Cyteza { }
+namespace Sydefen.Component.Communication.Facade.Definitions { }
+namespace Sydefen.Component.Definitions.Base { }
+namespace Sydefen.Component.Definitions.PythonHelper { }
+namespace Sydefen.Component.Definitions.XMLStructure { }
+namespace Sydefen.ComponentModel.Common { }
+// Imported with "using static" by the Chirp profile trimmer, nothing used from it.
+namespace Sydefen.ComponentModel { internal static class ComponentList { } }
+namespace Sydefen.ComponentProvider.Components.Base { }
+namespace Sydefen.ComponentUtils.Chirp.Api { }
+namespace Sydefen.Utils.Language { }
+namespace Sydefen.Xml.Serializer { }
+namespace Sydefen.ComponentModel.Unit { }
+namespace Sydefen.Utils.ComponentModel { }
+// Imported by the energy counter component; kept out of 039, where it would hide Homematic's EventTypes enum.
+namespace Sydefen.ComponentUtils.EventTypes { internal static class NamespaceMarker { } }
+namespace Sydefen.Communication { }
+namespace Sydefen.Modules.Math { }
+namespace Sydefen.Utils.Driver { }
+namespace Sydefen.Driver { }
+namespace Sydefen.Definitions.Name { }
+namespace Sydefen.DMX.Provider { }
+namespace Sydefen.Utils.DataPacket { }
+namespace Sydefen.Utils.DynamicObjectDesigner.TypeConverterEditors.AdvancedPropertyGridEditors { }
+namespace Sydefen.Utils.FileSystem { }
+namespace Sydefen.Component.Definitions.Communication.Protocols { }
+namespace Sydefen.ComponentUtils.Communication { }
+namespace Sydefen.Definitions.StateChange { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Settings { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Factory.Definitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.UnitSystemNet { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Controlling { }
+namespace Sydefen.ComponentModel.Connection { }
+namespace Sydefen.ComponentUtils.HomeConnect.Appliances { }
+namespace Sydefen.ComponentUtils.HomeConnect.Connections { }
+namespace Sydefen.ComponentUtils.HomeConnect.Credentials { }
+namespace Sydefen.ComponentUtils.HomeConnect.DeviceCommands { }
+namespace Sydefen.ComponentUtils.HomeConnect.Events { }
+// Imported with "using static" by the Home Connect component, nothing used from it.
+namespace Sydefen.ComponentUtils.HomeConnect { internal static class HomeConnectTranslator { } }
+namespace Sydefen.ComponentUtils.HomeConnect.OptionResponse { }
+namespace Sydefen.Configuration { }
+namespace Sydefen.DataPackets.Communication.Framework { }
+namespace Sydefen.Layer.Communication.Definitions.Sydefen { }
+namespace Sydefen.Resources.Controls { }
+namespace Sydefen.Script { }
+namespace Sydefen.Utils.DataStructures { }
+namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
+namespace Sydefen.Utils.Json { }

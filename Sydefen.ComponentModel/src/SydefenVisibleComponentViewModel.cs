@@ -406,6 +406,16 @@ namespace Sydefen.ComponentModel
         }
         #endregion Properties
 
+        #region Solution
+        /// <summary>
+        /// Folder of the loaded solution (where views keep their files); empty while none is loaded.
+        /// </summary>
+        public string GetSolutionPath()
+        {
+            return ComponentModelFacade.Singleton.SolutionPath;
+        }
+        #endregion Solution
+
         #region Life cycle
         /// <summary>
         /// The components run (server, editor simulation, client connected).
@@ -628,6 +638,14 @@ namespace Sydefen.ComponentModel
         public void SetModified(bool bModified)
         {
             ComponentModelFacade.Singleton.SetPageModified(ID.ToPageID(), bModified);
+        }
+
+        /// <summary>
+        /// The ID of the loaded solution (the key of settings a view keeps per solution).
+        /// </summary>
+        public Guid GetSolutionID()
+        {
+            return ComponentModelFacade.Singleton.GetSolutionID().ID;
         }
         #endregion Editing
 

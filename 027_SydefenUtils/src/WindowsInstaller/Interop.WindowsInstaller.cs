@@ -14,8 +14,9 @@ namespace WindowsInstaller
     [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     public interface Installer
     {
+
         /// <summary>
-        /// A new record with Count fields (the parameters of a view's query).
+        /// A new record of Count fields (the parameters of a view's query).
         /// </summary>
         [System.Runtime.InteropServices.DispIdAttribute(1)]
         [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Interface)]

@@ -103,6 +103,9 @@ namespace Sydefen.DataPackets.DaliEmergency
         None,
         ReloadHistory,
         ReloadBatchHistory,
+        // The DALI manager view's names of the same packets.
+        History = ReloadHistory,
+        BatchHistory = ReloadBatchHistory,
     }
 
     /// <summary>
@@ -178,5 +181,12 @@ namespace Sydefen.DataPackets.DaliEmergency
         ResetDurationCycles,
         TriggerGroupChange,
         TriggerReport,
+        // The DALI display's names of the same commands.
+        CTCStopTest = TriggerDeviceStopp,
+        CTCStartFunctionTest = TriggerDeviceFunctionTest,
+        CTCStartDurationTest = TriggerDeviceDurationTest,
+        CTCSendBatteryRequest = TriggerDeviceBatteryTest,
+        CTCChangeGroup = TriggerGroupChange,
+        CTCRefreshDevice = TriggerReport,
     }
 }

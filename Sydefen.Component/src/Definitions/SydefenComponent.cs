@@ -63,6 +63,12 @@ namespace Sydefen.Component.Definitions
             /// their channel lists).
             /// </summary>
             public const ushort Addressable = 8;
+            /// <summary>
+            /// The ESPA slave's names: its channel lists (pFix, as the master flags the same
+            /// lists 1 &lt;&lt; 3) and its settings (pUserEditable).
+            /// </summary>
+            public const ushort pFix = Addressable;
+            public const ushort pUserEditable = Config;
         }
 
         /// <summary>
@@ -142,6 +148,16 @@ namespace Sydefen.Component.Definitions
             /// The property may be changed while the component runs.
             /// </summary>
             public const ushort RTActive = 0x40;
+
+            /// <summary>
+            /// A plain setting (the CAN component names it so).
+            /// </summary>
+            public const ushort Normal = NoFlags;
+
+            /// <summary>
+            /// The CAN component marks its channel list with it; nothing of the tree reads the flag.
+            /// </summary>
+            public const ushort HealWrongConfig = 0x80;
         }
 
         /// <summary>
@@ -167,6 +183,16 @@ namespace Sydefen.Component.Definitions
         public static class ValueFunc
         {
             public const ushort Value = 0;
+        }
+
+        /// <summary>
+        /// Access of a property given to AddProperty (the maximum monitor's names): a plain setting,
+        /// or a list whose entries become shared properties (as PropertyType.Addressable).
+        /// </summary>
+        public static class AccessMask
+        {
+            public const ushort Default = PropertyType.Config;
+            public const ushort Declaration = PropertyType.Addressable;
         }
 
         /// <summary>
@@ -199,6 +225,15 @@ namespace Sydefen.Component.Definitions
                 public const ushort SydefenM_Datapoint = 0;
                 public const ushort SydefenM_Formatted = 8;
             }
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the M2M meter component's names): the property holds the
+        /// component's own objects (its meters).
+        /// </summary>
+        public enum PropertyAttribute : ushort
+        {
+            OWNEROBJECT = 0
         }
 
         /// <summary>
@@ -294,6 +329,11 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// The shared properties the component had when it was saved; empty unless handed over.
+        /// </summary>
+        public SharedPropertyBagXmlSerializableSurrogate SharedPropertySurrogates { get; set; } = new SharedPropertyBagXmlSerializableSurrogate();
+
+        /// <summary>
         /// The communication framework the shared properties send to; handed over by the runtime.
         /// </summary>
         public IComponentCommunicationFacade CommunicationFacade
@@ -312,6 +352,11 @@ namespace Sydefen.Component.Definitions
         /// When set, components trace what they do in detail.
         /// </summary>
         public bool DebugFlag { get; set; }
+
+        /// <summary>
+        /// Folder of the solution the component belongs to; handed over by the runtime.
+        /// </summary>
+        public string SolutionPath { get; set; }
         #endregion Properties
 
         #region Identity
@@ -321,6 +366,14 @@ namespace Sydefen.Component.Definitions
         public PPCID GetID()
         {
             return ID;
+        }
+
+        /// <summary>
+        /// Folder of the component's solution (SolutionPath).
+        /// </summary>
+        public string GetSolutionPath()
+        {
+            return SolutionPath;
         }
 
         /// <summary>
@@ -338,18 +391,19 @@ namespace Sydefen.Component.Definitions
         {
             return _SharedProperties.GetEnumerator();
         }
+
         #endregion Identity
 
         #region Property store
         /// <summary>
-        /// Registers a property with its type, flags and default value. Registering a name again
+        /// Registers a property with its type, flags (eedd) and default value. Registering a name again
         /// replaces type and flags and resets the value to the new default.
         /// </summary>
-        public void AddProperty(string sInternalPropertyName, Type type, ushort flags, object defaultValue)
+        public void AddProperty(string name, Type type, ushort eedd, object defaultValue)
         {
             lock (_PropertyLock)
             {
-                _Properties[sInternalPropertyName] = new PropertyEntry { Type = type, Flags = flags, Value = defaultValue };
+                _Properties[name] = new PropertyEntry { Type = type, Flags = eedd, Value = defaultValue };
             }
         }
 
@@ -572,6 +626,14 @@ namespace Sydefen.Component.Definitions
         /// Lets a component add its own details to the info of one of its shared properties.
         /// </summary>
         public virtual void GetAdditionalInfo(string spName, SharedPropertyInfo spinf)
+        {
+        }
+
+        /// <summary>
+        /// The two additional texts of a shared property (the bus components: its group address
+        /// and the address's name); nothing by default.
+        /// </summary>
+        public virtual void GetAdditionalInfo(string spName, ref string s1, ref string s2)
         {
         }
 

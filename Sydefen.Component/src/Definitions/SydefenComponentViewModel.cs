@@ -121,6 +121,8 @@ namespace Sydefen.Component.Definitions
             set { _Ctrl = value; }
         }
 
+        // The page tools' view of the control, as object: an interface member of a WPF type would keep the
+        // class from loading where WPF is missing.
         object ISydefenComponentViewModel.Ctrl
         {
             get { return _Ctrl; }
@@ -260,6 +262,22 @@ namespace Sydefen.Component.Definitions
             {
                 PropertyEntry entry;
                 return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Flags : (ushort)0;
+            }
+        }
+
+        /// <summary>
+        /// The registered properties with their current values (a copy).
+        /// </summary>
+        public Dictionary<string, object> GetPropertyBag()
+        {
+            lock (_PropertyLock)
+            {
+                Dictionary<string, object> bag = new Dictionary<string, object>();
+                foreach (KeyValuePair<string, PropertyEntry> entry in _Properties)
+                {
+                    bag[entry.Key] = entry.Value.Value;
+                }
+                return bag;
             }
         }
         #endregion Property store
