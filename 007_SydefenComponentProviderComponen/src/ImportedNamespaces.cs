@@ -187,3 +187,9 @@ namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
 namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
 namespace Sydefen.Utils.Json { }
+namespace Sydefen.ComponentModel.XamlForForms { }
+namespace Sydefen.ComponentUtils.Torrito.SupportedActionResponse { }
+namespace Sydefen.Component.Communication.Interfaces { }
+namespace Sydefen.Component.Definitions.Communication.ComparisonConditions { }
+namespace Sydefen.Component.Definitions.Communication.StringFormat { }
+namespace Sydefen.Utilities.ErrorHandling { }
