@@ -187,3 +187,9 @@ namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
 namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
 namespace Sydefen.Utils.Json { }
+// Imported by the fault manager, nothing used from them (helper logic).
+namespace Sydefen.Utils.Mailer { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.CommunicationFacade { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.ComponentMessage { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SpModeAndLog { internal static class NamespaceMarker { } }
+namespace Sydefen.Descriptions { internal static class NamespaceMarker { } }

@@ -31,6 +31,10 @@ namespace Component.Tests
             DeletedFromNet.Add(sharedProperty.Name);
         }
 
+        public void PublishSharedProperties(Sydefen.Definitions.IDs.PPCID projectID, ISharedPropertyBag sharedProperties)
+        {
+        }
+
         public List<object> SentOn(string name)
         {
             lock (Sent)

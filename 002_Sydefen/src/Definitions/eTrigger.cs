@@ -5,10 +5,10 @@ namespace Sydefen.Definitions
     /// </summary>
     public enum eTrigger
     {
-        Na,
-        Triggered,
-        Confirmed,
-        Parked,
-        Ended
+        Na = 0,
+        Triggered = 1,
+        Confirmed = 8,
+        Parked = 4,
+        Ended = 2
     }
 }

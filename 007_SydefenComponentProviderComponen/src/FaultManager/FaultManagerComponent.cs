@@ -41,6 +41,7 @@ using Sydefen.ComponentModel.Facade;
 using Sydefen.Descriptions;
 using Sydefen.Layer.Communication.Definitions;
 using Sydefen.Definitions.DataPackets.Bluetooth.Alarm;
+using SerializableKeyValuePairs = Sydefen.Definitions.SerializableKeyValuePairs;
 
 #endregion
 

@@ -592,6 +592,13 @@ namespace Sydefen.Component.Definitions
         {
         }
 
+        /// <summary>
+        /// Called when the project is saved, before the component's properties are written.
+        /// </summary>
+        public virtual void OnSave()
+        {
+        }
+
         public virtual void Dispose()
         {
         }

@@ -257,13 +257,6 @@ namespace Sydefen.Component.Definitions
         {
             return null;
         }
-
-        /// <summary>
-        /// Called when the project is saved.
-        /// </summary>
-        public virtual void OnSave()
-        {
-        }
         #endregion From the views
     }
 }

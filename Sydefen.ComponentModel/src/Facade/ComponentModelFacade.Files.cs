@@ -497,6 +497,7 @@ namespace Sydefen.ComponentModel.Facade
                 AddProperty(comp, EP_ID, typeof(PPCID), ci.ID);
                 AddProperty(comp, EP_NAME, typeof(string), component.Name);
                 AddProperty(comp, EP_AUTOINCREMENTID, typeof(uint), component.AutoIncrementID);
+                component.OnSave();
                 SaveProperties(comp, component.GetStoredPropertyNames(), component.GetStoredPropertyType, component.GetValue);
                 comps.Add(comp);
             }

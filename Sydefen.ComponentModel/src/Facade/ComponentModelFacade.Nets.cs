@@ -117,6 +117,34 @@ namespace Sydefen.ComponentModel.Facade
             }
         }
 
+        /// <summary>
+        /// Gives the shared properties of one bag the IDs of the nets of the project they are on.
+        /// </summary>
+        private void ApplyNets(PPCID projectID, ISharedPropertyBag sharedProperties)
+        {
+            SydefenProject project = GetActiveProjectObject(projectID);
+            if (project == null || sharedProperties == null)
+            {
+                return;
+            }
+            List<SydefenNet> nets;
+            lock (_Lock)
+            {
+                nets = new List<SydefenNet>(project.Nets);
+            }
+            System.Collections.IEnumerator en = sharedProperties.GetSharedProperties();
+            while (en.MoveNext())
+            {
+                SharedProperty sp = (SharedProperty)en.Current;
+                PPCID componentID = sp.GetComponentID != null ? sp.GetComponentID() : new PPCID();
+                SydefenNet net = nets.Find(n => n.SPs.Exists(m => m.ComponentID == componentID && m.SPName == sp.Name));
+                if (net != null)
+                {
+                    sp.NETID = net.NETID;
+                }
+            }
+        }
+
         private SharedProperty GetNetMember(NetworkSharedPropertyInfo member)
         {
             SydefenComponent component = GetComponent(member.ComponentID);
@@ -221,6 +249,11 @@ namespace Sydefen.ComponentModel.Facade
             public void DeleteSPFromNet(SharedProperty sharedProperty)
             {
                 _Facade.RemoveFromNet(sharedProperty);
+            }
+
+            public void PublishSharedProperties(PPCID projectID, ISharedPropertyBag sharedProperties)
+            {
+                _Facade.ApplyNets(projectID, sharedProperties);
             }
         }
         #endregion Router

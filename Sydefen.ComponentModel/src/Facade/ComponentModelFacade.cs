@@ -458,6 +458,19 @@ namespace Sydefen.ComponentModel.Facade
         }
 
         /// <summary>
+        /// Fills the given info with the users, groups and rights of a project (left as it is if
+        /// the project is not loaded).
+        /// </summary>
+        public void FillUserManagerInfo(PPCID ProjID, UserManagerInfo umi)
+        {
+            SydefenProject project = GetActiveProjectObject(ProjID);
+            if (umi != null && project != null && project.UserManager != null)
+            {
+                project.UserManager.GetUserManagerInfo(umi);
+            }
+        }
+
+        /// <summary>
         /// true if the logged-in user may see the page; asks for a login when WithLogin is set
         /// and the user may not.
         /// </summary>

@@ -1,10 +1,16 @@
 namespace Sydefen.Definitions.FaultManager
 {
     /// <summary>
-    /// Whether the allowed values of a fault message are a boolean or an interval.
+    /// What a fault message's input allows: one boolean value, or a range of numbers. The files
+    /// name them in several ways; each set of names is one value.
     /// </summary>
     public enum AllowedValueType
     {
-        Bool
+        Bool = 0,
+        Range = 1,
+
+        AllowedValueBool = Bool,
+        AllowedValueInterval = Range,
+        DoubleRange = Range
     }
 }

@@ -1,22 +1,30 @@
 using System;
-using System.Collections.Generic;
+using Sydefen.Definitions.Common;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.FaultManager
 {
     /// <summary>
-    /// The message definitions of a fault manager, by the definition's ID as text (a message's
-    /// DefinitionId).
+    /// The fault manager's message definitions, keyed by their identifier (the ID as text), in
+    /// the order they were added.
     /// </summary>
     [Serializable]
-    public class FaultManagerMessageDefinitionList : Dictionary<string, FaultManagerMessageDefinition>
+    public class FaultManagerMessageDefinitionList : SharedPropertyCandidateDictionary<FaultManagerMessageDefinition>, ICloneable
     {
-        public FaultManagerMessageDefinitionList()
-        {
-        }
+        /// <summary>
+        /// Names the editor does not give a new message (the component's other shared properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
 
-        protected FaultManagerMessageDefinitionList(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
-            : base(info, context)
+        public object Clone()
         {
+            FaultManagerMessageDefinitionList copy = new FaultManagerMessageDefinitionList();
+            foreach (FaultManagerMessageDefinition definition in Values)
+            {
+                copy.Add((FaultManagerMessageDefinition)definition.Clone());
+            }
+            copy.UnallowedNames.AddRange(UnallowedNames);
+            return copy;
         }
     }
 }

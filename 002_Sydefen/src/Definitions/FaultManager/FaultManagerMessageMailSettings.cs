@@ -12,13 +12,13 @@ namespace Sydefen.Definitions.FaultManager
     public class FaultManagerMessageMailSettings
     {
         [DataMember]
-        public List<string> ToAddresses { get; set; }
+        public List<string> ToAddresses { get; set; } = new List<string>();
 
         [DataMember]
-        public List<string> CCAddresses { get; set; }
+        public List<string> CCAddresses { get; set; } = new List<string>();
 
         [DataMember]
-        public List<string> BCCAddresses { get; set; }
+        public List<string> BCCAddresses { get; set; } = new List<string>();
 
         [DataMember]
         public MalfunctionMessageAutoTrigger Triggers { get; set; }

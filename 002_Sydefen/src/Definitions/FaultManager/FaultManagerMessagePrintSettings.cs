@@ -12,7 +12,7 @@ namespace Sydefen.Definitions.FaultManager
     public class FaultManagerMessagePrintSettings
     {
         [DataMember]
-        public List<string> Printers { get; set; }
+        public List<string> Printers { get; set; } = new List<string>();
 
         [DataMember]
         public MalfunctionMessageAutoTrigger Triggers { get; set; }

@@ -1,13 +1,12 @@
 namespace Sydefen.Definitions.FaultManager
 {
     /// <summary>
-    /// Which user a confirmation is logged for.
+    /// Who a confirmation is logged for: the user logged in, or a name asked for.
     /// </summary>
     public enum MalfunctionMessageLogUser
     {
-        /// <summary>
-        /// The user logged in at the client that confirms.
-        /// </summary>
-        LoggedIn
+        LoggedIn = 0,
+        LOGGED_IN = LoggedIn,
+        REQUEST = 1
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Sydefen.Definitions.FaultManager;
 
 namespace Sydefen.Definitions.FaultManagerDisplay
 {
@@ -10,5 +11,13 @@ namespace Sydefen.Definitions.FaultManagerDisplay
     [DataContract]
     public class FaultManagerDisplayAddUserLogEntryData
     {
+        /// <summary>
+        /// The message's id in the history.
+        /// </summary>
+        [DataMember]
+        public long MessageDbId { get; set; }
+
+        [DataMember]
+        public FaultManagerMessageUserLog NewEntry { get; set; }
     }
 }

@@ -10,5 +10,10 @@ namespace Sydefen.Definitions.FaultManagerDisplay
     [DataContract]
     public class FaultManagerDisplayImportExportData
     {
+        /// <summary>
+        /// The file to write or read.
+        /// </summary>
+        [DataMember]
+        public string Path { get; set; }
     }
 }

@@ -10,5 +10,16 @@ namespace Sydefen.Definitions.FaultManagerDisplay
     [DataContract]
     public class FaultManagerDisplayMessageConfirmData
     {
+        /// <summary>
+        /// The message's id in the history.
+        /// </summary>
+        [DataMember]
+        public long ID { get; set; }
+
+        /// <summary>
+        /// The user who confirms.
+        /// </summary>
+        [DataMember]
+        public string User { get; set; }
     }
 }

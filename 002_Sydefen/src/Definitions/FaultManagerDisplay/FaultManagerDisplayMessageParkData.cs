@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Sydefen.Definitions.FaultManager;
 
 namespace Sydefen.Definitions.FaultManagerDisplay
 {
@@ -10,5 +11,13 @@ namespace Sydefen.Definitions.FaultManagerDisplay
     [DataContract]
     public class FaultManagerDisplayMessageParkData
     {
+        /// <summary>
+        /// The message's id in the history.
+        /// </summary>
+        [DataMember]
+        public long ID { get; set; }
+
+        [DataMember]
+        public MalfunctionMessageParkingPeriods ParkingTime { get; set; }
     }
 }

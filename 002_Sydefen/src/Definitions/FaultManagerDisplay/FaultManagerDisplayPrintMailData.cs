@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Sydefen.Definitions.FaultManager;
 
 namespace Sydefen.Definitions.FaultManagerDisplay
 {
@@ -10,5 +11,10 @@ namespace Sydefen.Definitions.FaultManagerDisplay
     [DataContract]
     public class FaultManagerDisplayPrintMailData
     {
+        [DataMember]
+        public FaultManagerMessage message { get; set; }
+
+        [DataMember]
+        public FaultmanagerProtocolType protocolType { get; set; }
     }
 }

@@ -14,6 +14,21 @@ namespace Sydefen.Definitions.FaultManagerDisplay
     {
         public FaultmanagerDataSender Sender { get; set; }
 
+        /// <summary>
+        /// What the display asks of the fault manager (with the data of the request below).
+        /// </summary>
+        public FaultmanagerDisplayActionRequests DisplayActions { get; set; }
+
+        public FaultManagerDisplayMessageConfirmData MessageConfirmedData { get; set; }
+
+        public FaultManagerDisplayMessageParkData MessageParkedData { get; set; }
+
+        public FaultManagerDisplayImportExportData ImportExportData { get; set; }
+
+        public FaultManagerDisplayPrintMailData PrintMailData { get; set; }
+
+        public FaultManagerDisplayAddUserLogEntryData AddUserLogEntryData { get; set; }
+
         public FaultManagerMessageDefinitionList MessageDefinitions { get; set; }
 
         public Dictionary<long, FaultManagerMessage> FaultMessagesConfirmationPending { get; set; }

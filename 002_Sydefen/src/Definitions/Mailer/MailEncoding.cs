@@ -12,6 +12,10 @@ namespace Sydefen.Definitions.Mailer
         BigEndianUnicode,
         UTF32,
         UTF7,
-        latin1
+        latin1,
+        /// <summary>
+        /// UTF-8 without a byte order mark.
+        /// </summary>
+        UTF8_WITHOUT_BOM
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Sydefen.Definitions.IDs;
 
 namespace Sydefen.Component.Definitions.Communication
 {
@@ -23,5 +24,11 @@ namespace Sydefen.Component.Definitions.Communication
         /// </summary>
         /// <param name="sharedProperty">the shared property that is about to be removed</param>
         void DeleteSPFromNet(SharedProperty sharedProperty);
+
+        /// <summary>
+        /// Makes a component's shared properties known to the framework after they changed (e.g.
+        /// created or renamed from a channel list): those on a net of the project are joined to it.
+        /// </summary>
+        void PublishSharedProperties(PPCID projectID, ISharedPropertyBag sharedProperties);
     }
 }

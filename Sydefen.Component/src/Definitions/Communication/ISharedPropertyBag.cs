@@ -116,6 +116,11 @@ namespace Sydefen.Component.Definitions.Communication
         /// </summary>
         void ChangeSharedPropertyName(SharedPropertyID spid, string oldName, string newName);
 
+        /// <summary>
+        /// Gives the shared properties the IDs they had when the surrogate was stored (by name).
+        /// </summary>
+        void PatchSharedProperties(SharedPropertyBagXmlSerializableSurrogate surrogate);
+
         void RemoveSharedProperty(SharedProperty sharedProperty);
 
         void RemoveSharedProperty(SharedPropertyID spid);

@@ -236,6 +236,25 @@ namespace Sydefen.Component.Definitions.Communication
             }
         }
 
+        public void PatchSharedProperties(SharedPropertyBagXmlSerializableSurrogate surrogate)
+        {
+            if (surrogate == null)
+            {
+                return;
+            }
+            lock (_Lock)
+            {
+                foreach (SharedPropertySurrogate stored in surrogate.LoadedSurrogates)
+                {
+                    SharedProperty sp;
+                    if (stored.Name != null && _ByName.TryGetValue(stored.Name, out sp))
+                    {
+                        sp.SPID = stored.SPID;
+                    }
+                }
+            }
+        }
+
         public void RemoveSharedProperty(SharedProperty sharedProperty)
         {
             if (sharedProperty == null)
