@@ -193,3 +193,10 @@ namespace Sydefen.Utils.CommunicationFacade { internal static class NamespaceMar
 namespace Sydefen.Layer.Communication.Definitions.ComponentMessage { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.SpModeAndLog { internal static class NamespaceMarker { } }
 namespace Sydefen.Descriptions { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DCP { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DCP.Communication.LocalProxy { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Communication.Link { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Handler { internal static class NamespaceMarker { } }
+namespace Sydefen.DataPacket { internal static class NamespaceMarker { } }
+namespace Sydefen.DataPacket.Mgr { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Collections { internal static class NamespaceMarker { } }

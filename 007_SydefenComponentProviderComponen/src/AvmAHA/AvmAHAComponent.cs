@@ -12,10 +12,11 @@ using Sydefen.Utils;
 using Sydefen.Utils.Conversion;
 using System.Threading.Tasks;
 using Sydefen.ComponentUtils.AvmAHA;
-using Functions = Sydefen.Definitions.AvmAHA.Functions;
 
 namespace Sydefen.ComponentProvider.Components.AvmAHA
 {
+    // Inside the namespace, so it comes before the namespace Sydefen.ComponentProvider.Components.Functions.
+    using Functions = Sydefen.Definitions.AvmAHA.Functions;
     public class AvmAHAComponent : SydefenComponent
 
     {

@@ -15,6 +15,8 @@ using Sydefen.Resources;
 
 namespace Sydefen.ComponentProvider.Components.AvmAHA
 {
+    // Inside the namespace, so it comes before the namespace Sydefen.ComponentProvider.Components.Functions.
+    using Functions = Sydefen.Definitions.AvmAHA.Functions;
     /// <summary>
     /// Builds the data-point table for an AVM AHA connection component: first the per-channel
     /// properties grouped by the functions each channel supports, then the static shared

@@ -15,7 +15,7 @@ using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using Appointment = Microsoft.Exchange.WebServices.Data.Appointment;
 using AppointmentType = Microsoft.Exchange.WebServices.Data.AppointmentType;
-using WeekDays = Sydefen.Definitions.Calendar.WeekDays;
+using WeekDays = DevExpress.XtraScheduler.WeekDays;
 using WeekOfMonth = Sydefen.Definitions.Calendar.WeekOfMonth;
 
 namespace Sydefen.ComponentProvider.Components.Calendar
