@@ -200,3 +200,4 @@ namespace Sydefen.Component.Definitions.Handler { internal static class Namespac
 namespace Sydefen.DataPacket { internal static class NamespaceMarker { } }
 namespace Sydefen.DataPacket.Mgr { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Collections { internal static class NamespaceMarker { } }
+namespace Sydefen.Res { internal static class NamespaceMarker { } }

@@ -15,6 +15,11 @@ namespace Sydefen.Definitions
         /// </summary>
         public uint AutoIdSender { get; set; }
 
+        /// <summary>
+        /// Name of the sending component (empty when the sender does not give it).
+        /// </summary>
+        public string ComponentName { get; set; } = string.Empty;
+
         public string Name { get; set; }
 
         public object Value { get; set; }
