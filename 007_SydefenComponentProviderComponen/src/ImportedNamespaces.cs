@@ -201,3 +201,6 @@ namespace Sydefen.DataPacket { internal static class NamespaceMarker { } }
 namespace Sydefen.DataPacket.Mgr { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Collections { internal static class NamespaceMarker { } }
 namespace Sydefen.Res { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.ChannelValuePacket { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Cryptography { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Linux { internal static class NamespaceMarker { } }

@@ -1,6 +1,6 @@
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
-using Sydefen.Component.Definitions.Communication.SharedProperty;
+using static Sydefen.Component.Definitions.Communication.SharedProperty;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.Debugger;

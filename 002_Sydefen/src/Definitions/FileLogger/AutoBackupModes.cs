@@ -9,6 +9,12 @@ namespace Sydefen.Definitions.FileLogger
         Day,
         Week,
         Month,
-        Year
+        Year,
+
+        // The debugger's names of the same values.
+        Daily = Day,
+        Weekly = Week,
+        Monthly = Month,
+        Yearly = Year
     }
 }

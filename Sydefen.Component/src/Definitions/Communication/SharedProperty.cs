@@ -76,6 +76,12 @@ namespace Sydefen.Component.Definitions.Communication
         public SharedPropertyID SPID { get; set; }
 
         /// <summary>
+        /// The values of this shared property are not written to the runtime's value log (a
+        /// shared property sending much text, e.g. the debugger's output).
+        /// </summary>
+        public bool DoNotLogToDb { get; set; }
+
+        /// <summary>
         /// ID of the net the shared property is connected to; 0 while it is on no net.
         /// </summary>
         public uint NETID { get; set; }
