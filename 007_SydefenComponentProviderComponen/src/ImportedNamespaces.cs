@@ -193,3 +193,20 @@ namespace Sydefen.Component.Communication.Interfaces { }
 namespace Sydefen.Component.Definitions.Communication.ComparisonConditions { }
 namespace Sydefen.Component.Definitions.Communication.StringFormat { }
 namespace Sydefen.Utilities.ErrorHandling { }
+// Imported by the fault manager, nothing used from them (helper logic).
+namespace Sydefen.Utils.Mailer { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.CommunicationFacade { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.ComponentMessage { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SpModeAndLog { internal static class NamespaceMarker { } }
+namespace Sydefen.Descriptions { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DCP { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DCP.Communication.LocalProxy { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Communication.Link { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Handler { internal static class NamespaceMarker { } }
+namespace Sydefen.DataPacket { internal static class NamespaceMarker { } }
+namespace Sydefen.DataPacket.Mgr { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Collections { internal static class NamespaceMarker { } }
+namespace Sydefen.Res { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.ChannelValuePacket { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Cryptography { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Linux { internal static class NamespaceMarker { } }
