@@ -21,7 +21,13 @@ namespace Sydefen.DataPackets
 			// recalls, edits a scene and adds one.
 			Recall = ActionSave,
 			Edit = ActionUpdate,
-			Add = ActionNewCreated
+			Add = ActionNewCreated,
+
+			// The display view's names: a scene edited, a new scene, the current state saved
+			// into an existing scene.
+			Update = ActionUpdate,
+			SaveNew = ActionNewCreated,
+			SaveExisting = ActionSave
 		}
         public LightSceneUpdateCommandPacket(PPCID eisid)
         {

@@ -52,6 +52,11 @@ namespace Sydefen.DataPackets
         // The MJPEG decoder's names: its camera settings are the stream's address with user and
         // password, and it sends all its data as All.
         Setting = IpCamUrl,
-        SendAllData = All
+        SendAllData = All,
+
+        // The MJPEG decoder view's names of the same: the settings with the stream's address
+        // (either way) and all settings with the running state.
+        UrlReceived = IpCamUrl,
+        CameraSettings = All
     }
 }

@@ -165,6 +165,17 @@ namespace Sydefen.ComponentModel
             public const string ClickOff = "ClickOff";
             public const string ClickAuto = "ClickAuto";
         }
+
+        /// <summary>
+        /// The trace of the view models (log.Info), written to SimpleTrace.
+        /// </summary>
+        public sealed class ViewModelLog
+        {
+            public void Info(string message)
+            {
+                SimpleTrace.Info(message);
+            }
+        }
         #endregion Nested types
 
         #region Constants
@@ -175,6 +186,11 @@ namespace Sydefen.ComponentModel
         #endregion Constants
 
         #region Attributes
+        /// <summary>
+        /// Where a view model traces what it does.
+        /// </summary>
+        protected static readonly ViewModelLog log = new ViewModelLog();
+
         private bool _VisibleBySp = true;
         private bool _VisibleByRights = true;
         /// <summary>

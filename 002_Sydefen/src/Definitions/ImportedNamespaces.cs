@@ -104,7 +104,6 @@ namespace Sydefen.Definitions.Core { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Custom.Components { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Custom.Components.Communication { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Custom.Configurations { internal static class NamespaceMarker { } }
-namespace Sydefen.Definitions.CustomVariables { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Cyteza { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.CytezaDaemonSupport { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.DAO { internal static class NamespaceMarker { } }

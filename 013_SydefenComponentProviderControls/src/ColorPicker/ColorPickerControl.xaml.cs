@@ -13,6 +13,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.ColorPicker
             : base( ecvm )
         {
             this.InitializeComponent();
+            // The chosen colour goes to the view model, which sends it to the component.
+            this.cp1.RGBColorChanged += ((Sydefen.ComponentProvider.ViewModelVisible.ColorPicker.ColorPickerViewModel)ecvm).RGBColorChanged;
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SpNetLogger
       vm = ecvm as SpNetLoggerViewModel;
       // Watches the list's own items, so it reacts to additions arriving through the ItemsSource
       // binding.
-      listBox.Items.CollectionChanged += SpNetLoggerControl_CollectionChanged;
+      ((INotifyCollectionChanged)listBox.Items).CollectionChanged += SpNetLoggerControl_CollectionChanged;
     }
 
     private void SpNetLoggerControl_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)

@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using Sydefen.ComponentModel;
 using Sydefen.Components.Resources;
 using Sydefen.DataPackets;
+using BACnetClientDisplayData = Sydefen.DataPackets.BACnetClientDisplayPacket;
 using Sydefen.Definitions;
 using Sydefen.Layer.Communication.Definitions;
 using Sydefen.Layer.Communication.Facade;

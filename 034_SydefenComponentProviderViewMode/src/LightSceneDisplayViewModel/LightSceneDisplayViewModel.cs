@@ -1,5 +1,6 @@
 using Sydefen.ComponentModel;
 using Sydefen.DataPackets;
+using LightSceneDisplayPackets = Sydefen.DataPackets.LightSceneDisplayPackets;
 using Sydefen.Definitions;
 using Sydefen.Definitions.WPF;
 using Sydefen.Layer.Communication.Facade;

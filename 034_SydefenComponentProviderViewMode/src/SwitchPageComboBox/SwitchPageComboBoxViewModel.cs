@@ -84,7 +84,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.SwitchPageComboBox
             {
                 if (_Pages != null)
                 {
-                    int iPageId = ApplicationState.Singleton.SelectedPage;
+                    Sydefen.Definitions.IDs.PPCID iPageId = ApplicationState.Singleton.SelectedPage;
                     _SelectedPage = _Pages.FirstOrDefault(x => x.PageID == ApplicationState.Singleton.SelectedPage);
                     RaisePropertyChanged(() => SelectedPage);
 
@@ -116,7 +116,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.SwitchPageComboBox
 
 
             RefreshVisiblePages();
-            int iPageId = ApplicationState.Singleton.SelectedPage;
+            Sydefen.Definitions.IDs.PPCID iPageId = ApplicationState.Singleton.SelectedPage;
             _SelectedPage = _Pages.FirstOrDefault(x => x.PageID == ApplicationState.Singleton.SelectedPage);
             RaisePropertyChanged(() => Pages);
             RaisePropertyChanged(() => SelectedPage);

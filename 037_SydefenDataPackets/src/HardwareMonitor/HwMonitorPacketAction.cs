@@ -10,5 +10,11 @@ namespace Sydefen.DataPackets.HardwareMonitor
         Refresh,
         Reset,
         UpdateServer,
+
+        // The hardware monitor view's names: the first sensor list, a refresh of it, the list
+        // sent to the server.
+        INIT = Init,
+        UPDATE = Refresh,
+        SERVER_UPDATE = UpdateServer,
     }
 }

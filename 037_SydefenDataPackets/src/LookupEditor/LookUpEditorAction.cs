@@ -17,6 +17,13 @@ namespace Sydefen.DataPackets.LookupEditor
         // The lookup editor component's names: a text received is added to the input, and the
         // view is asked to send its value.
         AddText = InputValue,
-        GetUserValue = TriggerSendValue
+        GetUserValue = TriggerSendValue,
+
+        // The lookup editor view's names: a character typed in (InputValue), the last one removed,
+        // the view asked to send its value, the view's value sent to the component.
+        InsertChar = InputValue,
+        Backspace = BackSpace,
+        Send = TriggerSendValue,
+        RecieveValue = SendValue
     } 
 }

@@ -13,7 +13,10 @@ namespace Sydefen.DataPackets.MJpegDecoder
         All,
 
         // The decoder's name for a change of all its settings.
-        Hole_Setting_changed = All
+        Hole_Setting_changed = All,
+
+        // The view's name of the stream's address.
+        IpUrl = Url
     }
 
 }

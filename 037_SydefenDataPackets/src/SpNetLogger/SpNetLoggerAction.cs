@@ -22,7 +22,15 @@ namespace Sydefen.DataPackets.SpNetLogger
         SetPause = Pause,
         ClearAll = Clear,
         SetFilter = Filter,
-        ShowAll = GetLatestValue
+        ShowAll = GetLatestValue,
+
+        /// <summary>
+        /// The view's names of the same: a line added, the pause state, all lines, the filter text.
+        /// </summary>
+        AddText = Data,
+        UpdateText = Pause,
+        SetText = GetLatestValue,
+        FilterText = Filter
     }
 
 }

@@ -350,6 +350,13 @@ namespace DevExpress.Xpf.Grid
 
         public void ClearGrouping() => CollectionViewSource.GetDefaultView(ItemsSource)?.GroupDescriptions.Clear();
 
+        /// <summary>Groups by the column's field, below the grouping there is unless clearGrouping.</summary>
+        public void GroupBy(GridColumn column, bool clearGrouping)
+        {
+            if (clearGrouping) ClearGrouping();
+            GroupBy(column.FieldName);
+        }
+
         public void SortBy(GridColumn column, ColumnSortOrder order)
         {
             SortInfo.Clear();

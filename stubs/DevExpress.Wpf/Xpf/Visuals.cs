@@ -212,5 +212,15 @@ namespace DevExpress.Mvvm.UI
     }
 }
 
-namespace DevExpress.Xpf.CodeView { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.CodeView
+{
+    /// <summary>Adds the items to the collection one by one (the spin logger's filtered line list).</summary>
+    public static class CollectionExtensions
+    {
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (T item in items) { collection.Add(item); }
+        }
+    }
+}
 namespace DevExpress.Data.Filtering { internal static class NamespaceMarker { } }
