@@ -683,6 +683,15 @@ namespace Sydefen.ComponentModel
         }
 
         /// <summary>
+        /// true if the logged-in user may change the view's values; if not, the user is asked to
+        /// log in and the rights of the new user decide.
+        /// </summary>
+        public bool ModifiableAuthorizationWithLogin(RightsConfiguration rc)
+        {
+            return rc == null || ComponentModelFacade.Singleton.ModifiableAuthorizationWithLogin(rc, ID.ToPageID());
+        }
+
+        /// <summary>
         /// true if the project has no user management switched on (everybody may do everything).
         /// </summary>
         public bool HasFullAccess()

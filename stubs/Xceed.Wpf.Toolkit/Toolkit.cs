@@ -76,12 +76,34 @@ namespace Xceed.Wpf.Toolkit
     }
 
     /// <summary>A WPF rich text box whose Text goes through TextFormatter (plain text unless set).</summary>
+    /// <summary>A rich text box whose Text (bindable, two-way) is its document in the form of its TextFormatter.</summary>
     public class RichTextBox : System.Windows.Controls.RichTextBox
     {
-        private ITextFormatter _TextFormatter = new PlainTextFormatter();
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(RichTextBox),
+            new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((RichTextBox)d).ShowText()));
 
-        public ITextFormatter TextFormatter { get { return _TextFormatter; } set { _TextFormatter = value ?? new PlainTextFormatter(); } }
-        public string Text { get { return TextFormatter.GetText(Document); } set { TextFormatter.SetText(Document, value); } }
+        private ITextFormatter _TextFormatter = new PlainTextFormatter();
+        private bool _Updating;
+
+        public ITextFormatter TextFormatter { get { return _TextFormatter; } set { _TextFormatter = value ?? new PlainTextFormatter(); ShowText(); } }
+        public string Text { get { return (string)GetValue(TextProperty); } set { SetValue(TextProperty, value); } }
+
+        private void ShowText()
+        {
+            if (_Updating) return;
+            _Updating = true;
+            try { TextFormatter.SetText(Document, Text ?? string.Empty); }
+            finally { _Updating = false; }
+        }
+
+        protected override void OnTextChanged(TextChangedEventArgs e)
+        {
+            base.OnTextChanged(e);
+            if (_Updating) return;
+            _Updating = true;
+            try { SetCurrentValue(TextProperty, TextFormatter.GetText(Document)); }
+            finally { _Updating = false; }
+        }
     }
 }
 

@@ -18,6 +18,11 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.TextEdit
         public TextEditControl(SydefenComponentViewModel ecvm) : base(ecvm)
         {
             InitializeComponent();
+            // The view model handles what is typed (sent on Enter or on each change).
+            TextEditViewModel vm = (TextEditViewModel)ecvm;
+            TextEdit.TextChanged += vm.TextEdit_TextChanged;
+            TextEdit.PreviewKeyDown += vm.TextEdit_PreviewKeyDown;
+            TextEdit.PreviewMouseLeftButtonDown += vm.TextEdit_PreviewMouseLeftButtonDown;
         }
 
         public override void Dispose()

@@ -14,6 +14,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.ThemeSelector
         public ThemeSelectorControl(SydefenComponentViewModel ecvm) : base(ecvm)
         {
             InitializeComponent();
+            // The view model switches the theme chosen.
+            cmbThemes.EditValueChanged += ((ThemeSelectorViewModel)ecvm).cmbThemes_EditValueChanged;
         }
 
         public override void Dispose()

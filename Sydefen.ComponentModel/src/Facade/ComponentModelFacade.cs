@@ -480,6 +480,21 @@ namespace Sydefen.ComponentModel.Facade
             }
             return bRet;
         }
+
+        /// <summary>
+        /// true if the logged-in user may change values of the view; if not, the user is asked to
+        /// log in and the rights of the new user decide.
+        /// </summary>
+        public bool ModifiableAuthorizationWithLogin(RightsConfiguration rc, PPCID PageID)
+        {
+            bool bUserChanged = false;
+            bool bRet = UserManager.ModifiableAuthorizationWithLogin(rc, ref PageID, ref bUserChanged);
+            if (bUserChanged)
+            {
+                FireUserChangedEvent();
+            }
+            return bRet;
+        }
         #endregion Users
 
         #region Views' thread

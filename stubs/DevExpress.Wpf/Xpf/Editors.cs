@@ -257,10 +257,21 @@ namespace DevExpress.Xpf.Editors
         public string ValueMember { get; set; }
         public bool IsTextEditable { get { return !IsReadOnly; } set { IsReadOnly = !value; } }
 
+        /// <summary>The position of SelectedItem among the items (-1: none); bindable, both follow each other.</summary>
+        public static readonly DependencyProperty SelectedIndexProperty = DependencyProperty.Register("SelectedIndex", typeof(int), typeof(LookUpEditBase),
+            new FrameworkPropertyMetadata(-1, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) => ((LookUpEditBase)d).OnSelectedIndexChanged((int)e.NewValue)));
+
         public int SelectedIndex
         {
-            get { return SelectedItem == null ? -1 : AllItems().IndexOf(SelectedItem); }
-            set { var all = AllItems(); SelectedItem = value >= 0 && value < all.Count ? all[value] : null; }
+            get { return (int)GetValue(SelectedIndexProperty); }
+            set { SetValue(SelectedIndexProperty, value); }
+        }
+
+        private void OnSelectedIndexChanged(int index)
+        {
+            var all = AllItems();
+            object item = index >= 0 && index < all.Count ? all[index] : null;
+            if (!Equals(SelectedItem, item)) SelectedItem = item;
         }
 
         public event RoutedEventHandler SelectedIndexChanged;
@@ -275,6 +286,8 @@ namespace DevExpress.Xpf.Editors
 
         private void OnSelectedItemChanged()
         {
+            int index = SelectedItem == null ? -1 : AllItems().IndexOf(SelectedItem);
+            if (SelectedIndex != index) SetCurrentValue(SelectedIndexProperty, index);
             EditValue = Member(SelectedItem, ValueMember);
             Text = DisplayText;
             SelectedIndexChanged?.Invoke(this, new RoutedEventArgs());
