@@ -17,6 +17,8 @@ using System.Xml.Serialization;
 
 namespace Sydefen.ComponentProvider.ViewModelVisible.MediaViewer
 {
+    using MediaPlayer = LibVLCSharp.Shared.MediaPlayer;
+
     /// <summary>
     /// Interaction logic for CameraWindow.xaml
     /// </summary>

@@ -41,6 +41,29 @@ namespace Sydefen.DataPackets.MediaPlayer
         OpenWindowWithSource = OpenWindow,
         SaveSnapshot = TriggerSnapshot,
         ReplayActive = ReplayOn,
-        ReplayInActive = ReplayOff
+        ReplayInActive = ReplayOff,
+
+        /// <summary>
+        /// Unmute, and back to the start of the media (the media viewer's view).
+        /// </summary>
+        UnMute,
+        Rewind,
+
+        // The media viewer view's names of the same actions.
+        InitVLC = Init,
+        DeInitVLC = DeInit,
+        ChangeUrl = Source,
+        OpenCameraWindow = SourceInWindow,
+        OpenCameraWindow2 = OpenWindow,
+        TakeSnapshot = TriggerSnapshot,
+        EnableReplay = ReplayOn,
+        DisableReplay = ReplayOff,
+
+        // The media viewer control's names of the same actions.
+        ChangeMedia = Source,
+        ChangeVolume = Volume,
+        ChangeVolumePlus = VolumePlus,
+        ChangeVolumeMinus = VolumeMinus,
+        Snapshot = TriggerSnapshot
     } 
 } 

@@ -10,7 +10,12 @@ namespace Sydefen.DataPackets.MediaViewer
         Undefined,
         Play,
         Stopped,
-        Paused
+        Paused,
+
+        // The media viewer view's names of the same states.
+        Playing = Play,
+        Stop = Stopped,
+        Pause = Paused
     }
 
     /// <summary>
@@ -31,6 +36,13 @@ namespace Sydefen.DataPackets.MediaViewer
         // The media viewer component's names of the same reports.
         GetCurrentMediaSource = CurrentStreamUrl,
         GetSnapshotFileName = SnapshotPath,
-        VolumeChanged = Volume
+        VolumeChanged = Volume,
+
+        // The media viewer view's names: the component is to send the stream's address to its
+        // output, the media ended, playing started, the snapshot's file.
+        SendUrlToModel = CurrentStreamUrl,
+        EndOfMedia = MediaEnded,
+        RequestNetworkStatistics = MediaStarted,
+        SendSnapshotPath = SnapshotPath
     }
 }
