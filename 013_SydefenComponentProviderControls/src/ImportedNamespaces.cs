@@ -3,3 +3,5 @@
 
 namespace Sydefen.Components.Resources.Classes { }
 namespace Sydefen.Components.Resources.ExtensionClasses { }
+namespace Sydefen.Component.Services { }
+namespace Sydefen.Components.Resources.Settings { }

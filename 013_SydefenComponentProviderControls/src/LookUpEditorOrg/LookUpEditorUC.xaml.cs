@@ -23,6 +23,8 @@ using Sydefen.Definitions;
 
 namespace Sydefen.ComponentProvider.ControlsVisible.WPF.LookUpEditorOrg
 {
+    using TextEdit = DevExpress.Xpf.Editors.TextEdit;
+
     /// <summary>
     /// Interaction logic for LookUpEditorUC.xaml
     /// </summary>

@@ -134,7 +134,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.LookUpEditorOrg
             get { return (bool)GetValue(); }
             set
             {
-                SetValue(value);
+                SetValue(nameof(SearchComponentMode), value);
                 OnPropertyChanged();
             }
         }
@@ -142,19 +142,19 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.LookUpEditorOrg
         public string ComponentFilter
         {
             get { return (string)GetValue(); }
-            set { SetValue(value); }
+            set { SetValue(nameof(ComponentFilter), value); }
         }
 
         public bool ShowAddNewDialog
         {
             get { return (bool)GetValue(); }
-            set { SetValue(value); }
+            set { SetValue(nameof(ShowAddNewDialog), value); }
         }
 
         public bool CytezaDiscoveryMode
         {
             get { return (bool)GetValue(); }
-            set { SetValue(value); }
+            set { SetValue(nameof(CytezaDiscoveryMode), value); }
         }
 
         #endregion

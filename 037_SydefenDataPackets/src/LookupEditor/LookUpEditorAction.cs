@@ -24,6 +24,22 @@ namespace Sydefen.DataPackets.LookupEditor
         InsertChar = InputValue,
         Backspace = BackSpace,
         Send = TriggerSendValue,
-        RecieveValue = SendValue
+        RecieveValue = SendValue,
+
+        // The lookup editor with data source (LookUpEditorOrg), component and view: a value chosen
+        // (Set; the view sends it as Send), preselected (PreSet; SendSelection), the interface scan
+        // (DiscoverTunnels; SearchCytezaInterface), a file to load (FileUpload;
+        // UploadFilesFromService), and the keypad's actions as its view names them.
+        Set = TriggerSendValue,
+        PreSet = SelectValue,
+        SendSelection = SelectValue,
+        DiscoverTunnels = CytezaDiscovery,
+        SearchCytezaInterface = CytezaDiscovery,
+        FileUpload = LoadFile,
+        UploadFilesFromService = LoadFile,
+        ValueFromTagWasRead = TriggerSendValue,
+        AddChar = InputValue,
+        NewText = Clear,
+        CharRemove = BackSpace
     } 
 }

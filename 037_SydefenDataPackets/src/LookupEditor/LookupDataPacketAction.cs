@@ -12,5 +12,16 @@ namespace Sydefen.DataPackets.LookupEditor
         SelectedIndexFromServer, 
         SelectedItemFromServer, 
         SelectedValueFromServer, 
+
+        // The lookup editor component's names (the data source, a row by index, by item, by value)
+        // and its view's names of the same.
+        SendDataSource = DataSouceFromServer,
+        SelectIndex = SelectedIndexFromServer,
+        SelectItem = SelectedItemFromServer,
+        SelectValue = SelectedValueFromServer,
+        NewDataSource = DataSouceFromServer,
+        MovedAndResolved = SelectedIndexFromServer,
+        Changed = SelectedItemFromServer,
+        SelectedValue = SelectedValueFromServer,
     } 
 }

@@ -180,6 +180,15 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Kind of a property given to AddProperty (the lookup editor's names): a setting of how the
+        /// component is used, as PropertyType.Config.
+        /// </summary>
+        public static class eSydefenPropertyType
+        {
+            public const ushort Usage = PropertyType.Config;
+        }
+
+        /// <summary>
         /// Kinds of a property given to AddProperty.
         /// </summary>
         public static class PropertyKindFlags

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using Sydefen.Definitions;
 using Sydefen.Definitions.IDs;
 
@@ -126,9 +127,10 @@ namespace Sydefen.Component.Definitions
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Tells bound views that a property of the view model changed.
+        /// Tells bound views that a property of the view model changed (by default the calling
+        /// property).
         /// </summary>
-        protected void OnPropertyChanged(string propertyName)
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
@@ -151,9 +153,10 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
-        /// The current value of a property; null for a name that was never registered.
+        /// The current value of a property (by default the one of the calling property's name);
+        /// null for a name that was never registered.
         /// </summary>
-        public object GetValue(string sInternalPropertyName)
+        public object GetValue([CallerMemberName] string sInternalPropertyName = null)
         {
             lock (_PropertyLock)
             {

@@ -195,6 +195,53 @@ namespace DevExpress.Xpf.Core
     }
 }
 
+namespace DevExpress.Xpf.Core
+{
+    /// <summary>Told how a dialog of FloatingContainer closed: true for OK, false for Cancel.</summary>
+    public delegate void DialogClosedDelegate(bool? close);
+
+    public class FloatingContainerParameters
+    {
+        public string Title { get; set; }
+        public bool AllowSizing { get; set; } = true;
+        public DialogClosedDelegate ClosedDelegate { get; set; }
+        public bool ContainerFocusable { get; set; } = true;
+        public bool ShowModal { get; set; }
+    }
+
+    /// <summary>Shows content in a dialog window with OK and Cancel; the closed delegate gets the result.</summary>
+    public static class FloatingContainer
+    {
+        public static void ShowDialogContent(FrameworkElement content, FrameworkElement owner, Size size, FloatingContainerParameters parameters)
+        {
+            parameters = parameters ?? new FloatingContainerParameters();
+            var ok = new Button { Content = "OK", IsDefault = true, MinWidth = 70, Margin = new Thickness(4) };
+            var cancel = new Button { Content = "Cancel", IsCancel = true, MinWidth = 70, Margin = new Thickness(4) };
+            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+            buttons.Children.Add(ok);
+            buttons.Children.Add(cancel);
+            var panel = new DockPanel();
+            DockPanel.SetDock(buttons, Dock.Bottom);
+            panel.Children.Add(buttons);
+            panel.Children.Add(content);
+            var window = new Window
+            {
+                Title = parameters.Title,
+                Content = panel,
+                SizeToContent = size.IsEmpty ? SizeToContent.WidthAndHeight : SizeToContent.Manual,
+                ResizeMode = parameters.AllowSizing ? ResizeMode.CanResize : ResizeMode.NoResize,
+                Focusable = parameters.ContainerFocusable,
+                WindowStartupLocation = WindowStartupLocation.CenterOwner,
+                Owner = owner != null ? Window.GetWindow(owner) : null
+            };
+            if (!size.IsEmpty) { window.Width = size.Width; window.Height = size.Height; }
+            ok.Click += (s, e) => window.DialogResult = true;
+            window.Closed += (s, e) => { panel.Children.Remove(content); parameters.ClosedDelegate?.Invoke(window.DialogResult == true); };
+            if (parameters.ShowModal) window.ShowDialog(); else window.Show();
+        }
+    }
+}
+
 namespace DevExpress.Xpf.Core.Native { internal static class NamespaceMarker { } }
 namespace DevExpress.Xpf.Core.FilteringUI { internal static class NamespaceMarker { } }
 namespace DevExpress.Xpf.Core.ConditionalFormatting { internal static class NamespaceMarker { } }

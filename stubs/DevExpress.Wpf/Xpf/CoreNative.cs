@@ -28,4 +28,13 @@ namespace DevExpress.Xpf.Core.Native
             return null;
         }
     }
+
+    public static class FrameworkElementHelper
+    {
+        /// <summary>The element of this name in root's visual tree (templates applied on the way); null if there is none.</summary>
+        public static FrameworkElement GetElementByName(this FrameworkElement root, string name)
+        {
+            return LayoutHelper.FindElement(root, e => e.Name == name);
+        }
+    }
 }

@@ -7,6 +7,10 @@ namespace Sydefen.Definitions.FileLogger
     {
         Semicolon,
         Comma,
-        Tab
+        Tab,
+
+        // The lookup editor's names of the same separators.
+        TAB = Tab,
+        Semikolon = Semicolon
     }
 }

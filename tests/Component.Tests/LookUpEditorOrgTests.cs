@@ -1,0 +1,57 @@
+using System;
+using System.Data;
+using System.Linq;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.LookUpEditorOrg;
+using Sydefen.DataPackets.LookupEditor;
+using Sydefen.Definitions.FileLogger;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The lookup editor with a data source as the runtime drives it: a table received as text
+    /// becomes the view's data source (header row as columns), and the value the view confirms or
+    /// preselects goes out on its outputs.
+    /// </summary>
+    [TestFixture]
+    public class LookUpEditorOrgTests
+    {
+        [Test]
+        public void ATableReceivedAsTextIsTheViewsSourceAndTheViewsChoiceGoesOut()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            RecordingViews views = new RecordingViews();
+            LookUpEditorOrgComponent editor = ComponentRun.Start(new LookUpEditorOrgComponent(), facade, views, configure: c =>
+            {
+                c.SetValue("StoreTableData", false);
+                c.SetValue("SeparatorChar", FileLoggerSepartor.Semikolon);
+            });
+            try
+            {
+                string csv = string.Join(Environment.NewLine, "Room name;Temp-%", "Kitchen;21", "Hall;19");
+                ComponentRun.Receive(editor, "SPInImportDataSourceAsText", csv);
+
+                LookupEditorDataPacket source = views.Data.OfType<LookupEditorDataPacket>().Last();
+                Assert.That(source.ActionFromServer, Is.EqualTo(LookupDataPacketAction.NewDataSource));
+                DataTable table = source.DataSource;
+                Assert.That(table.Columns.Cast<DataColumn>().Select(c => c.ColumnName), Is.EqualTo(new[] { "Room_name", "Temp" }));
+                Assert.That(table.Rows.Cast<DataRow>().Select(r => (string)r[0]), Is.EqualTo(new[] { "Kitchen", "Hall" }));
+
+                // The view's names: SendSelection preselects, Send confirms.
+                editor.CommandReceivedFromViewModel(new LookupEditorCommandPacket(editor.ID) { Action = LookUpEditorAction.SendSelection, Parameter = "Kitchen" });
+                Assert.That(facade.SentOn("SPOutPreselectedValue"), Is.EqualTo(new object[] { "Kitchen" }));
+                Assert.That(facade.SentOn("SPOutSelectedValue"), Is.Empty);
+
+                editor.CommandReceivedFromViewModel(new LookupEditorCommandPacket(editor.ID) { Action = LookUpEditorAction.Send, Parameter = "Hall" });
+                Assert.That(facade.SentOn("SPOutSelectedValue"), Is.EqualTo(new object[] { "Hall" }));
+                LookupEditorDataPacket selected = views.Data.OfType<LookupEditorDataPacket>().Last();
+                Assert.That(selected.ActionFromServer, Is.EqualTo(LookupDataPacketAction.SelectedValue));
+                Assert.That(selected.SelectedValue, Is.EqualTo("Hall"));
+            }
+            finally
+            {
+                ComponentRun.Stop(editor);
+            }
+        }
+    }
+}
