@@ -9,6 +9,14 @@ namespace Sydefen.Utils
     public static class DateTimeExtensions
     {
         /// <summary>
+        /// The two periods have a time in common (touching ends do not count).
+        /// </summary>
+        public static bool OverlappingPeriods(DateTime start1, DateTime end1, DateTime start2, DateTime end2)
+        {
+            return start1 < end2 && start2 < end1;
+        }
+
+        /// <summary>
         /// The Sunday that ends the week of the date.
         /// </summary>
         public static DateTime EndOfWeek(this DateTime date)

@@ -147,6 +147,18 @@ namespace Sydefen.ComponentModel
         }
 
         /// <summary>
+        /// Rights.ActivationFlags: the kinds of work the view's rights apply to (the calendar
+        /// editor's names).
+        /// </summary>
+        [Flags]
+        public enum RightsActivationStates : byte
+        {
+            Operation = 0x01,
+            ProjectSettings = 0x02,
+            DesignerSettings = 0x04
+        }
+
+        /// <summary>
         /// Rights.ActivationFlags of the views that configure the client.
         /// </summary>
         [Flags]
@@ -711,7 +723,12 @@ namespace Sydefen.ComponentModel
         public PPCID UserLogin()
         {
             bool bUserChanged = false;
-            return ComponentModelFacade.Singleton.UserManager.UserLogin(ID.ToPageID(), ref bUserChanged);
+            PPCID page = ComponentModelFacade.Singleton.UserManager.UserLogin(ID.ToPageID(), ref bUserChanged);
+            if (bUserChanged)
+            {
+                OnUserChanged?.Invoke();
+            }
+            return page;
         }
 
         /// <summary>
@@ -721,8 +738,18 @@ namespace Sydefen.ComponentModel
         public PPCID ChangeUser(string sUser, string sPassword)
         {
             bool bUserChanged = false;
-            return ComponentModelFacade.Singleton.UserManager.ChangeUser(ID.ToPageID(), sUser, sPassword, ref bUserChanged);
+            PPCID page = ComponentModelFacade.Singleton.UserManager.ChangeUser(ID.ToPageID(), sUser, sPassword, ref bUserChanged);
+            if (bUserChanged)
+            {
+                OnUserChanged?.Invoke();
+            }
+            return page;
         }
+
+        /// <summary>
+        /// Raised when a login through this view changed the logged-in user.
+        /// </summary>
+        public event ComponentModelFacade.UserChangedDelegate OnUserChanged;
         #endregion Rights
     }
 }

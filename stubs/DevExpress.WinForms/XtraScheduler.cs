@@ -15,6 +15,10 @@ namespace DevExpress.XtraScheduler
     public class RecurrenceInfo
     {
         public RecurrenceInfo() { }
+        public RecurrenceInfo(DateTime start) { Start = start; End = start; }
+
+        /// <summary>The occurrences last whole days.</summary>
+        public bool AllDay { get; set; }
 
         public Guid Id { get; set; } = Guid.NewGuid();
         public RecurrenceType Type { get; set; }
@@ -60,6 +64,18 @@ namespace DevExpress.XtraScheduler
         public int LabelId { get; set; }
         public bool AllDay { get; set; }
         public RecurrenceInfo RecurrenceInfo { get; } = new RecurrenceInfo();
+    }
+}
+
+namespace DevExpress.XtraScheduler.Outlook
+{
+    /// <summary>
+    /// The calendar folders of Microsoft Outlook. Outlook is not part of this build (its automation is
+    /// Windows-only): there are none.
+    /// </summary>
+    public static class OutlookExchangeHelper
+    {
+        public static string[] GetOutlookCalendarPaths() => new string[0];
     }
 }
 

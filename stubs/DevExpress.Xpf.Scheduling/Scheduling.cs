@@ -25,6 +25,10 @@ namespace DevExpress.Mvvm
         public TimeSpan Start { get; }
         public TimeSpan End { get; }
         public TimeSpan Duration => End - Start;
+        /// <summary>Start and end are both zero.</summary>
+        public bool IsZero => Start == TimeSpan.Zero && End == TimeSpan.Zero;
+        /// <summary>The end is not before the start.</summary>
+        public bool IsValid => End >= Start;
     }
 }
 
@@ -34,6 +38,25 @@ namespace DevExpress.Xpf.Scheduling
     {
         private string _Subject;
         private DateTime _Start, _End;
+
+        private DevExpress.XtraScheduler.AppointmentType _Type;
+
+        public AppointmentItem() { }
+        public AppointmentItem(DevExpress.XtraScheduler.AppointmentType type) { Type = type; }
+
+        /// <summary>The kind; a pattern (a recurring series) gets a recurrence when it has none.</summary>
+        public DevExpress.XtraScheduler.AppointmentType Type
+        {
+            get { return _Type; }
+            set
+            {
+                _Type = value;
+                if (value == DevExpress.XtraScheduler.AppointmentType.Pattern && RecurrenceInfo == null) RecurrenceInfo = new DevExpress.XtraScheduler.RecurrenceInfo(Start);
+            }
+        }
+        /// <summary>The recurrence of a pattern; null for other appointments until set.</summary>
+        public DevExpress.XtraScheduler.RecurrenceInfo RecurrenceInfo { get; private set; }
+        public void SetRecurrenceInfo(DevExpress.XtraScheduler.RecurrenceInfo recurrenceInfo) { RecurrenceInfo = recurrenceInfo; }
 
         public object Id { get; set; }
         public string Subject { get { return _Subject; } set { _Subject = value; Changed(nameof(Subject)); } }
@@ -47,7 +70,7 @@ namespace DevExpress.Xpf.Scheduling
         public int RecurrenceIndex { get; set; } = -1;
         public bool IsRecurring => RecurrenceInfoId != null;
         public bool IsOccurrence => RecurrenceIndex >= 0;
-        public Dictionary<string, object> CustomFields { get; } = new Dictionary<string, object>();
+        public CustomFieldCollection CustomFields { get; } = new CustomFieldCollection();
         public event PropertyChangedEventHandler PropertyChanged;
         private void Changed(string name) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
 
@@ -56,6 +79,16 @@ namespace DevExpress.Xpf.Scheduling
             var copy = (AppointmentItem)MemberwiseClone();
             foreach (var kv in CustomFields) copy.CustomFields[kv.Key] = kv.Value;
             return copy;
+        }
+    }
+
+    /// <summary>The custom fields of an appointment by name; a field never set reads as null.</summary>
+    public class CustomFieldCollection : Dictionary<string, object>
+    {
+        public new object this[string name]
+        {
+            get { object value; return TryGetValue(name, out value) ? value : null; }
+            set { base[name] = value; }
         }
     }
 
@@ -277,6 +310,223 @@ namespace DevExpress.Xpf.Scheduling.Editors
     }
 }
 
-namespace DevExpress.Xpf.Scheduling.Dialogs { internal static class NamespaceMarker { } }
-namespace DevExpress.Xpf.Scheduling.iCalendar { internal static class NamespaceMarker { } }
-namespace DevExpress.Xpf.Scheduling.OutlookExchange { internal static class NamespaceMarker { } }
+namespace DevExpress.Xpf.Scheduling.Dialogs
+{
+    /// <summary>Asks which of the given Outlook calendar folders to import (OK) or none (Cancel).</summary>
+    public class OutlookExchangeOptionsForm : Window
+    {
+        private readonly ComboBox _Paths = new ComboBox { Margin = new Thickness(8), MinWidth = 300 };
+
+        public OutlookExchangeOptionsForm(string[] calendarPaths)
+        {
+            Title = "Outlook";
+            SizeToContent = SizeToContent.WidthAndHeight;
+            _Paths.ItemsSource = calendarPaths;
+            _Paths.SelectedIndex = calendarPaths != null && calendarPaths.Length > 0 ? 0 : -1;
+            Content = DialogPanel(this, _Paths);
+        }
+
+        public string OutlookCalendarPath => _Paths.SelectedItem as string;
+
+        internal static DockPanel DialogPanel(Window window, UIElement content)
+        {
+            var ok = new Button { Content = "OK", IsDefault = true, MinWidth = 70, Margin = new Thickness(4) };
+            var cancel = new Button { Content = "Cancel", IsCancel = true, MinWidth = 70, Margin = new Thickness(4) };
+            ok.Click += (s, e) => window.DialogResult = true;
+            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right };
+            buttons.Children.Add(ok);
+            buttons.Children.Add(cancel);
+            var panel = new DockPanel();
+            DockPanel.SetDock(buttons, Dock.Bottom);
+            panel.Children.Add(buttons);
+            panel.Children.Add(content);
+            return panel;
+        }
+    }
+
+    /// <summary>Edits the recurrence of a series: its kind and how many of them lie between two occurrences.</summary>
+    public class RecurrenceWindow : DevExpress.Xpf.Core.DXDialogWindow
+    {
+        public RecurrenceWindow(AppointmentItem appointment, AppointmentWindowViewModel viewModel)
+        {
+            Title = "Recurrence";
+            SizeToContent = SizeToContent.WidthAndHeight;
+            var types = new ComboBox { ItemsSource = Enum.GetValues(typeof(DevExpress.XtraScheduler.RecurrenceType)), Margin = new Thickness(8) };
+            var periodicity = new TextBox { Margin = new Thickness(8), MinWidth = 60 };
+            var recurrence = appointment.RecurrenceInfo ?? new DevExpress.XtraScheduler.RecurrenceInfo(appointment.Start);
+            types.SelectedItem = recurrence.Type;
+            periodicity.Text = recurrence.Periodicity.ToString();
+            var fields = new StackPanel();
+            fields.Children.Add(types);
+            fields.Children.Add(periodicity);
+            Content = OutlookExchangeOptionsForm.DialogPanel(this, fields);
+            Closed += (s, e) =>
+            {
+                int p;
+                if (DialogResult != true || !int.TryParse(periodicity.Text, out p) || p < 1) return;
+                recurrence.Type = (DevExpress.XtraScheduler.RecurrenceType)types.SelectedItem;
+                recurrence.Periodicity = p;
+                appointment.SetRecurrenceInfo(recurrence);
+                appointment.Type = DevExpress.XtraScheduler.AppointmentType.Pattern;
+            };
+        }
+    }
+}
+namespace DevExpress.Xpf.Scheduling.iCalendar
+{
+    using System.Globalization;
+    using System.IO;
+    using System.Text;
+
+    public class AppointmentItemImportingEventArgs : CancelEventArgs
+    {
+        public AppointmentItemImportingEventArgs(AppointmentItem appointment) { Appointment = appointment; }
+        public AppointmentItem Appointment { get; }
+    }
+
+    public class AppointmentItemImportedEventArgs : EventArgs
+    {
+        public AppointmentItemImportedEventArgs(AppointmentItem appointment) { Appointment = appointment; }
+        public AppointmentItem Appointment { get; }
+    }
+
+    public class AppointmentItemExportingEventArgs : CancelEventArgs
+    {
+        public AppointmentItemExportingEventArgs(AppointmentItem appointment) { Appointment = appointment; }
+        public AppointmentItem Appointment { get; }
+    }
+
+    public class AppointmentItemExportedEventArgs : EventArgs
+    {
+        public AppointmentItemExportedEventArgs(AppointmentItem appointment) { Appointment = appointment; }
+        public AppointmentItem Appointment { get; }
+    }
+
+    /// <summary>iCalendar (RFC 5545) text of appointments: VEVENTs with UID, DTSTART, DTEND, SUMMARY, DESCRIPTION, LOCATION (times in UTC).</summary>
+    internal static class ICalendarText
+    {
+        internal const string TimeFormat = "yyyyMMdd'T'HHmmss'Z'";
+
+        internal static string Escape(string text) => (text ?? string.Empty).Replace("\\", "\\\\").Replace(";", "\\;").Replace(",", "\\,").Replace("\r\n", "\\n").Replace("\n", "\\n");
+
+        internal static string Unescape(string text) => (text ?? string.Empty).Replace("\\n", "\n").Replace("\\N", "\n").Replace("\\,", ",").Replace("\\;", ";").Replace("\\\\", "\\");
+
+        internal static DateTime ParseTime(string value)
+        {
+            string[] formats = { "yyyyMMdd'T'HHmmss'Z'", "yyyyMMdd'T'HHmmss", "yyyyMMdd" };
+            DateTime time;
+            DateTime.TryParseExact(value, formats, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeLocal, out time);
+            return value.EndsWith("Z") ? DateTime.SpecifyKind(time, DateTimeKind.Utc).ToLocalTime() : time.ToLocalTime();
+        }
+    }
+
+    /// <summary>Reads the VEVENTs of an iCalendar stream into the scheduler's appointments.</summary>
+    public class ICalendarImporter
+    {
+        private readonly SchedulerControl _Scheduler;
+
+        public ICalendarImporter(SchedulerControl scheduler) { _Scheduler = scheduler; }
+
+        public event EventHandler<AppointmentItemImportingEventArgs> AppointmentItemImporting;
+        public event EventHandler<AppointmentItemImportedEventArgs> AppointmentItemImported;
+
+        public void Import(Stream stream)
+        {
+            string text = new StreamReader(stream, Encoding.UTF8).ReadToEnd().Replace("\r\n ", string.Empty).Replace("\n ", string.Empty);
+            AppointmentItem item = null;
+            foreach (string line in text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int colon = line.IndexOf(':');
+                if (colon < 0) continue;
+                string name = line.Substring(0, colon).Split(';')[0].ToUpperInvariant();
+                string value = line.Substring(colon + 1);
+                if (name == "BEGIN" && value == "VEVENT") { item = new AppointmentItem(); continue; }
+                if (item == null) continue;
+                switch (name)
+                {
+                    case "UID": item.Id = value; break;
+                    case "DTSTART": item.Start = ICalendarText.ParseTime(value); break;
+                    case "DTEND": item.End = ICalendarText.ParseTime(value); break;
+                    case "SUMMARY": item.Subject = ICalendarText.Unescape(value); break;
+                    case "DESCRIPTION": item.Description = ICalendarText.Unescape(value); break;
+                    case "LOCATION": item.Location = ICalendarText.Unescape(value); break;
+                    case "END":
+                        if (value == "VEVENT")
+                        {
+                            var importing = new AppointmentItemImportingEventArgs(item);
+                            AppointmentItemImporting?.Invoke(this, importing);
+                            if (!importing.Cancel)
+                            {
+                                _Scheduler.AppointmentItems.Add(item);
+                                AppointmentItemImported?.Invoke(this, new AppointmentItemImportedEventArgs(item));
+                            }
+                            item = null;
+                        }
+                        break;
+                }
+            }
+        }
+    }
+
+    /// <summary>Writes the scheduler's appointments as an iCalendar stream, one VEVENT each.</summary>
+    public class ICalendarExporter
+    {
+        private readonly SchedulerControl _Scheduler;
+
+        public ICalendarExporter(SchedulerControl scheduler) { _Scheduler = scheduler; }
+
+        public event EventHandler<AppointmentItemExportingEventArgs> AppointmentExporting;
+        public event EventHandler<AppointmentItemExportedEventArgs> AppointmentExported;
+
+        public void Export(Stream stream)
+        {
+            var sb = new StringBuilder();
+            sb.Append("BEGIN:VCALENDAR\r\nVERSION:2.0\r\nPRODID:-//Scheduler//EN\r\n");
+            foreach (AppointmentItem item in _Scheduler.AppointmentItems.ToList())
+            {
+                var exporting = new AppointmentItemExportingEventArgs(item);
+                AppointmentExporting?.Invoke(this, exporting);
+                if (exporting.Cancel) continue;
+                sb.Append("BEGIN:VEVENT\r\n");
+                sb.Append("UID:").Append(item.Id ?? Guid.NewGuid()).Append("\r\n");
+                sb.Append("DTSTART:").Append(item.Start.ToUniversalTime().ToString(ICalendarText.TimeFormat, CultureInfo.InvariantCulture)).Append("\r\n");
+                sb.Append("DTEND:").Append(item.End.ToUniversalTime().ToString(ICalendarText.TimeFormat, CultureInfo.InvariantCulture)).Append("\r\n");
+                sb.Append("SUMMARY:").Append(ICalendarText.Escape(item.Subject)).Append("\r\n");
+                if (!string.IsNullOrEmpty(item.Description)) sb.Append("DESCRIPTION:").Append(ICalendarText.Escape(item.Description)).Append("\r\n");
+                if (!string.IsNullOrEmpty(item.Location)) sb.Append("LOCATION:").Append(ICalendarText.Escape(item.Location)).Append("\r\n");
+                sb.Append("END:VEVENT\r\n");
+                AppointmentExported?.Invoke(this, new AppointmentItemExportedEventArgs(item));
+            }
+            sb.Append("END:VCALENDAR\r\n");
+            byte[] bytes = Encoding.UTF8.GetBytes(sb.ToString());
+            stream.Write(bytes, 0, bytes.Length);
+        }
+    }
+}
+
+namespace DevExpress.Xpf.Scheduling.OutlookExchange
+{
+    public class AppointmentItemSynchronizedEventArgs : EventArgs
+    {
+        public AppointmentItemSynchronizedEventArgs(AppointmentItem appointment) { Appointment = appointment; }
+        public AppointmentItem Appointment { get; }
+    }
+
+    /// <summary>
+    /// Imports a calendar folder of Microsoft Outlook. Outlook is not part of this build (its automation is
+    /// Windows-only): the import throws, which the callers report.
+    /// </summary>
+    public class OutlookImporter
+    {
+        public OutlookImporter(SchedulerControl scheduler) { }
+
+        public string CalendarFolderName { get; set; }
+
+        public event EventHandler<AppointmentItemSynchronizedEventArgs> AppointmentItemSynchronized;
+
+        public void Import()
+        {
+            throw new NotSupportedException("Microsoft Outlook is not available: the calendar " + CalendarFolderName + " cannot be imported.");
+        }
+    }
+}

@@ -2141,7 +2141,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.CalendarEditor
 
 				// Keeps the first pattern packet for each recurrence XML and removes later ones
 				// with identical XML, e.g. three patterns with the same XML leave one.
-				var patterns = packetList.Where((x) => x.EventType == Sydefen.Definitions.Calendar.AppointmentType.Pattern);
+				var patterns = packetList.Where((x) => x.EventType == AppointmentType.Pattern);
 
 				if (patterns == null)
 					return;
@@ -2150,7 +2150,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.CalendarEditor
 				{
 					List<CalendarAppointmentPacket> similarOccurenceIds = packetList.FindAll((x) =>
 					{
-						return ((x.EventType == Sydefen.Definitions.Calendar.AppointmentType.Pattern) && (x.RecurrenceInfoXml.Equals(packet.RecurrenceInfoXml)));
+						return ((x.EventType == AppointmentType.Pattern) && (x.RecurrenceInfoXml.Equals(packet.RecurrenceInfoXml)));
 					});
 
 					if (similarOccurenceIds != null)

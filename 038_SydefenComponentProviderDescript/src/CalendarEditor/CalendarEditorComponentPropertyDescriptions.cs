@@ -1,4 +1,5 @@
 using Sydefen.Resources;
+using PropertyGroup = Sydefen.Resources.PropertyGroup;
 
 namespace Sydefen.ComponentProvider.Descriptions.CalendarEditor
 {

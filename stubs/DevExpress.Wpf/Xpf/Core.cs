@@ -93,7 +93,15 @@ namespace DevExpress.Xpf.Core
         }
     }
 
-    public class DXDialogWindow : Window { }
+    public class DXDialogWindow : Window
+    {
+        /// <summary>Shows the window modal over the window of owner.</summary>
+        public bool? ShowDialog(FrameworkElement owner)
+        {
+            Owner = owner != null ? Window.GetWindow(owner) : null;
+            return ShowDialog();
+        }
+    }
 
     public static class DXMessageBox
     {

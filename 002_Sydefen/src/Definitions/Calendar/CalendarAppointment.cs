@@ -18,6 +18,17 @@ namespace Sydefen.Definitions.Calendar
 
         public SharedPropertyID SPID { get; set; }
 
+        /// <summary>
+        /// Where the appointment came from: "OUTLOOK_SYNC" for one synchronized from Outlook,
+        /// "ICAL_IMPORT" for one imported from an iCalendar file, and the location the import
+        /// brought (kept apart from the label name).
+        /// </summary>
+        public string SyncOutlook { get; set; } = string.Empty;
+
+        public string iCalImport { get; set; } = string.Empty;
+
+        public string LocationField { get; set; } = string.Empty;
+
         #region ISharedPropertyCandidate
 
         public string GetName()
