@@ -322,9 +322,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ProfibusComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ProfibusPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region DenonHeos

@@ -242,8 +242,8 @@ namespace Sydefen.ComponentProvider.Components.Profibus
         }
 
         /// <summary>
-        /// Returns the number of addressable bits for the DataType: Byte gives 8, Int16 gives 16,
-        /// Int32 gives 32, and any other type gives 0, which means no bit properties.
+        /// Returns the number of addressable bits for the DataType: Byte gives 8, Word gives 16,
+        /// DWord gives 32 (as the component counts them), and any other type gives 0, which means no bit properties.
         /// </summary>
         private static byte GetBitCount(ProfibusChannel ch)
         {
@@ -255,12 +255,12 @@ namespace Sydefen.ComponentProvider.Components.Profibus
                         bits = 8;
                         break;
                     }
-                case ValueTypes.Int16:
+                case ValueTypes.Word:
                     {
                         bits = 16;
                         break;
                     }
-                case ValueTypes.Int32:
+                case ValueTypes.DWord:
                     {
                         bits = 32;
                         break;

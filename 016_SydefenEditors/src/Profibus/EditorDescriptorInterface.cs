@@ -48,7 +48,7 @@ namespace Sydefen.Editors.Profibus
         /// Handler for the control's data-changed callback; failures are only traced so an error
         /// cannot break the property grid.
         /// </summary>
-        private void valueEditorControl_OnDataChanged(Sydefen.Definitions.PushNotificationSender.ServiceConfiguration data)
+        private void valueEditorControl_OnDataChanged(Sydefen.Definitions.Profibus.DriverAndDeviceConfig data)
         {
             try
             {

@@ -60,6 +60,11 @@ namespace Sydefen.Utils.Conversion
             return SydefenValueChecker.IsString(value);
         }
 
+        public static byte? ConvertToByteDotNetType(this object value)
+        {
+            return SydefenValueConverter.ConvertToByteDotNetType(value);
+        }
+
         public static object ConvertToNumericDotNetType(this object value)
         {
             return SydefenValueConverter.ConvertToNumericDotNetType(value);

@@ -161,6 +161,16 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the Profibus component's names): a plain setting, or a list whose
+        /// entries become shared properties (as PropertyType.Addressable).
+        /// </summary>
+        public static class SetPropertyParam
+        {
+            public const ushort None = PropertyType.Config;
+            public const ushort ChangesSharedProperties = PropertyType.Addressable;
+        }
+
+        /// <summary>
         /// Property group of a property given to AddProperty (as its flags).
         /// </summary>
         public enum PropertyGroup : ushort
