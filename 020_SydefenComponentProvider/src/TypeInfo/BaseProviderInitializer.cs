@@ -476,8 +476,6 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner)));
@@ -497,6 +495,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLM.DLMStation), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLM.DLMStation)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
             // Several definition namespaces use the bare class name Channel, for example DLMv2,
             // ComponentTemplate, AvmAHA, SunForecast and RestClient. Each one is a separate key
             // only because the full type name differs, so keep the namespace qualification on
