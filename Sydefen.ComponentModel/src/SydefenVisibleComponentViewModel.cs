@@ -294,6 +294,31 @@ namespace Sydefen.ComponentModel
             set { SetValue("Rights", value); OnPropertyChanged("Rights"); }
         }
 
+        private System.Windows.Input.ICommand _SendMouseOverCommand;
+
+        /// <summary>
+        /// The view tells its component that the mouse entered (true) or left (false) it; the
+        /// component sends that on its mouse-over shared property (MouseOverTCDP).
+        /// </summary>
+        public System.Windows.Input.ICommand SendMouseOverCommand
+        {
+            get
+            {
+                if (_SendMouseOverCommand == null)
+                {
+                    _SendMouseOverCommand = new Sydefen.Utils.WpfUtils.RelayCommand(SendMouseOver);
+                }
+                return _SendMouseOverCommand;
+            }
+        }
+
+        private void SendMouseOver(object parameter)
+        {
+            MouseOverTCDP packet = new MouseOverTCDP(ID);
+            packet.MouseOver = Convert.ToBoolean(parameter);
+            SendDataToModel(packet);
+        }
+
         /// <summary>
         /// Shows the lock sign over the view while the component's LockedBySp shared property
         /// locks it.

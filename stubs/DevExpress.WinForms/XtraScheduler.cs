@@ -9,7 +9,7 @@ namespace DevExpress.XtraScheduler
     public enum AppointmentType { Normal, Pattern, Occurrence, ChangedOccurrence, DeletedOccurrence }
     public enum RecurrenceType { Daily, Weekly, Monthly, Yearly, Minutely, Hourly }
     public enum RecurrenceRange { NoEndDate, OccurrenceCount, EndByDate }
-    [Flags] public enum WeekDays { Sunday = 1, Monday = 2, Tuesday = 4, Wednesday = 8, Thursday = 16, Friday = 32, Saturday = 64, WeekendDays = 65, WorkDays = 62, EveryDay = 127 }
+    [Flags] public enum WeekDays { None = 0, Sunday = 1, Monday = 2, Tuesday = 4, Wednesday = 8, Thursday = 16, Friday = 32, Saturday = 64, WeekendDays = 65, WorkDays = 62, EveryDay = 127 }
 
     /// <summary>When an appointment repeats.</summary>
     public class RecurrenceInfo

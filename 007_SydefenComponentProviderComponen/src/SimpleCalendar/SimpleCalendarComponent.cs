@@ -53,7 +53,7 @@ namespace Sydefen.ComponentProvider.Components.SimpleCalendar
             // One shared property carries data both ways: it receives the calendar's data and
             // sends edits back through SendValue.
             _SPInOutCalendar = SharedProperties.AddSharedProperty(GetID, "Calendar", typeof(CalendarToEditorData),
-                new Type[]{ typeof(CalendarToEditorData) }, SPHandler_Calendar, null,true, isOutput: false);
+                new Type[]{ typeof(CalendarToEditorData) }, SPHandler_Calendar, null, true, false);
         }
 
         public override void AfterLoad()
@@ -202,7 +202,6 @@ namespace Sydefen.ComponentProvider.Components.SimpleCalendar
                 }
                 else
                 {
-                    // ConfigValueDelete does not check for a null store, unlike ConfigValuesStore.
                     ConfigValueDelete("SimpleCalendarAppointment", SimpleCalendarAppointment);
                 }
                 
@@ -257,7 +256,12 @@ namespace Sydefen.ComponentProvider.Components.SimpleCalendar
 
         public void ConfigValueDelete(string sName, object Value)
         {
-            _RTConfigValues.DeleteValue(this.AutoIncrementID, sName);
+            // Without a connected store there is nothing to delete (the deletion still has to
+            // reach the calendar).
+            if (_RTConfigValues != null)
+            {
+                _RTConfigValues.DeleteValue(this.AutoIncrementID, sName);
+            }
         }
 
         public void ConfigValuesStore(string sName, object Value)

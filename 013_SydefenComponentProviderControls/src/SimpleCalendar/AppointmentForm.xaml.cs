@@ -18,8 +18,18 @@ using Sydefen.Utils.WpfUtils;
 namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SimpleCalendar;
 
 
-public partial class AppointmentForm : ThemeAwareWindow
+public partial class AppointmentForm : ThemeAwareWindow, System.ComponentModel.INotifyPropertyChanged
 {
+    /// <summary>
+    /// Tells the form's bindings that CultureSetting changed.
+    /// </summary>
+    public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+    private void OnPropertyChanged(string propertyName)
+    {
+        PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+    }
+
     private SydefenAppointment _Appointment = null;
     private CalendarOutput SelectedOutput = null;
     private List<CalendarOutput> _Outputs = new List<CalendarOutput>();

@@ -20,6 +20,8 @@ using System.Windows.Data;
 
 namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SimpleCalendar
 {
+    using TextEdit = DevExpress.Xpf.Editors.TextEdit;
+
     //CalendarOutput aus Definitions
 
     /// <summary>

@@ -7,5 +7,10 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.SimpleCalendar
     {
         OldStyle,
         NewStyle,
+
+        // The names the control switches on: Appointment (old style, read only, edited in the
+        // appointment window) and DateRangeVMV (new style, edited in place).
+        Appointment = OldStyle,
+        DateRangeVMV = NewStyle,
     }
 }
