@@ -95,3 +95,7 @@ namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
 namespace Sydefen.Utils.Json { }
+// Imported by NestedList.
+namespace Sydefen.Component.Definitions.Trigger { }
+namespace Sydefen.Definitions.ValueConstraint { }
+namespace Sydefen.DataPackets.DataPoint { }

@@ -20,7 +20,6 @@ namespace Sydefen.DataPackets.Data { }
 namespace Sydefen.DataPackets.Default { }
 namespace Sydefen.DataPackets.Graphic.Display { }
 namespace Sydefen.DataPackets.GraphicTrends { }
-namespace Sydefen.Definitions.NestedList { }
 namespace Sydefen.Definitions.Shared.Function { }
 namespace Sydefen.Editor.Definitions.Graphic.Display.Editable.ValueRange { }
 namespace Sydefen.Editor.ProxyControls.Communication { }

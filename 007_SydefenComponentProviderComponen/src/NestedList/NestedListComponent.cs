@@ -15,10 +15,10 @@ using Sydefen.Definitions.NestedList;
 using Sydefen.Definitions.SharedPropertyCandidate;
 using Sydefen.Definitions.ValueConstraint;
 using Sydefen.Utils.Conversion;
+using Conversion = Sydefen.Utils.Conversion;
 using Sydefen.DataPackets;
 using Sydefen.Layer.Communication.Facade;
 using Sydefen.Layer.Communication.Definitions;
-using ValueToEditorData = Sydefen.Definitions.NestedList.ValueToEditorData;
 using Sydefen.Utils.ConfigDBManager;
 using Sydefen.Definitions.Maps;
 using Sydefen.DataPackets.DataPoint;
@@ -26,7 +26,7 @@ using Sydefen.Definitions.HeatingClimate;
 
 namespace Sydefen.ComponentProvider.Components.NestedList
 {
-    public class NestedListComponent : SydefenComponent, IDataConfigAccess
+    public class NestedListComponent : SydefenVisibleComponent, IDataConfigAccess
     {
 
         /// <summary>
@@ -1235,14 +1235,17 @@ namespace Sydefen.ComponentProvider.Components.NestedList
 
             public object ConfigValuesLoad(string sName)
             {
-                // Expects ConnectToRTConfigDataStore to have run, because the store is used
-                // without a check.
-                return _RTConfigValues.GetValue(AutoIncrementID, sName);
+                // Without a connected store nothing is stored (a calendar control then starts
+                // without its active appointment instead of without its channel).
+                return _RTConfigValues == null ? null : _RTConfigValues.GetValue(AutoIncrementID, sName);
             }
 
             public void ConfigValueDelete(string sName, object Value)
             {
-                _RTConfigValues.DeleteValue(AutoIncrementID, sName);
+                if (_RTConfigValues != null)
+                {
+                    _RTConfigValues.DeleteValue(AutoIncrementID, sName);
+                }
             }
 
             public void ConfigValuesStore(string sName, object Value)

@@ -39,7 +39,11 @@ namespace Sydefen.ComponentProvider.Components.NestedList
             {
                 // Deleted from the network before removal from the bag, because the lookup by
                 // internal name needs the property still in the bag.
-                cfac.DeleteSPFromNet(spbag.GetSharedPropertyByInternalName(candidate.GetName()));
+                // Without a runtime (cfac null) only the bag changes.
+                if (cfac != null)
+                {
+                    cfac.DeleteSPFromNet(spbag.GetSharedPropertyByInternalName(candidate.GetName()));
+                }
                 spbag.RemoveSharedProperty(candidate.GetSPID());
                 // Keeps the old list the current state, so a later Trim only sees real
                 // differences.
@@ -53,20 +57,23 @@ namespace Sydefen.ComponentProvider.Components.NestedList
                 var t1 = candidate.GetTypeSending();
                 var t2 = candidate.GetTypeReceiving();
                 // Every candidate is cast to NestedListChannel, so any other candidate type throws
-                // here.
+                // here. The channels of the control nodes: INOUT and Input receive, INONLY only
+                // sends.
                 if (((NestedListChannel)candidate).SPType == SharedPropertyBehaviour.Freigabe ||
-                    ((NestedListChannel)candidate).SPType == SharedPropertyBehaviour.Wert)
+                    ((NestedListChannel)candidate).SPType == SharedPropertyBehaviour.Wert ||
+                    ((NestedListChannel)candidate).SPType == SharedPropertyBehaviour.INOUT ||
+                    ((NestedListChannel)candidate).SPType == SharedPropertyBehaviour.Input)
                 {
                     sp = spbag.AddSharedProperty(delcompid, candidate.GetName(), t1, t2, vrec, vreq, false);
                 }
-                else if (((NestedListChannel)candidate).SPType == SharedPropertyBehaviour.Anfrage)
+                else if (((NestedListChannel)candidate).SPType == SharedPropertyBehaviour.Anfrage ||
+                         ((NestedListChannel)candidate).SPType == SharedPropertyBehaviour.INONLY)
                 {
                     // Request-type properties get no received-value or request handler.
                     sp = spbag.AddSharedProperty(delcompid, candidate.GetName(), candidate.GetTypeSending(), null, false);
                 }
 
-                // Any SPType other than Freigabe, Wert or Anfrage leaves sp null, and this line
-                // throws a NullReferenceException.
+                // Any other SPType leaves sp null, and this line throws a NullReferenceException.
                 candidate.SetSPID(sp.SPID);
                 oldList.AddCandidate(candidate);
             }

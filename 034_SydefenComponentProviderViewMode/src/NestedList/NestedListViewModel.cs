@@ -5,7 +5,6 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.Graphic;
 using Sydefen.Definitions.NestedList;
 using Sydefen.GraphicModel.WpfControls.Labels;
-using Resources = Sydefen.Components.Resources.Resources;
 
 namespace Sydefen.ComponentProvider.ViewModelVisible.NestedList
 {

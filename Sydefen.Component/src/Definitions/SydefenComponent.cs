@@ -200,6 +200,25 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the nested list's names): how the editor and the running project
+        /// may change the property. Kept with the property, not read by the runtime.
+        /// </summary>
+        public static class SydefenComponentPropertyFlags
+        {
+            public const ushort NONE_FLAG = 0;
+
+            /// <summary>
+            /// Only its own editor changes the property in the editor (not the property grid).
+            /// </summary>
+            public const ushort READONLY_IN_EDITMODE_FLAG = 0x10;
+
+            /// <summary>
+            /// The running project shows the property but does not change it from outside.
+            /// </summary>
+            public const ushort READONLY_OPERATIONAL = 0x20;
+        }
+
+        /// <summary>
         /// Flags of AddProperty (kind of the property and how its value is kept and shown; the names of the
         /// calendar, the gauges and the JSON/XML nodes component).
         /// </summary>
