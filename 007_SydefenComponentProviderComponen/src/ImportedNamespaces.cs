@@ -210,3 +210,7 @@ namespace Sydefen.Res { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.ChannelValuePacket { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Cryptography { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Linux { internal static class NamespaceMarker { } }
+// Imported by NestedList.
+namespace Sydefen.Component.Definitions.Trigger { }
+namespace Sydefen.Definitions.ValueConstraint { }
+namespace Sydefen.DataPackets.DataPoint { }
