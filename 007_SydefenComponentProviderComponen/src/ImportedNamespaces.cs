@@ -204,3 +204,10 @@ namespace Sydefen.Res { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.ChannelValuePacket { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Cryptography { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Linux { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.Connector { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.MessageBus { internal static class NamespaceMarker { } }
+namespace Sydefen.Main.Definitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ExtensionMethods { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.FileTools { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Helper { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ProtocolTools.SNMP { internal static class NamespaceMarker { } }

@@ -62,5 +62,14 @@ namespace Sydefen.ComponentModel
         /// </summary>
         public IRTValueStore RTValueStore { get; set; }
         #endregion Properties
+
+        /// <summary>
+        /// The licence state of the project in its solution. No licence is installed with the
+        /// program (the editor reports none), so the project is not licensed.
+        /// </summary>
+        public Sydefen.ComponentModel.License.LicenseType IsLicenseOk(Sydefen.Definitions.IDs.SolutionID solutionID, Sydefen.Definitions.IDs.PPCID projectID, string solutionName)
+        {
+            return Sydefen.ComponentModel.License.LicenseType.LicenseNOTOK;
+        }
     }
 }
