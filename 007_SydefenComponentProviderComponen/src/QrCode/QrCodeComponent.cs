@@ -729,7 +729,7 @@ namespace Sydefen.ComponentProvider.Components.QrCode
         private string EncryptString(string s)
         {
             string sRet = string.Empty;
-            sRet = Crypto.EncryptStringAES(s, Resources.DataS, null);
+            sRet = Crypto.EncryptStringAES(s, Properties.Resources.DataS, null);
             return sRet;
         }
 
