@@ -211,3 +211,4 @@ namespace Sydefen.Utils.ExtensionMethods { internal static class NamespaceMarker
 namespace Sydefen.Utils.FileTools { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Helper { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ProtocolTools.SNMP { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Communication.Wcf { internal static class NamespaceMarker { } }

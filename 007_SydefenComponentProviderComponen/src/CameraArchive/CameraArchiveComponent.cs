@@ -994,7 +994,7 @@ namespace Sydefen.ComponentProvider.Components.CameraArchive
 			url = "";
 			if(!_Property_UseUserDefinedFtpConnection)
 				result = UploadHelper.UploadFileHttp(
-					ImageFileName, name, componentName, ref url, ref StatusMessage, "", "image/png");
+					ImageFileName, name, componentName, out url, out StatusMessage, "", "image/png");
 			else
 			{
 				try

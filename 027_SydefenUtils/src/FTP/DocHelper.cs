@@ -15,6 +15,18 @@ namespace Sydefen.Utils.FTP
         FluentFtpExplicitEncryption = 0x03,
         FluentFtpImplicitEncryption = 0x04,
         RenciSsh = 0x05,
+
+        // The names the camera archive, the Gnuplot and the FTP editors give the same clients.
+        StdFtpClient = DotNetFtpWebRequestNoEncryption,
+        Default = DotNetFtpWebRequestNoEncryption,
+        Ftp = FluentFtpNoEncryption,
+        FtpTlsExplicit = FluentFtpExplicitEncryption,
+        FtpsExplicit = FluentFtpExplicitEncryption,
+        Ftpes = FluentFtpExplicitEncryption,
+        FtpTlsImplicit = FluentFtpImplicitEncryption,
+        FtpsImplicit = FluentFtpImplicitEncryption,
+        Ftps = FluentFtpImplicitEncryption,
+        Sftp = RenciSsh,
     }
 
     public enum DownloadType
