@@ -214,3 +214,11 @@ namespace Sydefen.Utils.Linux { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Trigger { }
 namespace Sydefen.Definitions.ValueConstraint { }
 namespace Sydefen.DataPackets.DataPoint { }
+namespace Sydefen.Layer.Communication.Definitions.Connector { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.MessageBus { internal static class NamespaceMarker { } }
+namespace Sydefen.Main.Definitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ExtensionMethods { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.FileTools { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Helper { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ProtocolTools.SNMP { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Communication.Wcf { internal static class NamespaceMarker { } }
