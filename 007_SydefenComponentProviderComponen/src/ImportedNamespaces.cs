@@ -187,3 +187,7 @@ namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
 namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
 namespace Sydefen.Utils.Json { }
+namespace Sydefen.Component.Definitions.Device { }
+namespace Sydefen.Component.Definitions.UnitTest { }
+namespace Sydefen.Component.Definitions.UnitTest.Management { }
+namespace SharedClasses.Definitions.Helper { }

@@ -21,7 +21,7 @@ namespace Component.Tests
         /// <summary>
         /// A Modbus TCP slave with 100 holding registers: function 3 reads, 6 and 16 write.
         /// </summary>
-        private sealed class SlavePeer : IDisposable
+        internal sealed class SlavePeer : IDisposable
         {
             private readonly TcpListener _Listener = new TcpListener(IPAddress.Loopback, 0);
             public readonly ushort[] Registers = new ushort[100];

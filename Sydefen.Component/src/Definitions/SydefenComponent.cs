@@ -171,6 +171,16 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the Modbus UDP component's names): shown in the property grid, or
+        /// kept from it (as Constants.ConfigAttributes.Hidden; edited through another editor).
+        /// </summary>
+        public static class PropertyBrowsable
+        {
+            public const ushort browsable = PropertyType.Config;
+            public const ushort hidden = (ushort)Constants.ConfigAttributes.Hidden;
+        }
+
+        /// <summary>
         /// Property group of a property given to AddProperty (as its flags).
         /// </summary>
         public enum PropertyGroup : ushort

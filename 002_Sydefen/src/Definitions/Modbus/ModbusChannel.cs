@@ -101,6 +101,14 @@ namespace Sydefen.Definitions.Modbus
         }
 
         /// <summary>
+        /// Sets the value of the element index as a read does (the Modbus TCP/UDP components' form).
+        /// </summary>
+        public void SetLastValue(object value, int index)
+        {
+            SetLastValue(value, index, false);
+        }
+
+        /// <summary>
         /// Sets the value of the element index (the whole value for -1). lockValue keeps it from
         /// being replaced by a read until UnlockValue; a read while locked is not taken.
         /// </summary>

@@ -59,6 +59,35 @@ namespace Sydefen.Definitions.Modbus
         // read as input registers, read as holding registers, nothing to read
         ReadEventObject = 200,
         ReadDeviceIdentification,
-        ResourceOperations
+        ResourceOperations,
+
+        // The Modbus TCP/UDP and WAGO components' names: reads of discrete inputs, coils, input
+        // registers (HOLD_READ) and holding registers (HOLD); writes of single and multiple coils
+        // and registers, and the same read back ("with prefix"); bits of a holding register
+        // (SINGLE_BIT_ACCESS); input registers read and a register written by mask (MASK_...).
+        INPUT = ReadDiscreteInputs,
+        COIL = ReadCoils,
+        HOLD_READ = ReadInputRegisters,
+        HOLD = ReadHoldingRegisters,
+        SINGLE_COIL = WriteSingleCoil,
+        MULTI_COIL = WriteMultipleCoils,
+        SINGLE_REGISTER = WriteSingleRegister,
+        MULTI_REGISTER = WriteMultipleRegisters,
+        SINGLE_COIL_WITH_PREFIX = COIL_IO_WRITE,
+        MULTI_COIL_WITH_PREFIX = COILS_IO_WRITE,
+        SINGLE_REGISTER_WITH_PREFIX = REGISTER_IO_WRITE,
+        MULTI_REGISTER_WITH_PREFIX = REGISTERS_IO_WRITE,
+        SINGLE_BIT_ACCESS = BIT_ACCESS_IO_WRITE,
+        MASK_READ_WITH_PREFIX = 300,
+        MASK_WRITE_WITH_PREFIX,
+
+        // The Modbus UDP component's names of the same functions.
+        WriteSingleCoilModified = COIL_IO_WRITE,
+        WriteMultipleCoilsModified = COILS_IO_WRITE,
+        WriteSingleRegisterModified = REGISTER_IO_WRITE,
+        WriteMultipleRegistersModified = REGISTERS_IO_WRITE,
+        MaskWriteRegister = SINGLE_BIT_ACCESS,
+        ReadInputRegistersModified = MASK_READ_WITH_PREFIX,
+        WriteSingleBitInRegisterModified = MASK_WRITE_WITH_PREFIX
     }
 }
