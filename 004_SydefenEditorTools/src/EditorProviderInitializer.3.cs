@@ -25,8 +25,10 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.Loxone;
     using Sydefen.ComponentProvider.Descriptions.Lua;
     using Sydefen.ComponentProvider.Descriptions.MakroPanel;
+#endif
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
     using Sydefen.ComponentProvider.Descriptions.MqttClient;
 #endif
@@ -394,13 +396,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterModbusNew()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusNewComponent", Images.GetImage("Driver-Modbus-Master_16.png"), Images.GetImage("Driver-Modbus-Master_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusNewComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusNewComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -409,13 +409,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterModbusGeneric()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusGenericComponent", Images.GetImage("Driver-Modbus-16.png"), Images.GetImage("Driver-Modbus-48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusGenericComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusGenericComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusGenericPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -17,3 +17,4 @@ namespace Sydefen.Editors.HttpPost { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.Interfaces { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.OnOffCounter { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyGroup { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }

@@ -4,6 +4,7 @@ using Sydefen.Resources;
 using Sydefen.Utils.ComPortTools;
 using System;
 using System.Collections.Generic;
+using System.IO.Ports;
 using System.Windows.Forms;
 
 namespace Sydefen.Editors.Modbus

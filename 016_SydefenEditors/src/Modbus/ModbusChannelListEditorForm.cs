@@ -34,7 +34,7 @@ namespace Sydefen.Editors.Modbus
 		/// Next ID to give a new row. It is raised past every known ID whenever a list is loaded or
 		/// imported.
 		/// </summary>
-		private int _NextEntryID = 0;
+		private long _NextEntryID = 0;
 		/// <summary>
 		/// Names the generator must avoid besides the names already in the tree. They are passed in
 		/// and handed back through EditValue.

@@ -8,7 +8,7 @@ namespace Sydefen.Definitions.Modbus
     /// settings (with the TLS options of Modbus/TCP Security), and the mode for each.
     /// </summary>
     [Serializable]
-    public class Connection
+    public class Connection : ICloneable
     {
         public ConnectionTypes ConnectionType { get; set; } = ConnectionTypes.TCPUDP;
 
@@ -46,5 +46,10 @@ namespace Sydefen.Definitions.Modbus
         public string Tcp_SlaveCertificate { get; set; } = "";
 
         public string Tcp_SlaveCertificatePassword { get; set; } = "";
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

@@ -22,6 +22,11 @@ namespace Sydefen.Definitions.Modbus
         /// <summary>
         /// The network connection, as the M2M meter component names it.
         /// </summary>
-        Tcp = TCPUDP
+        Tcp = TCPUDP,
+
+        /// <summary>
+        /// The network connection, as the connection editor names it.
+        /// </summary>
+        TCP_UDP = TCPUDP
     }
 }

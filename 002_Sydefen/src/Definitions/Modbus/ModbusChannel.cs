@@ -189,7 +189,7 @@ namespace Sydefen.Definitions.Modbus
         /// <summary>
         /// The channel reads or writes single bits of registers.
         /// </summary>
-        public bool IsBitAccess()
+        public virtual bool IsBitAccess()
         {
             return Function == ModbusFunction.BIT_ACCESS_INPUT_READ
                 || Function == ModbusFunction.BIT_ACCESS_IO_WRITE
@@ -269,5 +269,16 @@ namespace Sydefen.Definitions.Modbus
             TriggerWriteAll = other.TriggerWriteAll;
         }
         #endregion SharedPropertyCandidateEntry
+
+        /// <summary>
+        /// A copy of the channel's settings with its shared property's ID (not its values).
+        /// </summary>
+        public virtual object Clone()
+        {
+            ModbusChannel c = (ModbusChannel)Activator.CreateInstance(GetType());
+            c.CopyFrom(this);
+            c.SPID = SPID;
+            return c;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Modbus
@@ -9,6 +10,12 @@ namespace Sydefen.Definitions.Modbus
     [Serializable]
     public class ModbusChannelList : SharedPropertyCandidateDictionary<ModbusChannel>, ICloneable
     {
+        /// <summary>
+        /// Names the channel list editor does not give a new channel (the component's other
+        /// shared properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
+
         /// <summary>
         /// A new list with copies of the channels.
         /// </summary>
@@ -22,6 +29,7 @@ namespace Sydefen.Definitions.Modbus
                 c.SPID = channel.SPID;
                 copy.Add(Convert.ToString(c.GetIdentifier()), c);
             }
+            copy.UnallowedNames.AddRange(UnallowedNames);
             return copy;
         }
     }

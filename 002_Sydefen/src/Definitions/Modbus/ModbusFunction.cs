@@ -88,6 +88,18 @@ namespace Sydefen.Definitions.Modbus
         WriteMultipleRegistersModified = REGISTERS_IO_WRITE,
         MaskWriteRegister = SINGLE_BIT_ACCESS,
         ReadInputRegistersModified = MASK_READ_WITH_PREFIX,
-        WriteSingleBitInRegisterModified = MASK_WRITE_WITH_PREFIX
+        WriteSingleBitInRegisterModified = MASK_WRITE_WITH_PREFIX,
+
+        // The channel list editor's names: coils and holding registers written and read back,
+        // bits of holding registers read and written, bits of input registers read; bits of
+        // holding registers only read, or only written one register at a time.
+        Special_SingleCoilReadWrite = COIL_IO_WRITE,
+        Special_MultipleCoilsReadWrite = COILS_IO_WRITE,
+        Special_SingleHoldingRegisterReadWrite = REGISTER_IO_WRITE,
+        Special_MultipleHoldingRegistersReadWrite = REGISTERS_IO_WRITE,
+        Special_HoldingRegistersBitReadWrite = BIT_ACCESS_IO_WRITE,
+        Special_InputRegistersBitReadOnly = BIT_ACCESS_INPUT_READ,
+        Special_ReadOnlyHoldingRegistersBitAccess = 400,
+        Special_WriteOnlySingleHoldingRegisterBitAccess
     }
 }

@@ -27,6 +27,16 @@ namespace Sydefen.Definitions.Modbus
         EthernetTCP,
         EthernetUDP,
         EthernetRTU,
-        EthernetASCII
+        EthernetASCII,
+
+        // The connection editor's names: a master on the serial line (RTU), a slave on it
+        // (serving a master over RTU), a master connecting as TCP client, a slave listening as
+        // TCP server, a slave connecting as TCP client, and a master listening for its slaves.
+        Master = RTU,
+        Slave = MasterRTU,
+        ClientMaster = TCP,
+        ServerSlave = MasterTCP,
+        ClientSlave = MasterTcpClientRTU,
+        ServerMaster
     }
 }

@@ -136,6 +136,41 @@ namespace Sydefen.Definitions.Modbus
         StringLowFirst = 120,
         StringHighFirst,
         SPSTRING = StringLowFirst,
-        EIBSTRING = StringHighFirst
+        EIBSTRING = StringHighFirst,
+
+        // The channel list editor's names: the byte order by letters (AB / ABCD / ABCDEFGH as
+        // sent), a bit, text with its bytes swapped, Unix time stamps and date-times.
+        Bit = BOOLEAN,
+        Int16AB = MODBUS_INT16_BA,
+        Int16BA = MODBUS_INT16_DCBA,
+        UInt16AB = MODBUS_UINT16_BA,
+        UInt16BA = MODBUS_UINT16_DCBA,
+        Int32ABCD = MODBUS_INT32_BA,
+        Int32BADC = MODBUS_INT32_BADC,
+        Int32CDAB = MODBUS_INT32_CDAB,
+        Int32DCBA = MODBUS_INT32_DCBA,
+        UInt32ABCD = MODBUS_UINT32_BA,
+        UInt32BADC = MODBUS_UINT32_BADC,
+        UInt32CDAB = MODBUS_UINT32_CDAB,
+        UInt32DCBA = MODBUS_UINT32_DCBA,
+        Int64ABCDEFGH = MODBUS_INT64_BA,
+        Int64BADCFEHG = MODBUS_INT64_BADC,
+        Int64GHEFCDAB = MODBUS_INT64_CDAB,
+        Int64HGFEDCBA = MODBUS_INT64_DCBA,
+        UInt64ABCDEFGH = MODBUS_UINT64_BA,
+        UInt64BADCFEHG = MODBUS_UINT64_BADC,
+        UInt64GHEFCDAB = MODBUS_UINT64_CDAB,
+        UInt64HGFEDCBA = MODBUS_UINT64_DCBA,
+        Float32ABCD = MODBUS_REAL32_BA,
+        Float32BADC = MODBUS_REAL32_BADC,
+        Float32CDAB = MODBUS_REAL32_CDAB,
+        Float32DCBA = MODBUS_REAL32_DCBA,
+        Double64ABCDEFGH = MODBUS_REAL64_BA,
+        Double64BADCFEHG = MODBUS_REAL64_BADC,
+        Double64GHEFCDAB = MODBUS_REAL64_CDAB,
+        Double64HGFEDCBA = MODBUS_REAL64_DCBA,
+        StringByteSwapped = StringSw,
+        UInt32_UnixTimestamp = MODBUS_UINT32_DCBA_DATE_TIME,
+        UInt64_DateTime = MODBUS_UINT64_DCBA_DATE_TIME
     }
 }
