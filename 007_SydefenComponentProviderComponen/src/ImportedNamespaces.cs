@@ -222,3 +222,7 @@ namespace Sydefen.Utils.FileTools { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Helper { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ProtocolTools.SNMP { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Communication.Wcf { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Device { }
+namespace Sydefen.Component.Definitions.UnitTest { }
+namespace Sydefen.Component.Definitions.UnitTest.Management { }
+namespace SharedClasses.Definitions.Helper { }
