@@ -187,3 +187,23 @@ namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
 namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
 namespace Sydefen.Utils.Json { }
+// Imported by the DALI component, nothing used from them.
+namespace Sydefen.Component.Definitions.Common.CommunicationUpdateUtils { }
+namespace Sydefen.Component.Definitions.Configuration { }
+namespace Sydefen.Component.Definitions.Loading { }
+namespace Sydefen.Component.Utils.Results { }
+namespace Sydefen.ComponentProvider.Components.Dali.Features.TestLog { }
+namespace Sydefen.ComponentUtils.Dali { }
+namespace Sydefen.ComponentUtils.Keyhandling.DataAccess { }
+namespace Sydefen.ComponentUtils.Keyhandling.Files { }
+namespace Sydefen.DataPackets.Communication.DataStore { }
+namespace Sydefen.DataPackets.SimpleDataRecorder { }
+namespace Sydefen.LayerModel.Layer1.Smpl { }
+namespace Sydefen.LayerModel.Layer2.DaliSmpl { }
+namespace Sydefen.Utils.Database.AccFactory { }
+namespace Sydefen.Utils.Editor { }
+namespace Sydefen.Utils.Encoding { }
+namespace Sydefen.Utils.Generics { }
+namespace Sydefen.Utils.Security { }
+namespace Sydefen.Utils.Serializing { }
+namespace Sydefen.Utils.SocketServerProtocol.Synchronic { }

@@ -18,3 +18,4 @@ namespace Sydefen.Resources.MaximumMonitor { internal static class NamespaceMark
 namespace Sydefen.Resources.OpcDaClient { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.PropertyCategory { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.Weather { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Utils.Messages { internal static class NamespaceMarker { } }

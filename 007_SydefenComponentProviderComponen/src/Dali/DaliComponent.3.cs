@@ -22,7 +22,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
         /// </summary>
         /// <param name="channel"></param>
         /// <param name="testToStart"></param>
-        private void SetTestState(DaliChannel channel, DaliTestCommands testToStart, bool batchTriggered, bool externalTriggered, bool setFromStateObject, bool setFromPartialDuration )
+        private void SetTestState(DaliChannel channel, DaliTestCommands testToStart, bool batchTriggered, bool externalTriggered = false, bool setFromStateObject = false, bool setFromPartialDuration = false)
         {
             if (channel == null)
             {

@@ -326,7 +326,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
         /// are still waiting, it reports waiting. Otherwise it clears the "batch active" output and
         /// resets the test type to Undefined.
         /// </summary>
-        private void CheckAndPrintCurrentRunningTests(bool newGroupStarted, byte group)
+        private void CheckAndPrintCurrentRunningTests(bool newGroupStarted, byte group = 0)
         {
             try
             {

@@ -665,7 +665,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
         {
             // If the stored value is missing or not a DaliChannelList, the existing channel list
             // is kept unchanged.
-            object tempObject = base.ConfigValuesLoad("DaliChannels");
+            object tempObject = this.ConfigValuesLoad("DaliChannels");
             DaliChannelList tempList = tempObject as DaliChannelList;
             if (tempList != null)
             {

@@ -24,7 +24,9 @@ namespace Sydefen.ComponentProvider.Components.Dali
     {
         #region variables
 
+#if REPEATED_DEFINITIONS // DaliComponent.8.cs holds this enum
         private enum RuntimeValueToStore { OperatingTimes, FirstDurationTestFlags };
+#endif
 
         #endregion variables
 

@@ -105,10 +105,10 @@ namespace Sydefen.ComponentProvider.Components.Dali
             channel.PartialDurationTestState = PartialDurationTestStates.CheckingBatCharge;
 
             //start battery test for real information
-            SetTestState(channel, DaliTestCommands.none, testFailure: false, testSuccessful: false, testPartial: false, ignoreInvalidTestStateCultureChange: true);
+            SetTestState(channel, DaliTestCommands.none, false, false, false, true);
             // The return keeps this intermediate result out of the log, the batch counts and the
             // summary. Only the battery answer that follows completes the partial duration test.
-            StartTest(channel, DaliTestCommands.PeriodicBatteryChargeTest, resetTestState: false, finishedTestOnFailure: true, wantsCytezaResult: false);
+            StartTest(channel, DaliTestCommands.PeriodicBatteryChargeTest, false, true, false);
             return;
           }
           else

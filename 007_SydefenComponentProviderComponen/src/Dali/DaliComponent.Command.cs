@@ -24,6 +24,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
 {
 	public partial class DaliComponent : SydefenComponent, IDataStoreAccess, IDataConfigAccess
 	{
+#if REPEATED_DEFINITIONS // an older form of the properties and fields that DaliComponent.cs and DaliComponent.8.cs hold
 		#region Property and Properties handling
 		public EmailAccountData _PropertyEmailAccountSettings { get; set; }
 		public string _PropertyEmailSendTo { get; set; }
@@ -164,6 +165,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
 		private object DelayedDataToManagerData_LOCK;
 		#endregion
 		#endregion
+#endif
 
 		#region Init + CleanUp
 		/// <summary>
@@ -702,7 +704,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
 
 							// The device address minus one is ORed into the low bits of the
 							// simulated response word.
-							uint testStateDataB = 0x7F001000 | (item.Address - 1);
+							uint testStateDataB = 0x7F001000 | (uint)(item.Address - 1);
 							ProcessResponse(testStateDataB, DateTime.Now, item);
 
 							SimpleTrace.Info("channel " + item.GetName() + " send bat state result");
@@ -712,7 +714,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
 								continue;
 
 
-							uint testStateDataF = 0x7F000100 | (item.Address - 1);
+							uint testStateDataF = 0x7F000100 | (uint)(item.Address - 1);
 							ProcessResponse(testStateDataF, DateTime.Now, item);
 
 							SimpleTrace.Info("channel " + item.GetName() + " send function test result");
@@ -723,7 +725,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
 								continue;
 
 
-							uint testStateData = 0x5A000400 | (item.Address - 1);
+							uint testStateData = 0x5A000400 | (uint)(item.Address - 1);
 							ProcessResponse(testStateData, DateTime.Now, item);
 
 							SimpleTrace.Info("channel " + item.GetName() + " send discharge result");

@@ -7,7 +7,7 @@ using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using Sydefen.Resources;
 using Sydefen.Utils.Sorting;
-using Sydefen.Editors.Channel;
+//using Sydefen.Editors.Channel; // holds nothing; a namespace of that name would hide the Channel types of the other editors
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Dali;
 using DevExpress.XtraTreeList.Columns;
@@ -401,6 +401,12 @@ namespace Sydefen.Editors.Dali
             treeList1.EndUnboundLoad();
             treeList1.ResumeLayout();
             treeList1.Refresh();
+        }
+
+        // The designer wires the cell editors to this handler; the edited values are taken from
+        // the tree when the form closes.
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

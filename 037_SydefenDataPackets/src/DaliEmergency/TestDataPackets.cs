@@ -20,6 +20,9 @@ namespace Sydefen.DataPackets.DaliEmergency
         /// </summary>
         private DateTime _TimeStamp;
 
+        public DaliManagerTcdp() { }
+        public DaliManagerTcdp(PPCID eisid) : base(eisid) { }
+
         [DataMember]
         public List<byte> ChannelGroups { get; set; }
 
@@ -106,6 +109,9 @@ namespace Sydefen.DataPackets.DaliEmergency
         // The DALI manager view's names of the same packets.
         History = ReloadHistory,
         BatchHistory = ReloadBatchHistory,
+        // The DALI manager component's names of the same packets.
+        HistoryList = ReloadHistory,
+        BatchHistoryList = ReloadBatchHistory,
     }
 
     /// <summary>
@@ -188,5 +194,22 @@ namespace Sydefen.DataPackets.DaliEmergency
         CTCSendBatteryRequest = TriggerDeviceBatteryTest,
         CTCChangeGroup = TriggerGroupChange,
         CTCRefreshDevice = TriggerReport,
+        // The DALI component's names of the same commands (DEC: from a DALI device's display).
+        DEC_Comp_Dali_Device_CmdOffTest = TriggerDeviceStopp,
+        DEC_Comp_Dali_Device_CmdFuncTest = TriggerDeviceFunctionTest,
+        DEC_Comp_Dali_Device_CmdDurTest = TriggerDeviceDurationTest,
+        DEC_Comp_Dali_Device_CmdCheckBattery = TriggerDeviceBatteryTest,
+        DEC_Comp_Dali_Device_CmdSetOperatingTime = ResetOperatingTimes,
+        DEC_Comp_Dali_Device_CmdSetFirstDurationTest = ResetDurationCycles,
+        DEC_Comp_Dali_Device_CmdSetChannelGroup = TriggerGroupChange,
+        DEC_Comp_Dali_Device_ExportCSV = TriggerReport,
+        /// <summary>
+        /// Commands of a display for a DALI light (not emergency lighting), which the component
+        /// takes without acting on them.
+        /// </summary>
+        SetDimmLevel,
+        ChangeMaxDimmValue,
+        DimmUpDown,
+        SetLight,
     }
 }

@@ -167,7 +167,7 @@ namespace Sydefen.ComponentProvider.Descriptions.Dali
             // value.
             EditorsProvider.Singleton.RegisterEditorDescriptor("DaliComponent.DaliChannels", typeof(DaliChannelListEditorDescriptor));
             EditorsProvider.Singleton.RegisterEditorDescriptor("DaliComponent.EMailSettings", typeof(EmailAccountEditorDescriptor));
-            EditorsProvider.Singleton.RegisterEditorDescriptor("DaliComponent.MailEncoding", typeof(EditorDescriptorEncoding));
+            EditorsProvider.Singleton.RegisterEditorDescriptor("DaliComponent.MailEncoding", typeof(Sydefen.Editors.EMailer.EditorDescriptorEncoding));
             // The misspelling "CsvSeperator" must be kept as it is, because it is the property
             // name used in the descriptions and in the sort order.
             EditorsProvider.Singleton.RegisterEditorDescriptor("DaliComponent.CsvSeperator", typeof(EditorDescriptorCommonSeparator));

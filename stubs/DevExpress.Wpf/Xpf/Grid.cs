@@ -20,10 +20,7 @@ using DevExpress.Data;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid.TreeList;
 
-namespace DevExpress.Data
-{
-    public enum ColumnSortOrder { None, Ascending, Descending }
-}
+// DevExpress.Data.ColumnSortOrder is the WinForms stand-in's (one DevExpress.Data for both sides).
 
 namespace DevExpress.Xpf.Grid
 {
@@ -320,6 +317,7 @@ namespace DevExpress.Xpf.Grid
 
         public event CustomColumnSortEventHandler CustomColumnSort;
         public event RowAllowEventHandler GroupRowExpanding;
+        public event RowAllowEventHandler GroupRowCollapsing;
 
         internal RowData RowDataOf(object item) => item != null && _RowData.TryGetValue(item, out var data) ? data : new RowData(item, Items.IndexOf(item)) { View = View };
 
@@ -341,6 +339,9 @@ namespace DevExpress.Xpf.Grid
         public object GetRow(int rowHandle) => rowHandle >= 0 && rowHandle < Items.Count ? Items[rowHandle] : null;
 
         public void RefreshData() => Items.Refresh();
+
+        /// <summary>Groups by the field; the flag (merge with the grouping there is) is not kept apart.</summary>
+        public void GroupBy(string fieldName, bool merge) => GroupBy(fieldName);
 
         public void GroupBy(string fieldName)
         {

@@ -15,7 +15,7 @@ namespace Sydefen.Definitions.Dali
         /// Row id in the test history.
         /// </summary>
         [DataMember]
-        public int DBID { get; set; }
+        public long DBID { get; set; }
 
         [DataMember]
         public string DeviceName { get; set; }

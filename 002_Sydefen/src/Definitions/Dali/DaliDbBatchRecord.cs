@@ -14,7 +14,7 @@ namespace Sydefen.Definitions.Dali
         /// Row id in the batch history.
         /// </summary>
         [DataMember]
-        public int DBID { get; set; }
+        public long DBID { get; set; }
 
         [DataMember]
         public byte TestGroup { get; set; }

@@ -15,5 +15,11 @@ namespace Sydefen.Definitions.Dali
         /// </summary>
         [DataMember]
         public bool BatchRunning { get; set; }
+
+        /// <summary>
+        /// The test the running batch starts on its devices.
+        /// </summary>
+        [DataMember]
+        public DaliTestCommands CurrentBatchCommandType { get; set; }
     }
 }

@@ -1,7 +1,8 @@
 namespace Sydefen.Definitions.Dali
 {
     /// <summary>
-    /// Tests a DALI emergency-lighting device runs.
+    /// Tests a DALI emergency-lighting device runs. The DALI component sends the number of the test
+    /// as the command of most gateways (None 0 stops the running test).
     /// </summary>
     public enum DaliTestCommands
     {
@@ -20,6 +21,18 @@ namespace Sydefen.Definitions.Dali
         /// A test of a record whose kind is not known.
         /// </summary>
         Unknown,
+        /// <summary>
+        /// A running test stopped on request (the stop trigger, a stopped batch).
+        /// </summary>
+        Stop,
+        /// <summary>
+        /// The device is in emergency operation (a state message, not a test started here).
+        /// </summary>
+        EmergencyMode,
+        /// <summary>
+        /// A batch of tests from a list the DALI manager sent (StartTestsFromHistory).
+        /// </summary>
+        CustomList,
         // The names the DALI manager's views and records give the same tests.
         FunctionTest = StartFunctionTest,
         FunctionalTest = StartFunctionTest,
@@ -31,6 +44,35 @@ namespace Sydefen.Definitions.Dali
         BatteryTest = BatteryCheck,
         BatterieTest = BatteryCheck,
         BatteryStateRequest = BatteryCheck,
-        DALI_BT = BatteryCheck
+        DALI_BT = BatteryCheck,
+        BattStateRequest = BatteryCheck,
+
+        // The DALI component's names of the same tests and states, from its several versions.
+        NoTest = None,
+        none = None,
+        Undefined = None,
+        Invalid = None,
+        DaliTestInvalid = None,
+        TestStopped = Stop,
+        FuncTest = StartFunctionTest,
+        FT = StartFunctionTest,
+        FUNCTIONAL = StartFunctionTest,
+        Functional = StartFunctionTest,
+        EmergencyLightFunction = StartFunctionTest,
+        FuncDur = StartDurationTest,
+        DT = StartDurationTest,
+        DISCHARGE = StartDurationTest,
+        Duration = StartDurationTest,
+        EmergencyDuration = StartDurationTest,
+        PartDur = PartialTest,
+        PT = PartialTest,
+        PARTIAL_DURATION = PartialTest,
+        PartialDuration = PartialTest,
+        EmergencyPartialDuration = PartialTest,
+        Batt_Check = BatteryCheck,
+        ST = BatteryCheck,
+        BATTERY = BatteryCheck,
+        BatteryRequest = BatteryCheck,
+        PeriodicBatteryChargeTest = BatteryCheck
     }
 }

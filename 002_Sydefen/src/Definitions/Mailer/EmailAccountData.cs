@@ -10,7 +10,7 @@ namespace Sydefen.Definitions.Mailer
     /// encrypted with the mailer key (Crypto.GetEmailerKey).
     /// </summary>
     [Serializable]
-    public class EmailAccountData
+    public class EmailAccountData : ICloneable
     {
         #region Sender
         [XmlIgnore]
@@ -137,5 +137,13 @@ namespace Sydefen.Definitions.Mailer
             return string.IsNullOrEmpty(cipher) ? string.Empty : Crypto.DecryptStringAES(cipher, Crypto.GetEmailerKey());
         }
         #endregion
+
+        /// <summary>
+        /// A copy the account editor edits (all values are plain values).
+        /// </summary>
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

@@ -1,3 +1,4 @@
+using Sydefen.Definitions;
 using DevExpress.Xpf.Core;
 using Sydefen.Editors.FontEditor;
 using Sydefen.Utils.WpfUtils;

@@ -1,0 +1,13 @@
+namespace Sydefen.DescriptionsLanguage
+{
+    /// <summary>
+    /// The texts of the descriptions that name their resources through this class
+    /// (BaseDescriptions.PDRes): the display names and help texts of this assembly's PDRes resources.
+    /// </summary>
+    public static class BaseDescriptions
+    {
+        public class PDRes : Sydefen.ComponentProvider.Descriptions.PDRes
+        {
+        }
+    }
+}
