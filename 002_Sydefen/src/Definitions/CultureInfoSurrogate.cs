@@ -52,5 +52,28 @@ namespace Sydefen.Definitions
             return Ci.DisplayName;
         }
         #endregion Methods
+
+        /// <summary>
+        /// Converts a surrogate to and from the culture's name (e.g. "de-DE").
+        /// </summary>
+        public class CultureInfoSurrogateConverter : System.ComponentModel.TypeConverter
+        {
+            public override bool CanConvertFrom(System.ComponentModel.ITypeDescriptorContext context, Type sourceType)
+            {
+                return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+            }
+
+            public override object ConvertFrom(System.ComponentModel.ITypeDescriptorContext context, CultureInfo culture, object value)
+            {
+                string name = value as string;
+                return name != null ? Create(CultureInfo.GetCultureInfo(name).LCID) : base.ConvertFrom(context, culture, value);
+            }
+
+            public override object ConvertTo(System.ComponentModel.ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+            {
+                CultureInfoSurrogate surrogate = value as CultureInfoSurrogate;
+                return destinationType == typeof(string) && surrogate != null ? surrogate.Ci.Name : base.ConvertTo(context, culture, value, destinationType);
+            }
+        }
     }
 }

@@ -17,6 +17,11 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
     /// </summary>
     public class ChargeStationMailer
     {
+        /// <summary>
+        /// 120 minutes: the default of the load management's update and deactivation intervals.
+        /// </summary>
+        public const int Interval120Min = 120;
+
         public DebuEventReceivedDelegate OnDebug;
         public class DebugEventArgs : EventArgs
         {
@@ -83,7 +88,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
             OnDebug?.Invoke(new DebugEventArgs(message, trace, verboseOnly));
         }
 
-        public void SendSummaryFiles(SortedDictionary<int, List<int>> monthsPerYears, bool sendStationsSummary, bool sendUsersSummary, bool sendMeterSummary, bool zipFiles)
+        public void SendSummaryFiles(SortedDictionary<int, List<int>> monthsPerYears, bool sendStationsSummary, bool sendUsersSummary, bool sendMeterSummary, bool zipFiles = false)
         {
             // Returns early, without queueing, when no admin address is configured or no period is
             // given.

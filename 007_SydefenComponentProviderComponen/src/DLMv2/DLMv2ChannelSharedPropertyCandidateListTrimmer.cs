@@ -1,8 +1,9 @@
 using Sydefen.Definitions.SharedPropertyCandidate;
-using Communication = Sydefen.Component.Definitions.Communication;
 using Common = Sydefen.Definitions.Common;
 namespace Sydefen.ComponentProvider.Components.DLMv2
 {
+    // Inside the namespace, so that the alias is found before the namespace Sydefen.Communication.
+    using Communication = Sydefen.Component.Definitions.Communication;
     using Sydefen.Definitions;
     using Sydefen.Definitions.DLMv2;
     using System;

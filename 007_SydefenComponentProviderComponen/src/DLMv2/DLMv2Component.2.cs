@@ -22,6 +22,9 @@ using Sydefen.Component.Definitions.Types;
 
 namespace Sydefen.ComponentProvider.Components.DLMv2
 {
+    // The load management's names; the Modbus and mailer definitions imported here have their own.
+    using HelperFunctions = Sydefen.Definitions.DLMv2.HelperFunctions;
+
     public partial class DLMv2Component : SydefenComponent, IDataConfigAccess, IDataStoreAccess
     {
         #region Components and Properties

@@ -7,7 +7,7 @@ using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions.Common;
 
 using Sydefen.Definitions.DLMv2;
-using ChannelData = Sydefen.Definitions.DLMv2.ChannelData;
+using ChannelData = Sydefen.ComponentUtils.DLMv2.DlmChannelData;
 using Sydefen.Definitions.OCPP;
 
 using Sydefen.Definitions;
@@ -18,6 +18,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
 {
     public partial class DLMv2Component : SydefenComponent, IDataConfigAccess, IDataStoreAccess
     {
+#if REPEATED_DEFINITIONS
         public ChannelList _Property_Channels
         {
             get;
@@ -35,6 +36,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
             get;
             set;
         }
+#endif
 
 
         /// <summary>
@@ -55,6 +57,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
         }
 
 
+#if REPEATED_DEFINITIONS
         public CultureInfoSurrogate _Property_Culture
         {
             get;
@@ -103,6 +106,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
             get;
             set;
         }
+#endif
 
         public bool _Property_EnableMailer
         {
@@ -117,6 +121,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
         }
 
 
+#if REPEATED_DEFINITIONS
         public bool _Property_DriverOnOff
         {
             get;
@@ -171,6 +176,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
             get;
             set;
         }
+#endif
 
         public SendMailsConfiguration _Property_SendMailsConfiguration
         {
@@ -256,11 +262,13 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
             }
         }
 
+#if REPEATED_DEFINITIONS
         private bool DriverActivated = false;
 
         private Dictionary<int, string> _fullHirarchiecalNames;
 
         private Dictionary<string, IdTagData> IdTags;
+#endif
 
         /// <summary>
         /// Registers every configurable property with its type, permission and default value. The

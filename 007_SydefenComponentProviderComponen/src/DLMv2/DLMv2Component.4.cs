@@ -29,6 +29,9 @@ using Sydefen.ComponentUtils.DLMv2;
 
 namespace Sydefen.ComponentProvider.Components.DLMv2
 {
+    // The load management's names; the Modbus and mailer definitions imported here have their own.
+    using HelperFunctions = Sydefen.Definitions.DLMv2.HelperFunctions;
+
     public partial class DLMv2Component : SydefenComponent, IDataConfigAccess, IDataStoreAccess
     {
         #region Translation
@@ -201,7 +204,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                     string errorMessage;
                     // A failed export is reported only in the debug property. Exceptions are
                     // swallowed by the outer catch.
-                    if (HelperFunctions.ExportCsv(csvFilename, _mqttClientChannelList, false, "", out errorMessage))
+                    if (Sydefen.Definitions.MqttClient.HelperFunctions.ExportCsv(csvFilename, _mqttClientChannelList, false, "", out errorMessage))
                         PrintMessageToDebugSp("Export of MQTT topics to file <" + csvFilename + "> done.");
                     else
                         PrintMessageToDebugSp("Export of MQTT topics to file <" + csvFilename + "> failed: " + errorMessage);

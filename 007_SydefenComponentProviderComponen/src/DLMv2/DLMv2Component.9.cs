@@ -34,6 +34,9 @@ using System.Threading.Tasks;
 
 namespace Sydefen.ComponentProvider.Components.DLMv2
 {
+    // The load management's names; the Modbus and mailer definitions imported here have their own.
+    using HelperFunctions = Sydefen.Definitions.DLMv2.HelperFunctions;
+
     public partial class DLMv2Component : SydefenComponent, IDataConfigAccess, IDataStoreAccess
     {
         private ConcurrentQueue<MqttQueueObject> _mqttQueue = new ConcurrentQueue<MqttQueueObject>();

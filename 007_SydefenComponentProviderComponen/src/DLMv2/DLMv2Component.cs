@@ -1,6 +1,7 @@
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentUtils.DlmBridge;
+using Sydefen.Definitions.DlmBridge;
 using Sydefen.ComponentUtils.DLMv2;
 using Sydefen.ComponentUtils.Mqtt;
 using Sydefen.ComponentUtils.OCPP;
@@ -859,7 +860,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
         private void InitMailer()
         {
 
-            _mailer = new ChargeStationMailer(_PropertyEmailAccountSettings, _PropertyEmailSendToUnknownUser, IdTags, subFolder: HistorySubfolder);
+            _mailer = new ChargeStationMailer(_PropertyEmailAccountSettings, _PropertyEmailSendToUnknownUser, IdTags, historySubfolder: HistorySubfolder);
             _mailer.OnDebug += _mailer_OnDebug;
             _mailer.Init();
 

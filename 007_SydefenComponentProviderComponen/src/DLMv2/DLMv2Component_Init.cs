@@ -1,4 +1,3 @@
-using Communication = Sydefen.Component.Definitions.Communication;
 using Common = Sydefen.Definitions.Common;
 using Definitions = Sydefen.Definitions;
 using System.Collections.Generic;
@@ -6,6 +5,8 @@ using Sydefen.Definitions.DLMv2;
 
 namespace Sydefen.ComponentProvider.Components.DLMv2
 {
+    // Inside the namespace, so that the alias is found before the namespace Sydefen.Communication.
+    using Communication = Sydefen.Component.Definitions.Communication;
     public partial class DLMv2Component : Component.Definitions.SydefenComponent, Component.Definitions.IDataConfigAccess, Component.Definitions.IDataStoreAccess
     {
         public partial class SpInfos

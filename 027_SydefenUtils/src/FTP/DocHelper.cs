@@ -12,9 +12,13 @@ namespace Sydefen.Utils.FTP
         DotNetFtpWebRequestNoEncryption = 0x00,
         DotNetFtpWebRequestEncryption = 0x01,
         FluentFtpNoEncryption = 0x02,
+        Plain = FluentFtpNoEncryption,
         FluentFtpExplicitEncryption = 0x03,
+        FtpsExplicit = FluentFtpExplicitEncryption,
         FluentFtpImplicitEncryption = 0x04,
+        FtpsImplicit = FluentFtpImplicitEncryption,
         RenciSsh = 0x05,
+        Sftp = RenciSsh,
     }
 
     public enum DownloadType

@@ -13,7 +13,7 @@ namespace Sydefen.Definitions.ChargeHistoryBridge
     [DataContract]
     public class ChargeHistoryBridgeData
     {
-        public ChargeHistoryBridgeData(ChargeHistoryBridgeDataSender sender, string idTagOrStationName, bool isStationName)
+        public ChargeHistoryBridgeData(ChargeHistoryBridgeDataSender sender, string idTagOrStationName, bool isStationName = false)
         {
             Sender = sender;
             IdTagOrStationName = idTagOrStationName;

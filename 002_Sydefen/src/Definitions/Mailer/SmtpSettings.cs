@@ -7,7 +7,7 @@ namespace Sydefen.Definitions.Mailer
     {
         public SmtpSettings(string ServerName, int Port, bool SmtpAuth, bool UseTlsOrSsl, bool PopBeforeSmtp,
             string FromAddress, string FromName, string UserName, string UserPassword, int SendDelay,
-            bool DeleteAttachmentAfterSend)
+            bool DeleteAttachmentAfterSend = false)
         {
             this.ServerName = ServerName;
             this.Port = Port;

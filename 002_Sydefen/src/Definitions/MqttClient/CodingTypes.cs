@@ -13,6 +13,7 @@ namespace Sydefen.Definitions.MqttClient
         UTF8 = String,
         FriendlyText = String,
         JsonString = String,
+        PLAIN = String,
 
         JSON = 1,
         StringJSON = JSON,

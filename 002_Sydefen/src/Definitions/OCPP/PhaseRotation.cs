@@ -4,13 +4,14 @@ namespace Sydefen.Definitions.OCPP
     /// How the phases L1, L2, L3 of a charge point are wired to the phases of the grid, written as
     /// the grid phases of the charge point's L1, L2, L3 (IEC 61851-2 order numbers). The channel
     /// editor names them by the numbers, the load management by the phase names and the OCPP
-    /// component by the movement of the phases; each row of names is one value.
+    /// component by the movement of the phases; each row of names is one value. Default (not set)
+    /// is a value of its own, which the load management treats like L1L2L3.
     /// </summary>
     public enum PhaseRotation
     {
+        Default,
         IEC61851_2_123,
         L1L2L3 = IEC61851_2_123,
-        Default = IEC61851_2_123,
         /// <summary>L1 stays, L2 and L3 swap.</summary>
         IEC61851_2_132,
         L1L3L2 = IEC61851_2_132,

@@ -1,0 +1,12 @@
+namespace Sydefen.Definitions.Common.PropertyAttributeObjects
+{
+    /// <summary>
+    /// How a change of a value is handled.
+    /// </summary>
+    public enum ePropertyValueChangeHandling
+    {
+        None,
+        InvokeMethod,
+        SetProperty,
+    }
+}
