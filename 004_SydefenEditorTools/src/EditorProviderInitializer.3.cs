@@ -443,7 +443,6 @@ namespace Sydefen.Editor.Tools
             // The DLMv2 namespace declares classes with the same names as those in the imported
             // DLM namespace. It is not in the using list, so its classes are written with a
             // qualified name. A using directive for DLMv2 would make these names ambiguous.
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ComponentProvider.Descriptions.DLMv2.DLMComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DLMv2Component", propertyDescription.GetPropertyDescriptionBag());
@@ -451,6 +450,7 @@ namespace Sydefen.Editor.Tools
             // This is qualified for the same reason as the description class above. It must stay
             // qualified, or the DLM editor infos would be initialised a second time instead of the
             // DLMv2 ones.
+#if UNBUILT_038_DESCRIPTION
             ComponentProvider.Descriptions.DLMv2.DLMPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }

@@ -515,6 +515,23 @@ namespace DevExpress.XtraTreeList
             SortLevel(base.Nodes, column);
         }
 
+        /// <summary>Sorts the children of node (null: the top level) by the column, and their children too when recursive.</summary>
+        public void Sort(TreeListNode node, TreeListColumn column, SortOrder order, bool recursive)
+        {
+            SortOrder old = column.SortOrder;
+            column.SortOrder = order;
+            TreeNodeCollection level = node == null ? base.Nodes : node.Nodes.Inner;
+            if (recursive) SortLevel(level, column);
+            else
+            {
+                List<TreeListNode> list = level.OfType<TreeListNode>().ToList();
+                list.Sort((a, b) => (order == SortOrder.Descending ? -1 : 1) * Comparer.Default.Compare(a.GetValue(column)?.ToString(), b.GetValue(column)?.ToString()));
+                level.Clear();
+                foreach (TreeListNode n in list) level.Add(n);
+            }
+            column.SortOrder = old;
+        }
+
         void SortLevel(TreeNodeCollection level, TreeListColumn column)
         {
             List<TreeListNode> list = level.OfType<TreeListNode>().ToList();

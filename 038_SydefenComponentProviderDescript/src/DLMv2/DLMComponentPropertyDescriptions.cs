@@ -1,4 +1,6 @@
-using Sydefen.ComponentProvider.Descriptions.Resources;
+// The resources are PDRes of Sydefen.ComponentProvider.Descriptions: a namespace Descriptions.Resources
+// would hide Sydefen.Resources from the other descriptions, which name it as Resources.
+// using Sydefen.ComponentProvider.Descriptions.Resources;
 using Sydefen.Definitions;
 using Sydefen.Definitions.ValidationRules;
 using Sydefen.Resources.PropertyGroup;

@@ -77,6 +77,11 @@ namespace Sydefen.Definitions.DLMv2
         public double ReductionThreshold { get; set; } = 1;
 
         /// <summary>
+        /// Smallest change of the assigned current in A that is sent to the station.
+        /// </summary>
+        public double MinimumDifference { get; set; } = 1;
+
+        /// <summary>
         /// Current a distribution keeps back (not shared) in A.
         /// </summary>
         public double BackupCurrent { get; set; }
@@ -606,6 +611,7 @@ namespace Sydefen.Definitions.DLMv2
             MaxCurrent = other.MaxCurrent;
             MinCurrent = other.MinCurrent;
             ReductionThreshold = other.ReductionThreshold;
+            MinimumDifference = other.MinimumDifference;
             BackupCurrent = other.BackupCurrent;
             ShareUnusedCurrent = other.ShareUnusedCurrent;
             PreserveMinimumCurrent = other.PreserveMinimumCurrent;
