@@ -12,6 +12,7 @@ namespace Sydefen.Utils.FTP
         DotNetFtpWebRequestNoEncryption = 0x00,
         DotNetFtpWebRequestEncryption = 0x01,
         FluentFtpNoEncryption = 0x02,
+        Plain = FluentFtpNoEncryption,
         FluentFtpExplicitEncryption = 0x03,
         FluentFtpImplicitEncryption = 0x04,
         RenciSsh = 0x05,

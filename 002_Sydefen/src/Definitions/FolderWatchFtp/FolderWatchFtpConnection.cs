@@ -30,7 +30,7 @@ namespace Sydefen.Definitions.FolderWatchFtp
         /// <summary>
         /// With encryption: explicit TLS (AUTH TLS), else implicit.
         /// </summary>
-        public bool EncryptionExplicit { get; set; }
+        public bool EncryptionExplicit { get; set; } = true;
 
         public bool AcceptAnyCert { get; set; }
 
