@@ -7,6 +7,7 @@ using Sydefen.Definitions.Common;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Component.Definitions;
 using Sydefen.Definitions;
+using DataPoint = Sydefen.Definitions.DataPoint;
 
 namespace Sydefen.ComponentProvider.Components
 {

@@ -187,3 +187,20 @@ namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
 namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
 namespace Sydefen.Utils.Json { }
+// Imported by the devices family (HoneywellMbSecure), nothing used from them.
+namespace Sydefen.DataPackets.HoneywellMbSecure { }
+// Imported with "using static" by the MB-Secure component, nothing used from it.
+namespace Sydefen.ComponentProvider.Components.LCN { internal static class LcnComponent { } }
+namespace Sydefen.Component.Definitions.Logging { }
+namespace Sydefen.Component.Definitions.SP_Handler { }
+namespace Sydefen.Component.ComponentModel { }
+namespace Sydefen.Component.Resources { }
+namespace Component.Utils.ChartUtils { }
+// Imported by the ESPA-X host, nothing used from them.
+namespace Sydefen.Component.Facade.Definitions { }
+namespace Sydefen.ComponentUtils.ComponentHelper.SydefenComponentProperty { }
+namespace Sydefen.Layer.Communication.Definitions.Communication { }
+namespace Sydefen.Component.Communication.Attributes { }
+namespace Sydefen.Component.Communication.DataPackages { }
+namespace Sydefen.Component.Definitions.EagleDataStoreCommunication { }
+namespace Sydefen.Component.Communication.DataPackages.EspaXHost { }

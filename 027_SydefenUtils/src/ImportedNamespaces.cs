@@ -15,3 +15,6 @@ namespace Sydefen.Utils.IEC60870 { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Http { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MethodHelpers { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Calculation { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDebugMessageReceivedEventArgsNS { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDoorObjectsNS { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureObjectsNS { internal static class NamespaceMarker { } }

@@ -445,7 +445,7 @@ public partial class EspaXHostComponent
             String errorReason = null;
             String friendlyProcessPrompts = null;
             SharedProperty sp_error = this.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(chan.Name, "", "SpSuffixErrorLastCall"));
-            if (_EspaWrapper.Process_RequestStart(processReference, chan, ref friendlyProcessPrompts, ref request, ref response, ref errorReason))
+            if (_EspaWrapper.Process_RequestStart(processReference, chan, out friendlyProcessPrompts, out request, out response, out errorReason))
             {
                 chan.ProcessInProgress = true;
                 if (sp_error != null)

@@ -3,6 +3,8 @@ using Sydefen.ComponentModel;
 using Sydefen.Definitions.HoneywellMbSecure;
 using Newtonsoft.Json;
 using Sydefen.Utils.HoneywellMbSecure;
+using DoorGetStateResponse = Sydefen.Utils.HoneywellMbSecure.DoorGetStateResponse;
+using PeripheralGetStatusResponse = Sydefen.Utils.HoneywellMbSecure.PeripheralGetStatusResponse;
 
 namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
 {

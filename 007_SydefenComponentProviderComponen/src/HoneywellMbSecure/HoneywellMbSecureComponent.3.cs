@@ -4,6 +4,7 @@ using Sydefen.Definitions;
 using Sydefen.Component.Definitions;
 
 using Sydefen.Definitions.HoneywellMbSecure;
+using static Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureConstants;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Utils;
 

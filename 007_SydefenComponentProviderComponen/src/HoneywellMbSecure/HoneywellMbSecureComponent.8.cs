@@ -521,7 +521,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                         // registration request never carries more than 30 channel ids; the list is
                         // cleared afterwards so the next batch starts empty. Example: 65 ids give
                         // two full requests of 30 here and one request of 5 after the loop.
-                        if (!this._mbSecure.Events_Register("Register for events: " + eventType + " (" + eventSubType + ")", this._mbSecure.GetRegistration(eventType, eventSubType, GetIdList(idsToRegister)), ref uri, ref reqStr, ref timeOut))
+                        if (!this._mbSecure.Events_Register("Register for events: " + eventType + " (" + eventSubType + ")", this._mbSecure.GetRegistration(eventType, eventSubType, GetIdList(idsToRegister)), out uri, out reqStr, out timeOut))
                         {
                             this.PrintMessageToDebugSp("Error registering for events: " + eventType + " (" + eventSubType + "): uri = " + uri, true, false, false);
                         }
@@ -534,7 +534,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                 if (idsToRegister.Count > 0)
                 {
                     String lastUri = null;
-                    if (!this._mbSecure.Events_Register("Register for events: " + eventType + " (" + eventSubType + ")", this._mbSecure.GetRegistration(eventType, eventSubType, GetIdList(idsToRegister)), ref lastUri, ref reqStr, ref timeOut))
+                    if (!this._mbSecure.Events_Register("Register for events: " + eventType + " (" + eventSubType + ")", this._mbSecure.GetRegistration(eventType, eventSubType, GetIdList(idsToRegister)), out lastUri, out reqStr, out timeOut))
                     {
                         this.PrintMessageToDebugSp("Error registering for events: " + eventType + " (" + eventSubType + "): uri = " + lastUri, true, false, false);
                     }

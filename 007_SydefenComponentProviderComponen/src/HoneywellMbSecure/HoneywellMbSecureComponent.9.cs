@@ -7,6 +7,9 @@ using Sydefen.Utils;
 using Sydefen.Resources;
 using Sydefen.Utils.HoneywellMbSecure;
 using Sydefen.Definitions.HoneywellMbSecure;
+using InputGetStateResponse = Sydefen.Utils.HoneywellMbSecure.InputGetStateResponse;
+using PirGetStateResponse = Sydefen.Utils.HoneywellMbSecure.PirGetStateResponse;
+using SmokeDetectorGetStateResponse = Sydefen.Utils.HoneywellMbSecure.SmokeDetectorGetStateResponse;
 
 namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
 {

@@ -4,6 +4,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
     using Sydefen.Definitions;
     using Sydefen.Definitions.HoneywellMbSecure;
     using Sydefen.Definitions.Info;
+    using Sydefen.Resources;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -421,7 +422,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
 
                     // Only Partition-class channels receive these access-point and trigger
                     // properties.
-                    if (ch.ClassName == ClassNames.Partition)
+                    if (ch.ClassName == ClassNames.Area)
                     {
                         sSPName = HelperFunctions.GetSpNameFromPartitionMemberChannelName(ch, owner, "SpNameSuffix_AccessPoint_RangeTestStart");
                         AddExtraSPChannel(sSPName, component, cci, ch, "SpNameSuffix_AccessPoint_RangeTestStart");
@@ -583,7 +584,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                     AddExtraSPChannel(sSPName, component, cci, ch, "SpNameSuffix_OmitStateOmitWhenUnsetOrPartialSet");
 
                     // Only Area-class channels receive these alarm-state properties.
-                    if (ch.ClassName == ClassNames.Area)
+                    if (ch.ClassName == ClassNames.Partition)
                     {
                         sSPName = HelperFunctions.GetSpNameFromPartitionMemberChannelName(ch, owner, "SpNameSuffix_AlarmState");
                         AddExtraSPChannel(sSPName, component, cci, ch, "SpNameSuffix_AlarmState");

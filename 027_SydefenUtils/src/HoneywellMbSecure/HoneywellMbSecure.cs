@@ -23,13 +23,17 @@ namespace Sydefen.Utils.HoneywellMbSecure
     public enum BlockState
     {
        Block        = 0x0,
-       Unblock
+       Unblock,
+       // the component's name of the same value
+       UnBlock = Unblock
     }
 
     public enum BypassState
     {
        Normal       = 0x0,
-       Bypass
+       Bypass,
+       // the component's name of the same value
+       Bypassed = Bypass
     }
     /// <summary>
     /// Event delegates for connection state, debug text, out-of-order data and reconnection of the
@@ -48,14 +52,21 @@ namespace Sydefen.Utils.HoneywellMbSecure
         Latch       = 0x0,
         Unlatch,
         PermanentLatch,
-        PermanentUnlatch
+        PermanentUnlatch,
+        // the component's names of the same values
+        UnLatch = Unlatch,
+        PermanentUnLatch = PermanentUnlatch
     }
 
     public enum MacroState
     {
        Disable      = 0x0,
         EnableUser,
-        EnableUserAndPRocesses
+        EnableUserAndPRocesses,
+        // the component's names of the same values
+        MacroDisable = Disable,
+        MacroEnableForUser = EnableUser,
+        MacroEnableForUserAndProcesses = EnableUserAndPRocesses
     }
 
     /// <summary>
@@ -69,7 +80,14 @@ namespace Sydefen.Utils.HoneywellMbSecure
         OmitNoOverride,
         OmitWhenUnset,
         OmitWhenPartSet,
-        OmitWhenFullSet
+        OmitWhenFullSet,
+        // the component's names of the same values (an omitted zone is switched off)
+        UnOmit = Unomit,
+        NoOmitOverride = OmitNoOverride,
+        OmitWhenFullset = OmitWhenFullSet,
+        OmitWhenUnsetOrPartial = OmitWhenPartSet,
+        Off = Omit,
+        On = Unomit
     }
 
     /// <summary>

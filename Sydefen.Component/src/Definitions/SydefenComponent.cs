@@ -161,6 +161,17 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Hints for the editor given to AddProperty (as its flags), as the ESPA-X host names them:
+        /// the list opened by its button, a list kept in its own order.
+        /// </summary>
+        public static class GUIHints
+        {
+            public const ushort NONE = PropertyFlags.NoFlags;
+            public const ushort BROWSE_BUTTON = 0x100;
+            public const ushort NO_ORDER = 0x200;
+        }
+
+        /// <summary>
         /// Property group of a property given to AddProperty (as its flags).
         /// </summary>
         public enum PropertyGroup : ushort

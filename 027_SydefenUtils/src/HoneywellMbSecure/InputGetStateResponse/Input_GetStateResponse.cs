@@ -1,6 +1,7 @@
 namespace Sydefen.Utils.HoneywellMbSecure.InputGetStateResponse
 {
     using Newtonsoft.Json;
+    using PurpleParseStringConverter = Sydefen.Utils.HoneywellMbSecure.PeripheralGetStatusResponse.PurpleParseStringConverter;
 
     public partial class Input_GetStateResponse
     {

@@ -1,0 +1,42 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Sydefen.Definitions.EspaXHost
+{
+    /// <summary>
+    /// IND.P-STARTED: A process has started: its reference, TAN, name, creation time, state and the call's group and number.
+    /// </summary>
+    public class ProcessStartedIndicationChild : CommonChild
+    {
+        [XmlElement("P-REF")]
+        public string ProcessReference { get; set; }
+
+        [XmlIgnore]
+        public ulong? ProcessTan { get; set; }
+
+        /// <summary>
+        /// ProcessTan as the datagram holds it (left out when there is none).
+        /// </summary>
+        [XmlElement("P-TAN")]
+        public string ProcessTanText
+        {
+            get { return ProcessTan.HasValue ? ProcessTan.Value.ToString() : null; }
+            set { ulong v; ProcessTan = ulong.TryParse(value, out v) ? v : (ulong?)null; }
+        }
+
+        [XmlElement("P-NAME")]
+        public string ProcessName { get; set; }
+
+        [XmlElement("P-CREATED")]
+        public string Created { get; set; }
+
+        [XmlElement("P-STATE")]
+        public string ProcessState { get; set; }
+
+        [XmlElement("P-GROUPID")]
+        public string GroupId { get; set; }
+
+        [XmlElement("P-PHONENO")]
+        public string PhoneNumber { get; set; }
+    }
+}
