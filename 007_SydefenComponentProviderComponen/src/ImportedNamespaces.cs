@@ -274,3 +274,20 @@ namespace Sydefen.Component.Communication.Facade.Interface { }
 namespace Sydefen.DLM.Common.Logic { }
 namespace DataPackets { }
 namespace Sydefen.Utils.Networking.HttpUtils { }
+// Imported by the devices family (HoneywellMbSecure), nothing used from them.
+namespace Sydefen.DataPackets.HoneywellMbSecure { }
+// Imported with "using static" by the MB-Secure component, nothing used from it.
+namespace Sydefen.ComponentProvider.Components.LCN { internal static class LcnComponent { } }
+namespace Sydefen.Component.Definitions.Logging { }
+namespace Sydefen.Component.Definitions.SP_Handler { }
+namespace Sydefen.Component.ComponentModel { }
+namespace Sydefen.Component.Resources { }
+namespace Component.Utils.ChartUtils { }
+// Imported by the ESPA-X host, nothing used from them.
+namespace Sydefen.Component.Facade.Definitions { }
+namespace Sydefen.ComponentUtils.ComponentHelper.SydefenComponentProperty { }
+namespace Sydefen.Layer.Communication.Definitions.Communication { }
+namespace Sydefen.Component.Communication.Attributes { }
+namespace Sydefen.Component.Communication.DataPackages { }
+namespace Sydefen.Component.Definitions.EagleDataStoreCommunication { }
+namespace Sydefen.Component.Communication.DataPackages.EspaXHost { }
