@@ -147,6 +147,18 @@ namespace Sydefen.ComponentModel
         }
 
         /// <summary>
+        /// Rights.ActivationFlags: the kinds of work the view's rights apply to (the calendar
+        /// editor's names).
+        /// </summary>
+        [Flags]
+        public enum RightsActivationStates : byte
+        {
+            Operation = 0x01,
+            ProjectSettings = 0x02,
+            DesignerSettings = 0x04
+        }
+
+        /// <summary>
         /// Rights.ActivationFlags of the views that configure the client.
         /// </summary>
         [Flags]
@@ -165,6 +177,17 @@ namespace Sydefen.ComponentModel
             public const string ClickOff = "ClickOff";
             public const string ClickAuto = "ClickAuto";
         }
+
+        /// <summary>
+        /// The trace of the view models (log.Info), written to SimpleTrace.
+        /// </summary>
+        public sealed class ViewModelLog
+        {
+            public void Info(string message)
+            {
+                SimpleTrace.Info(message);
+            }
+        }
         #endregion Nested types
 
         #region Constants
@@ -175,6 +198,11 @@ namespace Sydefen.ComponentModel
         #endregion Constants
 
         #region Attributes
+        /// <summary>
+        /// Where a view model traces what it does.
+        /// </summary>
+        protected static readonly ViewModelLog log = new ViewModelLog();
+
         private bool _VisibleBySp = true;
         private bool _VisibleByRights = true;
         /// <summary>
@@ -188,22 +216,34 @@ namespace Sydefen.ComponentModel
 
         #region Properties of every view
         /// <summary>
-        /// Visibility set in the editor; the view is shown only if the component's Visible shared
-        /// property and the user's rights allow it too (Visibility).
+        /// The visibility set in the editor (the saved property "Visible"): whether the view is
+        /// shown when the project runs.
         /// </summary>
-        public bool Visible
+        public bool VisibleDefaultValue
         {
             get { return (bool)GetValue("Visible"); }
-            set { SetValue("Visible", value); OnPropertyChanged("Visible"); OnPropertyChanged("Visibility"); }
+            set { SetValue("Visible", value); _Visible = null; OnPropertyChanged("VisibleDefaultValue"); OnPropertyChanged("Visible"); OnPropertyChanged("Visibility"); }
         }
 
         /// <summary>
-        /// What the view shows: visible when the editor setting, the component's Visible shared
-        /// property and the user's visible rights all allow it.
+        /// The view's own visibility: as VisibleDefaultValue says, except in the editor, where
+        /// every view is shown until the page designer sets it (the simulation shows the runtime's
+        /// visibility). Kept as object for the reason given at _IsLockedBySp.
+        /// </summary>
+        public Visibility Visible
+        {
+            get { return _Visible != null ? (Visibility)_Visible : VisibleDefaultValue || AppFunctions.IsEditor() ? Visibility.Visible : Visibility.Hidden; }
+            set { _Visible = value; OnPropertyChanged("Visible"); OnPropertyChanged("Visibility"); }
+        }
+        private object _Visible;
+
+        /// <summary>
+        /// What the view shows: its own visibility, collapsed when the component's Visible shared
+        /// property or the user's visible rights forbid it.
         /// </summary>
         public Visibility Visibility
         {
-            get { return Visible && _VisibleBySp && _VisibleByRights ? Visibility.Visible : Visibility.Collapsed; }
+            get { return !_VisibleBySp || !_VisibleByRights ? Visibility.Collapsed : Visible; }
         }
 
         /// <summary>
@@ -264,6 +304,31 @@ namespace Sydefen.ComponentModel
         {
             get { return (RightsConfiguration)GetValue("Rights"); }
             set { SetValue("Rights", value); OnPropertyChanged("Rights"); }
+        }
+
+        private System.Windows.Input.ICommand _SendMouseOverCommand;
+
+        /// <summary>
+        /// The view tells its component that the mouse entered (true) or left (false) it; the
+        /// component sends that on its mouse-over shared property (MouseOverTCDP).
+        /// </summary>
+        public System.Windows.Input.ICommand SendMouseOverCommand
+        {
+            get
+            {
+                if (_SendMouseOverCommand == null)
+                {
+                    _SendMouseOverCommand = new Sydefen.Utils.WpfUtils.RelayCommand(SendMouseOver);
+                }
+                return _SendMouseOverCommand;
+            }
+        }
+
+        private void SendMouseOver(object parameter)
+        {
+            MouseOverTCDP packet = new MouseOverTCDP(ID);
+            packet.MouseOver = Convert.ToBoolean(parameter);
+            SendDataToModel(packet);
         }
 
         /// <summary>
@@ -367,7 +432,7 @@ namespace Sydefen.ComponentModel
                 case "Visible":
                     try
                     {
-                        Visible = Convert.ToBoolean(Value);
+                        VisibleDefaultValue = Convert.ToBoolean(Value);
                         bRet = true;
                     }
                     catch (Exception ex)
@@ -393,6 +458,16 @@ namespace Sydefen.ComponentModel
             return Value;
         }
         #endregion Properties
+
+        #region Solution
+        /// <summary>
+        /// Folder of the loaded solution (where views keep their files); empty while none is loaded.
+        /// </summary>
+        public string GetSolutionPath()
+        {
+            return ComponentModelFacade.Singleton.SolutionPath;
+        }
+        #endregion Solution
 
         #region Life cycle
         /// <summary>
@@ -617,6 +692,14 @@ namespace Sydefen.ComponentModel
         {
             ComponentModelFacade.Singleton.SetPageModified(ID.ToPageID(), bModified);
         }
+
+        /// <summary>
+        /// The ID of the loaded solution (the key of settings a view keeps per solution).
+        /// </summary>
+        public Guid GetSolutionID()
+        {
+            return ComponentModelFacade.Singleton.GetSolutionID().ID;
+        }
         #endregion Editing
 
         #region Rights
@@ -659,6 +742,15 @@ namespace Sydefen.ComponentModel
         }
 
         /// <summary>
+        /// true if the logged-in user may change the view's values; if not, the user is asked to
+        /// log in and the rights of the new user decide.
+        /// </summary>
+        public bool ModifiableAuthorizationWithLogin(RightsConfiguration rc)
+        {
+            return rc == null || ComponentModelFacade.Singleton.ModifiableAuthorizationWithLogin(rc, ID.ToPageID());
+        }
+
+        /// <summary>
         /// true if the project has no user management switched on (everybody may do everything).
         /// </summary>
         public bool HasFullAccess()
@@ -678,7 +770,12 @@ namespace Sydefen.ComponentModel
         public PPCID UserLogin()
         {
             bool bUserChanged = false;
-            return ComponentModelFacade.Singleton.UserManager.UserLogin(ID.ToPageID(), ref bUserChanged);
+            PPCID page = ComponentModelFacade.Singleton.UserManager.UserLogin(ID.ToPageID(), ref bUserChanged);
+            if (bUserChanged)
+            {
+                OnUserChanged?.Invoke();
+            }
+            return page;
         }
 
         /// <summary>
@@ -688,8 +785,18 @@ namespace Sydefen.ComponentModel
         public PPCID ChangeUser(string sUser, string sPassword)
         {
             bool bUserChanged = false;
-            return ComponentModelFacade.Singleton.UserManager.ChangeUser(ID.ToPageID(), sUser, sPassword, ref bUserChanged);
+            PPCID page = ComponentModelFacade.Singleton.UserManager.ChangeUser(ID.ToPageID(), sUser, sPassword, ref bUserChanged);
+            if (bUserChanged)
+            {
+                OnUserChanged?.Invoke();
+            }
+            return page;
         }
+
+        /// <summary>
+        /// Raised when a login through this view changed the logged-in user.
+        /// </summary>
+        public event ComponentModelFacade.UserChangedDelegate OnUserChanged;
         #endregion Rights
     }
 }

@@ -9,12 +9,16 @@ namespace DevExpress.XtraScheduler
     public enum AppointmentType { Normal, Pattern, Occurrence, ChangedOccurrence, DeletedOccurrence }
     public enum RecurrenceType { Daily, Weekly, Monthly, Yearly, Minutely, Hourly }
     public enum RecurrenceRange { NoEndDate, OccurrenceCount, EndByDate }
-    [Flags] public enum WeekDays { Sunday = 1, Monday = 2, Tuesday = 4, Wednesday = 8, Thursday = 16, Friday = 32, Saturday = 64, WeekendDays = 65, WorkDays = 62, EveryDay = 127 }
+    [Flags] public enum WeekDays { None = 0, Sunday = 1, Monday = 2, Tuesday = 4, Wednesday = 8, Thursday = 16, Friday = 32, Saturday = 64, WeekendDays = 65, WorkDays = 62, EveryDay = 127 }
 
     /// <summary>When an appointment repeats.</summary>
     public class RecurrenceInfo
     {
         public RecurrenceInfo() { }
+        public RecurrenceInfo(DateTime start) { Start = start; End = start; }
+
+        /// <summary>The occurrences last whole days.</summary>
+        public bool AllDay { get; set; }
 
         public Guid Id { get; set; } = Guid.NewGuid();
         public RecurrenceType Type { get; set; }
@@ -60,6 +64,18 @@ namespace DevExpress.XtraScheduler
         public int LabelId { get; set; }
         public bool AllDay { get; set; }
         public RecurrenceInfo RecurrenceInfo { get; } = new RecurrenceInfo();
+    }
+}
+
+namespace DevExpress.XtraScheduler.Outlook
+{
+    /// <summary>
+    /// The calendar folders of Microsoft Outlook. Outlook is not part of this build (its automation is
+    /// Windows-only): there are none.
+    /// </summary>
+    public static class OutlookExchangeHelper
+    {
+        public static string[] GetOutlookCalendarPaths() => new string[0];
     }
 }
 

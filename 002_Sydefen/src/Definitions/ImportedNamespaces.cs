@@ -104,7 +104,6 @@ namespace Sydefen.Definitions.Core { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Custom.Components { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Custom.Components.Communication { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Custom.Configurations { internal static class NamespaceMarker { } }
-namespace Sydefen.Definitions.CustomVariables { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Cyteza { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.CytezaDaemonSupport { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.DAO { internal static class NamespaceMarker { } }
@@ -384,3 +383,11 @@ namespace Sydefen.Definitions.YamahaMusicCast { internal static class NamespaceM
 namespace Sydefen.Definitions.ZigbeeLightLink.Requests { internal static class NamespaceMarker { } }
 namespace Sydefen.Default { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.iKettle { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Dimension { internal static class NamespaceMarker { } }
+
+// Imported by the e-mobility and energy components (EnergyCounter).
+namespace Sydefen.Definitions.ScriptValueAccess { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.App.PacketDst { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.FailedActionType { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.Communication.AdditionalValues { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.ScriptValueAccess.ObjectValues { internal static class NamespaceMarker { } }

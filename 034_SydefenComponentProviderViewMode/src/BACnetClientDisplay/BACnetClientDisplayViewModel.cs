@@ -7,6 +7,7 @@ using System.Windows.Threading;
 using Sydefen.ComponentModel;
 using Sydefen.Components.Resources;
 using Sydefen.DataPackets;
+using BACnetClientDisplayData = Sydefen.DataPackets.BACnetClientDisplayPacket;
 using Sydefen.Definitions;
 using Sydefen.Layer.Communication.Definitions;
 using Sydefen.Layer.Communication.Facade;
@@ -267,7 +268,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.BACnetClientDisplay
         // leaves visibility updated.
         SetVisibility(TCDP.Visible);
         
-        BACnetClientDisplayData data = TCDP.Data;
+        BACnetClientDisplayPacket data = TCDP.Data;
 
         if (TCDP.LockUsage.HasValue)
         {

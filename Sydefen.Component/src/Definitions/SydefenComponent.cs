@@ -63,6 +63,12 @@ namespace Sydefen.Component.Definitions
             /// their channel lists).
             /// </summary>
             public const ushort Addressable = 8;
+            /// <summary>
+            /// The ESPA slave's names: its channel lists (pFix, as the master flags the same
+            /// lists 1 &lt;&lt; 3) and its settings (pUserEditable).
+            /// </summary>
+            public const ushort pFix = Addressable;
+            public const ushort pUserEditable = Config;
         }
 
         /// <summary>
@@ -142,6 +148,47 @@ namespace Sydefen.Component.Definitions
             /// The property may be changed while the component runs.
             /// </summary>
             public const ushort RTActive = 0x40;
+
+            /// <summary>
+            /// A plain setting (the CAN component names it so).
+            /// </summary>
+            public const ushort Normal = NoFlags;
+
+            /// <summary>
+            /// The CAN component marks its channel list with it; nothing of the tree reads the flag.
+            /// </summary>
+            public const ushort HealWrongConfig = 0x80;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the Profibus component's names): a plain setting, or a list whose
+        /// entries become shared properties (as PropertyType.Addressable).
+        /// </summary>
+        public static class SetPropertyParam
+        {
+            public const ushort None = PropertyType.Config;
+            public const ushort ChangesSharedProperties = PropertyType.Addressable;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the Modbus UDP component's names): shown in the property grid, or
+        /// kept from it (as Constants.ConfigAttributes.Hidden; edited through another editor).
+        /// </summary>
+        public static class PropertyBrowsable
+        {
+            public const ushort browsable = PropertyType.Config;
+            public const ushort hidden = (ushort)Constants.ConfigAttributes.Hidden;
+        }
+
+        /// <summary>
+        /// Hints for the editor given to AddProperty (as its flags), as the ESPA-X host names them:
+        /// the list opened by its button, a list kept in its own order.
+        /// </summary>
+        public static class GUIHints
+        {
+            public const ushort NONE = PropertyFlags.NoFlags;
+            public const ushort BROWSE_BUTTON = 0x100;
+            public const ushort NO_ORDER = 0x200;
         }
 
         /// <summary>
@@ -170,6 +217,25 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Access of a property given to AddProperty (the maximum monitor's names): a plain setting,
+        /// or a list whose entries become shared properties (as PropertyType.Addressable).
+        /// </summary>
+        public static class AccessMask
+        {
+            public const ushort Default = PropertyType.Config;
+            public const ushort Declaration = PropertyType.Addressable;
+        }
+
+        /// <summary>
+        /// Kind of a property given to AddProperty (the lookup editor's names): a setting of how the
+        /// component is used, as PropertyType.Config.
+        /// </summary>
+        public static class eSydefenPropertyType
+        {
+            public const ushort Usage = PropertyType.Config;
+        }
+
+        /// <summary>
         /// Kinds of a property given to AddProperty.
         /// </summary>
         public static class PropertyKindFlags
@@ -178,6 +244,25 @@ namespace Sydefen.Component.Definitions
             /// The property can't be bound to a shared property in the editor.
             /// </summary>
             public const ushort DenyBinding = 8;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the nested list's names): how the editor and the running project
+        /// may change the property. Kept with the property, not read by the runtime.
+        /// </summary>
+        public static class SydefenComponentPropertyFlags
+        {
+            public const ushort NONE_FLAG = 0;
+
+            /// <summary>
+            /// Only its own editor changes the property in the editor (not the property grid).
+            /// </summary>
+            public const ushort READONLY_IN_EDITMODE_FLAG = 0x10;
+
+            /// <summary>
+            /// The running project shows the property but does not change it from outside.
+            /// </summary>
+            public const ushort READONLY_OPERATIONAL = 0x20;
         }
 
         /// <summary>
@@ -199,6 +284,15 @@ namespace Sydefen.Component.Definitions
                 public const ushort SydefenM_Datapoint = 0;
                 public const ushort SydefenM_Formatted = 8;
             }
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the M2M meter component's names): the property holds the
+        /// component's own objects (its meters).
+        /// </summary>
+        public enum PropertyAttribute : ushort
+        {
+            OWNEROBJECT = 0
         }
 
         /// <summary>
@@ -294,6 +388,11 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// The shared properties the component had when it was saved; empty unless handed over.
+        /// </summary>
+        public SharedPropertyBagXmlSerializableSurrogate SharedPropertySurrogates { get; set; } = new SharedPropertyBagXmlSerializableSurrogate();
+
+        /// <summary>
         /// The communication framework the shared properties send to; handed over by the runtime.
         /// </summary>
         public IComponentCommunicationFacade CommunicationFacade
@@ -312,6 +411,11 @@ namespace Sydefen.Component.Definitions
         /// When set, components trace what they do in detail.
         /// </summary>
         public bool DebugFlag { get; set; }
+
+        /// <summary>
+        /// Folder of the solution the component belongs to; handed over by the runtime.
+        /// </summary>
+        public string SolutionPath { get; set; }
         #endregion Properties
 
         #region Identity
@@ -321,6 +425,14 @@ namespace Sydefen.Component.Definitions
         public PPCID GetID()
         {
             return ID;
+        }
+
+        /// <summary>
+        /// Folder of the component's solution (SolutionPath).
+        /// </summary>
+        public string GetSolutionPath()
+        {
+            return SolutionPath;
         }
 
         /// <summary>
@@ -338,18 +450,19 @@ namespace Sydefen.Component.Definitions
         {
             return _SharedProperties.GetEnumerator();
         }
+
         #endregion Identity
 
         #region Property store
         /// <summary>
-        /// Registers a property with its type, flags and default value. Registering a name again
+        /// Registers a property with its type, flags (eedd) and default value. Registering a name again
         /// replaces type and flags and resets the value to the new default.
         /// </summary>
-        public void AddProperty(string sInternalPropertyName, Type type, ushort flags, object defaultValue)
+        public void AddProperty(string name, Type type, ushort eedd, object defaultValue)
         {
             lock (_PropertyLock)
             {
-                _Properties[sInternalPropertyName] = new PropertyEntry { Type = type, Flags = flags, Value = defaultValue };
+                _Properties[name] = new PropertyEntry { Type = type, Flags = eedd, Value = defaultValue };
             }
         }
 
@@ -419,6 +532,18 @@ namespace Sydefen.Component.Definitions
             {
                 PropertyEntry entry;
                 return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
+            }
+        }
+
+        /// <summary>
+        /// The flags a property was registered with; 0 for a name that was never registered.
+        /// </summary>
+        public ushort GetStoredPropertyFlags(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Flags : (ushort)0;
             }
         }
         #endregion Property store
@@ -526,6 +651,13 @@ namespace Sydefen.Component.Definitions
         {
         }
 
+        /// <summary>
+        /// Called when the project is saved, before the component's properties are written.
+        /// </summary>
+        public virtual void OnSave()
+        {
+        }
+
         public virtual void Dispose()
         {
         }
@@ -560,6 +692,14 @@ namespace Sydefen.Component.Definitions
         /// Lets a component add its own details to the info of one of its shared properties.
         /// </summary>
         public virtual void GetAdditionalInfo(string spName, SharedPropertyInfo spinf)
+        {
+        }
+
+        /// <summary>
+        /// The two additional texts of a shared property (the bus components: its group address
+        /// and the address's name); nothing by default.
+        /// </summary>
+        public virtual void GetAdditionalInfo(string spName, ref string s1, ref string s2)
         {
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Runtime.CompilerServices;
 using Sydefen.Definitions;
 using Sydefen.Definitions.IDs;
 
@@ -11,7 +12,7 @@ namespace Sydefen.Component.Definitions
     /// keeps its properties (AddProperty, GetValue/SetValue, set from outside through
     /// TriggerValue) and has a life cycle the view model layer drives.
     /// </summary>
-    public class SydefenComponentViewModel : INotifyPropertyChanged, IDisposable
+    public class SydefenComponentViewModel : INotifyPropertyChanged, IDisposable, ISydefenComponentViewModel
     {
         #region Nested types
         /// <summary>
@@ -120,15 +121,23 @@ namespace Sydefen.Component.Definitions
             get { return (System.Windows.Controls.Control)_Ctrl; }
             set { _Ctrl = value; }
         }
+
+        // The page tools' view of the control, as object: an interface member of a WPF type would keep the
+        // class from loading where WPF is missing.
+        object ISydefenComponentViewModel.Ctrl
+        {
+            get { return _Ctrl; }
+        }
         #endregion Properties
 
         #region INotifyPropertyChanged
         public event PropertyChangedEventHandler PropertyChanged;
 
         /// <summary>
-        /// Tells bound views that a property of the view model changed.
+        /// Tells bound views that a property of the view model changed (by default the calling
+        /// property).
         /// </summary>
-        protected void OnPropertyChanged(string propertyName)
+        protected void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChangedEventHandler handler = PropertyChanged;
             if (handler != null)
@@ -151,9 +160,10 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
-        /// The current value of a property; null for a name that was never registered.
+        /// The current value of a property (by default the one of the calling property's name);
+        /// null for a name that was never registered.
         /// </summary>
-        public object GetValue(string sInternalPropertyName)
+        public object GetValue([CallerMemberName] string sInternalPropertyName = null)
         {
             lock (_PropertyLock)
             {
@@ -195,6 +205,34 @@ namespace Sydefen.Component.Definitions
         {
             return false;
         }
+
+        /// <summary>
+        /// Sets the Z index through TriggerValue (the Z setter where TriggerValue leaves "Z" to the
+        /// base), so the view takes its new place.
+        /// </summary>
+        public bool TriggerZValue(int nZ, out string ErrorMessage)
+        {
+            ErrorMessage = string.Empty;
+            if (!TriggerValue("Z", nZ, ref ErrorMessage) && string.IsNullOrEmpty(ErrorMessage))
+            {
+                Z = nZ;
+            }
+            return string.IsNullOrEmpty(ErrorMessage);
+        }
+
+        /// <summary>
+        /// Tells the bound view every property once more, and the visibility that follows from
+        /// them (a view connected after the values were set shows them then).
+        /// </summary>
+        public void TriggerVisiblePropertyValues()
+        {
+            foreach (string sName in GetStoredPropertyNames())
+            {
+                OnPropertyChanged(sName);
+            }
+            OnPropertyChanged("Visibility");
+        }
+
         /// <summary>
         /// Names of the registered properties; the runtime saves and loads their values.
         /// </summary>
@@ -215,6 +253,34 @@ namespace Sydefen.Component.Definitions
             {
                 PropertyEntry entry;
                 return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
+            }
+        }
+
+        /// <summary>
+        /// The flags a property was registered with; 0 for a name that was never registered.
+        /// </summary>
+        public ushort GetStoredPropertyFlags(string sInternalPropertyName)
+        {
+            lock (_PropertyLock)
+            {
+                PropertyEntry entry;
+                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Flags : (ushort)0;
+            }
+        }
+
+        /// <summary>
+        /// The registered properties with their current values (a copy).
+        /// </summary>
+        public Dictionary<string, object> GetPropertyBag()
+        {
+            lock (_PropertyLock)
+            {
+                Dictionary<string, object> bag = new Dictionary<string, object>();
+                foreach (KeyValuePair<string, PropertyEntry> entry in _Properties)
+                {
+                    bag[entry.Key] = entry.Value.Value;
+                }
+                return bag;
             }
         }
         #endregion Property store
