@@ -5,46 +5,62 @@ using Sydefen.ComponentProvider.Descriptions.FTConnect;
 using Sydefen.ComponentProvider.Descriptions.DlmBridge;
 using Sydefen.ComponentProvider.Descriptions.ChargeHistoryBridge;
 using Sydefen.ComponentProvider.Descriptions.RestClient;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SystemInfo;
+#endif
 using Sydefen.ComponentProvider.Descriptions.CommeoCcuHV;
 using Sydefen.ComponentProvider.Descriptions.OcppClient;
 using Sydefen.ComponentProvider.Descriptions.Debugger;
 using Sydefen.ComponentProvider.Descriptions.EnergyPrices;
 using Sydefen.ComponentProvider.ViewModelVisible;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.UI.Resources.Includes.Microgrid;
 using Sydefen.UITinyShared.Resources.Includes.Microgrid;
 using Sydefen.UITinyShared.Resources.Includes.Controls;
+#endif
 
 namespace Sydefen.Editor.Tools
 {
 	#region Namespace Using
 
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.Component.Descriptions.ScreenSaver;
 	using ComponentProvider.Descriptions.SunForecast;
+#endif
 	using Definitions;
 	using Definitions.EditorItemProvider;
+#if UNBUILT_038_DESCRIPTION
 	using Definitions.Model.CalendarEditor;
 	using Sydefen.Component.Descriptions;
 	using Sydefen.Component.Descriptions.SwitchPageComponent;
+#endif
 	using Sydefen.ComponentProvider.Descriptions;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.GnuplotV2;
 	using Sydefen.ComponentProvider.Descriptions.KoubachiPlant;
+#endif
 	using Sydefen.ComponentProvider.Descriptions.MaximumMonitor;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.OperationCenter;
+#endif
 	using Sydefen.ComponentProvider.TypeInfo;
 	using Sydefen.Definitions;
 	using global::System.Collections.Generic;
 	using Sydefen.Editors;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.EnergyParsed;
 	using Sydefen.ComponentProvider.Descriptions.VpnWken;
 	using Sydefen.ComponentProvider.Descriptions.OcppEvse;
+#endif
 	using Sydefen.UI.Resources;
 	using global::System.Drawing;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.Polynomen;
 	using Sydefen.ComponentProvider.Descriptions.IotV1;
 	using Sydefen.ComponentProvider.Descriptions.DLMv2;
 	using Sydefen.ComponentProvider.Descriptions.OcppBridge;
 	using Sydefen.ComponentProvider.Descriptions.DataGrid;
+#endif
 
 	#endregion Namespace Using
 
@@ -526,7 +542,9 @@ namespace Sydefen.Editor.Tools
 
 			// Static editor infos for this component are initialized after its descriptions have
 			// been registered.
+#if UNBUILT_016_EDITOR
 			RestClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterIEC60870Server()
@@ -539,7 +557,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("IEC60870ServerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			IEC60870ServerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterFTConnectNew()
@@ -552,7 +572,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FTConnectComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			FTConnectPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
     private static void RegisterEnergyPrices()
@@ -576,7 +598,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DebuggerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			DebuggerPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterSystemInfo()
@@ -584,11 +608,13 @@ namespace Sydefen.Editor.Tools
 			// The key is "SystemInfoComponent"; the image names do not match it.
 			EditorItemsProvider.Singleton.RegisterIcon("SystemInfoComponent", Sydefen.ComponentProvider.ViewModelVisible.Images.GetImage("Speedometer_16.png"), Sydefen.ComponentProvider.ViewModelVisible.Images.GetImage("Speedometer_48.png"));
 
+#if UNBUILT_038_DESCRIPTION
 			Sydefen.ComponentProvider.Descriptions.TypePropertyDescriptions typePropertyDescriptions = new SystemInfoPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SystemInfoComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			SystemInfoPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterOcppClient()
@@ -599,7 +625,9 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OcppClientComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
 			OcppClientPropertyEditorInfos.InitPropertyEditorInfos();
+#endif
 		}
 
 		private static void RegisterChargeHistoryBridge()

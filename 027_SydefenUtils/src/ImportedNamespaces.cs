@@ -11,3 +11,11 @@ namespace Sydefen.Utils.Util { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.BluegigaBLEController { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ErrorProtocol { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Html { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.IEC60870 { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Http { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.MethodHelpers { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Calculation { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Components { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDebugMessageReceivedEventArgsNS { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDoorObjectsNS { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureObjectsNS { internal static class NamespaceMarker { } }

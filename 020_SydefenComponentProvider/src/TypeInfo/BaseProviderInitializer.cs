@@ -430,20 +430,20 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CMS.CMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CMS.CMSChannel)));
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.M4M.M4MChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.M4M.M4MChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Dmx.DmxChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Dmx.DmxChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcUaClient.OpcUaClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcUaClient.OpcUaClientNode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaClient.OpcDaClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaClient.OpcDaClientNode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IRTrans.IRTransChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IRTrans.IRTransChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel)));
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel)));
@@ -456,111 +456,110 @@ namespace Sydefen.ComponentProvider.TypeInfo
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FolderWatchFtp.FolderWatchFtpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FolderWatchFtp.FolderWatchFtpChannel)));
 #endif
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Dali.DaliChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Dali.DaliChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetClient.BacNetClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetClient.BacNetClientChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Dali.DaliChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Dali.DaliChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ServerChecker.ServerCheckerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ServerChecker.ServerCheckerChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CanBus.CanBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CanBus.CanBusChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Profibus.ProfibusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Profibus.ProfibusChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CanBus.CanBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CanBus.CanBusChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.eKey.eKeyScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.eKey.eKeyScanner)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZWave.ZWaveDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZWave.ZWaveDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Voxnet.VoxnetResourceItem), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Voxnet.VoxnetResourceItem)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Lutron.LutronDeviceComponent), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Lutron.LutronDeviceComponent)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Profibus.ProfibusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Profibus.ProfibusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Veldaza.VeldazaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Veldaza.VeldazaDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheConnector), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheConnector)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheIRCode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheIRCode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serial.SerialCommand), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serial.SerialCommand)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Netatmo.NetatmoDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Netatmo.NetatmoDevice)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLM.DLMStation), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLM.DLMStation)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.eKey.eKeyScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.eKey.eKeyScanner)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLM.DLMStation), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLM.DLMStation)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
             // Several definition namespaces use the bare class name Channel, for example DLMv2,
             // ComponentTemplate, AvmAHA, SunForecast and RestClient. Each one is a separate key
             // only because the full type name differs, so keep the namespace qualification on
             // each.
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLMv2.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLMv2.Channel)));
-#endif
 
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PowerShade.PowerShadeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PowerShade.PowerShadeChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Lua.LuaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Lua.LuaChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FrogBlue.FrogBlueMessage), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FrogBlue.FrogBlueMessage)));
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AudacAmp.AudacAmpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AudacAmp.AudacAmpChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Cim.CimChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Cim.CimChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusSlaveChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusSlaveChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.TTN.TTNChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.TTN.TTNChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.TTNv2.TTNv2Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.TTNv2.TTNv2Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ComponentTemplate.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ComponentTemplate.Channel)));
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AvmAHA.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AvmAHA.Channel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PanasonicTv.PanasonicHbbtvChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PanasonicTv.PanasonicHbbtvChannel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SunForecast.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SunForecast.Channel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Debugger.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Debugger.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IEC60870Server.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IEC60870Server.Channel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectProgram), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectProgram)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SunForecast.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SunForecast.Channel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Debugger.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Debugger.Channel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RestClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RestClient.Channel)));
 
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttBridge.MqttBridgeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttBridge.MqttBridgeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.eSankey.eSankeyChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.eSankey.eSankeyChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FTConnect.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FTConnect.Channel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OcppClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OcppClient.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot2.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot2.Channel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel)));
 
             // Page info subtypes are keyed separately from SolutionInfo. A lookup for SolutionInfo
             // does not return these.

@@ -8,67 +8,87 @@ using Sydefen.Definitions.Paths;
 namespace Sydefen.Definitions.CustomVariables
 {
     /// <summary>
-    /// The project's custom variables (texts by key, one file a culture: &lt;culture&gt;.xml in
-    /// PathDef.ProjectCustomVariablePath, CUSTOMVARIABLES elements with a Key attribute) of the current
-    /// culture, read again when the culture changes or the editor changed the files. A missing or
-    /// unreadable file leaves no variables.
+    /// The customer's own variables of the current language: the VARIABLE entries (Key, text) of
+    /// the CUSTOMVARIABLES section of the language's file ("xx-yy.xml") in Folder. The translation
+    /// editor reloads it after changing the files, a language switch of the views chooses the
+    /// language.
     /// </summary>
-    public sealed class CustomVariablesCache
+    public class CustomVariablesCache
     {
+        #region Attributes
         private static readonly CustomVariablesCache _Singleton = new CustomVariablesCache();
-
+        private readonly Dictionary<string, string> _Variables = new Dictionary<string, string>();
         private readonly object _Lock = new object();
-        private Dictionary<string, string> _Variables = new Dictionary<string, string>();
-        private int _CurrentLCID = CultureInfo.CurrentUICulture.LCID;
+        private int _LCID = CultureInfo.CurrentUICulture.LCID;
+        #endregion Attributes
 
-        private CustomVariablesCache()
-        {
-        }
-
+        #region Properties
         public static CustomVariablesCache Singleton
         {
             get { return _Singleton; }
         }
 
-        public void SetCurrentCultureAndReloadCustomVariables(int lcid)
+        /// <summary>
+        /// Folder of the language files.
+        /// </summary>
+        public string Folder { get; set; } = PathDef.ProjectCustomVariablePath;
+        #endregion Properties
+
+        #region Methods
+        /// <summary>
+        /// The text of a variable in the current language; the key itself if it has none.
+        /// </summary>
+        public string GetValue(string sKey)
         {
             lock (_Lock)
             {
-                _CurrentLCID = lcid;
+                string sValue;
+                return _Variables.TryGetValue(sKey, out sValue) ? sValue : sKey;
             }
+        }
+
+        public void SetCurrentCultureAndReloadCustomVariables(int LCID)
+        {
+            _LCID = LCID;
             Reload();
         }
 
+        /// <summary>
+        /// Reads the variables of the current language again; none if its file is missing or
+        /// unreadable (traced).
+        /// </summary>
         public void Reload()
         {
             Dictionary<string, string> variables = new Dictionary<string, string>();
             try
             {
-                string file = Path.Combine(PathDef.ProjectCustomVariablePath, CultureInfo.GetCultureInfo(_CurrentLCID).Name.ToLower() + ".xml");
-                if (File.Exists(file))
+                string sFile = Path.Combine(Folder, CultureInfo.GetCultureInfo(_LCID).Name.ToLowerInvariant() + ".xml");
+                XElement section = File.Exists(sFile) ? XElement.Load(sFile).Element("CUSTOMVARIABLES") : null;
+                if (section != null)
                 {
-                    XElement section = XElement.Load(file).Element("CUSTOMVARIABLES");
-                    if (section != null)
+                    foreach (XElement variable in section.Elements())
                     {
-                        foreach (XElement variable in section.Descendants())
+                        string sKey = (string)variable.Attribute("Key");
+                        if (sKey != null)
                         {
-                            string key = (string)variable.Attribute("Key");
-                            if (key != null && !variables.ContainsKey(key))
-                            {
-                                variables.Add(key, variable.Value);
-                            }
+                            variables[sKey] = variable.Value;
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                SimpleTrace.Error("Custom variables not read: " + ex.Message);
+                SimpleTrace.Warning("Custom variables not read: " + ex.Message);
             }
             lock (_Lock)
             {
-                _Variables = variables;
+                _Variables.Clear();
+                foreach (KeyValuePair<string, string> kv in variables)
+                {
+                    _Variables.Add(kv.Key, kv.Value);
+                }
             }
         }
+        #endregion Methods
     }
 }

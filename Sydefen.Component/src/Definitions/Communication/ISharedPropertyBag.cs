@@ -98,6 +98,11 @@ namespace Sydefen.Component.Definitions.Communication
         bool ExistSharedProperty(string name);
 
         /// <summary>
+        /// Enumerates the shared properties (a copy, as GetEnumerator).
+        /// </summary>
+        IEnumerator GetSharedProperties();
+
+        /// <summary>
         /// Enumerates the shared properties in the order they were added.
         /// </summary>
         IEnumerator GetEnumerator();
@@ -110,6 +115,11 @@ namespace Sydefen.Component.Definitions.Communication
         /// renames go through SharedPropertyCandidateUtils.SwapNames.
         /// </summary>
         void ChangeSharedPropertyName(SharedPropertyID spid, string oldName, string newName);
+
+        /// <summary>
+        /// Gives the shared properties the IDs they had when the surrogate was stored (by name).
+        /// </summary>
+        void PatchSharedProperties(SharedPropertyBagXmlSerializableSurrogate surrogate);
 
         void RemoveSharedProperty(SharedProperty sharedProperty);
 

@@ -200,6 +200,11 @@ namespace Sydefen.Component.Definitions.Communication
                 return new List<SharedProperty>(_SharedProperties).GetEnumerator();
             }
         }
+
+        public IEnumerator GetSharedProperties()
+        {
+            return GetEnumerator();
+        }
         #endregion Lookup
 
         #region Change
@@ -228,6 +233,25 @@ namespace Sydefen.Component.Definitions.Communication
                 _ByName.Remove(sp.Name);
                 sp.Name = newName;
                 _ByName.Add(newName, sp);
+            }
+        }
+
+        public void PatchSharedProperties(SharedPropertyBagXmlSerializableSurrogate surrogate)
+        {
+            if (surrogate == null)
+            {
+                return;
+            }
+            lock (_Lock)
+            {
+                foreach (SharedPropertySurrogate stored in surrogate.LoadedSurrogates)
+                {
+                    SharedProperty sp;
+                    if (stored.Name != null && _ByName.TryGetValue(stored.Name, out sp))
+                    {
+                        sp.SPID = stored.SPID;
+                    }
+                }
             }
         }
 
