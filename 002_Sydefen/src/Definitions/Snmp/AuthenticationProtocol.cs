@@ -11,6 +11,9 @@ namespace Sydefen.Definitions.Snmp
         SHA1,
         SHA256,
         SHA384,
-        SHA512
+        SHA512,
+        // the Dart implementations' names
+        Md5 = MD5,
+        Sha = SHA1
     }
 }

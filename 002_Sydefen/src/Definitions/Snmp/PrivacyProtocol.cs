@@ -11,6 +11,13 @@ namespace Sydefen.Definitions.Snmp
         _3DES,
         AES128,
         AES192,
-        AES256
+        AES256,
+        // the Dart implementations' names
+        Aes128 = AES128,
+        Aes192 = AES192,
+        Aes256 = AES256,
+        DesProtocol = DES,
+        AesExtended = AES256 + 1,
+        Unknown
     }
 }

@@ -26,6 +26,16 @@ namespace Sydefen.Definitions.Snmp
         public SnmpAccess Access { get; set; }
 
         /// <summary>
+        /// Access as the Dart library gives it.
+        /// </summary>
+        public Access AccessType { get; set; }
+
+        /// <summary>
+        /// A scalar read as the single row of a table (some agents serve it so).
+        /// </summary>
+        public bool IsSingleTableObject { get; set; }
+
+        /// <summary>
         /// Number of table rows (1 for a leaf).
         /// </summary>
         public int NoOfEntries { get; set; } = 1;

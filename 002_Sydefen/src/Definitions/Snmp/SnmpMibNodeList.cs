@@ -7,5 +7,19 @@ namespace Sydefen.Definitions.Snmp
     /// </summary>
     public class SnmpMibNodeList : Dictionary<string, SnmpMibNode>
     {
+        /// <summary>
+        /// The MIB modules the nodes come from: module name to the module's text.
+        /// </summary>
+        public Dictionary<string, string> Mibs { get; set; } = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The SNMP version the nodes are read with.
+        /// </summary>
+        public SnmpVersion Version { get; set; }
+
+        public bool Contains(string key)
+        {
+            return ContainsKey(key);
+        }
     }
 }

@@ -8,6 +8,8 @@ namespace Sydefen.Definitions.Snmp
     {
         Leaf,
         Table,
-        TableEntryColumnScalar
+        TableEntryColumnScalar,
+        /// <summary>A column of a table, written by row (the Dart manager's name).</summary>
+        TableRow
     }
 }

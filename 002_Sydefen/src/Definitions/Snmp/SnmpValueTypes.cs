@@ -18,6 +18,21 @@ namespace Sydefen.Definitions.Snmp
         String,
         STRING = String,
         Float,
-        FLOAT = Float
+        FLOAT = Float,
+
+        // The names of the Dart implementations and the trap agent: the same kinds, a date and
+        // time (DateAndTime) and a node of unknown kind.
+        Int = SignedInteger32,
+        Integer = SignedInteger32,
+        Uint = UnsignedInteger32,
+        UInteger = UnsignedInteger32,
+        Unsigned_Integer = UnsignedInteger32,
+        Ulong = UnsignedInteger64,
+        UInt64 = UnsignedInteger64,
+        Unsigned_Integer64 = UnsignedInteger64,
+        OctetString = String,
+        Decimal = Float,
+        DateAndTime = 100,
+        Unknown
     }
 }

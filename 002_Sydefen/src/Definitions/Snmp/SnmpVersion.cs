@@ -7,6 +7,9 @@ namespace Sydefen.Definitions.Snmp
     {
         Ver1,
         Ver2,
-        Ver3
+        Ver3,
+        V1 = Ver1,
+        V2C = Ver2,
+        V3 = Ver3
     }
 }

@@ -12,6 +12,8 @@ namespace Sydefen.Definitions.Snmp
         LinkUp,
         AuthenticationFailure,
         EnterpriseSpecific,
-        alert
+        alert,
+        /// <summary>The Sydefen information trap (version, solution, project) of the Dart trap sender.</summary>
+        SydefenInfo
     }
 }

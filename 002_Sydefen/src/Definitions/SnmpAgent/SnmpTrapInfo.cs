@@ -10,6 +10,12 @@ namespace Sydefen.Definitions.SnmpAgent
     {
         public string ObjectId { get; set; } = "";
 
+        /// <summary>Name of the trap agent's channel (the trap's variable).</summary>
+        public string Name { get; set; } = "";
+
+        /// <summary>The kind of Value.</summary>
+        public SnmpValueTypes SnmpAgentValueType { get; set; }
+
         public object Value { get; set; }
 
         public int V1TrapNumber { get; set; }

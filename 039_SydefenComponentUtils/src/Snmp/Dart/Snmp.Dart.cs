@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using Dart.Snmp;
+using SnmpVersion = Dart.Snmp.SnmpVersion;
 using Sydefen.Definitions.Snmp;
 using Sydefen.Utils;
 using Sydefen.Utils.Conversion;

@@ -1,0 +1,19 @@
+namespace Sydefen.Definitions.Snmp
+{
+    /// <summary>
+    /// Access of a MIB node as the Dart library gives it (MAX-ACCESS with the notify and create
+    /// forms). readWrite is another name of ReadWrite.
+    /// </summary>
+    public enum Access
+    {
+        ReadWrite = 0,
+        Read,
+        Create,
+        NotifyOnly,
+        NotifyRead,
+        NotifyReadCreate,
+        NotifyReadWrite,
+        NotAccessible,
+        readWrite = ReadWrite
+    }
+}
