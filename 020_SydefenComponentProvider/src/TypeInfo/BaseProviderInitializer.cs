@@ -476,8 +476,6 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner)));
@@ -486,10 +484,10 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheIRCode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheIRCode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serial.SerialCommand), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serial.SerialCommand)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Netatmo.NetatmoDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Netatmo.NetatmoDevice)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity)));
@@ -497,13 +495,13 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLM.DLMStation), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLM.DLMStation)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
             // Several definition namespaces use the bare class name Channel, for example DLMv2,
             // ComponentTemplate, AvmAHA, SunForecast and RestClient. Each one is a separate key
             // only because the full type name differs, so keep the namespace qualification on
             // each.
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLMv2.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLMv2.Channel)));
-#endif
 
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice)));
@@ -524,8 +522,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ComponentTemplate.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ComponentTemplate.Channel)));
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AvmAHA.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AvmAHA.Channel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice)));
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel)));
@@ -541,8 +539,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SunForecast.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SunForecast.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Debugger.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Debugger.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RestClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RestClient.Channel)));
 
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)

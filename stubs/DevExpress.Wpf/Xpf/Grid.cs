@@ -20,10 +20,7 @@ using DevExpress.Data;
 using DevExpress.Xpf.Editors;
 using DevExpress.Xpf.Grid.TreeList;
 
-namespace DevExpress.Data
-{
-    public enum ColumnSortOrder { None, Ascending, Descending }
-}
+// DevExpress.Data.ColumnSortOrder is the WinForms stand-in's (one DevExpress.Data for both sides).
 
 namespace DevExpress.Xpf.Grid
 {
@@ -320,6 +317,7 @@ namespace DevExpress.Xpf.Grid
 
         public event CustomColumnSortEventHandler CustomColumnSort;
         public event RowAllowEventHandler GroupRowExpanding;
+        public event RowAllowEventHandler GroupRowCollapsing;
 
         internal RowData RowDataOf(object item) => item != null && _RowData.TryGetValue(item, out var data) ? data : new RowData(item, Items.IndexOf(item)) { View = View };
 
@@ -342,6 +340,9 @@ namespace DevExpress.Xpf.Grid
 
         public void RefreshData() => Items.Refresh();
 
+        /// <summary>Groups by the field; the flag (merge with the grouping there is) is not kept apart.</summary>
+        public void GroupBy(string fieldName, bool merge) => GroupBy(fieldName);
+
         public void GroupBy(string fieldName)
         {
             var view = CollectionViewSource.GetDefaultView(ItemsSource);
@@ -349,6 +350,13 @@ namespace DevExpress.Xpf.Grid
         }
 
         public void ClearGrouping() => CollectionViewSource.GetDefaultView(ItemsSource)?.GroupDescriptions.Clear();
+
+        /// <summary>Groups by the column's field, below the grouping there is unless clearGrouping.</summary>
+        public void GroupBy(GridColumn column, bool clearGrouping)
+        {
+            if (clearGrouping) ClearGrouping();
+            GroupBy(column.FieldName);
+        }
 
         public void SortBy(GridColumn column, ColumnSortOrder order)
         {
