@@ -207,3 +207,19 @@ namespace Sydefen.Utils.Generics { }
 namespace Sydefen.Utils.Security { }
 namespace Sydefen.Utils.Serializing { }
 namespace Sydefen.Utils.SocketServerProtocol.Synchronic { }
+// Imported by the Philips Hue component, nothing used from them.
+namespace Sydefen.Component.Communication.Facade.ClientServerRequestTranslation { }
+namespace Sydefen.Component.Communication.Facade.ClientServerRequestTranslation.Serialization { }
+namespace Sydefen.Component.Definitions.ConfigDialog { }
+namespace Sydefen.Component.Definitions.LocationInformation { }
+namespace Sydefen.Component.Utility { }
+namespace Sydefen.ComponentProvider.DriverFunctions { }
+namespace Sydefen.ComponentUtils.DeviceStatus { }
+namespace Sydefen.DataPackets.ComponentProvider { }
+namespace Sydefen.DataPackets.Elements.Plex { }
+namespace Sydefen.DataPackets.Elements.Sonos { }
+namespace Sydefen.DataPackets.Sonos { }
+namespace Sydefen.Definitions.Control { }
+namespace Sydefen.Definitions.EnOcean.DigitalConcepts { }
+namespace Sydefen.Definitions.Sonos { }
+namespace Sydefen.PhillipsHue.Definitions { }

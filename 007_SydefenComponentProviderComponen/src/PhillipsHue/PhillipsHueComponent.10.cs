@@ -2,7 +2,7 @@ using Sydefen.Component.Definitions;
 using Sydefen.Component.Utility;
 using Sydefen.ComponentModel;
 using Sydefen.ComponentProvider.DriverFunctions;
-using Sydefen.ComponentProvider.Utils;
+//using Sydefen.ComponentProvider.Utils; // holds nothing; a namespace of that name would hide Sydefen.Utils from the components that name it as Utils
 using Sydefen.ComponentUtils.DeviceStatus;
 using Sydefen.DataPackets;
 using Sydefen.DataPackets.ComponentProvider;
@@ -150,7 +150,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                 // share it.
                 if (!_Groups.ContainsKey(group.Number))
                 {
-	                Group grp = new Group(group.Number, group.GroupsName, false, 0, 0, 0, group.ColorTemperature);
+	                Group grp = new Group(group.Number, group.GroupsName, false, 0.0, 0, 0, group.ColorTemperature);
 	                // With individual lamp switching enabled, the group on-command does not also
 	                // send the last group brightness.
 	                grp.SendLastGroupBrightnesWithOnCommand = !_Property_SetIndividualLampOnGroupOn;

@@ -14,7 +14,7 @@ using Sydefen.Definitions.MusicCast;
 using Sydefen.DataPackets;
 using Sydefen.DataPackets.Elements.Plex;
 using Sydefen.Definitions.PhillipsHue;
-using Sydefen.Component.Definitions.Communication.SharedProperty;
+using static Sydefen.Component.Definitions.Communication.SharedProperty;
 using System.Runtime.Versioning;
 using System.Windows.Forms;
 using Sydefen.Definitions.DataPoint;

@@ -459,7 +459,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
             {
                 List<Group> gs = new List<Group>();
                 string msgg = "";
-                if (_Hue.GetAllGroups(ref gs, ref msgg))
+                if (_Hue.GetAllGroups(out gs, out msgg))
                 {
                     foreach (Group gr in gs)
                     {

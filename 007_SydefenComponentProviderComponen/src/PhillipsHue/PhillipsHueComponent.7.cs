@@ -901,7 +901,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                                                 // lamp right before sending, so each send carries
                                                 // the current setting.
                                                 Lamp.SetTransitionTime(_Property_TransitionTime);
-                                                ok = _Hue.SetLight(Lamp, ref response);
+                                                ok = _Hue.SetLight(Lamp, out response);
                                             }
                                         }
                                         break;
@@ -997,7 +997,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                                                     else
                                                     {
                                                         Group.SetTransitionTime(_Property_TransitionTime);
-                                                        ok = _Hue.SetGroup(Group, ref response);
+                                                        ok = _Hue.SetGroup(Group, out response);
                                                     }
                                                 }
                                                 else
@@ -1005,7 +1005,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                                                     // Switching a group off, or a group whose state did
                                                     // not change, is always sent as one group command.
                                                     Group.SetTransitionTime(_Property_TransitionTime);
-                                                    ok = _Hue.SetGroup(Group, ref response);
+                                                    ok = _Hue.SetGroup(Group, out response);
                                                 }
                                             }
                                         }
@@ -1017,49 +1017,49 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                                             // commands, and an int for the increment commands. Any
                                             // other type makes the cast throw, and the error is
                                             // logged in the catch block.
-                                            ok = _Hue.SetLampAlarm(CurrentCommand.ObjectNumber, (String)CurrentCommand.Details, ref response);
+                                            ok = _Hue.SetLampAlarm(CurrentCommand.ObjectNumber, (String)CurrentCommand.Details, out response);
                                         }
                                         break;
 
                                     case Commands.SENDLAMPEFFECT:
                                         {
-                                            ok = _Hue.SetLampEffect(CurrentCommand.ObjectNumber, (String)CurrentCommand.Details, ref response);
+                                            ok = _Hue.SetLampEffect(CurrentCommand.ObjectNumber, (String)CurrentCommand.Details, out response);
                                         }
                                         break;
 
                                     case Commands.SENDGROUPALARM:
                                         {
-                                            ok = _Hue.SetGroupAlarm(CurrentCommand.ObjectNumber, (String)CurrentCommand.Details, ref response);
+                                            ok = _Hue.SetGroupAlarm(CurrentCommand.ObjectNumber, (String)CurrentCommand.Details, out response);
                                         }
                                         break;
 
                                     case Commands.SENDGROUPEFFECT:
                                         {
-                                            ok = _Hue.SetGroupEffect(CurrentCommand.ObjectNumber, (String)CurrentCommand.Details, ref response);
+                                            ok = _Hue.SetGroupEffect(CurrentCommand.ObjectNumber, (String)CurrentCommand.Details, out response);
                                         }
                                         break;
 
                                     case Commands.SENDSCENECOMMAND:
                                         {
-                                            ok = _Hue.CallScene((String)CurrentCommand.Details, CurrentCommand.ObjectNumber, ref response);
+                                            ok = _Hue.CallScene((String)CurrentCommand.Details, CurrentCommand.ObjectNumber, out response);
                                         }
                                         break;
 
                                     case Commands.SENDGROUPINCHUEUP:
                                         {
-                                            ok = _Hue.SendGroupIncrement(Commands.SENDGROUPINCHUEUP, CurrentCommand.ObjectNumber, (int)CurrentCommand.Details, ref response);
+                                            ok = _Hue.SendGroupIncrement(Commands.SENDGROUPINCHUEUP, CurrentCommand.ObjectNumber, (int)CurrentCommand.Details, out response);
                                         }
                                         break;
 
                                     case Commands.SENDGROUPINCSATTUARATIONUP:
                                         {
-                                            ok = _Hue.SendGroupIncrement(Commands.SENDGROUPINCSATTUARATIONUP, CurrentCommand.ObjectNumber, (int)CurrentCommand.Details, ref response);
+                                            ok = _Hue.SendGroupIncrement(Commands.SENDGROUPINCSATTUARATIONUP, CurrentCommand.ObjectNumber, (int)CurrentCommand.Details, out response);
                                         }
                                         break;
 
                                     case Commands.SENDGROUPINCBRIGHTNESSUP:
                                         {
-                                            ok = _Hue.SendGroupIncrement(Commands.SENDGROUPINCBRIGHTNESSUP, CurrentCommand.ObjectNumber, (int)CurrentCommand.Details, ref response);
+                                            ok = _Hue.SendGroupIncrement(Commands.SENDGROUPINCBRIGHTNESSUP, CurrentCommand.ObjectNumber, (int)CurrentCommand.Details, out response);
                                         }
                                         break;
                                 }

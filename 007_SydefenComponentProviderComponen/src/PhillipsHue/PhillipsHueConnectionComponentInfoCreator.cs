@@ -5,6 +5,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.PhillipsHue;
+using Sydefen.Resources;
 using Sydefen.Component.Definitions.Communication;
 
 namespace Sydefen.ComponentProvider.Components.PhillipsHue

@@ -444,8 +444,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel)));

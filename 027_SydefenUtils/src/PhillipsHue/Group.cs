@@ -208,7 +208,7 @@ namespace Sydefen.Utils.PhillipsHue
         /// When setAsInternalUpdated is false, the values are stored but the next GetJson sends no
         /// xy, which suits values that came from the bridge itself.
         /// </summary>
-        public void SetxyY(double x, double y, double Y, bool setAsInternalUpdated)
+        public void SetxyY(double x, double y, double Y, bool setAsInternalUpdated = false)
         {
             if (setAsInternalUpdated)
             {

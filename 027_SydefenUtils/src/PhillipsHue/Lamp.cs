@@ -134,6 +134,23 @@ namespace Sydefen.Utils.PhillipsHue
             SetBrightness(lampColor.Bri);  // Für den Lampenlook muss hier die Brightness umgerechnet werden
         }
 
+        /// <summary>
+        /// A lamp as the component first knows it from its channel (the colour it shows as RGB);
+        /// nothing is marked as changed.
+        /// </summary>
+        public Lamp(int number, string name, bool state, byte r, byte g, byte b, bool supportColor, int colorTemp, string type = "") : this()
+        {
+            LampNumber = number;
+            Name = name;
+            State = state;
+            Red = r;
+            Green = g;
+            Blue = b;
+            SupportColor = supportColor;
+            ColorTemperature = colorTemp;
+            Type = type;
+        }
+
         public Lamp() 
         {
         }

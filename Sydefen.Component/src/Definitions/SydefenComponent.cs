@@ -161,6 +161,13 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Categories of the properties a component describes with SydefenPropertyAttribute.
+        /// </summary>
+        protected const string SydefenPropertyCategory_Configuration = "Configuration";
+        protected const string SydefenPropertyCategory_Behavior = "Behavior";
+        protected const string SydefenPropertyCategory_Status = "Status";
+
+        /// <summary>
         /// Property group of a property given to AddProperty (as its flags).
         /// </summary>
         public enum PropertyGroup : ushort

@@ -1,0 +1,20 @@
+using System;
+using System.Xml.Serialization;
+using Sydefen.Definitions.Common;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.PhillipsHue
+{
+    /// <summary>
+    /// The lamps of a Hue component, keyed by their ID; the bridge the editor reads them from
+    /// (not stored).
+    /// </summary>
+    [Serializable]
+    public class PhillipsHueChannelList : SharedPropertyCandidateDictionary<PhillipsHueChannel>
+    {
+        [XmlIgnore]
+        public PhillipsHueServerData ServerData { get; set; }
+
+        public StringList UnallowedNames { get; set; } = new StringList();
+    }
+}
