@@ -161,6 +161,13 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Categories of the properties a component describes with SydefenPropertyAttribute.
+        /// </summary>
+        protected const string SydefenPropertyCategory_Configuration = "Configuration";
+        protected const string SydefenPropertyCategory_Behavior = "Behavior";
+        protected const string SydefenPropertyCategory_Status = "Status";
+
+        /// <summary>
         /// Flags of AddProperty (the Profibus component's names): a plain setting, or a list whose
         /// entries become shared properties (as PropertyType.Addressable).
         /// </summary>
