@@ -46,7 +46,7 @@ namespace Sydefen.ComponentProvider.Components.Feig
 
 				string errorMessage = null;
 				List<ReaderData> failedReaders = null;
-				if (this._Feig.Init(readerlist, this._Property_PollingDelay, this._Property_ReconnectDelay, true, this._Property_NotificationAck, (uint)this._Property_CommunicationPort, ref errorMessage, ref failedReaders, this._Property_UseSeperateNotificationPorts ? 0 : this._Property_CommonNotificationPort))
+				if (this._Feig.Init(readerlist, this._Property_PollingDelay, this._Property_ReconnectDelay, true, this._Property_NotificationAck, (uint)this._Property_CommunicationPort, out errorMessage, out failedReaders, this._Property_UseSeperateNotificationPorts ? 0 : this._Property_CommonNotificationPort))
 				{
 					this.PrintMessageToDebugSp("Init done.", false, false);
 				}

@@ -480,7 +480,6 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Veldaza.VeldazaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Veldaza.VeldazaDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheConnector), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheConnector)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheIRCode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheIRCode)));
@@ -489,6 +488,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner)));

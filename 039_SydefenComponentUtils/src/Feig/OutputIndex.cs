@@ -11,5 +11,8 @@ namespace Sydefen.ComponentUtils.Feig
         LEdRed = 3,
         Buzzer = 1,
         Relais = 1,
+        // the access component's names of the same outputs
+        Default = 1,
+        Light3 = 3,
     }
 }

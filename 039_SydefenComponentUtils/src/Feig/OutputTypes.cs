@@ -8,5 +8,9 @@ namespace Sydefen.ComponentUtils.Feig
         Led = 1,
         Buzzer = 2,
         Relais = 4,
+        // the access component's names of the same kinds
+        DigitalExternalLEDOrBuzzer = Led,
+        SignalBeep = Buzzer,
+        TemporarelyCodeLockRelay1 = Relais,
     }
 }

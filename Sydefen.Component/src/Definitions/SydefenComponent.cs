@@ -172,6 +172,16 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// How the editor shows a property given to AddProperty (as its flags), as the FEIG access
+        /// component names it: normally, or not by default (its lists, edited in their own forms).
+        /// </summary>
+        public enum DisplayOptions : short
+        {
+            Normal = 0,
+            NoShowDefault = 0x400
+        }
+
+        /// <summary>
         /// Property group of a property given to AddProperty (as its flags).
         /// </summary>
         public enum PropertyGroup : ushort
@@ -417,6 +427,21 @@ namespace Sydefen.Component.Definitions
                 _Properties[name] = new PropertyEntry { Type = type, Flags = eedd, Value = defaultValue };
             }
         }
+
+        /// <summary>
+        /// AddProperty with the flags as the FEIG access component gives them (DisplayOptions).
+        /// </summary>
+        public void AddProperty(string name, Type type, short flags, object defaultValue)
+        {
+            AddProperty(name, type, unchecked((ushort)flags), defaultValue);
+        }
+
+        /// <summary>
+        /// The device manager of the host the component runs in, whose communication part is told
+        /// when the component changes its shared properties while it runs; null where the host keeps
+        /// none (the server console keeps none: its communication sees new shared properties itself).
+        /// </summary>
+        public IDeviceManager DMIManager { get; set; }
 
         /// <summary>
         /// The current value of a property; null for a name that was never registered.

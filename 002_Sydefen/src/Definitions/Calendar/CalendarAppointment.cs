@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using DevExpress.XtraScheduler;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
@@ -17,6 +19,111 @@ namespace Sydefen.Definitions.Calendar
         public ExtendedAppointment Appointment { get; set; }
 
         public SharedPropertyID SPID { get; set; }
+
+        /// <summary>
+        /// True when the appointment, or one occurrence of its recurrence, covers the time: gives that
+        /// appointment and the occurrence's start and end. The recurrence (daily, weekly on its week
+        /// days, monthly on the day of the month, yearly, hourly or minutely, every Periodicity) starts
+        /// with the appointment's own start and ends by its date or after its count of occurrences.
+        /// </summary>
+        public bool IsCurrentlyRunning(DateTime now, ref ExtendedAppointment occurrence, ref DateTime periodStart, ref DateTime periodFinish)
+        {
+            DevExpress.XtraScheduler.Appointment app = Appointment == null ? null : Appointment.DevXpressAppointment;
+            if (app == null)
+            {
+                return false;
+            }
+            TimeSpan duration = app.End - app.Start;
+            List<DateTime> starts = new List<DateTime>();
+            if (app.Type != AppointmentType.Pattern)
+            {
+                starts.Add(app.Start);
+            }
+            else if (app.RecurrenceInfo.Type == RecurrenceType.Hourly || app.RecurrenceInfo.Type == RecurrenceType.Minutely)
+            {
+                TimeSpan step = app.RecurrenceInfo.Type == RecurrenceType.Hourly ? TimeSpan.FromHours(Math.Max(1, app.RecurrenceInfo.Periodicity)) : TimeSpan.FromMinutes(Math.Max(1, app.RecurrenceInfo.Periodicity));
+                if (now >= app.Start)
+                {
+                    long index = (now - app.Start).Ticks / step.Ticks;
+                    DateTime start = app.Start + TimeSpan.FromTicks(step.Ticks * index);
+                    if (WithinRange(app.RecurrenceInfo, start, index))
+                    {
+                        starts.Add(start);
+                    }
+                }
+            }
+            else
+            {
+                for (int back = 0; back <= (int)duration.TotalDays + 1; back++)
+                {
+                    DateTime start = now.Date.AddDays(-back) + app.Start.TimeOfDay;
+                    if (start >= app.Start && OccursOn(app.RecurrenceInfo, app.Start, start) && WithinRange(app.RecurrenceInfo, start, CountBefore(app.RecurrenceInfo, app.Start, start)))
+                    {
+                        starts.Add(start);
+                    }
+                }
+            }
+            foreach (DateTime start in starts)
+            {
+                if (start <= now && now < start + duration)
+                {
+                    occurrence = Appointment;
+                    periodStart = start;
+                    periodFinish = start + duration;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static bool OccursOn(RecurrenceInfo recurrence, DateTime first, DateTime day)
+        {
+            int periodicity = Math.Max(1, recurrence.Periodicity);
+            int days = (day.Date - first.Date).Days;
+            switch (recurrence.Type)
+            {
+                case RecurrenceType.Daily:
+                    return days % periodicity == 0;
+                case RecurrenceType.Weekly:
+                    int weeks = (days + (int)first.DayOfWeek) / 7;
+                    return (recurrence.WeekDays & (WeekDays)(1 << (int)day.DayOfWeek)) != 0 && weeks % periodicity == 0;
+                case RecurrenceType.Monthly:
+                    int months = (day.Year - first.Year) * 12 + day.Month - first.Month;
+                    return day.Day == first.Day && months % periodicity == 0;
+                default:
+                    return day.Month == first.Month && day.Day == first.Day && (day.Year - first.Year) % periodicity == 0;
+            }
+        }
+
+        private static long CountBefore(RecurrenceInfo recurrence, DateTime first, DateTime start)
+        {
+            if (recurrence.Range != RecurrenceRange.OccurrenceCount)
+            {
+                return 0;
+            }
+            long count = 0;
+            for (DateTime day = first.Date; day < start.Date && count < recurrence.OccurrenceCount; day = day.AddDays(1))
+            {
+                if (OccursOn(recurrence, first, day))
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        private static bool WithinRange(RecurrenceInfo recurrence, DateTime start, long index)
+        {
+            switch (recurrence.Range)
+            {
+                case RecurrenceRange.EndByDate:
+                    return start.Date <= recurrence.End.Date;
+                case RecurrenceRange.OccurrenceCount:
+                    return index < recurrence.OccurrenceCount;
+                default:
+                    return true;
+            }
+        }
 
         #region ISharedPropertyCandidate
 

@@ -22,5 +22,24 @@ namespace Sydefen.Definitions.Feig
         public bool AccessDenied { get; set; }
         public DateTime Timestamp { get; set; }
         public string AditionalInfo { get; set; }
+
+        /// <summary>
+        /// The column names of the access history export, in the order GetCsv writes the values.
+        /// </summary>
+        public string GetCsvHeader(string separator)
+        {
+            return string.Join(separator, new[] { "DBID", "WasPin", "CardIdOrPin", "InternalUserId", "InternalName",
+                "ReaderName", "ReaderAddress", "AccessGranted", "AccessDenied", "Timestamp", "AditionalInfo" });
+        }
+
+        /// <summary>
+        /// The attempt as one line of the export (the time in the culture fixed form).
+        /// </summary>
+        public string GetCsv(string separator)
+        {
+            return string.Join(separator, new[] { DBID.ToString(), WasPin.ToString(), CardIdOrPin, InternalUserId.ToString(),
+                InternalName, ReaderName, ReaderAddress.ToString(), AccessGranted.ToString(), AccessDenied.ToString(),
+                DateTimeHelper.getCultureFixedString(Timestamp), AditionalInfo });
+        }
     }
 }

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 
-namespace Sydefen.Definitions
+namespace Sydefen.Definitions.EVIS
 {
     /// <summary>
-    /// A user of the access components' own list (Salto, EVIS) (imported from a text file: name, card ID
+    /// A user of the EVIS component's own list (imported from a text file: name, card ID
     /// or PIN, user number, the reader addresses the user may pass).
     /// </summary>
     [Serializable]
