@@ -25,8 +25,10 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.Loxone;
     using Sydefen.ComponentProvider.Descriptions.Lua;
     using Sydefen.ComponentProvider.Descriptions.MakroPanel;
+#endif
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
     using Sydefen.ComponentProvider.Descriptions.MqttClient;
 #endif
@@ -394,13 +396,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterModbusNew()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusNewComponent", Images.GetImage("Driver-Modbus-Master_16.png"), Images.GetImage("Driver-Modbus-Master_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusNewComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusNewComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -409,13 +409,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterModbusGeneric()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusGenericComponent", Images.GetImage("Driver-Modbus-16.png"), Images.GetImage("Driver-Modbus-48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusGenericComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusGenericComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusGenericPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -443,7 +441,6 @@ namespace Sydefen.Editor.Tools
             // The DLMv2 namespace declares classes with the same names as those in the imported
             // DLM namespace. It is not in the using list, so its classes are written with a
             // qualified name. A using directive for DLMv2 would make these names ambiguous.
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ComponentProvider.Descriptions.DLMv2.DLMComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DLMv2Component", propertyDescription.GetPropertyDescriptionBag());
@@ -451,6 +448,7 @@ namespace Sydefen.Editor.Tools
             // This is qualified for the same reason as the description class above. It must stay
             // qualified, or the DLM editor infos would be initialised a second time instead of the
             // DLMv2 ones.
+#if UNBUILT_038_DESCRIPTION
             ComponentProvider.Descriptions.DLMv2.DLMPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }

@@ -187,6 +187,93 @@ namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
 namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
 namespace Sydefen.Utils.Json { }
+namespace Sydefen.ComponentModel.XamlForForms { }
+namespace Sydefen.ComponentUtils.Torrito.SupportedActionResponse { }
+namespace Sydefen.Component.Communication.Interfaces { }
+namespace Sydefen.Component.Definitions.Communication.ComparisonConditions { }
+namespace Sydefen.Component.Definitions.Communication.StringFormat { }
+namespace Sydefen.Utilities.ErrorHandling { }
+// Imported by the fault manager, nothing used from them (helper logic).
+namespace Sydefen.Utils.Mailer { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.CommunicationFacade { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.ComponentMessage { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SpModeAndLog { internal static class NamespaceMarker { } }
+namespace Sydefen.Descriptions { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DCP { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DCP.Communication.LocalProxy { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Communication.Link { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Handler { internal static class NamespaceMarker { } }
+namespace Sydefen.DataPacket { internal static class NamespaceMarker { } }
+namespace Sydefen.DataPacket.Mgr { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Collections { internal static class NamespaceMarker { } }
+namespace Sydefen.Res { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.ChannelValuePacket { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Cryptography { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Linux { internal static class NamespaceMarker { } }
+// Imported by NestedList.
+namespace Sydefen.Component.Definitions.Trigger { }
+namespace Sydefen.Definitions.ValueConstraint { }
+namespace Sydefen.DataPackets.DataPoint { }
+namespace Sydefen.Layer.Communication.Definitions.Connector { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.MessageBus { internal static class NamespaceMarker { } }
+namespace Sydefen.Main.Definitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ExtensionMethods { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.FileTools { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Helper { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ProtocolTools.SNMP { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Communication.Wcf { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Device { }
+namespace Sydefen.Component.Definitions.UnitTest { }
+namespace Sydefen.Component.Definitions.UnitTest.Management { }
+namespace SharedClasses.Definitions.Helper { }
+// Imported by the DALI component, nothing used from them.
+namespace Sydefen.Component.Definitions.Common.CommunicationUpdateUtils { }
+namespace Sydefen.Component.Definitions.Configuration { }
+namespace Sydefen.Component.Definitions.Loading { }
+namespace Sydefen.Component.Utils.Results { }
+namespace Sydefen.ComponentProvider.Components.Dali.Features.TestLog { }
+namespace Sydefen.ComponentUtils.Dali { }
+namespace Sydefen.ComponentUtils.Keyhandling.DataAccess { }
+namespace Sydefen.ComponentUtils.Keyhandling.Files { }
+namespace Sydefen.DataPackets.Communication.DataStore { }
+namespace Sydefen.DataPackets.SimpleDataRecorder { }
+namespace Sydefen.LayerModel.Layer1.Smpl { }
+namespace Sydefen.LayerModel.Layer2.DaliSmpl { }
+namespace Sydefen.Utils.Database.AccFactory { }
+namespace Sydefen.Utils.Editor { }
+namespace Sydefen.Utils.Encoding { }
+namespace Sydefen.Utils.Generics { }
+namespace Sydefen.Utils.Security { }
+namespace Sydefen.Utils.Serializing { }
+namespace Sydefen.Utils.SocketServerProtocol.Synchronic { }
+// Imported by the e-mobility components (DLMv2, OCPP, OCPP client, Tesla, SunForecast, Clage, eSankey).
+namespace Sydefen.Communication.DataPackets { }
+namespace Sydefen.Communication.Definitions { }
+namespace Sydefen.Utils.EventData { }
+namespace Sydefen.Utils.Exceptions { }
+namespace Sydefen.Utils.HelperFunctions { }
+namespace Sydefen.Utils.Networking { }
+namespace Sydefen.Utils.IPC { }
+namespace Sydefen.Utils.DataExchange { }
+namespace Sydefen.Utils.Forms { }
+namespace Sydefen.Utils.Conversion.Serialization { }
+namespace Sydefen.Component.Definitions.Script { }
+namespace Sydefen.Component.Definitions.Base { }
+namespace Sydefen.ComponentModel.Facade.Data.Config.Services { }
+namespace Sydefen.ComponentModel.Facade.Data.Store.Services { }
+namespace Sydefen.Definitions.DLMv2.Enum { }
+namespace Sydefen.DataPackets.DLMv2 { }
+namespace Sydefen.Layer.Communication.Definition.Interface { }
+namespace Sydefen.Layer.Communication.Definition.metadata { }
+namespace Sydefen.ComponentUtils.ModbusTcpClient { }
+namespace Sydefen.ComponentUtils.DlmBridge { }
+namespace Sydefen.ComponentUtils.OCPP20 { }
+namespace Sydefen.Component.Communication.Extentions { }
+namespace Sydefen.Component.Communication.Facade.Events { }
+namespace Sydefen.Component.Communication.Facade.Interface { }
+namespace Sydefen.DLM.Common.Logic { }
+namespace DataPackets { }
+namespace Sydefen.Utils.Networking.HttpUtils { }
 // Imported by the devices family (HoneywellMbSecure), nothing used from them.
 namespace Sydefen.DataPackets.HoneywellMbSecure { }
 // Imported with "using static" by the MB-Secure component, nothing used from it.

@@ -21,6 +21,17 @@ namespace Sydefen.Definitions.Calendar
         public SharedPropertyID SPID { get; set; }
 
         /// <summary>
+        /// Where the appointment came from: "OUTLOOK_SYNC" for one synchronized from Outlook,
+        /// "ICAL_IMPORT" for one imported from an iCalendar file, and the location the import
+        /// brought (kept apart from the label name).
+        /// </summary>
+        public string SyncOutlook { get; set; } = string.Empty;
+
+        public string iCalImport { get; set; } = string.Empty;
+
+        public string LocationField { get; set; } = string.Empty;
+
+        /// <summary>
         /// True when the appointment, or one occurrence of its recurrence, covers the time: gives that
         /// appointment and the occurrence's start and end. The recurrence (daily, weekly on its week
         /// days, monthly on the day of the month, yearly, hourly or minutely, every Periodicity) starts
