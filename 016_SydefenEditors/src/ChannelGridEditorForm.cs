@@ -14,8 +14,8 @@ namespace Sydefen.Editors
     /// keeps its shared property ID.
     /// </summary>
     public class ChannelGridEditorForm<TList, TChannel> : XtraForm
-        where TList : SharedPropertyCandidateDictionary<TChannel>, new()
-        where TChannel : SharedPropertyCandidateEntry, new()
+        where TList : class, ISharedPropertyCandidateList, new()
+        where TChannel : class, ISharedPropertyCandidate, new()
     {
         private readonly BindingList<TChannel> _Channels = new BindingList<TChannel>();
         protected readonly DataGridView gridChannels;
@@ -76,7 +76,7 @@ namespace Sydefen.Editors
                 TList list = new TList();
                 foreach (TChannel channel in _Channels)
                 {
-                    list.Add(Copy(channel));
+                    list.AddCandidate(Copy(channel));
                 }
                 return list;
             }
@@ -85,9 +85,10 @@ namespace Sydefen.Editors
                 _Channels.Clear();
                 if (value != null)
                 {
-                    foreach (TChannel channel in value.Values)
+                    System.Collections.IEnumerator channels = value.GetSharedPropertyCandidateListEnumerator();
+                    while (channels.MoveNext())
                     {
-                        _Channels.Add(Copy(channel));
+                        _Channels.Add(Copy((TChannel)channels.Current));
                     }
                 }
             }
@@ -105,21 +106,30 @@ namespace Sydefen.Editors
         {
             TChannel copy = new TChannel();
             copy.CopyFrom(channel);
-            copy.SPID = channel.SPID;
+            copy.SetSPID(channel.GetSPID());
             return copy;
         }
 
         /// <summary>
-        /// A new channel, named "Channel n" with the first free n.
+        /// A new channel, named "Channel n" with the first free n; where the channel is keyed by a
+        /// number (its ID), it gets the next one after the highest in the dialog.
         /// </summary>
         protected virtual TChannel CreateChannel()
         {
             int n = _Channels.Count + 1;
-            while (_Channels.Any(c => c.Name == "Channel " + n))
+            while (_Channels.Any(c => c.GetName() == "Channel " + n))
             {
                 n++;
             }
-            return new TChannel { Name = "Channel " + n };
+            TChannel channel = new TChannel();
+            typeof(TChannel).GetProperty("Name")?.SetValue(channel, "Channel " + n);
+            System.Reflection.PropertyInfo id = typeof(TChannel).GetProperty("ID");
+            if (id != null && id.CanWrite && id.PropertyType != typeof(string))
+            {
+                long next = _Channels.Select(c => Convert.ToInt64(id.GetValue(c))).DefaultIfEmpty(0).Max() + 1;
+                id.SetValue(channel, Convert.ChangeType(next, id.PropertyType));
+            }
+            return channel;
         }
 
         private void BtnAdd_Click(object sender, EventArgs e)

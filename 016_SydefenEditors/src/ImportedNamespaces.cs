@@ -17,3 +17,10 @@ namespace Sydefen.Editors.HttpPost { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.Interfaces { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.OnOffCounter { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyGroup { internal static class NamespaceMarker { } }
+namespace Sydefen.Editor.LORA { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.Common { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.MessageBoxEx { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentUtils.AltbusProxy.XtraForms { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentUtils.FormIncludes { internal static class NamespaceMarker { } }
+namespace Sydefen.Components.Device { internal static class NamespaceMarker { } }
+namespace Sydefen.Components.Runtime { internal static class NamespaceMarker { } }

@@ -15,3 +15,4 @@ namespace Sydefen.Utils.IEC60870 { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Http { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MethodHelpers { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Calculation { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.XmlStore { internal static class NamespaceMarker { } }

@@ -692,6 +692,8 @@ namespace DevExpress.XtraTreeList.Nodes
         TreeListNodes nodes;
 
         public TreeListNode(int id, TreeList treeList) { Id = id; TreeListOwner = treeList; }
+        /// <summary>A node not (yet) in a tree list.</summary>
+        public TreeListNode() { }
 
         internal TreeList TreeListOwner { get; }
 

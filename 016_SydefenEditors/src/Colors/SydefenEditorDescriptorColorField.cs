@@ -10,7 +10,9 @@ using Wf=System.Windows.Forms;
 
 namespace Sydefen.Editors.Colors
 {
+#if REPEATED_DEFINITIONS // HidePopupDelegate is built from IPopupEdit.cs
     public delegate void HidePopupDelegate();
+#endif
 
     public class SydefenEditorDescriptorColor : EditorDescriptor
     {

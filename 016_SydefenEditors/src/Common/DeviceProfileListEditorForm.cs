@@ -27,6 +27,7 @@ using System.IO;
 using System.Net;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using DeviceProfile = Sydefen.Definitions.Common.DeviceProfile;
 
 namespace Sydefen.Editors.Common
 {
@@ -1411,12 +1412,12 @@ namespace Sydefen.Editors.Common
 				string bearerToken = "";
 				ProfilesResponse profilesResponse = null;
 				HttpStatusCode responseStatusCode = default(HttpStatusCode);
-				if (chirpWrapper.GetProfiles("", ref bearerToken, ref profilesResponse, ref responseStatusCode))
+				if (chirpWrapper.GetProfiles("", out bearerToken, out profilesResponse, out responseStatusCode))
 				{
 					foreach (Sydefen.ComponentUtils.Chirp.ProfilesResponse.ProfilesResponseResult entry in profilesResponse.Result)
 					{
 						ProfileResponse response = null;
-						if (chirpWrapper.GetProfile(ref bearerToken, entry.Id, ref response, ref responseStatusCode))
+						if (chirpWrapper.GetProfile(out bearerToken, entry.Id, out response, out responseStatusCode))
 						{
 							chirpProfileList.Add(entry.Id, response);
 						}
@@ -1445,12 +1446,12 @@ namespace Sydefen.Editors.Common
 							chirpProfileList.Clear();
 							bearerToken = "";
 							profilesResponse = null;
-							if (chirpWrapper.GetProfiles(organization.Id, ref bearerToken, ref profilesResponse, ref responseStatusCode))
+							if (chirpWrapper.GetProfiles(organization.Id, out bearerToken, out profilesResponse, out responseStatusCode))
 							{
 								foreach (Sydefen.ComponentUtils.Chirp.ProfilesResponse.ProfilesResponseResult entry in profilesResponse.Result)
 								{
 									ProfileResponse response = null;
-									if (chirpWrapper.GetProfile(ref bearerToken, entry.Id, ref response, ref responseStatusCode))
+									if (chirpWrapper.GetProfile(out bearerToken, entry.Id, out response, out responseStatusCode))
 									{
 										chirpProfileList.Add(entry.Id, response);
 									}

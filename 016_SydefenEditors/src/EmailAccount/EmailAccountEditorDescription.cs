@@ -4,6 +4,7 @@ using System.ComponentModel;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraEditors.Controls;
 
 using Sydefen.Definitions;
 using Sydefen.Definitions.Mailer;

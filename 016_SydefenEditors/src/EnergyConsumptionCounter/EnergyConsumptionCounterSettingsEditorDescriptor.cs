@@ -44,9 +44,10 @@ namespace Sydefen.Editors.EnergyConsumptionCounter
 		private void ButtonPressed(Object sender, ButtonPressedEventArgs e)
 		{
 			EnergyConsumptionCounterSettingsEditorForm EditingForm = new EnergyConsumptionCounterSettingsEditorForm();
-			// Modal, so the grid stays blocked until the dialog closes; the form is disposed right
-			// after it returns.
-			EditingForm.ShowDialog();
+			// The cell's settings go into the dialog; OK writes the edited settings back.
+			EditingForm.EditValue = ((BaseEdit)sender).EditValue as Sydefen.Definitions.EnergyConsumptionCounter.EnergyConsumptionCounterSettings;
+			if (EditingForm.ShowDialog() == DialogResult.OK)
+				GetEditValue((BaseEdit)sender, EditingForm.EditValue);
 			EditingForm.Dispose();
 			GC.Collect( GC.MaxGeneration );
 		}

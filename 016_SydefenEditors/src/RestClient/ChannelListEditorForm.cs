@@ -26,6 +26,7 @@ using Sydefen.Utils.Sorting;
 using Sydefen.UI.MessageBoxEx;
 using Sydefen.ComponentUtils.RestClient;
 using Sydefen.Resources;
+using AuthenticationTypes = Sydefen.Definitions.RestClient.AuthenticationTypes;
 
 
 namespace Sydefen.Editors.RestClient
@@ -1078,7 +1079,7 @@ namespace Sydefen.Editors.RestClient
                }
 
 
-               ok = restClient.CallEndpoint(channel.Endpoint, jsonForm, channel.WebRequestType, channel.QueryFormat, ref debugSrting, ref statusCode, ref errorText);
+               ok = restClient.CallEndpoint(channel.Endpoint, jsonForm, channel.WebRequestType, channel.QueryFormat, out debugSrting, out statusCode, out errorText);
                
                if (ok)
                {

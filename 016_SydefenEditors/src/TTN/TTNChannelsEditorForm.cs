@@ -306,6 +306,13 @@ namespace Sydefen.Editors.TTN
             }
         }
 
+        // The designer wires the cell editors (data type, factor, port) to this handler: a changed cell
+        // marks the list changed, so Cancel asks before the edits are dropped.
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
+            _Modified = true;
+        }
+
         private void btnDelete_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
             try

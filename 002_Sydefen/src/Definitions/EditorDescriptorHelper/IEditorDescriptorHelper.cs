@@ -8,5 +8,14 @@ namespace Sydefen.Definitions.EditorDescriptorHelper
     /// </summary>
     public interface IEditorDescriptorHelper : IDisposable
     {
+        /// <summary>
+        /// Width of the component whose property is edited (0 where it has no size).
+        /// </summary>
+        int Width { get; set; }
+
+        /// <summary>
+        /// The component's height (the name as its callers spell it).
+        /// </summary>
+        int Heigth { get; set; }
     }
 }

@@ -127,6 +127,14 @@ namespace Sydefen.Definitions.Mailer
         [XmlAttribute("POP3_Password")]
         public string POP3_PasswordEncrypted { get { return Encrypt(POP3_Password); } set { POP3_Password = Decrypt(value); } }
 
+        /// <summary>
+        /// A copy the account editors work on.
+        /// </summary>
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
+
         private static string Encrypt(string plain)
         {
             return string.IsNullOrEmpty(plain) ? string.Empty : Crypto.EncryptString(plain, Crypto.GetEmailerKey());

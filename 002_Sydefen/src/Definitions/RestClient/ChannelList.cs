@@ -20,5 +20,11 @@ namespace Sydefen.Definitions.RestClient
 
         [XmlIgnore]
         public Connection Connection { get; set; }
+
+        /// <summary>
+        /// Names a new channel must not take (the editor's channel form keeps them with the list).
+        /// </summary>
+        [XmlIgnore]
+        public StringList UnallowedNames { get; set; } = new StringList();
     }
 }

@@ -46,5 +46,13 @@ namespace Sydefen.Definitions.RestClient
 
         [XmlIgnore]
         public DateTime ExpirationTimeStamp { get; set; } = DateTime.MinValue;
+
+        /// <summary>
+        /// A copy the editor's connection dialog works on.
+        /// </summary>
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

@@ -9,5 +9,9 @@ namespace Sydefen.Definitions.SwitchText
     [Serializable]
     public class TextChannelList : Dictionary<string, TextChannel>
     {
+        /// <summary>
+        /// Names the editor must not give to a text (kept by the editor's list form).
+        /// </summary>
+        public Sydefen.Definitions.Common.StringList UnallowedNames { get; set; } = new Sydefen.Definitions.Common.StringList();
     }
 }

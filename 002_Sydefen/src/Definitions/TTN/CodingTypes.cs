@@ -21,6 +21,14 @@ namespace Sydefen.Definitions.TTN
         Double,
         Base64Only,
         RawOnly,
-        TTN_DOWNLINK
+        TTN_DOWNLINK,
+
+        // The names of the editor's channel form: the same kinds (the component sends and reads
+        // Int16 as one byte; the up-stream message with its metadata is the JSON kind).
+        [System.Xml.Serialization.XmlIgnore] Boolean = Bool,
+        [System.Xml.Serialization.XmlIgnore] Single = Float,
+        [System.Xml.Serialization.XmlIgnore] Byte = Int16,
+        [System.Xml.Serialization.XmlIgnore] TTN_UPSTREAM = JSON,
+        [System.Xml.Serialization.XmlIgnore] TTN_DOWNSTREAM = TTN_DOWNLINK
     }
 }

@@ -13,5 +13,11 @@ namespace Sydefen.Definitions.TTN
     {
         [XmlIgnore]
         public TTNConnectionConfig Connection { get; set; }
+
+        /// <summary>
+        /// Names the editor must not give to a channel (kept by the editor's channel form).
+        /// </summary>
+        [XmlIgnore]
+        public Sydefen.Definitions.Common.StringList UnallowedNames { get; set; } = new Sydefen.Definitions.Common.StringList();
     }
 }

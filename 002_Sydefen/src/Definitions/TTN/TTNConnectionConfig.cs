@@ -31,6 +31,19 @@ namespace Sydefen.Definitions.TTN
         /// </summary>
         public string ApplicationAccessKey { get; set; } = string.Empty;
 
+        /// <summary>
+        /// Seconds to wait for the server's answer (the editor offers 5 to 20).
+        /// </summary>
+        public short ResponseTimeout { get; set; } = 10;
+
+        /// <summary>
+        /// A new client ID for the connection.
+        /// </summary>
+        public static string GenerateUid()
+        {
+            return Guid.NewGuid().ToString();
+        }
+
         public object Clone()
         {
             return MemberwiseClone();
