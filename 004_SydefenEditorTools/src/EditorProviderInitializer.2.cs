@@ -130,9 +130,7 @@ namespace Sydefen.Editor.Tools
             TypePropertyDescriptions typePropertyDescriptions = new AvmAHAComponentPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("AvmAHAComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             AvmAHAPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -142,11 +140,9 @@ namespace Sydefen.Editor.Tools
         private static void RegisteriKettke()
         {
             EditorItemsProvider.Singleton.RegisterIcon("iKettleComponent", Images.GetImage("Driver_iKettle-16.png"), Images.GetImage("Driver_iKettle-48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new iKettleComponentPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("iKettleComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
-#endif
             iKettlePropertyEditorInfos.InitPropertyEditorInfos();
         }
 

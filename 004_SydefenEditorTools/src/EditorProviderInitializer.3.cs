@@ -7,13 +7,9 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.Cim;
 #endif
     using Sydefen.ComponentProvider.Descriptions.ClientController;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ComponentTemplate;
-#endif
     using Sydefen.ComponentProvider.Descriptions.DLM;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.EisTouchLightBar;
-#endif
     using Sydefen.ComponentProvider.Descriptions.FidelioRoomInfo;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.FrogBlue;
@@ -23,23 +19,23 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.Keba;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.Loxone;
-    using Sydefen.ComponentProvider.Descriptions.Lua;
-    using Sydefen.ComponentProvider.Descriptions.MakroPanel;
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
     using Sydefen.ComponentProvider.Descriptions.MqttClient;
 #endif
+    using Sydefen.ComponentProvider.Descriptions.MakroPanel;
+    using Sydefen.ComponentProvider.Descriptions.Lua;
     using Sydefen.ComponentProvider.Descriptions.PanasonicTv;
 #if UNBUILT_038_DESCRIPTION
-    using Sydefen.ComponentProvider.Descriptions.PolygonButton;
     using Sydefen.ComponentProvider.Descriptions.PowerShade;
 #endif
+    using Sydefen.ComponentProvider.Descriptions.PolygonButton;
     using Sydefen.ComponentProvider.Descriptions.Salto;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.SunForecast;
-    using Sydefen.ComponentProvider.Descriptions.TTN;
 #endif
+    using Sydefen.ComponentProvider.Descriptions.TTN;
     using Sydefen.ComponentProvider.Descriptions.TTNv2;
     using Sydefen.ComponentProvider.Descriptions.YamahaMusicCast;
     using Sydefen.ComponentProvider.TypeInfo;
@@ -69,9 +65,7 @@ namespace Sydefen.Editor.Tools
             // This is a static call on the driver's editor info class. It runs after the
             // descriptions are registered for the same type, so keep that order when adding a new
             // driver.
-#if UNBUILT_016_EDITOR
             PanasonicTvPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -98,11 +92,9 @@ namespace Sydefen.Editor.Tools
         public static void RegisterPolygonButton()
         {
             EditorItemsProvider.Singleton.RegisterIcon("PolygonButtonComponent", Images.GetImage("Polygon-Button_16.png"), Images.GetImage("Polygon-Button_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new PolygonButtonPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("PolygonButtonComponent", propertyDescription.GetPropertyDescriptionBag());
-#endif
         }
 
         /// <summary>
@@ -113,13 +105,11 @@ namespace Sydefen.Editor.Tools
         public static void RegisterMakroPanel()
         {
             EditorItemsProvider.Singleton.RegisterIcon("MakroPanelComponent", Images.GetImage("Panel_16.png"), Images.GetImage("Panel_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new MakroPanelPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("MakroPanelComponent", propertyDescription.GetPropertyDescriptionBag());
 
             MakroPanelPropertyEditorIInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -129,13 +119,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterEisTouchLightBarControl()
         {
             EditorItemsProvider.Singleton.RegisterIcon("EisTouchLightBarController", Images.GetImage("Driver_Touch_RGB_16.png"), Images.GetImage("Driver_Touch_RGB_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new EisTouchLightBarComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("EisTouchLightBarController", propertyDescription.GetPropertyDescriptionBag());
 
             EisTouchLightBarEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -149,9 +137,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ClientControllerComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ClientControllerEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -192,13 +178,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterComponentTemplate()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ComponentTemplateComponent", Images.GetImage("EVCS_16.png"), Images.GetImage("EVCS_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ComponentTemplatePropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ComponentTemplateComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ComponentTemplatePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -207,11 +191,9 @@ namespace Sydefen.Editor.Tools
         static void RegisterAbbTerra()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AbbTerraComponent", Images.GetImage("Driver_ABB-Terra_16.png"), Images.GetImage("Driver_ABB-Terra_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new AbbTerraComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AbbTerraComponent", propertyDescription.GetPropertyDescriptionBag());
-#endif
 
             AbbTerraPropertyEditorInfos.InitPropertyEditorInfos();
         }
@@ -227,9 +209,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("TTNv2Component", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             TTNv2PropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -239,13 +219,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterTTN()
         {
             EditorItemsProvider.Singleton.RegisterIcon("TTNComponent", Images.GetImage("Driver_TTN_16.png"), Images.GetImage("Driver_TTN_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new TTNComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("TTNComponent", propertyDescription.GetPropertyDescriptionBag());
 
             TTNPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -305,9 +283,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AudacAmpComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             AudacAmpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -321,9 +297,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("YamahaMusicCastComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             YamahaMusicCastPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -348,13 +322,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterLua()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LuaComponent", Images.GetImage("Script-LUA-_16.png"), Images.GetImage("Script-LUA-_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new LuaComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("LuaComponent", propertyDescription.GetPropertyDescriptionBag());
 
             LuaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -24,9 +24,9 @@ using Sydefen.ComponentProvider.Descriptions.Veldaza;
 using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
-using Sydefen.ComponentProvider.Descriptions.Animator;
 using Sydefen.ComponentProvider.Descriptions.DenonHeos;
 #endif
+using Sydefen.ComponentProvider.Descriptions.Animator;
 using Sydefen.ComponentProvider.Descriptions.EVIS;
 using Sydefen.ComponentProvider.Descriptions.GardenaNew;
 using Sydefen.ComponentProvider.Descriptions.HardwareMonitor;
@@ -278,9 +278,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SimplePieChartComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SimplePieChartPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -391,9 +389,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HttpClientComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HttpClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region HttpListener
@@ -407,9 +403,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HttpListenerComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HttpListenerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -438,13 +432,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterAnimator()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AnimatorComponent", Images.GetImage("Pumpe1_Refresh_16.png"), Images.GetImage("Pumpe1_Refresh_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new AnimatorComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AnimatorComponent", descriptions.GetPropertyDescriptionBag());
 
             AnimatorPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 

@@ -98,9 +98,7 @@ namespace Sydefen.Editor.Tools
                 "PrayTimerComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             PrayTimerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

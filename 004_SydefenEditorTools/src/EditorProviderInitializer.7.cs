@@ -3,28 +3,20 @@ namespace Sydefen.Editor.Tools
   using ComponentProvider.ViewModelVisible;
 
   using ComponentProvider.Descriptions.DateTimeReceiver;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.DateTimeSender;
-#endif
   using ComponentProvider.Descriptions.BoseVolumeCheck;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.LastTimeValueReceived;
-#endif
   using ComponentProvider.Descriptions.Weather;
   using ComponentProvider.Descriptions.ThemeSelector;
   using ComponentProvider.Descriptions.AlarmClockEditor;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.MultiStateFanSwitch;
-#endif
   using ComponentProvider.Descriptions.HeatingClimate;
   using ComponentProvider.Descriptions.Smile;
   using ComponentProvider.Descriptions.ColorShowEditor;
   using ComponentProvider.Descriptions.ColorShow;
   using ComponentProvider.Descriptions.HandAutomaticSwitch;
   using ComponentProvider.Descriptions.Counter;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.AutoReset;
-#endif
   using ComponentProvider.Descriptions.RandomGenerator;
 #if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.EmailerComponent;
@@ -46,13 +38,9 @@ namespace Sydefen.Editor.Tools
   using ComponentProvider.Descriptions.AlarmClock;
 #endif
   using ComponentProvider.Descriptions.TouchInput;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.LightScene;
-#endif
   using ComponentProvider.Descriptions.LightSceneDisplay;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.SlidingSwitch;
-#endif
   using ComponentProvider.Descriptions.ConsumptionValueStorage;
   using ComponentProvider.TypeInfo;
   using Editor.Definitions.EditorItemProvider;
@@ -72,13 +60,11 @@ namespace Sydefen.Editor.Tools
 
       // A fresh description object is built for each registration and is used only to produce the
       // bag handed to the provider.
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new DateTimeReceiverComponentPropertyDescription();
       // This must run before GetPropertyDescriptionBag, so that the bag holds the filled-in
       // descriptions and not an empty set.
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DateTimeReceiverComponent", descriptions.GetPropertyDescriptionBag());
-#endif
 
       // Property editor setup runs last, after the type's descriptions are registered under the
       // same key. Keep that order when adding steps.
@@ -93,11 +79,9 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("DateTimeSenderComponent", Images.GetImage("Time to data bus_16.png"), Images.GetImage("Time to data bus_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new DateTimeSenderComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DateTimeSenderComponent", descriptions.GetPropertyDescriptionBag());
-#endif
     }
 
     /// <summary>
@@ -113,9 +97,7 @@ namespace Sydefen.Editor.Tools
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("BoseVolumeCheckComponent", descriptions.GetPropertyDescriptionBag());
       // Runs after the descriptions are registered, as in the other registrations that set up
       // editors.
-#if UNBUILT_016_EDITOR
       BoseVolumeCheckPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>
@@ -126,11 +108,9 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("LastTimeValueReceivedComponent", Images.GetImage("Stamp_Clock_16.png"), Images.GetImage("Stamp_Clock_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new LastTimeValueReceivedComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("LastTimeValueReceivedComponent", descriptions.GetPropertyDescriptionBag());
-#endif
     }
 
     /// <summary>
@@ -146,9 +126,7 @@ namespace Sydefen.Editor.Tools
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("WeatherComponent", descriptions.GetPropertyDescriptionBag());
       // Initialised after the weather descriptions are registered, so any lookup by type key can
       // find them.
-#if UNBUILT_016_EDITOR
       WeatherComponentPropertyEditorInfo.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>
@@ -184,11 +162,9 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("MultiStateFanSwitchComponent", Images.GetImage("Switch2_16.png"), Images.GetImage("Switch2_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new MultiStateFanSwitchComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("MultiStateFanSwitchComponent", descriptions.GetPropertyDescriptionBag());
-#endif
     }
 
     /// <summary>
@@ -275,11 +251,9 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("AutoResetComponent", Images.GetImage("Autoreset_16.png"), Images.GetImage("Autoreset_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new AutoResetComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AutoResetComponent", descriptions.GetPropertyDescriptionBag());
-#endif
     }
 
     /// <summary>
@@ -412,9 +386,7 @@ namespace Sydefen.Editor.Tools
       var descriptions = new CodeLockComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CodeLockComponent", descriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
       CodeLockPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>
@@ -464,12 +436,10 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("LightSceneComponent", Images.GetImage("Light control_16.png"), Images.GetImage("Light control_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new LightSceneComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("LightSceneComponent", descriptions.GetPropertyDescriptionBag());
       LightScenePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>
@@ -492,12 +462,10 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("SlidingSwitchComponent", Images.GetImage("Slide switch_16.png"), Images.GetImage("Slide switch_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new SlidingSwitchComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SlidingSwitchComponent", descriptions.GetPropertyDescriptionBag());
       SlidingSwitchPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>

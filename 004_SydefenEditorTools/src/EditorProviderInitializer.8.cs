@@ -6,18 +6,14 @@ using Sydefen.ComponentProvider.Descriptions.ByteDivide;
 using Sydefen.ComponentProvider.Descriptions.CircularGauge;
 using Sydefen.ComponentProvider.Descriptions.ChangeCulture;
 using Sydefen.ComponentProvider.Descriptions.Controller;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Converter;
-#endif
 using Sydefen.ComponentProvider.Descriptions.ConsumptionValue;
 using Sydefen.ComponentProvider.Descriptions.DateTimeDisplay;
 using Sydefen.ComponentProvider.Descriptions.DmxConnection;
 using Sydefen.ComponentProvider.Descriptions.DoorPhone;
 using Sydefen.ComponentProvider.Descriptions.EnergyConsumptionCounter;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.FlipDateTimeDisplay;
 using Sydefen.ComponentProvider.Descriptions.LinearGauge;
-#endif
 using Sydefen.ComponentProvider.Descriptions.GraphicalLogic;
 using Sydefen.ComponentProvider.Descriptions.CYTEZA;
 using Sydefen.ComponentProvider.Descriptions.Panel;
@@ -28,8 +24,8 @@ using Sydefen.ComponentProvider.Descriptions.Plotter;
 using Sydefen.ComponentProvider.Descriptions.Sequence;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SonosConnection;
-using Sydefen.ComponentProvider.Descriptions.SwitchText;
 #endif
+using Sydefen.ComponentProvider.Descriptions.SwitchText;
 using Sydefen.ComponentProvider.Descriptions.RichText;
 using Sydefen.ComponentProvider.Descriptions.MarqueeText;
 using Sydefen.ComponentProvider.Descriptions.Text;
@@ -61,9 +57,7 @@ namespace Sydefen.Editor.Tools
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("EnergyConsumptionCounterComponent", energyConsumptionCounterCfg.GetPropertyDescriptionBag());
             // Editor infos are initialized through a static call after the descriptions are
             // registered. They are not passed to EditorItemsProvider here.
-#if UNBUILT_016_EDITOR
             EnergyConsumptionCounterPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterAnalogClock()
@@ -71,11 +65,9 @@ namespace Sydefen.Editor.Tools
             // Both the small and the large icon here load the 16-pixel image.
             EditorItemsProvider.Singleton.RegisterIcon("AnalogClockComponent", Images.GetImage("Analog clock_16.png"), Images.GetImage("Analog clock_16.png"));
 
-#if UNBUILT_038_DESCRIPTION
             var analogClockCfg = new AnalogClockPropertyDescriptions();
             analogClockCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AnalogClockComponent", analogClockCfg.GetPropertyDescriptionBag());
-#endif
             AnalogClockPropertyEditorInfos.InitPropertyEditorInfos();
         }
 
@@ -105,11 +97,9 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("CircularGaugeComponent", Images.GetImage("Speedometer_16.png"), Images.GetImage("Speedometer_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             var circularGaugeCfg = new CircularGaugePropertyDescriptions();
             circularGaugeCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("CircularGaugeComponent", circularGaugeCfg.GetPropertyDescriptionBag());
-#endif
             CircularGaugePropertyEditorInfos.InitPropertyEditorInfos();
         }
 
@@ -121,9 +111,7 @@ namespace Sydefen.Editor.Tools
             var controllerCfg = new LinearGaugePropertyDescriptions();
             controllerCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("LinearGaugeComponent", controllerCfg.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             LinearGaugePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -203,9 +191,7 @@ namespace Sydefen.Editor.Tools
             var componentPropDesc = new AnimatedControllerComponentPropertyDescription();
             componentPropDesc.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AnimatedControllerComponent", componentPropDesc.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             AnimatedControllerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterSonosConnection()
@@ -277,12 +263,10 @@ namespace Sydefen.Editor.Tools
             // below must repeat it exactly.
             EditorItemsProvider.Singleton.RegisterIcon("FlipDateTimeDisplay", Images.GetImage("Flipclock_16.png"), Images.GetImage("Flipclock_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             var dateTimeDisplayCfg = new FlipDateTimeDisplayPropertyDescriptions();
             dateTimeDisplayCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("FlipDateTimeDisplay", dateTimeDisplayCfg.GetPropertyDescriptionBag());
             FlipDateTimeDisplayPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterConverter()
@@ -291,11 +275,9 @@ namespace Sydefen.Editor.Tools
             // than the underscore the other icons use.
             EditorItemsProvider.Singleton.RegisterIcon("Converter", Images.GetImage("Converter-16.png"), Images.GetImage("Converter-48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             var ConverterCfg = new ConverterPropertyDescriptions();
             ConverterCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("Converter", ConverterCfg.GetPropertyDescriptionBag());
-#endif
         }
 
         /// <summary>
@@ -345,12 +327,10 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SwitchTextComponent", Images.GetImage("Value Text_16.png"), Images.GetImage("Value Text_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             var SwitchTextComponentCfg = new SwitchTextComponentPropertyDescriptions();
             SwitchTextComponentCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("SwitchTextComponent", SwitchTextComponentCfg.GetPropertyDescriptionBag());
             SwitchTextPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterRichText()

@@ -1,8 +1,6 @@
 using Sydefen.ComponentProvider.Descriptions;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Multiconverter;
 using Sydefen.ComponentProvider.Descriptions.SimpleStringParser;
-#endif
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
 using Sydefen.Definitions;
@@ -80,23 +78,19 @@ namespace Sydefen.Editor.Tools
         private static void RegisterMulticonverterComponent()
         {
             EditorItemsProvider.Singleton.RegisterIcon("MulticonverterComponent", Images.GetImage("Multiconverter_16.png"), Images.GetImage("Multiconverter_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new MulticonverterPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MulticonverterComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
             MulticonverterPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegisterSimpleStringParserComponent()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SimpleStringParserComponent", Images.GetImage("String Parser_16.png"), Images.GetImage("String Parser_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new SimpleStringParserPropertyDescription();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("SimpleStringParserComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
             SimpleStringParserPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
     }
 }

@@ -542,9 +542,7 @@ namespace Sydefen.Editor.Tools
 
 			// Static editor infos for this component are initialized after its descriptions have
 			// been registered.
-#if UNBUILT_016_EDITOR
 			RestClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
 		private static void RegisterIEC60870Server()
@@ -572,9 +570,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FTConnectComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			FTConnectPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
     private static void RegisterEnergyPrices()

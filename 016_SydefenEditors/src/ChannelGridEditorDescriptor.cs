@@ -15,8 +15,8 @@ namespace Sydefen.Editors
     /// list editors do).
     /// </summary>
     public class ChannelGridEditorDescriptor<TList, TChannel, TForm> : EditorDescriptor
-        where TList : SharedPropertyCandidateDictionary<TChannel>, new()
-        where TChannel : SharedPropertyCandidateEntry, new()
+        where TList : class, ISharedPropertyCandidateList, new()
+        where TChannel : class, ISharedPropertyCandidate, new()
         where TForm : ChannelGridEditorForm<TList, TChannel>, new()
     {
 

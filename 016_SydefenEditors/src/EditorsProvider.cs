@@ -22,7 +22,7 @@ namespace Sydefen.Editors
         /// Created lazily on first access with no locking; intended for use from a single UI
         /// thread.
         /// </summary>
-        static private IEditorProvider _Provider;
+        static private EditorsProvider _Provider;
 
         /// <summary>
         /// Maps property name to its EditorDescriptor; each name may be registered once.
@@ -36,7 +36,7 @@ namespace Sydefen.Editors
         /// <summary>
         /// Returns the shared provider, creating it on first use.
         /// </summary>
-        public static IEditorProvider Singleton
+        public static EditorsProvider Singleton
         {
             get	
             { 

@@ -24,3 +24,7 @@ namespace Sydefen.ComponentUtils.AltbusProxy.XtraForms { internal static class N
 namespace Sydefen.ComponentUtils.FormIncludes { internal static class NamespaceMarker { } }
 namespace Sydefen.Components.Device { internal static class NamespaceMarker { } }
 namespace Sydefen.Components.Runtime { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.CytezaAphysEditorComponent { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.DateTimeController { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.EnumListEditor { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.StringArrayEditorComponent { internal static class NamespaceMarker { } }

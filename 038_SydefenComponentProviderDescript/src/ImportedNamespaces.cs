@@ -3,3 +3,16 @@
 
 namespace Sydefen.ComponentProvider.Descriptions.Helper { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentProvider.Descriptions.PropertyDescriptions { internal static class NamespaceMarker { } }
+
+// Namespaces of other assemblies (older component and control assemblies) that the descriptions only import.
+namespace Sydefen.ComponentProvider.LightScene.Components { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentProvider.MultiStateFanSwitch.ComponentViewModels { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentProvider.MultiStateFanSwitch.Components { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentProvider.Multiconverter.Components { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentProvider.PolygonButton { internal static class NamespaceMarker { } }
+namespace Sydefen.Components.Ftp { internal static class NamespaceMarker { } }
+namespace Sydefen.Components.iKettle { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Ftp { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.iKettle { internal static class NamespaceMarker { } }
+namespace Sydefen.WpfComponents.DateTimeComponent { internal static class NamespaceMarker { } }
+namespace Sydefen.WpfComponents.RoundedLabel { internal static class NamespaceMarker { } }

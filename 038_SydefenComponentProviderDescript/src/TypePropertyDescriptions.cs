@@ -25,9 +25,9 @@ namespace Sydefen.ComponentProvider.Descriptions
         /// Forwards to the bag. The flags (0 when not given), the rule and dependent-properties list are optional and may stay
         /// null.
         /// </summary>
-        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, ushort Flags = 0, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)
+        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, ushort Flags = 0, System.Windows.Controls.ValidationRule pValidationRule = null, List<string> pDependencyList = null)
         {
-            _PropDesc.AddDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, Flags, rule, DependentProperties);
+            _PropDesc.AddDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, Flags, pValidationRule, pDependencyList);
         }
 
         public void UpdatePropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyDisplayName, string sPropertyDescription, ushort Flags, System.Windows.Controls.ValidationRule rule = null, List<string> DependentProperties = null)

@@ -18,3 +18,5 @@ namespace Sydefen.Resources.MaximumMonitor { internal static class NamespaceMark
 namespace Sydefen.Resources.OpcDaClient { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.PropertyCategory { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.Weather { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Property { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.ComponentProperties.PropertiesCHC { internal static class NamespaceMarker { } }

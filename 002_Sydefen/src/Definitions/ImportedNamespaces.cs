@@ -391,3 +391,5 @@ namespace Sydefen.Definitions.App.PacketDst { internal static class NamespaceMar
 namespace Sydefen.Definitions.Communication.FailedActionType { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.Communication.AdditionalValues { internal static class NamespaceMarker { } }
 namespace Sydefen.Definitions.ScriptValueAccess.ObjectValues { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MetaData.Configuration.ConfigurationTypes.ConfigurationTypes.ConfigMetaDataTypes { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.MetaData.PropertyMetaData.PropertyMetaDataTypes.PropertyMetaDataTypes { internal static class NamespaceMarker { } }

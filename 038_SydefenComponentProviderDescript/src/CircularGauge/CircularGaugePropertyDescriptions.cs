@@ -4,6 +4,7 @@ using Sydefen.Definitions.ComponentInterfaces;
 using Sydefen.Definitions.ValidationRules;
 using Sydefen.Definitions.VisiRule;
 using Sydefen.Resources.PropertyGroup;
+using Sydefen.ComponentProvider.Descriptions.Properties;
 using System;
 using System.Collections.Generic;
 

@@ -3,6 +3,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.Actor.TypeRef;
 using Sydefen.Editors;
 using Sydefen.Editors.Multiconverter;
+using Sydefen.Editors.CodeEditor;
 using Sydefen.Resources.PropertyGroup;
 
 using Sydefen.Editors.AuthForm;

@@ -11,3 +11,4 @@ namespace Sydefen.Component.Definitions.Sample { internal static class Namespace
 // Imported by the e-mobility and energy components (EnergyCounter).
 namespace Sydefen.Component.Definitions.ConfigurationCore { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Communication.DataPackets { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.ComponentViewModel { internal static class NamespaceMarker { } }
