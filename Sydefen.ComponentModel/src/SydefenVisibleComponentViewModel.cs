@@ -147,6 +147,18 @@ namespace Sydefen.ComponentModel
         }
 
         /// <summary>
+        /// Rights.ActivationFlags: the kinds of work the view's rights apply to (the calendar
+        /// editor's names).
+        /// </summary>
+        [Flags]
+        public enum RightsActivationStates : byte
+        {
+            Operation = 0x01,
+            ProjectSettings = 0x02,
+            DesignerSettings = 0x04
+        }
+
+        /// <summary>
         /// Rights.ActivationFlags of the views that configure the client.
         /// </summary>
         [Flags]
@@ -165,6 +177,17 @@ namespace Sydefen.ComponentModel
             public const string ClickOff = "ClickOff";
             public const string ClickAuto = "ClickAuto";
         }
+
+        /// <summary>
+        /// The trace of the view models (log.Info), written to SimpleTrace.
+        /// </summary>
+        public sealed class ViewModelLog
+        {
+            public void Info(string message)
+            {
+                SimpleTrace.Info(message);
+            }
+        }
         #endregion Nested types
 
         #region Constants
@@ -175,6 +198,11 @@ namespace Sydefen.ComponentModel
         #endregion Constants
 
         #region Attributes
+        /// <summary>
+        /// Where a view model traces what it does.
+        /// </summary>
+        protected static readonly ViewModelLog log = new ViewModelLog();
+
         private bool _VisibleBySp = true;
         private bool _VisibleByRights = true;
         /// <summary>
@@ -689,6 +717,15 @@ namespace Sydefen.ComponentModel
         }
 
         /// <summary>
+        /// true if the logged-in user may change the view's values; if not, the user is asked to
+        /// log in and the rights of the new user decide.
+        /// </summary>
+        public bool ModifiableAuthorizationWithLogin(RightsConfiguration rc)
+        {
+            return rc == null || ComponentModelFacade.Singleton.ModifiableAuthorizationWithLogin(rc, ID.ToPageID());
+        }
+
+        /// <summary>
         /// true if the project has no user management switched on (everybody may do everything).
         /// </summary>
         public bool HasFullAccess()
@@ -708,7 +745,12 @@ namespace Sydefen.ComponentModel
         public PPCID UserLogin()
         {
             bool bUserChanged = false;
-            return ComponentModelFacade.Singleton.UserManager.UserLogin(ID.ToPageID(), ref bUserChanged);
+            PPCID page = ComponentModelFacade.Singleton.UserManager.UserLogin(ID.ToPageID(), ref bUserChanged);
+            if (bUserChanged)
+            {
+                OnUserChanged?.Invoke();
+            }
+            return page;
         }
 
         /// <summary>
@@ -718,8 +760,18 @@ namespace Sydefen.ComponentModel
         public PPCID ChangeUser(string sUser, string sPassword)
         {
             bool bUserChanged = false;
-            return ComponentModelFacade.Singleton.UserManager.ChangeUser(ID.ToPageID(), sUser, sPassword, ref bUserChanged);
+            PPCID page = ComponentModelFacade.Singleton.UserManager.ChangeUser(ID.ToPageID(), sUser, sPassword, ref bUserChanged);
+            if (bUserChanged)
+            {
+                OnUserChanged?.Invoke();
+            }
+            return page;
         }
+
+        /// <summary>
+        /// Raised when a login through this view changed the logged-in user.
+        /// </summary>
+        public event ComponentModelFacade.UserChangedDelegate OnUserChanged;
         #endregion Rights
     }
 }
