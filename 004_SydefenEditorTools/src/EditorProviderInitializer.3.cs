@@ -19,8 +19,10 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.Keba;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.Loxone;
+#endif
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
     using Sydefen.ComponentProvider.Descriptions.MqttClient;
 #endif
@@ -366,13 +368,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterModbusNew()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusNewComponent", Images.GetImage("Driver-Modbus-Master_16.png"), Images.GetImage("Driver-Modbus-Master_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusNewComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusNewComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -381,13 +381,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterModbusGeneric()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusGenericComponent", Images.GetImage("Driver-Modbus-16.png"), Images.GetImage("Driver-Modbus-48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusGenericComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusGenericComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusGenericPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -415,7 +413,6 @@ namespace Sydefen.Editor.Tools
             // The DLMv2 namespace declares classes with the same names as those in the imported
             // DLM namespace. It is not in the using list, so its classes are written with a
             // qualified name. A using directive for DLMv2 would make these names ambiguous.
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ComponentProvider.Descriptions.DLMv2.DLMComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DLMv2Component", propertyDescription.GetPropertyDescriptionBag());
@@ -423,6 +420,7 @@ namespace Sydefen.Editor.Tools
             // This is qualified for the same reason as the description class above. It must stay
             // qualified, or the DLM editor infos would be initialised a second time instead of the
             // DLMv2 ones.
+#if UNBUILT_038_DESCRIPTION
             ComponentProvider.Descriptions.DLMv2.DLMPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }

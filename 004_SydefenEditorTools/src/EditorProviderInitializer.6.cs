@@ -351,9 +351,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusUdpComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ModbusUdpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -369,9 +367,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusTcpComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ModbusTcpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -387,9 +383,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ModbusPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -456,9 +450,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("M2MComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             M2MPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegisterM4M()

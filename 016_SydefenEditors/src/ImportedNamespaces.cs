@@ -28,3 +28,4 @@ namespace Sydefen.Editors.CytezaAphysEditorComponent { internal static class Nam
 namespace Sydefen.Editors.DateTimeController { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.EnumListEditor { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.StringArrayEditorComponent { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }

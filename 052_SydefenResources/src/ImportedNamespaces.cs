@@ -20,3 +20,4 @@ namespace Sydefen.Resources.PropertyCategory { internal static class NamespaceMa
 namespace Sydefen.Resources.Weather { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.Property { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.ComponentProperties.PropertiesCHC { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Utils.Messages { internal static class NamespaceMarker { } }

@@ -171,6 +171,27 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the Modbus UDP component's names): shown in the property grid, or
+        /// kept from it (as Constants.ConfigAttributes.Hidden; edited through another editor).
+        /// </summary>
+        public static class PropertyBrowsable
+        {
+            public const ushort browsable = PropertyType.Config;
+            public const ushort hidden = (ushort)Constants.ConfigAttributes.Hidden;
+        }
+
+        /// <summary>
+        /// Hints for the editor given to AddProperty (as its flags), as the ESPA-X host names them:
+        /// the list opened by its button, a list kept in its own order.
+        /// </summary>
+        public static class GUIHints
+        {
+            public const ushort NONE = PropertyFlags.NoFlags;
+            public const ushort BROWSE_BUTTON = 0x100;
+            public const ushort NO_ORDER = 0x200;
+        }
+
+        /// <summary>
         /// Property group of a property given to AddProperty (as its flags).
         /// </summary>
         public enum PropertyGroup : ushort
@@ -223,6 +244,25 @@ namespace Sydefen.Component.Definitions
             /// The property can't be bound to a shared property in the editor.
             /// </summary>
             public const ushort DenyBinding = 8;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the nested list's names): how the editor and the running project
+        /// may change the property. Kept with the property, not read by the runtime.
+        /// </summary>
+        public static class SydefenComponentPropertyFlags
+        {
+            public const ushort NONE_FLAG = 0;
+
+            /// <summary>
+            /// Only its own editor changes the property in the editor (not the property grid).
+            /// </summary>
+            public const ushort READONLY_IN_EDITMODE_FLAG = 0x10;
+
+            /// <summary>
+            /// The running project shows the property but does not change it from outside.
+            /// </summary>
+            public const ushort READONLY_OPERATIONAL = 0x20;
         }
 
         /// <summary>

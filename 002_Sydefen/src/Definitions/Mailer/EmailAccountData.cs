@@ -10,7 +10,7 @@ namespace Sydefen.Definitions.Mailer
     /// encrypted with the mailer key (Crypto.GetEmailerKey).
     /// </summary>
     [Serializable]
-    public class EmailAccountData
+    public class EmailAccountData : ICloneable
     {
         #region Sender
         [XmlIgnore]
@@ -127,14 +127,6 @@ namespace Sydefen.Definitions.Mailer
         [XmlAttribute("POP3_Password")]
         public string POP3_PasswordEncrypted { get { return Encrypt(POP3_Password); } set { POP3_Password = Decrypt(value); } }
 
-        /// <summary>
-        /// A copy the account editors work on.
-        /// </summary>
-        public object Clone()
-        {
-            return MemberwiseClone();
-        }
-
         private static string Encrypt(string plain)
         {
             return string.IsNullOrEmpty(plain) ? string.Empty : Crypto.EncryptString(plain, Crypto.GetEmailerKey());
@@ -145,5 +137,13 @@ namespace Sydefen.Definitions.Mailer
             return string.IsNullOrEmpty(cipher) ? string.Empty : Crypto.DecryptStringAES(cipher, Crypto.GetEmailerKey());
         }
         #endregion
+
+        /// <summary>
+        /// A copy the account editor edits (all values are plain values).
+        /// </summary>
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }
