@@ -213,6 +213,9 @@ namespace Component.Tests
                         new XElement(XName.Get("P-STATE", Ns), "ACTIVE")));
 
                     Assert.That(startedActive.WaitOne(20000), Is.True, "the started process was not reported");
+                    // The indication's states are sent one after another; the queued state may follow the active one.
+                    string queued = HelperFunctions.GetSpNameFromChannelName("Call001", "_FolderProcessStarted_", "SpSuffixProcessStartedStateQueued");
+                    SpinWait.SpinUntil(() => facade.SentOn(queued).Any(v => v != null), TimeSpan.FromSeconds(20));
                     Assert.That(facade.SentOn(HelperFunctions.GetSpNameFromChannelName("Call001", "_FolderProcessStarted_", "SpSuffixProcessStartedProcessName")).Last(), Is.EqualTo("Fire alarm"));
                     Assert.That(facade.SentOn(HelperFunctions.GetSpNameFromChannelName("Call001", "_FolderProcessStarted_", "SpSuffixProcessStartedStateQueued")).Last(), Is.EqualTo(false));
                 }

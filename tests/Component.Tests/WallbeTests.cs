@@ -106,8 +106,9 @@ namespace Component.Tests
             {
                 wallbe.SendValuesAfterAllComponentsAreTurnedOn();
                 Assert.That(processRead.Wait(TimeSpan.FromSeconds(20)), Is.True, "requests: " + string.Join(", ", requests));
-                // The station's values come from a request of their own, which may end after the process's.
-                SpinWait.SpinUntil(() => facade.SentOn("Carport#SpNameSuffixStatusAvailable").Any(), TimeSpan.FromSeconds(20));
+                // The station's and the process's values come from requests of their own, which may end in any order.
+                SpinWait.SpinUntil(() => facade.SentOn("Carport#SpNameSuffixStatusAvailable").Any()
+                    && facade.SentOn("Carport#SpNameSuffixChargingProcessStatus").Any(), TimeSpan.FromSeconds(20));
 
                 Assert.That(facade.SentOn("Carport#SpNameSuffixName").Last(), Is.EqualTo("Pro 22"));
                 Assert.That(facade.SentOn("Carport#SpNameSuffixCity").Last(), Is.EqualTo("Musterstadt"));
