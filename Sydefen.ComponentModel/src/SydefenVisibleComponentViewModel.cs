@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
 using Sydefen.Component.Definitions;
@@ -116,6 +118,16 @@ namespace Sydefen.ComponentModel
             OnRightClick = 0x02,
             NoInvalidationOnLowerRight = 0x04,
             CheckRightsForClient = 0x08
+        }
+
+        /// <summary>
+        /// Rights.ActivationFlags of the views whose settings a user may change (the consumption monitor).
+        /// </summary>
+        [Flags]
+        public enum ActivationFlags : byte
+        {
+            Controllable = 0x01,
+            Administrable = 0x02
         }
 
         /// <summary>
@@ -756,6 +768,16 @@ namespace Sydefen.ComponentModel
         public bool HasFullAccess()
         {
             return ComponentModelFacade.Singleton.UserManager.FullAccess;
+        }
+
+        /// <summary>
+        /// The names of the solution's users.
+        /// </summary>
+        public List<string> GetUsersAsStringList()
+        {
+            UserManagerInfo umi = new UserManagerInfo();
+            ComponentModelFacade.Singleton.UserManager.GetUserManagerInfo(umi);
+            return umi.Users.Select(u => u.Name).ToList();
         }
 
         public UserInfo GetLoggedInUserInfo()

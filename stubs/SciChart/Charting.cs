@@ -111,7 +111,15 @@ namespace SciChart.Charting.Visuals.Axes
     public enum AxisMode { Linear, Logarithmic }
     public enum AxisDragModes { Scale, Pan }
 
-    public interface IAxis : SciChart.Core.Framework.IHitTestable
+    /// <summary>The title and grid lines of an axis.</summary>
+    public interface IAxisCore
+    {
+        string AxisTitle { get; set; }
+        bool DrawMajorGridLines { get; set; }
+        bool DrawMinorGridLines { get; set; }
+    }
+
+    public interface IAxis : IAxisCore, SciChart.Core.Framework.IHitTestable
     {
         string Id { get; set; }
         AxisAlignment AxisAlignment { get; set; }

@@ -228,6 +228,8 @@ namespace SciChart.Charting.ChartModifiers
         public IEnumerable<IAxis> XAxes => ParentSurface == null ? Enumerable.Empty<IAxis>() : new IAxis[] { ParentSurface.XAxis }.Concat(ParentSurface.XAxes).Where(a => a != null).Distinct();
         public IEnumerable<IAxis> YAxes => ParentSurface == null ? Enumerable.Empty<IAxis>() : new IAxis[] { ParentSurface.YAxis }.Concat(ParentSurface.YAxes).Where(a => a != null).Distinct();
         public IHitTestable RootGrid => ParentSurface;
+        /// <summary>The surface the modifier takes the mouse on.</summary>
+        public UIElement ModifierSurface => ParentSurface;
         public bool ReceiveHandledEvents { get; set; }
         public ExecuteOn ExecuteOn { get; set; }
 

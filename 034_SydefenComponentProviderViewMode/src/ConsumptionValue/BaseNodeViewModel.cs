@@ -31,6 +31,13 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
 
         #region ctor
 
+        /// <summary>
+        /// A node without a colour of its own (a group: its colour is set later).
+        /// </summary>
+        protected BaseNodeViewModel(string path, string displayName) : this(path, displayName, Color.FromArgb(0, 0, 0, 0))
+        {
+        }
+
         protected BaseNodeViewModel(string path, string displayName, Color NodeColor)
         {
             this.Path = path;

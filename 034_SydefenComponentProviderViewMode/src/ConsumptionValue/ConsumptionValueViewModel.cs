@@ -1538,7 +1538,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
                 }
                 else
                     dialog.DataContext = new ConsumptionValueEditorViewModel(ChannelList, base.GetUsersAsStringList(), true, null);
-                ThemeManager.SetTheme(dialog, XpfThemeManager.CurrentTheme);
+                DevExpress.Xpf.Core.ThemeManager.SetTheme(dialog, XpfThemeManager.CurrentTheme);
                 bool? DialogResult = dialog.ShowDialog(Process.GetCurrentProcess().MainWindowHandle);
 
                 // The configuration is sent only on OK. The reply arrives as a new channel packet

@@ -10,6 +10,7 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Media;
 using static Sydefen.Definitions.SimpleTrace;
+using ConsumptionValueStorage = Sydefen.Definitions.ConsumptionValueStorage;
 
 namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
 {

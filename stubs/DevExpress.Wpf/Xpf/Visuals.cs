@@ -104,6 +104,17 @@ namespace DevExpress.Xpf.Charts
     {
         protected PredefinedPalette(Color[] colors) : base(colors) { }
     }
+
+    public enum DateTimeMeasurementUnit { Millisecond, Second, Minute, Hour, Day, Week, Month, Quarter, Year }
+
+    public enum DateTimeFormat { General, ShortDate, LongDate, ShortTime, LongTime, MonthAndDay, MonthAndYear, QuarterAndYear, Custom }
+
+    /// <summary>How a date/time axis writes its labels.</summary>
+    public class DateTimeOptions
+    {
+        public DateTimeFormat Format { get; set; }
+        public string FormatString { get; set; }
+    }
 }
 
 namespace DevExpress.Xpf.LayoutControl

@@ -26,7 +26,10 @@ namespace Sydefen.Definitions.ConsumptionValueStorage
         Power = Instantaneous,
         /// <summary>
         /// Values taken from an imported file only; such a channel has no budget.
+        /// The monitor's view names it ReadOnly (kept out of its group's sum) and Text (shown without costs).
         /// </summary>
-        ValueFile
+        ValueFile,
+        ReadOnly = ValueFile,
+        Text = ValueFile
     }
 }

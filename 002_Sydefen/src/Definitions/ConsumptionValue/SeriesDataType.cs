@@ -1,0 +1,10 @@
+namespace Sydefen.Definitions.ConsumptionValue
+{
+    /// <summary>The values a consumption monitor's series shows.</summary>
+    public enum SeriesDataType
+    {
+        Amount,
+        Cost,
+        Trend
+    }
+}
