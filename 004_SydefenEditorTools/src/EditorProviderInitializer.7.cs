@@ -364,9 +364,7 @@ namespace Sydefen.Editor.Tools
       var descriptions = new CalendarComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CalendarComponent", descriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
       CalendarPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>

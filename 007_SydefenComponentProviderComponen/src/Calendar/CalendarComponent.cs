@@ -1429,7 +1429,7 @@ namespace Sydefen.ComponentProvider.Components.Calendar
                             cal = (CalendarAppointmentList)serializer.Deserialize(reader);
                             if (cal != null)
                             {
-                                ((System.Collections.DictionaryBase)_Appointments).Clear();
+                                _Appointments.Clear();
                                 _Appointments = cal;
 
                                 this._SPInOutDebug.SendValue("Import of backup file for number " + newValue.ToString() + " done.");
@@ -1473,7 +1473,7 @@ namespace Sydefen.ComponentProvider.Components.Calendar
                         cal = (CalendarAppointmentList)serializer.Deserialize(reader);
                         if (cal != null)
                         {
-                            ((System.Collections.DictionaryBase)_Appointments).Clear();
+                            _Appointments.Clear();
                             _Appointments = cal;
 
 
@@ -1638,7 +1638,7 @@ namespace Sydefen.ComponentProvider.Components.Calendar
             {
                 if (SydefenValueConverter.ConvertToBooleanDotNetType(value))
                 {
-                    ((System.Collections.DictionaryBase)_Appointments).Clear();
+                    _Appointments.Clear();
                     this.AppointmentsStore();
                     this.SendDataToEditor();
                     this.RecheckAppointments(this._ExtendedDebugMessages, true);
@@ -1723,7 +1723,7 @@ namespace Sydefen.ComponentProvider.Components.Calendar
                         }
                         #endregion
 
-                        ((System.Collections.DictionaryBase)this._Appointments).Clear();
+                        this._Appointments.Clear();
 
                         #region Replace Appointments With new list
                         if (calendarAppointmentListRT != null)
@@ -3135,7 +3135,7 @@ namespace Sydefen.ComponentProvider.Components.Calendar
         {
             if (this._RTConfigValues != null)
             {
-                this._RTConfigValues.SetValue((Int32)this.AutoIncrementID, sName, Value);
+                this._RTConfigValues.SetValue(this.AutoIncrementID, sName, Value);
             }
         }
 

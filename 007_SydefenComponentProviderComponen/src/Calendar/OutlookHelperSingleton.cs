@@ -188,7 +188,7 @@ namespace Sydefen.ComponentProvider.Components.Calendar
 								AppointmentType at = appt.AppointmentType;
 								//be carefull “body.ToString()” this code would return only FIRST 255 chars of the body string!!
 								appt.Load(new PropertySet(ItemSchema.Body));
-								exAppProp.Description = HtmlHelper.ConvertToPlainText(appt.Body);
+								exAppProp.Description = HtmlHelper.ConvertHtml(appt.Body);
 								DevExpress.XtraScheduler.Appointment devXpressAppointment = null;
 								// The ID is a fresh Guid on every import, so the same Exchange
 								// appointment gets a different ID on each run and cannot be

@@ -24,6 +24,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using HelperFunctions = Sydefen.Definitions.DLMv2.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.DLMv2
 {

@@ -22,7 +22,7 @@ namespace Sydefen.Utils.GnuPlot
             /// Sorted by the float key, so bars or slices come out in ascending key order.
             /// </summary>
             public SortedDictionary<float, ValueData> LabledFloatFloatValues;
-            public GnuplotCommon.PlotTypes PlotType;
+            public Definitions.GnuplotCommon.PlotTypes PlotType;
 
             public string DataFile;
         }

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress.Xpf.Core.Native, written from the project's calls: the popup owner's content and a search
 // of an element's visual tree (templates are applied on the way, so a popup's content can be searched as it opens).
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Media;
 
@@ -35,6 +36,15 @@ namespace DevExpress.Xpf.Core.Native
         public static FrameworkElement GetElementByName(this FrameworkElement root, string name)
         {
             return LayoutHelper.FindElement(root, e => e.Name == name);
+        }
+    }
+
+    /// <summary>Adds the pairs to the dictionary one by one (a key already there throws, as Add does).</summary>
+    public static class DictionaryExtensions
+    {
+        public static void AddRange<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, IEnumerable<KeyValuePair<TKey, TValue>> items)
+        {
+            foreach (var item in items) { dictionary.Add(item.Key, item.Value); }
         }
     }
 }

@@ -44,6 +44,47 @@ namespace Sydefen.Definitions.Calendar
         [DataMember]
         public SharedPropertyID SPID { get; set; }
 
+        /// <summary>
+        /// Values the output sends when one of its appointments starts and ends.
+        /// </summary>
+        [DataMember]
+        public DataPointValue StartValue { get; set; }
+
+        [DataMember]
+        public DataPointValue EndValue { get; set; }
+
+        /// <summary>
+        /// Whether the output sends its values at all (the editor's "send" column).
+        /// </summary>
+        [DataMember]
+        public bool SendState { get; set; } = true;
+
+        /// <summary>
+        /// Offsets of the output's appointment starts and ends in days (the editor's comment on
+        /// its column), and the values its offset shared property sends at the shifted times.
+        /// </summary>
+        [DataMember]
+        public int AppointmentStartOffset { get; set; }
+
+        [DataMember]
+        public DataPointDataEdit AppointmentStartOffsetValue { get; set; }
+
+        [DataMember]
+        public int AppointmentEndOffset { get; set; }
+
+        [DataMember]
+        public DataPointDataEdit AppointmentEndOffsetValue { get; set; }
+
+        /// <summary>
+        /// Runtime states switched through the output's shared properties: a locked or disabled
+        /// output sends nothing.
+        /// </summary>
+        [DataMember]
+        public bool Locked { get; set; }
+
+        [DataMember]
+        public bool Disabled { get; set; }
+
         #region ISharedPropertyCandidate
 
         public string GetName()
@@ -83,6 +124,13 @@ namespace Sydefen.Definitions.Calendar
             OutputColor = other.OutputColor;
             SelectedUsers = other.SelectedUsers;
             AppointmentVisible = other.AppointmentVisible;
+            StartValue = other.StartValue;
+            EndValue = other.EndValue;
+            SendState = other.SendState;
+            AppointmentStartOffset = other.AppointmentStartOffset;
+            AppointmentStartOffsetValue = other.AppointmentStartOffsetValue;
+            AppointmentEndOffset = other.AppointmentEndOffset;
+            AppointmentEndOffsetValue = other.AppointmentEndOffsetValue;
         }
 
         /// <summary>

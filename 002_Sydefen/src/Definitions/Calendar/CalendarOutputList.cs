@@ -20,6 +20,12 @@ namespace Sydefen.Definitions.Calendar
         {
         }
 
+        /// <summary>
+        /// Names the editor refuses for a new output (those of the component's other shared
+        /// properties).
+        /// </summary>
+        public Sydefen.Definitions.Common.StringList UnallowedNames { get; set; }
+
         #region ISharedPropertyCandidateList
         public void AddCandidate(ISharedPropertyCandidate candidate)
         {
