@@ -29,3 +29,5 @@ namespace Sydefen.Editors.DateTimeController { internal static class NamespaceMa
 namespace Sydefen.Editors.EnumListEditor { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.StringArrayEditorComponent { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
+namespace Sydefen.CYTEZAObjectsHandling { internal static class NamespaceMarker { } }
+namespace CSharpUtils { internal static class NamespaceMarker { } }

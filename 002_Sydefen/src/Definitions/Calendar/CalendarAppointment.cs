@@ -186,5 +186,136 @@ namespace Sydefen.Definitions.Calendar
         }
 
         #endregion
+
+        /// <summary>
+        /// The changed occurrences of a recurring appointment (moved or edited single dates), which
+        /// the calendar and the charge station load with their pattern.
+        /// </summary>
+        public List<ExtendedAppointment> ChangedOccurances { get; set; } = new List<ExtendedAppointment>();
+
+        /// <summary>
+        /// A copy whose times can be shifted (the offset outputs' view of the appointment): the
+        /// scheduler appointment with its times, texts and recurrence is copied.
+        /// </summary>
+        public object Clone()
+        {
+            CalendarAppointment copy = (CalendarAppointment)MemberwiseClone();
+            copy.ChangedOccurances = new List<ExtendedAppointment>(ChangedOccurances);
+            if (Appointment != null)
+            {
+                DevExpress.XtraScheduler.Appointment app = Appointment.DevXpressAppointment;
+                DevExpress.XtraScheduler.Appointment appCopy = DevExpress.XtraScheduler.Compatibility.StaticAppointmentFactory.CreateAppointment(app.Type, app.Start, app.End, app.Subject);
+                appCopy.Description = app.Description;
+                appCopy.Location = app.Location;
+                appCopy.LabelId = app.LabelId;
+                appCopy.AllDay = app.AllDay;
+                appCopy.RecurrenceInfo.FromXml(app.RecurrenceInfo.ToXml());
+                appCopy.RecurrenceInfo.AllDay = app.RecurrenceInfo.AllDay;
+                copy.Appointment = new ExtendedAppointment(Appointment.Name, appCopy)
+                {
+                    OutputId = Appointment.OutputId,
+                    SendStartValue = Appointment.SendStartValue,
+                    SendEndValue = Appointment.SendEndValue,
+                    SyncOutlook = Appointment.SyncOutlook,
+                    iCalImport = Appointment.iCalImport,
+                    LocationField = Appointment.LocationField
+                };
+            }
+            return copy;
+        }
+
+        /// <summary>
+        /// Shifts the start (and so every occurrence's start) by the output's offset in days.
+        /// </summary>
+        public void ApplyStartOffset(int offset)
+        {
+            if (Appointment != null && offset != 0)
+            {
+                Appointment.DevXpressAppointment.Start = Appointment.DevXpressAppointment.Start.AddDays(offset);
+            }
+        }
+
+        /// <summary>
+        /// Shifts the end (and so every occurrence's end) by the output's offset in days.
+        /// </summary>
+        public void ApplyEndOffset(int offset)
+        {
+            if (Appointment != null && offset != 0)
+            {
+                Appointment.DevXpressAppointment.End = Appointment.DevXpressAppointment.End.AddDays(offset);
+            }
+        }
+
+        /// <summary>
+        /// True when an occurrence starts after the time: gives the first one's start and end.
+        /// </summary>
+        public bool HasNextStart(DateTime now, ref ExtendedAppointment occurrence, ref DateTime nextStart, ref DateTime nextEnd)
+        {
+            return NextOccurrence(now, false, ref occurrence, ref nextStart, ref nextEnd);
+        }
+
+        /// <summary>
+        /// True when an occurrence ends after the time (a running one included): gives the start
+        /// and end of the one that ends first.
+        /// </summary>
+        public bool HasNextEnd(DateTime now, ref ExtendedAppointment occurrence, ref DateTime start, ref DateTime nextEnd)
+        {
+            return NextOccurrence(now, true, ref occurrence, ref start, ref nextEnd);
+        }
+
+        private bool NextOccurrence(DateTime now, bool byEnd, ref ExtendedAppointment occurrence, ref DateTime nextStart, ref DateTime nextEnd)
+        {
+            DevExpress.XtraScheduler.Appointment app = Appointment == null ? null : Appointment.DevXpressAppointment;
+            if (app == null)
+            {
+                return false;
+            }
+            TimeSpan duration = app.End - app.Start;
+            // The first occurrence that may still end after now starts at most its duration earlier.
+            DateTime from = byEnd ? now - duration : now;
+            DateTime found = DateTime.MaxValue;
+            if (app.Type != AppointmentType.Pattern)
+            {
+                if ((byEnd ? app.End > now : app.Start > now))
+                {
+                    found = app.Start;
+                }
+            }
+            else if (app.RecurrenceInfo.Type == RecurrenceType.Hourly || app.RecurrenceInfo.Type == RecurrenceType.Minutely)
+            {
+                TimeSpan step = app.RecurrenceInfo.Type == RecurrenceType.Hourly ? TimeSpan.FromHours(Math.Max(1, app.RecurrenceInfo.Periodicity)) : TimeSpan.FromMinutes(Math.Max(1, app.RecurrenceInfo.Periodicity));
+                long index = from < app.Start ? 0 : (from - app.Start).Ticks / step.Ticks + 1;
+                DateTime start = app.Start + TimeSpan.FromTicks(step.Ticks * index);
+                if (WithinRange(app.RecurrenceInfo, start, index))
+                {
+                    found = start;
+                }
+            }
+            else
+            {
+                DateTime day = from.Date < app.Start.Date ? app.Start.Date : from.Date;
+                DateTime last = day.AddDays(366 * Math.Max(1, app.RecurrenceInfo.Periodicity) + 1);
+                for (; day <= last; day = day.AddDays(1))
+                {
+                    DateTime start = day + app.Start.TimeOfDay;
+                    if (start > from && start >= app.Start && OccursOn(app.RecurrenceInfo, app.Start, start))
+                    {
+                        if (WithinRange(app.RecurrenceInfo, start, CountBefore(app.RecurrenceInfo, app.Start, start)))
+                        {
+                            found = start;
+                        }
+                        break;
+                    }
+                }
+            }
+            if (found == DateTime.MaxValue)
+            {
+                return false;
+            }
+            occurrence = Appointment;
+            nextStart = found;
+            nextEnd = found + duration;
+            return true;
+        }
     }
 }
