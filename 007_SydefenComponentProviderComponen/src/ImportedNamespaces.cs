@@ -37,6 +37,7 @@ namespace Sydefen.Definitions.Interfaces { }
 namespace Sydefen.Layer.Communication.Definitions { }
 namespace Sydefen.Layer.Communication.Definitions.Defs { }
 namespace Sydefen.Layer.Communication.Definitions.Layer1 { }
+namespace Sydefen.Layer.Communication.Definitions.XMLConfiguration { }
 namespace Sydefen.Layer.Communication.Facade { }
 namespace Sydefen.Layer.Communication.ViewModel { }
 namespace Sydefen.Utilities { }
@@ -91,7 +92,6 @@ namespace Sydefen.Component.Definitions.Enumerations { }
 namespace Sydefen.Definitions.ComponentConfiguration { }
 namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
-namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
 namespace Sydefen.VoIP { }
 namespace Sydefen.ComponentModel.Facade.MergeListTrimmer { }
@@ -291,3 +291,4 @@ namespace Sydefen.Component.Communication.Attributes { }
 namespace Sydefen.Component.Communication.DataPackages { }
 namespace Sydefen.Component.Definitions.EagleDataStoreCommunication { }
 namespace Sydefen.Component.Communication.DataPackages.EspaXHost { }
+namespace Sydefen.Utils.Comparer { }

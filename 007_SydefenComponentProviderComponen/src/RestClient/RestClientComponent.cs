@@ -3,7 +3,6 @@ using Sydefen.Component.Definitions.Communication;
 using Sydefen.Component.ModelDefinition;
 using Sydefen.ComponentModel;
 using Sydefen.ComponentModel.Facade;
-using Sydefen.ComponentProvider.Implementation;
 using Sydefen.ComponentUtils;
 using Sydefen.ComponentUtils.RestClient;
 using Sydefen.Definitions;

@@ -580,7 +580,7 @@ namespace Sydefen.ComponentProvider.Components.SnmpManager
 
             try
             {
-                _Property_AgentPort = Convert.ToInt16(Value);
+                _Property_AgentPort = Convert.ToUInt16(Value);
                 bResult = true;
             }
             catch (Exception ex)

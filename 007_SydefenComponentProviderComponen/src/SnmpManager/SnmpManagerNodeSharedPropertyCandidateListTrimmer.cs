@@ -9,7 +9,7 @@ using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 
 using Sydefen.Definitions.SharedPropertyCandidate;
-using Sydefen.Component.Definitions.Communication.SharedProperty;
+using static Sydefen.Component.Definitions.Communication.SharedProperty;
 
 namespace Sydefen.ComponentProvider.Components.SnmpManager
 {

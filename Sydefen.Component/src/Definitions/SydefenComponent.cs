@@ -201,6 +201,27 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty as the SNMP trap receiver names them: a plain setting, or its channel
+        /// list (edited in its form, refreshing the properties).
+        /// </summary>
+        public static class PropertyGUIFlags
+        {
+            public const ushort None = Sydefen.Definitions.PropertyFlags.None;
+            public const ushort NoNewline = Sydefen.Definitions.PropertyFlags.RefreshProperties;
+            public const ushort UserInputComponent = Sydefen.Definitions.PropertyFlags.DefaultEditor;
+        }
+
+        /// <summary>
+        /// Group of a property given to AddProperty (as its flags) under the SNMP trap agent's
+        /// names: a connection setting, or the channel list (edited in its form).
+        /// </summary>
+        public enum DescriptionGroup : ushort
+        {
+            Connection = Sydefen.Definitions.PropertyFlags.None,
+            Unitmapping = Sydefen.Definitions.PropertyFlags.RefreshProperties | Sydefen.Definitions.PropertyFlags.DefaultEditor
+        }
+
+        /// <summary>
         /// How a property given to AddProperty may vary (as its flags); None: a plain setting.
         /// </summary>
         public enum VariableCharacteristic : ushort

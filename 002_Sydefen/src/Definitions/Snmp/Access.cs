@@ -14,6 +14,7 @@ namespace Sydefen.Definitions.Snmp
         NotifyReadCreate,
         NotifyReadWrite,
         NotAccessible,
-        readWrite = ReadWrite
+        readWrite = ReadWrite,
+        NotAccesible = NotAccessible
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using Sydefen.Definitions.IDs;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Snmp
 {
@@ -8,8 +10,18 @@ namespace Sydefen.Definitions.Snmp
     /// and connected, and the last value read or written.
     /// </summary>
     [Serializable]
-    public class SnmpMibNode
+    public class SnmpMibNode : ISharedPropertyCandidate, ICloneable
     {
+        /// <summary>
+        /// Number of the node in its list (the list's key); ParentId is the number of its parent
+        /// node, -1 for a root.
+        /// </summary>
+        public int ID { get; set; }
+
+        public int ParentId { get; set; } = -1;
+
+        public SharedPropertyID SPID { get; set; }
+
         public string ObjectId { get; set; } = "";
 
         public string Name { get; set; } = "";
@@ -78,5 +90,86 @@ namespace Sydefen.Definitions.Snmp
         {
             return Access == SnmpAccess.ReadWrite;
         }
+    
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
+
+        #region ISharedPropertyCandidate
+        public string GetName()
+        {
+            return Fqn;
+        }
+
+        public object GetIdentifier()
+        {
+            return ID;
+        }
+
+        public SharedPropertyID GetSPID()
+        {
+            return SPID;
+        }
+
+        public void SetSPID(SharedPropertyID spidNew)
+        {
+            SPID = spidNew;
+        }
+
+        public void SetInUse(bool bInUse)
+        {
+            IsUsed = bInUse;
+        }
+
+        public bool GetInUse()
+        {
+            return IsUsed;
+        }
+
+        public void CopyFrom(ISharedPropertyCandidate isc)
+        {
+            SnmpMibNode other = isc as SnmpMibNode;
+            if (other == null)
+            {
+                return;
+            }
+            ObjectId = other.ObjectId;
+            Type = other.Type;
+            ObjectType = other.ObjectType;
+            Access = other.Access;
+            AccessType = other.AccessType;
+            IsSingleTableObject = other.IsSingleTableObject;
+            NoOfEntries = other.NoOfEntries;
+            Selected = other.Selected;
+        }
+
+        /// <summary>
+        /// The .NET type of the node's values (a read node sends them, a writable one takes them).
+        /// </summary>
+        public Type GetTypeSending()
+        {
+            switch (Type)
+            {
+                case SnmpValueTypes.Boolean:
+                    return typeof(bool);
+                case SnmpValueTypes.SignedInteger32:
+                    return typeof(int);
+                case SnmpValueTypes.UnsignedInteger32:
+                    return typeof(uint);
+                case SnmpValueTypes.UnsignedInteger64:
+                    return typeof(ulong);
+                case SnmpValueTypes.Float:
+                    return typeof(double);
+                default:
+                    return typeof(string);
+            }
+        }
+
+        public Type[] GetTypeReceiving()
+        {
+            return new Type[] { GetTypeSending() };
+        }
+        #endregion ISharedPropertyCandidate
     }
 }

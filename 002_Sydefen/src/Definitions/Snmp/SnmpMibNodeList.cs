@@ -1,12 +1,18 @@
+using System;
 using System.Collections.Generic;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Snmp
 {
     /// <summary>
-    /// The MIB nodes of a component, by the node's full name.
+    /// The MIB nodes of a component, by the node's ID as text, with the MIB modules they come from,
+    /// the SNMP version and (for an agent) the identity of the module the nodes are exported as.
     /// </summary>
-    public class SnmpMibNodeList : Dictionary<string, SnmpMibNode>
+    [Serializable]
+    public class SnmpMibNodeList : SharedPropertyCandidateDictionary<SnmpMibNode>
     {
+        public MibModuleIdentity Identity { get; set; } = new MibModuleIdentity();
+
         /// <summary>
         /// The MIB modules the nodes come from: module name to the module's text.
         /// </summary>
@@ -16,10 +22,5 @@ namespace Sydefen.Definitions.Snmp
         /// The SNMP version the nodes are read with.
         /// </summary>
         public SnmpVersion Version { get; set; }
-
-        public bool Contains(string key)
-        {
-            return ContainsKey(key);
-        }
     }
 }

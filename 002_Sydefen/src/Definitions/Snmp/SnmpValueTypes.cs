@@ -33,6 +33,36 @@ namespace Sydefen.Definitions.Snmp
         OctetString = String,
         Decimal = Float,
         DateAndTime = 100,
-        Unknown
+        Unknown,
+
+        // The trap agent's names (its channels and their editor).
+        TrueFalseValue = Boolean,
+        boolean = Boolean,
+        BOOL = Boolean,
+        IntValue = SignedInteger32,
+        INT32 = SignedInteger32,
+        Integer32 = SignedInteger32,
+        GaugeValue = UnsignedInteger32,
+        UNSIGNED32 = UnsignedInteger32,
+        Unsigned32 = UnsignedInteger32,
+        CounterValue = UnsignedInteger64,
+        UNSIGNED64 = UnsignedInteger64,
+        RealValue = Float,
+        DOUBLE = Float,
+        TextReadWrite = String,
+        UNDEFINED = Unknown,
+        Undefined = Unknown,
+
+        // The MIB agent's names of the kinds its channels take, and a node that lists properties.
+        BasicBoolean = Boolean,
+        BasicDouble = Float,
+        BasicInt32 = SignedInteger32,
+        BasicString = String,
+        BasicUInt32 = UnsignedInteger32,
+        BasicUInt64 = UnsignedInteger64,
+        ListOfProperties = 200,
+        // The trap receiver's names of 64-bit kinds.
+        Integer64 = 201,
+        Unsigned64 = UnsignedInteger64
     }
 }

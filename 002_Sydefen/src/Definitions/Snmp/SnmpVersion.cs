@@ -10,6 +10,7 @@ namespace Sydefen.Definitions.Snmp
         Ver3,
         V1 = Ver1,
         V2C = Ver2,
-        V3 = Ver3
+        V3 = Ver3,
+        V2 = Ver2
     }
 }

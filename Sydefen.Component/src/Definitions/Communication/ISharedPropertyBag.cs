@@ -25,8 +25,8 @@ namespace Sydefen.Component.Definitions.Communication
 
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving);
 
-        SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
-            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework);
+        SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] acceptedTypesFromCommunication,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receiverDelegate);
 
         SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,

@@ -50,10 +50,10 @@ namespace Sydefen.Component.Definitions.Communication
             return AddSharedProperty(getComponentID, name, typeSending, typeReceiving, null, null, false, false);
         }
 
-        public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
-            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework)
+        public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] acceptedTypesFromCommunication,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receiverDelegate)
         {
-            return AddSharedProperty(getComponentID, name, typeSending, typeReceiving, receivedValueFromCommFramework, null, false, false);
+            return AddSharedProperty(getComponentID, name, typeSending, acceptedTypesFromCommunication, receiverDelegate, null, false, false);
         }
 
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,

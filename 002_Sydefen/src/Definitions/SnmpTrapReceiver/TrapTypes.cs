@@ -1,0 +1,13 @@
+namespace Sydefen.Definitions.SnmpTrapReceiver
+{
+    /// <summary>
+    /// How a trap receiver channel picks its traps: a v1 trap by its generic or specific trap number,
+    /// or a v2c/v3 trap by its trap OID.
+    /// </summary>
+    public enum TrapTypes
+    {
+        Generic,
+        Specific,
+        OID
+    }
+}
