@@ -307,3 +307,18 @@ namespace Sydefen.Component.Communication.Attributes { }
 namespace Sydefen.Component.Communication.DataPackages { }
 namespace Sydefen.Component.Definitions.EagleDataStoreCommunication { }
 namespace Sydefen.Component.Communication.DataPackages.EspaXHost { }
+// Imported by the Loxone component, nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.Types { }
+namespace Sydefen.Component.Definitions.Communication.Servers { }
+namespace Sydefen.Component.Definitions.Marketplace { }
+namespace Sydefen.Component.Definitions.Objects.Device.Data.Control.Dimmer { }
+namespace Sydefen.Component.Definitions.Objects.Device.Data.Control.Push { }
+namespace Sydefen.Component.Definitions.Objects.Device.Data.HDL { }
+namespace Sydefen.Component.Definitions.Objects.Device.Data.Multicast { }
+namespace Sydefen.Component.Definitions.Variables.Facade { }
+namespace Sydefen.ComponentUtils.Protocol.Http { }
+namespace Sydefen.ComponentUtils.Protocol.WebSocket { }
+namespace Sydefen.ComponentUtils.Resources { }
+namespace Sydefen.DMX.HDL { }
+namespace Sydefen.Logging { }
+namespace Sydefen.ComponentModel.Facade.Definitions { }

@@ -132,7 +132,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                     {
                         var roomImageName = room.Image;
                         var svg = "";
-                        if (_Loxone.RequestSvgFile(roomImageName, ref svg))
+                        if (_Loxone.RequestSvgFile(roomImageName, out svg))
                         {
 
                             var path = LoadedSolutionProperties.Singleton.ProjectPath + @"\Temp\";
@@ -191,7 +191,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
         /// Sends to the debug property unless the message is verbose-only and verbose logging is
         /// off. Trace logging follows only traceLog and is independent of the verbose setting.
         /// </summary>
-        private void PrintMessageToDebugSp(string message, bool traceLog, bool verboseOnly)
+        private void PrintMessageToDebugSp(string message, bool traceLog = true, bool verboseOnly = false)
         {
             if (!verboseOnly || _Verbose)
             {

@@ -15,7 +15,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
     /// properties of controls that moved to another room or category, and it collects the added and
     /// removed candidates.
     /// </summary>
-    public class LoxoneControlsSharedPropertyCandidateListTrimmer
+    public partial class LoxoneControlsSharedPropertyCandidateListTrimmer
     {
         /// <summary>
         /// Fills NewCandidates and RemoveCandidates by appending, so the caller supplies lists that

@@ -12,5 +12,7 @@ namespace Sydefen.Definitions.Loxone
         public string Image { get; set; } = "";
 
         public string Type { get; set; } = "";
+
+        public string Color { get; set; } = "";
     }
 }

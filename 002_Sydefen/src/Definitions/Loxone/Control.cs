@@ -21,7 +21,7 @@ namespace Sydefen.Definitions.Loxone
 
         public string CategoryUUID { get; set; } = "";
 
-        public Dictionary<string, object> States { get; set; } = new Dictionary<string, object>();
+        public ControlStates States { get; set; } = new ControlStates();
 
         public Dictionary<string, object> Details { get; set; } = new Dictionary<string, object>();
 
@@ -37,7 +37,7 @@ namespace Sydefen.Definitions.Loxone
             control.Name = StructureFile.Text(o, "name");
             control.RoomUUID = StructureFile.Text(o, "room");
             control.CategoryUUID = StructureFile.Text(o, "cat");
-            control.States = StructureFile.Section(o, "states");
+            control.States.States = StructureFile.Section(o, "states");
             control.Details = StructureFile.Section(o, "details");
             foreach (KeyValuePair<string, object> sub in StructureFile.Section(o, "subControls"))
             {

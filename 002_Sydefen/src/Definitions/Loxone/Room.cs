@@ -10,5 +10,7 @@ namespace Sydefen.Definitions.Loxone
         public string Name { get; set; } = "";
 
         public string Image { get; set; } = "";
+
+        public string Type { get; set; } = "";
     }
 }

@@ -49,12 +49,12 @@ namespace Sydefen.Definitions.Loxone
                 foreach (KeyValuePair<string, object> room in Section(root, "rooms"))
                 {
                     Dictionary<string, object> r = room.Value as Dictionary<string, object> ?? new Dictionary<string, object>();
-                    file.Rooms[room.Key] = new Room() { UuidString = room.Key, Name = Text(r, "name"), Image = Text(r, "image") };
+                    file.Rooms[room.Key] = new Room() { UuidString = room.Key, Name = Text(r, "name"), Image = Text(r, "image"), Type = Text(r, "type") };
                 }
                 foreach (KeyValuePair<string, object> cat in Section(root, "cats"))
                 {
                     Dictionary<string, object> c = cat.Value as Dictionary<string, object> ?? new Dictionary<string, object>();
-                    file.Categories[cat.Key] = new Category() { UuidString = cat.Key, Name = Text(c, "name"), Image = Text(c, "image"), Type = Text(c, "type") };
+                    file.Categories[cat.Key] = new Category() { UuidString = cat.Key, Name = Text(c, "name"), Image = Text(c, "image"), Type = Text(c, "type"), Color = Text(c, "color") };
                 }
                 foreach (KeyValuePair<string, object> control in Section(root, "controls"))
                 {
