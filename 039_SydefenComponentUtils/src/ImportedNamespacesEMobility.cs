@@ -7,3 +7,5 @@ namespace Sydefen.ComponentUtils.Properties { internal static class NamespaceMar
 namespace Sydefen.ComponentUtils.Configurations { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.Properties.AbstractProperty { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.EMail { internal static class NamespaceMarker { } }
+// Imported by the sun forecast.
+namespace Sydefen.Utils.OutputChannel { internal static class NamespaceMarker { } }

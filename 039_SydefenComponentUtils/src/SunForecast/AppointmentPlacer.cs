@@ -16,6 +16,8 @@ namespace Sydefen.ComponentUtils.SunForecast
     {
         OnlySolarPower = 0,
         CanUseMainsPower = 1,
+        // The name the placer's helper gives the solar-only filter.
+        NOTCanUseMainsPower = OnlySolarPower,
     }
 
     /// <summary>

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using NUnit.Framework;
+using Sydefen.ComponentUtils.SunForecast;
+using Sydefen.Definitions.SunForecast;
+
+namespace ComponentUtils.Tests
+{
+    /// <summary>
+    /// The sun forecast's placement: a channel that may not use mains power runs only where the
+    /// forecast's surplus covers its power, and a channel placed first takes its share of that
+    /// surplus from the channels placed after it.
+    /// </summary>
+    [TestFixture]
+    public class SunForecastTests
+    {
+        [Test]
+        public void SolarChannelsShareTheSurplusByPriority()
+        {
+            DateTime day = DateTime.Today.AddDays(1);
+            SortedDictionary<DateTime, long> forecast = new SortedDictionary<DateTime, long>
+            {
+                { day, 0 },
+                { day.AddHours(12), 3000 },
+                { day.AddHours(14), 0 },
+            };
+            ChannelList channels = new ChannelList();
+            Channel pump = new Channel { ID = 1, Name = "Pump", Power = 2000, Duration = 60, Priority = 2 };
+            Channel heater = new Channel { ID = 2, Name = "Heater", Power = 2000, Duration = 60, Priority = 1 };
+            channels.Add("Pump", pump);
+            channels.Add("Heater", heater);
+
+            new AppointmentPlacer_PlaceExactDurations().PlaceChannels(channels, forecast, day, 0, day, 0, null,
+                new SortedDictionary<DateTime, double>(), new SortedDictionary<DateTime, double>());
+
+            Assert.That(pump.NewAppointments, Has.Count.EqualTo(1));
+            Assert.That(pump.NewAppointments[0].Start, Is.EqualTo(day.AddHours(12)));
+            Assert.That(pump.NewAppointments[0].End, Is.EqualTo(day.AddHours(13)));
+            // 3000 W minus the pump's 2000 W leaves too little beside it: the heater follows it.
+            Assert.That(heater.NewAppointments, Has.Count.EqualTo(1));
+            Assert.That(heater.NewAppointments[0].Start, Is.EqualTo(day.AddHours(13)));
+            Assert.That(heater.NewAppointments[0].End, Is.EqualTo(day.AddHours(14)));
+        }
+    }
+}
