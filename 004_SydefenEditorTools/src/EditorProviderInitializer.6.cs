@@ -302,9 +302,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("IRTransComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             IRTransPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegisterMultiIO()
@@ -337,9 +335,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FileLoggerComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             FileLoggerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -355,9 +351,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusUdpComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ModbusUdpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -373,9 +367,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusTcpComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ModbusTcpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -391,9 +383,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ModbusComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ModbusPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -460,9 +450,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("M2MComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             M2MPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegisterM4M()
@@ -524,9 +512,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("PresenceSimulationComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             PresenceSimulationPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -187,6 +187,81 @@ namespace Sydefen.Script { }
 namespace Sydefen.Utils.DataStructures { }
 namespace Sydefen.Component.Funktionale_Geraete.Komponenten.MaximumWaechter { }
 namespace Sydefen.Utils.Json { }
+namespace Sydefen.ComponentModel.XamlForForms { }
+namespace Sydefen.ComponentUtils.Torrito.SupportedActionResponse { }
+namespace Sydefen.Component.Communication.Interfaces { }
+namespace Sydefen.Component.Definitions.Communication.ComparisonConditions { }
+namespace Sydefen.Component.Definitions.Communication.StringFormat { }
+namespace Sydefen.Utilities.ErrorHandling { }
+// Imported by the fault manager, nothing used from them (helper logic).
+namespace Sydefen.Utils.Mailer { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.CommunicationFacade { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.ComponentMessage { internal static class NamespaceMarker { } }
+namespace Sydefen.Definitions.SpModeAndLog { internal static class NamespaceMarker { } }
+namespace Sydefen.Descriptions { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DCP { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.DCP.Communication.LocalProxy { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Communication.Link { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Handler { internal static class NamespaceMarker { } }
+namespace Sydefen.DataPacket { internal static class NamespaceMarker { } }
+namespace Sydefen.DataPacket.Mgr { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Collections { internal static class NamespaceMarker { } }
+namespace Sydefen.Res { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.ChannelValuePacket { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Cryptography { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Linux { internal static class NamespaceMarker { } }
+// Imported by NestedList.
+namespace Sydefen.Component.Definitions.Trigger { }
+namespace Sydefen.Definitions.ValueConstraint { }
+namespace Sydefen.DataPackets.DataPoint { }
+namespace Sydefen.Layer.Communication.Definitions.Connector { internal static class NamespaceMarker { } }
+namespace Sydefen.Layer.Communication.Definitions.MessageBus { internal static class NamespaceMarker { } }
+namespace Sydefen.Main.Definitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ExtensionMethods { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.FileTools { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Helper { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ProtocolTools.SNMP { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Communication.Wcf { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Device { }
+namespace Sydefen.Component.Definitions.UnitTest { }
+namespace Sydefen.Component.Definitions.UnitTest.Management { }
+namespace SharedClasses.Definitions.Helper { }
+// Imported by the DALI component, nothing used from them.
+namespace Sydefen.Component.Definitions.Common.CommunicationUpdateUtils { }
+namespace Sydefen.Component.Definitions.Configuration { }
+namespace Sydefen.Component.Definitions.Loading { }
+namespace Sydefen.Component.Utils.Results { }
+namespace Sydefen.ComponentProvider.Components.Dali.Features.TestLog { }
+namespace Sydefen.ComponentUtils.Dali { }
+namespace Sydefen.ComponentUtils.Keyhandling.DataAccess { }
+namespace Sydefen.ComponentUtils.Keyhandling.Files { }
+namespace Sydefen.DataPackets.Communication.DataStore { }
+namespace Sydefen.DataPackets.SimpleDataRecorder { }
+namespace Sydefen.LayerModel.Layer1.Smpl { }
+namespace Sydefen.LayerModel.Layer2.DaliSmpl { }
+namespace Sydefen.Utils.Database.AccFactory { }
+namespace Sydefen.Utils.Editor { }
+namespace Sydefen.Utils.Encoding { }
+namespace Sydefen.Utils.Generics { }
+namespace Sydefen.Utils.Security { }
+namespace Sydefen.Utils.Serializing { }
+namespace Sydefen.Utils.SocketServerProtocol.Synchronic { }
+// Imported by the Philips Hue component, nothing used from them.
+namespace Sydefen.Component.Communication.Facade.ClientServerRequestTranslation { }
+namespace Sydefen.Component.Communication.Facade.ClientServerRequestTranslation.Serialization { }
+namespace Sydefen.Component.Definitions.ConfigDialog { }
+namespace Sydefen.Component.Definitions.LocationInformation { }
+namespace Sydefen.Component.Utility { }
+namespace Sydefen.ComponentProvider.DriverFunctions { }
+namespace Sydefen.ComponentUtils.DeviceStatus { }
+namespace Sydefen.DataPackets.ComponentProvider { }
+namespace Sydefen.DataPackets.Elements.Plex { }
+namespace Sydefen.DataPackets.Elements.Sonos { }
+namespace Sydefen.DataPackets.Sonos { }
+namespace Sydefen.Definitions.Control { }
+namespace Sydefen.Definitions.EnOcean.DigitalConcepts { }
+namespace Sydefen.Definitions.Sonos { }
+namespace Sydefen.PhillipsHue.Definitions { }
 // Imported by the e-mobility components (DLMv2, OCPP, OCPP client, Tesla, SunForecast, Clage, eSankey).
 namespace Sydefen.Communication.DataPackets { }
 namespace Sydefen.Communication.Definitions { }
@@ -194,7 +269,6 @@ namespace Sydefen.Utils.EventData { }
 namespace Sydefen.Utils.Exceptions { }
 namespace Sydefen.Utils.HelperFunctions { }
 namespace Sydefen.Utils.Networking { }
-namespace Sydefen.Utils.Security { }
 namespace Sydefen.Utils.IPC { }
 namespace Sydefen.Utils.DataExchange { }
 namespace Sydefen.Utils.Forms { }
@@ -216,3 +290,20 @@ namespace Sydefen.Component.Communication.Facade.Interface { }
 namespace Sydefen.DLM.Common.Logic { }
 namespace DataPackets { }
 namespace Sydefen.Utils.Networking.HttpUtils { }
+// Imported by the devices family (HoneywellMbSecure), nothing used from them.
+namespace Sydefen.DataPackets.HoneywellMbSecure { }
+// Imported with "using static" by the MB-Secure component, nothing used from it.
+namespace Sydefen.ComponentProvider.Components.LCN { internal static class LcnComponent { } }
+namespace Sydefen.Component.Definitions.Logging { }
+namespace Sydefen.Component.Definitions.SP_Handler { }
+namespace Sydefen.Component.ComponentModel { }
+namespace Sydefen.Component.Resources { }
+namespace Component.Utils.ChartUtils { }
+// Imported by the ESPA-X host, nothing used from them.
+namespace Sydefen.Component.Facade.Definitions { }
+namespace Sydefen.ComponentUtils.ComponentHelper.SydefenComponentProperty { }
+namespace Sydefen.Layer.Communication.Definitions.Communication { }
+namespace Sydefen.Component.Communication.Attributes { }
+namespace Sydefen.Component.Communication.DataPackages { }
+namespace Sydefen.Component.Definitions.EagleDataStoreCommunication { }
+namespace Sydefen.Component.Communication.DataPackages.EspaXHost { }

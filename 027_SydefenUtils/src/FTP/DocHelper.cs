@@ -14,10 +14,19 @@ namespace Sydefen.Utils.FTP
         FluentFtpNoEncryption = 0x02,
         Plain = FluentFtpNoEncryption,
         FluentFtpExplicitEncryption = 0x03,
-        FtpsExplicit = FluentFtpExplicitEncryption,
         FluentFtpImplicitEncryption = 0x04,
-        FtpsImplicit = FluentFtpImplicitEncryption,
         RenciSsh = 0x05,
+
+        // The names the camera archive, the Gnuplot and the FTP editors give the same clients.
+        StdFtpClient = DotNetFtpWebRequestNoEncryption,
+        Default = DotNetFtpWebRequestNoEncryption,
+        Ftp = FluentFtpNoEncryption,
+        FtpTlsExplicit = FluentFtpExplicitEncryption,
+        FtpsExplicit = FluentFtpExplicitEncryption,
+        Ftpes = FluentFtpExplicitEncryption,
+        FtpTlsImplicit = FluentFtpImplicitEncryption,
+        FtpsImplicit = FluentFtpImplicitEncryption,
+        Ftps = FluentFtpImplicitEncryption,
         Sftp = RenciSsh,
     }
 

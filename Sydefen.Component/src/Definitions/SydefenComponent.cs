@@ -161,6 +161,54 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Categories of the properties a component describes with SydefenPropertyAttribute.
+        /// </summary>
+        protected const string SydefenPropertyCategory_Configuration = "Configuration";
+        protected const string SydefenPropertyCategory_Behavior = "Behavior";
+        protected const string SydefenPropertyCategory_Status = "Status";
+
+        /// <summary>
+        /// Flags of AddProperty (the Profibus component's names): a plain setting, or a list whose
+        /// entries become shared properties (as PropertyType.Addressable).
+        /// </summary>
+        public static class SetPropertyParam
+        {
+            public const ushort None = PropertyType.Config;
+            public const ushort ChangesSharedProperties = PropertyType.Addressable;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the Modbus UDP component's names): shown in the property grid, or
+        /// kept from it (as Constants.ConfigAttributes.Hidden; edited through another editor).
+        /// </summary>
+        public static class PropertyBrowsable
+        {
+            public const ushort browsable = PropertyType.Config;
+            public const ushort hidden = (ushort)Constants.ConfigAttributes.Hidden;
+        }
+
+        /// <summary>
+        /// Hints for the editor given to AddProperty (as its flags), as the ESPA-X host names them:
+        /// the list opened by its button, a list kept in its own order.
+        /// </summary>
+        public static class GUIHints
+        {
+            public const ushort NONE = PropertyFlags.NoFlags;
+            public const ushort BROWSE_BUTTON = 0x100;
+            public const ushort NO_ORDER = 0x200;
+        }
+
+        /// <summary>
+        /// How the editor shows a property given to AddProperty (as its flags), as the FEIG access
+        /// component names it: normally, or not by default (its lists, edited in their own forms).
+        /// </summary>
+        public enum DisplayOptions : short
+        {
+            Normal = 0,
+            NoShowDefault = 0x400
+        }
+
+        /// <summary>
         /// Property group of a property given to AddProperty (as its flags).
         /// </summary>
         public enum PropertyGroup : ushort
@@ -196,6 +244,15 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Kind of a property given to AddProperty (the lookup editor's names): a setting of how the
+        /// component is used, as PropertyType.Config.
+        /// </summary>
+        public static class eSydefenPropertyType
+        {
+            public const ushort Usage = PropertyType.Config;
+        }
+
+        /// <summary>
         /// Kinds of a property given to AddProperty.
         /// </summary>
         public static class PropertyKindFlags
@@ -204,6 +261,25 @@ namespace Sydefen.Component.Definitions
             /// The property can't be bound to a shared property in the editor.
             /// </summary>
             public const ushort DenyBinding = 8;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the nested list's names): how the editor and the running project
+        /// may change the property. Kept with the property, not read by the runtime.
+        /// </summary>
+        public static class SydefenComponentPropertyFlags
+        {
+            public const ushort NONE_FLAG = 0;
+
+            /// <summary>
+            /// Only its own editor changes the property in the editor (not the property grid).
+            /// </summary>
+            public const ushort READONLY_IN_EDITMODE_FLAG = 0x10;
+
+            /// <summary>
+            /// The running project shows the property but does not change it from outside.
+            /// </summary>
+            public const ushort READONLY_OPERATIONAL = 0x20;
         }
 
         /// <summary>
@@ -408,6 +484,21 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// AddProperty with the flags as the FEIG access component gives them (DisplayOptions).
+        /// </summary>
+        public void AddProperty(string name, Type type, short flags, object defaultValue)
+        {
+            AddProperty(name, type, unchecked((ushort)flags), defaultValue);
+        }
+
+        /// <summary>
+        /// The device manager of the host the component runs in, whose communication part is told
+        /// when the component changes its shared properties while it runs; null where the host keeps
+        /// none (the server console keeps none: its communication sees new shared properties itself).
+        /// </summary>
+        public IDeviceManager DMIManager { get; set; }
+
+        /// <summary>
         /// The current value of a property; null for a name that was never registered.
         /// </summary>
         public object GetValue(string sInternalPropertyName)
@@ -589,6 +680,13 @@ namespace Sydefen.Component.Definitions
         /// Called when the simulation ends.
         /// </summary>
         public virtual void SimulationOff()
+        {
+        }
+
+        /// <summary>
+        /// Called when the project is saved, before the component's properties are written.
+        /// </summary>
+        public virtual void OnSave()
         {
         }
 

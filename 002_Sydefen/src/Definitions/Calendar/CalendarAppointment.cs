@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using DevExpress.XtraScheduler;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.SharedPropertyCandidate;
@@ -19,126 +20,121 @@ namespace Sydefen.Definitions.Calendar
 
         public SharedPropertyID SPID { get; set; }
 
-        #region Running
+        /// <summary>
+        /// Where the appointment came from: "OUTLOOK_SYNC" for one synchronized from Outlook,
+        /// "ICAL_IMPORT" for one imported from an iCalendar file, and the location the import
+        /// brought (kept apart from the label name).
+        /// </summary>
+        public string SyncOutlook { get; set; } = string.Empty;
+
+        public string iCalImport { get; set; } = string.Empty;
+
+        public string LocationField { get; set; } = string.Empty;
 
         /// <summary>
-        /// True when the moment lies in the appointment or in one of its occurrences.
+        /// True when the appointment, or one occurrence of its recurrence, covers the time: gives that
+        /// appointment and the occurrence's start and end. The recurrence (daily, weekly on its week
+        /// days, monthly on the day of the month, yearly, hourly or minutely, every Periodicity) starts
+        /// with the appointment's own start and ends by its date or after its count of occurrences.
         /// </summary>
-        public bool IsCurrentlyRunning(DateTime now)
+        public bool IsCurrentlyRunning(DateTime now, ref ExtendedAppointment occurrence, ref DateTime periodStart, ref DateTime periodFinish)
         {
-            ExtendedAppointment occurrence = null;
-            DateTime start = DateTime.MinValue, end = DateTime.MinValue;
-            return IsCurrentlyRunning(now, ref occurrence, ref start, ref end);
-        }
-
-        /// <summary>
-        /// True when the moment lies in the appointment (from its start, before its end) or, for a
-        /// recurring one, in one of its occurrences; the occurrence (the appointment itself when
-        /// it does not recur) and its start and end are given back then (by out:
-        /// CalendarAppointmentExtensions).
-        /// </summary>
-        public bool IsCurrentlyRunning(DateTime now, ref ExtendedAppointment occurrence, ref DateTime start, ref DateTime end)
-        {
-            Appointment appointment = Appointment?.DevXpressAppointment;
-            if (appointment == null || appointment.Type == AppointmentType.DeletedOccurrence)
+            DevExpress.XtraScheduler.Appointment app = Appointment == null ? null : Appointment.DevXpressAppointment;
+            if (app == null)
             {
                 return false;
             }
-            TimeSpan duration = appointment.End - appointment.Start;
-            DateTime? occurrenceStart = appointment.Type == AppointmentType.Pattern
-                ? LastOccurrenceStart(appointment.RecurrenceInfo, appointment.Start, now)
-                : appointment.Start;
-            if (!occurrenceStart.HasValue || now < occurrenceStart.Value || now >= occurrenceStart.Value + duration)
+            TimeSpan duration = app.End - app.Start;
+            List<DateTime> starts = new List<DateTime>();
+            if (app.Type != AppointmentType.Pattern)
             {
-                return false;
+                starts.Add(app.Start);
             }
-            start = occurrenceStart.Value;
-            end = occurrenceStart.Value + duration;
-            if (appointment.Type == AppointmentType.Pattern)
+            else if (app.RecurrenceInfo.Type == RecurrenceType.Hourly || app.RecurrenceInfo.Type == RecurrenceType.Minutely)
             {
-                Appointment single = DevExpress.XtraScheduler.Compatibility.StaticAppointmentFactory.CreateAppointment(AppointmentType.Occurrence, start, end, appointment.Subject);
-                single.Description = appointment.Description;
-                occurrence = new ExtendedAppointment(Appointment.Name, single) { OutputId = Appointment.OutputId, SendStartValue = Appointment.SendStartValue, SendEndValue = Appointment.SendEndValue };
+                TimeSpan step = app.RecurrenceInfo.Type == RecurrenceType.Hourly ? TimeSpan.FromHours(Math.Max(1, app.RecurrenceInfo.Periodicity)) : TimeSpan.FromMinutes(Math.Max(1, app.RecurrenceInfo.Periodicity));
+                if (now >= app.Start)
+                {
+                    long index = (now - app.Start).Ticks / step.Ticks;
+                    DateTime start = app.Start + TimeSpan.FromTicks(step.Ticks * index);
+                    if (WithinRange(app.RecurrenceInfo, start, index))
+                    {
+                        starts.Add(start);
+                    }
+                }
             }
             else
             {
-                occurrence = Appointment;
+                for (int back = 0; back <= (int)duration.TotalDays + 1; back++)
+                {
+                    DateTime start = now.Date.AddDays(-back) + app.Start.TimeOfDay;
+                    if (start >= app.Start && OccursOn(app.RecurrenceInfo, app.Start, start) && WithinRange(app.RecurrenceInfo, start, CountBefore(app.RecurrenceInfo, app.Start, start)))
+                    {
+                        starts.Add(start);
+                    }
+                }
             }
-            return true;
+            foreach (DateTime start in starts)
+            {
+                if (start <= now && now < start + duration)
+                {
+                    occurrence = Appointment;
+                    periodStart = start;
+                    periodFinish = start + duration;
+                    return true;
+                }
+            }
+            return false;
         }
 
-        /// <summary>
-        /// Start of the last occurrence of the recurrence that starts at or before now (within
-        /// the recurrence's range); null when none does.
-        /// </summary>
-        private static DateTime? LastOccurrenceStart(RecurrenceInfo recurrence, DateTime first, DateTime now)
+        private static bool OccursOn(RecurrenceInfo recurrence, DateTime first, DateTime day)
         {
-            if (now < first)
-            {
-                return null;
-            }
             int periodicity = Math.Max(1, recurrence.Periodicity);
-            DateTime? last = null;
-            int count = 0;
-            Func<DateTime, bool> inRange = t =>
-                (recurrence.Range != RecurrenceRange.EndByDate || t.Date <= recurrence.End.Date)
-                && (recurrence.Range != RecurrenceRange.OccurrenceCount || count < recurrence.OccurrenceCount);
+            int days = (day.Date - first.Date).Days;
             switch (recurrence.Type)
             {
-                case RecurrenceType.Minutely:
-                case RecurrenceType.Hourly:
                 case RecurrenceType.Daily:
-                    {
-                        TimeSpan step = recurrence.Type == RecurrenceType.Minutely ? TimeSpan.FromMinutes(periodicity)
-                            : recurrence.Type == RecurrenceType.Hourly ? TimeSpan.FromHours(periodicity) : TimeSpan.FromDays(periodicity);
-                        long index = (now - first).Ticks / step.Ticks;
-                        if (recurrence.Range == RecurrenceRange.OccurrenceCount)
-                        {
-                            index = Math.Min(index, recurrence.OccurrenceCount - 1);
-                        }
-                        DateTime t = first + TimeSpan.FromTicks(step.Ticks * index);
-                        return recurrence.Range != RecurrenceRange.EndByDate || t.Date <= recurrence.End.Date ? t : (DateTime?)null;
-                    }
+                    return days % periodicity == 0;
                 case RecurrenceType.Weekly:
-                    {
-                        DateTime weekStart = first.Date.AddDays(-(int)first.DayOfWeek);
-                        for (DateTime week = weekStart; week <= now; week = week.AddDays(7 * periodicity))
-                        {
-                            for (int d = 0; d < 7; d++)
-                            {
-                                DateTime t = week.AddDays(d) + first.TimeOfDay;
-                                if (t < first || t > now || ((int)recurrence.WeekDays & (1 << (int)t.DayOfWeek)) == 0)
-                                {
-                                    continue;
-                                }
-                                if (!inRange(t))
-                                {
-                                    return last;
-                                }
-                                last = t;
-                                count++;
-                            }
-                        }
-                        return last;
-                    }
+                    int weeks = (days + (int)first.DayOfWeek) / 7;
+                    return (recurrence.WeekDays & (WeekDays)(1 << (int)day.DayOfWeek)) != 0 && weeks % periodicity == 0;
+                case RecurrenceType.Monthly:
+                    int months = (day.Year - first.Year) * 12 + day.Month - first.Month;
+                    return day.Day == first.Day && months % periodicity == 0;
                 default:
-                    {
-                        int months = recurrence.Type == RecurrenceType.Yearly ? 12 * periodicity : periodicity;
-                        for (DateTime t = first; t <= now; t = first.AddMonths(months * count))
-                        {
-                            if (!inRange(t))
-                            {
-                                break;
-                            }
-                            last = t;
-                            count++;
-                        }
-                        return last;
-                    }
+                    return day.Month == first.Month && day.Day == first.Day && (day.Year - first.Year) % periodicity == 0;
             }
         }
 
-        #endregion Running
+        private static long CountBefore(RecurrenceInfo recurrence, DateTime first, DateTime start)
+        {
+            if (recurrence.Range != RecurrenceRange.OccurrenceCount)
+            {
+                return 0;
+            }
+            long count = 0;
+            for (DateTime day = first.Date; day < start.Date && count < recurrence.OccurrenceCount; day = day.AddDays(1))
+            {
+                if (OccursOn(recurrence, first, day))
+                {
+                    count++;
+                }
+            }
+            return count;
+        }
+
+        private static bool WithinRange(RecurrenceInfo recurrence, DateTime start, long index)
+        {
+            switch (recurrence.Range)
+            {
+                case RecurrenceRange.EndByDate:
+                    return start.Date <= recurrence.End.Date;
+                case RecurrenceRange.OccurrenceCount:
+                    return index < recurrence.OccurrenceCount;
+                default:
+                    return true;
+            }
+        }
 
         #region ISharedPropertyCandidate
 
