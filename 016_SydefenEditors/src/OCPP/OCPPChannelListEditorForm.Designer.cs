@@ -776,7 +776,7 @@ namespace Sydefen.Editors.OCPP
                    StationId = "t.b.d.",
                 };
 
-                Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings extended = (Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings)channel.ExtendedSettings.Clone();
+                Definitions.OCPP.OcppExtendedSettings extended = (Definitions.OCPP.OcppExtendedSettings)channel.ExtendedSettings.Clone();
                 extended.Color = System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
 
                 if (string.IsNullOrEmpty(channel.PresetsFile))
@@ -952,8 +952,8 @@ namespace Sydefen.Editors.OCPP
                         channel.Version = Definitions.OCPP.Version.v201;
                     else channel.Version = Definitions.OCPP.Version.v16;
 
-                    Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings settings = (Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings)node.GetValue(tcExtended.AbsoluteIndex);
-                    channel.ExtendedSettings = (Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings)settings.Clone();
+                    Definitions.OCPP.OcppExtendedSettings settings = (Definitions.OCPP.OcppExtendedSettings)node.GetValue(tcExtended.AbsoluteIndex);
+                    channel.ExtendedSettings = (Definitions.OCPP.OcppExtendedSettings)settings.Clone();
                     ssel.Add(channel.ID.ToString(), channel);
                 }
                 catch (Exception ex)
@@ -993,7 +993,7 @@ namespace Sydefen.Editors.OCPP
                     proxyBackendName = ProxyBackendsById[channel.ProxyBackendId].Name;
 
                 string versionName = channel.Version == Definitions.OCPP.Version.v16 ? "v1.6J" : "v2.0.1";
-                Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings settings = (Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings)channel.ExtendedSettings.Clone();
+                Definitions.OCPP.OcppExtendedSettings settings = (Definitions.OCPP.OcppExtendedSettings)channel.ExtendedSettings.Clone();
 
                 if (string.IsNullOrEmpty(channel.PresetsFile))
                     channel.PresetsFile = "Manual";

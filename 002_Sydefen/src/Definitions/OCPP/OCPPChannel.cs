@@ -64,6 +64,41 @@ namespace Sydefen.Definitions.OCPP
 
         public OcppExtendedSettings ExtendedSettings { get; set; } = new OcppExtendedSettings();
 
+        public int ID { get; set; }
+
+        public Guid Guid { get; set; } = Guid.NewGuid();
+
+        public double MinCurrent { get; set; } = 6;
+
+        public double MaxCurrent { get; set; } = 16;
+
+        /// <summary>
+        /// ID tags are checked (authorized) before a transaction starts.
+        /// </summary>
+        public bool AuthorizationActive { get; set; } = false;
+
+        /// <summary>
+        /// The configuration file is sent to the station when it connects.
+        /// </summary>
+        public bool SetConfigurationOnConnection { get; set; } = false;
+
+        public string ConfigFile { get; set; } = "";
+
+        /// <summary>
+        /// The presets file of the extended settings ("Manual" or empty: none).
+        /// </summary>
+        public string PresetsFile { get; set; } = "";
+
+        /// <summary>
+        /// The ID of the OCPPDisableConfiguration in effect; 0: the component's DisableConfiguration.
+        /// </summary>
+        public int DisableConfigurationId { get; set; } = 0;
+
+        /// <summary>
+        /// The ID of the external backend (OCPPProxyConfig.ID); 0: none.
+        /// </summary>
+        public int ProxyBackendId { get; set; } = 0;
+
         /// <summary>
         /// The extended settings in effect.
         /// </summary>
@@ -304,6 +339,24 @@ namespace Sydefen.Definitions.OCPP
             UseExternalBackend = other.UseExternalBackend;
             BackendConfig = (OCPPProxyConfig)other.BackendConfig?.Clone();
             ExtendedSettings = (OcppExtendedSettings)other.ExtendedSettings?.Clone();
+            ID = other.ID;
+            Guid = other.Guid;
+            MinCurrent = other.MinCurrent;
+            MaxCurrent = other.MaxCurrent;
+            AuthorizationActive = other.AuthorizationActive;
+            SetConfigurationOnConnection = other.SetConfigurationOnConnection;
+            ConfigFile = other.ConfigFile;
+            PresetsFile = other.PresetsFile;
+            DisableConfigurationId = other.DisableConfigurationId;
+            ProxyBackendId = other.ProxyBackendId;
+        }
+
+        public object Clone()
+        {
+            OCPPChannel clone = new OCPPChannel();
+            clone.CopyFrom(this);
+            clone.SPID = SPID;
+            return clone;
         }
 
         public override Type GetTypeSending()

@@ -14,6 +14,11 @@ namespace Sydefen.Definitions.OCPP
     {
         public Guid Id { get; set; } = Guid.NewGuid();
 
+        /// <summary>
+        /// The number a charge point refers to the backend by (OCPPChannel.ProxyBackendId).
+        /// </summary>
+        public int ID { get; set; }
+
         public string Name { get; set; } = "";
 
         public string Url { get; set; } = "";

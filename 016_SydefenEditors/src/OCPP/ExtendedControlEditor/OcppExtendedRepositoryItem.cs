@@ -1,6 +1,7 @@
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Registrator;
+using Sydefen.Definitions.OCPP;
 using Sydefen.Utils.Settings;
 using System;
 using System.ComponentModel;
