@@ -4,6 +4,7 @@ using System.Linq;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Calendar;
+using HelperFunctions = Sydefen.Definitions.Feig.HelperFunctions; // Calendar holds a HelperFunctions too
 using Sydefen.Definitions.Feig;
 using Sydefen.Utils.ConfigDBManager;
 using Sydefen.Utils.Conversion;

@@ -7,6 +7,7 @@ using Sydefen.Definitions.Feig;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Paths;
 using Sydefen.Definitions.Calendar;
+using HelperFunctions = Sydefen.Definitions.Feig.HelperFunctions; // Calendar holds a HelperFunctions too
 using Sydefen.Utils.Conversion;
 using Sydefen.ComponentUtils.Feig;
 using SysPath = System.IO.Path;

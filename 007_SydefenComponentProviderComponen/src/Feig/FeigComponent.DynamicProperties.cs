@@ -4,6 +4,7 @@ using Sydefen.Utils.Database;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Feig;
 using Sydefen.Definitions.Calendar;
+using HelperFunctions = Sydefen.Definitions.Feig.HelperFunctions; // Calendar holds a HelperFunctions too
 using Sydefen.Utils.ConfigDBManager;
 
 namespace Sydefen.ComponentProvider.Components.Feig

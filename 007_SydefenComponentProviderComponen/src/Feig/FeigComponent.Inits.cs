@@ -8,6 +8,7 @@ using Sydefen.ComponentUtils.Feig;
 using Sydefen.Definitions.Feig;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Calendar;
+using HelperFunctions = Sydefen.Definitions.Feig.HelperFunctions; // Calendar holds a HelperFunctions too
 using Sydefen.Component.Definitions;
 
 
