@@ -368,9 +368,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBridgeComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			MqttBridgePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterHomeConnect()

@@ -30,8 +30,8 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
-    using Sydefen.ComponentProvider.Descriptions.MqttClient;
 #endif
+    using Sydefen.ComponentProvider.Descriptions.MqttClient;
     using Sydefen.ComponentProvider.Descriptions.PanasonicTv;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.PolygonButton;
@@ -365,11 +365,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterMqttClient()
         {
             EditorItemsProvider.Singleton.RegisterIcon("MqttClientComponent", Images.GetImage("Driver_MQTT-Client_16.png"), Images.GetImage("Driver_MQTT-Client_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new MqttClientComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("MqttClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             MqttClientPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }

@@ -25,8 +25,8 @@ using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
 using Sydefen.ComponentProvider.Descriptions.Animator;
-using Sydefen.ComponentProvider.Descriptions.DenonHeos;
 #endif
+using Sydefen.ComponentProvider.Descriptions.DenonHeos;
 using Sydefen.ComponentProvider.Descriptions.EVIS;
 using Sydefen.ComponentProvider.Descriptions.GardenaNew;
 using Sydefen.ComponentProvider.Descriptions.HardwareMonitor;
@@ -227,9 +227,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GardenaNewComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             GardenaNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Gardena
@@ -244,9 +242,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GardenaComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             GardenaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region SiemensLogo
@@ -332,11 +328,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterDenonHeos()
         {
             EditorItemsProvider.Singleton.RegisterIcon("DenonHeosComponent", Images.GetImage("Denon_HEOS_16.png"), Images.GetImage("Denon_HEOS_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new DenonHeosComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DenonHeosComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             DenonHeosPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }

@@ -4,3 +4,4 @@
 namespace Sydefen.ComponentProvider.Descriptions.Helper { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentProvider.Descriptions.PropertyDescriptions { internal static class NamespaceMarker { } }
 namespace Sydefen.ClassProvider.DeviceDescription { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyOrder { internal static class NamespaceMarker { } }

@@ -8,7 +8,7 @@ namespace Sydefen.Definitions.MqttClient
     /// the login and the response timeout in seconds.
     /// </summary>
     [Serializable]
-    public class MqttClientConnectionConfig
+    public class MqttClientConnectionConfig : ICloneable
     {
         public string Server { get; set; } = string.Empty;
 
@@ -40,5 +40,18 @@ namespace Sydefen.Definitions.MqttClient
         /// The connection is used (the MQTT broker's bridge to another broker is optional).
         /// </summary>
         public bool EnableClient { get; set; }
+
+        /// <summary>
+        /// A new client ID for the broker (32 hex digits of a fresh GUID).
+        /// </summary>
+        public static string GenerateUid()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

@@ -7,7 +7,7 @@ namespace Sydefen.Definitions.MqttClient
     /// The message the broker publishes for the client when the client drops off.
     /// </summary>
     [Serializable]
-    public class MqttClientLastWill
+    public class MqttClientLastWill : ICloneable
     {
         public string Topic { get; set; } = string.Empty;
 
@@ -16,5 +16,10 @@ namespace Sydefen.Definitions.MqttClient
         public MqttQualityOfServiceLevel QoS { get; set; } = MqttQualityOfServiceLevel.AtMostOnce;
 
         public bool Retain { get; set; }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }
