@@ -21,12 +21,12 @@ using Sydefen.ComponentProvider.Descriptions.Serial;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Tesla;
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
-using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
 using Sydefen.ComponentProvider.Descriptions.Animator;
 #endif
 using Sydefen.ComponentProvider.Descriptions.DenonHeos;
+using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.EVIS;
 using Sydefen.ComponentProvider.Descriptions.GardenaNew;
 using Sydefen.ComponentProvider.Descriptions.HardwareMonitor;
@@ -513,13 +513,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterVoxnet()
         {
             EditorItemsProvider.Singleton.RegisterIcon("VoxnetComponent", Images.GetImage("Revox_16.png"), Images.GetImage("Revox_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new VoxnetComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("VoxnetComponent", descriptions.GetPropertyDescriptionBag());
 
             VoxnetPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
