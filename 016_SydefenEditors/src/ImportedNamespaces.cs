@@ -31,3 +31,4 @@ namespace Sydefen.Editors.StringArrayEditorComponent { internal static class Nam
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
 namespace Sydefen.CYTEZAObjectsHandling { internal static class NamespaceMarker { } }
 namespace CSharpUtils { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Plugin { internal static class NamespaceMarker { } }
