@@ -736,6 +736,11 @@ namespace Sydefen.ComponentModel
             return HasUsableRight(rc);
         }
 
+        public bool ModifiableAuthorization(RightsConfiguration rc)
+        {
+            return HasModifyableRight(rc);
+        }
+
         /// <summary>
         /// true if the logged-in user may change the view's values (no login is asked for).
         /// </summary>

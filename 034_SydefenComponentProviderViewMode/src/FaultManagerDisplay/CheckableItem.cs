@@ -19,14 +19,14 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
         private bool _IsCheckAll;
 
         /// <summary>
-        /// changedAction must not be null, because the IsChecked setter calls it without a check.
+        /// updateCallback must not be null, because the IsChecked setter calls it without a check.
         /// </summary>
-        public CheckableItem(T data, IEnumerable<CheckableItem<T>> hostCollection, Action<CheckableItem<T>> changedAction, bool isCheckAll)
+        public CheckableItem(T data, IEnumerable<CheckableItem<T>> parent, Action<CheckableItem<T>> updateCallback, bool isCheckAll)
             {
             this.IsCheckAll = isCheckAll;
             this.Data = data;
-            this.HostCollection = hostCollection;
-            this.ChangedAction = changedAction;
+            this.HostCollection = parent;
+            this.ChangedAction = updateCallback;
             }
 
         public bool? IsChecked

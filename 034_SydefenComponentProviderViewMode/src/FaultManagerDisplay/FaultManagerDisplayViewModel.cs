@@ -47,6 +47,7 @@ using DevExpress.Data.Filtering;
 using Sydefen.ComponentModel.DataSource;
 using Sydefen.ComponentModel.DataSource.Parameter;
 using System.Xml.Serialization;
+using FaultManagerMessageStatus = Sydefen.Definitions.FaultManager.MalfunctionMessageState;
 
 namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
 {

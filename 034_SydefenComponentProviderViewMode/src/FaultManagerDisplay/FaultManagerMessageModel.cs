@@ -202,7 +202,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
                     {
                         return ExtendedMalfunctionMessagePriority.STATE_ENDED;
                     }
-                    return this.Message.MessagePriority;
+                    return this.Message.MessagePriority.ToExtended();
                 }
                 catch (Exception e)
                 {
@@ -226,7 +226,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
                     {
                         return ExtendedMalfunctionMessagePriority.PRIORITY_NEUTRAL;
                     }
-                    return this.Message.MessagePriority;
+                    return this.Message.MessagePriority.ToExtended();
                 }
                 catch (Exception e)
                 {

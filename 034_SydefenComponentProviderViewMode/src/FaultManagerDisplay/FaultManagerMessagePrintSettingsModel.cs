@@ -5,6 +5,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
     using System.Collections.ObjectModel;
     using System.Linq;
 
+    using Sydefen.Definitions;
     using Sydefen.Definitions.FaultManager;
     using Sydefen.Utils.Enums;
     using Sydefen.Utils.PrinterHelper;

@@ -45,6 +45,32 @@ namespace Sydefen.Definitions.FaultManager
             }
             SetRequests(definition, MalfunctionMessageAutoTrigger.AlarmTriggered);
         }
+
+        /// <summary>
+        /// A message as the history stored it.
+        /// </summary>
+        public FaultManagerMessage(FaultManagerDBRecord record)
+        {
+            DBID = record.DBID;
+            DefinitionId = record.DefinitionId;
+            MessageName = record.DefinitionName;
+            MessageDetailInfo = record.DefinitionDetailInfo;
+            MessagePriority = record.MessagePriority;
+            MessageState = record.ErrorState;
+            ConfirmationState = record.ConfirmationState;
+            CurrentFaultValue = record.ErrorValue;
+            TriggeredTimeStamp = record.TriggeredTimeStamp;
+            TriggerConfirmedTimeStamp = record.TriggerConfirmedTimeStamp;
+            TriggerConfirmedUser = record.TriggerConfirmedUser;
+            ParkingTimeStamp = FaultManagerMisc.NULL_DATE_TIME;
+            FinishedTimeStamp = record.FinishedTimeStamp;
+            FinishConfirmedTimeStamp = record.FinishConfirmedTimeStamp;
+            FinishConfirmedUser = record.FinishConfirmedUser;
+            if (record.UserLogEntries != null)
+            {
+                _UserLog.AddRange(record.UserLogEntries);
+            }
+        }
         #endregion Constructors
 
         #region Properties

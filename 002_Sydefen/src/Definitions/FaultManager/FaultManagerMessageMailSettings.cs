@@ -22,5 +22,14 @@ namespace Sydefen.Definitions.FaultManager
 
         [DataMember]
         public MalfunctionMessageAutoTrigger Triggers { get; set; }
+
+        /// <summary>
+        /// The display's address lists are edited as one text, the addresses separated by ';'.
+        /// </summary>
+        public void SetToAddresses(string addresses) => ToAddresses = FaultManagerMisc.SplitList(addresses);
+
+        public void SetCCAddresses(string addresses) => CCAddresses = FaultManagerMisc.SplitList(addresses);
+
+        public void SetBCCAddresses(string addresses) => BCCAddresses = FaultManagerMisc.SplitList(addresses);
     }
 }

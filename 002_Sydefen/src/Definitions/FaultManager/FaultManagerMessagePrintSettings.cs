@@ -16,5 +16,10 @@ namespace Sydefen.Definitions.FaultManager
 
         [DataMember]
         public MalfunctionMessageAutoTrigger Triggers { get; set; }
+
+        /// <summary>
+        /// The printers as one text, separated by ';'.
+        /// </summary>
+        public void SetPrinters(string printers) => Printers = FaultManagerMisc.SplitList(printers);
     }
 }

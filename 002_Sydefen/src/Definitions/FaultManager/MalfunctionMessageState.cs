@@ -25,6 +25,7 @@ namespace Sydefen.Definitions.FaultManager
         /// </summary>
         INACTIVE = TriggerMessage,
         CONFIRMED = EndMessage,
+        Confirmed = CONFIRMED,
         ACTIVE = TriggerMessage | EndMessage,
         /// <summary>
         /// Trigger and end are confirmed by the user (the editor's default for a new message).
