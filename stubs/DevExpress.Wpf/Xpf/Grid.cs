@@ -195,9 +195,12 @@ namespace DevExpress.Xpf.Grid
 
         public SelectedRowsCollection SelectedRows => new SelectedRowsCollection(Grid?.SelectedItems.Cast<object>() ?? Enumerable.Empty<object>());
 
-        private MouseButtonEventHandler _PreviewMouseDown, _MouseDown;
+        private MouseButtonEventHandler _PreviewMouseDown, _MouseDown, _MouseDoubleClick;
+        private KeyEventHandler _KeyDown;
         public new event MouseButtonEventHandler PreviewMouseDown { add { _PreviewMouseDown += value; } remove { _PreviewMouseDown -= value; } }
         public new event MouseButtonEventHandler MouseDown { add { _MouseDown += value; } remove { _MouseDown -= value; } }
+        public new event MouseButtonEventHandler MouseDoubleClick { add { _MouseDoubleClick += value; } remove { _MouseDoubleClick -= value; } }
+        public new event KeyEventHandler KeyDown { add { _KeyDown += value; } remove { _KeyDown -= value; } }
         public event EditorEventHandler ShownEditor;
         public event EditorEventHandler HiddenEditor;
         public event CellValueChangedEventHandler CellValueChanging;
@@ -205,6 +208,8 @@ namespace DevExpress.Xpf.Grid
 
         internal void OnGridPreviewMouseDown(MouseButtonEventArgs e) => _PreviewMouseDown?.Invoke(this, e);
         internal void OnGridMouseDown(MouseButtonEventArgs e) => _MouseDown?.Invoke(this, e);
+        internal void OnGridMouseDoubleClick(MouseButtonEventArgs e) => _MouseDoubleClick?.Invoke(this, e);
+        internal void OnGridKeyDown(KeyEventArgs e) => _KeyDown?.Invoke(this, e);
         internal void OnShownEditor(EditorEventArgs e) => ShownEditor?.Invoke(this, e);
         internal void OnHiddenEditor(EditorEventArgs e) => HiddenEditor?.Invoke(this, e);
         internal void OnCellValueChanging(CellValueChangedEventArgs e) => CellValueChanging?.Invoke(this, e);
@@ -237,6 +242,14 @@ namespace DevExpress.Xpf.Grid
     public class TableView : DataViewBase
     {
         public object PrintAllDetails { get; set; }
+        public bool PrintAllGroups { get; set; }
+
+        /// <summary>Whether rows show their details.</summary>
+        public bool AllowMasterDetail
+        {
+            get { return Grid != null && Grid.RowDetailsVisibilityMode != DataGridRowDetailsVisibilityMode.Collapsed; }
+            set { if (Grid != null) Grid.RowDetailsVisibilityMode = value ? DataGridRowDetailsVisibilityMode.VisibleWhenSelected : DataGridRowDetailsVisibilityMode.Collapsed; }
+        }
         public IBaseEdit ActiveEditor => Grid?.ActiveEditor;
 
         /// <summary>Commits the value of the cell being edited.</summary>
@@ -434,6 +447,20 @@ namespace DevExpress.Xpf.Grid
 
         protected override void OnPreviewMouseDown(MouseButtonEventArgs e) { base.OnPreviewMouseDown(e); View?.OnGridPreviewMouseDown(e); }
         protected override void OnMouseDown(MouseButtonEventArgs e) { base.OnMouseDown(e); View?.OnGridMouseDown(e); }
+        protected override void OnMouseDoubleClick(MouseButtonEventArgs e) { base.OnMouseDoubleClick(e); View?.OnGridMouseDoubleClick(e); }
+        protected override void OnKeyDown(KeyEventArgs e) { View?.OnGridKeyDown(e); if (!e.Handled) base.OnKeyDown(e); }
+
+        /// <summary>Rows as shown (no groups here: a row's handle is its index).</summary>
+        public int VisibleRowCount => Items.Count;
+        public int GetRowHandleByVisibleIndex(int visibleIndex) => visibleIndex;
+
+        /// <summary>Shows or hides a row's details (the detail template of a master row).</summary>
+        public void ExpandMasterRow(int rowHandle) => SetDetailsVisibility(rowHandle, Visibility.Visible);
+        public void CollapseMasterRow(int rowHandle) => SetDetailsVisibility(rowHandle, Visibility.Collapsed);
+        private void SetDetailsVisibility(int rowHandle, Visibility visibility)
+        {
+            if (ItemContainerGenerator.ContainerFromIndex(rowHandle) is DataGridRow row) row.DetailsVisibility = visibility;
+        }
 
         protected override void OnPreparingCellForEdit(DataGridPreparingCellForEditEventArgs e)
         {
