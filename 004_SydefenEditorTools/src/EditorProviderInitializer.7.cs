@@ -42,9 +42,7 @@ namespace Sydefen.Editor.Tools
 #endif
   using ComponentProvider.Descriptions.BACnetClientDisplay;
   using ComponentProvider.Descriptions.CodeLock;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.AlarmClock;
-#endif
   using ComponentProvider.Descriptions.TouchInput;
 #if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.LightScene;
@@ -423,12 +421,10 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("AlarmClockComponent", Images.GetImage("Alarm clock_16.png"), Images.GetImage("Alarm clock_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new AlarmClockComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AlarmClockComponent", descriptions.GetPropertyDescriptionBag());
       AlarmClockPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>

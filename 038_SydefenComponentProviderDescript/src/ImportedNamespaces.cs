@@ -4,3 +4,7 @@
 namespace Sydefen.ComponentProvider.Descriptions.Helper { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentProvider.Descriptions.PropertyDescriptions { internal static class NamespaceMarker { } }
 namespace Sydefen.ClassProvider.DeviceDescription { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Text { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyEditor { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyName { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Rules.Editors { internal static class NamespaceMarker { } }

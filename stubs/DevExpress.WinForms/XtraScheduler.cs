@@ -50,7 +50,7 @@ namespace DevExpress.XtraScheduler
     }
 
     /// <summary>An entry of a calendar.</summary>
-    public class Appointment
+    public partial class Appointment
     {
         internal Appointment(AppointmentType type) { Type = type; }
 
@@ -85,7 +85,7 @@ namespace DevExpress.XtraScheduler.Compatibility
     {
         public static Appointment CreateAppointment(AppointmentType type) => new Appointment(type);
 
-        public static Appointment CreateAppointment(AppointmentType type, DateTime start, DateTime end, string subject)
+        public static Appointment CreateAppointment(AppointmentType type, DateTime start, DateTime end, string subject = "")
             => new Appointment(type) { Start = start, End = end, Subject = subject };
     }
 }

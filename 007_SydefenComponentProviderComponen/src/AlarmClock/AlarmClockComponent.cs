@@ -1570,7 +1570,7 @@ namespace Sydefen.ComponentProvider.Components.AlarmClock
       string rv = SPName;
 
       // nun dynamische Übersetzung aus dem Resource-Keys
-      rv = this.PDRes.GetString(ResKey);
+      rv = PDRes.GetString(ResKey);
 
       return rv;
     }

@@ -29,6 +29,18 @@ namespace Sydefen.Definitions.AlarmClock
         SetActive = Activation,
         SetUnactive = Deactivation,
         SetAlarmClockOutputList = OutputChanged,
-        SetAlarmState = StartAlarmSignalChanged
+        SetAlarmState = StartAlarmSignalChanged,
+
+        /// <summary>
+        /// The alarm clock component's names of the same requests (the full state it sends at
+        /// start is NoAction's).
+        /// </summary>
+        AlarmTimeChanged = TimeChanged,
+        ActivateSched = Activation,
+        DeactivateSched = Deactivation,
+        SingleOutputChange = OutputChanged,
+        AlarmActiveChanged = StartAlarmSignalChanged,
+        EndAlarm = DismissAlarm,
+        CreateAllWeeklyGroups = NoAction
     }
 }
