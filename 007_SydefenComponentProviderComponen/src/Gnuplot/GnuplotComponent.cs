@@ -3793,11 +3793,11 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot
                             // This passes XRange_Store minutes as the retention, or 0 when all
                             // history is kept. The returned count is sent as the channel's number
                             // of data points.
-                            int count = channel.ProcessData(_Property_XRange.XRange_StoreAll ? 0 : _Property_XRange.XRange_Store, _Property_SupportAverage);
-                            dataCounterTotal += count;
+                            int channelCount = channel.ProcessData(_Property_XRange.XRange_StoreAll ? 0 : _Property_XRange.XRange_Store, _Property_SupportAverage);
+                            dataCounterTotal += channelCount;
 
                             // out sp - update datapoint count
-                            base.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.Name, "_SpNameSuffixNumberOfDataPoints"))?.SendValue(count);
+                            base.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.Name, "_SpNameSuffixNumberOfDataPoints"))?.SendValue(channelCount);
                         }
                         catch
                         {
@@ -4551,7 +4551,7 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot
                 // user-defined connection.
                 if (!_Property_UseUserDefinedFtpConnection)
                 {
-                    success = UploadHelper.UploadFileHttp(ImageFileName, remoteFile, componentName, ref url, ref message, "", "image/png");
+                    success = UploadHelper.UploadFileHttp(ImageFileName, remoteFile, componentName, out url, out message, "", "image/png");
                 }
                 else
                 {
@@ -4572,7 +4572,7 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot
                     string userSubFolder = _Property_UseUserDefinedFtpConnection ? _Property_UserDefinedFtpConnection.SubFolder : null;
                     string userPublicUrlBase = _Property_UseUserDefinedFtpConnection ? _Property_UserPublishUrlBase : null;
 
-                    success = UploadHelper.UploadFileFtp(_FtpClient, ImageFileName, remoteFile, "", "gnuplot", delayInMilliseconds, ref url, ref message, userSubFolder, userPublicUrlBase, _Property_UseTimestampsOnUserDefinedFtpConnection);
+                    success = UploadHelper.UploadFileFtp(_FtpClient, ImageFileName, remoteFile, "", "gnuplot", delayInMilliseconds, out url, out message, userSubFolder, userPublicUrlBase, _Property_UseTimestampsOnUserDefinedFtpConnection);
                 }
             }
             catch (Exception ex)

@@ -21,7 +21,7 @@ namespace Sydefen.Definitions.Gnuplot
 
         public long ChannelId { get; set; }
 
-        public DateTime Timestamp { get; set; }
+        public DateTime? Timestamp { get; set; }
 
         public double Value { get; set; }
     }
