@@ -18,3 +18,7 @@ namespace Sydefen.WpfComponents.DateTimeComponent { internal static class Namesp
 namespace Sydefen.WpfComponents.RoundedLabel { internal static class NamespaceMarker { } }
 namespace Sydefen.ClassProvider.DeviceDescription { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.PropertyOrder { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Text { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyEditor { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyName { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Rules.Editors { internal static class NamespaceMarker { } }
