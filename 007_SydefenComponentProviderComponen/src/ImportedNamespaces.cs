@@ -292,3 +292,4 @@ namespace Sydefen.Component.Communication.DataPackages { }
 namespace Sydefen.Component.Definitions.EagleDataStoreCommunication { }
 namespace Sydefen.Component.Communication.DataPackages.EspaXHost { }
 namespace Sydefen.Utils.Comparer { }
+namespace Sydefen.Component.Definitions.BlockData { }

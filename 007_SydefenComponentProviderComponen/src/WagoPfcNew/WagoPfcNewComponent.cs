@@ -1517,7 +1517,7 @@ namespace Sydefen.ComponentProvider.Components.WagoPfcNew{
 									// gives element 3 at 200 + 3*2 = 206.
 									int registerAddress = channel.Address + (channelNumber*wordsPerChannel);
 									object registerData = ModbusWrapperHelperFunctions.GetRegisterDataFromBlock(
-										channel, registerBlockResultMap, registerAddress, ref errorMessage);
+										channel, registerBlockResultMap, registerAddress, out errorMessage);
 
 									if(registerData != null)
 										{

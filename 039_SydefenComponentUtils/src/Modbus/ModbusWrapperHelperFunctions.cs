@@ -178,6 +178,7 @@ namespace Sydefen.ComponentUtils.Modbus
 								case ModbusFunction.REGISTER_IO_WRITE:
 								case ModbusFunction.REGISTERS_IO_WRITE:
 								case ModbusFunction.READ_SERIAL_NUMBER:
+								case ModbusFunction.ReadHoldingRegistersAsSingle:
 									blockFunction = ModbusFunction.REGISTERS_OUTPUT_READ;
 									break;
 
@@ -820,6 +821,7 @@ namespace Sydefen.ComponentUtils.Modbus
 				case ModbusFunction.BIT_ACCESS_IO_WRITE:
 
 				case ModbusFunction.READ_SERIAL_NUMBER:
+				case ModbusFunction.ReadHoldingRegistersAsSingle:
 
 					int counter2 = 0;
 					for (int count = address; count < (address + registerCountPerValue); count++)

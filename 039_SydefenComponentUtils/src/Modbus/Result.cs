@@ -45,6 +45,12 @@ namespace Sydefen.ComponentUtils.Modbus
         IllegalDataAddress = ILLEGAL_DATA_ADDRESS,
         IllegalDataValue = ILLEGAL_DATA_VALUE,
         ResponseTimeout = RESPONSE_TIMEOUT,
-        LastErrorCode = 201
+        LastErrorCode = 201,
+
+        // The WAGO PFC component's names.
+        ConnectError = CONNECT_ERROR,
+        ConnectTimeout = CONNECT_TIMEOUT,
+        InvalidArguments = ILLEGAL_ARGUMENT,
+        IllegalFunction = ILLEGAL_FUNCTION
     }
 }

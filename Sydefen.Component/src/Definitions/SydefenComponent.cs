@@ -69,6 +69,13 @@ namespace Sydefen.Component.Definitions
             /// </summary>
             public const ushort pFix = Addressable;
             public const ushort pUserEditable = Config;
+            /// <summary>
+            /// The WAGO PFC component's names: its settings (Normal) and its channel list, edited at
+            /// design time (DesignMode, as Addressable; NoDatasaving adds nothing here).
+            /// </summary>
+            public const ushort Normal = Config;
+            public const ushort DesignMode = Addressable;
+            public const ushort NoDatasaving = StandardType;
         }
 
         /// <summary>

@@ -7,7 +7,12 @@ namespace Sydefen.Definitions.Modbus
     {
         Serial,
         TCPUDP,
-        TCP,
+
+        /// <summary>
+        /// The network connection, as the WAGO PFC, M4M components and the master component wrapper
+        /// name it (the master opens TCP or UDP by IpMode).
+        /// </summary>
+        TCP = TCPUDP,
 
         /// <summary>
         /// The network connection (TCP or UDP), as the Tesla energy component names it.

@@ -100,6 +100,25 @@ namespace Sydefen.Definitions.Modbus
         Special_HoldingRegistersBitReadWrite = BIT_ACCESS_IO_WRITE,
         Special_InputRegistersBitReadOnly = BIT_ACCESS_INPUT_READ,
         Special_ReadOnlyHoldingRegistersBitAccess = 400,
-        Special_WriteOnlySingleHoldingRegisterBitAccess
+        Special_WriteOnlySingleHoldingRegisterBitAccess,
+
+        // The WAGO PFC component's names: the standard functions; coils and holding registers
+        // written one by one and read back ("as single", the IO_WRITE functions), bits of input
+        // registers read, holding registers read one by one, and a FIFO written.
+        Read_Coils = ReadCoils,
+        Read_Discrete_Inputs = ReadDiscreteInputs,
+        Read_Holding_Registers = ReadHoldingRegisters,
+        Read_Input_Registers = ReadInputRegisters,
+        Write_Single_Coil = WriteSingleCoil,
+        Write_Single_Register = WriteSingleRegister,
+        Write_Multi_Coil = WriteMultipleCoils,
+        Write_Multi_Register = WriteMultipleRegisters,
+        WriteCoilAsSingle = COIL_IO_WRITE,
+        WriteCoilsAsSingle = COILS_IO_WRITE,
+        WriteHoldingRegistersAsSingle = REGISTER_IO_WRITE,
+        WriteHoldingRegistersAsSingleMask = REGISTERS_IO_WRITE,
+        ReadInputRegistersAsSingle = BIT_ACCESS_INPUT_READ,
+        ReadHoldingRegistersAsSingle = 500,
+        WriteFIFO
     }
 }

@@ -171,6 +171,12 @@ namespace Sydefen.Definitions.Modbus
         Double64HGFEDCBA = MODBUS_REAL64_DCBA,
         StringByteSwapped = StringSw,
         UInt32_UnixTimestamp = MODBUS_UINT32_DCBA_DATE_TIME,
-        UInt64_DateTime = MODBUS_UINT64_DCBA_DATE_TIME
+        UInt64_DateTime = MODBUS_UINT64_DCBA_DATE_TIME,
+        // The WAGO PFC component's names: its monitoring and watching bytes (two points from one
+        // register) and two float kinds of the controller.
+        MonitoringByte = 130,
+        WatchingByte,
+        Float03,
+        Float04
     }
 }
