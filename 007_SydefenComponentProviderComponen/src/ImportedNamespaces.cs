@@ -323,3 +323,4 @@ namespace Sydefen.ComponentUtils.Resources { }
 namespace Sydefen.DMX.HDL { }
 namespace Sydefen.Logging { }
 namespace Sydefen.ComponentModel.Facade.Definitions { }
+namespace Sydefen.Component.Definitions.BlockData { }
