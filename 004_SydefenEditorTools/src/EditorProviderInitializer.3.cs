@@ -17,9 +17,7 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
 #endif
     using Sydefen.ComponentProvider.Descriptions.Keba;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.Loxone;
-#endif
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
 #if UNBUILT_038_DESCRIPTION
@@ -476,13 +474,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterLoxone()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LoxoneComponent", Images.GetImage("Loxone_16.png"), Images.GetImage("Loxone_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new LoxoneComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("LoxoneComponent", propertyDescription.GetPropertyDescriptionBag());
 
             LoxonePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
     }
 }

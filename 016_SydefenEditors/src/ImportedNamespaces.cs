@@ -29,3 +29,8 @@ namespace Sydefen.Editors.DateTimeController { internal static class NamespaceMa
 namespace Sydefen.Editors.EnumListEditor { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.StringArrayEditorComponent { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
+// Imported by the Philips Hue editors, nothing used from them.
+namespace Sydefen.UI.Controls { }
+namespace Sydefen.Global { }
+namespace Sydefen.Utils.UI { }
+namespace Sydefen.Resources.Images { }

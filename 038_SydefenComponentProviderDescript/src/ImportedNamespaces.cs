@@ -17,3 +17,17 @@ namespace Sydefen.Editors.iKettle { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfComponents.DateTimeComponent { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfComponents.RoundedLabel { internal static class NamespaceMarker { } }
 namespace Sydefen.ClassProvider.DeviceDescription { internal static class NamespaceMarker { } }
+
+// Namespaces the Loxone descriptions only import.
+namespace Sydefen.Classes { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Generic { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.States { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Single { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.CommonObjects { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.EventLog { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Notification { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Timer { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Enums { internal static class NamespaceMarker { } }
+namespace Sydefen.GUIControls { internal static class NamespaceMarker { } }
+namespace Sydefen.GUIControls.Single { internal static class NamespaceMarker { } }
+namespace Sydefen.Settings { internal static class NamespaceMarker { } }

@@ -809,11 +809,11 @@ namespace Sydefen.Editors.Loxone
                 Sydefen.ComponentUtils.Loxone.LoxoneWrapper loxone = new Sydefen.ComponentUtils.Loxone.LoxoneWrapper(_Connection);
                 Sydefen.ComponentUtils.Loxone.GetTokenResponseRoot token;
                 string info, responseText, errorText;
-                if ( loxone.Connect(0, false, out token, requestNewToken:true, out info, out responseText, out errorText, includeAdditionalInfo: false, debug:true) )
+                if ( loxone.Connect(0, false, out token, true, out info, out responseText, out errorText, false, true) )
                 {
                     StructureFile structureFile = new StructureFile();
                     string allOfIt = "";
-                    if ( loxone.Request_StructureFile(ref structureFile, ref allOfIt, ref errorText) )
+                    if ( loxone.Request_StructureFile(out structureFile, out allOfIt, out errorText) )
                     {
                         // save downloaded structure to folder "Service/Loxone"
                         try

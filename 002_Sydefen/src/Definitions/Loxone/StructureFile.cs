@@ -22,11 +22,11 @@ namespace Sydefen.Definitions.Loxone
 
         public GlobalStates GlobalStates { get; set; } = new GlobalStates();
 
-        public Dictionary<string, object> OperatingModes { get; set; } = new Dictionary<string, object>();
+        public OperatingModes OperatingModes { get; set; } = new OperatingModes();
 
-        public Dictionary<string, object> Times { get; set; } = new Dictionary<string, object>();
+        public Dictionary<int, Time> Times { get; set; } = new Dictionary<int, Time>();
 
-        public Dictionary<string, object> WeatherServer { get; set; } = new Dictionary<string, object>();
+        public WeatherServer WeatherServer { get; set; } = new WeatherServer();
 
         /// <summary>
         /// Reads a structure file; false with the reason when it is no such JSON.
@@ -61,9 +61,17 @@ namespace Sydefen.Definitions.Loxone
                     file.Controls[control.Key] = Control.FromJson(control.Key, control.Value as Dictionary<string, object>);
                 }
                 file.GlobalStates.States = Section(root, "globalStates");
-                file.OperatingModes = Section(root, "operatingModes");
-                file.Times = Section(root, "times");
-                file.WeatherServer = Section(root, "weatherServer");
+                file.OperatingModes.Modes = Section(root, "operatingModes");
+                foreach (KeyValuePair<string, object> time in Section(root, "times"))
+                {
+                    Dictionary<string, object> t = time.Value as Dictionary<string, object> ?? new Dictionary<string, object>();
+                    int.TryParse(time.Key, out int id);
+                    file.Times[id] = new Time() { Id = id, Name = Text(t, "name"), Analog = Text(t, "analog").ToLower() == "true" };
+                }
+                Dictionary<string, object> weather = Section(root, "weatherServer");
+                file.WeatherServer.States = Section(weather, "states");
+                file.WeatherServer.Format = Section(weather, "format");
+                file.WeatherServer.WeatherTypeTexts = Section(weather, "weatherTypeTexts");
                 structure = file;
                 return true;
             }
