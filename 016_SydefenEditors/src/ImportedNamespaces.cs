@@ -32,3 +32,8 @@ namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceM
 namespace Sydefen.CYTEZAObjectsHandling { internal static class NamespaceMarker { } }
 namespace CSharpUtils { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Plugin { internal static class NamespaceMarker { } }
+// Imported by the Philips Hue editors, nothing used from them.
+namespace Sydefen.UI.Controls { }
+namespace Sydefen.Global { }
+namespace Sydefen.Utils.UI { }
+namespace Sydefen.Resources.Images { }

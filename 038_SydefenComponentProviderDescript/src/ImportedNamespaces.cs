@@ -22,3 +22,17 @@ namespace Sydefen.Editors.Text { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.PropertyEditor { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.PropertyName { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.Rules.Editors { internal static class NamespaceMarker { } }
+
+// Namespaces the Loxone descriptions only import.
+namespace Sydefen.Classes { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Generic { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.States { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Single { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.CommonObjects { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.EventLog { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Notification { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Timer { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Enums { internal static class NamespaceMarker { } }
+namespace Sydefen.GUIControls { internal static class NamespaceMarker { } }
+namespace Sydefen.GUIControls.Single { internal static class NamespaceMarker { } }
+namespace Sydefen.Settings { internal static class NamespaceMarker { } }
