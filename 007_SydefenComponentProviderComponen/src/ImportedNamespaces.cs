@@ -291,3 +291,4 @@ namespace Sydefen.Component.Communication.Attributes { }
 namespace Sydefen.Component.Communication.DataPackages { }
 namespace Sydefen.Component.Definitions.EagleDataStoreCommunication { }
 namespace Sydefen.Component.Communication.DataPackages.EspaXHost { }
+namespace Sydefen.Utils.JSON { }

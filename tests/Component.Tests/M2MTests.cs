@@ -22,7 +22,7 @@ namespace Component.Tests
         /// <summary>
         /// A Modbus TCP slave whose holding registers answer function 3.
         /// </summary>
-        private sealed class MeterPeer : IDisposable
+        internal sealed class MeterPeer : IDisposable
         {
             private readonly TcpListener _Listener = new TcpListener(IPAddress.Loopback, 0);
             public readonly ushort[] Registers = new ushort[65536];

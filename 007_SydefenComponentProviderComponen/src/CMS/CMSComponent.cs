@@ -14,6 +14,7 @@ using Sydefen.Definitions.Info;
 using Sydefen.Definitions.Modbus;
 using Sydefen.Utils;
 using Sydefen.Utils.Conversion;
+using SerializableKeyValuePairs = Sydefen.Definitions.SerializableKeyValuePairs;
 
 
 namespace Sydefen.ComponentProvider.Components.CMS

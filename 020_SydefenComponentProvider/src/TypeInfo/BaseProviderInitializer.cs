@@ -426,9 +426,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.LightScene.LightSceneChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.LightScene.LightSceneChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationEvent), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationEvent)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CMS.CMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CMS.CMSChannel)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)

@@ -41,6 +41,7 @@ namespace Sydefen.ComponentUtils.Modbus
         // The generic Modbus device component's names; LastErrorCode: an error the master only
         // reports in its last error text.
         Okay = SUCCESS,
+        Ok = SUCCESS,
         UnsupportedFunction = ILLEGAL_FUNCTION,
         IllegalDataAddress = ILLEGAL_DATA_ADDRESS,
         IllegalDataValue = ILLEGAL_DATA_VALUE,

@@ -158,6 +158,11 @@ namespace Sydefen.Component.Definitions
             /// The CAN component marks its channel list with it; nothing of the tree reads the flag.
             /// </summary>
             public const ushort HealWrongConfig = 0x80;
+
+            /// <summary>
+            /// A setting of the component (the CMS component's name), as PropertyType.Config.
+            /// </summary>
+            public const ushort ConfigProperty = PropertyType.Config;
         }
 
         /// <summary>
