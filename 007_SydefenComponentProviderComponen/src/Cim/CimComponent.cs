@@ -232,7 +232,7 @@ namespace Sydefen.ComponentProvider.Components.Cim
             public string Details;
         }
 
-        private HttpListener _RestServer = new HttpListener();
+        private System.Net.HttpListener _RestServer = new System.Net.HttpListener();
 
         private Dictionary<string, string> _channelMapNameToId = new Dictionary<string, string>();
         private Dictionary<int, string> _fullHirarchiecalNames = new Dictionary<int, string>();
@@ -881,7 +881,7 @@ namespace Sydefen.ComponentProvider.Components.Cim
                     }
                 }
                 
-                _RestServer = new HttpListener();
+                _RestServer = new System.Net.HttpListener();
 
                 //start the http server
                 ServerRunning = StartListening(out error, out var url);

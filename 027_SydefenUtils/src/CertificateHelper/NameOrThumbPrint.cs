@@ -6,6 +6,8 @@ namespace Sydefen.Utils.CertificateHelper
     public enum NameOrThumbPrint
     {
         ByName = 0x0,
-        ByThumbprint = 0x1
+        ByThumbprint = 0x1,
+        // the CIM component's name of finding a certificate by its subject name
+        CertificateSubjectName = ByName
     }
 }

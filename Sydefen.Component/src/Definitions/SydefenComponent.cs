@@ -126,6 +126,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the CIM component's names): a plain setting.
+        /// </summary>
+        public static class ComponentPropertyType
+        {
+            public const ushort None = PropertyFlags.None;
+        }
+
+        /// <summary>
         /// Access of a property given to AddProperty (the MQTT bridge's names).
         /// </summary>
         public enum PropertyAccess : ushort

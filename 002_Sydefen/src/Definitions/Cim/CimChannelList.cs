@@ -1,0 +1,26 @@
+using System;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.Cim
+{
+    /// <summary>
+    /// The CIM server's tree entries, found by their ID as text, with the device control commands
+    /// their capabilities name (the trimmer reads them from the new list).
+    /// </summary>
+    [Serializable]
+    public class CimChannelList : SharedPropertyCandidateDictionary<CimChannel>, ICloneable
+    {
+        public DeviceControlCommandList DeviceControlCommands { get; set; } = new DeviceControlCommandList();
+
+        public object Clone()
+        {
+            CimChannelList copy = new CimChannelList();
+            foreach (CimChannel channel in Values)
+            {
+                copy.Add(Convert.ToString(channel.GetIdentifier()), (CimChannel)channel.Clone());
+            }
+            copy.DeviceControlCommands = (DeviceControlCommandList)DeviceControlCommands.Clone();
+            return copy;
+        }
+    }
+}
