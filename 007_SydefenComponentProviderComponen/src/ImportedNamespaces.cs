@@ -324,3 +324,4 @@ namespace Sydefen.DMX.HDL { }
 namespace Sydefen.Logging { }
 namespace Sydefen.ComponentModel.Facade.Definitions { }
 namespace Sydefen.Component.Definitions.BlockData { }
+namespace Sydefen.Utils.JSON { }

@@ -133,6 +133,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the CIM component's names): a plain setting.
+        /// </summary>
+        public static class ComponentPropertyType
+        {
+            public const ushort None = PropertyFlags.None;
+        }
+
+        /// <summary>
         /// Access of a property given to AddProperty (the MQTT bridge's names).
         /// </summary>
         public enum PropertyAccess : ushort
@@ -165,6 +173,11 @@ namespace Sydefen.Component.Definitions
             /// The CAN component marks its channel list with it; nothing of the tree reads the flag.
             /// </summary>
             public const ushort HealWrongConfig = 0x80;
+
+            /// <summary>
+            /// A setting of the component (the CMS component's name), as PropertyType.Config.
+            /// </summary>
+            public const ushort ConfigProperty = PropertyType.Config;
         }
 
         /// <summary>
