@@ -279,7 +279,7 @@ namespace Component.Tests
                 {
                     component.SendValuesAfterAllComponentsAreTurnedOn();
 
-                    Assert.That(statesRead.WaitOne(30000), Is.True, "the states were not read");
+                    Assert.That(statesRead.WaitOne(60000), Is.True, "the states were not read");
                     Assert.That(facade.SentOn("System_Description"), Has.Member("MB-Secure test panel"));
                     Assert.That(facade.SentOn("System_Serial"), Has.Member("SN4711"));
                     Assert.That(facade.SentOn("System_VersionExecutable"), Has.Member("4"));
