@@ -19,3 +19,6 @@ namespace Sydefen.Editors.OnOffCounter { internal static class NamespaceMarker {
 namespace Sydefen.Editors.PropertyGroup { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Plugin { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Modbus { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.OPC { internal static class NamespaceMarker { } }
+namespace Sydefen.WpfControls.TimeExpressions { internal static class NamespaceMarker { } }

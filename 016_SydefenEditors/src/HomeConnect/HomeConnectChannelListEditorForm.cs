@@ -891,9 +891,9 @@ namespace Sydefen.Editors.HomeConnect
                     Sydefen.ComponentUtils.HomeConnect.GetAppliancesResult.GetAppliancesResult gar;
                     Sydefen.ComponentUtils.HomeConnect.ErrorResponse.ErrorResponse er;
 
-                    // The token is passed by ref because the wrapper may replace it during the
-                    // request; the same variable is reused for every program query below.
-                    if (hc.GetAplliances(ref token, out gar, out er, out hs, out content))
+                    // The wrapper hands back the raw reply in this variable (out); the same variable is
+                    // reused for every program query below.
+                    if (hc.GetAplliances(out token, out gar, out er, out hs, out content))
                     {
                         foreach (var app in gar.Data.Homeappliances)
                         {
@@ -915,7 +915,7 @@ namespace Sydefen.Editors.HomeConnect
 
 
                                 Sydefen.ComponentUtils.HomeConnect.ProgramsResponse.ProgramsResponse pr;
-                                if (hc.GetPrograms(app.HaId, ref token, out pr, out er, out hs, out content))
+                                if (hc.GetPrograms(app.HaId, out token, out pr, out er, out hs, out content))
                                 {
                                     foreach (var prog in pr.Data.Programs)
                                     {

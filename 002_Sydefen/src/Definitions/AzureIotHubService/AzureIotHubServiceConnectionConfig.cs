@@ -7,10 +7,15 @@ namespace Sydefen.Definitions.AzureIotHubService
     /// host of a protocol gateway the devices use (empty for none).
     /// </summary>
     [Serializable]
-    public class AzureIotHubServiceConnectionConfig
+    public class AzureIotHubServiceConnectionConfig : ICloneable
     {
         public string ServiceConnectionString { get; set; } = string.Empty;
 
         public string ProtocolGateway { get; set; } = string.Empty;
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

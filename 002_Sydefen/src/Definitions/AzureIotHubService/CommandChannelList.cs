@@ -17,5 +17,11 @@ namespace Sydefen.Definitions.AzureIotHubService
         /// </summary>
         [XmlIgnore]
         public Dictionary<int, HierarchicalDeviceStructure> DeviceStructure;
+
+        /// <summary>
+        /// The names other channels of the component already use (the editor refuses them).
+        /// </summary>
+        [XmlIgnore]
+        public Common.StringList UnallowedNames { get; set; } = new Common.StringList();
     }
 }

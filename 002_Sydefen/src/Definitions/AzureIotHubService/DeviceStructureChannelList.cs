@@ -9,5 +9,10 @@ namespace Sydefen.Definitions.AzureIotHubService
     [Serializable]
     public class DeviceStructureChannelList : SharedPropertyCandidateDictionary<DeviceStructureChannel>
     {
+        /// <summary>
+        /// The names other channels of the component already use (the editor refuses them).
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public Common.StringList UnallowedNames { get; set; } = new Common.StringList();
     }
 }

@@ -9,7 +9,7 @@ namespace Sydefen.Definitions.Chirp
     /// integration listens on.
     /// </summary>
     [Serializable]
-    public class Connection
+    public class Connection : ICloneable
     {
         public string Server { get; set; } = string.Empty;
 
@@ -20,6 +20,12 @@ namespace Sydefen.Definitions.Chirp
         public int PortMqtt { get; set; } = 1883;
 
         public int LocalPort { get; set; } = 8090;
+
+        /// <summary>
+        /// The address of this machine the network server sends the HTTP integration's events to
+        /// (set in the editor; the listener takes every address).
+        /// </summary>
+        public string LocalIp { get; set; } = string.Empty;
 
         public string User { get; set; } = string.Empty;
 
@@ -36,8 +42,23 @@ namespace Sydefen.Definitions.Chirp
         public string Token { get; set; } = string.Empty;
 
         /// <summary>
+        /// The editor's name of the token when the user gives an API key.
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public string ApiKey
+        {
+            get { return Token; }
+            set { Token = value; }
+        }
+
+        /// <summary>
         /// Seconds.
         /// </summary>
         public int Timeout { get; set; } = 10;
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

@@ -23,6 +23,11 @@ namespace Sydefen.Definitions.HomeConnect
 
         public string RefreshToken { get; set; } = string.Empty;
 
+        /// <summary>
+        /// The address the cloud sends the user back to after a sign-in in the browser.
+        /// </summary>
+        public string RedirectUrl { get; set; } = string.Empty;
+
         public int TokenRefreshIntervallHours { get; set; } = 12;
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace Sydefen.Definitions.HomeConnect
@@ -21,6 +22,29 @@ namespace Sydefen.Definitions.HomeConnect
         {
             program.ProgramName = key;
             Add(program);
+        }
+
+        /// <summary>
+        /// The editor caches the programs of an appliance as a dictionary by key.
+        /// </summary>
+        public static implicit operator HomeConnectProgramList(Dictionary<string, HomeConnectProgram> programs)
+        {
+            HomeConnectProgramList list = new HomeConnectProgramList();
+            foreach (KeyValuePair<string, HomeConnectProgram> program in programs)
+            {
+                list.Add(program.Key, program.Value);
+            }
+            return list;
+        }
+
+        public static implicit operator Dictionary<string, HomeConnectProgram>(HomeConnectProgramList programs)
+        {
+            Dictionary<string, HomeConnectProgram> dictionary = new Dictionary<string, HomeConnectProgram>();
+            foreach (HomeConnectProgram program in programs)
+            {
+                dictionary[program.ProgramName] = program;
+            }
+            return dictionary;
         }
 
         protected override string GetKeyForItem(HomeConnectProgram item)

@@ -1,3 +1,4 @@
+using System;
 using Newtonsoft.Json;
 
 namespace Sydefen.ComponentUtils.HomeConnect.DeviceAuthorizationResponse
@@ -16,10 +17,10 @@ namespace Sydefen.ComponentUtils.HomeConnect.DeviceAuthorizationResponse
         public string UserCode { get; set; }
 
         [JsonProperty("verification_uri")]
-        public string VerificationUri { get; set; }
+        public Uri VerificationUri { get; set; }
 
         [JsonProperty("verification_uri_complete")]
-        public string VerificationUriComplete { get; set; }
+        public Uri VerificationUriComplete { get; set; }
 
         [JsonProperty("expires_in")]
         public long ExpiresIn { get; set; }
