@@ -379,9 +379,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("HomeConnectComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			HomeConnectPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterTorrito()
@@ -392,9 +390,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("TorritoComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			TorritoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterUpnp()
