@@ -209,9 +209,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HusqvarnaComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HusqvarnaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region GardenaNew
