@@ -37,3 +37,6 @@ namespace Sydefen.UI.Controls { }
 namespace Sydefen.Global { }
 namespace Sydefen.Utils.UI { }
 namespace Sydefen.Resources.Images { }
+namespace Sydefen.Utils.Modbus { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.OPC { internal static class NamespaceMarker { } }
+namespace Sydefen.WpfControls.TimeExpressions { internal static class NamespaceMarker { } }
