@@ -24,6 +24,14 @@ namespace Sydefen.Utils.Update
         DownloadComplete = UPDATE_DOWNLOAD_COMPLETED,
         DownloadFailed = UPDATE_DOWNLOAD_FAILED,
         ChangeSet = CHANGESET_DOWNLOAD_COMPLETED,
-        ErrorOccured = CHANGESET_DOWNLOAD_FAILED
+        ErrorOccured = CHANGESET_DOWNLOAD_FAILED,
+
+        // The names the server update page gives them (a change set that could not be fetched:
+        // its condition failed).
+        NewVersionAvailable = NEW_UPDATE_AVAILABLE,
+        NoUpdate = NO_UPDATE_AVAILABLE,
+        DownloadCompleted = UPDATE_DOWNLOAD_COMPLETED,
+        ChangeSetReceived = CHANGESET_DOWNLOAD_COMPLETED,
+        ConditionFailed = CHANGESET_DOWNLOAD_FAILED
     }
 }
