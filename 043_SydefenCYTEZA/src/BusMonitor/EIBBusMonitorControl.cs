@@ -958,6 +958,15 @@ namespace Sydefen.CYTEZA.BusMonitor
         {
         }
 
+        // The node's state image (telegram or acknowledgement) is drawn as the list draws it.
+        private void treeList1_CustomDrawNodeImages(object sender, DevExpress.XtraTreeList.CustomDrawNodeImagesEventArgs e)
+        {
+        }
+
+        private void treeList1_FontChanged(object sender, System.EventArgs e)
+        {
+        }
+
 
         private void beSourceFilter_EditValueChanged(object sender, System.EventArgs e)
         {

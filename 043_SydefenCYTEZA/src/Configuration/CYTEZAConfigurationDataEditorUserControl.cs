@@ -828,7 +828,7 @@ namespace Sydefen.CYTEZA.Configuration
             {
                 if (!string.IsNullOrEmpty(this.txtRouteBackboneKey.Text))
                 {
-                    byte[] byteKey = CytezaFalconHelper.GetByteArrayFromString(this.txtRouteBackboneKey.Text);
+                    byte[] byteKey = Sydefen.Utils.Cyteza.CytezaFalconHelper.GetByteArrayFromString(this.txtRouteBackboneKey.Text);
                     // Only a 16-byte key builds parameters. Any other length leaves _RetVal null
                     // without an exception.
                     if (byteKey.Length == 16)
@@ -845,7 +845,7 @@ namespace Sydefen.CYTEZA.Configuration
                     _RetVal = new Cyteza.Falcon.Configuration.IpRoutingConnectorParameters(System.Net.IPAddress.Parse(this.teRoutingIPAddress.Text), (IndividualAddress)this.teRoutingCYTEZAAddress.Text, null);
                     (_RetVal as Cyteza.Falcon.Configuration.IpRoutingConnectorParameters).IpPort = Convert.ToUInt16(spinRoutingPort.EditValue);
 
-                    Task<bool> _Load =(_RetVal as Cyteza.Falcon.Configuration.IpRoutingConnectorParameters).LoadSecurityDataAsync(CytezaFalconHelper.GetStreamFromString(RoutingKeyRingXml), CytezaFalconHelper.GetSecureStringFromString(this.txtRoutingExportPassword.Text));
+                    Task<bool> _Load =(_RetVal as Cyteza.Falcon.Configuration.IpRoutingConnectorParameters).LoadSecurityDataAsync(Sydefen.Utils.Cyteza.CytezaFalconHelper.GetStreamFromString(RoutingKeyRingXml), Sydefen.Utils.Cyteza.CytezaFalconHelper.GetSecureStringFromString(this.txtRoutingExportPassword.Text));
                 }
               
             }
@@ -881,7 +881,7 @@ namespace Sydefen.CYTEZA.Configuration
                 // present. Otherwise plain parameters are returned.
                 if (!String.IsNullOrEmpty(this.TunnelingKeyRingXml) && !String.IsNullOrEmpty(this.txtTunnelingExportPassword.Text))
                 {
-                    Task<bool> _ret = (_RetVal as Cyteza.Falcon.Configuration.IpTunnelingConnectorParameters).LoadSecurityDataAsync(CytezaFalconHelper.GetStreamFromString(TunnelingKeyRingXml), CytezaFalconHelper.GetSecureStringFromString(this.txtTunnelingExportPassword.Text));
+                    Task<bool> _ret = (_RetVal as Cyteza.Falcon.Configuration.IpTunnelingConnectorParameters).LoadSecurityDataAsync(Sydefen.Utils.Cyteza.CytezaFalconHelper.GetStreamFromString(TunnelingKeyRingXml), Sydefen.Utils.Cyteza.CytezaFalconHelper.GetSecureStringFromString(this.txtTunnelingExportPassword.Text));
                     // Result blocks until the keyring has loaded. A false result turns the whole
                     // call into null, which the callers report as failed.
                     if (!_ret.Result) _RetVal = null;
@@ -1034,7 +1034,7 @@ namespace Sydefen.CYTEZA.Configuration
             bool _RetVal = false;
             try
             {
-                byte[] byteKey = CytezaFalconHelper.GetByteArrayFromString(Key);
+                byte[] byteKey = Sydefen.Utils.Cyteza.CytezaFalconHelper.GetByteArrayFromString(Key);
                 if (byteKey != null)
                     _RetVal = true;
             }
