@@ -35,9 +35,7 @@ using Sydefen.ComponentProvider.Descriptions.TeslaEnergy;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Upnp;
 using Sydefen.ComponentProvider.Descriptions.Wallbe;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.WagoPfcNew;
-#endif
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
 using Sydefen.Editor.Definitions.EditorItemProvider;
@@ -484,13 +482,11 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("WagoPfcNewComponent", Images.GetImage("WAGO_PFC_eCockpit_16.png"), Images.GetImage("WAGO_PFC_eCockpit_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new WagoPfcNewComponentPropertyDescription();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("WagoPfcNewComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			WagoPfcNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

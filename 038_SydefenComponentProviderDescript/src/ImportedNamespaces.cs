@@ -4,3 +4,5 @@
 namespace Sydefen.ComponentProvider.Descriptions.Helper { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentProvider.Descriptions.PropertyDescriptions { internal static class NamespaceMarker { } }
 namespace Sydefen.ClassProvider.DeviceDescription { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.CytezaDefinitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.WagoPfcNew { internal static class NamespaceMarker { } }

@@ -8,8 +8,8 @@ namespace Component.Tests
 {
     /// <summary>
     /// The WAGO PFC component as the runtime drives it, against the Modbus TCP slave of
-    /// ModbusNewTests on this machine: holding registers read in a block and one by one onto the
-    /// channels' points, and a value received on a write channel written to its register.
+    /// ModbusNewTests on this machine: holding registers read onto the channels' points (a whole
+    /// register, a bit of one), and a value received on a write channel written to its register.
     /// </summary>
     [TestFixture]
     public class WagoPfcNewTests
@@ -20,16 +20,16 @@ namespace Component.Tests
             using (ModbusNewTests.SlavePeer slave = new ModbusNewTests.SlavePeer())
             {
                 slave.Registers[10] = 1234;
-                slave.Registers[12] = 567;
+                slave.Registers[12] = 0x0004;
                 RecordingFacade facade = new RecordingFacade();
                 Semaphore readBlock = new Semaphore(0, 1000);
-                Semaphore readSingle = new Semaphore(0, 1000);
+                Semaphore readBit = new Semaphore(0, 1000);
                 facade.ValueSent += (name, value) =>
                 {
                     if (name == "Level" && Convert.ToString(value).Contains("1234"))
                         readBlock.Release();
-                    if (name == "Pressure" && Convert.ToString(value).Contains("567"))
-                        readSingle.Release();
+                    if (name == "Alarm.2" && Convert.ToString(value) == "True")
+                        readBit.Release();
                 };
                 WagoPfcNewComponent wago = ComponentRun.Start(new WagoPfcNewComponent(), facade, configure: c =>
                 {
@@ -41,7 +41,7 @@ namespace Component.Tests
                     });
                     channels.Add("2", new ModbusChannel
                     {
-                        ID = 2, Name = "Pressure", Address = 12, Count = 1,
+                        ID = 2, Name = "Alarm", Address = 12, Count = 1,
                         Function = ModbusFunction.ReadHoldingRegistersAsSingle, ValueType = ModbusValueTypes.MODBUS_UINT16_BA
                     });
                     channels.Add("3", new ModbusChannel
@@ -59,7 +59,7 @@ namespace Component.Tests
                 {
                     wago.SendValuesAfterAllComponentsAreTurnedOn();
                     Assert.That(readBlock.WaitOne(15000), Is.True, "register 10 read onto Level");
-                    Assert.That(readSingle.WaitOne(15000), Is.True, "register 12 read onto Pressure");
+                    Assert.That(readBit.WaitOne(15000), Is.True, "bit 2 of register 12 read onto Alarm.2");
 
                     ComponentRun.Receive(wago, "Setpoint", 77.0);
                     Assert.That(slave.Written.WaitOne(15000), Is.True, "a write reached the slave");

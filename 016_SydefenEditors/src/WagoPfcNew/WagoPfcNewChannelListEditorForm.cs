@@ -1451,7 +1451,7 @@ namespace Sydefen.Editors.WagoPfcNew
                     _NextEntryID = 1;
                     foreach (ModbusChannel mbch in list.Values)
                     {
-                        if (mbch.ID >= _NextEntryID) _NextEntryID = mbch.ID + 1;
+                        if (mbch.ID >= _NextEntryID) _NextEntryID = (int)mbch.ID + 1;
                         // A factor of 0 is treated as "not set" and replaced by 1, so that scaling
                         // never zeroes the value.
                         if (mbch.Factor == 0.0d) mbch.Factor = 1.0d;

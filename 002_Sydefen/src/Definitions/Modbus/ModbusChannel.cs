@@ -193,7 +193,8 @@ namespace Sydefen.Definitions.Modbus
         {
             return Function == ModbusFunction.BIT_ACCESS_INPUT_READ
                 || Function == ModbusFunction.BIT_ACCESS_IO_WRITE
-                || Function == ModbusFunction.SINGLE_BIT_ACCESS_INPUT_WRITE;
+                || Function == ModbusFunction.SINGLE_BIT_ACCESS_INPUT_WRITE
+                || Function == ModbusFunction.Special_ReadOnlyHoldingRegistersBitAccess;
         }
 
         public Type GetTypeSendingFactor()

@@ -102,9 +102,9 @@ namespace Sydefen.Definitions.Modbus
         Special_ReadOnlyHoldingRegistersBitAccess = 400,
         Special_WriteOnlySingleHoldingRegisterBitAccess,
 
-        // The WAGO PFC component's names: the standard functions; coils and holding registers
-        // written one by one and read back ("as single", the IO_WRITE functions), bits of input
-        // registers read, holding registers read one by one, and a FIFO written.
+        // The WAGO PFC component's names: the standard functions; a coil or holding register
+        // written and read back ("as single", the IO_WRITE functions), a bit of an input or a
+        // holding register read ("as single": one bit), and a FIFO written.
         Read_Coils = ReadCoils,
         Read_Discrete_Inputs = ReadDiscreteInputs,
         Read_Holding_Registers = ReadHoldingRegisters,
@@ -118,7 +118,25 @@ namespace Sydefen.Definitions.Modbus
         WriteHoldingRegistersAsSingle = REGISTER_IO_WRITE,
         WriteHoldingRegistersAsSingleMask = REGISTERS_IO_WRITE,
         ReadInputRegistersAsSingle = BIT_ACCESS_INPUT_READ,
-        ReadHoldingRegistersAsSingle = 500,
-        WriteFIFO
+        ReadHoldingRegistersAsSingle = Special_ReadOnlyHoldingRegistersBitAccess,
+        WriteFIFO = 500,
+
+        // The WAGO PFC channel list editor's names of the same functions.
+        READ_COILS = ReadCoils,
+        READ_DISCRETE_INPUTS = ReadDiscreteInputs,
+        READ_HOLDING_REGISTERS = ReadHoldingRegisters,
+        READ_INPUT_REGISTERS = ReadInputRegisters,
+        WRITE_SINGLE_COIL = WriteSingleCoil,
+        WRITE_SINGLE_REGISTER = WriteSingleRegister,
+        WRITE_MULTIPLE_COILS = WriteMultipleCoils,
+        WRITE_MULTIPLE_REGISTERS = WriteMultipleRegisters,
+        READ_WRITE_SINGLE_COIL = COIL_IO_WRITE,
+        READ_WRITE_MULTIPLE_COILS = COILS_IO_WRITE,
+        READ_WRITE_SINGLE_HOLDING_REGISTER = REGISTER_IO_WRITE,
+        READ_WRITE_MULTIPLE_HOLDING_REGISTERS = REGISTERS_IO_WRITE,
+        READ_WRITE_SINGLE_BIT = BIT_ACCESS_IO_WRITE,
+        READ_ONLY_SINGLE_BIT = BIT_ACCESS_INPUT_READ,
+        READ_ONLY_SINGLE_HOLDING_BIT = Special_ReadOnlyHoldingRegistersBitAccess,
+        WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE
     }
 }
