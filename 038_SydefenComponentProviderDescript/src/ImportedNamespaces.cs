@@ -36,3 +36,5 @@ namespace Sydefen.Resources.Enums { internal static class NamespaceMarker { } }
 namespace Sydefen.GUIControls { internal static class NamespaceMarker { } }
 namespace Sydefen.GUIControls.Single { internal static class NamespaceMarker { } }
 namespace Sydefen.Settings { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.CytezaDefinitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.WagoPfcNew { internal static class NamespaceMarker { } }
