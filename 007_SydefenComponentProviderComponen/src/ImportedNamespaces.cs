@@ -322,3 +322,20 @@ namespace Sydefen.ComponentUtils.Resources { }
 namespace Sydefen.DMX.HDL { }
 namespace Sydefen.Logging { }
 namespace Sydefen.ComponentModel.Facade.Definitions { }
+// Imported by the Zigbee Light Link component, nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.Hardware { }
+namespace Sydefen.Component.Definitions.Designer { }
+namespace Sydefen.Component.Definitions.Extensions { }
+namespace Sydefen.Component.Definitions.Graphical.Designer { }
+namespace Sydefen.Component.Definitions.Logic { }
+namespace Sydefen.Component.Definitions.Traits { }
+namespace Sydefen.ComponentUtils.Helper { }
+namespace Sydefen.ComponentUtils.TimedList { }
+namespace Sydefen.DataPackets.Definitions { }
+namespace Sydefen.Definitions.Graphical.Designer { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.DataPointValues { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.GroupAddressPackets { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.SensorInfos { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.SimpleValues { }
+namespace Sydefen.Resources.eSankey { }
+namespace Sydefen.SELDATRO { }

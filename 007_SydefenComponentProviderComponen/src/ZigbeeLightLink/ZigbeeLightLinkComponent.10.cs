@@ -290,7 +290,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
         }
         #endregion
 
-        private void PrintMessageToDebugSp(string message, bool traceLog, bool verboseOnly)
+        private void PrintMessageToDebugSp(string message, bool traceLog = true, bool verboseOnly = false)
         {
             // Messages flagged verboseOnly are only emitted while Verbose is set. All others are
             // always emitted.
@@ -690,7 +690,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                         {
                             // The bridge answer replaces res, and it is only published while
                             // Verbose is on.
-                            _LightLink.InitiateUpdateCheck(ref res);
+                            _LightLink.InitiateUpdateCheck(out res);
                             if (Verbose)
                             {
                                 _SPOutSendResponses.SendValue(res);
@@ -719,7 +719,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                 List<ComponentUtils.ZigbeeLightLink.Group> groups = new List<ComponentUtils.ZigbeeLightLink.Group>();
                 string res = "";
 
-                if (_LightLink.GetAllGroups(ref groups, ref res))
+                if (_LightLink.GetAllGroups(out groups, out res))
                 {
                     foreach (var grp in groups)
                     {
@@ -764,7 +764,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                 // states for groups for control
                 if (!_Groups.ContainsKey(evts.Number))
                 {
-                    ComponentUtils.ZigbeeLightLink.Group newGroup = new ComponentUtils.ZigbeeLightLink.Group(evts.Number, evts.GroupsName, false, 0, 0, 0, evts.ColorTemperature);
+                    ComponentUtils.ZigbeeLightLink.Group newGroup = new ComponentUtils.ZigbeeLightLink.Group(evts.Number, evts.GroupsName, false, 0.0, 0, 0, evts.ColorTemperature);
                     // The flag is the inverse of the individual-lamp setting. When lamps are
                     // switched on individually, the group does not resend its last brightness with
                     // the on command.

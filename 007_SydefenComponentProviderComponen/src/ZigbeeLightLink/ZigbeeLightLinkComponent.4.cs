@@ -11,7 +11,7 @@ using Sydefen.ComponentUtils;
 using Sydefen.Utils;
 using Sydefen.Resources;
 using Sydefen.Definitions.Attributes;
-using ZigbeeLightLinkWrapper;
+//using ZigbeeLightLinkWrapper; // no namespace of that name: the wrapper is the class of Sydefen.ComponentUtils.ZigbeeLightLink
 namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
 {
 	public partial class ZigbeeLightLinkComponent : SydefenComponent

@@ -95,7 +95,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
 
                         // The update interval property is in seconds and the wrapper expects
                         // milliseconds, e.g. 10 becomes 10000.
-                        if (_LightLink.Init(_Property_UpdateInterval * 1000, out initErrorText))
+                        if (_LightLink.Init(_Property_UpdateInterval * 1000, ref initErrorText))
                         {
                             _SPOutSendResponses.SendValue(GetTimeString() + ": Connection established");
                         }

@@ -21,6 +21,7 @@ using Sydefen.ComponentUtils.ZigbeeLightLink;
 using Sydefen.Definitions.DataPoint;
 using System.Collections.Concurrent;
 using System.Timers;
+using Group = Sydefen.ComponentUtils.ZigbeeLightLink.Group;
 
 namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
 {
@@ -572,7 +573,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                                             // before each send, so a change to it takes effect on
                                             // the next command.
                                             targetLamp.SetTransitionTime(_Property_TransitionTime);
-                                            result = _LightLink.SetLight(targetLamp, ref messageDetails);
+                                            result = _LightLink.SetLight(targetLamp, out messageDetails);
                                         }
                                         break;
 
@@ -641,48 +642,48 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                                                         else
                                                         {
                                                             targetGroup.SetTransitionTime(_Property_TransitionTime);
-                                                            result = _LightLink.SetGroup(targetGroup, ref messageDetails);
+                                                            result = _LightLink.SetGroup(targetGroup, out messageDetails);
                                                         }
                                                     }
                                                     else
                                                     {
                                                         targetGroup.SetTransitionTime(_Property_TransitionTime);
-                                                        result = _LightLink.SetGroup(targetGroup, ref messageDetails);
+                                                        result = _LightLink.SetGroup(targetGroup, out messageDetails);
                                                     }
                                                 }
                                                 else
                                                 {
                                                     targetGroup.SetTransitionTime(_Property_TransitionTime);
-                                                    result = _LightLink.SetGroup(targetGroup, ref messageDetails);
+                                                    result = _LightLink.SetGroup(targetGroup, out messageDetails);
                                                 }
                                             }
                                             else
                                             {
                                                 targetGroup.SetTransitionTime(_Property_TransitionTime);
-                                                result = _LightLink.SetGroup(targetGroup, ref messageDetails);
+                                                result = _LightLink.SetGroup(targetGroup, out messageDetails);
                                             }
                                         }
                                         break;
 
                                     case Commands.SetLampAlert:
-                                        result = _LightLink.SetLampAlarm(details.ObjectNumber, (String)(details.Details), ref messageDetails);
+                                        result = _LightLink.SetLampAlarm(details.ObjectNumber, (String)(details.Details), out messageDetails);
                                         break;
 
                                     case Commands.SetLampEffect:
-                                        result = _LightLink.SetLampEffect(details.ObjectNumber, (String)(details.Details), ref messageDetails);
+                                        result = _LightLink.SetLampEffect(details.ObjectNumber, (String)(details.Details), out messageDetails);
                                         break;
 
                                     case Commands.SetGroupAlert:
-                                        result = _LightLink.SetGroupAlarm(details.ObjectNumber, (String)(details.Details), ref messageDetails);
+                                        result = _LightLink.SetGroupAlarm(details.ObjectNumber, (String)(details.Details), out messageDetails);
                                         break;
 
                                     case Commands.SetGroupEffect:
-                                        result = _LightLink.SetGroupEffect(details.ObjectNumber, (String)(details.Details), ref messageDetails);
+                                        result = _LightLink.SetGroupEffect(details.ObjectNumber, (String)(details.Details), out messageDetails);
                                         break;
                                     case Commands.CallScene:
                                         // For CallScene, the scene id is carried in Details and
                                         // the group number in ObjectNumber.
-                                        result = _LightLink.CallScene((String)(details.Details), details.ObjectNumber, ref messageDetails);
+                                        result = _LightLink.CallScene((String)(details.Details), details.ObjectNumber, out messageDetails);
                                         break;
                                 }
                                 stopWatch.Stop();

@@ -45,7 +45,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                     SPHandler_LightAlertLSelectReceived,
                     SPHandler_LightEffectColorloopReceived,
                     SPHandler_ColorTemperaturepReceived,
-                    newList, _Property_Channels);
+                    newList, _Property_Channels, ComponentCommunicationFacade.Singleton);
             }
             catch (Exception ex)
             {

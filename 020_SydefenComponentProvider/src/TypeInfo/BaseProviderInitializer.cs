@@ -469,7 +469,6 @@ namespace Sydefen.ComponentProvider.TypeInfo
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZWave.ZWaveDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZWave.ZWaveDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Voxnet.VoxnetResourceItem), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Voxnet.VoxnetResourceItem)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Lutron.LutronDeviceComponent), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Lutron.LutronDeviceComponent)));
@@ -484,6 +483,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Netatmo.NetatmoDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Netatmo.NetatmoDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner)));

@@ -405,7 +405,7 @@ namespace Sydefen.ComponentUtils.ZigbeeLightLink
 		/// <param name="y">CIEy value</param>
 		/// <param name="Y">CIEY value</param>
 		/// <param name="setAsInternalUpdated"></param>
-		public void SetxyY(double x, double y, double Y, bool setAsInternalUpdated)
+		public void SetxyY(double x, double y, double Y, bool setAsInternalUpdated = false)
 		{
 			// With false, the colour is stored locally but not sent by the next GetJson; this
 			// suits values that were reported rather than commanded.

@@ -178,6 +178,16 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the Zigbee Light Link component's names): a setting of the master
+        /// data, or a list of the user's own whose entries become shared properties.
+        /// </summary>
+        protected enum ePropertyAreasKind : ushort
+        {
+            Stammdaten = PropertyType.Config,
+            MeineEinstellungen = PropertyType.Addressable
+        }
+
+        /// <summary>
         /// Flags of AddProperty (the Modbus UDP component's names): shown in the property grid, or
         /// kept from it (as Constants.ConfigAttributes.Hidden; edited through another editor).
         /// </summary>
