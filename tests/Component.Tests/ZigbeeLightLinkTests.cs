@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.ZigbeeLightLink;
+using Sydefen.Definitions.ZigbeeLightLink;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The Zigbee Light Link component as the runtime drives it, against a gateway peer on this
+    /// machine that answers the REST API (configuration, lights, groups, sensors): the lamp's state
+    /// reported by the gateway is sent on the lamp's shared properties, and a lamp switched off on
+    /// its data point is sent to the gateway as the lamp's new state.
+    /// </summary>
+    [TestFixture]
+    public class ZigbeeLightLinkTests
+    {
+        [Test]
+        public void LampStateOfTheGatewayIsSentAndASwitchReachesTheGateway()
+        {
+            using (HttpPeer gateway = new HttpPeer((method, path, body) =>
+            {
+                if (path.StartsWith("/api/key/config"))
+                {
+                    return HttpPeer.Answer(200, "{\"name\":\"deCONZ\",\"ipaddress\":\"127.0.0.1\"}");
+                }
+                if (path.StartsWith("/api/key/lights/1/state"))
+                {
+                    return HttpPeer.Answer(200, "[{\"success\":{\"/lights/1/state/on\":false}}]");
+                }
+                if (path.StartsWith("/api/key/lights"))
+                {
+                    return HttpPeer.Answer(200, "{\"1\":{\"name\":\"Desk\",\"type\":\"Extended color light\",\"state\":{\"on\":true,\"bri\":254,\"hue\":0,\"sat\":0,\"xy\":[0.3,0.3],\"ct\":300,\"reachable\":true,\"colormode\":\"xy\",\"alert\":\"none\",\"effect\":\"none\"}}}");
+                }
+                return HttpPeer.Answer(200, "{}");
+            }))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore stateSent = new Semaphore(0, 1000);
+                facade.ValueSent += (name, value) => { if (name == "Desk#SpNameSuffixOnOffStatus") stateSent.Release(); };
+                ZigbeeLightLinkComponent component = ComponentRun.Start(new ZigbeeLightLinkComponent(), facade, configure: c =>
+                {
+                    ComponentRun.Set(c, "Connection", new ConnectionConfig() { deConzServer = "127.0.0.1", deConzPort = gateway.Port, deConzUserKey = "key" });
+                    ZigbeeLightLinkChannelList channels = new ZigbeeLightLinkChannelList();
+                    channels.AddCandidate(new ZigbeeLightLinkChannel() { ID = 1, Number = 1, Name = "Desk" });
+                    ComponentRun.Set(c, "Channels", channels);
+                });
+                try
+                {
+                    ComponentRun.Receive(component, "SpDriverOnOff", true);
+                    Assert.That(stateSent.WaitOne(20000), Is.True, "lamp state sent");
+                    Assert.That(facade.SentOn("Desk#SpNameSuffixOnOffStatus")[0], Is.EqualTo(true));
+
+                    ComponentRun.Receive(component, "Desk#SpNameSuffixOnOff", false);
+                    Assert.That(SpinWait.SpinUntil(() => gateway.Requests.Exists(r => r.StartsWith("PUT /api/key/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 20000), Is.True,
+                        "switched off at the gateway: " + string.Join(" | ", gateway.Requests));
+                }
+                finally
+                {
+                    ComponentRun.Stop(component);
+                }
+            }
+        }
+    }
+}
