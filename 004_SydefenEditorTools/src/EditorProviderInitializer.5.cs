@@ -78,9 +78,7 @@ namespace Sydefen.Editor.Tools
             // Property editor infos are set up last, after the descriptions for
             // "ZigbeeLightLinkComponent" are registered. Every Register method that has editor
             // infos keeps this order: icon, then descriptions, then editors.
-#if UNBUILT_016_EDITOR
             ZigbeeLightLinkPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -28,9 +28,7 @@ using Sydefen.ComponentProvider.Descriptions.OperatingHoursMediator;
 using Sydefen.ComponentProvider.Descriptions.OpcDaClient;
 using Sydefen.ComponentProvider.Descriptions.OpcDaXmlClient;
 using Sydefen.ComponentProvider.Descriptions.OpcUaClient;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PhillipsHue;
-#endif
 using Sydefen.ComponentProvider.Descriptions.PresenceSimulation;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.QrCode;
@@ -162,14 +160,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("PhillipsHueComponent", Images.GetImage("Driver_hue_16.png"), Images.GetImage("Driver_hue_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new PhillipsHueComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("PhillipsHueComponent", propertyDescription.GetPropertyDescriptionBag());
 
             PhillipsHuePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

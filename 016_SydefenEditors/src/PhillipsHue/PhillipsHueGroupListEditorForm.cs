@@ -640,7 +640,7 @@ namespace Sydefen.Editors.PhillipsHue
                         break;
                     }
 
-                    bool userCreated = wrapper.CreateUser(ref _ServerData.User, ref errorString);
+                    bool userCreated = wrapper.CreateUser(out _ServerData.User, out errorString);
 
                     if (userCreated)
                     {
@@ -656,7 +656,7 @@ namespace Sydefen.Editors.PhillipsHue
                 {
                     splashScreenManager1.ShowWaitForm();
                     
-                    res = wrapper.GetAllGroups(ref allGroups, ref errorString);
+                    res = wrapper.GetAllGroups(out allGroups, out errorString);
 
                     if (res)
                     {

@@ -760,7 +760,7 @@ namespace Sydefen.Editors.PhillipsHue
 
                     // CreateUser may replace _ServerData.User. The getter hands this same
                     // ServerData back, so a user created here goes out with EditValue.
-                    if (phw.CreateUser(ref _ServerData.User, ref message))
+                    if (phw.CreateUser(out _ServerData.User, out message))
                     {
                         phw.CheckUser(out success, out message);
                     }
@@ -774,7 +774,7 @@ namespace Sydefen.Editors.PhillipsHue
                     // above are not covered by it.
                     splashScreenManager1.ShowWaitForm();
 
-                    connected = phw.GetAllSensors(ref sensors, ref message);
+                    connected = phw.GetAllSensors(out sensors, out message);
                     if (connected)
                     {
                         try

@@ -123,7 +123,7 @@ namespace Sydefen.Editors.ZigbeeLightLink
             config.Timeout = 5000;
             var lightLink = new Sydefen.ComponentUtils.ZigbeeLightLink.ZigbeeLightLinkWrapper(config);
             string url = null, port = null;
-            bool result = lightLink.Discover(ref deConzServer, ref url, ref port);
+            bool result = lightLink.Discover(out deConzServer, out url, out port);
 
             this.cmbEdit_deConzServer.Properties.Items.Clear();
             foreach (var key in deConzServer.Keys)

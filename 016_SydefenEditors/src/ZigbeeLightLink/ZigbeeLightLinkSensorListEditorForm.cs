@@ -830,7 +830,7 @@ namespace Sydefen.Editors.ZigbeeLightLink
               ZigbeeLightLinkWrapper wrapper = new Sydefen.ComponentUtils.ZigbeeLightLink.ZigbeeLightLinkWrapper(_Connection);
               List<Sensor> sensorList = new List<Sensor>();
               this.splashScreenManager1.ShowWaitForm();
-              bool result = wrapper.GetAllSensors(ref sensorList, ref msg);
+              bool result = wrapper.GetAllSensors(out sensorList, out msg);
 
               // On failure the wait form is still closed by the finally block, and the tree keeps
               // its previous rows.

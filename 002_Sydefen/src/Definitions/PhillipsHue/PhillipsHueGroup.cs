@@ -55,6 +55,14 @@ namespace Sydefen.Definitions.PhillipsHue
         /// The lamp numbers of a comma separated list ("1,2,5"); parts that are no number are
         /// skipped.
         /// </summary>
+        /// <summary>
+        /// The group's lamp numbers as the editor shows them ("1,2,5").
+        /// </summary>
+        public string GetLampsAsCsv()
+        {
+            return string.Join(",", Lamps ?? new List<int>());
+        }
+
         public List<int> GetLampListFromCsv(string csv)
         {
             List<int> lamps = new List<int>();

@@ -10,7 +10,10 @@ namespace Sydefen.Definitions.PhillipsHue
     {
         public PhillipsHueConnection Connection { get; set; } = new PhillipsHueConnection();
 
-        public string User { get; set; } = "";
+        /// <summary>
+        /// A field: the editors hand it to the wrapper's user creation as its out argument.
+        /// </summary>
+        public string User = "";
 
         public PhillipsHueServerData()
         {
