@@ -325,3 +325,20 @@ namespace Sydefen.Logging { }
 namespace Sydefen.ComponentModel.Facade.Definitions { }
 namespace Sydefen.Component.Definitions.BlockData { }
 namespace Sydefen.Utils.JSON { }
+// Imported by the Zigbee Light Link component, nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.Hardware { }
+namespace Sydefen.Component.Definitions.Designer { }
+namespace Sydefen.Component.Definitions.Extensions { }
+namespace Sydefen.Component.Definitions.Graphical.Designer { }
+namespace Sydefen.Component.Definitions.Logic { }
+namespace Sydefen.Component.Definitions.Traits { }
+namespace Sydefen.ComponentUtils.Helper { }
+namespace Sydefen.ComponentUtils.TimedList { }
+namespace Sydefen.DataPackets.Definitions { }
+namespace Sydefen.Definitions.Graphical.Designer { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.DataPointValues { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.GroupAddressPackets { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.SensorInfos { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.SimpleValues { }
+namespace Sydefen.Resources.eSankey { }
+namespace Sydefen.SELDATRO { }
