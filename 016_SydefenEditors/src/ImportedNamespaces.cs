@@ -29,3 +29,5 @@ namespace Sydefen.Editors.DateTimeController { internal static class NamespaceMa
 namespace Sydefen.Editors.EnumListEditor { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.StringArrayEditorComponent { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
+// Imported by the eSankey trigger editor; nothing of it is used.
+namespace Sydefen.UI.Xpf { internal static class NamespaceMarker { } }
