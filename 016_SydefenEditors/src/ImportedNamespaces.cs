@@ -40,3 +40,5 @@ namespace Sydefen.Resources.Images { }
 namespace Sydefen.Utils.Modbus { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.OPC { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfControls.TimeExpressions { internal static class NamespaceMarker { } }
+// Imported by the eSankey trigger editor; nothing of it is used.
+namespace Sydefen.UI.Xpf { internal static class NamespaceMarker { } }
