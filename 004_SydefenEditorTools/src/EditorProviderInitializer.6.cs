@@ -534,9 +534,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CYTEZADataPointPlayerComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             CYTEZADataPointPlayerComponentEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
