@@ -23,9 +23,7 @@ namespace Sydefen.Editor.Tools
   using ComponentProvider.Descriptions.Emailer;
 #endif
   using ComponentProvider.Descriptions.CameraArchive;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.FaultManager;
-#endif
   using ComponentProvider.Descriptions.FaultManagerDisplay;
   using ComponentProvider.Descriptions.TextEdit;
   using ComponentProvider.Descriptions.Calendar;
@@ -307,12 +305,10 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("FaultManagerComponent", Images.GetImage("Alarm Manager_16.png"), Images.GetImage("Alarm Manager_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new FaultManagerComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FaultManagerComponent", descriptions.GetPropertyDescriptionBag());
       FaultManagerComponentPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>

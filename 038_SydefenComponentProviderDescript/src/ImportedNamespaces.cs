@@ -17,3 +17,4 @@ namespace Sydefen.Editors.iKettle { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfComponents.DateTimeComponent { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfComponents.RoundedLabel { internal static class NamespaceMarker { } }
 namespace Sydefen.ClassProvider.DeviceDescription { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.PropertyDescription { internal static class NamespaceMarker { } }

@@ -131,13 +131,16 @@ namespace DevExpress.XtraEditors.Controls
 
     public class CheckedListBoxItemCollection : NotifyingCollection<CheckedListBoxItem>
     {
-        public void Add(object value) => Add(new CheckedListBoxItem(value));
-        public void Add(object value, string description) => Add(new CheckedListBoxItem(value, description));
-        public void Add(object value, bool isChecked) => Add(new CheckedListBoxItem(value, isChecked));
-        public void Add(object value, string description, CheckState state, bool enabled) => Add(new CheckedListBoxItem(value, description, state));
+        public void Add(object value) => base.Add(value as CheckedListBoxItem ?? new CheckedListBoxItem(value));
+        public void Add(object value, string description) => base.Add(new CheckedListBoxItem(value, description));
+        public void Add(object value, bool isChecked) => base.Add(new CheckedListBoxItem(value, isChecked));
+        public void Add(object value, string description, CheckState state, bool enabled) => base.Add(new CheckedListBoxItem(value, description, state));
 
         /// <summary>Whether an item holds the value.</summary>
         public bool Contains(object value) => this.Any(i => Equals(i.Value, value) || Equals(i, value));
+
+        /// <summary>The item that holds the value (null when none does).</summary>
+        public CheckedListBoxItem this[object value] => this.FirstOrDefault(i => Equals(i.Value, value));
     }
 
     public class CustomDisplayTextEventArgs : EventArgs

@@ -792,9 +792,12 @@ namespace DevExpress.XtraEditors
 
     /// <summary>A list of check boxes; ItemCheck gives the index and the new state. Items holds the
     /// CheckedListBoxItems shown in the WinForms list; their CheckState and the box's are kept alike.</summary>
-    public class CheckedListBoxControl : CheckedListBox
+    public class CheckedListBoxControl : CheckedListBox, ISupportInitialize
     {
         bool syncing;
+
+        public void BeginInit() { }
+        public void EndInit() { }
 
         public CheckedListBoxControl()
         {

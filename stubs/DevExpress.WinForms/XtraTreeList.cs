@@ -251,6 +251,7 @@ namespace DevExpress.XtraTreeList
         public Rectangle Bounds { get; }
         public AppearanceObject Appearance { get; }
         public string CellText { get; set; }
+        public object CellValue => Node?.GetValue(Column);
         public bool Handled { get; set; }
     }
     public delegate void CustomDrawNodeCellEventHandler(object sender, CustomDrawNodeCellEventArgs e);
@@ -817,7 +818,7 @@ namespace DevExpress.XtraTreeList.Nodes
         internal void AddCore(TreeListNode node) => Inner.Add(node);
 
         public TreeListNode Add(object nodeData) => treeList.AppendNode(nodeData, ParentNode);
-        public TreeListNode Add(object[] nodeData) => treeList.AppendNode(nodeData, ParentNode);
+        public TreeListNode Add(params object[] nodeData) => treeList.AppendNode(nodeData, ParentNode);
         public void Remove(TreeListNode node) => node?.Remove();
         public void RemoveAt(int index) => this[index].Remove();
         public int IndexOf(TreeListNode node) => Inner.IndexOf(node);

@@ -1,10 +1,14 @@
 using DevExpress.XtraEditors.Repository;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
+using System.Linq;
 using Sydefen.ComponentProvider.Descriptions;
+using Sydefen.ComponentProvider.Descriptions.FaultManager;
+using Sydefen.Definitions.FaultManager;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Property;
 using Sydefen.Editors;
+using Sydefen.Editors.FaultManager;
 
 namespace Descriptions.Tests
 {
@@ -31,6 +35,20 @@ namespace Descriptions.Tests
             Assert.IsNotNull(trackBar);
             Assert.AreEqual(0, trackBar.Minimum);
             Assert.AreEqual(100, trackBar.Maximum);
+        }
+
+        [Test]
+        public void FaultManagersEditorInfos_GiveItsMessageDefinitionsRowTheMessageListDialogsButton()
+        {
+            FaultManagerComponentPropertyEditorInfos.InitPropertyEditorInfos();
+            PropertyDescription messages = new PropertyDescription { CleanComponentTypeName = "FaultManagerComponent", InternalName = "MessageDefinitions", PropertyType = typeof(FaultManagerMessageDefinitionList), Value = new FaultManagerMessageDefinitionList() };
+
+            EditorDescriptor edit = new EditorCreator().GetEditorDescriptor(null, messages);
+
+            Assert.IsInstanceOf<FaultManagerMessageDefinitionsEditorDescriptor>(edit);
+            RepositoryItemButtonEdit button = edit.Editor as RepositoryItemButtonEdit;
+            Assert.IsNotNull(button);
+            Assert.AreEqual(DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis, button.Buttons.Single().Kind);
         }
     }
 }

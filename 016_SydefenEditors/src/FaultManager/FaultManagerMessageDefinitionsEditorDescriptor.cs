@@ -129,7 +129,7 @@ namespace Sydefen.Editors.FaultManager
             List<string> UserNameList = (from c in GetUserManagerInfo().Users select c.Name).ToList<string>();
             FaultManagerMessageDefinitionList mld = PropertyValue as FaultManagerMessageDefinitionList;
             FaultManagerMessageEditorForm _FaultManagerMessageEditorForm = new FaultManagerMessageEditorForm(UserNameList);
-            _FaultManagerMessageEditorForm.EditValue = (object)mld;
+            _FaultManagerMessageEditorForm.EditValue = mld;
             if (_FaultManagerMessageEditorForm.ShowDialog() == DialogResult.OK)
             {
                 this.SetEditValue((object)_FaultManagerMessageEditorForm.EditValue);

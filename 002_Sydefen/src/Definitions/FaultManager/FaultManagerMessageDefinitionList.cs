@@ -16,6 +16,14 @@ namespace Sydefen.Definitions.FaultManager
         /// </summary>
         public StringList UnallowedNames { get; set; } = new StringList();
 
+        /// <summary>
+        /// Removes the message with this identifier (the ID as text), if there is one.
+        /// </summary>
+        public void RemoveEntry(string identifier)
+        {
+            Remove(identifier);
+        }
+
         public object Clone()
         {
             FaultManagerMessageDefinitionList copy = new FaultManagerMessageDefinitionList();

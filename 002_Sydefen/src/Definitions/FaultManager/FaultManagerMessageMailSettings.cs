@@ -22,5 +22,19 @@ namespace Sydefen.Definitions.FaultManager
 
         [DataMember]
         public MalfunctionMessageAutoTrigger Triggers { get; set; }
+
+        /// <summary>
+        /// A copy the mail popup edits (its own address lists).
+        /// </summary>
+        public object Clone()
+        {
+            return new FaultManagerMessageMailSettings
+            {
+                ToAddresses = new List<string>(ToAddresses),
+                CCAddresses = new List<string>(CCAddresses),
+                BCCAddresses = new List<string>(BCCAddresses),
+                Triggers = Triggers
+            };
+        }
     }
 }

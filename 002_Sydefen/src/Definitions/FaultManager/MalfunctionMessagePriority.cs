@@ -16,7 +16,7 @@ namespace Sydefen.Definitions.FaultManager
         PRIORITY_MID = Mid,
         PRIORITY_HIGH = High,
 
-        Quiet = Info,
+        Quiet = Low,
         Log = Info,
         Warning = Mid,
         Normal = Mid,

@@ -4,6 +4,7 @@ using System.Drawing;
 
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraEditors.Drawing;
