@@ -38,3 +38,4 @@ namespace Sydefen.GUIControls.Single { internal static class NamespaceMarker { }
 namespace Sydefen.Settings { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.CytezaDefinitions { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.WagoPfcNew { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.PropertyDescription { internal static class NamespaceMarker { } }

@@ -31,5 +31,19 @@ namespace Sydefen.Definitions.FaultManager
         public void SetCCAddresses(string addresses) => CCAddresses = FaultManagerMisc.SplitList(addresses);
 
         public void SetBCCAddresses(string addresses) => BCCAddresses = FaultManagerMisc.SplitList(addresses);
+
+        /// <summary>
+        /// A copy the mail popup edits (its own address lists).
+        /// </summary>
+        public object Clone()
+        {
+            return new FaultManagerMessageMailSettings
+            {
+                ToAddresses = new List<string>(ToAddresses),
+                CCAddresses = new List<string>(CCAddresses),
+                BCCAddresses = new List<string>(BCCAddresses),
+                Triggers = Triggers
+            };
+        }
     }
 }
