@@ -8,9 +8,7 @@ using Sydefen.ComponentProvider.Descriptions.Daikin;
 using Sydefen.ComponentProvider.Descriptions.eSankey;
 using Sydefen.ComponentProvider.Descriptions.Feig;
 using Sydefen.ComponentProvider.Descriptions.FreeAtHome;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Gnuplot;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Gnuplot2;
 using Sydefen.ComponentProvider.Descriptions.HomeConnect;
 using Sydefen.ComponentProvider.Descriptions.InfluxDbWriter;
@@ -99,12 +97,10 @@ namespace Sydefen.Editor.Tools
         private static void RegisterGnuplot()
         {
             EditorItemsProvider.Singleton.RegisterIcon("GnuplotComponent", Images.GetImage("Plotter_16.png"), Images.GetImage("Plotter_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new GnuplotPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("GnuplotComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
             GnuplotPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

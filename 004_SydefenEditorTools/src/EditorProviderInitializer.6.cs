@@ -7,9 +7,7 @@ using Sydefen.ComponentProvider.Descriptions.DigitalStrom;
 using Sydefen.ComponentProvider.Descriptions.Dali;
 #endif
 using Sydefen.ComponentProvider.Descriptions.FileLogger;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.FolderWatchFtp;
-#endif
 using Sydefen.ComponentProvider.Descriptions.IRTrans;
 using Sydefen.ComponentProvider.Descriptions.JsonXmlNodes;
 using Sydefen.ComponentProvider.Descriptions.CYTEZA;
@@ -196,14 +194,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("FolderWatchFtpComponent", Images.GetImage("FTP_16.png"), Images.GetImage("FTP_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new FolderWatchFtpComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FolderWatchFtpComponent", propertyDescription.GetPropertyDescriptionBag());
 
             FolderWatchFtpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

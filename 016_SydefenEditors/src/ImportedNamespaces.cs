@@ -20,3 +20,8 @@ namespace Sydefen.Editors.PropertyGroup { internal static class NamespaceMarker 
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
 namespace Sydefen.CYTEZAObjectsHandling { internal static class NamespaceMarker { } }
 namespace CSharpUtils { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.DBManager { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.IotClient { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.CYTEZA { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.MQTT { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.TinyDataBase { internal static class NamespaceMarker { } }

@@ -104,16 +104,16 @@ namespace Sydefen.Editors.Ftp
 
                     if (client.MakeDirectoryIfNotExists(serverConnection.SubFolder,
                                                      true,
-                                                     ref PathExisted,
-                                                     ref Message))
+                                                     out PathExisted,
+                                                     out Message))
                     {
                         memoEdit1.Text += "directory exists or successfully created: \r\n->" + serverConnection.SubFolder + Environment.NewLine;
 
                         List<string> Content = null;
 
                         if (client.ListDirectory(serverConnection.SubFolder,
-                                                         ref Content,
-                                                         ref Message))
+                                                         out Content,
+                                                         out Message))
                         {
                             memoEdit1.Text += "Successfully get directory content." + Environment.NewLine;
 

@@ -24,7 +24,7 @@ namespace Sydefen.Editors.Gnuplot
         #region Static Members
         private static void InitStaticStrings()
         {
-            ResourceManager rm = Resources.Resources.VisualRes;
+            ResourceManager rm = VisualRes.Singleton;
             ResXHelper.GetString(rm, "GNUPLOT_SAMPLING_ALL", ref TYPE_ALL);
             ResXHelper.GetString(rm, "GNUPLOT_SAMPLING_WINDOW_LAST", ref TYPE_WINDOW_LAST);
             ResXHelper.GetString(rm, "GNUPLOT_SAMPLING_WINDOW_MEAN", ref TYPE_WINDOW_MEAN);

@@ -57,7 +57,7 @@ namespace Sydefen.Editors.Gnuplot
                 objectValue = path + "\\gnuplot\\scripts\\template_plot_time_series.gpl";
             }
 
-            OpenFileDialog a_FileOpenDialog = new OpenFileDialog();
+            System.Windows.Forms.OpenFileDialog a_FileOpenDialog = new System.Windows.Forms.OpenFileDialog();
 
             // FileInfo only splits the path, so the file need not exist. The dialog opens in that
             // folder with the name preselected.

@@ -453,9 +453,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FolderWatchFtp.FolderWatchFtpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FolderWatchFtp.FolderWatchFtpChannel)));
-#endif
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel)));

@@ -18,7 +18,7 @@ namespace Sydefen.Definitions.Gnuplot
     /// and keeps one point (or the minimum and maximum) of them.
     /// </summary>
     [Serializable]
-    public class Channel : ISharedPropertyCandidate
+    public class Channel : ISharedPropertyCandidate, ICloneable
     {
         private readonly object _Lock = new object();
         [NonSerialized]
@@ -386,6 +386,18 @@ namespace Sydefen.Definitions.Gnuplot
                 index--;
             }
             Points.Insert(index, point);
+        }
+
+        /// <summary>
+        /// A channel with the same ID, shared property and settings, without points.
+        /// </summary>
+        public object Clone()
+        {
+            Channel copy = new Channel { ID = ID, SPID = SPID };
+            copy.CopyFrom(this);
+            copy.Hide = Hide;
+            copy.SetInUse(_InUse);
+            return copy;
         }
 
         #region ISharedPropertyCandidate

@@ -7,7 +7,7 @@ namespace Sydefen.Definitions.Gnuplot
     /// (or all of them), how far ahead it plots, and whether it plots the current day instead.
     /// </summary>
     [Serializable]
-    public class XRange
+    public class XRange : ICloneable
     {
         public bool XRange_Dayplot { get; set; }
 
@@ -18,5 +18,10 @@ namespace Sydefen.Definitions.Gnuplot
         public int XRange_Plot { get; set; } = 60;
 
         public int XRange_Forecast { get; set; }
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }
