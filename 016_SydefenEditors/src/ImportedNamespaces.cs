@@ -42,3 +42,8 @@ namespace Sydefen.Utils.OPC { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfControls.TimeExpressions { internal static class NamespaceMarker { } }
 // Imported by the eSankey trigger editor; nothing of it is used.
 namespace Sydefen.UI.Xpf { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.DBManager { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.IotClient { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.CYTEZA { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.MQTT { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.TinyDataBase { internal static class NamespaceMarker { } }
