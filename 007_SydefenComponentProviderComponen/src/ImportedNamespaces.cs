@@ -9,6 +9,7 @@ namespace Sydefen.Component.Communication.Layer1.Definitions { }
 namespace Sydefen.Component.Definitions.Communication.Context { }
 namespace Sydefen.Component.Definitions.Communication.Layer1 { }
 namespace Sydefen.Component.Definitions.Communication.SharedPropertyCandidate { }
+namespace Sydefen.Component.Definitions.Commands { }
 namespace Sydefen.Component.Definitions.Communicator { }
 namespace Sydefen.Component.Definitions.DataPackets.Data { }
 namespace Sydefen.Component.Definitions.DataType { }

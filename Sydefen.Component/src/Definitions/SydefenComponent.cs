@@ -123,6 +123,11 @@ namespace Sydefen.Component.Definitions
             /// A setting of the component, as PropertyType.Config.
             /// </summary>
             public const ushort CONFIGURATION_PROPERTY_ATTRIBUTE = PropertyType.Config;
+
+            /// <summary>
+            /// A property of the standard kind (the door phone's e-mail account).
+            /// </summary>
+            public const ushort STATIC_PROPERTY_ATTRIBUTE = PropertyType.StandardType;
         }
 
         /// <summary>

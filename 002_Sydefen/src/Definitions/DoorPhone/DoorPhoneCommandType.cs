@@ -5,6 +5,14 @@ namespace Sydefen.Definitions.DoorPhone
     /// </summary>
     public enum DoorPhoneCommandType
     {
-        CallNumber
+        CallNumber,
+        // The door phone component's commands and notices.
+        ReRegister,
+        MaxVideoWindow,
+        MinVideoWindow,
+        StartWebcamVideo,
+        StopWebcamVideo,
+        ShowSettings,
+        RingingChanged
     }
 }
