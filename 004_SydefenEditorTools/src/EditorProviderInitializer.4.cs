@@ -330,9 +330,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DenonHeosComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             DenonHeosPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region EspaMaster
