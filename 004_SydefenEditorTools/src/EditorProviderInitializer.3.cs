@@ -2,8 +2,8 @@ namespace Sydefen.Editor.Tools
 {
     using Sydefen.ComponentProvider.Descriptions.AbbTerra;
     using Sydefen.ComponentProvider.Descriptions.AudacAmp;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.AzureIotHubService;
+#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.Cim;
 #endif
     using Sydefen.ComponentProvider.Descriptions.ClientController;
@@ -261,8 +261,8 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AzureIotHubServiceComponent", propertyDescription.GetPropertyDescriptionBag());
 
-            AzureIotHubServicePropertyEditorInfos.InitPropertyEditorInfos();
 #endif
+            AzureIotHubServicePropertyEditorInfos.InitPropertyEditorInfos();
         }
 
         /// <summary>
