@@ -23,8 +23,8 @@ using Sydefen.ComponentProvider.Descriptions.Tesla;
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
-using Sydefen.ComponentProvider.Descriptions.Animator;
 #endif
+using Sydefen.ComponentProvider.Descriptions.Animator;
 using Sydefen.ComponentProvider.Descriptions.DenonHeos;
 using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.EVIS;
@@ -272,9 +272,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SimplePieChartComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SimplePieChartPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -381,9 +379,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HttpClientComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HttpClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region HttpListener
@@ -397,9 +393,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HttpListenerComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HttpListenerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -428,13 +422,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterAnimator()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AnimatorComponent", Images.GetImage("Pumpe1_Refresh_16.png"), Images.GetImage("Pumpe1_Refresh_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new AnimatorComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AnimatorComponent", descriptions.GetPropertyDescriptionBag());
 
             AnimatorPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 

@@ -17,8 +17,28 @@ namespace Sydefen.Editors.HttpPost { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.Interfaces { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.OnOffCounter { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyGroup { internal static class NamespaceMarker { } }
+namespace Sydefen.Editor.LORA { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.Common { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.MessageBoxEx { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentUtils.AltbusProxy.XtraForms { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentUtils.FormIncludes { internal static class NamespaceMarker { } }
+namespace Sydefen.Components.Device { internal static class NamespaceMarker { } }
+namespace Sydefen.Components.Runtime { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.CytezaAphysEditorComponent { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.DateTimeController { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.EnumListEditor { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.StringArrayEditorComponent { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
+namespace Sydefen.CYTEZAObjectsHandling { internal static class NamespaceMarker { } }
+namespace CSharpUtils { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Plugin { internal static class NamespaceMarker { } }
+// Imported by the Philips Hue editors, nothing used from them.
+namespace Sydefen.UI.Controls { }
+namespace Sydefen.Global { }
+namespace Sydefen.Utils.UI { }
+namespace Sydefen.Resources.Images { }
 namespace Sydefen.Utils.Modbus { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.OPC { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfControls.TimeExpressions { internal static class NamespaceMarker { } }
+// Imported by the eSankey trigger editor; nothing of it is used.
+namespace Sydefen.UI.Xpf { internal static class NamespaceMarker { } }

@@ -1,15 +1,34 @@
 namespace Sydefen.Definitions.Common
 {
     /// <summary>
-    /// The component whose users the user (ID tag) editor edits: the load management, whose
-    /// stations are offered by their pseudo station IDs, or the OCPP component, whose charge
-    /// points are offered by their station IDs. Each row of names is one value.
+    /// The kind of component a shared editor form (device profiles, id tag users) is opened for: it
+    /// decides the columns, the title and the defaults of the form. The editors of the several
+    /// components name the same kind under their own names, which are the same values here.
     /// </summary>
     public enum ComponentType
     {
+        /// <summary>LoRaWAN network server (the Chirp component's device profiles).</summary>
+        CTLoraWan,
+        /// <summary>MQTT (the broker's profiles).</summary>
+        CTMqtt,
+        /// <summary>The Things Network (TTN v2 device profiles).</summary>
+        CTTTN,
+        /// <summary>Parameters a REST client sends.</summary>
+        CTRESTAPIInput,
+        /// <summary>Responses a REST client receives.</summary>
+        CTRESTAPIOutput,
+        /// <summary>Id tag users of the load management (DLM v2).</summary>
         IDTagUsersCdpi,
-        DLM_V2 = IDTagUsersCdpi,
+        /// <summary>Id tag users of the OCPP server.</summary>
         OCPPUsers,
-        OCPP_Server = OCPPUsers,
+
+        Sydefen = CTLoraWan,
+        MqttBroker = CTMqtt,
+        OpcUaToTelegram = CTTTN,
+        RESTClient = CTRESTAPIInput,
+        RestClientChannel = CTRESTAPIOutput,
+        RestClient = CTRESTAPIOutput,
+        DLM_V2 = IDTagUsersCdpi,
+        OCPP_Server = OCPPUsers
     }
 }

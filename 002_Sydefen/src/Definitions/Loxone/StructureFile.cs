@@ -22,11 +22,11 @@ namespace Sydefen.Definitions.Loxone
 
         public GlobalStates GlobalStates { get; set; } = new GlobalStates();
 
-        public Dictionary<string, object> OperatingModes { get; set; } = new Dictionary<string, object>();
+        public OperatingModes OperatingModes { get; set; } = new OperatingModes();
 
-        public Dictionary<string, object> Times { get; set; } = new Dictionary<string, object>();
+        public Dictionary<int, Time> Times { get; set; } = new Dictionary<int, Time>();
 
-        public Dictionary<string, object> WeatherServer { get; set; } = new Dictionary<string, object>();
+        public WeatherServer WeatherServer { get; set; } = new WeatherServer();
 
         /// <summary>
         /// Reads a structure file; false with the reason when it is no such JSON.
@@ -49,21 +49,29 @@ namespace Sydefen.Definitions.Loxone
                 foreach (KeyValuePair<string, object> room in Section(root, "rooms"))
                 {
                     Dictionary<string, object> r = room.Value as Dictionary<string, object> ?? new Dictionary<string, object>();
-                    file.Rooms[room.Key] = new Room() { UuidString = room.Key, Name = Text(r, "name"), Image = Text(r, "image") };
+                    file.Rooms[room.Key] = new Room() { UuidString = room.Key, Name = Text(r, "name"), Image = Text(r, "image"), Type = Text(r, "type") };
                 }
                 foreach (KeyValuePair<string, object> cat in Section(root, "cats"))
                 {
                     Dictionary<string, object> c = cat.Value as Dictionary<string, object> ?? new Dictionary<string, object>();
-                    file.Categories[cat.Key] = new Category() { UuidString = cat.Key, Name = Text(c, "name"), Image = Text(c, "image"), Type = Text(c, "type") };
+                    file.Categories[cat.Key] = new Category() { UuidString = cat.Key, Name = Text(c, "name"), Image = Text(c, "image"), Type = Text(c, "type"), Color = Text(c, "color") };
                 }
                 foreach (KeyValuePair<string, object> control in Section(root, "controls"))
                 {
                     file.Controls[control.Key] = Control.FromJson(control.Key, control.Value as Dictionary<string, object>);
                 }
                 file.GlobalStates.States = Section(root, "globalStates");
-                file.OperatingModes = Section(root, "operatingModes");
-                file.Times = Section(root, "times");
-                file.WeatherServer = Section(root, "weatherServer");
+                file.OperatingModes.Modes = Section(root, "operatingModes");
+                foreach (KeyValuePair<string, object> time in Section(root, "times"))
+                {
+                    Dictionary<string, object> t = time.Value as Dictionary<string, object> ?? new Dictionary<string, object>();
+                    int.TryParse(time.Key, out int id);
+                    file.Times[id] = new Time() { Id = id, Name = Text(t, "name"), Analog = Text(t, "analog").ToLower() == "true" };
+                }
+                Dictionary<string, object> weather = Section(root, "weatherServer");
+                file.WeatherServer.States = Section(weather, "states");
+                file.WeatherServer.Format = Section(weather, "format");
+                file.WeatherServer.WeatherTypeTexts = Section(weather, "weatherTypeTexts");
                 structure = file;
                 return true;
             }
