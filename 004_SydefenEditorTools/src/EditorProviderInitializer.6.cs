@@ -214,9 +214,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("KoubachiComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             KoubachiPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

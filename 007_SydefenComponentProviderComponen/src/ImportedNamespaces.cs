@@ -339,3 +339,26 @@ namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets
 namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.SimpleValues { }
 namespace Sydefen.Resources.eSankey { }
 namespace Sydefen.SELDATRO { }
+// Imported by the Koubachi component, nothing used from them.
+namespace Sydefen.CYTEZA.Datatypes { }
+namespace Sydefen.CYTEZA.Utils { }
+namespace Sydefen.Component.Definitions.Agents { }
+namespace Sydefen.Component.Definitions.Components.Avr { }
+namespace Sydefen.Component.Definitions.Components.General { }
+namespace Sydefen.Component.Definitions.Evaluation.ConditionRunner { }
+namespace Sydefen.Component.Definitions.Evaluation.ListRunner { }
+namespace Sydefen.Component.Definitions.Evaluation.StatusRunner { }
+namespace Sydefen.Component.Definitions.General { }
+namespace Sydefen.Component.Definitions.PropertyDefinition.EnumDefinition { }
+namespace Sydefen.Component.Definitions.Resources { }
+namespace Sydefen.ComponentModel.Facade.Composition { }
+namespace Sydefen.ComponentModel.Facade.Property { }
+namespace Sydefen.ComponentUtils.DynamicProperty.BooleanSetting { }
+namespace Sydefen.ComponentUtils.Managers.Components { }
+namespace Sydefen.DataPackets.Agents { }
+namespace Sydefen.DataPackets.ComponentCommunication { }
+namespace Sydefen.DataPackets.Generic { }
+namespace Sydefen.DataPackets.LayerCommunication { }
+namespace Sydefen.Exceptions { }
+namespace Sydefen.Layer.Communication.Definitions.Messages.Components { }
+namespace CircuitCalculator { }

@@ -1433,7 +1433,7 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
 				// Both requests share one response string. The parsed results may be null, and the
 				// checks below then publish nothing for that part.
 				Koubachi.GetPlants(out response, out PlantsResponse allPlants);
-				Koubachi.GetDevices(ref response, ref allDevices);
+				Koubachi.GetDevices(out response, out allDevices);
 
 				// plants
 				if (allPlants is object)
@@ -2548,7 +2548,7 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
 											// readings is shared by all devices in this loop and
 											// filled by reference. When the call returns false,
 											// nothing from it is used.
-											if (Koubachi.GetLatestReadings(ch.PlantIds[0].ToString(), ref response, ref readings))
+											if (Koubachi.GetLatestReadings(ch.PlantIds[0].ToString(), out response, out readings))
 											{
 												// One try covers all readings of this device, so an
 												// exception stops its remaining readings.

@@ -36,7 +36,7 @@ using Sydefen.CYTEZA.Utils;
 using Cyteza.Falcon;
 using Sydefen.Definitions.Event;
 using Sydefen.Definitions.Koubachi;
-using Sydefen.Common.Extensions;
+//using Sydefen.Common.Extensions; // holds nothing; a namespace Sydefen.Common would hide Sydefen.Definitions.Common from the components that name it as Common
 
 namespace Sydefen.ComponentProvider.Components.Koubachi
 {

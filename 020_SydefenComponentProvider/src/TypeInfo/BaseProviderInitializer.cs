@@ -448,9 +448,9 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapAgentChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapAgentChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
