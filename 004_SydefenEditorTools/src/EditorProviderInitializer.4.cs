@@ -21,12 +21,12 @@ using Sydefen.ComponentProvider.Descriptions.Serial;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Tesla;
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
-using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
-using Sydefen.ComponentProvider.Descriptions.DenonHeos;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Animator;
+using Sydefen.ComponentProvider.Descriptions.DenonHeos;
+using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.EVIS;
 using Sydefen.ComponentProvider.Descriptions.GardenaNew;
 using Sydefen.ComponentProvider.Descriptions.HardwareMonitor;
@@ -209,9 +209,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HusqvarnaComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HusqvarnaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region GardenaNew
@@ -227,9 +225,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GardenaNewComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             GardenaNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Gardena
@@ -244,9 +240,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GardenaComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             GardenaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region SiemensLogo
@@ -330,11 +324,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterDenonHeos()
         {
             EditorItemsProvider.Singleton.RegisterIcon("DenonHeosComponent", Images.GetImage("Denon_HEOS_16.png"), Images.GetImage("Denon_HEOS_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new DenonHeosComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DenonHeosComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             DenonHeosPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }
@@ -509,13 +503,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterVoxnet()
         {
             EditorItemsProvider.Singleton.RegisterIcon("VoxnetComponent", Images.GetImage("Revox_16.png"), Images.GetImage("Revox_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new VoxnetComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("VoxnetComponent", descriptions.GetPropertyDescriptionBag());
 
             VoxnetPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 

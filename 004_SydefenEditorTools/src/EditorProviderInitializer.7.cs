@@ -23,9 +23,7 @@ namespace Sydefen.Editor.Tools
   using ComponentProvider.Descriptions.Emailer;
 #endif
   using ComponentProvider.Descriptions.CameraArchive;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.FaultManager;
-#endif
   using ComponentProvider.Descriptions.FaultManagerDisplay;
   using ComponentProvider.Descriptions.TextEdit;
   using ComponentProvider.Descriptions.Calendar;
@@ -34,9 +32,7 @@ namespace Sydefen.Editor.Tools
 #endif
   using ComponentProvider.Descriptions.BACnetClientDisplay;
   using ComponentProvider.Descriptions.CodeLock;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.AlarmClock;
-#endif
   using ComponentProvider.Descriptions.TouchInput;
   using ComponentProvider.Descriptions.LightScene;
   using ComponentProvider.Descriptions.LightSceneDisplay;
@@ -307,12 +303,10 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("FaultManagerComponent", Images.GetImage("Alarm Manager_16.png"), Images.GetImage("Alarm Manager_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new FaultManagerComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("FaultManagerComponent", descriptions.GetPropertyDescriptionBag());
       FaultManagerComponentPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>
@@ -338,9 +332,7 @@ namespace Sydefen.Editor.Tools
       var descriptions = new CalendarComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CalendarComponent", descriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
       CalendarPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>
@@ -397,12 +389,10 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("AlarmClockComponent", Images.GetImage("Alarm clock_16.png"), Images.GetImage("Alarm clock_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new AlarmClockComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AlarmClockComponent", descriptions.GetPropertyDescriptionBag());
       AlarmClockPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>

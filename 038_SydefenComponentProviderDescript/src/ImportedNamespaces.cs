@@ -17,6 +17,11 @@ namespace Sydefen.Editors.iKettle { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfComponents.DateTimeComponent { internal static class NamespaceMarker { } }
 namespace Sydefen.WpfComponents.RoundedLabel { internal static class NamespaceMarker { } }
 namespace Sydefen.ClassProvider.DeviceDescription { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyOrder { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Text { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyEditor { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.PropertyName { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.Rules.Editors { internal static class NamespaceMarker { } }
 
 // Namespaces the Loxone descriptions only import.
 namespace Sydefen.Classes { internal static class NamespaceMarker { } }
@@ -31,3 +36,6 @@ namespace Sydefen.Resources.Enums { internal static class NamespaceMarker { } }
 namespace Sydefen.GUIControls { internal static class NamespaceMarker { } }
 namespace Sydefen.GUIControls.Single { internal static class NamespaceMarker { } }
 namespace Sydefen.Settings { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.CytezaDefinitions { internal static class NamespaceMarker { } }
+namespace Sydefen.Resources.WagoPfcNew { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.PropertyDescription { internal static class NamespaceMarker { } }

@@ -426,9 +426,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.LightScene.LightSceneChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.LightScene.LightSceneChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationEvent), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PresenceSimulation.PresenceSimulationEvent)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CMS.CMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CMS.CMSChannel)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
@@ -447,10 +445,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapAgentChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapAgentChannel)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapAgentChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapAgentChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
@@ -514,8 +510,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AudacAmp.AudacAmpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AudacAmp.AudacAmpChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Cim.CimChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Cim.CimChannel)));
+#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusSlaveChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusSlaveChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.TTN.TTNChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.TTN.TTNChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.TTNv2.TTNv2Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.TTNv2.TTNv2Channel)));
@@ -553,9 +549,9 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FTConnect.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FTConnect.Channel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel)));
 #if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OcppClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OcppClient.Channel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot2.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot2.Channel)));
 #endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect)));

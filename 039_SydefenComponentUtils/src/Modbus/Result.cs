@@ -41,10 +41,17 @@ namespace Sydefen.ComponentUtils.Modbus
         // The generic Modbus device component's names; LastErrorCode: an error the master only
         // reports in its last error text.
         Okay = SUCCESS,
+        Ok = SUCCESS,
         UnsupportedFunction = ILLEGAL_FUNCTION,
         IllegalDataAddress = ILLEGAL_DATA_ADDRESS,
         IllegalDataValue = ILLEGAL_DATA_VALUE,
         ResponseTimeout = RESPONSE_TIMEOUT,
-        LastErrorCode = 201
+        LastErrorCode = 201,
+
+        // The WAGO PFC component's names.
+        ConnectError = CONNECT_ERROR,
+        ConnectTimeout = CONNECT_TIMEOUT,
+        InvalidArguments = ILLEGAL_ARGUMENT,
+        IllegalFunction = ILLEGAL_FUNCTION
     }
 }

@@ -22,5 +22,28 @@ namespace Sydefen.Definitions.FaultManager
 
         [DataMember]
         public MalfunctionMessageAutoTrigger Triggers { get; set; }
+
+        /// <summary>
+        /// The display's address lists are edited as one text, the addresses separated by ';'.
+        /// </summary>
+        public void SetToAddresses(string addresses) => ToAddresses = FaultManagerMisc.SplitList(addresses);
+
+        public void SetCCAddresses(string addresses) => CCAddresses = FaultManagerMisc.SplitList(addresses);
+
+        public void SetBCCAddresses(string addresses) => BCCAddresses = FaultManagerMisc.SplitList(addresses);
+
+        /// <summary>
+        /// A copy the mail popup edits (its own address lists).
+        /// </summary>
+        public object Clone()
+        {
+            return new FaultManagerMessageMailSettings
+            {
+                ToAddresses = new List<string>(ToAddresses),
+                CCAddresses = new List<string>(CCAddresses),
+                BCCAddresses = new List<string>(BCCAddresses),
+                Triggers = Triggers
+            };
+        }
     }
 }
