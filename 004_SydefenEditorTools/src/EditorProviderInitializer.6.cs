@@ -210,9 +210,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("KoubachiComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             KoubachiPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
