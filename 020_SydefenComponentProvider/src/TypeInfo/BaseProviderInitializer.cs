@@ -548,8 +548,8 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.eSankey.eSankeyChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.eSankey.eSankeyChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel)));
 #endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FTConnect.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FTConnect.Channel)));
