@@ -35,9 +35,7 @@ using Sydefen.ComponentProvider.Descriptions.TeslaEnergy;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Upnp;
 using Sydefen.ComponentProvider.Descriptions.Wallbe;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.WagoPfcNew;
-#endif
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
 using Sydefen.Editor.Definitions.EditorItemProvider;
@@ -364,9 +362,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBridgeComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			MqttBridgePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterHomeConnect()
@@ -377,9 +373,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("HomeConnectComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			HomeConnectPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterTorrito()
@@ -390,9 +384,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("TorritoComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			TorritoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterUpnp()
@@ -480,13 +472,11 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("WagoPfcNewComponent", Images.GetImage("WAGO_PFC_eCockpit_16.png"), Images.GetImage("WAGO_PFC_eCockpit_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new WagoPfcNewComponentPropertyDescription();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("WagoPfcNewComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			WagoPfcNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

@@ -100,6 +100,43 @@ namespace Sydefen.Definitions.Modbus
         Special_HoldingRegistersBitReadWrite = BIT_ACCESS_IO_WRITE,
         Special_InputRegistersBitReadOnly = BIT_ACCESS_INPUT_READ,
         Special_ReadOnlyHoldingRegistersBitAccess = 400,
-        Special_WriteOnlySingleHoldingRegisterBitAccess
+        Special_WriteOnlySingleHoldingRegisterBitAccess,
+
+        // The WAGO PFC component's names: the standard functions; a coil or holding register
+        // written and read back ("as single", the IO_WRITE functions), a bit of an input or a
+        // holding register read ("as single": one bit), and a FIFO written.
+        Read_Coils = ReadCoils,
+        Read_Discrete_Inputs = ReadDiscreteInputs,
+        Read_Holding_Registers = ReadHoldingRegisters,
+        Read_Input_Registers = ReadInputRegisters,
+        Write_Single_Coil = WriteSingleCoil,
+        Write_Single_Register = WriteSingleRegister,
+        Write_Multi_Coil = WriteMultipleCoils,
+        Write_Multi_Register = WriteMultipleRegisters,
+        WriteCoilAsSingle = COIL_IO_WRITE,
+        WriteCoilsAsSingle = COILS_IO_WRITE,
+        WriteHoldingRegistersAsSingle = REGISTER_IO_WRITE,
+        WriteHoldingRegistersAsSingleMask = REGISTERS_IO_WRITE,
+        ReadInputRegistersAsSingle = BIT_ACCESS_INPUT_READ,
+        ReadHoldingRegistersAsSingle = Special_ReadOnlyHoldingRegistersBitAccess,
+        WriteFIFO = 500,
+
+        // The WAGO PFC channel list editor's names of the same functions.
+        READ_COILS = ReadCoils,
+        READ_DISCRETE_INPUTS = ReadDiscreteInputs,
+        READ_HOLDING_REGISTERS = ReadHoldingRegisters,
+        READ_INPUT_REGISTERS = ReadInputRegisters,
+        WRITE_SINGLE_COIL = WriteSingleCoil,
+        WRITE_SINGLE_REGISTER = WriteSingleRegister,
+        WRITE_MULTIPLE_COILS = WriteMultipleCoils,
+        WRITE_MULTIPLE_REGISTERS = WriteMultipleRegisters,
+        READ_WRITE_SINGLE_COIL = COIL_IO_WRITE,
+        READ_WRITE_MULTIPLE_COILS = COILS_IO_WRITE,
+        READ_WRITE_SINGLE_HOLDING_REGISTER = REGISTER_IO_WRITE,
+        READ_WRITE_MULTIPLE_HOLDING_REGISTERS = REGISTERS_IO_WRITE,
+        READ_WRITE_SINGLE_BIT = BIT_ACCESS_IO_WRITE,
+        READ_ONLY_SINGLE_BIT = BIT_ACCESS_INPUT_READ,
+        READ_ONLY_SINGLE_HOLDING_BIT = Special_ReadOnlyHoldingRegistersBitAccess,
+        WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE
     }
 }
