@@ -275,9 +275,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("FeigComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             FeigPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

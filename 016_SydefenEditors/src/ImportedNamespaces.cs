@@ -18,3 +18,4 @@ namespace Sydefen.Editors.Interfaces { internal static class NamespaceMarker { }
 namespace Sydefen.Editors.OnOffCounter { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyGroup { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.Editors { }

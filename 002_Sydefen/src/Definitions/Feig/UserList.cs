@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Feig
@@ -16,5 +17,10 @@ namespace Sydefen.Definitions.Feig
 
         [XmlIgnore]
         public GroupList Groups;
+
+        /// <summary>
+        /// Names the editor does not give a new user (the component's other shared properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
     }
 }
