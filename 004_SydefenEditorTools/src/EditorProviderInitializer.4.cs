@@ -160,9 +160,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EVISComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             EVISPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 

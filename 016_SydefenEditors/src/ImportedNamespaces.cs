@@ -19,3 +19,4 @@ namespace Sydefen.Editors.OnOffCounter { internal static class NamespaceMarker {
 namespace Sydefen.Editors.PropertyGroup { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
 namespace Sydefen.UI.Editors { }
+namespace Sydefen.Editors.Salto { internal static class NamespaceMarker { } }
