@@ -485,9 +485,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CMSComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             CMSPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
