@@ -47,3 +47,5 @@ namespace Sydefen.Utils.IotClient { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.CYTEZA { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MQTT { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.TinyDataBase { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.Editors { }
+namespace Sydefen.Editors.Salto { internal static class NamespaceMarker { } }
