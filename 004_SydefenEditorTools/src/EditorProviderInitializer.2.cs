@@ -30,9 +30,7 @@ using Sydefen.ComponentProvider.Descriptions.PlazaShading;
 using Sydefen.ComponentProvider.Descriptions.ProCyteza;
 #endif
 using Sydefen.ComponentProvider.Descriptions.RemoteTerminal;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.TeslaEnergy;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Upnp;
 using Sydefen.ComponentProvider.Descriptions.Wallbe;
 #if UNBUILT_038_DESCRIPTION
@@ -178,9 +176,7 @@ namespace Sydefen.Editor.Tools
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("InfluxDbWriterComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
             // The editor-info class name here drops "Property": it is InfluxDbWriterEditorInfos.
-#if UNBUILT_016_EDITOR
             InfluxDbWriterEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -311,13 +307,11 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("TeslaEnergyComponent", Images.GetImage("Driver_Tesla-Powerall-16.png"), Images.GetImage("Driver_Tesla-Powerall-48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new TeslaEnergyComponentPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("TeslaEnergyComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			TeslaEnergyPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

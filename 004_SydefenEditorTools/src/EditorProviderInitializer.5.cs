@@ -39,8 +39,8 @@ using Sydefen.ComponentProvider.Descriptions.ServerChecker;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SnmpManager;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapReceiver;
-using Sydefen.ComponentProvider.Descriptions.SpNetLogger;
 #endif
+using Sydefen.ComponentProvider.Descriptions.SpNetLogger;
 using Sydefen.ComponentProvider.Descriptions.StartProgram;
 using Sydefen.ComponentProvider.Descriptions.ZigbeeLightLink;
 using Sydefen.ComponentProvider.TypeInfo;
@@ -194,13 +194,11 @@ namespace Sydefen.Editor.Tools
 
             // The description class name has no "Component" prefix, unlike most others here. It is
             // still used as a TypePropertyDescriptions.
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new SpNetLoggerPropertyDescription();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
                 "SpNetLoggerComponent",
                 descr.GetPropertyDescriptionBag());
-#endif
         }
 
         /// <summary>

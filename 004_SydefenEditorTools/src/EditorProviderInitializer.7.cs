@@ -18,10 +18,8 @@ namespace Sydefen.Editor.Tools
   using ComponentProvider.Descriptions.Counter;
   using ComponentProvider.Descriptions.AutoReset;
   using ComponentProvider.Descriptions.RandomGenerator;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.EmailerComponent;
   using ComponentProvider.Descriptions.Emailer;
-#endif
   using ComponentProvider.Descriptions.CameraArchive;
   using ComponentProvider.Descriptions.FaultManager;
   using ComponentProvider.Descriptions.FaultManagerDisplay;
@@ -273,13 +271,11 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("EmailerComponent", Images.GetImage("Mails_16.png"), Images.GetImage("Mails_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new EmailerComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EmailerComponent", descriptions.GetPropertyDescriptionBag());
       // Initialised only after the emailer descriptions exist in the provider.
       EmailerComponentPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>

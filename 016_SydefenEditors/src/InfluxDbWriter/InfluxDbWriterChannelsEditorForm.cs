@@ -107,6 +107,14 @@ namespace Sydefen.Editors.InfluxDbWriter
             base.Dispose(disposing);
         }
 
+        /// <summary>
+        /// The designer wires the factor cell to this handler; the edited values are taken from the tree
+        /// when the form closes.
+        /// </summary>
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
+        }
+
         #region Windows Form Designer generated code
 
         /// <summary>
@@ -724,7 +732,7 @@ namespace Sydefen.Editors.InfluxDbWriter
                         ssel = (Sydefen.Definitions.InfluxDbWriter.InfluxDbWriterChannelList)(deserializer.Deserialize(xmlReader));
                     }
 
-                    foreach (Sydefen.Definitions.Plotter.PlotterChannel s in ssel.Values)
+                    foreach (Sydefen.Definitions.InfluxDbWriter.InfluxDbWriterChannel s in ssel.Values)
                     {
                         if (s.Factor == 0) s.Factor = 1;
                     }

@@ -1,4 +1,3 @@
-using Sydefen.ComponentProvider.Definitions;
 using Sydefen.ComponentProvider.Descriptions.Emailer;
 using Sydefen.Definitions;
 using Sydefen.Editors;

@@ -11,6 +11,11 @@ namespace Sydefen.Definitions.EMailer
     [Serializable]
     public class FilterTokenChannel : SharedPropertyCandidateEntry
     {
+        /// <summary>
+        /// The channel's number in the editor (its row's key while it edits).
+        /// </summary>
+        public int ID { get; set; }
+
         public string FilterToken { get; set; } = string.Empty;
 
         [NonSerialized]
@@ -37,6 +42,14 @@ namespace Sydefen.Definitions.EMailer
         public override Type[] GetTypeReceiving()
         {
             return null;
+        }
+
+        /// <summary>
+        /// A copy the channel editor hands back.
+        /// </summary>
+        public object Clone()
+        {
+            return MemberwiseClone();
         }
     }
 }
