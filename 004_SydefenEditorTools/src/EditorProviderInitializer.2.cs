@@ -33,9 +33,7 @@ using Sydefen.ComponentProvider.Descriptions.RemoteTerminal;
 using Sydefen.ComponentProvider.Descriptions.TeslaEnergy;
 using Sydefen.ComponentProvider.Descriptions.Upnp;
 using Sydefen.ComponentProvider.Descriptions.Wallbe;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.WagoPfcNew;
-#endif
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
 using Sydefen.Editor.Definitions.EditorItemProvider;
@@ -358,9 +356,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBridgeComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			MqttBridgePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterHomeConnect()
@@ -371,9 +367,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("HomeConnectComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			HomeConnectPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterTorrito()
@@ -384,9 +378,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("TorritoComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			TorritoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterUpnp()
@@ -474,13 +466,11 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("WagoPfcNewComponent", Images.GetImage("WAGO_PFC_eCockpit_16.png"), Images.GetImage("WAGO_PFC_eCockpit_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new WagoPfcNewComponentPropertyDescription();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("WagoPfcNewComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			WagoPfcNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

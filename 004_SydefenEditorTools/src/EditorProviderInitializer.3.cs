@@ -17,17 +17,15 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
 #endif
     using Sydefen.ComponentProvider.Descriptions.Keba;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.Loxone;
-#endif
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
-    using Sydefen.ComponentProvider.Descriptions.MqttClient;
 #endif
     using Sydefen.ComponentProvider.Descriptions.MakroPanel;
     using Sydefen.ComponentProvider.Descriptions.Lua;
+    using Sydefen.ComponentProvider.Descriptions.MqttClient;
     using Sydefen.ComponentProvider.Descriptions.PanasonicTv;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.PowerShade;
@@ -337,11 +335,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterMqttClient()
         {
             EditorItemsProvider.Singleton.RegisterIcon("MqttClientComponent", Images.GetImage("Driver_MQTT-Client_16.png"), Images.GetImage("Driver_MQTT-Client_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new MqttClientComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("MqttClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             MqttClientPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }
@@ -476,13 +474,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterLoxone()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LoxoneComponent", Images.GetImage("Loxone_16.png"), Images.GetImage("Loxone_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new LoxoneComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("LoxoneComponent", propertyDescription.GetPropertyDescriptionBag());
 
             LoxonePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
     }
 }

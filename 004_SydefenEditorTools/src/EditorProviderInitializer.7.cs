@@ -30,9 +30,7 @@ namespace Sydefen.Editor.Tools
 #endif
   using ComponentProvider.Descriptions.BACnetClientDisplay;
   using ComponentProvider.Descriptions.CodeLock;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.AlarmClock;
-#endif
   using ComponentProvider.Descriptions.TouchInput;
   using ComponentProvider.Descriptions.LightScene;
   using ComponentProvider.Descriptions.LightSceneDisplay;
@@ -330,9 +328,7 @@ namespace Sydefen.Editor.Tools
       var descriptions = new CalendarComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CalendarComponent", descriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
       CalendarPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>
@@ -389,12 +385,10 @@ namespace Sydefen.Editor.Tools
     {
       EditorItemsProvider.Singleton.RegisterIcon("AlarmClockComponent", Images.GetImage("Alarm clock_16.png"), Images.GetImage("Alarm clock_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new AlarmClockComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AlarmClockComponent", descriptions.GetPropertyDescriptionBag());
       AlarmClockPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>

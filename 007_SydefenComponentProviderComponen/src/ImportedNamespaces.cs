@@ -37,6 +37,7 @@ namespace Sydefen.Definitions.Interfaces { }
 namespace Sydefen.Layer.Communication.Definitions { }
 namespace Sydefen.Layer.Communication.Definitions.Defs { }
 namespace Sydefen.Layer.Communication.Definitions.Layer1 { }
+namespace Sydefen.Layer.Communication.Definitions.XMLConfiguration { }
 namespace Sydefen.Layer.Communication.Facade { }
 namespace Sydefen.Layer.Communication.ViewModel { }
 namespace Sydefen.Utilities { }
@@ -91,7 +92,6 @@ namespace Sydefen.Component.Definitions.Enumerations { }
 namespace Sydefen.Definitions.ComponentConfiguration { }
 namespace Sydefen.Utils.EventHandling { }
 namespace Sydefen.Component.ModelDefinition { }
-namespace Sydefen.ComponentProvider.Implementation { }
 namespace Sydefen.Core { internal static class NamespaceMarker { } }
 namespace Sydefen.VoIP { }
 namespace Sydefen.ComponentModel.Facade.MergeListTrimmer { }
@@ -246,6 +246,22 @@ namespace Sydefen.Utils.Generics { }
 namespace Sydefen.Utils.Security { }
 namespace Sydefen.Utils.Serializing { }
 namespace Sydefen.Utils.SocketServerProtocol.Synchronic { }
+// Imported by the Philips Hue component, nothing used from them.
+namespace Sydefen.Component.Communication.Facade.ClientServerRequestTranslation { }
+namespace Sydefen.Component.Communication.Facade.ClientServerRequestTranslation.Serialization { }
+namespace Sydefen.Component.Definitions.ConfigDialog { }
+namespace Sydefen.Component.Definitions.LocationInformation { }
+namespace Sydefen.Component.Utility { }
+namespace Sydefen.ComponentProvider.DriverFunctions { }
+namespace Sydefen.ComponentUtils.DeviceStatus { }
+namespace Sydefen.DataPackets.ComponentProvider { }
+namespace Sydefen.DataPackets.Elements.Plex { }
+namespace Sydefen.DataPackets.Elements.Sonos { }
+namespace Sydefen.DataPackets.Sonos { }
+namespace Sydefen.Definitions.Control { }
+namespace Sydefen.Definitions.EnOcean.DigitalConcepts { }
+namespace Sydefen.Definitions.Sonos { }
+namespace Sydefen.PhillipsHue.Definitions { }
 // Imported by the e-mobility components (DLMv2, OCPP, OCPP client, Tesla, SunForecast, Clage, eSankey).
 namespace Sydefen.Communication.DataPackets { }
 namespace Sydefen.Communication.Definitions { }
@@ -291,3 +307,38 @@ namespace Sydefen.Component.Communication.Attributes { }
 namespace Sydefen.Component.Communication.DataPackages { }
 namespace Sydefen.Component.Definitions.EagleDataStoreCommunication { }
 namespace Sydefen.Component.Communication.DataPackages.EspaXHost { }
+namespace Sydefen.Utils.Comparer { }
+// Imported by the Loxone component, nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.Types { }
+namespace Sydefen.Component.Definitions.Communication.Servers { }
+namespace Sydefen.Component.Definitions.Marketplace { }
+namespace Sydefen.Component.Definitions.Objects.Device.Data.Control.Dimmer { }
+namespace Sydefen.Component.Definitions.Objects.Device.Data.Control.Push { }
+namespace Sydefen.Component.Definitions.Objects.Device.Data.HDL { }
+namespace Sydefen.Component.Definitions.Objects.Device.Data.Multicast { }
+namespace Sydefen.Component.Definitions.Variables.Facade { }
+namespace Sydefen.ComponentUtils.Protocol.Http { }
+namespace Sydefen.ComponentUtils.Protocol.WebSocket { }
+namespace Sydefen.ComponentUtils.Resources { }
+namespace Sydefen.DMX.HDL { }
+namespace Sydefen.Logging { }
+namespace Sydefen.ComponentModel.Facade.Definitions { }
+namespace Sydefen.Component.Definitions.BlockData { }
+namespace Sydefen.Utils.JSON { }
+// Imported by the Zigbee Light Link component, nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.Hardware { }
+namespace Sydefen.Component.Definitions.Designer { }
+namespace Sydefen.Component.Definitions.Extensions { }
+namespace Sydefen.Component.Definitions.Graphical.Designer { }
+namespace Sydefen.Component.Definitions.Logic { }
+namespace Sydefen.Component.Definitions.Traits { }
+namespace Sydefen.ComponentUtils.Helper { }
+namespace Sydefen.ComponentUtils.TimedList { }
+namespace Sydefen.DataPackets.Definitions { }
+namespace Sydefen.Definitions.Graphical.Designer { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.DataPointValues { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.GroupAddressPackets { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.SensorInfos { }
+namespace Sydefen.Layer.Communication.Definitions.Server.SensorOwner.DataPackets.SimpleValues { }
+namespace Sydefen.Resources.eSankey { }
+namespace Sydefen.SELDATRO { }

@@ -69,6 +69,13 @@ namespace Sydefen.Component.Definitions
             /// </summary>
             public const ushort pFix = Addressable;
             public const ushort pUserEditable = Config;
+            /// <summary>
+            /// The WAGO PFC component's names: its settings (Normal) and its channel list, edited at
+            /// design time (DesignMode, as Addressable; NoDatasaving adds nothing here).
+            /// </summary>
+            public const ushort Normal = Config;
+            public const ushort DesignMode = Addressable;
+            public const ushort NoDatasaving = StandardType;
         }
 
         /// <summary>
@@ -126,6 +133,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the CIM component's names): a plain setting.
+        /// </summary>
+        public static class ComponentPropertyType
+        {
+            public const ushort None = PropertyFlags.None;
+        }
+
+        /// <summary>
         /// Access of a property given to AddProperty (the MQTT bridge's names).
         /// </summary>
         public enum PropertyAccess : ushort
@@ -158,7 +173,19 @@ namespace Sydefen.Component.Definitions
             /// The CAN component marks its channel list with it; nothing of the tree reads the flag.
             /// </summary>
             public const ushort HealWrongConfig = 0x80;
+
+            /// <summary>
+            /// A setting of the component (the CMS component's name), as PropertyType.Config.
+            /// </summary>
+            public const ushort ConfigProperty = PropertyType.Config;
         }
+
+        /// <summary>
+        /// Categories of the properties a component describes with SydefenPropertyAttribute.
+        /// </summary>
+        protected const string SydefenPropertyCategory_Configuration = "Configuration";
+        protected const string SydefenPropertyCategory_Behavior = "Behavior";
+        protected const string SydefenPropertyCategory_Status = "Status";
 
         /// <summary>
         /// Flags of AddProperty (the Profibus component's names): a plain setting, or a list whose
@@ -168,6 +195,16 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort None = PropertyType.Config;
             public const ushort ChangesSharedProperties = PropertyType.Addressable;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the Zigbee Light Link component's names): a setting of the master
+        /// data, or a list of the user's own whose entries become shared properties.
+        /// </summary>
+        protected enum ePropertyAreasKind : ushort
+        {
+            Stammdaten = PropertyType.Config,
+            MeineEinstellungen = PropertyType.Addressable
         }
 
         /// <summary>
@@ -192,12 +229,43 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// How the editor shows a property given to AddProperty (as its flags), as the FEIG access
+        /// component names it: normally, or not by default (its lists, edited in their own forms).
+        /// </summary>
+        public enum DisplayOptions : short
+        {
+            Normal = 0,
+            NoShowDefault = 0x400
+        }
+
+        /// <summary>
         /// Property group of a property given to AddProperty (as its flags).
         /// </summary>
         public enum PropertyGroup : ushort
         {
             PropertyGroupAppearance = 2,
             PropertyGroupConfiguration = 3
+        }
+
+        /// <summary>
+        /// Flags of AddProperty as the SNMP trap receiver names them: a plain setting, or its channel
+        /// list (edited in its form, refreshing the properties).
+        /// </summary>
+        public static class PropertyGUIFlags
+        {
+            public const ushort None = Sydefen.Definitions.PropertyFlags.None;
+            public const ushort NoNewline = Sydefen.Definitions.PropertyFlags.RefreshProperties;
+            public const ushort UserInputComponent = Sydefen.Definitions.PropertyFlags.DefaultEditor;
+        }
+
+        /// <summary>
+        /// Group of a property given to AddProperty (as its flags) under the SNMP trap agent's
+        /// names: a connection setting, or the channel list (edited in its form).
+        /// </summary>
+        public enum DescriptionGroup : ushort
+        {
+            Connection = Sydefen.Definitions.PropertyFlags.None,
+            Unitmapping = Sydefen.Definitions.PropertyFlags.RefreshProperties | Sydefen.Definitions.PropertyFlags.DefaultEditor
         }
 
         /// <summary>
@@ -465,6 +533,21 @@ namespace Sydefen.Component.Definitions
                 _Properties[name] = new PropertyEntry { Type = type, Flags = eedd, Value = defaultValue };
             }
         }
+
+        /// <summary>
+        /// AddProperty with the flags as the FEIG access component gives them (DisplayOptions).
+        /// </summary>
+        public void AddProperty(string name, Type type, short flags, object defaultValue)
+        {
+            AddProperty(name, type, unchecked((ushort)flags), defaultValue);
+        }
+
+        /// <summary>
+        /// The device manager of the host the component runs in, whose communication part is told
+        /// when the component changes its shared properties while it runs; null where the host keeps
+        /// none (the server console keeps none: its communication sees new shared properties itself).
+        /// </summary>
+        public IDeviceManager DMIManager { get; set; }
 
         /// <summary>
         /// The current value of a property; null for a name that was never registered.
