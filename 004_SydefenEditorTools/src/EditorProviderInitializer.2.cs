@@ -35,9 +35,7 @@ using Sydefen.ComponentProvider.Descriptions.TeslaEnergy;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Upnp;
 using Sydefen.ComponentProvider.Descriptions.Wallbe;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.WagoPfcNew;
-#endif
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
 using Sydefen.Editor.Definitions.EditorItemProvider;
@@ -130,9 +128,7 @@ namespace Sydefen.Editor.Tools
             TypePropertyDescriptions typePropertyDescriptions = new AvmAHAComponentPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("AvmAHAComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             AvmAHAPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -142,11 +138,9 @@ namespace Sydefen.Editor.Tools
         private static void RegisteriKettke()
         {
             EditorItemsProvider.Singleton.RegisterIcon("iKettleComponent", Images.GetImage("Driver_iKettle-16.png"), Images.GetImage("Driver_iKettle-48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new iKettleComponentPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("iKettleComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
-#endif
             iKettlePropertyEditorInfos.InitPropertyEditorInfos();
         }
 
@@ -366,9 +360,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBridgeComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			MqttBridgePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterHomeConnect()
@@ -379,9 +371,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("HomeConnectComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			HomeConnectPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterTorrito()
@@ -392,9 +382,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("TorritoComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			TorritoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         private static void RegisterUpnp()
@@ -482,13 +470,11 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("WagoPfcNewComponent", Images.GetImage("WAGO_PFC_eCockpit_16.png"), Images.GetImage("WAGO_PFC_eCockpit_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new WagoPfcNewComponentPropertyDescription();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("WagoPfcNewComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			WagoPfcNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

@@ -21,12 +21,12 @@ using Sydefen.ComponentProvider.Descriptions.Serial;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Tesla;
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
-using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
+#endif
 using Sydefen.ComponentProvider.Descriptions.Animator;
 using Sydefen.ComponentProvider.Descriptions.DenonHeos;
-#endif
+using Sydefen.ComponentProvider.Descriptions.Voxnet;
 using Sydefen.ComponentProvider.Descriptions.EVIS;
 using Sydefen.ComponentProvider.Descriptions.GardenaNew;
 using Sydefen.ComponentProvider.Descriptions.HardwareMonitor;
@@ -207,9 +207,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HusqvarnaComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HusqvarnaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region GardenaNew
@@ -225,9 +223,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GardenaNewComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             GardenaNewPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Gardena
@@ -242,9 +238,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GardenaComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             GardenaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region SiemensLogo
@@ -276,9 +270,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SimplePieChartComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SimplePieChartPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -330,11 +322,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterDenonHeos()
         {
             EditorItemsProvider.Singleton.RegisterIcon("DenonHeosComponent", Images.GetImage("Denon_HEOS_16.png"), Images.GetImage("Denon_HEOS_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new DenonHeosComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DenonHeosComponent", descriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             DenonHeosPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }
@@ -387,9 +379,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HttpClientComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HttpClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region HttpListener
@@ -403,9 +393,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("HttpListenerComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             HttpListenerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -434,13 +422,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterAnimator()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AnimatorComponent", Images.GetImage("Pumpe1_Refresh_16.png"), Images.GetImage("Pumpe1_Refresh_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new AnimatorComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("AnimatorComponent", descriptions.GetPropertyDescriptionBag());
 
             AnimatorPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -515,13 +501,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterVoxnet()
         {
             EditorItemsProvider.Singleton.RegisterIcon("VoxnetComponent", Images.GetImage("Revox_16.png"), Images.GetImage("Revox_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new VoxnetComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("VoxnetComponent", descriptions.GetPropertyDescriptionBag());
 
             VoxnetPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 

@@ -69,6 +69,13 @@ namespace Sydefen.Component.Definitions
             /// </summary>
             public const ushort pFix = Addressable;
             public const ushort pUserEditable = Config;
+            /// <summary>
+            /// The WAGO PFC component's names: its settings (Normal) and its channel list, edited at
+            /// design time (DesignMode, as Addressable; NoDatasaving adds nothing here).
+            /// </summary>
+            public const ushort Normal = Config;
+            public const ushort DesignMode = Addressable;
+            public const ushort NoDatasaving = StandardType;
         }
 
         /// <summary>
@@ -174,6 +181,13 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Categories of the properties a component describes with SydefenPropertyAttribute.
+        /// </summary>
+        protected const string SydefenPropertyCategory_Configuration = "Configuration";
+        protected const string SydefenPropertyCategory_Behavior = "Behavior";
+        protected const string SydefenPropertyCategory_Status = "Status";
+
+        /// <summary>
         /// Flags of AddProperty (the Profibus component's names): a plain setting, or a list whose
         /// entries become shared properties (as PropertyType.Addressable).
         /// </summary>
@@ -181,6 +195,16 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort None = PropertyType.Config;
             public const ushort ChangesSharedProperties = PropertyType.Addressable;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the Zigbee Light Link component's names): a setting of the master
+        /// data, or a list of the user's own whose entries become shared properties.
+        /// </summary>
+        protected enum ePropertyAreasKind : ushort
+        {
+            Stammdaten = PropertyType.Config,
+            MeineEinstellungen = PropertyType.Addressable
         }
 
         /// <summary>
@@ -221,6 +245,27 @@ namespace Sydefen.Component.Definitions
         {
             PropertyGroupAppearance = 2,
             PropertyGroupConfiguration = 3
+        }
+
+        /// <summary>
+        /// Flags of AddProperty as the SNMP trap receiver names them: a plain setting, or its channel
+        /// list (edited in its form, refreshing the properties).
+        /// </summary>
+        public static class PropertyGUIFlags
+        {
+            public const ushort None = Sydefen.Definitions.PropertyFlags.None;
+            public const ushort NoNewline = Sydefen.Definitions.PropertyFlags.RefreshProperties;
+            public const ushort UserInputComponent = Sydefen.Definitions.PropertyFlags.DefaultEditor;
+        }
+
+        /// <summary>
+        /// Group of a property given to AddProperty (as its flags) under the SNMP trap agent's
+        /// names: a connection setting, or the channel list (edited in its form).
+        /// </summary>
+        public enum DescriptionGroup : ushort
+        {
+            Connection = Sydefen.Definitions.PropertyFlags.None,
+            Unitmapping = Sydefen.Definitions.PropertyFlags.RefreshProperties | Sydefen.Definitions.PropertyFlags.DefaultEditor
         }
 
         /// <summary>
