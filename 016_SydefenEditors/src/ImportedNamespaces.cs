@@ -29,6 +29,8 @@ namespace Sydefen.Editors.DateTimeController { internal static class NamespaceMa
 namespace Sydefen.Editors.EnumListEditor { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.StringArrayEditorComponent { internal static class NamespaceMarker { } }
 namespace Sydefen.Editors.PropertyEditorPanel { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.Editors { }
+namespace Sydefen.Editors.Salto { internal static class NamespaceMarker { } }
 namespace Sydefen.CYTEZAObjectsHandling { internal static class NamespaceMarker { } }
 namespace CSharpUtils { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Plugin { internal static class NamespaceMarker { } }
@@ -47,5 +49,3 @@ namespace Sydefen.Utils.IotClient { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.CYTEZA { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MQTT { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.TinyDataBase { internal static class NamespaceMarker { } }
-namespace Sydefen.UI.Editors { }
-namespace Sydefen.Editors.Salto { internal static class NamespaceMarker { } }
