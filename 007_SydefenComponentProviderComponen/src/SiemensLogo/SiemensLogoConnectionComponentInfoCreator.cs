@@ -4,6 +4,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.SiemensLogo;
+using Sydefen.Definitions.Modbus;
 using Sydefen.Resources;
 using System;
 using System.Collections;

@@ -51,6 +51,15 @@ namespace Sydefen.ComponentUtils.Modbus
         ConnectError = CONNECT_ERROR,
         ConnectTimeout = CONNECT_TIMEOUT,
         InvalidArguments = ILLEGAL_ARGUMENT,
-        IllegalFunction = ILLEGAL_FUNCTION
+        IllegalFunction = ILLEGAL_FUNCTION,
+
+        // The LOGO! component's names: a bad answer, another transaction's answer, a failed
+        // connection or socket, a connection closed.
+        NOERROR = SUCCESS,
+        INVALID_RESPONSE = RESPONSE,
+        INCORRECT_TRANSACTION_ID = TRANSACTIONID,
+        CONNECTION_ERROR = CONNECT_ERROR,
+        SOCKET_ERROR = WRITE,
+        CONNECTION_CLOSED = ISCLOSED
     }
 }

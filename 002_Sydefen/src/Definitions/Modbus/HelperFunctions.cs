@@ -5,7 +5,7 @@ namespace Sydefen.Definitions.Modbus
     /// <summary>
     /// Turns the serial settings of a Modbus connection into the values of the serial port.
     /// </summary>
-    public static class HelperFunctions
+    public static partial class HelperFunctions
     {
         public static int GetBaudRate(BaudRates baudRate)
         {

@@ -14,5 +14,7 @@ namespace Sydefen.Definitions.Modbus
         public int bitNumber;
         public UInt16 bitAccessAndMask;
         public UInt16 bitAccessOrMask;
+        /// <summary>The LOGO! register written (the LOGO! component's requests name no channel).</summary>
+        public SiemensLogo.RegisterInfo registerInfo;
     }
 }
