@@ -91,7 +91,6 @@ namespace Sydefen.Utils.HoneywellMbSecure.IsomHelper
                     try
                     {
                         byte[] TestBuf = new byte[1];
-                        m_Socket.Blocking = false;
                         m_Socket.Send(TestBuf, 0, SocketFlags.None);
                         IsConn = true;
                     }
