@@ -366,3 +366,5 @@ namespace Sydefen.DataPackets.LayerCommunication { }
 namespace Sydefen.Exceptions { }
 namespace Sydefen.Layer.Communication.Definitions.Messages.Components { }
 namespace CircuitCalculator { }
+namespace PD_Language.Resources.Language { }
+namespace Sydefen.Definitions.DataPoint.Common { }
