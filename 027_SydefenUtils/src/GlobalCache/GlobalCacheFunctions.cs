@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Sydefen.Utils.NetworkAndWebClasses;
-using Sydefen.Utils.XmlDocument;
 using Sydefen.Definitions;
 using System.Net;
 using System.Runtime.Serialization;
