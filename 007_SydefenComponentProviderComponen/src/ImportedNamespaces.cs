@@ -366,3 +366,7 @@ namespace Sydefen.DataPackets.LayerCommunication { }
 namespace Sydefen.Exceptions { }
 namespace Sydefen.Layer.Communication.Definitions.Messages.Components { }
 namespace CircuitCalculator { }
+
+// Imported by the Plaza shading component (helper lighting2), nothing used from them.
+namespace Sydefen.Component.Definitions.Worker { }
+namespace Sydefen.CYTEZA.Datapoint { }
