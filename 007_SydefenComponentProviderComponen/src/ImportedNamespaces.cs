@@ -368,3 +368,7 @@ namespace Sydefen.Layer.Communication.Definitions.Messages.Components { }
 namespace CircuitCalculator { }
 namespace PD_Language.Resources.Language { }
 namespace Sydefen.Definitions.DataPoint.Common { }
+
+// Imported by the Plaza shading component (helper lighting2), nothing used from them.
+namespace Sydefen.Component.Definitions.Worker { }
+namespace Sydefen.CYTEZA.Datapoint { }
