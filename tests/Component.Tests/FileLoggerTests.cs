@@ -52,7 +52,8 @@ namespace Component.Tests
                 ComponentRun.Receive(logger, "Temperature", new DataPoint4OctetFloatValue(21.5f));
                 ComponentRun.Receive(logger, "Power", 1500);
 
-                // A channel without a value yet leaves its field empty.
+                // A channel without a value yet leaves its field empty. The lines are sent by the logger's writer.
+                SpinWait.SpinUntil(() => net.SentOn("SP_LogLine").Count() >= 2, TimeSpan.FromSeconds(15));
                 Assert.That(net.SentOn("SP_LogLine").Cast<string>(), Is.EqualTo(new[] { "1;21,5;", "2;21,5;1,5" }));
                 string[] lines = new string[0];
                 for (int i = 0; i < 150 && lines.Length < 2; i++)
