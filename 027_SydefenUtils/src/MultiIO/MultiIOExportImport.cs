@@ -17,7 +17,7 @@ namespace Sydefen.Utils.MultiIO
 		/// Writes sections in a fixed order, each headed by its tag line: transport type, entry
 		/// list, prefix/suffix list, filter list. Readers rely on this order and on the tags.
 		/// </summary>
-		public void ExportCsvFile(MultiIOEntryList entryList, MultiIOPrePostfixList prePostfixList, MultiIOFilterEntryList filterList, TransportDef.TransportType TransportType, System.IO.TextWriter tw)
+		public void ExportCsvFile(MultiIOEntryList entryList, MultiIOPrePostfixList prePostfixList, MultiIOFilterEntryList filterList, MultiIOTransportTypes TransportType, System.IO.TextWriter tw)
 		{
 			tw.WriteLine(CSV_TRANSPORTTYPE_TAG);
 			tw.WriteLine(TransportType.ToString());

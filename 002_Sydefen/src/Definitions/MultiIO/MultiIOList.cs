@@ -78,6 +78,37 @@ namespace Sydefen.Definitions.MultiIO
             }
         }
 
+        /// <summary>
+        /// The list as lines of a csv file (separator ';'): first the names of the entries'
+        /// saved properties, then one line per entry with their values as invariant text;
+        /// a value holding ';' or '"' is quoted.
+        /// </summary>
+        public string[] ToCsvFileLines()
+        {
+            List<System.Reflection.PropertyInfo> props = typeof(T).GetProperties()
+                .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0
+                            && !Attribute.IsDefined(p, typeof(XmlIgnoreAttribute)))
+                .OrderBy(p => p.Name, StringComparer.Ordinal).ToList();
+            List<string> lines = new List<string>();
+            lines.Add(string.Join(";", props.Select(p => p.Name)));
+            foreach (T entry in Values)
+            {
+                lines.Add(string.Join(";", props.Select(p => CsvValue(p.GetValue(entry, null)))));
+            }
+            return lines.ToArray();
+        }
+
+        private static string CsvValue(object value)
+        {
+            string text = value == null ? string.Empty
+                : System.ComponentModel.TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value);
+            if (text.IndexOf(';') >= 0 || text.IndexOf('"') >= 0)
+            {
+                text = "\"" + text.Replace("\"", "\"\"") + "\"";
+            }
+            return text;
+        }
+
         #region ISharedPropertyCandidateList
         public void AddCandidate(ISharedPropertyCandidate candidate)
         {
