@@ -135,9 +135,7 @@ namespace Sydefen.Editor.Tools
                 "eKeyComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             eKeyPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
