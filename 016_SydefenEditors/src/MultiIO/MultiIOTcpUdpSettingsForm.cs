@@ -6,6 +6,7 @@ using Sydefen.Definitions;
 
 using Sydefen.Utils;
 using Sydefen.Definitions.MultiIO;
+using Sydefen.Utils.MultiIO;
 
 namespace Sydefen.Editors.MultiIO {
     public partial class MultiIOTcpUdpSettingsForm : DevExpress.XtraEditors.XtraForm {
