@@ -17,6 +17,7 @@ using Sydefen.Definitions.MultiIO;
 
 using Sydefen.Resources;
 using Sydefen.Utils;
+using Sydefen.Utils.MultiIO;
 
 namespace Sydefen.Editors
 {

@@ -98,7 +98,65 @@ namespace Sydefen.Definitions.MultiIO
             return lines.ToArray();
         }
 
-        private static string CsvValue(object value)
+        [NonSerialized]
+        private string[] _CsvHeader;
+
+        /// <summary>
+        /// Reads one line written by ToCsvFileLines: the first line of a section names the
+        /// properties, each further one adds an entry. A value that cannot be read throws
+        /// MultiIOImportException with the line number.
+        /// </summary>
+        public bool LoadCsvLine(string line, int lineNumber)
+        {
+            List<string> fields = SplitCsvLine(line);
+            if (_CsvHeader == null)
+            {
+                _CsvHeader = fields.ToArray();
+                return true;
+            }
+            try
+            {
+                T entry = new T();
+                for (int i = 0; i < _CsvHeader.Length && i < fields.Count; i++)
+                {
+                    System.Reflection.PropertyInfo p = typeof(T).GetProperty(_CsvHeader[i]);
+                    if (p != null && p.CanWrite)
+                    {
+                        p.SetValue(entry, System.ComponentModel.TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString(fields[i]), null);
+                    }
+                }
+                AddCandidate(entry);
+            }
+            catch (Exception ex)
+            {
+                throw new MultiIOImportException("line " + lineNumber + ": " + ex.Message, ex);
+            }
+            return true;
+        }
+
+        internal static List<string> SplitCsvLine(string line)
+        {
+            List<string> fields = new List<string>();
+            System.Text.StringBuilder field = new System.Text.StringBuilder();
+            bool quoted = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (quoted)
+                {
+                    if (c == '"' && i + 1 < line.Length && line[i + 1] == '"') { field.Append('"'); i++; }
+                    else if (c == '"') { quoted = false; }
+                    else { field.Append(c); }
+                }
+                else if (c == '"') { quoted = true; }
+                else if (c == ';') { fields.Add(field.ToString()); field.Clear(); }
+                else { field.Append(c); }
+            }
+            fields.Add(field.ToString());
+            return fields;
+        }
+
+        internal static string CsvValue(object value)
         {
             string text = value == null ? string.Empty
                 : System.ComponentModel.TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value);

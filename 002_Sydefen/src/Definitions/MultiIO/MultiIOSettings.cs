@@ -73,6 +73,44 @@ namespace Sydefen.Definitions.MultiIO
             ProxyPassword = other.ProxyPassword;
         }
 
+        private static readonly string[] CsvNames = { "TransportType", "Source", "Destination", "MulticastIPAddress", "Proxy", "ProxyUser", "ProxyPassword" };
+
+        /// <summary>
+        /// The settings as lines of a csv file, one "name;value" line a setting.
+        /// </summary>
+        public string[] ToCsvFileLines()
+        {
+            string[] lines = new string[CsvNames.Length];
+            for (int i = 0; i < CsvNames.Length; i++)
+            {
+                lines[i] = CsvNames[i] + ";" + MultiIOList<MultiIOEntry>.CsvValue(GetType().GetProperty(CsvNames[i]).GetValue(this, null));
+            }
+            return lines;
+        }
+
+        /// <summary>
+        /// Reads one "name;value" line written by ToCsvFileLines; a value that cannot be read throws
+        /// MultiIOImportException with the line number.
+        /// </summary>
+        public bool LoadCsvLine(string line, int lineNumber)
+        {
+            System.Collections.Generic.List<string> fields = MultiIOList<MultiIOEntry>.SplitCsvLine(line);
+            if (fields.Count < 2 || Array.IndexOf(CsvNames, fields[0]) < 0)
+            {
+                return true;
+            }
+            try
+            {
+                System.Reflection.PropertyInfo p = GetType().GetProperty(fields[0]);
+                p.SetValue(this, System.ComponentModel.TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString(fields[1]), null);
+            }
+            catch (Exception ex)
+            {
+                throw new MultiIOImportException("line " + lineNumber + ": " + ex.Message, ex);
+            }
+            return true;
+        }
+
         private static string ToText(IPEndPoint ep)
         {
             return ep == null ? null : ep.Address + ":" + ep.Port;
