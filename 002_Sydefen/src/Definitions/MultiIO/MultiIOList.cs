@@ -80,14 +80,15 @@ namespace Sydefen.Definitions.MultiIO
 
         /// <summary>
         /// The list as lines of a csv file (separator ';'): first the names of the entries'
-        /// saved properties, then one line per entry with their values as invariant text;
+        /// saved properties that read from text, then one line per entry with their values as invariant text;
         /// a value holding ';' or '"' is quoted.
         /// </summary>
         public string[] ToCsvFileLines()
         {
             List<System.Reflection.PropertyInfo> props = typeof(T).GetProperties()
                 .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0
-                            && !Attribute.IsDefined(p, typeof(XmlIgnoreAttribute)))
+                            && !Attribute.IsDefined(p, typeof(XmlIgnoreAttribute))
+                            && System.ComponentModel.TypeDescriptor.GetConverter(p.PropertyType).CanConvertFrom(typeof(string)))
                 .OrderBy(p => p.Name, StringComparer.Ordinal).ToList();
             List<string> lines = new List<string>();
             lines.Add(string.Join(";", props.Select(p => p.Name)));
