@@ -78,6 +78,96 @@ namespace Sydefen.Definitions.MultiIO
             }
         }
 
+        /// <summary>
+        /// The list as lines of a csv file (separator ';'): first the names of the entries'
+        /// saved properties that read from text, then one line per entry with their values as invariant text;
+        /// a value holding ';' or '"' is quoted.
+        /// </summary>
+        public string[] ToCsvFileLines()
+        {
+            List<System.Reflection.PropertyInfo> props = typeof(T).GetProperties()
+                .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0
+                            && !Attribute.IsDefined(p, typeof(XmlIgnoreAttribute))
+                            && System.ComponentModel.TypeDescriptor.GetConverter(p.PropertyType).CanConvertFrom(typeof(string)))
+                .OrderBy(p => p.Name, StringComparer.Ordinal).ToList();
+            List<string> lines = new List<string>();
+            lines.Add(string.Join(";", props.Select(p => p.Name)));
+            foreach (T entry in Values)
+            {
+                lines.Add(string.Join(";", props.Select(p => CsvValue(p.GetValue(entry, null)))));
+            }
+            return lines.ToArray();
+        }
+
+        [NonSerialized]
+        private string[] _CsvHeader;
+
+        /// <summary>
+        /// Reads one line written by ToCsvFileLines: the first line of a section names the
+        /// properties, each further one adds an entry. A value that cannot be read throws
+        /// MultiIOImportException with the line number.
+        /// </summary>
+        public bool LoadCsvLine(string line, int lineNumber)
+        {
+            List<string> fields = SplitCsvLine(line);
+            if (_CsvHeader == null)
+            {
+                _CsvHeader = fields.ToArray();
+                return true;
+            }
+            try
+            {
+                T entry = new T();
+                for (int i = 0; i < _CsvHeader.Length && i < fields.Count; i++)
+                {
+                    System.Reflection.PropertyInfo p = typeof(T).GetProperty(_CsvHeader[i]);
+                    if (p != null && p.CanWrite)
+                    {
+                        p.SetValue(entry, System.ComponentModel.TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString(fields[i]), null);
+                    }
+                }
+                AddCandidate(entry);
+            }
+            catch (Exception ex)
+            {
+                throw new MultiIOImportException("line " + lineNumber + ": " + ex.Message, ex);
+            }
+            return true;
+        }
+
+        internal static List<string> SplitCsvLine(string line)
+        {
+            List<string> fields = new List<string>();
+            System.Text.StringBuilder field = new System.Text.StringBuilder();
+            bool quoted = false;
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (quoted)
+                {
+                    if (c == '"' && i + 1 < line.Length && line[i + 1] == '"') { field.Append('"'); i++; }
+                    else if (c == '"') { quoted = false; }
+                    else { field.Append(c); }
+                }
+                else if (c == '"') { quoted = true; }
+                else if (c == ';') { fields.Add(field.ToString()); field.Clear(); }
+                else { field.Append(c); }
+            }
+            fields.Add(field.ToString());
+            return fields;
+        }
+
+        internal static string CsvValue(object value)
+        {
+            string text = value == null ? string.Empty
+                : System.ComponentModel.TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value);
+            if (text.IndexOf(';') >= 0 || text.IndexOf('"') >= 0)
+            {
+                text = "\"" + text.Replace("\"", "\"\"") + "\"";
+            }
+            return text;
+        }
+
         #region ISharedPropertyCandidateList
         public void AddCandidate(ISharedPropertyCandidate candidate)
         {
