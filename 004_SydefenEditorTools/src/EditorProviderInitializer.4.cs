@@ -38,9 +38,7 @@ using Sydefen.ComponentProvider.Descriptions.LookUpEditorOrg;
 using Sydefen.ComponentProvider.Descriptions.Profibus;
 using Sydefen.ComponentProvider.Descriptions.SimpleCalendar;
 using Sydefen.ComponentProvider.Descriptions.SimplePieChart;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SiemensLogo;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Tor;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
@@ -248,13 +246,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterSiemensLogo()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SiemensLogoComponent", Images.GetImage("Siemens_Logo_16.png"), Images.GetImage("Siemens_Logo_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new SiemensLogoComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SiemensLogoComponent", descriptions.GetPropertyDescriptionBag());
 
             SiemensLogoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 

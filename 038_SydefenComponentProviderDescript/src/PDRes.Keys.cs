@@ -78,5 +78,57 @@ namespace Sydefen.ComponentProvider.Descriptions
         public const string OpcUaClient_UseInternalDeadbandCheck = "OpcUaClient.UseInternalDeadbandCheck";
 
         public const string SydefenComponent_LockedBySp = "SydefenComponent.LockedBySp";
+
+        // The keys the descriptions of SiemensLogo and WagoPfc name in capitals: "Type.PROPERTY".
+        public const string SIEMENSLOGO_AUTOSENDAUTOSTART = "SiemensLogo.AUTOSENDAUTOSTART";
+        public const string SIEMENSLOGO_AUTOSENDDELAY = "SiemensLogo.AUTOSENDDELAY";
+        public const string SIEMENSLOGO_AUTOUPDATEAUTOSTART = "SiemensLogo.AUTOUPDATEAUTOSTART";
+        public const string SIEMENSLOGO_AUTOUPDATEDELAY = "SiemensLogo.AUTOUPDATEDELAY";
+        public const string SIEMENSLOGO_CONNECTED = "SiemensLogo.CONNECTED";
+        public const string SIEMENSLOGO_CYCLICPING = "SiemensLogo.CYCLICPING";
+        public const string SIEMENSLOGO_CYCLICREQUESTALLCHANNELS = "SiemensLogo.CYCLICREQUESTALLCHANNELS";
+        public const string SIEMENSLOGO_CYCLICSENDALLCHANNELS = "SiemensLogo.CYCLICSENDALLCHANNELS";
+        public const string SIEMENSLOGO_DEBUG = "SiemensLogo.DEBUG";
+        public const string SIEMENSLOGO_DEVICEID = "SiemensLogo.DEVICEID";
+        public const string SIEMENSLOGO_DRIVERONOFF = "SiemensLogo.DRIVERONOFF";
+        public const string SIEMENSLOGO_IPADDRESS = "SiemensLogo.IPADDRESS";
+        public const string SIEMENSLOGO_NUMBER_OF_ANALOG_INPUT_REGISTERS = "SiemensLogo.NUMBER_OF_ANALOG_INPUT_REGISTERS";
+        public const string SIEMENSLOGO_NUMBER_OF_ANALOG_MERKER_REGISTERS = "SiemensLogo.NUMBER_OF_ANALOG_MERKER_REGISTERS";
+        public const string SIEMENSLOGO_NUMBER_OF_ANALOG_OUTPUT_REGISTERS = "SiemensLogo.NUMBER_OF_ANALOG_OUTPUT_REGISTERS";
+        public const string SIEMENSLOGO_NUMBER_OF_DIGITAL_INPUT_REGISTERS = "SiemensLogo.NUMBER_OF_DIGITAL_INPUT_REGISTERS";
+        public const string SIEMENSLOGO_NUMBER_OF_DIGITAL_MERKER_REGISTERS = "SiemensLogo.NUMBER_OF_DIGITAL_MERKER_REGISTERS";
+        public const string SIEMENSLOGO_NUMBER_OF_DIGITAL_OUTPUT_REGISTERS = "SiemensLogo.NUMBER_OF_DIGITAL_OUTPUT_REGISTERS";
+        public const string SIEMENSLOGO_NUMBER_OF_VARIABLE_BITS_REGISTERS = "SiemensLogo.NUMBER_OF_VARIABLE_BITS_REGISTERS";
+        public const string SIEMENSLOGO_NUMBER_OF_VARIABLE_WORD_REGISTERS = "SiemensLogo.NUMBER_OF_VARIABLE_WORD_REGISTERS";
+        public const string SIEMENSLOGO_PINGCHECKINTERVALL = "SiemensLogo.PINGCHECKINTERVALL";
+        public const string SIEMENSLOGO_PINGSTATE = "SiemensLogo.PINGSTATE";
+        public const string SIEMENSLOGO_PORT = "SiemensLogo.PORT";
+        public const string SIEMENSLOGO_SENDONCHANGE = "SiemensLogo.SENDONCHANGE";
+        public const string SIEMENSLOGO_SINGLEREQUESTALLCHANNELS = "SiemensLogo.SINGLEREQUESTALLCHANNELS";
+        public const string SIEMENSLOGO_SINGLESENDALLCHANNELS = "SiemensLogo.SINGLESENDALLCHANNELS";
+        public const string SIEMENSLOGO_TIMEOUT = "SiemensLogo.TIMEOUT";
+        public const string WAGOPFC_AUTODISCONNECT = "WagoPfc.AUTODISCONNECT";
+        public const string WAGOPFC_AUTOSENDAUTOSTART = "WagoPfc.AUTOSENDAUTOSTART";
+        public const string WAGOPFC_AUTOSENDDELAY = "WagoPfc.AUTOSENDDELAY";
+        public const string WAGOPFC_AUTOUPDATEAUTOSTART = "WagoPfc.AUTOUPDATEAUTOSTART";
+        public const string WAGOPFC_AUTOUPDATEDELAY = "WagoPfc.AUTOUPDATEDELAY";
+        public const string WAGOPFC_CHANNELS = "WagoPfc.CHANNELS";
+        public const string WAGOPFC_CONNECTED = "WagoPfc.CONNECTED";
+        public const string WAGOPFC_CONTROLLER_TYPE = "WagoPfc.CONTROLLER_TYPE";
+        public const string WAGOPFC_CYCLICPING = "WagoPfc.CYCLICPING";
+        public const string WAGOPFC_CYCLICREQUESTALLCHANNELS = "WagoPfc.CYCLICREQUESTALLCHANNELS";
+        public const string WAGOPFC_CYCLICSENDALLCHANNELS = "WagoPfc.CYCLICSENDALLCHANNELS";
+        public const string WAGOPFC_DEBUG = "WagoPfc.DEBUG";
+        public const string WAGOPFC_DEVICEID = "WagoPfc.DEVICEID";
+        public const string WAGOPFC_DRIVERONOFF = "WagoPfc.DRIVERONOFF";
+        public const string WAGOPFC_IPADDRESS = "WagoPfc.IPADDRESS";
+        public const string WAGOPFC_MODE = "WagoPfc.MODE";
+        public const string WAGOPFC_PINGCHECKINTERVALL = "WagoPfc.PINGCHECKINTERVALL";
+        public const string WAGOPFC_PINGSTATE = "WagoPfc.PINGSTATE";
+        public const string WAGOPFC_PORT = "WagoPfc.PORT";
+        public const string WAGOPFC_SENDONCHANGE = "WagoPfc.SENDONCHANGE";
+        public const string WAGOPFC_SINGLEREQUESTALLCHANNELS = "WagoPfc.SINGLEREQUESTALLCHANNELS";
+        public const string WAGOPFC_SINGLESENDALLCHANNELS = "WagoPfc.SINGLESENDALLCHANNELS";
+        public const string WAGOPFC_TIMEOUT = "WagoPfc.TIMEOUT";
     }
 }
