@@ -18,10 +18,10 @@ using Sydefen.ComponentProvider.Descriptions.Lutron;
 using Sydefen.ComponentProvider.Descriptions.Netatmo;
 using Sydefen.ComponentProvider.Descriptions.SMS;
 using Sydefen.ComponentProvider.Descriptions.Serial;
+using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Tesla;
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
-using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Animator;
@@ -398,13 +398,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterWagoPfc()
         {
             EditorItemsProvider.Singleton.RegisterIcon("WagoPfcComponent", Images.GetImage("WAGO_PFC_16.png"), Images.GetImage("WAGO_PFC_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new WagoPfcComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("WagoPfcComponent", descriptions.GetPropertyDescriptionBag());
 
             WagoPfcPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 

@@ -19,7 +19,7 @@ namespace Component.Tests
     public class ModbusNewTests
     {
         /// <summary>
-        /// A Modbus TCP slave with 100 holding registers: function 3 reads, 6 and 16 write.
+        /// A Modbus TCP slave with 100 registers: functions 3 and 4 read them, 6 and 16 write.
         /// </summary>
         internal sealed class SlavePeer : IDisposable
         {
@@ -74,6 +74,7 @@ namespace Component.Tests
                                 switch (pdu[0])
                                 {
                                     case 3:
+                                    case 4:
                                         answer.Add((byte)(count * 2));
                                         for (int i = 0; i < count; i++)
                                         {

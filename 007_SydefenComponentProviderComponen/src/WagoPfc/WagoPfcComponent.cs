@@ -22,6 +22,8 @@ using Sydefen.Utils.Conversion;
 
 namespace Sydefen.ComponentProvider.Components.WagoPfc
 {
+    using ModbusWriteRequest = Sydefen.Definitions.WagoPfc.ModbusWriteRequest;
+    using HelperFunctions = Sydefen.Definitions.WagoPfc.HelperFunctions;
     [SuppressMessage("ReSharper", "RedundantBaseQualifier")]
     public class WagoPfcComponent : SydefenComponent
     {

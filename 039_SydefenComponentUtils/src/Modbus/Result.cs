@@ -53,6 +53,11 @@ namespace Sydefen.ComponentUtils.Modbus
         ConnectTimeout = CONNECT_TIMEOUT,
         InvalidArguments = ILLEGAL_ARGUMENT,
         IllegalFunction = ILLEGAL_FUNCTION,
+        // and those of its first version: the demo's time is up, the licence key is refused, the
+        // connection is closed.
+        DemoTimeout = DEMO_TIMEOUT,
+        InvalidLicenseKey = 114,
+        IsClosed = ISCLOSED,
 
         // The LOGO! component's names: a bad answer, another transaction's answer, a failed
         // connection or socket, a connection closed.

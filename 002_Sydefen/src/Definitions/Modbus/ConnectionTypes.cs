@@ -32,6 +32,10 @@ namespace Sydefen.Definitions.Modbus
         /// <summary>
         /// The network connection, as the connection editor names it.
         /// </summary>
-        TCP_UDP = TCPUDP
+        TCP_UDP = TCPUDP,
+        /// <summary>
+        /// The network connection, as the WAGO PFC (first version) component names it.
+        /// </summary>
+        TcpUdp = TCPUDP
     }
 }

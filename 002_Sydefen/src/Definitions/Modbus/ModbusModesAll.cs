@@ -37,6 +37,12 @@ namespace Sydefen.Definitions.Modbus
         ClientMaster = TCP,
         ServerSlave = MasterTCP,
         ClientSlave = MasterTcpClientRTU,
-        ServerMaster
+        ServerMaster,
+
+        // The WAGO PFC (first version) component's masters over TCP (the master connects as TCP client).
+        TCP_Master_XML = TCP,
+        TCP_Master_SVA = TCP,
+        TCP_Master_Twincat = TCP,
+        TCP_Master_Phoenix = TCP
     }
 }
