@@ -20,9 +20,7 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.Loxone;
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
-#endif
     using Sydefen.ComponentProvider.Descriptions.MakroPanel;
     using Sydefen.ComponentProvider.Descriptions.Lua;
     using Sydefen.ComponentProvider.Descriptions.MqttClient;
@@ -248,13 +246,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterSlave()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusSlaveComponent", Images.GetImage("Driver-Modbus-Slave_16.png"), Images.GetImage("Driver-Modbus-Slave_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusSlaveComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusSlaveComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusSlavePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -374,6 +374,5 @@ namespace Sydefen.Component.Definitions.Worker { }
 namespace Sydefen.CYTEZA.Datapoint { }
 
 // Imported by the Modbus slave and the WAGO PFC (first version) info creator (helper buses2), nothing used from them.
-namespace Sydefen.OalData.Components { }
 namespace Sydefen.OalData.Components.Base { }
 namespace Sydefen.Component.WagoPfc { }

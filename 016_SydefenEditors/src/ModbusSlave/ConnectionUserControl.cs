@@ -100,8 +100,8 @@ namespace Sydefen.Editors.ModbusSlave
 				comboBoxEdit_ComPort.SelectedItem = Connection.Serial_ComPort;
 			}
 			this.comboBoxEdit_BaudRate.SelectedItem = GetBaudRateString(Connection.Serial_BaudRate);
-			this.comboBoxEdit_Parity.SelectedItem = GetParityString(Connection.Serial_Parity);
-			this.comboBoxEdit_StopBits.SelectedItem = GetStopBitsString(Connection.Serial_StopBits);
+			this.comboBoxEdit_Parity.SelectedItem = GetParityString((Parity)Connection.Serial_Parity);
+			this.comboBoxEdit_StopBits.SelectedItem = GetStopBitsString((StopBits)Connection.Serial_StopBits);
 			this.comboBoxEdit_SerialMode.SelectedItem = Connection.SerialMode;
 			this.textEdit_IpAddress.Text = Connection.TcpUdp_IpAddress;
 			this.spinEdit_Port.Value = Convert.ToDecimal(Connection.TcpUdp_Port);
@@ -132,8 +132,8 @@ namespace Sydefen.Editors.ModbusSlave
 			// string helpers return an entry from the lists built in the constructor for each
 			// defined enum member.
 			Connection.Serial_BaudRate = GetBaudRateFromString(this.comboBoxEdit_BaudRate.SelectedItem.ToString());
-			Connection.Serial_Parity = GetParityFromString(this.comboBoxEdit_Parity.SelectedItem.ToString());
-			Connection.Serial_StopBits = GetStopBitsFromString(this.comboBoxEdit_StopBits.SelectedItem.ToString());
+			Connection.Serial_Parity = (System.IO.Ports.Parity)GetParityFromString(this.comboBoxEdit_Parity.SelectedItem.ToString());
+			Connection.Serial_StopBits = (System.IO.Ports.StopBits)GetStopBitsFromString(this.comboBoxEdit_StopBits.SelectedItem.ToString());
 			// The mode combos hold ModbusModesAll values rather than strings, so the selected item
 			// is cast back directly.
 			Connection.SerialMode = (ModbusModesAll)this.comboBoxEdit_SerialMode.SelectedItem;

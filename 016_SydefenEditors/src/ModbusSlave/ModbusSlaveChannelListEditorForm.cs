@@ -1334,7 +1334,7 @@ namespace Sydefen.Editors.ModbusSlave
                     foreach (var entry in list.Values)
                     {
                         if (entry.ID >= _NextEntryID)
-                            _NextEntryID = entry.ID + 1;
+                            _NextEntryID = (int)(entry.ID + 1);
                         // A factor of 0 from the file is treated as "no scaling" and turned into
                         // 1.0, so a missing or zero factor never zeroes every value it multiplies.
                         if (entry.Factor == 0)

@@ -10,5 +10,9 @@ namespace Sydefen.ComponentUtils.Modbus
         DiscreteInput,
         InputRegister,
         HoldingRegister,
+        // The Modbus slave component's names.
+        Coils = Coil,
+        DiscreteInputs = DiscreteInput,
+        HoldingRegisters = HoldingRegister
     }
 }

@@ -107,6 +107,45 @@ namespace Sydefen.Definitions.Modbus
             int.TryParse(spName.Substring(spName.LastIndexOf('.') + 1), out bit);
             return bit;
         }
+
+        // The Modbus slave's points: the channel's name (as the component finds its point after
+        // loading), then as above. The name of the register table goes before the name where
+        // two versions of a channel are compared, so that a change of table counts as a rename.
+
+        public static string GetRegisterTypeString(ModbusSlaveChannel channel)
+        {
+            return channel.RegisterType + "_";
+        }
+
+        public static string Slave_GetChannelSpName(ModbusSlaveChannel channel)
+        {
+            return channel.GetName();
+        }
+
+        public static string Slave_GetMultiCountChannelName(ModbusSlaveChannel channel, int index)
+        {
+            return GetMultiCountChannelName(Slave_GetChannelSpName(channel), index);
+        }
+
+        public static string Slave_GetBitAccessChannelName(ModbusSlaveChannel channel, int bit)
+        {
+            return GetBitAccessChannelName(Slave_GetChannelSpName(channel), bit);
+        }
+
+        public static string Slave_GetMultiCountBitAccessChannelName(ModbusSlaveChannel channel, int index, int bit)
+        {
+            return GetMultiCountBitAccessChannelName(Slave_GetChannelSpName(channel), index, bit);
+        }
+
+        public static ushort Slave_GetRegisterNumberFromSpName(string spName)
+        {
+            return (ushort)GetRegisterNumberFromSpName(spName);
+        }
+
+        public static ushort Slave_GetBitnumberFromSpName(string spName)
+        {
+            return (ushort)GetBitnumberFromSpName(spName);
+        }
         #endregion Shared property names of channels
 
         #region Value kinds

@@ -137,6 +137,13 @@ namespace Sydefen.Definitions.Modbus
         READ_WRITE_SINGLE_BIT = BIT_ACCESS_IO_WRITE,
         READ_ONLY_SINGLE_BIT = BIT_ACCESS_INPUT_READ,
         READ_ONLY_SINGLE_HOLDING_BIT = Special_ReadOnlyHoldingRegistersBitAccess,
-        WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE
+        WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE,
+
+        // The Modbus slave's channel list editor's names of the functions a master uses for a
+        // channel it reads and writes (its export to a master's channel list): written and read back.
+        ReadCoils_WriteSingleCoil = COIL_IO_WRITE,
+        ReadCoils_WriteMultipleCoils = COILS_IO_WRITE,
+        ReadHoldingRegisters_WriteSingleRegister = REGISTER_IO_WRITE,
+        ReadHoldingRegisters_WriteMultipleRegister = REGISTERS_IO_WRITE
     }
 }

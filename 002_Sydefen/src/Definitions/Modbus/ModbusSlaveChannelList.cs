@@ -13,9 +13,15 @@ namespace Sydefen.Definitions.Modbus
         /// <summary>Names the editor does not give a new channel.</summary>
         public StringList UnallowedNames { get; set; } = new StringList();
 
+        /// <summary>
+        /// The slave's device (unit) ID, which the channel list editor gives the channels it exports.
+        /// </summary>
+        public byte DeviceId { get; set; } = 1;
+
         public object Clone()
         {
             ModbusSlaveChannelList copy = new ModbusSlaveChannelList();
+            copy.DeviceId = DeviceId;
             foreach (ModbusSlaveChannel channel in Values)
             {
                 copy.Add(Convert.ToString(channel.GetIdentifier()), (ModbusSlaveChannel)channel.Clone());

@@ -248,27 +248,28 @@ namespace Sydefen.Definitions.Modbus
         HB_I_16bit,
 
         // The WAGO PFC (first version) component's codings of the controller's IEC types, which
-        // it encodes and decodes itself: a bool, 8-, 16-, 32- and 64-bit integers and reals (the
-        // plain names as the controller sends them, the DataType names with their words in the
-        // other order, the 64-bit names each in one of the word orders), a character.
+        // it encodes and decodes itself: a bool; 8-bit values; 16- and 32-bit values as sent
+        // (high byte first) and with the bytes in the other order (its DataType names); its
+        // "Int64" names code 32-bit values with the bytes of each word swapped, its "DataType...64"
+        // names 32-bit values with the words swapped; 64-bit values in four orders; a character.
         Bool = BOOLEAN,
         Int8 = 200,
         UInt8,
-        Int16,
-        UInt16,
-        DataTypeInt16,
-        DataTypeUInt16,
-        Int32,
-        UInt32,
-        Real,
-        DataTypeInt32,
-        DataTypeUInt32,
-        DataTypeFloat,
-        LReal,
-        DataTypeInt64,
-        DataTypeUInt64,
-        DataTypeLFloat,
-        Dint64,
+        Int16 = MODBUS_INT16_BA,
+        UInt16 = MODBUS_UINT16_BA,
+        DataTypeInt16 = MODBUS_INT16_DCBA,
+        DataTypeUInt16 = MODBUS_UINT16_DCBA,
+        Int32 = MODBUS_INT32_BA,
+        UInt32 = MODBUS_UINT32_BA,
+        Real = MODBUS_REAL32_BA,
+        DataTypeInt32 = MODBUS_INT32_DCBA,
+        DataTypeUInt32 = MODBUS_UINT32_DCBA,
+        DataTypeFloat = MODBUS_REAL32_DCBA,
+        LReal = MODBUS_REAL32_BADC,
+        DataTypeInt64 = MODBUS_INT32_CDAB,
+        DataTypeUInt64 = MODBUS_UINT32_CDAB,
+        DataTypeLFloat = MODBUS_REAL32_CDAB,
+        Dint64 = 216,
         Uint64,
         ReallReal,
         DlLong,
@@ -283,8 +284,8 @@ namespace Sydefen.Definitions.Modbus
         Char,
         // and the names its channel list editor gives the same codings, by the order the bytes
         // go out in (AB: high byte first): a byte and a signed byte, 16-bit values as sent or
-        // with their bytes swapped, 32-bit values in the four orders (its "Int64" names code
-        // 32-bit values with the bytes of each word swapped), 64-bit values in the four orders.
+        // with their bytes swapped, 32-bit values in the four orders, 64-bit values in the four
+        // orders.
         Byte = UInt8,
         SByte = Int8,
         Int16_AB = Int16,
@@ -314,6 +315,70 @@ namespace Sydefen.Definitions.Modbus
         Double64_AB_CD_EF_GH = ReallReal,
         Double64_BA_DC_FE_HG = LlongLong,
         Double64_GH_EF_CD_AB = DataTypeLlongLong,
-        Double64_HG_FE_DC_BA = LLreal
+        Double64_HG_FE_DC_BA = LLreal,
+
+        // The Modbus slave component's codings (it encodes and decodes them itself): 16-, 32- and
+        // 64-bit values as sent (high byte first: Int16, Int32, Float32, Int64, UInt64, Float64),
+        // with all bytes reversed (_MsbFirst), with the bytes of each word swapped (_LSB_MSB) or
+        // with the words swapped (_MsbFirstWordSwapped); Unix time stamps and date-times; text
+        // of 8-bit characters as sent or with the bytes of each register swapped; strings of 16
+        // and 32 characters.
+        Float32 = MODBUS_REAL32_BA,
+        Float64 = MODBUS_REAL64_BA,
+        Int16_MsbFirst = MODBUS_INT16_DCBA,
+        UInt16_MsbFirst = MODBUS_UINT16_DCBA,
+        Int32_MsbFirst = MODBUS_INT32_DCBA,
+        UInt32_MsbFirst = MODBUS_UINT32_DCBA,
+        Float32_MsbFirst = MODBUS_REAL32_DCBA,
+        Int32_LSB_MSB = MODBUS_INT32_BADC,
+        UInt32_LSB_MSB = MODBUS_UINT32_BADC,
+        Float32_LSB_MSB = MODBUS_REAL32_BADC,
+        Int32_MsbFirstWordSwapped = MODBUS_INT32_CDAB,
+        UInt32_MsbFirstWordSwapped = MODBUS_UINT32_CDAB,
+        Float32_MsbFirstWordSwapped = MODBUS_REAL32_CDAB,
+        Int64_MsbFirst = MODBUS_INT64_DCBA,
+        UInt64_MsbFirst = MODBUS_UINT64_DCBA,
+        Float64_MsbFirst = MODBUS_REAL64_DCBA,
+        Int64_LSB_MSB = MODBUS_INT64_BADC,
+        UInt64_LSB_MSB = MODBUS_UINT64_BADC,
+        Float64_LSB_MSB = MODBUS_REAL64_BADC,
+        Int64_MsbFirstWordSwapped = MODBUS_INT64_CDAB,
+        UInt64_MsbFirstWordSwapped = MODBUS_UINT64_CDAB,
+        Float64_MsbFirstWordSwapped = MODBUS_REAL64_CDAB,
+        Time_utc = MODBUS_UINT32_DCBA_DATE_TIME,
+        Datetime = MODBUS_UINT64_DCBA_DATE_TIME,
+        UInt8Array = String,
+        AsciiChars = StringSw,
+        DT_String16 = 250,
+        DT_String32,
+        // and the names its channel list editor gives them (the byte order by letters, AB: high
+        // byte first).
+        Int32AB_CD = Int32,
+        Int32BA_DC = Int32_LSB_MSB,
+        Int32CD_AB = Int32_MsbFirstWordSwapped,
+        Int32DC_BA = Int32_MsbFirst,
+        UInt32AB_CD = UInt32,
+        UInt32BA_DC = UInt32_LSB_MSB,
+        UInt32CD_AB = UInt32_MsbFirstWordSwapped,
+        UInt32DC_BA = UInt32_MsbFirst,
+        Float32AB_CD = Float32,
+        Float32BA_DC = Float32_LSB_MSB,
+        Float32CD_AB = Float32_MsbFirstWordSwapped,
+        Float32DC_BA = Float32_MsbFirst,
+        Int64AB_CD_EF_GH = Int64,
+        Int64BA_DC_FE_HG = Int64_LSB_MSB,
+        Int64GH_EF_CD_AB = Int64_MsbFirstWordSwapped,
+        Int64HG_FE_DC_BA = Int64_MsbFirst,
+        UInt64AB_CD_EF_GH = UInt64,
+        UInt64BA_DC_FE_HG = UInt64_LSB_MSB,
+        UInt64GH_EF_CD_AB = UInt64_MsbFirstWordSwapped,
+        UInt64HG_FE_DC_BA = UInt64_MsbFirst,
+        Double64AB_CD_EF_GH = Float64,
+        Double64BA_DC_FE_HG = Float64_LSB_MSB,
+        Double64GH_EF_CD_AB = Float64_MsbFirstWordSwapped,
+        Double64HG_FE_DC_BA = Float64_MsbFirst,
+        StringByte_Swapped = AsciiChars,
+        UInt32UnixTimestamp = Time_utc,
+        UInt64DateTime = Datetime
     }
 }

@@ -1,0 +1,92 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.ModbusSlave;
+using Sydefen.ComponentUtils.Modbus;
+using Sydefen.Definitions.Modbus;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The Modbus slave component as the runtime drives it, serving a Modbus TCP master of the
+    /// project's Modbus library on loopback: a value the component receives on a channel is read
+    /// by the master from the channel's holding register, and a register the master writes comes
+    /// out on its channel's point.
+    /// </summary>
+    [TestFixture]
+    public class ModbusSlaveTests
+    {
+        [Test]
+        public void ServesAReceivedValueAndSendsAValueTheMasterWrites()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            RecordingFacade facade = new RecordingFacade();
+            Semaphore connected = new Semaphore(0, 1000);
+            Semaphore setpoint = new Semaphore(0, 1000);
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == "Connected" && Convert.ToString(value) == "True")
+                    connected.Release();
+                if (name == "Setpoint" && Convert.ToString(value) == "77")
+                    setpoint.Release();
+            };
+            ModbusSlaveComponent slave = ComponentRun.Start(new ModbusSlaveComponent(), facade, configure: c =>
+            {
+                ModbusSlaveChannelList channels = new ModbusSlaveChannelList();
+                channels.Add("1", new ModbusSlaveChannel
+                {
+                    ID = 1, Name = "Level", RegisterType = RegisterType.HoldingRegister, AccessType = AccessType.ReadWrite,
+                    Address = 10, Count = 1, ValueType = ModbusValueTypes.UInt16
+                });
+                channels.Add("2", new ModbusSlaveChannel
+                {
+                    ID = 2, Name = "Setpoint", RegisterType = RegisterType.HoldingRegister, AccessType = AccessType.ReadWrite,
+                    Address = 11, Count = 1, ValueType = ModbusValueTypes.UInt16
+                });
+                ComponentRun.Set(c, "Channels", channels);
+                ComponentRun.Set(c, "Connection", new Connection
+                {
+                    ConnectionType = ConnectionTypes.TCPUDP, IpMode = ModbusModesAll.MasterTCP,
+                    TcpUdp_IpAddress = "127.0.0.1", TcpUdp_Port = (ushort)port
+                });
+                ComponentRun.Set(c, "DeviceId", (byte)3);
+                ComponentRun.Set(c, "DriverOnOff", true);
+            });
+            try
+            {
+                slave.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(connected.WaitOne(15000), Is.True, "the slave listens");
+                ComponentRun.Receive(slave, "Level", 4321);
+
+                IPConnection masterConnection = new IPConnection { Ip = "127.0.0.1", Port = port, Mode = ModbusModesAll.TCP, Timeout = 2000 };
+                ModbusMasterNModbus master = ModbusMasterNModbus.GetControl(ModbusModesAll.TCP, masterConnection, out int instanceId, out Guid subscriber);
+                try
+                {
+                    DateTime end = DateTime.Now.AddSeconds(10);
+                    while (!master.Open(out string info) && DateTime.Now < end)
+                        Thread.Sleep(50);
+                    short[] registers = new short[1];
+                    Assert.That(master.ReadHoldingRegisters(3, 10, 1, registers), Is.EqualTo(Result.SUCCESS));
+                    Assert.That(registers[0], Is.EqualTo(4321));
+
+                    Assert.That(master.WriteMultipleRegisters(3, 11, 1, new short[] { 77 }), Is.EqualTo(Result.SUCCESS));
+                    Assert.That(setpoint.WaitOne(15000), Is.True, "register 11 written by the master sent on Setpoint");
+                }
+                finally
+                {
+                    master.Close(subscriber);
+                }
+            }
+            finally
+            {
+                ComponentRun.Stop(slave);
+            }
+        }
+    }
+}
