@@ -18,8 +18,8 @@ using Sydefen.ComponentProvider.Descriptions.Lutron;
 using Sydefen.ComponentProvider.Descriptions.Netatmo;
 using Sydefen.ComponentProvider.Descriptions.SMS;
 using Sydefen.ComponentProvider.Descriptions.Serial;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Tesla;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
@@ -450,13 +450,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterTesla()
         {
             EditorItemsProvider.Singleton.RegisterIcon("TeslaComponent", Images.GetImage("Tesla_16.png"), Images.GetImage("Tesla_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new TeslaComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("TeslaComponent", descriptions.GetPropertyDescriptionBag());
 
             TeslaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region EnOcean

@@ -372,3 +372,14 @@ namespace Sydefen.Definitions.DataPoint.Common { }
 // Imported by the Plaza shading component (helper lighting2), nothing used from them.
 namespace Sydefen.Component.Definitions.Worker { }
 namespace Sydefen.CYTEZA.Datapoint { }
+// Imported by the Tesla component.
+namespace Sydefen.Component.Communication.Common { }
+namespace Sydefen.Component.Definitions.Config { }
+namespace Sydefen.Component.Definitions.Definition { }
+namespace Sydefen.ComponentProvider.InterComponentCommunicationProtokoll { }
+namespace Sydefen.Utils.Information { }
+namespace Sydefen.Utils.Information.ComponentSpecific { }
+namespace Sydefen.Utils.Concurrent { }
+namespace Sydefen.Component.Communication.ComponentHandeling { }
+namespace Sydefen.Component.Communication.ComponentHandeling.EventProcessing { }
+namespace Sydefen.Component.Communication.Service { }

@@ -56,7 +56,7 @@ namespace Sydefen.ComponentProvider.Components.Tesla
                 {
                     result = Convert.ToDouble(value);
 
-                    if (_Property_DistanceUnit == DistanceUnit.kilometer)
+                    if (_Property_DistanceUnit == DistanceUnit.Kilometer)
                     {
                         result *= 1.60934;
                     }

@@ -5,7 +5,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.SharedPropertyCandidate;
 using Sydefen.Definitions.Tesla;
-using Sydefen.SharedPropertyCandidateListTrimmer;
+// (It imported Sydefen.SharedPropertyCandidateListTrimmer, which is the trimmer class of Sydefen.Component, not a namespace.)
 
 namespace Sydefen.ComponentProvider.Components.Tesla
 {

@@ -1,3 +1,4 @@
+using Sydefen.Definitions;
 using Sydefen.Definitions.ValidationRules;
 using Sydefen.Resources.PropertyGroup;
 

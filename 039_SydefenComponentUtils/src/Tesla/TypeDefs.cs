@@ -1,1 +1,1 @@
-namespace Sydefen.ComponentUtils.Tesla{public enum AutoparkCommand{Forward,Reverse,Abort,}public enum TrunkFrunk{Rear,Front,}public enum SunRoofStates{Open,Close,Comfort,Ventilation,Move,Stop}}
+namespace Sydefen.ComponentUtils.Tesla{public enum AutoparkCommand{Forward,Reverse,Abort,PARKNOW_FWD=Forward,PARKNOW_REV=Reverse,CANCEL_PARKNOW=Abort,}public enum TrunkFrunk{Rear,Front,REAR_TRUNK=Rear,FRONT_TRUNK=Front,}public enum SunRoofStates{Open,Close,Comfort,Ventilation,Move,Stop,Vent=Ventilation,Invalid=-1}}
