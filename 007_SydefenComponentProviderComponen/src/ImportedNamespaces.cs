@@ -377,3 +377,14 @@ namespace Sydefen.CYTEZA.Datapoint { }
 namespace Sydefen.OalData.Components { }
 namespace Sydefen.OalData.Components.Base { }
 namespace Sydefen.Component.WagoPfc { }
+// Imported by the Tesla component.
+namespace Sydefen.Component.Communication.Common { }
+namespace Sydefen.Component.Definitions.Config { }
+namespace Sydefen.Component.Definitions.Definition { }
+namespace Sydefen.ComponentProvider.InterComponentCommunicationProtokoll { }
+namespace Sydefen.Utils.Information { }
+namespace Sydefen.Utils.Information.ComponentSpecific { }
+namespace Sydefen.Utils.Concurrent { }
+namespace Sydefen.Component.Communication.ComponentHandeling { }
+namespace Sydefen.Component.Communication.ComponentHandeling.EventProcessing { }
+namespace Sydefen.Component.Communication.Service { }
