@@ -28,9 +28,9 @@ using Sydefen.ComponentProvider.Descriptions.OpcDaXmlClient;
 using Sydefen.ComponentProvider.Descriptions.OpcUaClient;
 using Sydefen.ComponentProvider.Descriptions.PhillipsHue;
 using Sydefen.ComponentProvider.Descriptions.PresenceSimulation;
+using Sydefen.ComponentProvider.Descriptions.SIB;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.QrCode;
-using Sydefen.ComponentProvider.Descriptions.SIB;
 using Sydefen.ComponentProvider.Descriptions.SnmpMibAgent;
 #endif
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapAgent;
@@ -270,14 +270,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SIBComponent", Images.GetImage("Driver SIB_16.png"), Images.GetImage("Driver SIB_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new SIBComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SIBComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SIBPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
