@@ -17,9 +17,7 @@ using Sydefen.ComponentProvider.Descriptions.LightwareModular;
 using Sydefen.ComponentProvider.Descriptions.LightwareMx2;
 using Sydefen.ComponentProvider.Descriptions.Torrito;
 using Sydefen.ComponentProvider.Descriptions.MqttBridge;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.MqttBroker;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Nanoleaf;
 using Sydefen.ComponentProvider.Descriptions.OCPP;
 using Sydefen.ComponentProvider.Descriptions.PJLink;
@@ -275,9 +273,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("ChirpComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ChirpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegisterePjLink()
@@ -412,11 +408,11 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("MqttBrokerComponent", Images.GetImage("Driver_MQTT-Broker_16.png"), Images.GetImage("Driver_MQTT-Broker_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new MqttBrokerComponentPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBrokerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_038_DESCRIPTION
 			MqttBrokerPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
 		}

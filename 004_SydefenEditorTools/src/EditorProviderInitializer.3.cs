@@ -13,9 +13,9 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.FidelioRoomInfo;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.FrogBlue;
-    using Sydefen.ComponentProvider.Descriptions.Homematic;
     using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
 #endif
+    using Sydefen.ComponentProvider.Descriptions.Homematic;
     using Sydefen.ComponentProvider.Descriptions.Keba;
     using Sydefen.ComponentProvider.Descriptions.Loxone;
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
@@ -75,13 +75,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterHomematic()
         {
             EditorItemsProvider.Singleton.RegisterIcon("HomematicComponent", Images.GetImage("Driver_HomeMatic_16.png"), Images.GetImage("Driver_Honeywell-MBSecure_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new HomematicComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("HomematicComponent", propertyDescription.GetPropertyDescriptionBag());
 
             HomematicPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -463,9 +461,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("SaltoComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SaltoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

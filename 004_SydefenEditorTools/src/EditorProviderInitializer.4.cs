@@ -3,9 +3,7 @@ using Sydefen.ComponentProvider.Descriptions;
 using Sydefen.ComponentProvider.Descriptions.EnOcean;
 #endif
 using Sydefen.ComponentProvider.Descriptions.EspaMaster;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EspaXHost;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Gardena;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.GlobalCache;
@@ -64,7 +62,6 @@ namespace Sydefen.Editor.Tools
             EditorItemsProvider.Singleton.RegisterIcon("EspaXHostComponent",Images.GetImage("Driver_ESPA-X_16.png"),Images.GetImage("Driver_ESPA-X_48.png"));
             // The description object is held through its TypePropertyDescriptions base type, so
             // the registration below depends only on the base members.
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new EspaXHostComponentPropertyDescriptions();
             // Descriptions must be initialised before the bag is read on the next line, or the bag
             // would be taken from an object that has not yet built its entries.
@@ -75,7 +72,6 @@ namespace Sydefen.Editor.Tools
             // registered. Keep this order when adding drivers, so the editors come after the
             // properties they belong to.
             EspaXHostPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Netatmo
@@ -341,9 +337,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EspaMasterComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             EspaMasterPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region LookUpEditorOrg

@@ -14,8 +14,8 @@ using Sydefen.ComponentProvider.Descriptions.DBLogger;
 using Sydefen.ComponentProvider.Descriptions.DoorPhoneKit;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EnergyCounter;
-using Sydefen.ComponentProvider.Descriptions.EspaSlave;
 #endif
+using Sydefen.ComponentProvider.Descriptions.EspaSlave;
 using Sydefen.ComponentProvider.Descriptions.eKey;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Fidelio;
@@ -36,10 +36,8 @@ using Sydefen.ComponentProvider.Descriptions.PrayTimer;
 using Sydefen.ComponentProvider.Descriptions.PushNotificationSender;
 #endif
 using Sydefen.ComponentProvider.Descriptions.ServerChecker;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SnmpManager;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapReceiver;
-#endif
 using Sydefen.ComponentProvider.Descriptions.SpNetLogger;
 using Sydefen.ComponentProvider.Descriptions.StartProgram;
 using Sydefen.ComponentProvider.Descriptions.ZigbeeLightLink;
@@ -167,7 +165,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Driver_ESPA444_Slave_16.png"),
                 Images.GetImage("Driver_ESPA444_Slave_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new EspaSlaveComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -175,7 +172,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             EspaSlavePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -470,7 +466,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SNMP-Receiver_16.png"),
                 Images.GetImage("SNMP-Receiver_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new SnmpTrapReceiverComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -478,7 +473,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             SnmpTrapReceiverPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -491,7 +485,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SNMP-Manager_16.png"),
                 Images.GetImage("SNMP-Manager_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new SnmpManagerComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -499,7 +492,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             SnmpManagerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "DBLoggerComponent".

@@ -31,8 +31,8 @@ using Sydefen.ComponentProvider.Descriptions.PresenceSimulation;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.QrCode;
 using Sydefen.ComponentProvider.Descriptions.SIB;
-using Sydefen.ComponentProvider.Descriptions.SnmpMibAgent;
 #endif
+using Sydefen.ComponentProvider.Descriptions.SnmpMibAgent;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapAgent;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
@@ -226,9 +226,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SnmpTrapAgentComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SnmpTrapAgentPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -238,14 +236,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SnmpMibAgentComponent", Images.GetImage("SNMP-MIBAgent_16.png"), Images.GetImage("SNMP-MIBAgent_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new SnmpMibAgentComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SnmpMibAgentComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SnmpMibAgentPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -49,3 +49,8 @@ namespace Sydefen.Utils.IotClient { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.CYTEZA { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MQTT { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.TinyDataBase { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.BasicPropertyEditor { internal static class NamespaceMarker { } }
+namespace Sydefen.UI.Snmp.TrapVariableViewer { internal static class NamespaceMarker { } }
+namespace Sydefen.CYTEZA.Address { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentBase { internal static class NamespaceMarker { } }
+namespace Sydefen.Tools.EntityCounter.Definitions { internal static class NamespaceMarker { } }

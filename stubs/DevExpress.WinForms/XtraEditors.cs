@@ -724,6 +724,19 @@ namespace DevExpress.XtraEditors
     /// <summary>Two panels with a splitter between them.</summary>
     public class SplitContainerControl : SplitContainer
     {
+        private readonly SplitGroupPanel _Panel1 = new SplitGroupPanel { Dock = DockStyle.Fill };
+        private readonly SplitGroupPanel _Panel2 = new SplitGroupPanel { Dock = DockStyle.Fill };
+
+        public SplitContainerControl()
+        {
+            base.Panel1.Controls.Add(_Panel1);
+            base.Panel2.Controls.Add(_Panel2);
+        }
+
+        /// <summary>The panels the caller fills; each fills its side of the splitter.</summary>
+        public new SplitGroupPanel Panel1 => _Panel1;
+        public new SplitGroupPanel Panel2 => _Panel2;
+
         public SplitFixedPanel FixedPanel
         {
             get => (SplitFixedPanel)(int)base.FixedPanel;
@@ -737,6 +750,13 @@ namespace DevExpress.XtraEditors
             get => Orientation == Orientation.Vertical;
             set => Orientation = value ? Orientation.Vertical : Orientation.Horizontal;
         }
+    }
+
+    /// <summary>One side of a SplitContainerControl.</summary>
+    public class SplitGroupPanel : Panel, ISupportInitialize
+    {
+        public void BeginInit() { }
+        public void EndInit() { }
     }
 
     public class ProgressBarControl : ProgressBar

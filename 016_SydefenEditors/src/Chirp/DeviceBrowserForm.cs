@@ -82,8 +82,7 @@ namespace Sydefen.Editors.Chirp
 
             var oldDevices = new List<string>();
 
-            // Both responses and the token are passed by ref and reused across iterations, so each
-            // call starts with whatever the previous call left in them.
+            // Both responses and the token are declared once; each call overwrites them (out).
             ApplicationsResponse applicationsResponse = null;
             DevicesResponse devicesResponse = null;
 
@@ -108,7 +107,7 @@ namespace Sydefen.Editors.Chirp
                         // An organization node is appended for every entry in the response, even
                         // when its combined key was already in _OrganizationList.
                         var orgNode = treeList1.AppendNode(new object[] { combinedNameId, null }, -1);
-                        if (Chirp.GetApplications(ref token, organization.Id, ref applicationsResponse, ref statusCode))
+                        if (Chirp.GetApplications(out token, organization.Id, out applicationsResponse, out statusCode))
                         {
                             if (applicationsResponse != null)
                             {
@@ -130,7 +129,7 @@ namespace Sydefen.Editors.Chirp
                                     // already existed.
                                     var treeViewData = treeList1.AppendNode(new object[] { applicationCombinedNameId, null }, orgNode);
 
-                                    if (Chirp.GetDevices(ref token, application.Id, ref devicesResponse, ref statusCode))
+                                    if (Chirp.GetDevices(out token, application.Id, out devicesResponse, out statusCode))
                                     {
                                         if (devicesResponse != null)
                                         {

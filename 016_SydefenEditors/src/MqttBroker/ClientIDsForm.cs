@@ -179,7 +179,7 @@ namespace Sydefen.Editors.MqttBroker
                 // Commits a pending cell edit first, so the generated name is checked against the
                 // committed names and the focused node's value is current.
                 treeList1.PostEditor();
-                string kn = Sydefen.Editors.MqttBroker.EditorUtils.GenerateChannelName(
+                string kn = Sydefen.Editors.EditorUtils.GenerateChannelName(
                   treeList1,
                   tcName.AbsoluteIndex, 
                   "", // Suchstring

@@ -25,6 +25,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.Salto;
 
 using Sydefen.ComponentUtils.Salto;
+using GetInfoResponse = Sydefen.ComponentUtils.Salto.GetInfoResponse;
 using Sydefen.CYTEZA.Address;
 
 using Sydefen.Tools.EntityCounter.Definitions;

@@ -8,6 +8,8 @@ using DevExpress.XtraEditors.Controls;
 using Sydefen.Definitions.Snmp;
 using Sydefen.Utils;
 using Dart.Snmp;
+using IDs = Sydefen.Definitions.IDs;
+using SnmpTrapReceiver = Sydefen.Definitions.SnmpTrapReceiver;
 
 namespace Sydefen.Editors.Snmp
 {

@@ -15,6 +15,8 @@ using Dart.Snmp;
 using DevExpress.XtraEditors.Repository;
 using Sydefen.Editors.SnmpCommon;
 using SnmpVersion = Sydefen.Definitions.Snmp.SnmpVersion;
+using PrivacyProtocol = Sydefen.Definitions.Snmp.PrivacyProtocol;
+using AuthenticationProtocol = Sydefen.Definitions.Snmp.AuthenticationProtocol;
 
 namespace Sydefen.Editors.Snmp
 {

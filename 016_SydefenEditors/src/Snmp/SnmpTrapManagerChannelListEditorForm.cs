@@ -16,6 +16,7 @@ using Sydefen.Utils;
 using Sydefen.Definitions;
 using Sydefen.Utils.Sorting;
 using Sydefen.Definitions.SnmpTrapReceiver;
+using TrapTypes = Sydefen.Definitions.SnmpTrapReceiver.TrapTypes;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Sydefen.Definitions.IDs;

@@ -21,6 +21,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Snmp;
+using Access = Sydefen.Definitions.Snmp.Access;
 using Sydefen.Resources;
 using Sydefen.Utils;
 

@@ -21,7 +21,6 @@ using Sydefen.Definitions.Snmp;
 using Sydefen.Editors.Common;
 using Sydefen.Editors.Properties;
 using Sydefen.Editors.SnmpCommon;
-using Sydefen.Editors.Utils;
 using Sydefen.Resources;
 using Sydefen.Utils;
 

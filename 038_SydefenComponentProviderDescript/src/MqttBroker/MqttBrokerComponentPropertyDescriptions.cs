@@ -90,7 +90,7 @@ namespace Sydefen.ComponentProvider.Descriptions.MqttBroker
                 "MaxMessagesPerHour",
                 PDRes.GetPropertyName("MqttBroker.MaxMessagesPerHour"),
                 PDRes.GetPropertyDescription("MqttBroker.MaxMessagesPerHour"),
-                default,
+                default(DisplayMode),
                 new IntegerRangeValidationRule(
                     MiscValues.MaxMessagesPerHour_Min,
                     MiscValues.MaxMessagesPerHour_Max
@@ -104,7 +104,7 @@ namespace Sydefen.ComponentProvider.Descriptions.MqttBroker
                 "MaxNumberOfTopics",
                 PDRes.GetPropertyName("MqttBroker.MaxNumberOfTopics"),
                 PDRes.GetPropertyDescription("MqttBroker.MaxNumberOfTopics"),
-                default,
+                default(DisplayMode),
                 new IntegerRangeValidationRule(
                     MiscValues.MaxNumberOfTopics_Min,
                     MiscValues.MaxNumberOfTopics_Max
@@ -128,7 +128,7 @@ namespace Sydefen.ComponentProvider.Descriptions.MqttBroker
                 "ValuesPerTopic",
                 PDRes.GetPropertyName("MqttBroker.ValuesPerTopic"),
                 PDRes.GetPropertyDescription("MqttBroker.ValuesPerTopic"),
-                default,
+                default(DisplayMode),
                 new IntegerRangeValidationRule(
                     10,
                     10000

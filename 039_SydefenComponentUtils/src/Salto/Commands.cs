@@ -37,6 +37,28 @@ namespace Sydefen.ComponentUtils.Salto
 
         [Description("SaltoDBUserList.Read")]
         UsersRead = 9,
+
+        // the names the entity editor reads the lists by (same command texts)
+        [Description("SaltoDBDoorList.Read")]
+        ReadEntities_Doors = DoorListRead,
+
+        [Description("SaltoDBLockerList.Read")]
+        ReadEntities_Lockers = LockerListRead,
+
+        [Description("SaltoDBHotelRoomList.Read")]
+        ReadEntities_Rooms = HotelRoomListRead,
+
+        [Description("SaltoDBHotelSuiteList.Read")]
+        ReadEntities_Suites = HotelSuiteListRead,
+
+        [Description("SaltoDBZoneList.Read")]
+        ReadEntities_Zones = ZoneListRead,
+
+        [Description("SaltoDBLocationList.Read")]
+        ReadEntities_Locations = LocationListRead,
+
+        [Description("SaltoDBfunctionList.Read")]
+        ReadEntities_Functions = FunctionListRead,
     }
 
     /// <summary>

@@ -289,6 +289,24 @@ namespace Sydefen.ComponentUtils.Salto
             return en.ToString();
         }
 
+        /// <summary>
+        /// Reads a list as SendCommand_ReadEntities does, giving the entries of type T (the list's entry
+        /// type) by their ID.
+        /// </summary>
+        public bool SendCommand_ReadEntities<T>(Commands cmd, out Dictionary<string, T> entities, out string error)
+        {
+            bool ret = SendCommand_ReadEntities(cmd, out Dictionary<string, object> all, out error);
+            entities = new Dictionary<string, T>();
+            foreach (KeyValuePair<string, object> entry in all)
+            {
+                if (entry.Value is T value)
+                {
+                    entities.Add(entry.Key, value);
+                }
+            }
+            return ret;
+        }
+
         public bool SendCommand_ReadEntities(Commands cmd, out Dictionary<string, object> entities, out string error)
         {
             entities = new Dictionary<string, object>();

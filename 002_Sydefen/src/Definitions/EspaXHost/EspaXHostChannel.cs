@@ -114,6 +114,17 @@ namespace Sydefen.Definitions.EspaXHost
         }
 
         /// <summary>
+        /// A copy of the settings with its shared property ID; the running process is not copied.
+        /// </summary>
+        public object Clone()
+        {
+            EspaXHostChannel clone = new EspaXHostChannel();
+            clone.CopyFrom(this);
+            clone.SetSPID(GetSPID());
+            return clone;
+        }
+
+        /// <summary>
         /// The channel's shared properties are made by the component.
         /// </summary>
         public override Type GetTypeSending()

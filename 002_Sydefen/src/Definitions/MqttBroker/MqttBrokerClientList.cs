@@ -1,4 +1,5 @@
 using System;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.MqttBroker
@@ -9,5 +10,9 @@ namespace Sydefen.Definitions.MqttBroker
     [Serializable]
     public class MqttBrokerClientList : SharedPropertyCandidateDictionary<MqttBrokerClient>
     {
+        /// <summary>
+        /// Names the editor must not give to an entry (names of the component's other properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
     }
 }

@@ -9,7 +9,7 @@ namespace Sydefen.Definitions.Salto
     /// in milliseconds.
     /// </summary>
     [Serializable]
-    public class ConnectionConfig
+    public class ConnectionConfig : ICloneable
     {
         public string ShipServerIp { get; set; } = "";
 
@@ -28,5 +28,10 @@ namespace Sydefen.Definitions.Salto
         public bool EnableEventStream { get; set; }
 
         public uint Timeout { get; set; } = 5000;
+
+        public object Clone()
+        {
+            return MemberwiseClone();
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Salto
@@ -15,5 +16,10 @@ namespace Sydefen.Definitions.Salto
         /// </summary>
         [NonSerialized]
         public ConnectionConfig _Connection;
+
+        /// <summary>
+        /// Names the editor must not give to an entry (names of the component's other properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
     }
 }

@@ -15,6 +15,12 @@ namespace Sydefen.Definitions.Snmp
         NotifyReadWrite,
         NotAccessible,
         readWrite = ReadWrite,
-        NotAccesible = NotAccessible
+        NotAccesible = NotAccessible,
+        // the names the MIB node editor shows
+        ReadOnly = Read,
+        ReportOnly = NotifyOnly,
+        Uninitialized = NotAccessible + 1,
+        WriteOnly,
+        ReadWriteCreate
     }
 }

@@ -14,6 +14,7 @@ namespace Sydefen.Definitions.Snmp
         SHA512,
         // the Dart implementations' names
         Md5 = MD5,
-        Sha = SHA1
+        Sha = SHA1,
+        SHA = SHA1
     }
 }

@@ -18,6 +18,10 @@ namespace Sydefen.Definitions.Snmp
         Aes256 = AES256,
         DesProtocol = DES,
         AesExtended = AES256 + 1,
-        Unknown
+        Unknown,
+        // the trap editors' names
+        Des = DES,
+        TripleDES = _3DES,
+        TripleDes = _3DES
     }
 }

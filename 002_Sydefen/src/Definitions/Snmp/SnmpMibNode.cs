@@ -27,6 +27,30 @@ namespace Sydefen.Definitions.Snmp
         public string Name { get; set; } = "";
 
         /// <summary>
+        /// The last number of the OID (the node's number under its parent), as text.
+        /// </summary>
+        public string ObjectSubId { get; set; } = "";
+
+        public string Description { get; set; } = "";
+
+        /// <summary>
+        /// The MIB module the node comes from.
+        /// </summary>
+        public string Module { get; set; } = "";
+
+        /// <summary>
+        /// The SYNTAX clause of the node as the MIB states it.
+        /// </summary>
+        public string Syntax { get; set; } = "";
+
+        /// <summary>
+        /// Seconds between two reads of the node by the manager.
+        /// </summary>
+        public int RequestIntervall { get; set; } = 60;
+
+        public bool IsTable { get; set; }
+
+        /// <summary>
         /// Full name (MIB module and path); the shared property of the node is named after it.
         /// </summary>
         public string Fqn { get; set; } = "";
@@ -135,6 +159,12 @@ namespace Sydefen.Definitions.Snmp
                 return;
             }
             ObjectId = other.ObjectId;
+            ObjectSubId = other.ObjectSubId;
+            Description = other.Description;
+            Module = other.Module;
+            Syntax = other.Syntax;
+            RequestIntervall = other.RequestIntervall;
+            IsTable = other.IsTable;
             Type = other.Type;
             ObjectType = other.ObjectType;
             Access = other.Access;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Snmp
@@ -22,5 +23,10 @@ namespace Sydefen.Definitions.Snmp
         /// The SNMP version the nodes are read with.
         /// </summary>
         public SnmpVersion Version { get; set; }
+
+        /// <summary>
+        /// Names the editor must not give to a node (names of the component's other properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
     }
 }

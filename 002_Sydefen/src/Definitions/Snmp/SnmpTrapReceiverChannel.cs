@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
@@ -38,6 +39,35 @@ namespace Sydefen.Definitions.Snmp
         public string V23ObjectId { get; set; } = "";
 
         public int NumberOfValues { get; set; } = 1;
+
+        /// <summary>
+        /// The names of the objects (values) a v2c/v3 notification carries, as the MIB lists them.
+        /// </summary>
+        public List<string> Objects { get; set; } = new List<string>();
+
+        /// <summary>
+        /// The object names of a text as the editor shows them (separated by commas).
+        /// </summary>
+        public List<string> GetObjectsList(string objects)
+        {
+            List<string> list = new List<string>();
+            foreach (string name in (objects ?? "").Split(','))
+            {
+                if (name.Trim().Length > 0)
+                {
+                    list.Add(name.Trim());
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The object names as one text, separated by commas.
+        /// </summary>
+        public string GetObjectsString(List<string> objects)
+        {
+            return objects == null ? "" : string.Join(",", objects);
+        }
 
         public SnmpValueTypes Type { get; set; } = SnmpValueTypes.String;
 
@@ -105,6 +135,7 @@ namespace Sydefen.Definitions.Snmp
             V1TrapNumber = other.V1TrapNumber;
             V23ObjectId = other.V23ObjectId;
             NumberOfValues = other.NumberOfValues;
+            Objects = new List<string>(other.Objects ?? new List<string>());
             Type = other.Type;
             Version = other.Version;
         }

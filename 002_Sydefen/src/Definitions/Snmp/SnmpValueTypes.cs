@@ -63,6 +63,17 @@ namespace Sydefen.Definitions.Snmp
         ListOfProperties = 200,
         // The trap receiver's names of 64-bit kinds.
         Integer64 = 201,
-        Unsigned64 = UnsignedInteger64
+        Unsigned64 = UnsignedInteger64,
+        // The MIB node editors' names, a node that only holds others (Container) and a module's
+        // identity node.
+        Bool = Boolean,
+        Double = Float,
+        Int32 = SignedInteger32,
+        UInt32 = UnsignedInteger32,
+        Uint32 = UnsignedInteger32,
+        Uint64 = UnsignedInteger64,
+        Int64 = Integer64,
+        Container = 202,
+        ModuleIdentity = 203
     }
 }

@@ -8,6 +8,10 @@ namespace Sydefen.Definitions.SnmpTrapReceiver
     {
         Generic,
         Specific,
-        OID
+        OID,
+        // the names the MIB import gives them
+        V1Standard = Generic,
+        V1Specific = Specific,
+        V2V3Notification = OID
     }
 }
