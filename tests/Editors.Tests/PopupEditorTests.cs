@@ -1,0 +1,57 @@
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraVerticalGrid.Rows;
+using NUnit.Framework;
+using Selvevel.Core.TestSupport;
+using Sydefen.Definitions.Snmp;
+using Sydefen.Editors;
+using Sydefen.Editors.SnmpCommon;
+
+namespace Editors.Tests
+{
+    /// <summary>
+    /// Editors whose cell drops down a user control: the control shows the cell's value, and what it holds when
+    /// its OK closes the drop-down goes back into the property's row.
+    /// </summary>
+    [TestFixture]
+    [IntegrationTest]
+    public class PopupEditorTests
+    {
+        [OneTimeSetUp]
+        public void RegisterProperties()
+        {
+            // As the SNMP MIB agent's property descriptions register its identity editor.
+            EditorsProvider.Singleton.RegisterEditorDescriptor("SnmpMibAgentComponent.Identity", typeof(SnmpIdentityEditorDescriptor));
+        }
+
+        [Test]
+        public void SnmpIdentityEditor_TheDropDownsEditsArePostedAsANewIdentity_TheOldOneStaysAsItWas()
+        {
+            MibModuleIdentity identity = new MibModuleIdentity { name = "SYDEFEN-MIB", organization = "Plant", objectId = "1.3.6.1.4.1.99" };
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                EditorRow row = pg.Add("SnmpMibAgentComponent", "Identity", typeof(MibModuleIdentity), identity);
+                PopupContainerEdit cell = (PopupContainerEdit)pg.Open(row);
+
+                cell.ShowPopup();
+                Application.DoEvents();
+                SnmpIdentityUserControl control = ((RepositoryItemPopupContainerEdit)cell.Properties).PopupControl.Controls.OfType<SnmpIdentityUserControl>().Single();
+                TextEdit name = (TextEdit)control.Controls.Find("textBox_Name", true).Single();
+                Assert.AreEqual("SYDEFEN-MIB", name.Text, "the drop-down shows the cell's identity");
+
+                name.Text = "PLANT-MIB";
+                ((SimpleButton)control.Controls.Find("button_OK", true).Single()).PerformClick();
+                Application.DoEvents();
+
+                MibModuleIdentity posted = (MibModuleIdentity)row.Properties.Value;
+                Assert.AreEqual("PLANT-MIB", posted.name);
+                Assert.AreEqual("Plant", posted.organization);
+                Assert.AreEqual("1.3.6.1.4.1.99", posted.objectId);
+                Assert.AreSame(posted, pg.Posted);
+                Assert.AreEqual("SYDEFEN-MIB", identity.name, "the property's old value is not changed in place");
+            }
+        }
+    }
+}
