@@ -26,8 +26,9 @@ using System.Threading.Tasks;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
-    public class OCPPComponent : SydefenComponent, IDataConfigAccess, IDataStoreAccess
+    public partial class OCPPComponent : SydefenComponent, IDataConfigAccess, IDataStoreAccess
     {
+#if REPEATED_DEFINITIONS // declared in OCPPComponent.cs
         public OCPPChannelList _Property_Channels { get; set; }
         private OCPPLocalControllerWrapper _ocpp;
         private volatile bool ChargePointRefreshTaskRunning;
@@ -35,6 +36,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
         private CalendarOutputList _UserListForCalendarEditor;
         private Dictionary<string, Dictionary<int, int>> ChargeBridgeSubscriptions;
         private ConcurrentQueue<KeyValuePair<OCPPChannel, int>> ChargePointRefreshQueue;
+#endif
 
         private void SPHandler_ChargePointBridge(object value, DateTime timestamp, SharedProperty sharedProperty)
         {

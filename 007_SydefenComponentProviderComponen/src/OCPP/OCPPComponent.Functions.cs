@@ -10,6 +10,7 @@ using Sydefen.Definitions.ChargeStationBridge;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.OCPP;
 using Sydefen.Definitions.OCPP.Messages.Core;
+using TransactionData = Sydefen.Definitions.OCPP.TransactionData;
 using Sydefen.Utils;
 using System;
 using System.Collections.Generic;

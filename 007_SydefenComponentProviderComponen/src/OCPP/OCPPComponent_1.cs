@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
+using Sydefen.Component.Definitions;
 using Sydefen.Definitions.ChargeStationBridge;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.HGS;

@@ -4034,8 +4034,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.VoltageInstant,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Voltage,
 						Phase = SampledValuePhase.L1N,
 						Unit = SampledValueUnit.V,
 						Value = ((double)measurements.VoltageL1).ToString(usCulture)
@@ -4046,8 +4046,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.VoltageInstant,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Voltage,
 						Phase = SampledValuePhase.L2N,
 						Unit = SampledValueUnit.V,
 						Value = ((double)measurements.VoltageL2).ToString(usCulture)
@@ -4058,8 +4058,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.VoltageInstant,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Voltage,
 						Phase = SampledValuePhase.L3N,
 						Unit = SampledValueUnit.V,
 						Value = ((double)measurements.VoltageL3).ToString(usCulture)
@@ -4071,9 +4071,9 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 					val.SampledValue.Add(new SampledValue
 					{
 						Location = SampledValueLocation.EV,
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.VoltageInstant,
-						Phase = SampledValuePhase.None,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Voltage,
+						Phase = null,
 						Unit = SampledValueUnit.V,
 						Value = ((double)measurements.VoltageDC).ToString(usCulture)
 					}
@@ -4086,8 +4086,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.CurrentImport,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Current_Import,
 						Phase = SampledValuePhase.L1,
 						Unit = SampledValueUnit.A,
 						Value = ((double)measurements.CurrentL1).ToString(usCulture)
@@ -4098,8 +4098,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.CurrentImport,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Current_Import,
 						Phase = SampledValuePhase.L2,
 						Unit = SampledValueUnit.A,
 						Value = ((double)measurements.CurrentL2).ToString(usCulture)
@@ -4110,8 +4110,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.CurrentImport,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Current_Import,
 						Phase = SampledValuePhase.L3,
 						Unit = SampledValueUnit.A,
 						Value = ((double)measurements.CurrentL3).ToString(usCulture)
@@ -4125,8 +4125,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.PowerActiveImport,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Power_Active_Import,
 						Phase = SampledValuePhase.L1,
 						Unit = SampledValueUnit.W,
 						Value = ((double)measurements.PowerL1).ToString(usCulture)
@@ -4137,8 +4137,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.PowerActiveImport,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Power_Active_Import,
 						Phase = SampledValuePhase.L2,
 						Unit = SampledValueUnit.W,
 						Value = ((double)measurements.PowerL2).ToString(usCulture)
@@ -4149,8 +4149,8 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.PowerActiveImport,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Power_Active_Import,
 						Phase = SampledValuePhase.L3,
 						Unit = SampledValueUnit.W,
 						Value = ((double)measurements.PowerL3).ToString(usCulture)
@@ -4161,9 +4161,9 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.PowerActiveImport,
-						Phase = SampledValuePhase.None,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Power_Active_Import,
+						Phase = null,
 						Unit = SampledValueUnit.W,
 						Value = ((double)measurements.PowerTotal).ToString(usCulture)
 					}
@@ -4174,9 +4174,9 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 					val.SampledValue.Add(new SampledValue
 					{
 						Location = SampledValueLocation.EV,
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.PowerActiveImport,
-						Phase = SampledValuePhase.None,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Power_Active_Import,
+						Phase = null,
 						Unit = SampledValueUnit.W,
 						Value = ((double)measurements.PowerDC).ToString(usCulture)
 					}
@@ -4189,9 +4189,9 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				{
 					val.SampledValue.Add(new SampledValue
 					{
-						Context = SampledValueContext.SamplePeriodic,
-						Measurand = SampledValueMeasurand.EnergyActiveImportRegister,
-						Phase = SampledValuePhase.None,
+						Context = SampledValueContext.Sample_Periodic,
+						Measurand = SampledValueMeasurand.Energy_Active_Import_Register,
+						Phase = null,
 						Unit = SampledValueUnit.Wh,
 						Value = ((double)measurements.EnergyInSession).ToString(usCulture)
 					}
@@ -4461,11 +4461,11 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 		private void _ocpp_OnTransmission(TransmissionEventArgs Args)
 		{
 			var c = Args.WasAwaited ? "*" : "";
-			if (Args.Direction == MessageDirection.IncomingToClient)
+			if (Args.Direction == MessageDirection.FromBackend)
 			{
 				c += "FROM BACKEND <<-- ";
 			}
-			if (Args.Direction == MessageDirection.OutgoingFromClient)
+			if (Args.Direction == MessageDirection.ToBackend)
 			{
 				c += "TO BACKEND -->> ";
 			}
@@ -4482,7 +4482,7 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 			PrintMessageToDebugSp(Args.message, !Args.verbose, Args.verbose);
 		}
 
-		private void _ocpp_OnConnection(ConnectionEventArgs Args)
+		private void _ocpp_OnConnection(Sydefen.ComponentUtils.OcppClient.ConnectionEventArgs Args)
 		{
 			PrintMessageToDebugSp("OCPP Connection changed -> " + Args.Connected.ToString());
 			_spOutConnectionState?.SendValue(Args.Connected);
@@ -4663,7 +4663,7 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 		List<ModbusChannel> ModbusChannels = new List<ModbusChannel>();
 		Dictionary<string, ModbusChannel> ModbusChannelsByName = new Dictionary<string, ModbusChannel>();
 		Dictionary<int, ModbusChannel> ChannelIdToModbusChannelMap = new Dictionary<int, ModbusChannel>();
-		Dictionary<int, Channel> ChannelIdToChannelMap = new Dictionary<int, Channel>();
+		Dictionary<long, Channel> ChannelIdToChannelMap = new Dictionary<long, Channel>();
 
 		Dictionary<byte, Dictionary<ModbusFunction, FunctionSpecificBlockInformation>> ReadBlocks = new Dictionary<byte, Dictionary<ModbusFunction, FunctionSpecificBlockInformation>>();
 
@@ -4690,7 +4690,7 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 
 		private Dictionary<int, Channel> Rootchannels = new Dictionary<int, Channel>();
 
-		private Dictionary<int, int> _ChannelToConnectorMap = new Dictionary<int, int>();
+		private Dictionary<long, int> _ChannelToConnectorMap = new Dictionary<long, int>();
 		private Dictionary<int, int> RootIdsToConnectorIds = new Dictionary<int, int>();
 		private Dictionary<int, int> ConnectorIdsToRootIds = new Dictionary<int, int>();
 		/// <summary>
