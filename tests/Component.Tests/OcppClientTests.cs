@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.OcppClient;
+using Sydefen.ComponentUtils.OCPP;
+using Sydefen.ComponentUtils.OCPP.V16.Core;
+using Sydefen.Definitions.OCPP;
+using Sydefen.Definitions.OcppClient;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The OCPP client component (a charge point) as the runtime drives it, without its Modbus
+    /// charger, against the OCPP local controller on loopback playing the central system: it
+    /// connects, takes a new heartbeat interval, refuses one that is no number and reports the
+    /// interval it took when asked for its configuration.
+    /// </summary>
+    [TestFixture]
+    public class OcppClientTests
+    {
+        [Test]
+        public void ChargePointTakesTheHeartbeatIntervalTheCentralSystemSets()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-4711", HeartbeatInterval = 300 };
+            OCPPLocalControllerWrapper centralSystem = new OCPPLocalControllerWrapper(
+                new Sydefen.Definitions.OCPP.ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 },
+                new List<OCPPChannel> { station });
+            ManualResetEventSlim connected = new ManualResetEventSlim();
+            ChargePoint chargePoint = null;
+            centralSystem.OnConnection += args =>
+            {
+                if (args.Connection.channel != null && args.Connection.channel.Connected)
+                {
+                    chargePoint = args.Connection;
+                    connected.Set();
+                }
+            };
+            Assert.That(centralSystem.Init(out string initError), Is.True, initError);
+
+            RecordingFacade facade = new RecordingFacade();
+            OcppClientComponent client = ComponentRun.Start(new OcppClientComponent(), facade, configure: c =>
+            {
+                ComponentRun.Set(c, "UseModbus", false);
+                ComponentRun.Set(c, "StationId", "CP-4711");
+                ComponentRun.Set(c, "OcppConnection", new OcppConnectionConfig { BackendIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "ocpp", Timeout = 10 });
+            });
+            try
+            {
+                client.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(connected.Wait(TimeSpan.FromSeconds(30)), Is.True, "the charge point did not connect");
+
+                Assert.That(centralSystem.ChangeConfiguration(chargePoint, "HeartbeatInterval", "77", out ChangeConfigurationResponse accepted, out string info), Is.True, info);
+                Assert.That(accepted.Status, Is.EqualTo(ChangeConfigurationResponseStatus.Accepted));
+
+                centralSystem.ChangeConfiguration(chargePoint, "HeartbeatInterval", "often", out ChangeConfigurationResponse refused, out info);
+                Assert.That(refused.Status, Is.EqualTo(ChangeConfigurationResponseStatus.Rejected));
+
+                Assert.That(centralSystem.GetConfiguration(chargePoint, new List<string> { "HeartbeatInterval", "NoSuchKey" }, out GetConfigurationResponse configuration, out info), Is.True, info);
+                Assert.That(configuration.ConfigurationKey.Single(k => k.Key == "HeartbeatInterval").Value, Is.EqualTo("77"));
+                Assert.That(configuration.UnknownKey, Is.EqualTo(new[] { "NoSuchKey" }));
+            }
+            finally
+            {
+                ComponentRun.Stop(client);
+                centralSystem.Close();
+            }
+        }
+    }
+}
