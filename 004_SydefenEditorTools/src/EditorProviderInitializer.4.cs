@@ -7,9 +7,7 @@ using Sydefen.ComponentProvider.Descriptions.EspaMaster;
 using Sydefen.ComponentProvider.Descriptions.EspaXHost;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Gardena;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.GlobalCache;
-#endif
 using Sydefen.ComponentProvider.Descriptions.HttpListener;
 using Sydefen.ComponentProvider.Descriptions.Husqvarna;
 #if UNBUILT_038_DESCRIPTION
@@ -123,13 +121,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterGlobalCache()
         {
             EditorItemsProvider.Singleton.RegisterIcon("GlobalCacheComponent", Images.GetImage("Driver_GlobalCache_16.png"), Images.GetImage("Driver_GlobalCache_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new GlobalCacheComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("GlobalCacheComponent", descriptions.GetPropertyDescriptionBag());
 
             GlobalCachePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Veldaza

@@ -546,7 +546,7 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                         {
                             if (this._GlobalCache != null)
                             {
-                                if (_GlobalCache.SendSerial(connector, value.ToString(), ref resultInfo, ref resultCode))
+                                if (_GlobalCache.SendSerial(connector, value.ToString(), out resultInfo, out resultCode))
                                 {
                                     string msg = "Sucessfully sent serial message " + value.ToString() + " to connector " + connector.Name + ": " + resultInfo;
                                     PrintMessageToDebugSp(msg, false);
@@ -591,7 +591,7 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                                     toSend += "\r";
                                 if (_Property_AddLf)
                                     toSend += "\n";
-                                if (_GlobalCache.SendSerial(connector, toSend, ref resultInfo, ref resultCode))
+                                if (_GlobalCache.SendSerial(connector, toSend, out resultInfo, out resultCode))
                                 {
                                     // CR and LF are shown as the escapes \r and \n, so the debug
                                     // message stays on one line.
@@ -640,7 +640,7 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                                 GlobalCacheIRCode code = _Property_IrCodes[MapCodeNameToCodeChannelId[irCodeName]];
                                 if (this._GlobalCache != null)
                                 {
-                                    if (_GlobalCache.SendIrCode(connector, code, ref irResultInfo, ref irResultCode))
+                                    if (_GlobalCache.SendIrCode(connector, code, out irResultInfo, out irResultCode))
                                     {
                                         string msg = "Sucessfully sent IR code " + code.Name + " to connector " + connector.Name + ": " + irResultInfo;
                                         PrintMessageToDebugSp(msg, false);
@@ -659,7 +659,7 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                             {
                                 // A serial connector reached through this handler sends the value
                                 // as text, without the CR/LF options.
-                                if (_GlobalCache.SendSerial(connector, value.ToString(), ref serialResultInfo, ref serialResultCode))
+                                if (_GlobalCache.SendSerial(connector, value.ToString(), out serialResultInfo, out serialResultCode))
                                 {
                                     string msg = "Sucessfully sent serial message " + value.ToString() + " to connector " + connector.Name + ": " + serialResultInfo;
                                     PrintMessageToDebugSp(msg, false);

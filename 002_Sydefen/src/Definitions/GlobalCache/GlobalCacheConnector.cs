@@ -1,4 +1,5 @@
 using System;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.GlobalCache
 {
@@ -7,11 +8,9 @@ namespace Sydefen.Definitions.GlobalCache
     /// (/api/v1/&lt;Address&gt;/sendir or /sendserial).
     /// </summary>
     [Serializable]
-    public class GlobalCacheConnector
+    public class GlobalCacheConnector : SharedPropertyCandidateEntry, ICloneable
     {
         public int ID { get; set; }
-
-        public string Name { get; set; } = string.Empty;
 
         /// <summary>
         /// Address of the port in the gateway's API path.
@@ -24,5 +23,44 @@ namespace Sydefen.Definitions.GlobalCache
         public string ConfigAddress { get; set; } = string.Empty;
 
         public GlobalCacheConnectorTypes ConnectorType { get; set; }
+
+        /// <summary>
+        /// The connector is found in its list by its ID, so a rename keeps its shared properties.
+        /// </summary>
+        public override object GetIdentifier()
+        {
+            return ID;
+        }
+
+        public override void CopyFrom(ISharedPropertyCandidate isc)
+        {
+            GlobalCacheConnector other = (GlobalCacheConnector)isc;
+            ID = other.ID;
+            Name = other.Name;
+            Address = other.Address;
+            ConfigAddress = other.ConfigAddress;
+            ConnectorType = other.ConnectorType;
+        }
+
+        /// <summary>
+        /// A connector's shared properties only trigger a send: they send nothing.
+        /// </summary>
+        public override Type GetTypeSending()
+        {
+            return null;
+        }
+
+        public override Type[] GetTypeReceiving()
+        {
+            return new Type[] { typeof(object) };
+        }
+
+        public object Clone()
+        {
+            GlobalCacheConnector copy = new GlobalCacheConnector();
+            copy.CopyFrom(this);
+            copy.SPID = SPID;
+            return copy;
+        }
     }
 }

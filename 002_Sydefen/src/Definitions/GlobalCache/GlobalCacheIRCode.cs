@@ -1,4 +1,5 @@
 using System;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.GlobalCache
 {
@@ -7,11 +8,9 @@ namespace Sydefen.Definitions.GlobalCache
     /// preamble and how often it is repeated.
     /// </summary>
     [Serializable]
-    public class GlobalCacheIRCode
+    public class GlobalCacheIRCode : SharedPropertyCandidateEntry, ICloneable
     {
         public int ID { get; set; }
-
-        public string Name { get; set; } = string.Empty;
 
         public int Frequency { get; set; }
 
@@ -20,5 +19,42 @@ namespace Sydefen.Definitions.GlobalCache
         public string Preamble { get; set; } = string.Empty;
 
         public int Repeat { get; set; }
+
+        public override object GetIdentifier()
+        {
+            return ID;
+        }
+
+        public override void CopyFrom(ISharedPropertyCandidate isc)
+        {
+            GlobalCacheIRCode other = (GlobalCacheIRCode)isc;
+            ID = other.ID;
+            Name = other.Name;
+            Frequency = other.Frequency;
+            Code = other.Code;
+            Preamble = other.Preamble;
+            Repeat = other.Repeat;
+        }
+
+        /// <summary>
+        /// A code is no shared property of its own: the IR connectors get one for each code.
+        /// </summary>
+        public override Type GetTypeSending()
+        {
+            return null;
+        }
+
+        public override Type[] GetTypeReceiving()
+        {
+            return new Type[] { typeof(object) };
+        }
+
+        public object Clone()
+        {
+            GlobalCacheIRCode copy = new GlobalCacheIRCode();
+            copy.CopyFrom(this);
+            copy.SPID = SPID;
+            return copy;
+        }
     }
 }
