@@ -111,9 +111,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SerialComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SerialPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region GlobalCache

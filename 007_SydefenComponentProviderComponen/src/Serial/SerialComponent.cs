@@ -793,7 +793,7 @@ namespace Sydefen.ComponentProvider.Components.Serial
                                         {
                                             try
                                             {
-                                                Sydefen.Utils.DataFilter.IConditionImpl condition = _ConditionFactory.GetConditionImpl();
+                                                Sydefen.Utils.DataFilter.ICondition condition = _ConditionFactory.GetConditionImpl();
                                                 if (condition.Match(command.Condition, filterResult))
                                                 {
                                                     //condition is true, so we need to replace buffer with substitution
@@ -811,7 +811,7 @@ namespace Sydefen.ComponentProvider.Components.Serial
                                         }
                                         else
                                         {
-                                            result = Sydefen.Definitions.DataFilter.DataTypeConverter.Singleton.Convert(filterResult, command.DataType);
+                                            result = Sydefen.Utils.MultiIO.MultiIODataTypeConverter.Singleton.Convert(filterResult, command.DataType);
                                         }
                                     }
                                 }
@@ -831,7 +831,7 @@ namespace Sydefen.ComponentProvider.Components.Serial
                                     byte[] filterResult = filter.GetValue();
                                     if (filterResult != null)
                                     {
-                                        result = Sydefen.Definitions.DataFilter.DataTypeConverter.Singleton.ByteArray2DataPointValue(filterResult, filterResult.Length, command.DataType, Encoding.Default);
+                                        result = Sydefen.Utils.MultiIO.MultiIODataTypeConverter.Singleton.ByteArray2DataPointValue(filterResult, filterResult.Length, command.DataType, Encoding.Default);
                                     }
                                 }
                                 catch

@@ -10,6 +10,9 @@ using Sydefen.Utils.GlobalCache;
 
 namespace Sydefen.Editors.Serial
 {
+    // The driver enum; the namespace Sydefen.Driver would hide it here.
+    using Driver = Sydefen.Definitions.Serial.Driver;
+
     public partial class DriverUserControl : UserControl
     {
         /// <summary>

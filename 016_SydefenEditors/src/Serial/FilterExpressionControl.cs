@@ -149,7 +149,7 @@ namespace Sydefen.Editors.Serial
 
         private void InitializeComponent()
         {
-            System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(FilterExpressionControl));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FilterExpressionControl));
             this._tabCtrl = new System.Windows.Forms.TabControl();
             this.tpXml = new System.Windows.Forms.TabPage();
             this.label3 = new DevExpress.XtraEditors.LabelControl();

@@ -1,5 +1,6 @@
 using Sydefen.Definitions;
 using Sydefen.Resources;
+using DataFilter = Sydefen.Definitions.DataFilter;
 
 namespace Sydefen.Editors.Serial
 {

@@ -49,7 +49,7 @@ namespace Sydefen.Utils.Serial
         /// <summary>
         /// Returns false with an empty error for a driver that is neither Serial nor GlobalCache.
         /// </summary>
-        public bool Init(out string error)
+        public bool Init(ref string error)
         {
             bool ok = false;
             error = "";
@@ -307,7 +307,7 @@ namespace Sydefen.Utils.Serial
         /// <summary>
         /// CR is appended before LF, so both flags give "\r\n".
         /// </summary>
-        public bool SendText(string text, bool addCr, bool addLf, bool waitForAnswer, out byte[] answer, out string error)
+        public bool SendText(string text, bool addCr, bool addLf, bool waitForAnswer, ref byte[] answer, ref string error)
         {
             answer = null;
             if (addCr)
@@ -349,7 +349,7 @@ namespace Sydefen.Utils.Serial
                         connector.Address = Config.GlobalCacheConnectorAddress;
                         string resp;
                         HttpStatusCode status;
-                        GlobalCache.SendSerial(connector, text, out resp, out status);
+                        ok = GlobalCache.SendSerial(connector, text, out resp, out status);
                     }
                 }
             }
@@ -393,7 +393,7 @@ namespace Sydefen.Utils.Serial
         /// For the gateway, each byte becomes the char with the same code (0 to 255), so byte
         /// values carry over one to one into the text.
         /// </summary>
-        public bool SendBytes(byte[] data, bool addCr, bool addLf, out string error)
+        public bool SendBytes(byte[] data, bool addCr, bool addLf, ref string error)
         {
             bool ok = false;
             error = "";            
@@ -443,7 +443,7 @@ namespace Sydefen.Utils.Serial
         /// A0 ff" becomes 01 A0 FF. An empty string or a double space gives an empty token and is
         /// rejected.
         /// </summary>
-        public bool SendHex(string text, bool addCr, bool addLf, bool waitForAnswer, out byte[] answer, out string error)
+        public bool SendHex(string text, bool addCr, bool addLf, bool waitForAnswer, ref byte[] answer, ref string error)
         {
             answer = null;
             bool ok = false;
@@ -478,7 +478,7 @@ namespace Sydefen.Utils.Serial
             {
                 List<byte> data = StringToByteArray(hex);
 
-                ok = SendBytes(data.ToArray(), addCr, addLf, out error);
+                ok = SendBytes(data.ToArray(), addCr, addLf, ref error);
                 if (waitForAnswer)
                 {
                     ok = ReadResponse(out answer, Config.ReceiveanswerTimeout);

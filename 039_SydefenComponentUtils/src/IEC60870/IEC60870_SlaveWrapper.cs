@@ -19,6 +19,7 @@ using lib60870.CS101;
 using lib60870.CS104;
 
 using Connection = Sydefen.Definitions.IEC60870Server.Connection;
+using HelperFunctions = Sydefen.Definitions.IEC60870Server.HelperFunctions;
 using TypeID = Sydefen.Definitions.IEC60870Server.TypeID;
 
 namespace Sydefen.ComponentUtils.IEC60870

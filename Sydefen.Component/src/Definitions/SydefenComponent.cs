@@ -339,6 +339,16 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty under the names of the serial component: a list that makes the
+        /// component's dynamic shared properties, or none.
+        /// </summary>
+        public static class ComponentPropertyFlags
+        {
+            public const ushort None = 0;
+            public const ushort IsDynamicComponent = 8;
+        }
+
+        /// <summary>
         /// Flags of AddProperty (kind of the property and how its value is kept and shown; the names of the
         /// calendar, the gauges and the JSON/XML nodes component).
         /// </summary>

@@ -32,6 +32,22 @@ namespace Sydefen.Definitions.DataFilter
         }
 
         /// <summary>
+        /// True when the text is a hex byte sequence as the markers are written (empty text too).
+        /// </summary>
+        public static bool Validate(string Hex)
+        {
+            try
+            {
+                HexToBytes(Hex);
+                return true;
+            }
+            catch (FormatException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Null stays null; text that is no hex byte sequence throws FormatException.
         /// </summary>
         private static byte[] HexToBytes(string Hex)

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.Serial;
+using Sydefen.Definitions.Serial;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The serial component as the runtime drives it, on the serial connector of a Global Cache
+    /// gateway played by an HTTP peer on loopback: it finds its connector, then a triggered hex
+    /// command reaches the gateway's serial port as those bytes with CR and LF.
+    /// </summary>
+    [TestFixture]
+    public class SerialTests
+    {
+        private static int FreePort()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        private static void ServeGateway(HttpListener gateway, List<string> serialSent, Semaphore sent)
+        {
+            while (gateway.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = gateway.GetContext();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                string body;
+                using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
+                {
+                    body = reader.ReadToEnd();
+                }
+                string answer = string.Empty;
+                string path = context.Request.Url.AbsolutePath;
+                if (path == "/api/v1/connectors")
+                {
+                    answer = "[{\"address\":\"1:1\",\"type\":\"IR\"},{\"address\":\"1:2\",\"type\":\"Serial\"}]";
+                }
+                else if (path == "/api/v1/1:2/sendserial" && context.Request.HttpMethod == "POST")
+                {
+                    lock (serialSent)
+                    {
+                        serialSent.Add(body);
+                    }
+                    sent.Release();
+                }
+                else
+                {
+                    context.Response.StatusCode = 404;
+                }
+                byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                context.Response.Close();
+            }
+        }
+
+        [Test]
+        public void ATriggeredHexCommandReachesTheGatewaysSerialConnector()
+        {
+            int port = FreePort();
+            HttpListener gateway = new HttpListener();
+            gateway.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            gateway.Start();
+            List<string> serialSent = new List<string>();
+            Semaphore sent = new Semaphore(0, 100);
+            new Thread(() => ServeGateway(gateway, serialSent, sent)) { IsBackground = true }.Start();
+
+            RecordingFacade facade = new RecordingFacade();
+            Semaphore driverUp = new Semaphore(0, 100);
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == "DriverState" && value is bool state && state) driverUp.Release();
+            };
+            SerialCommandList commands = new SerialCommandList();
+            commands.Add("1", new SerialCommand { ID = 1, Name = "Power", Command = "50 57 52 20 4F 4E", CommandType = SerialCommandType.hex });
+            SerialComponent component = ComponentRun.Start(new SerialComponent(), facade, configure: c =>
+            {
+                c.SetValue("Commands", commands);
+                c.SetValue("Driver", new DriverAndDeviceConfig { Driver = Driver.GlobalCache, GlobalCacheIp = "127.0.0.1:" + port, GlobalCacheConnectorAddress = "1:2" });
+                c.SetValue("DriverOnOff", true);
+            });
+            try
+            {
+                component.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(driverUp.WaitOne(10000), Is.True, "connector found");
+
+                ComponentRun.Receive(component, HelperFunctions.GetCommandSpNameFromChannelName("Power", true, ""), true);
+
+                Assert.That(sent.WaitOne(10000), Is.True, "command sent");
+                lock (serialSent)
+                {
+                    Assert.That(serialSent[0], Is.EqualTo("PWR ON\r\n"));
+                }
+            }
+            finally
+            {
+                ComponentRun.Stop(component);
+                gateway.Stop();
+            }
+        }
+    }
+}
