@@ -20,3 +20,6 @@ namespace Sydefen.Utils.Components { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDebugMessageReceivedEventArgsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDoorObjectsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureObjectsNS { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.UdpUtils { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Graph2D { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ViewModelUtils { internal static class NamespaceMarker { } }

@@ -16,6 +16,20 @@ namespace Ozeki.Common.Logger
 {
     public enum LogLevel { NoLogging, Error, Warning, Info, Debug }
 
+    /// <summary>A log line of the SDK, handed to the application's logger.</summary>
+    public class LogEvent
+    {
+        public int EventCode { get; set; }
+        public string Message { get; set; }
+        public LogLevel Level { get; set; }
+    }
+
+    /// <summary>What an application implements to take the SDK's log lines.</summary>
+    public interface ILogger
+    {
+        void Append(LogEvent logEvent);
+    }
+
     public class LogConfig
     {
         public LogConfig(LogLevel logLevel) { LogLevel = logLevel; }
@@ -26,9 +40,9 @@ namespace Ozeki.Common.Logger
 
 namespace Ozeki.Media
 {
-    public class GEventArgs<T> : EventArgs
+    public class ImageEventArgs<T> : EventArgs
     {
-        public GEventArgs(T item) { Item = item; }
+        public ImageEventArgs(T item) { Item = item; }
         public T Item { get; }
     }
 
@@ -46,7 +60,7 @@ namespace Ozeki.Media
         public float Volume { get; set; } = 1f;
         public bool Muted { get; set; }
         public bool IsRunning { get; private set; }
-        public event EventHandler<EventArgs> Stopped;
+        public event EventHandler Stopped;
         public virtual void Start() => IsRunning = true;
         public virtual void Stop() { IsRunning = false; Stopped?.Invoke(this, EventArgs.Empty); }
     }
@@ -86,6 +100,7 @@ namespace Ozeki.Media.MediaHandlers
         public void Start(DtmfNamedEvents signal) => Start((int)signal);
         public void Stop(int signal) { }
         public void Stop(DtmfNamedEvents signal) => Stop((int)signal);
+        public void Stop() { }
     }
 
     /// <summary>A wave or MP3 sound to stream; with no output device it only keeps its streaming state.</summary>
@@ -133,8 +148,8 @@ namespace Ozeki.Media.MediaHandlers.Video
     public abstract class ImageProvider<T> : VoIPMediaHandler
     {
         public T Image { get; protected set; }
-        public event EventHandler<Ozeki.Media.GEventArgs<T>> ImageReady;
-        protected void OnImageReady(T image) { Image = image; ImageReady?.Invoke(this, new Ozeki.Media.GEventArgs<T>(image)); }
+        public event EventHandler<Ozeki.Media.ImageEventArgs<T>> ImageReady;
+        protected void OnImageReady(T image) { Image = image; ImageReady?.Invoke(this, new Ozeki.Media.ImageEventArgs<T>(image)); }
     }
 
     public class BitmapSourceProvider : ImageProvider<BitmapSource> { }
@@ -175,7 +190,7 @@ namespace Ozeki.Media.Video.Controls
             if (_Provider != null) _Provider.ImageReady += Provider_ImageReady;
         }
 
-        private void Provider_ImageReady(object sender, Ozeki.Media.GEventArgs<BitmapSource> e)
+        private void Provider_ImageReady(object sender, Ozeki.Media.ImageEventArgs<BitmapSource> e)
         {
             if (_Running) Dispatcher.BeginInvoke(new Action(() => Source = e.Item));
         }

@@ -57,6 +57,14 @@ namespace Ozeki.VoIP
 
     public enum PhoneLineState { Unknown, NotRegistered, RegistrationRequested, RegRequired, RegistrationSucceeded, RegistrationFailed, RegistrationTimedOut, UnregRequested, Unregistered, UnregistrationFailed, NoRegNeeded }
     public enum CallState { Setup, Ringing, InProgress, Answered, LocalHeld, RemoteHeld, InCall, Transferring, Completed, Busy, Cancelled, Rejected, Error }
+    public enum CallError { InternalError, NetworkError, AudioError, VideoError }
+
+    /// <summary>Sorts the call states: ringing, and the states in which a call is over.</summary>
+    public static class CallStateHelper
+    {
+        public static bool IsRinging(CallState state) => state == CallState.Ringing;
+        public static bool IsCallEnded(CallState state) => state == CallState.Completed || state == CallState.Busy || state == CallState.Cancelled || state == CallState.Rejected || state == CallState.Error;
+    }
     public enum SRTPMode { None, Inactive, Prefer, Force }
     public enum KeepAliveMode { None, NoKeepAlive = None, REGISTER, OPTIONS, NOTIFY }
     public enum DtmfSignalingMode { Inband, Outband, SipInfo, RFC2833 = Outband }
@@ -146,7 +154,7 @@ namespace Ozeki.VoIP
         event EventHandler<VoIPEventArgs<CallState>> CallStateChanged;
         event EventHandler<VoIPEventArgs<DtmfInfo>> DtmfReceived;
         event EventHandler<VoIPEventArgs<DtmfInfo>> DtmfStarted;
-        event EventHandler<VoIPEventArgs<string>> CallErrorOccured;
+        event EventHandler<VoIPEventArgs<CallError>> CallErrorOccured;
         void Start();
         void Accept();
         void Reject();
@@ -170,9 +178,9 @@ namespace Ozeki.VoIP
         public event EventHandler<VoIPEventArgs<CallState>> CallStateChanged;
         public event EventHandler<VoIPEventArgs<DtmfInfo>> DtmfReceived;
         public event EventHandler<VoIPEventArgs<DtmfInfo>> DtmfStarted;
-        public event EventHandler<VoIPEventArgs<string>> CallErrorOccured;
+        public event EventHandler<VoIPEventArgs<CallError>> CallErrorOccured;
         private void Set(CallState state) { CallState = state; CallStateChanged?.Invoke(this, new VoIPEventArgs<CallState>(state)); }
-        public void Start() { CallErrorOccured?.Invoke(this, new VoIPEventArgs<string>("No SIP engine")); Set(CallState.Error); }
+        public void Start() { CallErrorOccured?.Invoke(this, new VoIPEventArgs<CallError>(CallError.InternalError)); Set(CallState.Error); }
         public void Accept() { }
         public void Reject() => Set(CallState.Rejected);
         public void HangUp() => Set(CallState.Completed);

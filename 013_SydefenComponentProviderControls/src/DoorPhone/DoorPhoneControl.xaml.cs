@@ -8,6 +8,7 @@ using Sydefen.Definitions.MVVM;
 using Sydefen.Utils.VoIP;
 using Ozeki.Media.Video.Controls;
 using System;
+using IDs = Sydefen.Definitions.IDs;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,7 @@
 using Sydefen.Component.Definitions;
 using Sydefen.Utils.VoIP;
 using System;
+using IDs = Sydefen.Definitions.IDs;
 using System.Windows;
 using System.Windows.Controls;
 using Sydefen.Definitions;

@@ -28,8 +28,81 @@ public class DoorPhoneComponentSettingsManager : SettingsManager
         this.ConfigFile = pathfilename;
     }
 
+    /// <summary>
+    /// Takes the defaults the editor gave the component; a settings file read afterwards by
+    /// Initialize overwrites them. A null container or section leaves its keys unset.
+    /// </summary>
     public void SetDefaultValuesFromEditorConfig(VoipConfigurationContainer DpConfiguration)
     {
+        if (DpConfiguration == null)
+        {
+            return;
+        }
+        if (DpConfiguration.SIPAccount != null)
+        {
+            this.SetDomain(DpConfiguration.SIPAccount.DomainHost);
+            this.SetDomainPort(DpConfiguration.SIPAccount.DomainPort);
+            this.SetPassword(DpConfiguration.SIPAccount.RegisterPassword);
+            this.SetProxy(DpConfiguration.SIPAccount.Proxy);
+            this.SetRegisterName(DpConfiguration.SIPAccount.RegisterName);
+            this.SetRegisterRequired(DpConfiguration.SIPAccount.RegistrationRequired);
+            this.SetUserName(DpConfiguration.SIPAccount.UserName);
+            this.SetDisplayName(DpConfiguration.SIPAccount.DisplayName);
+        }
+        if (DpConfiguration.DPSettings != null)
+        {
+            this.SetDoorPhoneNumber(DpConfiguration.DPSettings.DoorPhoneNumber);
+            this.SetDtmfKey(DpConfiguration.DPSettings.KeyDtmfSignal);
+            this.SetDtmfLight(DpConfiguration.DPSettings.LightDtmfSignal);
+        }
+        if (DpConfiguration.VoiceQualitySettings != null)
+        {
+            this.SetAutoGainCtrl(DpConfiguration.VoiceQualitySettings.AutoGainControl);
+            this.SetEchoCancellation(DpConfiguration.VoiceQualitySettings.EchoCancellation);
+            this.SetEchoDelay(DpConfiguration.VoiceQualitySettings.EchoDelay);
+            this.SetMaxGain(DpConfiguration.VoiceQualitySettings.MaxGain);
+            this.SetNoiseRedLevel(DpConfiguration.VoiceQualitySettings.NoiseReductionLevel);
+        }
+        if (DpConfiguration.AudioCodecSettings != null)
+        {
+            this.SetAudioCodecs(DpConfiguration.AudioCodecSettings);
+        }
+        if (DpConfiguration.VideoCodecSettings != null)
+        {
+            this.SetVideoCodecs(DpConfiguration.VideoCodecSettings);
+            this.SetVideoQuality(DpConfiguration.VideoCodecSettings.VideoQuality);
+        }
+        if (DpConfiguration.PhoneLineSetting != null)
+        {
+            // The editor's keep-alive choices: None is off, Option(s) sends OPTIONS, the others
+            // refresh the registration.
+            EibKeepAliveMode mode = DpConfiguration.PhoneLineSetting.KeepAliveMode;
+            this.SetKeepAliveMode(mode == EibKeepAliveMode.None ? KeepAliveMode.NONE : mode == EibKeepAliveMode.Option ? KeepAliveMode.OPTIONS : KeepAliveMode.REGISTER);
+            this.SetKeepAliveInterval(DpConfiguration.PhoneLineSetting.KeepAliveInterval);
+            this.SetAutoAnswerSetting(DpConfiguration.PhoneLineSetting.AutoAnswer);
+        }
+        this.SetRingToneFile(DpConfiguration.RingToneFilePath);
+        this.SetRingToneBackFile(DpConfiguration.RingToneBackFilePath);
+        this.SetRingToneOn(DpConfiguration.RingToneOn);
+        this.SetAudioCallOnly(DpConfiguration.AudioCallOnly);
+        if (DpConfiguration.IPCamSettings != null)
+        {
+            this.SetIpCamUrl(DpConfiguration.IPCamSettings.DpIPCameraUrl);
+            this.SetIpCamFps(DpConfiguration.IPCamSettings.DpIPCameraFramesPerSecond);
+            this.SetIpCamUsername(DpConfiguration.IPCamSettings.DpIPCameraUsername);
+            this.SetIpCamPassword(DpConfiguration.IPCamSettings.DpIPCameraPassword);
+        }
+        if (DpConfiguration.NetworkSetting != null)
+        {
+            this.SetLocalIP(DpConfiguration.NetworkSetting.LocalIP);
+            this.SetAutoDetectNat(DpConfiguration.NetworkSetting.AutoDetectNat);
+            this.SetTransportType(DpConfiguration.NetworkSetting.TransportType);
+            this.SetSrtpMode(DpConfiguration.NetworkSetting.SRTPMode);
+        }
+        if (DpConfiguration.DpPropertiesList != null)
+        {
+            this.SetDoorPhonePropertiesList(DpConfiguration.DpPropertiesList);
+        }
     }
 
     /// <summary>

@@ -113,7 +113,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhone
             set
             {
                 SetValue(nameof(DtmfSignalingMode), value);
-                DtmfSignalingMode = EibDtmfSignalingMode;
+                DtmfSignalingMode = (DtmfSignalingMode)EibDtmfSignalingMode;
             }
         }
 
@@ -386,7 +386,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhone
 
             // This syncs the SDK signaling mode with the loaded property value after the settings
             // are applied.
-            DtmfSignalingMode = EibDtmfSignalingMode;
+            DtmfSignalingMode = (DtmfSignalingMode)EibDtmfSignalingMode;
         }
 
         public override void TurnOn()
@@ -1782,7 +1782,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhone
                 {
                     KeepAliveInterval = data.PhoneLineSetting.KeepAliveInterval;
                     AutoAnswer = data.PhoneLineSetting.AutoAnswer;
-                    AliveMode = data.PhoneLineSetting.KeepAliveMode;
+                    AliveMode = (Ozeki.VoIP.KeepAliveMode)data.PhoneLineSetting.KeepAliveMode;
                 }
 
                 if (data.NetworkSetting != null)
@@ -1876,7 +1876,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhone
             retContainer.PhoneLineSetting = new PhoneLineSettings()
             {
                 AutoAnswer = AutoAnswer,
-                KeepAliveMode = AliveMode,
+                KeepAliveMode = (EibKeepAliveMode)AliveMode,
                 KeepAliveInterval = KeepAliveInterval
             };
 
@@ -1991,12 +1991,12 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhone
 
         public Ozeki.VoIP.KeepAliveMode ConvertToOzeki(Sydefen.Utils.Settings.KeepAliveMode SydefenKeepAliveMode)
         {
-            return SydefenKeepAliveMode;
+            return (Ozeki.VoIP.KeepAliveMode)SydefenKeepAliveMode;
         }
 
         public Sydefen.Utils.Settings.KeepAliveMode ConvertFromOzeki(Ozeki.VoIP.KeepAliveMode OzekiKeepAliveMode)
         {
-            return OzekiKeepAliveMode;
+            return (Sydefen.Utils.Settings.KeepAliveMode)OzekiKeepAliveMode;
         }
 
         private void DeInitDoorphone()

@@ -31,6 +31,7 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
 using Timer = System.Timers.Timer;
+using KeepAliveMode = Ozeki.VoIP.KeepAliveMode;
 
 namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhoneKit
 {
@@ -119,7 +120,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhoneKit
             set
             {
                 SetValue(nameof(DtmfSignalingMode), value);
-                DtmfSignalingMode = this.EibDtmfSignalingMode;
+                DtmfSignalingMode = (DtmfSignalingMode)this.EibDtmfSignalingMode;
             }
         }
         public bool DtmfPlaySound
@@ -229,7 +230,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhoneKit
         {
             base.AfterLoad();
             HandleApplySettingsCommand(this.DpDefaultSettingsContainer);
-            this.DtmfSignalingMode = this.EibDtmfSignalingMode;
+            this.DtmfSignalingMode = (DtmfSignalingMode)this.EibDtmfSignalingMode;
         }
 
         private void HandleApplySettingsCommand(VoipConfigurationContainer data)
@@ -289,7 +290,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhoneKit
                 {
                     this.KeepAliveInterval = data.PhoneLineSetting.KeepAliveInterval;
                     this.AutoAnswer = data.PhoneLineSetting.AutoAnswer;
-                    this.AliveMode = data.PhoneLineSetting.KeepAliveMode;
+                    this.AliveMode = (KeepAliveMode)data.PhoneLineSetting.KeepAliveMode;
                 }
                 if (data.NetworkSetting != null)
                 {
@@ -358,7 +359,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhoneKit
             DpSettingsManager.SetVideoCodecs(this.VideoCodecs);
             DpSettingsManager.SetAudioCodecs(this.AudioCodecs);
             DpSettingsManager.SetVideoQuality(this.VideoCodecs.VideoQuality);
-            DpSettingsManager.SetKeepAliveMode(this.AliveMode);
+            DpSettingsManager.SetKeepAliveMode((Sydefen.Utils.Settings.KeepAliveMode)this.AliveMode);
             DpSettingsManager.SetKeepAliveInterval(this.KeepAliveInterval);
             DpSettingsManager.SetAutoAnswerSetting(this.AutoAnswer);
             DpSettingsManager.SetRingToneBackFile(this.RingToneBackFilePath);
@@ -1818,7 +1819,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhoneKit
             current.PhoneLineSetting = new PhoneLineSettings()
             {
                 AutoAnswer = AutoAnswer,
-                KeepAliveMode = AliveMode,
+                KeepAliveMode = (EibKeepAliveMode)AliveMode,
                 KeepAliveInterval = KeepAliveInterval
             };
 
@@ -1876,7 +1877,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhoneKit
                 this.AudioCodecs = this.DpSettingsManager.GetAudioCodecs();
                 this.KeepAliveInterval = this.DpSettingsManager.GetAliveInterval();
                 this.AutoAnswer = this.DpSettingsManager.GetAutoAnswerSetting();
-                this.AliveMode = this.DpSettingsManager.GetKeepAliveMode();
+                this.AliveMode = (KeepAliveMode)this.DpSettingsManager.GetKeepAliveMode();
                 this.RingToneBackFilePath = this.DpSettingsManager.GetRingToneBackFile();
                 this.RingToneFilePath = this.DpSettingsManager.GetRingToneFile();
                 this.RingToneOn = this.DpSettingsManager.GetRingToneOn();

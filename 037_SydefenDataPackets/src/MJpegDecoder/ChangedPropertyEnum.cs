@@ -16,7 +16,10 @@ namespace Sydefen.DataPackets.MJpegDecoder
         Hole_Setting_changed = All,
 
         // The view's name of the stream's address.
-        IpUrl = Url
+        IpUrl = Url,
+
+        // The door phone's name for a change of the whole connection (address, login, rate).
+        Connection = All
     }
 
 }

@@ -13,6 +13,16 @@ namespace Sydefen.Definitions.DoorPhone
         StartWebcamVideo,
         StopWebcamVideo,
         ShowSettings,
-        RingingChanged
+        RingingChanged,
+
+        // The view's names of the same commands: the IP camera window is the video window, the
+        // local video the webcam.
+        ShowConfiguration = ShowSettings,
+        ShowIpCamVideo = MaxVideoWindow,
+        HideIpCamVideo = MinVideoWindow,
+        StartLocalVideo = StartWebcamVideo,
+        StopLocalVideo = StopWebcamVideo,
+        UpdateRegistration = ReRegister,
+        SendRingingState = RingingChanged
     }
 }
