@@ -21,3 +21,6 @@ namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDebugMessageReceivedE
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDoorObjectsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureObjectsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Other { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.UdpUtils { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Graph2D { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ViewModelUtils { internal static class NamespaceMarker { } }
