@@ -32,9 +32,7 @@ namespace Sydefen.Editor.Tools
 #endif
     using Sydefen.ComponentProvider.Descriptions.PolygonButton;
     using Sydefen.ComponentProvider.Descriptions.Salto;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.SunForecast;
-#endif
     using Sydefen.ComponentProvider.Descriptions.TTN;
     using Sydefen.ComponentProvider.Descriptions.TTNv2;
     using Sydefen.ComponentProvider.Descriptions.YamahaMusicCast;
@@ -162,13 +160,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterSunForecast()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SunForecastComponent", Images.GetImage("Comp_Energymanager_16.png"), Images.GetImage("Comp_Energymanager_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new SunForecastPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("SunForecastComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SunForecastPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

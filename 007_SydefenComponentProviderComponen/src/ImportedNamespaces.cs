@@ -383,3 +383,20 @@ namespace Sydefen.Utils.Concurrent { }
 namespace Sydefen.Component.Communication.ComponentHandeling { }
 namespace Sydefen.Component.Communication.ComponentHandeling.EventProcessing { }
 namespace Sydefen.Component.Communication.Service { }
+// Imported by the SunForecast component.
+namespace MySqlX.XDevAPI.Relational { }
+namespace NLog.LayoutRenderers.Wrappers { }
+namespace Sydefen.Component.Definitions.Communication.Package { }
+namespace Sydefen.Component.Definitions.Connectors { }
+namespace Sydefen.Component.Definitions.Description { }
+namespace Sydefen.Component.Definitions.GA { }
+namespace Sydefen.Component.Facade.Interfaces.Properties { }
+namespace Sydefen.DataPackets.Protocol.PacketBodies.ComponentManager { }
+namespace Sydefen.DevEx.View { }
+namespace Sydefen.Layer.Constants.Sys { }
+namespace Sydefen.Utils.Binary { }
+namespace Sydefen.Utils.Converter { }
+namespace Sydefen.Utils.FileIO { }
+namespace Sydefen.Utils.Ftp { }
+namespace Sydefen.Utils.ResHandler { }
+namespace Sydefen.Utils.Extensions { }

@@ -1030,7 +1030,7 @@ namespace Sydefen.ComponentProvider.Components.SunForecast
                 {
 
                     PrintMessageToDebugSp($"Perform update with last forecast data.", false, false);
-                    xmlApi_response response = _lastForecast;
+                    var response = _lastForecast;
                     ProcessResponse(response);
 
                     UpdatePlacements_Delayed(1000);

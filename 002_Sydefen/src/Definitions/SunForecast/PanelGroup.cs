@@ -16,7 +16,7 @@ namespace Sydefen.Definitions.SunForecast
 
         public double Azimuth { get; set; } = 0;
 
-        public double InstalledPower { get; set; } = 5000;
+        public int InstalledPower { get; set; } = 5000;
 
         public override void CopyFrom(ISharedPropertyCandidate isc)
         {
