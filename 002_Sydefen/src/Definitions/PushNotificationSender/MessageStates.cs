@@ -17,6 +17,13 @@ namespace Sydefen.Definitions.PushNotificationSender
         Error,
         Aborted,
         Gone,
-        SourceGone
+        SourceGone,
+        // The names the redOne client gives the states of a call.
+        unkown = NoMessage,
+        send = Sent,
+        done = Done,
+        aborted = Aborted,
+        gone = Gone,
+        error = Error
     }
 }

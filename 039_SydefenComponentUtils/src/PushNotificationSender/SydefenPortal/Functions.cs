@@ -173,7 +173,7 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.SydefenPortal
                 param.Add("data", messageBody);
                 param.Add("attachment", new WebRequests.FileParameter(file, inf.Name, MimeMapping.GetMimeMapping(inf.Name)));
 
-                status = WebRequests.RequestPostMultipartForm(server + "/push/sendmessage", null, null, param, timeout, WebRequestTypes.POST, QueryFormat.Multipart, ref response, out HttpStatusCode _, out error);
+                status = WebRequests.RequestPostMultipartForm(server + "/push/sendmessage", null, null, param, timeout, WebRequestTypes.POST, QueryFormat.Multipart, out response, out HttpStatusCode _, out error);
             }
             else
             {
