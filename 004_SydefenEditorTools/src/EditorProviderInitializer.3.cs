@@ -447,9 +447,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("FidelioRoomInfoComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             FidelioRoomInfoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

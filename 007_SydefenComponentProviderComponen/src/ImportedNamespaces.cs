@@ -372,3 +372,5 @@ namespace Sydefen.Definitions.DataPoint.Common { }
 // Imported by the Plaza shading component (helper lighting2), nothing used from them.
 namespace Sydefen.Component.Definitions.Worker { }
 namespace Sydefen.CYTEZA.Datapoint { }
+// Imported by the Fidelio room info component (helper devices2), nothing used from it.
+namespace Sydefen.Component.Communication.Facade.Communication { }

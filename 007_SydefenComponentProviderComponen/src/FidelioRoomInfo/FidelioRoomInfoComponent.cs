@@ -984,9 +984,7 @@ namespace Sydefen.ComponentProvider.Components.FidelioRoomInfo
                     DateTime eventStartTime;
                     parsedTime &= DateTime.TryParse(item.EventStartTime, responseCulture, DateTimeStyles.None, out eventStartTime);
                     DateTime eventEndDate;
-                    // The end date is read from EventStartDate, not from any end-date field, so
-                    // start and end always fall on the same day.
-                    parsedTime &= DateTime.TryParse(item.EventStartDate, responseCulture, DateTimeStyles.None, out eventEndDate);
+                    parsedTime &= DateTime.TryParse(item.EventEndDate, responseCulture, DateTimeStyles.None, out eventEndDate);
                     DateTime eventEndTime;
                     parsedTime &= DateTime.TryParse(item.EventEndTime, responseCulture, DateTimeStyles.None, out eventEndTime);
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace Sydefen.Definitions.Common
@@ -23,6 +24,22 @@ namespace Sydefen.Definitions.Common
                     return "\t";
                 default:
                     return ";";
+            }
+        }
+
+        /// <summary>
+        /// The CultureInfo of a Cultures value.
+        /// </summary>
+        public static CultureInfo GetCultureInfo(Cultures culture)
+        {
+            switch (culture)
+            {
+                case Cultures.DE_DE:
+                    return CultureInfo.GetCultureInfo("de-DE");
+                case Cultures.EN_US:
+                    return CultureInfo.GetCultureInfo("en-US");
+                default:
+                    return CultureInfo.InvariantCulture;
             }
         }
 
