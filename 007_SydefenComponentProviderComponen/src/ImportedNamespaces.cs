@@ -514,3 +514,5 @@ namespace Sydefen.Utils.Converter { }
 namespace Sydefen.Utils.FileIO { }
 namespace Sydefen.Utils.Ftp { }
 namespace Sydefen.Utils.ResHandler { }
+// Imported by the Fidelio room info component (helper devices2), nothing used from it.
+namespace Sydefen.Component.Communication.Facade.Communication { }
