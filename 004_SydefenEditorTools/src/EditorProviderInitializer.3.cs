@@ -3,9 +3,7 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.AbbTerra;
     using Sydefen.ComponentProvider.Descriptions.AudacAmp;
     using Sydefen.ComponentProvider.Descriptions.AzureIotHubService;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.Cim;
-#endif
     using Sydefen.ComponentProvider.Descriptions.ClientController;
     using Sydefen.ComponentProvider.Descriptions.ComponentTemplate;
     using Sydefen.ComponentProvider.Descriptions.DLM;
@@ -261,13 +259,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterCim()
         {
             EditorItemsProvider.Singleton.RegisterIcon("CimComponent", Images.GetImage("Driver_CIM_16.png"), Images.GetImage("Driver_CIM_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new CimComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("CimComponent", propertyDescription.GetPropertyDescriptionBag());
 
             CimPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

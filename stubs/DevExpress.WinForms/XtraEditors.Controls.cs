@@ -136,6 +136,12 @@ namespace DevExpress.XtraEditors.Controls
         public void Add(object value, bool isChecked) => base.Add(new CheckedListBoxItem(value, isChecked));
         public void Add(object value, string description, CheckState state, bool enabled) => base.Add(new CheckedListBoxItem(value, description, state));
 
+        /// <summary>Adds an item for each value of the enum type.</summary>
+        public void AddEnum(Type enumType)
+        {
+            foreach (object value in Enum.GetValues(enumType)) Add(value);
+        }
+
         /// <summary>Whether an item holds the value.</summary>
         public bool Contains(object value) => this.Any(i => Equals(i.Value, value) || Equals(i, value));
 

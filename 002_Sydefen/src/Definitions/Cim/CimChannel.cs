@@ -21,6 +21,21 @@ namespace Sydefen.Definitions.Cim
         public List<int> Capabilities { get; set; } = new List<int>();
         public string RedingTypeReference { get; set; } = string.Empty;
 
+        /// <summary>
+        /// The reading type (its name) the value is reported as; RedingTypeReference is its mRID.
+        /// </summary>
+        public string RedingType { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The type of the channel's value (bool, int or float), null type for none.
+        /// </summary>
+        public TypeSurrogate DataType { get; set; } = TypeSurrogate.Create(null);
+
+        /// <summary>
+        /// The groups a device is a member of.
+        /// </summary>
+        public List<GroupTypes> GroupTypes { get; set; } = new List<GroupTypes>();
+
         [XmlIgnore]
         public List<CimChannel> Childs = new List<CimChannel>();
 
@@ -42,6 +57,9 @@ namespace Sydefen.Definitions.Cim
             ChannelType = c.ChannelType;
             Capabilities = new List<int>(c.Capabilities);
             RedingTypeReference = c.RedingTypeReference;
+            RedingType = c.RedingType;
+            DataType = c.DataType;
+            GroupTypes = new List<GroupTypes>(c.GroupTypes);
         }
 
         /// <summary>A channel's value point carries any data point value.</summary>

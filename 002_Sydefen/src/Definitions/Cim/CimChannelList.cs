@@ -1,4 +1,5 @@
 using System;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Cim
@@ -12,6 +13,11 @@ namespace Sydefen.Definitions.Cim
     {
         public DeviceControlCommandList DeviceControlCommands { get; set; } = new DeviceControlCommandList();
 
+        /// <summary>
+        /// Names the editor must not give to an entry (names of the component's other properties).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
+
         public object Clone()
         {
             CimChannelList copy = new CimChannelList();
@@ -20,6 +26,7 @@ namespace Sydefen.Definitions.Cim
                 copy.Add(Convert.ToString(channel.GetIdentifier()), (CimChannel)channel.Clone());
             }
             copy.DeviceControlCommands = (DeviceControlCommandList)DeviceControlCommands.Clone();
+            copy.UnallowedNames.AddRange(UnallowedNames);
             return copy;
         }
     }
