@@ -122,6 +122,12 @@ namespace Dart.Snmp
             return responses.ToArray();
         }
 
+        /// <summary>The table, read as the v3 user (its security without an engine id of its own).</summary>
+        public Variable[,] GetTable(string tableOid, SnmpVersion version, string community, User user, IPEndPoint agent, int retries)
+        {
+            return GetTable(tableOid, version, community, new Security { User = user }, agent, retries);
+        }
+
         public Variable[,] GetTable(string tableOid, SnmpVersion version, string community, Security security, IPEndPoint agent, int retries)
         {
             return GetTable(tableOid, version, community, security, agent, retries, int.MaxValue);
