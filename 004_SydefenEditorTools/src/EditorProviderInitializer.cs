@@ -621,9 +621,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OcppClientComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			OcppClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
 		private static void RegisterChargeHistoryBridge()
