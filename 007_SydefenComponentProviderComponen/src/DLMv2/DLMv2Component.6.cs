@@ -22,6 +22,7 @@ using DevExpress.XtraScheduler.Native;
 using Sydefen.Definitions.CYTEZA;
 using Sydefen.Utils.Serialization;
 using System.IO;
+using HelperFunctions = Sydefen.Definitions.DLMv2.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.DLMv2
 {

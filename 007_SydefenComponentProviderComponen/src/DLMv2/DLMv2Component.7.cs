@@ -26,6 +26,7 @@ using System.Linq;
 using System.Net.Mail;
 using System.Threading.Tasks;
 using System.Timers;
+using HelperFunctions = Sydefen.Definitions.DLMv2.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.DLMv2
 {

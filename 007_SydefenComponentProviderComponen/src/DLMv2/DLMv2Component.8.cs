@@ -26,6 +26,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
     using Sydefen.Utils.NetworkAndWebClasses;
     using Sydefen.Utils.Settings;
     using Sydefen.Definitions.Paths;
+    using HelperFunctions = Sydefen.Definitions.DLMv2.HelperFunctions;
 
     /// <summary>
     /// DlMv2CompSummary

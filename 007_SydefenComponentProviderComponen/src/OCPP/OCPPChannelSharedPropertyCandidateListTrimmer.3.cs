@@ -10,6 +10,7 @@ using Sydefen.Definitions.OCPP;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 using Sydefen.ComponentUtils.OCPP.V16.Core;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -139,8 +140,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             {
                                 // Active power import and the active import energy register, one
                                 // property per phase L1, L2, L3 and N.
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase.ToString(), SampledValueMeasurand.PowerActiveImport.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase.ToString(), SampledValueMeasurand.EnergyActiveImportRegister.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase.ToString(), SampledValueMeasurand.Power_Active_Import.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase.ToString(), SampledValueMeasurand.Energy_Active_Import_Register.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
                             }
                             list.Clear();
                             list.Add(SampledValuePhase.L1N);
@@ -151,7 +152,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             {
                                 // Voltage is keyed by the line-to-neutral phases L1N, L2N and L3N
                                 // plus N, not by L1 to L3.
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase2.ToString(), SampledValueMeasurand.VoltageImport.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase2.ToString(), SampledValueMeasurand.Voltage.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
                             }
                             list.Clear();
                             list.Add(SampledValuePhase.N);
@@ -167,8 +168,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase4 in list)
                             {
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase4.ToString(), SampledValueMeasurand.CurrentImport.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase4.ToString(), SampledValueMeasurand.EnergyActiveExportRegister.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase4.ToString(), SampledValueMeasurand.Current_Import.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase4.ToString(), SampledValueMeasurand.Energy_Active_Export_Register.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
                             }
                             list.Clear();
                             list.Add(SampledValuePhase.N);
@@ -176,11 +177,11 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             {
                                 // These export and reactive measurands and the power factor exist
                                 // only under phase N.
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.PowerActiveExport.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.CurrentExport.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.PowerReactiveExport.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.PowerReactiveImport.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
-                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.PowerFactor.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.Power_Active_Export.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.Current_Export.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.Power_Reactive_Export.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.Power_Reactive_Import.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
+                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel2.Name, j, sampledValuePhase5.ToString(), SampledValueMeasurand.Power_Factor.ToString()), typeof(double), null, null, null, createReceiveCommunicationElement: false, createRequestCommunicationElement: false);
                             }
                         }
                         // Per-connector command properties. Most of them route writes to
@@ -315,8 +316,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase7 in list)
                             {
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase7.ToString(), SampledValueMeasurand.PowerActiveImport.ToString()));
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase7.ToString(), SampledValueMeasurand.EnergyActiveImportRegister.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase7.ToString(), SampledValueMeasurand.Power_Active_Import.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase7.ToString(), SampledValueMeasurand.Energy_Active_Import_Register.ToString()));
                             }
                             list.Clear();
                             list.Add(SampledValuePhase.L1N);
@@ -325,7 +326,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase8 in list)
                             {
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase8.ToString(), SampledValueMeasurand.VoltageImport.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase8.ToString(), SampledValueMeasurand.Voltage.ToString()));
                             }
                             list.Clear();
                             list.Add(SampledValuePhase.N);
@@ -340,18 +341,18 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase10 in list)
                             {
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase10.ToString(), SampledValueMeasurand.CurrentImport.ToString()));
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase10.ToString(), SampledValueMeasurand.EnergyActiveExportRegister.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase10.ToString(), SampledValueMeasurand.Current_Import.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase10.ToString(), SampledValueMeasurand.Energy_Active_Export_Register.ToString()));
                             }
                             list.Clear();
                             list.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase11 in list)
                             {
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.PowerActiveExport.ToString()));
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.CurrentExport.ToString()));
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.PowerReactiveExport.ToString()));
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.PowerReactiveImport.ToString()));
-                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.PowerFactor.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.Power_Active_Export.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.Current_Export.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.Power_Reactive_Export.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.Power_Reactive_Import.ToString()));
+                                RemoveSp(oCPPChannel, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(oCPPChannel.Name, m, sampledValuePhase11.ToString(), SampledValueMeasurand.Power_Factor.ToString()));
                             }
                         }
                         // The command property names here must match the suffixes used in the add
@@ -471,8 +472,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list2.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase13 in list2)
                             {
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase13.ToString(), SampledValueMeasurand.PowerActiveImport.ToString()));
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase13.ToString(), SampledValueMeasurand.EnergyActiveImportRegister.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase13.ToString(), SampledValueMeasurand.Power_Active_Import.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase13.ToString(), SampledValueMeasurand.Energy_Active_Import_Register.ToString()));
                             }
                             list2.Clear();
                             list2.Add(SampledValuePhase.L1N);
@@ -481,7 +482,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list2.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase14 in list2)
                             {
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase14.ToString(), SampledValueMeasurand.VoltageImport.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase14.ToString(), SampledValueMeasurand.Voltage.ToString()));
                             }
                             list2.Clear();
                             list2.Add(SampledValuePhase.N);
@@ -496,18 +497,18 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list2.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase16 in list2)
                             {
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase16.ToString(), SampledValueMeasurand.CurrentImport.ToString()));
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase16.ToString(), SampledValueMeasurand.EnergyActiveExportRegister.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase16.ToString(), SampledValueMeasurand.Current_Import.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase16.ToString(), SampledValueMeasurand.Energy_Active_Export_Register.ToString()));
                             }
                             list2.Clear();
                             list2.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase17 in list2)
                             {
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.PowerActiveExport.ToString()));
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.CurrentExport.ToString()));
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.PowerReactiveExport.ToString()));
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.PowerReactiveImport.ToString()));
-                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.PowerFactor.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.Power_Active_Export.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.Current_Export.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.Power_Reactive_Export.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.Power_Reactive_Import.ToString()));
+                                stringList.Add(HelperFunctions.GetMeterSpNameFromChannelName(text, num2, sampledValuePhase17.ToString(), SampledValueMeasurand.Power_Factor.ToString()));
                             }
                         }
                         stringList.Add(HelperFunctions.GetSpNameFromChannelName(text, "SpNameSuffixRequestClearCache"));
@@ -626,8 +627,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list3.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase19 in list3)
                             {
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase19.ToString(), SampledValueMeasurand.PowerActiveImport.ToString()));
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase19.ToString(), SampledValueMeasurand.EnergyActiveImportRegister.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase19.ToString(), SampledValueMeasurand.Power_Active_Import.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase19.ToString(), SampledValueMeasurand.Energy_Active_Import_Register.ToString()));
                             }
                             list3.Clear();
                             list3.Add(SampledValuePhase.L1N);
@@ -636,7 +637,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list3.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase20 in list3)
                             {
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase20.ToString(), SampledValueMeasurand.VoltageImport.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase20.ToString(), SampledValueMeasurand.Voltage.ToString()));
                             }
                             list3.Clear();
                             list3.Add(SampledValuePhase.N);
@@ -651,18 +652,18 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             list3.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase22 in list3)
                             {
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase22.ToString(), SampledValueMeasurand.CurrentImport.ToString()));
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase22.ToString(), SampledValueMeasurand.EnergyActiveExportRegister.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase22.ToString(), SampledValueMeasurand.Current_Import.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase22.ToString(), SampledValueMeasurand.Energy_Active_Export_Register.ToString()));
                             }
                             list3.Clear();
                             list3.Add(SampledValuePhase.N);
                             foreach (SampledValuePhase sampledValuePhase23 in list3)
                             {
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.PowerActiveExport.ToString()));
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.CurrentExport.ToString()));
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.PowerReactiveExport.ToString()));
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.PowerReactiveImport.ToString()));
-                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.PowerFactor.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.Power_Active_Export.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.Current_Export.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.Power_Reactive_Export.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.Power_Reactive_Import.ToString()));
+                                stringList2.Add(HelperFunctions.GetMeterSpNameFromChannelName(text2, num5, sampledValuePhase23.ToString(), SampledValueMeasurand.Power_Factor.ToString()));
                             }
                         }
                         stringList2.Add(HelperFunctions.GetSpNameFromChannelName(text2, "SpNameSuffixRequestClearCache"));

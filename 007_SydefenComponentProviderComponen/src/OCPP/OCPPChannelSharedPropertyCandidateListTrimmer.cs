@@ -6,6 +6,7 @@ using Sydefen.Definitions.OCPP;
 using Sydefen.Definitions.SharedPropertyCandidate;
 using System;
 using System.Collections.Generic;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -179,57 +180,57 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         SampledValuePhase.L1,
                         SampledValuePhase.L2,
                         SampledValuePhase.L3,
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.Overall
                     };
                     // For the active-power measurands, each connector has four names: L1, L2, L3
-                    // and Infinity. Per connector, that is 4 phases x 2 measurands = 8 names.
+                    // and Overall. Per connector, that is 4 phases x 2 measurands = 8 names.
                     foreach (var phase in phaseList)
                     {
-                        RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.ActivePower_Import.ToString()));
-                        RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.ActivePower_Export.ToString()));
+                        RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Power_Active_Import.ToString()));
+                        RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Power_Active_Export.ToString()));
                     }
-                    // Voltage uses the phase-to-neutral members and not L1, L2, L3. Infinity is
+                    // Voltage uses the phase-to-neutral members and not L1, L2, L3. Overall is
                     // kept as the fourth entry, in the same way as the other lists.
                     List<SampledValuePhase> phaseListVoltage = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.L1_Neutral,
-                        SampledValuePhase.L2_Neutral,
-                        SampledValuePhase.L3_Neutral,
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.L1N,
+                        SampledValuePhase.L2N,
+                        SampledValuePhase.L3N,
+                        SampledValuePhase.Overall
                     };
                     foreach (var phase in phaseListVoltage)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Voltage.ToString()));
                     }
-                    // The energy register exists only with Infinity as its phase, so it has one
+                    // The energy register exists only with Overall as its phase, so it has one
                     // name per connector.
                     List<SampledValuePhase> phaseListEnergy = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.Overall
                     };
                     foreach (var phase in phaseListEnergy)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Energy_Active_Import_Register.ToString()));
                     }
                     // There is one current import and one current export name for each of L1, L2,
-                    // L3 and Infinity.
+                    // L3 and Overall.
                     List<SampledValuePhase> phaseListAmp = new List<SampledValuePhase>
                     {
                         SampledValuePhase.L1,
                         SampledValuePhase.L2,
                         SampledValuePhase.L3,
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.Overall
                     };
                     foreach (var phase in phaseListAmp)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Current_Export.ToString()));
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Current_Import.ToString()));
                     }
-                    // Only the Infinity phase is used for these six measurands. That gives six
+                    // Only the Overall phase is used for these six measurands. That gives six
                     // names per connector.
                     List<SampledValuePhase> phaseListCurr = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.Overall
                     };
                     foreach (var phase in phaseListCurr)
                     {
@@ -965,7 +966,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         SampledValuePhase.L1,
                         SampledValuePhase.L2,
                         SampledValuePhase.L3,
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.Overall
                     };
                     // The loop creates both active-power properties for each phase, giving 8
                     // properties per connector.
@@ -973,7 +974,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                     {
                         spbag.AddSharedProperty(
                         delcompid,
-                        HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.ActivePower_Import.ToString()),
+                        HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Power_Active_Import.ToString()),
                         typeof(double),
                         null,
                         null,
@@ -982,7 +983,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false);
                         spbag.AddSharedProperty(
                         delcompid,
-                        HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.ActivePower_Export.ToString()),
+                        HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Power_Active_Export.ToString()),
                         typeof(double),
                         null,
                         null,
@@ -991,13 +992,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false);
 
                     }
-                    // Voltage is recorded per phase-to-neutral, plus Infinity.
+                    // Voltage is recorded per phase-to-neutral, plus Overall.
                     List<SampledValuePhase> phaseListVoltage = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.L1_Neutral,
-                        SampledValuePhase.L2_Neutral,
-                        SampledValuePhase.L3_Neutral,
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.L1N,
+                        SampledValuePhase.L2N,
+                        SampledValuePhase.L3N,
+                        SampledValuePhase.Overall
                     };
                     foreach (var phase in phaseListVoltage)
                     {
@@ -1011,10 +1012,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false,
                         false);
                     }
-                    // There is one energy register per connector, under the Infinity phase.
+                    // There is one energy register per connector, under the Overall phase.
                     List<SampledValuePhase> phaseListEnergy = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.Overall
                     };
                     foreach (var phase in phaseListEnergy)
                     {
@@ -1028,13 +1029,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false,
                         false);
                     }
-                    // Current import and export are created for L1, L2, L3 and Infinity.
+                    // Current import and export are created for L1, L2, L3 and Overall.
                     List<SampledValuePhase> phaseListAmp = new List<SampledValuePhase>
                     {
                         SampledValuePhase.L1,
                         SampledValuePhase.L2,
                         SampledValuePhase.L3,
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.Overall
                     };
                     foreach (var phase in phaseListAmp)
                     {
@@ -1057,10 +1058,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false,
                         false);
                     }
-                    // These six measurands are created only under the Infinity phase.
+                    // These six measurands are created only under the Overall phase.
                     List<SampledValuePhase> phaseListCurr = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.Infinity
+                        SampledValuePhase.Overall
                     };
                     foreach (var phase in phaseListCurr)
                     {

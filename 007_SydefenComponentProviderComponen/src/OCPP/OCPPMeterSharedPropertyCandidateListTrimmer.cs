@@ -7,6 +7,8 @@ using System.Linq;
 using Sydefen.Definitions.Common;
 using System.Collections;
 using System.Collections.Generic;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
+using Sydefen.Definitions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {

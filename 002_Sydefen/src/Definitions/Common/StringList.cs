@@ -7,7 +7,7 @@ namespace Sydefen.Definitions.Common
     /// List of strings, as a named type for the serializers.
     /// </summary>
     [Serializable]
-    public class StringList : List<string>
+    public class StringList : List<string>, IStringList
     {
     }
 }

@@ -42,6 +42,11 @@ namespace Sydefen.Component.Definitions.Communication
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
             bool readable, bool writeable);
 
+        SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
+            SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
+            bool createReceiveCommunicationElement, bool createRequestCommunicationElement, IsSPGroupEnum group = IsSPGroupEnum.WorkingGroup);
+
         /// <summary>
         /// The full form with the group of the shared property (WorkingGroup: created from a
         /// channel list, as the first flag false).

@@ -106,6 +106,19 @@ namespace Sydefen.Component.Definitions.Communication
             }
         }
 
+        /// <summary>
+        /// The full form under the names the OCPP trimmers give its flags; a property of the static
+        /// group is readable, as in the group form.
+        /// </summary>
+        public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
+            SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
+            bool createReceiveCommunicationElement, bool createRequestCommunicationElement, IsSPGroupEnum group = IsSPGroupEnum.WorkingGroup)
+        {
+            return AddSharedProperty(getComponentID, name, typeSending, typeReceiving, receivedValueFromCommFramework, requestValueFromCommFramework,
+                createReceiveCommunicationElement || group == IsSPGroupEnum.StaticGroup, createRequestCommunicationElement);
+        }
+
         public SharedProperty AddSharedProperty(GetComponentIDDelegate getComponentID, string name, Type typeSending, Type[] typeReceiving,
             SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate receivedValueFromCommFramework,
             SharedProperty.RequestValueFromCommunicationFrameworkDelegate requestValueFromCommFramework,
