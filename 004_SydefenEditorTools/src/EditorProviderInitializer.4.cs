@@ -10,9 +10,7 @@ using Sydefen.ComponentProvider.Descriptions.Gardena;
 using Sydefen.ComponentProvider.Descriptions.GlobalCache;
 using Sydefen.ComponentProvider.Descriptions.HttpListener;
 using Sydefen.ComponentProvider.Descriptions.Husqvarna;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Lutron;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Netatmo;
 using Sydefen.ComponentProvider.Descriptions.SMS;
 using Sydefen.ComponentProvider.Descriptions.Serial;
@@ -479,13 +477,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterLutron()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LutronComponent", Images.GetImage("Lutron_16.png"), Images.GetImage("Lutron_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new LutronComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("LutronComponent", descriptions.GetPropertyDescriptionBag());
 
             LutronPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Voxnet

@@ -257,13 +257,12 @@ namespace Sydefen.ComponentProvider.Components.Lutron
 
         #region Start/ Stop/ Dispose
         /// <summary>
-        /// CleanUp is queued on a pool thread and may still be running when base.TurnOn returns.
-        /// The actual connect happens later in SendValuesAfterAllComponentsAreTurnedOn.
+        /// CleanUp runs before base.TurnOn returns: queued on a pool thread it closed the
+        /// connection that SendValuesAfterAllComponentsAreTurnedOn had just opened.
         /// </summary>
         public override void TurnOn()
         {
-            /* UI thread should be free! */
-            Task.Factory.StartNew(() => CleanUp());
+            CleanUp();
 
             base.TurnOn();
             // This runs after base.TurnOn, so a driver flag changed while the component was off

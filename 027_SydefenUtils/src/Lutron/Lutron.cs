@@ -11,7 +11,9 @@ namespace Sydefen.Utils.Lutron
     {
         Output = 0x00,
         Device = 0x01,
-        Monitoring = 0x02
+        Monitoring = 0x02,
+        /// <summary>The name the Lutron component writes.</summary>
+        DEVICE = Device
     }
 
     public delegate void LutronDebugDelegate(LutronDebugEventArgs Args);
@@ -48,6 +50,9 @@ namespace Sydefen.Utils.Lutron
     {
         Execute = 0x0,
         Query,
-        Monitor
+        Monitor,
+        /// <summary>Names the Lutron component writes: WRITE sets a state ('#'), EXECUTE asks for it ('?').</summary>
+        WRITE = Execute,
+        EXECUTE = Query
     }
 }

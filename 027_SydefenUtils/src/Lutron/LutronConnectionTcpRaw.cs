@@ -67,6 +67,7 @@ namespace Sydefen.Utils.Lutron
                 
                 _Client?.Close();
                 _Client = null;
+                _Connected = false;
                 _ReadThread = null;
             }
             catch (Exception ex)
@@ -104,6 +105,7 @@ namespace Sydefen.Utils.Lutron
                     _Client.SendTimeout = _Connection.TcpTimeout;
                     
                     open = _Client.Connected;
+                    _Connected = open;
                     if (open)
                     {
                         // Must be reset before the thread starts, or a flag left over from Close
