@@ -1,4 +1,5 @@
 using System;
+using Sydefen.Definitions.Common;
 
 namespace Sydefen.Definitions.MultiIO
 {
@@ -8,5 +9,9 @@ namespace Sydefen.Definitions.MultiIO
     [Serializable]
     public class MultiIOFilterEntryList : MultiIOList<MultiIOFilterEntry>
     {
+        /// <summary>
+        /// Names the filter editor does not give a new filter.
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
     }
 }
