@@ -24,3 +24,4 @@ namespace Sydefen.Utils.Other { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.UdpUtils { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Graph2D { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ViewModelUtils { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Properties { internal static class NamespaceMarker { } }
