@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.OpcDaClient;
+using OpcNodeDataDirection = Sydefen.Definitions.OpcUaClient.OpcNodeDataDirection;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 using Sydefen.Component.Definitions.Communication;

@@ -7,6 +7,7 @@ using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.OPC;
 using Sydefen.Definitions.OpcDaXmlClient;
+using OpcNodeDataDirection = Sydefen.Definitions.OpcUaClient.OpcNodeDataDirection;
 using Sydefen.Utils;
 using Sydefen.Utils.Conversion;
 using Sydefen.Utils.Settings;

@@ -2,6 +2,7 @@ namespace Sydefen.ComponentProvider.Components.OpcDaXmlClient
 {
     using Sydefen.Component.Definitions.Communication;
     using Sydefen.Definitions.OpcDaXmlClient;
+    using OpcNodeDataDirection = Sydefen.Definitions.OpcUaClient.OpcNodeDataDirection;
     using Sydefen.Definitions.SharedPropertyCandidate;
     using Sydefen.Definitions.SharedPropertyCandidate.Communication;
     using System;

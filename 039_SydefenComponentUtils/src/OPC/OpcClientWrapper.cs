@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using Sydefen.Definitions;
 using Sydefen.Definitions.OPC;
 using Sydefen.ComponentUtils.OPC.Client;
+using OpcUaClient = Sydefen.Definitions.OpcUaClient;
+using OpcDaClient = Sydefen.Definitions.OpcDaClient;
+using OpcDaXmlClient = Sydefen.Definitions.OpcDaXmlClient;
 
 namespace Sydefen.ComponentUtils.OPC
 {
@@ -34,25 +37,37 @@ namespace Sydefen.ComponentUtils.OPC
       CancellationToken = cancelationToken;
     }
 
+    /// <summary>
+    /// The UA component names its type Client, the XML-DA component DA_XML.
+    /// </summary>
     public enum OpcType
     {
       UA,
+      Client = UA,
       DA,
-      DAXML
+      DAXML,
+      DA_XML = DAXML
     }
 
+    /// <summary>
+    /// The components name the one implementation after what they reach with it (COM for DA,
+    /// OpcUa, Fasheep for XML-DA).
+    /// </summary>
     public enum OpcImplementation
     {
-      OpcLabs
+      OpcLabs,
+      COM = OpcLabs,
+      OpcUa = OpcLabs,
+      Fasheep = OpcLabs
     }
 
     public event DebugEventReceivedDelegate OnDebug;
     public event ConnectionEventReceivedDelegate OnConnection;
     public event MonitoredItemChangedDelegate OnItemChanged;
 
-    public bool Init(Dictionary<int, OpcNode> nodesToSubscribe, OpcClientSettings settings, bool readOnInit = false)
+    public bool Init(Dictionary<int, OpcNode> nodesToSubscribe, OpcClientSettings settings, bool readAtLoad = false)
     {
-      ReadOnInit = readOnInit;
+      ReadOnInit = readAtLoad;
       bool initSuccessful = false;
 
       Settings = settings;
@@ -91,15 +106,15 @@ namespace Sydefen.ComponentUtils.OPC
           {
             case OpcType.UA:
               // Settings must be non-null here and for the timer interval.
-              initSuccessful = Client.Init(nodesToSubscribe, readOnInit, Settings.TimeoutS, Settings.RetryIntervalS, Settings.PerformSubscriptionPerObject);
+              initSuccessful = Client.Init(nodesToSubscribe, readAtLoad, Settings.TimeoutS, Settings.RetryIntervalS, Settings.PerformSubscriptionPerObject);
               break;
             case OpcType.DA:
               // DA and XML DA ignore the settings and use fixed values and whole-list
               // subscription.
-              initSuccessful = Client.Init(nodesToSubscribe, readOnInit, 2000, 2000, false);
+              initSuccessful = Client.Init(nodesToSubscribe, readAtLoad, 2000, 2000, false);
               break;
             case OpcType.DAXML:
-              initSuccessful = Client.Init(nodesToSubscribe, readOnInit, 2000, 2000, false);
+              initSuccessful = Client.Init(nodesToSubscribe, readAtLoad, 2000, 2000, false);
               break;
           }
         }

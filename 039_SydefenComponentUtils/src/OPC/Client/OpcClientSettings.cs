@@ -1,30 +1,15 @@
 namespace Sydefen.ComponentUtils.OPC.Client
-{ 
-  /// <summary>
-  /// Settings class to handle some options of an OpcUAClient
-  /// </summary>
-  public class OpcClientSettings
-  {
-
-
+{
     /// <summary>
-    /// Only applies to OPC UA: Subscribe node by node (true) or all nodes at once(false)
+    /// How the OPC client wrapper keeps its connection: the session timeout and the retry interval
+    /// handed to the client, the interval of the connection check (all in s), and whether each
+    /// node gets its own subscription call.
     /// </summary>
-    public bool PerformSubscriptionPerObject = false;
-
-    /// <summary>
-    /// Timeout when connectiing to opc ua server in seconds
-    /// </summary>
-    public int TimeoutS;
-
-    /// <summary>
-    /// Interalt hwne trying to reconnect after connection loss in seconds
-    /// </summary>
-    public int RetryIntervalS;
-
-    /// <summary>
-    /// Interval to try to read a node to check the connection in seconds
-    /// </summary>
-    public int ConnectionCheckIntervalS;
-  }
+    public class OpcClientSettings
+    {
+        public int TimeoutS { get; set; } = 2;
+        public int RetryIntervalS { get; set; } = 2;
+        public int ConnectionCheckIntervalS { get; set; } = 10;
+        public bool PerformSubscriptionPerObject { get; set; }
+    }
 }

@@ -1,0 +1,20 @@
+namespace Sydefen.Definitions.OpcUaClient
+{
+    /// <summary>
+    /// Which way a node's value goes: read from the server (Read, Input), written to it (Write,
+    /// Out) or both. The OPC components and editors name the same directions differently, so each
+    /// direction has all its names; the DA and XML-DA nodes share it.
+    /// </summary>
+    public enum OpcNodeDataDirection
+    {
+        Read = 0,
+        Input = 0,
+        Write = 1,
+        Out = 1,
+        WRITE = 1,
+        ReadWrite = 2,
+        InOut = 2,
+        InputOutput = 2,
+        READWRITE = 2
+    }
+}
