@@ -49,3 +49,7 @@ namespace Sydefen.Utils.IotClient { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.CYTEZA { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MQTT { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.TinyDataBase { internal static class NamespaceMarker { } }
+namespace Sydefen.Component { internal static class NamespaceMarker { } }
+namespace Sydefen.Viewer { internal static class NamespaceMarker { } }
+namespace Sydefen.Controls { internal static class NamespaceMarker { } }
+namespace Sydefen.Drawing { internal static class NamespaceMarker { } }

@@ -1,35 +1,9 @@
-using System.Drawing;
-using System.Windows.Forms;
-using DevExpress.XtraWaitForm;
-
 namespace Sydefen.Editor.UI
 {
     /// <summary>
-    /// The wait form the main form shows while a long job runs: its caption and description.
+    /// The wait form the main form shows while a long job runs: the editors' wait form (016).
     /// </summary>
-    public class WaitForm1 : WaitForm
+    public class WaitForm1 : Sydefen.Editors.OpcUaClient.WaitForm1
     {
-        private readonly Label _Caption = new Label() { Dock = DockStyle.Top, Height = 28, Font = new Font(FontFamily.GenericSansSerif, 11f, FontStyle.Bold) };
-        private readonly Label _Description = new Label() { Dock = DockStyle.Fill };
-
-        public WaitForm1()
-        {
-            FormBorderStyle = FormBorderStyle.FixedToolWindow;
-            ClientSize = new Size(320, 80);
-            ShowInTaskbar = false;
-            Controls.Add(_Description);
-            Controls.Add(_Caption);
-        }
-
-        public override void SetCaption(string caption)
-        {
-            base.SetCaption(caption);
-            _Caption.Text = caption;
-        }
-
-        public override void SetDescription(string description)
-        {
-            _Description.Text = description;
-        }
     }
 }

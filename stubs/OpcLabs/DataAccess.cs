@@ -45,6 +45,7 @@ namespace OpcLabs.EasyOpc.DataAccess
     public class DANodeDescriptor : NodeDescriptor
     {
         public DANodeDescriptor(string itemId) { ItemId = itemId; }
+        public static implicit operator DANodeDescriptor(string itemId) { return new DANodeDescriptor(itemId); }
         public string ItemId { get; set; }
     }
 

@@ -226,7 +226,7 @@ namespace OpcLabs.EasyOpc.UA
         public bool HasUncertainStatus { get { return (StatusCode >> 30) == 1; } }
         public bool HasBadStatus { get { return (StatusCode >> 30) >= 2; } }
         public bool HasValue { get { return !HasBadStatus; } }
-        public string DisplayValue { get { return Value == null ? "" : Value.ToString(); } }
+        public string DisplayValue() { return Value == null ? "" : Value.ToString(); }
         public StatusInfo StatusInfo { get { return HasGoodStatus ? StatusInfo.Normal : HasUncertainStatus ? StatusInfo.Warning : StatusInfo.Error; } }
         public override string ToString() { return Value + " {" + (HasGoodStatus ? "Good" : HasUncertainStatus ? "Uncertain" : "Bad") + "}"; }
     }
@@ -374,6 +374,12 @@ namespace OpcLabs.EasyOpc.UA
         }
 
         public UANodeElementCollection BrowseObjects(UAEndpointDescriptor endpointDescriptor, UANodeDescriptor parentNodeDescriptor)
+        {
+            throw NoServer.UaException(endpointDescriptor);
+        }
+
+        /// <summary>The data nodes below the server's Objects folder.</summary>
+        public UANodeElementCollection BrowseDataNodes(UAEndpointDescriptor endpointDescriptor)
         {
             throw NoServer.UaException(endpointDescriptor);
         }

@@ -10,6 +10,7 @@ namespace Sydefen.Editors.OpcDaClient
     using Sydefen.Definitions.Common;
     using Sydefen.Definitions.IDs;
     using Sydefen.Definitions.OpcDaClient;
+    using OpcNodeDataDirection = Sydefen.Definitions.OpcUaClient.OpcNodeDataDirection;
     using Sydefen.Resources;
     using Sydefen.Utils;
     using Sydefen.Utils.Sorting;
@@ -1297,5 +1298,13 @@ namespace Sydefen.Editors.OpcDaClient
             this.SelectNodeAndImportSubnodes();
         }
 
+        /// <summary>
+        /// An edit in one of the grid's cell editors commits the cell and marks the list changed.
+        /// </summary>
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
+            treeList1.PostEditor();
+            _Modified = true;
+        }
     }
 }

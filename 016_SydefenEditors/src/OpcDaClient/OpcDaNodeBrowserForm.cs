@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Sydefen.Utils;
 using Sydefen.Definitions;
 using Sydefen.Definitions.OpcDaClient;
+using OpcNodeDataDirection = Sydefen.Definitions.OpcUaClient.OpcNodeDataDirection;
 using Sydefen.Resources;
 
 namespace Sydefen.Editors.OpcDaClient

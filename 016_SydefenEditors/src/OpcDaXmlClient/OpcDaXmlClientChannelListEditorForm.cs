@@ -10,6 +10,7 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.OpcDaXmlClient;
+using OpcNodeDataDirection = Sydefen.Definitions.OpcUaClient.OpcNodeDataDirection;
 using Sydefen.Resources;
 using Sydefen.Utils;
 using Sydefen.Utils.Sorting;
@@ -1207,5 +1208,13 @@ namespace Sydefen.Editors.OpcDaXmlClient
         private OpcDaXmlClientNodeList _OpcDaXmlClientChannelEntryList = new OpcDaXmlClientNodeList();
         private OpcLabs.EasyOpc.ServerDescriptor _ServerDescriptor;
         private List<String> _AlreadyImportedNames = new List<string>();
+        /// <summary>
+        /// An edit in one of the grid's cell editors commits the cell and marks the list changed.
+        /// </summary>
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
+            treeList1.PostEditor();
+            _Modified = true;
+        }
     }
 }

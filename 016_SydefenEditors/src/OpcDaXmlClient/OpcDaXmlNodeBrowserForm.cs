@@ -13,6 +13,7 @@ using Sydefen.Definitions;
 using Sydefen.Utils;
 using Sydefen.Resources;
 using Sydefen.Definitions.OpcDaXmlClient;
+using OpcNodeDataDirection = Sydefen.Definitions.OpcUaClient.OpcNodeDataDirection;
 
 namespace Sydefen.Editors.OpcDaXmlClient
 {

@@ -28,6 +28,8 @@ using OpcLabs.EasyOpc.UA;
 using OpcLabs.EasyOpc.UA.AddressSpace;
 using OpcLabs.EasyOpc.UA.AddressSpace.Standard;
 using OpcLabs.EasyOpc.UA.Forms.Browsing;
+using UADeadbandType = Sydefen.Definitions.OpcUaClient.UADeadbandType;
+using UADataChangeTrigger = Sydefen.Definitions.OpcUaClient.UADataChangeTrigger;
 using OpcLabs.EasyOpc.UA.Navigation;
 
 using Sydefen.Editors.Common;
@@ -2298,6 +2300,15 @@ namespace Sydefen.Editors.OpcUaClient
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// An edit in one of the grid's cell editors commits the cell and marks the list changed.
+        /// </summary>
+        private void RepositoryItem_EditValueChanged(object sender, EventArgs e)
+        {
+            treeList1.PostEditor();
+            _Modified = true;
         }
     }
 } // eof namespace

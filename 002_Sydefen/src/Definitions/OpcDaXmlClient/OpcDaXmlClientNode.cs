@@ -19,6 +19,11 @@ namespace Sydefen.Definitions.OpcDaXmlClient
 
         public double DeadbandValue { get; set; }
 
+        /// <summary>
+        /// The item's path on the server (the XML-DA ItemPath), where the server needs one.
+        /// </summary>
+        public string NodePath { get; set; } = string.Empty;
+
         public override void CopyFrom(ISharedPropertyCandidate isc)
         {
             base.CopyFrom(isc);
@@ -27,6 +32,7 @@ namespace Sydefen.Definitions.OpcDaXmlClient
             MaxSamplingInterval = other.MaxSamplingInterval;
             DeadbandType = other.DeadbandType;
             DeadbandValue = other.DeadbandValue;
+            NodePath = other.NodePath;
         }
 
         public object Clone()

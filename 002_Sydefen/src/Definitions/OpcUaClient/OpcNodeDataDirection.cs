@@ -15,6 +15,12 @@ namespace Sydefen.Definitions.OpcUaClient
         ReadWrite = 2,
         InOut = 2,
         InputOutput = 2,
-        READWRITE = 2
+        READWRITE = 2,
+        OPC_NODE_DATA_DIRECTION_READ_WRITE = 2,
+        /// <summary>
+        /// The editors' mark of a node whose direction is not set yet.
+        /// </summary>
+        None = 3,
+        Unknown = 3
     }
 }
