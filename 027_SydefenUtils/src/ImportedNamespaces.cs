@@ -22,3 +22,7 @@ namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDoorObjectsNS { inter
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureObjectsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Threading { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Info { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Other { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.UdpUtils { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Graph2D { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ViewModelUtils { internal static class NamespaceMarker { } }
