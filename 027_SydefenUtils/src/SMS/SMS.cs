@@ -4,14 +4,17 @@ namespace Sydefen.Utils.SMS
 {
     /// <summary>
     /// Encoding of the message body; the first member is 7-bit with umlauts adapted to the GSM
-    /// codepage.
+    /// codepage. The PDU writes the value as its data coding scheme, so each holds that code (the
+    /// 7-bit codings 0, 8-bit 4, UCS2 8); the PDU code names 7-bit Data7Bit and UCS2 UCS2.
     /// </summary>
     public enum DataEncoding
     {
         Data7BitUmlautPatchForGSMCodepage = 0,
-        Default7bit,
-        Data8bit,
-        UCS2_16bit
+        Default7bit = 0,
+        Data7Bit = 0,
+        Data8bit = 4,
+        UCS2_16bit = 8,
+        UCS2 = 8
     }
 
     /// <summary>
@@ -44,6 +47,7 @@ namespace Sydefen.Utils.SMS
     public enum MessageFormat
     {
         Pdu = 0,
+        PDU = 0,
         Text
     }
 

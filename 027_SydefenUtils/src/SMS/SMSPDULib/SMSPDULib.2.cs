@@ -16,11 +16,7 @@ namespace Sydefen.Utils.SMS.SMSPDULib
         Submited = 1
     }
 
-    public enum SMSType
-    {
-        SMS = 0,
-        StatusReport = 1
-    }
+    // SMSType (SMS, StatusReport) stands with the other PDU kinds in SMSPDULib.cs.
 
     /// <summary>
     /// Bit values of the validity period format field in the first PDU octet, so they are not

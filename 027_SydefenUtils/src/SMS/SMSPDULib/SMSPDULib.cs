@@ -432,12 +432,16 @@ namespace Sydefen.Utils.SMS.SMSPDULib
         #endregion
     }
 
+    /// <summary>
+    /// The kinds of a received PDU; StatusReport is the name SMSPDULib.2.cs gave the fifth.
+    /// </summary>
     public enum SMSType
     {
         SMS,
         MMS_NOTIFICATION,
         MMS_SUCCESS,
-        SMS_AS_DELIVER
+        SMS_AS_DELIVER,
+        StatusReport
     }
 
     internal class UnknownSMSTypeException : Exception
