@@ -554,9 +554,7 @@ namespace Sydefen.Editor.Tools
                 "DoorPhoneKitComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             DoorPhoneKitEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -239,9 +239,7 @@ namespace Sydefen.Editor.Tools
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DoorPhoneComponent", doorPhoneCfg.GetPropertyDescriptionBag());
             // The editor-info class name for this component does not follow the
             // PropertyEditorInfos pattern used by most others.
-#if UNBUILT_016_EDITOR
             DoorPhoneComponentEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterDateTimeDisplay()
