@@ -248,9 +248,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("PlazaShadingComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             PlazaShadingPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegistereFeig()
@@ -318,9 +316,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("eSankeyComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			eSankeyPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>
@@ -433,9 +429,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("LightwareModularComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			LightwareModularPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

@@ -11,10 +11,10 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.DLM;
     using Sydefen.ComponentProvider.Descriptions.EisTouchLightBar;
     using Sydefen.ComponentProvider.Descriptions.FidelioRoomInfo;
+    using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.FrogBlue;
     using Sydefen.ComponentProvider.Descriptions.Homematic;
-    using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
 #endif
     using Sydefen.ComponentProvider.Descriptions.Keba;
     using Sydefen.ComponentProvider.Descriptions.Loxone;
@@ -146,13 +146,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterHoneywellMbSecure()
         {
             EditorItemsProvider.Singleton.RegisterIcon("HoneywellMbSecureComponent", Images.GetImage("Driver_Honeywell-MBSecure_16.png"), Images.GetImage("Driver_Honeywell-MBSecure_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new HoneywellMbSecureComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("HoneywellMbSecureComponent", propertyDescription.GetPropertyDescriptionBag());
 
             HoneywellMbSecurePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -232,12 +230,10 @@ namespace Sydefen.Editor.Tools
         static void RegisterAzureIotHubService()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AzureIotHubServiceComponent", Images.GetImage("Driver_Azure-IoT_16.png"), Images.GetImage("Driver_Azure-IoT_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new AzureIotHubServiceComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AzureIotHubServiceComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#endif
             AzureIotHubServicePropertyEditorInfos.InitPropertyEditorInfos();
         }
 
@@ -418,9 +414,7 @@ namespace Sydefen.Editor.Tools
             // This is qualified for the same reason as the description class above. It must stay
             // qualified, or the DLM editor infos would be initialised a second time instead of the
             // DLMv2 ones.
-#if UNBUILT_038_DESCRIPTION
             ComponentProvider.Descriptions.DLMv2.DLMPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

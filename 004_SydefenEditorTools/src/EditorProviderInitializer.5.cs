@@ -516,9 +516,7 @@ namespace Sydefen.Editor.Tools
                 "DBLoggerComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             DBLoggerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "MJpegDecoderComponent".

@@ -28,8 +28,8 @@ using Sydefen.ComponentProvider.Descriptions.OpcDaXmlClient;
 using Sydefen.ComponentProvider.Descriptions.OpcUaClient;
 using Sydefen.ComponentProvider.Descriptions.PhillipsHue;
 using Sydefen.ComponentProvider.Descriptions.PresenceSimulation;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.QrCode;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SIB;
 using Sydefen.ComponentProvider.Descriptions.SnmpMibAgent;
 #endif
@@ -72,9 +72,7 @@ namespace Sydefen.Editor.Tools
             // Editor infos are set up through a static call rather than registered under the type
             // key. This class relies on that static initialiser alone to wire up the QR server
             // account settings editor.
-#if UNBUILT_016_EDITOR
             QRServerAccountSettingsEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

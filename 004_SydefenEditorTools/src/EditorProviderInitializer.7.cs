@@ -286,9 +286,7 @@ namespace Sydefen.Editor.Tools
       var descriptions = new CameraArchiveComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CameraArchiveComponent", descriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
       CameraArchivePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>

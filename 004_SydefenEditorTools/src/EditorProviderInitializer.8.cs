@@ -169,9 +169,7 @@ namespace Sydefen.Editor.Tools
             var dmxControllerCfg = new DmxConnectionPropertyDescriptions();
             dmxControllerCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DmxConnectionComponent", dmxControllerCfg.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             DmxConnectionPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterController()

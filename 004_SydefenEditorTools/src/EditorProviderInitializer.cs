@@ -5,9 +5,7 @@ using Sydefen.ComponentProvider.Descriptions.FTConnect;
 using Sydefen.ComponentProvider.Descriptions.DlmBridge;
 using Sydefen.ComponentProvider.Descriptions.ChargeHistoryBridge;
 using Sydefen.ComponentProvider.Descriptions.RestClient;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SystemInfo;
-#endif
 using Sydefen.ComponentProvider.Descriptions.CommeoCcuHV;
 using Sydefen.ComponentProvider.Descriptions.OcppClient;
 using Sydefen.ComponentProvider.Descriptions.Debugger;
@@ -594,9 +592,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DebuggerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			DebuggerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
 		private static void RegisterSystemInfo()
@@ -604,13 +600,11 @@ namespace Sydefen.Editor.Tools
 			// The key is "SystemInfoComponent"; the image names do not match it.
 			EditorItemsProvider.Singleton.RegisterIcon("SystemInfoComponent", Sydefen.ComponentProvider.ViewModelVisible.Images.GetImage("Speedometer_16.png"), Sydefen.ComponentProvider.ViewModelVisible.Images.GetImage("Speedometer_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			Sydefen.ComponentProvider.Descriptions.TypePropertyDescriptions typePropertyDescriptions = new SystemInfoPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SystemInfoComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			SystemInfoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
 		private static void RegisterOcppClient()

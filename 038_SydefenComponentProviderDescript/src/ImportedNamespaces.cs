@@ -39,3 +39,4 @@ namespace Sydefen.Settings { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.CytezaDefinitions { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.WagoPfcNew { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.PropertyDescription { internal static class NamespaceMarker { } }
+namespace Sydefen.ClassProvider.DeviceDescriptionLists { internal static class NamespaceMarker { } }
