@@ -246,9 +246,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("PlazaShadingComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             PlazaShadingPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegistereFeig()
@@ -314,9 +312,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("eSankeyComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			eSankeyPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>
@@ -429,9 +425,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("LightwareModularComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			LightwareModularPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

@@ -508,9 +508,7 @@ namespace Sydefen.Editor.Tools
                 "DBLoggerComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             DBLoggerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "MJpegDecoderComponent".
@@ -546,9 +544,7 @@ namespace Sydefen.Editor.Tools
                 "DoorPhoneKitComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             DoorPhoneKitEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

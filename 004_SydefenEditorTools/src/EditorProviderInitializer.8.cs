@@ -169,9 +169,7 @@ namespace Sydefen.Editor.Tools
             var dmxControllerCfg = new DmxConnectionPropertyDescriptions();
             dmxControllerCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DmxConnectionComponent", dmxControllerCfg.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             DmxConnectionPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterController()
@@ -239,9 +237,7 @@ namespace Sydefen.Editor.Tools
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DoorPhoneComponent", doorPhoneCfg.GetPropertyDescriptionBag());
             // The editor-info class name for this component does not follow the
             // PropertyEditorInfos pattern used by most others.
-#if UNBUILT_016_EDITOR
             DoorPhoneComponentEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterDateTimeDisplay()
