@@ -122,22 +122,12 @@ namespace Dart.Snmp
             return responses.ToArray();
         }
 
-<<<<<<< ours
-        /// <summary>The table, read as the v3 user (its security without an engine id of its own).</summary>
-        public Variable[,] GetTable(string tableOid, SnmpVersion version, string community, User user, IPEndPoint agent, int retries)
-        {
-            return GetTable(tableOid, version, community, new Security { User = user }, agent, retries);
-        }
-
-||||||| base
-=======
         /// <summary>The same walk for a v3 user given alone (no engine id).</summary>
         public Variable[,] GetTable(string tableOid, SnmpVersion version, string community, User user, IPEndPoint agent, int retries)
         {
             return GetTable(tableOid, version, community, user == null ? null : new Security { User = user }, agent, retries, int.MaxValue);
         }
 
->>>>>>> theirs
         public Variable[,] GetTable(string tableOid, SnmpVersion version, string community, Security security, IPEndPoint agent, int retries)
         {
             return GetTable(tableOid, version, community, security, agent, retries, int.MaxValue);

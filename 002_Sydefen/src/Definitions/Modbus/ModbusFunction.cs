@@ -137,7 +137,6 @@ namespace Sydefen.Definitions.Modbus
         READ_WRITE_SINGLE_BIT = BIT_ACCESS_IO_WRITE,
         READ_ONLY_SINGLE_BIT = BIT_ACCESS_INPUT_READ,
         READ_ONLY_SINGLE_HOLDING_BIT = Special_ReadOnlyHoldingRegistersBitAccess,
-<<<<<<< ours
         WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE,
 
         // The Modbus slave's channel list editor's names of the functions a master uses for a
@@ -145,11 +144,7 @@ namespace Sydefen.Definitions.Modbus
         ReadCoils_WriteSingleCoil = COIL_IO_WRITE,
         ReadCoils_WriteMultipleCoils = COILS_IO_WRITE,
         ReadHoldingRegisters_WriteSingleRegister = REGISTER_IO_WRITE,
-        ReadHoldingRegisters_WriteMultipleRegister = REGISTERS_IO_WRITE
-||||||| base
-        WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE
-=======
-        WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE,
+        ReadHoldingRegisters_WriteMultipleRegister = REGISTERS_IO_WRITE,
 
         // The OCPP client's channel list editor's names of the special functions.
         SPECIAL_SINGLE_COIL_RW_ACCESS = COIL_IO_WRITE,
@@ -160,6 +155,5 @@ namespace Sydefen.Definitions.Modbus
         SPECIAL_INPUT_REGISTER_RO_BIT_ACCESS = BIT_ACCESS_INPUT_READ,
         SPECIAL_SINGLE_WO_BIT_ACCESS = Special_WriteOnlySingleHoldingRegisterBitAccess,
         SPECIAL_HOLDING_REGISTERS_RO_BIT_ACCESS = Special_ReadOnlyHoldingRegistersBitAccess
->>>>>>> theirs
     }
 }
