@@ -448,9 +448,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("M4MComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             M4MPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

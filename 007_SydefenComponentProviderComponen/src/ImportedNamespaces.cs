@@ -498,3 +498,18 @@ namespace Sydefen.LayerConfiguration.KernelIntegration.OCPP { }
 namespace Sydefen.LayerConfiguration.KernelIntegration.Calendar.Facade { }
 namespace Sydefen.LayerConfiguration.KernelIntegration.MqttClient.Facade { }
 namespace Sydefen.LayerConfiguration.KernelIntegration.OCPP.Facade { }
+
+// Imported by the M4M component (helper buses2), nothing used from them.
+namespace Sydefen.ComponentProvider.CommonGDFTypes { }
+namespace Sydefen.Component.Attributes { }
+namespace Sydefen.ComponentUtils.Modbus.WSM4M_11 { }
+namespace Sydefen.DriverTypes.Definition.Communication { }
+namespace Sydefen.Layer.Communication.RawSerial { }
+namespace Sydefen.Layer.Communication.SIA { }
+namespace Sydefen.Layer.Communication.TCP { }
+namespace Sydefen.Layer.Communication.CYTEZATunneling { }
+namespace Sydefen.Layer.Communication.CYTEZABusmonitor { }
+namespace Sydefen.Layer.Communication.DALI { }
+namespace Sydefen.Layer.Communication.DMX { }
+namespace Sydefen.Layer.Communication.EnOcean { }
+namespace Sydefen.Resources.DataPackets { }

@@ -62,6 +62,8 @@ namespace Sydefen.ComponentUtils.Modbus
         // The LOGO! component's names: a bad answer, another transaction's answer, a failed
         // connection or socket, a connection closed.
         NOERROR = SUCCESS,
+        // The M4M component's name of success.
+        NO_ERROR = SUCCESS,
         INVALID_RESPONSE = RESPONSE,
         INCORRECT_TRANSACTION_ID = TRANSACTIONID,
         CONNECTION_ERROR = CONNECT_ERROR,
