@@ -108,13 +108,11 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Bose-ST_16.png"),
                 Images.GetImage("Bose-ST_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new BoseSoundTouchComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
                 "BoseSoundTouchComponent",
                 descr.GetPropertyDescriptionBag());
-#endif
 
             BoseSoundTouchPropertyEditorInfos.InitPropertyEditorInfos();
         }

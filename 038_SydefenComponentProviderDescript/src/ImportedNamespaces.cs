@@ -40,3 +40,4 @@ namespace Sydefen.Component.Definitions.CytezaDefinitions { internal static clas
 namespace Sydefen.Resources.WagoPfcNew { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.PropertyDescription { internal static class NamespaceMarker { } }
 namespace Sydefen.Resources.DescriptionProvider { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Timeout { internal static class NamespaceMarker { } }

@@ -13,6 +13,8 @@ using Communication = Sydefen.Component.Definitions.Communication;
 
 namespace Sydefen.ComponentProvider.Components.BoseSoundTouch
 {
+    // Inside the namespace, so that it comes before the namespace Sydefen.Communication that other files import.
+    using Communication = Sydefen.Component.Definitions.Communication;
     public class BoseSoundTouchComponent : Sydefen.Component.Definitions.SydefenComponent
     {
         #region --- Variables ---

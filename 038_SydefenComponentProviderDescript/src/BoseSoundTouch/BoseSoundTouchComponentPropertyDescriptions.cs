@@ -9,7 +9,7 @@ namespace Sydefen.ComponentProvider.Descriptions.BoseSoundTouch
     /// <summary>
     /// The class BoseSoundTouchComponentPropertyDescriptions contains all properties of the component type BoseSoundTouchComponent
     /// </summary>
-    public class BoseSoundTouchComponentPropertyDescriptions : Sydefen.Definitions.ComponentTypePropertyDescriptions
+    public class BoseSoundTouchComponentPropertyDescriptions : ComponentTypePropertyDescriptions
     {
         /// <summary>
         /// Inits the property descriptions.

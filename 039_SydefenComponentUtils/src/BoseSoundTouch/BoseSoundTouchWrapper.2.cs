@@ -2,6 +2,7 @@ namespace Sydefen.ComponentUtils.BoseSoundTouch
 {
     using System;
 
+#if REPEATED_DEFINITIONS // BoseSoundTouchEvents.cs declares these delegates
     public delegate void BoseSoundTouchEventDebugDelegate(BoseSoundTouchEventDebugEventArgs Args);
     public delegate void BoseSoundTouchEventDelegate(BoseSoundTouchEventReceivedEventArgs Args);
     public delegate void BoseSoundTouchWebsocketBassChangedDelegate(BoseSoundTouchWebsocketBassChangedEventArgs Args);
@@ -13,6 +14,7 @@ namespace Sydefen.ComponentUtils.BoseSoundTouch
     public delegate void BoseSoundTouchWebsocketPresetsUpdatedDelegate(BoseSoundTouchWebsocketPresetsUpdatedEventArgs Args);
     public delegate void BoseSoundTouchWebsocketVolumeChangedDelegate(BoseSoundTouchWebsocketVolumeChangedEventArgs Args);
     public delegate void BoseSoundTouchWebsocketZonesChangedDelegate(BoseSoundTouchWebsocketZonesChangedEventArgs Args);
+#endif
     
     public enum PlayStates
     {
@@ -25,6 +27,11 @@ namespace Sydefen.ComponentUtils.BoseSoundTouch
         Pause = 2,
         Stop = 3,
         Buffering = 4,
+        // The names the component gives the states (as the device sends them).
+        PLAY_STATE = Play,
+        PAUSE_STATE = Pause,
+        STOP_STATE = Stop,
+        BUFFERING_STATE = Buffering,
     }
     /// <summary>
     /// Unknown is the value used when the device sends no repeat tag.
@@ -79,6 +86,23 @@ namespace Sydefen.ComponentUtils.BoseSoundTouch
         Iheart = 14,
         Blootooth = 15,
         TuneIn = 16,
+        // The names the component gives the sources (as the device sends them).
+        INVALID_SOURCE = Invalid,
+        SLAVE_SOURCE = Slave,
+        INTERNET_RADIO_SOURCE = InternetRadio,
+        PANDORA_SOURCE = Pandora,
+        AIRPLAY_SOURCE = Airplay,
+        STORED_MUSIC_SOURCE = StoredMusic,
+        AUX_SOURCE = Aux,
+        OFF_SOURCE = OffSource,
+        CURRATED_RADIO_SOURCE = CurratedRadio,
+        STANDBY_SOURCE = Standby,
+        UPDATE_SOURCE = Update,
+        DEEZER_SOURCE = Deezer,
+        SPOTIFY_SOURCE = Spotify,
+        IHEART_SOURCE = Iheart,
+        BLUETOOTH_SOURCE = Blootooth,
+        TUNEIN_SOURCE = TuneIn,
     }
 
     public enum StreamStates

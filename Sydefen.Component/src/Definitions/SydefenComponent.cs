@@ -540,6 +540,27 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// AddProperty of a setting shown in the property grid (the Bose SoundTouch component's form).
+        /// </summary>
+        public void AddProperty(string name, Type type, object defaultValue)
+        {
+            AddProperty(name, type, PropertyBrowsable.browsable, defaultValue);
+        }
+
+        /// <summary>
+        /// GetValue and SetValue typed (the Bose SoundTouch component's form).
+        /// </summary>
+        public T GetValue<T>(string sInternalPropertyName)
+        {
+            return (T)GetValue(sInternalPropertyName);
+        }
+
+        public void SetValue<T>(string sInternalPropertyName, T value)
+        {
+            SetValue(sInternalPropertyName, (object)value);
+        }
+
+        /// <summary>
         /// AddProperty with the flags as the FEIG access component gives them (DisplayOptions).
         /// </summary>
         public void AddProperty(string name, Type type, short flags, object defaultValue)
