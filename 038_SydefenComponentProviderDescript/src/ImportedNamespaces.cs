@@ -42,3 +42,4 @@ namespace Sydefen.Component.Definitions.PropertyDescription { internal static cl
 namespace Sydefen.Resources.DescriptionProvider { internal static class NamespaceMarker { } }
 namespace Sydefen.Enums { internal static class NamespaceMarker { } }
 namespace Sydefen.ClassProvider.DeviceDescriptionLists { internal static class NamespaceMarker { } }
+namespace Sydefen.Editors.Timeout { internal static class NamespaceMarker { } }
