@@ -17,9 +17,7 @@ using Sydefen.ComponentProvider.Descriptions.EnergyCounter;
 using Sydefen.ComponentProvider.Descriptions.EspaSlave;
 #endif
 using Sydefen.ComponentProvider.Descriptions.eKey;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Fidelio;
-#endif
 using Sydefen.ComponentProvider.Descriptions.FilePicker;
 using Sydefen.ComponentProvider.Descriptions.LookupEdit;
 using Sydefen.ComponentProvider.Descriptions.MaximumMonitor;
@@ -226,7 +224,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Fidelio-FIAS_16.png"),
                 Images.GetImage("Fidelio-FIAS_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new FidelioComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -234,7 +231,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             FidelioPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -20,3 +20,4 @@ namespace Sydefen.Utils.Components { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDebugMessageReceivedEventArgsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDoorObjectsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureObjectsNS { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Resource { internal static class NamespaceMarker { } }

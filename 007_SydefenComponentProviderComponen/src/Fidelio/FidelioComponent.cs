@@ -14,7 +14,7 @@ using Sydefen.Utils.Database.Fidelio;
 using Sydefen.Utils.Resource;
 using Sydefen.ComponentProvider.Components.Fidelio.FiasWrapper;
 using System.Globalization;
-using Sydefen.ComponentProvider.Components.Fidelio.FiasWrapper.ReceiveWorker;
+using static Sydefen.ComponentProvider.Components.Fidelio.FiasWrapper.ReceiveWorker;
 using Sydefen.Utils;
 
 namespace Sydefen.ComponentProvider.Components.Fidelio
