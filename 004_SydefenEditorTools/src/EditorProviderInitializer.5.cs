@@ -14,8 +14,8 @@ using Sydefen.ComponentProvider.Descriptions.DBLogger;
 using Sydefen.ComponentProvider.Descriptions.DoorPhoneKit;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EnergyCounter;
-using Sydefen.ComponentProvider.Descriptions.EspaSlave;
 #endif
+using Sydefen.ComponentProvider.Descriptions.EspaSlave;
 using Sydefen.ComponentProvider.Descriptions.eKey;
 using Sydefen.ComponentProvider.Descriptions.Fidelio;
 using Sydefen.ComponentProvider.Descriptions.FilePicker;
@@ -34,10 +34,8 @@ using Sydefen.ComponentProvider.Descriptions.PrayTimer;
 using Sydefen.ComponentProvider.Descriptions.PushNotificationSender;
 #endif
 using Sydefen.ComponentProvider.Descriptions.ServerChecker;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SnmpManager;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapReceiver;
-#endif
 using Sydefen.ComponentProvider.Descriptions.SpNetLogger;
 using Sydefen.ComponentProvider.Descriptions.StartProgram;
 using Sydefen.ComponentProvider.Descriptions.ZigbeeLightLink;
@@ -165,7 +163,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Driver_ESPA444_Slave_16.png"),
                 Images.GetImage("Driver_ESPA444_Slave_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new EspaSlaveComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -173,7 +170,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             EspaSlavePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -466,7 +462,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SNMP-Receiver_16.png"),
                 Images.GetImage("SNMP-Receiver_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new SnmpTrapReceiverComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -474,7 +469,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             SnmpTrapReceiverPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -487,7 +481,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SNMP-Manager_16.png"),
                 Images.GetImage("SNMP-Manager_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new SnmpManagerComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -495,7 +488,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             SnmpManagerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "DBLoggerComponent".
@@ -512,9 +504,7 @@ namespace Sydefen.Editor.Tools
                 "DBLoggerComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             DBLoggerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "MJpegDecoderComponent".
@@ -550,9 +540,7 @@ namespace Sydefen.Editor.Tools
                 "DoorPhoneKitComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             DoorPhoneKitEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -20,4 +20,11 @@ namespace Sydefen.Utils.Components { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDebugMessageReceivedEventArgsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureDoorObjectsNS { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.HoneywellMbSecure.HoneywellMbSecureObjectsNS { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Threading { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Info { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Other { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.UdpUtils { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Graph2D { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.ViewModelUtils { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Properties { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Resource { internal static class NamespaceMarker { } }
