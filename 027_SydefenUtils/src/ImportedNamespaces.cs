@@ -27,3 +27,4 @@ namespace Sydefen.Utils.UdpUtils { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Graph2D { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.ViewModelUtils { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.Properties { internal static class NamespaceMarker { } }
+namespace Sydefen.Utils.Resource { internal static class NamespaceMarker { } }
