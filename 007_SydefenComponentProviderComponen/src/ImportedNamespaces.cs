@@ -373,6 +373,22 @@ namespace Sydefen.Definitions.DataPoint.Common { }
 namespace Sydefen.Component.Definitions.Worker { }
 namespace Sydefen.CYTEZA.Datapoint { }
 
+// Imported by the Modbus slave and the WAGO PFC (first version) info creator (helper buses2), nothing used from them.
+namespace Sydefen.OalData.Components { }
+namespace Sydefen.OalData.Components.Base { }
+namespace Sydefen.Component.WagoPfc { }
+// Imported by the Tesla component.
+namespace Sydefen.Component.Communication.Common { }
+namespace Sydefen.Component.Definitions.Config { }
+namespace Sydefen.Component.Definitions.Definition { }
+namespace Sydefen.ComponentProvider.InterComponentCommunicationProtokoll { }
+namespace Sydefen.Utils.Information { }
+namespace Sydefen.Utils.Information.ComponentSpecific { }
+namespace Sydefen.Utils.Concurrent { }
+namespace Sydefen.Component.Communication.ComponentHandeling { }
+namespace Sydefen.Component.Communication.ComponentHandeling.EventProcessing { }
+namespace Sydefen.Component.Communication.Service { }
+
 // Imported by the OCPP component only.
 namespace MongoDB.Driver { }
 namespace Sydefen.CommunicationLayerDefinitions { }
