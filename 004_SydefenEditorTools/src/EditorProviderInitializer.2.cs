@@ -148,9 +148,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("OCPPComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             OCPPPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
