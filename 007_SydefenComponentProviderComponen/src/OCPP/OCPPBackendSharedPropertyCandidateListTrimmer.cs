@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
+using Sydefen.Definitions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {

@@ -1,16 +1,19 @@
 using System;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.OCPP
 {
     /// <summary>
     /// An external OCPP backend to which the local controller forwards the messages of a charge
     /// point (as a proxy): its url (the station id is appended), the credentials (or the station
-    /// id as user), the certificates and how the proxy treats the backend's settings.
+    /// id as user), the certificates and how the proxy treats the backend's settings. Its three
+    /// switches (backend required, transparent, local authorization) are shared properties of the
+    /// component, named after the backend's Name.
     /// </summary>
     [Serializable]
-    public class OCPPProxyConfig : ICloneable
+    public class OCPPProxyConfig : SharedPropertyCandidateEntry, ICloneable
     {
         public Guid Id { get; set; } = Guid.NewGuid();
 
@@ -18,8 +21,6 @@ namespace Sydefen.Definitions.OCPP
         /// The number a charge point refers to the backend by (OCPPChannel.ProxyBackendId).
         /// </summary>
         public int ID { get; set; }
-
-        public string Name { get; set; } = "";
 
         public string Url { get; set; } = "";
 
@@ -56,6 +57,41 @@ namespace Sydefen.Definitions.OCPP
         /// A heartbeat interval the backend sets is taken even when it is longer than the local one.
         /// </summary>
         public bool UseBackendDefinedHeartbeat { get; set; } = false;
+
+        public override object GetIdentifier()
+        {
+            return ID.ToString();
+        }
+
+        public override Type GetTypeSending()
+        {
+            return typeof(bool);
+        }
+
+        public override Type[] GetTypeReceiving()
+        {
+            return new Type[] { typeof(bool) };
+        }
+
+        /// <summary>
+        /// Takes the other backend's settings; its shared property ID stays.
+        /// </summary>
+        public override void CopyFrom(ISharedPropertyCandidate isc)
+        {
+            OCPPProxyConfig c = (OCPPProxyConfig)isc;
+            Id = c.Id;
+            ID = c.ID;
+            Name = c.Name;
+            Url = c.Url;
+            User = c.User;
+            Password = c.Password;
+            UseIdAsUser = c.UseIdAsUser;
+            BackendCertificateFile = c.BackendCertificateFile;
+            ClientCertificateFile = c.ClientCertificateFile;
+            BackendRequired = c.BackendRequired;
+            MeterUpdateInterval = c.MeterUpdateInterval;
+            UseBackendDefinedHeartbeat = c.UseBackendDefinedHeartbeat;
+        }
 
         public object Clone()
         {

@@ -1,14 +1,14 @@
 using System;
-using System.Collections.Generic;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.OCPP
 {
     /// <summary>
-    /// The external backends of the OCPP component, by key; a charge point refers to one by its
+    /// The external backends of the OCPP component, by their ID as text; a charge point refers to one by its
     /// ID (OCPPChannel.ProxyBackendId).
     /// </summary>
     [Serializable]
-    public class OCPPProxyConfigList : Dictionary<string, OCPPProxyConfig>
+    public class OCPPProxyConfigList : SharedPropertyCandidateDictionary<OCPPProxyConfig>
     {
     }
 }
