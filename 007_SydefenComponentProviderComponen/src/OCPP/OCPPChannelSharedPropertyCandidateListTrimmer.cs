@@ -180,57 +180,57 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         SampledValuePhase.L1,
                         SampledValuePhase.L2,
                         SampledValuePhase.L3,
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     // For the active-power measurands, each connector has four names: L1, L2, L3
-                    // and Overall. Per connector, that is 4 phases x 2 measurands = 8 names.
+                    // and N. Per connector, that is 4 phases x 2 measurands = 8 names.
                     foreach (var phase in phaseList)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Power_Active_Import.ToString()));
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Power_Active_Export.ToString()));
                     }
-                    // Voltage uses the phase-to-neutral members and not L1, L2, L3. Overall is
+                    // Voltage uses the phase-to-neutral members and not L1, L2, L3. N is
                     // kept as the fourth entry, in the same way as the other lists.
                     List<SampledValuePhase> phaseListVoltage = new List<SampledValuePhase>
                     {
                         SampledValuePhase.L1N,
                         SampledValuePhase.L2N,
                         SampledValuePhase.L3N,
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     foreach (var phase in phaseListVoltage)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Voltage.ToString()));
                     }
-                    // The energy register exists only with Overall as its phase, so it has one
+                    // The energy register exists only with N as its phase, so it has one
                     // name per connector.
                     List<SampledValuePhase> phaseListEnergy = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     foreach (var phase in phaseListEnergy)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Energy_Active_Import_Register.ToString()));
                     }
                     // There is one current import and one current export name for each of L1, L2,
-                    // L3 and Overall.
+                    // L3 and N.
                     List<SampledValuePhase> phaseListAmp = new List<SampledValuePhase>
                     {
                         SampledValuePhase.L1,
                         SampledValuePhase.L2,
                         SampledValuePhase.L3,
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     foreach (var phase in phaseListAmp)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Current_Export.ToString()));
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetMeterSpNameFromChannelName(chanNew.Name, c, phase.ToString(), SampledValueMeasurand.Current_Import.ToString()));
                     }
-                    // Only the Overall phase is used for these six measurands. That gives six
+                    // Only the N phase is used for these six measurands. That gives six
                     // names per connector.
                     List<SampledValuePhase> phaseListCurr = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     foreach (var phase in phaseListCurr)
                     {
@@ -966,7 +966,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         SampledValuePhase.L1,
                         SampledValuePhase.L2,
                         SampledValuePhase.L3,
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     // The loop creates both active-power properties for each phase, giving 8
                     // properties per connector.
@@ -992,13 +992,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false);
 
                     }
-                    // Voltage is recorded per phase-to-neutral, plus Overall.
+                    // Voltage is recorded per phase-to-neutral, plus N.
                     List<SampledValuePhase> phaseListVoltage = new List<SampledValuePhase>
                     {
                         SampledValuePhase.L1N,
                         SampledValuePhase.L2N,
                         SampledValuePhase.L3N,
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     foreach (var phase in phaseListVoltage)
                     {
@@ -1012,10 +1012,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false,
                         false);
                     }
-                    // There is one energy register per connector, under the Overall phase.
+                    // There is one energy register per connector, under the N phase.
                     List<SampledValuePhase> phaseListEnergy = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     foreach (var phase in phaseListEnergy)
                     {
@@ -1029,13 +1029,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false,
                         false);
                     }
-                    // Current import and export are created for L1, L2, L3 and Overall.
+                    // Current import and export are created for L1, L2, L3 and N.
                     List<SampledValuePhase> phaseListAmp = new List<SampledValuePhase>
                     {
                         SampledValuePhase.L1,
                         SampledValuePhase.L2,
                         SampledValuePhase.L3,
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     foreach (var phase in phaseListAmp)
                     {
@@ -1058,10 +1058,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         false,
                         false);
                     }
-                    // These six measurands are created only under the Overall phase.
+                    // These six measurands are created only under the N phase.
                     List<SampledValuePhase> phaseListCurr = new List<SampledValuePhase>
                     {
-                        SampledValuePhase.Overall
+                        SampledValuePhase.N
                     };
                     foreach (var phase in phaseListCurr)
                     {
