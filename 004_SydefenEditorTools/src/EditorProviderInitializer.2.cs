@@ -383,9 +383,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("UpnpComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			UpnpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

@@ -7,3 +7,4 @@ namespace Sydefen.Component.Definitions.Interfaces { internal static class Names
 namespace Sydefen.Component.Definitions.Rotation { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.DataStructures { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Events.DatenPunktKonfiguration { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Communication.Facade.Interfaces { internal static class NamespaceMarker { } }

@@ -15,6 +15,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Xml.Linq;
+using Conversion = Sydefen.Utils.Conversion;
 
 namespace Sydefen.ComponentProvider.Components.Upnp
 {
@@ -1105,7 +1106,7 @@ namespace Sydefen.ComponentProvider.Components.Upnp
                 {
                     // stateVariables is passed by ref, so the wrapper may fill or replace the
                     // dictionary that FillChannelMap seeded.
-                    if (!this._upnp.ReadAllStateVariables(ref this.stateVariables, ref error))
+                    if (!this._upnp.ReadAllStateVariables(ref this.stateVariables, out error))
                     {
                         PrintMessageToDebugSp("Success polling variables", verboseOnly: true);
                     }

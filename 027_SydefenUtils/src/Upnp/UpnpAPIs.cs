@@ -6,7 +6,9 @@ namespace Sydefen.Utils.Upnp
     public enum Apis
     {
         Intel,
-        Managed
+        Managed,
+        /// <summary>The back end the UPnP component names; no implementation of its own, so the wrapper takes the Intel one.</summary>
+        MiniUpnpC
     }
     public delegate void DebugEventDelegate(DebugEventArgs Args);
     public delegate void DeviceConnectionChangedEventDelegate(DeviceConnectionChangedEventArgs Args);
@@ -19,7 +21,11 @@ namespace Sydefen.Utils.Upnp
         InvokeError,
         InvokeResponse,
         ServiceReset,
-        UPnPEvent
+        UPnPEvent,
+        /// <summary>The names the UPnP component writes.</summary>
+        EVENTTYPE_SEND_ERROR = InvokeError,
+        EVENTTYPE_SEND_RESPONSE = InvokeResponse,
+        EVENTTYPE_RESET = ServiceReset
     }
     public delegate void VariableChangedEventDelegate(VariableChangedEventArgs Args);
 }

@@ -540,6 +540,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// AddProperty without flags, as the UPnP component registers its properties.
+        /// </summary>
+        public void AddProperty(string name, Type type, object defaultValue)
+        {
+            AddProperty(name, type, (ushort)0, defaultValue);
+        }
+
+        /// <summary>
         /// AddProperty with the flags as the FEIG access component gives them (DisplayOptions).
         /// </summary>
         public void AddProperty(string name, Type type, short flags, object defaultValue)

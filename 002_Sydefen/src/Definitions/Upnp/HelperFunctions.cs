@@ -43,5 +43,27 @@ namespace Sydefen.Definitions.Upnp
                 default: return typeof(string);
             }
         }
+
+        /// <summary>
+        /// Name of a channel's data point: its hierarchical name ("&lt;device&gt;#Services#&lt;service&gt;
+        /// #Actions#&lt;action&gt;[#Arguments#&lt;argument&gt;]" or "...#StateVariables#&lt;variable&gt;"),
+        /// followed by "#" and the suffix when one is given.
+        /// </summary>
+        public static string GetSpNameFromChannelName(string hierarchicalName, string suffix = "")
+        {
+            return string.IsNullOrEmpty(suffix) ? hierarchicalName : hierarchicalName + "#" + suffix;
+        }
+
+        /// <summary>
+        /// Name of a data point of a RenderingControl service for one instance and audio channel:
+        /// the service's hierarchical name, "#Instance &lt;n&gt;#Channel &lt;channel&gt;", the rest of the
+        /// channel's hierarchical name and the suffix. The component reads the instance and the
+        /// channel back from the fifth and fourth part from the end of an action trigger's name.
+        /// </summary>
+        public static string GetSpNameFromRenderingControlChannelName(string hierarchicalName, string serviceHierarchicalName, int instance, string channel, string suffix = "")
+        {
+            string rest = hierarchicalName.StartsWith(serviceHierarchicalName) ? hierarchicalName.Substring(serviceHierarchicalName.Length) : "#" + hierarchicalName;
+            return GetSpNameFromChannelName(serviceHierarchicalName + "#Instance " + instance + "#Channel " + channel + rest, suffix);
+        }
     }
 }
