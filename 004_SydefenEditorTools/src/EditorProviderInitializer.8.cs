@@ -22,9 +22,7 @@ using Sydefen.ComponentProvider.Descriptions.Picture;
 using Sydefen.ComponentProvider.Descriptions.Plotter;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Sequence;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SonosConnection;
-#endif
 using Sydefen.ComponentProvider.Descriptions.SwitchText;
 using Sydefen.ComponentProvider.Descriptions.RichText;
 using Sydefen.ComponentProvider.Descriptions.MarqueeText;
@@ -198,14 +196,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SonosConnectionComponent", Images.GetImage("Driver Sonos_16.png"), Images.GetImage("Driver Sonos_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             var SonosControllerCfg = new SonosConnectionPropertyDescription();
             SonosControllerCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("SonosConnectionComponent", SonosControllerCfg.GetPropertyDescriptionBag());
             // The editor-info class name for this component does not follow the
             // PropertyEditorInfos pattern used by most others.
             SonosComponentEditorInfo.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterWebBrowser()

@@ -1,3 +1,5 @@
+using Sydefen.Definitions;
+
 namespace Sydefen.ComponentProvider.Descriptions.SonosConnection
 {
     /// <summary>
