@@ -17,9 +17,7 @@ using Sydefen.ComponentProvider.Descriptions.LightwareModular;
 using Sydefen.ComponentProvider.Descriptions.LightwareMx2;
 using Sydefen.ComponentProvider.Descriptions.Torrito;
 using Sydefen.ComponentProvider.Descriptions.MqttBridge;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.MqttBroker;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Nanoleaf;
 using Sydefen.ComponentProvider.Descriptions.OCPP;
 using Sydefen.ComponentProvider.Descriptions.PJLink;
@@ -248,9 +246,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("PlazaShadingComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             PlazaShadingPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegistereFeig()
@@ -275,9 +271,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("ChirpComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             ChirpPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegisterePjLink()
@@ -318,9 +312,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("eSankeyComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			eSankeyPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>
@@ -410,11 +402,11 @@ namespace Sydefen.Editor.Tools
         {
 			EditorItemsProvider.Singleton.RegisterIcon("MqttBrokerComponent", Images.GetImage("Driver_MQTT-Broker_16.png"), Images.GetImage("Driver_MQTT-Broker_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new MqttBrokerComponentPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBrokerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
+#if UNBUILT_038_DESCRIPTION
 			MqttBrokerPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
 		}
@@ -431,9 +423,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("LightwareModularComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			LightwareModularPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

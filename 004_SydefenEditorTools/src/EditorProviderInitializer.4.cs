@@ -3,9 +3,7 @@ using Sydefen.ComponentProvider.Descriptions;
 using Sydefen.ComponentProvider.Descriptions.EnOcean;
 #endif
 using Sydefen.ComponentProvider.Descriptions.EspaMaster;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EspaXHost;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Gardena;
 using Sydefen.ComponentProvider.Descriptions.GlobalCache;
 using Sydefen.ComponentProvider.Descriptions.HttpListener;
@@ -14,10 +12,10 @@ using Sydefen.ComponentProvider.Descriptions.Lutron;
 using Sydefen.ComponentProvider.Descriptions.Netatmo;
 using Sydefen.ComponentProvider.Descriptions.SMS;
 using Sydefen.ComponentProvider.Descriptions.Serial;
-#if UNBUILT_038_DESCRIPTION
-using Sydefen.ComponentProvider.Descriptions.Tesla;
-using Sydefen.ComponentProvider.Descriptions.Veldaza;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
+using Sydefen.ComponentProvider.Descriptions.Tesla;
+#if UNBUILT_038_DESCRIPTION
+using Sydefen.ComponentProvider.Descriptions.Veldaza;
 using Sydefen.ComponentProvider.Descriptions.ZWave;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Animator;
@@ -34,9 +32,7 @@ using Sydefen.ComponentProvider.Descriptions.LookUpEditorOrg;
 using Sydefen.ComponentProvider.Descriptions.Profibus;
 using Sydefen.ComponentProvider.Descriptions.SimpleCalendar;
 using Sydefen.ComponentProvider.Descriptions.SimplePieChart;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.SiemensLogo;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Tor;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
@@ -60,7 +56,6 @@ namespace Sydefen.Editor.Tools
             EditorItemsProvider.Singleton.RegisterIcon("EspaXHostComponent",Images.GetImage("Driver_ESPA-X_16.png"),Images.GetImage("Driver_ESPA-X_48.png"));
             // The description object is held through its TypePropertyDescriptions base type, so
             // the registration below depends only on the base members.
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new EspaXHostComponentPropertyDescriptions();
             // Descriptions must be initialised before the bag is read on the next line, or the bag
             // would be taken from an object that has not yet built its entries.
@@ -71,7 +66,6 @@ namespace Sydefen.Editor.Tools
             // registered. Keep this order when adding drivers, so the editors come after the
             // properties they belong to.
             EspaXHostPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Netatmo
@@ -107,9 +101,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SerialComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SerialPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region GlobalCache
@@ -242,13 +234,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterSiemensLogo()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SiemensLogoComponent", Images.GetImage("Siemens_Logo_16.png"), Images.GetImage("Siemens_Logo_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new SiemensLogoComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SiemensLogoComponent", descriptions.GetPropertyDescriptionBag());
 
             SiemensLogoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -335,9 +325,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EspaMasterComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             EspaMasterPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region LookUpEditorOrg
@@ -396,13 +384,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterWagoPfc()
         {
             EditorItemsProvider.Singleton.RegisterIcon("WagoPfcComponent", Images.GetImage("WAGO_PFC_16.png"), Images.GetImage("WAGO_PFC_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new WagoPfcComponentPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("WagoPfcComponent", descriptions.GetPropertyDescriptionBag());
 
             WagoPfcPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 
@@ -444,13 +430,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterTesla()
         {
             EditorItemsProvider.Singleton.RegisterIcon("TeslaComponent", Images.GetImage("Tesla_16.png"), Images.GetImage("Tesla_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new TeslaComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("TeslaComponent", descriptions.GetPropertyDescriptionBag());
 
             TeslaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region EnOcean

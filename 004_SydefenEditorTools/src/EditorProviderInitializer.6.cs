@@ -28,11 +28,9 @@ using Sydefen.ComponentProvider.Descriptions.OpcDaXmlClient;
 using Sydefen.ComponentProvider.Descriptions.OpcUaClient;
 using Sydefen.ComponentProvider.Descriptions.PhillipsHue;
 using Sydefen.ComponentProvider.Descriptions.PresenceSimulation;
-#if UNBUILT_038_DESCRIPTION
-using Sydefen.ComponentProvider.Descriptions.QrCode;
 using Sydefen.ComponentProvider.Descriptions.SIB;
+using Sydefen.ComponentProvider.Descriptions.QrCode;
 using Sydefen.ComponentProvider.Descriptions.SnmpMibAgent;
-#endif
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapAgent;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ViewModelVisible;
@@ -72,9 +70,7 @@ namespace Sydefen.Editor.Tools
             // Editor infos are set up through a static call rather than registered under the type
             // key. This class relies on that static initialiser alone to wire up the QR server
             // account settings editor.
-#if UNBUILT_016_EDITOR
             QRServerAccountSettingsEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -226,9 +222,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SnmpTrapAgentComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SnmpTrapAgentPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -238,14 +232,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SnmpMibAgentComponent", Images.GetImage("SNMP-MIBAgent_16.png"), Images.GetImage("SNMP-MIBAgent_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new SnmpMibAgentComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SnmpMibAgentComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SnmpMibAgentPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -270,14 +262,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SIBComponent", Images.GetImage("Driver SIB_16.png"), Images.GetImage("Driver SIB_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new SIBComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SIBComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SIBPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -386,9 +376,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcUaClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             OpcUaClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -404,9 +392,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcDaClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             OpcDaClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -421,9 +407,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcDaXmlClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             OpcDaXmlClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

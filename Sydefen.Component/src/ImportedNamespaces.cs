@@ -8,3 +8,4 @@ namespace Sydefen.Component.Definitions.Rotation { internal static class Namespa
 namespace Sydefen.Component.Definitions.DataStructures { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Definitions.Events.DatenPunktKonfiguration { internal static class NamespaceMarker { } }
 namespace Sydefen.Component.Communication.Facade.Interfaces { internal static class NamespaceMarker { } }
+namespace Sydefen.Component.Definitions.Communication.DataPointList { internal static class NamespaceMarker { } }
