@@ -179,9 +179,7 @@ namespace Sydefen.Editor.Tools
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SMSComponent", descriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             SMSPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Husqvarna

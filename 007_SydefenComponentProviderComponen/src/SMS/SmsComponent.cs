@@ -17,10 +17,13 @@ using Sydefen.Utils.Database.SMS;
 using Sydefen.Utils.ExtensionMethods;
 using Sydefen.Utils.Formatting;
 using Sydefen.Utils.SMS;
-using PDRes = Sydefen.Resources.Sydefen.Resources;
+using PDRes = Sydefen.Resources.PDRes;
 
 namespace Sydefen.ComponentProvider.Components.SMS
 {
+	// The modem settings; the namespace Sydefen.Configuration would hide them here.
+	using Configuration = Sydefen.Definitions.SMS.Configuration;
+
 	public class SMSComponent : SydefenComponent, IDataStoreAccess
 	{
 		private bool _DriverActivated = true;

@@ -48,7 +48,8 @@ namespace Sydefen.Utils.SMS
     {
         Pdu = 0,
         PDU = 0,
-        Text
+        Text,
+        text = Text
     }
 
     public enum MessageIndicationOperation
@@ -69,7 +70,14 @@ namespace Sydefen.Utils.SMS
         NotConnectedSearchInProgress,
         NotConnectedRefues,
         Unknown,
-        ConnectedForeignNetwork
+        ConnectedForeignNetwork,
+        // The names the SMS component gives the same states.
+        notConnected = NotConnectedNoSearch,
+        connectedHome = ConnectedHomeNetwork,
+        searchInProgress = NotConnectedSearchInProgress,
+        connectionRefused = NotConnectedRefues,
+        unknown = Unknown,
+        connectedForeign = ConnectedForeignNetwork
     }
 
     public delegate void PortClosedDelegate(EventArgs Args);

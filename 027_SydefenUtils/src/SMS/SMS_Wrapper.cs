@@ -477,7 +477,7 @@ namespace Sydefen.Utils.SMS
 
 
         // check SIM pin
-        public bool EnterPin(string pin, out string answer, out String error)
+        public bool EnterPin(string pin, ref string answer, ref String error)
         {
             error = answer = "";
             bool result = false;
@@ -555,7 +555,7 @@ namespace Sydefen.Utils.SMS
         /// <param name="answer">Answer of the device (response).</param>
         /// <param name="error">Error message if error occured.</param>
         /// <returns>Success of transmission.</returns>
-        public bool SendSMS(string number, string text, MessageFormat messageFormat, int retries, out string answer, out String error)
+        public bool SendSMS(string number, string text, MessageFormat messageFormat, int retries, ref string answer, ref String error)
         {
             bool result = false;
             answer = error = "";
@@ -712,7 +712,7 @@ namespace Sydefen.Utils.SMS
         /// <param name="answer">The answer of the device (response).</param>
         /// <param name="error">Error message is an error occured.</param>
         /// <returns>Success of the data reading.</returns>
-        public bool ReadAllSMS(MessageFormat messageFormat, out List<ShortMessage> messages, out string answer, out String error, SmsStorrage storage = SmsStorrage.AllMessages)
+        public bool ReadAllSMS(MessageFormat messageFormat, ref List<ShortMessage> messages, ref string answer, ref String error, SmsStorrage storage = SmsStorrage.AllMessages)
         {
             answer = error = "";
             messages = new List<ShortMessage>();
@@ -884,7 +884,7 @@ namespace Sydefen.Utils.SMS
         }
 
         // deletes all SMS from the device
-        public bool ClearAllSMS(out string answer, out string error)
+        public bool ClearAllSMS(ref string answer, ref string error)
         {
             answer = error = "";
             bool result = false;
@@ -905,7 +905,7 @@ namespace Sydefen.Utils.SMS
 
 
         // returns the manufacturer
-        public bool GetManufacturer(out string manufacturer, out string answer, out string error)
+        public bool GetManufacturer(ref string manufacturer, ref string answer, ref string error)
         {
             answer = error = manufacturer = "";
             bool result = false;
@@ -933,7 +933,7 @@ namespace Sydefen.Utils.SMS
                 
 
         // returns the model
-        public bool GetModel(out string model, out string answer, out string error)
+        public bool GetModel(ref string model, ref string answer, ref string error)
         {
             answer = error = model = "";
             bool result = false;
@@ -959,7 +959,7 @@ namespace Sydefen.Utils.SMS
 
 
         // returns the serial
-        public bool GetSerial(out string serial, out string answer, out string error)
+        public bool GetSerial(ref string serial, ref string answer, ref string error)
         {
             answer = error = serial = "";
             bool result = false;
@@ -985,7 +985,7 @@ namespace Sydefen.Utils.SMS
 
 
         // returns the IMEI code
-        public bool GetImei(out string imei, out string answer, out string error)
+        public bool GetImei(ref string imei, ref string answer, ref string error)
         {
             answer = error = imei = "";
             bool result = false;
