@@ -297,9 +297,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("MultiIOComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             MultiIOPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
