@@ -89,7 +89,8 @@ namespace Component.Tests
             public string WaitForLine(string start)
             {
                 string line;
-                while (Lines.TryTake(out line, 20000))
+                DateTime deadline = DateTime.UtcNow.AddSeconds(30);
+                while (DateTime.UtcNow < deadline && Lines.TryTake(out line, 20000))
                 {
                     if (line.StartsWith(start))
                     {
