@@ -61,6 +61,12 @@ namespace Sydefen.ComponentModel
         /// Where the components keep their runtime values; null where no components run.
         /// </summary>
         public IRTValueStore RTValueStore { get; set; }
+
+        /// <summary>
+        /// The runtime configuration store handed to the components that keep configuration values
+        /// (IDataConfigAccess); null where no components run.
+        /// </summary>
+        public Sydefen.Utils.ConfigDBManager.ConfigDbAccessManager ConfigDbAccess { get; set; }
         #endregion Properties
 
         /// <summary>

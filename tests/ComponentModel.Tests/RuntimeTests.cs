@@ -105,5 +105,23 @@ namespace ComponentModel.Tests
             input.ReceiveValue(true, DateTime.Now);
             Assert.That(value.LastValue, Is.EqualTo(2));
         }
+
+        [Test]
+        public void ConfigurationValueKeptByAComponentIsReadAfterTheSolutionIsLoadedAgain()
+        {
+            ComponentModelFacade cmf = ComponentModelFacade.Singleton;
+            string sSolutionFile = TestSolution.Create(_Folder);
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+            PPCID luaID = cmf.AddNewComponentConglomerate(TestSolution.Page, TestSolution.Register(new Sydefen.ComponentProvider.Lua.ScriptInterpreterTypeInfo()));
+            Assert.That(cmf.SavePage(_Folder, TestSolution.Page, null), Is.True);
+            cmf.UnloadSolution(false);
+
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+            ((IDataConfigAccess)cmf.GetComponent(luaID)).ConfigValuesStore("ProcessingDelay", 250);
+            cmf.UnloadSolution(false);
+
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+            Assert.That(((IDataConfigAccess)cmf.GetComponent(luaID)).ConfigValuesLoad("ProcessingDelay"), Is.EqualTo(250));
+        }
     }
 }

@@ -161,6 +161,8 @@ namespace Sydefen.ComponentModel.Facade
             if (!AppFunctions.IsClient())
             {
                 project.RTValueStore = OpenRTValueStore(sProjectPath);
+                project.ConfigDbAccess = new Sydefen.Utils.ConfigDBManager.ConfigDbAccessManager();
+                project.ConfigDbAccess.Initialize(Path.Combine(Path.Combine(sProjectPath, PathNameGenerator.GetProjectDBPathName()), FileNameGenerator.GetDatabaseFileName(RUNTIME_DB)));
             }
             return project;
         }
@@ -386,6 +388,11 @@ namespace Sydefen.ComponentModel.Facade
                 {
                     foreach (SydefenComponent component in page.Components.Values)
                     {
+                        IDataConfigAccess configAccess = component as IDataConfigAccess;
+                        if (configAccess != null && project.ConfigDbAccess != null)
+                        {
+                            Call(component, "DisconnectFromRTConfigDataStore", configAccess.DisconnectFromRTConfigDataStore);
+                        }
                         Call(component, "Dispose", component.Dispose);
                     }
                     foreach (SydefenComponentViewModel vm in page.PageViewModel.ViewModels.Values)
@@ -398,6 +405,10 @@ namespace Sydefen.ComponentModel.Facade
                 if (store != null)
                 {
                     store.Close();
+                }
+                if (project.ConfigDbAccess != null)
+                {
+                    project.ConfigDbAccess.Dispose();
                 }
                 if (project.UserManager != null)
                 {

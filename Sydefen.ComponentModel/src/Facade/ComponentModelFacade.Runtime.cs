@@ -306,7 +306,8 @@ namespace Sydefen.ComponentModel.Facade
 
         /// <summary>
         /// Hands a component what the runtime gives it: ID, name, number, the nets, the way to
-        /// its views and the store of its runtime values.
+        /// its views, the store of its runtime values and, where it keeps configuration values,
+        /// the runtime configuration store.
         /// </summary>
         private void SetUpComponent(SydefenProject project, SydefenComponent component, ComponentInfo ci)
         {
@@ -316,6 +317,11 @@ namespace Sydefen.ComponentModel.Facade
             component.CommunicationFacade = _Router;
             component.RTValueStore = project.RTValueStore;
             component.SolutionPath = SolutionPath;
+            IDataConfigAccess configAccess = component as IDataConfigAccess;
+            if (configAccess != null && project.ConfigDbAccess != null)
+            {
+                Call(component, "ConnectToRTConfigDataStore", () => configAccess.ConnectToRTConfigDataStore(project.ConfigDbAccess));
+            }
             SydefenVisibleComponent visible = component as SydefenVisibleComponent;
             if (visible != null)
             {
