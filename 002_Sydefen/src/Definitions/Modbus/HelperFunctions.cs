@@ -1,3 +1,4 @@
+using System;
 using System.IO.Ports;
 
 namespace Sydefen.Definitions.Modbus
@@ -154,8 +155,10 @@ namespace Sydefen.Definitions.Modbus
         /// </summary>
         public static bool ChannelSupportsFactor(ModbusValueTypes valueType)
         {
-            return valueType.ToString().StartsWith("MODBUS_") && !valueType.ToString().Contains("STRING")
-                && !valueType.ToString().Contains("DATE_TIME")
+            // The value's MODBUS_ name: the value kinds carry second names, which ToString may give.
+            string sName = Array.Find(Enum.GetNames(typeof(ModbusValueTypes)),
+                n => n.StartsWith("MODBUS_") && (ModbusValueTypes)Enum.Parse(typeof(ModbusValueTypes), n) == valueType);
+            return sName != null && !sName.Contains("STRING") && !sName.Contains("DATE_TIME")
                 && valueType != ModbusValueTypes.MODBUS_Date && valueType != ModbusValueTypes.MODBUS_Time;
         }
 
