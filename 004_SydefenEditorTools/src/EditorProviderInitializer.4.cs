@@ -93,9 +93,7 @@ namespace Sydefen.Editor.Tools
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("NetatmoComponent", descriptions.GetPropertyDescriptionBag());
 
             // Runs last, after the descriptions for this component are registered.
-#if UNBUILT_016_EDITOR
             NetatmoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Serial

@@ -49,3 +49,4 @@ namespace Sydefen.Utils.IotClient { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.CYTEZA { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.MQTT { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.TinyDataBase { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentUtils.DataModelling.TypeDatabase { internal static class NamespaceMarker { } }

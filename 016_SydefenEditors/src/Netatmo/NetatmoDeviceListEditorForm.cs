@@ -896,7 +896,7 @@ namespace Sydefen.Editors.Netatmo
             bool retry = false;
             if (wrapper.Init(0, out errordescription))
             {
-                if (wrapper.GetWeatherStationsData(ref errordescription, ref response, ref statuscode, ref retry))
+                if (wrapper.GetWeatherStationsData(out errordescription, out response, out statuscode, out retry))
                 {
                     NetatmoDeviceList devicelist = new NetatmoDeviceList();
                     if (response != null && response.body != null && response.body.devices != null)
@@ -967,14 +967,14 @@ namespace Sydefen.Editors.Netatmo
                 // The homes request runs whether or not the station request succeeded. If it
                 // fails, an error is shown and the method returns.
                 Sydefen.ComponentUtils.Netatmo.HomesDataResponse.HomesDataResponse homesdata = null;
-                if (wrapper.GetHomesData(ref errordescription, ref homesdata, ref statuscode, ref retry))
+                if (wrapper.GetHomesData(out errordescription, out homesdata, out statuscode, out retry))
                 {
                     if (homesdata != null && homesdata.Body != null && homesdata.Body.Homes != null)
                     {
                         Sydefen.ComponentUtils.Netatmo.HomesStatusResponse.HomesStatusResponse homesstatus = null;
                         foreach (Sydefen.ComponentUtils.Netatmo.HomesDataResponse.Home home in homesdata.Body.Homes)
                         {
-                            wrapper.GetHomeAndSecurityData(home.Id, ref errordescription, ref homesstatus, ref statuscode, ref retry);
+                            wrapper.GetHomeAndSecurityData(home.Id, out errordescription, out homesstatus, out statuscode, out retry);
                         }
                     }
                 }

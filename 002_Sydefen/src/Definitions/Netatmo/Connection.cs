@@ -21,6 +21,10 @@ namespace Sydefen.Definitions.Netatmo
         public string Scope { get; set; } = "";
 
         public string RedirectUrl { get; set; } = "";
+        /// <summary>
+        /// Where the authorization dialog asks for the code the redirect received (by its state).
+        /// </summary>
+        public string RedirectCheckCodeUrl { get; set; } = "";
 
         public int Timeout { get; set; } = 10000;
 
