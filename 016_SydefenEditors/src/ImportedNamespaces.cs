@@ -59,3 +59,4 @@ namespace Sydefen.UI.Snmp.TrapVariableViewer { internal static class NamespaceMa
 namespace Sydefen.CYTEZA.Address { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentBase { internal static class NamespaceMarker { } }
 namespace Sydefen.Tools.EntityCounter.Definitions { internal static class NamespaceMarker { } }
+namespace Sydefen.ComponentUtils.DataModelling.TypeDatabase { internal static class NamespaceMarker { } }
