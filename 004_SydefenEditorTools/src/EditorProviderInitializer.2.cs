@@ -404,9 +404,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("MqttBrokerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_038_DESCRIPTION
 			MqttBrokerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

@@ -321,9 +321,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("MqttClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             MqttClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

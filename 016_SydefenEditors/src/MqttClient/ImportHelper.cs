@@ -16,6 +16,10 @@ using Sydefen.Definitions.Modbus;
 
 namespace Sydefen.Editors.MqttClient
 {
+	// Sydefen.Editors.CYTEZA would hide the CYTEZA library's namespace; Modbus's helper names the channels.
+	using CYTEZA = Sydefen.CYTEZA;
+	using HelperFunctions = Sydefen.Definitions.Modbus.HelperFunctions;
+
 	/// <summary>
 	/// Builds client channel lists from exported configuration files. Every public import shows a
 	/// file dialog, starts IDs at 1 and returns the list it has built, which is empty if the dialog

@@ -848,11 +848,11 @@ namespace Sydefen.Editors.MqttClient
                 {
                     try
                     {
-                        MqttClientChannelList  tmp2 = new MqttClientChannelList();
+                        Sydefen.Definitions.MqttBroker.MqttBrokerChannelList  tmp2 = new Sydefen.Definitions.MqttBroker.MqttBrokerChannelList();
 
                         tr = new StreamReader(fd.FileName);
                         var serializer = new XmlSerializer(tmp2.GetType());
-                        tmp2 = (MqttClientChannelList)serializer.Deserialize(tr);
+                        tmp2 = (Sydefen.Definitions.MqttBroker.MqttBrokerChannelList)serializer.Deserialize(tr);
                         readOk = true;
 
                         foreach(Sydefen.Definitions.MqttBroker.MqttBrokerChannel brokerChannel in tmp2.Values)

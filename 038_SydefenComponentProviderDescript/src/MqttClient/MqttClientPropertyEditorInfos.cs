@@ -1,6 +1,8 @@
 using Sydefen.Editors;
 using Sydefen.Editors.MqttClient;
 using Sydefen.Editors.MqttCommon;
+// the payload profiles are the device profile list the broker's profiles editor edits
+using ProfilesEditorDescriptor = Sydefen.Editors.MqttBroker.ProfilesEditorDescriptor;
 
 namespace Sydefen.ComponentProvider.Descriptions.MqttClient
 {

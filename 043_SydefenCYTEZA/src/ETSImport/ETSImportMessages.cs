@@ -16,7 +16,10 @@ namespace Sydefen.CYTEZA.ETSImport
             // the CYTEZA component's names
             Free = eFree,
             TwoLevel = eTwoLevel,
-            ThreeLevel = eThreeLevel
+            ThreeLevel = eThreeLevel,
+            // the MQTT client channel editor's names
+            None = eUnknown,
+            Level3 = eThreeLevel
         }
 
         /// <summary>

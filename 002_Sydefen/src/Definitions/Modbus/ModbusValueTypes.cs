@@ -379,6 +379,45 @@ namespace Sydefen.Definitions.Modbus
         Double64HG_FE_DC_BA = Float64_MsbFirst,
         StringByte_Swapped = AsciiChars,
         UInt32UnixTimestamp = Time_utc,
-        UInt64DateTime = Datetime
+        UInt64DateTime = Datetime,
+
+        // The names of the channel files the MQTT client's channel editor imports: a bit, a byte,
+        // unsigned (W, DW) and signed (SW, SDW) words and double words as sent, with their bytes
+        // swapped (WB, SWB, _BS) or their words swapped (_FLOAT_WL: low word first), floats as
+        // sent (_FLOAT_BE), text of 8-bit characters as sent or with the low or high byte of a
+        // register first. The kinds no other name codes the same way are values of their own.
+        VT_BIT = BOOLEAN,
+        VT_BYTE = UINT8,
+        VT_W = MODBUS_UINT16_BA,
+        VT_WB = MODBUS_UINT16_DCBA,
+        VT_DW = MODBUS_UINT32_BA,
+        VT_DW_BS = MODBUS_UINT32_BADC,
+        VT_SW = MODBUS_INT16_BA,
+        VT_SWB = MODBUS_INT16_DCBA,
+        VT_SDW = MODBUS_INT32_BA,
+        VT_SDW_BS = MODBUS_INT32_BADC,
+        VT_SB = Int8,
+        VT_DW_FLOAT_BE = MODBUS_REAL32_BA,
+        VT_DW_FLOAT_WL = MODBUS_REAL32_CDAB,
+        VT_ASCII = StringASCII,
+        VT_ASCII_LS = StringLowFirst,
+        VT_ASCII_MS = StringHighFirst,
+        VT_B = 300,
+        VT_WL,
+        VT_SWL,
+        VT_WL_CNTLED,
+        VT_SW_B,
+        VT_SW_WB,
+        VT_SW_WL,
+        VT_SW_FLOAT_WL,
+        VT_DW_B,
+        VT_DW_W,
+        VT_DW_BW,
+        VT_DW_WB,
+        VT_DW_FLOAT_BW,
+        VT_DW_FLOAT_WB,
+        VT_UTF8,
+        VT_SPECIAL_COIL_BIT,
+        VT_SPECIAL_INPUT_BIT
     }
 }

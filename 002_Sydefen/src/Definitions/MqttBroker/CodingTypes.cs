@@ -17,10 +17,12 @@ namespace Sydefen.Definitions.MqttBroker
         Bool_String = 2,
         BoolString = Bool_String,
         Bool = Bool_String,
+        Boolean_String = Bool_String,
 
         Bool_BitConverter = 3,
         BoolRaw = Bool_BitConverter,
         BoolBin = Bool_BitConverter,
+        Boolean_BitConverter = Bool_BitConverter,
 
         Single_String = 4,
         DecimalString = Single_String,
