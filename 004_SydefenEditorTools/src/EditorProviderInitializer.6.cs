@@ -28,9 +28,9 @@ using Sydefen.ComponentProvider.Descriptions.OpcDaXmlClient;
 using Sydefen.ComponentProvider.Descriptions.OpcUaClient;
 using Sydefen.ComponentProvider.Descriptions.PhillipsHue;
 using Sydefen.ComponentProvider.Descriptions.PresenceSimulation;
+using Sydefen.ComponentProvider.Descriptions.SIB;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.QrCode;
-using Sydefen.ComponentProvider.Descriptions.SIB;
 #endif
 using Sydefen.ComponentProvider.Descriptions.SnmpMibAgent;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapAgent;
@@ -266,14 +266,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("SIBComponent", Images.GetImage("Driver SIB_16.png"), Images.GetImage("Driver SIB_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new SIBComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("SIBComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SIBPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
