@@ -9,18 +9,16 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.DLM;
     using Sydefen.ComponentProvider.Descriptions.EisTouchLightBar;
     using Sydefen.ComponentProvider.Descriptions.FidelioRoomInfo;
+    using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
 #if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.FrogBlue;
-    using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
 #endif
     using Sydefen.ComponentProvider.Descriptions.Homematic;
     using Sydefen.ComponentProvider.Descriptions.Keba;
     using Sydefen.ComponentProvider.Descriptions.Loxone;
     using Sydefen.ComponentProvider.Descriptions.ModbusGeneric;
     using Sydefen.ComponentProvider.Descriptions.ModbusNew;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.ModbusSlave;
-#endif
     using Sydefen.ComponentProvider.Descriptions.MakroPanel;
     using Sydefen.ComponentProvider.Descriptions.Lua;
     using Sydefen.ComponentProvider.Descriptions.MqttClient;
@@ -30,9 +28,7 @@ namespace Sydefen.Editor.Tools
 #endif
     using Sydefen.ComponentProvider.Descriptions.PolygonButton;
     using Sydefen.ComponentProvider.Descriptions.Salto;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.SunForecast;
-#endif
     using Sydefen.ComponentProvider.Descriptions.TTN;
     using Sydefen.ComponentProvider.Descriptions.TTNv2;
     using Sydefen.ComponentProvider.Descriptions.YamahaMusicCast;
@@ -142,13 +138,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterHoneywellMbSecure()
         {
             EditorItemsProvider.Singleton.RegisterIcon("HoneywellMbSecureComponent", Images.GetImage("Driver_Honeywell-MBSecure_16.png"), Images.GetImage("Driver_Honeywell-MBSecure_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new HoneywellMbSecureComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("HoneywellMbSecureComponent", propertyDescription.GetPropertyDescriptionBag());
 
             HoneywellMbSecurePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -158,13 +152,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterSunForecast()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SunForecastComponent", Images.GetImage("Comp_Energymanager_16.png"), Images.GetImage("Comp_Energymanager_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new SunForecastPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("SunForecastComponent", propertyDescription.GetPropertyDescriptionBag());
 
             SunForecastPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -228,12 +220,10 @@ namespace Sydefen.Editor.Tools
         static void RegisterAzureIotHubService()
         {
             EditorItemsProvider.Singleton.RegisterIcon("AzureIotHubServiceComponent", Images.GetImage("Driver_Azure-IoT_16.png"), Images.GetImage("Driver_Azure-IoT_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new AzureIotHubServiceComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("AzureIotHubServiceComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#endif
             AzureIotHubServicePropertyEditorInfos.InitPropertyEditorInfos();
         }
 
@@ -244,13 +234,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterSlave()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ModbusSlaveComponent", Images.GetImage("Driver-Modbus-Slave_16.png"), Images.GetImage("Driver-Modbus-Slave_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new ModbusSlaveComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("ModbusSlaveComponent", propertyDescription.GetPropertyDescriptionBag());
 
             ModbusSlavePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -412,9 +400,7 @@ namespace Sydefen.Editor.Tools
             // This is qualified for the same reason as the description class above. It must stay
             // qualified, or the DLM editor infos would be initialised a second time instead of the
             // DLMv2 ones.
-#if UNBUILT_038_DESCRIPTION
             ComponentProvider.Descriptions.DLMv2.DLMPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -441,9 +427,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("FidelioRoomInfoComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             FidelioRoomInfoPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -29,9 +29,7 @@ using Sydefen.ComponentProvider.Descriptions.OpcUaClient;
 using Sydefen.ComponentProvider.Descriptions.PhillipsHue;
 using Sydefen.ComponentProvider.Descriptions.PresenceSimulation;
 using Sydefen.ComponentProvider.Descriptions.SIB;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.QrCode;
-#endif
 using Sydefen.ComponentProvider.Descriptions.SnmpMibAgent;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapAgent;
 using Sydefen.ComponentProvider.TypeInfo;
@@ -72,9 +70,7 @@ namespace Sydefen.Editor.Tools
             // Editor infos are set up through a static call rather than registered under the type
             // key. This class relies on that static initialiser alone to wire up the QR server
             // account settings editor.
-#if UNBUILT_016_EDITOR
             QRServerAccountSettingsEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -301,9 +297,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("MultiIOComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             MultiIOPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -382,9 +376,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcUaClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             OpcUaClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -400,9 +392,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcDaClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             OpcDaClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -417,9 +407,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("OpcDaXmlClientComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             OpcDaXmlClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

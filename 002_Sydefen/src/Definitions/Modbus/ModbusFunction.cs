@@ -137,6 +137,23 @@ namespace Sydefen.Definitions.Modbus
         READ_WRITE_SINGLE_BIT = BIT_ACCESS_IO_WRITE,
         READ_ONLY_SINGLE_BIT = BIT_ACCESS_INPUT_READ,
         READ_ONLY_SINGLE_HOLDING_BIT = Special_ReadOnlyHoldingRegistersBitAccess,
-        WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE
+        WRITE_ONLY_SINGLE_BIT = SINGLE_BIT_ACCESS_INPUT_WRITE,
+
+        // The Modbus slave's channel list editor's names of the functions a master uses for a
+        // channel it reads and writes (its export to a master's channel list): written and read back.
+        ReadCoils_WriteSingleCoil = COIL_IO_WRITE,
+        ReadCoils_WriteMultipleCoils = COILS_IO_WRITE,
+        ReadHoldingRegisters_WriteSingleRegister = REGISTER_IO_WRITE,
+        ReadHoldingRegisters_WriteMultipleRegister = REGISTERS_IO_WRITE,
+
+        // The OCPP client's channel list editor's names of the special functions.
+        SPECIAL_SINGLE_COIL_RW_ACCESS = COIL_IO_WRITE,
+        SPECIAL_MULTIPLE_COILS_RW_ACCESS = COILS_IO_WRITE,
+        SPECIAL_SINGLE_HOLDING_REGISTER_RW_ACCESS = REGISTER_IO_WRITE,
+        SPECIAL_MULTI_HOLDING_REGISTER_RW_ACCESS = REGISTERS_IO_WRITE,
+        SPECIAL_HOLDING_REGISTER_RW_BIT_ACCESS = BIT_ACCESS_IO_WRITE,
+        SPECIAL_INPUT_REGISTER_RO_BIT_ACCESS = BIT_ACCESS_INPUT_READ,
+        SPECIAL_SINGLE_WO_BIT_ACCESS = Special_WriteOnlySingleHoldingRegisterBitAccess,
+        SPECIAL_HOLDING_REGISTERS_RO_BIT_ACCESS = Special_ReadOnlyHoldingRegistersBitAccess
     }
 }
