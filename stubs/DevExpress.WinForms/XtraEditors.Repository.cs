@@ -319,8 +319,10 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTrackBar : RepositoryItem
     {
-        public int Minimum { get; set; }
-        public int Maximum { get; set; } = 10;
+        int minimum, maximum = 10;
+        public int Minimum { get => minimum; set { minimum = value; RangeChanged?.Invoke(); } }
+        public int Maximum { get => maximum; set { maximum = value; RangeChanged?.Invoke(); } }
+        internal event Action RangeChanged;
         public int SmallChange { get; set; } = 1;
         public int LargeChange { get; set; } = 5;
         public int TickFrequency { get; set; } = 1;

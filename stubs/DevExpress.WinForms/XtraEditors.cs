@@ -778,6 +778,7 @@ namespace DevExpress.XtraEditors
 
     public class TrackBarControl : TrackBar
     {
+        public TrackBarControl() { Properties.RangeChanged += () => SetRange(Properties.Minimum, Properties.Maximum); }
         protected override void OnValueChanged(EventArgs e) { base.OnValueChanged(e); EditValueChanged?.Invoke(this, e); }
         public event EventHandler EditValueChanged;
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
