@@ -358,9 +358,7 @@ namespace Sydefen.Editor.Tools
             var publisherCfg = new CYTEZAComponentPropertyDescriptions();
             publisherCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions(cytezaType, publisherCfg.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             CYTEZAComponentPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         static void RegisterCYTEZAFalcon()
