@@ -89,9 +89,7 @@ namespace Sydefen.Editor.Tools
             // The nested list editor infos are initialised through InitPropertyInfos, not
             // InitPropertyEditorInfos as in the other methods, so this line does not follow the
             // common call name.
-#if UNBUILT_016_EDITOR
             NestedListComponentPropertyEditorInfos.InitPropertyInfos();
-#endif
         }
 
         /// <summary>

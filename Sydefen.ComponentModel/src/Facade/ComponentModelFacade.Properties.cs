@@ -219,7 +219,8 @@ namespace Sydefen.ComponentModel.Facade
             {
                 ProjectMediaManager = project != null ? project.ProjectMediaManager : null,
                 Width = bSized ? vm.Width : 0,
-                Heigth = bSized ? vm.Height : 0
+                Heigth = bSized ? vm.Height : 0,
+                ProjectID = ID.ToProjID()
             };
         }
 

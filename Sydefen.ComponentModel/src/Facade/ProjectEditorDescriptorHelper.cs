@@ -1,6 +1,7 @@
 using Sydefen.Definitions.EditorDescriptorHelper;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.MediaManager;
+using Sydefen.Definitions.IDs;
 
 namespace Sydefen.ComponentModel.Facade
 {
@@ -9,7 +10,7 @@ namespace Sydefen.ComponentModel.Facade
     /// its media for the image and brush editors with the size of the edited component, its pages
     /// for the switch page and master page editors.
     /// </summary>
-    public class ProjectEditorDescriptorHelper : IGraphicManagerEditorDescriptorHelper, ISwitchPageEditorDescriptorHelper, IMasterPageEditorDescriptorHelper
+    public class ProjectEditorDescriptorHelper : IGraphicManagerEditorDescriptorHelper, ISwitchPageEditorDescriptorHelper, IMasterPageEditorDescriptorHelper, INestedListEditorDescriptorHelper
     {
         private readonly ComponentModelFacade _Facade;
 
@@ -24,6 +25,11 @@ namespace Sydefen.ComponentModel.Facade
 
         public int Heigth { get; set; }
 
+        /// <summary>
+        /// The project of the edited item, whose users the nested list editor offers.
+        /// </summary>
+        public PPCID ProjectID { get; set; }
+
         public void FillSwitchPageSolutionInfo(SwitchPageSolutionInfo info)
         {
             _Facade.FillSwitchPageSolutionInfo(info);
@@ -32,6 +38,11 @@ namespace Sydefen.ComponentModel.Facade
         public void FillMasterPageSolutionInfo(MasterPageSolutionInfo info)
         {
             _Facade.FillSwitchPageSolutionInfo(info);
+        }
+
+        public void FillUserManagerInfo(UserManagerInfo info)
+        {
+            _Facade.FillUserManagerInfo(ProjectID, info);
         }
 
         public void Dispose()

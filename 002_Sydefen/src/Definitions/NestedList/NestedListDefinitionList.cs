@@ -39,6 +39,22 @@ namespace Sydefen.Definitions.NestedList
             return Find(x => x.NodeType == NestedListNodeType.Root) as NestedListRootNode;
         }
 
+        /// <summary>
+        /// A deep copy, made by writing the list as XML and reading it back.
+        /// </summary>
+        public object Clone()
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(NestedListDefinitionList));
+            using (System.IO.StringWriter writer = new System.IO.StringWriter())
+            {
+                serializer.Serialize(writer, this);
+                using (System.IO.StringReader reader = new System.IO.StringReader(writer.ToString()))
+                {
+                    return serializer.Deserialize(reader);
+                }
+            }
+        }
+
         #region IXmlSerializable
         public XmlSchema GetSchema()
         {
