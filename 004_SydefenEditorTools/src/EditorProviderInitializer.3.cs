@@ -23,9 +23,7 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.Lua;
     using Sydefen.ComponentProvider.Descriptions.MqttClient;
     using Sydefen.ComponentProvider.Descriptions.PanasonicTv;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.PowerShade;
-#endif
     using Sydefen.ComponentProvider.Descriptions.PolygonButton;
     using Sydefen.ComponentProvider.Descriptions.Salto;
     using Sydefen.ComponentProvider.Descriptions.SunForecast;
@@ -333,13 +331,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterPowerShade()
         {
             EditorItemsProvider.Singleton.RegisterIcon("PowerShadeComponent", Images.GetImage("Driver_Powershades_16.png"), Images.GetImage("Driver_Powershades_48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new PowerShadeComponentPropertyDescription();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("PowerShadeComponent", propertyDescription.GetPropertyDescriptionBag());
 
             PowerShadePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         /// <summary>
         /// Registers the newer Modbus master driver under "ModbusNewComponent". It is kept separate

@@ -527,7 +527,7 @@ namespace Sydefen.Editors.PowerShade
 				// Channels 1 to 30 are scanned, the same range the channel spin editor allows.
 				for (byte ch = 1; ch <= 30; ch++)
 				{
-					if (ps.GetSerial(ch, ref serial, ref info))
+					if (ps.GetSerial(ch, out serial, out info))
 					{
 						bool found = false;
 						foreach (PowerShadeChannel PowerShadeChannel in ssel.Values)
@@ -570,7 +570,7 @@ namespace Sydefen.Editors.PowerShade
 			if (ps.Connect(out info, out response, true))
 			{
 				// Pairing is refused if the gateway already reports a serial for this channel.
-				if (ps.GetSerial(ch, ref serial, ref response))
+				if (ps.GetSerial(ch, out serial, out response))
 				{
 					MessageBox.Show("There already is a device paired with the selected channel. Serial = " + this.ConvertToHex(serial));
 					return;
@@ -600,7 +600,7 @@ namespace Sydefen.Editors.PowerShade
 			string serial = null;
 			if (ps.Connect(out info, out response, true))
 			{
-				if (ps.GetSerial(ch, ref serial, ref response))
+				if (ps.GetSerial(ch, out serial, out response))
 				{
 					MessageBox.Show("There already is a device paired with the selected channel. Serial = " + this.ConvertToHex(serial));
 					return;
@@ -611,7 +611,7 @@ namespace Sydefen.Editors.PowerShade
 					ps.LinkFeedback(ch);
 					// The serial is read back after linking; only a successful read is taken as
 					// proof the link worked, and it is shown in hex.
-					if (ps.GetSerial(ch, ref serial, ref response))
+					if (ps.GetSerial(ch, out serial, out response))
 					{
 						node.SetValue(this.tcDeviceId.AbsoluteIndex, this.ConvertToHex(serial));
 					}

@@ -22,15 +22,6 @@ namespace Sydefen.Definitions.PowerShade
         public uint GroupMask { get; set; }
 
         public SharedPropertyID SPID { get; set; }
-
-        /// <summary>
-        /// "Name (ID)": the channel editor's group column shows it and reads the ID back from it.
-        /// </summary>
-        public override string ToString()
-        {
-            return Name + " (" + ID + ")";
-        }
-
         #region ISharedPropertyCandidate
         public string GetName()
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Xml.Serialization;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.PowerShade
@@ -22,5 +23,10 @@ namespace Sydefen.Definitions.PowerShade
 
         [XmlIgnore]
         public int RemotePort { get; set; }
+
+        /// <summary>
+        /// Names the channel editor refuses for a channel (names already taken elsewhere).
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
     }
 }
