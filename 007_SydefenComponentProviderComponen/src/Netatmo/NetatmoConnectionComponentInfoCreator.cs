@@ -6,6 +6,7 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Netatmo;
+using PDRes = Sydefen.Resources.PDRes;
 
 namespace Sydefen.ComponentProvider.Components.Netatmo
 {
