@@ -72,6 +72,16 @@ namespace Sydefen.ComponentProvider.Components.Netatmo
                 new[] { typeof(object) }, new SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate(SPHandler_Update), null);
         }
 
+        /// <summary>
+        /// Creates the data points of the stored devices: the trimmer, handed an empty old list,
+        /// adds each device's points as for a new device.
+        /// </summary>
+        public override void InitDynamicProperties()
+        {
+            base.InitDynamicProperties();
+            NetatmoDevicesSharedPropertyCandidateListTrimmer.Trim(GetID, SharedProperties, _Property_Devices, new NetatmoDeviceList(), ComponentCommunicationFacade.Singleton);
+        }
+
         public override bool TriggerValue(string sInternalPropertyName, object value, ref string errorMessage)
         {
             bool bRv = base.TriggerValue(sInternalPropertyName, value, ref errorMessage);

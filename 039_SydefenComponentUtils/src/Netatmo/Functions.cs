@@ -23,7 +23,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       bool success = false;
       // Holds a non-null object until a response parses; a failed parse sets it to null.
       answerObject = new SessionTokenResponse();
-      string destination = "https://api.netatmo.com/oauth2/token";
+      string destination = connection.BaseUrl + "/oauth2/token";
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
       // Encodes the whole string, then restores '=' and '&' so the pairs stay separate while
@@ -50,7 +50,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       response = "";
       bool success = false;
       answerObject = new SessionTokenResponse();
-      string destination = "https://api.netatmo.com/oauth2/token";
+      string destination = connection.BaseUrl + "/oauth2/token";
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
       string payload = HttpUtility.UrlEncode( $"grant_type=password&client_id={connection.ClientId}&client_secret={connection.ClientSecret}&username={connection.User}&password={connection.Password}&scope=read_station read_thermostat write_thermostat read_camera read_presence read_homecoach" ).Replace( "%3d", "=" ).Replace( "%26", "&" );
@@ -75,7 +75,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       response = "";
       bool success = false;
       answerObject = new SessionTokenResponse();
-      string destination = "https://api.netatmo.com/oauth2/token";
+      string destination = connection.BaseUrl + "/oauth2/token";
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
       // Same encoding as the auth-code request.
@@ -101,7 +101,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       response = "";
       bool success = false;
       answerObject = new StationsResponse();
-      string destination = "https://api.netatmo.com/api/getstationsdata";
+      string destination = connection.BaseUrl + "/api/getstationsdata";
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.Bearer;
       authentication.Token = connection.AccessToken;
@@ -129,7 +129,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       response = "";
       bool success = false;
       answerObject = new HomesDataResponse.HomesDataResponse();
-      string destination = "https://api.netatmo.com/api/homesdata";
+      string destination = connection.BaseUrl + "/api/homesdata";
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.Bearer;
       authentication.Token = connection.AccessToken;
@@ -162,7 +162,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       response = "";
       bool success = false;
       answerObject = new HomesStatusResponse.HomesStatusResponse();
-      string destination = "https://api.netatmo.com/api/homestatus?home_id=" + homeId;
+      string destination = connection.BaseUrl + "/api/homestatus?home_id=" + homeId;
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.Bearer;
       authentication.Token = connection.AccessToken;

@@ -26,6 +26,11 @@ namespace Sydefen.Definitions.Netatmo
         /// </summary>
         public string RedirectCheckCodeUrl { get; set; } = "";
 
+        /// <summary>
+        /// Address of the Netatmo cloud the token and data calls go to.
+        /// </summary>
+        public string BaseUrl { get; set; } = "https://api.netatmo.com";
+
         public int Timeout { get; set; } = 10000;
 
         public string AccessToken { get; set; } = "";
