@@ -531,3 +531,6 @@ namespace Sydefen.Layer.Communication.DALI { }
 namespace Sydefen.Layer.Communication.DMX { }
 namespace Sydefen.Layer.Communication.EnOcean { }
 namespace Sydefen.Resources.DataPackets { }
+
+// Imported by the Rapix connection info creator (helper devices2), nothing used from it.
+namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
