@@ -802,7 +802,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
       {
         // The reply is not read here. Any received message resets _lastResponseFromRapix through
         // the event handler.
-        _rapix.System_Get_Time(ref sRaw_LastSend, ref clockTime, false, ref errorMessage);
+        _rapix.System_Get_Time(out sRaw_LastSend, out clockTime, false, out errorMessage);
       }
 
       // Restarts only while the driver is not shutting down. Otherwise CleanUp's stop would be
@@ -833,8 +833,8 @@ namespace Sydefen.ComponentProvider.Components.Rapix
       FlagStatus flagStatus = default(FlagStatus);
       // Flags
       _rapix.Flags_GetStatus(
-            ref sRaw_Send, ref sRaw_Response, -1, -1, //-1 alle
-            ref flagStatus, false, ref errorMessage);
+            out sRaw_Send, out sRaw_Response, -1, -1, //-1 alle
+            out flagStatus, false, out errorMessage);
 
       //Dali
       UpdateDaliStates();
@@ -856,7 +856,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string raw_Send = null;
           string reply_Raw_Send = null;
           string reply_Raw_Response = null;
-          _rapix.Dali_GetStatus(i + 1, ref raw_Send, ref reply_Raw_Send, ref reply_Raw_Response);
+          _rapix.Dali_GetStatus(i + 1, out raw_Send, out reply_Raw_Send, out reply_Raw_Response);
         }
       }
     }
@@ -969,7 +969,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
         if (_rapix.Open(this.PropertyServer))
         {
 
-          _connected = _rapix.System_Login(ref sRaw_Send, ref hiddenData, this.PropertyUser, this.PropertyPassword, true, ref errorMessage);
+          _connected = _rapix.System_Login(out sRaw_Send, out hiddenData, this.PropertyUser, this.PropertyPassword, true, out errorMessage);
           // The login request itself is logged as "hidden", so the password sent never reaches the
           // SendResults point.
           PrintSendZoneResponse("hidden",hiddenData, null);
@@ -979,41 +979,41 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             PrintMessageToDebugSp("Device opened and login succeed: " + errorMessage);
 
             // Szenen-Events einstellen
-            if (_rapix.Scene_SetEvents(ref sRaw_Send, ref sRaw_Response, true, true, ref errorMessage) == false)
+            if (_rapix.Scene_SetEvents(out sRaw_Send, out sRaw_Response, true, true, out errorMessage) == false)
             {
               PrintMessageToDebugSp("Error set up controler scene-events: " + errorMessage);
             }
             PrintSendSceneResponse(sRaw_Send, sRaw_Response, null);
 
             // Zonen-Events aktivieren
-            if (_rapix.Zone_SetEvents(ref sRaw_Send, ref sRaw_Response, true, true, ref errorMessage) == false)
+            if (_rapix.Zone_SetEvents(out sRaw_Send, out sRaw_Response, true, true, out errorMessage) == false)
             {
               PrintMessageToDebugSp("Error set up zone controler zone-events: " + errorMessage);
             }
             PrintSendZoneResponse(sRaw_Send, sRaw_Response, null);
 
             // Erweiterter Status
-            if (_rapix.Zone_SetExtendedZoneStatus(ref sRaw_Send, ref sRaw_Response, true, true, ref errorMessage) == false)
+            if (_rapix.Zone_SetExtendedZoneStatus(out sRaw_Send, out sRaw_Response, true, true, out errorMessage) == false)
             {
               PrintMessageToDebugSp("Error set up zone controler xtended status format: " + errorMessage);
             }
             PrintSendZoneResponse(sRaw_Send, sRaw_Response, null);
 
             // Flag-Events
-            if (_rapix.Flags_SetEvents(ref sRaw_Send, ref sRaw_Response, true, true, ref errorMessage) == false)
+            if (_rapix.Flags_SetEvents(out sRaw_Send, out sRaw_Response, true, true, out errorMessage) == false)
             {
               PrintMessageToDebugSp("Error set up zone controler flag-events.");
             }
 
             // Property-Events
-            if (_rapix.Properties_SetEvents(ref sRaw_Send, ref sRaw_Response, true, true, ref errorMessage) == false)
+            if (_rapix.Properties_SetEvents(out sRaw_Send, out sRaw_Response, true, true, out errorMessage) == false)
             {
               PrintMessageToDebugSp("Error set up zone controler property-events.");
             }
 
             // A range of 0 to 255 with auto mode (0) matches the 0 to 255 levels used by the level
             // handlers below.
-            if (_rapix.Zone_SetRange(ref sRaw_Send, ref sRaw_Response, 0, 255, 0 /* dimmrange=0...255 0->auto*/, true, ref errorMessage) == false)
+            if (_rapix.Zone_SetRange(out sRaw_Send, out sRaw_Response, 0, 255, 0 /* dimmrange=0...255 0->auto*/, true, out errorMessage) == false)
             {
               PrintMessageToDebugSp("Error set up range: " + errorMessage);
             }
@@ -1029,13 +1029,13 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             PrintSendZoneResponse(sRaw_Send, sRaw_Response, null);
 
             // Szenenstatus auslesen
-            _rapix.Xiene_GetStatus(ref sRaw_Send, ref sRaw_Response, -1 /*-1 entspricht allen ID*/,ref xieneStatus,false,ref errorMessage);
+            _rapix.Xiene_GetStatus(out sRaw_Send, out sRaw_Response, -1 /*-1 entspricht allen ID*/,out xieneStatus,false,out errorMessage);
           	PrintSendSceneResponse(sRaw_Send, sRaw_Response, null);
 
             // Status aller Operating Properties
           	_rapix.OperatingProperties_GetStatus(out sRaw_Send, out sRaw_Response, -1 /*-1 entspricht allen parameter*/,out operatingPropertyStatus, false, out errorMessage);
 
-						_rapix.Flags_GetStatus(ref sRaw_Send, ref sRaw_Response, -1 /*-1 entspricht allen gruppen*/, -1 /*-1 entspricht allen flags*/, ref flagStatus, false, ref errorMessage);
+						_rapix.Flags_GetStatus(out sRaw_Send, out sRaw_Response, -1 /*-1 entspricht allen gruppen*/, -1 /*-1 entspricht allen flags*/, out flagStatus, false, out errorMessage);
 
 						//do not process results.... replies are processed in eventlistener...
           }
@@ -2178,7 +2178,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             string sRaw_Send = "";
             string sRaw_Response = "";
             string errorMessage = "";
-            if (!_rapix.Zone_SwitchOnOff(ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, bVal, true, ref errorMessage))
+            if (!_rapix.Zone_SwitchOnOff(out sRaw_Send, out sRaw_Response, channel.RapixNumber, bVal, true, out errorMessage))
             {
               SetZoneOutputSpsToUndefied(channel);
             }
@@ -2409,8 +2409,8 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             string sRaw_Response = "";
             string errorMessage = "";
             if (_rapix.Zone_SwitchToLevel(
-                  ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, (byte)levVal,
-                  -1, true, ref errorMessage))
+                  out sRaw_Send, out sRaw_Response, channel.RapixNumber, (byte)levVal,
+                  -1, true, out errorMessage))
             {
               channel.SetValue("SpNameSuffixZoneLevel", levVal);
             }
@@ -2462,7 +2462,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorTemperature(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                                     val, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                                     val, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2508,7 +2508,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorXy(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                            val, 65535, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                            val, 65535, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2553,7 +2553,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorXy(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                            65535, val, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                            65535, val, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2598,7 +2598,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorRgbWaf(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                                val, 255, 255, 255, 255, 255, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                                val, 255, 255, 255, 255, 255, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2639,7 +2639,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorRgbWaf(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                                255, val, 255, 255, 255, 255, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                                255, val, 255, 255, 255, 255, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2680,7 +2680,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorRgbWaf(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                                255, 255, val, 255, 255, 255, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                                255, 255, val, 255, 255, 255, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2721,7 +2721,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorRgbWaf(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                                255, 255, 255, val, 255, 255, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                                255, 255, 255, val, 255, 255, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2762,7 +2762,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorRgbWaf(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                                255, 255, 255, 255, val, 255, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                                255, 255, 255, 255, val, 255, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2803,7 +2803,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Response = "";
           string errorMessage = "";
           if (!_rapix.Zone_SetColor_ColorRgbWaf(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                                255, 255, 255, 255, 255, val, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                                255, 255, 255, 255, 255, val, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
           {
             SetZoneOutputSpsToUndefied(channel);
           }
@@ -2873,7 +2873,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             string sRaw_Response = "";
             string errorMessage = "";
             if (!_rapix.Zone_SetColor_ColorRgbWaf(channel.RapixNumber, channel.GetValue("SpNameSuffixZoneLevel"),
-                                                R, G, B, W, 255, 255, -1, true, ref sRaw_Send, ref sRaw_Response, ref errorMessage))
+                                                R, G, B, W, 255, 255, -1, true, out sRaw_Send, out sRaw_Response, out errorMessage))
             {
               SetZoneOutputSpsToUndefied(channel);
             }
@@ -2917,8 +2917,8 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             string sRaw_Response = "";
             string errorMessage = "";
             if (_rapix.Zone_SwitchToLevel(
-                  ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, (byte)levVal,
-                  0 /*dimm directly*/, true, ref errorMessage))
+                  out sRaw_Send, out sRaw_Response, channel.RapixNumber, (byte)levVal,
+                  0 /*dimm directly*/, true, out errorMessage))
             {
               channel.SetValue("SpNameSuffixZoneLevel", levVal);
             }
@@ -2966,8 +2966,8 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             string sRaw_Response = "";
             string errorMessage = "";
             if (_rapix.Zone_SwitchToLevel(
-                  ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, (byte)levVal,
-                  0 /*dimm directly*/, true, ref errorMessage))
+                  out sRaw_Send, out sRaw_Response, channel.RapixNumber, (byte)levVal,
+                  0 /*dimm directly*/, true, out errorMessage))
             {
               channel.SetValue("SpNameSuffixZoneLevel", levVal);
             }
@@ -3031,9 +3031,9 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             string sRaw_Send = "";
             string sRaw_Response = "";
             string errorMessage = "";
-            if (!_rapix.Zone_SwitchLevelUpOn(ref sRaw_Send, ref sRaw_Response,
+            if (!_rapix.Zone_SwitchLevelUpOn(out sRaw_Send, out sRaw_Response,
                                         channel.RapixNumber, levVal,
-                                        true, ref errorMessage))
+                                        true, out errorMessage))
             {
               SetZoneOutputSpsToUndefied(channel);
             }
@@ -3091,9 +3091,9 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             string sRaw_Send = "";
             string sRaw_Response = "";
             string errorMessage = "";
-            if (!_rapix.Zone_SwitchLevelDownOff(ref sRaw_Send, ref sRaw_Response,
+            if (!_rapix.Zone_SwitchLevelDownOff(out sRaw_Send, out sRaw_Response,
                                          channel.RapixNumber, levVal,
-                                         true, ref errorMessage))
+                                         true, out errorMessage))
             {
                 SetZoneOutputSpsToUndefied(channel);
             }
@@ -3138,7 +3138,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
               string sRaw_Send = "";
               string sRaw_Response = "";
               string errorMessage = "";
-              if (!_rapix.Xiene_Set(ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, true, ref errorMessage))
+              if (!_rapix.Xiene_Set(out sRaw_Send, out sRaw_Response, channel.RapixNumber, true, out errorMessage))
               {
                 SetSceneOutputSpsToUndefied(channel);
               }
@@ -3181,7 +3181,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           string sRaw_Send = "";
           string sRaw_Response = "";
           string errorMessage = "";
-          _rapix.Xiene_StoreCurrentLevels(ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, true, ref errorMessage);
+          _rapix.Xiene_StoreCurrentLevels(out sRaw_Send, out sRaw_Response, channel.RapixNumber, true, out errorMessage);
           PrintSendSceneResponse(sRaw_Send, sRaw_Response, channel);
         }
       }
@@ -3219,7 +3219,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
               string sRaw_Send = "";
               string sRaw_Response = "";
               string errorMessage = "";
-              if (!_rapix.Xiene_Off(ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, true, ref errorMessage))
+              if (!_rapix.Xiene_Off(out sRaw_Send, out sRaw_Response, channel.RapixNumber, true, out errorMessage))
               {
                 SetSceneOutputSpsToUndefied(channel);
               }
@@ -3262,7 +3262,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
               string sRaw_Send = "";
               string sRaw_Response = "";
               string errorMessage = "";
-              if (!_rapix.Xiene_Nudge(ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, nudgeValue.Value, true, ref errorMessage))
+              if (!_rapix.Xiene_Nudge(out sRaw_Send, out sRaw_Response, channel.RapixNumber, nudgeValue.Value, true, out errorMessage))
               {
                 SetSceneOutputSpsToUndefied(channel);
               }
@@ -3307,8 +3307,8 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             string sRaw_Send = "";
             string sRaw_Response = "";
             string errorMessage = "";
-            _rapix.Flags_SetState(ref sRaw_Send, ref sRaw_Response,
-                channel.GroupId, channel.FlagId, bVal, true, ref errorMessage);
+            _rapix.Flags_SetState(out sRaw_Send, out sRaw_Response,
+                channel.GroupId, channel.FlagId, bVal, true, out errorMessage);
             
           }
         }
@@ -3346,8 +3346,8 @@ namespace Sydefen.ComponentProvider.Components.Rapix
               string sRaw_Send = "";
               string sRaw_Response = "";
               string errorMessage = "";
-              _rapix.OperatingProperties_SetValue(ref sRaw_Send, ref sRaw_Response,
-                  channel.PropertyId, bVal.Value, true, ref errorMessage);
+              _rapix.OperatingProperties_SetValue(out sRaw_Send, out sRaw_Response,
+                  channel.PropertyId, bVal.Value, true, out errorMessage);
             }
             else
             {
@@ -3386,7 +3386,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
               string sRaw_Send = "";
               string sRaw_Response = "";
               string errorMessage = "";
-              if (!_rapix.Xiene_Offset(ref sRaw_Send, ref sRaw_Response, channel.RapixNumber, offsetValue.Value, true, ref errorMessage))
+              if (!_rapix.Xiene_Offset(out sRaw_Send, out sRaw_Response, channel.RapixNumber, offsetValue.Value, true, out errorMessage))
               {
                 SetSceneOutputSpsToUndefied(channel);
               }
@@ -3535,7 +3535,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
 
           //Szenen
           _rapix.Xiene_GetStatus(
-            ref sRaw_Send, ref sRaw_Response, -1 /*-1 entspricht allen ID*/, ref xieneStatus, false, ref errorMessage);
+            out sRaw_Send, out sRaw_Response, -1 /*-1 entspricht allen ID*/, out xieneStatus, false, out errorMessage);
 
           PrintSendSceneResponse(sRaw_Send, sRaw_Response, null);
 
@@ -3545,8 +3545,8 @@ namespace Sydefen.ComponentProvider.Components.Rapix
           out operatingPropertyStatus, false, out errorMessage);
 
           _rapix.Flags_GetStatus(
-              ref sRaw_Send, ref sRaw_Response, -1, -1, //-1 alle
-              ref propFlags, false, ref errorMessage);
+              out sRaw_Send, out sRaw_Response, -1, -1, //-1 alle
+              out propFlags, false, out errorMessage);
         }
 
 
