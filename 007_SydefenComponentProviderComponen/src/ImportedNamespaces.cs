@@ -534,3 +534,12 @@ namespace Sydefen.Resources.DataPackets { }
 
 // Imported by the Rapix connection info creator (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
+
+// Imported by the Voxnet component (helper visuals), nothing used from them.
+namespace Sydefen.Component.Definitions.Runlevel { }
+namespace Sydefen.Component.Definitions.Module { }
+namespace Sydefen.Component.Definitions.ItemRelated { }
+namespace Sydefen.Component.Definitions.Datapoint { }
+namespace Sydefen.Component.Definitions.ControlDefinition { }
+namespace Sydefen.ComponentModel.Extensions { }
+namespace Sydefen.Utils.Random { }

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Sydefen.ComponentProvider.DataPackets;
+using Sydefen.DataPackets; // the file named Sydefen.ComponentProvider.DataPackets, which no file holds; nothing of it is used, and a namespace of that name would hide Sydefen.DataPackets from the components that call it DataPackets
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Component.Definitions;
 using Sydefen.Definitions.SharedPropertyCandidate;

@@ -224,6 +224,8 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
             {
                 // The resource item list is passed twice, once for rooms and once for users, since
                 // a single list holds both.
+                // The trimmer takes the handlers by position (bass, treble, refer ... to the
+                // current room user); they are passed under the names the handlers have here.
                 VoxnetZonesSharedPropertyCandidateListTrimmer.Trim(
                 GetID
                 , this.SharedProperties
@@ -238,16 +240,16 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                 , SPHandler_zone_balanceLoad
                 , SPHandler_zone_balancePlus
                 , SPHandler_zone_balanceMinus
-                , SPHandler_zone_Real_volumeSet
-                , SPHandler_zone_Real_volumeSave
-                , SPHandler_zone_Real_volumeLoad
-                , SPHandler_zone_Real_volumePlus
-                , SPHandler_zone_Real_volumeMinus
-                , SPHandler_zone_Virt_volumeSet
-                , SPHandler_zone_Virt_volumeSave
-                , SPHandler_zone_Virt_volumeLoad
-                , SPHandler_zone_Virt_volumePlus
-                , SPHandler_zone_Virt_volumeMinus
+                , SPHandler_zone_bassSet
+                , SPHandler_zone_bassSave
+                , SPHandler_zone_bassLoad
+                , SPHandler_zone_bassPlus
+                , SPHandler_zone_bassMinus
+                , SPHandler_zone_trebleSet
+                , SPHandler_zone_trebleSave
+                , SPHandler_zone_trebleLoad
+                , SPHandler_zone_treblePlus
+                , SPHandler_zone_trebleMinus
                 , SPHandler_zone_mute
                 , SPHandler_zone_muteToggle
                 , SPHandler_zone_revert
@@ -262,8 +264,8 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                 , SPHandler_zone_revertIfUserSelected
                 , SPHandler_zone_referUserSourceToRoom
                 , SPHandler_zone_referOtherRoomToRoom
-                , SPHandler_zone_onlyReferOtherRoomToRoom
-                , SPHandler_zone_onlyReferOtherRoomToCurrentRoomUser
+                , SPHandler_zone_referUserSourceToCurrentRoomUser
+                , SPHandler_zone_referOtherRoomToCurrentRoomUser
                 , this._Property_ResourceItems
                 , this._Property_ResourceItems
                 , newList
@@ -284,6 +286,8 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
 
             try
             {
+                // As for zones: the handlers go by the trimmer's positions (bass, treble, the
+                // four play variants, which one handler tells apart by the name's suffix, ...).
                 VoxnetRoomAmplifiersSharedPropertyCandidateListTrimmer.Trim(
                 GetID
                 , this.SharedProperties
@@ -299,16 +303,16 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                 , SPHandler_room_balanceLoad
                 , SPHandler_room_balancePlus
                 , SPHandler_room_balanceMinus
-                , SPHandler_room_Real_volumeSet
-                , SPHandler_room_Real_volumeSave
-                , SPHandler_room_Real_volumeLoad
-                , SPHandler_room_Real_volumePlus
-                , SPHandler_room_Real_volumeMinus
-                , SPHandler_room_Virt_volumeSet
-                , SPHandler_room_Virt_volumeSave
-                , SPHandler_room_Virt_volumeLoad
-                , SPHandler_room_Virt_volumePlus
-                , SPHandler_room_Virt_volumeMinus
+                , SPHandler_room_bassSet
+                , SPHandler_room_bassSave
+                , SPHandler_room_bassLoad
+                , SPHandler_room_bassPlus
+                , SPHandler_room_bassMinus
+                , SPHandler_room_trebleSet
+                , SPHandler_room_trebleSave
+                , SPHandler_room_trebleLoad
+                , SPHandler_room_treblePlus
+                , SPHandler_room_trebleMinus
                 , SPHandler_room_mute
                 , SPHandler_room_muteToggle
                 , SPHandler_room_revert
@@ -322,19 +326,19 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                 , SPHandler_room_selectLocalSource
                 , SPHandler_room_selectCurrentUserLocalSource
                 , SPHandler_room_playSourceForCurrentUser
-                , SPHandler_room_playSourceForCurrentUserFade
-                , SPHandler_room_playSourceForCurrentUserImmediately
-                , SPHandler_room_playSourceForCurrentUserRepeat
+                , SPHandler_room_playSourceForCurrentUser
+                , SPHandler_room_playSourceForCurrentUser
+                , SPHandler_room_playSourceForCurrentUser
                 , SPHandler_room_playSource
-                , SPHandler_room_playSourceFade
-                , SPHandler_room_playSourceImmediately
-                , SPHandler_room_playSourceRepeat
+                , SPHandler_room_playSource
+                , SPHandler_room_playSource
+                , SPHandler_room_playSource
                 , SPHandler_room_revertIfSourceSelected
                 , SPHandler_room_revertIfUserSelected
                 , SPHandler_room_referUserSourceToRoom
                 , SPHandler_room_referOtherRoomToRoom
-                , SPHandler_room_onlyReferOtherRoomToRoom
-                , SPHandler_room_onlyReferOtherRoomToCurrentRoomUser
+                , SPHandler_room_referUserSourceToCurrentRoomUser
+                , SPHandler_room_referOtherRoomToCurrentRoomUser
                 , SPHandler_user_off
                 , SPHandler_user_volumeSet
                 , SPHandler_user_volumeSave
@@ -346,16 +350,16 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                 , SPHandler_user_balanceLoad
                 , SPHandler_user_balancePlus
                 , SPHandler_user_balanceMinus
-                , SPHandler_user_Real_volumeSet
-                , SPHandler_user_Real_volumeSave
-                , SPHandler_user_Real_volumeLoad
-                , SPHandler_user_Real_volumePlus
-                , SPHandler_user_Real_volumeMinus
-                , SPHandler_user_Virt_volumeSet
-                , SPHandler_user_Virt_volumeSave
-                , SPHandler_user_Virt_volumeLoad
-                , SPHandler_user_Virt_volumePlus
-                , SPHandler_user_Virt_volumeMinus
+                , SPHandler_user_bassSet
+                , SPHandler_user_bassSave
+                , SPHandler_user_bassLoad
+                , SPHandler_user_bassPlus
+                , SPHandler_user_bassMinus
+                , SPHandler_user_trebleSet
+                , SPHandler_user_trebleSave
+                , SPHandler_user_trebleLoad
+                , SPHandler_user_treblePlus
+                , SPHandler_user_trebleMinus
                 , SPHandler_user_mute
                 , SPHandler_user_muteToggle
                 , SPHandler_user_revert
@@ -364,11 +368,11 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                 , SPHandler_user_referRoomByText
                 , SPHandler_user_referUserByText
                 , SPHandler_user_selectSource
-                , SPHandler_user_selectLocalSource
+                , SPHandler_user_revertIfSourceSelected
                 , SPHandler_user_playSource
-                , SPHandler_user_playSourceFade
-                , SPHandler_user_playSourceImmediately
-                , SPHandler_user_playSourceRepeat
+                , SPHandler_user_playSource
+                , SPHandler_user_playSource
+                , SPHandler_user_playSource
                 , SPHandler_user_referUserSourceToUser
                 , SPHandler_user_referRoomSourceToUser
                 , SPHandler_room_PlayCtrlPlay
