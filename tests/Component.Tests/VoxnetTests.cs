@@ -1,0 +1,76 @@
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.Voxnet;
+using Sydefen.Definitions.Voxnet;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The Voxnet audio component as the runtime drives it, against an audio server peer on
+    /// loopback TCP: the server's volume slider of a room arrives on the room's volume point, and a
+    /// volume written to that point goes to the server as the room's command.
+    /// </summary>
+    [TestFixture]
+    public class VoxnetTests
+    {
+        private const string RoomVolume = "RoomAmplifier#Kitchen#SpNameSuffixVolumeSet";
+
+        [Test]
+        public void RoomVolumeComesFromTheServerAndGoesBack()
+        {
+            // The server answers a bare line (sign-in, refresh) with the room's menu entry, which
+            // gives the client its menu id.
+            using (LoopbackPeer server = new LoopbackPeer(0, line => line.Length == 0
+                ? "{\"window\":\"1\",\"opcode\":\"action\",\"action\":\"#M7:menu:room:#R1\",\"text\":\"Kitchen\"}\r\n"
+                : null, '\r'))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore initDone = new Semaphore(0, 100);
+                Semaphore cleanedUp = new Semaphore(0, 100);
+                Semaphore volumeSent = new Semaphore(0, 100);
+                facade.ValueSent += (name, value) =>
+                {
+                    if (name == "Debug" && "Init ok.".Equals(value)) initDone.Release();
+                    if (name == "Debug" && "Clean up done.".Equals(value)) cleanedUp.Release();
+                    if (name == RoomVolume) volumeSent.Release();
+                };
+
+                VoxnetResourceItemList items = new VoxnetResourceItemList();
+                items.Add("1", new VoxnetResourceItem
+                {
+                    ID = 1, Name = "Kitchen", ResourceItemName = "Kitchen", ResourceItemId = "#R1",
+                    ResourceItemType = ResourceItemType.Room
+                });
+                VoxnetComponent voxnet = ComponentRun.Start(new VoxnetComponent(), facade, configure: c =>
+                {
+                    ComponentRun.Set(c, "Server", "127.0.0.1");
+                    ComponentRun.Set(c, "Port", server.Port);
+                    ComponentRun.Set(c, "ResourceItems", items);
+                    ComponentRun.Set(c, "DriverOnOff", true);
+                });
+                try
+                {
+                    voxnet.SendValuesAfterAllComponentsAreTurnedOn();
+                    Assert.That(initDone.WaitOne(20000), Is.True, "connected to the server");
+
+                    server.Send("{\"window\":\"2\",\"opcode\":\"slider\",\"action\":\"#R1:x:volume\",\"min\":\"0\",\"max\":\"100\",\"pos\":\"42\",\"unit\":\"%\"}\r\n");
+                    Assert.That(volumeSent.WaitOne(20000), Is.True, "room volume sent");
+                    Assert.That(facade.SentOn(RoomVolume)[0], Is.EqualTo(42));
+
+                    ComponentRun.Receive(voxnet, RoomVolume, (byte)30);
+                    int deadline = System.Environment.TickCount + 20000;
+                    while (!server.Received.Contains("#R1:room:volume:set:30") && System.Environment.TickCount < deadline)
+                    {
+                        server.WaitForLines(1, 1000);
+                    }
+                    Assert.That(server.Received, Does.Contain("#R1:room:volume:set:30"));
+                }
+                finally
+                {
+                    ComponentRun.Stop(voxnet);
+                    cleanedUp.WaitOne(20000);
+                }
+            }
+        }
+    }
+}
