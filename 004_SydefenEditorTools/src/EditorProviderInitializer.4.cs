@@ -14,8 +14,8 @@ using Sydefen.ComponentProvider.Descriptions.SMS;
 using Sydefen.ComponentProvider.Descriptions.Serial;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.Tesla;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.ZWave;
 #endif
 using Sydefen.ComponentProvider.Descriptions.Animator;
@@ -124,13 +124,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterVeldaza()
         {
             EditorItemsProvider.Singleton.RegisterIcon("VeldazaComponent", Images.GetImage("Driver_1HOME_16.png"), Images.GetImage("Driver_1HOME_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new VeldazaComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("VeldazaComponent", descriptions.GetPropertyDescriptionBag());
 
             VeldazaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region EVIS

@@ -107,6 +107,15 @@ namespace Sydefen.ComponentProvider.Descriptions
         public const string SIEMENSLOGO_SINGLEREQUESTALLCHANNELS = "SiemensLogo.SINGLEREQUESTALLCHANNELS";
         public const string SIEMENSLOGO_SINGLESENDALLCHANNELS = "SiemensLogo.SINGLESENDALLCHANNELS";
         public const string SIEMENSLOGO_TIMEOUT = "SiemensLogo.TIMEOUT";
+        // The keys the Veldaza descriptions name: "Veldaza.Property".
+        public const string VELDAZA_DEBUG = "Veldaza.Debug";
+        public const string VELDAZA_DEVICES = "Veldaza.Devices";
+        public const string VELDAZA_DRIVERONOFF = "Veldaza.DriverOnOff";
+        public const string VELDAZA_PASSWORD = "Veldaza.Password";
+        public const string VELDAZA_PORT = "Veldaza.Port";
+        public const string VELDAZA_TOKENINVALIDATIONTIME = "Veldaza.TokenInvalidationTime";
+        public const string VELDAZA_USER = "Veldaza.User";
+        public const string VELDAZA_USESSL = "Veldaza.UseSSL";
         public const string WAGOPFC_AUTODISCONNECT = "WagoPfc.AUTODISCONNECT";
         public const string WAGOPFC_AUTOSENDAUTOSTART = "WagoPfc.AUTOSENDAUTOSTART";
         public const string WAGOPFC_AUTOSENDDELAY = "WagoPfc.AUTOSENDDELAY";

@@ -1144,7 +1144,7 @@ namespace Sydefen.ComponentProvider.Components.Veldaza
                     }                    
                 }
 
-                _RestServer = new HttpListener();
+                _RestServer = new System.Net.HttpListener();
                 _ServerRunning = StartListening(out errorMsg);
                 _spOutDriverState.SendValue(_ServerRunning);                
             }
@@ -1266,7 +1266,7 @@ namespace Sydefen.ComponentProvider.Components.Veldaza
         private bool _StopRequested = false;
         private System.Timers.Timer _InvalidateSessionTokeTimer;
         private Dictionary<string, int> SessionTokens = new Dictionary<string, int>();
-        private HttpListener _RestServer = new HttpListener();
+        private System.Net.HttpListener _RestServer = new System.Net.HttpListener();
         private void _InvalidateSessionTokensTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             List<string> invalidTokens = new List<string>();

@@ -9,6 +9,7 @@ using Sydefen.Layer.Communication.Definitions;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.Component.Definitions.Communication.ComponentHeader;
+using SharedPropertyCandidate = Sydefen.Definitions.SharedPropertyCandidate;
 
 
 namespace Sydefen.ComponentProvider.Components.Veldaza

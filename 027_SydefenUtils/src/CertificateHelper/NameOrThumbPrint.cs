@@ -8,6 +8,9 @@ namespace Sydefen.Utils.CertificateHelper
         ByName = 0x0,
         ByThumbprint = 0x1,
         // the CIM component's name of finding a certificate by its subject name
-        CertificateSubjectName = ByName
+        CertificateSubjectName = ByName,
+        // the Veldaza and ProCyteza components' names
+        Name = ByName,
+        THUMBPRINT = ByThumbprint
     }
 }

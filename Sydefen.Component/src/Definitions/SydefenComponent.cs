@@ -223,6 +223,14 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the Veldaza component's name): a single setting.
+        /// </summary>
+        public static class ePropertyTypes
+        {
+            public const ushort One = PropertyType.Config;
+        }
+
+        /// <summary>
         /// Hints for the editor given to AddProperty (as its flags), as the ESPA-X host names them:
         /// the list opened by its button, a list kept in its own order.
         /// </summary>
