@@ -543,3 +543,8 @@ namespace Sydefen.Component.Definitions.Datapoint { }
 namespace Sydefen.Component.Definitions.ControlDefinition { }
 namespace Sydefen.ComponentModel.Extensions { }
 namespace Sydefen.Utils.Random { }
+
+// Imported by the Veldaza component and its trimmer, nothing used from them.
+namespace Sydefen.Properties { }
+namespace Sydefen.Utils.LogViewer { }
+namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
