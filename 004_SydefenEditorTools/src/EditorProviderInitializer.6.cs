@@ -19,9 +19,7 @@ using Sydefen.ComponentProvider.Descriptions.ModbusTcp;
 using Sydefen.ComponentProvider.Descriptions.ModbusUdp;
 using Sydefen.ComponentProvider.Descriptions.MultiIO;
 using Sydefen.ComponentProvider.Descriptions.NestedList;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Rapix;
-#endif
 using Sydefen.ComponentProvider.Descriptions.OperatingHoursMediator;
 using Sydefen.ComponentProvider.Descriptions.OpcDaClient;
 using Sydefen.ComponentProvider.Descriptions.OpcDaXmlClient;
@@ -134,14 +132,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("RapixComponent", Images.GetImage("Rapix_16.png"), Images.GetImage("Rapix_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new RapixComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("RapixComponent", propertyDescription.GetPropertyDescriptionBag());
 
             RapixPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -11,6 +11,7 @@ using Sydefen.Definitions.Rapix;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Component.Definitions;
 using Sydefen.Utils.Conversion;
+using SerializableKeyValuePairs = Sydefen.Definitions.SerializableKeyValuePairs;
 
 namespace Sydefen.ComponentProvider.Components.Rapix
 {

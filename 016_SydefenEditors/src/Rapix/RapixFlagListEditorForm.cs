@@ -578,7 +578,7 @@ namespace Sydefen.Editors.Rapix
             {
                 // The wait form is closed in finally, so it never stays open after an exception.
                 this.splashScreenManager1.ShowWaitForm();
-                if (!rapix.Flags_GetListFromDgcm(ref sessionID, ref strResult, ref flags, true, ref errorMsg))
+                if (!rapix.Flags_GetListFromDgcm(out sessionID, out strResult, out flags, true, out errorMsg))
                 {
                     MsgBoxes.Error("Error importing flags: " + errorMsg);
                 }
@@ -678,7 +678,7 @@ namespace Sydefen.Editors.Rapix
             {
                 // Success from GetFlagsFromFile decides whether the rows are replaced; a cancelled
                 // file dialog changes nothing.
-                if (rapix.GetFlagsFromFile(file.FileName, ref jSon, ref flags))
+                if (rapix.GetFlagsFromFile(file.FileName, out jSon, out flags))
                 {
                     this.ImportFlagsToTreelist(flags);
                 }

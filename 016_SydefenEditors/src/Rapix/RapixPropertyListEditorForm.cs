@@ -618,7 +618,7 @@ namespace Sydefen.Editors.Rapix
 				splashScreenManager1.ShowWaitForm();
 				// A failed fetch only shows a message; the code still writes the reply and returns
 				// whatever properties holds.
-				if (!rapix.OperatingProperties_GetListFromDgcm(ref xmlResults, ref jsonResults, out properties, true, out errorMsg))
+				if (!rapix.OperatingProperties_GetListFromDgcm(out xmlResults, out jsonResults, out properties, true, out errorMsg))
 				{
 					Sydefen.Utils.MsgBoxes.Error("Error importing properties: "+ errorMsg);
                 }

@@ -6,6 +6,7 @@ using Sydefen.Editors.EMailer;
 using Sydefen.Editors.Common;
 using Sydefen.DescriptionsLanguage;
 using Sydefen.Editors.Rapix;
+using EditorDescriptorUIntRangeTimeout = Sydefen.Editors.Rapix.EditorDescriptorUIntRangeTimeout;
 
 namespace Sydefen.ComponentProvider.Descriptions.Rapix
 {

@@ -30,6 +30,22 @@ namespace Sydefen.ComponentUtils.Rapix
         [StringValue("dali")]
         DALI,
 
+        // The names the component's message handler uses for the same categories.
+        [StringValue("zone")]
+        Zone = ZONE,
+
+        [StringValue("xiene")]
+        XieneSceneSettings = XI_SCENES,
+
+        [StringValue("xi_op_prop")]
+        OperatingProperties = XI_OPERATING_PROPERTIES,
+
+        [StringValue("xi_flag")]
+        Flags = XI_FLAGS,
+
+        [StringValue("dali")]
+        Dali = DALI,
+
     }
 
     public enum RapixSystemCommands

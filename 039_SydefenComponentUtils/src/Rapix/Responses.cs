@@ -42,6 +42,13 @@ namespace Sydefen.ComponentUtils.Rapix
 
         [StringValue("members")]
         MEMBERS,
+
+        // The zone's reply to a switch or status request (the name the component uses).
+        [StringValue("status")]
+        SwitchOnOffRep = STATUS,
+
+        [StringValue("status")]
+        GetStatusRep = STATUS,
     }
 
     public enum RapixXieneCommandResponses
@@ -51,6 +58,9 @@ namespace Sydefen.ComponentUtils.Rapix
 
         [StringValue("list")]
         LIST,
+
+        [StringValue("status")]
+        SetOperateRep = STATUS,
     }
 
     public enum RapixXiOperatingPropertiesCommandResponses
@@ -60,6 +70,9 @@ namespace Sydefen.ComponentUtils.Rapix
 
         [StringValue("list")]
         LIST,
+
+        [StringValue("status")]
+        GetPropStatusRep = STATUS,
     }
 
     public enum RapixXiFlasgsCommandResponses
@@ -72,6 +85,9 @@ namespace Sydefen.ComponentUtils.Rapix
 
         [StringValue("flag_list")]
         FLAG_LIST,
+
+        [StringValue("status")]
+        GetFlagsStatusRep = STATUS,
     }
 
     public enum RapixDeviceCommandResponses
@@ -84,6 +100,9 @@ namespace Sydefen.ComponentUtils.Rapix
     {
         [StringValue("status_list")]
         STATUS_LIST,
+
+        [StringValue("status_list")]
+        Line_GetStatusRep = STATUS_LIST,
     }
 
 }

@@ -109,6 +109,16 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of a property given to AddProperty as the Rapix component names them: eExclusive
+        /// marks a list the component alone owns (its channels).
+        /// </summary>
+        public enum CompPropAttribute : ushort
+        {
+            None = 0,
+            eExclusive = 0x1000
+        }
+
+        /// <summary>
         /// Kind of a property given to AddProperty (the macro panel's names).
         /// </summary>
         public enum PROPERTY_TYPE : ushort

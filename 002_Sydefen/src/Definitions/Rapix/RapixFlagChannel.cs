@@ -23,6 +23,11 @@ namespace Sydefen.Definitions.Rapix
 
         public string FlagName { get; set; } = "";
 
+        public string GetSpNameFromFlagChannelName()
+        {
+            return HelperFunctions.GetSpNameFromFlagChannelName(this);
+        }
+
         public override object GetIdentifier()
         {
             return ID.ToString();

@@ -19,6 +19,11 @@ namespace Sydefen.Definitions.Rapix
 
         public string RapixName { get; set; } = "";
 
+        public string GetSpNameFromPropertyChannelName()
+        {
+            return HelperFunctions.GetSpNameFromPropertyChannelName(this);
+        }
+
         public override object GetIdentifier()
         {
             return ID.ToString();
