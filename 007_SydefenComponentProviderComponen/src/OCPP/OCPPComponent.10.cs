@@ -9,6 +9,7 @@ using Sydefen.Definitions.ChargeHistoryBridge;
 using Sydefen.Definitions.ChargeStationBridge;
 using Sydefen.Definitions.OCPP;
 using Sydefen.Utils.Conversion;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -560,7 +561,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
         /// Does nothing unless plot generation is enabled. Missing plots are generated on demand,
         /// and existing ones are reused.
         /// </summary>
-        private void SendDataToChargeHistoryBridge_ConsumptionPlots(string idTagOrStationName, bool isStationName)
+        private void SendDataToChargeHistoryBridge_ConsumptionPlots(string idTagOrStationName, bool isStationName = false)
         {
             if (_Property_GeneratePlots)
             {

@@ -45,6 +45,7 @@ using Sydefen.Layer.Communication.Definitions.Communication.Energy;
 using Sydefen.Definitions.OCPP.Events.IncommingEvents;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Web;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -237,7 +238,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             if (!dontSetCurrent)
                             {
                                 ChangeAvailabilityResponse changeAvailabilityResponse1 = null;
-                                if (_ocpp.SetAvailability(chargePoint, connector, state, ref changeAvailabilityResponse1, ref error))
+                                if (_ocpp.SetAvailability(chargePoint, connector, state, out changeAvailabilityResponse1, out error))
                                 {
                                     PrintMessageToDebugSp($"{GetDebugHeader(chargePoint, connector)} (DisableStation) EnableSystem({channel.Name}[{connector}] -> {state}) -> Succeed SetAvailability({state})", false, true, 1);
                                 }
@@ -287,7 +288,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         if (sendAvailableDuringIdle == true)
                         {
                             ChangeAvailabilityResponse changeAvailabilityResponse1 = null;
-                            if (_ocpp.SetAvailability(chargePoint, connector, state, ref changeAvailabilityResponse1, ref error))
+                            if (_ocpp.SetAvailability(chargePoint, connector, state, out changeAvailabilityResponse1, out error))
                             {
                                 
                                 PrintMessageToDebugSp($"{GetDebugHeader(chargePoint, connector)} (DisableStation) EnableSystem({channel.Name}[{connector}] -> {state}) -> Succeed SetAvailability({state})", false, true, 1);
@@ -309,7 +310,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         || (!channel.DeactivatedDuringCharging && sendAvailableDuringIdle))
                     {
                         ChangeAvailabilityResponse changeAvailabilityResponse2 = null;
-                        if (_ocpp.SetAvailability(chargePoint, connector, state, ref changeAvailabilityResponse2, ref error))
+                        if (_ocpp.SetAvailability(chargePoint, connector, state, out changeAvailabilityResponse2, out error))
                         {
                             
                             PrintMessageToDebugSp($"{GetDebugHeader(chargePoint, connector)} (DisableStation) EnableSystem({channel.Name}[{connector}] -> {state}) -> Succeed SetAvailability({state})", false, true, 1);
@@ -366,7 +367,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                     if (channel.ConnectorsStopedOnDeactivation.Contains(lCon))
                                     {
                                         RemoteStartTransactionResponse startTransaction = null;
-                                        if (_ocpp.RemoteStartTransaction(chargePoint, lCon, channel.GetLastIdTag(lCon), null, ref startTransaction, ref error))
+                                        if (_ocpp.RemoteStartTransaction(chargePoint, lCon, channel.GetLastIdTag(lCon), null, out startTransaction, out error))
                                         {
                                             PrintMessageToDebugSp($"{GetDebugHeader(chargePoint, connector)} (DisableStation) EnableSystem({channel.Name}[{connector}] -> {state}) -> Succeed RemoteStartTransaction({channel.GetLastIdTag(lCon)}) on connector {lCon} ", false, true, 1);
                                         }
@@ -393,7 +394,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             if (channel.ConnectorsStopedOnDeactivation.Contains(connector))
                             {
                                 RemoteStartTransactionResponse startTransaction = null;
-                                if (_ocpp.RemoteStartTransaction(chargePoint, connector, channel.GetLastIdTag(connector), null, ref startTransaction, ref error))
+                                if (_ocpp.RemoteStartTransaction(chargePoint, connector, channel.GetLastIdTag(connector), null, out startTransaction, out error))
                                 {
                                     PrintMessageToDebugSp($"{GetDebugHeader(chargePoint, connector)} (DisableStation) EnableSystem({channel.Name}[{connector}] -> {state}) -> Succeed RemoteStartTransaction({channel.GetLastIdTag(connector)}) on connector {connector} ", false, true, 1);
                                 }

@@ -21,6 +21,7 @@ using System.Collections.Generic;
 using Sydefen.ComponentProvider.Components.TextIO;
 using MySql.Data.MySqlClient;
 using Sydefen.ComponentProvider.Components.DLMv2;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {

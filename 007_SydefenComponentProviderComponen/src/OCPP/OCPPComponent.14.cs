@@ -181,10 +181,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 									{
 										using (TextReader reader = new StreamReader(filename))
 										{
-											XmlSerializer deserializer = new XmlSerializer(typeof(Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings));
+											XmlSerializer deserializer = new XmlSerializer(typeof(Sydefen.Definitions.OCPP.OcppExtendedSettings));
 
-											Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings extendedSettings =
-												(Editors.OCPP.ExtendedControlEditor.OcppExtendedSettings)deserializer.Deserialize(reader);
+											Sydefen.Definitions.OCPP.OcppExtendedSettings extendedSettings =
+												(Sydefen.Definitions.OCPP.OcppExtendedSettings)deserializer.Deserialize(reader);
 
 											ch.ApplyExtendedSettings(extendedSettings);
 										}
@@ -225,7 +225,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 								ch.DlmData.TryAdd(i, new DLMStationData(DLMStationData.DlmDataSender.OCPP, ch.StationId, i));
 							}
 
-							ResetSps(ch);
+							ResetSps(ch, true);
 
 							ch.Connected = false;
 							ch.BackendConnected = false;

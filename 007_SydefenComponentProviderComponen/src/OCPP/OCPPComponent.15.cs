@@ -18,6 +18,7 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using System.Timers;
 using Sydefen.ComponentProvider.Components.DLMv2;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -229,7 +230,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                     // non-zero value marks the readings as stale.
                                     foreach (var p in injectPhases)
                                     {
-                                        var meter = channel.GetMeassurement(i, (int)p, (int)MeterValueMeasurand.Current_Export, (int)UnitOfMeasure.A);
+                                        var meter = channel.GetMeassurement(i, (int)p, (int)SampledValueMeasurand.Current_Export, (int)UnitOfMeasure.A);
                                         if (meter != null && (double)meter != 0)
                                         {
                                             injectValues += $";Phase({p}, Current_Import)={meter}";
@@ -240,7 +241,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                             var meterRenderer = (meter == null ? "null" : "0");
                                             injectValues += $";Phase({p}, Current_Import)={meterRenderer}";
                                         }
-                                        meter = channel.GetMeassurement(i, (int)p, (int)MeterValueMeasurand.Current_Import, (int)UnitOfMeasure.A);
+                                        meter = channel.GetMeassurement(i, (int)p, (int)SampledValueMeasurand.Current_Import, (int)UnitOfMeasure.A);
                                         if (meter != null && (double)meter != 0)
                                         {
                                             injectValues += $";Phase({p}, Current_Import)={meter}";
@@ -352,7 +353,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             var channel = GetStationByName(clientKey);
                             if (channel != null)
                             {
-                                RefreshChargePointBridge_InTask(channel, connetorId);
+                                RefreshChargePointBridge_InTask(channel, connetorId, false);
                             }
                         }
                     }

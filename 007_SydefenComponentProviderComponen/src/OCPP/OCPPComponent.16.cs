@@ -26,6 +26,8 @@ using Sydefen.ComponentUtils.OCPP.V201.Boot;
 using ControlObjectBuilder;
 using Sydefen.ComponentUtils.OCPP.V16.Transactions;
 using Sydefen.ComponentUtils.OCPP.V201.Transactions;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
+using AuthorizationStatus = Sydefen.ComponentUtils.OCPP.V16.Core.AuthorizationStatus;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -530,7 +532,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 							else
 							{
 								SendDataToChargePointBridge(station, MiscValues.ConnectorIndependendIDentifier, ChargeStationBridgeDataKeys.STATION_STATE, null);
-								ResetSps(station, overrideClearSilentConnectZero: false);
+								ResetSps(station, all: false);
 								lock (_connectedStations)
 								{
 									try
@@ -737,7 +739,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 					}
 					else
 					{
-						if (chargePoint.Version == Versions.V16)
+						if (chargePoint.channel.Version == Sydefen.Definitions.OCPP.Version.V16)
 						{
 							// Blocking on Result is acceptable only because this runs on its own
 							// task and not on the event thread.
@@ -814,7 +816,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 						{
 							if (chargePoint.StartTransaction(chargePoint.channel.Connectors[concIndex]))
 							{
-								chargePoint.channel.PrintMessageToDebugSp(chargePoint.GetDebugHeader() + " started transaction", addToHistory: false, toLogFile: true, Verbosity: 1);
+								PrintMessageToDebugSp(GetDebugHeader(chargePoint, concIndex) + " started transaction", addToHistory: false, toLogFile: true, Verbosity: 1);
 							}
 							else
 							{

@@ -8,6 +8,7 @@ using Sydefen.ComponentUtils.OCPP.V16;
 using Sydefen.ComponentUtils.OCPP.V16.Core;
 using Sydefen.ComponentUtils.OCPP.V16.RemoteTrigger;
 using MaxCurrentProfileType = Sydefen.Definitions.OCPP.MaxCurrentProfileType;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -250,7 +251,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 			}
 			else if (chargePoint.channel.SupportsTriggerMessage)
 			{
-				bool flag = _ocpp.TriggerMessage(chargePoint, connector, notificationType, out var resp, out var error);
+				bool flag = _ocpp.TriggerMessage(chargePoint, connector, notificationType, out var resp, out var error, true);
 				// The station's reply status is preferred in the log; the call's boolean is used
 				// only when no response came back.
 				PrintMessageToDebugSp(string.Format("{0} Requested {1} on connection. Result = {2} {3}", GetDebugHeader(chargePoint), notificationType, (resp != null) ? resp.Status.ToString() : flag.ToString(), string.IsNullOrEmpty(error) ? "" : (" (" + error + ")")));

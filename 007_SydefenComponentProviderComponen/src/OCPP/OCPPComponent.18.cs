@@ -9,6 +9,7 @@ using Sydefen.ComponentUtils.OCPP;
 using Sydefen.Utils.Database.OCPP;
 using Sydefen.ComponentUtils.OCPP.V16.FirmwareManagement;
 using Sydefen.Utils;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -70,7 +71,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 {
                                     // A rejected or otherwise non-accepted start creates no
                                     // transaction and sends no reply-side updates.
-                                    if (start_transaction.IdTagInfo.Status == AuthorizationStatus.Accepted)
+                                    if (start_transaction.IdTagInfo.Status == IdTagInfoStatus.Accepted)
                                     {
                                         // Replaces the meter start the station reported in its
                                         // StartTransaction request. This must run before
@@ -203,7 +204,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         // connector.
                         dlm.CurrentPhase2 = dlm.CurrentPhase1 = dlm.CurrentPhase3 = 0;
                         dlm.TransferedEnergySession = 0;
-                        dlm.TransactionId = transaction.TransactionId;
+                        dlm.TransactionId = (int)transaction.TransactionId;
                         // A copy is sent, so later changes to the channel's DLM object do not
                         // alter the value already handed to the shared property.
                         SetSp(SharedProperties.GetSharedPropertyByInternalName(Definitions.OCPP.HelperFunctions.GetSpNameFromChannelName(channel.Name, "SpNameSuffixDlm", transaction.ConnectorId)), dlm.Copy(), true, false);

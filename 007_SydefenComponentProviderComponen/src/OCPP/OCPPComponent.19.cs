@@ -8,6 +8,7 @@ using Sydefen.ComponentUtils.OCPP.V16.Core;
 using Sydefen.Definitions.ChargeStationBridge;
 using Sydefen.Definitions.OCPP;
 using Sydefen.Utils;
+using TransactionData = Sydefen.Definitions.OCPP.TransactionData;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -38,8 +39,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                     // The outlet power is read before this request changes anything. It is the
                     // baseline for the power-change check that decides whether to forward the
                     // message to the backend.
-                    var previous_powerImport = GetMeterValue(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                        SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Outlet);
+                    var previous_powerImport = GetMeterValue(channel, request.ConnectorId, SampledValuePhase.N,
+                        SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet);
 
                     // A transaction id of zero means the values carry no transaction, and such
                     // values never switch the current transaction. Any other id that does not
@@ -177,7 +178,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 // Currents always use the L1/L2/L3 names, and voltages always use
                                 // the L1N/L2N/L3N names. Later lookups depend on this: currents
                                 // are read by L1..L3, voltages by L1N..L3N.
-                                if (data.Measurand.Equals(SampledValueMeasurand.CurrentExport) || data.Measurand.Equals(SampledValueMeasurand.CurrentImport))
+                                if (data.Measurand.Equals(SampledValueMeasurand.Current_Export) || data.Measurand.Equals(SampledValueMeasurand.Current_Import))
                                 {
                                     //swap phases for 
                                     if (data.Phase.Equals(SampledValuePhase.L1N))
@@ -344,19 +345,19 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 if (!channel.ExtendedSettings.ConvertDC2AC && data.Measurand.Equals(SampledValueMeasurand.Voltage) && data.Phase != null)
                                 {
                                     channel.SetMeassurement(request.ConnectorId, (int)data.Phase.Value, (int)data.Measurand, (int)SampledValueLocation.Inlet, data.Value);
-                                    channel.SetMeassurement(request.ConnectorId, (int)SampledValuePhase.LNeutral, (int)data.Measurand, (int)SampledValueLocation.Outlet, data.Value);
+                                    channel.SetMeassurement(request.ConnectorId, (int)SampledValuePhase.N, (int)data.Measurand, (int)SampledValueLocation.Outlet, data.Value);
                                 }
 
                                 // Values from the start of a transaction are skipped, except
                                 // temperature. The meter snapshot at the start does not overwrite
                                 // the live values.
-                                if (data.Context != SampledValueContext.TransactionBegin || data.Measurand == SampledValueMeasurand.Temperature)
+                                if (data.Context != SampledValueContext.Transaction_Begin || data.Measurand == SampledValueMeasurand.Temperature)
                                 {
                                     UpdateMeassurementSp(channel, request.ConnectorId, data.Phase, data.Measurand, data.Value, data.Unit, data.Location, request.TransactionId);
 
                                     // overall current is needed by the frontend
-                                    if (data.Measurand == SampledValueMeasurand.CurrentImport
-                                        && (data.Phase == SampledValuePhase.LNeutral || data.Phase == null))
+                                    if (data.Measurand == SampledValueMeasurand.Current_Import
+                                        && (data.Phase == SampledValuePhase.N || data.Phase == null))
                                     {
                                         // For charge points that send only an overall current,
                                         // this setting copies that value to all three phases, at
@@ -374,13 +375,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                             foreach(var phaseToUpdate in phasesToUpdate)
                                             {
                                                 if (channel.SetMeassurement(request.ConnectorId, (int)phaseToUpdate,
-                                                    (int)SampledValueMeasurand.CurrentImport, (int)SampledValueLocation.EV, data.Value))
+                                                    (int)SampledValueMeasurand.Current_Import, (int)SampledValueLocation.EV, data.Value))
                                                 {
                                                     UpdateMeassurementSp(channel, request.ConnectorId, phaseToUpdate,  data.Measurand, data.Value, data.Unit, SampledValueLocation.Inlet, request.TransactionId);
                                                 }
 
                                                 if (channel.SetMeassurement(request.ConnectorId, (int)phaseToUpdate,
-                                                    (int)SampledValueMeasurand.CurrentImport, (int)SampledValueLocation.Inlet, data.Value))
+                                                    (int)SampledValueMeasurand.Current_Import, (int)SampledValueLocation.Inlet, data.Value))
                                                 {
                                                     UpdateMeassurementSp(channel, request.ConnectorId, phaseToUpdate, data.Measurand, data.Value, data.Unit, SampledValueLocation.Outlet, request.TransactionId);
                                                 }
@@ -395,8 +396,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         // worked out from them.
                         if (channel.ExtendedSettingsToUse.ConvertDC2AC)
                         {
-                            double? carSidePower = GetCarSideMeassurement(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                                SampledValueMeasurand.ActivePowerImport, typeof(double));
+                            double? carSidePower = GetCarSideMeassurement(channel, request.ConnectorId, SampledValuePhase.N,
+                                SampledValueMeasurand.Power_Active_Import, typeof(double));
 
                             // When car-side power is missing or zero, it is computed as V times I.
                             // A missing DC voltage falls back to the configured DCVoltage. A
@@ -404,10 +405,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             // 100 A gives 40000 W.
                             if (carSidePower == null || carSidePower == 0)
                             {
-                                double? dC_Voltage = GetCarSideMeassurement(channel, request.ConnectorId, SampledValuePhase.LNeutral,
+                                double? dC_Voltage = GetCarSideMeassurement(channel, request.ConnectorId, SampledValuePhase.N,
                                     SampledValueMeasurand.Voltage, typeof(double));
-                                double? dC_Current = GetCarSideMeassurement(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                                    SampledValueMeasurand.CurrentImport, typeof(double));
+                                double? dC_Current = GetCarSideMeassurement(channel, request.ConnectorId, SampledValuePhase.N,
+                                    SampledValueMeasurand.Current_Import, typeof(double));
 
                                 if (dC_Voltage == null)
                                 {
@@ -426,8 +427,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 if (carSidePower != calculatedPower)
                                 {
                                     carSidePower = calculatedPower;
-                                    UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                                        SampledValueMeasurand.ActivePowerImport, carSidePower.ToString(),
+                                    UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
+                                        SampledValueMeasurand.Power_Active_Import, carSidePower.ToString(),
                                         SampledValueUnit.W, SampledValueLocation.Outlet, request.TransactionId);
                                 }
                             }
@@ -495,12 +496,12 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 double gridCurrent = power / (double)gridVoltage;
                                 double current = gridCurrent / 3;
 
-                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                                    SampledValueMeasurand.ActivePowerImport, Math.Floor(power).ToString(),
+                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
+                                    SampledValueMeasurand.Power_Active_Import, Math.Floor(power).ToString(),
                                     SampledValueUnit.W, SampledValueLocation.Inlet, request.TransactionId);
 
-                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                                    SampledValueMeasurand.CurrentImport, Math.Round(current, 1).ToString(cultureInfo),
+                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
+                                    SampledValueMeasurand.Current_Import, Math.Round(current, 1).ToString(cultureInfo),
                                     SampledValueUnit.A, SampledValueLocation.Inlet, request.TransactionId);
 
                                 List<SampledValuePhase> sampledValuePhases_l = new List<SampledValuePhase>();
@@ -511,7 +512,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 foreach (var phase in sampledValuePhases_l)
                                 {
                                     UpdateMeassurementSp(channel, request.ConnectorId, phase,
-                                        SampledValueMeasurand.CurrentImport, Math.Round(current, 1).ToString(cultureInfo),
+                                        SampledValueMeasurand.Current_Import, Math.Round(current, 1).ToString(cultureInfo),
                                         SampledValueUnit.A, SampledValueLocation.Inlet, request.TransactionId);
                                 }
                             }
@@ -522,11 +523,11 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             // other side, because many charge points report only one side.
                             // GetMeassurement is called on the request; its code is not shown
                             // here.
-                            var currentSum_in = GetMeassurement(request, SampledValuePhase.LNeutral,
-                                SampledValueMeasurand.CurrentImport, SampledValueLocation.Inlet);
+                            var currentSum_in = GetMeassurement(request, SampledValuePhase.N,
+                                SampledValueMeasurand.Current_Import, SampledValueLocation.Inlet);
 
-                            var currentSum_out = GetMeassurement(request, SampledValuePhase.LNeutral,
-                                SampledValueMeasurand.CurrentImport, SampledValueLocation.Outlet);
+                            var currentSum_out = GetMeassurement(request, SampledValuePhase.N,
+                                SampledValueMeasurand.Current_Import, SampledValueLocation.Outlet);
 
                             double maxCurrentOffered = 0.0;
 
@@ -546,25 +547,25 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             {
                                 double? currentValue_in = (double?)GetMeassurement(request,
                                                      phase,
-                                                     SampledValueMeasurand.CurrentImport, SampledValueLocation.Inlet);
+                                                     SampledValueMeasurand.Current_Import, SampledValueLocation.Inlet);
 
                                 double? currentValue_out = (double?)GetMeassurement(request,
                                                      phase,
-                                                     SampledValueMeasurand.CurrentImport, SampledValueLocation.Outlet);
+                                                     SampledValueMeasurand.Current_Import, SampledValueLocation.Outlet);
 
                                 // patch if charge point deliver grid side only measurements
 
                                 if (currentValue_in == null && currentValue_out != null)
                                 {
                                     UpdateMeassurementSp(channel, request.ConnectorId, phase,
-                                        SampledValueMeasurand.CurrentImport, ((double)currentValue_out).ToString(cultureInfo),
+                                        SampledValueMeasurand.Current_Import, ((double)currentValue_out).ToString(cultureInfo),
                                         SampledValueUnit.A, SampledValueLocation.Inlet, request.TransactionId);
                                 }
 
                                 if (currentSum_out == null && currentValue_in != null && currentValue_out == null)
                                 {
                                     UpdateMeassurementSp(channel, request.ConnectorId, phase,
-                                        SampledValueMeasurand.CurrentImport, ((double)currentValue_in).ToString(cultureInfo),
+                                        SampledValueMeasurand.Current_Import, ((double)currentValue_in).ToString(cultureInfo),
                                         SampledValueUnit.A, SampledValueLocation.Outlet, request.TransactionId);
                                 }
 
@@ -599,15 +600,15 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 
                             if (currentSum_in == null)
                             {
-                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                                   SampledValueMeasurand.CurrentImport, overall_current_offered.ToString(cultureInfo),
+                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
+                                   SampledValueMeasurand.Current_Import, overall_current_offered.ToString(cultureInfo),
                                    SampledValueUnit.A, SampledValueLocation.Inlet, request.TransactionId);
                             }
 
                             if (currentSum_out == null)
                             {
-                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                                    SampledValueMeasurand.CurrentImport, overall_current_offered.ToString(cultureInfo),
+                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
+                                    SampledValueMeasurand.Current_Import, overall_current_offered.ToString(cultureInfo),
                                     SampledValueUnit.A, SampledValueLocation.Outlet, request.TransactionId);
                             }
 
@@ -646,29 +647,29 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             }
 
                             var voltageOffered_in_L = GetMeassurement(request,
-                                                 SampledValuePhase.LNeutral,
+                                                 SampledValuePhase.N,
                                                  SampledValueMeasurand.Voltage, SampledValueLocation.Inlet);
 
                             var voltageOffered_out_L = GetMeassurement(request,
-                                                 SampledValuePhase.LNeutral,
+                                                 SampledValuePhase.N,
                                                  SampledValueMeasurand.Voltage, SampledValueLocation.Outlet);
 
                             // When there is an overall inlet voltage but no outlet voltage, the
                             // highest phase voltage is written to inlet, not to outlet.
                             if (voltageOffered_out_L == null && voltageOffered_in_L != null)
                             {
-                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
+                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
                                     SampledValueMeasurand.Voltage, maxCurrentOffered.ToString(cultureInfo),
                                     SampledValueUnit.V, SampledValueLocation.Inlet, request.TransactionId);
                             }
 
                             var powerOffered_in = GetMeassurement(request,
-                                                     SampledValuePhase.LNeutral,
-                                                     SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Inlet);
+                                                     SampledValuePhase.N,
+                                                     SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Inlet);
 
                             var powerOffered_out = GetMeassurement(request,
-                                                     SampledValuePhase.LNeutral,
-                                                     SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Outlet);
+                                                     SampledValuePhase.N,
+                                                     SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet);
 
                             // patch if charge point deliver grid side only measurements
 
@@ -676,8 +677,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             {
                                 // Missing inlet power, overall and per phase, is copied from the
                                 // outlet value. Existing inlet values are never replaced.
-                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                                    SampledValueMeasurand.ActivePowerImport, ((double)powerOffered_out).ToString(cultureInfo),
+                                UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
+                                    SampledValueMeasurand.Power_Active_Import, ((double)powerOffered_out).ToString(cultureInfo),
                                     SampledValueUnit.W, SampledValueLocation.Inlet, request.TransactionId);
                             }
 
@@ -690,18 +691,18 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             {
                                 double? value_in = (double?)GetMeassurement(request,
                                                      phase,
-                                                     SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Inlet);
+                                                     SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Inlet);
 
                                 double? value_out = (double?)GetMeassurement(request,
                                                      phase,
-                                                     SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Outlet);
+                                                     SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet);
 
                                 // patch if charge point deliver grid side only measurements
 
                                 if (value_in == null && value_out != null)
                                 {
                                     UpdateMeassurementSp(channel, request.ConnectorId, phase,
-                                        SampledValueMeasurand.ActivePowerImport, ((double)value_out).ToString(cultureInfo), 
+                                        SampledValueMeasurand.Power_Active_Import, ((double)value_out).ToString(cultureInfo), 
                                         SampledValueUnit.W, SampledValueLocation.Inlet, request.TransactionId);
                                 }
                             }
@@ -710,10 +711,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         // For each power measurand, PatchOverallPower is applied to outlet and to
                         // inlet. Its code is not shown here.
                         List<SampledValueMeasurand> offeredValuesToMerge = new List<SampledValueMeasurand>();
-                        offeredValuesToMerge.Add(SampledValueMeasurand.ActivePowerImport);
-                        offeredValuesToMerge.Add(SampledValueMeasurand.ActivePowerExport);
-                        offeredValuesToMerge.Add(SampledValueMeasurand.ReactivePowerImport);
-                        offeredValuesToMerge.Add(SampledValueMeasurand.ReactivePowerExport);
+                        offeredValuesToMerge.Add(SampledValueMeasurand.Power_Active_Import);
+                        offeredValuesToMerge.Add(SampledValueMeasurand.Power_Active_Export);
+                        offeredValuesToMerge.Add(SampledValueMeasurand.Power_Reactive_Import);
+                        offeredValuesToMerge.Add(SampledValueMeasurand.Power_Reactive_Export);
 
                         foreach (var measurand in offeredValuesToMerge)
                         {
@@ -724,8 +725,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 
                     // Despite its name, this reads outlet power, after all patching is done. It is
                     // compared with the baseline taken at the start.
-                    var inlet_powerImport = GetMeterValue(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                        SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Outlet);
+                    var inlet_powerImport = GetMeterValue(channel, request.ConnectorId, SampledValuePhase.N,
+                        SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet);
 
                     // Can Happen that Charging is already finished - but meter values are still send
                     double energyTransfered = 0;
@@ -813,52 +814,52 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                     UpdateDlmData(channel);
 
                     // patch if charge point deliver grid side only measurements
-                    var power_in = GetMeassurement(request, SampledValuePhase.LNeutral,
-                                                     SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Inlet);
+                    var power_in = GetMeassurement(request, SampledValuePhase.N,
+                                                     SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Inlet);
 
-                    var power_out = GetMeassurement(request, SampledValuePhase.LNeutral,
-                                                     SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Outlet);
+                    var power_out = GetMeassurement(request, SampledValuePhase.N,
+                                                     SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet);
 
                     // The overall power is mirrored between inlet and outlet, so each side has a
                     // value for the bridge display.
                     if (power_out == null && power_in != null)
                     {
-                        UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                            SampledValueMeasurand.ActivePowerImport, ((double)power_in).ToString(cultureInfo),
+                        UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
+                            SampledValueMeasurand.Power_Active_Import, ((double)power_in).ToString(cultureInfo),
                             SampledValueUnit.W, SampledValueLocation.Outlet, request.TransactionId);
 
                     }
 
                     if (power_in == null && power_out != null)
                     {
-                        UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                            SampledValueMeasurand.ActivePowerImport, ((double)power_out).ToString(cultureInfo),
+                        UpdateMeassurementSp(channel, request.ConnectorId, SampledValuePhase.N,
+                            SampledValueMeasurand.Power_Active_Import, ((double)power_out).ToString(cultureInfo),
                             SampledValueUnit.W, SampledValueLocation.Inlet, request.TransactionId);
                     }
 
                     // This value is read but never used afterwards.
-                    var ev_powerImport = (double?)GetMeterValue(channel, request.ConnectorId, SampledValuePhase.LNeutral,
-                        SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Outlet);
+                    var ev_powerImport = (double?)GetMeterValue(channel, request.ConnectorId, SampledValuePhase.N,
+                        SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet);
 
                     // The bridge receives a value only when it has changed enough. Power uses a
                     // 100 W threshold; other values use the method's default. Currents and
                     // voltages come from inlet, while overall voltage and overall current come
                     // from outlet.
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
-                        ChargeStationBridgeDataKeys.SoC, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.LNeutral,
+                        ChargeStationBridgeDataKeys.SoC, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.N,
                         SampledValueMeasurand.SoC, SampledValueLocation.EV));
 
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
                         ChargeStationBridgeDataKeys.Current_L1, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.L1,
-                            SampledValueMeasurand.CurrentImport, SampledValueLocation.Inlet));
+                            SampledValueMeasurand.Current_Import, SampledValueLocation.Inlet));
 
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
                         ChargeStationBridgeDataKeys.Current_L2, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.L2,
-                            SampledValueMeasurand.CurrentImport, SampledValueLocation.Inlet));
+                            SampledValueMeasurand.Current_Import, SampledValueLocation.Inlet));
 
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
                         ChargeStationBridgeDataKeys.Current_L3, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.L3,
-                            SampledValueMeasurand.CurrentImport, SampledValueLocation.Inlet));
+                            SampledValueMeasurand.Current_Import, SampledValueLocation.Inlet));
 
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
                         ChargeStationBridgeDataKeys.Voltage_L1, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.L1N,
@@ -873,20 +874,20 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             SampledValueMeasurand.Voltage, SampledValueLocation.Inlet));
 
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
-                        ChargeStationBridgeDataKeys.PowerInlet, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.LNeutral, 
-                            SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Inlet), deltaToTriggerUpdate: 100);
+                        ChargeStationBridgeDataKeys.PowerInlet, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.N, 
+                            SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Inlet), minChange: 100);
 
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
-                        ChargeStationBridgeDataKeys.PowerOutlet, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.LNeutral, 
-                            SampledValueMeasurand.ActivePowerImport, SampledValueLocation.Outlet), deltaToTriggerUpdate: 100);
+                        ChargeStationBridgeDataKeys.PowerOutlet, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.N, 
+                            SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet), minChange: 100);
 
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
-                        ChargeStationBridgeDataKeys.Voltage_Overall, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.LNeutral, 
+                        ChargeStationBridgeDataKeys.Voltage_Overall, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.N, 
                             SampledValueMeasurand.Voltage, SampledValueLocation.Outlet));
 
                     SendDataToChargePointBridgeIfChangedEnough(channel, request.ConnectorId,
-                        ChargeStationBridgeDataKeys.Current_Overall, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.LNeutral, 
-                            SampledValueMeasurand.CurrentImport, SampledValueLocation.Outlet));
+                        ChargeStationBridgeDataKeys.Current_Overall, GetMeterValue(channel, request.ConnectorId, SampledValuePhase.N, 
+                            SampledValueMeasurand.Current_Import, SampledValueLocation.Outlet));
                     
                 }
                 catch (Exception ex)

@@ -20,6 +20,7 @@ using System.Linq;
 using Sydefen.ComponentModel.Base.Interfaces;
 using ChargeStationMeassurement = Sydefen.Definitions.ChargeStationBridge.ChargeStationMeassurement;
 using TransactionData = Sydefen.Definitions.OCPP.TransactionData;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -40,9 +41,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
             {
                 foreach (SampledValue item in value.SampledValue)
                 {
-                    // A sample with no phase only matches a request for PhaseMissing. A sample
+                    // A sample with no phase only matches a request for N. A sample
                     // with a phase only matches that exact phase.
-                    if (item.Phase != phase && (item.Phase.HasValue || phase != SampledValuePhase.PhaseMissing))
+                    if (item.Phase != phase && (item.Phase.HasValue || phase != SampledValuePhase.N))
                     {
                         continue;
                     }
@@ -63,11 +64,11 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         switch (item.Unit)
                         {
 							// kilo units
-                            case SampledValueUnit.kW:                                    
-                            case SampledValueUnit.kWh:                                  
-                            case SampledValueUnit.kVA:
-                            case SampledValueUnit.kvar:
-                            case SampledValueUnit.kvarh:
+                            case SampledValueUnit.KW:                                    
+                            case SampledValueUnit.KWh:                                  
+                            case SampledValueUnit.KVA:
+                            case SampledValueUnit.Kvar:
+                            case SampledValueUnit.Kvarh:
 								// convert to base units
                                 resValue *= 1000;
                                 break;
@@ -178,7 +179,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 				if (blockBackend || (!channel.AuthorizeOnRequest && (chargePoint.channel.BackendConnected == false)))
                 {
                     string errorMessage = "";
-                    if (_ocpp.ConfirmStopTransaction(chargePoint, request, IdTagInfoStatus.Accepted, ref errorMessage))
+                    if (_ocpp.ConfirmStopTransaction(chargePoint, request, IdTagInfoStatus.Accepted, out errorMessage))
                     {
                         PrintMessageToDebugSp($"{GetDebugHeader(chargePoint)} (HandleRequest) StopTransaction confirmed.", false, true);
                     }
@@ -546,13 +547,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         SendDataToChargePointBridge(channel, transaction.ConnectorId, ChargeStationBridgeDataKeys.ChargePowerPlot, chargePowerPlot);
                         SendDataToChargePointBridge(channel, transaction.ConnectorId, ChargeStationBridgeDataKeys.ChargePowerPlot_Http, chargePowerPlotHttp);
 
-                        PropertyBase? chargePowerPlotSp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.Name, "SpNameSuffixChargePowerPlot"));
+                        Sydefen.Component.Definitions.Communication.SharedProperty chargePowerPlotSp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.Name, "SpNameSuffixChargePowerPlot"));
                         // The plot properties are read back from the channel after
                         // SetChargePowerPlot. They therefore reflect the stored values for this ID
                         // and connector.
                         chargePowerPlotSp?.SendValue(channel.GetChargePowerPlot(ID, transaction.ConnectorId));
 
-                        PropertyBase? chargePowerPlotHttpSp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.Name, "SpNameSuffixChargePowerPlotHttp"));
+                        Sydefen.Component.Definitions.Communication.SharedProperty chargePowerPlotHttpSp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.Name, "SpNameSuffixChargePowerPlotHttp"));
                         chargePowerPlotHttpSp?.SendValue(channel.GetChargePowerPlot(ID, transaction.ConnectorId, true));
                     }
                 }
@@ -572,9 +573,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         List<string> historyFiles = new List<string>();
                         // Only files that exist are uploaded. Upload failures are logged per file,
                         // and exceptions never stop the rest of the logging.
-                        historyFiles.Add(ChargeStationHistoryLogger.GetHistoryFileName_Station(HistorySubfolder, channel.StationId));
+                        historyFiles.Add(ChargeStationHistoryLogger.GetHistoryFileName_Station(HistorySubfolder, channel.StationId, false));
                         historyFiles.Add(ChargeStationHistoryLogger.GetHistoryFileName_User(HistorySubfolder, transaction.User, transaction.IdTag));
-                        historyFiles.Add(ChargeStationHistoryLogger.GetHistoryFileName_AllTransactions(HistorySubfolder));
+                        historyFiles.Add(ChargeStationHistoryLogger.GetHistoryFileName_AllTransactions(HistorySubfolder, false));
 
                         foreach (string historyFile in historyFiles)
                         {

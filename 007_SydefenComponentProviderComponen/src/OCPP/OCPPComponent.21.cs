@@ -15,6 +15,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Media;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -115,7 +116,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 			url = "";
 			if (!_Property_UseUserDefinedFtpConnection)
 			{
-				flag = UploadHelper.UploadFileHttp(ImageFileName, destFileName, componentNameImages, ref url, ref errorMessage, "", "image/png");
+				flag = UploadHelper.UploadFileHttp(ImageFileName, destFileName, componentNameImages, out url, out errorMessage, "", "image/png");
 			}
 			else
 			{
@@ -138,7 +139,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 					// from the user-defined settings.
 					string subFolder = (_Property_UseUserDefinedFtpConnection ? _Property_UserDefinedFtpConnection.SubFolder : null);
 					string publishUrlBase = (_Property_UseUserDefinedFtpConnection ? _Property_UserPublishUrlBase : null);
-					flag = UploadHelper.UploadFileFtp(_FtpClient, ImageFileName, destFileName, "", "gnuplot", uploadDelaySeconds, ref url, ref errorMessage, subFolder, publishUrlBase, false);
+					flag = UploadHelper.UploadFileFtp(_FtpClient, ImageFileName, destFileName, "", "gnuplot", uploadDelaySeconds, out url, out errorMessage, subFolder, publishUrlBase, false);
 				}
 				catch (Exception ex)
 				{

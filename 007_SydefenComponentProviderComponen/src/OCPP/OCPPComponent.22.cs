@@ -10,6 +10,8 @@ using Sydefen.ComponentUtils.OCPP;
 using Sydefen.ComponentUtils.OCPP.V16.Core;
 using Sydefen.Definitions.Common;
 using System.Runtime.InteropServices.WindowsRuntime;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
+using TransactionData = Sydefen.Definitions.OCPP.TransactionData;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -168,7 +170,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 						request,
 						transactionId,
 						authStatus,
-						ref error
+						out error
 					))
 					{
 						PrintMessageToDebugSp($"{GetDebugHeader(chargePoint, request.ConnectorId)} (HandleRequest) StartTransaction confirmed. TransactionId={transactionId} status={authStatus}", false, true);
@@ -250,7 +252,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
         /// <param name="meterCurrent">meterValue from evse</param>
         /// <param name="force"></param>
         /// <returns>Actual meter Value for display per connector (sydefen specific, not for backend communication).</returns>
-        private int UpdateEnergyMeterValuesDuringSession(OCPPChannel channel, int connectorId, int meterStart, double meterCurrent, bool force)
+        private int UpdateEnergyMeterValuesDuringSession(OCPPChannel channel, int connectorId, int meterStart, double meterCurrent, bool force = false)
         {
             // Total energy from earlier transactions on this connector (the false argument), which
             // serves as the base when the station has no integrated total meter.
@@ -346,7 +348,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 								data.Parameter = request.IdTag;
 								data.CurrentPhase1 = data.CurrentPhase2 = data.CurrentPhase3 = 0d;
 								data.TransferedEnergySession = 0;
-								data.TransactionId = transactionId;
+								data.TransactionId = (int)transactionId;
 
 								// A copy is stored so that later changes to the channel's DLM data
 								// do not alter the shared property value.
@@ -372,7 +374,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 						chargePoint,
 						request,
 						authStatus,
-						ref error
+						out error
 					))
 					{
 						PrintMessageToDebugSp($"{GetDebugHeader(chargePoint)} (HandleRequest) AuthorizeRequest confirmed. TransactionId={transactionId} status={authStatus}", false, true);

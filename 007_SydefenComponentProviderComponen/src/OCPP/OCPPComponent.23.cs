@@ -23,6 +23,7 @@ using Sydefen.Definitions.Info;
 using Sydefen.ComponentUtils.OCPP.V16.Core;
 using Sydefen.Component.Definitions;
 using Sydefen.ComponentUtils.OCPP;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 #pragma warning disable 0162
 
@@ -54,11 +55,11 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 //Convert from kWh to Wh...
                 switch(unit)
                 {
-                    case SampledValueUnit.kWh:
-                    case SampledValueUnit.kvar:
-                    case SampledValueUnit.kvarh:
-                    case SampledValueUnit.kW:
-                    case SampledValueUnit.kVA:
+                    case SampledValueUnit.KWh:
+                    case SampledValueUnit.Kvar:
+                    case SampledValueUnit.Kvarh:
+                    case SampledValueUnit.KW:
+                    case SampledValueUnit.KVA:
                         // This cast needs theValue to hold a double, which is only the case when
                         // the parse above succeeded; otherwise it throws and the outer catch drops
                         // the whole reading, so nothing is stored for it. Example: "7.2" kW
@@ -75,13 +76,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 // A missing phase is treated as the three-phase total, so the casts of phase.Value
                 // below never see null.
                 if (phase == null)
-                    phase = SampledValuePhase.L1L2L3;
+                    phase = SampledValuePhase.N;
 
 
                 // Only the three-phase total of the import energy register drives session
                 // bookkeeping, and only for real connectors (id above zero) whose reading parsed
                 // as a number; per-phase values and connector 0 never touch transactions.
-                if ((phase == SampledValuePhase.L1L2L3) && (measurand == SampledValueMeasurand.Energy_Active_Import_Register) && (connectorId > 0) && (theValue != null) && (theValue.GetType() == typeof(Double)))
+                if ((phase == SampledValuePhase.N) && (measurand == SampledValueMeasurand.Energy_Active_Import_Register) && (connectorId > 0) && (theValue != null) && (theValue.GetType() == typeof(Double)))
                 {
                     var transData = channel.GetTransactionDataByConnector(connectorId);
 
@@ -150,14 +151,14 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                     // reads the same value.
                     channel.SetMeassurement(connectorId, (int)phase.Value, (int)SampledValueMeasurand.Power_Active_Import, (int)SampledValueLocation.Inlet, power);
                     channel.SetMeassurement(connectorId, (int)phase.Value, (int)SampledValueMeasurand.Power_Active_Import, (int)SampledValueLocation.Outlet, power);
-                    SetSp(spUpdate:base.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetMeterSpNameFromChannelName(channel.Name, connectorId, PatchSampleValuePhase(phase), SampledValueMeasurand.Power_Active_Import.ToString())), varRef: power, activeValue: true, doTrace: true);
+                    SetSp(sp: base.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetMeterSpNameFromChannelName(channel.Name, connectorId, PatchSampleValuePhase(phase), SampledValueMeasurand.Power_Active_Import.ToString())), value: power);
                 }
 
                 // The shared property is only updated when SetMeassurement reports a stored value,
                 // which keeps repeated identical readings from being published again.
                 if (channel.SetMeassurement(connectorId, (int)phase, (int)measurand, (int)location, theValue))
                 {
-                    SetSp(spUpdate: base.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetMeterSpNameFromChannelName(channel.Name, connectorId, PatchSampleValuePhase(phase), measurand.ToString())), varRef: theValue, activeValue: true, doTrace: true); 
+                    SetSp(sp: base.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetMeterSpNameFromChannelName(channel.Name, connectorId, PatchSampleValuePhase(phase), measurand.ToString())), value: theValue); 
                     //Get combined value for all connectors
                     if ((connectorId >= 1) && (channel.ExtendedSettingsToUse.CombineConnectorValues) && ((measurand == SampledValueMeasurand.Current_Import)
                         || (measurand == SampledValueMeasurand.Current_Export)
@@ -198,7 +199,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         // The combined value is published only when connector 0 actually stored
                         // it, matching the rule for single connectors.
                         if (channel.SetMeassurement(0, (int)phase, (int)measurand, (int)location, combinedValue))
-                            SetSp(spUpdate: base.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetMeterSpNameFromChannelName(channel.Name, 0, PatchSampleValuePhase(phase), measurand.ToString())), varRef: combinedValue, activeValue: true, doTrace: true);
+                            SetSp(sp: base.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetMeterSpNameFromChannelName(channel.Name, 0, PatchSampleValuePhase(phase), measurand.ToString())), value: combinedValue);
                     }
 
                 }
@@ -244,7 +245,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
         /// </summary>
         /// <param name="message">The debug comment as string.</param>
         /// <param name="verboseOnly">If set only shown in log file if VerbosLevel set</param>
-        private void PrintMessageToDebugSp(string message, bool traceLog, bool verboseOnly, int level = 1)
+        private void PrintMessageToDebugSp(string message, bool traceLog = false, bool verboseOnly = false, int level = 1, bool isErrorMessage = false, bool isWarningMessage = false, bool error = false, bool forceToSystemLog = false, bool dbgToSharedProperty = true, bool dbgToSource = true, bool lowPriority = false, int Verbosity = 0, int libVerbosity = 0, bool writeToConsole = false, bool addToHistory = true, bool toLogFile = false, bool notifyPrintful = true)
         {
             if (string.IsNullOrEmpty(compName))
             {
@@ -253,6 +254,20 @@ namespace Sydefen.ComponentProvider.Components.OCPP
             if (string.IsNullOrEmpty(compId))
             {
                 compId = this.ID.ToString();
+            }
+
+            // The named flags of the callers: errors, warnings and forced messages go to the trace
+            // log too; low priority and verbosity levels make a message verbose only; a message not
+            // meant for the debug properties goes to the trace log alone.
+            traceLog |= isErrorMessage || isWarningMessage || error || forceToSystemLog || toLogFile;
+            verboseOnly |= lowPriority || Verbosity > 0 || libVerbosity > 0;
+            level = Math.Max(level, Math.Max(Verbosity, libVerbosity));
+            if (writeToConsole)
+                Console.WriteLine("OCPP: " + message);
+            if (!dbgToSharedProperty || !dbgToSource)
+            {
+                SimpleTrace.Error("OCPP: " + message);
+                return;
             }
 
             // The "$%&" token separates the header from the message text in the debug property

@@ -33,6 +33,7 @@ using Sydefen.Definitions.IR;
 using Sydefen.Definitions.Alarm;
 using Sydefen.Definitions.DMX.ENUMs; 
 using ARS = Sydefen.ComponentUtils.OCPP.V16.RemoteTrigger.TriggerMessageRequestRequestedMessage;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -75,6 +76,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 
         private void InitializeStation(OCPPChannel station, bool triggeredByBootNotification)
         {
+            var ChargePoint = GetConnection(station);
             try
             {
                 // Connector 0 is the station as a whole, so the loop runs from 0 through
@@ -167,7 +169,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 }
 
                                 ComponentUtils.OCPP.V16.Core.ChangeConfigurationResponse resp = null;
-                                bool successful = _ocpp.SetConfiguration(ChargePoint, group, newValue, ref resp, ref errMsg);
+                                bool successful = _ocpp.SetConfiguration(ChargePoint, group, newValue, out resp, out errMsg);
 
                                 PrintMessageToDebugSp($"{GetDebugHeader(ChargePoint)} (InitializeStation) Set Configuration <{group}> from {newConfig[group]} to {newValue} on connection. Result = {(resp != null ? resp.Status.ToString() : successful.ToString())} {(string.IsNullOrEmpty(errMsg) ? "" : $" ({errMsg})")}");
 
@@ -254,12 +256,12 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         if (station.GetDisabledState(i) != OCPPChannel.DisableSource.ManualDisabledRemote)
                         {
                             var newState = station.GetDisabledState(i) == OCPPChannel.DisableSource.Enabled ? ComponentUtils.OCPP.V16.Core.ChangeAvailabilityRequestType.Operative : ComponentUtils.OCPP.V16.Core.ChangeAvailabilityRequestType.Inoperative;
-                            bool successful = SetEnableSystem(station, i, this.ChargePoint, newState, true);
-                            PrintMessageToDebugSp($"{GetDebugHeader(this.ChargePoint, i)} (InitializeStation) Requested buffered SetEnable command for connector {i}. Result = {successful}");
+                            bool successful = SetEnableSystem(station, i, ChargePoint, newState, true);
+                            PrintMessageToDebugSp($"{GetDebugHeader(ChargePoint, i)} (InitializeStation) Requested buffered SetEnable command for connector {i}. Result = {successful}");
                         }
                         else
                         {
-                            PrintMessageToDebugSp($"{GetDebugHeader(this.ChargePoint, i)} (InitializeStation) Do not send ChangeAvalibility() request for connector {i} as the connector/system was disabled by the remote controller");
+                            PrintMessageToDebugSp($"{GetDebugHeader(ChargePoint, i)} (InitializeStation) Do not send ChangeAvalibility() request for connector {i} as the connector/system was disabled by the remote controller");
                         }
 
                         /***************************
@@ -273,7 +275,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             // already been sent above.
                             if (i == 0 && maxCur == station.MinCurrent)
                             {
-                                PrintMessageToDebugSp($"{GetDebugHeader(this.ChargePoint, i)} (InitializeStation) Do not set max current for con 0 (as it is min current and may not be set explicitly) to avoid problems with a profile on system level", false, false);
+                                PrintMessageToDebugSp($"{GetDebugHeader(ChargePoint, i)} (InitializeStation) Do not set max current for con 0 (as it is min current and may not be set explicitly) to avoid problems with a profile on system level", false, false);
                                 continue;
                             }
 
@@ -282,8 +284,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             // The SetMaxCurrent_CheckRamp name and the logged text both say the
                             // request is buffered, so a true result means it was queued, not that
                             // the station applied it.
-                            bool successful = SetMaxCurrent_CheckRamp(station, i, this.ChargePoint, maxCur.Value, $"InitializeStation()", out setMaxCurrErrMsg);
-                            PrintMessageToDebugSp($"{GetDebugHeader(this.ChargePoint, i)} (InitializeStation) Requested buffered SetMaxCurrent command for connector {i} Result = {successful} {(string.IsNullOrEmpty(setMaxCurrErrMsg) ? "" : $" ({setMaxCurrErrMsg})")}");
+                            bool successful = SetMaxCurrent_CheckRamp(station, i, ChargePoint, maxCur.Value, $"InitializeStation()", out setMaxCurrErrMsg);
+                            PrintMessageToDebugSp($"{GetDebugHeader(ChargePoint, i)} (InitializeStation) Requested buffered SetMaxCurrent command for connector {i} Result = {successful} {(string.IsNullOrEmpty(setMaxCurrErrMsg) ? "" : $" ({setMaxCurrErrMsg})")}");
                         }
                     }
                 }

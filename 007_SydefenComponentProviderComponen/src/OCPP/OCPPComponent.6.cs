@@ -6,6 +6,7 @@ using Sydefen.Definitions.Common;
 using Sydefen.Definitions.OCPP;
 using System;
 using System.Collections.Generic;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -368,7 +369,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
             SampledValuePhase.L1,
             SampledValuePhase.L2,
             SampledValuePhase.L3,
-            SampledValuePhase.NotSet,
+            SampledValuePhase.N,
           };
           foreach (SampledValuePhase phase in detailPhasesImport)
           {
@@ -388,10 +389,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
           // NotSet. The names must match the phase text carried by incoming samples.
           List<SampledValuePhase> detailPhasesVoltage = new System.Collections.Generic.List<SampledValuePhase>
           {
-            SampledValuePhase.L1_N,
-            SampledValuePhase.L2_N,
-            SampledValuePhase.L3_N,
-            SampledValuePhase.NotSet,
+            SampledValuePhase.L1N,
+            SampledValuePhase.L2N,
+            SampledValuePhase.L3N,
+            SampledValuePhase.N,
           };
           foreach (SampledValuePhase phase in detailPhasesVoltage)
           {
@@ -403,7 +404,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
           // The energy register is kept only as a single value without a phase.
           List<SampledValuePhase> detailPhasesEnergy = new System.Collections.Generic.List<SampledValuePhase>
           {
-            SampledValuePhase.NotSet,
+            SampledValuePhase.N,
           };
           foreach (SampledValuePhase phase in detailPhasesEnergy)
           {
@@ -418,7 +419,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
             SampledValuePhase.L1,
             SampledValuePhase.L2,
             SampledValuePhase.L3,
-            SampledValuePhase.NotSet,
+            SampledValuePhase.N,
           };
           foreach (SampledValuePhase phase in detailPhasesExport)
           {
@@ -436,7 +437,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
           // index, or 78 for NumberOfConenctors = 2.
           List<SampledValuePhase> detailPhasesTotal = new System.Collections.Generic.List<SampledValuePhase>
           {
-            SampledValuePhase.NotSet,
+            SampledValuePhase.N,
           };
           foreach (SampledValuePhase phase in detailPhasesTotal)
           {

@@ -72,8 +72,11 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 		{
 			SpHandler_Decoupled_SetMaxCurrent(value, sharedProperty, true);
 		}
-		private bool SetMaxCurrent_CheckRamp(OCPPChannel station, int connector, Sydefen.ComponentUtils.OCPP.ChargePoint chargePoint, double targetCurrent, string callInfo, out string error, bool sendToBridge = true, bool skipClear = false, bool doNotSetConnectors = false, bool force = false)
+		private bool SetMaxCurrent_CheckRamp(OCPPChannel station, int connector, Sydefen.ComponentUtils.OCPP.ChargePoint chargePoint, double targetCurrent, string callInfo, out string error, bool sendToBridge = true, bool skipClear = false, bool doNotSetConnectors = false, bool force = false, bool useLowerStart = true, bool treatRampAsInternalRamp = false, bool useIncrementalCurrentWork = true, bool isAutomatic = false)
 		{
+			// Without useIncrementalCurrentWork the target is set at once (no ramp); without
+			// useLowerStart a ramp step is not raised to MinimumRampStartCurrent. treatRampAsInternalRamp
+			// and isAutomatic (a limit of the load management) change nothing here.
 			bool change = true;
 			error = "";
 			var valueToSet = targetCurrent;
@@ -81,7 +84,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 			try
 			{
 				OCPPChannel.RampData rampData = station.GetRampData(connector);
-				if(station.ExtendedSettingsToUse.EnableRampming)
+				if(station.ExtendedSettingsToUse.EnableRampming && useIncrementalCurrentWork)
 				{
 					// Lowering the limit is applied at once, and the ramp timer is reset so that
 					// the next increase may start right away. Only increases are ramped.
@@ -103,7 +106,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 							// 6 A, increment 2, target 16 gives 8 A now, then 10 A at the next
 							// tick.
 							valueToSet = station.GetMaxCurrent(connector) + station.ExtendedSettingsToUse.RampIncrementPerTick;
-							if(valueToSet < station.MinimumRampStartCurrent) valueToSet = station.MinimumRampStartCurrent;
+							if(useLowerStart && valueToSet < station.MinimumRampStartCurrent) valueToSet = station.MinimumRampStartCurrent;
 							if(valueToSet > targetCurrent) valueToSet = targetCurrent;
 							rampData.LastRampUpateTimestamp = DateTime.Now;
 						}
@@ -217,8 +220,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 #pragma warning restore CS0618 // Typ oder Element ist veraltet
 						}
 					}
-					double? acVoltage = (double?)station.GetMeassurement(connector, Sydefen.ComponentUtils.OCPP.V16.Core.SampledValuePhase.LXtoN, Sydefen.ComponentUtils.OCPP.V16.Core.SampledValueMeasurand.VoltageDotRegulation, valueType: null);
-					double? dcVoltage = GetCarSideMeassurement(station, connector, Sydefen.ComponentUtils.OCPP.V16.Core.SampledValuePhase.LXtoN, Sydefen.ComponentUtils.OCPP.V16.Core.SampledValueMeasurand.VoltageDotRegulation, valueType: typeof(double));
+					double? acVoltage = (double?)station.GetMeassurement(connector, (int)Sydefen.ComponentUtils.OCPP.V16.Core.SampledValuePhase.N, (int)Sydefen.ComponentUtils.OCPP.V16.Core.SampledValueMeasurand.Voltage, (int)Sydefen.ComponentUtils.OCPP.V16.Core.SampledValueLocation.Inlet);
+					double? dcVoltage = GetCarSideMeassurement(station, connector, Sydefen.ComponentUtils.OCPP.V16.Core.SampledValuePhase.N, Sydefen.ComponentUtils.OCPP.V16.Core.SampledValueMeasurand.Voltage, type: typeof(double));
 					// A missing or zero measured voltage falls back to the configured voltage, so
 					// the conversions below never receive null or divide by zero.
 					if(acVoltage == null || acVoltage == 0.0) acVoltage = station.ExtendedSettingsToUse.ACVoltage;
@@ -291,9 +294,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 						if(station.ExtendedSettingsToUse.MaxCurrentProfileType == Sydefen.Definitions.OCPP.MaxCurrentProfileType.ChargePointMaxProfilePurpose)
 							chargingProfilePurpose = Sydefen.ComponentUtils.OCPP.V16.SmartCharging.ClearChargingProfileRequestChargingProfilePurpose.ChargePointMaxProfile;
 						Sydefen.ComponentUtils.OCPP.V16.SmartCharging.ClearChargingProfileResponse clearChargingProfileResponse;
-						_ocpp.ClearChargingProfile(chargePoint, out clearChargingProfileResponse, out ignore, id: 1, connectorId: 0, chargingProfilePurpose: chargingProfilePurpose);
+						_ocpp.ClearChargingProfile(chargePoint, out clearChargingProfileResponse, out ignore, profileId: 1, connectorId: 0, type: chargingProfilePurpose);
 						if(connector > 0)
-							_ocpp.ClearChargingProfile(chargePoint, out clearChargingProfileResponse, out ignore, id: profileId, connectorId: connector, chargingProfilePurpose: chargingProfilePurpose);
+							_ocpp.ClearChargingProfile(chargePoint, out clearChargingProfileResponse, out ignore, profileId: profileId, connectorId: connector, type: chargingProfilePurpose);
 						if(station.NumberOfConenctors == 1) // Just to be compatible with V2.6, we used ID 0 as global profile for connectorless stations
 						{
 							if(station.ExtendedSettingsToUse.SkipClearProfilesGlobal == false)
@@ -302,7 +305,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 							// connector-level profile of connector 1 (id 2) is cleared as well,
 							// since the limit is mirrored to connector 1 above.
 							if(connector == 0) // Clear 2,1 intead of 0,1
-								_ocpp.ClearChargingProfile(chargePoint, out clearChargingProfileResponse, out ignore, id: 2, connectorId: 1, chargingProfilePurpose: chargingProfilePurpose);
+								_ocpp.ClearChargingProfile(chargePoint, out clearChargingProfileResponse, out ignore, profileId: 2, connectorId: 1, type: chargingProfilePurpose);
 						}
 					}
 					Sydefen.ComponentUtils.OCPP.V16.SmartCharging.SetChargingProfileResponse setChargingProfileResponse = null;
@@ -313,7 +316,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 						int profileIdTxDefault = GetDefaultProfileId(profileId, station);
 
 						var chargingProfileDefault = this.CreateCsChargingProfiles(profileIdTxDefault, profileStackLevel, Sydefen.ComponentUtils.OCPP.V16.SmartCharging.CsChargingProfilesChargingProfilePurpose.TxDefaultProfile, chargingRateUnit, null, defaultValue, station.ExtendedSettingsToUse.ProfileAddStartSchedule, chargingProfileKind);
-						change = _ocpp.SetChargingProfile(chargePoint, connector, chargingProfileDefault, ref setChargingProfileResponse, ref error);
+						change = _ocpp.SetChargingProfile(chargePoint, connector, chargingProfileDefault, out setChargingProfileResponse, out error);
 						if(change)
 						{
 							station.DefaultProfile(connector, true);
@@ -345,7 +348,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 						}
 					}
 					if(okToSend)
-						change = _ocpp.SetChargingProfile(chargePoint, connector, chargingProfile, ref setChargingProfileResponse, ref error);
+						change = _ocpp.SetChargingProfile(chargePoint, connector, chargingProfile, out setChargingProfileResponse, out error);
 
 					string logMessage = setChargingProfileResponse != null ? setChargingProfileResponse.Status.ToString() : "";
 					if(error != "")
@@ -427,7 +430,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 						if(!id.HasValue)
 							ClearProfiles(connection);
 						else
-							ClearProfiles(connection, id: id);
+							ClearProfiles(connection, profileId: id);
 					}
 				});
 			}

@@ -23,6 +23,8 @@ using System.Reflection;
 using System.Reflection.Emit;
 using System.Threading;
 using System.Threading.Tasks;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
+using TransactionData = Sydefen.Definitions.OCPP.TransactionData;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -77,7 +79,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 
                 if (data.DataKey == ChargeStationBridgeDataKeys.SubscribeChargeData)
                 {
-                    base.PrintMessageToDebugSp(string.Format("(ChargeHistoryBridge) subscripe station {0} Con{1}", station.Name, connector), false, true, 1);
+                    PrintMessageToDebugSp(string.Format("(ChargeHistoryBridge) subscripe station {0} Con{1}", station.Name, connector), false, true, 1);
                     // ChargeBridgeSubscriptions holds a reference count per station name and
                     // connector. Each subscribe adds one, and each unsubscribe takes one away. The
                     // lock keeps the count consistent when handlers run on several threads.
@@ -111,7 +113,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 }
                 if (data.DataKey == ChargeStationBridgeDataKeys.UnsubscribeChargeData)
                 {
-                    base.PrintMessageToDebugSp(string.Format("(ChargeHistoryBridge) unsubscripe station {0} Con{1}", station.Name, connector), false, true, 1);
+                    PrintMessageToDebugSp(string.Format("(ChargeHistoryBridge) unsubscripe station {0} Con{1}", station.Name, connector), false, true, 1);
                     lock (ChargeBridgeSubscriptions)
                     {
                         try
@@ -235,7 +237,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 ChargePoint con = GetConnection(station);
                 if (con == null)
                 {
-                    base.PrintMessageToDebugSp(this.GetDebugHeader(con, connector) + "(ChargeHistoryBridge) Connection not found. Command will be ignored", false, false, 1);
+                    PrintMessageToDebugSp(this.GetDebugHeader(con, connector) + "(ChargeHistoryBridge) Connection not found. Command will be ignored", false, false, 1);
                     return;
                 }
 
@@ -355,17 +357,17 @@ namespace Sydefen.ComponentProvider.Components.OCPP
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.DefinedMaxCurrent, station.GetMaxCurrent(connector));
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.ChargeCardLastAccepted, station.GetLastValue(string.Format("LastAcceptedIdTag_{0}", connector)));
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.ChargeCardLastRejected, station.GetLastValue(string.Format("LastRejectedIdTag_{0}", connector)));
-            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationStateOfCharge, GetMeterValue(station, connector, SampledValuePhase.LN, SampledValueMeasurand.SoC, SampledValueLocation.Inlet));
+            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationStateOfCharge, GetMeterValue(station, connector, SampledValuePhase.N, SampledValueMeasurand.SoC, SampledValueLocation.Inlet));
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationCurrentL1, GetMeterValue(station, connector, SampledValuePhase.L1, SampledValueMeasurand.Current_Import, SampledValueLocation.Outlet));
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationCurrentL2, GetMeterValue(station, connector, SampledValuePhase.L2, SampledValueMeasurand.Current_Import, SampledValueLocation.Outlet));
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationCurrentL3, GetMeterValue(station, connector, SampledValuePhase.L3, SampledValueMeasurand.Current_Import, SampledValueLocation.Outlet));
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationVoltageL1, GetMeterValue(station, connector, SampledValuePhase.L1N, SampledValueMeasurand.Voltage, SampledValueLocation.Outlet));
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationVoltageL2, GetMeterValue(station, connector, SampledValuePhase.L2N, SampledValueMeasurand.Voltage, SampledValueLocation.Outlet));
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationVoltageL3, GetMeterValue(station, connector, SampledValuePhase.L3N, SampledValueMeasurand.Voltage, SampledValueLocation.Outlet));
-            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationPower, GetMeterValue(station, connector, SampledValuePhase.LN, SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet));
-            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationEnergy, GetMeterValue(station, connector, SampledValuePhase.LN, SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Cable));
-            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationVoltage, GetMeterValue(station, connector, SampledValuePhase.LN, SampledValueMeasurand.Voltage, SampledValueLocation.Cable));
-            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationCurrent, GetMeterValue(station, connector, SampledValuePhase.LN, SampledValueMeasurand.Current_Import, SampledValueLocation.Cable));
+            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationPower, GetMeterValue(station, connector, SampledValuePhase.N, SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Outlet));
+            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationEnergy, GetMeterValue(station, connector, SampledValuePhase.N, SampledValueMeasurand.Power_Active_Import, SampledValueLocation.Cable));
+            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationVoltage, GetMeterValue(station, connector, SampledValuePhase.N, SampledValueMeasurand.Voltage, SampledValueLocation.Cable));
+            SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.StartedChargingStationCurrent, GetMeterValue(station, connector, SampledValuePhase.N, SampledValueMeasurand.Current_Import, SampledValueLocation.Cable));
             // The plot values stored so far are published straight away. A freshly generated plot,
             // if any, follows from the background task below.
             SendDataToChargePointBridge(station, connector, ChargeStationBridgeDataKeys.ChargeStationChargePowerPlot, station.GetChargePowerPlot(ID, connector, false));

@@ -23,6 +23,7 @@ using Sydefen.LayerConfiguration.KernelIntegration.Calendar.Facade;
 using Sydefen.LayerConfiguration.KernelIntegration.MqttClient.Facade;
 using Sydefen.LayerConfiguration.KernelIntegration.OCPP.Facade;
 using Sydefen.Definitions.Common;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -41,7 +42,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 
                 // Re-initialising the properties fills _topics with the topics computed now; the
                 // loop below turns them into subscribe-only channels numbered from 1.
-                InitSharedProperties(printStatusMessage: false); InitDynamicProperties(printStatusMessage: false);
+                InitSharedProperties(addSps: false, createTopicList: true); InitDynamicProperties(addSps: false, createTopicList: true);
 
                 MqttClientChannelList mqttChannels = new MqttClientChannelList();
                 var counter = 1;
@@ -66,7 +67,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 _topics.Clear(); // in case of exception, clear anyway
 
                 string errorMessage;
-                if (Sydefen.Definitions.MqttClient.HelperFunctions.ExportCsv(path, mqttChannels, informComponents: false, password: "", errorMessage: out errorMessage))
+                if (Sydefen.Definitions.MqttClient.HelperFunctions.ExportCsv(path, mqttChannels, includeBaseTopic: false, baseTopic: "", errorMessage: out errorMessage))
                 {
                     PrintMessageToDebugSp("Export of MQTT topics to file <" + path + "> done.");
                 }

@@ -21,6 +21,7 @@ using Sydefen.Definitions.ChargeStationBridge;
 using Sydefen.ComponentProvider.Components.DHT;
 using Sydefen.ComponentUtils.OCPP.V16.PaymentExtension;
 using System.Xml.Serialization.Advanced;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -47,14 +48,14 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 {
                     // The values are passed as the string "0", the same string form that
                     // PatchOverallPower passes to UpdateMeassurementSp.
-                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.L1, SampledValueMeasurand.CurrentImport, "0", SampledValueUnit.A, loc);
-                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.L2, SampledValueMeasurand.CurrentImport, "0", SampledValueUnit.A, loc);
-                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.L3, SampledValueMeasurand.CurrentImport, "0", SampledValueUnit.A, loc);
+                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.L1, SampledValueMeasurand.Current_Import, "0", SampledValueUnit.A, loc);
+                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.L2, SampledValueMeasurand.Current_Import, "0", SampledValueUnit.A, loc);
+                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.L3, SampledValueMeasurand.Current_Import, "0", SampledValueUnit.A, loc);
                     UpdateMeassurementSp(station, connectorId, SampledValuePhase.L1, SampledValueMeasurand.Power_Active_Import, "0", SampledValueUnit.W, loc);
                     UpdateMeassurementSp(station, connectorId, SampledValuePhase.L2, SampledValueMeasurand.Power_Active_Import, "0", SampledValueUnit.W, loc);
                     UpdateMeassurementSp(station, connectorId, SampledValuePhase.L3, SampledValueMeasurand.Power_Active_Import, "0", SampledValueUnit.W, loc);
-                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.NONE, SampledValueMeasurand.CurrentImport, "0", SampledValueUnit.A, loc);
-                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.NONE, SampledValueMeasurand.Power_Active_Import, "0", SampledValueUnit.W, loc);
+                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.N, SampledValueMeasurand.Current_Import, "0", SampledValueUnit.A, loc);
+                    UpdateMeassurementSp(station, connectorId, SampledValuePhase.N, SampledValueMeasurand.Power_Active_Import, "0", SampledValueUnit.W, loc);
                 }
                 catch (Exception e)
                 {
@@ -278,7 +279,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 {
                     // The total is read without the location argument, so it comes from the
                     // default location Outlet even when the phases are read from another location.
-                    object accumValue = GetMeterValue(channel, connectorId, SampledValuePhase.NONE, measurant);
+                    object accumValue = GetMeterValue(channel, connectorId, SampledValuePhase.N, measurant);
                     double accumedPowerValue = 0;
                     bool valueAccumed = false;
 
@@ -323,7 +324,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                     // When the total is missing or not numeric, null is written as the overall
                     // value. The unit is always W, even when a measurand other than power is
                     // passed in.
-                    UpdateMeassurementSp(channel, connectorId, SampledValuePhase.NONE, measurant, newOverallPower, SampledValueUnit.W, location);
+                    UpdateMeassurementSp(channel, connectorId, SampledValuePhase.N, measurant, newOverallPower, SampledValueUnit.W, location);
                 }
             }
             catch (Exception e)

@@ -15,6 +15,7 @@ using Sydefen.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 #endregion
 
@@ -675,8 +676,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
         {
             if (phase == null)
             {
-                // A missing phase is reported as NONE_PhaseGID instead of an empty name.
-                return SampledValuePhase.NONE_PhaseGID.ToString();
+                // A missing phase is reported as N instead of an empty name.
+                return SampledValuePhase.N.ToString();
             }
             else
             {
@@ -684,7 +685,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
             }
         }
 
-        private bool UpdateSp(OCPPChannel channel, string spName, object value, bool force = false)
+        private bool UpdateSp(OCPPChannel channel, string spName, object value, bool force = false, bool useChannelDir = true)
         {
             bool newValue = true;
 
@@ -696,8 +697,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
             try
             {
                 // ValueChanged both compares with and records the value on the channel, so a
-                // forced write still updates the cached value.
-                newValue = channel.ValueChanged(spName, value);
+                // forced write still updates the cached value. Without useChannelDir the value
+                // is written without that comparison.
+                newValue = !useChannelDir || channel.ValueChanged(spName, value);
 
                 if (newValue || force)
                 {

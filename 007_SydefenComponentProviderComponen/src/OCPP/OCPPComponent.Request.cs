@@ -9,6 +9,7 @@ using Sydefen.Utils.Conversion;
 using System;
 using System.Linq;
 using static Sydefen.Definitions.OCPP.OCPPChannel;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {

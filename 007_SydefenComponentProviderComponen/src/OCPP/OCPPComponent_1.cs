@@ -10,6 +10,7 @@ using Sydefen.Definitions.Common;
 using Sydefen.Definitions.HGS;
 using Sydefen.Definitions.OCPP;
 using Sydefen.Utils;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {
@@ -15,7 +16,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
         /// complete record. It never returns null: an empty id, a failed query or a null database
         /// result all give an empty list.
         /// </summary>
-        private SortedList<System.DateTime, Sydefen.Definitions.ChargeHistoryBridge.ChargeHistoryBridgeData.HistoryRecord> GetHistory(string id, bool isStationId, bool print)
+        private SortedList<System.DateTime, Sydefen.Definitions.ChargeHistoryBridge.ChargeHistoryBridgeData.HistoryRecord> GetHistory(string id, bool isStationId, bool print = false)
         {
             if (string.IsNullOrEmpty(id))
             {
@@ -267,10 +268,10 @@ namespace Sydefen.ComponentProvider.Components.OCPP
         }
 
         /// <summary>
-        /// A minChange of zero or less never sends. The channel keeps the last sent value under the
+        /// A minChange of zero or less never sends; without one, any change sends. The channel keeps the last sent value under the
         /// "lmv_" + key name, so each key is throttled on its own.
         /// </summary>
-        private void SendDataToChargePointBridgeIfChangedEnough(Sydefen.Definitions.OCPP.OCPPChannel channel, int connectorId, Sydefen.Definitions.ChargeStationBridge.ChargeStationBridgeDataKeys key, object value, double minChange)
+        private void SendDataToChargePointBridgeIfChangedEnough(Sydefen.Definitions.OCPP.OCPPChannel channel, int connectorId, Sydefen.Definitions.ChargeStationBridge.ChargeStationBridgeDataKeys key, object value, double minChange = double.Epsilon)
         {
             if (minChange > 0 && channel.ValueChanged("lmv_" + key.ToString(), value, minChange))
             {

@@ -10,6 +10,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using HelperFunctions = Sydefen.Definitions.OCPP.HelperFunctions;
 
 namespace Sydefen.ComponentProvider.Components.OCPP
 {

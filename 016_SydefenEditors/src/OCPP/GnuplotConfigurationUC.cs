@@ -78,9 +78,9 @@ namespace Sydefen.Editors.OCPP
 
         private void FillControl()
         {
-            button_ForeColor.BackColor = Config.ForeColor;
-            button_BackColor.BackColor = Config.BackColor;
-            button_GraphColor.BackColor = Config.GraphColor;
+            button_ForeColor.BackColor = Color.FromArgb(Config.ForeColorArgb);
+            button_BackColor.BackColor = Color.FromArgb(Config.BackColorArgb);
+            button_GraphColor.BackColor = Color.FromArgb(Config.GraphColorArgb);
             numeric_ResX.Value = Math.Max(numeric_ResX.Minimum, Math.Min(numeric_ResX.Maximum, Config.RES_X));
             numeric_ResY.Value = Math.Max(numeric_ResY.Minimum, Math.Min(numeric_ResY.Maximum, Config.RES_Y));
             textBox_XLabelDay.Text = Config.X_LABEL_DAY;
@@ -102,9 +102,9 @@ namespace Sydefen.Editors.OCPP
 
         private void button_OK_Click(object sender, EventArgs e)
         {
-            Config.ForeColor = button_ForeColor.BackColor;
-            Config.BackColor = button_BackColor.BackColor;
-            Config.GraphColor = button_GraphColor.BackColor;
+            Config.ForeColorArgb = button_ForeColor.BackColor.ToArgb();
+            Config.BackColorArgb = button_BackColor.BackColor.ToArgb();
+            Config.GraphColorArgb = button_GraphColor.BackColor.ToArgb();
             Config.RES_X = (int)numeric_ResX.Value;
             Config.RES_Y = (int)numeric_ResY.Value;
             Config.X_LABEL_DAY = textBox_XLabelDay.Text;

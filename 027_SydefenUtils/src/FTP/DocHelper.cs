@@ -28,6 +28,11 @@ namespace Sydefen.Utils.FTP
         FtpsImplicit = FluentFtpImplicitEncryption,
         Ftps = FluentFtpImplicitEncryption,
         Sftp = RenciSsh,
+        // The names the OCPP component gives them.
+        FTP = FluentFtpNoEncryption,
+        FTPSExplicit = FluentFtpExplicitEncryption,
+        FTPSImplicit = FluentFtpImplicitEncryption,
+        SFTP = RenciSsh,
     }
 
     public enum DownloadType

@@ -11,7 +11,7 @@ namespace Sydefen.ComponentUtils.OCPP
     /// <summary>
     /// Represents a connected charge point
     /// </summary>
-    public class ChargePoint
+    public partial class ChargePoint
     {
         public Guid Guid;
         public IWebSocketConnection Socket;

@@ -6,5 +6,10 @@ namespace Sydefen.ComponentUtils.OCPP
     public enum Commands
     {
         ClearBufferedStartStopTxMessages,
+        /// <summary>
+        /// The component's name of the same command: the buffered start and stop transaction
+        /// messages of a station are gone (sent to the backend).
+        /// </summary>
+        ConnectionClosed = ClearBufferedStartStopTxMessages,
     }
 }

@@ -70,7 +70,7 @@ namespace Sydefen.ComponentUtils.OCPP
             {
                 foreach (OCPPChannel cp in chargePoints)
                 {
-                    _chargePoints.TryAdd(cp.StationId, new ChargePoint() { Serial = cp.StationId, channel = cp });
+                    _chargePoints.TryAdd(cp.StationId, new ChargePoint() { Serial = cp.StationId, channel = cp, Controller = this });
                 }
             }
         }
@@ -100,7 +100,8 @@ namespace Sydefen.ComponentUtils.OCPP
                                           new ChargePoint()
                                           {
                                               Serial = cp.StationId,
-                                              channel = cp
+                                              channel = cp,
+                                              Controller = this
                                           }))
                 {
                     OnDebug?.Invoke(new DebugMessageReceivedEventArgs { Message = "UpdateKnownChargePointId() succeeded. Removed " + oldId + " and added " + cp.StationId });
@@ -1417,6 +1418,7 @@ namespace Sydefen.ComponentUtils.OCPP
                 {
                     Socket = socket,
                     Serial = serial,
+                    Controller = this,
                     Guid = Guid.NewGuid() // to log client comminication object (just for debug)
                 };
 

@@ -14,6 +14,7 @@ namespace Sydefen.Definitions.MqttClient
         FriendlyText = String,
         JsonString = String,
         PLAIN = String,
+        Text = String,
 
         JSON = 1,
         StringJSON = JSON,

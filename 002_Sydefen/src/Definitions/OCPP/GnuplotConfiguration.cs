@@ -6,7 +6,8 @@ namespace Sydefen.Definitions.OCPP
     /// <summary>
     /// How the OCPP component draws its charging diagrams with gnuplot: colours of text,
     /// background and graph, the picture's resolution in pixels and the axis labels of the day
-    /// and month diagrams. The colours are kept as ARGB so that the configuration is saved.
+    /// and month diagrams. The colours (WPF colours, as the diagrams take them) are kept as ARGB so
+    /// that the configuration is saved.
     /// </summary>
     [Serializable]
     public class GnuplotConfiguration : ICloneable
@@ -18,24 +19,34 @@ namespace Sydefen.Definitions.OCPP
         public int GraphColorArgb { get; set; } = System.Drawing.Color.SteelBlue.ToArgb();
 
         [XmlIgnore]
-        public System.Drawing.Color ForeColor
+        public System.Windows.Media.Color ForeColor
         {
-            get { return System.Drawing.Color.FromArgb(ForeColorArgb); }
-            set { ForeColorArgb = value.ToArgb(); }
+            get { return FromArgb(ForeColorArgb); }
+            set { ForeColorArgb = ToArgb(value); }
         }
 
         [XmlIgnore]
-        public System.Drawing.Color BackColor
+        public System.Windows.Media.Color BackColor
         {
-            get { return System.Drawing.Color.FromArgb(BackColorArgb); }
-            set { BackColorArgb = value.ToArgb(); }
+            get { return FromArgb(BackColorArgb); }
+            set { BackColorArgb = ToArgb(value); }
         }
 
         [XmlIgnore]
-        public System.Drawing.Color GraphColor
+        public System.Windows.Media.Color GraphColor
         {
-            get { return System.Drawing.Color.FromArgb(GraphColorArgb); }
-            set { GraphColorArgb = value.ToArgb(); }
+            get { return FromArgb(GraphColorArgb); }
+            set { GraphColorArgb = ToArgb(value); }
+        }
+
+        private static System.Windows.Media.Color FromArgb(int argb)
+        {
+            return System.Windows.Media.Color.FromArgb((byte)(argb >> 24), (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb);
+        }
+
+        private static int ToArgb(System.Windows.Media.Color color)
+        {
+            return (color.A << 24) | (color.R << 16) | (color.G << 8) | color.B;
         }
 
         public int RES_X { get; set; } = 1200;

@@ -13,7 +13,7 @@ namespace Sydefen.Definitions.OCPP
     /// connector.
     /// </summary>
     [Serializable]
-    public class OCPPChannel : SharedPropertyCandidateEntry
+    public partial class OCPPChannel : SharedPropertyCandidateEntry
     {
         #region enums
 
@@ -25,6 +25,18 @@ namespace Sydefen.Definitions.OCPP
             NotDisabled,
             DisabledByLocalController,
             DisabledByBackend,
+            /// <summary>
+            /// Disabled by a user (a shared property or the editor).
+            /// </summary>
+            User,
+            /// <summary>
+            /// Disabled at the station itself.
+            /// </summary>
+            station,
+            // The names the component gives the values above.
+            Enabled = NotDisabled,
+            Controller = DisabledByLocalController,
+            ManualDisabledRemote = DisabledByBackend,
         }
 
         #endregion enums
@@ -105,7 +117,7 @@ namespace Sydefen.Definitions.OCPP
         [XmlIgnore]
         public OcppExtendedSettings ExtendedSettingsToUse
         {
-            get { return ExtendedSettings ?? (ExtendedSettings = new OcppExtendedSettings()); }
+            get { return _ExtendedSettingsApplied ?? ExtendedSettings ?? (ExtendedSettings = new OcppExtendedSettings()); }
         }
 
         #endregion settings
@@ -148,6 +160,7 @@ namespace Sydefen.Definitions.OCPP
         public List<string> BufferedStartStopTransactions
         {
             get { return _BufferedStartStopTransactions ?? (_BufferedStartStopTransactions = new List<string>()); }
+            set { _BufferedStartStopTransactions = value; }
         }
 
         [NonSerialized]
@@ -239,7 +252,7 @@ namespace Sydefen.Definitions.OCPP
         /// <summary>
         /// Marks the connector disabled by the source, or enabled again.
         /// </summary>
-        public void LocallyDisableConnector(int connectorId, bool disable, DisableSource source)
+        public void LocallyDisableConnector(int connectorId, bool disable, DisableSource source = DisableSource.User)
         {
             lock (DisabledStates)
             {

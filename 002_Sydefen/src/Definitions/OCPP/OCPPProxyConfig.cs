@@ -58,6 +58,16 @@ namespace Sydefen.Definitions.OCPP
         /// </summary>
         public bool UseBackendDefinedHeartbeat { get; set; } = false;
 
+        /// <summary>
+        /// Transactions of the stations on this backend are authorized here.
+        /// </summary>
+        public bool LocalAuthorization { get; set; } = false;
+
+        /// <summary>
+        /// Every message of this backend goes to the stations unchanged.
+        /// </summary>
+        public bool FullTransparentProxy { get; set; } = false;
+
         public override object GetIdentifier()
         {
             return ID.ToString();
@@ -91,6 +101,8 @@ namespace Sydefen.Definitions.OCPP
             BackendRequired = c.BackendRequired;
             MeterUpdateInterval = c.MeterUpdateInterval;
             UseBackendDefinedHeartbeat = c.UseBackendDefinedHeartbeat;
+            LocalAuthorization = c.LocalAuthorization;
+            FullTransparentProxy = c.FullTransparentProxy;
         }
 
         public object Clone()
