@@ -10,9 +10,7 @@ namespace Sydefen.Editor.Tools
     using Sydefen.ComponentProvider.Descriptions.EisTouchLightBar;
     using Sydefen.ComponentProvider.Descriptions.FidelioRoomInfo;
     using Sydefen.ComponentProvider.Descriptions.HoneywellMbSecure;
-#if UNBUILT_038_DESCRIPTION
     using Sydefen.ComponentProvider.Descriptions.FrogBlue;
-#endif
     using Sydefen.ComponentProvider.Descriptions.Homematic;
     using Sydefen.ComponentProvider.Descriptions.Keba;
     using Sydefen.ComponentProvider.Descriptions.Loxone;
@@ -287,13 +285,11 @@ namespace Sydefen.Editor.Tools
         static void RegisterFrogBlue()
         {
             EditorItemsProvider.Singleton.RegisterIcon("FrogBlueComponent", Images.GetImage("Driver_frogblue-16.png"), Images.GetImage("Driver_frogblue-48.png"));
-#if UNBUILT_038_DESCRIPTION
             var propertyDescription = new FrogBlueComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("FrogBlueComponent", propertyDescription.GetPropertyDescriptionBag());
 
             FrogBluePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -534,3 +534,8 @@ namespace Sydefen.Resources.DataPackets { }
 
 // Imported by the Rapix connection info creator (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
+// Imported by the FrogBlue component (helper devices2), nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.ComponentInfo { }
+namespace Sydefen.Component.Definitions.Communication.ComponentInfo.Visu { }
+namespace Sydefen.Definitions.Info.Shutter { }
+namespace Sydefen.Definitions.DataPoint.CommandCollection { }

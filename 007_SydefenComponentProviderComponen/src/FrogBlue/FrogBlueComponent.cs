@@ -547,7 +547,7 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
                 {
                     this._frogBlue.OnMessageReceived += new FrogBlueMessageReceivedDelegate(_frogBlue_OnMessageReceived);
 
-                    this._Connected = _frogBlue.Init(true, ref error);
+                    this._Connected = _frogBlue.Init(true, out error);
                     // The quiet-time counter is reset on every attempt so the first check runs a
                     // full interval after init.
                     _lastMessage = Environment.TickCount;
@@ -766,7 +766,7 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
                 string reason = "";
                 if (oldState == true)
                 {
-                    bConnetionOk = this._frogBlue.CheckStick(ref reason);
+                    bConnetionOk = this._frogBlue.CheckStick(out reason);
                 }
                 else
                 {

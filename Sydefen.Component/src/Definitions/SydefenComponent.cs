@@ -183,6 +183,13 @@ namespace Sydefen.Component.Definitions
             /// A setting of the component (the CMS component's name), as PropertyType.Config.
             /// </summary>
             public const ushort ConfigProperty = PropertyType.Config;
+
+            /// <summary>
+            /// The FrogBlue component's names: a property that is saved (as every property is) and
+            /// one kept from the property grid (as Constants.ConfigAttributes.Hidden).
+            /// </summary>
+            public const ushort Save = PropertyType.Config;
+            public const ushort NotBrowsable = (ushort)Constants.ConfigAttributes.Hidden;
         }
 
         /// <summary>
