@@ -548,3 +548,8 @@ namespace Sydefen.Utils.Random { }
 namespace Sydefen.Properties { }
 namespace Sydefen.Utils.LogViewer { }
 namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
+// Imported by the FrogBlue component (helper devices2), nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.ComponentInfo { }
+namespace Sydefen.Component.Definitions.Communication.ComponentInfo.Visu { }
+namespace Sydefen.Definitions.Info.Shutter { }
+namespace Sydefen.Definitions.DataPoint.CommandCollection { }
