@@ -418,6 +418,14 @@ namespace Sydefen.Definitions.Modbus
         VT_DW_FLOAT_WB,
         VT_UTF8,
         VT_SPECIAL_COIL_BIT,
-        VT_SPECIAL_INPUT_BIT
+        VT_SPECIAL_INPUT_BIT,
+
+        // The serial Modbus master's (ModbusComponent) own kinds, each one point a channel
+        // whatever its count: tLXN and tdSXN, the registers as hex text, the coils read. No file
+        // states their coding, so the Modbus master wrapper knows none of them.
+        tLXN = 330,
+        tdSXN,
+        MV_REG_HEX_STRING,
+        MV_COILS_READ
     }
 }
