@@ -80,9 +80,7 @@ namespace Sydefen.Editor.Tools
             TypePropertyDescriptions typePropertyDescriptions = new Gnuplot2PropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("Gnuplot2Component", typePropertyDescriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             Gnuplot2PropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
