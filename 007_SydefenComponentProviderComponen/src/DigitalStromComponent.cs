@@ -82,7 +82,7 @@ namespace Sydefen.ComponentProvider.Components
                                 // read energy
                                 PrintToDebugSp("METERING_GET_LATEST_VALUES_ENERGY of meter id " + meter, false, true);
 
-                                if ((_DigitalStrom != null) && (_DigitalStrom.Metering_GetLatest(ref meterValues, circuitList, MeteringDataTypes.Energy, ref errorMessage)))
+                                if ((_DigitalStrom != null) && (_DigitalStrom.Metering_GetLatest(out meterValues, circuitList, MeteringDataTypes.Energy, out errorMessage)))
                                 {
                                     // A successful call can still return no values, and that case
                                     // is only logged.
@@ -123,7 +123,7 @@ namespace Sydefen.ComponentProvider.Components
                                 PrintToDebugSp("METERING_GET_LATEST_VALUES_CONSUMPTION of meter id " + meter, false, true);
 
                                 // read active power
-                                if ((_DigitalStrom != null) && (_DigitalStrom.Metering_GetLatest(ref meterValues, circuitList, MeteringDataTypes.Consumption, ref errorMessage)))
+                                if ((_DigitalStrom != null) && (_DigitalStrom.Metering_GetLatest(out meterValues, circuitList, MeteringDataTypes.Consumption, out errorMessage)))
                                 {
                                     if (meterValues.Count > 0)
                                     {

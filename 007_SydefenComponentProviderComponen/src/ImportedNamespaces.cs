@@ -534,3 +534,33 @@ namespace Sydefen.Resources.DataPackets { }
 
 // Imported by the Rapix connection info creator (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
+
+// Imported by the digitalSTROM component (helper cloud), nothing used from them.
+namespace DigitalStrom { }
+namespace Sydefen.Communication.HTTP { }
+namespace Sydefen.Communication.TCP { }
+namespace Sydefen.Component.Communication.Facade.Digitalstrom { }
+namespace Sydefen.Component.Communication.Facade.PowerUsageDevices { }
+namespace Sydefen.Component.Definitions.Canvas { }
+namespace Sydefen.Component.Definitions.Canvas.Factory { }
+namespace Sydefen.Component.Definitions.Communication.Channel { }
+namespace Sydefen.Component.Definitions.Communication.Interface { }
+namespace Sydefen.Component.Definitions.Communication.SharedPropHandling { }
+namespace Sydefen.Component.Definitions.ComponentInformation { }
+namespace Sydefen.Component.Definitions.ComponentManager { }
+namespace Sydefen.Component.Definitions.DeviceState { }
+namespace Sydefen.ComponentUtils.DigitalStrom.Definitions.DigitalStromApi.JSON.SystemStates { }
+namespace Sydefen.ComponentUtils.Logging { }
+namespace Sydefen.DataPackets.DigitalStrom.Commands { }
+namespace Sydefen.Ressources { }
+namespace Sydefen.Ressources.LangRes { }
+namespace Sydefen.Utils.Canvas.Canvas { }
+namespace Sydefen.Utils.ConfigDbChangeHandler { }
+namespace Sydefen.Utils.DiversesFactory { }
+namespace Sydefen.Utils.Interface { }
+// The digitalSTROM component imports the members of these classes statically and uses none of them.
+namespace Sydefen.Definitions { internal static class CleanupConst { } }
+namespace Sydefen.Definitions { internal static class PermissionConst { internal static class Root { internal static class Innenwelt { } } } }
+namespace Sydefen.Definitions.Observer { internal static class PropertyValueChangedMessage { } }
+namespace Sydefen.Component.Definitions.Communication.DataPacket { internal static class SimpleDataPacket { } }
+namespace Sydefen.Utils.Info { internal static class DeviceInfoAccess { } }

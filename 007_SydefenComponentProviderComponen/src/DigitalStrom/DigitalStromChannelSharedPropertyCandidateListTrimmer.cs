@@ -5,6 +5,7 @@ using System.Linq;
 
 using Sydefen.Definitions;
 using Sydefen.Definitions.SharedPropertyCandidate;
+using SharedPropertyCandidate = Sydefen.Definitions.SharedPropertyCandidate;
 using Sydefen.Definitions.DigitalStrom;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Common;

@@ -767,7 +767,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                         this.PrintToDebugSp("DEVICE_GET_VALUE request for device " + request.channelName + " (" + request.DeviceDsuid + ")", false, true);
 
                         start = Environment.TickCount;
-                        if (this._DigitalStrom != null && this._DigitalStrom.Device_GetOutputValue(request.DeviceDsuid, 0, ref value, ref text))
+                        if (this._DigitalStrom != null && this._DigitalStrom.Device_GetOutputValue(request.DeviceDsuid, 0, out value, out text))
                         {
                             this.PrintToDebugSp("DEVICE_GET_VALUE request for device " + request.channelName + " (" + request.DeviceDsuid + ") succeed in " + (Environment.TickCount - start).ToString() + "ms. Response was " + text, false, true);
 
@@ -796,7 +796,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                         // The second read reuses value and text, so after this
                                         // call value holds the angle reading rather than the
                                         // output value published above.
-                                        if (this._DigitalStrom != null  && this._DigitalStrom.Device_GetOutputValue(request.DeviceDsuid, (byte)DigitalStromChannelType.shading_angle_blind, ref value, ref text))
+                                        if (this._DigitalStrom != null  && this._DigitalStrom.Device_GetOutputValue(request.DeviceDsuid, (byte)DigitalStromChannelType.shading_angle_blind, out value, out text))
                                         {
                                             sp = this.SharedProperties.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(channel, "_ANGLE"));
                                             if (sp != null)

@@ -11,6 +11,7 @@ using Sydefen.ComponentUtils.DigitalStrom;
 using Sydefen.ComponentUtils.DigitalStrom.DigitalStromAPI;
 using Sydefen.ComponentUtils.DigitalStrom.Definitions.DigitalStromApi.JSON.SystemStates;
 using Sydefen.Definitions.DigitalStrom;
+using ChannelIDs = Sydefen.Definitions.DigitalStrom.DigitalStromChannelType;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication.Channel;
 
@@ -54,90 +55,90 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                     case DigitalStromRequestTypes.APPARTMENT_SAVE_SCENE:
                         requestType = "APPARTMENT_SAVE_SCENE (Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Appartment_SaveScene(request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Appartment_SaveScene(request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.APPARTMENT_CALL_SCENE:
                         requestType = "APPARTMENT_CALL_SCENE (Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Appartment_CallScene(request.GroupId, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Appartment_CallScene(request.GroupId, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.APPARTMENT_UNDO_SCENE:
                         requestType = "APPARTMENT_UNDO_SCENE (Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Appartment_UndoScene(request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Appartment_UndoScene(request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.ZONE_SAVE_SCENE:
                         requestType = "ZONE_SAVE_SCENE (Zone=" + request.ZoneId + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Zone_SaveScene(request.ZoneId, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Zone_SaveScene(request.ZoneId, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.ZONE_CALL_SCENE:
                         requestType = "ZONE_CALL_SCENE (Zone=" + request.ZoneId + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
 
                         //Call Zone Scene
-                        returnValue = _DigitalStrom.Zone_CallScene(request.ZoneId, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Zone_CallScene(request.ZoneId, request.SceneId, out response);
                         //try to set values
                         _DigitalStrom.DigitalStromApiOperations.SetZoneSceneValues(request.ZoneId, request.GroupId,request.SceneId,out response);
                         break;
                     case DigitalStromRequestTypes.ZONE_UNDO_SCENE:
                         requestType = "ZONE_UNDO_SCENE (Zone=" + request.ZoneId + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Zone_UndoScene(request.ZoneId, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Zone_UndoScene(request.ZoneId, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.GROUP_SAVE_SCENE:
                         requestType = "GROUP_SAVE_SCENE (Zone=" + request.ZoneId + " Group=" + request.GroupId + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Zone_SaveScene(request.ZoneId, request.GroupId, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Zone_SaveScene(request.ZoneId, request.GroupId, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.GROUP_CALL_SCENE:
                         requestType = "GROUP_CALL_SCENE (Zone=" + request.ZoneId + " Group=" + request.GroupId + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
 
                         //Call Zone Scene
-                        returnValue = _DigitalStrom.Zone_CallScene(request.ZoneId, request.GroupId, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Zone_CallScene(request.ZoneId, request.GroupId, request.SceneId, out response);
                        // try to set values
                         _DigitalStrom.DigitalStromApiOperations.SetZoneSceneValues(request.ZoneId, request.GroupId, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.GROUP_UNDO_SCENE:
                         requestType = "GROUP_UNDO_SCENE (Zone=" + request.ZoneId + " Group=" + request.GroupId + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Zone_UndoScene(request.ZoneId, request.GroupId, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Zone_UndoScene(request.ZoneId, request.GroupId, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_SAVE_SCENE:
                         requestType = "DEVICE_SAVE_SCENE (Device="+request.DeviceDsuid + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Device_SaveScene(request.DeviceDsuid, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Device_SaveScene(request.DeviceDsuid, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_CALL_SCENE:
                         requestType = "DEVICE_CALL_SCENE (Device="+request.DeviceDsuid + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Device_CallScene(request.DeviceDsuid, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Device_CallScene(request.DeviceDsuid, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_UNDO_SCENE:
                         requestType = "DEVICE_UNDO_SCENE (Device="+request.DeviceDsuid + " Scene=" + request.SceneId + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Device_UndoScene(request.DeviceDsuid, request.SceneId, ref response);
+                        returnValue = _DigitalStrom.Device_UndoScene(request.DeviceDsuid, request.SceneId, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_TURN_ON:
                         requestType = "DEVICE_TURN_ON (Device=" + request.DeviceDsuid + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Device_TurnOn(request.DeviceDsuid, ref response);
+                        returnValue = _DigitalStrom.Device_TurnOn(request.DeviceDsuid, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_TURN_OFF:
                         requestType = "DEVICE_TURN_OFF (Device=" + request.DeviceDsuid + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Device_TurnOff(request.DeviceDsuid, ref response);
+                        returnValue = _DigitalStrom.Device_TurnOff(request.DeviceDsuid, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_INCREASE:
                         requestType = "DEVICE_INCREASE (Device=" + request.DeviceDsuid + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Device_IncreaseValue(request.DeviceDsuid, ref response);
+                        returnValue = _DigitalStrom.Device_IncreaseValue(request.DeviceDsuid, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_DECREASE:
                         requestType = "DEVICE_DECREASE (Device=" + request.DeviceDsuid + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Device_DecreaseValue(request.DeviceDsuid, ref response);
+                        returnValue = _DigitalStrom.Device_DecreaseValue(request.DeviceDsuid, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_SET_VALUE:
                         requestType = "DEVICE_SET_VALUE (Device=" + request.DeviceDsuid + " Value=" + request.Value + ")";
@@ -145,53 +146,53 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                         // Value is narrowed to Int16 for device output values. The zone and group
                         // cases below narrow it to byte instead, so the accepted range depends on
                         // the request type.
-                        returnValue = _DigitalStrom.Device_SetValue(request.DeviceDsuid, (Int16)request.Value, ref response);
+                        returnValue = _DigitalStrom.Device_SetValue(request.DeviceDsuid, (Int16)request.Value, out response);
                         break;
                     case DigitalStromRequestTypes.DEVICE_SET_ANGLE:
                         requestType = "DEVICE_SET_ANGLE (Device=" + request.DeviceDsuid + " Value=" + request.Value + ")";
                         PrintToDebugSp("Initiate " + requestType);
                         // This uses the same output call as a plain value, but it targets the
                         // blind angle channel instead of the default output.
-                        returnValue = _DigitalStrom.Device_SetOutputValue(request.DeviceDsuid, (Int16)request.Value, (byte)ChannelIDs.BlindOutputAngle, ref response);
+                        returnValue = _DigitalStrom.Device_SetOutputValue(request.DeviceDsuid, (Int16)request.Value, (byte)ChannelIDs.BlindOutputAngle, out response);
                         break;
                     case DigitalStromRequestTypes.GROUP_SET_VALUE:
                         requestType = "GROUP_SET_VALUE (Zone=" + request.ZoneId + " Group=" + request.GroupId + " Value=" + request.Value + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Zone_SetValue(request.ZoneId, request.GroupId, (byte)request.Value, ref response);
+                        returnValue = _DigitalStrom.Zone_SetValue(request.ZoneId, request.GroupId, (byte)request.Value, out response);
                         break;
                     case DigitalStromRequestTypes.ZONE_SET_VALUE:
                         requestType = "ZONE_SET_VALUE (Zone=" + request.ZoneId + " Value=" + request.Value + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Zone_SetValue(request.ZoneId, (byte)request.Value, ref response);
+                        returnValue = _DigitalStrom.Zone_SetValue(request.ZoneId, (byte)request.Value, out response);
                         break;
                     case DigitalStromRequestTypes.ZoneGroupSensorSetValue:
                         requestType = "_ZONE_GROUP_SENSOR_SET_VALUE (Zone=" + request.ZoneId + " Group=" + request.GroupId + " SensorType="+request.SensorType+" Value=" + request.Value + ")";
                         PrintToDebugSp("Initiate " + requestType);
                         // GroupId is narrowed to short only for the sensor push. The other group
                         // calls pass it unchanged.
-                        returnValue = _DigitalStrom.Zone_PushSensorValue(request.ZoneId, (short)request.GroupId, request.SensorType, request.Value, ref response);
+                        returnValue = _DigitalStrom.Zone_PushSensorValue(request.ZoneId, (short)request.GroupId, request.SensorType, request.Value, out response);
                         break;
                     case DigitalStromRequestTypes.UserDefinedAction_Call:
                         requestType = "CALL_USER_DEFINED_ACTION (actionName=" + request.actionOrStateName + "  actionID=" + request.actionOrStateId +")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Event_Raise_UserDefinedEvent(request.actionOrStateId, ref response);
+                        returnValue = _DigitalStrom.Event_Raise_UserDefinedEvent(request.actionOrStateId, out response);
                         break;
                     case DigitalStromRequestTypes.SystemState_Set:
                         requestType = "SET_SYSTEM_STATE (stateName=" + request.actionOrStateName + ")";
                         PrintToDebugSp("Initiate " + requestType);
                         // A system state is set without an owner. The user-defined state below
                         // passes request.stateOwner in the same call.
-                        returnValue = _DigitalStrom.System_SetState(request.actionOrStateId, request.stateSetString, null, ref response);
+                        returnValue = _DigitalStrom.System_SetState(request.actionOrStateId, request.stateSetString, null, out response);
                         break;
                     case DigitalStromRequestTypes.UserDefinedState_Set:
                         requestType = "CALL_USER_DEFINED_STATE (stateName=" + request.actionOrStateName + "  stateID=" + request.actionOrStateId + "  activate=" + request.stateSetString + ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.System_SetState(request.actionOrStateId, request.stateSetString, request.stateOwner, ref response);
+                        returnValue = _DigitalStrom.System_SetState(request.actionOrStateId, request.stateSetString, request.stateOwner, out response);
                         break;
                     case DigitalStromRequestTypes.ZONE_SET_TEMP_CONTROL_VALUE:
                         requestType = "ZONE_SET_TEMP_CONTROL_VALUE (mode=" + request.controlName+ "  value="+request.Value+ ")";
                         PrintToDebugSp("Initiate " + requestType);
-                        returnValue = _DigitalStrom.Zone_SetdHeatingControlValues(request.ZoneId, request.controlName, request.Value, ref response);
+                        returnValue = _DigitalStrom.Zone_SetdHeatingControlValues(request.ZoneId, request.controlName, request.Value, out response);
                         break;
                 }
 

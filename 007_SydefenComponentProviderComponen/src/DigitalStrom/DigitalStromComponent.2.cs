@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using Sydefen.Component.Definitions;
+using ePropertyflags = Sydefen.Component.Definitions.EPropertyFlags;
 using Sydefen.Definitions.ComponentLayout;
 using Sydefen.Layer.Communication.Definitions;
 using Sydefen.Definitions.DigitalStrom;

@@ -761,7 +761,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                     string applicationToken = _Property_ApplicationToken;
                     // The server may issue a new token. Storing it only when it changed avoids
                     // writing the config on every connect.
-                    if (_DigitalStrom.Init(_Property_User, _Property_Password, "Sydefen", true, out applicationToken, out message))
+                    if (_DigitalStrom.Init(_Property_User, _Property_Password, "Sydefen", true, ref applicationToken, out message))
                     {
                         // Store new appication token if not equal
                         if (!applicationToken.Equals(_Property_ApplicationToken))

@@ -8,6 +8,8 @@ using Sydefen.Component.Definitions.Communication;
 
 using Sydefen.DataPackets.DigitalStrom.Commands;
 using Sydefen.Definitions.DigitalStrom;
+using DSGroups = Sydefen.Definitions.DigitalStrom.DigitalStromGroup;
+using DSGroupScene = Sydefen.Definitions.DigitalStrom.Scenes;
 
 namespace Sydefen.ComponentProvider.Components.DigitalStrom
 {

@@ -4,7 +4,6 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
      using Sydefen.Component.Definitions;
      using Sydefen.Component.Definitions.Communication;
      using Sydefen.Component.Facade;
-     using Sydefen.ComponentProvider.Resources;
      using Sydefen.ComponentUtils.DigitalStrom;
      using Sydefen.Definitions.DataPoint;
      using Sydefen.Definitions.DigitalStrom;
@@ -118,7 +117,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                                        // The cast to byte keeps only the low 8 bits of the
                                                        // scene number, so scene numbers above 255 would
                                                        // read a different scene.
-                                                       if (_DigitalStrom.Device_GetSceneValue(deviceDsuid, (byte)sceneId.Value, ref sceneValue, ref sceneAngle, ref responseRaw))
+                                                       if (_DigitalStrom.Device_GetSceneValue(deviceDsuid, (byte)sceneId.Value, out sceneValue, out sceneAngle, out responseRaw))
                                                        {
                                                             PrintToDebugSp("Device " + channelName + "(" + deviceDsuid + ") Got scene value in " + (Environment.TickCount - timeCheckStart).ToString() + "ms. Response: " + responseRaw, false, true);
                                                             sceneValueContainer.value = sceneValue;
@@ -130,7 +129,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                                             sceneValueContainer.angle = sceneAngle;
 
                                                             //no dont care flag on device -> get zone scene mode
-                                                            if (_DigitalStrom.Device_GetSceneMode(deviceDsuid, (byte)sceneId, ref sceneModeResponse, ref responseRaw))
+                                                            if (_DigitalStrom.Device_GetSceneMode(deviceDsuid, (byte)sceneId, out sceneModeResponse, out responseRaw))
                                                             {
                                                                  PrintToDebugSp("Device " + channelName + "(" + deviceDsuid + ") Got scene mode in " + (Environment.TickCount - timeCheckStart).ToString() + "ms. Response: " + responseRaw, false, true);
                                                                  if (sceneModeResponse != null && sceneModeResponse.Data != null)
@@ -546,7 +545,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                         // The result of the apartment-name request replaces the
                                         // earlier result, so a failed request marks the connection
                                         // as down even when the plain check passed.
-                                        result = _DigitalStrom.Appartment_GetName(ref tmpTextName, ref responseRawText);
+                                        result = _DigitalStrom.Appartment_GetName(out tmpTextName, out responseRawText);
 
                                         //store explicit connection info to perform explicit check on next IsConnected() call if not renewed
                                         if (result)

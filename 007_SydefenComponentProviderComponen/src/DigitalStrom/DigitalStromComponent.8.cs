@@ -8,6 +8,9 @@ using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions;
 using Sydefen.Definitions.DigitalStrom;
 using Sydefen.ComponentUtils.DigitalStrom;
+using AppartmentSensorValues = Sydefen.ComponentUtils.DigitalStrom.AppartmentSensorValues;
+using ZoneHeatingControlStatus = Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlStatus;
+using ZoneHeatingControlValues = Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlValues;
 using Sydefen.Definitions.DataPoint;
 
 
@@ -533,7 +536,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom{
             return null;
         }
 
-        private void PrintToDebugSp(string message, bool trace, bool verbose){
+        private void PrintToDebugSp(string message, bool trace = false, bool verbose = true){
             // Messages that are not verbose are always sent to the debug data point. Verbose
             // messages are sent only when _Verbose is set. The trace log is written only for
             // messages that were also sent to the data point.

@@ -20,7 +20,6 @@ using Sydefen.Communication.HTTP;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Sydefen.Definitions.Communication.TCP;
-using Sydefen.Data.Conversion;
 using Sydefen.Definitions.Datapoint;
 using Sydefen.Utils.Network;
 
@@ -341,10 +340,10 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                 // building the request. Both write the same trace text.
                 try
                 {
-                    // Here the channel prefix is cut at "#CallSpecificScenes", not at the last
+                    // Here the channel prefix is cut at "#SaveSpecificScenes", not at the last
                     // '#'. For this handler the property name must contain that marker, followed
                     // by the scene part.
-                    String chanellSPName = sharedProperty.Name.Substring(0, sharedProperty.Name.LastIndexOf("#CallSpecificScenes"));
+                    String chanellSPName = sharedProperty.Name.Substring(0, sharedProperty.Name.LastIndexOf("#SaveSpecificScenes"));
                     if (_SpName2ChanellName.ContainsKey(chanellSPName))
                     {
                         String chanellName = _SpName2ChanellName[chanellSPName];

@@ -97,6 +97,14 @@ namespace Sydefen.ComponentUtils.DigitalStrom
         }
 
         /// <summary>
+        /// Operations of several calls in a row on this wrapper's session.
+        /// </summary>
+        public DigitalStromAPI.DigitalStromApiOperations DigitalStromApiOperations
+        {
+            get { return new DigitalStromAPI.DigitalStromApiOperations(this); }
+        }
+
+        /// <summary>
         /// Stops polling and marks the wrapper as disconnected. The session object itself is kept.
         /// </summary>
         public void Close()

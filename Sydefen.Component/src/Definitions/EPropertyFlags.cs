@@ -11,6 +11,13 @@ namespace Sydefen.Component.Definitions
         /// A setting of the component edited in the editor and saved with the project (the same
         /// flag as Sydefen.Definitions.PropertyOptions.Public).
         /// </summary>
-        Configurable = 0x200
+        Configurable = 0x200,
+
+        /// <summary>
+        /// The digitalSTROM component's names (ePropertyflags): a setting, or a list whose entries
+        /// become shared properties.
+        /// </summary>
+        IsValue = SydefenComponent.PropertyType.Config,
+        IsSaveableValue = SydefenComponent.PropertyType.Addressable
     }
 }

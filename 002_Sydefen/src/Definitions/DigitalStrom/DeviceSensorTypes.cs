@@ -1,0 +1,71 @@
+namespace Sydefen.Definitions.DigitalStrom
+{
+    /// <summary>
+    /// The sensor types of digitalSTROM devices, by their number at the dSS (the sensor type byte
+    /// of a device's sensor inputs). The older names (Power, Temperature_indoor, ...) stand for
+    /// the same numbers as the newer ones (ActivePower, RoomTemperature, ...).
+    /// </summary>
+    public enum DeviceSensorTypes
+    {
+        NotUsed = 255,
+        ActivePower = 4,
+        OutputCurrent = 5,
+        EnergyMeter = 6,
+        RoomTemperature = 9,
+        OutdoorTemperature = 10,
+        RoomBrightness = 11,
+        OutdoorBrightness = 12,
+        RoomRelativeHumidity = 13,
+        OutdoorRelativeHumidity = 14,
+        AirPressure = 15,
+        WindGustSpeed = 16,
+        WindGustDirection = 17,
+        WindSpeedAverage = 18,
+        WindDirection = 19,
+        PrecipitationIntensityOnLastHour = 20,
+        RoomCarbonDioxideCO2Concentration = 21,
+        RoomCarbonMonoxideCOConcentration = 22,
+        SoundPressureLevel = 25,
+        RoomTemperatureSetPoint = 50,
+        RoomTemperatureControlVariable = 51,
+        OutputCurrentHighRange = 64,
+        ApparentPower = 65,
+        Temperature = 66,
+        Brightness = 67,
+        RelativeHumidity = 68,
+        GeneratedActivePower = 69,
+        GeneratedEnergyMeter = 70,
+        WaterQuantity = 71,
+        WaterFlowRate = 72,
+        Length = 73,
+        Mass = 74,
+        Time = 75,
+
+        Power = ActivePower,
+        Current = OutputCurrent,
+        Energy = EnergyMeter,
+        Temperature_indoor = RoomTemperature,
+        Temperature_outdoor = OutdoorTemperature,
+        Luminosity = RoomBrightness,
+        Luminosity_outdoor = OutdoorBrightness,
+        Humidity_indoor = RoomRelativeHumidity,
+        Humidity_outdoor = OutdoorRelativeHumidity,
+        Air_pressure = AirPressure,
+        Wind_gust_speed = WindGustSpeed,
+        Wind_gust_direction = WindGustDirection,
+        Wind_speed = WindSpeedAverage,
+        Wind_direction = WindDirection,
+        Precipitation = PrecipitationIntensityOnLastHour,
+        CO_2_Concentration = RoomCarbonDioxideCO2Concentration,
+        CO_Concentration = RoomCarbonMonoxideCOConcentration,
+        Sound_pressure_level = SoundPressureLevel,
+        Setpoint_temperature = RoomTemperatureSetPoint,
+        Temperature_control_value = RoomTemperatureControlVariable,
+        Current_high_range = OutputCurrentHighRange,
+        Apparent_power = ApparentPower,
+        Humidity = RelativeHumidity,
+        Power_consumption = GeneratedActivePower,
+        Energy_consumption = GeneratedEnergyMeter,
+        Water = WaterQuantity
+    }
+}
