@@ -1,0 +1,68 @@
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.DigitalStrom;
+using Sydefen.Definitions.DataPoint;
+using Sydefen.Definitions.DigitalStrom;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The digitalSTROM component as the runtime drives it, against a dSS on this machine that
+    /// answers its JSON API: once connected (application token, login) the component reads the
+    /// sensor inputs of the devices it polls and sends each value converted by its sensor type
+    /// (a room temperature of raw 2000 is 2000 * 0.025 + 230 K = 6.85 °C).
+    /// </summary>
+    [TestFixture]
+    public class DigitalStromTests
+    {
+        [Test]
+        public void SensorValueOfADeviceIsReadAndSentConverted()
+        {
+            using (TempConfigStore store = new TempConfigStore())
+            using (HttpPeer dss = new HttpPeer((method, path, body) =>
+            {
+                if (path.StartsWith("/json/system/getDSID")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"dSID\":\"3504175fe000000000014b2a\"}}");
+                if (path.StartsWith("/json/system/requestApplicationToken")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"applicationToken\":\"APP1\"}}");
+                if (path.StartsWith("/json/system/login?")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"token\":\"TEMP\"}}");
+                if (path.StartsWith("/json/system/loginApplication")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"token\":\"S1\"}}");
+                if (path.StartsWith("/json/apartment/getName")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"name\":\"Villa\"}}");
+                if (path.StartsWith("/json/event/get")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"events\":[]}}");
+                if (path.StartsWith("/json/device/getSensorValue?dsuid=D1&sensorIndex=0")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"sensorIndex\":0,\"sensorValue\":2000}}");
+                if (path.StartsWith("/json/system/") || path.StartsWith("/json/event/")) return HttpPeer.Answer(200, "{\"ok\":true}");
+                return HttpPeer.Answer(404, "");
+            }))
+            {
+                DigitalStromChannel room = new DigitalStromChannel { ID = 1, Name = "Thermostat", DeviceName = "Thermostat", DeviceDSUID = "D1", ZoneId = 3, ZoneName = "Kitchen", PollSensors = true, NoOfSensors = 1 };
+                room.SensorTypes.Add((byte)DeviceSensorTypes.RoomTemperature);
+                DigitalStromChannelList channels = new DigitalStromChannelList();
+                channels.AddCandidate(room);
+                string spName = DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(room, "_Sensor_0");
+
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore sent = new Semaphore(0, 1000);
+                facade.ValueSent += (name, value) => { if (name == spName) sent.Release(); };
+                DigitalStromComponent component = ComponentRun.Start(new DigitalStromComponent(), facade, configure: c =>
+                {
+                    c.ConnectToRTConfigDataStore(store.Manager);
+                    c.SetValue("Server", "http://127.0.0.1");
+                    c.SetValue("Port", dss.Port);
+                    c.SetValue("User", "dssadmin");
+                    c.SetValue("Pasword", "secret");
+                    c.SetValue("DriverOnOff", true);
+                    c.SetValue("ConsumptionUpdateIntervall", 60);
+                    c.SetValue("Channels", channels);
+                });
+                try
+                {
+                    component.SendValuesAfterAllComponentsAreTurnedOn();
+                    Assert.That(sent.WaitOne(30000), Is.True, "sensor value sent: " + string.Join(" | ", dss.Requests));
+                    Assert.That(((DataPoint4OctetFloatValue)facade.SentOn(spName)[0]).GetOctet4FloatValue(), Is.EqualTo(6.85f).Within(0.01f));
+                }
+                finally
+                {
+                    ComponentRun.Stop(component);
+                }
+            }
+        }
+    }
+}
