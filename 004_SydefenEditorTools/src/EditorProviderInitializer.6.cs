@@ -2,8 +2,8 @@ using Sydefen.ComponentProvider.Descriptions;
 using Sydefen.ComponentProvider.Descriptions.CBus;
 using Sydefen.ComponentProvider.Descriptions.ChangeUser;
 using Sydefen.ComponentProvider.Descriptions.CMS;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.DigitalStrom;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Dali;
 #endif
 using Sydefen.ComponentProvider.Descriptions.FileLogger;
@@ -99,14 +99,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("DigitalStromComponent", Images.GetImage("digitalstrom_16.png"), Images.GetImage("digitalstrom_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new DigitalStromComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DigitalStromComponent", propertyDescription.GetPropertyDescriptionBag());
 
             DigitalStromPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -60,3 +60,6 @@ namespace Sydefen.CYTEZA.Address { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentBase { internal static class NamespaceMarker { } }
 namespace Sydefen.Tools.EntityCounter.Definitions { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.DataModelling.TypeDatabase { internal static class NamespaceMarker { } }
+
+// Imported by the digitalSTROM editors (helper cloud), nothing used from it.
+namespace Sydefen.UI.EditorControls { internal static class NamespaceMarker { } }

@@ -1233,7 +1233,7 @@ namespace Sydefen.Editors.DigitalStrom
             {
                 // On success ServerData.ApplicationToken may be replaced by the value returned
                 // from Init, and that updated token is handed back through EditValue.
-                if (!dssWrapper.Init(this.ServerData.User, this.ServerData.Password, "Sydefen", false, ref this.ServerData.ApplicationToken,  ref rawData))
+                if (!dssWrapper.Init(this.ServerData.User, this.ServerData.Password, "Sydefen", false, ref this.ServerData.ApplicationToken,  out rawData))
                 {
 
                     MsgBoxes.Error("Error connecting to dss Server. " + rawData);
@@ -1250,7 +1250,7 @@ namespace Sydefen.Editors.DigitalStrom
             bool result = false;
             if (!testMode)
             {
-                result = dssWrapper.Appartment_GetStructure(ref appDat, ref rawData);
+                result = dssWrapper.Appartment_GetStructure(out appDat, out rawData);
 
                 try
                 {
@@ -1277,7 +1277,7 @@ namespace Sydefen.Editors.DigitalStrom
 
                 if (odlg.ShowDialog() == DialogResult.OK)
                 {
-                    result = dssWrapper.Appartment_GetStructureFromFile(odlg.FileName, ref appDat, ref rawData);
+                    result = dssWrapper.Appartment_GetStructureFromFile(odlg.FileName, out appDat, out rawData);
                 }
             }
 
@@ -1454,7 +1454,7 @@ namespace Sydefen.Editors.DigitalStrom
                 result = false;
                 if (!testMode)
                 {
-                    result = dssWrapper.PropertyTree_GetZonesGroupsSensors(ref data, ref rawData);
+                    result = dssWrapper.PropertyTree_GetZonesGroupsSensors(out data, out rawData);
 
                     try
                     {
@@ -1479,7 +1479,7 @@ namespace Sydefen.Editors.DigitalStrom
 
                     if (odlg.ShowDialog() == DialogResult.OK)
                     {
-                        result = dssWrapper.PropertyTree_GetZonesGroupsSensorsFromFile(odlg.FileName, ref data, ref rawData);
+                        result = dssWrapper.PropertyTree_GetZonesGroupsSensorsFromFile(odlg.FileName, out data, out rawData);
                     }
                 }
 
@@ -1565,7 +1565,7 @@ namespace Sydefen.Editors.DigitalStrom
             List<CircuitData> circuits = new List<CircuitData>();
             if (!testMode)
             {
-                result = dssWrapper.Appartment_GetCircuits(ref circuits, ref rawData);
+                result = dssWrapper.Appartment_GetCircuits(out circuits, out rawData);
 
                 try
                 {
@@ -1595,7 +1595,7 @@ namespace Sydefen.Editors.DigitalStrom
 
                 if (odlg.ShowDialog() == DialogResult.OK)
                 {
-                    result = dssWrapper.Appartment_GetCircuitsFromFile(odlg.FileName, ref circuits, ref rawData);
+                    result = dssWrapper.Appartment_GetCircuitsFromFile(odlg.FileName, out circuits, out rawData);
                 }
             }
 
