@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.DigitalStrom;
@@ -8,18 +9,17 @@ namespace Component.Tests
 {
     /// <summary>
     /// The digitalSTROM component as the runtime drives it, against a dSS on this machine that
-    /// answers its JSON API: once connected (application token, login) the component reads the
-    /// sensor inputs of the devices it polls and sends each value converted by its sensor type
-    /// (a room temperature of raw 2000 is 2000 * 0.025 + 230 K = 6.85 °C).
+    /// answers its JSON API (application token, login, event polling): once connected the
+    /// component reads the sensor inputs of the devices it polls and sends each value converted by
+    /// its sensor type; a scene given on a group's data point is called at the dSS for the zone
+    /// and group that the data point's name stands for.
     /// </summary>
     [TestFixture]
     public class DigitalStromTests
     {
-        [Test]
-        public void SensorValueOfADeviceIsReadAndSentConverted()
+        private static HttpPeer StartDss()
         {
-            using (TempConfigStore store = new TempConfigStore())
-            using (HttpPeer dss = new HttpPeer((method, path, body) =>
+            return new HttpPeer((method, path, body) =>
             {
                 if (path.StartsWith("/json/system/getDSID")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"dSID\":\"3504175fe000000000014b2a\"}}");
                 if (path.StartsWith("/json/system/requestApplicationToken")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"applicationToken\":\"APP1\"}}");
@@ -28,35 +28,84 @@ namespace Component.Tests
                 if (path.StartsWith("/json/apartment/getName")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"name\":\"Villa\"}}");
                 if (path.StartsWith("/json/event/get")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"events\":[]}}");
                 if (path.StartsWith("/json/device/getSensorValue?dsuid=D1&sensorIndex=0")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"sensorIndex\":0,\"sensorValue\":2000}}");
-                if (path.StartsWith("/json/system/") || path.StartsWith("/json/event/")) return HttpPeer.Answer(200, "{\"ok\":true}");
+                if (path.StartsWith("/json/system/") || path.StartsWith("/json/event/") || path.StartsWith("/json/zone/callScene")) return HttpPeer.Answer(200, "{\"ok\":true}");
                 return HttpPeer.Answer(404, "");
-            }))
-            {
-                DigitalStromChannel room = new DigitalStromChannel { ID = 1, Name = "Thermostat", DeviceName = "Thermostat", DeviceDSUID = "D1", ZoneId = 3, ZoneName = "Kitchen", PollSensors = true, NoOfSensors = 1 };
-                room.SensorTypes.Add((byte)DeviceSensorTypes.RoomTemperature);
-                DigitalStromChannelList channels = new DigitalStromChannelList();
-                channels.AddCandidate(room);
-                string spName = DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(room, "_Sensor_0");
+            });
+        }
 
+        /// <summary>
+        /// A room thermostat (device D1 in zone 3 "Kitchen", group 1) with one polled sensor input,
+        /// a room temperature.
+        /// </summary>
+        private static DigitalStromChannel Thermostat()
+        {
+            DigitalStromChannel room = new DigitalStromChannel { ID = 1, Name = "Thermostat", DeviceName = "Thermostat", DeviceDSUID = "D1", ZoneId = 3, ZoneName = "Kitchen", PollSensors = true, NoOfSensors = 1 };
+            room.SensorTypes.Add((byte)DeviceSensorTypes.RoomTemperature);
+            room.Groups.Add(1, "Lights");
+            return room;
+        }
+
+        private static DigitalStromComponent Start(HttpPeer dss, TempConfigStore store, RecordingFacade facade, DigitalStromChannel channel)
+        {
+            DigitalStromChannelList channels = new DigitalStromChannelList();
+            channels.AddCandidate(channel);
+            DigitalStromComponent component = ComponentRun.Start(new DigitalStromComponent(), facade, configure: c =>
+            {
+                c.ConnectToRTConfigDataStore(store.Manager);
+                c.SetValue("Server", "http://127.0.0.1");
+                c.SetValue("Port", dss.Port);
+                c.SetValue("User", "dssadmin");
+                c.SetValue("Pasword", "secret");
+                c.SetValue("DriverOnOff", true);
+                c.SetValue("ConsumptionUpdateIntervall", 60);
+                c.SetValue("Channels", channels);
+            });
+            component.SendValuesAfterAllComponentsAreTurnedOn();
+            return component;
+        }
+
+        [Test]
+        public void SensorValueOfADeviceIsReadAndSentConverted()
+        {
+            using (TempConfigStore store = new TempConfigStore())
+            using (HttpPeer dss = StartDss())
+            {
+                DigitalStromChannel room = Thermostat();
+                string spName = DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(room, "_Sensor_0");
                 RecordingFacade facade = new RecordingFacade();
                 Semaphore sent = new Semaphore(0, 1000);
                 facade.ValueSent += (name, value) => { if (name == spName) sent.Release(); };
-                DigitalStromComponent component = ComponentRun.Start(new DigitalStromComponent(), facade, configure: c =>
-                {
-                    c.ConnectToRTConfigDataStore(store.Manager);
-                    c.SetValue("Server", "http://127.0.0.1");
-                    c.SetValue("Port", dss.Port);
-                    c.SetValue("User", "dssadmin");
-                    c.SetValue("Pasword", "secret");
-                    c.SetValue("DriverOnOff", true);
-                    c.SetValue("ConsumptionUpdateIntervall", 60);
-                    c.SetValue("Channels", channels);
-                });
+                DigitalStromComponent component = Start(dss, store, facade, room);
                 try
                 {
-                    component.SendValuesAfterAllComponentsAreTurnedOn();
                     Assert.That(sent.WaitOne(30000), Is.True, "sensor value sent: " + string.Join(" | ", dss.Requests));
+                    // Raw 2000 of a room temperature: 2000 * 0.025 + 230 K = 6.85 °C.
                     Assert.That(((DataPoint4OctetFloatValue)facade.SentOn(spName)[0]).GetOctet4FloatValue(), Is.EqualTo(6.85f).Within(0.01f));
+                }
+                finally
+                {
+                    ComponentRun.Stop(component);
+                }
+            }
+        }
+
+        [Test]
+        public void SceneOnAGroupsDataPointIsCalledForItsZoneAndGroup()
+        {
+            using (TempConfigStore store = new TempConfigStore())
+            using (HttpPeer dss = StartDss())
+            {
+                DigitalStromChannel room = Thermostat();
+                RecordingFacade facade = new RecordingFacade();
+                ManualResetEvent connected = new ManualResetEvent(false);
+                facade.ValueSent += (name, value) => { if (name == "ConnectionState" && true.Equals(value)) connected.Set(); };
+                DigitalStromComponent component = Start(dss, store, facade, room);
+                try
+                {
+                    Assert.That(connected.WaitOne(30000), Is.True, "connected: " + string.Join(" | ", dss.Requests));
+                    ComponentRun.Receive(component, DigitalStromSPNameHelper.GetGroupSpNameFromChannelName("Kitchen", 3, "Lights", 1, "_CALL_SCENE"), (byte)5);
+                    Assert.That(SpinWait.SpinUntil(() => dss.Requests.Exists(r => r.StartsWith("GET /json/zone/callScene?id=3&sceneNumber=5&groupID=1")), 30000), Is.True,
+                        "scene called: " + string.Join(" | ", dss.Requests));
                 }
                 finally
                 {
