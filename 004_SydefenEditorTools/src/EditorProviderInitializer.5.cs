@@ -26,9 +26,7 @@ using Sydefen.ComponentProvider.Descriptions.MediaPlayer;
 using Sydefen.ComponentProvider.Descriptions.MediaViewer;
 using Sydefen.ComponentProvider.Descriptions.MinMaxAvg;
 using Sydefen.ComponentProvider.Descriptions.MJpegDecoder;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PBX;
-#endif
 using Sydefen.ComponentProvider.Descriptions.PrayTimer;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PushNotificationSender;
@@ -293,7 +291,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SIP-SERVER_16.png"),
                 Images.GetImage("SIP-SERVER_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new PBXPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -301,7 +298,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             PBXEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -543,3 +543,5 @@ namespace Sydefen.Component.Definitions.Datapoint { }
 namespace Sydefen.Component.Definitions.ControlDefinition { }
 namespace Sydefen.ComponentModel.Extensions { }
 namespace Sydefen.Utils.Random { }
+// Imported by the PBX component (helper visuals), nothing used from it.
+namespace Sydefen.ComponentProvider.ViewModelInvisible.PBX { }
