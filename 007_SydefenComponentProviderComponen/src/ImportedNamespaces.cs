@@ -545,3 +545,13 @@ namespace Sydefen.ComponentModel.Extensions { }
 namespace Sydefen.Utils.Random { }
 // Imported by the PBX component (helper visuals), nothing used from it.
 namespace Sydefen.ComponentProvider.ViewModelInvisible.PBX { }
+
+// Imported by the Veldaza component and its trimmer, nothing used from them.
+namespace Sydefen.Properties { }
+namespace Sydefen.Utils.LogViewer { }
+namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
+// Imported by the FrogBlue component (helper devices2), nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.ComponentInfo { }
+namespace Sydefen.Component.Definitions.Communication.ComponentInfo.Visu { }
+namespace Sydefen.Definitions.Info.Shutter { }
+namespace Sydefen.Definitions.DataPoint.CommandCollection { }
