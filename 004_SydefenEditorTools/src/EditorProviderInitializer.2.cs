@@ -22,9 +22,7 @@ using Sydefen.ComponentProvider.Descriptions.Nanoleaf;
 using Sydefen.ComponentProvider.Descriptions.OCPP;
 using Sydefen.ComponentProvider.Descriptions.PJLink;
 using Sydefen.ComponentProvider.Descriptions.PlazaShading;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.ProCyteza;
-#endif
 using Sydefen.ComponentProvider.Descriptions.RemoteTerminal;
 using Sydefen.ComponentProvider.Descriptions.TeslaEnergy;
 using Sydefen.ComponentProvider.Descriptions.Upnp;
@@ -462,13 +460,11 @@ namespace Sydefen.Editor.Tools
 			// up.
 			EditorItemsProvider.Singleton.RegisterIcon("ProCytezaComponent", Images.GetImage("Driver_Panasonic_16.png"), Images.GetImage("Driver_Panasonic_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
 			TypePropertyDescriptions typePropertyDescriptions = new ProCytezaComponentPropertyDescriptions();
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("ProCytezaComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
 			ProCytezaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
     }
 }

@@ -535,7 +535,8 @@ namespace Sydefen.Resources.DataPackets { }
 // Imported by the Rapix connection info creator (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
 
-// Imported by the Veldaza component and its trimmer, nothing used from them.
+// Imported by the Veldaza and ProCyteza components and the trimmer, nothing used from them.
 namespace Sydefen.Properties { }
 namespace Sydefen.Utils.LogViewer { }
 namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
+namespace Sydefen.Component.Definitions.Communication.Callback { }

@@ -60,3 +60,5 @@ namespace Sydefen.CYTEZA.Address { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentBase { internal static class NamespaceMarker { } }
 namespace Sydefen.Tools.EntityCounter.Definitions { internal static class NamespaceMarker { } }
 namespace Sydefen.ComponentUtils.DataModelling.TypeDatabase { internal static class NamespaceMarker { } }
+// Imported by the ProCyteza editors, nothing used from it.
+namespace Sydefen.UI.Forms { }

@@ -83,8 +83,11 @@ namespace Component.Tests
 
                 string done = Request("POST", api + "devices/7", token, "{\"action\":\"Brightness\",\"value\":40}", out status);
                 Assert.That(done, Is.EqualTo("ok"));
+                // The answer goes out before the values are sent.
+                string scaled = HelperFunctions.GetSpNameFromChannelName(lamp, "_BrightnessScaled", devices);
+                Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn(scaled).Count > 0), Is.True, "brightness sent");
                 Assert.That(facade.SentOn(HelperFunctions.GetSpNameFromChannelName(lamp, "_Brightness", devices)), Is.EqualTo(new object[] { (byte)40 }));
-                Assert.That(Convert.ToInt32(facade.SentOn(HelperFunctions.GetSpNameFromChannelName(lamp, "_BrightnessScaled", devices))[0]), Is.EqualTo(102));
+                Assert.That(Convert.ToInt32(facade.SentOn(scaled)[0]), Is.EqualTo(102));
 
                 Assert.That(Request("GET", api + "devices/states/7?query=Brightness", token, null, out status), Is.EqualTo("40"));
             }

@@ -32,7 +32,7 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
         bool _StopRequested = false;    
         string _token = "";
         
-        private HttpListener _RestServer = new HttpListener();
+        private System.Net.HttpListener _RestServer = new System.Net.HttpListener();
         /// <summary>
         /// Static, so these are shared by every instance of this component in the process.
         /// </summary>
@@ -1201,7 +1201,7 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
 
                 // A fresh listener is created because CleanUp closes the old one, and a closed
                 // HttpListener cannot be started again.
-                _RestServer = new HttpListener();
+                _RestServer = new System.Net.HttpListener();
 
                 _ServerRunning = StartListening(out error);
 
@@ -1366,7 +1366,7 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
                 // /api/v1/devices
                 // /api/v1/value/<deviceId>
 
-                string url = request.RawUrl;
+                string url = request.Url.AbsolutePath;
                 string[] urlParts = url.Split('/');
 
                 // Accept post client request without authorization
@@ -1384,7 +1384,7 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
 
                     // Check for auth token
 
-                    _tokenFromRequest = request.QueryString["token="];
+                    _tokenFromRequest = request.QueryString["token"];
                     if (!string.IsNullOrEmpty(_tokenFromRequest))
                     {
                         // Ordinal, case-sensitive comparison against the current token. A token
