@@ -365,8 +365,8 @@ namespace Sydefen.Editor.Tools
         {
             // This registers under its own type key but builds the same
             // CYTEZAComponentPropertyDescriptions type as RegisterCYTEZAConnection, as a separate
-            // instance, so both keys get the same kind of property set. No property editor infos
-            // are initialized here; the CYTEZA editor infos come only from RegisterCYTEZAConnection.
+            // instance, so both keys get the same kind of property set. The CYTEZA editor infos
+            // come only from RegisterCYTEZAConnection.
             string cytezaType = "CYTEZAFalconComponent";
             // Uses the same icon files as CYTEZAComponent, so the two entries look identical in the
             // toolbox and can only be told apart by type key.
@@ -374,6 +374,8 @@ namespace Sydefen.Editor.Tools
             var publisherCfg = new CYTEZAComponentPropertyDescriptions();
             publisherCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions(cytezaType, publisherCfg.GetPropertyDescriptionBag());
+            // The editor of its interface configuration (the Falcon component's own property).
+            Sydefen.ComponentProvider.Descriptions.CYTEZAFalcon.CYTEZAFalconPropertyEditorInfos.InitPropertyEditorInfos();
         }
 
         static void RegisterSequenceComponent()

@@ -218,6 +218,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             #region Communication
 
             ItemsProvider.Singleton.RegisterComponentType(new CYTEZATypeInfo());
+            ItemsProvider.Singleton.RegisterComponentType(new CYTEZAFalconTypeInfo());
 
             ItemsProvider.Singleton.RegisterComponentType(new ModbusTcpTypeInfo());
             ItemsProvider.Singleton.RegisterComponentType(new ModbusUdpTypeInfo());

@@ -11,7 +11,7 @@ namespace Sydefen.ComponentProvider.Descriptions.CYTEZAFalcon
         public static void InitPropertyEditorInfos()
         {
             // CytezaInterface Configuration
-            EditorsProvider.Singleton.RegisterEditorDescriptor("CYTEZAComponent.CYTEZAInterfaceConfiguration", typeof(Sydefen.Editors.CYTEZAFalcon.CYTEZAConfigurationEditorDescriptor));
+            EditorsProvider.Singleton.RegisterEditorDescriptor("CYTEZAFalconComponent.CYTEZAInterfaceConfiguration", typeof(Sydefen.Editors.CYTEZAFalcon.CYTEZAConfigurationEditorDescriptor));
         }
     }
 }

@@ -183,6 +183,11 @@ namespace Sydefen.Component.Definitions
             /// A setting of the component (the CMS component's name), as PropertyType.Config.
             /// </summary>
             public const ushort ConfigProperty = PropertyType.Config;
+
+            /// <summary>
+            /// A setting that can be read (the Falcon bus component's name), as PropertyType.Config.
+            /// </summary>
+            public const ushort ePF_ReadAllowed = PropertyType.Config;
         }
 
         /// <summary>
