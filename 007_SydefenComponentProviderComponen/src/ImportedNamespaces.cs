@@ -546,7 +546,7 @@ namespace Sydefen.Utils.Random { }
 // Imported by the PBX component (helper visuals), nothing used from it.
 namespace Sydefen.ComponentProvider.ViewModelInvisible.PBX { }
 
-// Imported by the Veldaza component and its trimmer, nothing used from them.
+// Imported by the Veldaza and ProCyteza components and the trimmer, nothing used from them.
 namespace Sydefen.Properties { }
 namespace Sydefen.Utils.LogViewer { }
 namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
@@ -585,3 +585,4 @@ namespace Sydefen.Definitions { internal static class PermissionConst { internal
 namespace Sydefen.Definitions.Observer { internal static class PropertyValueChangedMessage { } }
 namespace Sydefen.Component.Definitions.Communication.DataPacket { internal static class SimpleDataPacket { } }
 namespace Sydefen.Utils.Info { internal static class DeviceInfoAccess { } }
+namespace Sydefen.Component.Definitions.Communication.Callback { }

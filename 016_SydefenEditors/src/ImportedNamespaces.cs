@@ -65,3 +65,5 @@ namespace Sydefen.ProgressBar { }
 
 // Imported by the digitalSTROM editors (helper cloud), nothing used from it.
 namespace Sydefen.UI.EditorControls { internal static class NamespaceMarker { } }
+// Imported by the ProCyteza editors, nothing used from it.
+namespace Sydefen.UI.Forms { }

@@ -200,6 +200,11 @@ namespace Sydefen.Component.Definitions
             /// </summary>
             public const ushort Save = PropertyType.Config;
             public const ushort NotBrowsable = (ushort)Constants.ConfigAttributes.Hidden;
+
+            /// <summary>
+            /// A setting that can be read (the Falcon bus component's name), as PropertyType.Config.
+            /// </summary>
+            public const ushort ePF_ReadAllowed = PropertyType.Config;
         }
 
         /// <summary>
