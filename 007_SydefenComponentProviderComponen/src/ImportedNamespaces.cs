@@ -534,3 +534,29 @@ namespace Sydefen.Resources.DataPackets { }
 
 // Imported by the Rapix connection info creator (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
+// Imported by the BACnet client and server components (helper buses2).
+namespace Sydefen.Component.Definitions.Json { }
+namespace Sydefen.Component.Definitions.Json.JsonNode { }
+namespace Sydefen.Component.Definitions.Json.UIPoint { }
+namespace Sydefen.Component.Definitions.UIPoint { }
+namespace Sydefen.Component.Definitions.Templates { }
+namespace Sydefen.Component.Definitions.Result { }
+namespace Sydefen.Component.Definitions.Hub { }
+namespace Sydefen.Component.Definitions.Export.Enumerations { }
+namespace Sydefen.Component.Definitions.Communication.Endpoint { }
+namespace Sydefen.Component.Definitions.DataPacket { }
+namespace Sydefen.Component.Definitions.CommandPackets.BacNetClientCommands { }
+namespace Sydefen.Component.Definitions.Attributes.Validation { }
+namespace Sydefen.Component.Definitions.Enumerations.BacNetClient { }
+namespace Sydefen.Component.PropertyWrappers { }
+namespace Sydefen.Component.PropertyWrappers.Container { }
+namespace Sydefen.ComponentUtils.Helper.Text { }
+namespace Sydefen.ComponentUtils.HostedServices { }
+namespace Sydefen.Utils.NodeCalculator { }
+namespace Sydefen.Utils.Exports { }
+namespace System.IO.BACnet.Base { }
+namespace Sydefen.Layer.Communication.BacNetClient { }
+namespace Sydefen.Layer.Communication.Definitions.BacNetClient { }
+namespace Sydefen.DataPackets.BacNetClient { }
+namespace Sydefen.Definitions.BACnetDatabase { }
+namespace Sydefen.Definitions.BacNet.Codec { }

@@ -5,11 +5,13 @@ using Sydefen.Component.Definitions.Communication;
 using Sydefen.Definitions;
 using Sydefen.Definitions.SharedPropertyCandidate;
 using Sydefen.Definitions.Common;
+using CommonHelperFunctions = Sydefen.Definitions.BacNet.CommonHelperFunctions;
 using System.Runtime.CompilerServices;
 using Sydefen.Definitions.BacNet;
 using Sydefen.Definitions.BacNetClient;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Calendar;
+using HelperFunctions = Sydefen.Definitions.BacNetClient.HelperFunctions;
 using Sydefen.Component.Definitions;
 
 namespace Sydefen.ComponentProvider.Components.BacNetClient

@@ -26,6 +26,7 @@ using Sydefen.Utils.NodeCalculator;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using Sydefen.Definitions.Calendar;
+using HelperFunctions = Sydefen.Definitions.BacNetClient.HelperFunctions;
 using System.Linq;
 using Newtonsoft.Json.Converters;
 using Sydefen.DataPackets;
@@ -40,7 +41,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
         /// <summary>
         /// ersetzt nur gerätespezifische propertys => Gerät#FC#DeviceStatus
         /// </summary>
-        static private string TranslateDynDeviceSpecificSpName(string spName, string resKey)
+        private string TranslateDynDeviceSpecificSpName(string spName, string resKey)
         {
             string ret;
             try

@@ -13,6 +13,7 @@ using Sydefen.Component.Definitions.Result;
 using Sydefen.Definitions.BacNet;
 using Sydefen.Definitions.BacNetClient;
 using Sydefen.Definitions.Calendar;
+using HelperFunctions = Sydefen.Definitions.BacNetClient.HelperFunctions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

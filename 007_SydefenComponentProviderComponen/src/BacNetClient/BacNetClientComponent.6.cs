@@ -556,7 +556,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
                 System.IO.BACnet.BacnetObjectId EventObjID = EventData.eventObjectIdentifier;
 
                 string event_name = EventObjID.ToString();
-                string object_id = GetChannelSpecificString(EventData.eventObjectIdentifier.type, (int)EventObjID.instance, device_id);
+                string object_id = GetChannelSpecificString(EventData.eventObjectIdentifier.type, (int)EventObjID.type, EventObjID.instance);
                 // Looking up a device instance that is not configured throws, and the catch then
                 // drops the whole notification, including the acknowledgement.
                 if (Devices[device_id].Objects.ContainsKey(object_id))
@@ -598,7 +598,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
         /// <param name="message"></param>
         /// <param name="verboseOnly"></param>
         /// <param name="veryVerboseOnly"></param>
-        private void PrintRuntimeDebugMessage(string message, bool verboseOnly, bool veryVerboseOnly = false)
+        private void PrintRuntimeDebugMessage(string message, bool verboseOnly = false, bool veryVerboseOnly = false)
         {
             // Very-verbose messages need _DebugVeryVerbose, and if also marked verbose they need
             // _DebugVerbose as well.

@@ -374,7 +374,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
                 this._spInManualUpdate = this.SharedProperties.AddSharedProperty(GetID, "ManualUpdate", new Type[] { typeof(bool), typeof(Definitions.DataPoint.DataPointBooleanValue) }, this.SPHandler_PerformManualUpdate, null, true);
                 this._spInDebugVerbose = this.SharedProperties.AddSharedProperty(GetID, "DebugVerbose", new Type[] { typeof(bool), typeof(Definitions.DataPoint.DataPointBooleanValue) }, this.SPHandler_DebugVerbose, null, true);
                 this._spInRelinquishAll = this.SharedProperties.AddSharedProperty(GetID, "RelinquishAll", new Type[] { typeof(object) }, this.SPHandler_RelinquishAll, null, true);
-                this._spInDebugUpdateDeviceId = this.SharedProperties.AddSharedProperty(GetID, "DebugUpdateDeviceId", new Type[] { typeof(double) }, this.SPHandler_DebugUpdateDeviceId, null, true);
+                this._spInDebugUpdateDeviceId = this.SharedProperties.AddSharedProperty(GetID, "DebugUpdateDeviceId", new Type[] { typeof(double) }, this.SPHandler_DebugDevId, null, true);
                 this._spOutDebugUpdateThreadRunning = this.SharedProperties.AddSharedProperty(GetID, "DebugUpdateThreadRunning", typeof(bool), null, true);
                 this._spOutDebugUpdateText = this.SharedProperties.AddSharedProperty(GetID, "DebugUpdateText", typeof(string), null, true);
             }

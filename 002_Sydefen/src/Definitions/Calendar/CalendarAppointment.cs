@@ -31,6 +31,26 @@ namespace Sydefen.Definitions.Calendar
 
         public string LocationField { get; set; } = string.Empty;
 
+        public CalendarAppointment()
+        {
+        }
+
+        /// <summary>
+        /// An appointment that drives the output outputId: it sends its value at its start and/or
+        /// its end, as the flags say.
+        /// </summary>
+        public CalendarAppointment(string name, ExtendedAppointment appointment, bool sendStartValue, bool sendEndValue, Guid outputId, string syncOutlook, string iCalImport, string locationField)
+        {
+            Name = name;
+            Appointment = appointment;
+            appointment.SendStartValue = sendStartValue;
+            appointment.SendEndValue = sendEndValue;
+            appointment.OutputId = outputId;
+            SyncOutlook = syncOutlook;
+            this.iCalImport = iCalImport;
+            LocationField = locationField;
+        }
+
         /// <summary>
         /// True when the appointment, or one occurrence of its recurrence, covers the time: gives that
         /// appointment and the occurrence's start and end. The recurrence (daily, weekly on its week
