@@ -1,7 +1,7 @@
 using Sydefen.ComponentProvider.Descriptions;
 using Sydefen.ComponentProvider.Descriptions.AstroTimer;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.BacNetClient;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.BacNetServer;
 #endif
 using Sydefen.ComponentProvider.Descriptions.BoseSoundTouch;
@@ -334,13 +334,13 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("BACnet-Client_16.png"),
                 Images.GetImage("BACnet-Client_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new BacNetClientComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
                 "BacNetClientComponent",
                 descr.GetPropertyDescriptionBag());
 
+#if UNBUILT_038_DESCRIPTION
             BacNetClientPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }

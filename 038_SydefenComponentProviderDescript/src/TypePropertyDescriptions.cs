@@ -45,6 +45,19 @@ namespace Sydefen.ComponentProvider.Descriptions
         }
 
         /// <summary>
+        /// The forms the BACnet client's descriptions call by the names validationRule and dependendProperties.
+        /// </summary>
+        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, System.Windows.Controls.ValidationRule validationRule, List<string> dependendProperties = null)
+        {
+            AddPropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, (ushort)0, validationRule, dependendProperties);
+        }
+
+        public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, ushort Flags, List<string> dependendProperties)
+        {
+            AddPropertyDescription(sCleanComponentTypeName, sInternalPropertyName, sPropertyName, sPropertyDescription, Flags, null, dependendProperties);
+        }
+
+        /// <summary>
         /// The form with a rule and no flags.
         /// </summary>
         public void AddPropertyDescription(string sCleanComponentTypeName, string sInternalPropertyName, string sPropertyName, string sPropertyDescription, System.Windows.Controls.ValidationRule rule)
