@@ -210,9 +210,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("CasambiComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             CasambiPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -534,3 +534,6 @@ namespace Sydefen.Resources.DataPackets { }
 
 // Imported by the Rapix connection info creator (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
+
+// Imported by the Casambi component, nothing used from it.
+namespace Sydefen.Resources.Resx { }

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
-using Sydefen.Component.Definitions.Communication.SharedProperty;
+using static Sydefen.Component.Definitions.Communication.SharedProperty;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Casambi;
 using Sydefen.Definitions.SharedPropertyCandidate;

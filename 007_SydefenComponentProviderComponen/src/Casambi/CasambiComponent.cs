@@ -721,19 +721,19 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                         string r1=null, r2 = null, r3 = null, r4=null;
                         if (channel.ChannelType == ChannelType.Unit)
                         {
-                             result = _casambi.SetLuminaire(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r1, ref errorMessage,"\"controlUnit\"");
+                             result = _casambi.SetLuminaire(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r1, out errorMessage,"\"controlUnit\"");
                         }
                         else if (channel.ChannelType == ChannelType.Group)
                         {
-                             result = _casambi.SetGroup(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r2, ref errorMessage);
+                             result = _casambi.SetGroup(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r2, out errorMessage);
                         }
                         else if (channel.ChannelType== ChannelType.Network)
                         {
-                             result = _casambi.SetNetwork(channel.CasambiId, tmpValue, ref r3, ref errorMessage);
+                             result = _casambi.SetNetwork(channel.CasambiId, tmpValue, out r3, out errorMessage);
                         }
                         else if (channel.ChannelType == ChannelType.Scene)
                         {
-                             result = _casambi.SetScene(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r4, ref errorMessage);
+                             result = _casambi.SetScene(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r4, out errorMessage);
                         }
 
                         if (result)
@@ -807,15 +807,15 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                         string r1 = null, r2 = null, r3 = null, r4 = null, r5 = null, r6 = null, r7 = null, r8 = null, r9 = null, r10 = null;
                         if (channel.ChannelType == ChannelType.Unit)
                         {
-                             result = _casambi.SetLuminaire(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r1, ref errorMessage, "\"controlUnit\"");
+                             result = _casambi.SetLuminaire(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r1, out errorMessage, "\"controlUnit\"");
                         }
                         else if (channel.ChannelType == ChannelType.Network)
                         {
-                             result = _casambi.SetNetwork(channel.CasambiId, tmpValue, ref r2, ref errorMessage);
+                             result = _casambi.SetNetwork(channel.CasambiId, tmpValue, out r2, out errorMessage);
                         }
                         else if (channel.ChannelType == ChannelType.Scene)
                         {
-                             result = _casambi.SetScene(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r3, ref errorMessage);
+                             result = _casambi.SetScene(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r3, out errorMessage);
                         }
                         else if (channel.ChannelType == ChannelType.Control)
                         {
@@ -825,19 +825,19 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                             {
                                 if (channel.CasambiType.Equals("Dimmer"))
                                 {
-                                     result = _casambi.SetDimValue(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, ref r4, ref errorMessage, "\"controlUnit\"");
+                                     result = _casambi.SetDimValue(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, out r4, out errorMessage, "\"controlUnit\"");
                                 }
                                 else if (channel.CasambiType.Equals("Vertical"))
                                 {
-                                     result = _casambi.SetVertical(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, ref r5, ref errorMessage, "\"controlUnit\"");
+                                     result = _casambi.SetVertical(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, out r5, out errorMessage, "\"controlUnit\"");
                                 }
                                 else if (channel.CasambiType.Equals("CCT"))
                                 {
-                                     result = _casambi.SetColorTemperature(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValueUShort, ref r6, ref errorMessage, "\"controlUnit\"");
+                                     result = _casambi.SetColorTemperature(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValueUShort, out r6, out errorMessage, "\"controlUnit\"");
                                 }
                                 else if (channel.CasambiType.Equals("White"))
                                 {
-                                     result = _casambi.SetWhite(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, ref r7, ref errorMessage, "\"controlUnit\"");
+                                     result = _casambi.SetWhite(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, out r7, out errorMessage, "\"controlUnit\"");
                                 }
 
                                 tmpValue = tmpValueUShort;
@@ -847,15 +847,15 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                         {
                             if (sharedProperty.Name.Equals(HelperFunctions.GetSpNameFromChannelName(channel.HierarchicalName, "SpNameSuffixCommandValue")))
                             {
-                                 result = _casambi.SetGroup(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r8, ref errorMessage);
+                                 result = _casambi.SetGroup(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r8, out errorMessage);
                             }
                             else if (sharedProperty.Name.Equals(HelperFunctions.GetSpNameFromChannelName(channel.HierarchicalName, "SpNameSuffixCommandCTValue")))
                             {
-                                 result = _casambi.SetColorTemperature(channel.CasambiNetworkId, channel.CasambiId, tmpValueUShort, ref r9, ref errorMessage, "\"controlGroup\"");
+                                 result = _casambi.SetColorTemperature(channel.CasambiNetworkId, channel.CasambiId, tmpValueUShort, out r9, out errorMessage, "\"controlGroup\"");
                             }
                             else if (sharedProperty.Name.Equals(HelperFunctions.GetSpNameFromChannelName(channel.HierarchicalName, "SpNameSuffixCommandVerticalValue")))
                             {
-                                 result = _casambi.SetVertical(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r10, ref errorMessage, "\"controlGroup\"");
+                                 result = _casambi.SetVertical(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r10, out errorMessage, "\"controlGroup\"");
                             }
                         }
 
@@ -920,22 +920,22 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                         if (channel.ChannelType == ChannelType.Scene)
                         {
                             string r1 = null;
-                             result = _casambi.SetScene(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r1, ref errorMessage);
+                             result = _casambi.SetScene(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r1, out errorMessage);
                         }
                         else if (channel.ChannelType == ChannelType.Network)
                         {
                             string r2 = null;
-                            result = _casambi.SetNetwork(channel.CasambiId, tmpValue, ref r2, ref errorMessage);
+                            result = _casambi.SetNetwork(channel.CasambiId, tmpValue, out r2, out errorMessage);
                         }
                         else if (channel.ChannelType == ChannelType.Group)
                         {
                             string r3 = null;
-                             result = _casambi.SetGroup(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r3, ref errorMessage);
+                             result = _casambi.SetGroup(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r3, out errorMessage);
                         }
                         else if (channel.ChannelType == ChannelType.Unit)
                         {
                             string r4 = null;
-                             result = _casambi.SetLuminaire(channel.CasambiNetworkId, channel.CasambiId, tmpValue, ref r4, ref errorMessage, "\"controlUnit\"");
+                             result = _casambi.SetLuminaire(channel.CasambiNetworkId, channel.CasambiId, tmpValue, out r4, out errorMessage, "\"controlUnit\"");
                         }
                         else if (channel.ChannelType == ChannelType.Control)
                         {
@@ -944,7 +944,7 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                                 if (_UnitIdsByAddress.ContainsKey(channel.CasambiUnitAddress))
                                 {
                                     string r5 = null;
-                                     result = _casambi.SetDimValue(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, ref r5, ref errorMessage, "\"controlUnit\"");
+                                     result = _casambi.SetDimValue(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, out r5, out errorMessage, "\"controlUnit\"");
                                 }
                             }
                         }
@@ -1011,7 +1011,7 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                             {
                                 var unitIds = "[" + string.Join(",", _UnitIdsByGroupId[channel.CasambiId]) + "]";
                                 string r1 = null;
-                                result = _casambi.SetVertical(channel.CasambiNetworkId, unitIds, tmpValue, ref r1, ref errorMessage, "\"controlUnits\"");
+                                result = _casambi.SetVertical(channel.CasambiNetworkId, unitIds, tmpValue, out r1, out errorMessage, "\"controlUnits\"");
                             }
                         }
                         else if (channel.ChannelType == ChannelType.Control)
@@ -1021,7 +1021,7 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                                 if (_UnitIdsByAddress.ContainsKey(channel.CasambiUnitAddress))
                                 {
                                     string r2 = null;
-                                     result = _casambi.SetVertical(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, ref r2, ref errorMessage, "\"controlUnit\"");
+                                     result = _casambi.SetVertical(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValue, out r2, out errorMessage, "\"controlUnit\"");
                                 }
                             }
                         }
@@ -1091,7 +1091,7 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                             {
                                 var unitIds = "[" + string.Join(",", _UnitIdsByGroupId[channel.CasambiId]) + "]";
                                 string r1 = null;
-                                result = _casambi.SetColorTemperature(channel.CasambiNetworkId, unitIds, tmpValueUShort, ref r1, ref errorMessage, "\"controlUnits\"");
+                                result = _casambi.SetColorTemperature(channel.CasambiNetworkId, unitIds, tmpValueUShort, out r1, out errorMessage, "\"controlUnits\"");
                             }
                         }
                         else if (channel.ChannelType == ChannelType.Control)
@@ -1101,7 +1101,7 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                                 if (_UnitIdsByAddress.ContainsKey(channel.CasambiUnitAddress))
                                 {
                                     string r2 = null;
-                                    result = _casambi.SetColorTemperature(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValueUShort, ref r2, ref errorMessage, "\"controlUnit\"");
+                                    result = _casambi.SetColorTemperature(channel.CasambiNetworkId, _UnitIdsByAddress[channel.CasambiUnitAddress], tmpValueUShort, out r2, out errorMessage, "\"controlUnit\"");
                                 }
                             }
                         }
@@ -1189,14 +1189,14 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                         // unit ids.
                         var unitIds = "[" + string.Join(",", _UnitIdsByGroupId[Args.channel.CasambiId]) + "]";
                         string r1 = null;
-                        result = _casambi.SetColor(Args.channel.CasambiNetworkId, unitIds, action, ref r1, ref errorMessage, "\"controlUnits\"");
+                        result = _casambi.SetColor(Args.channel.CasambiNetworkId, unitIds, action, out r1, out errorMessage, "\"controlUnits\"");
                     }
                     else if (Args.channel.ChannelType == ChannelType.Control)
                     {
                         if (_UnitIdsByAddress.ContainsKey(Args.channel.CasambiUnitAddress))
                         {
                             string r1 = null;
-                            result = _casambi.SetColor(Args.channel.CasambiNetworkId, _UnitIdsByAddress[Args.channel.CasambiUnitAddress], action, ref r1, ref errorMessage, "\"controlUnit\"");
+                            result = _casambi.SetColor(Args.channel.CasambiNetworkId, _UnitIdsByAddress[Args.channel.CasambiUnitAddress], action, out r1, out errorMessage, "\"controlUnit\"");
                         }
                     }
 
@@ -1634,7 +1634,7 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                     }
 
                     SharedProperty sp = null;
-                    if (_casambi.GetNetworkState(networkId, ref errorMsg, ref state, ref jsonPrettyPrinted, ref statusCode))
+                    if (_casambi.GetNetworkState(networkId, out jsonPrettyPrinted, out state, out errorMsg, out statusCode))
                     {
                         if (null != network)
                         {

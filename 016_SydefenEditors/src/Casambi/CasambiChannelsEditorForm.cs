@@ -15,6 +15,7 @@ using Sydefen.Definitions.Paths;
 using Sydefen.Definitions.SharedPropertyCandidate;
 using Sydefen.Resources;
 using Sydefen.Utils;
+using IDs = Sydefen.Definitions.IDs;
 
 namespace Sydefen.Editors.Casambi
 {
@@ -1260,7 +1261,7 @@ namespace Sydefen.Editors.Casambi
                         // The response text, error and status from the network request are passed
                         // by ref and overwritten here, so after this call they hold the unit's
                         // result.
-                        if (casambiWrapper.GetUnitDetails(networkId, unitId, ref networkDetailsResponseContent, ref unitState, ref networkRequestError, ref NetworkDetailsResponseStatus))
+                        if (casambiWrapper.GetUnitDetails(networkId, unitId, out networkDetailsResponseContent, out unitState, out networkRequestError, out NetworkDetailsResponseStatus))
                         {
                             try
                             {

@@ -9,7 +9,7 @@ namespace Sydefen.Definitions.Casambi
     /// session tokens the server handed out (one for a user session, else one per network).
     /// </summary>
     [Serializable]
-    public class ConnectionConfig
+    public class ConnectionConfig : ICloneable
     {
         public string Server { get; set; } = "";
 
@@ -45,6 +45,16 @@ namespace Sydefen.Definitions.Casambi
                 return SessionToken;
             }
             return networkId != null && NetworkSessionTokens.TryGetValue(networkId, out string token) ? token : "";
+        }
+
+        /// <summary>
+        /// A copy the editor changes without touching the component's (the token map copied too).
+        /// </summary>
+        public object Clone()
+        {
+            ConnectionConfig clone = (ConnectionConfig)MemberwiseClone();
+            clone.NetworkSessionTokens = new Dictionary<string, string>(NetworkSessionTokens ?? new Dictionary<string, string>());
+            return clone;
         }
     }
 }

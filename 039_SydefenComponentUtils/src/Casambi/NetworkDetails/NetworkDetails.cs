@@ -13,6 +13,18 @@ namespace Sydefen.ComponentUtils.Casambi.NetworkDetails
         [JsonProperty("name")]
         public string Name { get; set; }
 
+        /// <summary>
+        /// The network's units, groups and scenes by their id.
+        /// </summary>
+        [JsonProperty("units")]
+        public System.Collections.Generic.Dictionary<string, Unit> Units { get; set; } = new System.Collections.Generic.Dictionary<string, Unit>();
+
+        [JsonProperty("groups")]
+        public System.Collections.Generic.Dictionary<string, Group> Groups { get; set; } = new System.Collections.Generic.Dictionary<string, Group>();
+
+        [JsonProperty("scenes")]
+        public System.Collections.Generic.Dictionary<string, Scene> Scenes { get; set; } = new System.Collections.Generic.Dictionary<string, Scene>();
+
         public static NetworkDetails FromJson(string json) => JsonConvert.DeserializeObject<NetworkDetails>(json, UserStructure.Converter.Settings);
     }
 }

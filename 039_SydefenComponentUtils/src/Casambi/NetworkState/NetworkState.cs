@@ -13,6 +13,18 @@ namespace Sydefen.ComponentUtils.Casambi.NetworkState
         [JsonProperty("name")]
         public string Name { get; set; }
 
+        /// <summary>
+        /// The network's dim level (0..1).
+        /// </summary>
+        [JsonProperty("dimLevel")]
+        public double? DimLevel { get; set; }
+
+        /// <summary>
+        /// The network's units by their id.
+        /// </summary>
+        [JsonProperty("units")]
+        public System.Collections.Generic.Dictionary<string, Unit> Units { get; set; } = new System.Collections.Generic.Dictionary<string, Unit>();
+
         public static NetworkState FromJson(string json) => JsonConvert.DeserializeObject<NetworkState>(json, UserStructure.Converter.Settings);
     }
 }

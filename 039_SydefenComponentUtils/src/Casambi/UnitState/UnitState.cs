@@ -13,6 +13,12 @@ namespace Sydefen.ComponentUtils.Casambi.UnitState
         [JsonProperty("name")]
         public string Name { get; set; }
 
+        /// <summary>
+        /// The unit's controls (rows of controls).
+        /// </summary>
+        [JsonProperty("controls")]
+        public Control[][] Controls { get; set; }
+
         public static UnitState FromJson(string json) => JsonConvert.DeserializeObject<UnitState>(json, UserStructure.Converter.Settings);
     }
 }

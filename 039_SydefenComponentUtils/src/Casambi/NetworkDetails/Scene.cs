@@ -1,0 +1,16 @@
+namespace Sydefen.ComponentUtils.Casambi.NetworkDetails
+{
+    using Newtonsoft.Json;
+
+    /// <summary>
+    /// A scene of a network's details: its id and name.
+    /// </summary>
+    public class Scene
+    {
+        [JsonProperty("id")]
+        public long? Id { get; set; }
+
+        [JsonProperty("name")]
+        public string Name { get; set; }
+    }
+}
