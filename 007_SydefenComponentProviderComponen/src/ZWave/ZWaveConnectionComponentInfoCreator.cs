@@ -12,6 +12,9 @@ using Sydefen.Definitions.ZWave;
 
 namespace Sydefen.ComponentProvider.Components.ZWave
 {
+    // Driver is the Z-Wave driver enum, not the Sydefen.Driver namespace.
+    using Driver = Sydefen.Definitions.ZWave.Driver;
+
 
     /// <summary>
     /// Erzeugt eine ConnectionComponentInfo für die ZWave-Komponente

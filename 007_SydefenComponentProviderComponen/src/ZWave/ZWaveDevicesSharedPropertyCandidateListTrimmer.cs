@@ -10,6 +10,9 @@ using Sydefen.Definitions;
 
 namespace Sydefen.ComponentProvider.Components.ZWave
 {
+    // Driver is the Z-Wave driver enum, not the Sydefen.Driver namespace.
+    using Driver = Sydefen.Definitions.ZWave.Driver;
+
   /// <summary>
   /// Brings the stored list of Z-Wave devices in line with a freshly discovered list, by removing,
   /// creating or renaming the data points in the shared property bag.

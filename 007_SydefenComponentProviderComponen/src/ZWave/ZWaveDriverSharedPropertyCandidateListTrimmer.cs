@@ -4,6 +4,9 @@ using Sydefen.Definitions.ZWave;
 
 namespace Sydefen.ComponentProvider.Components.ZWave
 {
+    // Driver is the Z-Wave driver enum, not the Sydefen.Driver namespace.
+    using Driver = Sydefen.Definitions.ZWave.Driver;
+
     /// <summary>
     /// Reconciles the shared-property bag with a change of Z-Wave gateway driver: the old driver's
     /// data points are withdrawn first, then the new driver's are registered. Only Driver.Fibaro

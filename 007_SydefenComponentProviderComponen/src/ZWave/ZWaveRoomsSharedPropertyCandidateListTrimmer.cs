@@ -1,6 +1,6 @@
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
-using Sydefen.Component.Definitions.Communication.SharedProperty;
+using static Sydefen.Component.Definitions.Communication.SharedProperty;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.DataPoint;
@@ -12,6 +12,9 @@ using System.Collections.Generic;
 
 namespace Sydefen.ComponentProvider.Components.ZWave
 {
+    // Driver is the Z-Wave driver enum, not the Sydefen.Driver namespace.
+    using Driver = Sydefen.Definitions.ZWave.Driver;
+
     /// <summary>
     /// Brings the published values of Z-Wave rooms in line with a new room list; oldList is updated
     /// in place and afterwards holds the new set of rooms.

@@ -15,6 +15,11 @@ namespace Sydefen.Definitions.ZWave
         public string FibaroPassword { get; set; } = string.Empty;
         public int FibaroTimeout { get; set; } = 5000;
 
+        /// <summary>
+        /// The gateway the component talks through.
+        /// </summary>
+        public Driver Driver { get; set; } = Driver.Fibaro;
+
         public object Clone()
         {
             return MemberwiseClone();

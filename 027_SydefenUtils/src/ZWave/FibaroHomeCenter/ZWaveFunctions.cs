@@ -391,7 +391,7 @@ namespace Sydefen.Utils.ZWave.FibaroHomeCenter
         /// Calls a named action on one device. Success needs both a successful request and an
         /// accepted status and body as judged by ResponseOk.
         /// </summary>
-        internal static bool SendAction(ConnectionConfig connection, int deviceId, string action, object[] parameter, out string url, out string response, out string error, out HttpStatusCode statusCode)
+        public static bool SendAction(ConnectionConfig connection, int deviceId, string action, object[] parameter, out string url, out string response, out string error, out HttpStatusCode statusCode)
         {
             bool success = false;
 
@@ -439,7 +439,7 @@ namespace Sydefen.Utils.ZWave.FibaroHomeCenter
         /// <summary>
         /// Starts a scene. Success is judged the same way as in SendAction.
         /// </summary>
-        internal static bool SceneStart(ConnectionConfig connection, int sceneId, out string url, out string response, out string error, out HttpStatusCode statusCode)
+        public static bool SceneStart(ConnectionConfig connection, int sceneId, out string url, out string response, out string error, out HttpStatusCode statusCode)
         {
             bool success = false;
 
@@ -470,7 +470,7 @@ namespace Sydefen.Utils.ZWave.FibaroHomeCenter
         /// <summary>
         /// Stops a scene. Success is judged the same way as in SendAction.
         /// </summary>
-        internal static bool SceneStop(ConnectionConfig connection, int sceneId, out string url, out string response, out string error, out HttpStatusCode statusCode)
+        public static bool SceneStop(ConnectionConfig connection, int sceneId, out string url, out string response, out string error, out HttpStatusCode statusCode)
         {
             bool success = false;
 

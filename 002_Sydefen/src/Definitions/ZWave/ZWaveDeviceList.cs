@@ -1,0 +1,13 @@
+using System;
+using Sydefen.Definitions.SharedPropertyCandidate;
+
+namespace Sydefen.Definitions.ZWave
+{
+    /// <summary>
+    /// The devices of a Z-Wave component, keyed by their identifier as text.
+    /// </summary>
+    [Serializable]
+    public class ZWaveDeviceList : SharedPropertyCandidateDictionary<ZWaveDevice>
+    {
+    }
+}
