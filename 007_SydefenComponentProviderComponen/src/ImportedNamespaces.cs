@@ -612,3 +612,6 @@ namespace Sydefen.Definitions.Observer { internal static class PropertyValueChan
 namespace Sydefen.Component.Definitions.Communication.DataPacket { internal static class SimpleDataPacket { } }
 namespace Sydefen.Utils.Info { internal static class DeviceInfoAccess { } }
 namespace Sydefen.Component.Definitions.Communication.Callback { }
+
+// Imported by the Casambi component, nothing used from it.
+namespace Sydefen.Resources.Resx { }
