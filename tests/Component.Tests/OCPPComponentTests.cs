@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Net.Sockets;
+using System.Net.WebSockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.OCPP;
+using Sydefen.Definitions.OCPP;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The OCPP component (the local controller, central system side) as the runtime drives it,
+    /// with a charge point the test plays over a WebSocket: the station's boot notification is
+    /// accepted, the component marks the station connected and, while the connector charges, the
+    /// power of its meter values reaches the connector's shared property.
+    /// </summary>
+    [TestFixture]
+    public class OCPPComponentTests
+    {
+        private const int TimeoutMs = 60000;
+
+        [Test]
+        public void StationBootsAndItsMeterValueReachesTheConnectorsProperty()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            string powerSp = Sydefen.Definitions.OCPP.HelperFunctions.GetMeterSpNameFromChannelName("Garage", 1, "N", "Power_Active_Import");
+            string connectedSp = Sydefen.Definitions.OCPP.HelperFunctions.GetSpNameFromChannelName("Garage", "SpNameSuffixConnected");
+            RecordingFacade facade = new RecordingFacade();
+            ManualResetEventSlim powerSent = new ManualResetEventSlim();
+            ManualResetEventSlim connectedSent = new ManualResetEventSlim();
+            facade.ValueSent += (name, value) =>
+            {
+                // The connector's values are reset (null or 0) before the station reports any.
+                if (name == powerSp && value != null && Convert.ToDouble(value) != 0)
+                    powerSent.Set();
+                if (name == connectedSp && Equals(value, true))
+                    connectedSent.Set();
+            };
+
+            TempConfigStore store = new TempConfigStore();
+            OCPPComponent ocpp = ComponentRun.Start(new OCPPComponent(), facade, configure: c =>
+            {
+                c.ConnectToRTConfigDataStore(store.Manager);
+                OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-4711", NumberOfConenctors = 1, SupportsTriggerMessage = false };
+                c._Property_Channels.Add(station.GetIdentifier().ToString(), station);
+                c._Property_Connection = new ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 };
+                c._Property_EnableMailer = false;
+                c._Property_GeneratePlots = false;
+                c._Property_ClearProfilesOnInit = false;
+                c._Property_InitializeStations = false;
+            });
+            ClientWebSocket socket = new ClientWebSocket();
+            CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+            try
+            {
+                // Switching the driver on starts the controller on a task. (The start after all
+                // components are on publishes the calendar's outputs first, whose WPF colours
+                // Mono cannot load.)
+                ComponentRun.Receive(ocpp, "Sp_DriverOnOff", true);
+                socket.Options.AddSubProtocol("ocpp1.6");
+                Uri uri = new Uri("ws://127.0.0.1:" + port + "/ocpp/CP-4711");
+                Exception lastError = null;
+                for (int attempt = 0; attempt < 60 && socket.State != WebSocketState.Open; attempt++)
+                {
+                    try
+                    {
+                        socket.ConnectAsync(uri, stop.Token).Wait(TimeoutMs);
+                    }
+                    catch (AggregateException e)
+                    {
+                        lastError = e.InnerException;
+                        socket.Dispose();
+                        socket = new ClientWebSocket();
+                        socket.Options.AddSubProtocol("ocpp1.6");
+                        Thread.Sleep(500);
+                    }
+                }
+                Assert.That(socket.State, Is.EqualTo(WebSocketState.Open), "the station could not connect: " + lastError);
+
+                // The station answers whatever the central system asks, and hands on the answers
+                // to its own calls.
+                BlockingCollection<JArray> results = new BlockingCollection<JArray>();
+                Task.Run(() => Receive(socket, results, stop.Token));
+
+                Send(socket, new JArray(2, "boot-1", "BootNotification", new JObject { ["chargePointVendor"] = "Test", ["chargePointModel"] = "Wallbox", ["chargePointSerialNumber"] = "SN-1" }), stop.Token);
+                JArray boot = Await(results, "boot-1");
+                Assert.That((string)boot[2]["status"], Is.EqualTo("Accepted"));
+                Assert.That(connectedSent.Wait(TimeoutMs), Is.True, "the station was not marked connected");
+
+                // Meter values count only while the connector charges.
+                Send(socket, new JArray(2, "status-1", "StatusNotification", new JObject
+                {
+                    ["connectorId"] = 1, ["errorCode"] = "NoError", ["status"] = "Charging", ["info"] = null,
+                    ["timestamp"] = null, ["vendorId"] = null, ["vendorErrorCode"] = null,
+                }), stop.Token);
+                Await(results, "status-1");
+
+                Send(socket, new JArray(2, "meter-1", "MeterValues", new JObject
+                {
+                    ["connectorId"] = 1,
+                    ["transactionId"] = null,
+                    ["meterValue"] = new JArray(new JObject
+                    {
+                        ["timestamp"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"),
+                        // The library's messages name every field of a sampled value (null where
+                        // it has none).
+                        ["sampledValue"] = new JArray(new JObject
+                        {
+                            ["value"] = "3680", ["context"] = "Sample.Periodic", ["format"] = "Raw", ["measurand"] = "Power.Active.Import",
+                            ["phase"] = null, ["location"] = "Outlet", ["unit"] = "W",
+                        }),
+                    }),
+                }), stop.Token);
+                Await(results, "meter-1");
+                Assert.That(powerSent.Wait(TimeoutMs), Is.True, "the meter value did not reach " + powerSp);
+                Assert.That(Convert.ToDouble(facade.SentOn(powerSp).Find(v => v != null && Convert.ToDouble(v) != 0)), Is.EqualTo(3680.0));
+            }
+            finally
+            {
+                stop.Cancel();
+                socket.Abort();
+                socket.Dispose();
+                ComponentRun.Stop(ocpp);
+                store.Dispose();
+            }
+        }
+
+        private static JArray Await(BlockingCollection<JArray> results, string id)
+        {
+            JArray frame;
+            while (results.TryTake(out frame, TimeoutMs))
+            {
+                if ((string)frame[1] == id)
+                    return frame;
+            }
+            Assert.Fail("no answer to " + id);
+            return null;
+        }
+
+        private static void Send(ClientWebSocket socket, JArray frame, CancellationToken token)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(frame.ToString(Newtonsoft.Json.Formatting.None));
+            lock (socket)
+            {
+                socket.SendAsync(new ArraySegment<byte>(bytes), WebSocketMessageType.Text, true, token).Wait(TimeoutMs);
+            }
+        }
+
+        private static void Receive(ClientWebSocket socket, BlockingCollection<JArray> results, CancellationToken token)
+        {
+            byte[] buffer = new byte[65536];
+            try
+            {
+                while (socket.State == WebSocketState.Open && !token.IsCancellationRequested)
+                {
+                    StringBuilder text = new StringBuilder();
+                    WebSocketReceiveResult part;
+                    do
+                    {
+                        part = socket.ReceiveAsync(new ArraySegment<byte>(buffer), token).Result;
+                        text.Append(Encoding.UTF8.GetString(buffer, 0, part.Count));
+                    }
+                    while (!part.EndOfMessage && part.MessageType != WebSocketMessageType.Close);
+                    if (part.MessageType == WebSocketMessageType.Close)
+                        return;
+                    JArray frame = JArray.Parse(text.ToString());
+                    if ((int)frame[0] == 2)
+                    {
+                        // A call of the central system: GetConfiguration gets no keys, the local
+                        // list version is 0, everything else is accepted.
+                        string action = (string)frame[2];
+                        JObject answer = action == "GetConfiguration" ? new JObject { ["configurationKey"] = new JArray() }
+                            : action == "GetLocalListVersion" ? new JObject { ["listVersion"] = 0 }
+                            : new JObject { ["status"] = "Accepted" };
+                        Send(socket, new JArray(3, frame[1], answer), token);
+                    }
+                    else
+                    {
+                        results.Add(frame);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+                // the socket is closed at the end of the test
+            }
+        }
+    }
+}
