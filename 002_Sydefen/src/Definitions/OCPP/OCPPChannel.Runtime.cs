@@ -109,11 +109,14 @@ namespace Sydefen.Definitions.OCPP
         }
 
         /// <summary>
-        /// A transaction is authorized by the local controller when the station asks (Authorize),
-        /// not only by the backend.
+        /// The external backend authorizes the station's requests and answers them (they are
+        /// forwarded to it); else the local controller answers.
         /// </summary>
         [XmlIgnore]
-        public bool AuthorizeOnRequest { get; set; } = true;
+        public bool AuthorizeOnRequest
+        {
+            get { return UseExternalBackend && !LocalAuthorization; }
+        }
 
         [XmlIgnore]
         public bool BackendDisabled { get; set; }
