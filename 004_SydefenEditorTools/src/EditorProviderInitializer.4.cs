@@ -1,7 +1,5 @@
 using Sydefen.ComponentProvider.Descriptions;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EnOcean;
-#endif
 using Sydefen.ComponentProvider.Descriptions.EspaMaster;
 using Sydefen.ComponentProvider.Descriptions.EspaXHost;
 using Sydefen.ComponentProvider.Descriptions.Gardena;
@@ -441,13 +439,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterEnOcean()
         {
             EditorItemsProvider.Singleton.RegisterIcon("EnOceanComponent", Images.GetImage("enocean_16.png"), Images.GetImage("enocean_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new EnOceanComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EnOceanComponent", descriptions.GetPropertyDescriptionBag());
 
             EnOceanPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Lutron

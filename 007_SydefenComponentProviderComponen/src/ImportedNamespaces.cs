@@ -539,3 +539,5 @@ namespace Sydefen.Component.Definitions.Communication.ComponentInfo { }
 namespace Sydefen.Component.Definitions.Communication.ComponentInfo.Visu { }
 namespace Sydefen.Definitions.Info.Shutter { }
 namespace Sydefen.Definitions.DataPoint.CommandCollection { }
+// Imported by the EnOcean trimmer (helper devices2), nothing used from it.
+namespace Sydefen.Component.Definitions.Component { }

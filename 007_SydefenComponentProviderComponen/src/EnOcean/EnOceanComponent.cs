@@ -27,6 +27,7 @@ using Sydefen.Definitions.Info;
 
 namespace Sydefen.ComponentProvider.Components.EnOcean
 {
+    using Driver = Sydefen.Definitions.EnOcean.Driver; // the enum, not the namespace Sydefen.Driver this assembly also holds
     public class EnOceanComponent : SydefenComponent
     {
         //start standard
@@ -406,7 +407,7 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
                     _EnOceanDigitalConcepts.OnEnOceanStatesTelegramReceived += _EnOceanDigitalConcepts_OnEnOceanStatesTelegramReceived;
                     // Init returns the connection result. The stream is opened only when the
                     // connection succeeded.
-                    this._Connected = _EnOceanDigitalConcepts.Init(ref sMsg, ref sCode);
+                    this._Connected = _EnOceanDigitalConcepts.Init(out sMsg, out sCode);
 
                     if (this._Connected)
                     {

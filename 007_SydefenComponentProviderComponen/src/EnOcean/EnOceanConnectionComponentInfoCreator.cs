@@ -14,6 +14,7 @@ using Sydefen.Resources;
 
 namespace Sydefen.ComponentProvider.Components.EnOcean
 {
+    using Driver = Sydefen.Definitions.EnOcean.Driver; // the enum, not the namespace Sydefen.Driver this assembly also holds
     /// <summary>
     /// Builds the data-point table shown for one wireless sensor connection: one row per existing
     /// device function point, then one row per static shared property.

@@ -16,6 +16,7 @@ using Sydefen.Component.Definitions;
 
 namespace Sydefen.ComponentProvider.Components.EnOcean
 {
+    using Driver = Sydefen.Definitions.EnOcean.Driver; // the enum, not the namespace Sydefen.Driver this assembly also holds
     /// <summary>
     /// Keeps the shared properties of wireless devices in step with a changed device list: renames
     /// points of kept devices, deletes points of dropped ones and creates points for new ones.

@@ -21,6 +21,7 @@ using Sydefen.Definitions.SharedPropertyCandidate;
 using System.Net;
 
 namespace Sydefen.Editors.EnOcean {
+    using Driver = Sydefen.Definitions.EnOcean.Driver; // the enum, not the namespace Sydefen.Driver this assembly also holds
     public class EnOceanDeviceListEditorForm : DevExpress.XtraEditors.XtraForm {
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraBars.Bar bar2;

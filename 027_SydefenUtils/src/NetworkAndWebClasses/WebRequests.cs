@@ -120,7 +120,8 @@ namespace Sydefen.Utils.NetworkAndWebClasses
 
                         request.Headers.Add("Authorization", "Basic " + authInformation);
                     }
-                    else if (authentication.AuthenticationType == AuthenticationTypes.Plain)
+                    // The credentials answer the server's challenge (Digest as the EnOcean gateway asks).
+                    else if (authentication.AuthenticationType == AuthenticationTypes.Plain || authentication.AuthenticationType == AuthenticationTypes.Digest)
                     {
                         request.Credentials = new System.Net.NetworkCredential(authentication.User, authentication.Password);
                     }

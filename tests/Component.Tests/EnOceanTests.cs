@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using NUnit.Framework;
+using Sydefen.ComponentProvider.Components.EnOcean;
+using Sydefen.Definitions.EnOcean;
+using Sydefen.Definitions.EnOcean.DigitalConcepts;
+
+namespace Component.Tests
+{
+    /// <summary>
+    /// The EnOcean component as the runtime drives it, against a Digital Concepts gateway peer on
+    /// loopback HTTP: the connection check (system information), a telegram of the gateway's
+    /// stream sent on the function's data point, and a command sent as the device's new state.
+    /// </summary>
+    [TestFixture]
+    public class EnOceanTests
+    {
+        private static FunctionGroup Group(string direction, string key)
+        {
+            FunctionGroup group = new FunctionGroup { direction = direction };
+            group.functions.Add(new Function { key = key });
+            return group;
+        }
+
+        [Test]
+        public void TelegramOfTheGatewayIsSentAndACommandSetsTheDeviceState()
+        {
+            using (HttpPeer gateway = new HttpPeer((method, path, body) =>
+            {
+                if (path == "/system/info")
+                {
+                    return HttpPeer.Answer(200, "{\"header\":{\"httpStatus\":200,\"content\":\"systemInfo\"},\"systemInfo\":{\"version\":\"2.0\"}}");
+                }
+                if (path == "/devices/stream")
+                {
+                    return HttpPeer.Answer(200, "{\"header\":{\"httpStatus\":200,\"content\":\"telegram\"},\"telegram\":{\"deviceId\":\"0181A2B3\",\"functions\":[{\"key\":\"temperature\",\"value\":21.5}]}}\n");
+                }
+                if (method == "PUT" && path == "/devices/0181A2B3/state")
+                {
+                    return HttpPeer.Answer(200, "{\"header\":{\"httpStatus\":200,\"content\":\"state\"}}");
+                }
+                return HttpPeer.Answer(404, "");
+            }))
+            {
+                EnOceanDevice device = new EnOceanDevice { ID = 1, Name = "sensor", EnOceanDeviceId = "0181A2B3", Eep = "A5-38-08" };
+                device.FunctionGroups.Add(Group("from", "temperature"));
+                device.FunctionGroups.Add(Group("to", "switch"));
+                EnOceanDeviceList devices = new EnOceanDeviceList();
+                devices.AddCandidate(device);
+
+                RecordingFacade facade = new RecordingFacade();
+                ManualResetEvent temperatureSent = new ManualResetEvent(false);
+                ManualResetEvent commandAnswered = new ManualResetEvent(false);
+                facade.ValueSent += (name, value) =>
+                {
+                    if (name == "sensor#FunctionGroup 1#temperature") temperatureSent.Set();
+                    if (name == "SpSendResults") commandAnswered.Set();
+                };
+                EnOceanComponent enocean = ComponentRun.Start(new EnOceanComponent(), facade, configure: c =>
+                {
+                    ComponentRun.Set(c, "Connection", new ConnectionConfig { Driver = Driver.DigitalConcepts, DigitalConceptsServer = "127.0.0.1", DigitalConceptsPort = gateway.Port, DigitalConceptsTimeout = 10000 });
+                    ComponentRun.Set(c, "Devices", devices);
+                    ComponentRun.Set(c, "PropertyDriverOnOff", true);
+                });
+                try
+                {
+                    enocean.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(temperatureSent.WaitOne(30000), Is.True, "temperature sent");
+                    Assert.That(facade.SentOn("sensor#FunctionGroup 1#temperature")[0], Is.EqualTo(21.5));
+                    Assert.That(facade.SentOn("SpConnectionState"), Does.Contain(true));
+
+                    ComponentRun.Receive(enocean, "sensor#FunctionGroup 2#switch", true);
+
+                    Assert.That(commandAnswered.WaitOne(30000), Is.True, "command answered");
+                    Assert.That(gateway.Requests, Does.Contain("PUT /devices/0181A2B3/state {\"state\":{\"functions\":[{\"key\":\"switch\",\"value\":\"1\"}]}}"));
+                }
+                finally
+                {
+                    ComponentRun.Stop(enocean);
+                }
+            }
+        }
+    }
+}
