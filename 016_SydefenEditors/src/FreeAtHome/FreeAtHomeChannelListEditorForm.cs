@@ -1158,13 +1158,13 @@ namespace Sydefen.Editors.FreeAtHome
                 string error = "";
 
                 // On any failure the wait form is closed before the message box is shown.
-                if (FreeAtHomeWrapper.Init(false, ref info, ref error))
+                if (FreeAtHomeWrapper.Init(false, out info, out error))
                 {
                     string sXml = null;
                     FreeAtHomeStructureImporter.Structure.Structure structure = null;
                     HttpStatusCode hsc = new HttpStatusCode();
 
-                    if (FreeAtHomeWrapper.GetStructure(ref sXml, ref structure, ref error, ref hsc))
+                    if (FreeAtHomeWrapper.GetStructure(out sXml, out structure, out error, out hsc))
                     {
                         FreeAtHomeChannelList ssel = new FreeAtHomeChannelList();
 
