@@ -615,3 +615,5 @@ namespace Sydefen.Component.Definitions.Communication.Callback { }
 
 // Imported by the Casambi component, nothing used from it.
 namespace Sydefen.Resources.Resx { }
+// Imported by the EnOcean trimmer (helper devices2), nothing used from it.
+namespace Sydefen.Component.Definitions.Component { }
