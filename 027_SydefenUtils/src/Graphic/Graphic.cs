@@ -782,10 +782,10 @@ namespace Sydefen.Utils.Graphic
         }
  
         /// <summary>
-        /// Maps a serialization version (ushort) to its brush converter; Register replaces any
-        /// converter already held for that version.
+        /// Maps a serialization version (ushort) to its brush converter, the first format's from the
+        /// start; Register replaces any converter already held for that version.
         /// </summary>
-        private static Hashtable _BinaryConverter = new Hashtable();
+        private static Hashtable _BinaryConverter = new Hashtable { { ACTUAL_BINARY_SERIALIZATION_VERSION, new BinarySydefenBrushConverterV1() } };
 
         static public void Clear()
         {

@@ -5,6 +5,7 @@ namespace Sydefen.ComponentUtils.GardenaNew.WebSocketResponse
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
 
+#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.2.cs, which is built with this file
     public partial class WebSocketResponse
     {
         [JsonProperty("data")]
@@ -23,6 +24,7 @@ namespace Sydefen.ComponentUtils.GardenaNew.WebSocketResponse
         public Attributes Attributes { get; set; }
     }
 
+#endif
     public partial class Attributes
     {
         /// <summary>
@@ -31,18 +33,22 @@ namespace Sydefen.ComponentUtils.GardenaNew.WebSocketResponse
         [JsonProperty("validUntil")]
         public string ValidUntil { get; set; }
 
+#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.2.cs, which is built with this file
         /// <summary>
         /// Websocket address to connect to for live updates of the location.
         /// </summary>
         [JsonProperty("url")]
         public string Url { get; set; }
+#endif
 
         [JsonProperty("connectorSessionId")]
         public string ConnectorSessionId { get; set; }
     }
 
+#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.2.cs, which is built with this file
     public partial class WebSocketResponse
     {
         public static WebSocketResponse FromJson(string json) => JsonConvert.DeserializeObject<WebSocketResponse>(json, Converter.Settings);
     }
+#endif
 }

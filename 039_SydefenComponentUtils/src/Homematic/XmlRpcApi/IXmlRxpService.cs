@@ -7,7 +7,7 @@ namespace Sydefen.ComponentUtils.Homematic.XmlRpcApi
     /// The remote side calls these methods. The strings in XmlRpcMethod must match what it sends
     /// exactly, including lowercase listDevices and readdedDevice.
     /// </summary>
-    public interface IXmlRxpService
+    public partial interface IXmlRxpService
     {
         [XmlRpcMethod("system.listMethods")]
         string[] ListMethods(string interfaceId);

@@ -102,10 +102,12 @@ namespace Sydefen.ComponentUtils.Homematic.XmlRpcApi
         }
     }
 
-    public interface IXmlRxpService
+    public partial interface IXmlRxpService
     {
+#if REPEATED_DEFINITIONS // declared with their XML-RPC method names in IXmlRxpService.cs, which is built with this file
         string[] ListMethods(string interfaceId);
         string[] Multicall(XmlRpcStruct[] input);
+#endif
     }
 
     /// <summary>
