@@ -88,9 +88,9 @@ namespace Sydefen.ComponentProvider.Components.Modbus
         /// <summary>
         /// RTU or ASCII.
         /// </summary>
-        public ModbusModesAll _Property_Mode
+        public ModbusSerialModes _Property_Mode
         {
-            get { return (ModbusModesAll)GetValue("Mode"); }
+            get { return (ModbusSerialModes)GetValue("Mode"); }
             set { SetValue("Mode", value); }
         }
 
@@ -168,7 +168,7 @@ namespace Sydefen.ComponentProvider.Components.Modbus
             AddProperty("BaudRate", typeof(BaudRates), (ushort)PropertyFlags.None, BaudRates.Baud19200);
             AddProperty("Parity", typeof(ModbusParity), (ushort)PropertyFlags.None, ModbusParity.Even);
             AddProperty("StopBits", typeof(ModbusStopBits), (ushort)PropertyFlags.None, ModbusStopBits.One);
-            AddProperty("Mode", typeof(ModbusModesAll), (ushort)PropertyFlags.None, ModbusModesAll.RTU);
+            AddProperty("Mode", typeof(ModbusSerialModes), (ushort)PropertyFlags.None, ModbusSerialModes.RTU);
             AddProperty("TimeOut", typeof(int), (ushort)PropertyFlags.None, 1000);
             AddProperty("AutoUpdateDelay", typeof(int), (ushort)PropertyFlags.None, 1);
             AddProperty("AutoUpdateAutoStart", typeof(bool), (ushort)PropertyFlags.None, true);
@@ -597,7 +597,7 @@ namespace Sydefen.ComponentProvider.Components.Modbus
             return new Connection
             {
                 ConnectionType = ConnectionTypes.Serial,
-                SerialMode = _Property_Mode == ModbusModesAll.ASCII ? ModbusModesAll.ASCII : ModbusModesAll.RTU,
+                SerialMode = _Property_Mode == ModbusSerialModes.ASCII ? ModbusModesAll.ASCII : ModbusModesAll.RTU,
                 Serial_ComPort = _Property_ComPort,
                 Serial_BaudRate = _Property_BaudRate,
                 Serial_Parity = _Property_Parity == ModbusParity.None ? Parity.None : _Property_Parity == ModbusParity.Odd ? Parity.Odd : Parity.Even,
