@@ -61,6 +61,8 @@ namespace Component.Tests
                 {
                     casambi.SendValuesAfterAllComponentsAreTurnedOn();
                     Assert.That(status.WaitOne(60000), Is.True, "unit state sent");
+                    Assert.That(() => new[] { Unit + "#SpNameSuffixDimLevel", Unit + "#SpNameSuffixIsOn", Unit + "#SpNameSuffixOnline", "Home (net1)#SpNameSuffixDimLevel" }
+                        .All(name => facade.SentOn(name).Any()), Is.True.After(60000, 50), "unit and network values sent");
                     Assert.That(facade.SentOn(Unit + "#SpNameSuffixStatus"), Is.EqualTo(new object[] { "ok" }));
                     Assert.That(Convert.ToInt32(facade.SentOn(Unit + "#SpNameSuffixDimLevel").Single()), Is.EqualTo(75));
                     Assert.That(facade.SentOn(Unit + "#SpNameSuffixIsOn").Single(), Is.EqualTo(true));
