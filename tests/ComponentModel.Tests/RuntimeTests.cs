@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using NUnit.Framework;
 using Sydefen.Component.Definitions;
@@ -6,6 +7,7 @@ using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentModel.Facade;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.Definitions.IDs;
+using Sydefen.Utils.Database;
 
 namespace ComponentModel.Tests
 {
@@ -122,6 +124,28 @@ namespace ComponentModel.Tests
 
             Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
             Assert.That(((IDataConfigAccess)cmf.GetComponent(luaID)).ConfigValuesLoad("ProcessingDelay"), Is.EqualTo(250));
+        }
+
+        [Test]
+        public void ComponentKeepingRecordsIsConnectedToItsOwnDatabaseWhenTheSolutionIsLoaded()
+        {
+            ComponentModelFacade cmf = ComponentModelFacade.Singleton;
+            string sSolutionFile = TestSolution.Create(_Folder);
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+            PPCID pbxID = cmf.AddNewComponentConglomerate(TestSolution.Page, TestSolution.Register(new PBXTypeInfo()));
+            Assert.That(cmf.SavePage(_Folder, TestSolution.Page, null), Is.True);
+            cmf.UnloadSolution(false);
+
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+            string sIdentifier = ((IDataStoreAccess)cmf.GetComponent(pbxID)).GetDataStoreIdentifier();
+            cmf.UnloadSolution(false);
+
+            string[] stores = Directory.GetFiles(_Folder, sIdentifier + ".*", SearchOption.AllDirectories);
+            Assert.That(stores.Length, Is.EqualTo(1), "the component's database file");
+            SQLiteDatabaseAccess db = new SQLiteDatabaseAccess();
+            db.InitializeConnectionToDatabase(stores[0], new List<KeyValuePair<string, string>>());
+            Assert.That(db.TableExists("PbxUserTable"), Is.True, "the table the component made in it");
+            db.DisposeDatabaseConnection();
         }
     }
 }

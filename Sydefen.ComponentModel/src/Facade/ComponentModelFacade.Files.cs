@@ -393,6 +393,7 @@ namespace Sydefen.ComponentModel.Facade
                         {
                             Call(component, "DisconnectFromRTConfigDataStore", configAccess.DisconnectFromRTConfigDataStore);
                         }
+                        CloseDataStore(component);
                         Call(component, "Dispose", component.Dispose);
                     }
                     foreach (SydefenComponentViewModel vm in page.PageViewModel.ViewModels.Values)

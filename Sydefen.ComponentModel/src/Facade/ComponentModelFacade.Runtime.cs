@@ -10,6 +10,9 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Info;
 using Sydefen.Layer.Communication.Facade;
+using Sydefen.Utils.Database;
+using Sydefen.Utils.Files;
+using Sydefen.Utils.Paths;
 
 namespace Sydefen.ComponentModel.Facade
 {
@@ -20,6 +23,7 @@ namespace Sydefen.ComponentModel.Facade
     {
         #region Attributes
         private readonly Dictionary<string, Assembly> _Assemblies = new Dictionary<string, Assembly>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<SydefenComponent, IDatabaseAccess> _DataStores = new Dictionary<SydefenComponent, IDatabaseAccess>();
         private bool _Running;
         private bool _SimulationOn;
         private PPCID _RunningProject;
@@ -307,7 +311,7 @@ namespace Sydefen.ComponentModel.Facade
         /// <summary>
         /// Hands a component what the runtime gives it: ID, name, number, the nets, the way to
         /// its views, the store of its runtime values and, where it keeps configuration values,
-        /// the runtime configuration store.
+        /// the runtime configuration store; where it keeps records, its own database.
         /// </summary>
         private void SetUpComponent(SydefenProject project, SydefenComponent component, ComponentInfo ci)
         {
@@ -322,12 +326,48 @@ namespace Sydefen.ComponentModel.Facade
             {
                 Call(component, "ConnectToRTConfigDataStore", () => configAccess.ConnectToRTConfigDataStore(project.ConfigDbAccess));
             }
+            IDataStoreAccess storeAccess = component as IDataStoreAccess;
+            if (storeAccess != null && project.ConfigDbAccess != null)
+            {
+                Call(component, "ConnectToDataStore", () => storeAccess.ConnectToDataStore(OpenDataStore(project, component, storeAccess)));
+            }
             SydefenVisibleComponent visible = component as SydefenVisibleComponent;
             if (visible != null)
             {
                 visible.ViewCommunication = _ViewCommunication;
                 visible.MakroContainerAutoID = ci.MakroContainerAutoID;
             }
+        }
+
+        /// <summary>
+        /// Opens the component's own database (named by its data store identifier, in the
+        /// project's database folder); it is closed when the component is unloaded.
+        /// </summary>
+        private IDatabaseAccess OpenDataStore(SydefenProject project, SydefenComponent component, IDataStoreAccess storeAccess)
+        {
+            SQLiteDatabaseAccess db = new SQLiteDatabaseAccess();
+            db.InitializeConnectionToDatabase(Path.Combine(Path.Combine(project.ProjectPath, PathNameGenerator.GetProjectDBPathName()),
+                FileNameGenerator.GetDatabaseFileName(storeAccess.GetDataStoreIdentifier())), new List<KeyValuePair<string, string>>());
+            lock (_DataStores)
+            {
+                _DataStores[component] = db;
+            }
+            return db;
+        }
+
+        private void CloseDataStore(SydefenComponent component)
+        {
+            IDatabaseAccess db;
+            lock (_DataStores)
+            {
+                if (!_DataStores.TryGetValue(component, out db))
+                {
+                    return;
+                }
+                _DataStores.Remove(component);
+            }
+            Call(component, "DisconnectFromDataStore", ((IDataStoreAccess)component).DisconnectFromDataStore);
+            db.DisposeDatabaseConnection();
         }
 
         private static void SetUpViewModel(SydefenComponentViewModel vm, ComponentInfo ci)
