@@ -535,6 +535,24 @@ namespace Sydefen.Resources.DataPackets { }
 // Imported by the Rapix connection info creator (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
 
+// Imported by the Voxnet component (helper visuals), nothing used from them.
+namespace Sydefen.Component.Definitions.Runlevel { }
+namespace Sydefen.Component.Definitions.Module { }
+namespace Sydefen.Component.Definitions.ItemRelated { }
+namespace Sydefen.Component.Definitions.Datapoint { }
+namespace Sydefen.Component.Definitions.ControlDefinition { }
+namespace Sydefen.ComponentModel.Extensions { }
+namespace Sydefen.Utils.Random { }
+
+// Imported by the Veldaza component and its trimmer, nothing used from them.
+namespace Sydefen.Properties { }
+namespace Sydefen.Utils.LogViewer { }
+namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
+// Imported by the FrogBlue component (helper devices2), nothing used from them.
+namespace Sydefen.Component.Definitions.Communication.ComponentInfo { }
+namespace Sydefen.Component.Definitions.Communication.ComponentInfo.Visu { }
+namespace Sydefen.Definitions.Info.Shutter { }
+namespace Sydefen.Definitions.DataPoint.CommandCollection { }
 // Imported by the digitalSTROM component (helper cloud), nothing used from them.
 namespace DigitalStrom { }
 namespace Sydefen.Communication.HTTP { }

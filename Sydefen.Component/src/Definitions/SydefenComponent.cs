@@ -109,6 +109,16 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of a property given to AddProperty as the Rapix component names them: eExclusive
+        /// marks a list the component alone owns (its channels).
+        /// </summary>
+        public enum CompPropAttribute : ushort
+        {
+            None = 0,
+            eExclusive = 0x1000
+        }
+
+        /// <summary>
         /// Kind of a property given to AddProperty (the macro panel's names).
         /// </summary>
         public enum PROPERTY_TYPE : ushort
@@ -183,6 +193,13 @@ namespace Sydefen.Component.Definitions
             /// A setting of the component (the CMS component's name), as PropertyType.Config.
             /// </summary>
             public const ushort ConfigProperty = PropertyType.Config;
+
+            /// <summary>
+            /// The FrogBlue component's names: a property that is saved (as every property is) and
+            /// one kept from the property grid (as Constants.ConfigAttributes.Hidden).
+            /// </summary>
+            public const ushort Save = PropertyType.Config;
+            public const ushort NotBrowsable = (ushort)Constants.ConfigAttributes.Hidden;
         }
 
         /// <summary>
@@ -220,6 +237,14 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort browsable = PropertyType.Config;
             public const ushort hidden = (ushort)Constants.ConfigAttributes.Hidden;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the Veldaza component's name): a single setting.
+        /// </summary>
+        public static class ePropertyTypes
+        {
+            public const ushort One = PropertyType.Config;
         }
 
         /// <summary>
