@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml.Serialization;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
@@ -35,6 +36,29 @@ namespace Sydefen.Definitions.DigitalStrom
         /// </summary>
         [XmlIgnore]
         public Dictionary<long, string> Groups { get; set; } = new Dictionary<long, string>();
+
+        /// <summary>
+        /// The groups as a saved project holds them, "number;name" each (the XmlSerializer writes
+        /// no dictionary).
+        /// </summary>
+        [XmlArray("Groups")]
+        public string[] GroupEntries
+        {
+            get { return Groups.Select(g => g.Key + ";" + g.Value).ToArray(); }
+            set
+            {
+                Groups = new Dictionary<long, string>();
+                foreach (string entry in value ?? new string[0])
+                {
+                    long number;
+                    int index = entry.IndexOf(';');
+                    if (index > 0 && long.TryParse(entry.Substring(0, index), out number))
+                    {
+                        Groups[number] = entry.Substring(index + 1);
+                    }
+                }
+            }
+        }
 
         public int NoOfSensors { get; set; }
 
