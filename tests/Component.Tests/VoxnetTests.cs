@@ -8,12 +8,14 @@ namespace Component.Tests
     /// <summary>
     /// The Voxnet audio component as the runtime drives it, against an audio server peer on
     /// loopback TCP: the server's volume slider of a room arrives on the room's volume point, and a
-    /// volume written to that point goes to the server as the room's command.
+    /// volume written to that point goes to the server as the room's command; a room entry whose
+    /// icon is the red power symbol reports the amplifier off.
     /// </summary>
     [TestFixture]
     public class VoxnetTests
     {
         private const string RoomVolume = "RoomAmplifier#Kitchen#SpNameSuffixVolumeSet";
+        private const string RoomOnOff = "RoomAmplifier#Kitchen#SpNameSuffixRoomAmplifierOnOff";
 
         [Test]
         public void RoomVolumeComesFromTheServerAndGoesBack()
@@ -28,11 +30,13 @@ namespace Component.Tests
                 Semaphore initDone = new Semaphore(0, 100);
                 Semaphore cleanedUp = new Semaphore(0, 100);
                 Semaphore volumeSent = new Semaphore(0, 100);
+                Semaphore onOffSent = new Semaphore(0, 100);
                 facade.ValueSent += (name, value) =>
                 {
                     if (name == "Debug" && "Init ok.".Equals(value)) initDone.Release();
                     if (name == "Debug" && "Clean up done.".Equals(value)) cleanedUp.Release();
                     if (name == RoomVolume) volumeSent.Release();
+                    if (name == RoomOnOff) onOffSent.Release();
                 };
 
                 VoxnetResourceItemList items = new VoxnetResourceItemList();
@@ -56,6 +60,10 @@ namespace Component.Tests
                     server.Send("{\"window\":\"2\",\"opcode\":\"slider\",\"action\":\"#R1:x:volume\",\"min\":\"0\",\"max\":\"100\",\"pos\":\"42\",\"unit\":\"%\"}\r\n");
                     Assert.That(volumeSent.WaitOne(20000), Is.True, "room volume sent");
                     Assert.That(facade.SentOn(RoomVolume)[0], Is.EqualTo(42));
+
+                    server.Send("{\"window\":\"1\",\"opcode\":\"action\",\"action\":\"#M7:menu:room:#R1\",\"text\":\"Kitchen\",\"icon\":\"power_red.png\"}\r\n");
+                    Assert.That(onOffSent.WaitOne(20000), Is.True, "amplifier state sent");
+                    Assert.That(facade.SentOn(RoomOnOff)[0], Is.EqualTo(false));
 
                     ComponentRun.Receive(voxnet, RoomVolume, (byte)30);
                     int deadline = System.Environment.TickCount + 20000;
