@@ -534,6 +534,32 @@ namespace Sydefen.Resources.DataPackets { }
 
 // Imported by the Rapix connection info creator (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
+// Imported by the BACnet client and server components (helper buses2).
+namespace Sydefen.Component.Definitions.Json { }
+namespace Sydefen.Component.Definitions.Json.JsonNode { }
+namespace Sydefen.Component.Definitions.Json.UIPoint { }
+namespace Sydefen.Component.Definitions.UIPoint { }
+namespace Sydefen.Component.Definitions.Templates { }
+namespace Sydefen.Component.Definitions.Result { }
+namespace Sydefen.Component.Definitions.Hub { }
+namespace Sydefen.Component.Definitions.Export.Enumerations { }
+namespace Sydefen.Component.Definitions.Communication.Endpoint { }
+namespace Sydefen.Component.Definitions.DataPacket { }
+namespace Sydefen.Component.Definitions.CommandPackets.BacNetClientCommands { }
+namespace Sydefen.Component.Definitions.Attributes.Validation { }
+namespace Sydefen.Component.Definitions.Enumerations.BacNetClient { }
+namespace Sydefen.Component.PropertyWrappers { }
+namespace Sydefen.Component.PropertyWrappers.Container { }
+namespace Sydefen.ComponentUtils.Helper.Text { }
+namespace Sydefen.ComponentUtils.HostedServices { }
+namespace Sydefen.Utils.NodeCalculator { }
+namespace Sydefen.Utils.Exports { }
+namespace System.IO.BACnet.Base { }
+namespace Sydefen.Layer.Communication.BacNetClient { }
+namespace Sydefen.Layer.Communication.Definitions.BacNetClient { }
+namespace Sydefen.DataPackets.BacNetClient { }
+namespace Sydefen.Definitions.BACnetDatabase { }
+namespace Sydefen.Definitions.BacNet.Codec { }
 
 // Imported by the Voxnet component (helper visuals), nothing used from them.
 namespace Sydefen.Component.Definitions.Runlevel { }
@@ -546,7 +572,7 @@ namespace Sydefen.Utils.Random { }
 // Imported by the PBX component (helper visuals), nothing used from it.
 namespace Sydefen.ComponentProvider.ViewModelInvisible.PBX { }
 
-// Imported by the Veldaza component and its trimmer, nothing used from them.
+// Imported by the Veldaza and ProCyteza components and the trimmer, nothing used from them.
 namespace Sydefen.Properties { }
 namespace Sydefen.Utils.LogViewer { }
 namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
@@ -555,3 +581,39 @@ namespace Sydefen.Component.Definitions.Communication.ComponentInfo { }
 namespace Sydefen.Component.Definitions.Communication.ComponentInfo.Visu { }
 namespace Sydefen.Definitions.Info.Shutter { }
 namespace Sydefen.Definitions.DataPoint.CommandCollection { }
+
+// Imported by the digitalSTROM component (helper cloud), nothing used from them.
+namespace DigitalStrom { }
+namespace Sydefen.Communication.HTTP { }
+namespace Sydefen.Communication.TCP { }
+namespace Sydefen.Component.Communication.Facade.Digitalstrom { }
+namespace Sydefen.Component.Communication.Facade.PowerUsageDevices { }
+namespace Sydefen.Component.Definitions.Canvas { }
+namespace Sydefen.Component.Definitions.Canvas.Factory { }
+namespace Sydefen.Component.Definitions.Communication.Channel { }
+namespace Sydefen.Component.Definitions.Communication.Interface { }
+namespace Sydefen.Component.Definitions.Communication.SharedPropHandling { }
+namespace Sydefen.Component.Definitions.ComponentInformation { }
+namespace Sydefen.Component.Definitions.ComponentManager { }
+namespace Sydefen.Component.Definitions.DeviceState { }
+namespace Sydefen.ComponentUtils.DigitalStrom.Definitions.DigitalStromApi.JSON.SystemStates { }
+namespace Sydefen.ComponentUtils.Logging { }
+namespace Sydefen.DataPackets.DigitalStrom.Commands { }
+namespace Sydefen.Ressources { }
+namespace Sydefen.Ressources.LangRes { }
+namespace Sydefen.Utils.Canvas.Canvas { }
+namespace Sydefen.Utils.ConfigDbChangeHandler { }
+namespace Sydefen.Utils.DiversesFactory { }
+namespace Sydefen.Utils.Interface { }
+// The digitalSTROM component imports the members of these classes statically and uses none of them.
+namespace Sydefen.Definitions { internal static class CleanupConst { } }
+namespace Sydefen.Definitions { internal static class PermissionConst { internal static class Root { internal static class Innenwelt { } } } }
+namespace Sydefen.Definitions.Observer { internal static class PropertyValueChangedMessage { } }
+namespace Sydefen.Component.Definitions.Communication.DataPacket { internal static class SimpleDataPacket { } }
+namespace Sydefen.Utils.Info { internal static class DeviceInfoAccess { } }
+namespace Sydefen.Component.Definitions.Communication.Callback { }
+
+// Imported by the Casambi component, nothing used from it.
+namespace Sydefen.Resources.Resx { }
+// Imported by the EnOcean trimmer (helper devices2), nothing used from it.
+namespace Sydefen.Component.Definitions.Component { }

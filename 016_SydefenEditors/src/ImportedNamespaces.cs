@@ -62,3 +62,8 @@ namespace Sydefen.Tools.EntityCounter.Definitions { internal static class Namesp
 namespace Sydefen.ComponentUtils.DataModelling.TypeDatabase { internal static class NamespaceMarker { } }
 // Imported by the Rapix operating properties editor; nothing of it is used.
 namespace Sydefen.ProgressBar { }
+
+// Imported by the digitalSTROM editors (helper cloud), nothing used from it.
+namespace Sydefen.UI.EditorControls { internal static class NamespaceMarker { } }
+// Imported by the ProCyteza editors, nothing used from it.
+namespace Sydefen.UI.Forms { }
