@@ -30,9 +30,7 @@ using Sydefen.ComponentProvider.Descriptions.MJpegDecoder;
 using Sydefen.ComponentProvider.Descriptions.PBX;
 #endif
 using Sydefen.ComponentProvider.Descriptions.PrayTimer;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PushNotificationSender;
-#endif
 using Sydefen.ComponentProvider.Descriptions.ServerChecker;
 using Sydefen.ComponentProvider.Descriptions.SnmpManager;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapReceiver;
@@ -236,7 +234,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("PushNotification_16.png"),
                 Images.GetImage("PushNotification_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new PushNotificationSenderComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -244,7 +241,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             PushNotificationSenderPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ using Sydefen.Definitions.Common;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions;
 using Sydefen.Definitions.PushNotificationSender;
+using Sydefen.ComponentUtils.PushNotificationSender.redOne;
 using Sydefen.Resources;
 using Sydefen.Utils.Sorting;
 using Sydefen.Utils;
