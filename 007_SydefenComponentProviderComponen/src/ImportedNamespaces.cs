@@ -540,3 +540,6 @@ namespace Sydefen.Properties { }
 namespace Sydefen.Utils.LogViewer { }
 namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
 namespace Sydefen.Component.Definitions.Communication.Callback { }
+// Imported by the push notification sender, nothing used from them.
+namespace Sydefen.DataPackets.TelegramFormat { }
+namespace Sydefen.Component.Definitions.Converter { }

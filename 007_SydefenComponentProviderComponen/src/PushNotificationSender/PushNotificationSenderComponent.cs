@@ -719,7 +719,7 @@ namespace Sydefen.ComponentProvider.Components.PushNotificationSender
                                                                                this.SPHandler_Value,
                                                                                _Property_Service.Service, newList,
                                                                                this._Property_Channels,
-                                                                               this.ComponentCommunicationFacade,
+                                                                               this.CommunicationFacade,
                                                                                oldService,
                                                                                newService);
             }

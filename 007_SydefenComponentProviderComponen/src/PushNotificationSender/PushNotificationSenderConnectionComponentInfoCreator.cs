@@ -1,5 +1,6 @@
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.PushNotificationSender;
+using Sydefen.ComponentUtils.PushNotificationSender.redOne;
 using Sydefen.Resources;
 using System;
 using System.Data;

@@ -8,6 +8,14 @@ namespace Sydefen.Utils.Formatting
     public class SydefenValueFormatter
     {
         /// <summary>
+        /// GetFormattedValue without a factor (1), as the push notification sender calls it.
+        /// </summary>
+        public static string GetFormattedValue(object Value, string FormatString)
+        {
+            return GetFormattedValue(Value, FormatString, 1.0);
+        }
+
+        /// <summary>
         /// A null Value returns FormatString as given, without substitution. Any exception is
         /// traced and null is returned.
         /// </summary>

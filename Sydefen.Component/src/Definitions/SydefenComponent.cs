@@ -228,6 +228,19 @@ namespace Sydefen.Component.Definitions
         }
 
         /// <summary>
+        /// Flags of AddProperty (the push notification sender's names): a saved setting, a list
+        /// whose entries become shared properties (as PropertyType.Addressable), an on/off switch.
+        /// </summary>
+        [Flags]
+        public enum ChannelPropertyTypes : ushort
+        {
+            CPT_None = PropertyType.Config,
+            CPT_Serializable = PropertyType.Config,
+            CPT_OnOffSwitch = PropertyType.Config,
+            CPT_CYTEZACollection = PropertyType.Addressable
+        }
+
+        /// <summary>
         /// Flags of AddProperty (the Veldaza component's name): a single setting.
         /// </summary>
         public static class ePropertyTypes
@@ -802,6 +815,14 @@ namespace Sydefen.Component.Definitions
         public virtual bool ShowInDataPointListWindow()
         {
             return false;
+        }
+
+        /// <summary>
+        /// Data sent by a view (the runtime delivers it to the component of the packet's ID);
+        /// a component that takes none ignores it.
+        /// </summary>
+        public virtual void DataReceivedFromViewModel(Sydefen.DataPackets.SydefenDataPacket value)
+        {
         }
 
         /// <summary>

@@ -211,7 +211,7 @@ namespace Sydefen.Component.Definitions
         /// <summary>
         /// Data sent by a view.
         /// </summary>
-        public virtual void DataReceivedFromViewModel(SydefenDataPacket value)
+        public override void DataReceivedFromViewModel(SydefenDataPacket value)
         {
             MouseOverTCDP mouseOver = value as MouseOverTCDP;
             if (mouseOver != null && _SpOutMouseOver != null && SharedProperties.GetSharedProperty(_SpOutMouseOver.SPID) != null)

@@ -59,7 +59,9 @@ namespace Sydefen.ComponentModel.Facade
                 SimpleTrace.Info("User action: " + packet.ToString());
                 return;
             }
-            SydefenVisibleComponent component = GetVisibleComponent(packet);
+            // Invisible components take data of a view too (the push notification sender's
+            // confirmations).
+            SydefenComponent component = packet != null ? GetComponent(packet.ID) : null;
             if (component != null)
             {
                 Deliver(() => component.DataReceivedFromViewModel(packet));

@@ -10,6 +10,11 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
         EventCallStarted,
         EventCallDone,
         EventCallRejected,
-        EventCallConfirmed
+        EventCallConfirmed,
+        // the push notification sender's names
+        CallStart = EventCallStarted,
+        CallDone = EventCallDone,
+        CallReject = EventCallRejected,
+        CallSign = EventCallConfirmed
     }
 }

@@ -96,6 +96,11 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
         /// <summary>
         /// NoInfoAvailable ends at 108 because of the jump to 99 above.
         /// </summary>
-        RESULT_NoInfoAvailable
+        RESULT_NoInfoAvailable,
+        // the push notification sender's names: aborted, source gone, done (sent), confirmed
+        Canceld = RESULT_Aborted,
+        SourceGone = RESULT_Gone,
+        Done = RESULT_Done,
+        OK = RESULT_SignOk
     }
 }
