@@ -62,3 +62,5 @@ namespace Sydefen.Tools.EntityCounter.Definitions { internal static class Namesp
 namespace Sydefen.ComponentUtils.DataModelling.TypeDatabase { internal static class NamespaceMarker { } }
 // Imported by the Rapix operating properties editor; nothing of it is used.
 namespace Sydefen.ProgressBar { }
+// Imported by the BACnet editors (helper buses2); nothing of it is used.
+namespace Sydefen.ComponentUtils.Utility { internal static class NamespaceMarker { } }

@@ -9,7 +9,6 @@ using Sydefen.Definitions.BacNetCommon;
 using Sydefen.Definitions.Serializables.BacNet;
 using Sydefen.Definitions.WPF.Editors;
 using Sydefen.Editors.BacNetCommon;
-using Sydefen.Editors.Components;
 using Sydefen.Utils.Settings;
 using System;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using Sydefen.Editors.Components;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Serializables.BacNet;
 using Sydefen.Utils.Settings;

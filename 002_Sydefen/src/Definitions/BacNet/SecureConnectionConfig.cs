@@ -17,5 +17,10 @@ namespace Sydefen.Definitions.BacNet
         public string CertificatefilePassword { get; set; } = string.Empty;
         public string HubOrCaCertificatefile { get; set; } = string.Empty;
         public bool VerifyRemoteCertificate { get; set; } = true;
+
+        public SecureConnectionConfig MemberwiseCopy()
+        {
+            return (SecureConnectionConfig)MemberwiseClone();
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace Sydefen.Definitions.BacNetCommon
     /// settings. BacnetMaxSegments holds the byte value of the library's BacnetMaxSegments.
     /// </summary>
     [Serializable]
-    public class BacNetCommunicationSettings
+    public class BacNetCommunicationSettings : ICloneable
     {
         public CommunicationType CommunicationType { get; set; } = CommunicationType.Ip;
         public string IPAddress { get; set; } = string.Empty;
@@ -24,5 +24,15 @@ namespace Sydefen.Definitions.BacNetCommon
         public int ProposedWindowSize { get; set; } = 10;
         public int BacnetMaxSegments { get; set; }
         public SecureConnectionConfig SecureConnectionConfig { get; set; } = new SecureConnectionConfig();
+
+        /// <summary>
+        /// A copy with a copy of the Secure Connect settings.
+        /// </summary>
+        public object Clone()
+        {
+            BacNetCommunicationSettings copy = (BacNetCommunicationSettings)MemberwiseClone();
+            copy.SecureConnectionConfig = (SecureConnectionConfig)SecureConnectionConfig.MemberwiseCopy();
+            return copy;
+        }
     }
 }

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using Sydefen.Definitions.BacNetClient;
 
-namespace Sydefen.ComponentProvider.Components.BacNetClient
+namespace Sydefen.Definitions.BacNetClient
 {
     /// <summary>
-    /// The run-time state of a device the BACnet client talks to: its configuration, its
+    /// The run-time state of a device the BACnet client talks to (the client component, and the
+    /// channel editor for the settings it applies to all channels of a device): its configuration, its
     /// channels by key, whether it answers and is subscribed or being polled, where it was
     /// found (BacnetDeviceObject: set by its I-Am) and how its values are read.
     /// </summary>
