@@ -340,9 +340,7 @@ namespace Sydefen.Editor.Tools
                 "BacNetClientComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_038_DESCRIPTION
             BacNetClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -201,6 +201,28 @@ namespace System.IO.BACnet
             return true;
         }
 
+        /// <summary>ReadPropertyMultiple of one object; an error of a property comes back as its value (a
+        /// BacnetError).</summary>
+        public bool ReadPropertyMultipleRequest(BacnetAddress adr, BacnetObjectId objectId, IList<BacnetPropertyReference> propertyIdAndArrayIndex, ref IList<BacnetReadAccessResult> values, byte invokeId = 0)
+        {
+            byte[] apdu = Request(adr, BacnetConfirmedServices.SERVICE_CONFIRMED_READ_PROP_MULTIPLE, b =>
+            {
+                ASN1.encode_context_object_id(b, 0, objectId.type, objectId.instance);
+                ASN1.encode_opening_tag(b, 1);
+                foreach (BacnetPropertyReference r in propertyIdAndArrayIndex)
+                {
+                    ASN1.encode_context_enumerated(b, 0, r.propertyIdentifier);
+                    if (r.propertyArrayIndex != uint.MaxValue)
+                        ASN1.encode_context_unsigned(b, 1, r.propertyArrayIndex);
+                }
+                ASN1.encode_closing_tag(b, 1);
+            });
+            if (!IsComplexAck(apdu))
+                return false;
+            values = Services.DecodeReadPropertyMultipleAck(apdu, 3);
+            return true;
+        }
+
         public bool WritePropertyRequest(BacnetAddress adr, BacnetObjectId objectId, BacnetPropertyIds propertyId, IEnumerable<BacnetValue> valueList, byte invokeId = 0)
         {
             byte[] apdu = Request(adr, BacnetConfirmedServices.SERVICE_CONFIRMED_WRITE_PROPERTY, b =>

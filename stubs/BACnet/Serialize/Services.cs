@@ -97,6 +97,46 @@ namespace System.IO.BACnet.Serialize
             return result;
         }
 
+        /// <summary>The results of a ReadPropertyMultiple acknowledgement: per object [0] id, [1] list of [2] property,
+        /// [3] optional index and [4] values or [5] error.</summary>
+        public static IList<BacnetReadAccessResult> DecodeReadPropertyMultipleAck(byte[] buffer, int pos)
+        {
+            List<BacnetReadAccessResult> result = new List<BacnetReadAccessResult>();
+            while (pos < buffer.Length && ASN1.decode_is_context_tag(buffer, pos, 0))
+            {
+                BacnetObjectId id = ContextObjectId(buffer, ref pos);
+                List<BacnetPropertyValue> values = new List<BacnetPropertyValue>();
+                pos++; // opening [1]
+                while (!ASN1.decode_is_closing_tag_number(buffer, pos, 1))
+                {
+                    BacnetPropertyValue pv = new BacnetPropertyValue { property = new BacnetPropertyReference(ContextUnsigned(buffer, ref pos), uint.MaxValue) };
+                    if (ASN1.decode_is_context_tag(buffer, pos, 3))
+                        pv.property.propertyArrayIndex = ContextUnsigned(buffer, ref pos);
+                    List<BacnetValue> list = new List<BacnetValue>();
+                    if (ASN1.decode_is_opening_tag_number(buffer, pos, 4))
+                    {
+                        pos++;
+                        pos += ASN1.decode_values_until_closing(buffer, pos, buffer.Length, 4, list);
+                        pos++;
+                    }
+                    else
+                    {
+                        pos++; // opening [5]
+                        pos += ASN1.decode_application_value(buffer, pos, buffer.Length, out BacnetValue errorClass);
+                        pos += ASN1.decode_application_value(buffer, pos, buffer.Length, out BacnetValue errorCode);
+                        pos++;
+                        list.Add(new BacnetValue(BacnetApplicationTags.BACNET_APPLICATION_TAG_ERROR,
+                            new BacnetError((BacnetErrorClasses)Convert.ToInt32(errorClass.Value), (BacnetErrorCodes)Convert.ToInt32(errorCode.Value))));
+                    }
+                    pv.value = list;
+                    values.Add(pv);
+                }
+                pos++; // closing [1]
+                result.Add(new BacnetReadAccessResult(id, values));
+            }
+            return result;
+        }
+
         public static void DecodeWriteProperty(byte[] buffer, int pos, out BacnetObjectId objectId, out BacnetPropertyValue value)
         {
             objectId = ContextObjectId(buffer, ref pos);

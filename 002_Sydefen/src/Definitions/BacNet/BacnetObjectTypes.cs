@@ -4,7 +4,7 @@ namespace Sydefen.Definitions.BacNet
     /// The BACnet object types (ASHRAE 135) by their numbers, as the gateway channels of the
     /// drivers name a BACnet object.
     /// </summary>
-    public enum BacnetObjectTypes : uint
+    public enum BacnetObjectTypes
     {
         OBJECT_ANALOG_INPUT = 0,
         OBJECT_ANALOG_OUTPUT = 1,
@@ -63,6 +63,66 @@ namespace Sydefen.Definitions.BacNet
         OBJECT_CHANNEL = 53,
         OBJECT_LIGHTING_OUTPUT = 54,
         OBJECT_LIGHTING_VALUE = 54,
-        OBJECT_PROPRIETARY_MIN = 128
+        OBJECT_PROPRIETARY_MIN = 128,
+
+        // The same types under the names the editors use (short, and with the BACNET_OBJECT_TYPE_ prefix).
+        ANALOG_INPUT = 0,
+        ANALOG_OUTPUT = 1,
+        ANALOG_VALUE = 2,
+        BACNET_OBJECT_TYPE_ACCESS_DOOR = 30,
+        BACNET_OBJECT_TYPE_ACCESS_POINT = 33,
+        BACNET_OBJECT_TYPE_ANALOG_INPUT = 0,
+        BACNET_OBJECT_TYPE_ANALOG_OUTPUT = 1,
+        BACNET_OBJECT_TYPE_ANALOG_VALUE = 2,
+        BACNET_OBJECT_TYPE_BINARY_INPUT = 3,
+        BACNET_OBJECT_TYPE_BINARY_OUTPUT = 4,
+        BACNET_OBJECT_TYPE_BINARY_VALUE = 5,
+        BACNET_OBJECT_TYPE_CHARACTERSTRING_VALUE = 40,
+        BACNET_OBJECT_TYPE_DATETIME_VALUE = 44,
+        BACNET_OBJECT_TYPE_DEVICE = 8,
+        BACNET_OBJECT_TYPE_EVENT_ENROLLMENT = 9,
+        BACNET_OBJECT_TYPE_FILE = 10,
+        BACNET_OBJECT_TYPE_INTEGER_VALUE = 45,
+        BACNET_OBJECT_TYPE_LARGE_ANALOG_VALUE = 46,
+        BACNET_OBJECT_TYPE_MULTI_STATE_INPUT = 13,
+        BACNET_OBJECT_TYPE_MULTI_STATE_OUTPUT = 14,
+        BACNET_OBJECT_TYPE_MULTI_STATE_VALUE = 19,
+        BACNET_OBJECT_TYPE_OCTET_STRING_VALUE = 47,
+        BACNET_OBJECT_TYPE_POSITIVE_INTEGER_VALUE = 48,
+        BACNET_OBJECT_TYPE_PROPRIETARY_MIN = 128,
+        BACNET_OBJECT_TYPE_TRENDLOG = 20,
+        BINARY_INPUT = 3,
+        BINARY_OUTPUT = 4,
+        BINARY_VALUE = 5,
+        CHARACTERSTRING_VALUE = 40,
+        DATETIME_PATTERN_VALUE = 43,
+        DATETIME_VALUE = 44,
+        DATE_PATTERN_VALUE = 41,
+        DATE_VALUE = 42,
+        DEVICE = 8,
+        FILE = 10,
+        INTEGER_VALUE = 45,
+        LARGE_ANALOG_VALUE = 46,
+        LIGHTING_VALUE = 54,
+        MULTI_STATE_INPUT = 13,
+        MULTI_STATE_OUTPUT = 14,
+        MULTI_STATE_VALUE = 19,
+        NOTIFICATION_CLASS = 15,
+        OCTETSTRING_VALUE = 47,
+        POSITIVE_INTEGER_VALUE = 48,
+        SCHEDULE = 17,
+        TIME_PATTERN_VALUE = 49,
+        TIME_VALUE = 50,
+        TRENDLOG = 20,
+
+        // Kinds the EDE export names beyond the standard types: numbers of the proprietary range of their own
+        // (UNDEFINED is beyond the 10 bits of an object type, so no object has it).
+        BACNET_OBJECT_TYPE_ENVIRONMENT = 133,
+        BACNET_OBJECT_TYPE_NORMAL = 129,
+        BACNET_OBJECT_TYPE_NORMAL_GROUP = 130,
+        BACNET_OBJECT_TYPE_PROPRIETARY_MAX = 1023,
+        BACNET_OBJECT_TYPE_SECURITY_ZONE = 132,
+        BACNET_OBJECT_TYPE_SELECTOR_GROUP = 131,
+        BACNET_OBJECT_TYPE_UNDEFINED = 1024
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Sydefen.Definitions.BacNet;
 using Sydefen.Definitions.BacNetCommon;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.BacNetClient
@@ -18,6 +19,11 @@ namespace Sydefen.Definitions.BacNetClient
         public BacNetCommunicationSettings BacNetCommunicationSettings { get; set; } = new BacNetCommunicationSettings();
 
         public int DiscoverTimeoutS { get; set; } = 5;
+
+        /// <summary>
+        /// Names the channel editor refuses for new channels.
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
 
         [XmlIgnore]
         public Dictionary<BacnetObjectTypes, int> ObjectTypeIds { get; set; } = new Dictionary<BacnetObjectTypes, int>();
@@ -38,6 +44,7 @@ namespace Sydefen.Definitions.BacNetClient
                 copy.Add(key, (BacNetClientChannel)this[key].Clone());
             copy.BacNetCommunicationSettings = BacNetCommunicationSettings;
             copy.DiscoverTimeoutS = DiscoverTimeoutS;
+            copy.UnallowedNames = UnallowedNames;
             copy.ObjectTypeIds = ObjectTypeIds;
             copy.Units = Units;
             copy.MultiStateRepresentations = MultiStateRepresentations;

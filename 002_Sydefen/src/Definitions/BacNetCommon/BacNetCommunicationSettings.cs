@@ -21,7 +21,7 @@ namespace Sydefen.Definitions.BacNetCommon
         public string TcpInterfaceFriendlyName { get; set; } = string.Empty;
         public int Retries { get; set; } = 3;
         public int Timeout { get; set; } = 1000;
-        public int ProposedWindowSize { get; set; } = 10;
+        public byte ProposedWindowSize { get; set; } = 10;
         public int BacnetMaxSegments { get; set; }
         public SecureConnectionConfig SecureConnectionConfig { get; set; } = new SecureConnectionConfig();
 

@@ -6,7 +6,8 @@ namespace Sydefen.Definitions.BacNetServer
 {
     /// <summary>
     /// A channel of a BACnet server component: the object ObjectType / ObjectInstanceNumber it
-    /// serves under its object name.
+    /// serves under its object name, with what its EDE line tells (description, value range,
+    /// limits, settable, state texts, unit, whether a trend log stands beside it).
     /// </summary>
     [Serializable]
     public class BacNetServerChannel : SharedPropertyCandidateEntry
@@ -15,6 +16,15 @@ namespace Sydefen.Definitions.BacNetServer
         public BacnetObjectTypes ObjectType { get; set; }
         public uint ObjectInstanceNumber { get; set; }
         public string BacNetObjectName { get; set; } = string.Empty;
+        public string Description { get; set; } = string.Empty;
+        public float MinPresentValue { get; set; } = float.MinValue;
+        public float MaxPresentValue { get; set; } = float.MaxValue;
+        public float LowerLimit { get; set; } = float.MinValue;
+        public float UpperLimit { get; set; } = float.MaxValue;
+        public bool Setable { get; set; }
+        public int TextReferenceId { get; set; } = -1;
+        public int UnitCode { get; set; } = -1;
+        public bool TrendSupport { get; set; }
         #endregion Properties
 
         #region ISharedPropertyCandidate
@@ -25,6 +35,15 @@ namespace Sydefen.Definitions.BacNetServer
             ObjectType = other.ObjectType;
             ObjectInstanceNumber = other.ObjectInstanceNumber;
             BacNetObjectName = other.BacNetObjectName;
+            Description = other.Description;
+            MinPresentValue = other.MinPresentValue;
+            MaxPresentValue = other.MaxPresentValue;
+            LowerLimit = other.LowerLimit;
+            UpperLimit = other.UpperLimit;
+            Setable = other.Setable;
+            TextReferenceId = other.TextReferenceId;
+            UnitCode = other.UnitCode;
+            TrendSupport = other.TrendSupport;
         }
 
         public override Type GetTypeSending()
