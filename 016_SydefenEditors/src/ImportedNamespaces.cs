@@ -67,3 +67,5 @@ namespace Sydefen.ProgressBar { }
 namespace Sydefen.UI.EditorControls { internal static class NamespaceMarker { } }
 // Imported by the ProCyteza editors, nothing used from it.
 namespace Sydefen.UI.Forms { }
+// Imported by the BACnet editors (helper buses2); nothing of it is used.
+namespace Sydefen.ComponentUtils.Utility { internal static class NamespaceMarker { } }
