@@ -16,8 +16,8 @@ using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.Tesla;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
-using Sydefen.ComponentProvider.Descriptions.ZWave;
 #endif
+using Sydefen.ComponentProvider.Descriptions.ZWave;
 using Sydefen.ComponentProvider.Descriptions.Animator;
 using Sydefen.ComponentProvider.Descriptions.DenonHeos;
 using Sydefen.ComponentProvider.Descriptions.Voxnet;
@@ -501,14 +501,12 @@ namespace Sydefen.Editor.Tools
         private static void RegisterZWave()
         {
             EditorItemsProvider.Singleton.RegisterIcon("ZWaveComponent", Images.GetImage("z-wave_16.png"), Images.GetImage("z-wave_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new ZWaveComponentPropertyDescriptions();
             // Initialise before reading the bag, as in every other registration.
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ZWaveComponent", descriptions.GetPropertyDescriptionBag());
 
             ZWavePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
     }

@@ -44,7 +44,7 @@ namespace Component.Tests
             RecordingFacade facade = new RecordingFacade();
             Semaphore status = new Semaphore(0, 100);
             const string Unit = "Home (net1)#Lamp (7)";
-            facade.ValueSent += (name, value) => { if (name == Unit + "#SpNameSuffixStatus") status.Release(); };
+            facade.ValueSent += (name, value) => { if (name == Unit + "#SpNameSuffixDimLevel") status.Release(); };
             using (new ComponentUtils.Tests.HttpPeer("http://127.0.0.1:" + port + "/", api))
             {
                 CasambiComponent casambi = ComponentRun.Start(new CasambiComponent(), facade, configure: c =>

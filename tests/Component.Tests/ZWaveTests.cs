@@ -49,7 +49,7 @@ namespace Component.Tests
             };
             RecordingFacade facade = new RecordingFacade();
             Semaphore value = new Semaphore(0, 100);
-            facade.ValueSent += (name, sent) => { if (name == "Kitchen light#SpSuffixDeviceValue") value.Release(); };
+            facade.ValueSent += (name, sent) => { if (name == "Kitchen light#Property#power") value.Release(); };
             using (ComponentUtils.Tests.HttpPeer peer = new ComponentUtils.Tests.HttpPeer("http://127.0.0.1:" + port + "/", homeCenter))
             {
                 ZWaveComponent zwave = ComponentRun.Start(new ZWaveComponent(), facade, configure: c =>

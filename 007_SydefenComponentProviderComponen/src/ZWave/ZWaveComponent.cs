@@ -138,6 +138,18 @@ namespace Sydefen.ComponentProvider.Components.ZWave
             ZWaveSceneList scenes = new ZWaveSceneList();
             ZWaveScenesSharedPropertyCandidateListTrimmer.Trim(GetID, SharedProperties, driver, SPHandler_SceneStart, SPHandler_SceneStop, _Property_Scenes, scenes, ComponentCommunicationFacade.Singleton);
             _Property_Scenes = scenes;
+            ShareConnection();
+        }
+
+        /// <summary>
+        /// The lists carry the connection, so that their editors can read the Home Center.
+        /// </summary>
+        private void ShareConnection()
+        {
+            _Property_Devices.Connection = _Property_Connection;
+            _Property_Rooms.Connection = _Property_Connection;
+            _Property_Scenes.Connection = _Property_Connection;
+            _Property_Sections.Connection = _Property_Connection;
         }
 
         /// <summary>
@@ -160,10 +172,16 @@ namespace Sydefen.ComponentProvider.Components.ZWave
                     case "Scenes":
                         ZWaveScenesSharedPropertyCandidateListTrimmer.Trim(GetID, SharedProperties, driver, SPHandler_SceneStart, SPHandler_SceneStop, (ZWaveSceneList)value, _Property_Scenes, ComponentCommunicationFacade.Singleton);
                         return true;
+                    case "Sections":
+                        ZWaveSectionList sections = (ZWaveSectionList)value;
+                        sections.Connection = _Property_Connection;
+                        _Property_Sections = sections;
+                        return true;
                     case "Connection":
                         ConnectionConfig connection = (ConnectionConfig)value;
                         ZWaveDriverSharedPropertyCandidateListTrimmer.Trim(GetID, SharedProperties, driver, connection.Driver, ComponentCommunicationFacade.Singleton);
                         _Property_Connection = connection;
+                        ShareConnection();
                         return true;
                 }
             }

@@ -661,7 +661,7 @@ namespace Sydefen.Editors.ZWave
 				// The import only runs when both Init and GetDevices succeed; if either fails, the
 				// list and the tree stay unchanged.
 				if (wrapper.Init(-1, -1, out errorMessage, out errorDetails, out statusCode) &&
-					wrapper.GetDevices(ref devList, ref rawResponse, ref errorMessage, ref errorDetails, ref statusCode)) {
+					wrapper.GetDevices(out devList, out errorDetails, out rawResponse, out errorMessage, out statusCode)) {
 
 					foreach (Sydefen.Utils.ZWave.FibaroHomeCenter.FibaroJsonDevice tmp in devList.devices) {
 						bool alreadyInEntries = false;

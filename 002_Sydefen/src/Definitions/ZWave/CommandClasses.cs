@@ -12,10 +12,14 @@ namespace Sydefen.Definitions.ZWave
     [Serializable]
     public enum CommandClasses
     {
-        SceneActivation = 0x2B,
         Meter = 0x32,
         BasicWindowCovering = 0x50,
         CentralScene = 0x5B,
+
+        /// <summary>
+        /// The editor's name of the scene controller's class (its buttons).
+        /// </summary>
+        SceneActivation = CentralScene,
         Alarm = 0x71,
         Battery = 0x80,
         WakeUp = 0x84,

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Sydefen.Definitions.ZWave
 {
@@ -42,6 +43,15 @@ namespace Sydefen.Definitions.ZWave
         public static string GetSceneSpName(ZWaveScene scene, string suffix)
         {
             return "Scene#" + scene.Name + "#" + suffix;
+        }
+    
+        /// <summary>
+        /// A property of a device as the Home Center gives it; null where it has none.
+        /// </summary>
+        public static object GetPropertyValue(Dictionary<string, object> properties, string name)
+        {
+            object value;
+            return properties != null && properties.TryGetValue(name, out value) ? value : null;
         }
     }
 }

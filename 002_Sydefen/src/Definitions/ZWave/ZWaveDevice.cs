@@ -25,6 +25,11 @@ namespace Sydefen.Definitions.ZWave
 
         public int ZWaveDeviceId { get; set; }
 
+        /// <summary>
+        /// The id of the device's parent device on the Home Center.
+        /// </summary>
+        public int ZWaveParentId { get; set; }
+
         public int ZWaveAssociatedRoomId { get; set; }
 
         public int NumberOfSubChannels { get; set; }
@@ -34,7 +39,7 @@ namespace Sydefen.Definitions.ZWave
         /// <summary>
         /// The gateway's interfaces of the device (e.g. "zwave", "battery", "power").
         /// </summary>
-        public List<string> FibaroInterfaces { get; set; } = new List<string>();
+        public List<string> FibaroInterfaceList { get; set; } = new List<string>();
 
         /// <summary>
         /// The gateway's actions of the device by name, with their number of arguments.
@@ -66,6 +71,7 @@ namespace Sydefen.Definitions.ZWave
 
         public List<string> FibaroProperties { get; set; } = new List<string>();
 
+        // The editor shows the lists as text, entries separated by ';' (action names hold commas).
         public string GetActionsAsCsv()
         {
             return string.Join(";", FibaroActions.Select(a => a.Key + "=" + a.Value));
@@ -73,7 +79,96 @@ namespace Sydefen.Definitions.ZWave
 
         public string GetInterfacesAsCsv()
         {
-            return string.Join(";", CommandClassList.Select(c => ((int)c).ToString()).Concat(FibaroProperties));
+            return string.Join(";", FibaroInterfaceList);
+        }
+
+        public string GetPropertiesAsCsv()
+        {
+            return string.Join(";", FibaroProperties);
+        }
+
+        public string GetCommandClassesAsCsv()
+        {
+            return string.Join(";", CommandClassList.Select(c => ((int)c).ToString()));
+        }
+
+        public Dictionary<string, int> GetActionsFromCsv(string csv)
+        {
+            Dictionary<string, int> actions = new Dictionary<string, int>();
+            foreach (string entry in Split(csv))
+            {
+                int at = entry.LastIndexOf('=');
+                int count;
+                if (at > 0 && int.TryParse(entry.Substring(at + 1), out count))
+                {
+                    actions[entry.Substring(0, at)] = count;
+                }
+            }
+            return actions;
+        }
+
+        public List<string> GetInterfaceListFromCsv(string csv)
+        {
+            return Split(csv);
+        }
+
+        public List<string> GetPropertiesFromCsv(string csv)
+        {
+            return Split(csv);
+        }
+
+        public List<CommandClasses> GetCommandClassesFromCsv(string csv)
+        {
+            List<CommandClasses> classes = new List<CommandClasses>();
+            foreach (string entry in Split(csv))
+            {
+                int number;
+                if (int.TryParse(entry, out number))
+                {
+                    classes.Add((CommandClasses)number);
+                }
+            }
+            return classes;
+        }
+
+        /// <summary>
+        /// The command classes the Home Center's interfaces of the device stand for (no file lists
+        /// them; these are the interface names the Home Center reports): any Z-Wave device has
+        /// its version, "battery", "zwaveWakeup", "power", "energy", "zwaveAlarm" (alarm sensor),
+        /// "fibaroAlarmArm" (arming), "fibaroBreached", "tamper", and "zwaveSceneActivation" or
+        /// "zwaveCentralScene" (scene controller buttons).
+        /// </summary>
+        public List<CommandClasses> GetCommandClassesFromFibaroInterfaces()
+        {
+            List<CommandClasses> classes = new List<CommandClasses>();
+            foreach (string face in FibaroInterfaceList)
+            {
+                CommandClasses? found = null;
+                switch (face)
+                {
+                    case "zwave": found = CommandClasses.Version; break;
+                    case "battery": found = CommandClasses.Battery; break;
+                    case "zwaveWakeup": found = CommandClasses.WakeUp; break;
+                    case "power": found = CommandClasses.Meter; break;
+                    case "energy": found = CommandClasses.MeterEnergy; break;
+                    case "zwaveAlarm": found = CommandClasses.SensorAlarm; break;
+                    case "fibaroAlarmArm": found = CommandClasses.SensorAlarmArmControl; break;
+                    case "fibaroBreached": found = CommandClasses.BasicWindowCovering; break;
+                    case "tamper": found = CommandClasses.Alarm; break;
+                    case "zwaveSceneActivation":
+                    case "zwaveCentralScene": found = CommandClasses.CentralScene; break;
+                }
+                if (found.HasValue && !classes.Contains(found.Value))
+                {
+                    classes.Add(found.Value);
+                }
+            }
+            return classes;
+        }
+
+        private static List<string> Split(string csv)
+        {
+            return (csv ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).ToList();
         }
 
         public override object GetIdentifier()
@@ -94,10 +189,11 @@ namespace Sydefen.Definitions.ZWave
             ParentId = other.ParentId;
             HierarchicalName = other.HierarchicalName;
             ZWaveDeviceId = other.ZWaveDeviceId;
+            ZWaveParentId = other.ZWaveParentId;
             ZWaveAssociatedRoomId = other.ZWaveAssociatedRoomId;
             NumberOfSubChannels = other.NumberOfSubChannels;
             CommandClassList = new List<CommandClasses>(other.CommandClassList);
-            FibaroInterfaces = new List<string>(other.FibaroInterfaces);
+            FibaroInterfaceList = new List<string>(other.FibaroInterfaceList);
             FibaroActions = new Dictionary<string, int>(other.FibaroActions);
             FibaroProperties = new List<string>(other.FibaroProperties);
         }
