@@ -17,7 +17,8 @@ namespace Component.Tests
     /// The OCPP component (the local controller, central system side) as the runtime drives it,
     /// with a charge point the test plays over a WebSocket: the station's boot notification is
     /// accepted, the component marks the station connected and, while the connector charges, the
-    /// power of its meter values reaches the connector's shared property.
+    /// power of its meter values reaches the connector's shared property; a station that is not
+    /// configured is listed as unknown and marks no station connected.
     /// </summary>
     [TestFixture]
     public class OCPPComponentTests
@@ -47,44 +48,12 @@ namespace Component.Tests
             };
 
             TempConfigStore store = new TempConfigStore();
-            OCPPComponent ocpp = ComponentRun.Start(new OCPPComponent(), facade, configure: c =>
-            {
-                c.ConnectToRTConfigDataStore(store.Manager);
-                OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-4711", NumberOfConenctors = 1, SupportsTriggerMessage = false };
-                c._Property_Channels.Add(station.GetIdentifier().ToString(), station);
-                c._Property_Connection = new ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 };
-                c._Property_EnableMailer = false;
-                c._Property_GeneratePlots = false;
-                c._Property_ClearProfilesOnInit = false;
-                c._Property_InitializeStations = false;
-            });
-            ClientWebSocket socket = new ClientWebSocket();
+            OCPPComponent ocpp = Start(port, facade, store);
+            ClientWebSocket socket = null;
             CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
             try
             {
-                // Switching the driver on starts the controller on a task. (The start after all
-                // components are on publishes the calendar's outputs first, whose WPF colours
-                // Mono cannot load.)
-                ComponentRun.Receive(ocpp, "Sp_DriverOnOff", true);
-                socket.Options.AddSubProtocol("ocpp1.6");
-                Uri uri = new Uri("ws://127.0.0.1:" + port + "/ocpp/CP-4711");
-                Exception lastError = null;
-                for (int attempt = 0; attempt < 60 && socket.State != WebSocketState.Open; attempt++)
-                {
-                    try
-                    {
-                        socket.ConnectAsync(uri, stop.Token).Wait(TimeoutMs);
-                    }
-                    catch (AggregateException e)
-                    {
-                        lastError = e.InnerException;
-                        socket.Dispose();
-                        socket = new ClientWebSocket();
-                        socket.Options.AddSubProtocol("ocpp1.6");
-                        Thread.Sleep(500);
-                    }
-                }
-                Assert.That(socket.State, Is.EqualTo(WebSocketState.Open), "the station could not connect: " + lastError);
+                socket = Connect(port, "CP-4711", stop.Token);
 
                 // The station answers whatever the central system asks, and hands on the answers
                 // to its own calls.
@@ -127,11 +96,97 @@ namespace Component.Tests
             finally
             {
                 stop.Cancel();
-                socket.Abort();
-                socket.Dispose();
+                socket?.Abort();
+                socket?.Dispose();
                 ComponentRun.Stop(ocpp);
                 store.Dispose();
             }
+        }
+
+        [Test]
+        public void AStationThatIsNotConfiguredIsListedAsUnknown()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            RecordingFacade facade = new RecordingFacade();
+            ManualResetEventSlim listed = new ManualResetEventSlim();
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == "UnknownStations" && value is string && ((string)value).Contains("CP-0815"))
+                    listed.Set();
+            };
+            TempConfigStore store = new TempConfigStore();
+            OCPPComponent ocpp = Start(port, facade, store);
+            ClientWebSocket socket = null;
+            CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+            try
+            {
+                socket = Connect(port, "CP-0815", stop.Token);
+                Assert.That(listed.Wait(TimeoutMs), Is.True, "the station was not listed as unknown");
+                Assert.That(facade.SentOn(Sydefen.Definitions.OCPP.HelperFunctions.GetSpNameFromChannelName("Garage", "SpNameSuffixConnected")), Has.No.Member(true));
+            }
+            finally
+            {
+                stop.Cancel();
+                socket?.Abort();
+                socket?.Dispose();
+                ComponentRun.Stop(ocpp);
+                store.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The component with the station "Garage" (CP-4711, one connector) listening on the port,
+        /// started as the runtime starts it.
+        /// </summary>
+        private static OCPPComponent Start(int port, RecordingFacade facade, TempConfigStore store)
+        {
+            OCPPComponent ocpp = ComponentRun.Start(new OCPPComponent(), facade, configure: c =>
+            {
+                c.ConnectToRTConfigDataStore(store.Manager);
+                OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-4711", NumberOfConenctors = 1, SupportsTriggerMessage = false };
+                c._Property_Channels.Add(station.GetIdentifier().ToString(), station);
+                c._Property_Connection = new ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 };
+                c._Property_EnableMailer = false;
+                c._Property_GeneratePlots = false;
+                c._Property_ClearProfilesOnInit = false;
+                c._Property_InitializeStations = false;
+            });
+            // Switching the driver on starts the controller on a task. (The start after all
+            // components are on publishes the calendar's outputs first, whose WPF colours Mono
+            // cannot load.)
+            ComponentRun.Receive(ocpp, "Sp_DriverOnOff", true);
+            return ocpp;
+        }
+
+        /// <summary>
+        /// Connects as the station, trying again while the controller is not listening yet.
+        /// </summary>
+        private static ClientWebSocket Connect(int port, string stationId, CancellationToken token)
+        {
+            Uri uri = new Uri("ws://127.0.0.1:" + port + "/ocpp/" + stationId);
+            Exception lastError = null;
+            for (int attempt = 0; attempt < 60; attempt++)
+            {
+                ClientWebSocket socket = new ClientWebSocket();
+                socket.Options.AddSubProtocol("ocpp1.6");
+                try
+                {
+                    if (socket.ConnectAsync(uri, token).Wait(TimeoutMs) && socket.State == WebSocketState.Open)
+                        return socket;
+                }
+                catch (AggregateException e)
+                {
+                    lastError = e.InnerException;
+                }
+                socket.Dispose();
+                Thread.Sleep(500);
+            }
+            Assert.Fail("the station could not connect: " + lastError);
+            return null;
         }
 
         private static JArray Await(BlockingCollection<JArray> results, string id)
