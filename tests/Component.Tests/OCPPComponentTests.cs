@@ -68,25 +68,18 @@ namespace Component.Tests
                 // Meter values count only while the connector charges.
                 Send(socket, new JArray(2, "status-1", "StatusNotification", new JObject
                 {
-                    ["connectorId"] = 1, ["errorCode"] = "NoError", ["status"] = "Charging", ["info"] = null,
-                    ["timestamp"] = null, ["vendorId"] = null, ["vendorErrorCode"] = null,
+                    ["connectorId"] = 1, ["errorCode"] = "NoError", ["status"] = "Charging",
                 }), stop.Token);
                 Await(results, "status-1");
 
                 Send(socket, new JArray(2, "meter-1", "MeterValues", new JObject
                 {
                     ["connectorId"] = 1,
-                    ["transactionId"] = null,
                     ["meterValue"] = new JArray(new JObject
                     {
                         ["timestamp"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"),
-                        // The library's messages name every field of a sampled value (null where
-                        // it has none).
-                        ["sampledValue"] = new JArray(new JObject
-                        {
-                            ["value"] = "3680", ["context"] = "Sample.Periodic", ["format"] = "Raw", ["measurand"] = "Power.Active.Import",
-                            ["phase"] = null, ["location"] = "Outlet", ["unit"] = "W",
-                        }),
+                        // The optional fields (context, format, phase, location) are left out.
+                        ["sampledValue"] = new JArray(new JObject { ["value"] = "3680", ["measurand"] = "Power.Active.Import", ["unit"] = "W" }),
                     }),
                 }), stop.Token);
                 Await(results, "meter-1");

@@ -17,11 +17,11 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
     public class ChargingSchedule
     {
         /// <summary>Duration of the charging schedule in seconds. If the duration is left empty, the last period will continue indefinitely or until end of the transaction in case startSchedule is absent.</summary>
-        [JsonProperty("duration", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("duration", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public int? Duration { get; set; }
 
         /// <summary>Starting point of an absolute schedule. If absent the schedule will be relative to start of charging.</summary>
-        [JsonProperty("startSchedule", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("startSchedule", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public DateTimeOffset? StartSchedule { get; set; }
 
         /// <summary>The unit of measure Limit is expressed in.</summary>
@@ -30,7 +30,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         public ChargingScheduleChargingRateUnit ChargingRateUnit { get; set; }
 
         /// <summary>Minimum charging rate supported by the electric vehicle. The unit of measure is defined by the chargingRateUnit. This parameter is intended to be used by a local smart charging algorithm to optimize the power allocation for in the case a charging process is inefficient at lower charging rates. Accepts at most one digit fraction (e.g. 8.1)</summary>
-        [JsonProperty("minChargingRate", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("minChargingRate", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public double? MinChargingRate { get; set; }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         public double Limit { get; set; }
 
         /// <summary>The number of phases that can be used for charging. If a number of phases is needed, numberPhases=3 will be assumed unless another number is given.</summary>
-        [JsonProperty("numberPhases", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("numberPhases", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public int? NumberPhases { get; set; }
     }
 }

@@ -26,7 +26,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         public bool Readonly { get; set; }
 
         /// <summary>Value of the configuration key.</summary>
-        [JsonProperty("value", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("value", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string Value { get; set; }
     }
 }

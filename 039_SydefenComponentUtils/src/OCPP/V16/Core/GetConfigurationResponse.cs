@@ -11,10 +11,10 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
     /// </summary>
     public class GetConfigurationResponse : ResponseBase<GetConfigurationRequest, GetConfigurationResponse>
     {
-        [JsonProperty("configurationKey", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("configurationKey", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public ICollection<ConfigurationKey> ConfigurationKey { get; set; }
 
-        [JsonProperty("unknownKey", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("unknownKey", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public ICollection<string> UnknownKey { get; set; }
 
         public GetConfigurationResponse (GetConfigurationRequest request, Result result) : base(request, result)

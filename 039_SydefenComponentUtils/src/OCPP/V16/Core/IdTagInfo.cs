@@ -15,11 +15,11 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
     public class IdTagInfo
     {
         /// <summary>Date and time after which idTag will be rejected. Accuracy: a day.</summary>
-        [JsonProperty("expiryDate", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("expiryDate", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public DateTime? ExpiryDate { get; set; }
 
         /// <summary>ParentIdTag.</summary>
-        [JsonProperty("parentIdTag", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("parentIdTag", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string ParentIdTag { get; set; }
         /// <summary>Current status.</summary>
         /// <example>"Accepted"</example>

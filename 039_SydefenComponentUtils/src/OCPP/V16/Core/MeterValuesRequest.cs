@@ -20,7 +20,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// <summary>
         /// A long is never null, so this key is always written, as 0 when unset.
         /// </summary>
-        [JsonProperty("transactionId", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("transactionId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public long TransactionId { get; set; }
 
         [JsonProperty("meterValue", Required = Required.Always)]

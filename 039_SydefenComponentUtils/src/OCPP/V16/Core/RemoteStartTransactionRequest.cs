@@ -7,7 +7,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// <summary>
         /// An int is never null, so connectorId is always written, as 0 when unset.
         /// </summary>
-        [JsonProperty("connectorId", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("connectorId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public int ConnectorId { get; set; }
 
         [JsonProperty("idTag", Required = Required.Always)]
@@ -16,7 +16,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// <summary>
         /// Left out when null.
         /// </summary>
-        [JsonProperty("chargingProfile", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("chargingProfile", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public ChargingProfile ChargingProfile { get; set; }
     }
 }

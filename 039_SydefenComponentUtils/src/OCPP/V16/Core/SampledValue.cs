@@ -25,32 +25,32 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         public string Value { get; set; }
         
         /// <summary>Type of detail value: start, end or sample. Default = "Sample.Periodic"</summary>
-        [JsonProperty("context", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("context", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
         public SampledValueContext Context { get; set; }
 
         /// <summary>Raw is an integer or decimal number. SignedData is a signed binary data block, encoded as hex data and represented as a string. Default = "Raw"</summary>
-        [JsonProperty("format", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("format", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
         public SampledValueFormat Format { get; set; }
 
         /// <summary>Type of measurement. Default = "Energy.Active.Import.Register"</summary>
-        [JsonProperty("measurand", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("measurand", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
         public SampledValueMeasurand Measurand { get; set; }
 
         /// <summary>Indicates how the measured value is to be interpreted. For instance between L1 and neutral (L1-N) Please note that not all values of phase are applicable to all Measurands. When phase is absent, the measured value is interpreted as an overall value.</summary>
-        [JsonProperty("phase", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("phase", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
         public SampledValuePhase? Phase { get; set; }
 
         /// <summary>Indicates where the measured value has been sampled. Default =  "Outlet"</summary>
-        [JsonProperty("location", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("location", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
         public SampledValueLocation Location { get; set; }
 
         /// <summary>Unit of the value. Default = "Wh" if the (default) measurand is an "Energy" type. This field SHALL NOT be present if the unit is dimensionless, e.g. for Measurand 'SoC'</summary>
-        [JsonProperty("unit", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("unit", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
         public SampledValueUnit Unit { get; set; }
     }

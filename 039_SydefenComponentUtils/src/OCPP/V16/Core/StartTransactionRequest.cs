@@ -20,7 +20,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// An int, so reservationId is always written, as 0 when unset. When reading, the key must
         /// be present.
         /// </summary>
-        [JsonProperty("reservationId", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("reservationId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public int ReservationId { get; set; }
 
         /// <summary>

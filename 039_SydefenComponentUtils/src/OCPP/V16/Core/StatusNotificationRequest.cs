@@ -15,7 +15,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         public StatusNotificationRequestErrorCode ErrorCode { get; set; }
 
         /// <example>"Blue wire faulty."</example>
-        [JsonProperty("info", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("info", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string Info { get; set; }
 
         [JsonProperty("status", Required = Required.Always)]
@@ -26,17 +26,17 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// Non-nullable, so NullValueHandling.Ignore never drops it. The timestamp is always
         /// written, as DateTimeOffset.MinValue when unset.
         /// </summary>
-        [JsonProperty("timestamp", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("timestamp", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public DateTimeOffset Timestamp { get; set; }
 
         /// <summary>
         /// vendorId and vendorErrorCode, like info, are left out when null. When reading, each key
         /// must still be present.
         /// </summary>
-        [JsonProperty("vendorId", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("vendorId", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string VendorId { get; set; }
 
-        [JsonProperty("vendorErrorCode", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("vendorErrorCode", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string VendorErrorCode { get; set; }
     }
 }

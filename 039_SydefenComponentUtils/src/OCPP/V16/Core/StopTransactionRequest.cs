@@ -16,7 +16,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
             this.TransactionData = new Collection<TransactionData>();
         }
 
-        [JsonProperty("idTag", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("idTag", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public string IdTag { get; set; }
 
         [JsonProperty("meterStop", Required = Required.Always)]
@@ -32,11 +32,11 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// A non-nullable enum, so the reason is always written by name, even when it was never
         /// set.
         /// </summary>
-        [JsonProperty("reason", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("reason", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
         public StopTransactionRequestReason Reason { get; set; }
 
-        [JsonProperty("transactionData", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("transactionData", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public ICollection<TransactionData> TransactionData { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// Left out when null, which is its starting value. Reading requires the key to be present,
         /// though it may be null.
         /// </summary>
-        [JsonProperty("idTagInfo", Required = Required.AllowNull, NullValueHandling = NullValueHandling.Ignore)]
+        [JsonProperty("idTagInfo", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         public IdTagInfo IdTagInfo { get; set; }
 
         public StopTransactionResponse(StopTransactionRequest request, Result result) : base(request, result)
