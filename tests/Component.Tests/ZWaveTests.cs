@@ -68,7 +68,6 @@ namespace Component.Tests
                 {
                     zwave.SendValuesAfterAllComponentsAreTurnedOn();
                     Assert.That(value.WaitOne(60000), Is.True, "device state sent");
-                    Assert.That(() => facade.SentOn("Kitchen light#Property#power").Any(), Is.True.After(60000, 50), "device property sent");
                     Assert.That(facade.SentOn("FibaroSPOutInfoSerial"), Is.EqualTo(new object[] { "HC2-012345" }));
                     Assert.That(facade.SentOn("Kitchen light#SpSuffixDeviceValue").First(), Is.EqualTo("true"));
                     Assert.That(facade.SentOn("Kitchen light#Property#power").First(), Is.EqualTo("12.5"));
