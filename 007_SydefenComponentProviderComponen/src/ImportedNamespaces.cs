@@ -620,3 +620,29 @@ namespace Sydefen.Component.Definitions.Component { }
 // Imported by the push notification sender, nothing used from them.
 namespace Sydefen.DataPackets.TelegramFormat { }
 namespace Sydefen.Component.Definitions.Converter { }
+// Imported by the BACnet server (helper buses2), nothing used from them.
+namespace Sydefen.Classes { }
+namespace Sydefen.Containers { }
+namespace Sydefen.DevicePortMapManagers.FullComponents { }
+namespace Sydefen.CYTEZA.Net { }
+namespace Sydefen.Layer.Communication.Definitions.PortMapping { }
+namespace Sydefen.Layer.Component.Definitions.Communication.PropertyMapping { }
+namespace Sydefen.NetworkConnectionManager { }
+namespace Sydefen.PropertyMapping { }
+namespace Sydefen.Resources.Excpetions { }
+namespace Sydefen.StorageServices { }
+namespace Sydefen.SystemManager.EventManager.Events { }
+namespace Sydefen.DataPackets.Facade { }
+namespace Ionic.Zlib { }
+namespace Sydefen.Component.Definitions.ConfigData { }
+namespace Sydefen.Helpers.BacNet { }
+namespace System.IO.BACnet.Extended { }
+namespace System.IO.BACnet.Base_Types { }
+namespace System.IO.BACnet.EventNotification { }
+namespace System.IO.BACnet.BACnetHelpers { }
+namespace System.IO.BACnet.EventArgs { }
+namespace System.IO.BACnet.GenericMapping { }
+namespace Sydefen.ComponentProvider.Components.BacNetServer.BacNetProperties.GeneralComponents { }
+namespace Sydefen.ComponentProvider.Components.BacNetServer.BacNetProperties.MetaComponents { }
+namespace Sydefen.Component.Definitions.ConfigData.Requests { }
+namespace System.IO.BACnet.Base_Types.BACnet_Array { }

@@ -12,7 +12,7 @@ using Sydefen.Definitions.BacNet;
 
 namespace System.IO.BACnet
 {
-    public class BacnetClient : IDisposable
+    public partial class BacnetClient : IDisposable
     {
         #region delegates
         public delegate void WhoIsHandler(BacnetClient sender, BacnetAddress adr, int low_limit, int high_limit);
@@ -558,6 +558,9 @@ namespace System.IO.BACnet
                 case BacnetUnconfirmedServices.SERVICE_UNCONFIRMED_EVENT_NOTIFICATION:
                     OnEventNotify?.Invoke(this, adr, 0, Services.DecodeEventNotification(apdu, pos), false);
                     break;
+                default:
+                    HandleDeviceUnconfirmed(adr, service, apdu, pos);
+                    break;
             }
         }
 
@@ -599,6 +602,8 @@ namespace System.IO.BACnet
                     OnEventNotify(this, adr, invokeId, Services.DecodeEventNotification(apdu, pos), true);
                     return;
             }
+            if (HandleDeviceRequest(adr, maxSegments, invokeId, service, apdu, pos))
+                return;
             // No handler: reject as an unrecognized service.
             EncodeBuffer b = new EncodeBuffer();
             b.Add(0x60);

@@ -18,6 +18,26 @@ namespace System.IO.BACnet
             EndPoint = endPoint;
         }
 
+        /// <summary>An address of the given kind: for IP the six octets address and port (big endian); the
+        /// network number (0: the local network) is not routed.</summary>
+        public BacnetAddress(BacnetAddressTypes type, ushort network, byte[] address)
+        {
+            if (type == BacnetAddressTypes.IP && address != null && address.Length == 6)
+                EndPoint = new IPEndPoint(new IPAddress(new[] { address[0], address[1], address[2], address[3] }), (address[4] << 8) | address[5]);
+        }
+
+        /// <summary>The address octets: for IP the four address octets and the port (big endian).</summary>
+        public byte[] adr
+        {
+            get
+            {
+                if (EndPoint == null)
+                    return new byte[0];
+                byte[] ip = EndPoint.Address.GetAddressBytes();
+                return new[] { ip[0], ip[1], ip[2], ip[3], (byte)(EndPoint.Port >> 8), (byte)EndPoint.Port };
+            }
+        }
+
         public override bool Equals(object obj) => obj is BacnetAddress other && Equals(EndPoint, other.EndPoint);
 
         public override int GetHashCode() => EndPoint?.GetHashCode() ?? 0;
@@ -108,6 +128,19 @@ namespace System.IO.BACnet
 
         public bool this[int index] => index < Bits.Count && Bits[index];
 
+        /// <summary>The bits as octets, bit 0 in the lowest bit of the first octet.</summary>
+        public byte[] value
+        {
+            get
+            {
+                byte[] octets = new byte[(Bits.Count + 7) / 8 + (Bits.Count == 0 ? 1 : 0)];
+                for (int i = 0; i < Bits.Count; i++)
+                    if (Bits[i])
+                        octets[i / 8] |= (byte)(1 << (i % 8));
+                return octets;
+            }
+        }
+
         public void SetBit(int index, bool value)
         {
             while (Bits.Count <= index)
@@ -134,6 +167,54 @@ namespace System.IO.BACnet
         }
 
         public override string ToString() => error_class + ": " + error_code;
+    }
+
+    /// <summary>A date as BACnet holds it: year since 1900, month, day and weekday (0xFF: any).</summary>
+    public struct BacnetDate
+    {
+        public byte year;
+        public byte month;
+        public byte day;
+        public byte wday;
+
+        public BacnetDate(byte year, byte month, byte day, byte wday = 0xFF)
+        {
+            this.year = year;
+            this.month = month;
+            this.day = day;
+            this.wday = wday;
+        }
+
+        public override string ToString() => (year == 0xFF ? "*" : (1900 + year).ToString()) + "-" + (month == 0xFF ? "*" : month.ToString("00")) + "-" + (day == 0xFF ? "*" : day.ToString("00"));
+    }
+
+    /// <summary>A range of dates (BACnetDateRange): start and end date.</summary>
+    public struct BacnetDateRange
+    {
+        public BacnetDate startDate;
+        public BacnetDate endDate;
+
+        public BacnetDateRange(BacnetDate start, BacnetDate end)
+        {
+            startDate = start;
+            endDate = end;
+        }
+
+        public override string ToString() => startDate + " - " + endDate;
+    }
+
+    /// <summary>An active COV subscription of a device (an element of Active_COV_Subscriptions).</summary>
+    public class BacnetCOVSubscription
+    {
+        public BacnetAddress Recipient;
+        public uint subscriptionProcessIdentifier;
+        public BacnetObjectId monitoredObjectIdentifier;
+        public BacnetPropertyReference monitoredProperty;
+        public bool IssueConfirmedNotifications;
+        public uint TimeRemaining;
+        public float COVIncrement;
+
+        public override string ToString() => Recipient + " " + subscriptionProcessIdentifier + " " + monitoredObjectIdentifier + " " + TimeRemaining;
     }
 
     /// <summary>A property and, where it is an array, the index (uint.MaxValue: the whole property).</summary>
@@ -185,10 +266,48 @@ namespace System.IO.BACnet
         }
     }
 
+    /// <summary>An object and the property values written to it (WritePropertyMultiple request).</summary>
+    public struct BacnetWriteAccessSpecification
+    {
+        public BacnetObjectId object_id;
+        public IList<BacnetPropertyValue> values_refs;
+
+        public BacnetWriteAccessSpecification(BacnetObjectId objectId, IList<BacnetPropertyValue> values)
+        {
+            object_id = objectId;
+            values_refs = values;
+        }
+    }
+
+    /// <summary>A recipient of a device's event notifications (BACnetDestination): on which days and between which
+    /// times, where, under which process identifier, confirmed or not, and for which transitions (bit 0
+    /// to-offnormal, 1 to-fault, 2 to-normal).</summary>
+    public class DeviceReportingRecipient
+    {
+        public BacnetBitString WeekofDay;
+        public DateTime fromTime;
+        public DateTime toTime;
+        public BacnetAddress adr;
+        public uint processIdentifier;
+        public bool Ack_Required;
+        public BacnetBitString evenType;
+
+        public DeviceReportingRecipient(BacnetBitString weekofDay, DateTime fromTime, DateTime toTime, BacnetAddress adr, uint processIdentifier, bool ackRequired, BacnetBitString evenType)
+        {
+            WeekofDay = weekofDay;
+            this.fromTime = fromTime;
+            this.toTime = toTime;
+            this.adr = adr;
+            this.processIdentifier = processIdentifier;
+            Ack_Required = ackRequired;
+            this.evenType = evenType;
+        }
+    }
+
     /// <summary>A time stamp of an event notification (time, sequence number or date and time).</summary>
     public struct BacnetGenericTime
     {
-        public byte Tag;
+        public BacnetTimestampTags Tag;
         public DateTime Time;
         public ushort Sequence;
     }
@@ -208,6 +327,28 @@ namespace System.IO.BACnet
         public bool ackRequired;
         public BacnetEventStates fromState;
         public BacnetEventStates toState;
+
+        public enum BacnetEventStates
+        {
+            EVENT_STATE_NORMAL = 0,
+            EVENT_STATE_FAULT = 1,
+            EVENT_STATE_OFFNORMAL = 2,
+            EVENT_STATE_HIGH_LIMIT = 3,
+            EVENT_STATE_LOW_LIMIT = 4
+        }
+
+        public enum BacnetNotifyTypes
+        {
+            NOTIFY_ALARM = 0,
+            NOTIFY_EVENT = 1,
+            NOTIFY_ACK_NOTIFICATION = 2
+        }
+
+        public enum BacnetEventTypes
+        {
+            EVENT_CHANGE_OF_VALUE = 2,
+            EVENT_OUT_OF_RANGE = 5
+        }
     }
 
     /// <summary>One record of a trend log: time stamp, kind and value.</summary>

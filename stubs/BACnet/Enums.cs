@@ -39,8 +39,10 @@ namespace System.IO.BACnet
         SERVICE_UNCONFIRMED_I_HAVE = 1,
         SERVICE_UNCONFIRMED_COV_NOTIFICATION = 2,
         SERVICE_UNCONFIRMED_EVENT_NOTIFICATION = 3,
+        SERVICE_UNCONFIRMED_TIME_SYNCHRONIZATION = 6,
         SERVICE_UNCONFIRMED_WHO_HAS = 7,
-        SERVICE_UNCONFIRMED_WHO_IS = 8
+        SERVICE_UNCONFIRMED_WHO_IS = 8,
+        SERVICE_UNCONFIRMED_UTC_TIME_SYNCHRONIZATION = 9
     }
 
     public enum BacnetErrorClasses
@@ -94,28 +96,6 @@ namespace System.IO.BACnet
         TAG_DATE_RANGE = 0
     }
 
-    public enum BacnetEventStates
-    {
-        EVENT_STATE_NORMAL = 0,
-        EVENT_STATE_FAULT = 1,
-        EVENT_STATE_OFFNORMAL = 2,
-        EVENT_STATE_HIGH_LIMIT = 3,
-        EVENT_STATE_LOW_LIMIT = 4
-    }
-
-    public enum BacnetNotifyTypes
-    {
-        NOTIFY_ALARM = 0,
-        NOTIFY_EVENT = 1,
-        NOTIFY_ACK_NOTIFICATION = 2
-    }
-
-    public enum BacnetEventTypes
-    {
-        EVENT_CHANGE_OF_VALUE = 2,
-        EVENT_OUT_OF_RANGE = 5
-    }
-
     public enum BacnetReinitializedStates
     {
         REINIT_COLDSTART = 0,
@@ -138,6 +118,40 @@ namespace System.IO.BACnet
         SERVICE_SUPPORTED_UNCONFIRMED_COV_NOTIFICATION = 28,
         SERVICE_SUPPORTED_WHO_HAS = 33,
         SERVICE_SUPPORTED_WHO_IS = 34
+    }
+
+    /// <summary>How ReadRange selects the records (by position, sequence number or time).</summary>
+    public enum BacnetReadRangeRequestTypes
+    {
+        RR_BY_POSITION = 1,
+        RR_BY_SEQUENCE = 2,
+        RR_BY_TIME = 4,
+        RR_READ_ALL = 8
+    }
+
+    /// <summary>The result flags of a ReadRange answer (a bit string of three bits).</summary>
+    [Flags]
+    public enum BacnetResultFlags
+    {
+        NONE = 0,
+        FIRST_ITEM = 1,
+        LAST_ITEM = 2,
+        MORE_ITEMS = 4
+    }
+
+    /// <summary>The choice of a BACnetTimeStamp.</summary>
+    public enum BacnetTimestampTags : byte
+    {
+        TIME_STAMP_TIME = 0,
+        TIME_STAMP_SEQUENCE = 1,
+        TIME_STAMP_DATETIME = 2
+    }
+
+    /// <summary>The kinds of a BACnet address.</summary>
+    public enum BacnetAddressTypes
+    {
+        None,
+        IP
     }
 
     /// <summary>How 039's object lists are ordered.</summary>

@@ -11,6 +11,7 @@ using System.ComponentModel;
 using Sydefen.Definitions.Advice.Triggerpoint;
 using Sydefen.Definitions.Info;
 using System.IO.BACnet.Storage;
+using Object = System.Object;
 using System.IO.BACnet.Base_Types.BACnet_Array;
 using Sydefen.Utils;
 using System.IO.BACnet.EventNotification;

@@ -29,11 +29,8 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 			bool result = true;
 			try
 			{
-				BacNetServerChannelSharedPropertyCandidateListTrimmer.Trim(delegate(string nameIdentifier)
-				{
-					return GetID(nameIdentifier);
-				}, base.SharedProperties, SPHandler_ValueChannelReceived, SPHandler_DatetimeTimeReceived, 
-					SPHandler_DatetimeDateReceived, SPHandler_PropertyReceived, _Property_Channels, newList, 
+				BacNetServerChannelSharedPropertyCandidateListTrimmer_Channels.Trim(GetID, base.SharedProperties, SPHandler_ValueChannelReceived, SPHandler_DatetimeTimeReceived, 
+					SPHandler_DatetimeDateReceived, newList, _Property_Channels, 
 					ComponentCommunicationFacade.Singleton);
 			}
 			catch (Exception e)

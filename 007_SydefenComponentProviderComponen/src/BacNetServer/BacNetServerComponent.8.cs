@@ -458,7 +458,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
                     }
                     else
                     {
-                        this.m_storage.ReadPropertyMultiple(p.objectIdentifier, p.propertyReferences, ref values);
+                        this.m_storage.ReadPropertyMultiple(p.objectIdentifier, p.propertyReferences, out values);
                     }
                     list.Add(new BacnetReadAccessResult(p.objectIdentifier, values));
                 }

@@ -16,7 +16,6 @@ using Sydefen.Definitions.NotificationServer;
 using System.Collections.Generic;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.BacNetServer;
-using Sydefen.Data;
 using Sydefen.Utils;
 using Sydefen.Component.Communication.Facade;
 using Sydefen.DataPackets.Facade;
@@ -316,7 +315,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
                 SimpleTrace.Info(message);
             }
         }
-        private void PrintRuntimeDebugMessage(string message, bool verboseOnly)
+        private void PrintRuntimeDebugMessage(string message, bool verboseOnly = false)
         {
             if (verboseOnly && !_DebugVerbose) return;
 

@@ -150,7 +150,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 
         #region Configuration
 
-        private ConfigDBManager.ConfigDbAccessManager _RTConfigValues = null;
+        private Sydefen.Utils.ConfigDBManager.ConfigDbAccessManager _RTConfigValues = null;
 
         #endregion Configuration
 

@@ -389,6 +389,12 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort None = 0;
             public const ushort IsDynamicComponent = 8;
+            public const ushort Unset = 0;
+
+            /// <summary>
+            /// The list is edited in the data configuration center too (the BACnet server's channels).
+            /// </summary>
+            public const ushort V2DataConfigurationCenterSupported = 0x40;
         }
 
         /// <summary>

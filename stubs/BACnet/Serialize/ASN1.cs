@@ -237,6 +237,8 @@ namespace System.IO.BACnet.Serialize
         public static void encode_context_signed(EncodeBuffer buffer, byte tagNumber, int value) => AddContents(buffer, tagNumber, true, SignedBytes(value));
         public static void encode_context_enumerated(EncodeBuffer buffer, byte tagNumber, uint value) => AddContents(buffer, tagNumber, true, UnsignedBytes(value));
         public static void encode_context_boolean(EncodeBuffer buffer, byte tagNumber, bool value) => AddContents(buffer, tagNumber, true, new[] { (byte)(value ? 1 : 0) });
+        public static void encode_context_real(EncodeBuffer buffer, byte tagNumber, float value) => AddContents(buffer, tagNumber, true, BigEndian(BitConverter.GetBytes(value)));
+        public static void encode_context_bitstring(EncodeBuffer buffer, byte tagNumber, BacnetBitString value) => AddContents(buffer, tagNumber, true, BitStringBytes(value));
         public static void encode_context_object_id(EncodeBuffer buffer, byte tagNumber, BacnetObjectTypes type, uint instance) =>
             AddContents(buffer, tagNumber, true, ObjectIdBytes(type, instance));
         public static void encode_context_character_string(EncodeBuffer buffer, byte tagNumber, string value)

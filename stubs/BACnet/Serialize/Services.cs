@@ -200,7 +200,7 @@ namespace System.IO.BACnet.Serialize
             // [3] time stamp: a choice of time [0], sequence number [1] or date and time [2].
             pos++;
             ASN1.decode_tag_number(buffer, pos, out byte choice);
-            d.timeStamp.Tag = choice;
+            d.timeStamp.Tag = (BacnetTimestampTags)choice;
             if (choice == 2)
             {
                 pos++;
@@ -221,7 +221,7 @@ namespace System.IO.BACnet.Serialize
             pos++; // closing [3]
             d.notificationClass = ContextUnsigned(buffer, ref pos);
             d.priority = (byte)ContextUnsigned(buffer, ref pos);
-            d.eventType = (BacnetEventTypes)ContextUnsigned(buffer, ref pos);
+            d.eventType = (BacnetEventNotificationData.BacnetEventTypes)ContextUnsigned(buffer, ref pos);
             if (ASN1.decode_is_context_tag(buffer, pos, 7))
             {
                 int len = ASN1.decode_tag_number_and_value(buffer, pos, out _, out uint lv);
@@ -229,13 +229,13 @@ namespace System.IO.BACnet.Serialize
                 d.messageText = (string)text.Value;
                 pos += len + (int)lv;
             }
-            d.notifyType = (BacnetNotifyTypes)ContextUnsigned(buffer, ref pos);
+            d.notifyType = (BacnetEventNotificationData.BacnetNotifyTypes)ContextUnsigned(buffer, ref pos);
             if (pos < buffer.Length && ASN1.decode_is_context_tag(buffer, pos, 9))
                 d.ackRequired = ContextUnsigned(buffer, ref pos) != 0;
             if (pos < buffer.Length && ASN1.decode_is_context_tag(buffer, pos, 10))
-                d.fromState = (BacnetEventStates)ContextUnsigned(buffer, ref pos);
+                d.fromState = (BacnetEventNotificationData.BacnetEventStates)ContextUnsigned(buffer, ref pos);
             if (pos < buffer.Length && ASN1.decode_is_context_tag(buffer, pos, 11))
-                d.toState = (BacnetEventStates)ContextUnsigned(buffer, ref pos);
+                d.toState = (BacnetEventNotificationData.BacnetEventStates)ContextUnsigned(buffer, ref pos);
             return d;
         }
 
@@ -307,6 +307,33 @@ namespace System.IO.BACnet.Serialize
             {
                 return -1;
             }
+        }
+
+        /// <summary>Encodes one BACnetLogRecord as DecodeLogRecord reads it: [0] date and time, [1] the datum under
+        /// the context tag of its kind, [2] the status flags when given.</summary>
+        public static void EncodeLogRecord(EncodeBuffer buffer, BacnetLogRecord record)
+        {
+            ASN1.encode_opening_tag(buffer, 0);
+            ASN1.encode_application_date(buffer, record.timestamp);
+            ASN1.encode_application_time(buffer, record.timestamp);
+            ASN1.encode_closing_tag(buffer, 0);
+            ASN1.encode_opening_tag(buffer, 1);
+            byte choice = (byte)record.type;
+            switch (record.type)
+            {
+                case BacnetTrendLogValueType.TL_TYPE_BOOL: ASN1.encode_context_unsigned(buffer, choice, Convert.ToBoolean(record.Value) ? 1u : 0u); break;
+                case BacnetTrendLogValueType.TL_TYPE_REAL:
+                case BacnetTrendLogValueType.TL_TYPE_DELTA: ASN1.encode_context_real(buffer, choice, Convert.ToSingle(record.Value)); break;
+                case BacnetTrendLogValueType.TL_TYPE_ENUM: ASN1.encode_context_enumerated(buffer, choice, Convert.ToUInt32(record.Value)); break;
+                case BacnetTrendLogValueType.TL_TYPE_UNSIGN: ASN1.encode_context_unsigned(buffer, choice, Convert.ToUInt32(record.Value)); break;
+                case BacnetTrendLogValueType.TL_TYPE_SIGN: ASN1.encode_context_signed(buffer, choice, Convert.ToInt32(record.Value)); break;
+                case BacnetTrendLogValueType.TL_TYPE_STATUS:
+                case BacnetTrendLogValueType.TL_TYPE_BITS: ASN1.encode_context_bitstring(buffer, choice, (BacnetBitString)record.Value); break;
+                default: ASN1.encode_tag(buffer, (byte)BacnetTrendLogValueType.TL_TYPE_NULL, true, 0); break;
+            }
+            ASN1.encode_closing_tag(buffer, 1);
+            if (record.statusFlags != null)
+                ASN1.encode_context_bitstring(buffer, 2, record.statusFlags);
         }
     }
 }

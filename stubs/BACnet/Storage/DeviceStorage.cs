@@ -66,8 +66,10 @@ namespace System.IO.BACnet.Storage
             return ErrorCodes.Good;
         }
 
-        public IList<BacnetValue> ReadPropertyValue(BacnetObjectId objectId, BacnetPropertyIds propertyId) =>
-            ReadProperty(objectId, propertyId, uint.MaxValue, out IList<BacnetValue> value) == ErrorCodes.Good ? value : null;
+        /// <summary>The first value of a property as a number (a file's size), -1 when it cannot be read.</summary>
+        public int ReadPropertyValue(BacnetObjectId objectId, BacnetPropertyIds propertyId) =>
+            ReadProperty(objectId, propertyId, uint.MaxValue, out IList<BacnetValue> value) == ErrorCodes.Good && value.Count > 0 && value[0].Value != null
+                ? Convert.ToInt32(value[0].Value) : -1;
 
         /// <summary>Reads the given properties; one that fails gets an error value.</summary>
         public void ReadPropertyMultiple(BacnetObjectId objectId, ICollection<BacnetPropertyReference> properties, out IList<BacnetPropertyValue> values)

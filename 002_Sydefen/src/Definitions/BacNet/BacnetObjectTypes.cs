@@ -123,6 +123,16 @@ namespace Sydefen.Definitions.BacNet
         BACNET_OBJECT_TYPE_PROPRIETARY_MAX = 1023,
         BACNET_OBJECT_TYPE_SECURITY_ZONE = 132,
         BACNET_OBJECT_TYPE_SELECTOR_GROUP = 131,
-        BACNET_OBJECT_TYPE_UNDEFINED = 1024
+        BACNET_OBJECT_TYPE_UNDEFINED = 1024,
+
+        // The names the BACnet server uses.
+        OBJECT_TREND_LOG = 20,
+        OBJECT_DATE = 42,
+        OBJECT_TIME = 50,
+        OBJECT_DATEPATTERN_VALUE = 41,
+        OBJECT_DATETIMEPATTERN_VALUE = 43,
+        OBJECT_TIMEPATTERN_VALUE = 49,
+        Notification_Class = 15,
+        Date_Time_Value = 44
     }
 }

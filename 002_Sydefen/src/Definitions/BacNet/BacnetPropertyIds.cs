@@ -23,6 +23,7 @@ namespace Sydefen.Definitions.BacNet
         PROP_LIST_OF_OBJECT_PROPERTY_REFERENCES = 54,
         PROP_LOCAL_DATE = 56,
         PROP_LOCAL_TIME = 57,
+        PROP_LOCATION = 58,
         PROP_LOW_LIMIT = 59,
         PROP_MAX_APDU_LENGTH_ACCEPTED = 62,
         PROP_MAX_PRES_VALUE = 65,

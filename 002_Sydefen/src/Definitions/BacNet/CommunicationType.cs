@@ -16,6 +16,10 @@ namespace Sydefen.Definitions.BacNet
         BACNET_MSTP = 1,
         BACNET_IP_SECURE = 2,
         SecureConnect = 2,
-        Secure = 2
+        Secure = 2,
+        BacNetIP = 0,
+        BacNetEthernet = 1,
+        BacnetSC = 2,
+        @internal = 0
     }
 }

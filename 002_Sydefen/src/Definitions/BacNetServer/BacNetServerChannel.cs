@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using Sydefen.Definitions.BacNet;
+using Sydefen.Definitions.Common;
+using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.BacNetServer
@@ -10,7 +13,7 @@ namespace Sydefen.Definitions.BacNetServer
     /// limits, settable, state texts, unit, whether a trend log stands beside it).
     /// </summary>
     [Serializable]
-    public class BacNetServerChannel : SharedPropertyCandidateEntry
+    public class BacNetServerChannel : GatewayChannelEntry
     {
         #region Properties
         public BacnetObjectTypes ObjectType { get; set; }
@@ -25,7 +28,64 @@ namespace Sydefen.Definitions.BacNetServer
         public int TextReferenceId { get; set; } = -1;
         public int UnitCode { get; set; } = -1;
         public bool TrendSupport { get; set; }
+        public Guid ID { get; set; } = Guid.NewGuid();
+        public bool IsSchedule { get; set; }
+        public float DefaultCovIncrement { get; set; }
+        public uint TrendLogSize { get; set; } = 1000;
+
+        /// <summary>
+        /// The name other drivers give this channel's value on their gateways.
+        /// </summary>
+        public string DriverGatewayReference { get; set; } = string.Empty;
         #endregion Properties
+
+        #region Runtime
+        [NonSerialized]
+        private List<KeyValuePair<DateTime, object>> _TrendLog;
+        [NonSerialized]
+        private Dictionary<string, double> _LastCovValues;
+
+        /// <summary>
+        /// The date part last received for a date-time object (its time part comes separately).
+        /// </summary>
+        [NonSerialized, System.Xml.Serialization.XmlIgnore]
+        public DataPointDateValue _LastDateValue;
+
+        [System.Xml.Serialization.XmlIgnore]
+        public bool UpperLimitExceeded { get; set; }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool LowerLimitExceeded { get; set; }
+        [System.Xml.Serialization.XmlIgnore]
+        public bool TrendLogStopWhenFull { get; set; }
+        [System.Xml.Serialization.XmlIgnore]
+        public uint TrendLogTotalRecordCount { get; set; }
+
+        /// <summary>
+        /// The records of the channel's trend log (time stamp, value).
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public List<KeyValuePair<DateTime, object>> TrendLog
+        {
+            get { return _TrendLog ?? (_TrendLog = new List<KeyValuePair<DateTime, object>>()); }
+        }
+
+        /// <summary>
+        /// Whether a COV subscriber (by its address) is to get the value: the first value, and then
+        /// a value that differs from the last one it got by at least the COV increment.
+        /// </summary>
+        public bool ValueChangedEnough(string receiver, double value, float covIncrement)
+        {
+            Dictionary<string, double> last = _LastCovValues ?? (_LastCovValues = new Dictionary<string, double>());
+            lock (last)
+            {
+                double old;
+                if (last.TryGetValue(receiver, out old) && Math.Abs(value - old) < covIncrement)
+                    return false;
+                last[receiver] = value;
+                return true;
+            }
+        }
+        #endregion Runtime
 
         #region ISharedPropertyCandidate
         public override void CopyFrom(ISharedPropertyCandidate isc)
@@ -44,6 +104,12 @@ namespace Sydefen.Definitions.BacNetServer
             TextReferenceId = other.TextReferenceId;
             UnitCode = other.UnitCode;
             TrendSupport = other.TrendSupport;
+            ID = other.ID;
+            IsSchedule = other.IsSchedule;
+            DefaultCovIncrement = other.DefaultCovIncrement;
+            TrendLogSize = other.TrendLogSize;
+            DriverGatewayReference = other.DriverGatewayReference;
+            CopyReferencesFrom(other);
         }
 
         public override Type GetTypeSending()
