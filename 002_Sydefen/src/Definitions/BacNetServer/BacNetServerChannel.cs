@@ -88,6 +88,14 @@ namespace Sydefen.Definitions.BacNetServer
         #endregion Runtime
 
         #region ISharedPropertyCandidate
+        /// <summary>
+        /// The channel's key in its list: its ID (the server maps a channel's name to it).
+        /// </summary>
+        public override object GetIdentifier()
+        {
+            return ID;
+        }
+
         public override void CopyFrom(ISharedPropertyCandidate isc)
         {
             BacNetServerChannel other = (BacNetServerChannel)isc;
