@@ -1,9 +1,7 @@
 using Sydefen.ComponentProvider.Descriptions;
 using Sydefen.ComponentProvider.Descriptions.AstroTimer;
 using Sydefen.ComponentProvider.Descriptions.BacNetClient;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.BacNetServer;
-#endif
 using Sydefen.ComponentProvider.Descriptions.BoseSoundTouch;
 #if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.CanBus;
@@ -344,13 +342,13 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("BACnet-Server_16.png"),
                 Images.GetImage("BACnet-Server_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new BacNetServerComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
                 "BacNetServerComponent",
                 descr.GetPropertyDescriptionBag());
 
+#if UNBUILT_016_EDITOR
             BacNetServerPropertyEditorInfos.InitPropertyEditorInfos();
 #endif
         }

@@ -64,7 +64,7 @@ namespace Component.Tests
             int serverPort = FreeUdpPort();
             BacNetServerChannel channel = new BacNetServerChannel
             {
-                Name = "Temp", ObjectType = BacnetObjectTypes.OBJECT_ANALOG_VALUE, ObjectInstanceNumber = 7, BacNetObjectName = "Temp"
+                ID = 1, Name = "Temp", ObjectType = BacnetObjectTypes.OBJECT_ANALOG_VALUE, ObjectInstanceNumber = 7, BacNetObjectName = "Temp"
             };
             BacNetServerChannelList channels = new BacNetServerChannelList();
             channels.Add(channel.ID.ToString(), channel);

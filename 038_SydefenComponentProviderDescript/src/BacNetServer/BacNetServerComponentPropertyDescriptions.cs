@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Sydefen.ComponentProvider.Descriptions.Properties;
 using Sydefen.Definitions.ValidationRules;
 using Sydefen.Resources.PropertyGroup;
 

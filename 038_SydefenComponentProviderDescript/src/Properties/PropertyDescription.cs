@@ -12,5 +12,15 @@ namespace Sydefen.ComponentProvider.Descriptions.Properties
         /// The same, as the energy counter and the circular gauge name it.
         /// </summary>
         public const ushort NONE_FLAGS = AttributeNone;
+
+        /// <summary>
+        /// The flags as the BACnet server's descriptions name them: edited in its own editor field,
+        /// and a change makes the editors of the dependent properties refresh their state.
+        /// </summary>
+        public enum TypePropertyDescription : ushort
+        {
+            EditField = Sydefen.Definitions.PropertyFlags.DefaultEditor,
+            RecalculateDependentEditorStatus = Sydefen.Definitions.PropertyFlags.RefreshProperties
+        }
     }
 }

@@ -28,7 +28,7 @@ namespace Sydefen.Definitions.BacNetServer
         public int TextReferenceId { get; set; } = -1;
         public int UnitCode { get; set; } = -1;
         public bool TrendSupport { get; set; }
-        public Guid ID { get; set; } = Guid.NewGuid();
+        public int ID { get; set; }
         public bool IsSchedule { get; set; }
         public float DefaultCovIncrement { get; set; }
         public uint TrendLogSize { get; set; } = 1000;
