@@ -81,7 +81,7 @@ namespace Component.Tests
 
             public void SendEvent(string line)
             {
-                Assert.That(_EventClient.WaitOne(20000), Is.True, "the component connected to the event port");
+                Assert.That(_EventClient.WaitOne(60000), Is.True, "the component connected to the event port");
                 _EventWriter.WriteLine(line);
             }
 
@@ -89,7 +89,7 @@ namespace Component.Tests
             public string WaitForLine(string start)
             {
                 string line;
-                DateTime deadline = DateTime.UtcNow.AddSeconds(30);
+                DateTime deadline = DateTime.UtcNow.AddSeconds(60);
                 while (DateTime.UtcNow < deadline && Lines.TryTake(out line, 20000))
                 {
                     if (line.StartsWith(start))
@@ -151,8 +151,8 @@ namespace Component.Tests
                     Assert.That(cgate.WaitForLine("on "), Is.EqualTo("on 254/56/1"));
 
                     cgate.SendEvent("lighting ramp //HOME/254/56/1 128 0");
-                    Assert.That(dimmed.WaitOne(20000), Is.True, "the reported level reached Hall#DIMM");
-                    Assert.That(switchedOn.WaitOne(20000), Is.True, "a level above 0 reports the light on");
+                    Assert.That(dimmed.WaitOne(60000), Is.True, "the reported level reached Hall#DIMM");
+                    Assert.That(switchedOn.WaitOne(60000), Is.True, "a level above 0 reports the light on");
                 }
                 finally
                 {

@@ -85,8 +85,9 @@ namespace Component.Tests
                 Assert.That(done, Is.EqualTo("ok"));
                 // The answer goes out before the values are sent.
                 string scaled = HelperFunctions.GetSpNameFromChannelName(lamp, "_BrightnessScaled", devices);
-                Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn(scaled).Count > 0), Is.True, "brightness sent");
-                Assert.That(facade.SentOn(HelperFunctions.GetSpNameFromChannelName(lamp, "_Brightness", devices)), Is.EqualTo(new object[] { (byte)40 }));
+                string brightness = HelperFunctions.GetSpNameFromChannelName(lamp, "_Brightness", devices);
+                Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn(scaled).Count > 0 && facade.SentOn(brightness).Count > 0), Is.True, "brightness sent");
+                Assert.That(facade.SentOn(brightness), Is.EqualTo(new object[] { (byte)40 }));
                 Assert.That(Convert.ToInt32(facade.SentOn(scaled)[0]), Is.EqualTo(102));
 
                 Assert.That(Request("GET", api + "devices/states/7?query=Brightness", token, null, out status), Is.EqualTo("40"));
