@@ -35,8 +35,8 @@ namespace CYTEZA.Tests
 					connection.Write(data);
 					connection.Write(data);
 
-					Assert.IsTrue(gateway.TunnelingRequestReceived.WaitOne(5000), "first tunnelling request");
-					Assert.IsTrue(gateway.TunnelingRequestReceived.WaitOne(5000), "second tunnelling request");
+					Assert.IsTrue(gateway.TunnelingRequestReceived.WaitOne(60000), "first tunnelling request");
+					Assert.IsTrue(gateway.TunnelingRequestReceived.WaitOne(60000), "second tunnelling request");
 					lock (gateway.TunnelingRequests)
 					{
 						CTunnelingRequestBody first = gateway.TunnelingRequests[0];

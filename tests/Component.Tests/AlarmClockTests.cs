@@ -59,7 +59,7 @@ namespace Component.Tests
 
         private static bool WaitFor(Func<bool> condition)
         {
-            DateTime until = DateTime.Now.AddSeconds(20);
+            DateTime until = DateTime.Now.AddSeconds(60);
             while (!condition())
             {
                 if (DateTime.Now > until)

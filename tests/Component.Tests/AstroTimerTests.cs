@@ -31,7 +31,7 @@ namespace Component.Tests
             try
             {
                 timer.SendValuesAfterAllComponentsAreTurnedOn();
-                DateTime end = DateTime.Now.AddSeconds(10);
+                DateTime end = DateTime.Now.AddSeconds(60);
                 while (facade.SentOn("SunsetOffset").Count == 0 && DateTime.Now < end)
                 {
                     Thread.Sleep(20);

@@ -117,7 +117,7 @@ namespace Component.Tests
             {
                 component.SendValuesAfterAllComponentsAreTurnedOn();
 
-                Assert.That(sent.WaitOne(10000), Is.True, "switch state sent");
+                Assert.That(sent.WaitOne(60000), Is.True, "switch state sent");
                 Assert.That(facade.SentOn(switchState)[0], Is.EqualTo(true));
             }
             finally

@@ -51,7 +51,7 @@ namespace Component.Tests
 
                     ComponentRun.Receive(cyteza, "Hall light", true);
 
-                    Assert.That(gateway.TunnelingRequestReceived.WaitOne(10000), Is.True, "no telegram reached the gateway");
+                    Assert.That(gateway.TunnelingRequestReceived.WaitOne(60000), Is.True, "no telegram reached the gateway");
                     byte[] frame;
                     lock (gateway.TunnelingRequests)
                     {

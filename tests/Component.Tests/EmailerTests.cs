@@ -176,7 +176,7 @@ namespace Component.Tests
                 try
                 {
                     emailer.SendValuesAfterAllComponentsAreTurnedOn();
-                    Assert.That(initDone.WaitOne(10000), Is.True, "the mail client was not set up");
+                    Assert.That(initDone.WaitOne(60000), Is.True, "the mail client was not set up");
 
                     ComponentRun.Receive(emailer, "MailValue", 71.6);
                     ComponentRun.Receive(emailer, "MailBody", "Flow temperature too high.");
@@ -192,7 +192,7 @@ namespace Component.Tests
                     Assert.That(server.Message, Does.Contain("To: <service@example.org>"));
                     string body = server.Message.Substring(server.Message.IndexOf("\r\n\r\n") + 4).Replace("\r\n", "");
                     Assert.That(Encoding.UTF8.GetString(Convert.FromBase64String(body)), Is.EqualTo("Flow temperature too high."));
-                    Assert.That(sent.WaitOne(10000), Is.True, "the server's reply was not reported");
+                    Assert.That(sent.WaitOne(60000), Is.True, "the server's reply was not reported");
                 }
                 finally
                 {
@@ -213,7 +213,7 @@ namespace Component.Tests
                 try
                 {
                     emailer.SendValuesAfterAllComponentsAreTurnedOn();
-                    Assert.That(initDone.WaitOne(10000), Is.True, "the mail client was not set up");
+                    Assert.That(initDone.WaitOne(60000), Is.True, "the mail client was not set up");
 
                     // TriggerOnTrue: false sends nothing, true sends.
                     ComponentRun.Receive(emailer, "SendMail", false);

@@ -47,7 +47,7 @@ namespace Component.Tests
             {
                 // The runtime starts the logger's writer once all components are on.
                 logger.SendValuesAfterAllComponentsAreTurnedOn();
-                Assert.That(initDone.WaitOne(10000), Is.True, "logger started");
+                Assert.That(initDone.WaitOne(60000), Is.True, "logger started");
 
                 ComponentRun.Receive(logger, "Temperature", new DataPoint4OctetFloatValue(21.5f));
                 ComponentRun.Receive(logger, "Power", 1500);

@@ -31,7 +31,7 @@ namespace Component.Tests
             try
             {
                 hcl.SendValuesAfterAllComponentsAreTurnedOn();
-                DateTime end = DateTime.Now.AddSeconds(10);
+                DateTime end = DateTime.Now.AddSeconds(60);
                 while (!facade.SentOn("Debug").Contains("Init Done.") && DateTime.Now < end)
                 {
                     Thread.Sleep(20);

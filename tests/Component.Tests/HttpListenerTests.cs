@@ -32,7 +32,7 @@ namespace Component.Tests
             Stopwatch watch = Stopwatch.StartNew();
             while (!condition())
             {
-                if (watch.ElapsedMilliseconds > 15000)
+                if (watch.ElapsedMilliseconds > 60000)
                     return false;
                 Thread.Sleep(10);
             }

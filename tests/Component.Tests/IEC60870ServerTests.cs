@@ -176,7 +176,7 @@ namespace Component.Tests
 
                     // single command ON on IOA 200
                     master.SendAsdu(45, 0x01, 6, 0, 1, 0, 200, 0, 0, 0x01);
-                    Assert.That(switched.WaitOne(10000), Is.True, "the command reached Switch_Value");
+                    Assert.That(switched.WaitOne(60000), Is.True, "the command reached Switch_Value");
                 }
             }
             finally

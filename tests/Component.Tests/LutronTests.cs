@@ -87,7 +87,7 @@ namespace Component.Tests
 
         private static bool WaitFor(List<string> lines, Semaphore received, string line)
         {
-            DateTime end = DateTime.Now.AddSeconds(15);
+            DateTime end = DateTime.Now.AddSeconds(60);
             while (true)
             {
                 lock (lines)

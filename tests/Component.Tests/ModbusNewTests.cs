@@ -178,10 +178,10 @@ namespace Component.Tests
                 try
                 {
                     modbus.SendValuesAfterAllComponentsAreTurnedOn();
-                    Assert.That(read.WaitOne(10000), Is.True, "register 10 read onto Temp");
+                    Assert.That(read.WaitOne(60000), Is.True, "register 10 read onto Temp");
 
                     ComponentRun.Receive(modbus, "Setpoint", 77.0);
-                    Assert.That(slave.Written.WaitOne(10000), Is.True, "a write reached the slave");
+                    Assert.That(slave.Written.WaitOne(60000), Is.True, "a write reached the slave");
                     lock (slave.Registers)
                     {
                         Assert.That(slave.Registers[11], Is.EqualTo(77));

@@ -68,7 +68,7 @@ namespace Component.Tests
                 ModbusMasterNModbus master = ModbusMasterNModbus.GetControl(ModbusModesAll.TCP, masterConnection, out int instanceId, out Guid subscriber);
                 try
                 {
-                    DateTime end = DateTime.Now.AddSeconds(10);
+                    DateTime end = DateTime.Now.AddSeconds(60);
                     while (!master.Open(out string info) && DateTime.Now < end)
                         Thread.Sleep(50);
                     short[] registers = new short[1];

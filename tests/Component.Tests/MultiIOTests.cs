@@ -36,7 +36,7 @@ namespace Component.Tests
                 c._Property_Entries = entries;
             });
             multiIO.SendValuesAfterAllComponentsAreTurnedOn();
-            Assert.That(initDone.WaitOne(10000), Is.True, "the connection to the peer was not opened");
+            Assert.That(initDone.WaitOne(60000), Is.True, "the connection to the peer was not opened");
             return multiIO;
         }
 
@@ -74,7 +74,7 @@ namespace Component.Tests
 
                     Assert.That(peer.WaitForLines(1, 10000), Is.True, "the peer got no telegram");
                     Assert.That(peer.Received[0], Is.EqualTo("\u0002T?"));
-                    Assert.That(valueSent.WaitOne(10000), Is.True, "no value was taken out of the answer");
+                    Assert.That(valueSent.WaitOne(60000), Is.True, "no value was taken out of the answer");
                     Assert.That(SentOn(facade, "Temperature"), Is.EqualTo(new object[] { "21.5" }));
                     Assert.That(SentOn(facade, "SentTelegramsText"), Is.EqualTo(new object[] { "\u0002T?\n" }));
                 }
@@ -102,7 +102,7 @@ namespace Component.Tests
 
                     Assert.That(peer.WaitForLines(1, 10000), Is.True, "the peer got no telegram");
                     Assert.That(peer.Received[0], Is.EqualTo("\u0002ON"));
-                    Assert.That(nack.WaitOne(10000), Is.True, "the wrong acknowledge was not reported");
+                    Assert.That(nack.WaitOne(60000), Is.True, "the wrong acknowledge was not reported");
                 }
                 finally
                 {

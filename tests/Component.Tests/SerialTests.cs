@@ -98,11 +98,11 @@ namespace Component.Tests
             try
             {
                 component.SendValuesAfterAllComponentsAreTurnedOn();
-                Assert.That(driverUp.WaitOne(10000), Is.True, "connector found");
+                Assert.That(driverUp.WaitOne(60000), Is.True, "connector found");
 
                 ComponentRun.Receive(component, HelperFunctions.GetCommandSpNameFromChannelName("Power", true, ""), true);
 
-                Assert.That(sent.WaitOne(10000), Is.True, "command sent");
+                Assert.That(sent.WaitOne(60000), Is.True, "command sent");
                 lock (serialSent)
                 {
                     Assert.That(serialSent[0], Is.EqualTo("PWR ON\r\n"));

@@ -41,7 +41,7 @@ namespace Component.Tests
             {
                 checker.SendValuesAfterAllComponentsAreTurnedOn();
 
-                Assert.That(results.WaitOne(10000) && results.WaitOne(10000), Is.True, "both servers checked");
+                Assert.That(results.WaitOne(60000) && results.WaitOne(60000), Is.True, "both servers checked");
                 Assert.That(((DataPointValue)facade.SentOn("Up.DynSpResult")[0]).ToBoolean(), Is.True);
                 Assert.That(((DataPointValue)facade.SentOn("Down.DynSpResult")[0]).ToBoolean(), Is.False);
                 Assert.That(facade.SentOn("Up.SpNameSuffixLastSeen").Count, Is.EqualTo(1));

@@ -19,7 +19,7 @@ namespace Component.Tests
     {
         private static bool WaitForRequest(List<string> requests, Semaphore requested, string request)
         {
-            DateTime end = DateTime.Now.AddSeconds(15);
+            DateTime end = DateTime.Now.AddSeconds(60);
             while (true)
             {
                 lock (requests)

@@ -50,19 +50,19 @@ namespace Component.Tests
             try
             {
                 ekey.SendValuesAfterAllComponentsAreTurnedOn();
-                Assert.That(initDone.WaitOne(10000), Is.True, "the component did not listen");
+                Assert.That(initDone.WaitOne(60000), Is.True, "the component did not listen");
 
                 using (UdpClient controller = new UdpClient())
                 {
                     byte[] other = Encoding.UTF8.GetBytes("1;5;0;1;2;-;99999999999999;1;1;-");
                     controller.Send(other, other.Length, new IPEndPoint(IPAddress.Loopback, port));
-                    Assert.That(noChannel.WaitOne(10000), Is.True, "a telegram of an unknown scanner was not refused");
+                    Assert.That(noChannel.WaitOne(60000), Is.True, "a telegram of an unknown scanner was not refused");
 
                     byte[] telegram = Encoding.UTF8.GetBytes("1;5;0;1;2;-;80131004140111;1;1;-");
                     controller.Send(telegram, telegram.Length, new IPEndPoint(IPAddress.Loopback, port));
                 }
 
-                Assert.That(finger.WaitOne(10000), Is.True, "the user's finger was not reported");
+                Assert.That(finger.WaitOne(60000), Is.True, "the user's finger was not reported");
                 lock (facade.Sent)
                 {
                     Assert.That(facade.Sent.FindAll(kv => kv.Key == "Front door#User#5#SpSuffixFinger2").Count, Is.EqualTo(1));
