@@ -44,7 +44,7 @@ namespace Component.Tests
             RecordingFacade facade = new RecordingFacade();
             Semaphore status = new Semaphore(0, 100);
             const string Unit = "Home (net1)#Lamp (7)";
-            facade.ValueSent += (name, value) => { if (name == Unit + "#SpNameSuffixStatus") status.Release(); };
+            facade.ValueSent += (name, value) => { if (name == Unit + "#SpNameSuffixDimLevel") status.Release(); };
             using (new ComponentUtils.Tests.HttpPeer("http://127.0.0.1:" + port + "/", api))
             {
                 CasambiComponent casambi = ComponentRun.Start(new CasambiComponent(), facade, configure: c =>
@@ -61,6 +61,8 @@ namespace Component.Tests
                 {
                     casambi.SendValuesAfterAllComponentsAreTurnedOn();
                     Assert.That(status.WaitOne(60000), Is.True, "unit state sent");
+                    Assert.That(() => new[] { Unit + "#SpNameSuffixDimLevel", Unit + "#SpNameSuffixIsOn", Unit + "#SpNameSuffixOnline", "Home (net1)#SpNameSuffixDimLevel" }
+                        .All(name => facade.SentOn(name).Any()), Is.True.After(60000, 50), "unit and network values sent");
                     Assert.That(facade.SentOn(Unit + "#SpNameSuffixStatus"), Is.EqualTo(new object[] { "ok" }));
                     Assert.That(Convert.ToInt32(facade.SentOn(Unit + "#SpNameSuffixDimLevel").Single()), Is.EqualTo(75));
                     Assert.That(facade.SentOn(Unit + "#SpNameSuffixIsOn").Single(), Is.EqualTo(true));
