@@ -1,7 +1,5 @@
 using Sydefen.ComponentProvider.Descriptions;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EnOcean;
-#endif
 using Sydefen.ComponentProvider.Descriptions.EspaMaster;
 using Sydefen.ComponentProvider.Descriptions.EspaXHost;
 using Sydefen.ComponentProvider.Descriptions.Gardena;
@@ -14,8 +12,8 @@ using Sydefen.ComponentProvider.Descriptions.SMS;
 using Sydefen.ComponentProvider.Descriptions.Serial;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.Tesla;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
+#if UNBUILT_038_DESCRIPTION
 #endif
 using Sydefen.ComponentProvider.Descriptions.ZWave;
 using Sydefen.ComponentProvider.Descriptions.Animator;
@@ -124,13 +122,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterVeldaza()
         {
             EditorItemsProvider.Singleton.RegisterIcon("VeldazaComponent", Images.GetImage("Driver_1HOME_16.png"), Images.GetImage("Driver_1HOME_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new VeldazaComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("VeldazaComponent", descriptions.GetPropertyDescriptionBag());
 
             VeldazaPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region EVIS
@@ -441,13 +437,11 @@ namespace Sydefen.Editor.Tools
         private static void RegisterEnOcean()
         {
             EditorItemsProvider.Singleton.RegisterIcon("EnOceanComponent", Images.GetImage("enocean_16.png"), Images.GetImage("enocean_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new EnOceanComponentPropertyDescriptions();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("EnOceanComponent", descriptions.GetPropertyDescriptionBag());
 
             EnOceanPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
         #region Lutron

@@ -1,7 +1,7 @@
 using Sydefen.ComponentProvider.Descriptions;
 using Sydefen.ComponentProvider.Descriptions.AstroTimer;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.BacNetClient;
+#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.BacNetServer;
 #endif
 using Sydefen.ComponentProvider.Descriptions.BoseSoundTouch;
@@ -26,13 +26,9 @@ using Sydefen.ComponentProvider.Descriptions.MediaPlayer;
 using Sydefen.ComponentProvider.Descriptions.MediaViewer;
 using Sydefen.ComponentProvider.Descriptions.MinMaxAvg;
 using Sydefen.ComponentProvider.Descriptions.MJpegDecoder;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PBX;
-#endif
 using Sydefen.ComponentProvider.Descriptions.PrayTimer;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PushNotificationSender;
-#endif
 using Sydefen.ComponentProvider.Descriptions.ServerChecker;
 using Sydefen.ComponentProvider.Descriptions.SnmpManager;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapReceiver;
@@ -236,7 +232,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("PushNotification_16.png"),
                 Images.GetImage("PushNotification_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new PushNotificationSenderComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -244,7 +239,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             PushNotificationSenderPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -293,7 +287,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("SIP-SERVER_16.png"),
                 Images.GetImage("SIP-SERVER_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new PBXPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -301,7 +294,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             PBXEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -334,7 +326,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("BACnet-Client_16.png"),
                 Images.GetImage("BACnet-Client_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new BacNetClientComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -342,7 +333,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             BacNetClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -193,6 +193,18 @@ namespace Sydefen.Component.Definitions
             /// A setting of the component (the CMS component's name), as PropertyType.Config.
             /// </summary>
             public const ushort ConfigProperty = PropertyType.Config;
+
+            /// <summary>
+            /// The FrogBlue component's names: a property that is saved (as every property is) and
+            /// one kept from the property grid (as Constants.ConfigAttributes.Hidden).
+            /// </summary>
+            public const ushort Save = PropertyType.Config;
+            public const ushort NotBrowsable = (ushort)Constants.ConfigAttributes.Hidden;
+
+            /// <summary>
+            /// A setting that can be read (the Falcon bus component's name), as PropertyType.Config.
+            /// </summary>
+            public const ushort ePF_ReadAllowed = PropertyType.Config;
         }
 
         /// <summary>
@@ -230,6 +242,27 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort browsable = PropertyType.Config;
             public const ushort hidden = (ushort)Constants.ConfigAttributes.Hidden;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the push notification sender's names): a saved setting, a list
+        /// whose entries become shared properties (as PropertyType.Addressable), an on/off switch.
+        /// </summary>
+        [Flags]
+        public enum ChannelPropertyTypes : ushort
+        {
+            CPT_None = PropertyType.Config,
+            CPT_Serializable = PropertyType.Config,
+            CPT_OnOffSwitch = PropertyType.Config,
+            CPT_CYTEZACollection = PropertyType.Addressable
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the Veldaza component's name): a single setting.
+        /// </summary>
+        public static class ePropertyTypes
+        {
+            public const ushort One = PropertyType.Config;
         }
 
         /// <summary>
@@ -799,6 +832,14 @@ namespace Sydefen.Component.Definitions
         public virtual bool ShowInDataPointListWindow()
         {
             return false;
+        }
+
+        /// <summary>
+        /// Data sent by a view (the runtime delivers it to the component of the packet's ID);
+        /// a component that takes none ignores it.
+        /// </summary>
+        public virtual void DataReceivedFromViewModel(Sydefen.DataPackets.SydefenDataPacket value)
+        {
         }
 
         /// <summary>
