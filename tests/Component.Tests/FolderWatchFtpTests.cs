@@ -1,3 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using NUnit.Framework;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
@@ -9,7 +18,8 @@ namespace Component.Tests
 {
     /// <summary>
     /// The FTP folder watch's folders as its editor changes them: each folder has its changed files
-    /// and current file outputs, which follow a rename and go with a removed folder.
+    /// and current file outputs, which follow a rename and go with a removed folder; a file put in
+    /// a watched folder reaches the FTP server (a local peer), packed in the folder's archive.
     /// </summary>
     [TestFixture]
     public class FolderWatchFtpTests
@@ -44,6 +54,151 @@ namespace Component.Tests
             Assert.That(bag.GetSharedPropertyByInternalName("DoorChangedFiles"), Is.Null);
             Assert.That(bag.GetSharedPropertyByInternalName("DoorCurrentFile"), Is.Null);
             Assert.That(current.Count, Is.EqualTo(0));
+        }
+            [Test]
+        public void AChangedFileReachesTheFtpServerInItsFoldersArchive()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "FolderWatchFtpTest_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "door.txt"), "opened 07:12");
+            using (FtpPeer peer = new FtpPeer())
+            {
+                RecordingFacade net = new RecordingFacade();
+                FolderWatchFtpComponent component = ComponentRun.Start(new FolderWatchFtpComponent(), net, configure: c =>
+                {
+                    FolderWatchFtpChannelList folders = new FolderWatchFtpChannelList();
+                    folders.AddCandidate(new FolderWatchFtpChannel { ID = 1, Name = "Cam", Folder = folder });
+                    ComponentRun.Set(c, "FoldersToWatch", folders);
+                    ComponentRun.Set(c, "FtpConnection", new FolderWatchFtpConnection { Server = "127.0.0.1", Port = peer.Port, UserName = "u", Password = "p", SubFolder = "/in" });
+                });
+                try
+                {
+                    ComponentRun.Receive(component, "SPUpdate", true);
+                    Assert.That(SpinWait.SpinUntil(() => net.SentOn("SPDone").Contains(true), TimeSpan.FromSeconds(60)), Is.True, "sync not done");
+
+                    KeyValuePair<string, byte[]> upload = peer.Stored.Single();
+                    StringAssert.StartsWith("/in/Cam/Cam_", upload.Key);
+                    using (ZipArchive zip = new ZipArchive(new MemoryStream(upload.Value)))
+                    using (StreamReader reader = new StreamReader(zip.GetEntry("door.txt").Open()))
+                    {
+                        Assert.That(reader.ReadToEnd(), Is.EqualTo("opened 07:12"));
+                    }
+                    Assert.That(net.SentOn("CamChangedFiles"), Has.Member("door.txt"));
+                    Assert.That(net.SentOn("LastSyncFileCount").Last(), Is.EqualTo(1));
+
+                    // Nothing changed since: the next sync sends nothing.
+                    int done = net.SentOn("SPDone").Count(v => true.Equals(v));
+                    ComponentRun.Receive(component, "SPUpdate", true);
+                    Assert.That(SpinWait.SpinUntil(() => net.SentOn("SPDone").Count(v => true.Equals(v)) > done, TimeSpan.FromSeconds(60)), Is.True);
+                    Assert.That(peer.Stored.Count, Is.EqualTo(1));
+                }
+                finally
+                {
+                    ComponentRun.Stop(component);
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A small FTP server on a free port: logs anyone in, takes every folder as existing and
+        /// keeps what is stored (passive data connections, EPSV or PASV).
+        /// </summary>
+        private sealed class FtpPeer : IDisposable
+        {
+            private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
+            private readonly Thread _thread;
+            public readonly List<KeyValuePair<string, byte[]>> Stored = new List<KeyValuePair<string, byte[]>>();
+
+            public FtpPeer()
+            {
+                _listener.Start();
+                _thread = new Thread(Serve) { IsBackground = true };
+                _thread.Start();
+            }
+
+            public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
+
+            private void Serve()
+            {
+                try
+                {
+                    while (true)
+                    {
+                        TcpClient client = _listener.AcceptTcpClient();
+                        new Thread(() => Session(client)) { IsBackground = true }.Start();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+
+            private void Session(TcpClient client)
+            {
+                TcpListener data = null;
+                try
+                {
+                    using (client)
+                    {
+                        NetworkStream stream = client.GetStream();
+                        StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+                        Action<string> reply = text => { byte[] b = Encoding.ASCII.GetBytes(text + "\r\n"); stream.Write(b, 0, b.Length); };
+                        reply("220 ready");
+                        string cwd = "/";
+                        string line;
+                        while ((line = reader.ReadLine()) != null)
+                        {
+                            string verb = line.Split(' ')[0].ToUpperInvariant();
+                            string arg = line.Length > verb.Length ? line.Substring(verb.Length + 1) : string.Empty;
+                            switch (verb)
+                            {
+                                case "USER": reply("331 password"); break;
+                                case "PASS": reply("230 logged in"); break;
+                                case "PWD": reply("257 \"" + cwd + "\""); break;
+                                case "CWD": cwd = arg; reply("250 ok"); break;
+                                case "MKD": reply("257 created"); break;
+                                case "SIZE": reply("550 no file"); break;
+                                case "EPSV":
+                                case "PASV":
+                                    data = new TcpListener(IPAddress.Loopback, 0);
+                                    data.Start();
+                                    int port = ((IPEndPoint)data.LocalEndpoint).Port;
+                                    reply(verb == "EPSV" ? "229 passive (|||" + port + "|)" : "227 passive (127,0,0,1," + (port / 256) + "," + (port % 256) + ")");
+                                    break;
+                                case "STOR":
+                                    reply("150 send");
+                                    using (TcpClient dataClient = data.AcceptTcpClient())
+                                    using (MemoryStream received = new MemoryStream())
+                                    {
+                                        dataClient.GetStream().CopyTo(received);
+                                        lock (Stored)
+                                        {
+                                            Stored.Add(new KeyValuePair<string, byte[]>(arg, received.ToArray()));
+                                        }
+                                    }
+                                    data.Stop();
+                                    reply("226 stored");
+                                    break;
+                                case "QUIT": reply("221 bye"); return;
+                                default: reply("200 ok"); break;
+                            }
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                }
+                finally
+                {
+                    data?.Stop();
+                }
+            }
+
+            public void Dispose()
+            {
+                _listener.Stop();
+            }
         }
     }
 }
