@@ -13,10 +13,10 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
 
     /// <summary>
     /// Context, Format, Measurand, Location and Unit are non-nullable enums, so
-    /// NullValueHandling.Ignore never drops them. Each is always written by name, holding the enum
-    /// value 0 unless set, so the defaults named in their comments never arise from leaving a key
-    /// out. Only Phase is nullable, and it is omitted when null. Value stays a string, so signed or
-    /// non-numeric data passes through unchanged.
+    /// NullValueHandling.Ignore never drops them. Each is always written by name; a key left out
+    /// of a received value keeps the default named in its comment. Only Phase is nullable, and it
+    /// is omitted when null. Value stays a string, so signed or non-numeric data passes through
+    /// unchanged.
     /// </summary>
     public class SampledValue
     {
@@ -27,7 +27,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// <summary>Type of detail value: start, end or sample. Default = "Sample.Periodic"</summary>
         [JsonProperty("context", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
-        public SampledValueContext Context { get; set; }
+        public SampledValueContext Context { get; set; } = SampledValueContext.Sample_Periodic;
 
         /// <summary>Raw is an integer or decimal number. SignedData is a signed binary data block, encoded as hex data and represented as a string. Default = "Raw"</summary>
         [JsonProperty("format", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
@@ -37,7 +37,7 @@ namespace Sydefen.ComponentUtils.OCPP.V16.Core
         /// <summary>Type of measurement. Default = "Energy.Active.Import.Register"</summary>
         [JsonProperty("measurand", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
         [JsonConverter(typeof(StringEnumConverter))]
-        public SampledValueMeasurand Measurand { get; set; }
+        public SampledValueMeasurand Measurand { get; set; } = SampledValueMeasurand.Energy_Active_Import_Register;
 
         /// <summary>Indicates how the measured value is to be interpreted. For instance between L1 and neutral (L1-N) Please note that not all values of phase are applicable to all Measurands. When phase is absent, the measured value is interpreted as an overall value.</summary>
         [JsonProperty("phase", Required = Required.Default, NullValueHandling = NullValueHandling.Ignore)]
