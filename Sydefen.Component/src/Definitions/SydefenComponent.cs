@@ -200,6 +200,11 @@ namespace Sydefen.Component.Definitions
             /// </summary>
             public const ushort Save = PropertyType.Config;
             public const ushort NotBrowsable = (ushort)Constants.ConfigAttributes.Hidden;
+
+            /// <summary>
+            /// A setting that can be read (the Falcon bus component's name), as PropertyType.Config.
+            /// </summary>
+            public const ushort ePF_ReadAllowed = PropertyType.Config;
         }
 
         /// <summary>
@@ -237,6 +242,19 @@ namespace Sydefen.Component.Definitions
         {
             public const ushort browsable = PropertyType.Config;
             public const ushort hidden = (ushort)Constants.ConfigAttributes.Hidden;
+        }
+
+        /// <summary>
+        /// Flags of AddProperty (the push notification sender's names): a saved setting, a list
+        /// whose entries become shared properties (as PropertyType.Addressable), an on/off switch.
+        /// </summary>
+        [Flags]
+        public enum ChannelPropertyTypes : ushort
+        {
+            CPT_None = PropertyType.Config,
+            CPT_Serializable = PropertyType.Config,
+            CPT_OnOffSwitch = PropertyType.Config,
+            CPT_CYTEZACollection = PropertyType.Addressable
         }
 
         /// <summary>
@@ -814,6 +832,14 @@ namespace Sydefen.Component.Definitions
         public virtual bool ShowInDataPointListWindow()
         {
             return false;
+        }
+
+        /// <summary>
+        /// Data sent by a view (the runtime delivers it to the component of the packet's ID);
+        /// a component that takes none ignores it.
+        /// </summary>
+        public virtual void DataReceivedFromViewModel(Sydefen.DataPackets.SydefenDataPacket value)
+        {
         }
 
         /// <summary>
