@@ -295,7 +295,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>The panel that a PopupContainerEdit shows as its drop-down.</summary>
-    public class PopupContainerControl : Panel
+    public class PopupContainerControl : PanelControl
     {
         public PopupContainerEdit OwnerEdit { get; internal set; }
         public RepositoryItemPopupContainerEdit PopupContainerProperties { get; internal set; } = new RepositoryItemPopupContainerEdit();
