@@ -100,6 +100,47 @@ namespace Component.Tests
             }
         }
 
+        [Test]
+        public void AFileNotSentForAnUnreachableServerIsSentWithTheNextSync()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "FolderWatchFtpTest_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "meter.csv"), "1;2");
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int closedPort = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            using (FtpPeer peer = new FtpPeer())
+            {
+                RecordingFacade net = new RecordingFacade();
+                FolderWatchFtpComponent component = ComponentRun.Start(new FolderWatchFtpComponent(), net, configure: c =>
+                {
+                    FolderWatchFtpChannelList folders = new FolderWatchFtpChannelList();
+                    folders.AddCandidate(new FolderWatchFtpChannel { ID = 1, Name = "Meter", Folder = folder });
+                    ComponentRun.Set(c, "FoldersToWatch", folders);
+                    ComponentRun.Set(c, "FtpConnection", new FolderWatchFtpConnection { Server = "127.0.0.1", Port = closedPort });
+                });
+                try
+                {
+                    ComponentRun.Receive(component, "SPUpdate", true);
+                    Assert.That(SpinWait.SpinUntil(() => net.SentOn("SPDone").Contains(true), TimeSpan.FromSeconds(60)), Is.True);
+                    Assert.That(net.SentOn("SPError"), Has.Member(true));
+                    Assert.That(net.SentOn("ConnectionState").Last(), Is.EqualTo(false));
+
+                    ComponentRun.Set(component, "FtpConnection", new FolderWatchFtpConnection { Server = "127.0.0.1", Port = peer.Port });
+                    int done = net.SentOn("SPDone").Count(v => true.Equals(v));
+                    ComponentRun.Receive(component, "SPUpdate", true);
+                    Assert.That(SpinWait.SpinUntil(() => net.SentOn("SPDone").Count(v => true.Equals(v)) > done, TimeSpan.FromSeconds(60)), Is.True);
+                    Assert.That(peer.Stored.Single().Key, Does.StartWith("/Meter/Meter_"));
+                }
+                finally
+                {
+                    ComponentRun.Stop(component);
+                    Directory.Delete(folder, true);
+                }
+            }
+        }
+
         /// <summary>
         /// A small FTP server on a free port: logs anyone in, takes every folder as existing and
         /// keeps what is stored (passive data connections, EPSV or PASV).
