@@ -28,9 +28,7 @@ using Sydefen.ComponentProvider.Descriptions.MinMaxAvg;
 using Sydefen.ComponentProvider.Descriptions.MJpegDecoder;
 using Sydefen.ComponentProvider.Descriptions.PBX;
 using Sydefen.ComponentProvider.Descriptions.PrayTimer;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.PushNotificationSender;
-#endif
 using Sydefen.ComponentProvider.Descriptions.ServerChecker;
 using Sydefen.ComponentProvider.Descriptions.SnmpManager;
 using Sydefen.ComponentProvider.Descriptions.SnmpTrapReceiver;
@@ -234,7 +232,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("PushNotification_16.png"),
                 Images.GetImage("PushNotification_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new PushNotificationSenderComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -242,7 +239,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             PushNotificationSenderPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -336,9 +332,7 @@ namespace Sydefen.Editor.Tools
                 "BacNetClientComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_038_DESCRIPTION
             BacNetClientPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -617,3 +617,6 @@ namespace Sydefen.Component.Definitions.Communication.Callback { }
 namespace Sydefen.Resources.Resx { }
 // Imported by the EnOcean trimmer (helper devices2), nothing used from it.
 namespace Sydefen.Component.Definitions.Component { }
+// Imported by the push notification sender, nothing used from them.
+namespace Sydefen.DataPackets.TelegramFormat { }
+namespace Sydefen.Component.Definitions.Converter { }
