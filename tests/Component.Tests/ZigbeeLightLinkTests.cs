@@ -44,6 +44,9 @@ namespace Component.Tests
                     ZigbeeLightLinkChannelList channels = new ZigbeeLightLinkChannelList();
                     channels.AddCandidate(new ZigbeeLightLinkChannel() { ID = 1, Number = 1, Name = "Desk" });
                     ComponentRun.Set(c, "Channels", channels);
+                    // One poll at the start only: a later poll of this gateway, which always reports
+                    // the lamp on, could take back the off command before it is sent.
+                    c._Property_UpdateInterval = 3600;
                 });
                 try
                 {
