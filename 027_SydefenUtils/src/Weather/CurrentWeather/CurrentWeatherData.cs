@@ -82,6 +82,9 @@ namespace Sydefen.Utils.Weather.CurrentWeather
         [Newtonsoft.Json.JsonProperty("temp", Required = Newtonsoft.Json.Required.Default)]
         public double Temp { get; set; }
 
+        [Newtonsoft.Json.JsonProperty("feels_like", Required = Newtonsoft.Json.Required.Default)]
+        public double FeelsLike { get; set; }
+
         [Newtonsoft.Json.JsonProperty("pressure", Required = Newtonsoft.Json.Required.Default)]
         public double Pressure{ get; set; }
 

@@ -49,6 +49,12 @@ namespace Sydefen.Utils.Weather.WeatherForecastDataDaily
         /// NullValueHandling.Ignore a null is left out when writing, and a JSON null is skipped
         /// when reading.
         /// </summary>
+        /// <summary>
+        /// Probability of precipitation, 0 to 1.
+        /// </summary>
+        [JsonProperty("pop", NullValueHandling = NullValueHandling.Ignore)]
+        public double? Pop { get; set; }
+
         [JsonProperty("rain", NullValueHandling = NullValueHandling.Ignore)]
         public double? Rain { get; set; }
 
