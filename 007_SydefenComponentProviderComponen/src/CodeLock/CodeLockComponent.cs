@@ -76,6 +76,64 @@ namespace Sydefen.ComponentProvider.Components.CodeLock
             }
             base.TurnOff();
         }
+
+        public override bool TriggerValue(string sInternalPropertyName, object value, ref string errorMessage)
+        {
+            bool result = base.TriggerValue(sInternalPropertyName, value, ref errorMessage);
+            if (!result)
+            {
+                try
+                {
+                    switch (sInternalPropertyName)
+                    {
+                        case "CodeLockOutputs":
+                            OutputsChanged((CodeLockOutputList)value);
+                            result = true;
+                            break;
+                        case "AccessGrantedValue":
+                        case "AccessDeniedValue":
+                            SetValue(sInternalPropertyName, Convert.ToBoolean(value));
+                            result = true;
+                            break;
+                        case "Code":
+                            SetValue(sInternalPropertyName, (string)value);
+                            result = true;
+                            break;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    errorMessage = ex.Message;
+                    SimpleTrace.Error(ex.ToString());
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// A new output list: the data points of dropped outputs leave the net, new ones are added.
+        /// </summary>
+        private void OutputsChanged(CodeLockOutputList outputs)
+        {
+            foreach (CodeLockOutput old in _Property_Outputs)
+            {
+                if (!outputs.Exists(o => o.Name == old.Name))
+                {
+                    SharedProperty sp = SharedProperties.GetSharedPropertyByInternalName(old.Name);
+                    if (sp != null)
+                    {
+                        CommunicationFacade.DeleteSPFromNet(sp);
+                        SharedProperties.RemoveSharedProperty(sp);
+                    }
+                }
+            }
+            foreach (CodeLockOutput output in outputs)
+            {
+                SharedProperties.AddSharedProperty(new GetComponentIDDelegate(GetID), output.Name, typeof(DataPointValue));
+            }
+            _Property_Outputs = outputs;
+            SendDataToView(CreateOutputListPacket());
+        }
         #endregion
 
         #region From the views
