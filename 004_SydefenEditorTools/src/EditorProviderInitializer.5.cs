@@ -348,9 +348,7 @@ namespace Sydefen.Editor.Tools
                 "BacNetServerComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             BacNetServerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -14,6 +14,11 @@ namespace Sydefen.Editors.BacNetCommon
         Comma = 2,
         COM = 2,
         Tabulator = 3,
-        TAB = 3
+        TAB = 3,
+        // the BACnet server channel editor's names
+        AUTO_SEPERATOR = AUTO,
+        SEMICOLON_SEPERATOR = Semicolon,
+        COMMA_SEPERATOR = Comma,
+        TABULATOR_SEPERATOR = Tabulator
     }
 }

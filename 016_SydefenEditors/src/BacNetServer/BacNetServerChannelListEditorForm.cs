@@ -33,6 +33,7 @@ using Sydefen.Utils.Sorting;
 using Sydefen.Editors.BacNetCommon;
 using Sydefen.Editors.BacNetClient;
 using System.Linq;
+using CommonHelperFunctions = Sydefen.Definitions.BacNet.CommonHelperFunctions;
 
 namespace Sydefen.Editors.BacNetServer
 {

@@ -19,7 +19,10 @@ namespace Sydefen.CYTEZA.ETSImport
             ThreeLevel = eThreeLevel,
             // the MQTT client channel editor's names
             None = eUnknown,
-            Level3 = eThreeLevel
+            Level3 = eThreeLevel,
+            // the BACnet server channel editor's names
+            ADDRSTRUCT_FREE = eFree,
+            ADDRSTRUCT_3LEVEL = eThreeLevel
         }
 
         /// <summary>

@@ -39,6 +39,14 @@ namespace Sydefen.Definitions.BacNet
         }
 
         /// <summary>
+        /// True for a type id that names a BACnet object type (an EDE line's type column).
+        /// </summary>
+        public static bool ObjectTypeSupported(int objectType)
+        {
+            return System.Enum.IsDefined(typeof(BacnetObjectTypes), (BacnetObjectTypes)objectType);
+        }
+
+        /// <summary>
         /// True for object types whose present value may be written (the commandable ones).
         /// </summary>
         public static bool ObjectTypeSupportWrite(BacnetObjectTypes objectType)

@@ -13,10 +13,11 @@ namespace Sydefen.Definitions.BacNetServer
     /// limits, settable, state texts, unit, whether a trend log stands beside it).
     /// </summary>
     [Serializable]
-    public class BacNetServerChannel : GatewayChannelEntry
+    public class BacNetServerChannel : GatewayChannelEntry, ICloneable
     {
         #region Properties
         public BacnetObjectTypes ObjectType { get; set; }
+        public int ObjectTypeId { get; set; }
         public uint ObjectInstanceNumber { get; set; }
         public string BacNetObjectName { get; set; } = string.Empty;
         public string Description { get; set; } = string.Empty;
@@ -101,6 +102,7 @@ namespace Sydefen.Definitions.BacNetServer
             BacNetServerChannel other = (BacNetServerChannel)isc;
             Name = other.Name;
             ObjectType = other.ObjectType;
+            ObjectTypeId = other.ObjectTypeId;
             ObjectInstanceNumber = other.ObjectInstanceNumber;
             BacNetObjectName = other.BacNetObjectName;
             Description = other.Description;
@@ -130,5 +132,16 @@ namespace Sydefen.Definitions.BacNetServer
             return new[] { typeof(object) };
         }
         #endregion ISharedPropertyCandidate
+
+        /// <summary>
+        /// A copy of the channel's settings with its shared property's ID (not its values).
+        /// </summary>
+        public object Clone()
+        {
+            BacNetServerChannel c = new BacNetServerChannel();
+            c.CopyFrom(this);
+            c.SPID = SPID;
+            return c;
+        }
     }
 }

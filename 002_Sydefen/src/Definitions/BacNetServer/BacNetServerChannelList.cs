@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using Sydefen.Definitions.BacNet;
+using Sydefen.Definitions.Common;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.BacNetServer
@@ -19,6 +20,11 @@ namespace Sydefen.Definitions.BacNetServer
         public uint DeviceInstanceID { get; set; }
 
         public string InstanceObjectName { get; set; } = string.Empty;
+
+        /// <summary>
+        /// Names the channel editor refuses for new channels.
+        /// </summary>
+        public StringList UnallowedNames { get; set; } = new StringList();
 
         [XmlIgnore]
         public Dictionary<BacnetObjectTypes, int> ObjectTypeIds { get; set; } = new Dictionary<BacnetObjectTypes, int>();

@@ -154,6 +154,18 @@ namespace Sydefen.Definitions.Modbus
         SPECIAL_HOLDING_REGISTER_RW_BIT_ACCESS = BIT_ACCESS_IO_WRITE,
         SPECIAL_INPUT_REGISTER_RO_BIT_ACCESS = BIT_ACCESS_INPUT_READ,
         SPECIAL_SINGLE_WO_BIT_ACCESS = Special_WriteOnlySingleHoldingRegisterBitAccess,
-        SPECIAL_HOLDING_REGISTERS_RO_BIT_ACCESS = Special_ReadOnlyHoldingRegistersBitAccess
+        SPECIAL_HOLDING_REGISTERS_RO_BIT_ACCESS = Special_ReadOnlyHoldingRegistersBitAccess,
+
+        // The BACnet server's channel list editor's names (its Modbus import): the standard reads,
+        // the Modbus TCP writes read back, the mask write and the read/write of registers (0x17).
+        ReadDiscreteInputStatus = ReadDiscreteInputs,
+        ReadInputRegister = ReadInputRegisters,
+        ReadHoldingRegister = ReadHoldingRegisters,
+        ModbusTCPforceSingleCoil = COIL_IO_WRITE,
+        ModbusTCPforceMultipleCoils = COILS_IO_WRITE,
+        ModbusTCPpresetSingleRegister = REGISTER_IO_WRITE,
+        ModbusTCPpresetMultipleRegisters = REGISTERS_IO_WRITE,
+        ModbusTCPmaskWriteRegister = BIT_ACCESS_IO_WRITE,
+        ModbusTCPreadWriteMultipleRegisters = 23
     }
 }

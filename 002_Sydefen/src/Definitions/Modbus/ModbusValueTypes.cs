@@ -426,6 +426,45 @@ namespace Sydefen.Definitions.Modbus
         tLXN = 330,
         tdSXN,
         MV_REG_HEX_STRING,
-        MV_COILS_READ
+        MV_COILS_READ,
+
+        // The BACnet server's channel list editor's names (its Modbus import): a bit; 16-, 32- and
+        // 64-bit values high byte first (BIG), all bytes reversed (LITTLE), words swapped
+        // (BIG_INVERSE) or bytes of each word swapped (LITTLE_INVERSE); REAL the 32-bit floats,
+        // FLOAT the 64-bit ones; 32-bit values in one word, registers as hex text, a signed format.
+        BOOL = BOOLEAN,
+        INT16_BIG = MODBUS_INT16_BA,
+        INT16_LITTLE = MODBUS_INT16_DCBA,
+        UINT16_BIG = MODBUS_UINT16_BA,
+        UINT16_LITTLE = MODBUS_UINT16_DCBA,
+        INT32_BIG = MODBUS_INT32_BA,
+        INT32_BIG_INVERSE = MODBUS_INT32_CDAB,
+        INT32_LITTLE = MODBUS_INT32_DCBA,
+        INT32_LITTLE_INVERSE = MODBUS_INT32_BADC,
+        UINT32_BIG = MODBUS_UINT32_BA,
+        UINT32_BIG_INVERSE = MODBUS_UINT32_CDAB,
+        UINT32_LITTLE = MODBUS_UINT32_DCBA,
+        UINT32_LITTLE_INVERSE = MODBUS_UINT32_BADC,
+        INT64 = MODBUS_INT64_BA,
+        REAL_BIG = MODBUS_REAL32_BA,
+        REAL_BIG_INVERSE = MODBUS_REAL32_CDAB,
+        REAL_LITTLE = MODBUS_REAL32_DCBA,
+        REAL_LITTLE_INVERSE = MODBUS_REAL32_BADC,
+        FLOAT = MODBUS_REAL64_BA,
+        FLOAT_BIG = MODBUS_REAL64_BA,
+        FLOAT_BIG_INVERSE = MODBUS_REAL64_CDAB,
+        FLOAT_LITTLE = MODBUS_REAL64_DCBA,
+        FLOAT_LITTLE_INVERSE = MODBUS_REAL64_BADC,
+        HEX_BIG = MV_REG_HEX_STRING,
+        HEX_LITTLE = 340,
+        FORMAT_SIGNED,
+        INT32_1WORD_BIG,
+        INT32_1WORD_BIG_INVERSE,
+        INT32_1WORD_LITTLE,
+        INT32_1WORD_LITTLE_INVERSE,
+        UINT32_1WORD_BIG,
+        UINT32_1WORD_BIG_INVERSE,
+        UINT32_1WORD_LITTLE,
+        UINT32_1WORD_LITTLE_INVERSE
     }
 }
