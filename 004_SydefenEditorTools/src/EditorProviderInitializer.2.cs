@@ -59,9 +59,7 @@ namespace Sydefen.Editor.Tools
             // The editor infos are set up through a static call on their own class, with no link
             // to the description instance above. This step sits last in every Register method
             // here, after the descriptions have been registered under the key.
-#if UNBUILT_016_EDITOR
             NanoleafPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
 
@@ -176,9 +174,7 @@ namespace Sydefen.Editor.Tools
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("WallbeComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             WallbePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         private static void RegisterClage()
@@ -378,9 +374,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			(EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("RemoteTerminalComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			RemoteTerminalPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
         /// <summary>

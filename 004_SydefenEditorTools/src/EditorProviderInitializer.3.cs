@@ -369,9 +369,7 @@ namespace Sydefen.Editor.Tools
             propertyDescription.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("DLMComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             DLMPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -13,8 +13,6 @@ using Sydefen.ComponentProvider.Descriptions.Serial;
 using Sydefen.ComponentProvider.Descriptions.WagoPfc;
 using Sydefen.ComponentProvider.Descriptions.Tesla;
 using Sydefen.ComponentProvider.Descriptions.Veldaza;
-#if UNBUILT_038_DESCRIPTION
-#endif
 using Sydefen.ComponentProvider.Descriptions.ZWave;
 using Sydefen.ComponentProvider.Descriptions.Animator;
 using Sydefen.ComponentProvider.Descriptions.DenonHeos;
@@ -24,9 +22,7 @@ using Sydefen.ComponentProvider.Descriptions.GardenaNew;
 using Sydefen.ComponentProvider.Descriptions.HardwareMonitor;
 using Sydefen.ComponentProvider.Descriptions.HCL;
 using Sydefen.ComponentProvider.Descriptions.HttpClient;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.LookUpEditorOrg;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Profibus;
 using Sydefen.ComponentProvider.Descriptions.SimpleCalendar;
 using Sydefen.ComponentProvider.Descriptions.SimplePieChart;
@@ -327,7 +323,6 @@ namespace Sydefen.Editor.Tools
         private static void RegisterLookUpEditorOrg()
         {
             EditorItemsProvider.Singleton.RegisterIcon("LookUpEditorOrgComponent", Images.GetImage("Panel_16.png"), Images.GetImage("Panel_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descriptions = new LookUpEditorOrgPropertyDescription();
             descriptions.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("LookUpEditorOrgComponent", descriptions.GetPropertyDescriptionBag());
@@ -335,7 +330,6 @@ namespace Sydefen.Editor.Tools
             // The editor info class here is named "LookUpEditorOrgEditorInfos", without
             // "Property", unlike the other drivers. Use the name as it stands when searching.
             LookUpEditorOrgEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         #endregion
 

@@ -3,16 +3,12 @@ using Sydefen.ComponentProvider.Descriptions.AstroTimer;
 using Sydefen.ComponentProvider.Descriptions.BacNetClient;
 using Sydefen.ComponentProvider.Descriptions.BacNetServer;
 using Sydefen.ComponentProvider.Descriptions.BoseSoundTouch;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.CanBus;
 using Sydefen.ComponentProvider.Descriptions.DaliDisplay;
-#endif
 using Sydefen.ComponentProvider.Descriptions.DaliManager;
 using Sydefen.ComponentProvider.Descriptions.DBLogger;
 using Sydefen.ComponentProvider.Descriptions.DoorPhoneKit;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.EnergyCounter;
-#endif
 using Sydefen.ComponentProvider.Descriptions.EspaSlave;
 using Sydefen.ComponentProvider.Descriptions.eKey;
 using Sydefen.ComponentProvider.Descriptions.Fidelio;
@@ -135,7 +131,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("CAN-Bus_16.png"),
                 Images.GetImage("CAN-Bus_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new CanBusComponentPropertyDescriptions();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -143,7 +138,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             CanBusPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -198,9 +192,7 @@ namespace Sydefen.Editor.Tools
                 "MediaViewerComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             MediaViewerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -304,7 +296,6 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("Power meter_16.png"),
                 Images.GetImage("Power meter_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new EnergyCounterComponentPropertyDescription();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
@@ -312,7 +303,6 @@ namespace Sydefen.Editor.Tools
                 descr.GetPropertyDescriptionBag());
 
             EnergyCounterPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -429,13 +419,11 @@ namespace Sydefen.Editor.Tools
                 Images.GetImage("DALI-Driver_16.png"),
                 Images.GetImage("DALI-Driver_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions descr = new DaliDisplayDescription();
             descr.InitPropertyDescriptions();
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions(
                 "DaliDisplayComponent",
                 descr.GetPropertyDescriptionBag());
-#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "SnmpTrapReceiverComponent".
@@ -561,9 +549,7 @@ namespace Sydefen.Editor.Tools
                 "MaximumMonitorComponent",
                 descr.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             MaximumMonitorPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
         /// <summary>
         /// Registers the icon, descriptions and editor infos for "StartProgramComponent".

@@ -3,9 +3,7 @@ using Sydefen.ComponentProvider.Descriptions.CBus;
 using Sydefen.ComponentProvider.Descriptions.ChangeUser;
 using Sydefen.ComponentProvider.Descriptions.CMS;
 using Sydefen.ComponentProvider.Descriptions.DigitalStrom;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Dali;
-#endif
 using Sydefen.ComponentProvider.Descriptions.FileLogger;
 using Sydefen.ComponentProvider.Descriptions.FolderWatchFtp;
 using Sydefen.ComponentProvider.Descriptions.IRTrans;
@@ -118,9 +116,7 @@ namespace Sydefen.Editor.Tools
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CBusComponent", propertyDescription.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
             CBusPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -161,14 +157,12 @@ namespace Sydefen.Editor.Tools
         {
             EditorItemsProvider.Singleton.RegisterIcon("DaliComponent", Images.GetImage("DALI-Driver_16.png"), Images.GetImage("DALI-Driver_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions propertyDescription = new DaliComponentPropertyDescriptions();
             propertyDescription.InitPropertyDescriptions();
 
             ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("DaliComponent", propertyDescription.GetPropertyDescriptionBag());
 
             DaliPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

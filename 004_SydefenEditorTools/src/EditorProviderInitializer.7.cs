@@ -25,9 +25,7 @@ namespace Sydefen.Editor.Tools
   using ComponentProvider.Descriptions.FaultManagerDisplay;
   using ComponentProvider.Descriptions.TextEdit;
   using ComponentProvider.Descriptions.Calendar;
-#if UNBUILT_038_DESCRIPTION
   using ComponentProvider.Descriptions.CalendarEditor;
-#endif
   using ComponentProvider.Descriptions.BACnetClientDisplay;
   using ComponentProvider.Descriptions.CodeLock;
   using ComponentProvider.Descriptions.AlarmClock;
@@ -339,13 +337,11 @@ namespace Sydefen.Editor.Tools
       // changes every toolbox entry that uses them.
       EditorItemsProvider.Singleton.RegisterIcon("CalendarEditorComponent", Images.GetImage("Calendar_16.png"), Images.GetImage("Calendar_48.png"));
 
-#if UNBUILT_038_DESCRIPTION
       var descriptions = new CalendarEditorComponentPropertyDescriptions();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("CalendarEditorComponent", descriptions.GetPropertyDescriptionBag());
       // Initialised after the calendar editor descriptions are registered.
       CalendarEditorPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 
     /// <summary>
@@ -463,9 +459,7 @@ namespace Sydefen.Editor.Tools
       var descriptions = new ConsumptionValueStorageComponentPropertyDescription();
       descriptions.InitPropertyDescriptions();
       ((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("ConsumptionValueStorageComponent", descriptions.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
       ConsumptionValueStoragePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
     }
 	}
 }

@@ -18,9 +18,7 @@ using Sydefen.ComponentProvider.Descriptions.GraphicalLogic;
 using Sydefen.ComponentProvider.Descriptions.CYTEZA;
 using Sydefen.ComponentProvider.Descriptions.Panel;
 using Sydefen.ComponentProvider.Descriptions.Picture;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.ComponentProvider.Descriptions.Plotter;
-#endif
 using Sydefen.ComponentProvider.Descriptions.Sequence;
 using Sydefen.ComponentProvider.Descriptions.SonosConnection;
 using Sydefen.ComponentProvider.Descriptions.SwitchText;
@@ -142,9 +140,7 @@ namespace Sydefen.Editor.Tools
             var controllerCfg = new PlotterPropertyDescriptions();
             controllerCfg.InitPropertyDescriptions();
             EditorItemsProvider.Singleton.RegisterTypePropertyDescriptions("PlotterComponent", controllerCfg.GetPropertyDescriptionBag());
-#if UNBUILT_016_EDITOR
             PlotterPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>

@@ -53,12 +53,10 @@ namespace Sydefen.Editor.Tools
         private static void RegisterSwitchPageComponent()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SwitchPageComponent", Images.GetImage("Switch Page_16.png"), Images.GetImage("Switch Page_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new Sydefen.ComponentProvider.Descriptions.SwitchPage.SwitchPagePropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("SwitchPageComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
             Sydefen.ComponentProvider.Descriptions.SwitchPage.SwitchPagePropertyEditorInfos.InitPropertyEditorInfos();
-#endif
         }
 
         /// <summary>
@@ -68,11 +66,9 @@ namespace Sydefen.Editor.Tools
         private static void RegisterSwitchPageComboBoxComponent()
         {
             EditorItemsProvider.Singleton.RegisterIcon("SwitchPageComboBoxComponent", Images.GetImage("Switch Page ComboBox_16.png"), Images.GetImage("Switch Page ComboBox_48.png"));
-#if UNBUILT_038_DESCRIPTION
             TypePropertyDescriptions typePropertyDescriptions = new Sydefen.ComponentProvider.Descriptions.SwitchPage.SwitchPageComboBoxPropertyDescriptions();
             typePropertyDescriptions.InitPropertyDescriptions();
             (EditorItemsProvider.Singleton as IItemsProvider).RegisterTypePropertyDescriptions("SwitchPageComboBoxComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
-#endif
         }
 
         private static void RegisterMulticonverterComponent()
