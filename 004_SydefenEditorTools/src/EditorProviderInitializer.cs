@@ -553,9 +553,7 @@ namespace Sydefen.Editor.Tools
 			typePropertyDescriptions.InitPropertyDescriptions();
 			((IItemsProvider)EditorItemsProvider.Singleton).RegisterTypePropertyDescriptions("IEC60870ServerComponent", typePropertyDescriptions.GetPropertyDescriptionBag());
 
-#if UNBUILT_016_EDITOR
 			IEC60870ServerPropertyEditorInfos.InitPropertyEditorInfos();
-#endif
 		}
 
 		private static void RegisterFTConnectNew()
