@@ -12,6 +12,7 @@ using Sydefen.Definitions.Graphic;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Info;
 using Sydefen.Definitions.Rights;
+using Sydefen.Editors.FontEditor;
 using Sydefen.Layer.Communication.Facade;
 
 namespace Sydefen.ComponentModel

@@ -6,7 +6,9 @@ using Sydefen.Component.Definitions.TypeInfo;
 using Sydefen.ComponentModel;
 using Sydefen.ComponentModel.Facade;
 using Sydefen.DataPackets;
+using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.Definitions.IDs;
+using Sydefen.Editors.FontEditor;
 
 namespace ComponentModel.Tests
 {
@@ -65,6 +67,44 @@ namespace ComponentModel.Tests
             Assert.That(vm.Packets[0].ID, Is.EqualTo(textID));
             Assert.That(vm.Packets[0].Visible, Is.EqualTo(0));
             Assert.That(vm.ChangedProperties, Does.Contain("Visibility"));
+        }
+
+        /// <summary>
+        /// The text format is saved with the page's view models and read back when the solution is
+        /// loaded again, also where WPF is missing (its serializer does without it). The view
+        /// model is loaded by its type, so a type info with the recording view model is
+        /// registered (the one the server's tests register, if none is yet).
+        /// </summary>
+        [Test]
+        public void TextFormatOfAViewModelIsSavedWithThePageAndReadBack()
+        {
+            IComponentTypeInfo cti = ItemsProvider.Singleton.GetViewModelTypeInfo("ComponentModel.Tests.Views.RecordingViewModel");
+            if (cti == null)
+            {
+                cti = new ComponentTypeInfo()
+                {
+                    ComponentTypeVisibleName = "Text edit (recorded)",
+                    ComponentTypeName = "TextEditComponent",
+                    ComponentTypeNamespace = "Sydefen.ComponentProvider.Components.TextEdit",
+                    ComponentTypeAssemblyFile = "Sydefen.ComponentProvider.Components.dll",
+                    ViewModelTypeName = "RecordingViewModel",
+                    ViewModelTypeNamespace = "ComponentModel.Tests.Views",
+                    ViewModelTypeAssemblyFile = "ComponentModel.Tests.Views.dll"
+                };
+                ItemsProvider.Singleton.RegisterComponentType(cti);
+            }
+            ComponentModelFacade cmf = ComponentModelFacade.Singleton;
+            string sSolutionFile = TestSolution.Create(_Folder);
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+            PPCID id = cmf.AddNewComponentConglomerate(TestSolution.Page, cti);
+            ((RecordingViewModel)cmf.GetViewModel(id)).TextFormat = new SydefenTextFormatData() { FontAlignmentName = "Center", FontSize = 20 };
+            Assert.That(cmf.SavePage(_Folder, TestSolution.Page, null), Is.True);
+            cmf.UnloadSolution(false);
+
+            Assert.That(cmf.LoadSolution(sSolutionFile, null, new SolutionHandlingInfo()), Is.True);
+            SydefenTextFormatData read = ((RecordingViewModel)cmf.GetViewModel(id)).TextFormat;
+            Assert.That(read.FontSize, Is.EqualTo(20));
+            Assert.That(read.FontAlignmentName, Is.EqualTo("Center"));
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
+using System.Xml.Serialization;
 
-namespace Sydefen.Definitions
+namespace Sydefen.Editors.FontEditor
 {
     /// <summary>
     /// How a control shows its text: alignment and size of the font. A view model keeps it as its
@@ -16,10 +18,25 @@ namespace Sydefen.Definitions
         /// </summary>
         private int _FontAlignment = (int)TextAlignment.Left;
 
+        [XmlIgnore]
         public TextAlignment FontAlignment
         {
             get { return (TextAlignment)_FontAlignment; }
             set { _FontAlignment = (int)value; }
+        }
+
+        private static readonly string[] _AlignmentNames = { "Left", "Right", "Center", "Justify" };
+
+        /// <summary>
+        /// FontAlignment as saved, the name of its TextAlignment value, so that the serializer
+        /// does without WPF.
+        /// </summary>
+        [Browsable(false)]
+        [XmlElement("FontAlignment")]
+        public string FontAlignmentName
+        {
+            get { return _AlignmentNames[_FontAlignment]; }
+            set { _FontAlignment = Math.Max(0, Array.IndexOf(_AlignmentNames, value)); }
         }
 
         public double FontSize { get; set; } = 12;

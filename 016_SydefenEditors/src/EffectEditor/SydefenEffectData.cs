@@ -73,12 +73,14 @@ namespace Sydefen.Editors.EffectEditor
       }
     }
 
-    private Color _ShadowColor = Colors.DimGray;
+    // A Color, kept as object (DimGray until set): a field of a WPF value type keeps the class
+    // from loading where WPF is missing (the server start under Mono registers its serializer).
+    private object _ShadowColor;
     public Color ShadowColor
     {
       get
       {
-        return _ShadowColor;
+        return _ShadowColor == null ? Colors.DimGray : (Color)_ShadowColor;
       }
       set
       {
@@ -155,12 +157,12 @@ namespace Sydefen.Editors.EffectEditor
       }
     }
 
-    private Color _GlowColor = Colors.DimGray;
+    private object _GlowColor; // as _ShadowColor
     public Color GlowColor
     {
       get
       {
-        return _GlowColor;
+        return _GlowColor == null ? Colors.DimGray : (Color)_GlowColor;
       }
       set
       {

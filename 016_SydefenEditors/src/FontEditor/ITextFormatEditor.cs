@@ -6,5 +6,5 @@ namespace Sydefen.Editors.FontEditor
     /// <summary>
     /// Event signature for ITextFormatEditor.OnSydefenTextFormatDataChanged.
     /// </summary>
-    public delegate void TextFormatDataDelegate(Sydefen.Definitions.SydefenTextFormatData eibaerTextFormatData);
+    public delegate void TextFormatDataDelegate(SydefenTextFormatData eibaerTextFormatData);
 } // end of namespace

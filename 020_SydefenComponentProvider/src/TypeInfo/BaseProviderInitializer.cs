@@ -359,21 +359,15 @@ namespace Sydefen.ComponentProvider.TypeInfo
 
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.SolutionInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.SolutionInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyID)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogate)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.PPCID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.PPCID)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Property.SydefenProperty), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Property.SydefenProperty)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SydefenNet), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SydefenNet)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.ComponentPackets), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.ComponentPackets)));
             // ArrayList is registered as the collection type itself; its elements are serialized
             // by this same serializer instance.
             XmlSerializerProvider.Singleton.AddSerializer(typeof(System.Collections.ArrayList), new System.Xml.Serialization.XmlSerializer(typeof(System.Collections.ArrayList)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Property.SydefenPropertyList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Property.SydefenPropertyList)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.ComponentPacketList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.ComponentPacketList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.NetPacketList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.NetPacketList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.LayerInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.LayerInfo)));
@@ -381,9 +375,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DynamicSequenceCommandSimple), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DynamicSequenceCommandSimple)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.PageSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.PageSerializationInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.ProjectSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.ProjectSerializationInfo)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogateList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogateList)));
-#endif
             // The array type is a different key from PPCID on the line that registers PPCID, so
             // both entries are needed.
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.PPCID[]), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.PPCID[])));
@@ -398,18 +390,14 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.LayerInfoList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.LayerInfoList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.ProjectListSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.ProjectListSerializationInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SolutionID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SolutionID)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertyBagXmlSerializableSurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertyBagXmlSerializableSurrogate)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ButtonBaseOutput), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ButtonBaseOutput)));
             // Keyed on System.Drawing.Color, which is separate from the WPF brush surrogate
             // registered below.
             XmlSerializerProvider.Singleton.AddSerializer(typeof(System.Drawing.Color), new System.Xml.Serialization.XmlSerializer(typeof(System.Drawing.Color)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Graphic.GraphicInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Graphic.GraphicInfo)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Editors.FontEditor.SydefenTextFormatData), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Editors.FontEditor.SydefenTextFormatData)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Editors.EffectEditor.SydefenEffectData), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Editors.EffectEditor.SydefenEffectData)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Graphic.WPFBrushSerializableSurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Graphic.WPFBrushSerializableSurrogate)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Controller.ControllerDirection), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Controller.ControllerDirection)));
             // This is the only Dmx entry besides DmxChannel. It appears in the full set only, and
@@ -431,17 +419,15 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.M2M.M2MChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.M4M.M4MChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.M4M.M4MChannel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel)));
-#endif
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaClient.OpcDaClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaClient.OpcDaClientNode)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcUaClient.OpcUaClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcUaClient.OpcUaClientNode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Dmx.DmxChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Dmx.DmxChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcUaClient.OpcUaClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcUaClient.OpcUaClientNode)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaClient.OpcDaClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaClient.OpcDaClientNode)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OpcDaXmlClient.OpcDaXmlClientNode)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FileLogger.FileLoggerChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MultiIO.MultiIOEntry)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IRTrans.IRTransChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IRTrans.IRTransChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DigitalStrom.DigitalStromChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CBus.CBusChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PhillipsHue.PhillipsHueChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.JsonXmlNodes.JsonXmlNodesChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Koubachi.KoubachiChannel)));
@@ -449,46 +435,43 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpTrapReceiverChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Snmp.SnmpMibNode)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FolderWatchFtp.FolderWatchFtpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FolderWatchFtp.FolderWatchFtpChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetClient.BacNetClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetClient.BacNetClientChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Dali.DaliChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Dali.DaliChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Rapix.RapixChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetServer.BacNetServerChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.BacNetClient.BacNetClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.BacNetClient.BacNetClientChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnergyCounter.EnergyCounterChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ServerChecker.ServerCheckerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ServerChecker.ServerCheckerChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.CanBus.CanBusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.CanBus.CanBusChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.eKey.eKeyScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.eKey.eKeyScanner)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZWave.ZWaveDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZWave.ZWaveDevice)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Voxnet.VoxnetResourceItem), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Voxnet.VoxnetResourceItem)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Lutron.LutronDeviceComponent), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Lutron.LutronDeviceComponent)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Profibus.ProfibusChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Profibus.ProfibusChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Veldaza.VeldazaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Veldaza.VeldazaDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheConnector), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheConnector)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheIRCode), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GlobalCache.GlobalCacheIRCode)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.WagoPfc.WagoPfcChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Lutron.LutronDeviceComponent), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Lutron.LutronDeviceComponent)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Voxnet.VoxnetResourceItem), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Voxnet.VoxnetResourceItem)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZWave.ZWaveDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZWave.ZWaveDevice)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EnOcean.EnOceanDevice)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SiemensLogo.SiemensLogoChannel)));
-#endif
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PushNotificationSender.PushNotificationSenderChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Veldaza.VeldazaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Veldaza.VeldazaDevice)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SMS.SMSChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serial.SerialCommand), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serial.SerialCommand)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Fidelio.FidelioChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Netatmo.NetatmoDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Netatmo.NetatmoDevice)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ZigbeeLightLink.ZigbeeLightLinkChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Husqvarna.HusqvarnaChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Feig.FeigScanner)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EspaXHost.EspaXHostChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISUser)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.EVIS.EVISScanner)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Loxone.LoxoneControl)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Salto.SaltoEntity)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.eKey.eKeyScanner), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.eKey.eKeyScanner)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmSenderChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Espa444.EspaAlarmReceiverChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FidelioRoomInfo.FidelioRoomInfoMapping)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLM.DLMStation), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLM.DLMStation)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.GardenaNew.GardenaNewChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gardena.GardenaChannel)));
             // Several definition namespaces use the bare class name Channel, for example DLMv2,
             // ComponentTemplate, AvmAHA, SunForecast and RestClient. Each one is a separate key
             // only because the full type name differs, so keep the namespace qualification on
@@ -496,56 +479,47 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DLMv2.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DLMv2.Channel)));
 
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ModbusGeneric.ModbusGenericDevice)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PowerShade.PowerShadeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PowerShade.PowerShadeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttClient.MqttClientChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Lua.LuaChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Lua.LuaChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FrogBlue.FrogBlueMessage), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FrogBlue.FrogBlueMessage)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AudacAmp.AudacAmpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AudacAmp.AudacAmpChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Cim.CimChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Cim.CimChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Modbus.ModbusSlaveChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Modbus.ModbusSlaveChannel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AzureIotHubService.AzureIotHubServiceChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.TTN.TTNChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.TTN.TTNChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.TTNv2.TTNv2Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.TTNv2.TTNv2Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ComponentTemplate.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ComponentTemplate.Channel)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.AvmAHA.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.AvmAHA.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HoneywellMbSecure.HoneywellMbSecureChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Homematic.HomematicDeviceChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ProCyteza.ProCytezaDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PanasonicTv.PanasonicHbbtvChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PanasonicTv.PanasonicHbbtvChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IEC60870Server.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IEC60870Server.Channel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttBroker.MqttBrokerChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectProgram), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectProgram)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RemoteTerminal.RemoteTerminalChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Chirp.ChirpDevice)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.SunForecast.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.SunForecast.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Debugger.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Debugger.Channel)));
-#endif
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IEC60870Server.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IEC60870Server.Channel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Upnp.UpnpChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Torrito.TorritoChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectProgram), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.HomeConnect.HomeConnectProgram)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.RestClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.RestClient.Channel)));
 
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.MqttBridge.MqttBridgeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.MqttBridge.MqttBridgeChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel)));
-#endif
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.eSankey.eSankeyChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.eSankey.eSankeyChannel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.PlazaShading.PlazaShadingChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FreeAtHome.FreeAtHomeChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Casambi.CasambiChannel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Clage.ClageChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Wallbe.WallbeChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.FTConnect.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.FTConnect.Channel)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OcppClient.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OcppClient.Channel)));
+            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Gnuplot2.Channel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Gnuplot2.Channel)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Nanoleaf.Effect)));
-            XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.OCPP.OCPPChannel)));
 
             // Page info subtypes are keyed separately from SolutionInfo. A lookup for SolutionInfo
             // does not return these.
@@ -571,19 +545,13 @@ namespace Sydefen.ComponentProvider.TypeInfo
 
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.SolutionInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.SolutionInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyID)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogate)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.PPCID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.PPCID)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Property.SydefenProperty), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Property.SydefenProperty)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SydefenNet), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SydefenNet)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.ComponentPackets), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.ComponentPackets)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(System.Collections.ArrayList), new System.Xml.Serialization.XmlSerializer(typeof(System.Collections.ArrayList)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Property.SydefenPropertyList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Property.SydefenPropertyList)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.ComponentPacketList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.ComponentPacketList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.NetPacketList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.NetPacketList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.LayerInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.LayerInfo)));
@@ -591,9 +559,7 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.DynamicSequenceCommandSimple), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.DynamicSequenceCommandSimple)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.PageSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.PageSerializationInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.ProjectSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.ProjectSerializationInfo)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogateList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertySurrogateList)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.PPCID[]), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.PPCID[])));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyIDList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SharedPropertyIDList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(int), new System.Xml.Serialization.XmlSerializer(typeof(int)));
@@ -604,16 +570,12 @@ namespace Sydefen.ComponentProvider.TypeInfo
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Info.LayerInfoList), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Info.LayerInfoList)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Serialization.ProjectListSerializationInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Serialization.ProjectListSerializationInfo)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.IDs.SolutionID), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.IDs.SolutionID)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertyBagXmlSerializableSurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Component.Definitions.Communication.SharedPropertyBagXmlSerializableSurrogate)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.ButtonBaseOutput), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.ButtonBaseOutput)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(System.Drawing.Color), new System.Xml.Serialization.XmlSerializer(typeof(System.Drawing.Color)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Graphic.GraphicInfo), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Graphic.GraphicInfo)));
-#if DEFINITION_SERIALIZERS // types that are not in the build yet (README)
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Editors.FontEditor.SydefenTextFormatData), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Editors.FontEditor.SydefenTextFormatData)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Editors.EffectEditor.SydefenEffectData), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Editors.EffectEditor.SydefenEffectData)));
-#endif
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Graphic.WPFBrushSerializableSurrogate), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Graphic.WPFBrushSerializableSurrogate)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Controller.ControllerDirection), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Controller.ControllerDirection)));
             XmlSerializerProvider.Singleton.AddSerializer(typeof(Sydefen.Definitions.Plotter.PlotterChannel), new System.Xml.Serialization.XmlSerializer(typeof(Sydefen.Definitions.Plotter.PlotterChannel)));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Xml.Serialization;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
@@ -68,6 +69,7 @@ namespace Sydefen.Definitions.SunForecast
         /// </summary>
         private uint _OutputColorArgb = 0xFFFFA500;
 
+        [XmlIgnore]
         public System.Windows.Media.Color OutputColor
         {
             get
@@ -79,6 +81,17 @@ namespace Sydefen.Definitions.SunForecast
             {
                 _OutputColorArgb = ((uint)value.A << 24) | ((uint)value.R << 16) | ((uint)value.G << 8) | value.B;
             }
+        }
+
+        /// <summary>
+        /// OutputColor as saved, its ARGB value, so that the serializer does without WPF.
+        /// </summary>
+        [Browsable(false)]
+        [XmlElement("OutputColor")]
+        public uint OutputColorArgb
+        {
+            get { return _OutputColorArgb; }
+            set { _OutputColorArgb = value; }
         }
 
         #region Run time

@@ -1,4 +1,5 @@
 using Sydefen.Definitions;
+using Sydefen.Editors.FontEditor;
 using Sydefen.Utils.WpfUtils;
 using System.Windows;
 using System.Windows.Controls;
