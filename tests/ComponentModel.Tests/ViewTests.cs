@@ -5,6 +5,8 @@ using ComponentModel.Tests.Views;
 using Sydefen.Component.Definitions.TypeInfo;
 using Sydefen.ComponentModel;
 using Sydefen.ComponentModel.Facade;
+using Sydefen.ComponentProvider.TypeInfo;
+using Sydefen.ComponentProvider.ViewModelVisible.LookUpEditorOrg;
 using Sydefen.DataPackets;
 using Sydefen.Definitions.IDs;
 
@@ -12,7 +14,7 @@ namespace ComponentModel.Tests
 {
     /// <summary>
     /// The way from a visible component to its view model in one process (the editor's
-    /// simulation). The view models of 034 need WPF, which Mono lacks, so the text component is
+    /// simulation). Most view models of 034 need WPF, which Mono lacks, so the text component is
     /// paired here with a view model that records what arrives (tests/ComponentModel.Views).
     /// </summary>
     [TestFixture]
@@ -65,6 +67,29 @@ namespace ComponentModel.Tests
             Assert.That(vm.Packets[0].ID, Is.EqualTo(textID));
             Assert.That(vm.Packets[0].Visible, Is.EqualTo(0));
             Assert.That(vm.ChangedProperties, Does.Contain("Visibility"));
+        }
+
+        /// <summary>
+        /// The lookup editor's search mode, set in the property grid: its list holds the project's
+        /// components whose names start with the filter, the filter cut off, with their pages.
+        /// </summary>
+        [Test]
+        public void LookupEditorSearchListsTheComponentsItsFilterNames()
+        {
+            IComponentTypeInfo cti = TestSolution.Register(new LookUpEditorOrgTypeInfo());
+            ComponentModelFacade cmf = ComponentModelFacade.Singleton;
+            Assert.That(cmf.LoadSolution(TestSolution.Create(_Folder), null, new SolutionHandlingInfo()), Is.True);
+            PPCID search = cmf.AddNewComponentConglomerate(TestSolution.Page, new PPCID(1, 1, 1), "Search", cti);
+            cmf.AddNewComponentConglomerate(TestSolution.Page, new PPCID(1, 1, 2), "Hall.Lamp", cti);
+            cmf.AddNewComponentConglomerate(TestSolution.Page, new PPCID(1, 1, 3), "Kitchen.Lamp", cti);
+
+            string sReason;
+            Assert.That(cmf.TriggerPropertyValue(search, "ComponentFilter", "Hall.", out sReason), Is.True, sReason);
+            Assert.That(cmf.TriggerPropertyValue(search, "SearchComponentMode", true, out sReason), Is.True, sReason);
+
+            System.Data.DataTable list = ((LookUpEditorOrgViewModel)cmf.GetViewModel(search)).DataSource;
+            Assert.That(list.Rows.Count, Is.EqualTo(1));
+            Assert.That(list.Rows[0].ItemArray, Is.EqualTo(new object[] { "Lamp", "Page" }));
         }
     }
 }
