@@ -23,8 +23,8 @@ namespace Sydefen.Editor.Tools
 
 #if UNBUILT_038_DESCRIPTION
 	using Sydefen.Component.Descriptions.ScreenSaver;
-	using ComponentProvider.Descriptions.SunForecast;
 #endif
+	using ComponentProvider.Descriptions.SunForecast;
 	using Definitions;
 	using Definitions.EditorItemProvider;
 #if UNBUILT_038_DESCRIPTION
@@ -55,7 +55,9 @@ namespace Sydefen.Editor.Tools
 #if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.Polynomen;
 	using Sydefen.ComponentProvider.Descriptions.IotV1;
+#endif
 	using Sydefen.ComponentProvider.Descriptions.DLMv2;
+#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.OcppBridge;
 	using Sydefen.ComponentProvider.Descriptions.DataGrid;
 #endif
