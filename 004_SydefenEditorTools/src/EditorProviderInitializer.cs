@@ -11,56 +11,40 @@ using Sydefen.ComponentProvider.Descriptions.OcppClient;
 using Sydefen.ComponentProvider.Descriptions.Debugger;
 using Sydefen.ComponentProvider.Descriptions.EnergyPrices;
 using Sydefen.ComponentProvider.ViewModelVisible;
-#if UNBUILT_038_DESCRIPTION
 using Sydefen.UI.Resources.Includes.Microgrid;
 using Sydefen.UITinyShared.Resources.Includes.Microgrid;
 using Sydefen.UITinyShared.Resources.Includes.Controls;
-#endif
 
 namespace Sydefen.Editor.Tools
 {
 	#region Namespace Using
 
-#if UNBUILT_038_DESCRIPTION
 	using Sydefen.Component.Descriptions.ScreenSaver;
-#endif
 	using ComponentProvider.Descriptions.SunForecast;
 	using Definitions;
 	using Definitions.EditorItemProvider;
-#if UNBUILT_038_DESCRIPTION
 	using Definitions.Model.CalendarEditor;
 	using Sydefen.Component.Descriptions;
 	using Sydefen.Component.Descriptions.SwitchPageComponent;
-#endif
 	using Sydefen.ComponentProvider.Descriptions;
-#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.GnuplotV2;
 	using Sydefen.ComponentProvider.Descriptions.KoubachiPlant;
-#endif
 	using Sydefen.ComponentProvider.Descriptions.MaximumMonitor;
-#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.OperationCenter;
-#endif
 	using Sydefen.ComponentProvider.TypeInfo;
 	using Sydefen.Definitions;
 	using global::System.Collections.Generic;
 	using Sydefen.Editors;
-#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.EnergyParsed;
 	using Sydefen.ComponentProvider.Descriptions.VpnWken;
 	using Sydefen.ComponentProvider.Descriptions.OcppEvse;
-#endif
 	using Sydefen.UI.Resources;
 	using global::System.Drawing;
-#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.Polynomen;
 	using Sydefen.ComponentProvider.Descriptions.IotV1;
-#endif
 	using Sydefen.ComponentProvider.Descriptions.DLMv2;
-#if UNBUILT_038_DESCRIPTION
 	using Sydefen.ComponentProvider.Descriptions.OcppBridge;
 	using Sydefen.ComponentProvider.Descriptions.DataGrid;
-#endif
 
 	#endregion Namespace Using
 
