@@ -1,61 +1,12 @@
-using System;
-using Newtonsoft.Json;
+using Sydefen.Definitions.GatewayDevices;
 
 namespace Sydefen.Definitions.Veldaza
 {
     /// <summary>
-    /// Names of the Veldaza component's data points and the JSON bodies of its REST interface.
+    /// Names of the Veldaza component's data points and the JSON bodies of its REST interface: the
+    /// members of GatewayHelperFunctions (shared with the other REST gateways), called by this name.
     /// </summary>
-    public static class HelperFunctions
+    public abstract class HelperFunctions : GatewayHelperFunctions<VeldazaDevice, VeldazaDeviceTypes>
     {
-        /// <summary>
-        /// Name of a device's data point: "Zone z#Room r#kind#name (device id)" and the channel's
-        /// suffix (e.g. "_OnOff"). The component reads the zone, room and device ids back from it.
-        /// The device is one of the list given; its name does not depend on the other entries.
-        /// </summary>
-        public static string GetSpNameFromChannelName(VeldazaDevice device, string suffix, VeldazaDeviceList devices)
-        {
-            return string.Format("Zone {0}#Room {1}#{2}#{3} ({4}){5}", device.ZoneId, device.RoomId,
-                device.DeviceType, device.Name, device.DeviceId, suffix);
-        }
-
-        /// <summary>
-        /// Name of the list's zone of that id, empty when there is none.
-        /// </summary>
-        public static string GetZoneName(VeldazaDeviceList devices, int zoneId)
-        {
-            foreach (VeldazaDevice device in devices.Values)
-            {
-                if (device.DeviceType == VeldazaDeviceTypes.Zone && device.ZoneId == zoneId)
-                {
-                    return device.Name;
-                }
-            }
-            return string.Empty;
-        }
-
-        /// <summary>
-        /// Name of the list's room of that id, empty when there is none.
-        /// </summary>
-        public static string GetRoomName(VeldazaDeviceList devices, int roomId)
-        {
-            foreach (VeldazaDevice device in devices.Values)
-            {
-                if (device.DeviceType == VeldazaDeviceTypes.Room && device.RoomId == roomId)
-                {
-                    return device.Name;
-                }
-            }
-            return string.Empty;
-        }
-
-        /// <summary>
-        /// A request body (JSON) read as the type given; names match without regard to case.
-        /// Null for an empty body; invalid JSON throws.
-        /// </summary>
-        public static object GetResponseObject(Type type, string json)
-        {
-            return JsonConvert.DeserializeObject(json, type);
-        }
     }
 }

@@ -1,64 +1,29 @@
 using System;
-using Sydefen.Definitions.SharedPropertyCandidate;
+using Sydefen.Definitions.GatewayDevices;
 
 namespace Sydefen.Definitions.Veldaza
 {
     /// <summary>
     /// An entry of the Veldaza component's device list: a zone, a room (in a zone) or a device (in
-    /// a room) with its ids, its parent entry (ID, -1 for none) and its kind. Entries are keyed by
-    /// ID; a device's data points are named by HelperFunctions.GetSpNameFromChannelName.
+    /// a room) with its ids, its parent entry (ID, -1 for none) and its kind (GatewayDevice, shared
+    /// with the other REST gateways). Entries are keyed by ID; a device's data points are named by
+    /// HelperFunctions.GetSpNameFromChannelName.
     /// </summary>
     [Serializable]
-    public class VeldazaDevice : SharedPropertyCandidateEntry, ICloneable
+    public class VeldazaDevice : GatewayDevice<VeldazaDevice, VeldazaDeviceTypes>
     {
-        /// <summary>Number of the entry; its key in the device list is the number as text.</summary>
-        public int ID { get; set; }
-        public int ParentId { get; set; } = -1;
-        public int ZoneId { get; set; }
-        public int RoomId { get; set; }
-        public int DeviceId { get; set; }
-        public VeldazaDeviceTypes DeviceType { get; set; } = VeldazaDeviceTypes.Light;
-
-        public override object GetIdentifier()
+        public VeldazaDevice() : base(VeldazaDeviceTypes.Light)
         {
-            return ID;
         }
 
-        public override void CopyFrom(ISharedPropertyCandidate isc)
+        protected internal override VeldazaDeviceTypes ZoneType
         {
-            VeldazaDevice d = (VeldazaDevice)isc;
-            Name = d.Name;
-            ID = d.ID;
-            ParentId = d.ParentId;
-            ZoneId = d.ZoneId;
-            RoomId = d.RoomId;
-            DeviceId = d.DeviceId;
-            DeviceType = d.DeviceType;
+            get { return VeldazaDeviceTypes.Zone; }
         }
 
-        /// <summary>A device has several data points of different types: none stands for the entry.</summary>
-        public override Type GetTypeSending()
+        protected internal override VeldazaDeviceTypes RoomType
         {
-            return null;
-        }
-
-        public override Type[] GetTypeReceiving()
-        {
-            return null;
-        }
-
-        public object Clone()
-        {
-            VeldazaDevice d = new VeldazaDevice();
-            d.CopyFrom(this);
-            d.SPID = SPID;
-            d.SetInUse(GetInUse());
-            return d;
-        }
-
-        public override string ToString()
-        {
-            return Name;
+            get { return VeldazaDeviceTypes.Room; }
         }
     }
 }
