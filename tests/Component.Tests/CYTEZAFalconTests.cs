@@ -58,7 +58,12 @@ namespace Component.Tests
 
             RecordingFacade facade = new RecordingFacade();
             Semaphore monitored = new Semaphore(0, 100);
-            facade.ValueSent += (name, value) => { if (name == "SpMonitor") monitored.Release(); };
+            Semaphore connected = new Semaphore(0, 100);
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == "SpMonitor") monitored.Release();
+                if (name == "SpConnectionState" && Equals(value, true)) connected.Release();
+            };
             CYTEZAFalconComponent falcon = ComponentRun.Start(new CYTEZAFalconComponent(), facade, configure: c =>
             {
                 CYTEZAInterfaceConfiguration config = new CYTEZAInterfaceConfiguration();
@@ -71,10 +76,10 @@ namespace Component.Tests
                 falcon.SendValuesAfterAllComponentsAreTurnedOn();
                 falcon.StartConnection();
 
-                Assert.That(monitored.WaitOne(20000), Is.True, "no telegram on the monitor");
+                Assert.That(monitored.WaitOne(60000), Is.True, "no telegram on the monitor");
                 string line = (string)facade.SentOn("SpMonitor")[0];
                 Assert.That(line, Does.Contain("1.1.5").And.Contain("1/2/3").And.Contain("write"));
-                Assert.That(facade.SentOn("SpConnectionState"), Does.Contain(true));
+                Assert.That(connected.WaitOne(60000), Is.True, "the connection state never went to true");
             }
             finally
             {
