@@ -196,66 +196,18 @@ namespace Sydefen.ComponentProvider.Components.Modbus
         }
 
         /// <summary>
-        /// The channels' points, as the channel trimmer (ModbusChannelSharedPropertyCandidateListTrimmer)
-        /// names them: the channel (one per register of a multi-register channel, one per bit of a
-        /// bit access channel) with its factor value and unit, and each device's activation and state.
+        /// The channels' points, made by the channel trimmer (ModbusChannelSharedPropertyCandidateListTrimmer)
+        /// that also follows the editor's changes: against an empty list every channel and device
+        /// is new, so each channel gets its points (one per register of a multi-register channel,
+        /// one per bit of a bit access channel, with its factor value and unit) and each device its
+        /// activation and state.
         /// </summary>
         public override void InitDynamicProperties()
         {
             base.InitDynamicProperties();
 
-            List<int> deviceIds = new List<int>();
-            foreach (ModbusChannel channel in _Property_Channels.Values)
-            {
-                if (!deviceIds.Contains(channel.DeviceID))
-                    deviceIds.Add(channel.DeviceID);
-
-                if ((channel.ValueType == ModbusValueTypes.tLXN) || (channel.ValueType == ModbusValueTypes.tdSXN))
-                {
-                    SharedProperties.AddSharedProperty(GetID, channel.GetName(), channel.GetTypeSending(), channel.GetTypeReceiving(), SPHandler_ChannelReceived, null, false, false);
-                }
-                else if (!channel.IsBitAccess())
-                {
-                    if (channel.Count == 1)
-                    {
-                        SharedProperties.AddSharedProperty(GetID, channel.GetName(), channel.GetTypeSending(), channel.GetTypeReceiving(), SPHandler_ChannelReceived, null, false, false);
-                        SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetUnitSpName(channel.GetName(), 0), typeof(string), null, null, null, false, false);
-                        SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetFactorValueSpName(channel.GetName(), 0), typeof(float), null, null, null, false, false);
-                    }
-                    else
-                    {
-                        for (int i = 1; i <= channel.Count; i++)
-                        {
-                            SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetMultiCountChannelName(channel.GetName(), i), channel.GetTypeSending(), channel.GetTypeReceiving(), SPHandler_ChannelReceived, null, false, false);
-                            SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetUnitSpName(channel.GetName(), i), typeof(string), null, null, null, false, false);
-                            SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetFactorValueSpName(channel.GetName(), i), typeof(float), null, null, null, false, false);
-                        }
-                    }
-                }
-                else if (channel.Count == 1)
-                {
-                    for (int j = 0; j < 16; j++)
-                    {
-                        SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetBitAccessChannelName(channel.GetName(), j), channel.GetTypeSending(), channel.GetTypeReceiving(), SPHandler_ChannelReceived, null, false, false);
-                    }
-                }
-                else
-                {
-                    for (int i = 1; i <= channel.Count; i++)
-                    {
-                        for (int j = 0; j < 16; j++)
-                        {
-                            SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetMultiCountBitAccessChannelName(channel.GetName(), i, j), channel.GetTypeSending(), channel.GetTypeReceiving(), SPHandler_ChannelReceived, null, false, false);
-                        }
-                    }
-                }
-            }
-
-            foreach (int id in deviceIds)
-            {
-                SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetDevicespecificSpName(id, "Suffix_DeviceDeActivation"), typeof(bool), new Type[] { typeof(bool) }, SpHandler_DeviceActivation, null, false, false);
-                SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetDevicespecificSpName(id, "Suffix_DeviceState"), typeof(bool), null, null, null, false, false);
-            }
+            ModbusChannelSharedPropertyCandidateListTrimmer.Trim(GetID, SharedProperties, SPHandler_ChannelReceived, SpHandler_DeviceActivation,
+                _Property_Channels, new ModbusChannelList(), ComponentCommunicationFacade.Singleton);
         }
 
         public override void AfterLoad()
