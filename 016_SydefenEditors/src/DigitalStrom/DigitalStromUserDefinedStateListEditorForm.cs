@@ -1,6 +1,6 @@
-using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
 using Sydefen.ComponentUtils.DigitalStrom;
 using Sydefen.Definitions.DigitalStrom;
 
@@ -9,67 +9,43 @@ namespace Sydefen.Editors.DigitalStrom
     /// <summary>
     /// Dialog of the digitalSTROM component's user-defined states: name at the dSS, display name
     /// and the texts of set and reset. "Read from dSS" adds the states the dSS holds
-    /// (system-addon-user-defined-states) that the list lacks. The list's server data (with the
-    /// application token the dSS may give anew) stays with it.
+    /// (system-addon-user-defined-states) that the list lacks.
     /// </summary>
-    public class DigitalStromUserDefinedStateListEditorForm : ChannelGridEditorForm<DigitalStromUserDefinedStateList, DigitalStromUserDefinedState>
+    public class DigitalStromUserDefinedStateListEditorForm : DigitalStromUserDefinedListEditorForm<DigitalStromUserDefinedStateList, DigitalStromUserDefinedState>
     {
-        private DigitalStromServerData _ServerData = new DigitalStromServerData();
-
         public DigitalStromUserDefinedStateListEditorForm()
-            : base("digitalSTROM user-defined states")
+            : base("states")
         {
             AddColumn(new DataGridViewTextBoxColumn { AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill }, "UdsName", "State");
             AddColumn(new DataGridViewTextBoxColumn { AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill }, "UdsDisplayName", "Display name");
             AddColumn(new DataGridViewTextBoxColumn { AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill }, "UdsSetName", "Set");
             AddColumn(new DataGridViewTextBoxColumn { AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill }, "UdsResetName", "Reset");
-            SimpleButton btnRead = new SimpleButton { Text = "Read from dSS", Dock = DockStyle.Top };
-            btnRead.Click += BtnRead_Click;
-            Controls.Add(btnRead);
         }
 
-        public new DigitalStromUserDefinedStateList EditValue
+        protected override DigitalStromServerData GetServerData(DigitalStromUserDefinedStateList list)
         {
-            get
-            {
-                DigitalStromUserDefinedStateList list = base.EditValue;
-                list.ServerData = _ServerData;
-                return list;
-            }
-            set
-            {
-                _ServerData = value?.ServerData ?? new DigitalStromServerData();
-                base.EditValue = value;
-            }
+            return list.ServerData;
         }
 
-        private void BtnRead_Click(object sender, EventArgs e)
+        protected override void SetServerData(DigitalStromUserDefinedStateList list, DigitalStromServerData serverData)
         {
-            DigitalStromWrapper dss = new DigitalStromWrapper(_ServerData.Connection.Server, _ServerData.Connection.Port, _ServerData.Connection.Timeout, 0, _ServerData.Connection.AcceptAllCertificates);
-            string response;
+            list.ServerData = serverData;
+        }
+
+        protected override bool ReadFromDss(DigitalStromWrapper dss, out IEnumerable<DigitalStromUserDefinedState> entries, out string response)
+        {
             PropertyTreeGetUserDefinedStatesResponse states;
-            if (!dss.Init(_ServerData.User, _ServerData.Password, "Sydefen", false, ref _ServerData.ApplicationToken, out response)
-                || !dss.PropertyTree_GetUserDefinedStates(out states, out response))
-            {
-                MessageBox.Show(this, "Error reading the user-defined states of the dSS. " + response, Text);
-                return;
-            }
-            if (states.udsList?.states == null)
-            {
-                return;
-            }
-            foreach (SystemAddonUserDefinedState state in states.udsList.states)
-            {
-                bool known = false;
-                foreach (DigitalStromUserDefinedState entry in Channels)
-                {
-                    known |= entry.UdsName == state.name;
-                }
-                if (!known)
-                {
-                    Channels.Add(new DigitalStromUserDefinedState { Name = state.displayName + " (" + state.name + ")", UdsName = state.name, UdsDisplayName = state.displayName, UdsSetName = state.setName, UdsResetName = state.resetName });
-                }
-            }
+            bool ok = dss.PropertyTree_GetUserDefinedStates(out states, out response);
+            entries = ok ? states.udsList?.states?.Select(state => new DigitalStromUserDefinedState { Name = state.displayName + " (" + state.name + ")", UdsName = state.name, UdsDisplayName = state.displayName, UdsSetName = state.setName, UdsResetName = state.resetName }) : null;
+            return ok;
+        }
+
+        /// <summary>
+        /// A state is known by its name at the dSS.
+        /// </summary>
+        protected override string GetKey(DigitalStromUserDefinedState entry)
+        {
+            return entry.UdsName;
         }
     }
 }
