@@ -5,12 +5,12 @@ namespace Sydefen.ComponentUtils.Casambi.UnitChangedEvent
 
     /// <summary>
     /// A "unitChanged" message of the web socket, as the component reads it: the wire the network
-    /// was opened on, the unit's id and its state (the fields of a network state's unit, with one
-    /// row of controls), e.g. {"method":"unitChanged","wire":1,"id":8,"on":true,"dimLevel":0.75,
+    /// was opened on and the unit's fields (UnitBase, as a network state's unit has them) with one
+    /// row of controls, e.g. {"method":"unitChanged","wire":1,"id":8,"on":true,"dimLevel":0.75,
     /// "controls":[{"type":"Dimmer","value":0.75}]}. (The wrapper's comment also names a form
     /// with a text id and "changes"; its id does not parse here, and the wrapper reports that.)
     /// </summary>
-    public class UnitChangedEvent
+    public class UnitChangedEvent : NetworkState.UnitBase
     {
         [JsonProperty("vid")]
         public string Vid { get; set; }
@@ -18,53 +18,11 @@ namespace Sydefen.ComponentUtils.Casambi.UnitChangedEvent
         [JsonProperty("method")]
         public string Method { get; set; }
 
-        [JsonProperty("id")]
-        public long? Id { get; set; }
-
         [JsonProperty("wire")]
         public int? Wire { get; set; }
 
-        [JsonProperty("address")]
-        public string Address { get; set; }
-
-        [JsonProperty("name")]
-        public string Name { get; set; }
-
-        [JsonProperty("position")]
-        public long? Position { get; set; }
-
-        [JsonProperty("fixtureId")]
-        public long? FixtureId { get; set; }
-
-        [JsonProperty("type")]
-        public string Type { get; set; }
-
-        [JsonProperty("groupId")]
-        public long? GroupId { get; set; }
-
-        [JsonProperty("priority")]
-        public long? Priority { get; set; }
-
-        [JsonProperty("condition")]
-        public double? Condition { get; set; }
-
-        [JsonProperty("status")]
-        public string Status { get; set; }
-
-        [JsonProperty("activeSceneId")]
-        public long? ActiveSceneId { get; set; }
-
         [JsonProperty("controls")]
         public UnitState.Control[] Controls { get; set; } = new UnitState.Control[0];
-
-        [JsonProperty("dimLevel")]
-        public double? DimLevel { get; set; }
-
-        [JsonProperty("online")]
-        public bool? Online { get; set; }
-
-        [JsonProperty("on")]
-        public bool? On { get; set; }
 
         [JsonProperty("changes")]
         public Dictionary<string, Change> Changes { get; set; }
