@@ -27,7 +27,6 @@ namespace Sydefen.Editor.WpfControls { }
 namespace Sydefen.Editor.WpfControls.ConsumptionValueChannelEditor { }
 namespace Sydefen.Editors.ColorEditor { }
 namespace Sydefen.Editors.Components { }
-namespace Sydefen.Editors.FontEditor { }
 namespace Sydefen.Editors.MultiColorsEditor { }
 namespace Sydefen.Editors.ShapeEditor { }
 namespace Sydefen.Editors.WpfControl.ShapeControl { }
