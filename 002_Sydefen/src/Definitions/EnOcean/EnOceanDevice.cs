@@ -47,17 +47,21 @@ namespace Sydefen.Definitions.EnOcean
         /// </summary>
         public void AddOrUpdateKey(string functionGroup, string key, string value)
         {
-            if (_Values == null)
+            // Telegrams of the gateway and commands of the nets come on different threads.
+            lock (this)
             {
-                _Values = new Dictionary<string, Dictionary<string, string>>();
+                if (_Values == null)
+                {
+                    _Values = new Dictionary<string, Dictionary<string, string>>();
+                }
+                Dictionary<string, string> group;
+                if (!_Values.TryGetValue(functionGroup, out group))
+                {
+                    group = new Dictionary<string, string>();
+                    _Values[functionGroup] = group;
+                }
+                group[key] = value;
             }
-            Dictionary<string, string> group;
-            if (!_Values.TryGetValue(functionGroup, out group))
-            {
-                group = new Dictionary<string, string>();
-                _Values[functionGroup] = group;
-            }
-            group[key] = value;
         }
 
         /// <summary>
@@ -65,12 +69,15 @@ namespace Sydefen.Definitions.EnOcean
         /// </summary>
         public Dictionary<string, string> GetValues(string functionGroup)
         {
-            Dictionary<string, string> group;
-            if (_Values != null && _Values.TryGetValue(functionGroup, out group))
+            lock (this)
             {
-                return new Dictionary<string, string>(group);
+                Dictionary<string, string> group;
+                if (_Values != null && _Values.TryGetValue(functionGroup, out group))
+                {
+                    return new Dictionary<string, string>(group);
+                }
+                return new Dictionary<string, string>();
             }
-            return new Dictionary<string, string>();
         }
 
         public override object GetIdentifier()
