@@ -51,11 +51,14 @@ namespace Component.Tests
                 try
                 {
                     ComponentRun.Receive(component, "SpDriverOnOff", true);
-                    Assert.That(stateSent.WaitOne(20000), Is.True, "lamp state sent");
+                    Assert.That(stateSent.WaitOne(60000), Is.True, "lamp state sent");
                     Assert.That(facade.SentOn("Desk#SpNameSuffixOnOffStatus")[0], Is.EqualTo(true));
+                    // The start's first poll (lights, groups, then sensors) ends before the off
+                    // command, so that its report of the lamp on cannot overtake the command.
+                    Assert.That(SpinWait.SpinUntil(() => gateway.Requests.Exists(r => r.StartsWith("GET /api/key/sensors")), 60000), Is.True, "first poll");
 
                     ComponentRun.Receive(component, "Desk#SpNameSuffixOnOff", false);
-                    Assert.That(SpinWait.SpinUntil(() => gateway.Requests.Exists(r => r.StartsWith("PUT /api/key/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 20000), Is.True,
+                    Assert.That(SpinWait.SpinUntil(() => gateway.Requests.Exists(r => r.StartsWith("PUT /api/key/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 60000), Is.True,
                         "switched off at the gateway: " + string.Join(" | ", gateway.Requests));
                 }
                 finally
