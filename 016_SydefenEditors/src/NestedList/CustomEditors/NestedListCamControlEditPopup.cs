@@ -13,10 +13,9 @@ namespace Sydefen.Editors.NestedList.CustomEditors
     /// Edits the camera settings of a list entry: address, stream type, user name and password,
     /// with OK and Cancel buttons.
     /// </summary>
-    public partial class NestedListCamControlEditPopup : UserControl
+    public partial class NestedListCamControlEditPopup : UserControl, INestedListEditPopup<NestedListCamControlSetting>
     {
-        public delegate void EventDelegate(object sender, CloseUpEventArgs cuea);
-        public event EventDelegate ButtonClicked;
+        public event CloseUpEventHandler ButtonClicked;
 
         private NestedListCamControlSetting _EditValue = new NestedListCamControlSetting();
         private readonly TextEdit txtUrl = new TextEdit();

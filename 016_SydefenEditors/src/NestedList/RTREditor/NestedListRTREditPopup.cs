@@ -15,10 +15,9 @@ namespace Sydefen.Editors.NestedList.RTREditor
     /// Edits the six values of an RTR profile: one row a value, each with the data point value
     /// editor as its drop-down, and OK and Cancel buttons.
     /// </summary>
-    public partial class NestedListRTREditPopup : UserControl
+    public partial class NestedListRTREditPopup : UserControl, INestedListEditPopup<NestedListRTRSettings>
     {
-        public delegate void EventDelegate(object sender, CloseUpEventArgs cuea);
-        public event EventDelegate ButtonClicked;
+        public event CloseUpEventHandler ButtonClicked;
 
         private NestedListRTRSettings _EditValue = new NestedListRTRSettings();
         private readonly PopupContainerEdit[] _ValueEdits = new PopupContainerEdit[6];
