@@ -21,13 +21,22 @@ namespace Sydefen.Editors
 
         protected abstract TValue GetFormValue(TForm form);
 
+        /// <summary>
+        /// How the cell shows the value beside its button: greyed text unless the editor says
+        /// otherwise (HideTextEditor leaves only the button).
+        /// </summary>
+        protected virtual TextEditStyles TextEditStyle
+        {
+            get { return TextEditStyles.DisableTextEditor; }
+        }
+
         protected override void Initialize(Type AType, object value, object data)
         {
             base.Initialize(AType, value, data);
             ImmediateChange = true;
             CreateMultipleTimes = true;
             RepositoryItemButtonEdit rie = new RepositoryItemButtonEdit();
-            rie.TextEditStyle = TextEditStyles.DisableTextEditor;
+            rie.TextEditStyle = TextEditStyle;
             rie.Buttons.Clear();
             rie.Buttons.Add(new EditorButton(ButtonPredefines.Ellipsis));
             rie.ButtonClick += ButtonPressed;
@@ -57,14 +66,23 @@ namespace Sydefen.Editors
                 SetFormValue(form, edit.EditValue as TValue);
                 if (form.ShowDialog() == DialogResult.OK)
                 {
-                    VGridControl grid = EditorContainer as VGridControl;
-                    if (grid == null || grid.ActiveEditor != null)
-                        edit.EditValue = GetFormValue(form);
-                    else
-                        grid.SetCellValue(grid.FocusedRow, grid.FocusedRecord, GetFormValue(form));
+                    // A failed write is only traced; the cell keeps its value.
+                    try
+                    {
+                        VGridControl grid = EditorContainer as VGridControl;
+                        if (grid == null || grid.ActiveEditor != null)
+                            edit.EditValue = GetFormValue(form);
+                        else
+                            grid.SetCellValue(grid.FocusedRow, grid.FocusedRecord, GetFormValue(form));
+                    }
+                    catch (Exception ex)
+                    {
+                        SimpleTrace.Error(ex.ToString());
+                    }
                 }
                 WriteUcPosition(form);
             }
+            GC.Collect(GC.MaxGeneration);
         }
 
         public override void InvokeEditorForm(object PropertyValue)
@@ -75,6 +93,7 @@ namespace Sydefen.Editors
                 if (form.ShowDialog() == DialogResult.OK)
                     SetEditValue(GetFormValue(form));
             }
+            GC.Collect(GC.MaxGeneration);
         }
 
         public override void Dispose()
