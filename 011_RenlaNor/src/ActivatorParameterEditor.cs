@@ -1,7 +1,4 @@
-using System;
-using System.Drawing;
 using System.Windows.Forms;
-using SELDATRO.Editor;
 using LorviTor;
 using NorneRel;
 using Definitions;
@@ -11,158 +8,34 @@ namespace RenlaNor
 	/// <summary>
 	/// Edits the name and the default behaviour (locked or unlocked) of an activator.
 	/// </summary>
-	public class ActivatorParameterEditor : Form, IParameterEditor
+	public class ActivatorParameterEditor : ControllerParameterEditor<ActivatorParameterController>
 	{
-		private System.ComponentModel.Container components = null;
-		private Label labelName;
-		private TextBox textBoxName;
-		private Label labelNumber;
-		private Label labelCurrentNumber;
 		private Label labelDefaultBehaviour;
 		private ComboBox comboBoxDefaultBehaviour;
-		private Button buttonOk;
-		private Button buttonCancel;
-		private ActivatorParameterController _controller;
 
 		public ActivatorParameterEditor()
 		{
 			InitializeComponent();
-			// This must follow InitializeComponent, which sets FixedDialog.
-			this.FormBorderStyle = UIFramework.GetFormBorderStyleFixedWindows();
-			this.ControlBox = UIFramework.GetControlBoxSetting();
-		}
-
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing && components != null)
-				components.Dispose();
-			base.Dispose(disposing);
 		}
 
 		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
-			this.labelName = new Label();
-			this.textBoxName = new TextBox();
-			this.labelNumber = new Label();
-			this.labelCurrentNumber = new Label();
-			this.labelDefaultBehaviour = new Label();
-			this.comboBoxDefaultBehaviour = new ComboBox();
-			this.buttonOk = new Button();
-			this.buttonCancel = new Button();
-			this.SuspendLayout();
-			// 
-			// labelName
-			// 
-			this.labelName.Location = new Point(12, 15);
-			this.labelName.Name = "labelName";
-			this.labelName.Size = new Size(130, 20);
-			this.labelName.Text = "Name:";
-			// 
-			// textBoxName
-			// 
-			this.textBoxName.Location = new Point(150, 12);
-			this.textBoxName.Name = "textBoxName";
-			this.textBoxName.Size = new Size(220, 20);
-			this.textBoxName.TabIndex = 0;
-			// 
-			// labelNumber
-			// 
-			this.labelNumber.Location = new Point(12, 43);
-			this.labelNumber.Name = "labelNumber";
-			this.labelNumber.Size = new Size(130, 20);
-			this.labelNumber.Text = "Number:";
-			// 
-			// labelCurrentNumber
-			// 
-			this.labelCurrentNumber.BorderStyle = BorderStyle.Fixed3D;
-			this.labelCurrentNumber.Location = new Point(150, 40);
-			this.labelCurrentNumber.Name = "labelCurrentNumber";
-			this.labelCurrentNumber.Size = new Size(80, 20);
-			// 
-			// labelDefaultBehaviour
-			// 
-			this.labelDefaultBehaviour.Location = new Point(12, 71);
-			this.labelDefaultBehaviour.Name = "labelDefaultBehaviour";
-			this.labelDefaultBehaviour.Size = new Size(130, 20);
-			this.labelDefaultBehaviour.Text = "Default behaviour:";
-			// 
-			// comboBoxDefaultBehaviour
-			// 
-			this.comboBoxDefaultBehaviour.DropDownStyle = ComboBoxStyle.DropDownList;
-			this.comboBoxDefaultBehaviour.Location = new Point(150, 68);
-			this.comboBoxDefaultBehaviour.Name = "comboBoxDefaultBehaviour";
-			this.comboBoxDefaultBehaviour.Size = new Size(220, 21);
-			this.comboBoxDefaultBehaviour.TabIndex = 1;
-			// 
-			// buttonOk
-			// 
-			this.buttonOk.DialogResult = DialogResult.OK;
-			this.buttonOk.Location = new Point(214, 106);
-			this.buttonOk.Name = "buttonOk";
-			this.buttonOk.Size = new Size(75, 23);
-			this.buttonOk.TabIndex = 20;
-			this.buttonOk.Text = "OK";
-			this.buttonOk.Click += new EventHandler(this.buttonOk_Click);
-			// 
-			// buttonCancel
-			// 
-			this.buttonCancel.DialogResult = DialogResult.Cancel;
-			this.buttonCancel.Location = new Point(295, 106);
-			this.buttonCancel.Name = "buttonCancel";
-			this.buttonCancel.Size = new Size(75, 23);
-			this.buttonCancel.TabIndex = 21;
-			this.buttonCancel.Text = "Cancel";
-			this.buttonCancel.Click += new EventHandler(this.buttonCancel_Click);
-			// 
-			// ActivatorParameterEditor
-			// 
-			this.AcceptButton = this.buttonOk;
-			this.CancelButton = this.buttonCancel;
-			this.ClientSize = new Size(384, 141);
-			this.Controls.Add(this.comboBoxDefaultBehaviour);
-			this.Controls.Add(this.labelDefaultBehaviour);
-			this.Controls.Add(this.labelCurrentNumber);
-			this.Controls.Add(this.labelNumber);
-			this.Controls.Add(this.textBoxName);
-			this.Controls.Add(this.labelName);
-			this.Controls.Add(this.buttonCancel);
-			this.Controls.Add(this.buttonOk);
-			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
+			this.labelDefaultBehaviour = CreateRowLabel("labelDefaultBehaviour", "Default behaviour:", 2);
+			this.comboBoxDefaultBehaviour = CreateRowComboBox("comboBoxDefaultBehaviour", 2, 1);
 			this.Name = "ActivatorParameterEditor";
-			this.ShowInTaskbar = false;
-			this.StartPosition = FormStartPosition.CenterParent;
 			this.Text = "Activator parameters";
-			this.Load += new EventHandler(this.ActivatorParameterEditor_Load);
-			this.ResumeLayout(false);
-			this.PerformLayout();
+			this.AddControls(106, this.comboBoxDefaultBehaviour, this.labelDefaultBehaviour);
 		}
 		#endregion
 
-		#region IParameterEditor Members
-
-		public DialogResult ShowFor(IElement theElement, LayoutGraphic layoutGraphic)
+		protected override ActivatorParameterController CreateController(IElement theElement)
 		{
-			// Load reads the controller, so it has to exist before ShowDialog is called.
-			_controller = new ActivatorParameterController(theElement);
-			return ShowDialog();
+			return new ActivatorParameterController(theElement);
 		}
 
-		public string Description
+		protected override void ShowParameters()
 		{
-			get { return Text; }
-		}
-
-		#endregion
-
-		private void ActivatorParameterEditor_Load(object sender, EventArgs e)
-		{
-			textBoxName.Text = _controller.Name;
-			textBoxName.MaxLength = _controller.MaxNameLength;
-			labelCurrentNumber.Text = _controller.Number.ToString();
-
 			comboBoxDefaultBehaviour.Items.Clear();
 			// Index 0 stands for false and index 1 for true.
 			comboBoxDefaultBehaviour.Items.Add(ParameterDefinitions.Activator.GetDefaultBehaviour(false));
@@ -170,29 +43,15 @@ namespace RenlaNor
 			comboBoxDefaultBehaviour.SelectedIndex = _controller.DefaultBehaviour ? 1 : 0;
 		}
 
-		private void buttonOk_Click(object sender, EventArgs e)
+		protected override bool ReadParameters()
 		{
-			if (NameManager.IsNameUnique(_controller.LogicElement, textBoxName.Text))
-			{
-				_controller.DefaultBehaviour = comboBoxDefaultBehaviour.SelectedIndex == 1;
-				_controller.Name = textBoxName.Text;
-				_controller.Commit();
-				DialogResult = DialogResult.OK;
-				Close();
-			}
-			else
-			{
-				MessageBox.Show(this, String.Format(UserMessages.MessageNameNotUnique, textBoxName.Text), this.Text);
-				// Proposes a unique variant of the rejected name and keeps the dialog open.
-				textBoxName.Text = NameManager.MakeNameUnique(_controller.LogicElement, textBoxName.Text);
-				textBoxName.Focus();
-				DialogResult = DialogResult.None;
-			}
+			_controller.DefaultBehaviour = comboBoxDefaultBehaviour.SelectedIndex == 1;
+			return true;
 		}
 
-		private void buttonCancel_Click(object sender, EventArgs e)
+		protected override void Commit()
 		{
-			Close();
+			_controller.Commit();
 		}
 	}
 }
