@@ -174,6 +174,29 @@ namespace RenlaNor
 		}
 
 		/// <summary>
+		/// Lists the values of the enumeration T that isListed lets through (all without it) under
+		/// the names getName gives, and selects the present one.
+		/// </summary>
+		protected static void FillValues<T>(ComboBox comboBox, T present, Converter<T, string> getName, Predicate<T> isListed = null)
+		{
+			comboBox.Items.Clear();
+			foreach (T value in Enum.GetValues(typeof(T)))
+			{
+				if (isListed == null || isListed(value))
+				{
+					int index = comboBox.Items.Add(new ValueComboBoxItem<T>(value, getName));
+					if (present.Equals(value))
+						comboBox.SelectedIndex = index;
+				}
+			}
+		}
+
+		protected static T GetSelectedValue<T>(ComboBox comboBox)
+		{
+			return (comboBox.SelectedItem as ValueComboBoxItem<T>).Value;
+		}
+
+		/// <summary>
 		/// Tells that another element has the name, proposes a unique variant of it and keeps the
 		/// dialog open.
 		/// </summary>
