@@ -54,7 +54,7 @@ namespace DevExpress.XtraScheduler
     {
         internal Appointment(AppointmentType type) { Type = type; }
 
-        public AppointmentType Type { get; }
+        public AppointmentType Type { get; set; }
         public DateTime Start { get; set; }
         public DateTime End { get; set; }
         public TimeSpan Duration { get => End - Start; set => End = Start + value; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 using DevExpress.XtraScheduler;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.SharedPropertyCandidate;
@@ -209,8 +210,10 @@ namespace Sydefen.Definitions.Calendar
 
         /// <summary>
         /// The changed occurrences of a recurring appointment (moved or edited single dates), which
-        /// the calendar and the charge station load with their pattern.
+        /// the calendar and the charge station load with their pattern. Not saved: they are entries
+        /// of the list themselves and are gathered again on every load.
         /// </summary>
+        [XmlIgnore]
         public List<ExtendedAppointment> ChangedOccurances { get; set; } = new List<ExtendedAppointment>();
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System;
+using System.Xml.Serialization;
 using DevExpress.XtraScheduler;
+using DevExpress.XtraScheduler.Compatibility;
 
 namespace Sydefen.Definitions.Calendar
 {
@@ -9,6 +11,13 @@ namespace Sydefen.Definitions.Calendar
     /// </summary>
     public class ExtendedAppointment
     {
+        /// <summary>
+        /// An empty (normal) appointment, which the XmlSerializer fills from a saved calendar.
+        /// </summary>
+        public ExtendedAppointment() : this(null, StaticAppointmentFactory.CreateAppointment(AppointmentType.Normal))
+        {
+        }
+
         public ExtendedAppointment(string name, Appointment appointment)
         {
             Name = name;
@@ -21,9 +30,30 @@ namespace Sydefen.Definitions.Calendar
         public string Name { get; set; }
 
         /// <summary>
-        /// Times, texts, label and recurrence of the appointment.
+        /// Times, texts, label and recurrence of the appointment (saved through the stored form below).
         /// </summary>
+        [XmlIgnore]
         public Appointment DevXpressAppointment { get; private set; }
+
+        #region Stored form
+        // The scheduler appointment's kind, times, texts and label as the XmlSerializer saves and
+        // restores them (its recurrence goes as ReccurrenceInfoXml).
+        public AppointmentType Type { get => DevXpressAppointment.Type; set => DevXpressAppointment.Type = value; }
+
+        public DateTime Start { get => DevXpressAppointment.Start; set => DevXpressAppointment.Start = value; }
+
+        public DateTime End { get => DevXpressAppointment.End; set => DevXpressAppointment.End = value; }
+
+        public string Subject { get => DevXpressAppointment.Subject; set => DevXpressAppointment.Subject = value; }
+
+        public string Description { get => DevXpressAppointment.Description; set => DevXpressAppointment.Description = value; }
+
+        public string Location { get => DevXpressAppointment.Location; set => DevXpressAppointment.Location = value; }
+
+        public int LabelId { get => DevXpressAppointment.LabelId; set => DevXpressAppointment.LabelId = value; }
+
+        public bool AllDay { get => DevXpressAppointment.AllDay; set => DevXpressAppointment.AllDay = value; }
+        #endregion
 
         /// <summary>
         /// Id of the calendar output that sends the appointment's values.
