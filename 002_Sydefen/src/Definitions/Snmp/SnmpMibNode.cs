@@ -92,6 +92,7 @@ namespace Sydefen.Definitions.Snmp
             set { _lastValue = value; LastRequestTimestamp = DateTime.Now; }
         }
 
+        [System.Xml.Serialization.XmlIgnore] // run time state, not stored
         public DateTime LastRequestTimestamp { get; private set; } = DateTime.MinValue;
 
         public void ResetLastRequestTimestamp()
