@@ -7,20 +7,19 @@ namespace Sydefen.Editors
 {
     /// <summary>
     /// Dialog of a list of texts (names, addresses), one a line; empty lines and repeats are dropped.
-    /// EditValue gives a new list, so the value is only taken on OK.
+    /// EditValue gives a new list, so the value is only taken on OK. The editor gives the title.
     /// </summary>
     public class StringListEditorForm<TList> : XtraForm
         where TList : List<string>, new()
     {
         private readonly TextBox memoLines = new TextBox { Name = "memoLines", Dock = DockStyle.Fill, Multiline = true, AcceptsReturn = true, ScrollBars = ScrollBars.Vertical };
 
-        public StringListEditorForm(string title)
+        public StringListEditorForm()
         {
             SimpleButton btnOk = new SimpleButton { Name = "btnOk", Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
             SimpleButton btnCancel = new SimpleButton { Name = "btnCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
             Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
             buttons.Controls.AddRange(new Control[] { btnOk, btnCancel });
-            Text = title;
             ClientSize = new System.Drawing.Size(360, 260);
             StartPosition = FormStartPosition.CenterParent;
             Controls.Add(memoLines);
