@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
 using Sydefen.Definitions.AzureIotHubService;
 
 namespace Sydefen.Editors.AzureIotHubService
@@ -13,33 +12,19 @@ namespace Sydefen.Editors.AzureIotHubService
     /// or repeated is refused. The connection and the structures the list carries for the editor are
     /// handed on.
     /// </summary>
-    public class AzureIotHubServiceChannelsEditorForm : XtraForm
+    public class AzureIotHubServiceChannelsEditorForm : GridListEditorForm
     {
         private const string NoDeviceType = "-";
-        private readonly DataGridView grid = new DataGridView();
         private readonly DataGridViewComboBoxColumn deviceTypes = new DataGridViewComboBoxColumn { Name = "DeviceType", HeaderText = "Type" };
         private readonly Dictionary<string, int> deviceTypeIds = new Dictionary<string, int>();
         private AzureIotHubServiceChannelList _List = new AzureIotHubServiceChannelList();
 
         public AzureIotHubServiceChannelsEditorForm()
+            : base("Azure IoT Hub", 460, "ChannelName", "Name")
         {
-            Text = "Azure IoT Hub";
-            Width = 460;
-            Height = 360;
-            grid.Dock = DockStyle.Fill;
-            grid.Columns.Add("ChannelName", "Name");
             grid.Columns.Add(deviceTypes);
             grid.Columns.Add("ID", "ID");
             grid.Columns["ID"].Visible = false;
-            SimpleButton ok = new SimpleButton { Text = "OK", Dock = DockStyle.Right, Width = 90 };
-            SimpleButton cancel = new SimpleButton { Text = "Cancel", Dock = DockStyle.Right, Width = 90, DialogResult = DialogResult.Cancel };
-            ok.Click += btnOK_Click;
-            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
-            buttons.Controls.Add(ok);
-            buttons.Controls.Add(cancel);
-            Controls.Add(grid);
-            Controls.Add(buttons);
-            CancelButton = cancel;
         }
 
         public AzureIotHubServiceChannelList EditValue
@@ -87,7 +72,7 @@ namespace Sydefen.Editors.AzureIotHubService
         /// <summary>
         /// Reads the rows back into a new list; devices whose row is gone are dropped.
         /// </summary>
-        private void btnOK_Click(object sender, EventArgs e)
+        protected override bool TakeRows()
         {
             AzureIotHubServiceChannelList result = new AzureIotHubServiceChannelList();
             result.Connection = _List.Connection;
@@ -111,8 +96,8 @@ namespace Sydefen.Editors.AzureIotHubService
                 }
                 if (name.Length == 0 || taken)
                 {
-                    XtraMessageBox.Show(this, "\"" + name + "\"", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
+                    Refuse("\"" + name + "\"");
+                    return false;
                 }
                 string id = Convert.ToString(row.Cells["ID"].Value);
                 AzureIotHubServiceChannel channel = id != null && _List.Contains(id) ? _List[id] : new AzureIotHubServiceChannel { ID = nextId++ };
@@ -122,7 +107,7 @@ namespace Sydefen.Editors.AzureIotHubService
                 result.Add(channel.ID.ToString(), channel);
             }
             _List = result;
-            DialogResult = DialogResult.OK;
+            return true;
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
 using Sydefen.Definitions.PBX;
 
 namespace Sydefen.Editors.PBX
@@ -10,28 +9,13 @@ namespace Sydefen.Editors.PBX
     /// with the SIP user name and its password. Rows without a user name are dropped; a user name
     /// given twice is refused.
     /// </summary>
-    public class PBXUserAccountListPropertyEditor : XtraForm
+    public class PBXUserAccountListPropertyEditor : GridListEditorForm
     {
-        private readonly DataGridView grid = new DataGridView();
         private PBXUserAccountList _List = new PBXUserAccountList();
 
         public PBXUserAccountListPropertyEditor()
+            : base("PBX", 420, "UserName", "User", "Password", "Password")
         {
-            Text = "PBX";
-            Width = 420;
-            Height = 360;
-            grid.Dock = DockStyle.Fill;
-            grid.Columns.Add("UserName", "User");
-            grid.Columns.Add("Password", "Password");
-            SimpleButton ok = new SimpleButton { Text = "OK", Dock = DockStyle.Right, Width = 90 };
-            SimpleButton cancel = new SimpleButton { Text = "Cancel", Dock = DockStyle.Right, Width = 90, DialogResult = DialogResult.Cancel };
-            ok.Click += btnOK_Click;
-            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
-            buttons.Controls.Add(ok);
-            buttons.Controls.Add(cancel);
-            Controls.Add(grid);
-            Controls.Add(buttons);
-            CancelButton = cancel;
         }
 
         public PBXUserAccountList EditValue
@@ -54,7 +38,7 @@ namespace Sydefen.Editors.PBX
         /// <summary>
         /// Reads the rows back into a new list.
         /// </summary>
-        private void btnOK_Click(object sender, EventArgs e)
+        protected override bool TakeRows()
         {
             PBXUserAccountList result = new PBXUserAccountList();
             foreach (DataGridViewRow row in grid.Rows)
@@ -70,13 +54,13 @@ namespace Sydefen.Editors.PBX
                 }
                 if (result.Exists(a => a.UserName == userName))
                 {
-                    XtraMessageBox.Show(this, "\"" + userName + "\"", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    return;
+                    Refuse("\"" + userName + "\"");
+                    return false;
                 }
                 result.Add(new PBXUserAccount { UserName = userName, Password = Convert.ToString(row.Cells["Password"].Value) ?? string.Empty });
             }
             _List = result;
-            DialogResult = DialogResult.OK;
+            return true;
         }
     }
 }
