@@ -11,42 +11,18 @@ namespace Sydefen.Editors
     /// its channel's ID and shared property; new rows get the next ID. OK is refused while a name
     /// is empty, repeated or one of the component's own point names, or a unit is not 1..247.
     /// </summary>
-    public abstract class ModbusMeterListEditorForm<TList, TChannel> : Form
+    public abstract class ModbusMeterListEditorForm<TList, TChannel> : GridDialogForm
         where TList : SharedPropertyCandidateDictionary<TChannel>, new()
         where TChannel : SharedPropertyCandidateEntry, ICloneable
     {
-        private readonly DataGridView _Grid = new DataGridView();
-        private readonly Button _Ok = new Button();
-        private readonly Button _Cancel = new Button();
-        private readonly DataGridViewTextBoxColumn _NameColumn = new DataGridViewTextBoxColumn();
-        private readonly DataGridViewTextBoxColumn _DeviceColumn = new DataGridViewTextBoxColumn();
         private StringList _UnallowedNames = new StringList();
         private int _NextID = 1;
 
         protected ModbusMeterListEditorForm(string title)
+            : base(title, 480, 320,
+                  new DataGridViewTextBoxColumn { HeaderText = "Name", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill },
+                  new DataGridViewTextBoxColumn { HeaderText = "Modbus unit" })
         {
-            Text = title;
-            ClientSize = new System.Drawing.Size(480, 320);
-            FormBorderStyle = FormBorderStyle.SizableToolWindow;
-            _NameColumn.HeaderText = "Name";
-            _NameColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            _DeviceColumn.HeaderText = "Modbus unit";
-            _Grid.Columns.AddRange(new DataGridViewColumn[] { _NameColumn, _DeviceColumn });
-            _Grid.SetBounds(8, 8, 464, 268);
-            _Grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            _Ok.Text = "OK";
-            _Ok.SetBounds(312, 284, 75, 26);
-            _Ok.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Ok.Click += Ok_Click;
-            _Cancel.Text = "Cancel";
-            _Cancel.SetBounds(396, 284, 75, 26);
-            _Cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Cancel.DialogResult = DialogResult.Cancel;
-            Controls.Add(_Grid);
-            Controls.Add(_Ok);
-            Controls.Add(_Cancel);
-            AcceptButton = _Ok;
-            CancelButton = _Cancel;
         }
 
         /// <summary>The channel's number, its key in the list as text.</summary>
@@ -98,24 +74,20 @@ namespace Sydefen.Editors
             }
         }
 
-        private void Ok_Click(object sender, EventArgs e)
+        protected override bool Accept()
         {
-            _Grid.EndEdit();
             HashSet<string> names = new HashSet<string>();
             foreach (TChannel channel in EditValue.Values)
             {
-                if (channel.Name.Length == 0 || !names.Add(channel.Name) || _UnallowedNames.Contains(channel.Name))
-                {
-                    Sydefen.Utils.MsgBoxes.Error("The name \"" + channel.Name + "\" is empty, repeated or taken by the component.");
-                    return;
-                }
+                if (RefuseName(channel.Name, names, _UnallowedNames))
+                    return false;
                 if (UnitOf(channel) < 1 || UnitOf(channel) > 247)
                 {
                     Sydefen.Utils.MsgBoxes.Error("The Modbus unit of \"" + channel.Name + "\" is not 1..247.");
-                    return;
+                    return false;
                 }
             }
-            DialogResult = DialogResult.OK;
+            return true;
         }
     }
 }

@@ -11,42 +11,17 @@ namespace Sydefen.Editors.RemoteTerminal
     /// asynchronous). A row keeps its channel's ID and shared property; new rows get the next ID.
     /// OK is refused while a name is empty, repeated or one of the component's own point names.
     /// </summary>
-    public class RemoteTerminalChannelListEditorForm : Form
+    public class RemoteTerminalChannelListEditorForm : GridDialogForm
     {
-        private readonly DataGridView _Grid = new DataGridView();
-        private readonly Button _Ok = new Button();
-        private readonly Button _Cancel = new Button();
-        private readonly DataGridViewTextBoxColumn _NameColumn = new DataGridViewTextBoxColumn();
-        private readonly DataGridViewTextBoxColumn _CommandColumn = new DataGridViewTextBoxColumn();
-        private readonly DataGridViewCheckBoxColumn _AssyncColumn = new DataGridViewCheckBoxColumn();
         private StringList _UnallowedNames = new StringList();
         private int _NextID = 1;
 
         public RemoteTerminalChannelListEditorForm()
+            : base("Remote terminal commands", 640, 360,
+                  new DataGridViewTextBoxColumn { HeaderText = "Name" },
+                  new DataGridViewTextBoxColumn { HeaderText = "Command", AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill },
+                  new DataGridViewCheckBoxColumn { HeaderText = "Asynchronous" })
         {
-            Text = "Remote terminal commands";
-            ClientSize = new System.Drawing.Size(640, 360);
-            FormBorderStyle = FormBorderStyle.SizableToolWindow;
-            _NameColumn.HeaderText = "Name";
-            _CommandColumn.HeaderText = "Command";
-            _CommandColumn.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            _AssyncColumn.HeaderText = "Asynchronous";
-            _Grid.Columns.AddRange(new DataGridViewColumn[] { _NameColumn, _CommandColumn, _AssyncColumn });
-            _Grid.SetBounds(8, 8, 624, 308);
-            _Grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            _Ok.Text = "OK";
-            _Ok.SetBounds(472, 324, 75, 26);
-            _Ok.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Ok.Click += Ok_Click;
-            _Cancel.Text = "Cancel";
-            _Cancel.SetBounds(556, 324, 75, 26);
-            _Cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Cancel.DialogResult = DialogResult.Cancel;
-            Controls.Add(_Grid);
-            Controls.Add(_Ok);
-            Controls.Add(_Cancel);
-            AcceptButton = _Ok;
-            CancelButton = _Cancel;
         }
 
         public RemoteTerminalChannelList EditValue
@@ -86,19 +61,15 @@ namespace Sydefen.Editors.RemoteTerminal
             }
         }
 
-        private void Ok_Click(object sender, EventArgs e)
+        protected override bool Accept()
         {
-            _Grid.EndEdit();
             HashSet<string> names = new HashSet<string>();
             foreach (RemoteTerminalChannel channel in EditValue.Values)
             {
-                if (channel.Name.Length == 0 || !names.Add(channel.Name) || _UnallowedNames.Contains(channel.Name))
-                {
-                    Sydefen.Utils.MsgBoxes.Error("The name \"" + channel.Name + "\" is empty, repeated or taken by the component.");
-                    return;
-                }
+                if (RefuseName(channel.Name, names, _UnallowedNames))
+                    return false;
             }
-            DialogResult = DialogResult.OK;
+            return true;
         }
     }
 }
