@@ -6,9 +6,9 @@ using Sydefen.Definitions.Common;
 namespace Sydefen.Editors
 {
     /// <summary>
-    /// The layout the remote terminal and the Modbus meter dialogs share: a tool window of the client
-    /// size given, the grid of the columns given above OK and Cancel at its bottom right. OK ends the
-    /// grid's edit and closes the dialog once Accept agrees.
+    /// The layout the plain channel list dialogs share (remote terminal, Modbus meters, CMS, EVIS,
+    /// FEIG): a tool window of the client size given, the grid of the columns given above OK and
+    /// Cancel at its bottom right. OK ends the grid's edit and closes the dialog once Accept agrees.
     /// </summary>
     public abstract class GridDialogForm : Form
     {
@@ -46,13 +46,13 @@ namespace Sydefen.Editors
 
         /// <summary>
         /// Tells the user and gives true where the name is empty, among the names seen (else it is
-        /// added to them) or one of the component's own point names.
+        /// added to them) or, where the dialog knows them, one of the component's own point names.
         /// </summary>
-        protected static bool RefuseName(string name, HashSet<string> names, StringList unallowedNames)
+        protected static bool RefuseName(string name, HashSet<string> names, StringList unallowedNames = null)
         {
-            if (name.Length > 0 && names.Add(name) && !unallowedNames.Contains(name))
+            if (name.Length > 0 && names.Add(name) && (unallowedNames == null || !unallowedNames.Contains(name)))
                 return false;
-            Sydefen.Utils.MsgBoxes.Error("The name \"" + name + "\" is empty, repeated or taken by the component.");
+            Sydefen.Utils.MsgBoxes.Error("The name \"" + name + "\" is empty" + (unallowedNames == null ? " or repeated." : ", repeated or taken by the component."));
             return true;
         }
 

@@ -14,20 +14,15 @@ namespace Sydefen.Editors.CMS
     /// while a name is empty, repeated or one of the component's own point names, a unit is not
     /// 1..247, a sensor ID not 1..32 or a number cannot be read.
     /// </summary>
-    public class CMSChannelListEditorForm : Form
+    public class CMSChannelListEditorForm : GridDialogForm
     {
-        private readonly DataGridView _Grid = new DataGridView();
-        private readonly Button _Ok = new Button();
-        private readonly Button _Cancel = new Button();
         private StringList _UnallowedNames = new StringList();
         private int _NextID = 1;
         private bool _BadNumber;
 
         public CMSChannelListEditorForm()
+            : base("CMS sensors", 760, 360)
         {
-            Text = "CMS sensors";
-            ClientSize = new System.Drawing.Size(760, 360);
-            FormBorderStyle = FormBorderStyle.SizableToolWindow;
             _Grid.Columns.Add("Name", "Name");
             _Grid.Columns.Add("DeviceID", "Modbus unit");
             _Grid.Columns.Add("SensorID", "Sensor");
@@ -43,19 +38,6 @@ namespace Sydefen.Editors.CMS
             _Grid.Columns.Add("UpperLimit", "Upper limit [A]");
             _Grid.Columns.Add("MaxLineCurrent", "Line rating [A]");
             _Grid.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            _Grid.SetBounds(8, 8, 744, 308);
-            _Grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            _Ok.Text = "OK";
-            _Ok.SetBounds(592, 324, 75, 26);
-            _Ok.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Ok.Click += Ok_Click;
-            _Cancel.Text = "Cancel";
-            _Cancel.SetBounds(676, 324, 75, 26);
-            _Cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Cancel.DialogResult = DialogResult.Cancel;
-            Controls.AddRange(new Control[] { _Grid, _Ok, _Cancel });
-            AcceptButton = _Ok;
-            CancelButton = _Cancel;
         }
 
         public CMSChannelList EditValue
@@ -123,30 +105,26 @@ namespace Sydefen.Editors.CMS
             return value;
         }
 
-        private void Ok_Click(object sender, EventArgs e)
+        protected override bool Accept()
         {
-            _Grid.EndEdit();
             CMSChannelList list = EditValue;
             if (_BadNumber)
             {
                 Sydefen.Utils.MsgBoxes.Error("A number cannot be read.");
-                return;
+                return false;
             }
             HashSet<string> names = new HashSet<string>();
             foreach (CMSChannel channel in list.Values)
             {
-                if (channel.Name.Length == 0 || !names.Add(channel.Name) || _UnallowedNames.Contains(channel.Name))
-                {
-                    Sydefen.Utils.MsgBoxes.Error("The name \"" + channel.Name + "\" is empty, repeated or taken by the component.");
-                    return;
-                }
+                if (RefuseName(channel.Name, names, _UnallowedNames))
+                    return false;
                 if (channel.DeviceID < 1 || channel.DeviceID > 247 || channel.SensorID < 1 || channel.SensorID > 32)
                 {
                     Sydefen.Utils.MsgBoxes.Error("The Modbus unit or sensor of \"" + channel.Name + "\" is not 1..247 or 1..32.");
-                    return;
+                    return false;
                 }
             }
-            DialogResult = DialogResult.OK;
+            return true;
         }
     }
 }

@@ -10,37 +10,19 @@ namespace Sydefen.Editors.EVIS
     /// person's name). A row keeps its user's ID and shared property; new rows get the next ID. OK
     /// is refused while a name is empty or repeated, or a reader is not a number.
     /// </summary>
-    public class EVISUserEditorForm : Form
+    public class EVISUserEditorForm : GridDialogForm
     {
-        private readonly DataGridView _Grid = new DataGridView();
-        private readonly Button _Ok = new Button();
-        private readonly Button _Cancel = new Button();
         private int _NextID = 1;
         private bool _BadReader;
 
         public EVISUserEditorForm()
+            : base("EVIS users", 560, 320)
         {
-            Text = "EVIS users";
-            ClientSize = new System.Drawing.Size(560, 320);
-            FormBorderStyle = FormBorderStyle.SizableToolWindow;
             _Grid.Columns.Add("Name", "Name");
             _Grid.Columns.Add("UserId", "Card user ID");
             _Grid.Columns.Add("ReaderId", "Reader");
             _Grid.Columns.Add("UserName", "Person");
             _Grid.Columns[3].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            _Grid.SetBounds(8, 8, 544, 268);
-            _Grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            _Ok.Text = "OK";
-            _Ok.SetBounds(392, 284, 75, 26);
-            _Ok.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Ok.Click += Ok_Click;
-            _Cancel.Text = "Cancel";
-            _Cancel.SetBounds(476, 284, 75, 26);
-            _Cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Cancel.DialogResult = DialogResult.Cancel;
-            Controls.AddRange(new Control[] { _Grid, _Ok, _Cancel });
-            AcceptButton = _Ok;
-            CancelButton = _Cancel;
         }
 
         public EVISUserList EditValue
@@ -89,25 +71,21 @@ namespace Sydefen.Editors.EVIS
             }
         }
 
-        private void Ok_Click(object sender, EventArgs e)
+        protected override bool Accept()
         {
-            _Grid.EndEdit();
             EVISUserList list = EditValue;
             if (_BadReader)
             {
                 Sydefen.Utils.MsgBoxes.Error("A reader is not a number.");
-                return;
+                return false;
             }
             HashSet<string> names = new HashSet<string>();
             foreach (EVISUser user in list.Values)
             {
-                if (user.Name.Length == 0 || !names.Add(user.Name))
-                {
-                    Sydefen.Utils.MsgBoxes.Error("The name \"" + user.Name + "\" is empty or repeated.");
-                    return;
-                }
+                if (RefuseName(user.Name, names))
+                    return false;
             }
-            DialogResult = DialogResult.OK;
+            return true;
         }
     }
 }

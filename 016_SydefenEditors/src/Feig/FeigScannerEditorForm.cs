@@ -10,35 +10,17 @@ namespace Sydefen.Editors.Feig
     /// A row keeps its reader's ID and shared property; new rows get the next ID. OK is refused
     /// while a name is empty or repeated, or a port is not 1..65535.
     /// </summary>
-    public class FeigScannerEditorForm : Form
+    public class FeigScannerEditorForm : GridDialogForm
     {
-        private readonly DataGridView _Grid = new DataGridView();
-        private readonly Button _Ok = new Button();
-        private readonly Button _Cancel = new Button();
         private int _NextID = 1;
 
         public FeigScannerEditorForm()
+            : base("FEIG readers", 480, 320)
         {
-            Text = "FEIG readers";
-            ClientSize = new System.Drawing.Size(480, 320);
-            FormBorderStyle = FormBorderStyle.SizableToolWindow;
             _Grid.Columns.Add("Name", "Name");
             _Grid.Columns.Add("Address", "Address");
             _Grid.Columns.Add("Port", "Port");
             _Grid.Columns[0].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            _Grid.SetBounds(8, 8, 464, 268);
-            _Grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            _Ok.Text = "OK";
-            _Ok.SetBounds(312, 284, 75, 26);
-            _Ok.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Ok.Click += Ok_Click;
-            _Cancel.Text = "Cancel";
-            _Cancel.SetBounds(396, 284, 75, 26);
-            _Cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Cancel.DialogResult = DialogResult.Cancel;
-            Controls.AddRange(new Control[] { _Grid, _Ok, _Cancel });
-            AcceptButton = _Ok;
-            CancelButton = _Cancel;
         }
 
         public FeigScannerList EditValue
@@ -84,24 +66,20 @@ namespace Sydefen.Editors.Feig
             }
         }
 
-        private void Ok_Click(object sender, EventArgs e)
+        protected override bool Accept()
         {
-            _Grid.EndEdit();
             HashSet<string> names = new HashSet<string>();
             foreach (FeigScanner scanner in EditValue.Values)
             {
-                if (scanner.Name.Length == 0 || !names.Add(scanner.Name))
-                {
-                    Sydefen.Utils.MsgBoxes.Error("The name \"" + scanner.Name + "\" is empty or repeated.");
-                    return;
-                }
+                if (RefuseName(scanner.Name, names))
+                    return false;
                 if (scanner.Port < 1 || scanner.Port > 65535)
                 {
                     Sydefen.Utils.MsgBoxes.Error("The port of \"" + scanner.Name + "\" is not 1..65535.");
-                    return;
+                    return false;
                 }
             }
-            DialogResult = DialogResult.OK;
+            return true;
         }
     }
 }

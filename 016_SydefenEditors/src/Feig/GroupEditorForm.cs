@@ -10,34 +10,16 @@ namespace Sydefen.Editors.Feig
     /// keeps its group's colour and unique ID. OK is refused while a name is empty or repeated, or an
     /// ID is not a number or repeated.
     /// </summary>
-    public class GroupEditorForm : Form
+    public class GroupEditorForm : GridDialogForm
     {
-        private readonly DataGridView _Grid = new DataGridView();
-        private readonly Button _Ok = new Button();
-        private readonly Button _Cancel = new Button();
         private readonly HashSet<int> _BadRows = new HashSet<int>();
 
         public GroupEditorForm()
+            : base("User groups", 400, 320)
         {
-            Text = "User groups";
-            ClientSize = new System.Drawing.Size(400, 320);
-            FormBorderStyle = FormBorderStyle.SizableToolWindow;
             _Grid.Columns.Add("ID", "ID");
             _Grid.Columns.Add("Name", "Name");
             _Grid.Columns[1].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
-            _Grid.SetBounds(8, 8, 384, 268);
-            _Grid.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-            _Ok.Text = "OK";
-            _Ok.SetBounds(232, 284, 75, 26);
-            _Ok.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Ok.Click += Ok_Click;
-            _Cancel.Text = "Cancel";
-            _Cancel.SetBounds(316, 284, 75, 26);
-            _Cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            _Cancel.DialogResult = DialogResult.Cancel;
-            Controls.AddRange(new Control[] { _Grid, _Ok, _Cancel });
-            AcceptButton = _Ok;
-            CancelButton = _Cancel;
         }
 
         public GroupList EditValue
@@ -81,25 +63,21 @@ namespace Sydefen.Editors.Feig
             }
         }
 
-        private void Ok_Click(object sender, EventArgs e)
+        protected override bool Accept()
         {
-            _Grid.EndEdit();
             GroupList list = EditValue;
             if (_BadRows.Count > 0)
             {
                 Sydefen.Utils.MsgBoxes.Error("An ID is not a number or repeated.");
-                return;
+                return false;
             }
             HashSet<string> names = new HashSet<string>();
             foreach (Group group in list.Values)
             {
-                if (group.Name.Length == 0 || !names.Add(group.Name))
-                {
-                    Sydefen.Utils.MsgBoxes.Error("The name \"" + group.Name + "\" is empty or repeated.");
-                    return;
-                }
+                if (RefuseName(group.Name, names))
+                    return false;
             }
-            DialogResult = DialogResult.OK;
+            return true;
         }
     }
 }
