@@ -6,23 +6,30 @@ using DevExpress.XtraEditors;
 namespace Sydefen.UI.InputDialogs
 {
 	/// <summary>
-	/// Asks for the name of a project and of its first page. OK is enabled once both names are
-	/// given.
+	/// Asks for the name of a project and of its first page (and, for InputProjectServerPageName,
+	/// of the server it runs on, between the two). OK is enabled once all names are given.
 	/// </summary>
 	public class InputProjectAndPageName : DevExpress.XtraEditors.XtraForm
 	{
 		private System.ComponentModel.IContainer components = null;
-		private DevExpress.XtraEditors.LabelControl lblProjectName;
 		private DevExpress.XtraEditors.TextEdit txtProjectName;
-		private DevExpress.XtraEditors.LabelControl lblPageName;
+		protected DevExpress.XtraEditors.TextEdit txtServerName;
 		private DevExpress.XtraEditors.TextEdit txtPageName;
 		private DevExpress.XtraEditors.SimpleButton btnOK;
 		private DevExpress.XtraEditors.SimpleButton btnCancel;
 
 		public InputProjectAndPageName()
+			: this(false)
 		{
-			InitializeComponent();
+		}
+
+		/// <param name="askServer">adds the row of the server name, filled with this machine's name</param>
+		protected InputProjectAndPageName(bool askServer)
+		{
+			InitializeComponent(askServer);
 			txtProjectName.Text = SydefenUIRes.PROJECT_DEFAULT_NAME;
+			if (askServer)
+				txtServerName.Text = Environment.MachineName;
 			txtPageName.Text = SydefenUIRes.PAGE_DEFAULT_NAME;
 			UpdateOKButton();
 		}
@@ -44,7 +51,7 @@ namespace Sydefen.UI.InputDialogs
 
 		private void UpdateOKButton()
 		{
-			btnOK.Enabled = (ProjectName.Length > 0) && (PageName.Length > 0);
+			btnOK.Enabled = (ProjectName.Length > 0) && (txtServerName == null || txtServerName.Text.Trim().Length > 0) && (PageName.Length > 0);
 		}
 
 		protected override void Dispose(bool disposing)
@@ -56,74 +63,65 @@ namespace Sydefen.UI.InputDialogs
 			base.Dispose(disposing);
 		}
 
-		private void InitializeComponent()
+		/// <summary>
+		/// Adds a label ("Project name:") and its text box (txtProjectName) at the given height.
+		/// </summary>
+		private DevExpress.XtraEditors.TextEdit AddNameRow(string what, int top)
 		{
-			this.lblProjectName = new DevExpress.XtraEditors.LabelControl();
-			this.txtProjectName = new DevExpress.XtraEditors.TextEdit();
-			this.lblPageName = new DevExpress.XtraEditors.LabelControl();
-			this.txtPageName = new DevExpress.XtraEditors.TextEdit();
-			this.btnOK = new DevExpress.XtraEditors.SimpleButton();
-			this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
+			DevExpress.XtraEditors.LabelControl label = new DevExpress.XtraEditors.LabelControl();
+			label.Location = new Point(12, top + 3);
+			label.Name = "lbl" + what + "Name";
+			label.Size = new Size(90, 13);
+			label.Text = what + " name:";
+			DevExpress.XtraEditors.TextEdit text = new DevExpress.XtraEditors.TextEdit();
+			text.Location = new Point(110, top);
+			text.Name = "txt" + what + "Name";
+			text.Size = new Size(222, 20);
+			text.TextChanged += new System.EventHandler(this.Name_TextChanged);
+			this.Controls.Add(label);
+			this.Controls.Add(text);
+			return text;
+		}
+
+		private void InitializeComponent(bool askServer)
+		{
 			this.SuspendLayout();
-			// 
-			// lblProjectName
-			// 
-			this.lblProjectName.Location = new Point(12, 15);
-			this.lblProjectName.Name = "lblProjectName";
-			this.lblProjectName.Size = new Size(90, 13);
-			this.lblProjectName.Text = "Project name:";
-			// 
-			// txtProjectName
-			// 
-			this.txtProjectName.Location = new Point(110, 12);
-			this.txtProjectName.Name = "txtProjectName";
-			this.txtProjectName.Size = new Size(222, 20);
-			this.txtProjectName.TextChanged += new System.EventHandler(this.Name_TextChanged);
-			// 
-			// lblPageName
-			// 
-			this.lblPageName.Location = new Point(12, 41);
-			this.lblPageName.Name = "lblPageName";
-			this.lblPageName.Size = new Size(90, 13);
-			this.lblPageName.Text = "Page name:";
-			// 
-			// txtPageName
-			// 
-			this.txtPageName.Location = new Point(110, 38);
-			this.txtPageName.Name = "txtPageName";
-			this.txtPageName.Size = new Size(222, 20);
-			this.txtPageName.TextChanged += new System.EventHandler(this.Name_TextChanged);
+			// One row every 26 pixels: project, server (when asked), page.
+			int top = 12;
+			this.txtProjectName = AddNameRow("Project", top);
+			if (askServer)
+				this.txtServerName = AddNameRow("Server", top += 26);
+			this.txtPageName = AddNameRow("Page", top += 26);
+			top += 34;
 			// 
 			// btnOK
 			// 
+			this.btnOK = new DevExpress.XtraEditors.SimpleButton();
 			this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
-			this.btnOK.Location = new Point(176, 72);
+			this.btnOK.Location = new Point(176, top);
 			this.btnOK.Name = "btnOK";
 			this.btnOK.Size = new Size(75, 23);
 			this.btnOK.Text = "OK";
 			// 
 			// btnCancel
 			// 
+			this.btnCancel = new DevExpress.XtraEditors.SimpleButton();
 			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.btnCancel.Location = new Point(257, 72);
+			this.btnCancel.Location = new Point(257, top);
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Size = new Size(75, 23);
 			this.btnCancel.Text = "Cancel";
 			// 
-			// InputProjectAndPageName
+			// the form
 			// 
 			this.AcceptButton = this.btnOK;
 			this.CancelButton = this.btnCancel;
-			this.ClientSize = new Size(344, 107);
-			this.Controls.Add(this.lblProjectName);
-			this.Controls.Add(this.txtProjectName);
-			this.Controls.Add(this.lblPageName);
-			this.Controls.Add(this.txtPageName);
+			this.ClientSize = new Size(344, top + 35);
 			this.Controls.Add(this.btnOK);
 			this.Controls.Add(this.btnCancel);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
-			this.Name = "InputProjectAndPageName";
-			this.Text = "Project and page";
+			this.Name = askServer ? "InputProjectServerPageName" : "InputProjectAndPageName";
+			this.Text = askServer ? "Project, server and page" : "Project and page";
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}
