@@ -66,7 +66,9 @@ namespace Sydefen.Definitions.PhillipsHue
         public override void CopyFrom(ISharedPropertyCandidate isc)
         {
             PhillipsHueChannel other = isc as PhillipsHueChannel;
-            if (other == null)
+            // Only an entry of the same kind gives its settings (a Hue entry and a Zigbee Light
+            // Link entry, which derives from it, do not copy each other).
+            if (other == null || other.GetType() != GetType())
             {
                 return;
             }
@@ -95,7 +97,7 @@ namespace Sydefen.Definitions.PhillipsHue
             return new Type[] { typeof(object) };
         }
 
-        public object Clone()
+        public virtual object Clone()
         {
             return MemberwiseClone();
         }

@@ -52,10 +52,6 @@ namespace Sydefen.Definitions.PhillipsHue
         #endregion
 
         /// <summary>
-        /// The lamp numbers of a comma separated list ("1,2,5"); parts that are no number are
-        /// skipped.
-        /// </summary>
-        /// <summary>
         /// The group's lamp numbers as the editor shows them ("1,2,5").
         /// </summary>
         public string GetLampsAsCsv()
@@ -63,6 +59,10 @@ namespace Sydefen.Definitions.PhillipsHue
             return string.Join(",", Lamps ?? new List<int>());
         }
 
+        /// <summary>
+        /// The lamp numbers of a comma separated list ("1,2,5"); parts that are no number are
+        /// skipped.
+        /// </summary>
         public List<int> GetLampListFromCsv(string csv)
         {
             List<int> lamps = new List<int>();
@@ -89,7 +89,9 @@ namespace Sydefen.Definitions.PhillipsHue
         public override void CopyFrom(ISharedPropertyCandidate isc)
         {
             PhillipsHueGroup other = isc as PhillipsHueGroup;
-            if (other == null)
+            // Only an entry of the same kind gives its settings (a Hue entry and a Zigbee Light
+            // Link entry, which derives from it, do not copy each other).
+            if (other == null || other.GetType() != GetType())
             {
                 return;
             }
@@ -112,7 +114,7 @@ namespace Sydefen.Definitions.PhillipsHue
             return new Type[] { typeof(object) };
         }
 
-        public object Clone()
+        public virtual object Clone()
         {
             return MemberwiseClone();
         }

@@ -1,78 +1,16 @@
 using System;
 using System.Collections.Generic;
-using Sydefen.Definitions.SharedPropertyCandidate;
+using Sydefen.Definitions.PhillipsHue;
 
 namespace Sydefen.Definitions.ZigbeeLightLink
 {
     /// <summary>
-    /// A group (room, zone) of the gateway: its number there, its name and lamps.
+    /// A group (room, zone) of the gateway. The gateway answers the Hue bridge's REST API, so the
+    /// group holds and stores what a Hue group does (its number there, its name and lamps).
     /// </summary>
     [Serializable]
-    public class ZigbeeLightLinkGroup : SharedPropertyCandidateEntry, ICloneable
+    public class ZigbeeLightLinkGroup : PhillipsHueGroup
     {
-        public int ID { get; set; }
-
-        /// <summary>
-        /// The group's number at the gateway; 0 is the group of all lamps.
-        /// </summary>
-        public int Number { get; set; }
-
-        /// <summary>
-        /// The group's name at the gateway (the entry's Name is "GroupsName(Number)").
-        /// </summary>
-        public string GroupsName { get; set; } = "";
-
-        /// <summary>
-        /// Numbers of the group's lamps.
-        /// </summary>
-        public List<int> Lamps { get; set; } = new List<int>();
-
-        public int ColorTemperature { get; set; }
-
-        #region Last state reported by the gateway (not stored)
-
-        [System.Xml.Serialization.XmlIgnore]
-        public string GroupType { get; set; }
-
-        /// <summary>
-        /// The group's lamps as the gateway lists them (comma separated numbers).
-        /// </summary>
-        [System.Xml.Serialization.XmlIgnore]
-        public string Lights { get; set; }
-
-        [System.Xml.Serialization.XmlIgnore]
-        public string ColorMode { get; set; }
-
-        [System.Xml.Serialization.XmlIgnore]
-        public string Alert { get; set; }
-
-        [System.Xml.Serialization.XmlIgnore]
-        public string Effect { get; set; }
-
-        #endregion
-
-        /// <summary>
-        /// The lamp numbers of a comma separated list ("1,2,5"); parts that are no number are
-        /// skipped.
-        /// </summary>
-        public List<int> GetLampListFromCsv(string csv)
-        {
-            List<int> lamps = new List<int>();
-            if (string.IsNullOrEmpty(csv))
-            {
-                return lamps;
-            }
-            foreach (string part in csv.Split(','))
-            {
-                int number;
-                if (int.TryParse(part.Trim(), out number))
-                {
-                    lamps.Add(number);
-                }
-            }
-            return lamps;
-        }
-
         /// <summary>
         /// The last value each data point of the entry was sent (not stored): true when the value
         /// differs from the last one of that key, or is the first; the value is kept then.
@@ -91,41 +29,10 @@ namespace Sydefen.Definitions.ZigbeeLightLink
         [NonSerialized]
         private Dictionary<string, object> _LastValues = new Dictionary<string, object>();
 
-        public override object GetIdentifier()
+        public override object Clone()
         {
-            return ID.ToString();
-        }
-
-        public override void CopyFrom(ISharedPropertyCandidate isc)
-        {
-            ZigbeeLightLinkGroup other = isc as ZigbeeLightLinkGroup;
-            if (other == null)
-            {
-                return;
-            }
-            Name = other.Name;
-            SPID = other.SPID;
-            ID = other.ID;
-            Number = other.Number;
-            GroupsName = other.GroupsName;
-            Lamps = new List<int>(other.Lamps ?? new List<int>());
-            ColorTemperature = other.ColorTemperature;
-        }
-
-        public override Type GetTypeSending()
-        {
-            return typeof(object);
-        }
-
-        public override Type[] GetTypeReceiving()
-        {
-            return new Type[] { typeof(object) };
-        }
-
-        public object Clone()
-        {
-            object clone = MemberwiseClone();
-            ((ZigbeeLightLinkGroup)clone)._LastValues = new Dictionary<string, object>(_LastValues);
+            ZigbeeLightLinkGroup clone = (ZigbeeLightLinkGroup)base.Clone();
+            clone._LastValues = new Dictionary<string, object>(_LastValues);
             return clone;
         }
     }
