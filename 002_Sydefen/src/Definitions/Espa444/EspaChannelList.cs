@@ -61,14 +61,6 @@ namespace Sydefen.Definitions.Espa444
         #endregion ISharedPropertyCandidateList
 
         #region IXmlSerializable
-        [NonSerialized]
-        private static XmlSerializer _EntrySerializer;
-
-        private static XmlSerializer EntrySerializer
-        {
-            get { return _EntrySerializer ?? (_EntrySerializer = new XmlSerializer(typeof(T))); }
-        }
-
         public XmlSchema GetSchema()
         {
             return null;
@@ -77,29 +69,12 @@ namespace Sydefen.Definitions.Espa444
         public void ReadXml(XmlReader reader)
         {
             Clear();
-            bool empty = reader.IsEmptyElement;
-            reader.ReadStartElement();
-            if (empty)
-            {
-                return;
-            }
-            reader.MoveToContent();
-            while (reader.NodeType == XmlNodeType.Element)
-            {
-                AddCandidate((T)EntrySerializer.Deserialize(reader));
-                reader.MoveToContent();
-            }
-            reader.ReadEndElement();
+            CandidateListXml.ReadEntries<T>(reader, AddCandidate);
         }
 
         public void WriteXml(XmlWriter writer)
         {
-            XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
-            ns.Add(string.Empty, string.Empty);
-            foreach (T entry in Values)
-            {
-                EntrySerializer.Serialize(writer, entry, ns);
-            }
+            CandidateListXml.WriteEntries(writer, Values);
         }
         #endregion IXmlSerializable
     }

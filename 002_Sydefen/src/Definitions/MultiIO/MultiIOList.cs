@@ -197,14 +197,6 @@ namespace Sydefen.Definitions.MultiIO
         #endregion ISharedPropertyCandidateList
 
         #region IXmlSerializable
-        [NonSerialized]
-        private static XmlSerializer _EntrySerializer;
-
-        private static XmlSerializer EntrySerializer
-        {
-            get { return _EntrySerializer ?? (_EntrySerializer = new XmlSerializer(typeof(T))); }
-        }
-
         public XmlSchema GetSchema()
         {
             return null;
@@ -213,30 +205,12 @@ namespace Sydefen.Definitions.MultiIO
         public void ReadXml(XmlReader reader)
         {
             Clear();
-            bool empty = reader.IsEmptyElement;
-            reader.ReadStartElement();
-            if (empty)
-            {
-                return;
-            }
-            reader.MoveToContent();
-            while (reader.NodeType == XmlNodeType.Element)
-            {
-                T entry = (T)EntrySerializer.Deserialize(reader);
-                AddCandidate(entry);
-                reader.MoveToContent();
-            }
-            reader.ReadEndElement();
+            CandidateListXml.ReadEntries<T>(reader, AddCandidate);
         }
 
         public void WriteXml(XmlWriter writer)
         {
-            XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
-            ns.Add(string.Empty, string.Empty);
-            foreach (T entry in Values)
-            {
-                EntrySerializer.Serialize(writer, entry, ns);
-            }
+            CandidateListXml.WriteEntries(writer, Values);
         }
         #endregion IXmlSerializable
     }

@@ -22,31 +22,12 @@ namespace Sydefen.Definitions.NestedList
         public void ReadXml(XmlReader reader)
         {
             Clear();
-            bool isEmpty = reader.IsEmptyElement;
-            reader.ReadStartElement();
-            if (isEmpty)
-            {
-                return;
-            }
-            XmlSerializer serializer = new XmlSerializer(typeof(NestedListChannel));
-            reader.MoveToContent();
-            while (reader.NodeType == XmlNodeType.Element)
-            {
-                AddCandidate((NestedListChannel)serializer.Deserialize(reader));
-                reader.MoveToContent();
-            }
-            reader.ReadEndElement();
+            CandidateListXml.ReadEntries<NestedListChannel>(reader, AddCandidate);
         }
 
         public void WriteXml(XmlWriter writer)
         {
-            XmlSerializer serializer = new XmlSerializer(typeof(NestedListChannel));
-            XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
-            ns.Add(string.Empty, string.Empty);
-            foreach (NestedListChannel channel in Values)
-            {
-                serializer.Serialize(writer, channel, ns);
-            }
+            CandidateListXml.WriteEntries(writer, Values);
         }
         #endregion IXmlSerializable
     }
