@@ -439,15 +439,6 @@ namespace Sydefen.Component.Definitions
             ATTRIBUTE_CATEGORY_OPERANDUMDYNAMISCH = 1
         }
 
-        /// <summary>
-        /// One registered property: its type, flags and current value.
-        /// </summary>
-        private class PropertyEntry
-        {
-            public Type Type;
-            public ushort Flags;
-            public object Value;
-        }
         #endregion Nested types
 
         #region Constants
@@ -468,8 +459,7 @@ namespace Sydefen.Component.Definitions
         #endregion Constants
 
         #region Attributes
-        private readonly Dictionary<string, PropertyEntry> _Properties = new Dictionary<string, PropertyEntry>();
-        private readonly object _PropertyLock = new object();
+        private readonly PropertyStore _Properties = new PropertyStore();
         protected readonly SharedPropertyBag _SharedProperties = new SharedPropertyBag();
         #endregion Attributes
 
@@ -592,10 +582,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public void AddProperty(string name, Type type, ushort eedd, object defaultValue)
         {
-            lock (_PropertyLock)
-            {
-                _Properties[name] = new PropertyEntry { Type = type, Flags = eedd, Value = defaultValue };
-            }
+            _Properties.Add(name, type, eedd, defaultValue);
         }
 
         /// <summary>
@@ -639,17 +626,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public object GetValue(string sInternalPropertyName)
         {
-            lock (_PropertyLock)
-            {
-                PropertyEntry entry;
-                if (_Properties.TryGetValue(sInternalPropertyName, out entry))
-                {
-                    return entry.Value;
-                }
-            }
-
-            SimpleTrace.Warning("GetValue: unknown property " + sInternalPropertyName + " in " + GetType().Name);
-            return null;
+            return _Properties.GetValue(sInternalPropertyName, this);
         }
 
         /// <summary>
@@ -658,17 +635,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public void SetValue(string sInternalPropertyName, object value)
         {
-            lock (_PropertyLock)
-            {
-                PropertyEntry entry;
-                if (_Properties.TryGetValue(sInternalPropertyName, out entry))
-                {
-                    entry.Value = value;
-                    return;
-                }
-            }
-
-            SimpleTrace.Warning("SetValue: unknown property " + sInternalPropertyName + " in " + GetType().Name);
+            _Properties.SetValue(sInternalPropertyName, value, this);
         }
 
         /// <summary>
@@ -685,10 +652,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public List<string> GetStoredPropertyNames()
         {
-            lock (_PropertyLock)
-            {
-                return new List<string>(_Properties.Keys);
-            }
+            return _Properties.GetNames();
         }
 
         /// <summary>
@@ -696,11 +660,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public Type GetStoredPropertyType(string sInternalPropertyName)
         {
-            lock (_PropertyLock)
-            {
-                PropertyEntry entry;
-                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
-            }
+            return _Properties.GetPropertyType(sInternalPropertyName);
         }
 
         /// <summary>
@@ -708,11 +668,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public ushort GetStoredPropertyFlags(string sInternalPropertyName)
         {
-            lock (_PropertyLock)
-            {
-                PropertyEntry entry;
-                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Flags : (ushort)0;
-            }
+            return _Properties.GetFlags(sInternalPropertyName);
         }
         #endregion Property store
 

@@ -14,21 +14,8 @@ namespace Sydefen.Component.Definitions
     /// </summary>
     public class SydefenComponentViewModel : INotifyPropertyChanged, IDisposable, ISydefenComponentViewModel
     {
-        #region Nested types
-        /// <summary>
-        /// One registered property: its type, flags and current value.
-        /// </summary>
-        private class PropertyEntry
-        {
-            public Type Type;
-            public ushort Flags;
-            public object Value;
-        }
-        #endregion Nested types
-
         #region Attributes
-        private readonly Dictionary<string, PropertyEntry> _Properties = new Dictionary<string, PropertyEntry>();
-        private readonly object _PropertyLock = new object();
+        private readonly PropertyStore _Properties = new PropertyStore();
         #endregion Attributes
 
         #region Constructors
@@ -153,10 +140,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public void AddProperty(string sInternalPropertyName, Type type, ushort flags, object defaultValue)
         {
-            lock (_PropertyLock)
-            {
-                _Properties[sInternalPropertyName] = new PropertyEntry { Type = type, Flags = flags, Value = defaultValue };
-            }
+            _Properties.Add(sInternalPropertyName, type, flags, defaultValue);
         }
 
         /// <summary>
@@ -165,17 +149,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public object GetValue([CallerMemberName] string sInternalPropertyName = null)
         {
-            lock (_PropertyLock)
-            {
-                PropertyEntry entry;
-                if (_Properties.TryGetValue(sInternalPropertyName, out entry))
-                {
-                    return entry.Value;
-                }
-            }
-
-            SimpleTrace.Warning("GetValue: unknown property " + sInternalPropertyName + " in " + GetType().Name);
-            return null;
+            return _Properties.GetValue(sInternalPropertyName, this);
         }
 
         /// <summary>
@@ -184,17 +158,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public void SetValue(string sInternalPropertyName, object value)
         {
-            lock (_PropertyLock)
-            {
-                PropertyEntry entry;
-                if (_Properties.TryGetValue(sInternalPropertyName, out entry))
-                {
-                    entry.Value = value;
-                    return;
-                }
-            }
-
-            SimpleTrace.Warning("SetValue: unknown property " + sInternalPropertyName + " in " + GetType().Name);
+            _Properties.SetValue(sInternalPropertyName, value, this);
         }
 
         /// <summary>
@@ -238,10 +202,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public List<string> GetStoredPropertyNames()
         {
-            lock (_PropertyLock)
-            {
-                return new List<string>(_Properties.Keys);
-            }
+            return _Properties.GetNames();
         }
 
         /// <summary>
@@ -249,11 +210,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public Type GetStoredPropertyType(string sInternalPropertyName)
         {
-            lock (_PropertyLock)
-            {
-                PropertyEntry entry;
-                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Type : null;
-            }
+            return _Properties.GetPropertyType(sInternalPropertyName);
         }
 
         /// <summary>
@@ -261,11 +218,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public ushort GetStoredPropertyFlags(string sInternalPropertyName)
         {
-            lock (_PropertyLock)
-            {
-                PropertyEntry entry;
-                return _Properties.TryGetValue(sInternalPropertyName, out entry) ? entry.Flags : (ushort)0;
-            }
+            return _Properties.GetFlags(sInternalPropertyName);
         }
 
         /// <summary>
@@ -273,15 +226,7 @@ namespace Sydefen.Component.Definitions
         /// </summary>
         public Dictionary<string, object> GetPropertyBag()
         {
-            lock (_PropertyLock)
-            {
-                Dictionary<string, object> bag = new Dictionary<string, object>();
-                foreach (KeyValuePair<string, PropertyEntry> entry in _Properties)
-                {
-                    bag[entry.Key] = entry.Value.Value;
-                }
-                return bag;
-            }
+            return _Properties.GetValues();
         }
         #endregion Property store
 
