@@ -26,9 +26,9 @@ namespace Sydefen.ComponentProvider.Components.CMS
         public static ConnectionComponentInfo Create(CMSComponent cmsc, Lazy<SharedPropertyInfoList> lst)
         {
             ConnectionComponentInfo cci = new ConnectionComponentInfo();
-            AddColumn(cci, 0, DPTViewRes.DPTVIEW_NAME_NAME, "Name", typeof(string), true);
-            AddColumn(cci, 1, DPTViewRes.DPTVIEW_CMS_DEVICE_ID, "DeviceId", typeof(string), true);
-            AddColumn(cci, 2, "SPID", "SPID", typeof(SharedPropertyID), false);
+            cci.AddColumn(0, DPTViewRes.DPTVIEW_NAME_NAME, "Name", typeof(string), true);
+            cci.AddColumn(1, DPTViewRes.DPTVIEW_CMS_DEVICE_ID, "DeviceId", typeof(string), true);
+            cci.AddColumn(2, "SPID", "SPID", typeof(SharedPropertyID), false);
 
             foreach (CMSChannel chan in cmsc._Property_Channels.Values)
             {
@@ -52,17 +52,6 @@ namespace Sydefen.ComponentProvider.Components.CMS
                 }
             }
             return cci;
-        }
-
-        private static void AddColumn(ConnectionComponentInfo cci, int index, string caption, string name, Type type, bool shown)
-        {
-            cci.ColumnList.Add(new ColumnInfo(index, int.MaxValue, caption, false, shown, shown, null));
-            DataColumn col = new DataColumn();
-            col.Caption = caption;
-            col.ColumnName = name;
-            col.ReadOnly = true;
-            col.DataType = type;
-            cci.DPs.Columns.Add(col);
         }
     }
 }

@@ -17,8 +17,8 @@ namespace Sydefen.ComponentProvider.Components.SIB
         public static ConnectionComponentInfo Create(SIBComponent sib, Lazy<SharedPropertyInfoList> lst)
         {
             ConnectionComponentInfo cci = new ConnectionComponentInfo();
-            AddColumn(cci, 0, DPTViewRes.DPTVIEW_NAME_NAME, "Name", typeof(string), true);
-            AddColumn(cci, 1, "SPID", "SPID", typeof(SharedPropertyID), false);
+            cci.AddColumn(0, DPTViewRes.DPTVIEW_NAME_NAME, "Name", typeof(string), true);
+            cci.AddColumn(1, "SPID", "SPID", typeof(SharedPropertyID), false);
 
             System.Collections.IEnumerator en = sib.GetSharedProperties();
             while (en.MoveNext())
@@ -28,17 +28,6 @@ namespace Sydefen.ComponentProvider.Components.SIB
                 cci.DPs.Rows.Add(new object[] { spi != null ? spi.DisplayName : sp.Name, sp.SPID });
             }
             return cci;
-        }
-
-        private static void AddColumn(ConnectionComponentInfo cci, int index, string caption, string name, Type type, bool shown)
-        {
-            cci.ColumnList.Add(new ColumnInfo(index, int.MaxValue, caption, false, shown, shown, null));
-            DataColumn col = new DataColumn();
-            col.Caption = caption;
-            col.ColumnName = name;
-            col.ReadOnly = true;
-            col.DataType = type;
-            cci.DPs.Columns.Add(col);
         }
     }
 }
