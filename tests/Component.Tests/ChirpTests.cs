@@ -12,6 +12,7 @@ using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.Chirp;
 using Sydefen.Definitions.Chirp;
 using Sydefen.Definitions.DataPoint;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -106,7 +107,7 @@ namespace Component.Tests
                     Assert.That(WaitForValue(facade, "Soil_SpNameSuffixDeviceInfoBatteryLevel"), Is.EqualTo(87.5f));
                     Assert.That(WaitForValue(facade, "Soil_SpNameSuffixDeviceInfoApplication"), Is.EqualTo("fields"));
                     Assert.That(WaitForValue(facade, "Soil_SpNameSuffixDeviceInfoName"), Is.EqualTo("soil-1"));
-                    Assert.That(api.Requests, Has.Some.Contains("/api/devices?applicationID=7"));
+                    Assert.That(api.Received, Has.Some.Contains("/api/devices?applicationID=7"));
 
                     Assert.That(subscriptions.Subscribed.WaitOne(20000), Is.True, "event system subscribed");
                     broker.PublishAsync(new MqttApplicationMessage

@@ -4,6 +4,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.Clage;
 using Sydefen.Definitions.Clage;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -57,7 +58,7 @@ namespace Component.Tests
                     Assert.That(net.SentOn("ConnectionState"), Does.Contain(true));
 
                     ComponentRun.Receive(clage, "heater1#SpNameSuffixInfoSetpoint", 45);
-                    Assert.That(peer.Requests, Does.Contain("PUT /devices/setpoint/heater1 data=450&cid=0"));
+                    Assert.That(peer.Received, Does.Contain("PUT /devices/setpoint/heater1 data=450&cid=0"));
                 }
                 finally
                 {

@@ -4,6 +4,7 @@ using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.DigitalStrom;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.DigitalStrom;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -78,7 +79,7 @@ namespace Component.Tests
                 DigitalStromComponent component = Start(dss, store, facade, room);
                 try
                 {
-                    Assert.That(sent.WaitOne(30000), Is.True, "sensor value sent: " + string.Join(" | ", dss.Requests));
+                    Assert.That(sent.WaitOne(30000), Is.True, "sensor value sent: " + string.Join(" | ", dss.Received));
                     // Raw 2000 of a room temperature: 2000 * 0.025 + 230 K = 6.85 °C.
                     Assert.That(((DataPoint4OctetFloatValue)facade.SentOn(spName)[0]).GetOctet4FloatValue(), Is.EqualTo(6.85f).Within(0.01f));
                 }
@@ -102,10 +103,10 @@ namespace Component.Tests
                 DigitalStromComponent component = Start(dss, store, facade, room);
                 try
                 {
-                    Assert.That(connected.WaitOne(30000), Is.True, "connected: " + string.Join(" | ", dss.Requests));
+                    Assert.That(connected.WaitOne(30000), Is.True, "connected: " + string.Join(" | ", dss.Received));
                     ComponentRun.Receive(component, DigitalStromSPNameHelper.GetGroupSpNameFromChannelName("Kitchen", 3, "Lights", 1, "_CALL_SCENE"), (byte)5);
-                    Assert.That(SpinWait.SpinUntil(() => dss.Requests.Exists(r => r.StartsWith("GET /json/zone/callScene?id=3&sceneNumber=5&groupID=1")), 30000), Is.True,
-                        "scene called: " + string.Join(" | ", dss.Requests));
+                    Assert.That(SpinWait.SpinUntil(() => dss.Received.Exists(r => r.StartsWith("GET /json/zone/callScene?id=3&sceneNumber=5&groupID=1")), 30000), Is.True,
+                        "scene called: " + string.Join(" | ", dss.Received));
                 }
                 finally
                 {

@@ -5,6 +5,7 @@ using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.EnOcean;
 using Sydefen.Definitions.EnOcean;
 using Sydefen.Definitions.EnOcean.DigitalConcepts;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -74,7 +75,7 @@ namespace Component.Tests
                     ComponentRun.Receive(enocean, "sensor#FunctionGroup 2#switch", true);
 
                     Assert.That(commandAnswered.WaitOne(30000), Is.True, "command answered");
-                    Assert.That(gateway.Requests, Does.Contain("PUT /devices/0181A2B3/state {\"state\":{\"functions\":[{\"key\":\"switch\",\"value\":\"1\"}]}}"));
+                    Assert.That(gateway.Received, Does.Contain("PUT /devices/0181A2B3/state {\"state\":{\"functions\":[{\"key\":\"switch\",\"value\":\"1\"}]}}"));
                 }
                 finally
                 {

@@ -6,6 +6,7 @@ using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.FidelioRoomInfo;
 using Sydefen.Definitions.Common;
 using Sydefen.Definitions.FidelioRoomInfo;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -60,7 +61,7 @@ namespace Component.Tests
                     component.SendValuesAfterAllComponentsAreTurnedOn();
                     Assert.That(calendarSent.WaitOne(30000), Is.True, "the calendar line was sent");
 
-                    string request = hotel.Requests[0];
+                    string request = hotel.Received[0];
                     Assert.That(request, Does.StartWith("POST /roominfo "));
                     Assert.That(request, Does.Contain("User=\"front\"").And.Contain("Password=\"desk\""));
                     Assert.That(request, Does.Contain("Field=\"EventStatusIsDEF\""));

@@ -2,6 +2,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.FreeAtHome;
 using Sydefen.Definitions.FreeAtHome;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {

@@ -5,6 +5,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.HomeConnect;
 using Sydefen.Definitions.HomeConnect;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -78,7 +79,7 @@ namespace Component.Tests
                     Assert.That(WaitForValue(facade, "Washer#<States>#SpNameSuffix.State.Common.DoorState"), Is.EqualTo("Open"));
                     Assert.That(WaitForValue(facade, "Washer#<States>#SpNameSuffix.State.Common.DoorState.Open"), Is.EqualTo(true));
                     Assert.That(WaitForValue(facade, "Washer#<States>#SpNameSuffix.State.Common.RemoteControlActive"), Is.EqualTo(true));
-                    Assert.That(cloud.Requests, Has.Some.Contains("refresh_token=refresh-1"));
+                    Assert.That(cloud.Received, Has.Some.Contains("refresh_token=refresh-1"));
                 }
                 finally
                 {

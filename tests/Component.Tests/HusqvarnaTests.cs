@@ -5,6 +5,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.Husqvarna;
 using Sydefen.Definitions.Husqvarna;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -84,15 +85,15 @@ namespace Component.Tests
                     Assert.That(WaitForValue(facade, "Robo#mower#SpSuffix_Attribute_Mower_Activity"), Is.EqualTo("MOWING"));
                     Assert.That(WaitForValue(facade, "Robo#mower#Calendar 0#SpSuffix_Attribute_Calendar_Start"), Is.EqualTo(420));
                     Assert.That(WaitForValue(facade, "Robo#mower#SpSuffix_Attribute_Meta_Connected"), Is.EqualTo(true));
-                    Assert.That(cloud.Requests, Has.Some.StartsWith("POST /v1/oauth2/token/ username=user%40example.org&password=secret"));
+                    Assert.That(cloud.Received, Has.Some.StartsWith("POST /v1/oauth2/token/ username=user%40example.org&password=secret"));
 
                     ComponentRun.Receive(husqvarna, "Robo#mower#SpSuffix_Command_Pause", true);
                     DateTime end = DateTime.Now.AddSeconds(20);
-                    while (DateTime.Now < end && !cloud.Requests.Any(r => r.StartsWith("POST /v1/mowers/m-1/actions")))
+                    while (DateTime.Now < end && !cloud.Received.Any(r => r.StartsWith("POST /v1/mowers/m-1/actions")))
                     {
                         Thread.Sleep(50);
                     }
-                    Assert.That(cloud.Requests, Has.Some.EqualTo("POST /v1/mowers/m-1/actions {\"data\":{\"type\":\"Pause\"}}"));
+                    Assert.That(cloud.Received, Has.Some.EqualTo("POST /v1/mowers/m-1/actions {\"data\":{\"type\":\"Pause\"}}"));
                 }
                 finally
                 {

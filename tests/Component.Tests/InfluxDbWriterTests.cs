@@ -6,6 +6,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.InfluxDbWriter;
 using Sydefen.Definitions.InfluxDbWriter;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -55,7 +56,7 @@ namespace Component.Tests
                     string write = null;
                     while (write == null && watch.Elapsed < TimeSpan.FromSeconds(40))
                     {
-                        write = influx.Requests.FirstOrDefault(r => r.StartsWith("POST /api/v2/write"));
+                        write = influx.Received.FirstOrDefault(r => r.StartsWith("POST /api/v2/write"));
                         Thread.Sleep(100);
                     }
                     Assert.That(write, Is.Not.Null, "a write reaches the server");

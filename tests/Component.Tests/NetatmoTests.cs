@@ -6,6 +6,7 @@ using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.Netatmo;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Netatmo;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -74,7 +75,7 @@ namespace Component.Tests
                     Assert.That(WaitForValue(facade, "Indoor#SPSuffix_TemperatureTrend"), Is.EqualTo("up"));
                     Assert.That(((DataPoint4OctetFloatValue)WaitForValue(facade, "Garden#SPSuffix_Temperature")).GetOctet4FloatValue(), Is.EqualTo(-3.25f));
                     Assert.That(WaitForValue(facade, "Garden#SPSuffix_BatteryPercent"), Is.Not.Null);
-                    Assert.That(cloud.Requests, Has.Some.Contains("refresh-1"));
+                    Assert.That(cloud.Received, Has.Some.Contains("refresh-1"));
                     Assert.That(connection.AccessToken, Is.EqualTo("token-2"));
                     Assert.That(WaitForValue(facade, "DriverState"), Is.EqualTo(true));
                 }

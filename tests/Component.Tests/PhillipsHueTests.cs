@@ -2,6 +2,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.PhillipsHue;
 using Sydefen.Definitions.PhillipsHue;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -48,12 +49,12 @@ namespace Component.Tests
                 try
                 {
                     ComponentRun.Receive(component, "DriverOnOff", true);
-                    Assert.That(stateSent.WaitOne(20000), Is.True, "lamp state sent: " + string.Join(" | ", bridge.Requests));
+                    Assert.That(stateSent.WaitOne(20000), Is.True, "lamp state sent: " + string.Join(" | ", bridge.Received));
                     Assert.That(facade.SentOn("Desk#SP_NAME_SUFFIX_ONOFF_STATUS")[0], Is.EqualTo(true));
 
                     ComponentRun.Receive(component, "Desk#ONOFF", false);
-                    Assert.That(SpinWait.SpinUntil(() => bridge.Requests.Exists(r => r.StartsWith("PUT /api/user/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 20000), Is.True,
-                        "switched off at the bridge: " + string.Join(" | ", bridge.Requests));
+                    Assert.That(SpinWait.SpinUntil(() => bridge.Received.Exists(r => r.StartsWith("PUT /api/user/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 20000), Is.True,
+                        "switched off at the bridge: " + string.Join(" | ", bridge.Received));
                 }
                 finally
                 {

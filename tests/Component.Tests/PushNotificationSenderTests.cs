@@ -4,6 +4,7 @@ using System.Web;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.PushNotificationSender;
 using Sydefen.Definitions.PushNotificationSender;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -47,8 +48,8 @@ namespace Component.Tests
                     sender.SendValuesAfterAllComponentsAreTurnedOn();
                     ComponentRun.Receive(sender, HelperFunctions.GetSpNameFromChannelName("Alarm", "SpSuffixMessage"), "Fire in hall 2");
 
-                    Assert.That(HttpListenerTests.WaitFor(() => portal.Requests.Exists(r => r.StartsWith("POST /push/sendmessage "))), Is.True, "no message reached the portal");
-                    string request = portal.Requests.Find(r => r.StartsWith("POST /push/sendmessage "));
+                    Assert.That(HttpListenerTests.WaitFor(() => portal.Received.Exists(r => r.StartsWith("POST /push/sendmessage "))), Is.True, "no message reached the portal");
+                    string request = portal.Received.Find(r => r.StartsWith("POST /push/sendmessage "));
                     NameValueCollection form = HttpUtility.ParseQueryString(request.Substring("POST /push/sendmessage ".Length));
                     Assert.That(form["user"], Is.EqualTo("building"));
                     Assert.That(form["pass"], Is.EqualTo("secret"));

@@ -7,6 +7,7 @@ using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.Tesla;
 using Sydefen.Definitions.Tesla;
 using Sydefen.Utils.ConfigDBManager;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -92,7 +93,7 @@ namespace Component.Tests
                     Assert.That(WaitForValue(facade, "Car#42#ChargeState#SpNameSuffixChargingState"), Is.EqualTo("Charging"));
                     Assert.That(WaitForValue(facade, "Car#42#ClimateState#SpNameSuffixInsideTemperature"), Is.EqualTo(21.5));
                     Assert.That(WaitForValue(facade, "Car#42#VehicleState#SpNameSuffixVin"), Is.EqualTo("5YJ3E1"));
-                    Assert.That(cloud.Requests, Has.Some.Contains("refresh-1"));
+                    Assert.That(cloud.Received, Has.Some.Contains("refresh-1"));
                     Assert.That(((TeslaConnection)tesla.GetValue("Connection")).AccessToken, Is.EqualTo("token-2"));
 
                     ComponentRun.Receive(tesla, "Car#42#Task#SpNameSuffixTaskHonkHorn", true);
@@ -102,7 +103,7 @@ namespace Component.Tests
                     {
                         Thread.Sleep(50);
                     }
-                    Assert.That(cloud.Requests, Has.Some.StartsWith("POST /api/1/vehicles/42/command/honk_horn"));
+                    Assert.That(cloud.Received, Has.Some.StartsWith("POST /api/1/vehicles/42/command/honk_horn"));
                     Assert.That(facade.SentOn("Debug").Select(Convert.ToString), Has.Some.Contains("HonkHorn() Command -> success"));
                 }
                 finally

@@ -3,6 +3,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.ZigbeeLightLink;
 using Sydefen.Definitions.ZigbeeLightLink;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -55,8 +56,8 @@ namespace Component.Tests
                     Assert.That(facade.SentOn("Desk#SpNameSuffixOnOffStatus")[0], Is.EqualTo(true));
 
                     ComponentRun.Receive(component, "Desk#SpNameSuffixOnOff", false);
-                    Assert.That(SpinWait.SpinUntil(() => gateway.Requests.Exists(r => r.StartsWith("PUT /api/key/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 20000), Is.True,
-                        "switched off at the gateway: " + string.Join(" | ", gateway.Requests));
+                    Assert.That(SpinWait.SpinUntil(() => gateway.Received.Exists(r => r.StartsWith("PUT /api/key/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 20000), Is.True,
+                        "switched off at the gateway: " + string.Join(" | ", gateway.Received));
                 }
                 finally
                 {
