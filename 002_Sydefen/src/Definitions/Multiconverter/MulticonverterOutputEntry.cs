@@ -1,6 +1,4 @@
 using System;
-using Sydefen.Definitions.IDs;
-using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Definitions.Multiconverter
 {
@@ -9,62 +7,12 @@ namespace Sydefen.Definitions.Multiconverter
     /// output table under its name.
     /// </summary>
     [Serializable]
-    public class MulticonverterOutputEntry : ISharedPropertyCandidate
+    public class MulticonverterOutputEntry : MulticonverterEntry<MulticonverterOutputEntry>
     {
-        private bool _InUse;
-
-        /// <summary>
-        /// Number of the entry; its key in the list is the number as text.
-        /// </summary>
-        public long ID { get; set; }
-
-        public string Name { get; set; } = string.Empty;
-
-        public SharedPropertyID SPID { get; set; }
-
-        #region ISharedPropertyCandidate
-
-        public string GetName()
-        {
-            return Name;
-        }
-
-        public object GetIdentifier()
-        {
-            return ID.ToString();
-        }
-
-        public SharedPropertyID GetSPID()
-        {
-            return SPID;
-        }
-
-        public void SetSPID(SharedPropertyID spidNew)
-        {
-            SPID = spidNew;
-        }
-
-        public void SetInUse(bool bInUse)
-        {
-            _InUse = bInUse;
-        }
-
-        public bool GetInUse()
-        {
-            return _InUse;
-        }
-
-        public void CopyFrom(ISharedPropertyCandidate isc)
-        {
-            MulticonverterOutputEntry other = (MulticonverterOutputEntry)isc;
-            ID = other.ID;
-            Name = other.Name;
-        }
-
         /// <summary>
         /// An output sends values of any type.
         /// </summary>
-        public Type GetTypeSending()
+        public override Type GetTypeSending()
         {
             return typeof(object);
         }
@@ -72,11 +20,9 @@ namespace Sydefen.Definitions.Multiconverter
         /// <summary>
         /// An output receives nothing.
         /// </summary>
-        public Type[] GetTypeReceiving()
+        public override Type[] GetTypeReceiving()
         {
             return null;
         }
-
-        #endregion
     }
 }
