@@ -3,6 +3,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.ZigbeeLightLink;
 using Sydefen.Definitions.ZigbeeLightLink;
+using ComponentUtils.Tests;
 
 namespace Component.Tests
 {
@@ -55,11 +56,11 @@ namespace Component.Tests
                     Assert.That(facade.SentOn("Desk#SpNameSuffixOnOffStatus")[0], Is.EqualTo(true));
                     // The start's first poll (lights, groups, then sensors) ends before the off
                     // command, so that its report of the lamp on cannot overtake the command.
-                    Assert.That(SpinWait.SpinUntil(() => gateway.Requests.Exists(r => r.StartsWith("GET /api/key/sensors")), 60000), Is.True, "first poll");
+                    Assert.That(SpinWait.SpinUntil(() => gateway.Received.Exists(r => r.StartsWith("GET /api/key/sensors")), 60000), Is.True, "first poll");
 
                     ComponentRun.Receive(component, "Desk#SpNameSuffixOnOff", false);
-                    Assert.That(SpinWait.SpinUntil(() => gateway.Requests.Exists(r => r.StartsWith("PUT /api/key/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 60000), Is.True,
-                        "switched off at the gateway: " + string.Join(" | ", gateway.Requests));
+                    Assert.That(SpinWait.SpinUntil(() => gateway.Received.Exists(r => r.StartsWith("PUT /api/key/lights/1/state") && r.Replace(" ", "").Contains("\"on\":false")), 60000), Is.True,
+                        "switched off at the gateway: " + string.Join(" | ", gateway.Received));
                 }
                 finally
                 {
