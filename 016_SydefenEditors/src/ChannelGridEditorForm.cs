@@ -76,7 +76,7 @@ namespace Sydefen.Editors
                 TList list = new TList();
                 foreach (TChannel channel in _Channels)
                 {
-                    list.AddCandidate(Copy(channel));
+                    Put(list, Copy(channel));
                 }
                 return list;
             }
@@ -102,12 +102,23 @@ namespace Sydefen.Editors
             get { return _Channels; }
         }
 
-        private static TChannel Copy(TChannel channel)
+        /// <summary>
+        /// A copy of the channel that keeps its shared property ID.
+        /// </summary>
+        protected virtual TChannel Copy(TChannel channel)
         {
             TChannel copy = new TChannel();
             copy.CopyFrom(channel);
             copy.SetSPID(channel.GetSPID());
             return copy;
+        }
+
+        /// <summary>
+        /// Puts the channel into the list returned, under its identifier.
+        /// </summary>
+        protected virtual void Put(TList list, TChannel channel)
+        {
+            list.AddCandidate(channel);
         }
 
         /// <summary>
