@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
-using Sydefen.ComponentUtils.Nanoleaf;
 using Sydefen.Definitions.Nanoleaf;
 
 namespace Sydefen.Editors.Nanoleaf
@@ -12,37 +10,16 @@ namespace Sydefen.Editors.Nanoleaf
     /// controller names when they are read through the list's connection. OK returns the checked
     /// effects (an effect kept keeps its data point).
     /// </summary>
-    public class EffectListEditorForm : XtraForm
+    public class EffectListEditorForm : NanoleafListEditorForm
     {
         private readonly CheckedListBox checkedList_Effects;
-        private readonly SimpleButton btnRead;
-        private readonly SimpleButton btnOk;
-        private readonly SimpleButton btnCancel;
-        private readonly LabelControl labelControl_Result;
         private EffectList _Effects = new EffectList();
 
-        public EffectListEditorForm()
+        public EffectListEditorForm() : this(new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true }) { }
+
+        private EffectListEditorForm(CheckedListBox list) : base("Nanoleaf effects", "Read effects", list)
         {
-            this.checkedList_Effects = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true };
-            this.btnRead = new SimpleButton { Text = "Read effects", Dock = DockStyle.Left, Width = 110 };
-            this.btnOk = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
-            this.btnCancel = new SimpleButton { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
-            this.labelControl_Result = new LabelControl { Dock = DockStyle.Fill };
-            this.btnRead.Click += btnRead_Click;
-
-            System.Windows.Forms.Panel buttons = new System.Windows.Forms.Panel { Dock = DockStyle.Bottom, Height = 30 };
-            buttons.Controls.Add(this.labelControl_Result);
-            buttons.Controls.Add(this.btnRead);
-            buttons.Controls.Add(this.btnOk);
-            buttons.Controls.Add(this.btnCancel);
-
-            this.Text = "Nanoleaf effects";
-            this.ClientSize = new System.Drawing.Size(400, 400);
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Controls.Add(this.checkedList_Effects);
-            this.Controls.Add(buttons);
-            this.AcceptButton = this.btnOk;
-            this.CancelButton = this.btnCancel;
+            this.checkedList_Effects = list;
         }
 
         public EffectList EditValue
@@ -78,9 +55,8 @@ namespace Sydefen.Editors.Nanoleaf
         /// </summary>
         public bool ReadEffects(out string error)
         {
-            NanoleafWrapper nanoleaf = new NanoleafWrapper(_Effects.Connection);
             Sydefen.ComponentUtils.Nanoleaf.ControllerInfoResponse.ControllerInfoResponse info;
-            if (!nanoleaf.Init(false, out info, out error) || info.Effects == null || info.Effects.EffectsList == null)
+            if (!ReadController(_Effects.Connection, out info, out error) || info.Effects == null || info.Effects.EffectsList == null)
             {
                 return false;
             }
@@ -99,10 +75,9 @@ namespace Sydefen.Editors.Nanoleaf
             return true;
         }
 
-        private void btnRead_Click(object sender, EventArgs e)
+        protected override bool Read(out string error)
         {
-            string error;
-            labelControl_Result.Text = ReadEffects(out error) ? "OK" : "Fail: " + error;
+            return ReadEffects(out error);
         }
     }
 }

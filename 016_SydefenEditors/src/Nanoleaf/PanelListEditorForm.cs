@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
-using Sydefen.ComponentUtils.Nanoleaf;
 using Sydefen.Definitions.Nanoleaf;
 using Panel = Sydefen.Definitions.Nanoleaf.Panel;
 
@@ -13,40 +11,19 @@ namespace Sydefen.Editors.Nanoleaf
     /// the panels of the controller's layout are added when read through the list's connection
     /// (named "Panel" and their ID). OK returns the panels with a name.
     /// </summary>
-    public class PanelListEditorForm : XtraForm
+    public class PanelListEditorForm : NanoleafListEditorForm
     {
         private readonly DataGridView grid_Panels;
-        private readonly SimpleButton btnRead;
-        private readonly SimpleButton btnOk;
-        private readonly SimpleButton btnCancel;
-        private readonly LabelControl labelControl_Result;
         private PanelList _Panels = new PanelList();
 
-        public PanelListEditorForm()
+        public PanelListEditorForm() : this(new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false }) { }
+
+        private PanelListEditorForm(DataGridView list) : base("Nanoleaf panels", "Read layout", list)
         {
-            this.grid_Panels = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false };
+            this.grid_Panels = list;
             this.grid_Panels.Columns.Add("PanelId", "Panel ID");
             this.grid_Panels.Columns.Add("Name", "Name");
             this.grid_Panels.Columns[0].ReadOnly = true;
-            this.btnRead = new SimpleButton { Text = "Read layout", Dock = DockStyle.Left, Width = 110 };
-            this.btnOk = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
-            this.btnCancel = new SimpleButton { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
-            this.labelControl_Result = new LabelControl { Dock = DockStyle.Fill };
-            this.btnRead.Click += btnRead_Click;
-
-            System.Windows.Forms.Panel buttons = new System.Windows.Forms.Panel { Dock = DockStyle.Bottom, Height = 30 };
-            buttons.Controls.Add(this.labelControl_Result);
-            buttons.Controls.Add(this.btnRead);
-            buttons.Controls.Add(this.btnOk);
-            buttons.Controls.Add(this.btnCancel);
-
-            this.Text = "Nanoleaf panels";
-            this.ClientSize = new System.Drawing.Size(400, 400);
-            this.StartPosition = FormStartPosition.CenterParent;
-            this.Controls.Add(this.grid_Panels);
-            this.Controls.Add(buttons);
-            this.AcceptButton = this.btnOk;
-            this.CancelButton = this.btnCancel;
         }
 
         public PanelList EditValue
@@ -85,9 +62,8 @@ namespace Sydefen.Editors.Nanoleaf
         /// </summary>
         public bool ReadLayout(out string error)
         {
-            NanoleafWrapper nanoleaf = new NanoleafWrapper(_Panels.Connection);
             Sydefen.ComponentUtils.Nanoleaf.ControllerInfoResponse.ControllerInfoResponse info;
-            if (!nanoleaf.Init(false, out info, out error) || info.PanelLayout == null || info.PanelLayout.Layout == null || info.PanelLayout.Layout.PositionData == null)
+            if (!ReadController(_Panels.Connection, out info, out error) || info.PanelLayout == null || info.PanelLayout.Layout == null || info.PanelLayout.Layout.PositionData == null)
             {
                 return false;
             }
@@ -106,10 +82,9 @@ namespace Sydefen.Editors.Nanoleaf
             return true;
         }
 
-        private void btnRead_Click(object sender, EventArgs e)
+        protected override bool Read(out string error)
         {
-            string error;
-            labelControl_Result.Text = ReadLayout(out error) ? "OK" : "Fail: " + error;
+            return ReadLayout(out error);
         }
     }
 }
