@@ -1,7 +1,6 @@
 using System;
-using System.ComponentModel;
-using System.Windows.Forms;
 using Sydefen.Definitions.BacNetClient;
+using Sydefen.Editors.BacNetCommon;
 
 namespace Sydefen.Editors.BacNetClient
 {
@@ -11,24 +10,10 @@ namespace Sydefen.Editors.BacNetClient
     /// EditValue gives a copy of the list (each device under its ID, new rows numbered on); OK
     /// takes the edited rows.
     /// </summary>
-    public class BacNetClientListEditorForm : Form
+    public class BacNetClientListEditorForm : BacNetGridEditorForm<BacNetClientDevice>
     {
-        private readonly BindingList<BacNetClientDevice> _Rows = new BindingList<BacNetClientDevice>();
-
-        public BacNetClientListEditorForm()
+        public BacNetClientListEditorForm() : base("BACnet devices", 760, 480, true)
         {
-            Text = "BACnet devices";
-            Width = 760;
-            Height = 480;
-            _Rows.AllowNew = true;
-            DataGridView grid = new DataGridView { Dock = DockStyle.Fill, DataSource = _Rows };
-            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
-            Controls.Add(grid);
-            Controls.Add(cancel);
-            Controls.Add(ok);
-            AcceptButton = ok;
-            CancelButton = cancel;
         }
 
         public BacNetClientDeviceList EditValue
@@ -41,9 +26,7 @@ namespace Sydefen.Editors.BacNetClient
                     next = Math.Max(next, row.ID + 1);
                 foreach (BacNetClientDevice row in _Rows)
                 {
-                    BacNetClientDevice device = new BacNetClientDevice();
-                    device.CopyFrom(row);
-                    device.SPID = row.SPID;
+                    BacNetClientDevice device = Copy(row);
                     if (list.Contains(device.ID.ToString()))
                         device.ID = next++;
                     list.Add(device);
@@ -52,17 +35,16 @@ namespace Sydefen.Editors.BacNetClient
             }
             set
             {
-                _Rows.Clear();
-                if (value == null)
-                    return;
-                foreach (BacNetClientDevice row in value)
-                {
-                    BacNetClientDevice device = new BacNetClientDevice();
-                    device.CopyFrom(row);
-                    device.SPID = row.SPID;
-                    _Rows.Add(device);
-                }
+                Fill(value);
             }
+        }
+
+        protected override BacNetClientDevice Copy(BacNetClientDevice row)
+        {
+            BacNetClientDevice device = new BacNetClientDevice();
+            device.CopyFrom(row);
+            device.SPID = row.SPID;
+            return device;
         }
     }
 }

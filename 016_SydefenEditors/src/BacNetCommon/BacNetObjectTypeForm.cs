@@ -1,6 +1,3 @@
-using System;
-using System.ComponentModel;
-using System.Windows.Forms;
 using Sydefen.Definitions;
 using Sydefen.Definitions.SerializableKeyValuePairs;
 
@@ -10,23 +7,10 @@ namespace Sydefen.Editors.BacNetCommon
     /// Edits the BACnet object type ids of a component (object type and the number the EDE files
     /// give it) in a grid. EditValue gives a copy of the list; OK takes the edited rows.
     /// </summary>
-    public class BacNetObjectTypeForm : Form
+    public class BacNetObjectTypeForm : BacNetGridEditorForm<SerializableBacNetObjectTypeIntKeyValuePair>
     {
-        private readonly BindingList<SerializableBacNetObjectTypeIntKeyValuePair> _Rows = new BindingList<SerializableBacNetObjectTypeIntKeyValuePair>();
-
-        public BacNetObjectTypeForm()
+        public BacNetObjectTypeForm() : base("BACnet object types", 420, 480, false)
         {
-            Text = "BACnet object types";
-            Width = 420;
-            Height = 480;
-            DataGridView grid = new DataGridView { Dock = DockStyle.Fill, DataSource = _Rows, AllowUserToAddRows = false };
-            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
-            Controls.Add(grid);
-            Controls.Add(cancel);
-            Controls.Add(ok);
-            AcceptButton = ok;
-            CancelButton = cancel;
         }
 
         public SerializableBacNetObjectTypeIntKeyValuePairList EditValue
@@ -35,17 +19,18 @@ namespace Sydefen.Editors.BacNetCommon
             {
                 SerializableBacNetObjectTypeIntKeyValuePairList list = new SerializableBacNetObjectTypeIntKeyValuePairList();
                 foreach (SerializableBacNetObjectTypeIntKeyValuePair row in _Rows)
-                    list.Add(new SerializableBacNetObjectTypeIntKeyValuePair { Key = row.Key, Value = row.Value });
+                    list.Add(Copy(row));
                 return list;
             }
             set
             {
-                _Rows.Clear();
-                if (value == null)
-                    return;
-                foreach (SerializableBacNetObjectTypeIntKeyValuePair row in value)
-                    _Rows.Add(new SerializableBacNetObjectTypeIntKeyValuePair { Key = row.Key, Value = row.Value });
+                Fill(value);
             }
+        }
+
+        protected override SerializableBacNetObjectTypeIntKeyValuePair Copy(SerializableBacNetObjectTypeIntKeyValuePair row)
+        {
+            return new SerializableBacNetObjectTypeIntKeyValuePair { Key = row.Key, Value = row.Value };
         }
     }
 }

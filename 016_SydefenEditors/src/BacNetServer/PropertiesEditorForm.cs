@@ -1,6 +1,5 @@
-using System.ComponentModel;
-using System.Windows.Forms;
 using Sydefen.Definitions.BacNetServer;
+using Sydefen.Editors.BacNetCommon;
 
 namespace Sydefen.Editors.BacNetServer
 {
@@ -9,24 +8,10 @@ namespace Sydefen.Editors.BacNetServer
     /// property id, application tag, default value. EditValue gives a copy of the list (each
     /// property under its name); OK takes the edited rows.
     /// </summary>
-    public class PropertiesEditorForm : Form
+    public class PropertiesEditorForm : BacNetGridEditorForm<BacNetServerProperty>
     {
-        private readonly BindingList<BacNetServerProperty> _Rows = new BindingList<BacNetServerProperty>();
-
-        public PropertiesEditorForm()
+        public PropertiesEditorForm() : base("BACnet server properties", 640, 420, true)
         {
-            Text = "BACnet server properties";
-            Width = 640;
-            Height = 420;
-            _Rows.AllowNew = true;
-            DataGridView grid = new DataGridView { Dock = DockStyle.Fill, DataSource = _Rows };
-            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
-            Controls.Add(grid);
-            Controls.Add(cancel);
-            Controls.Add(ok);
-            AcceptButton = ok;
-            CancelButton = cancel;
         }
 
         public BacNetServerPropertyList EditValue
@@ -36,26 +21,23 @@ namespace Sydefen.Editors.BacNetServer
                 BacNetServerPropertyList list = new BacNetServerPropertyList();
                 foreach (BacNetServerProperty row in _Rows)
                 {
-                    BacNetServerProperty property = new BacNetServerProperty();
-                    property.CopyFrom(row);
-                    property.SPID = row.SPID;
+                    BacNetServerProperty property = Copy(row);
                     list[property.Name ?? string.Empty] = property;
                 }
                 return list;
             }
             set
             {
-                _Rows.Clear();
-                if (value == null)
-                    return;
-                foreach (BacNetServerProperty row in value)
-                {
-                    BacNetServerProperty property = new BacNetServerProperty();
-                    property.CopyFrom(row);
-                    property.SPID = row.SPID;
-                    _Rows.Add(property);
-                }
+                Fill(value);
             }
+        }
+
+        protected override BacNetServerProperty Copy(BacNetServerProperty row)
+        {
+            BacNetServerProperty property = new BacNetServerProperty();
+            property.CopyFrom(row);
+            property.SPID = row.SPID;
+            return property;
         }
     }
 }
