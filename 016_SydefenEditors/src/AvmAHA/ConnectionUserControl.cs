@@ -10,11 +10,8 @@ namespace Sydefen.Editors.AvmAHA
     /// milliseconds and update interval in seconds) in the drop-down of its EditorDescriptorConnection. OK
     /// takes the entries into a copy of the connection and closes the drop-down; Cancel closes it unchanged.
     /// </summary>
-    public class ConnectionUserControl : XtraUserControl
+    public class ConnectionUserControl : PopupEntriesUserControl
     {
-        /// <summary>The edit whose drop-down shows this control.</summary>
-        public PopupContainerEdit OwnerEdit;
-
         private ConnectionConfig _Connection = new ConnectionConfig();
 
         private readonly TextEdit textEdit_Server = new TextEdit { Name = "textEdit_Server" };
@@ -30,23 +27,7 @@ namespace Sydefen.Editors.AvmAHA
             spinEdit_Timeout.Properties.MaxValue = 60000;
             spinEdit_UpdateInterval.Properties.MinValue = 1;
             spinEdit_UpdateInterval.Properties.MaxValue = 3600;
-            int y = 8;
-            foreach (Tuple<string, Control> row in new[] { Tuple.Create("Server", (Control)textEdit_Server), Tuple.Create("User", (Control)textEdit_User), Tuple.Create("Password", (Control)textEdit_Password), Tuple.Create("Timeout (ms)", (Control)spinEdit_Timeout), Tuple.Create("Update interval (s)", (Control)spinEdit_UpdateInterval) })
-            {
-                Controls.Add(new LabelControl { Text = row.Item1, Left = 8, Top = y + 3 });
-                row.Item2.SetBounds(120, y, 200, 20);
-                Controls.Add(row.Item2);
-                y += 26;
-            }
-            SimpleButton button_OK = new SimpleButton { Name = "button_OK", Text = "OK" };
-            SimpleButton button_Cancel = new SimpleButton { Name = "button_Cancel", Text = "Cancel" };
-            button_OK.SetBounds(150, y + 4, 80, 24);
-            button_Cancel.SetBounds(240, y + 4, 80, 24);
-            button_OK.Click += button_OK_Click;
-            button_Cancel.Click += (s, e) => OwnerEdit.CancelPopup();
-            Controls.Add(button_OK);
-            Controls.Add(button_Cancel);
-            Size = new System.Drawing.Size(330, y + 36);
+            AddRows(120, Tuple.Create("Server", (Control)textEdit_Server), Tuple.Create("User", (Control)textEdit_User), Tuple.Create("Password", (Control)textEdit_Password), Tuple.Create("Timeout (ms)", (Control)spinEdit_Timeout), Tuple.Create("Update interval (s)", (Control)spinEdit_UpdateInterval));
         }
 
         /// <summary>
@@ -67,7 +48,7 @@ namespace Sydefen.Editors.AvmAHA
             }
         }
 
-        private void button_OK_Click(object sender, EventArgs e)
+        protected override void TakeEntries()
         {
             _Connection = new ConnectionConfig
             {
@@ -78,7 +59,6 @@ namespace Sydefen.Editors.AvmAHA
                 Timeout = Convert.ToInt32(spinEdit_Timeout.Value),
                 UpdateInerval = Convert.ToInt32(spinEdit_UpdateInterval.Value)
             };
-            OwnerEdit.ClosePopup();
         }
     }
 }

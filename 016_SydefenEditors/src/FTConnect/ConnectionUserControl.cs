@@ -10,11 +10,8 @@ namespace Sydefen.Editors.FTConnect
     /// port the controller's port is forwarded to) in the drop-down of its EditorDescriptorConnection.
     /// OK takes the entries into the connection and closes the drop-down; Cancel closes it unchanged.
     /// </summary>
-    public class ConnectionUserControl : XtraUserControl
+    public class ConnectionUserControl : PopupEntriesUserControl
     {
-        /// <summary>The edit whose drop-down shows this control.</summary>
-        public PopupContainerEdit OwnerEdit;
-
         private FtConnection _Connection = new FtConnection();
 
         private readonly TextEdit textEdit_Server = new TextEdit { Name = "textEdit_Server" };
@@ -23,8 +20,6 @@ namespace Sydefen.Editors.FTConnect
         private readonly TextEdit textEdit_User = new TextEdit { Name = "textEdit_User" };
         private readonly TextEdit textEdit_Password = new TextEdit { Name = "textEdit_Password" };
         private readonly TextEdit textEdit_SshHostKey = new TextEdit { Name = "textEdit_SshHostKey" };
-        private readonly SimpleButton button_OK = new SimpleButton { Name = "button_OK", Text = "OK" };
-        private readonly SimpleButton button_Cancel = new SimpleButton { Name = "button_Cancel", Text = "Cancel" };
 
         public ConnectionUserControl()
         {
@@ -34,29 +29,7 @@ namespace Sydefen.Editors.FTConnect
             spinEdit_LocalPort.Properties.MaxValue = 65535;
             textEdit_Password.Properties.PasswordChar = '*';
 
-            int y = 8;
-            AddRow("Server", textEdit_Server, ref y);
-            AddRow("Port", spinEdit_RemotePort, ref y);
-            AddRow("User", textEdit_User, ref y);
-            AddRow("Password", textEdit_Password, ref y);
-            AddRow("SSH host key", textEdit_SshHostKey, ref y);
-            AddRow("Local port", spinEdit_LocalPort, ref y);
-
-            button_OK.SetBounds(150, y + 4, 80, 24);
-            button_Cancel.SetBounds(240, y + 4, 80, 24);
-            button_OK.Click += button_OK_Click;
-            button_Cancel.Click += button_Cancel_Click;
-            Controls.Add(button_OK);
-            Controls.Add(button_Cancel);
-            Size = new System.Drawing.Size(330, y + 36);
-        }
-
-        private void AddRow(string sLabel, Control edit, ref int y)
-        {
-            Controls.Add(new LabelControl { Text = sLabel, Left = 8, Top = y + 3 });
-            edit.SetBounds(110, y, 210, 20);
-            Controls.Add(edit);
-            y += 26;
+            AddRows(110, Tuple.Create("Server", (Control)textEdit_Server), Tuple.Create("Port", (Control)spinEdit_RemotePort), Tuple.Create("User", (Control)textEdit_User), Tuple.Create("Password", (Control)textEdit_Password), Tuple.Create("SSH host key", (Control)textEdit_SshHostKey), Tuple.Create("Local port", (Control)spinEdit_LocalPort));
         }
 
         /// <summary>
@@ -77,7 +50,7 @@ namespace Sydefen.Editors.FTConnect
             }
         }
 
-        private void button_OK_Click(object sender, EventArgs e)
+        protected override void TakeEntries()
         {
             _Connection.Server = textEdit_Server.Text;
             _Connection.RemotePort = Convert.ToInt32(spinEdit_RemotePort.Value);
@@ -85,12 +58,6 @@ namespace Sydefen.Editors.FTConnect
             _Connection.User = textEdit_User.Text;
             _Connection.Password = textEdit_Password.Text;
             _Connection.SshHostKey = textEdit_SshHostKey.Text;
-            OwnerEdit.ClosePopup();
-        }
-
-        private void button_Cancel_Click(object sender, EventArgs e)
-        {
-            OwnerEdit.CancelPopup();
         }
     }
 }

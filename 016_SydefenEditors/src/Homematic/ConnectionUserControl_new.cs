@@ -11,11 +11,8 @@ namespace Sydefen.Editors.Homematic
     /// events) in the drop-down of its EditorDescriptorConnection. OK takes the entries into a copy of the
     /// connection and closes the drop-down; Cancel closes it unchanged.
     /// </summary>
-    public class ConnectionUserControl_new : XtraUserControl
+    public class ConnectionUserControl_new : PopupEntriesUserControl
     {
-        /// <summary>The edit whose drop-down shows this control.</summary>
-        public PopupContainerEdit OwnerEdit;
-
         private ConnectionConfig _Connection = new ConnectionConfig();
 
         private readonly ComboBoxEdit comboBoxEdit_Api = new ComboBoxEdit { Name = "comboBoxEdit_Api" };
@@ -37,23 +34,7 @@ namespace Sydefen.Editors.Homematic
             spinEdit_Timeout.Properties.MaxValue = 600;
             spinEdit_EventPort.Properties.MinValue = 0;
             spinEdit_EventPort.Properties.MaxValue = 65535;
-            int y = 8;
-            foreach (Tuple<string, Control> row in new[] { Tuple.Create("Interface", (Control)comboBoxEdit_Api), Tuple.Create("Address", (Control)textEdit_Ip), Tuple.Create("Port", (Control)spinEdit_Port), Tuple.Create("Session id", (Control)textEdit_SID), Tuple.Create("Timeout (s)", (Control)spinEdit_Timeout), Tuple.Create("Event address", (Control)textEdit_EventIp), Tuple.Create("Event port", (Control)spinEdit_EventPort) })
-            {
-                Controls.Add(new LabelControl { Text = row.Item1, Left = 8, Top = y + 3 });
-                row.Item2.SetBounds(120, y, 200, 20);
-                Controls.Add(row.Item2);
-                y += 26;
-            }
-            SimpleButton button_OK = new SimpleButton { Name = "button_OK", Text = "OK" };
-            SimpleButton button_Cancel = new SimpleButton { Name = "button_Cancel", Text = "Cancel" };
-            button_OK.SetBounds(150, y + 4, 80, 24);
-            button_Cancel.SetBounds(240, y + 4, 80, 24);
-            button_OK.Click += button_OK_Click;
-            button_Cancel.Click += (s, e) => OwnerEdit.CancelPopup();
-            Controls.Add(button_OK);
-            Controls.Add(button_Cancel);
-            Size = new System.Drawing.Size(330, y + 36);
+            AddRows(120, Tuple.Create("Interface", (Control)comboBoxEdit_Api), Tuple.Create("Address", (Control)textEdit_Ip), Tuple.Create("Port", (Control)spinEdit_Port), Tuple.Create("Session id", (Control)textEdit_SID), Tuple.Create("Timeout (s)", (Control)spinEdit_Timeout), Tuple.Create("Event address", (Control)textEdit_EventIp), Tuple.Create("Event port", (Control)spinEdit_EventPort));
         }
 
         /// <summary>
@@ -76,7 +57,7 @@ namespace Sydefen.Editors.Homematic
             }
         }
 
-        private void button_OK_Click(object sender, EventArgs e)
+        protected override void TakeEntries()
         {
             _Connection = new ConnectionConfig
             {
@@ -88,7 +69,6 @@ namespace Sydefen.Editors.Homematic
                 EventIp = textEdit_EventIp.Text,
                 EventPort = Convert.ToInt32(spinEdit_EventPort.Value)
             };
-            OwnerEdit.ClosePopup();
         }
     }
 }
