@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
 using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Editors
@@ -13,59 +12,13 @@ namespace Sydefen.Editors
     /// selected rows. EditValue gives copies, so the list edited is only taken on OK; a channel
     /// keeps its shared property ID.
     /// </summary>
-    public class ChannelGridEditorForm<TList, TChannel> : XtraForm
+    public class ChannelGridEditorForm<TList, TChannel> : RowGridEditorForm<TChannel>
         where TList : class, ISharedPropertyCandidateList, new()
         where TChannel : class, ISharedPropertyCandidate, new()
     {
-        private readonly BindingList<TChannel> _Channels = new BindingList<TChannel>();
-        protected readonly DataGridView gridChannels;
-        private readonly SimpleButton btnAdd;
-        private readonly SimpleButton btnDelete;
-        private readonly SimpleButton btnOk;
-        private readonly SimpleButton btnCancel;
-
-        public ChannelGridEditorForm(string title)
+        public ChannelGridEditorForm(string title) : base(title)
         {
-            gridChannels = new DataGridView
-            {
-                Dock = DockStyle.Fill,
-                AutoGenerateColumns = false,
-                AllowUserToAddRows = false,
-                DataSource = _Channels,
-            };
             AddColumn(new DataGridViewTextBoxColumn(), "Name", "Name");
-
-            btnAdd = new SimpleButton { Text = "Add", Dock = DockStyle.Left };
-            btnAdd.Click += BtnAdd_Click;
-            btnDelete = new SimpleButton { Text = "Delete", Dock = DockStyle.Left };
-            btnDelete.Click += BtnDelete_Click;
-            btnOk = new SimpleButton { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
-            btnCancel = new SimpleButton { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
-
-            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
-            buttons.Controls.Add(btnOk);
-            buttons.Controls.Add(btnCancel);
-            buttons.Controls.Add(btnDelete);
-            buttons.Controls.Add(btnAdd);
-
-            Text = title;
-            ClientSize = new System.Drawing.Size(700, 400);
-            StartPosition = FormStartPosition.CenterParent;
-            Controls.Add(gridChannels);
-            Controls.Add(buttons);
-            AcceptButton = btnOk;
-            CancelButton = btnCancel;
-        }
-
-        /// <summary>
-        /// Adds a column that edits the channel's property of that name.
-        /// </summary>
-        protected void AddColumn(DataGridViewColumn column, string property, string header)
-        {
-            column.DataPropertyName = property;
-            column.Name = property;
-            column.HeaderText = header;
-            gridChannels.Columns.Add(column);
         }
 
         public TList EditValue
@@ -74,7 +27,7 @@ namespace Sydefen.Editors
             {
                 gridChannels.EndEdit();
                 TList list = new TList();
-                foreach (TChannel channel in _Channels)
+                foreach (TChannel channel in Rows)
                 {
                     Put(list, Copy(channel));
                 }
@@ -82,13 +35,13 @@ namespace Sydefen.Editors
             }
             set
             {
-                _Channels.Clear();
+                Rows.Clear();
                 if (value != null)
                 {
                     System.Collections.IEnumerator channels = value.GetSharedPropertyCandidateListEnumerator();
                     while (channels.MoveNext())
                     {
-                        _Channels.Add(Copy((TChannel)channels.Current));
+                        Rows.Add(Copy((TChannel)channels.Current));
                     }
                 }
             }
@@ -99,7 +52,7 @@ namespace Sydefen.Editors
         /// </summary>
         protected BindingList<TChannel> Channels
         {
-            get { return _Channels; }
+            get { return Rows; }
         }
 
         /// <summary>
@@ -127,8 +80,8 @@ namespace Sydefen.Editors
         /// </summary>
         protected virtual TChannel CreateChannel()
         {
-            int n = _Channels.Count + 1;
-            while (_Channels.Any(c => c.GetName() == "Channel " + n))
+            int n = Rows.Count + 1;
+            while (Rows.Any(c => c.GetName() == "Channel " + n))
             {
                 n++;
             }
@@ -137,23 +90,15 @@ namespace Sydefen.Editors
             System.Reflection.PropertyInfo id = typeof(TChannel).GetProperty("ID");
             if (id != null && id.CanWrite && id.PropertyType != typeof(string))
             {
-                long next = _Channels.Select(c => Convert.ToInt64(id.GetValue(c))).DefaultIfEmpty(0).Max() + 1;
+                long next = Rows.Select(c => Convert.ToInt64(id.GetValue(c))).DefaultIfEmpty(0).Max() + 1;
                 id.SetValue(channel, Convert.ChangeType(next, id.PropertyType));
             }
             return channel;
         }
 
-        private void BtnAdd_Click(object sender, EventArgs e)
+        protected sealed override TChannel CreateRow()
         {
-            _Channels.Add(CreateChannel());
-        }
-
-        private void BtnDelete_Click(object sender, EventArgs e)
-        {
-            foreach (DataGridViewRow row in gridChannels.SelectedRows.Cast<DataGridViewRow>().ToList())
-            {
-                _Channels.Remove((TChannel)row.DataBoundItem);
-            }
+            return CreateChannel();
         }
     }
 }

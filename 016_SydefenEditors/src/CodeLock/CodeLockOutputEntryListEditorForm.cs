@@ -1,6 +1,4 @@
-using System.ComponentModel;
 using System.Windows.Forms;
-using DevExpress.XtraEditors;
 using Sydefen.Definitions.CodeLock;
 
 namespace Sydefen.Editors.CodeLock
@@ -9,58 +7,40 @@ namespace Sydefen.Editors.CodeLock
     /// Dialog of the code lock's outputs: name, code and auto-lock delay (seconds) of each; Add appends an
     /// output, Delete removes the selected ones. EditValue gives copies, so the list is only taken on OK.
     /// </summary>
-    public class CodeLockOutputEntryListEditorForm : XtraForm
+    public class CodeLockOutputEntryListEditorForm : RowGridEditorForm<CodeLockOutput>
     {
-        private readonly BindingList<CodeLockOutput> _Outputs = new BindingList<CodeLockOutput>();
-        private readonly DataGridView gridOutputs;
-
-        public CodeLockOutputEntryListEditorForm()
+        public CodeLockOutputEntryListEditorForm() : base("Code lock outputs")
         {
-            gridOutputs = new DataGridView { Name = "gridOutputs", Dock = DockStyle.Fill, AutoGenerateColumns = false, AllowUserToAddRows = false, DataSource = _Outputs };
+            gridChannels.Name = "gridOutputs";
             foreach (string[] column in new[] { new[] { "Name", "Name" }, new[] { "Code", "Code" }, new[] { "AutoLockDelay", "Auto-lock delay (s)" } })
             {
-                gridOutputs.Columns.Add(new DataGridViewTextBoxColumn { DataPropertyName = column[0], Name = column[0], HeaderText = column[1], AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill });
+                AddColumn(new DataGridViewTextBoxColumn { AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill }, column[0], column[1]);
             }
-
-            SimpleButton btnAdd = new SimpleButton { Name = "btnAdd", Text = "Add", Dock = DockStyle.Left };
-            btnAdd.Click += (s, e) => _Outputs.Add(new CodeLockOutput { Name = "Output " + (_Outputs.Count + 1) });
-            SimpleButton btnDelete = new SimpleButton { Name = "btnDelete", Text = "Delete", Dock = DockStyle.Left };
-            btnDelete.Click += (s, e) =>
-            {
-                foreach (DataGridViewRow row in new System.Collections.ArrayList(gridOutputs.SelectedRows))
-                    _Outputs.Remove((CodeLockOutput)row.DataBoundItem);
-            };
-            SimpleButton btnOk = new SimpleButton { Name = "btnOk", Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Right };
-            SimpleButton btnCancel = new SimpleButton { Name = "btnCancel", Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Right };
-            Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
-            buttons.Controls.AddRange(new Control[] { btnOk, btnCancel, btnDelete, btnAdd });
-
-            Text = "Code lock outputs";
             ClientSize = new System.Drawing.Size(500, 300);
-            StartPosition = FormStartPosition.CenterParent;
-            Controls.Add(gridOutputs);
-            Controls.Add(buttons);
-            AcceptButton = btnOk;
-            CancelButton = btnCancel;
         }
 
         public CodeLockOutputList EditValue
         {
             get
             {
-                gridOutputs.EndEdit();
+                gridChannels.EndEdit();
                 CodeLockOutputList list = new CodeLockOutputList();
-                foreach (CodeLockOutput output in _Outputs)
+                foreach (CodeLockOutput output in Rows)
                     list.Add(Copy(output));
                 return list;
             }
             set
             {
-                _Outputs.Clear();
+                Rows.Clear();
                 if (value != null)
                     foreach (CodeLockOutput output in value)
-                        _Outputs.Add(Copy(output));
+                        Rows.Add(Copy(output));
             }
+        }
+
+        protected override CodeLockOutput CreateRow()
+        {
+            return new CodeLockOutput { Name = "Output " + (Rows.Count + 1) };
         }
 
         private static CodeLockOutput Copy(CodeLockOutput o)
