@@ -14,6 +14,7 @@ using Sydefen.ComponentModel.Facade;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.DataPackets;
 using Sydefen.Definitions.Info;
+using Sydefen.Definitions.Paths;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Rights;
 using Sydefen.Definitions.WCF;
@@ -173,6 +174,29 @@ namespace Client.Tests
             // A command of the button's view reaches the button, which tells its views its state.
             LayerCommunicationFacade.Singleton.SendCommandToModel(new ButtonCommandPacket() { ID = _ButtonID, Push = true });
             Assert.That(WaitFor(() => button.Packets.OfType<SwitchButtonTCDP>().Any()), Is.True);
+        }
+
+        /// <summary>
+        /// The client started with a server and a user on its command line (ip= cp= dp= user= pwd=):
+        /// the addresses, bindings and user package ClientConfigSettingsManager keeps from it, as
+        /// the controller's autostart hands them to the layer. (The settings manager needs WPF,
+        /// which Mono lacks, so they are written here as it writes them.)
+        /// </summary>
+        [Test]
+        public void ClientStartedWithAServerAndUserOnItsCommandLineReachesTheServer()
+        {
+            ClientStartupArguments csa = ClientStartupArgumentsParser.Parse(new[] { "ip=127.0.0.1", "cp=" + _CommunicationPort, "dp=" + _DownloadPort, "user=" + UserManagerDef.UM_USER_ADMIN, "pwd=" });
+            SydefenServerInfo esi = new SydefenServerInfo()
+            {
+                AutostartDownloadServerAddress = "net.tcp://" + csa.IP + ":" + csa.DP + "/Sydefen.DownloadService",
+                AutostartDownloadBindingType = WCFDef.NET_TCP_BINDING,
+                AutostartServerCommunicationAddress = "net.tcp://" + csa.IP + ":" + csa.CP + "/Sydefen.Services",
+                AutostartServerCommunicationBindingType = WCFDef.NET_TCP_BINDING,
+                UserPackage = UMUtils.ToUserPackage(csa.User, csa.Pwd)
+            };
+
+            Assert.That(LayerCommunicationFacade.Singleton.Open(esi, null), Is.True);
+            Assert.That(File.Exists(LayerCommunicationFacade.Singleton.LocalSolutionFile), Is.True);
         }
 
         [Test]

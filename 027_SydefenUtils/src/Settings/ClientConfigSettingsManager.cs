@@ -1,5 +1,6 @@
 using Sydefen.Definitions;
 using Sydefen.Definitions.Paths;
+using Sydefen.Definitions.WCF;
 using Sydefen.Resources;
 using System;
 using System.Collections.Generic;
@@ -101,8 +102,13 @@ namespace Sydefen.Utils.Settings
                 // Only logged, so a malformed argument list never stops startup.
                 SimpleTrace.Error(ex.ToString());
             }
+            bool bNewFile = !File.Exists(ConfigFile);
             // Runs last, so the base class sees the fields set above.
             base.Initialize();
+            // A new file holds the defaults just written; the start arguments apply to it as to
+            // any other file.
+            if (bNewFile && (csa != null))
+                UpdateConfigValuesFromFile();
         }
 
         /// <summary>
@@ -747,6 +753,13 @@ namespace Sydefen.Utils.Settings
                 catch (Exception ex)
                 {
                     SimpleTrace.Warning(ex.ToString());
+                }
+                // A server given on the command line is reached with the bindings the open dialog
+                // writes for a server entered by hand.
+                if ((csa != null) && (string.IsNullOrEmpty(csa.IP) == false))
+                {
+                    _SettingsManager.SetConfigValue("Startup/WcfServerBinding", WCFDef.NET_TCP_BINDING);
+                    _SettingsManager.SetConfigValue("Startup/WcfServerCommunicationBinding", WCFDef.NET_TCP_BINDING);
                 }
                 // The file's user package is read only when no credentials came from the command
                 // line.
