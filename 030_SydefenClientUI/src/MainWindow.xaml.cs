@@ -485,6 +485,7 @@ public partial class MainWindow : Window, IClientMainWindow, INotifyPropertyChan
                 }
                     break;
 
+                case UIUpdateCommand.AUTOSTART_WINDOW_SETTINGS:
                 case UIUpdateCommand.ClientInvokedWithParameters:
                 {
                     if (Value is AutoStartWindowStyleSettings)

@@ -44,7 +44,7 @@ namespace Sydefen.Client.UI
       // anything set in the XAML.
       this.HandleCommandLineArgs();
 
-      this.ZoomContainerControl.Initialize(null);
+      this.ZoomContainerControl.Initialize(this);
 
       // The settings manager must be set before the editor is used in Options_Click, which reads
       // and writes through the same singleton.
@@ -146,8 +146,8 @@ namespace Sydefen.Client.UI
         this.Width = sa.Width;
       }
 
-      // "None".ToLower() is "none", so this only matches a lowercase value; any other casing
-      // leaves the window style unchanged.
+      // The parser gives the window style in lower case, so "none" and the web server's "None"
+      // both match.
       if (sa.WindowStyle == "None".ToLower())
       {
         this.WindowStyle = WindowStyle.None;

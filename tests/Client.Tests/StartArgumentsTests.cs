@@ -6,8 +6,9 @@ namespace Client.Tests
 {
     /// <summary>
     /// The client's command line as its start hands it to ClientConfigSettingsManager, which reads
-    /// gadget and tray mode, the window size and the server addresses from it. (The settings
-    /// manager itself needs WPF, which Mono lacks.)
+    /// gadget and tray mode, the window size and the server addresses from it, and as the window
+    /// with view box reads its size and style from it. (The settings manager and the window need
+    /// WPF, which Mono lacks.)
     /// </summary>
     [TestFixture]
     public class StartArgumentsTests
@@ -22,6 +23,23 @@ namespace Client.Tests
             Assert.That(csa.GadgetWidth, Is.EqualTo(800));
             Assert.That(csa.GadgetHeight, Is.EqualTo(600));
             Assert.That(csa.IP, Is.EqualTo("127.0.0.1"));
+        }
+
+        /// <summary>
+        /// The web server starts the streamed client with the browser's height and width and no
+        /// frame (026 ClientConnection, "/h:&lt;height&gt; /b:&lt;width&gt; /w:None /v"): the window with
+        /// view box takes them as HandleCommandLineArgs reads them.
+        /// </summary>
+        [Test]
+        public void TheWebServersStartParameterGivesTheWindowTheBrowsersSizeWithoutFrame()
+        {
+            ClientStartupArguments csa = ClientStartupArgumentsParser.Parse(new[] { @"C:\Client\Sydefen.Client.WindowsApplication.exe", "/h:585", "/b:785", "/w:None", "/v" });
+
+            Assert.That(csa.HasStartupArguments(), Is.True);
+            Assert.That(csa.Height, Is.EqualTo(585));
+            Assert.That(csa.Width, Is.EqualTo(785));
+            Assert.That(csa.WindowStyle, Is.EqualTo("none"));
+            Assert.That(csa.GadgetMode || csa.TrayMode, Is.False);
         }
 
         [Test]

@@ -125,7 +125,7 @@ namespace Sydefen.Client.UI.ApplicationController
             s.FitPageToWindow = (bool)_GSM.GetConfigValue("Common/AutoStart/FitPageSizeToWindow");
             s.HideMenu = (bool)_GSM.GetConfigValue("Common/AutoStart/HiddenMenu");
             s.Maximize = (bool)_GSM.GetConfigValue("Common/AutoStart/Maximized");
-            s.HideScaleBar = (bool)_GSM.GetConfigValue("Common/AutoStart/ShowScaleBar");
+            s.HideScaleBar = !(bool)_GSM.GetConfigValue("Common/AutoStart/ShowScaleBar");
             s.WindowStyleNone = (bool)_GSM.GetConfigValue("Common/AutoStart/WindowStyleNone");
 
             return s;

@@ -38,7 +38,8 @@ namespace Sydefen.Definitions.Paths
         public int Height { get { return GadgetHeight; } }
 
         /// <summary>
-        /// The window's style as given (windowstyle=), e.g. "none" for a window without frame.
+        /// The window's style as given (windowstyle=), in lower case, e.g. "none" for a window
+        /// without frame.
         /// </summary>
         public string WindowStyle { get; set; }
 
