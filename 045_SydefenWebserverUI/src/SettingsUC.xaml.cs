@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using Sydefen.WebServer.ApplicationManager;
 
 namespace Sydefen.Webserver.UI
 {
@@ -60,6 +61,15 @@ namespace Sydefen.Webserver.UI
                 }
             }
         }
+        /// <summary>
+        /// The start button starts the server, or stops it while it runs, through the view model
+        /// the page is bound to.
+        /// </summary>
+        private void btnStartServer_Click(object sender, RoutedEventArgs e)
+        {
+            ((MainWindowViewModel)DataContext).StartStopServerEvent_FromUI(sender, e);
+        }
+
         /// <summary>
         /// Shared by every settings and runtime text box so that Return commits the entry by moving
         /// focus away, which lets bindings that update on lost focus take the value.
