@@ -1,6 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
+using DevExpress.XtraBars.Alerter;
+using DevExpress.XtraVerticalGrid;
+using DevExpress.XtraVerticalGrid.Rows;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
 using Sydefen.Component.Definitions;
@@ -11,6 +16,7 @@ using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Info;
 using Sydefen.Editor.Application;
 using Sydefen.Editor.Definitions.Commands;
+using Sydefen.Definitions.Property;
 using Sydefen.Editor.UI;
 using Sydefen.Editor.UI.Commands;
 using Sydefen.Editor.UI.ComponentPropertiesWindow;
@@ -29,7 +35,7 @@ namespace EditorUI.Tests
     [Apartment(ApartmentState.STA)]
     public class EditorCommandTests
     {
-        private static bool _Joined;
+        private static IComponentPropertiesPresenter _Properties;
         private string _Dir;
         private PPCID _Page1;
         private PPCID _Page2;
@@ -50,14 +56,17 @@ namespace EditorUI.Tests
         {
             _Dir = Path.Combine(Path.GetTempPath(), "EditorUI.Tests." + Path.GetRandomFileName());
             Directory.CreateDirectory(_Dir);
-            if (!_Joined)
+            if (_Properties == null)
             {
                 IUndoRedoPresenter undoRedo = new UndoRedoPresenter();
                 undoRedo.Initialize(new UndoRedoPopUpContainer(), new UndoRedoPopUpContainer());
                 // Undo and redo on, as the editor's default settings have them (the settings manager
                 // itself carries WPF types and does not load under Mono).
-                EditorStart.JoinCommands(Commands, true, undoRedo, ComponentPropertiesPresenter.Create());
-                _Joined = true;
+                _Properties = ComponentPropertiesPresenter.Create();
+                EditorStart.JoinCommands(Commands, true, undoRedo, _Properties);
+                // The property window's edits go to the commands as the controller's TriggerCommand
+                // hands them on (the controller holds WPF types, which Mono does not load).
+                _Properties.OnTriggerCommand += (sender, cmd) => Commands.Do(cmd, sender);
             }
 
             SolutionInfo si = new SolutionInfo { Name = "Editor" };
@@ -179,6 +188,29 @@ namespace EditorUI.Tests
             Assert.That(Model.GetComponent(moved).Name, Is.EqualTo(sName));
             Assert.That(TriggerTime(moved), Is.EqualTo(3500));
             Assert.That(Model.GetViewModel(moved), Is.Not.Null);
+        }
+   
+        [Test]
+        public void ValueTheComponentRefusesIsReportedAndTheGridKeepsTheHeldValue()
+        {
+            PPCID id = CreateCounter(_Page1);
+            // The property window's row with the value typed in (the window fills its rows with the
+            // editor's settings and description rules, which need WPF, which Mono does not load).
+            VGridControl grid = FormDriver.Find<VGridControl>(_Properties.UserControlView.UControl, "vgProperties");
+            EditorRow row = new EditorRow("TriggerTimeInMs") { Tag = new PropertyDescription { InternalName = "TriggerTimeInMs" } };
+            row.Properties.Value = "soon";
+            CategoryRow settings = new CategoryRow("Settings");
+            settings.ChildRows.Add(row);
+            grid.Rows.Add(settings);
+
+            // As the property window sends it: the counter cannot take the text as its time.
+            Assert.That(Commands.Do(new PropertyChangeCommand(id, "TriggerTimeInMs", "soon"), EditorCommandSender.COMPONENT_PROPERTIES_WINDOW), Is.False);
+
+            AlertForm alert = Application.OpenForms.OfType<AlertForm>().Single();
+            alert.Close();
+            Assert.That(alert.Info.Text, Does.Contain("TriggerTimeInMs"));
+            Assert.That(TriggerTime(id), Is.EqualTo(60000));
+            Assert.That(row.Properties.Value, Is.EqualTo(60000));
         }
     }
 }

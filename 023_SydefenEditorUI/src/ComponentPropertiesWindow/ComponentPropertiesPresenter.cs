@@ -409,6 +409,9 @@ namespace Sydefen.Editor.UI.ComponentPropertiesWindow
                     {
                         if (bError)
                         {
+                            // The grid shows the value the component kept, not the one it refused.
+                            ushort flags = 0;
+                            ChangePropertyValue(propChangeCmd.PropertyName, ComponentModelFacade.Singleton.GetPropertyValueAndFlags(propChangeCmd.ID, propChangeCmd.PropertyName, ref flags));
                             _View.ShowPropertyError(propChangeCmd.PropertyName, ErrorMessage);
                         }
                     }

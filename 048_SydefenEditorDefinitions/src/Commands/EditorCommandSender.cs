@@ -20,7 +20,6 @@ namespace Sydefen.Editor.Definitions.Commands
         EditorShare,
         ILayerControl,
         InteractiveUser,
-        IPageDesigner,
         LAYER,
         Other,
         Redo,
@@ -29,7 +28,9 @@ namespace Sydefen.Editor.Definitions.Commands
         UIView,
         User,
         UserInterfaceProperties,
-        COMPONENT_PROPERTIES_WINDOW,
-        LAYER_CONTROL_WINDOW
+        // One sender under the names its callers and the controller use.
+        COMPONENT_PROPERTIES_WINDOW = UserInterfaceProperties,
+        LAYER_CONTROL_WINDOW = ILayerControl,
+        IPageDesigner = Control
     }
 }
