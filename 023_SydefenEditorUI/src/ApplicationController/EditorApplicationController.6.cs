@@ -664,15 +664,15 @@ namespace Sydefen.Editor.UI.ApplicationController
                 return;
             }
             SydefenServerInfo esi = new SydefenServerInfo();
-            bool bOpenSimulation = false;
-            if (!_Discovery.Discover(ref esi, ref bOpenSimulation, false))
+            bool bIncludeRtDb = false;
+            if (!_Discovery.Discover(ref esi, ref bIncludeRtDb, false))
             {
                 return;
             }
             try
             {
                 UpdateUI(UIUpdateCommand.PopUpShow, null);
-                if (!new Sydefen.Editor.UI.ServerDiscovery.SolutionUploader().Upload(esi, ComponentModelFacade.Singleton))
+                if (!new Sydefen.Editor.UI.ServerDiscovery.SolutionUploader().Upload(esi, ComponentModelFacade.Singleton, bIncludeRtDb))
                 {
                     _UIFacade.ShowErrorMessage(UserMessages.ERR_MSG_DURING_UPLOAD);
                 }
