@@ -212,7 +212,7 @@ namespace Sydefen.Editor.UI.ApplicationController
 
         public void OnZoom(int nValue)
         {
-
+            InternalZoom(nValue);
         }
 
         private void InternalZoom(int nValue)
