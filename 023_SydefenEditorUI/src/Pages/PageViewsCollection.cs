@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using Sydefen.Definitions.IDs;
 using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.ComponentProvider.ControlsBase.WPF;
@@ -19,6 +20,7 @@ namespace Sydefen.Editor.UI.Pages
     {
         private readonly Hashtable _Projects  = new Hashtable();  // Je Projekt-ID eine Hashtable mit den PageViews der Projektseiten.  	
         private PPCID _ActiveProjectPageID;       // Die ID der aktiven Seite. Über diese ID wird auch die Projekt-ID ermittelt 
+        private readonly List<PPCID> _UsedOrder = new List<PPCID>();  // Die aktivierten Seiten, die zuletzt benutzte am Ende.
 
         public PPCID GetActivePageID()
         {
@@ -29,6 +31,7 @@ namespace Sydefen.Editor.UI.Pages
         public void Clear()
         {
             _Projects.Clear();
+            _UsedOrder.Clear();
             // The active ID is reset together with the tables so it never points at a view that is
             // no longer stored.
             _ActiveProjectPageID = default(PPCID);
@@ -157,6 +160,8 @@ namespace Sydefen.Editor.UI.Pages
             // Any ID is accepted, including one without a loaded view; GetActiveView then returns
             // null.
             _ActiveProjectPageID = PageID;
+            _UsedOrder.Remove(PageID);
+            _UsedOrder.Add(PageID);
         }
 
 
@@ -236,8 +241,17 @@ namespace Sydefen.Editor.UI.Pages
 
 
 
+        /// <summary>
+        /// Entfernt die am längsten nicht benutzte geladene PageView, nie die aktive.
+        /// </summary>
         public void RemoveOldestUsedView()
         {
+            PPCID oldest = _UsedOrder.Find(pid => pid != _ActiveProjectPageID && Contains(pid));
+            if (!oldest.IsEmpty())
+            {
+                _UsedOrder.Remove(oldest);
+                RemoveView(oldest);
+            }
         }
 
 
