@@ -5,6 +5,7 @@ using DevExpress.XtraEditors;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
 using Sydefen.Definitions.Info;
+using Sydefen.Editor.UI.ServerDiscovery;
 using Sydefen.UI;
 using Sydefen.UI.InputDialogs;
 using static EditorUI.Tests.FormDriver;
@@ -83,6 +84,23 @@ namespace EditorUI.Tests
             Assert.AreEqual(3, pi.PasteNTimes);
             Assert.AreEqual(NetCopyOptions.CopyWithRelation, pi.NetCopyOptions);
             Assert.AreEqual(40, pi.nX);
+        }
+
+        [Test]
+        public void ServerInputDialog_GivesTheServerTheUserEnters()
+        {
+            // The dialog that the server discovery's Add opens.
+            using (ServerInfoInputDialog dlg = new ServerInfoInputDialog())
+            {
+                dlg.Show();
+                Find<TextEdit>(dlg, "txtIP").EditValue = "localhost";
+                Find<TextEdit>(dlg, "txtPort").EditValue = "9961";
+                Press(Find<Button>(dlg, "btnApply"));
+
+                Assert.AreEqual(DialogResult.OK, dlg.DialogResult);
+                Assert.AreEqual("localhost", dlg.IP);
+                Assert.AreEqual(9961, dlg.Port);
+            }
         }
     }
 }
