@@ -620,9 +620,9 @@ namespace Sydefen.ComponentProvider.Components.LightScene
 				}
 				if (String.IsNullOrWhiteSpace(name) && _LightScenes.ContainsKey(id))
 				{
-					name = _LightScenes[id].Name;
+					nameToSave = _LightScenes[id].Name;
 				}
-				_LightScenes[id] = new LightSceneConfig(name, id, channels.Select(x => (LightSceneChannel)x.Clone()).ToList());
+				_LightScenes[id] = new LightSceneConfig(nameToSave, id, channels.Select(x => (LightSceneChannel)x.Clone()).ToList());
 
 				if (!bFromUI)
 				{
