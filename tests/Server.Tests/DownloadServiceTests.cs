@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Threading;
+using ICSharpCode.SharpZipLib.Zip;
 using NUnit.Framework;
 using Sydefen.ComponentModel.Facade;
 using Sydefen.DataPackets;
@@ -147,6 +148,39 @@ namespace Server.Tests
             {
                 Assert.That(File.ReadAllBytes(sDownload + sFile), Is.EqualTo(File.ReadAllBytes(sUpload + sFile)), sFile);
             }
+        }
+
+        [Test]
+        public void AnUploadSendsTheRuntimeDatabasesOnlyWhenAsked()
+        {
+            // The editor's model is the server's here: it uploads the server's own solution.
+            string[] dbs = Directory.GetFiles(_Folder, "*", SearchOption.AllDirectories).Where(f => Path.GetFileName(Path.GetDirectoryName(f)) == "DBs")
+                .Select(f => f.Substring(_Folder.Length + 1)).ToArray();
+            Assert.That(dbs, Is.Not.Empty);
+            Assert.That(UploadedEntries(true), Is.SupersetOf(dbs));
+            Assert.That(UploadedEntries(false).Intersect(dbs), Is.Empty);
+        }
+
+        /// <summary>
+        /// The names in the zip the server keeps of an upload of the loaded solution (until the
+        /// service utility, which waits a second before it unpacks, has ended).
+        /// </summary>
+        private string[] UploadedEntries(bool IncludeRtDb)
+        {
+            string[] kept = Directory.GetFiles(Path.GetTempPath(), "SydefenUpload_*.zip");
+            Assert.That(CallServer(p => ComponentModelFacade.Singleton.Upload(p, IncludeRtDb)), Is.True);
+            string sZip = Directory.GetFiles(Path.GetTempPath(), "SydefenUpload_*.zip").Except(kept).Single();
+            string[] entries;
+            using (ZipFile zf = new ZipFile(sZip))
+            {
+                entries = zf.Cast<ZipEntry>().Select(e => e.Name).ToArray();
+            }
+            DateTime until = DateTime.Now.AddSeconds(30);
+            while (File.Exists(sZip) && DateTime.Now < until)
+            {
+                Thread.Sleep(200);
+            }
+            return entries;
         }
 
         [Test]
