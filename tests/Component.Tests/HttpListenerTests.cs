@@ -5,7 +5,9 @@ using System.Net.Sockets;
 using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.HttpListener;
+using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.Definitions.HttpListener;
+using Sydefen.Component.Definitions;
 using Sydefen.Definitions.IDs;
 
 namespace Component.Tests
@@ -91,6 +93,30 @@ namespace Component.Tests
             finally
             {
                 Stop(listener);
+            }
+        }
+
+        [Test]
+        public void ListenerSavedAndLoadedWithItsDefaultsAnswersSet()
+        {
+            int port = FreePort();
+            HttpServiceChannelList channels = new HttpServiceChannelList();
+            channels.Add("1", new HttpServiceChannel { ID = 1, Name = "Cmd", ChannelType = ChannelTypeEnum.Output });
+            using (SolutionRun run = new SolutionRun())
+            {
+                PPCID id = run.Add(new HttpListenerTypeInfo(), "HttpServiceChannels", channels,
+                    "Prefixes", "http://127.0.0.1:" + port + "/", "StartAutomatic", true);
+                run.SaveAndLoad();
+                run.Start();
+                SydefenComponent listener = SolutionRun.Get(id);
+                Assert.That(WaitFor(() => Equals(listener.SharedProperties.GetSharedPropertyByInternalName("SpOutIsListening").LastValue, true)), Is.True, "listening");
+
+                using (WebClient client = new WebClient())
+                {
+                    client.DownloadString("http://127.0.0.1:" + port + "/set?Cmd=5");
+                }
+
+                Assert.That(WaitFor(() => Equals(listener.SharedProperties.GetSharedPropertyByInternalName("Cmd").LastValue, 5)), Is.True, "value sent");
             }
         }
 
