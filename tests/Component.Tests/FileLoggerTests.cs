@@ -4,8 +4,10 @@ using System.Linq;
 using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.FileLogger;
+using Sydefen.ComponentProvider.TypeInfo;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.FileLogger;
+using Sydefen.Definitions.IDs;
 
 namespace Component.Tests
 {
@@ -74,6 +76,35 @@ namespace Component.Tests
                 {
                 }
             }
+        }
+
+        /// <summary>
+        /// A counter placed before the logger sends its start values to it when the project starts.
+        /// </summary>
+        [Test]
+        public void ALoggerFedAtProjectStartWritesItsHeaderFirst()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "FileLoggerTests_" + Guid.NewGuid().ToString("N") + ".csv");
+            FileLoggerChannelList channels = new FileLoggerChannelList();
+            channels.Add("1", new FileLoggerChannel { ID = 1, Name = "Count", SortOrder = 1 });
+            using (SolutionRun run = new SolutionRun())
+            {
+                PPCID counter = run.Add(new CounterTypeInfo());
+                PPCID logger = run.Add(new FileLoggerTypeInfo(), "Channels", channels, "FileName", file, "Active", true,
+                    "LogDate", false, "LogTime", false);
+                run.Join(counter, "Count", logger, "Count");
+                run.SaveAndLoad();
+                run.Start();
+
+                string[] lines = new string[0];
+                for (int i = 0; i < 150 && lines.Length < 2; i++)
+                {
+                    Thread.Sleep(100);
+                    lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+                }
+                Assert.That(lines, Is.EqualTo(new[] { "Nr.;Count", "1;0" }));
+            }
+            File.Delete(file);
         }
     }
 }

@@ -233,7 +233,9 @@ namespace Sydefen.ComponentProvider.Components.FileLogger
 
             FillNodeIdMap();
             FillSortedKeyList();
-            
+            // A value may reach the logger before InitFileLogger runs in the background: its line
+            // takes the header with it.
+            this.Header = this.GetHeader();
         }
 
 
