@@ -764,7 +764,7 @@ namespace Sydefen.ComponentProvider.Components.SnmpMibAgent
                 _SnmpAgent.OnUpdateSp += _SnmpAgent_OnUpdateSp;
 
                 string message;
-                _SnmpAgent.Init(_Property_AgentIp, _Property_AgentPort, "", "", projectInfo, new Settings()
+                bRetVal = _SnmpAgent.Init(_Property_AgentIp, _Property_AgentPort, "", "", projectInfo, new Settings()
                     {
                         ManagerAdds0ToOid = _Property_ManagerAdds0ToOid,
                         UseComaAsDecimalSeparator = _Property_UseComaAsDecimalSeparator
@@ -778,7 +778,6 @@ namespace Sydefen.ComponentProvider.Components.SnmpMibAgent
                 SimpleTrace.Error("Component Init exception: " + Name + " -> " + ex.Message);
             }
 
-            // bRetVal is never set to true in this method, so this always sends "Init failed.".
             if (bRetVal)
                 _SPOutDebug.SendValue("Init done.");
             else
