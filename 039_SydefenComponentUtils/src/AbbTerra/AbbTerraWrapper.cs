@@ -3,6 +3,7 @@ namespace Sydefen.ComponentUtils.AbbTerra {
     using Sydefen.Utils.NetworkAndWebClasses;
     using System;
     using System.IO;
+    using System.Net;
     using System.Net.Sockets;
     using System.Runtime.Serialization.Json;
     using System.Text;
@@ -32,8 +33,10 @@ namespace Sydefen.ComponentUtils.AbbTerra {
     public delegate void AbbTerraStatusReceivedDelegate(AbbTerraStatusReceivedEventArgs Args);
 
     /// <summary>
-    /// Polls a charger over UDP. Replies are expected to set GenericConfirmationOrReportReceived
-    /// from the receive side.
+    /// Polls a charger over UDP. Messages go out through a UdpClient connected to the charger;
+    /// replies come back through a shared UdpReceiver on the charger's port at this machine's
+    /// address towards the charger. Each datagram from the charger confirms the wait of
+    /// SendMessage and is raised as OnMessageReceived.
     /// </summary>
     public class AbbTerraWrapper {
         #region Events
@@ -64,12 +67,60 @@ namespace Sydefen.ComponentUtils.AbbTerra {
             this._ResponseTimeout = responseTimeout;
             this.ConnectioncheckIntervall = connectionCheckIntervall * 1000;
             this.IntervallStatus = updateInterval * 1000;
+            this._sendClient = new UdpClient();
             this.GetReceiver();
         }
 
-        
+        /// <summary>
+        /// Leaves the receiver had before, then subscribes under a new guid to the receiver of
+        /// LocalIp/LocalPort: the address the send client takes towards the charger and the
+        /// charger's port.
+        /// </summary>
         private void GetReceiver() {
-            
+            this.ReleaseReceiver();
+            string error = "";
+            try {
+                this._sendClient.Connect(this.RemoteIp, this.RemotePort);
+                this.LocalIp = ((IPEndPoint)this._sendClient.Client.LocalEndPoint).Address.ToString();
+                this.LocalPort = this.RemotePort;
+                this.receiverGuid = Guid.NewGuid();
+                this._receiver = UdpReceiver.GetReceiver(this.LocalIp, this.LocalPort, this.receiverGuid, out error);
+            }
+            catch (Exception ex) {
+                error = ex.Message;
+            }
+            if (this._receiver != null) {
+                this._receiver.OnListeningState += this.UdpReceiver_OnConnection;
+                this._receiver.OnDebugMessage += this._receiver_OnDebugMessage;
+                this._receiver.OnMessageReceived += this.UdpReceiver_OnMessageReceived;
+                this._receiver.Start();
+            }
+            else {
+                this.OnDebugMessage?.Invoke(new AbbTerraDebugMessageReceivedEventArgs { message = "AbbTerraWrapper GetReceiver() Error: " + error });
+            }
+        }
+
+        private void ReleaseReceiver() {
+            if (this._receiver != null) {
+                this._receiver.OnListeningState -= this.UdpReceiver_OnConnection;
+                this._receiver.OnDebugMessage -= this._receiver_OnDebugMessage;
+                this._receiver.OnMessageReceived -= this.UdpReceiver_OnMessageReceived;
+                this._receiver.Unsubscribe(this.receiverGuid);
+                this._receiver = null;
+            }
+        }
+
+        /// <summary>
+        /// Runs on the receiver's thread; datagrams of other hosts (the receiver may be shared)
+        /// are left out.
+        /// </summary>
+        private void UdpReceiver_OnMessageReceived(UdpReceiverMessageReceivedEventArgs Args) {
+            IPEndPoint charger = this._sendClient.Client.RemoteEndPoint as IPEndPoint;
+            if (charger == null || !charger.Address.Equals(Args.remoteEndpoint.Address)) {
+                return;
+            }
+            this.GenericConfirmationOrReportReceived = true;
+            this.OnMessageReceived?.Invoke(new AbbTerraMessageReceivedEventArgs { message = Encoding.ASCII.GetString(Args.data) });
         }
 
         private void _receiver_OnDebugMessage(UdpReceiverDebugMessageReceivedEventArgs Args) {
@@ -171,6 +222,8 @@ namespace Sydefen.ComponentUtils.AbbTerra {
         public void Close() {
             this._StopRequested = true;
             this.StopReportUpdateTimer();
+            this.ReleaseReceiver();
+            this._sendClient.Close();
         }
         /// <summary>
         /// Each call waits 100 ms first to space out datagrams. With a response timeout of 0 the
