@@ -692,7 +692,8 @@ namespace DevExpress.XtraBars
         internal void FitToBars()
         {
             int size = 0;
-            foreach (Control c in Controls) if (c.Visible) size += Dock == DockStyle.Left || Dock == DockStyle.Right ? c.Width : c.PreferredSize.Height;
+            // a bar's strip counts while its bar is visible (Control.Visible is false until the form is shown)
+            foreach (Control c in Controls) if (Manager == null ? c.Visible : Manager.Bars.Any(b => b.Visible && b.Strip == c)) size += Dock == DockStyle.Left || Dock == DockStyle.Right ? c.Width : c.PreferredSize.Height;
             if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = size; else Height = size;
         }
     }

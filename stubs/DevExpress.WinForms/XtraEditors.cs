@@ -200,11 +200,12 @@ namespace DevExpress.XtraEditors
             foreach (EditorButton eb in Properties.Buttons)
             {
                 if (!eb.Visible) continue;
-                var b = new Button { Text = eb.Caption ?? eb.DisplayText, Image = eb.ImageOptions.Image, Width = 22, Height = 20, Margin = Padding.Empty, Tag = eb, Enabled = eb.Enabled };
+                var b = new Button { Text = eb.Caption ?? eb.DisplayText, Image = eb.ImageOptions.Image, Width = 22, Height = 20, Margin = new Padding(1, 0, 0, 0), Tag = eb, Enabled = eb.Enabled };
                 EditorButton button = eb;
                 b.Click += (s, e) => PerformClick(button);
                 buttonPanel.Controls.Add(b);
             }
+            buttonPanel.Visible = buttonPanel.Controls.Count > 0;   // an empty panel would stand 1 px outside the editor
         }
 
         /// <summary>Raises ButtonPressed and ButtonClick for the button.</summary>
@@ -449,6 +450,7 @@ namespace DevExpress.XtraEditors
 
         public SpinEdit()
         {
+            Height = Spin.PreferredHeight;   // the up-down's PreferredSize is not its height before it is shown
             Spin.ValueChanged += (s, e) => { SetValueFromInner(Spin.Value); Properties.RaiseValueChanged(this, e); };
             base.EditValue = 0m;
         }
