@@ -745,7 +745,14 @@ namespace DevExpress.XtraEditors
             set => base.FixedPanel = (System.Windows.Forms.FixedPanel)(int)value;
         }
 
-        public int SplitterPosition { get => SplitterDistance; set => SplitterDistance = value; }
+        /// <summary>The size of the fixed panel: Panel2's when Panel2 is fixed, else Panel1's.</summary>
+        public int SplitterPosition
+        {
+            get => FixedPanel == SplitFixedPanel.Panel2 ? Extent - SplitterDistance - SplitterWidth : SplitterDistance;
+            set => SplitterDistance = FixedPanel == SplitFixedPanel.Panel2 ? Math.Max(0, Extent - value - SplitterWidth) : value;
+        }
+
+        int Extent => Orientation == Orientation.Vertical ? Width : Height;
 
         public bool Horizontal
         {
