@@ -255,12 +255,32 @@ namespace DevExpress.XtraEditors
             Control content = GetPopupContent();
             if (content == null) return;
             accept = false;
-            dropDown = new ToolStripDropDown { AutoSize = true, Padding = Padding.Empty };
+            // The content keeps the font it has on its own (the drop-down's own font is larger and would scale it).
+            content.Font = content.Font;
+            dropDown = new PopupDropDown(this) { AutoSize = true, Padding = Padding.Empty };
             dropDown.AutoClose = CloseOnOuterClick;
-            dropDown.Items.Add(new ToolStripControlHost(content) { AutoSize = false, Size = content.Size, Margin = Padding.Empty, Padding = Padding.Empty });
+            var host = new ToolStripControlHost(content) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
+            dropDown.Items.Add(host);
             dropDown.Closed += (s, e) => OnDropDownClosed(content);
             OnPopup();
+            // Sized once the content is in the drop-down, at its own font.
+            host.Size = content.Size;
             dropDown.Show(this, new Point(0, Height));
+        }
+
+        /// <summary>The drop-down; Escape cancels it, also from a control inside it.</summary>
+        sealed class PopupDropDown : ToolStripDropDown
+        {
+            readonly PopupBaseEdit owner;
+
+            public PopupDropDown(PopupBaseEdit owner) { this.owner = owner; }
+
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                if (keyData != Keys.Escape) return base.ProcessDialogKey(keyData);
+                owner.CancelPopup();
+                return true;
+            }
         }
 
         protected virtual bool CloseOnOuterClick => true;

@@ -1,4 +1,6 @@
+using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
@@ -8,6 +10,7 @@ using Selvevel.Core.TestSupport;
 using Sydefen.Definitions.Snmp;
 using Sydefen.Editors;
 using Sydefen.Editors.SnmpCommon;
+using TestHelpers;
 
 namespace Editors.Tests
 {
@@ -42,8 +45,15 @@ namespace Editors.Tests
                 Assert.AreEqual("SYDEFEN-MIB", name.Text, "the drop-down shows the cell's identity");
 
                 name.Text = "PLANT-MIB";
-                ((SimpleButton)control.Controls.Find("button_OK", true).Single()).PerformClick();
-                Application.DoEvents();
+                // OK clicked with the X pointer: it is only reached where the drop-down shows it.
+                Control ok = control.Controls.Find("button_OK", true).Single();
+                using (XInput input = new XInput())
+                    input.Click(ok.PointToScreen(new Point(ok.Width / 2, ok.Height / 2)));
+                for (int i = 0; i < 50 && cell.IsPopupOpen; i++)
+                {
+                    Thread.Sleep(100);
+                    Application.DoEvents();
+                }
 
                 MibModuleIdentity posted = (MibModuleIdentity)row.Properties.Value;
                 Assert.AreEqual("PLANT-MIB", posted.name);
