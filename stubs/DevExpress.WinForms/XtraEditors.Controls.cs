@@ -90,7 +90,13 @@ namespace DevExpress.XtraEditors.Controls
         public void EndUpdate() => OnChanged();
     }
 
-    public class EditorButtonCollection : NotifyingCollection<EditorButton> { }
+    public class EditorButtonCollection : NotifyingCollection<EditorButton>
+    {
+        /// <summary>The button the repository item makes for itself; the designer's list of buttons takes its place.</summary>
+        internal EditorButton Default;
+
+        public new void AddRange(EditorButton[] items) { if (Default != null) Items.Remove(Default); Default = null; base.AddRange(items); }
+    }
 
     public class ComboBoxItemCollection : NotifyingCollection<object> { }
 
@@ -147,6 +153,9 @@ namespace DevExpress.XtraEditors.Controls
 
         /// <summary>The item that holds the value (null when none does).</summary>
         public CheckedListBoxItem this[object value] => this.FirstOrDefault(i => Equals(i.Value, value));
+
+        /// <summary>The item at the index (without it an index would be taken for a value).</summary>
+        public new CheckedListBoxItem this[int index] { get => base[index]; set => base[index] = value; }
     }
 
     public class CustomDisplayTextEventArgs : EventArgs

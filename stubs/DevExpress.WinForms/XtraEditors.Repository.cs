@@ -127,7 +127,7 @@ namespace DevExpress.XtraEditors.Repository
 
         public RepositoryItemButtonEdit()
         {
-            Buttons.Add(new EditorButton());
+            Buttons.Add(Buttons.Default = new EditorButton());
         }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -147,7 +147,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemPopupBase()
         {
             Buttons.Clear();
-            Buttons.Add(new EditorButton(ButtonPredefines.Combo));
+            Buttons.Add(Buttons.Default = new EditorButton(ButtonPredefines.Combo));
         }
 
         public bool PopupSizeable { get; set; }

@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
@@ -10,7 +12,7 @@ namespace CYTEZA.Tests
     /// <summary>
     /// The bus monitor control as a bus connection feeds it: a telegram received is queued, the
     /// control takes the queue in and shows the telegram as a row (source, destination, action,
-    /// data), and an acknowledgement shows only while "show IACK" is on.
+    /// data), and an acknowledgement shows only while "show IACK" is on; the rows fill the control below its tool bar.
     /// </summary>
     [TestFixture]
     public class BusMonitorControlTests
@@ -40,6 +42,32 @@ namespace CYTEZA.Tests
                 monitor.Settings = new EIBBusMonitorSettings() { ShowIACK = false };
                 Assert.That(rows.Nodes.Count, Is.EqualTo(1));
                 Assert.That(rows.Nodes[0].GetValue(0), Is.EqualTo("01.01.005"));
+            }
+        }
+
+        [Test]
+        public void TwoTelegramsShowAsRowsThatFillTheControlBelowItsToolBar()
+        {
+            using (Form form = new Form { ClientSize = new Size(640, 320) })
+            {
+                EIBBusMonitorControl monitor = new EIBBusMonitorControl(new EIBBusMonitorComponent()) { Dock = DockStyle.Fill };
+                form.Controls.Add(monitor);
+                form.Show();
+                BusmonitorMessageEibnet telegram = new BusmonitorMessageEibnet(true, new byte[] { 0x11, 0x05 }, new byte[] { 0x0A, 0x03 }, new byte[] { 0x01 });
+                monitor.PacketQueue.Enqueue(new EIBBusmonitorMessageImpl(telegram));
+                monitor.PacketQueue.Enqueue(new EIBBusmonitorMessageImpl(telegram));
+                monitor.AddPackets();
+                Application.DoEvents();
+
+                TreeView rows = (TreeView)monitor.Controls.Find("treeList1", true)[0];
+                ToolStrip bar = monitor.Controls.OfType<Control>().SelectMany(c => c.Controls.OfType<ToolStrip>()).Single();
+                Assert.That(bar.Parent.Bounds.Bottom, Is.EqualTo(rows.Top).And.GreaterThan(0), "the tool bar above the rows");
+                Assert.That(rows.Width, Is.GreaterThan(monitor.Width - 5));
+                Assert.That(rows.Bottom, Is.GreaterThan(monitor.Height - 5));
+                Assert.That(monitor.Controls.OfType<Control>().Where(c => c.Visible && c != rows && c.Bounds.IntersectsWith(rows.Bounds)), Is.Empty, "nothing covers the rows");
+                Assert.That(rows.Nodes.Count, Is.EqualTo(2));
+                foreach (TreeNode row in rows.Nodes)
+                    Assert.That(rows.ClientRectangle.Contains(row.Bounds), row.Bounds.ToString());
             }
         }
     }

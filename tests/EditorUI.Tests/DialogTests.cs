@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
+using Sydefen.ComponentModel.Facade;
 using Sydefen.Definitions.Info;
 using Sydefen.UI;
 using Sydefen.UI.InputDialogs;
@@ -83,6 +84,36 @@ namespace EditorUI.Tests
             Assert.AreEqual(3, pi.PasteNTimes);
             Assert.AreEqual(NetCopyOptions.CopyWithRelation, pi.NetCopyOptions);
             Assert.AreEqual(40, pi.nX);
+        }
+
+        [Test]
+        public void HelpCheckForUpdates_OpensTheUpdateDialog()
+        {
+            string sLocalVersion = null;
+            using (AnswerWhenOpen<Sydefen.UI.UpdateForm.Update>(dlg =>
+            {
+                sLocalVersion = Find<LabelControl>(dlg, "lbLocalVersion").Text;
+                dlg.Close();
+            }))
+            // As the main form's presenter opens it (MainformPresenter.OnUpdate, which needs WPF to load).
+            using (Sydefen.UI.UpdateForm.Update frmUpdate = new Sydefen.UI.UpdateForm.Update())
+            {
+                frmUpdate.ShowDialog();
+            }
+
+            Assert.AreEqual(typeof(Sydefen.UI.UpdateForm.Update).Assembly.GetName().Version.ToString(), sLocalVersion);
+        }
+
+        [Test]
+        public void MediaLibrary_OpensWithTheGlobalLibrary()
+        {
+            // As the main form's menu opens it, with the library its presenter hands over.
+            using (AnswerWhenOpen<MediaLibraryForm>(dlg => Press(ButtonWithText(dlg, "&OK"))))
+            using (MediaLibraryForm dlg = new MediaLibraryForm())
+            {
+                dlg.SetGlobalMediaManager(ComponentModelFacade.Singleton.GlobalMediaManager);
+                Assert.AreEqual(DialogResult.OK, dlg.ShowDialog());
+            }
         }
     }
 }
