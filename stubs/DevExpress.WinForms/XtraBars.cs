@@ -266,6 +266,7 @@ namespace DevExpress.XtraBars
         {
             XtraEditors.BaseEdit edit = (Edit ?? new RepositoryItemTextEdit()).CreateEditor();
             edit.Width = EditWidth;
+            edit.Font = edit.Font;   // the editor keeps its own font, not the bar's larger one that its box would not fit
             edit.EditValue = editValue;
             edit.EditValueChanged += (s, e) => EditValue = edit.EditValue;
             var host = new ToolStripControlHost(edit);
@@ -391,6 +392,8 @@ namespace DevExpress.XtraBars
             foreach (BarItemLink link in links)
             {
                 if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
+                // An editor in a bar shows its caption before it (a check box has its own).
+                if (!inMenu && link.Item is BarEditItem e && !(e.Edit is RepositoryItemCheckEdit) && !string.IsNullOrEmpty(e.Caption)) target.Add(new ToolStripLabel(e.Caption));
                 target.Add(link.Item.CreateToolStripItem(link, inMenu));
             }
         }
@@ -529,6 +532,7 @@ namespace DevExpress.XtraBars
                 if (strip == null)
                 {
                     strip = IsMainMenu ? new MenuStrip() : Manager?.StatusBar == this ? new StatusStrip() : new ToolStrip();
+                    strip.Tag = this;
                     strip.Dock = System.Windows.Forms.DockStyle.Top;
                     strip.Visible = visible;
                     Rebuild();
@@ -689,11 +693,13 @@ namespace DevExpress.XtraBars
         public new DockStyle Dock { get => base.Dock; set { base.Dock = value; Manager?.LayoutBars(); } }
         internal DockStyle DockStyle => base.Dock;
 
+        /// <summary>Sized to its shown bars (whether or not the form is shown yet); without any it takes no room.</summary>
         internal void FitToBars()
         {
             int size = 0;
-            foreach (Control c in Controls) if (c.Visible) size += Dock == DockStyle.Left || Dock == DockStyle.Right ? c.Width : c.PreferredSize.Height;
+            foreach (Control c in Controls) if (c.Tag is Bar b ? b.Visible : c.Visible) size += Dock == DockStyle.Left || Dock == DockStyle.Right ? c.Width : c.PreferredSize.Height;
             if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = size; else Height = size;
+            Visible = size > 0;
         }
     }
 

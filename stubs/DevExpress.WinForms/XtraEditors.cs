@@ -205,6 +205,8 @@ namespace DevExpress.XtraEditors
                 b.Click += (s, e) => PerformClick(button);
                 buttonPanel.Controls.Add(b);
             }
+            // Without buttons (a combo box's own list button stands in for them) the strip takes no room.
+            buttonPanel.Visible = buttonPanel.Controls.Count > 0;
         }
 
         /// <summary>Raises ButtonPressed and ButtonClick for the button.</summary>
@@ -517,6 +519,12 @@ namespace DevExpress.XtraEditors
     public class MemoEdit : TextEdit
     {
         protected override Control CreateInner() => new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, AcceptsReturn = true };
+
+        public MemoEdit()
+        {
+            // Mono fits a new TextBox to one line when its window is made; the memo fills the editor again.
+            inner.Resize += (s, e) => { if (inner.Height < ClientSize.Height && IsHandleCreated) BeginInvoke((Action)(() => PerformLayout())); };
+        }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;
