@@ -205,7 +205,8 @@ namespace DevExpress.XtraEditors
                 b.Click += (s, e) => PerformClick(button);
                 buttonPanel.Controls.Add(b);
             }
-            buttonPanel.Visible = buttonPanel.Controls.Count > 0;   // an empty panel would stand 1 px outside the editor
+            // Without buttons (a combo box's own list button stands in for them) the strip takes no room.
+            buttonPanel.Visible = buttonPanel.Controls.Count > 0;
         }
 
         /// <summary>Raises ButtonPressed and ButtonClick for the button.</summary>
@@ -256,12 +257,32 @@ namespace DevExpress.XtraEditors
             Control content = GetPopupContent();
             if (content == null) return;
             accept = false;
-            dropDown = new ToolStripDropDown { AutoSize = true, Padding = Padding.Empty };
+            // The content keeps the font it has on its own (the drop-down's own font is larger and would scale it).
+            content.Font = content.Font;
+            dropDown = new PopupDropDown(this) { AutoSize = true, Padding = Padding.Empty };
             dropDown.AutoClose = CloseOnOuterClick;
-            dropDown.Items.Add(new ToolStripControlHost(content) { AutoSize = false, Size = content.Size, Margin = Padding.Empty, Padding = Padding.Empty });
+            var host = new ToolStripControlHost(content) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
+            dropDown.Items.Add(host);
             dropDown.Closed += (s, e) => OnDropDownClosed(content);
             OnPopup();
+            // Sized once the content is in the drop-down, at its own font.
+            host.Size = content.Size;
             dropDown.Show(this, new Point(0, Height));
+        }
+
+        /// <summary>The drop-down; Escape cancels it, also from a control inside it.</summary>
+        sealed class PopupDropDown : ToolStripDropDown
+        {
+            readonly PopupBaseEdit owner;
+
+            public PopupDropDown(PopupBaseEdit owner) { this.owner = owner; }
+
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                if (keyData != Keys.Escape) return base.ProcessDialogKey(keyData);
+                owner.CancelPopup();
+                return true;
+            }
         }
 
         protected virtual bool CloseOnOuterClick => true;
@@ -499,6 +520,12 @@ namespace DevExpress.XtraEditors
     public class MemoEdit : TextEdit
     {
         protected override Control CreateInner() => new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, AcceptsReturn = true };
+
+        public MemoEdit()
+        {
+            // Mono fits a new TextBox to one line when its window is made; the memo fills the editor again.
+            inner.Resize += (s, e) => { if (inner.Height < ClientSize.Height && IsHandleCreated) BeginInvoke((Action)(() => PerformLayout())); };
+        }
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         public new RepositoryItemMemoEdit Properties => (RepositoryItemMemoEdit)base.Properties;

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.FileLogger;
@@ -19,6 +20,18 @@ namespace Component.Tests
     [TestFixture]
     public class FileLoggerTests
     {
+        /// <summary>
+        /// All loggers share one writer, which a stopped logger lets go of in the background: a
+        /// logger started before that is done would find it stopped under it.
+        /// </summary>
+        [SetUp]
+        public void WaitUntilAStoppedLoggerHasLetGoOfTheWriter()
+        {
+            FieldInfo writer = typeof(FileLoggerComponent).GetField("_Task", BindingFlags.NonPublic | BindingFlags.Static);
+            SpinWait.SpinUntil(() => writer.GetValue(null) == null, TimeSpan.FromSeconds(10));
+            Thread.Sleep(500);
+        }
+
         [Test]
         public void AChangedValueWritesALineOfAllChannels()
         {
