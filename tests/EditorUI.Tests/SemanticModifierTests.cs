@@ -85,6 +85,24 @@ namespace EditorUI.Tests
         }
 
         [Test]
+        public void MasterPageIdCheck_ResetsDifferingIdsOfWhichNoneIsAMasterPage()
+        {
+            XElement start = Page(Start, "Start", false);
+            start.SetElementValue("MasterPageID", new PPCID(1, 3, 0));
+            new XElement("SLN", new XElement("PRJ", new XElement("ID", Project), Page(Master, "Master", true), start)).Save(_SolutionInfo);
+            foreach (PPCID page in new[] { Master, Start })
+            {
+                new XElement("PAGEVM", Ep("MasterPageID", new XElement("MasterPageSolutionInfo", new XElement("PPCID", 0))))
+                    .Save(PageFile(page, "Page.SydefenPageViewModel"));
+            }
+
+            var check = new MasterPageIDModifier();
+            Assert.IsTrue(check.Validate(new StringBuilder(), _SolutionInfo, true));
+            Assert.IsFalse(check.Validate(new StringBuilder(), _SolutionInfo, false));
+            Assert.AreEqual("0", XDocument.Load(_SolutionInfo).Descendants("PAG").Single(p => p.Element("Name").Value == "Start").Element("MasterPageID").Value);
+        }
+
+        [Test]
         public void ParentCheck_PutsAComponentWhoseParentIsNoContainerOntoItsPage()
         {
             PPCID button = new PPCID(1, 2, 7);

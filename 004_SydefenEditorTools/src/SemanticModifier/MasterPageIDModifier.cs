@@ -87,7 +87,7 @@ namespace Sydefen.Editor.Tools.SemanticModifier
       {
         result.Error("Error in MasterPageModifier. " + ex.ToString());
         // Pages already fixed and saved stay changed; the run stops at the first exception.
-        return ErrorIndicator;
+        return true;
       }
       return ErrorIndicator;
     }
@@ -140,6 +140,18 @@ namespace Sydefen.Editor.Tools.SemanticModifier
             // PPCID.ToString returns.
             xmlViewModel.Descendants("EP").Where(p => p.Attribute("Name").Value == "MasterPageID").FirstOrDefault().Element("MasterPageSolutionInfo").SetElementValue("PPCID", pi.MasterPageID);
             changes = true;
+          }
+        }
+        else
+        {
+          result.Error($"MasterPageID differs from SolutionInfo ({pi.MasterPageID}) and PageViewModels ({valFromViewModel}), and neither is a valid MasterPage. Both will be set to 0.");
+          ErrorIndicator = true;
+          if (AutoCorrection)
+          {
+            pageElement.SetElementValue("MasterPageID", "0");
+            xmlViewModel.Descendants("EP").Where(p => p.Attribute("Name").Value == "MasterPageID").FirstOrDefault().Element("MasterPageSolutionInfo").SetElementValue("PPCID", "0");
+            changes = true;
+            changesSolutionInfo = true;
           }
         }
       }
