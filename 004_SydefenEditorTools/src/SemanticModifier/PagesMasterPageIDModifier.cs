@@ -83,7 +83,7 @@ namespace Sydefen.Editor.Tools.SemanticModifier
       {
         result.Error("Error in PagesMasterPageIDModifier. " + ex.ToString());
         // Any failure ends the run, and changes already saved stay on disk.
-        return ErrorIndicator;
+        return true;
       }
       return ErrorIndicator;
     }
