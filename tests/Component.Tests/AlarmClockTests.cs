@@ -52,6 +52,58 @@ namespace Component.Tests
             }
         }
 
+        [Test]
+        public void AnOutputRenamedToADeletedOutputKeepsItsOwnProperties()
+        {
+            AlarmClockOutputList outputs = new AlarmClockOutputList();
+            outputs.AddCandidate(new AlarmClockOutput { ID = 1, Name = "Light", ValueActive = new DataPointBooleanValue(true), ValueNotActive = new DataPointBooleanValue(false) });
+            outputs.AddCandidate(new AlarmClockOutput { ID = 2, Name = "Fan", ValueActive = new DataPointBooleanValue(true), ValueNotActive = new DataPointBooleanValue(false) });
+            RecordingFacade net = new RecordingFacade();
+            // The trimmer takes removed properties off the net through the runtime's facade.
+            Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = net;
+            using (TempConfigStore store = new TempConfigStore())
+            {
+            AlarmClockComponent clock = ComponentRun.Start(new AlarmClockComponent(), net, configure: c => c.ConnectToRTConfigDataStore(store.Manager));
+            try
+            {
+                ComponentRun.Set(clock, "Outputs", outputs);
+                Sydefen.Definitions.IDs.SharedPropertyID fan = clock.SharedProperties.GetSharedPropertyByInternalName("FanTimeOffset").SPID;
+
+                // The light output is deleted and the fan output takes its name in the same edit.
+                AlarmClockOutputList edited = new AlarmClockOutputList();
+                edited.AddCandidate(new AlarmClockOutput { ID = 2, Name = "Light", ValueActive = new DataPointBooleanValue(true), ValueNotActive = new DataPointBooleanValue(false) });
+                ComponentRun.Set(clock, "Outputs", edited);
+
+                Assert.That(clock.SharedProperties.GetSharedPropertyByInternalName("LightTimeOffset"), Is.Not.Null);
+                Assert.That(clock.SharedProperties.GetSharedPropertyByInternalName("LightTimeOffset").SPID, Is.EqualTo(fan));
+                Assert.That(clock.SharedProperties.GetSharedPropertyByInternalName("FanTimeOffset"), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(clock);
+                Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
+            }
+            }
+        }
+
+        [Test]
+        public void AnAfternoonAlarmTimeFromTheBusKeepsItsHour()
+        {
+            using (TempConfigStore store = new TempConfigStore())
+            {
+            AlarmClockComponent clock = ComponentRun.Start(new AlarmClockComponent(), new RecordingFacade(), configure: c => c.ConnectToRTConfigDataStore(store.Manager));
+            try
+            {
+                ComponentRun.Receive(clock, "AlarmTime", new DataPointTimeValue(new DateTime(2001, 1, 1, 15, 30, 0)));
+                Assert.That(clock.GetNextAlarmStart().TimeOfDay, Is.EqualTo(new TimeSpan(15, 30, 0)));
+            }
+            finally
+            {
+                ComponentRun.Stop(clock);
+            }
+            }
+        }
+
         private static bool IsOn(object value)
         {
             return value is bool ? (bool)value : value is DataPointBooleanValue && ((DataPointBooleanValue)value).GetBoolean();

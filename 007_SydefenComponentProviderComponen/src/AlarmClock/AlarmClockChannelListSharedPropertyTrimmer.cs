@@ -35,9 +35,16 @@ namespace Sydefen.ComponentProvider.Components.AlarmClock
 			List<ISharedPropertyCandidate> newlist = new List<ISharedPropertyCandidate> ();
 			List<ISharedPropertyCandidate> removelist = new List<ISharedPropertyCandidate> ();
 			
-			// Must run before the deletions so that renamed candidates are kept and only
-			// candidates absent from newList are in removelist.
-			CompareListsAndUpdateEqualSharedProperties (newList, oldList, newlist, removelist, spbag);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator ();
+			while (removedEnumerator.MoveNext ())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate (removedCandidate) == null)
+				{
+					removelist.Add (removedCandidate);
+				}
+			}
 						
 			foreach (ISharedPropertyCandidate item in removelist)
 			{
@@ -73,6 +80,9 @@ namespace Sydefen.ComponentProvider.Components.AlarmClock
 					}
 				}
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties (newList, oldList, newlist, removelist, spbag);
 								
 			foreach (ISharedPropertyCandidate item in newlist)
 			{
