@@ -376,6 +376,7 @@ namespace Sydefen.ComponentProvider.Components.AlarmClock
       try
       {
         _Property_AlarmClockActivated = Convert.ToBoolean(Value);
+        RuntimeValues_Save();
         UpdateAlarmOutput(_Property_SendStateAtActivation);
         if (_Property_SendStateAtActivation)
         {
@@ -596,7 +597,7 @@ namespace Sydefen.ComponentProvider.Components.AlarmClock
         {
           DataPointTimeValue dpValue = value as DataPointTimeValue;
           if (dpValue != null)
-            _Property_AlarmTime = dpValue.GetTime().ToString("hh:mm");
+            _Property_AlarmTime = dpValue.GetTime().ToString("HH:mm");
         }
 
         SendDataToEditor(AlarmClockEditorActionRequests.AlarmTimeChanged);
