@@ -70,5 +70,24 @@ namespace Component.Tests
                 indicator.Dispose();
             }
         }
+
+        [Test]
+        public void WithoutAcknowledgementsAFaultAfterAClearIsShownActiveUntilItEnds()
+        {
+            RecordingViews views = new RecordingViews();
+            AlarmIndicatorComponent indicator = Start(views, false);
+            try
+            {
+                ComponentRun.Set(indicator, "ConfirmAlarmTriggered", false);
+                Receive(indicator, views, "Alarmmeldung", false);
+                Assert.That(Receive(indicator, views, "Alarmmeldung", true), Is.EqualTo(AlarmIndicatorStates.Confirmed));
+                Assert.That(Receive(indicator, views, "Alarmmeldung", false), Is.EqualTo(AlarmIndicatorStates.AlarmGone));
+            }
+            finally
+            {
+                indicator.TurnOff();
+                indicator.Dispose();
+            }
+        }
     }
 }

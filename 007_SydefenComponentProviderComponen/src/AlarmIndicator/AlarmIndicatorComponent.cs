@@ -332,9 +332,10 @@ namespace Sydefen.ComponentProvider.Components.AlarmIndicator
 							}
 							break;
 						case TransitionTriggers.ERROR:
-							// A new fault event while already confirmed re-raises the alarm
-							// regardless of _ConfirmType.
-							_AlarmState = AlarmIndicatorStates.ALARM_TRIGGERED;
+							// A new fault event while already confirmed re-raises the alarm only
+							// when the start of an alarm must be acknowledged.
+							if ((_ConfirmType & ConfirmTypeEnum.CONFIRM_ALARM_TRIGGERED) == ConfirmTypeEnum.CONFIRM_ALARM_TRIGGERED)
+								_AlarmState = AlarmIndicatorStates.ALARM_TRIGGERED;
 							break;
 					}
 					break;
@@ -352,10 +353,7 @@ namespace Sydefen.ComponentProvider.Components.AlarmIndicator
 							switch (_ConfirmType){
 								case ConfirmTypeEnum.NONE:
 									// With no acknowledgements required a renewed fault goes
-									// straight to ended-confirmed, unlike ALARM_NOT_TRIGGERED,
-									// which goes to ALARM_CONFIRMED.
-									_AlarmState = AlarmIndicatorStates.ALARM_ENDED_CONFIRMED;
-									break;
+									// to ALARM_CONFIRMED, as from ALARM_NOT_TRIGGERED.
 								case ConfirmTypeEnum.CONFIRM_ALARM_ENDED:
 									_AlarmState = AlarmIndicatorStates.ALARM_CONFIRMED;
 									break;
