@@ -51,5 +51,38 @@ namespace Component.Tests
                 timer.Dispose();
             }
         }
+
+        [Test]
+        public void TheSunriseOffsetTimeSentAtStartupUsesTheConfiguredOffset()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            AstroTimerComponent timer = new AstroTimerComponent();
+            timer.ID = new PPCID(1, 2, 8);
+            timer.CommunicationFacade = facade;
+            timer.InitStaticProperties();
+            string error = string.Empty;
+            timer.TriggerValue("Timezone", TimeZoneInfo.Utc, ref error);
+            timer.TriggerValue("Position", new LocationSettings() { Latitude = "0,0", Longitude = "0.0" }, ref error);
+            timer.TriggerValue("PropertySunriseOffset", 30, ref error);
+            timer.AfterLoad();
+            timer.TurnOn();
+            try
+            {
+                timer.SendValuesAfterAllComponentsAreTurnedOn();
+                DateTime end = DateTime.Now.AddSeconds(60);
+                while (facade.SentOn("SunriseOffsetTime").Count == 0 && DateTime.Now < end)
+                {
+                    Thread.Sleep(20);
+                }
+
+                DateTime sunrise = (DateTime)facade.SentOn("SunriseTime")[0];
+                Assert.That((DateTime)facade.SentOn("SunriseOffsetTime")[0], Is.EqualTo(sunrise.AddMinutes(30)));
+            }
+            finally
+            {
+                timer.TurnOff();
+                timer.Dispose();
+            }
+        }
     }
 }

@@ -249,7 +249,9 @@ namespace Sydefen.ComponentProvider.Components.AstroTimer
             {
                 if (value != null)
                 {
-                    PropertyTimezone.Tzi = (TimeZoneInfo)value;
+                    // The editor sends a TimeZoneInfo; a stored value is a TimeZoneInfoSurrogate.
+                    TimeZoneInfo tzi = value is TimeZoneInfoSurrogate ? ((TimeZoneInfoSurrogate)value).Tzi : (TimeZoneInfo)value;
+                    PropertyTimezone = new TimeZoneInfoSurrogate() { Tzi = tzi };
                 }
 
                 bRes = true;
@@ -481,15 +483,14 @@ namespace Sydefen.ComponentProvider.Components.AstroTimer
             {
                 InitAstroTimer();
 
+                // The offsets are loaded before CalcSunriseSunset and PrintSunriseSunset, so the
+                // offset times printed there and the checks below use the configured offsets.
+                _sunriseOffset = PropertySunriseOffset;
+                _sunsetOffset = PropertySunsetOffset;
+
                 CalcSunriseSunset();
 
                 PrintSunriseSunset();
-
-                // The offsets are loaded after CalcSunriseSunset and PrintSunriseSunset, so the
-                // offset times printed there still use the earlier field values. The checks below
-                // use the configured offsets.
-                _sunriseOffset = PropertySunriseOffset;
-                _sunsetOffset = PropertySunsetOffset;
 
 
                 // check if sunrise or sunset has already passed
