@@ -85,5 +85,38 @@ namespace Component.Tests
                 amp.Dispose();
             }
         }
+
+        [Test]
+        public void ZoneRenamedToADeletedZoneKeepsItsOwnPoints()
+        {
+            RecordingFacade net = new RecordingFacade();
+            // The trimmer takes removed points off the net through the runtime's facade.
+            Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = net;
+            AudacAmpComponent component = ComponentRun.Start(new AudacAmpComponent(), net);
+            try
+            {
+                AudacAmpChannelList zones = new AudacAmpChannelList();
+                zones.Add(1, new AudacAmpChannel { ID = 1, Name = "Bar", OutputNumber = 3 });
+                zones.Add(2, new AudacAmpChannel { ID = 2, Name = "Lounge", OutputNumber = 4 });
+                ComponentRun.Set(component, "Channels", zones);
+                string lounge = HelperFunctions.GetSpNameFromChannelName("Lounge", "SpNameSuffix_Mute");
+                string bar = HelperFunctions.GetSpNameFromChannelName("Bar", "SpNameSuffix_Mute");
+                SharedPropertyID loungeMute = component.SharedProperties.GetSharedPropertyByInternalName(lounge).SPID;
+
+                // The bar zone is deleted and the lounge zone takes its name in the same edit.
+                AudacAmpChannelList edited = new AudacAmpChannelList();
+                edited.Add(2, new AudacAmpChannel { ID = 2, Name = "Bar", OutputNumber = 4 });
+                ComponentRun.Set(component, "Channels", edited);
+
+                Assert.That(component.SharedProperties.GetSharedPropertyByInternalName(bar), Is.Not.Null);
+                Assert.That(component.SharedProperties.GetSharedPropertyByInternalName(bar).SPID, Is.EqualTo(loungeMute));
+                Assert.That(component.SharedProperties.GetSharedPropertyByInternalName(lounge), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(component);
+                Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
+            }
+        }
     }
 }

@@ -33,9 +33,17 @@ namespace Sydefen.ComponentProvider.Components.AudacAmp
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Must run before the remove and add loops. It fills both lists and renames the points
-            // of kept channels while oldList still holds them.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels without a counterpart in the new list lose their points first, before any
+            // kept channel takes over their names.
+            System.Collections.IEnumerator lenuOld = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (lenuOld.MoveNext())
+            {
+                ISharedPropertyCandidate oldCandidate = (ISharedPropertyCandidate)lenuOld.Current;
+                if (newList.GetCandidate(oldCandidate) == null)
+                {
+                    RemoveCandidates.Add(oldCandidate);
+                }
+            }
 
             // Remove no longer needed shared properties
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
@@ -66,6 +74,10 @@ namespace Sydefen.ComponentProvider.Components.AudacAmp
                 // mirroring the points that exist.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Must run after the remove loop and before the add loop. It fills the new list and
+            // renames the points of kept channels while oldList still holds them.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // Add new shared properties
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
