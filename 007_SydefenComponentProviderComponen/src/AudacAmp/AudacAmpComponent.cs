@@ -997,7 +997,7 @@ namespace Sydefen.ComponentProvider.Components.AudacAmp
                     {
                         _spOutVolumeWmi.SendValue(valueParsed * (-1));
                     }
-                    if (Int32.TryParse(splitStrings[2], out valueParsed))
+                    if (output1 != null && Int32.TryParse(splitStrings[2], out valueParsed))
                     {
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(output1.Name, "SpNameSuffix_SetRouting_Status "));
                         if (sp != null)
@@ -1005,7 +1005,7 @@ namespace Sydefen.ComponentProvider.Components.AudacAmp
                             sp.SendValue(valueParsed);
                         }
                     }
-                    if (Int32.TryParse(splitStrings[3], out valueParsed))
+                    if (output1 != null && Int32.TryParse(splitStrings[3], out valueParsed))
                     {
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(output1.Name, "SpNameSuffix_Volume_Status "));
                         if (sp != null)
@@ -1013,7 +1013,7 @@ namespace Sydefen.ComponentProvider.Components.AudacAmp
                             sp.SendValue(valueParsed * (-1));
                         }
                     }
-                    if (Int32.TryParse(splitStrings[4], out valueParsed))
+                    if (output1 != null && Int32.TryParse(splitStrings[4], out valueParsed))
                     {
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(output1.Name, "SpNameSuffix_Mute_Status "));
                         if (sp != null)
@@ -1023,7 +1023,7 @@ namespace Sydefen.ComponentProvider.Components.AudacAmp
                             sp.SendValue(valueParsed == 1);
                         }
                     }
-                    if (Int32.TryParse(splitStrings[5], out valueParsed))
+                    if (output1 != null && Int32.TryParse(splitStrings[5], out valueParsed))
                     {
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(output1.Name, "SpNameSuffix_Bass_Status "));
                         if (sp != null)
@@ -1031,7 +1031,7 @@ namespace Sydefen.ComponentProvider.Components.AudacAmp
                             sp.SendValue(valueParsed);
                         }
                     }
-                    if (Int32.TryParse(splitStrings[6], out valueParsed))
+                    if (output1 != null && Int32.TryParse(splitStrings[6], out valueParsed))
                     {
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(output1.Name, "SpNameSuffix_Trebble_Status "));
                         if (sp != null)
