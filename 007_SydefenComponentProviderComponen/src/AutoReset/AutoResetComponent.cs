@@ -150,6 +150,7 @@ namespace Sydefen.ComponentProvider.Components.AutoReset
         public override void TurnOn()
         {
             base.TurnOn();
+            InitAutoResetTimer();
 
 
         }
