@@ -1121,7 +1121,7 @@ namespace Sydefen.ComponentProvider.Components.AvmAHA
                             // to null so an old schedule is not left showing.
                             if (device.Hkr.Nextchange != null)
                             {
-                                SharedProperties.GetSharedPropertyByInternalName(Sydefen.Definitions.AvmAHA.HelperFunctions.GetSpNameFromChannelName(channel, "SpNameSuffixHkrNextChangeEndtime"))?.SendValue( device.Hkr.Nextchange.Endperiod);
+                                SharedProperties.GetSharedPropertyByInternalName(Sydefen.Definitions.AvmAHA.HelperFunctions.GetSpNameFromChannelName(channel, "SpNameSuffixHkrNextChangeEndtime"))?.SendValue( GetDateTime(device.Hkr.Nextchange.Endperiod));
                                 SharedProperties.GetSharedPropertyByInternalName(Sydefen.Definitions.AvmAHA.HelperFunctions.GetSpNameFromChannelName(channel, "SpNameSuffixHkrNextChangeTemperature"))?.SendValue( GetDoubleVal(device.Hkr.Nextchange.Tchange,0.5));
                             }
                             else
