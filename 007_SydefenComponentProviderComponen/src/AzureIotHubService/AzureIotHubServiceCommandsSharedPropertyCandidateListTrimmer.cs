@@ -25,15 +25,15 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-			// Must run before the loops below: it fills both lists and renames the properties of
-			// candidates kept in both lists, so adds and removes only touch real additions and
-			// drops.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, deviceChannels, deviceStructures, commandTrigger);
-
-			// A dropped command loses one property per matching device channel; a property that is
-			// already missing is only traced, and the candidate is still removed from oldList.
-			foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
+			// A dropped command loses one property per matching device channel before any rename
+			// can give its names to another property; a property that is already missing is only
+			// traced.
+			IEnumerator oldenumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (oldenumerator.MoveNext())
 			{
+				ISharedPropertyCandidate candidate = (ISharedPropertyCandidate)oldenumerator.Current;
+				if (newList.GetCandidate(candidate) != null)
+					continue;
 				var cc = (CommandChannel)candidate;
 				foreach (var devicetypeid in cc.CompatibleDeviceTypeIds)
 				{
@@ -43,6 +43,16 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
 							RemoveSp(candidate, spbag, cfac, HelperFunctions.GetSpNameFromCommand(acc.Name, cc.Name));
 					}
 				}
+			}
+
+			// Must run before the loops below: it fills both lists and renames the properties of
+			// candidates kept in both lists, so adds and removes only touch real additions and
+			// drops.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, deviceChannels, deviceStructures, commandTrigger);
+
+			// A dropped candidate is removed from oldList even if its properties were missing.
+			foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
+			{
 				// Removing here is safe because the loop walks RemoveCandidates, not oldList
 				// itself.
 				oldList.RemoveCandidate(candidate);
