@@ -242,10 +242,12 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
                 _azureIotHubService.OnMessage += OnMessage;
 
                 MonitorDevices();
+                _connected = true;
                 PrintMessageToDebugSp("Init done.");
             }
             catch (Exception e)
             {
+                _connected = false;
                 PrintMessageToDebugSp("Error initializing AzureIotHubService: " + e.Message);
                 SimpleTrace.Error("Component Init exception: " + Name + " -> " + e.Message);
             }
@@ -316,9 +318,9 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
         {
             if (structureElement.Type == DeviceStructureChannelType.Folder || structureElement.Type == DeviceStructureChannelType.Message)
             {
-                var jsonLocToken = jsonBaseToken.SelectToken(structureElement.Name);
                 foreach (var elem in structureElement.Subitems)
                 {
+                    var jsonLocToken = jsonBaseToken.SelectToken(elem.Name);
                     if (jsonLocToken != null)
                     {
                         SetSpForDeviceStructureElement(ch, elem, jsonLocToken);
@@ -848,6 +850,7 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
                 // rebuilt structures.
                 _Property_Channels.DeviceStructure = DeviceStructures;
                 _Property_CommandChannels.DeviceStructure = DeviceStructures;
+                FillChannelMap();
             }
             catch (Exception ex)
             {
@@ -866,6 +869,7 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
                 var newList = (CommandChannelList)Value;
                 bRet = SetDynamicSharedProperties_CommandChannels(newList);
                 _Property_CommandChannels.DeviceStructure = DeviceStructures;
+                FillChannelMap();
             }
             catch (Exception ex)
             {
@@ -993,6 +997,7 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
                     _azureIotHubService.OnMessage -= OnMessage;
                 }
 
+                _connected = false;
                 if (_spOutState != null)
                 {
                     _spOutState.SendValue(null);
