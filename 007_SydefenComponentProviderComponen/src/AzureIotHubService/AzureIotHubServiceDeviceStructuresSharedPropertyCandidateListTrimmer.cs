@@ -198,7 +198,7 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
 							}
 						}
 
-						for (int i = 0; i < olds.Count; i++)
+						for (int i = 0; i < olds.Count && i < news.Count; i++)
 						{
 							if (olds[i] != news[i])
 							{
