@@ -193,6 +193,7 @@ namespace Sydefen.ComponentProvider.Components.BACnetClientDisplay
             {
                 BACnetClientToDisplayData SendData = new BACnetClientToDisplayData();
                 SendData.ClientID = value.ClientID;
+                SendData.TestText = value.Data?.TestText;
                 // Marked as Client so SPHandler_Client ignores it when it returns through the
                 // shared property.
                 SendData.Sender = BACnetClientDataSender.Client;
