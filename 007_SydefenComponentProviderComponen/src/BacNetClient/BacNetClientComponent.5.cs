@@ -55,15 +55,22 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
                         if (!calendarAppointment.Appointment.OutputId.Equals(((System.Collections.Generic.Dictionary<object, Guid>)channel.Scheduling_ValuesOutputGuids)["default"]))
                         {
                             WeekDays weekDays = calendarAppointment.Appointment.DevXpressAppointment.RecurrenceInfo.WeekDays;
-                            if (!weekDaysAppointments.ContainsKey(weekDays))
+                            // A pattern spanning several days, such as Monday plus Tuesday, is
+                            // placed in the bucket of each single day it contains, so the per-day
+                            // lookup further down reads it. For the same day and start time, the
+                            // later appointment replaces the earlier one.
+                            foreach (WeekDays day in new WeekDays[] { WeekDays.Monday, WeekDays.Tuesday, WeekDays.Wednesday, WeekDays.Thursday, WeekDays.Friday, WeekDays.Saturday, WeekDays.Sunday })
                             {
-                                weekDaysAppointments.Add(weekDays, new SortedDictionary<TimeSpan, CalendarAppointment>());
+                                if ((weekDays & day) != day)
+                                {
+                                    continue;
+                                }
+                                if (!weekDaysAppointments.ContainsKey(day))
+                                {
+                                    weekDaysAppointments.Add(day, new SortedDictionary<TimeSpan, CalendarAppointment>());
+                                }
+                                weekDaysAppointments[day][calendarAppointment.Appointment.DevXpressAppointment.Start.TimeOfDay] = calendarAppointment;
                             }
-                            // Only an appointment whose pattern has exactly this WeekDays value
-                            // lands in that day's bucket. A pattern spanning several days, such as
-                            // Monday plus Tuesday, gets its own combined key. The per-day lookup
-                            // further down never reads such a key, so that entry is not written.
-                            weekDaysAppointments[weekDays].Add(calendarAppointment.Appointment.DevXpressAppointment.Start.TimeOfDay, calendarAppointment);
                         }
                     }
                 }
