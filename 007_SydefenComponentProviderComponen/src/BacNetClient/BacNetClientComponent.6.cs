@@ -72,9 +72,9 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
                         // it.
                         if (!device.DeviceChannel.ReadDeviceObjectAsStatusIndicator)
                         {
-                            // All channels are searched, not only those of this device, so the
-                            // first flagged channel becomes the status object for every device.
-                            foreach (BacNetClientChannel objectInfo in _Property_Channels.Values)
+                            // Only the channels of this device are searched, so the first flagged
+                            // channel of this device becomes its status object.
+                            foreach (BacNetClientChannel objectInfo in device.Objects.Values)
                             {
                                 if (objectInfo.UseAsStatusIndicator)
                                 {
@@ -85,8 +85,8 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
 
                             if (device.StatusObject == null)
                             {
-                                // Fallback: the first channel whose object type supports reading.
-                                foreach (BacNetClientChannel objectInfo in _Property_Channels.Values)
+                                // Fallback: the first channel of this device whose object type supports reading.
+                                foreach (BacNetClientChannel objectInfo in device.Objects.Values)
                                 {
                                     if (ObjectTypeSupportRead((int)objectInfo.ObjectType))
                                     {
@@ -215,27 +215,27 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
         {
             if (LastCovNotificationCount != CovNotificationCount)
             {
-                _spOutStatisticsCovNotificationsCount.SendValue(CovNotificationCount);
+                _spOutStatisticsCovNotificationsCount?.SendValue(CovNotificationCount);
             }
 
             if (LastPollCount != PollCount)
             {
-                _spOutStatisticsPollCount.SendValue(PollCount);
+                _spOutStatisticsPollCount?.SendValue(PollCount);
             }
 
             if (LastPollErrorCount != PollErrorCount)
             {
-                _spOutStatisticsPollErrorCount.SendValue(PollErrorCount);
+                _spOutStatisticsPollErrorCount?.SendValue(PollErrorCount);
             }
 
             if (LastSubscriptionCount != SubscriptionCount)
             {
-                _spOutStatisticsSubscriptionCount.SendValue(SubscriptionCount);
+                _spOutStatisticsSubscriptionCount?.SendValue(SubscriptionCount);
             }
 
             if (LastSubscriptionErrorCount != SubscriptionErrorCount)
             {
-                _spOutStatisticsSubscriptionErrorCount.SendValue(SubscriptionErrorCount);
+                _spOutStatisticsSubscriptionErrorCount?.SendValue(SubscriptionErrorCount);
             }
 
             LastCovNotificationCount = CovNotificationCount;
