@@ -861,7 +861,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
                 // A value that Convert.ToUInt32 cannot take, such as null, which gives 0, or a
                 // negative number, which throws, ends up here. The text is then "n.a." or an
                 // exception reaches the caller.
-                currentMemberText = GetMultiStateRepresentation(System.Convert.ToUInt32(currentObjectValue), multiStateRepresentationsRef);
+                currentMemberText = GetMultiStateRepresentation(System.Convert.ToUInt32(currentObjectValue), multiStateRepresentationsRef, channel.ObjectType);
             }
             else if(currentObjectValue != null)
             {
@@ -948,17 +948,20 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
         /// </summary>
         /// <param name="value"></param>
         /// <param name="referenceIndex"></param>
+        /// <param name="objectType"></param>
         /// <returns></returns>
-        private string GetMultiStateRepresentation(uint value, int referenceIndex)
+        private string GetMultiStateRepresentation(uint value, int referenceIndex, BacnetObjectTypes objectType)
         {
             string result = "n.a.";
 
             // Array gets generated from 0 .. N-1, 
-            // but property value reference number from 1 .. N
+            // but property value reference number from 1 .. N for multi-state objects;
+            // a binary object's value 0 or 1 takes its inactive or active text at index 0 or 1.
+            uint firstValue = (objectType == BacnetObjectTypes.OBJECT_MULTI_STATE_INPUT || objectType == BacnetObjectTypes.OBJECT_MULTI_STATE_OUTPUT || objectType == BacnetObjectTypes.OBJECT_MULTI_STATE_VALUE) ? 1u : 0u;
 
-            if ((value >= 0) && (_MultiStateRepresentations.ContainsKey(referenceIndex) && _MultiStateRepresentations[referenceIndex].Count > value))
+            if ((value >= firstValue) && (_MultiStateRepresentations.ContainsKey(referenceIndex) && _MultiStateRepresentations[referenceIndex].Count > value - firstValue))
             {
-                result = _MultiStateRepresentations[referenceIndex][(int)value];
+                result = _MultiStateRepresentations[referenceIndex][(int)(value - firstValue)];
             }
 
             return result;

@@ -886,7 +886,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
                         // lookup; failure lands in the catch below.
                         if (id != -1)
                         {
-                            textRepresentation = GetMultiStateRepresentation(Convert.ToUInt32(valueToSend), id);
+                            textRepresentation = GetMultiStateRepresentation(Convert.ToUInt32(valueToSend), id, channel.ObjectType);
                         }
                         else
                         {
