@@ -455,7 +455,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
             // bidirectional shared properties.
             this._spInOutDriverOnOff.SendValue(this._DriverActivated);
             this._spInOutCyclicServerStateCheck.SendValue(this._CyclicServerStateCheck);
-            this._spInOutCyclicPolling.SendValue(this._CyclicPollingActive);
+            this._spInOutCyclicPolling?.SendValue(this._CyclicPollingActive);
         }
 
         #endregion Initialisierungsmethoden
