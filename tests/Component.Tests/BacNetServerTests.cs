@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentModel.Facade;
 using Sydefen.ComponentProvider.Components.BacNetServer;
 using Sydefen.Definitions.BacNet;
@@ -105,6 +106,126 @@ namespace Component.Tests
                 ComponentRun.Stop(server);
                 config.Dispose();
             }
+        }
+
+        [Test]
+        public void ReadPropertyAnswersTheDevicesLocalDate()
+        {
+            int serverPort = FreeUdpPort();
+            RecordingFacade facade = new RecordingFacade();
+            TempConfigStore config = new TempConfigStore();
+            BacNetServerComponent server = ComponentRun.Start(new BacNetServerComponent(), facade, configure: c =>
+            {
+                c.ConnectToRTConfigDataStore(config.Manager);
+                ComponentRun.Set(c, "PropertyIPAddress", "127.0.0.1");
+                ComponentRun.Set(c, "PropertyPort", serverPort);
+                ComponentRun.Set(c, "DeviceInstanceId", (uint)4711);
+                ComponentRun.Set(c, "Channels", new BacNetServerChannelList());
+                ComponentRun.Set(c, "PropertyDriverOnOff", true);
+            });
+            BacnetClient client = new BacnetClient(new BacnetIpUdpProtocolTransport(0, false, false, 1472, "127.0.0.1"), 1000, 1);
+            try
+            {
+                server.SendValuesAfterAllComponentsAreTurnedOn();
+                client.Start();
+                BacnetAddress serverAddress = new BacnetAddress(new IPEndPoint(IPAddress.Loopback, serverPort));
+                BacnetObjectId deviceId = new BacnetObjectId(BacnetObjectTypes.OBJECT_DEVICE, 4711);
+                object localDate = null;
+                // The server starts in the background; the date is asked for until it answers.
+                for (int i = 0; i < 60 && localDate == null; i++)
+                {
+                    Thread.Sleep(250);
+                    if (client.ReadPropertyRequest(serverAddress, deviceId, BacnetPropertyIds.PROP_LOCAL_DATE, out IList<BacnetValue> values) && values.Count == 1)
+                        localDate = values[0].Value;
+                }
+
+                Assert.That(localDate, Is.InstanceOf<DateTime>());
+                Assert.That(((DateTime)localDate).Date, Is.EqualTo(DateTime.Today));
+            }
+            finally
+            {
+                client.Dispose();
+                ComponentRun.Stop(server);
+                config.Dispose();
+            }
+        }
+
+        [Test]
+        public void ReadFileAnswersTheDataWithItsStartPosition()
+        {
+            int serverPort = FreeUdpPort();
+            Directory.CreateDirectory(_Folder);
+            string served = Path.Combine(_Folder, "served.txt");
+            File.WriteAllText(served, "HelloWorld");
+            BacNetServerChannel channel = new BacNetServerChannel
+            {
+                ID = 1, Name = "Log", ObjectType = BacnetObjectTypes.OBJECT_FILE, ObjectInstanceNumber = 3, BacNetObjectName = "Log", Description = served
+            };
+            BacNetServerChannelList channels = new BacNetServerChannelList();
+            channels.Add(channel.ID.ToString(), channel);
+
+            RecordingFacade facade = new RecordingFacade();
+            TempConfigStore config = new TempConfigStore();
+            BacNetServerComponent server = ComponentRun.Start(new BacNetServerComponent(), facade, configure: c =>
+            {
+                c.ConnectToRTConfigDataStore(config.Manager);
+                ComponentRun.Set(c, "PropertyIPAddress", "127.0.0.1");
+                ComponentRun.Set(c, "PropertyPort", serverPort);
+                ComponentRun.Set(c, "DeviceInstanceId", (uint)4711);
+                ComponentRun.Set(c, "Channels", channels);
+                ComponentRun.Set(c, "PropertyDriverOnOff", true);
+            });
+            BacnetClient client = new BacnetClient(new BacnetIpUdpProtocolTransport(0, false, false, 1472, "127.0.0.1"), 1000, 1);
+            try
+            {
+                server.SendValuesAfterAllComponentsAreTurnedOn();
+                client.Start();
+                BacnetAddress serverAddress = new BacnetAddress(new IPEndPoint(IPAddress.Loopback, serverPort));
+                BacnetObjectId fileId = new BacnetObjectId(BacnetObjectTypes.OBJECT_FILE, 3);
+                bool answered = false;
+                int position = 5;
+                byte[] data = null;
+                // The server starts in the background; the second half of the file is asked for
+                // until it answers.
+                for (int i = 0; i < 60 && !answered; i++)
+                {
+                    Thread.Sleep(250);
+                    position = 5;
+                    uint count = 5;
+                    bool endOfFile = false;
+                    int offset = 0;
+                    answered = client.ReadFileRequest(serverAddress, fileId, ref position, ref count, ref endOfFile, ref data, ref offset);
+                }
+
+                Assert.That(answered, Is.True);
+                Assert.That(System.Text.Encoding.ASCII.GetString(data), Is.EqualTo("World"));
+                Assert.That(position, Is.EqualTo(5));
+            }
+            finally
+            {
+                client.Dispose();
+                ComponentRun.Stop(server);
+                config.Dispose();
+            }
+        }
+
+        [Test]
+        public void ARemovedPropertyTakesItsValueDataPointAlong()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag();
+            RecordingFacade net = new RecordingFacade();
+            bag.CommunicationFacade = net;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            BacNetServerPropertyList current = new BacNetServerPropertyList();
+            BacNetServerPropertyList edited = new BacNetServerPropertyList();
+            edited.Add("Setpoint", new BacNetServerProperty { Name = "Setpoint" });
+            BacNetServerChannelSharedPropertyCandidateListTrimmer_Properties.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), bag, h, edited, current, net);
+            Assert.That(bag.GetEnumerator().MoveNext(), Is.True);
+
+            BacNetServerChannelSharedPropertyCandidateListTrimmer_Properties.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), bag, h, new BacNetServerPropertyList(), current, net);
+            Assert.That(current.Count, Is.EqualTo(0));
+            Assert.That(bag.GetEnumerator().MoveNext(), Is.False);
+            Assert.That(net.DeletedFromNet.Count, Is.EqualTo(1));
         }
     }
 }

@@ -27,9 +27,9 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
             // remove shared props of deleted channels
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {
-                // Removal only succeeds for candidates that are BacNetServerChannel; RemoveSp
+                // Removal only succeeds for candidates that are BacNetServerProperty; RemoveSp
                 // casts to that type too.
-                BacNetServerChannel candidate2 = (BacNetServerChannel)candidate;
+                BacNetServerProperty candidate2 = (BacNetServerProperty)candidate;
 
                 RemoveSp(candidate, spbag, cfac, "DynSpValue");
 
@@ -66,7 +66,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
         /// </summary>
         private static void RemoveSp(ISharedPropertyCandidate candidate, ISharedPropertyBag spbag, IComponentCommunicationFacade cfac, string spSuffix)
         {
-            string spName = HelperFunctions.GetSpNameFromChannelName(((BacNetServerChannel)candidate).Name, spSuffix);
+            string spName = HelperFunctions.GetSpNameFromChannelName(((BacNetServerProperty)candidate).Name, spSuffix);
             try
             {
                 SharedProperty sp = spbag.GetSharedPropertyByInternalName(spName);
