@@ -483,6 +483,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 			channelMapTypeIdToChannel.Clear();
 			_channelMapNameToId.Clear();
 			_mapDriverReferenceToChannel.Clear();
+			_mapBacnetObjectToChannel.Clear();
 			foreach (BacNetServerChannel value2 in _Property_Channels.Values)
 			{
 				if (!_channelMapNameToId.ContainsKey(value2.Name))
