@@ -363,7 +363,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
             {
                 var val = new BacnetValue();
                 val.Tag = BacnetApplicationTags.BACNET_APPLICATION_TAG_DATE;
-                val.Value = DateTime.Now.ToShortDateString();
+                val.Value = DateTime.Now;
                 value = new BacnetValue[] {
                             val
                     };
@@ -373,9 +373,9 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
                 var val = new BacnetValue();
                 val.Tag = BacnetApplicationTags.BACNET_APPLICATION_TAG_TIME;
                 if (_Property_UseUtcTime)
-                    val.Value = DateTime.UtcNow.ToLongTimeString();
+                    val.Value = DateTime.UtcNow;
                 else
-                    val.Value = DateTime.Now.ToLongTimeString();
+                    val.Value = DateTime.Now;
                 value = new BacnetValue[] {
                             val
                     };
@@ -388,9 +388,9 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
                 {
                     var val = new BacnetValue();
                     val.Tag = BacnetApplicationTags.BACNET_APPLICATION_TAG_SIGNED_INT;
-                    // The offset is given in minutes as a double. For example, a local offset of
+                    // The offset is given in minutes as an int. For example, a local offset of
                     // one hour gives 60.
-                    val.Value = TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalMinutes;
+                    val.Value = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalMinutes;
                     value = new BacnetValue[] {
                             val
                     };
@@ -453,7 +453,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
                         val.monitoredObjectIdentifier = cov.monitoredObjectIdentifier;
                         val.monitoredProperty = cov.monitoredProperty;
                         val.IssueConfirmedNotifications = cov.issueConfirmedNotifications;
-                        val.TimeRemaining = cov.lifetime - (uint)(DateTime.Now - cov.start).TotalMinutes;
+                        val.TimeRemaining = cov.lifetime == 0 ? 0 : cov.lifetime - (uint)(DateTime.Now - cov.start).TotalSeconds;
                         val.COVIncrement = cov.covIncrement;
                         heis.Add(new BacnetValue(val));
                     }
