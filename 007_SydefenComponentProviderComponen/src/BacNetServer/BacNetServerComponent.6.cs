@@ -44,9 +44,10 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 
                 string projectInfo = GetProjectInfo(out assemblyVersion, out assemblyBuildTDate, out assemblyBuildConfig);
 
-                // Collects a "TYPE:instance" string per channel, written as PROP_OBJECT_LIST once
+                // Collects a "TYPE:instance" string per object, written as PROP_OBJECT_LIST once
                 // all channels are done.
                 List<String> tempArray = new List<string>();
+                tempArray.Add("OBJECT_DEVICE:" + _Property_DeviceInstanceId);
 
                 // generate device
                 System.IO.BACnet.Storage.Object tempDeviceObject = new System.IO.BACnet.Storage.Object();
@@ -304,9 +305,9 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 
                     string strBacnetObjectType = ((int)chan.ObjectType).ToString();
                     // Every channel adds one "TYPE:instance" entry using its configured type,
-                    // including schedule and file channels. Trend logs added further down are not
-                    // listed here.
-                    tempArray.Add(String.Format("{0}:{1}", strBacnetObject, chan.ObjectInstanceNumber));
+                    // except schedule channels, which use OBJECT_SCHEDULE. Trend logs are listed
+                    // where they are added further down.
+                    tempArray.Add(String.Format("{0}:{1}", chan.IsSchedule ? BacnetObjectTypes.OBJECT_SCHEDULE.ToString() : strBacnetObject, chan.ObjectInstanceNumber));
                     if (chan.IsSchedule)
                     {
                         string strBacnetSchedule = BacnetObjectTypes.OBJECT_SCHEDULE.ToString();
@@ -512,6 +513,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 
                             string strBacnetTrend = BacnetObjectTypes.OBJECT_TRENDLOG.ToString();
                             string strBacnetTrendType = ((int)BacnetObjectTypes.OBJECT_TRENDLOG).ToString();
+                            tempArray.Add(String.Format("{0}:{1}", strBacnetTrend, chan.ObjectInstanceNumber));
 
                             AddPropertyToObject(tempObject, BacnetPropertyIds.PROP_OBJECT_IDENTIFIER, BacnetApplicationTags.BACNET_APPLICATION_TAG_OBJECTID, String.Format("{0}:{1}", strBacnetTrend, chan.ObjectInstanceNumber), channelPropertyIds);
                             // The trend log's name is the channel's object name with "_TrendLog"
@@ -544,9 +546,9 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
                 }
 
                 // PROP_OBJECT_LIST is appended straight onto the device's Properties array rather
-                // than through AddPropertyToObject, so its id is not in PROPERTyIDS. It holds only
-                // the "TYPE:instance" strings gathered in tempArray, one per channel, so it must
-                // be built after the channel loop.
+                // than through AddPropertyToObject, so its id is not in PROPERTyIDS. It holds the
+                // "TYPE:instance" strings gathered in tempArray for the device, the channels and
+                // their trend logs, so it must be built after the channel loop.
                 System.IO.BACnet.Storage.Property[] arrProperty = tempDeviceObject.Properties;
                 Property propObjList = new Property();
                 string[] strObjList = tempArray.ToArray();
