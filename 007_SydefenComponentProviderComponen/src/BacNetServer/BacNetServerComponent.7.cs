@@ -127,7 +127,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 		    		case BacnetObjectTypes.OBJECT_TIME_VALUE:
 			    		if (valueType == typeof (DateTime))
 			    		{
-			    		    DateTime time = Convert.ToDateTime(value[1].Value);
+			    		    DateTime time = Convert.ToDateTime(value[0].Value);
 			    		    convertedValue = new DateTime(1, 1, 1,
 			    		        time.Hour, time.Minute, time.Second, time.Millisecond);
 			    		}
@@ -577,6 +577,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
                     {
                         count = (uint)Math.Min(count, buffersize);
                     }
+                    end_of_file = ((position + count) >= filesize);
                         
 
 
@@ -605,7 +606,7 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 
                         position += (int)count;
 
-                        sender.ReadFileResponse(adr, invoke_id, sender.GetSegmentBuffer(max_segments), position, count, end_of_file, buffer);
+                        sender.ReadFileResponse(adr, invoke_id, sender.GetSegmentBuffer(max_segments), position - (int)count, count, end_of_file, buffer);
                     }
                 }
                 catch (Exception e)
