@@ -73,11 +73,11 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
             {
                 useevent = false;
             }
-            if ((tostate == BacnetEventNotificationData.BacnetEventStates.EVENT_STATE_NORMAL) && ((DevReportRecipient.evenType.value[0] & (1 << 1)) != (1 << 1)))
+            if ((tostate == BacnetEventNotificationData.BacnetEventStates.EVENT_STATE_NORMAL) && ((DevReportRecipient.evenType.value[0] & (1 << 2)) != (1 << 2)))
             {
                 useevent = false;
             }
-            if ((tostate == BacnetEventNotificationData.BacnetEventStates.EVENT_STATE_FAULT) && ((DevReportRecipient.evenType.value[0] & (1 << 2)) != (1 << 2)))
+            if ((tostate == BacnetEventNotificationData.BacnetEventStates.EVENT_STATE_FAULT) && ((DevReportRecipient.evenType.value[0] & (1 << 1)) != (1 << 1)))
             {
                 useevent = false;
             }
@@ -217,9 +217,11 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
                 }
 
                 Subscription sub = HandleSubscriptionRequest(sender, adr, invoke_id, subscriberProcessIdentifier, monitoredObjectIdentifier,
-                    (uint)BacnetPropertyIds.PROP_ALL, cancellationRequest, issueConfirmedNotifications, lifetime, covIncrement);
+                    monitoredProperty.propertyIdentifier, cancellationRequest, issueConfirmedNotifications, lifetime, covIncrement);
                 if (sub != null)
                 {
+                    // The subscription is created for all properties; it keeps the requested one.
+                    sub.monitoredProperty = monitoredProperty;
                     sender.SimpleAckResponse(adr, BacnetConfirmedServices.SERVICE_CONFIRMED_SUBSCRIBE_COV_PROPERTY, invoke_id);
 
                     if (!cancellationRequest)
