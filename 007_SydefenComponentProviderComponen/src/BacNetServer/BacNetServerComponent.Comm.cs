@@ -131,6 +131,10 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 
                         // Encode the records
                         BacnetResultFlags firstLast;
+                        if (position >= 1 && position <= trendLogRecordArray.Length && position - 1 + count > trendLogRecordArray.Length)
+                        {
+                            count = trendLogRecordArray.Length - (int)(position - 1);
+                        }
                         byte[] appData = GetEncodedTrends(trendLogRecordArray, position, count, out firstLast);
 
                         // Send the response
