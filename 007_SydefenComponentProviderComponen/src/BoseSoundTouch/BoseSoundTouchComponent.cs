@@ -1187,9 +1187,9 @@ namespace Sydefen.ComponentProvider.Components.BoseSoundTouch
         {
             try
             {
-                // The value is accepted only if it passes the numeric check. It is then read as a
+                // The value is accepted only if it passes the boolean check. It is then read as a
                 // boolean.
-                if (SydefenValueChecker.IsNumeric(value))
+                if (SydefenValueChecker.IsBoolean(value))
                 {
                     _NotificationVolumeUseCurrent = Convert.ToBoolean(SydefenValueConverter.ConvertToBooleanDotNetType(value));
                 }
@@ -2576,6 +2576,10 @@ namespace Sydefen.ComponentProvider.Components.BoseSoundTouch
                         if(_NetworkInfo.ContainsKey(info.Master))
                         {
                             _spOutIsZoneMaster.SendValue(true);
+                        }
+                        else
+                        {
+                            _spOutIsZoneMaster.SendValue(false);
                         }
                     }
                     else
