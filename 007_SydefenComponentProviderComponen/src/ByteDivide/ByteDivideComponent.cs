@@ -41,6 +41,9 @@ namespace Sydefen.ComponentProvider.Components.ByteDivide
         /// </summary>
         private byte? LastValue;
 
+        private readonly object _PendingLock = new object();
+        private Task _Pending = Task.Factory.StartNew(() => { });
+
         /// <summary>
         /// The index matches the bit position. _Outputs[i] carries bit i of the incoming byte.
         /// </summary>
@@ -78,12 +81,12 @@ namespace Sydefen.ComponentProvider.Components.ByteDivide
         #region SPChanged
         /// <summary>
         /// The work runs on a thread-pool task so that the optional Delay sleep does not block the
-        /// caller. Two bytes arriving close together can therefore be processed concurrently, and
-        /// both tasks read and write LastValue.
+        /// caller. Each task continues the previous one, so bytes are processed one after another
+        /// in arrival order when they read and write LastValue.
         /// </summary>
         private void SPByteValueReceived(object value, System.DateTime timestamp, SharedProperty sharedProperty)
         {
-            Task.Factory.StartNew(() =>
+            lock (_PendingLock) _Pending = _Pending.ContinueWith(t =>
             {
                 try
                 {
