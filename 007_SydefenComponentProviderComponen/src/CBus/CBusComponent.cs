@@ -495,7 +495,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
             if (_Property_UpdateIntervall > 0)
             {
                 _UpdateIntervallTimer = new System.Timers.Timer();
-                _UpdateIntervallTimer.Interval = 1000;
+                _UpdateIntervallTimer.Interval = _Property_UpdateIntervall;
                 _UpdateIntervallTimer.Elapsed += new System.Timers.ElapsedEventHandler(_UpdateIntervallTimer_Elapsed);
                 _UpdateIntervallTimer.Start();
             }
@@ -1057,7 +1057,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                                 {
                                     channel.LastValue = Args.value;
 
-                                    currentSP = SharedProperties.GetSharedPropertyByInternalName(channel.Name + 0xcb);
+                                    currentSP = SharedProperties.GetSharedPropertyByInternalName(channel.Name + "#SetNetworkVariable");
                                     if (currentSP != null)
                                     {
                                         currentSP.SendValue(Args.value);
@@ -1076,7 +1076,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                                     {
                                         channel.LastValue = Args.value;
 
-                                        currentSP = SharedProperties.GetSharedPropertyByInternalName(channel.Name + 0xcb);
+                                        currentSP = SharedProperties.GetSharedPropertyByInternalName(channel.Name + "#SetNetworkVariable");
                                         if (currentSP != null)
                                         {
                                             currentSP.SendValue(Args.value);
@@ -1126,7 +1126,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
                     bRet = _CBus.IsConnected;
                 } catch
                 {
-
+                    bRet = false;
                 }
                 if (!bRet)
                 {
