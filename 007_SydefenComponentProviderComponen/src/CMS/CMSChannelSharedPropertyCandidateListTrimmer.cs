@@ -508,10 +508,10 @@ namespace Sydefen.ComponentProvider.Components.CMS
                     oldCandidate.CopyFrom(newCandidate);
                     if (oldname != newname)
                     {
-                        // The name checked here is the bare new channel name, not one with a
+                        // The name checked here is the new name of the main point, with its
                         // suffix. When it already exists, the rename of the main point is only
                         // recorded for the swap pass, not done at once.
-                        if (spbag.ExistSharedProperty(oldCandidate.GetName()))
+                        if (spbag.ExistSharedProperty(newname + "_Current [A]"))
                         {
                             SwapCandidate swapcandidate = SwapCandidate.Create(
                                 oldCandidate.GetSPID(),
