@@ -62,5 +62,42 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void ReadsASensorsCurrentWhileTheFirstSensorReportsAnError()
+        {
+            using (M2MTests.MeterPeer unit = new M2MTests.MeterPeer())
+            {
+                // Sensor 1 answers "sensor id error" (0x7FFF), sensor 2 carries 12.34 A
+                unit.Registers[(int)CMS_Offsets.Rms] = 0x7FFF;
+                unit.Registers[(int)CMS_Offsets.Rms + 1] = 1234;
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore current = new Semaphore(0, 1000);
+                facade.ValueSent += (name, value) =>
+                {
+                    if (name == "Oven_Current [A]" && value is double && (double)value == 12.34)
+                    {
+                        current.Release();
+                    }
+                };
+                CMSComponent cms = ComponentRun.Start(new CMSComponent(), facade, configure: c =>
+                {
+                    CMSChannelList channels = new CMSChannelList();
+                    channels.Add("1", new CMSChannel { ID = 1, Name = "Oven", DeviceID = 1, SensorID = 2, Type = CurrentTypes.Trms, PowerLineType = PowerLineType.L1 });
+                    ComponentRun.Set(c, "Channels", channels);
+                    ComponentRun.Set(c, "Connection", new Connection { ConnectionType = ConnectionTypes.TCPUDP, TcpUdp_IpAddress = "127.0.0.1", TcpUdp_Port = (ushort)unit.Port });
+                    ComponentRun.Set(c, "Autostart", true);
+                });
+                try
+                {
+                    cms.SendValuesAfterAllComponentsAreTurnedOn();
+                    Assert.That(current.WaitOne(30000), Is.True, "sensor 2's current reached its point");
+                }
+                finally
+                {
+                    ComponentRun.Stop(cms);
+                }
+            }
+        }
     }
 }

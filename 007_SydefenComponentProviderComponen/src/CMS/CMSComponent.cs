@@ -1281,6 +1281,7 @@ namespace Sydefen.ComponentProvider.Components.CMS
                 if (SydefenValueChecker.IsNumeric(value))
                 {
                     _Property_UpdateDelay = Convert.ToInt32(SydefenValueConverter.ConvertToInt32(value));
+                    _UpdateDelay = _Property_UpdateDelay;
                 }
             }
             catch (Exception ex)
@@ -1739,7 +1740,7 @@ namespace Sydefen.ComponentProvider.Components.CMS
                 // SensorID is 1-based, while the register arrays are 0-based. For example, sensor
                 // 3 reads values[2]. A sensor beyond the array that was read yields null.
                 int valueIndex = channel.SensorID - 1;
-                if (values != null && valueIndex < values.Length)
+                if (values != null && valueIndex < values.Length && !double.IsNaN(values[valueIndex]))
                 {
                     modFactoredValueFromDevice = values[valueIndex];
                 }
@@ -2130,7 +2131,8 @@ namespace Sydefen.ComponentProvider.Components.CMS
             {
                 for (int i = 0; i < numberOfChannels; i++)
                 {
-                    switch (buffer[0] /*wert von Argument 1 (1.Element ist das 0te Stelle im Array*/) // Signalisierung
+                    value[i] = double.NaN;
+                    switch (buffer[i] /*wert von Argument i*/) // Signalisierung
                     {
 
                         #region Values: 32752 (0x7FF0)
@@ -2593,7 +2595,13 @@ namespace Sydefen.ComponentProvider.Components.CMS
         private bool CheckAndReenableConnection()
         {
             // A missing Modbus instance counts as not connected.
-            return _Modbus != null && _Modbus.CheckAndReenableConnection();
+            bool ok = _Modbus != null && _Modbus.CheckAndReenableConnection();
+            if (ok && !_Connected)
+            {
+                _Connected = true;
+                _SPOutConnected?.SendValue(true);
+            }
+            return ok;
         }
 
         private void FillChannelMap()
