@@ -194,6 +194,19 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
                         QueueValuePacket item;
                         if (QueueValuesToBus.TryPeek(out item))
                         {
+                            if (item.Value == null || !DeviceList.Contains(item.sp.Name))
+                            {
+                                // A read request is executed here and a value for an unknown
+                                // device is dropped. Neither can succeed as a write, so keeping
+                                // it at the head would hold back all later packets.
+                                QueueValuesToBus.TryDequeue(out item);
+                                if (item.Value == null)
+                                {
+                                    RequestValueFromCYTEZA(item.sp);
+                                }
+                                continue;
+                            }
+
                             var success = SendValueToBus(item.Value, item.TimeStamp, item.sp);
                             if (success)
                             {
@@ -2494,8 +2507,8 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
                 return;
             }
 
-            // On the server, while the queue runs, even a null value is enqueued. SendValueToBus
-            // ignores null, so a read request made in this state is not executed.
+            // On the server, while the queue runs, even a null value is enqueued. The queue task
+            // executes it as a read request when it reaches the head.
             if (AppFunctions.IsServer() && bRunQueue)
             {
                 if (this.QueueValuesToBus != null)
