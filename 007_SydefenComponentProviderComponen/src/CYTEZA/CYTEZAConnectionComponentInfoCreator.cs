@@ -262,8 +262,8 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
               nGACount = device.GroupAddr.Count;
             }
 
-            // Without any group address, neither branch below adds values. The row then gets only
-            // the building path, which is placed from the first column on.
+            // Without any group address, neither branch below adds values. The row is then filled
+            // after them with empty group address values, followed by the building path.
             ObjectList ol = new ObjectList();
             if ( comp.DeviceList.AddressStructure == GroupAddressStructure.TwoLevel )
             {
@@ -328,6 +328,29 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
                 ol.Add( nGACount );
                 ol.Add( "" );
               }
+            }
+
+            if ( ol.Count == 0 )
+            {
+              ol.Add( device.Name );
+              ol.Add( device.Building );
+              ol.Add( "" );
+              ol.Add( device.PhysAddr.AsString );
+              ol.Add( sGroupAddrName );
+              ol.Add( device.Readable );
+              ol.Add( EISTypeConverter.EISTypeToString( device.DatapointType ) );
+              ol.Add( device.OriginalDpt );
+              ol.Add( device.ReadPriority );
+              ol.Add( device.SPID );
+              ol.Add( "" );
+              ol.Add( "" );
+              ol.Add( "" );
+              ol.Add( sRange );
+              ol.Add( sLine );
+              ol.Add( sDevice );
+              ol.Add( sObject );
+              ol.Add( nGACount );
+              ol.Add( "" );
             }
 
             // Path of building node names from the top down to the node that lists this device. It
@@ -572,8 +595,7 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
             ol.Add( nGACount );
 
             // Adds one value per tree level down to the node whose Id equals the first group
-            // address. A path shorter than the tree depth leaves later positions to the values
-            // added next.
+            // address. A path shorter than the tree depth is padded with empty values below.
             if ( device.GroupAddr != null && device.GroupAddr.Count > 0 )
             {
               StringList sl = GetGroupAddressAsColumns( comp.DeviceList.GroupAddrNodes, device.GroupAddr[0] );
@@ -581,6 +603,11 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
               {
                 ol.Add( s );
               }
+            }
+
+            while ( ol.Count < iGroupAddrStartPos )
+            {
+              ol.Add( "" );
             }
 
             // Fills the position following the group path values. The building path is appended
