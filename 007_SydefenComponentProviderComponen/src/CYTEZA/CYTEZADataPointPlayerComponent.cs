@@ -140,14 +140,15 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
         public override void SendValuesAfterAllComponentsAreTurnedOn()
         {
             base.SendValuesAfterAllComponentsAreTurnedOn();
-            _ListToPlay.Clear();
+            CYTEZADataPointPlayerEntryList listToPlay = new CYTEZADataPointPlayerEntryList();
             foreach (CYTEZADataPointPlayerEntry kdppe in CYTEZADataPointPlayerData.Values)
             {
-                _ListToPlay.Add(kdppe);
+                listToPlay.Add(kdppe);
             }
             // The list is rebuilt from the configured entries and ordered by ID, so it always
             // plays in ID order whatever order the dictionary gives.
-            _ListToPlay.Sort(CYTEZADataPointPlayerEntryList.CompareCYTEZADataPointPlayerEntryByID);
+            listToPlay.Sort(CYTEZADataPointPlayerEntryList.CompareCYTEZADataPointPlayerEntryByID);
+            _ListToPlay = listToPlay;
 
             // Only one sender thread is ever created, even when this runs more than once.
             if (_SenderThread == null)
@@ -228,9 +229,10 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
                         // earlier GA, and is skipped if that GA is null.
                         RegenerateGA();
                         byte prevProgress = 0;
-                        int iMax = _ListToPlay.Count;
+                        CYTEZADataPointPlayerEntryList listToPlay = _ListToPlay;
+                        int iMax = listToPlay.Count;
                         int iCurrent = 0;
-                        foreach (CYTEZADataPointPlayerEntry kdppe in _ListToPlay)
+                        foreach (CYTEZADataPointPlayerEntry kdppe in listToPlay)
                         {
                             iCurrent++;
                             // Progress is the share of entries reached, as a percent; with 8
