@@ -78,7 +78,6 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
                     if (ct.IsCancellationRequested)
                     {
                         _IsRunning = false;
-                        EIBInitializationFinished?.Invoke();
                         return;
                     }
                     if (grpE.priority != Sydefen.CYTEZA.EIBPriority.none)
