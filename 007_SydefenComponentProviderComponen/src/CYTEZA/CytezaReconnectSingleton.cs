@@ -168,7 +168,9 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
 
             try
             {
-                CYTEZAComponent[] values = dict.Values.ToArray();
+                CYTEZAComponent[] values;
+                lock (dict)
+                    values = dict.Values.ToArray();
                 // Tests are sent at most once per started minute; NextMinute then moves past the
                 // current minute count.
                 if (_HearBeatMinuteCounter >= NextMinute)
@@ -238,8 +240,11 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
         {
             try
             {
-                if (!dict.ContainsKey(component.AutoIncrementID))
-                   dict.Add(component.AutoIncrementID,component);
+                lock (dict)
+                {
+                    if (!dict.ContainsKey(component.AutoIncrementID))
+                       dict.Add(component.AutoIncrementID,component);
+                }
             }
             catch(Exception e)
             {
@@ -251,8 +256,11 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
         {
             try
             {
-                if (dict.ContainsKey(component.AutoIncrementID))
-                    dict.Remove(component.AutoIncrementID);
+                lock (dict)
+                {
+                    if (dict.ContainsKey(component.AutoIncrementID))
+                        dict.Remove(component.AutoIncrementID);
+                }
             }
             catch (Exception e)
             {
@@ -274,7 +282,9 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
                     return;
                 }
 
-                CYTEZAComponent[] values = dict.Values.ToArray();
+                CYTEZAComponent[] values;
+                lock (dict)
+                    values = dict.Values.ToArray();
                 for (int i = 0; i < values.Length; i++)
                 {
                     // Only Falcon tunneling or USB components with a wrapper are checked; every
