@@ -55,6 +55,40 @@ namespace Component.Tests
         }
 
         [Test]
+        public void TelegramsLeftWhenTheManagerIsStoppedAndDisposedAreWrittenToTheLogFile()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "TelegramArchiverTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                ETS4XmlLogTelegramArchiver archiver = new ETS4XmlLogTelegramArchiver();
+                archiver.Initialize(new ETS4XmlLogTelegramArchiverParameter { ID = new PPCID(1, 2, 3), Name = "Bus", Directory = folder });
+                TelegramArchiverManager manager = new TelegramArchiverManager();
+                manager.Register(archiver);
+                manager.Start(1);
+                manager.Add("2900BCE01101080A010081", false);
+                // As the CYTEZA component does when it is disposed: stop, then dispose at once.
+                manager.Stop();
+                manager.Dispose();
+
+                string text = string.Empty;
+                Stopwatch sw = Stopwatch.StartNew();
+                while (sw.Elapsed < TimeSpan.FromSeconds(3) && !text.Contains("080A"))
+                {
+                    string[] files = Directory.GetFiles(folder, "*.xml");
+                    text = files.Length == 1 ? ReadShared(files[0]) : string.Empty;
+                    Thread.Sleep(100);
+                }
+
+                StringAssert.Contains("RawData=\"2900BCE01101080A010081\"", text);
+            }
+            finally
+            {
+                try { Directory.Delete(folder, true); } catch (IOException) { }
+            }
+        }
+
+        [Test]
         public void TheLogSwitchesFileOnANewDayAndWhenTheLinesRunFull()
         {
             DateTime now = new DateTime(2024, 5, 6, 12, 0, 0);

@@ -203,7 +203,7 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
 
             // After Stop, new telegrams are dropped, and entries that encode to null or empty are
             // skipped.
-            if (!this._Telegrams.IsCompleted)
+            if (!this._Telegrams.IsAddingCompleted)
             {
                 string sEntry = Sydefen.Utils.Cyteza.ETS4LogEncoder.CreateTelegramEntry(DateTime.Now, sRawTelegram, bSend);
                 if (!String.IsNullOrEmpty(sEntry))
@@ -226,6 +226,18 @@ namespace Sydefen.ComponentProvider.Components.CYTEZA
             if (this._Telegrams != null)
             {
                 this._Telegrams.CompleteAdding();
+            }
+
+            if (this.Consumer != null)
+            {
+                try
+                {
+                    this.Consumer.Wait();
+                }
+                catch (AggregateException ex)
+                {
+                    SimpleTrace.Error(ex.ToString());
+                }
             }
 
             if (_Archivers != null)
