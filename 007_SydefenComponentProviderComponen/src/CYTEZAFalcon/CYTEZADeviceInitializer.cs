@@ -57,7 +57,7 @@ namespace Sydefen.ComponentProvider.Components.CYTEZAFalcon
                  {
                      // On a server the list is collected once. Later runs still scan but throw the
                      // result away, so the cached array stays in place.
-                     if (AppFunctions.IsServer() && (grpEntries == null))
+                     if (AppFunctions.IsServer() && (grpEntries != null))
                      {                          
                          _ = GetGrpAddrEntries();
                      }
