@@ -683,6 +683,7 @@ namespace Sydefen.ComponentProvider.Components.CYTEZAFalcon
 		#region off functions
 		public override void TurnOff()
         {
+            OpenDriver(false);
             base.TurnOff();
         }
         public override void SimulationOff()
@@ -695,6 +696,7 @@ namespace Sydefen.ComponentProvider.Components.CYTEZAFalcon
         #region dispose
         public override void Dispose()
         {
+			OpenDriver(false);
 			base.Dispose();
         }
         #endregion
