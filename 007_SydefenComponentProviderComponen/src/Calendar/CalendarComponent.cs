@@ -1305,6 +1305,7 @@ namespace Sydefen.ComponentProvider.Components.Calendar
                                 if (string.IsNullOrEmpty(id))
                                 {
                                     id = Guid.NewGuid().ToString();
+                                    name = "_csv_import_" + id;
                                 }
                                 CalendarAppointment newApp = new CalendarAppointment();
                                 newApp.Name = name;
@@ -1698,7 +1699,7 @@ namespace Sydefen.ComponentProvider.Components.Calendar
                         List<CalendarAppointment> appointmentsChanged = new List<CalendarAppointment>();
                         foreach (CalendarAppointment appointmentRT in calendarAppointmentListRT.Values)
                         {
-                            if (!calendarAppointmentListRT.Contains(appointmentRT) || calendarAppointmentListRT[appointmentRT.Name].Appointment.OutputId != appointmentRT.Appointment.OutputId)
+                            if (!this._Appointments.Contains(appointmentRT) || this._Appointments[appointmentRT.Name].Appointment.OutputId != appointmentRT.Appointment.OutputId)
                             {
                                 appointmentsChanged.Add(appointmentRT);
                             }
