@@ -172,7 +172,7 @@ namespace Sydefen.ComponentProvider.Components.CalendarEditor
 			try
 			{
 				// The input value is ignored; any incoming value triggers the command.
-				SendCommandToSingleView(new CalendarTriggerTodayViewCmdPacket(GetID()));
+				SendCommandToSingleView(new CalendarTriggerTodayViewCmdPacket(GetID()) { ClientID = sharedProperty.ClientID });
 			}
 			catch (Exception ex)
 			{
