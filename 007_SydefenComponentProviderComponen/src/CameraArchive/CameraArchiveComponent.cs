@@ -757,7 +757,7 @@ namespace Sydefen.ComponentProvider.Components.CameraArchive
 				try
 				{
 					ServicePointManager.ServerCertificateValidationCallback =
-						delegate (object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors) { return true; };
+						delegate (object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors) { return sslPolicyErrors == SslPolicyErrors.None; };
 					httpResponse = httpProxy.Request(httpRequest);
 				}
 				finally
@@ -793,7 +793,7 @@ namespace Sydefen.ComponentProvider.Components.CameraArchive
 			}
 			catch(Exception ex)
 			{
-				SimpleTrace.Error(ex.ToString());
+				SetErrorSP(ex.ToString());
 			}
 		}
 
