@@ -391,9 +391,11 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                     bool newBitAccess = ccNew.BitAccess;
                     // A different count or bit-access mode changes how many shared properties
                     // exist and how they are named, so the channel is handled as a removal plus an
-                    // addition. A change of DataType alone takes the rename path below, and its
-                    // shared properties keep the same names.
-                    if (iOldChannelCount != iNewChannelCount || oldBitAccess != newBitAccess)
+                    // addition. A change of Direction (request property, bit types) and, for a
+                    // bit-access channel, of DataType (bit count) is handled the same way; otherwise
+                    // a DataType change takes the rename path below.
+                    if (iOldChannelCount != iNewChannelCount || oldBitAccess != newBitAccess
+                        || ccOld.Direction != ccNew.Direction || (newBitAccess && oldtype != newtype))
                     {   // Bit-access mode or count of installed bytes is different, which means removing the old CanBus-channel with all shared property and add a new one
                         RemoveCandidates.Add(old_candidate);
                         NewCandidates.Add(new_candidate);
