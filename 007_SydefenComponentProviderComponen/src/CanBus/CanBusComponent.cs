@@ -34,6 +34,7 @@ namespace Sydefen.ComponentProvider.Components.CanBus
         private SharedProperty _spInOutDriverOnOff;
         private SharedProperty _SPInVerboseDebug;
         private bool _Verbose;
+        private readonly object _ReconnectLock = new object();
 
         #region properties
 
@@ -176,21 +177,24 @@ namespace Sydefen.ComponentProvider.Components.CanBus
         {
             SimpleTrace.Info("Component CleanUp started: " + Name);
             int nTickCount = Environment.TickCount;
-            try
+            lock (_ReconnectLock)
             {
-                StopConnectionTimer();
-                _StopRequested = true;
-                if (null != _CanWrapper)
+                try
                 {
-                    _CanWrapper.OnCanMessage -= _CanWrapper_CanMessageReceived;
-                    _CanWrapper.OnDebug -= _CanWrapper_OnDebug;
-                    _CanWrapper.Close();
-                    _CanWrapper = null;
+                    StopConnectionTimer();
+                    _StopRequested = true;
+                    if (null != _CanWrapper)
+                    {
+                        _CanWrapper.OnCanMessage -= _CanWrapper_CanMessageReceived;
+                        _CanWrapper.OnDebug -= _CanWrapper_OnDebug;
+                        _CanWrapper.Close();
+                        _CanWrapper = null;
+                    }
                 }
-            }
-            catch (Exception e)
-            {
-                SimpleTrace.Info("Component CleanUp Exception: " + this.Name + " -> " + e.Message);
+                catch (Exception e)
+                {
+                    SimpleTrace.Info("Component CleanUp Exception: " + this.Name + " -> " + e.Message);
+                }
             }
             SimpleTrace.Info(string.Format("Component CleanUp done: {0} -> {1}ms", this.Name, Environment.TickCount - nTickCount));
             // The disconnected state is reported even when closing throws.
@@ -1745,11 +1749,11 @@ namespace Sydefen.ComponentProvider.Components.CanBus
         {
             // The 5000 ms interval sets how often the channel state is checked and the bus
             // rebuilt.
-            _StopRequestedConnectionTimer = false;
             if (_CyclicCheckAndReconnectTimer != null)
             {
                 StopConnectionTimer();
             }
+            _StopRequestedConnectionTimer = false;
             _CyclicCheckAndReconnectTimer = new System.Timers.Timer();
             _CyclicCheckAndReconnectTimer.Interval = 5000;
             _CyclicCheckAndReconnectTimer.Elapsed -= _CyclicCheckAndReconnectTimer_Elapsed;
@@ -1776,28 +1780,35 @@ namespace Sydefen.ComponentProvider.Components.CanBus
         /// </summary>
         private void _CyclicCheckAndReconnectTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            bool tempConnected = _CanWrapper.ChannelStateOk();
-            if (!tempConnected) //try to reestablish connection
+            lock (_ReconnectLock)
             {
-                // CleanUp disposes this timer and InitCanBus creates a new one, so the next check
-                // runs on the new timer.
-                CleanUp();
-                InitCanBus();
-                if (null != _CanWrapper)
+                if (_StopRequested || _StopRequestedConnectionTimer || !_DriverActivated || null == _CanWrapper)
                 {
-                    tempConnected = _CanWrapper.ChannelStateOk();
+                    return;
                 }
+                bool tempConnected = _CanWrapper.ChannelStateOk();
+                if (!tempConnected) //try to reestablish connection
+                {
+                    // CleanUp disposes this timer and InitCanBus creates a new one, so the next check
+                    // runs on the new timer.
+                    CleanUp();
+                    InitCanBus();
+                    if (null != _CanWrapper)
+                    {
+                        tempConnected = _CanWrapper.ChannelStateOk();
+                    }
+                }
+                // The driver state is sent only when the connection state changes.
+                if (!_Connected & tempConnected)
+                {
+                    _spOutDriverState.SendValue(true); //connected
+                }
+                else if (_Connected && !tempConnected)
+                {
+                    _spOutDriverState.SendValue(false); //disconnected 
+                }
+                _Connected = tempConnected;
             }
-            // The driver state is sent only when the connection state changes.
-            if (!_Connected & tempConnected)
-            {
-                _spOutDriverState.SendValue(true); //connected
-            }
-            else if (_Connected && !tempConnected)
-            {
-                _spOutDriverState.SendValue(false); //disconnected 
-            }
-            _Connected = tempConnected;
         }
 
         #endregion
