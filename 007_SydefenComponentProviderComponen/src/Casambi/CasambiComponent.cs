@@ -390,7 +390,7 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                         SharedProperties.AddSharedProperty(this.GetID, HelperFunctions.GetSpNameFromChannelName(ch.HierarchicalName, "SpNameSuffixCommandOnOff"), null, new[] { typeof(bool) }, SPHandler_OnOff, null, false, false);
                         SharedProperties.AddSharedProperty(this.GetID, HelperFunctions.GetSpNameFromChannelName(ch.HierarchicalName, "SpNameSuffixCommandValue"), new[] { typeof(byte) }, SPHandler_DimValue, null, false, false);
                         SharedProperties.AddSharedProperty(this.GetID, HelperFunctions.GetSpNameFromChannelName(ch.HierarchicalName, "SpNameSuffixCommandVerticalValue"), new[] { typeof(byte) }, SPHandler_VerticalValue, null, false, false);
-                        SharedProperties.AddSharedProperty(this.GetID, HelperFunctions.GetSpNameFromChannelName(ch.HierarchicalName, "SpNameSuffixCommandCTValue"), new[] { typeof(byte) }, SPHandler_CtValue, null, false, false);
+                        SharedProperties.AddSharedProperty(this.GetID, HelperFunctions.GetSpNameFromChannelName(ch.HierarchicalName, "SpNameSuffixCommandCTValue"), new[] { typeof(ushort) }, SPHandler_CtValue, null, false, false);
                         SharedProperties.AddSharedProperty(this.GetID, HelperFunctions.GetSpNameFromChannelName(ch.HierarchicalName, "SpNameSuffixColorCommandHue"), new[] { typeof(ushort) }, SPHandler_ColorValue, null, false, false);
                         SharedProperties.AddSharedProperty(this.GetID, HelperFunctions.GetSpNameFromChannelName(ch.HierarchicalName, "SpNameSuffixColorCommandSaturation"), new[] { typeof(ushort) }, SPHandler_ColorValue, null, false, false);
                         SharedProperties.AddSharedProperty(this.GetID, HelperFunctions.GetSpNameFromChannelName(ch.HierarchicalName, "SpNameSuffixColorCommandX"), new[] { typeof(float) }, SPHandler_ColorValue, null, false, false);
@@ -2048,10 +2048,10 @@ namespace Sydefen.ComponentProvider.Components.Casambi
                             {
                                 _FunctionHierarchie[ch.CasambiNetworkId].Add(cid, new Dictionary<string, CasambiChannel>());
                             }
-                            // Controls are keyed by CasambiId; UpdateUnitDatapoints looks them up
+                            // Controls are keyed by CasambiType; UpdateUnitDatapoints looks them up
                             // by the control type string, so the two have to match (for example
                             // "Dimmer" or "CCT").
-                            _FunctionHierarchie[ch.CasambiNetworkId][cid].Add(ch.CasambiId, ch);
+                            _FunctionHierarchie[ch.CasambiNetworkId][cid].Add(ch.CasambiType, ch);
                         }
                     }
                 }
