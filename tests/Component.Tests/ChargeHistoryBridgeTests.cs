@@ -87,6 +87,44 @@ namespace Component.Tests
             }
         }
 
+        [Test]
+        public void AfterTheIdTagIsSwitchedTheOldTagsRunningSessionIsNotInTheTotals()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            ChargeHistoryBridgeComponent bridge = new ChargeHistoryBridgeComponent();
+            bridge.ID = new PPCID(1, 2, 15);
+            bridge.AutoIncrementID = 15;
+            bridge.CommunicationFacade = facade;
+            bridge.RTValueStore = new MemoryRTValueStore();
+            bridge.ConnectToRTConfigDataStore(_Store.Manager);
+            bridge.InitStaticProperties();
+            bridge.SetValue("IdTag", "A1");
+            bridge.SetValue("DriverOnOff", true);
+            bridge.AfterLoad();
+            bridge.TurnOn();
+            try
+            {
+                bridge.SendValuesAfterAllComponentsAreTurnedOn();
+                // A session of tag A1 is running with 250 so far.
+                ReceiveOnConnection(bridge, new ChargeHistoryBridgeData(ChargeHistoryBridgeDataSender.DLMv2, "A1", false) { DataKey = ChargeHistoryBridgeDataKeys.CurrentTransactionEnergy, DataValue = "A1;8;250" });
+
+                // The tag is switched to B2, whose history holds one session of 400.
+                bridge.SharedProperties.GetSharedPropertyByInternalName("SpIdTag").ReceiveValue("B2", DateTime.Now);
+                SortedList<DateTime, ChargeHistoryBridgeData.HistoryRecord> history = new SortedList<DateTime, ChargeHistoryBridgeData.HistoryRecord>();
+                ChargeHistoryBridgeData.HistoryRecord session = Session(3, DateTime.Now, 400);
+                history.Add(session.StartedTimestamp.Value, session);
+                ReceiveOnConnection(bridge, new ChargeHistoryBridgeData(ChargeHistoryBridgeDataSender.OCPP, "B2", false) { DataKey = ChargeHistoryBridgeDataKeys.EnergyHistory, DataValue = history });
+
+                List<object> totals = facade.SentOn("EnergyTotal");
+                Assert.That(totals[totals.Count - 1], Is.EqualTo(400.0));
+            }
+            finally
+            {
+                bridge.TurnOff();
+                bridge.Dispose();
+            }
+        }
+
         private static void ReceiveOnConnection(ChargeHistoryBridgeComponent bridge, ChargeHistoryBridgeData data)
         {
             bridge.SharedProperties.GetSharedPropertyByInternalName("Connection").ReceiveValue(data, DateTime.Now);

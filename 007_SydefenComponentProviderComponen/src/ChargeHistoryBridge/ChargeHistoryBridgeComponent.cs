@@ -868,6 +868,7 @@ namespace Sydefen.ComponentProvider.Components.ChargeHistoryBridge
             if (SydefenValueChecker.IsString(value))
             {
                 ResetSps();
+                this.runningSessionEnergy.Clear();
                 this.SendUnSubscription(IdTagOrStationName, IsStationName);
                 _Property_IdTagOrStationName = (string)SydefenValueConverter.ConvertToStringDotNetType(value);
                 IdTagOrStationName = _Property_IdTagOrStationName;
