@@ -48,8 +48,12 @@ namespace Sydefen.ComponentProvider.Components.Chirp
       base.Dispose();
     }
 
+    private Task _turnOffCleanUp;
+
     public override void TurnOn()
     {
+      var pending = _turnOffCleanUp;
+      if (pending != null) { Task.WaitAny(pending); }
       base.TurnOn();
       DriverActivated = _Property_DriverOnOff;
     }
@@ -57,7 +61,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
     public override void TurnOff()
     {
       // Same as Dispose: base.TurnOff does not wait for CleanUp to finish.
-      Task.Factory.StartNew(() =>
+      _turnOffCleanUp = Task.Factory.StartNew(() =>
       {
         CleanUp();
       });
