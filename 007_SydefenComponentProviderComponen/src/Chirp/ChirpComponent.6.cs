@@ -333,7 +333,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
             // A downlink is queued at once for trigger profiles, or when auto-trigger is on and
             // every needed field of this device and profile has a value. A null neededFields is
             // passed through when the profile has no field list.
-            if (selectedDeviceProfile.UseAsTrigger || (profileelectedWithType.AutoTrigger && device.AllFieldValuesSet(selectedDeviceProfile.ProfileId, neededFields)))
+            if (_chirp != null && (selectedDeviceProfile.UseAsTrigger || (profileelectedWithType.AutoTrigger && device.AllFieldValuesSet(selectedDeviceProfile.ProfileId, neededFields))))
             {
                 QueueMessage(device, profileelectedWithType, profileelectedWithType.LoraPort);
             }
