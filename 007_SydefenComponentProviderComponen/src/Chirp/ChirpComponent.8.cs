@@ -23,8 +23,8 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 		private void _chirp_OnGatewayInfo(ChirpGatewayDataEventArgs Args)
 		{
 			// Totals start at zero on every call and only collect matched gateways. So a period
-			// with no matching gateway, or one held back by its period guard, is published as zero
-			// rather than left unchanged.
+			// with no matching gateway is published as zero, while one held back by its period
+			// guard is not published and keeps its previous total.
 			long statsLastMinuteRxPacketsReceived = 0;
 			long statsLastHourRxPacketsReceived = 0;
 			long statsLastDayRxPacketsReceived = 0;
@@ -272,7 +272,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 
 							// The last-hour counters are only used on the first call after the
 							// clock hour differs from the stored one. On every other call the
-							// per-gateway values are left alone and the total is sent as zero. The
+							// per-gateway values and the total are left alone. The
 							// stored hour is only replaced after all gateways are processed, so
 							// every gateway in this call sees the same comparison.
 							if (lastHour != DateTime.Now.Hour && Args.statsLastHour.ContainsKey(result.Id))
@@ -432,52 +432,67 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastMinute");
 			sp1?.SendValue(statsLastMinuteTxPacketsEmitted);
 
-			// On calls where the hour has not changed, this total is zero because the guard above
-			// added nothing. The same holds for the day, week, month and year totals below.
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastHour");
-			sp1?.SendValue(statsLastHourRxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastHour");
-			sp1?.SendValue(statsLastHourRxPacketsReceivedOk);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastHour");
-			sp1?.SendValue(statsLastHourTxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastHour");
-			sp1?.SendValue(statsLastHourTxPacketsEmitted);
+			// On calls where the hour has not changed, these totals are not sent and keep their
+			// previous values. The same holds for the day, week, month and year totals below.
+			if (lastHour != DateTime.Now.Hour)
+			{
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastHour");
+				sp1?.SendValue(statsLastHourRxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastHour");
+				sp1?.SendValue(statsLastHourRxPacketsReceivedOk);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastHour");
+				sp1?.SendValue(statsLastHourTxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastHour");
+				sp1?.SendValue(statsLastHourTxPacketsEmitted);
+			}
 
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastDay");
-			sp1?.SendValue(statsLastDayRxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastDay");
-			sp1?.SendValue(statsLastDayRxPacketsReceivedOk);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastDay");
-			sp1?.SendValue(statsLastDayTxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastDay");
-			sp1?.SendValue(statsLastDayTxPacketsEmitted);
+			if (lastDayOfWeek != DateTime.Now.DayOfWeek)
+			{
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastDay");
+				sp1?.SendValue(statsLastDayRxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastDay");
+				sp1?.SendValue(statsLastDayRxPacketsReceivedOk);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastDay");
+				sp1?.SendValue(statsLastDayTxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastDay");
+				sp1?.SendValue(statsLastDayTxPacketsEmitted);
+			}
 
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastWeek");
-			sp1?.SendValue(statsLastWeekRxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastWeek");
-			sp1?.SendValue(statsLastWeekRxPacketsReceivedOk);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastWeek");
-			sp1?.SendValue(statsLastWeekTxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastWeek");
-			sp1?.SendValue(statsLastWeekTxPacketsEmitted);
+			if (lastDayOfWeek != DateTime.Now.DayOfWeek && DateTime.Now.DayOfWeek == DayOfWeek.Monday)
+			{
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastWeek");
+				sp1?.SendValue(statsLastWeekRxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastWeek");
+				sp1?.SendValue(statsLastWeekRxPacketsReceivedOk);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastWeek");
+				sp1?.SendValue(statsLastWeekTxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastWeek");
+				sp1?.SendValue(statsLastWeekTxPacketsEmitted);
+			}
 
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastMonth");
-			sp1?.SendValue(statsLastMonthRxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastMonth");
-			sp1?.SendValue(statsLastMonthRxPacketsReceivedOk);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastMonth");
-			sp1?.SendValue(statsLastMonthTxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastMonth");
-			sp1?.SendValue(statsLastMonthTxPacketsEmitted);
+			if (lastMonth != DateTime.Now.Month)
+			{
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastMonth");
+				sp1?.SendValue(statsLastMonthRxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastMonth");
+				sp1?.SendValue(statsLastMonthRxPacketsReceivedOk);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastMonth");
+				sp1?.SendValue(statsLastMonthTxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastMonth");
+				sp1?.SendValue(statsLastMonthTxPacketsEmitted);
+			}
 
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastYear");
-			sp1?.SendValue(statsLastYearRxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastYear");
-			sp1?.SendValue(statsLastYearRxPacketsReceivedOk);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastYear");
-			sp1?.SendValue(statsLastYearTxPacketsReceived);
-			sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastYear");
-			sp1?.SendValue(statsLastYearTxPacketsEmitted);
+			if (lastYear != DateTime.Now.Year)
+			{
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedLastYear");
+				sp1?.SendValue(statsLastYearRxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsRxPacketsReceivedOkLastYear");
+				sp1?.SendValue(statsLastYearRxPacketsReceivedOk);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsReceivedLastYear");
+				sp1?.SendValue(statsLastYearTxPacketsReceived);
+				sp1 = SharedProperties.GetSharedPropertyByInternalName("SpNameFolderGateways#SpNameSuffixGatewayStatsTxPacketsEmittedLastYear");
+				sp1?.SendValue(statsLastYearTxPacketsEmitted);
+			}
 
 			// These markers must be set after all the comparisons above. Setting them earlier
 			// would make every period look unchanged and suppress the "last" counters for good.
