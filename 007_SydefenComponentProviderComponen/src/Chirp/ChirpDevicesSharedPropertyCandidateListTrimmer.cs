@@ -282,13 +282,12 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 									// other fields and devices are still created.
 									try
 									{
-										// Here field data points get the trigger handler; in the
-										// profile-change path of the comparison they get the field
-										// value handler.
+										// Here field data points get the field value handler, as
+										// in the profile-change path of the comparison.
 										spbag.AddSharedProperty(delcompid
 																			, HelperFunctions.GetSpNameFromDeviceField(chirpdevice, profile, spname)
 																			, deviceProfile.GetTypeSending()
-																			, deviceProfile.GetTypeReceiving(), triggerFieldsHandler);
+																			, deviceProfile.GetTypeReceiving(), fieldValueReciveHandler);
 									}
 									catch
 									{
