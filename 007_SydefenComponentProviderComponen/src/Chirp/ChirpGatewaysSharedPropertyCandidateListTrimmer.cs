@@ -37,6 +37,14 @@ public class ChirpGatewaysSharedPropertyCandidateListTrimmer
             // InvalidCastException and the remaining gateways are not processed.
             ChirpGateway chirp = (ChirpGateway)candidate;
 
+            // If a renamed gateway took over this name, the points under this name now belong to
+            // it, so only the list entry is removed.
+            if (FindOtherCandidateByName(oldList, candidate.GetName(), candidate) != null)
+            {
+                oldList.RemoveCandidate(candidate);
+                continue;
+            }
+
             // The suffixes here must stay the same set as the ones used to create points and the
             // ones used to rename them. A suffix left out of this list leaves its point behind
             // when the gateway is deleted.
@@ -680,6 +688,21 @@ public class ChirpGatewaysSharedPropertyCandidateListTrimmer
 
 
     /// <summary>
+    /// Returns the first candidate in the list, other than exclude, that has the given name.
+    /// </summary>
+    private static ISharedPropertyCandidate FindOtherCandidateByName(ISharedPropertyCandidateList list, string name, ISharedPropertyCandidate exclude)
+    {
+        IEnumerator enu = list.GetSharedPropertyCandidateListEnumerator();
+        while (enu.MoveNext())
+        {
+            ISharedPropertyCandidate c = (ISharedPropertyCandidate)enu.Current;
+            if (c != exclude && c.GetName() == name)
+                return c;
+        }
+        return null;
+    }
+
+    /// <summary>
     /// Deletes one point of a gateway: first from the network, then from the bag. A point that is
     /// not found is logged and skipped. Exceptions are logged and not rethrown, so one failing
     /// point does not stop the removal of the other points or gateways.
@@ -898,6 +921,13 @@ public class ChirpGatewaysSharedPropertyCandidateListTrimmer
                                 // two gateways swap names, a direct rename would collide. Such
                                 // renames are collected and carried out together after the loop.
                                 // All other renames happen at once.
+                                // A target point of a gateway that is being removed is deleted
+                                // first, so the rename does not swap with it.
+                                ISharedPropertyCandidate owner = FindOtherCandidateByName(oldList, newName, oldCandidate);
+                                if (owner != null && newList.GetCandidate(owner) == null && spbag.ExistSharedProperty(newspn[i]))
+                                {
+                                    RemoveSp(owner, spbag, cfac, newspn[i]);
+                                }
                                 if (spbag.ExistSharedProperty(newspn[i]))
                                 {
                                     SwapCandidate swapspc = SwapCandidate.Create(sp.SPID, sp.Name, newspn[i]);
