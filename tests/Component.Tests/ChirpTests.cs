@@ -9,8 +9,12 @@ using System.Threading.Tasks;
 using MQTTnet;
 using MQTTnet.Server;
 using NUnit.Framework;
+using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.Chirp;
 using Sydefen.Definitions.Chirp;
+using Sydefen.Definitions.Common;
+using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.DataPoint;
 using ComponentUtils.Tests;
 
@@ -127,6 +131,37 @@ namespace Component.Tests
                     broker.StopAsync().Wait();
                 }
             }
+        }
+
+        private static DeviceProfileList Profile(string fieldName, int elements)
+        {
+            DeviceProfileList profiles = new DeviceProfileList();
+            profiles.Add("1", new DeviceProfile { ID = 1, ProfileId = "env", Name = "Env", IsContainer = true });
+            profiles.Add("2", new DeviceProfile { ID = 2, ParentId = 1, ProfileId = "env", Name = fieldName, IsArray = true, NumberOfElements = elements });
+            return profiles;
+        }
+
+        [Test]
+        public void AnArrayFieldRenamedAndShortenedKeepsOnlyItsNewDataPoints()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag();
+            RecordingFacade net = new RecordingFacade();
+            bag.CommunicationFacade = net;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            ChirpDeviceList devices = new ChirpDeviceList();
+            ChirpDevice device = new ChirpDevice { ID = 1, Name = "Soil" };
+            device.ProfileIds.Add("env");
+            devices.Add("1", device);
+            DeviceProfileList current = new DeviceProfileList();
+
+            DeviceProfilesSharedPropertyCandidateListTrimmer.Trim(() => new PPCID(1, 2, 3), bag, h, h, Profile("Temp", 3), current, devices, net);
+            Assert.That(bag.ExistSharedProperty("Soil_env_Temp[2]"), Is.True);
+
+            DeviceProfilesSharedPropertyCandidateListTrimmer.Trim(() => new PPCID(1, 2, 3), bag, h, h, Profile("Heat", 2), current, devices, net);
+            Assert.That(bag.ExistSharedProperty("Soil_env_Heat[0]"), Is.True);
+            Assert.That(bag.ExistSharedProperty("Soil_env_Heat[1]"), Is.True);
+            Assert.That(bag.ExistSharedProperty("Soil_env_Temp[2]"), Is.False);
+            Assert.That(bag.ExistSharedProperty("Soil_env_Heat[2]"), Is.False);
         }
     }
 }

@@ -35,6 +35,10 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 
             Dictionary<string, DeviceProfile> newProfilesByProfileId = CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)newList);
             Dictionary<string, DeviceProfile> oldProfilesByProfileId = CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)oldList);
+            // Snapshots of the old profiles, so names built from them stay old while candidates
+            // take new data during the comparison, and removals still find the old names.
+            oldProfilesById = oldProfilesById.ToDictionary(kv => kv.Key, kv => (DeviceProfile)kv.Value.Clone());
+            oldProfilesByProfileId = oldProfilesByProfileId.ToDictionary(kv => kv.Key, kv => (DeviceProfile)kv.Value.Clone());
 
             //modified candidates for creating new SPs
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
@@ -283,7 +287,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
                                     {
                                         List<string> oldProfileFields = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(oldProfile, oldProfilesById, null);
 
-                                        List<string> newProfileFields = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(newProfile, newProfilesById, null);
+                                        List<string> newProfileFields = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(newOldProfile, tmpOldProfilesById, null);
 
                                         DeviceProfile oldProfile2 = oldProfilesByProfileId.ContainsKey(oldProfile.ProfileId) ? oldProfilesByProfileId[oldProfile.ProfileId] : null;
 
@@ -311,7 +315,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
                             // Equal pairs are left alone; if the target name is already in the bag
                             // the rename is deferred to the swap, otherwise the property is
                             // renamed in place keeping its SPID.
-                            for (int i = 0; i < exist.Count; i++)
+                            for (int i = 0; i < exist.Count && i < newlist.Count; i++)
                             {
                                 if (exist[i] != newlist[i])
                                 {
