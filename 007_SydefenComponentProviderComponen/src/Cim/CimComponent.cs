@@ -1979,7 +1979,7 @@ namespace Sydefen.ComponentProvider.Components.Cim
 
                 XElement responseHeader = new XElement("Reply",
                         new XElement("Result", subscriptionOk ? "OK" : "PARTIAL"),
-                        new XElement("Error", new XElement("code"), (subscriptionOk ? "0.0" : _ErrorCodes[CimErrorCodes.UnableToProcessTheRequestHighSystemActivityLevel].Code))
+                        new XElement("Error", new XElement("code", (subscriptionOk ? "0.0" : _ErrorCodes[CimErrorCodes.UnableToProcessTheRequestHighSystemActivityLevel].Code)))
                         );
 
                 XElement payload = CreateXml_PayloadMeterReadingsForSites(requestedSites, out result);
@@ -1999,7 +1999,7 @@ namespace Sydefen.ComponentProvider.Components.Cim
         {
             atLeastOneSiteFound = false;
             List<XElement> meterReadingList = new List<XElement>();
-            string time = DateTime.Now.ToLongDateString() + "T" + DateTime.Now.ToLongTimeString();
+            string time = DateTime.Now.ToString("s");
 
             foreach (string requestedSite in requestedSites)
             {
@@ -2064,8 +2064,8 @@ namespace Sydefen.ComponentProvider.Components.Cim
 
                 XElement responseHeader = new XElement("Reply",
                         new XElement("Result", failedDevices.Count == 0 ? "OK" : "PARTIAL"),
-                        new XElement("Error", new XElement("code"),
-                        failedDevices.Count == 0 ? "0.0" : _ErrorCodes[CimErrorCodes.PartialResult_AadditionalResultsConveyedInSeparateMessages].Code)
+                        new XElement("Error", new XElement("code",
+                        failedDevices.Count == 0 ? "0.0" : _ErrorCodes[CimErrorCodes.PartialResult_AadditionalResultsConveyedInSeparateMessages].Code))
                     );
 
                 XElement responseMessage;
@@ -2090,7 +2090,7 @@ namespace Sydefen.ComponentProvider.Components.Cim
         private XElement CreateXml_PayloadEndDeviceControlError(Dictionary<string, CimChannel> failedDevices)
         {
             List<XElement> endDeviceEventList = new List<XElement>();
-            string time = DateTime.Now.ToLongDateString() + "T" + DateTime.Now.ToLongTimeString();
+            string time = DateTime.Now.ToString("s");
 
             foreach (var devCimId in failedDevices.Keys)
             {
@@ -2115,7 +2115,7 @@ namespace Sydefen.ComponentProvider.Components.Cim
         {
             atLeastOneSiteFound = false;
             List<XElement> meterReadingList = new List<XElement>();
-            string time = DateTime.Now.ToLongDateString() + "T" + DateTime.Now.ToLongTimeString();
+            string time = DateTime.Now.ToString("s");
 
             //site
             foreach (var site in _sites)
@@ -2188,7 +2188,7 @@ namespace Sydefen.ComponentProvider.Components.Cim
 
                 XElement responseHeader = new XElement("Reply",
                         new XElement("Result", "OK"),
-                        new XElement("Error", new XElement("code"), "0.0")
+                        new XElement("Error", new XElement("code", "0.0"))
                         );
 
                 List<XElement> deviceMixUpList = new List<XElement>();
@@ -2303,15 +2303,12 @@ namespace Sydefen.ComponentProvider.Components.Cim
         {
             XElement faultMessage = new XElement("FaultMessage",
                 new XElement("Reply",
-                        new XElement("Result"),
-                        "FAILED"
+                        new XElement("Result", "FAILED")
                     ),
                 new XElement("Error",
-                        new XElement("code"),
-                        code
+                        new XElement("code", code)
                     ),
-                new XElement("details"),
-                details
+                new XElement("details", details)
                 );
 
             return faultMessage.ToString();
