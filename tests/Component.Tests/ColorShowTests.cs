@@ -66,5 +66,31 @@ namespace Component.Tests
                 ComponentRun.Stop(show);
             }
         }
+
+        [Test]
+        public void DimmingAShownBankColourLeavesTheStoredBankAsItWas()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            ColorShowComponent show = ComponentRun.Start(new ColorShowComponent(), facade);
+            try
+            {
+                show.SendValuesAfterAllComponentsAreTurnedOn();
+                WaitFor(() => facade.SentOn("ColorShowEditor").Count > 0);
+
+                ComponentRun.Receive(show, "ColorPacket", "#FF8000");
+                ComponentRun.Receive(show, "StoreColorAtIndex", 1);
+                ComponentRun.Receive(show, "ShowColorAtIndex", 1);
+                ComponentRun.Receive(show, "DecreaseBrightness", true);
+                Assert.That(facade.SentOn("ColorPacket").Last(), Is.Not.EqualTo("FF8000FF"));
+
+                // Bank 1 is shown again as it was stored, at full brightness.
+                ComponentRun.Receive(show, "ShowColorAtIndex", 1);
+                Assert.That(facade.SentOn("ColorPacket").Last(), Is.EqualTo("FF8000FF"));
+            }
+            finally
+            {
+                ComponentRun.Stop(show);
+            }
+        }
     }
 }

@@ -1679,10 +1679,10 @@ namespace Sydefen.ComponentProvider.Components.ColorShow
                         this._SPOutCurrentColorBank.SendValue(new DataPoint8BitUnsignedValue((byte)(index + 1)));
                     }
 
-                    // The stored reference is the caller's entry. Later brightness handlers mutate
-                    // _CurrentColor.Luminosity in place, so that change also reaches whatever
-                    // entry was passed in, including a bank entry from ShowColorAtIndex.
-                    this._CurrentColor = color;
+                    // A copy of the caller's entry is stored. Later brightness handlers mutate
+                    // _CurrentColor.Luminosity in place, and the copy keeps that change from
+                    // reaching the entry passed in, including a bank entry from ShowColorAtIndex.
+                    this._CurrentColor = (ColorEntry)color.Clone();
 
                     if (updateColorPacketSp) // (in/out)
                     {
@@ -1810,7 +1810,7 @@ namespace Sydefen.ComponentProvider.Components.ColorShow
                                     // internal 120..240 goes back to 0..255, and anything at or
                                     // below 120 is sent as 0. Example: 180 gives 127.5, cast to
                                     // 127.
-                                    lum = (byte)(2.125 * color.Luminosity - 255);
+                                    lum = (byte)Math.Min(255.0, 2.125 * color.Luminosity - 255);
                                 }
                             }
 
