@@ -118,8 +118,8 @@ namespace Sydefen.ComponentProvider.Components.ComponentTemplate
                         StringList spNamesToUpdateOld = new StringList();
                         StringList spNamesToUpdateNew = new StringList();
 
-                        spNamesToUpdateOld.Add(oldName);
-                        spNamesToUpdateNew.Add(newName);
+                        spNamesToUpdateOld.Add(HelperFunctions.GetSpNameFromChannelName(oldName, "SpNameSuffixValue"));
+                        spNamesToUpdateNew.Add(HelperFunctions.GetSpNameFromChannelName(newName, "SpNameSuffixValue"));
 
                         for (int i = 0; i < spNamesToUpdateOld.Count; i++)
                         {
