@@ -416,7 +416,7 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValue
                         foreach (var row in table.AsEnumerable())
                         {
                             // Week points are stamped on the Monday of the row's week, matching
-                            // SQLite's %W, which also starts weeks on Monday.
+                            // the SQL grouping key, which is also the week's Monday.
                             returnPoints.Add(new ConsumptionValueDataPoint(((DateTime)row["TimeStamp"]).StartOfWeek(DayOfWeek.Monday), (double)row["AmountPoint"], (double)row["CostPoint"]));
                         }
                 
@@ -507,14 +507,15 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValue
         }
 
         /// <summary>
-        /// The strftime pattern sets the grouping key: %Y-%j per day of year, %Y-%W per
-        /// Monday-based week, %Y-%m per month, %Y per year. Any other chart type gives an empty
+        /// The strftime pattern sets the grouping key: %Y-%j per day of year, the date of the
+        /// week's Monday per week, %Y-%m per month, %Y per year. Any other chart type gives an empty
         /// pattern and thus a single group.
         /// </summary>
         private string GetStrfTimeExpression(ConsumptionValueChartType chartType)
         {
             string returnValue = string.Empty;
             string timeString = string.Empty;
+            string modifiers = string.Empty;
             switch (chartType)
             {
                 case ConsumptionValueChartType.Day:
@@ -522,11 +523,13 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValue
                     break;
 
                 case ConsumptionValueChartType.WeekAmount:
-                    timeString = @"%Y-%W";
+                    timeString = @"%Y-%m-%d";
+                    modifiers = ", '-6 days', 'weekday 1'";
                     break;
 
                 case ConsumptionValueChartType.WeekCost:
-                    timeString = @"%Y-%W";
+                    timeString = @"%Y-%m-%d";
+                    modifiers = ", '-6 days', 'weekday 1'";
                     break;
 
                 case ConsumptionValueChartType.MonthAmount:
@@ -546,7 +549,7 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValue
                     break;
             }
 
-            returnValue = $"strftime ('{timeString}', TimeStamp)";
+            returnValue = $"strftime ('{timeString}', TimeStamp{modifiers})";
 
             return returnValue;
         }
