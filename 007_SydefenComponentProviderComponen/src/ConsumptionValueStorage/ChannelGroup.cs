@@ -350,14 +350,14 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValueStorage
             // Group renames are collected only when the caller passes an empty dictionary.
             if (renamedSharedProperties.Count() == 0)
             {
-                // Index i pairs parent[i] with new path segment i and prefix of length i. Since
-                // parent runs from the inner group outward, this pairing assumes that order
-                // matches the segment order.
+                // Index i pairs the i-th group counted from the top level with new path segment i
+                // and prefix of length i. Since parent runs from the inner group outward, it is
+                // read from its end.
                 for (int i = 0; i < parent.Count(); i++)
                 {
                     string path = i > 0 ? newChannelPath.Take(i).Aggregate((current, next) => current + "#" + next) : "";
                     string displayName = newChannelPath[i];
-                    parent[i].CollectRenamedSharedProperties(path, displayName, renamedSharedProperties);
+                    parent[parent.Count() - 1 - i].CollectRenamedSharedProperties(path, displayName, renamedSharedProperties);
                 }
             }
 
