@@ -339,12 +339,10 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValueStorage
             // StoreChannelsData calculates them again after it writes.
             _RootGroup.TrendCalculation();
             StoreData(DateTime.Now);
-            if (Property_AutomaticSaving)
-            {
-                // The timer is started only here, after all components are on, so the first ticks
-                // see other components' values.
-                stopWatchTimer.Start(200, 15);
-            }
+            // The timer is started only here, after all components are on, so the first ticks
+            // see other components' values. It runs even with automatic saving off, so switching
+            // it on later only needs the handler.
+            stopWatchTimer.Start(200, 15);
         }
 
         public override void SimulationOff()
