@@ -40,6 +40,7 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValueStorage
         private Dictionary<DateTime, double> ThisMonthValueDict = new Dictionary<DateTime, double>();
         private Dictionary<DateTime, double> ThisYearValueDict = new Dictionary<DateTime, double>();
         private Boolean _WaitOneInterval = false;
+        private Boolean _InsertFailed = false;
 
         public LogicalChannel(GetComponentIDDelegate delcompid, string path, string displayName, ISharedPropertyBag sharedProperties,
             ConsumptionValueStorageChannel channel):base(delcompid,path, displayName, sharedProperties)
@@ -211,6 +212,10 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValueStorage
             }
 
             InsertRecord(dataAccessLayer, (double)ActAmountValue, TimeStamp);
+            if (_InsertFailed)
+            {
+                return;
+            }
             // This must come after InsertRecord. InsertRecord sets _LastStoredValue to the amount,
             // and this line puts back the raw reading that the next difference needs.
             _LastStoredValue = _ValueToStore;
@@ -716,12 +721,18 @@ namespace Sydefen.ComponentProvider.Components.ConsumptionValueStorage
 
                 };
 
-                dataAccessLayer.InsertConsumptionValueData(Record);
+                if (!dataAccessLayer.InsertConsumptionValueData(Record))
+                {
+                    _InsertFailed = true;
+                    return;
+                }
                 _LastStoredValue = ValueToStore;
+                _InsertFailed = false;
             }
             catch (Exception exc)
             {
                 SimpleTrace.Error(exc.ToString());
+                _InsertFailed = true;
             }
         }
 

@@ -123,7 +123,10 @@ namespace Sydefen.Utils.Database.ConsumptionValueStorage
             return _DatabaseAccess.TableExists("MaxLastStoredValueTable");
         }
 
-        public void InsertConsumptionValueData(DataRecord record)
+        /// <summary>
+        /// Returns false when the row was not written.
+        /// </summary>
+        public bool InsertConsumptionValueData(DataRecord record)
         {
             try
             {
@@ -132,11 +135,12 @@ namespace Sydefen.Utils.Database.ConsumptionValueStorage
                 // column called ChannelName holds the channel ID.
                 string[] FieldNames = new string[] { "DisplayName", "ChannelName", "TimeStamp", "Value", "ValueType", "User", "Amountfactor", "Costfactor", "AmountBudgetValue", "AmountBudgetFactor", "CostsBudgetValue", "CostsBudgetFactor" };
                 object[] FieldValues = new object[] { record.ChannelName, record.ChannelID, record.Timestamp, record.Value, (int)record.ValueType, record.UserName, record.AmountFactor, record.CostFactor, record.AmountBudgetValue, record.AmountBudgetFactor, record.CostsBudgetValue, record.CostsBudgetFactor };
-                _DatabaseAccess.InsertRow("ConsumptionValueStorageChannelDataTable", FieldNames, FieldValues);
+                return _DatabaseAccess.InsertRow("ConsumptionValueStorageChannelDataTable", FieldNames, FieldValues);
             }
             catch (Exception ex)
             {
                 Sydefen.Definitions.SimpleTrace.Error($"ConsumptionValueStorageDatabaseAccessLayer: Failed to insert data, {ex.Message}");
+                return false;
             }
         }
 
