@@ -94,8 +94,9 @@ namespace Sydefen.ComponentProvider.Components.Controller
     {
         try
         {
-            // A null status value converts to 0 and still sets the received flag.
-            _ActualStateInput = Convert.ToDouble(value);
+            // A null status value is kept as null; the view shows a received status without a
+            // value as unknown.
+            _ActualStateInput = value == null ? (double?)null : Convert.ToDouble(value);
             _ActualStateInputReceived = true;
             SendDataToViewModel();
         }
@@ -138,15 +139,17 @@ namespace Sydefen.ComponentProvider.Components.Controller
             {
                 _ActualStateInputReceived = false;
 
-                // A packet without a value keeps the stored set value, but the null is still sent
-                // out on the datapoint.
+                // A packet without a value keeps the stored set value and sends nothing out on the
+                // datapoint.
                 if ((value as ControllerTCDP).Value.HasValue)
+                {
                     _ActualValue = (value as ControllerTCDP).Value;
 
-                // The sending client's ID is attached, so the resulting change can be attributed
-                // to that client.
-                _SPWertFloat.ClientID = value.ClientID;
-                _SPWertFloat.SendValue((value as ControllerTCDP).Value);
+                    // The sending client's ID is attached, so the resulting change can be attributed
+                    // to that client.
+                    _SPWertFloat.ClientID = value.ClientID;
+                    _SPWertFloat.SendValue((value as ControllerTCDP).Value);
+                }
 
                 // The packet is echoed to the view so the other clients see the new set value.
                 SendDataToView(value);
