@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using NUnit.Framework;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.Counter;
@@ -95,6 +96,32 @@ namespace Component.Tests
                 Receive(counter, "Input", true);
 
                 Assert.That(facade.SentOn("Count"), Is.EqualTo(new object[] { 1, 0, 1 }));
+            }
+            finally
+            {
+                counter.TurnOff();
+                counter.Dispose();
+            }
+        }
+
+        [Test]
+        public void BorderReachedTurnsTrueOnATimerTickOnceTheTotalOnHoursReachTheBorder()
+        {
+            MemoryRTValueStore store = new MemoryRTValueStore();
+            store.SetValue(9, "TimeOn", "1.02:00:00");
+            RecordingFacade facade = new RecordingFacade();
+            CounterComponent counter = ComponentRun.Start(new CounterComponent(), facade, store: store,
+                configure: c => ComponentRun.Set(c, "TriggerTimeInMs", 1000));
+            try
+            {
+                counter.SendValuesAfterAllComponentsAreTurnedOn();
+                ManualResetEvent reached = new ManualResetEvent(false);
+                facade.ValueSent += (name, value) => { if (name == "BorderReached" && true.Equals(value)) reached.Set(); };
+
+                ComponentRun.Set(counter, "BorderForTrigger", 25);
+                Receive(counter, "Input", true);
+
+                Assert.That(reached.WaitOne(5000), Is.True);
             }
             finally
             {

@@ -27,8 +27,7 @@ namespace Sydefen.ComponentProvider.Components.Counter
         }
 
         /// <summary>
-        /// Hour threshold for BorderReached; 0 or less disables it. The check reads
-        /// _BorderForTrigger, which is loaded from the runtime value, not this property.
+        /// Hour threshold for BorderReached; 0 or less disables it. The check reads this property.
         /// </summary>
         public int BorderForTrigger
         {
@@ -411,6 +410,7 @@ namespace Sydefen.ComponentProvider.Components.Counter
                         _SPTimeOn.SendValue(_TimeOn);
                         // Truncates to whole seconds, e.g. 01:02:03.9 is sent as 3723.
                         _SPTimeOnSeconds.SendValue((uint)_TimeOn.TotalSeconds);
+                        _SPBorderReached.SendValue(CheckIfSPBorderReached((int)_TimeOn.TotalHours));
                     }
                     else
                     {
@@ -453,9 +453,8 @@ namespace Sydefen.ComponentProvider.Components.Counter
 
             _SPValue.SendValue(_Value);
 
-            // Uses the Hours component only, which wraps at 24; 1.02:00:00 gives 2, not 26,
-            // against the border.
-            _SPBorderReached.SendValue(CheckIfSPBorderReached(_TimeOn.Hours));
+            // Uses the total whole hours; 1.02:00:00 gives 26 against the border.
+            _SPBorderReached.SendValue(CheckIfSPBorderReached((int)_TimeOn.TotalHours));
         }
 
         public void ValueReceivedProcessing(object message, DateTime ValueTimeStamp)
@@ -565,14 +564,14 @@ namespace Sydefen.ComponentProvider.Components.Counter
 
         public bool CheckIfSPBorderReached(int HoursTimeOn)
         {
-            if (_BorderForTrigger <= 0)
+            if (BorderForTrigger <= 0)
             {
                 return false;
             }
             
             // Reached once the whole hours reach the border, e.g. border 10 with 10:30 of on-time
             // gives true.
-            if (HoursTimeOn >= _BorderForTrigger)
+            if (HoursTimeOn >= BorderForTrigger)
             {
                 return true;
             }
