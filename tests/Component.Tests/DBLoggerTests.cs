@@ -53,5 +53,38 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void ADoubleValueIsWrittenWithoutLosingPrecision()
+        {
+            using (MariaDbPeer server = new MariaDbPeer())
+            {
+                DBLoggerLogEntryList channels = new DBLoggerLogEntryList();
+                channels.Add(new DBLoggerLogEntry { ID = 1, Name = "Energy", DotNetDataType = TypeSurrogate.Create(typeof(double).FullName) });
+                DBLoggerComponent logger = ComponentRun.Start(new DBLoggerComponent(), new RecordingFacade(), configure: c =>
+                {
+                    ComponentRun.Set(c, "Port", server.Port);
+                    ComponentRun.Set(c, "Database", "building");
+                    c.SetValue("DataInputList", channels);
+                });
+                try
+                {
+                    ComponentRun.Receive(logger, "Energy", 12345.678);
+
+                    using (MySqlConnection con = new MySqlConnection("server=127.0.0.1;port=" + server.Port + ";uid=root;database=building"))
+                    {
+                        con.Open();
+                        using (MySqlCommand cmd = new MySqlCommand("SELECT Wert FROM `Energy`", con))
+                        {
+                            Assert.That(System.Convert.ToDouble(cmd.ExecuteScalar()), Is.EqualTo(12345.678));
+                        }
+                    }
+                }
+                finally
+                {
+                    ComponentRun.Stop(logger);
+                }
+            }
+        }
     }
 }

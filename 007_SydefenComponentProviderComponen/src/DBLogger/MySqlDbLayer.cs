@@ -62,11 +62,16 @@ namespace Sydefen.ComponentProvider.Components.DBLogger
             {
                 ok = false;
                 SimpleTrace.Error(ex.ToString());
+                if (_Connection != null)
+                {
+                    _Connection.Dispose();
+                    _Connection = null;
+                }
             }
             finally
             {
-                // Closes again even after an exception in Open or ChangeDatabase, leaving the
-                // connection closed but not null.
+                // Closes the connection after a successful connect; after an exception it is
+                // already disposed and null.
                 if (_Connection != null)
                     _Connection.Close();
             }
@@ -80,7 +85,8 @@ namespace Sydefen.ComponentProvider.Components.DBLogger
             // Creates the table on first use, so each value costs a CREATE TABLE IF NOT EXISTS
             // round trip before the insert.
             ret = CreateTable(DBName, TableName, "Wert", tp);
-            InsertValue(DBName, TableName, FieldName, value);
+            if (!InsertValue(DBName, TableName, FieldName, value))
+                ret = -1;
 
             return ret;
         }
@@ -186,7 +192,7 @@ namespace Sydefen.ComponentProvider.Components.DBLogger
             else if (DotNetDataType.FullName == typeof(Int64).FullName)
                 sDataType = "INTEGER";
             else if (DotNetDataType.FullName == typeof(double).FullName)
-                sDataType = "FLOAT";
+                sDataType = "DOUBLE";
             else if (DotNetDataType.FullName == typeof(float).FullName)
                 sDataType = "REAL";
             else if (DotNetDataType.FullName == typeof(DateTime).FullName)
