@@ -30,7 +30,15 @@ namespace Sydefen.ComponentProvider.Components.DLM
       List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
       List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-      CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+      IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+      while (removedEnumerator.MoveNext())
+      {
+        ISharedPropertyCandidate oldcandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+        if (newList.GetCandidate(oldcandidate) == null)
+        {
+          RemoveCandidates.Add(oldcandidate);
+        }
+      }
 
       
       // Removed stations are handled before new ones are added. That way a new station that reuses
@@ -55,6 +63,8 @@ namespace Sydefen.ComponentProvider.Components.DLM
         // walks the separate RemoveCandidates list instead.
         oldList.RemoveCandidate(candidate);
       }
+
+      CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
       foreach (ISharedPropertyCandidate candidate in NewCandidates)
       {
