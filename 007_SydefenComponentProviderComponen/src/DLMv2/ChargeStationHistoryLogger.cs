@@ -355,28 +355,28 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                 // transactions, the station and the user. A failure inside one SaveToHistory call
                 // is only reported and does not stop the other writes.
                 string file = GetHistoryFileName_AllTransactions(this._historySubfolder, false);
-                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to global history file {2}", debugHeader, transaction.TransactionId, file));
+                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to global history file {2}", debugHeader, transaction?.TransactionId, file));
 
                 //overall history (station)
                 file = GetHistoryFileName_Station(this._historySubfolder, stationId, false);
-                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to station history file {2}", debugHeader, transaction.TransactionId, file));
+                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to station history file {2}", debugHeader, transaction?.TransactionId, file));
 
                 //overall history (User)
-                file = GetHistoryFileName_User(this._historySubfolder, transaction.User, transaction.IdTag);
-                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to user history file {2}", debugHeader, transaction.TransactionId, file));
+                file = GetHistoryFileName_User(this._historySubfolder, transaction?.User, transaction?.IdTag);
+                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to user history file {2}", debugHeader, transaction?.TransactionId, file));
 
 
                 //monthly history (global)
                 file = GetHistoryFileName_AllTransactions(this._historySubfolder, true, year, month);
-                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to monthly global history file {2}", debugHeader, transaction.TransactionId, file));
+                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to monthly global history file {2}", debugHeader, transaction?.TransactionId, file));
 
                 //monthly history (station)
                 file = GetHistoryFileName_Station(this._historySubfolder, stationId, true, year, month);
-                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to monthly station history file {2}", debugHeader, transaction.TransactionId, file));
+                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to monthly station history file {2}", debugHeader, transaction?.TransactionId, file));
 
                 //monthly history (User)
-                file = GetHistoryFileName_User(this._historySubfolder, transaction.User, transaction.IdTag, year, month);
-                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to monthly user history file {2}", debugHeader, transaction.TransactionId, file));
+                file = GetHistoryFileName_User(this._historySubfolder, transaction?.User, transaction?.IdTag, year, month);
+                SaveToHistory(header, line, file, string.Format("{0} Transaction {1} saved to monthly user history file {2}", debugHeader, transaction?.TransactionId, file));
             }
             catch (Exception ex)
             {
