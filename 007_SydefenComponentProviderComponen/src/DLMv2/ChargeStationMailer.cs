@@ -523,9 +523,9 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                         string meterTransferedInKwh = transaction.MeterTransfered >= 0 ? Math.Round(transaction.MeterTransfered / 1000.0f, 3).ToString() : "n.a."; ;
                         string additionalInfo = $"Transaction data: \r\nStarted {start}\r\nEnded {end}\r\nMeterStart {meterStart}\r\nMeterEnd {meterEnd}\r\nMeterTransfered [Wh] {meterTransfered}\r\nMeterTransfered [kWh] {meterTransferedInKwh}";
                         // A temporary IdTagData with no mail address is built here. This makes
-                        // SendMailToUser use the fallback address. The consumption plot path is
-                        // passed even when it is empty.
-                        SendMailToUser(new IdTagData() { Name = transaction.User, SendAfterTransaction = true, IdTag = transaction.IdTag }, additionalInfo, -1, null, new List<string>() { consumptionPlotFile});
+                        // SendMailToUser use the fallback address. Only plot paths that are not
+                        // empty are passed.
+                        SendMailToUser(new IdTagData() { Name = transaction.User, SendAfterTransaction = true, IdTag = transaction.IdTag }, additionalInfo, -1, null, new List<string>() { consumptionPlotFile, chargePowerPlotFile }.Where(f => !string.IsNullOrEmpty(f)).ToList());
                     }
                 }
             }
@@ -536,8 +536,8 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
 
         public void SendInfoMailToUser(IdTagData idTag, string subject, string body) {
 
-            // This method uses the same address fallback as SendMailToUser. Here, though, the
-            // addresses are split on commas only.
+            // This method uses the same address fallback as SendMailToUser. The addresses are
+            // split on commas and semicolons.
             string address = string.IsNullOrEmpty(idTag.MailAddresses) ? _unknownUserFallbackMAilAddress : idTag.MailAddresses;
             if(string.IsNullOrEmpty(address))
             {
@@ -548,7 +548,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
             try
             {
                 MailData mailData = new MailData();
-                mailData.ToAddresses.AddRange(address.Split(new char[] { ',' }));
+                mailData.ToAddresses.AddRange(address.Split(new char[] { ',', ';' }));
 
                 mailData.Subject = subject;
                 mailData.Body = body;
