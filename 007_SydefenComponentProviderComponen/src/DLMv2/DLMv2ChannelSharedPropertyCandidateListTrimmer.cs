@@ -17,8 +17,8 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
     public class DLMv2ChannelSharedPropertyCandidateListTrimmer
     {
         /// <summary>
-        /// Order matters: renames and in-place updates run first, then removals, then additions, so
-        /// a removed name is free again before a new property claims it.
+        /// Order matters: in-place updates and direct renames run first, then removals, then deferred
+        /// renames and additions, so a removed name is free again before another property claims it.
         /// </summary>
         public static void Trim(
             Communication.GetComponentIDDelegate delcompid,
@@ -37,32 +37,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
 
             foreach (ISharedPropertyCandidate item in RemoveCandidates)
             {
-                Channel oldChannel = (Channel)item;
-
-                Dictionary<string, DLMv2Component.SpInfos> dictionaryOfSp = component.GetSpInfos(oldChannel);
-
-                // Falls back to "ParentId#Name" when no full hierarchical name is known for this
-                // channel ID. The same rule is used when the property was created, so the name
-                // here matches the one that was registered.
-                string name = $"{oldChannel.ParentId}#{oldChannel.Name}";
-                if (oldFullHirarchiecalNames.ContainsKey(oldChannel.ID) == true)
-                {
-                    name = oldFullHirarchiecalNames[oldChannel.ID];
-                }
-
-
-                foreach (var suffix in dictionaryOfSp.Keys)
-                {
-                    DLMv2Component.SpInfos spInfo = dictionaryOfSp[suffix];
-                    // Only suffixes that apply to the channel's type were ever created, so only
-                    // those are removed.
-                    if (spInfo.ChannelTypes.Contains(oldChannel.Type) == true)
-                    {
-                        RemoveSp(item, spbag, cfac, name + suffix);
-                    }
-                }
-
-
+                // The properties of these channels were already removed inside the compare step.
                 // Removing from oldList here is allowed because the enumeration over oldList has
                 // already finished inside the compare step.
                 oldList.RemoveCandidate(item);
@@ -253,6 +228,33 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                 {
                     // A channel that no longer exists in newList loses all of its properties.
                     RemoveCandidates.Add(candidateOld);
+                }
+            }
+
+            foreach (ISharedPropertyCandidate item in RemoveCandidates)
+            {
+                Channel oldChannel = (Channel)item;
+
+                Dictionary<string, DLMv2Component.SpInfos> dictionaryOfSp = component.GetSpInfos(oldChannel);
+
+                // Falls back to "ParentId#Name" when no full hierarchical name is known for this
+                // channel ID. The same rule is used when the property was created, so the name
+                // here matches the one that was registered.
+                string name = $"{oldChannel.ParentId}#{oldChannel.Name}";
+                if (oldFullHirarchiecalNames.ContainsKey(oldChannel.ID) == true)
+                {
+                    name = oldFullHirarchiecalNames[oldChannel.ID];
+                }
+
+                foreach (var suffix in dictionaryOfSp.Keys)
+                {
+                    DLMv2Component.SpInfos spInfo = dictionaryOfSp[suffix];
+                    // Only suffixes that apply to the channel's type were ever created, so only
+                    // those are removed.
+                    if (spInfo.ChannelTypes.Contains(oldChannel.Type) == true)
+                    {
+                        RemoveSp(item, spbag, cfac, name + suffix);
+                    }
                 }
             }
 
