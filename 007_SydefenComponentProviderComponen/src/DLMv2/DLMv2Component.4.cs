@@ -302,9 +302,8 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                             newSummarizeFiles.Add(year, monthsCreatedForYear);
                         }
                     }
-                    // A new mailer is built from the current settings before the summaries are
-                    // sent, and it replaces the shared _mailer field.
-                    _mailer = new ChargeStationMailer(_PropertyEmailAccountSettings, _PropertyEmailSendToUnknownUser, IdTags, HistorySubfolder);
+                    // The summaries go out through the shared mailer, which holds the admin
+                    // recipients and the started mail client.
                     _mailer?.SendSummaryFiles(newSummarizeFiles, true, true, true, true);
                 });
             }
