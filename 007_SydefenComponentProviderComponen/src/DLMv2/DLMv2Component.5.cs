@@ -303,7 +303,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
 
                 object dataValue = dlmBridgeData.DataValue;
                 // The station may be null for an unknown name; the subscription paths tolerate
-                // that, while the value-setting branches below dereference it.
+                // that, and the value-setting branches below skip it.
                 Channel station = this.GetStationByName(dlmBridgeData.StationName);
 
                 if (dlmBridgeData.DataKey == DlmBridgeDataKeys.Subscribe)
@@ -354,12 +354,12 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                 {
                     // Only an exact double is accepted; a boxed int or float is ignored without a
                     // message.
-                    if (dataValue.GetType() == typeof(double))
+                    if (station != null && dataValue.GetType() == typeof(double))
                         station.BackupCurrent = (double)dataValue;
                 }
                 else if (dlmBridgeData.DataKey == DlmBridgeDataKeys.Lock)
                 {
-                    if (dataValue.GetType() == typeof(bool))
+                    if (station != null && dataValue.GetType() == typeof(bool))
                     {
                         station.Locked = (bool)dataValue;
                         this._dlm?.Lock(station, station.Locked);
@@ -371,12 +371,12 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                 }
                 else if (dlmBridgeData.DataKey == DlmBridgeDataKeys.SetMaxCurrentStation)
                 {
-                    if (dataValue.GetType() == typeof(double))
+                    if (station != null && dataValue.GetType() == typeof(double))
                         station.MaxCurrent = (double)dataValue;
                 }
                 else if (dlmBridgeData.DataKey == DlmBridgeDataKeys.SetMinCurrentStation)
                 {
-                    if (dataValue.GetType() == typeof(double))
+                    if (station != null && dataValue.GetType() == typeof(double))
                         station.MinCurrent = (double)dataValue;
                 }
                 else if (dlmBridgeData.DataKey == DlmBridgeDataKeys.RefreshRequest)
