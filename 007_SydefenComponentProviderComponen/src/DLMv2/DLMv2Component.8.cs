@@ -544,7 +544,10 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                     }
                     case MonthIntervals.Year:
                     {
-                        months = new List<int>() { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 };
+                        if (DateTime.Now.Month == 1)
+                        {
+                            months = new List<int>() { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12 };
+                        }
                         break;
                     }
                     case MonthIntervals.DontSend:
@@ -728,7 +731,12 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                             current.currentEnergy = (long)channel.EnergyTransferedInSession;
                         }
                     }
-                    incompleteTransactions.Add(dateTime, current);
+                    var incompleteKey = dateTime;
+                    while (incompleteTransactions.ContainsKey(incompleteKey))
+                    {
+                        incompleteKey = incompleteKey.AddTicks(1);
+                    }
+                    incompleteTransactions.Add(incompleteKey, current);
                 }
             }
 
