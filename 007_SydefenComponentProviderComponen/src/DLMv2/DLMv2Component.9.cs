@@ -602,6 +602,7 @@ namespace Sydefen.ComponentProvider.Components.DLMv2
                         RestrictAccessToSpecificChargingPoints = user.RestrictAccessToSpecificChargingPoints,
                         SendAfterTransaction = user.SendAfterTransaction,
                         SendMonthly = user.SendMonthly,
+                        guid = user.Guid,
                     });
                 }
             }
