@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.Dali;
 using Sydefen.Definitions;
 using Sydefen.Definitions.Dali;
@@ -97,6 +98,28 @@ namespace Component.Tests
                     ComponentRun.Stop(dali);
                 }
             }
+        }
+
+        [Test]
+        public void ADeviceRenamedOntoAnotherGatewayTypeKeepsOnlyTheNewTypesDataPoints()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag();
+            RecordingFacade net = new RecordingFacade();
+            bag.CommunicationFacade = net;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            DaliChannelList current = new DaliChannelList();
+            DaliChannelList edited = new DaliChannelList();
+            edited.Add("1", new DaliChannel { Id = 1, Description = "Exit", GatewayName = "GW1", GatewayType = DaliGatewayType.Helvar910, DeviceType = DaliDeviceType.EmergencyLuminaire, Address = 5 });
+            DaliChannelSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), bag, h, h, h, h, h, h, h, h, h, h, h, h, h, h, h, edited, current, net);
+            Assert.That(bag.ExistSharedProperty("GW1#Exit (5)#SpSuffixDeviceTestState"), Is.True);
+
+            edited = new DaliChannelList();
+            edited.Add("1", new DaliChannel { Id = 1, Description = "Hall", GatewayName = "GW1", GatewayType = DaliGatewayType.NotifierDigiDali, DeviceType = DaliDeviceType.EmergencyLuminaire, Address = 5 });
+            DaliChannelSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), bag, h, h, h, h, h, h, h, h, h, h, h, h, h, h, h, edited, current, net);
+            Assert.That(bag.ExistSharedProperty("GW1#Hall (5)#SpSuffixDeviceTestTrigger"), Is.True);
+            Assert.That(bag.ExistSharedProperty("GW1#Hall (5)#DeviceUi"), Is.True);
+            Assert.That(bag.ExistSharedProperty("GW1#Exit (5)#SpSuffixDeviceTestState"), Is.False);
+            Assert.That(bag.ExistSharedProperty("GW1#Exit (5)#SpSuffixDeviceTestTrigger"), Is.False);
         }
     }
 }

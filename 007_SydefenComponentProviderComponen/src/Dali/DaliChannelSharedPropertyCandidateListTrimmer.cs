@@ -320,20 +320,20 @@ namespace Sydefen.ComponentProvider.Components.Dali
 
                             if (old_type == DaliGatewayType.Helvar910)
                             {
-                                RemoveSp(candidate_in_old_list, spbag, cfac, "#SpSuffixDeviceTestTrigger");
-                                RemoveSp(candidate_in_old_list, spbag, cfac, "#SpSuffixDeviceTestState");
-                                RemoveSp(candidate_in_old_list, spbag, cfac, "#SpSuffixDeviceTestResult");
-                                RemoveSp(candidate_in_old_list, spbag, cfac, "#SpSuffixDeviceConverterDataRequest");
-                                RemoveSp(candidate_in_old_list, spbag, cfac, "#SpSuffixDeviceBatteryInfo");
+                                RemoveSp(candidate_in_old_list_cast, spbag, cfac, "#SpSuffixDeviceTestTrigger");
+                                RemoveSp(candidate_in_old_list_cast, spbag, cfac, "#SpSuffixDeviceTestState");
+                                RemoveSp(candidate_in_old_list_cast, spbag, cfac, "#SpSuffixDeviceTestResult");
+                                RemoveSp(candidate_in_old_list_cast, spbag, cfac, "#SpSuffixDeviceConverterDataRequest");
+                                RemoveSp(candidate_in_old_list_cast, spbag, cfac, "#SpSuffixDeviceBatteryInfo");
                             }
                             else if (old_type == DaliGatewayType.NotifierDigiDali)
                             {
-                                RemoveSp(candidate_in_old_list, spbag, cfac, "#SpSuffixDeviceTestTrigger");
-                                RemoveSp(candidate_in_old_list, spbag, cfac, "#SpSuffixDeviceTestResult");
+                                RemoveSp(candidate_in_old_list_cast, spbag, cfac, "#SpSuffixDeviceTestTrigger");
+                                RemoveSp(candidate_in_old_list_cast, spbag, cfac, "#SpSuffixDeviceTestResult");
                             }
                             else if (old_type == DaliGatewayType.FigaroDaliBalanced)
                             {
-                                RemoveSp(candidate_in_old_list, spbag, cfac, "#SpSuffixDeviceTestResult");
+                                RemoveSp(candidate_in_old_list_cast, spbag, cfac, "#SpSuffixDeviceTestResult");
                             }
                             // add new
 
@@ -352,15 +352,14 @@ namespace Sydefen.ComponentProvider.Components.Dali
                         }
                         else if (new_type == DaliGatewayType.FigaroDaliBalanced)
                         {
-                            spbag.AddSharedProperty(delcompid, candidate_in_new_list.GetName() + "#SpSuffixDeviceTestResult", null, new Type[] { typeof(DataPoint3OctetGenericValue) }, deviceTestResultReceived, null);
+                            spbag.AddSharedProperty(delcompid, candidate_in_new_list.GetName() + "#SpSuffixDeviceTestResult", null, new Type[] { typeof(DataPoint2OctetUnsignedValue) }, deviceTestResultReceived, null);
                         }
 
                     }
 
                     // A rename builds two lists of property names, for the old name and the new
-                    // name. Both lists are filled in the same suffix order, so entry n in each
-                    // refers to the same property. For example, "Ch1#DeviceUi" pairs with
-                    // "Ch2#DeviceUi".
+                    // name. An old entry is paired with the new entry that has the same suffix.
+                    // For example, "Ch1#DeviceUi" pairs with "Ch2#DeviceUi".
                     if (OldName != NewName)
                     {
                         OldSpsToDelete.Add(OldName + "#DeviceLastTestOk");
@@ -423,9 +422,12 @@ namespace Sydefen.ComponentProvider.Components.Dali
                         }
                         for (int n = 0; n < OldSpsToDelete.Count; n++)
                         {
+                            string target = NewName + OldSpsToDelete[n].Substring(OldName.Length);
+                            bool paired = false;
+                            for (int m = 0; m < NewSpsToDelete.Count; m++) if (NewSpsToDelete[m] == target) paired = true;
                             // Entries that are equal need no change. This happens when the old
                             // name and the new name give the same property name.
-                            if (OldSpsToDelete[n] != NewSpsToDelete[n])
+                            if (paired && OldSpsToDelete[n] != target)
                             {
                                 SharedProperty to_rename = spbag.GetSharedPropertyByInternalName(OldSpsToDelete[n]);
                                 if (to_rename != null)
@@ -433,14 +435,14 @@ namespace Sydefen.ComponentProvider.Components.Dali
                                     // If the target name already exists, renaming now would clash
                                     // with it, so the rename is deferred to the swap table.
                                     // Otherwise the property is renamed at once, keeping its SPID.
-                                    if (spbag.ExistSharedProperty(NewSpsToDelete[n]) == true)
+                                    if (spbag.ExistSharedProperty(target) == true)
                                     {
-                                        SwapCandidate swap_candidate = SwapCandidate.Create(to_rename.SPID, to_rename.Name, NewSpsToDelete[n]);
+                                        SwapCandidate swap_candidate = SwapCandidate.Create(to_rename.SPID, to_rename.Name, target);
                                         swaps[to_rename.Name] = swap_candidate;
                                     }
                                     else
                                     {
-                                        spbag.ChangeSharedPropertyName(to_rename.SPID, to_rename.Name, NewSpsToDelete[n]);
+                                        spbag.ChangeSharedPropertyName(to_rename.SPID, to_rename.Name, target);
                                     }
                                 }
                                 else
