@@ -248,6 +248,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
                         foreach (DaliTestInfo dev in _batchProcessingCustomList)
                         {
                             bool devStarted = false;
+                            bool devFound = false;
                             try
                             {
                                 foreach (DaliChannel dc in
@@ -256,6 +257,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
                                     d.DeviceId == dev.DeviceId
                                     select d)
                                 {
+                                    devFound = true;
                                     // A busy channel is skipped and stays in the list, so it is
                                     // tried again on a later timer tick. Only the first channel
                                     // with the matching DeviceId is looked at.
@@ -281,7 +283,11 @@ namespace Sydefen.ComponentProvider.Components.Dali
                             {
                                 PrintDebugMessage("Error starting next device test: " + ex.Message);
                             }
-                            if (devStarted)
+                            if (!devFound)
+                            {
+                                devToRemove = dev;
+                            }
+                            if (devStarted || !devFound)
                             {
                                 break;
                             }
@@ -719,8 +725,8 @@ namespace Sydefen.ComponentProvider.Components.Dali
         }
 
         /// <summary>
-        /// The match uses StartsWith, so the first channel whose name is a prefix of channelName
-        /// wins. A channelName of null throws, and the exception is only traced.
+        /// The match uses StartsWith, so the channel with the longest name that is a prefix of
+        /// channelName wins. A channelName of null throws, and the exception is only traced.
         /// </summary>
         private void TriggerStopSingleTest(string channelName)
         {
@@ -729,7 +735,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
                 foreach (DaliChannel dc in _PropertyChannels.Values)
                 {
                     SimpleTrace.Info(dc.GetName());
-                    if (channelName.StartsWith(dc.GetName()))
+                    if (channelName.StartsWith(dc.GetName()) && !(from DaliChannel d in _PropertyChannels.Values where d.GetName().Length > dc.GetName().Length && channelName.StartsWith(d.GetName()) select d).Any())
                     {
                         // While the penetration debug mode is on, a stop request only turns that
                         // mode off and sends no stop to the device.
