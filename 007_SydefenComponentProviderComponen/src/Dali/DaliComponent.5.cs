@@ -173,7 +173,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
                     {
                         this._batchProcessingGroupsToTest.Remove(testgroup);
                     }
-                    if (this._batchInfos.ContainsKey(this._currentBatchProcessingGroup))
+                    if ((testgroup == 0 || this._currentBatchProcessingGroup == testgroup) && this._batchInfos.ContainsKey(this._currentBatchProcessingGroup))
                     {
                         // Devices of the current group that were still queued when the stop came
                         // are added to that batch's fail count before the queue is cleared.
