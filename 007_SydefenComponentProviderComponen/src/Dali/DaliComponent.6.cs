@@ -186,8 +186,9 @@ namespace Sydefen.ComponentProvider.Components.Dali
                             if (channel.PartialDurationTestState == PartialDurationTestStates.DuractionTest)
                             {
                                 // A start timestamp of 0 is read as not yet started. In that case
-                                // only a single "running" message is printed for each channel.
-                                if (channel.PartialDurationTestStartTimestamp > 0)
+                                // only a single "running" message is printed for each channel. A
+                                // negative start tick is valid (TickCount after ~24.9 days uptime).
+                                if (channel.PartialDurationTestStartTimestamp != 0)
                                 {
                                     // PartialDurationTestTime is in minutes and is turned into
                                     // milliseconds for the tick comparison. Example: 30 min gives
@@ -527,6 +528,12 @@ namespace Sydefen.ComponentProvider.Components.Dali
                     {
                         SimpleTrace.Error("Dali - StartTest() gateway SP not found: " + channel.GatewayName);
                     }
+                }
+                else if (testType == DaliTestCommands.None)
+                {
+                    // A stop is not sent to this gateway type. It is still reported as successful
+                    // so that the internal test state is cleared.
+                    success = true;
                 }
                 else
                 {
