@@ -79,12 +79,13 @@ namespace Sydefen.ComponentProvider.Components.Dali
         }
 
         double durationInMinutes = 0;
-        if (isDurationTest && channel.DurationTestStartTimestamp > 0)// Tick count
+        if (isDurationTest && channel.DurationTestStartTimestamp != 0)// Tick count
         {
           // TickCount is in milliseconds. It is compared with the start tick that was stored when
-          // the duration test began. A start value of 0 or less means no start was recorded, and
-          // the measured duration is then left unchanged.
-          long duration = Environment.TickCount - channel.DurationTestStartTimestamp;
+          // the duration test began. A start value of 0 means no start was recorded, and the
+          // measured duration is then left unchanged. A negative start tick is valid, because
+          // TickCount turns negative after about 24.9 days of uptime.
+          long duration = (uint)unchecked(Environment.TickCount - (int)channel.DurationTestStartTimestamp);
           // A TimeSpan tick is 100 ns, so one millisecond is 10000 ticks. For example, 10,800,000
           // ms becomes 180 minutes.
           TimeSpan duration1 = new TimeSpan(10000L * duration);
@@ -151,7 +152,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
           spTestResult = SharedProperties.GetSharedPropertyByInternalName(channel.GetName() + "#SpSuffixResultPartialDurationFailed");
           if (spTestResult != null)
           {
-            spTestResult.SendValue(isTestSuccessful);
+            spTestResult.SendValue(!isTestSuccessful);
           }
         }
         else if (isDurationTest || isFunctionTest)
@@ -338,9 +339,9 @@ namespace Sydefen.ComponentProvider.Components.Dali
           resultInfo.BatteryDurationMeassured = channel.LastDurationTestDurationMeassured;
         }
 
-        // While a partial duration test is waiting for the battery charge, a level below the
+        // For the battery answer that ends a partial duration test, a level below the
         // channel minimum marks this log record as failed.
-        if (channel.PartialDurationTestState == PartialDurationTestStates.CheckingBatCharge && wasBatteryTest)
+        if (wasPartialDurationTest && wasBatteryTest)
         {//result is from the eletronic battery device, which is part of TD854 partial duration test.
           //perform bat level check and stop as there is no need to look at any other test data
           ushort batteryByte = GetBatteryValue(result);
