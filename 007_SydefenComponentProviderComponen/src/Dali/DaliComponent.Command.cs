@@ -377,6 +377,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
 					};
 					_cyclicStatusRequestTimer.Elapsed -= new ElapsedEventHandler(this.TimerElapsed_CyclicStatusRequest);
 					_cyclicStatusRequestTimer.Elapsed += new ElapsedEventHandler(this.TimerElapsed_CyclicStatusRequest);
+					_cyclicStatusRequestTimer.Start();
 				}
 				#endregion
 
