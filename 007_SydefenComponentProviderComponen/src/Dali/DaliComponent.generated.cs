@@ -606,17 +606,22 @@ namespace Sydefen.ComponentProvider.Components.Dali
 
                 try
                 {
+                    DaliChannel match = null;
                     foreach (DaliChannel entry in _PropertyChannels.Values)
                     {
-                        // This is a prefix match, so the first channel in enumeration order whose
-                        // name starts the property name wins. A channel named like a prefix of
-                        // another, e.g. "Ch1" and "Ch10", can capture the other's trigger.
-                        if (sharedProperty.Name.StartsWith(entry.GetName()))
+                        // This is a prefix match, and the channel with the longest matching name
+                        // wins, so of "Ch1" and "Ch10" the trigger of "Ch10" selects "Ch10".
+                        if (sharedProperty.Name.StartsWith(entry.GetName()) &&
+                            (match == null || entry.GetName().Length > match.GetName().Length))
                         {
-                            StartTest(entry, DaliTestCommands.Functional, false, false, false);
-                            // At most one channel is tested per trigger.
-                            break;
+                            match = entry;
                         }
+                    }
+
+                    // At most one channel is tested per trigger.
+                    if (match != null)
+                    {
+                        StartTest(match, DaliTestCommands.Functional, false, false, false);
                     }
                 }
                 catch (Exception ex)
@@ -641,13 +646,19 @@ namespace Sydefen.ComponentProvider.Components.Dali
 
                 try
                 {
+                    DaliChannel match = null;
                     foreach (DaliChannel entry in _PropertyChannels.Values)
                     {
-                        if (sharedProperty.Name.StartsWith(entry.GetName()))
+                        if (sharedProperty.Name.StartsWith(entry.GetName()) &&
+                            (match == null || entry.GetName().Length > match.GetName().Length))
                         {
-                            StartTest(entry, DaliTestCommands.Duration, false, false, false);
-                            break;
+                            match = entry;
                         }
+                    }
+
+                    if (match != null)
+                    {
+                        StartTest(match, DaliTestCommands.Duration, false, false, false);
                     }
                 }
                 catch (Exception ex)
@@ -673,13 +684,19 @@ namespace Sydefen.ComponentProvider.Components.Dali
 
                 try
                 {
+                    DaliChannel match = null;
                     foreach (DaliChannel entry in _PropertyChannels.Values)
                     {
-                        if (sharedProperty.Name.StartsWith(entry.GetName()))
+                        if (sharedProperty.Name.StartsWith(entry.GetName()) &&
+                            (match == null || entry.GetName().Length > match.GetName().Length))
                         {
-                            StartTest(entry, DaliTestCommands.PartialDuration, false, false, false);
-                            break;
+                            match = entry;
                         }
+                    }
+
+                    if (match != null)
+                    {
+                        StartTest(match, DaliTestCommands.PartialDuration, false, false, false);
                     }
                 }
                 catch (Exception ex)
