@@ -942,7 +942,7 @@ namespace Sydefen.ComponentProvider.Components.Debugger
                         // Every buffered identifier is written even if another one fails. The
                         // buffer is cleared after all writes, so messages whose write failed are
                         // lost.
-                        foreach (string identifier in DataToStore.Keys)
+                        foreach (string identifier in DataToStore.Keys.ToList())
                         {
                             try
                             {
