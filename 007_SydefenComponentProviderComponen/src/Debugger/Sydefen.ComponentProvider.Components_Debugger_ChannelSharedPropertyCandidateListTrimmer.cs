@@ -46,7 +46,6 @@ namespace Sydefen.ComponentProvider.Components.Debugger
                 // throws InvalidCastException.
                 Channel ch = (Channel)candidate;
 
-                RemoveSp(candidate, spbag, cfac, ch.Name);
                 oldList.RemoveCandidate(candidate);
             }
 
@@ -105,6 +104,18 @@ namespace Sydefen.ComponentProvider.Components.Debugger
             GetComponentIDDelegate delcompid)
         {
             Hashtable toChange = new Hashtable();
+
+            // Channels missing from newList lose their shared properties first, so their names are
+            // free before any kept channel is renamed.
+            IEnumerator enGoneList = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (enGoneList.MoveNext())
+            {
+                ISharedPropertyCandidate goneCandidate = (ISharedPropertyCandidate)enGoneList.Current;
+                if (newList.GetCandidate(goneCandidate) == null)
+                {
+                    RemoveSp(goneCandidate, spbag, cfac, ((Channel)goneCandidate).Name);
+                }
+            }
 
             //Look for those candidates on the oldList which are already on the newList.
             //On this stage they will be updated from the newlist.
