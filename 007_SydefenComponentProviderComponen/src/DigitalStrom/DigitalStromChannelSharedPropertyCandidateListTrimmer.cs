@@ -1090,6 +1090,10 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                 );
                         RemoveSp(null, spbag, cfac, DigitalStromSPNameHelper.GetZoneHeatingSpNameFromChannelName(dicZonesMissingInNewConfig[zoneId],
                                                                                                                    zoneId,
+                                                                                                                   "SP_SUFFIX_Heating_ControlState")
+                                );
+                        RemoveSp(null, spbag, cfac, DigitalStromSPNameHelper.GetZoneHeatingSpNameFromChannelName(dicZonesMissingInNewConfig[zoneId],
+                                                                                                                   zoneId,
                                                                                                                    "SP_SUFFIX_Heating_OperationMode")
                                 );
                         RemoveSp(null, spbag, cfac, DigitalStromSPNameHelper.GetZoneHeatingSpNameFromChannelName(dicZonesMissingInNewConfig[zoneId],
@@ -1993,7 +1997,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
 
                                 for (int i = 0; i < cOld.NoOfSensors; i++)
                                 {
-                                    if (cNew.SensorTypes.Count != cNew.NoOfSensors || (cNew.SensorTypes[i] != 0xfd && cNew.SensorTypes[i] != 0x3e))
+                                    if (i >= cNew.NoOfSensors || cNew.SensorTypes.Count != cNew.NoOfSensors || (cNew.SensorTypes[i] != 0xfd && cNew.SensorTypes[i] != 0x3e))
                                     {
                                         spListNewNames.Add(DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(cNew, "_Sensor_" + i.ToString()));
                                         spListNewNames.Add(DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(cNew, "_SensorAlternative_" + i.ToString()));
