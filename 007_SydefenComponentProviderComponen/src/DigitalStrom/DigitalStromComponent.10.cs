@@ -824,6 +824,10 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
             }
 
             this._UpdateStateRequestTaskRunning = false;
+            if (this._StateUpdateRequests.Count > 0)
+            {
+                this.StartDeviceValueUpdateRequestTask();
+            }
         }
 
 
@@ -870,6 +874,10 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                 this.PrintToDebugSp("RequestSendTaskFunction() Exception: " + ex.Message, true, false);
             }
             this._RequestTaskRunning = false;
+            if (this._Requests.Count > 0)
+            {
+                this.StartRequestTask();
+            }
         }
     }
 }
