@@ -30,7 +30,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
             // Cleanup is fire-and-forget, so TurnOff returns without waiting for the timers and
             // connection to close.
             Task.Factory.StartNew(() => { CleanUp(); });
-            base.TurnOn(); //call for [...]DataConfigurableComponent
+            base.TurnOff(); //call for [...]DataConfigurableComponent
         }
 
         /// <summary>
@@ -441,7 +441,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                 string sensor = suffix.Substring(0, suffix.LastIndexOf("_"));
                 string senseInfo = GetSensorTypeString(sensor);
 
-                spinf.DisplayName = spinf.DisplayName.Substring(0, index) + "#" + senseInfo;
+                spinf.DisplayName = (index < 0 ? "" : spinf.DisplayName.Substring(0, index) + "#") + senseInfo;
             }
 
             // apartment            
