@@ -288,9 +288,9 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
         private void StartConnectionTimer()
         {
             // start timer
-            _StopRequestedConnectionTimer = false;
             if (_CyclicCheckAndReconnectTimer != null)
                 StopConnectionTimer();
+            _StopRequestedConnectionTimer = false;
             _CyclicCheckAndReconnectTimer = new System.Timers.Timer();
             _CyclicCheckAndReconnectTimer.Interval = _ConnectionCheckIntervall;
             _CyclicCheckAndReconnectTimer.Elapsed += _CyclicCheckAndReconnectTimer_Elapsed;
@@ -710,8 +710,8 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                 DateTime now = DateTime.Now;
                 DateTime scheduled = new DateTime(now.Year, now.Month, now.Day, _SceneValueUpdateTime, 0, 0);
                 // If today's hour has already passed, the run moves to tomorrow. Example: at 14:30
-                // with hour 3, the timer fires in 12.5 h. Because AutoReset is left on, the timer
-                // then repeats at that same interval, not at the scheduled hour each day.
+                // with hour 3, the timer fires in 12.5 h. After the first run the interval is
+                // switched to 24 h, so later runs stay at the scheduled hour each day.
                 if (now > scheduled)
                     scheduled = scheduled.AddDays(1);
                 double tickTime = (scheduled - now).TotalMilliseconds;
@@ -735,6 +735,9 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
 
         private void _timerElapsed__SceneValueUpdate(object sender, ElapsedEventArgs e)
         {
+            var timer = sender as System.Timers.Timer;
+            if (timer != null && timer.Interval != 24 * 60 * 60 * 1000)
+                timer.Interval = 24 * 60 * 60 * 1000;
             if (!_DriverOn) return;
             PrintToDebugSp("_timerElapsed__SceneValueUpdate()", false, true);
             StartUpdateSceneValuesTask(null);
