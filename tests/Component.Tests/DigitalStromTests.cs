@@ -18,10 +18,12 @@ namespace Component.Tests
     [TestFixture]
     public class DigitalStromTests
     {
-        private static HttpPeer StartDss()
+        private static HttpPeer StartDss(string firstEvent = null)
         {
+            int eventPolls = 0;
             return new HttpPeer((method, path, body) =>
             {
+                if (firstEvent != null && path.StartsWith("/json/event/get") && Interlocked.Increment(ref eventPolls) == 1) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"events\":[" + firstEvent + "]}}");
                 if (path.StartsWith("/json/system/getDSID")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"dSID\":\"3504175fe000000000014b2a\"}}");
                 if (path.StartsWith("/json/system/requestApplicationToken")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"applicationToken\":\"APP1\"}}");
                 if (path.StartsWith("/json/system/login?")) return HttpPeer.Answer(200, "{\"ok\":true,\"result\":{\"token\":\"TEMP\"}}");
@@ -107,6 +109,32 @@ namespace Component.Tests
                     ComponentRun.Receive(component, DigitalStromSPNameHelper.GetGroupSpNameFromChannelName("Kitchen", 3, "Lights", 1, "_CALL_SCENE"), (byte)5);
                     Assert.That(SpinWait.SpinUntil(() => dss.Received.Exists(r => r.StartsWith("GET /json/zone/callScene?id=3&sceneNumber=5&groupID=1")), 30000), Is.True,
                         "scene called: " + string.Join(" | ", dss.Received));
+                }
+                finally
+                {
+                    ComponentRun.Stop(component);
+                }
+            }
+        }
+
+        [Test]
+        public void SceneCallOfTheApartmentWithoutGroupReachesTheZones()
+        {
+            // A scene called for the whole apartment (zone 0) without a group ID.
+            string apartmentScene = "{\"name\":\"callScene\",\"properties\":{\"zoneID\":\"0\",\"sceneID\":\"5\"},\"source\":{\"set\":\".zone(0)\",\"groupID\":0,\"zoneID\":0,\"isApartment\":true,\"isGroup\":false,\"isDevice\":false}}";
+            using (TempConfigStore store = new TempConfigStore())
+            using (HttpPeer dss = StartDss(apartmentScene))
+            {
+                DigitalStromChannel room = Thermostat();
+                string zoneSceneOut = DigitalStromSPNameHelper.GetZoneSpNameFromChannelName("Kitchen", 3, "_CALL_SCENE_OUT");
+                RecordingFacade facade = new RecordingFacade();
+                ManualResetEvent zoneSceneSent = new ManualResetEvent(false);
+                facade.ValueSent += (name, value) => { if (name == zoneSceneOut) zoneSceneSent.Set(); };
+                DigitalStromComponent component = Start(dss, store, facade, room);
+                try
+                {
+                    Assert.That(zoneSceneSent.WaitOne(30000), Is.True, "zone scene sent: " + string.Join(" | ", dss.Received));
+                    Assert.That(facade.SentOn(zoneSceneOut)[0], Is.EqualTo(5));
                 }
                 finally
                 {

@@ -214,10 +214,13 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                         {
                                             sendValue = true;
                                         }
-                                        // The stored value is updated even when the send is
-                                        // suppressed below. As a result, a later undo sees no
+                                        // The stored value is not updated when the send is
+                                        // suppressed below, so a later undo still sees a
                                         // change for a false value that was never actually sent.
-                                        _LastSceneSpValues[sp.SPID.ID] = sceneActive;
+                                        if (sceneActive || !_Property_ClearScenesOnlyOnUndo || undoScene != null)
+                                        {
+                                            _LastSceneSpValues[sp.SPID.ID] = sceneActive;
+                                        }
                                     }
                                     // With ClearScenesOnlyOnUndo, inactive states are cleared only
                                     // by an undo. A normal call sets the new scene true and leaves
@@ -236,14 +239,14 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                         }
 
                         // Group 0 means all groups, so every defined group is checked. Any other
-                        // value, including -1, is checked as a single group ID.
+                        // known value is checked as a single group ID. A missing group (-1) checks none.
                         List<int> groupIdCheck = new List<int>();
 
-                        if (intGroup != 0)
+                        if (intGroup > 0)
                         {
                             groupIdCheck.Add(intGroup);
                         }
-                        else
+                        else if (intGroup == 0)
                         {
                             groupIdCheck.AddRange(DefinedGroups.Keys);
                         }
@@ -389,7 +392,10 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                                             {
                                                                 sendValue = true;
                                                             }
-                                                            _LastSceneSpValues[sp.SPID.ID] = sceneActive;
+                                                            if (sceneActive || !_Property_ClearScenesOnlyOnUndo || undoScene != null)
+                                                            {
+                                                                _LastSceneSpValues[sp.SPID.ID] = sceneActive;
+                                                            }
                                                         }
                                                         if (!sceneActive && _Property_ClearScenesOnlyOnUndo && undoScene == null)
                                                         {
@@ -524,7 +530,10 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                                                                 {
                                                                                     sendValue = true;
                                                                                 }
-                                                                                _LastSceneSpValues[sp.SPID.ID] = sceneActive;
+                                                                                if (sceneActive || !_Property_ClearScenesOnlyOnUndo || undoScene != null)
+                                                                                {
+                                                                                    _LastSceneSpValues[sp.SPID.ID] = sceneActive;
+                                                                                }
                                                                             }
 
                                                                             //HEATING MODE DETECTION
