@@ -124,9 +124,10 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                                             // dontCare keeps its default of true unless the
                                                             // scene-mode read below succeeds and returns data. A
                                                             // value read while the mode read fails is therefore
-                                                            // cached as "don't care", and the outputs will not
-                                                            // follow it.
+                                                            // not cached, and the outputs will not follow it
+                                                            // for this call.
                                                             sceneValueContainer.angle = sceneAngle;
+                                                            bool sceneModeRead = false;
 
                                                             //no dont care flag on device -> get zone scene mode
                                                             if (_DigitalStrom.Device_GetSceneMode(deviceDsuid, (byte)sceneId, out sceneModeResponse, out responseRaw))
@@ -135,6 +136,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                                                  if (sceneModeResponse != null && sceneModeResponse.Data != null)
                                                                  {
                                                                       sceneValueContainer.dontCare = sceneModeResponse.Data.DontCare;
+                                                                      sceneModeRead = true;
                                                                  }
                                                             }
                                                             else
@@ -145,26 +147,29 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                                             // Add throws if the key is already present. It
                                                             // cannot be present here, because this branch only
                                                             // runs when the ContainsKey check above was false.
-                                                            resultSceneValueDictionary.Add(deviceDsuid, sceneValueContainer);
-
-                                                            // Store **************************
-                                                            if (!_SceneValuesByDevice.ContainsKey(deviceDsuid))
+                                                            if (sceneModeRead)
                                                             {
-                                                                 _SceneValuesByDevice.Add(deviceDsuid, new Dictionary<int, SceneValue>());
-                                                            }
+                                                                 resultSceneValueDictionary.Add(deviceDsuid, sceneValueContainer);
 
-                                                            if (!_SceneValuesByDevice[deviceDsuid].ContainsKey(sceneId.Value))
-                                                            {
-                                                                 _SceneValuesByDevice[deviceDsuid].Add(sceneId.Value, sceneValueContainer);
-                                                            }
-                                                            else
-                                                            {
-                                                                 _SceneValuesByDevice[deviceDsuid][sceneId.Value] = sceneValueContainer;
-                                                            }
+                                                                 // Store **************************
+                                                                 if (!_SceneValuesByDevice.ContainsKey(deviceDsuid))
+                                                                 {
+                                                                      _SceneValuesByDevice.Add(deviceDsuid, new Dictionary<int, SceneValue>());
+                                                                 }
 
-                                                            // The cache is persisted after each successful read,
-                                                            // so the read does not have to be repeated later.
-                                                            RuntimeValuesStore();
+                                                                 if (!_SceneValuesByDevice[deviceDsuid].ContainsKey(sceneId.Value))
+                                                                 {
+                                                                      _SceneValuesByDevice[deviceDsuid].Add(sceneId.Value, sceneValueContainer);
+                                                                 }
+                                                                 else
+                                                                 {
+                                                                      _SceneValuesByDevice[deviceDsuid][sceneId.Value] = sceneValueContainer;
+                                                                 }
+
+                                                                 // The cache is persisted after each successful read,
+                                                                 // so the read does not have to be repeated later.
+                                                                 RuntimeValuesStore();
+                                                            }
 
                                                             sceneValueReadout = true;
                                                        }
@@ -311,13 +316,16 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                                        sendValue = true;
                                                   }
 
-                                                  _LastSceneSpValues[sp.SPID.ID] = currentBoolValue;
+                                                  if (currentBoolValue || !_Property_ClearScenesOnlyOnUndo || undoneScene != null)
+                                                  {
+                                                       _LastSceneSpValues[sp.SPID.ID] = currentBoolValue;
+                                                  }
                                              }
 
                                              // With the clear-only-on-undo option set, false
                                              // states are sent only for undo calls. A normal scene
-                                             // call then just sets its own scene true, while the
-                                             // remembered value is still updated to false.
+                                             // call then just sets its own scene true, and the
+                                             // remembered value keeps the last value sent.
                                              if (!currentBoolValue && _Property_ClearScenesOnlyOnUndo && undoneScene == null)
                                              {
                                                   //we do not send negative scene values
