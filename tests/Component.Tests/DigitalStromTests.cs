@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.DigitalStrom;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.DigitalStrom;
@@ -141,6 +142,28 @@ namespace Component.Tests
                     ComponentRun.Stop(component);
                 }
             }
+        }
+
+        [Test]
+        public void AUserDefinedStatesDataPointsFollowItsNewDisplayName()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag();
+            RecordingFacade net = new RecordingFacade();
+            bag.CommunicationFacade = net;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            DigitalStromUserDefinedStateList current = new DigitalStromUserDefinedStateList();
+            DigitalStromUserDefinedStateList edited = new DigitalStromUserDefinedStateList();
+            edited.Add("s1", new DigitalStromUserDefinedState { Name = "s1", UdsName = "door.state", UdsDisplayName = "Door" });
+            DigitalStromUserDefinedStatesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), h, bag, edited, current, net);
+            SharedProperty state = bag.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetUserDefinedStateSpName("door.state", "Door", null));
+            Assert.That(state, Is.Not.Null);
+
+            edited = new DigitalStromUserDefinedStateList();
+            edited.Add("s1", new DigitalStromUserDefinedState { Name = "s1", UdsName = "door.state", UdsDisplayName = "Gate" });
+            DigitalStromUserDefinedStatesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), h, bag, edited, current, net);
+            Assert.That(bag.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetUserDefinedStateSpName("door.state", "Gate", null)), Is.SameAs(state));
+            Assert.That(bag.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetUserDefinedStateSpName("door.state", "Gate", "Text")), Is.Not.Null);
+            Assert.That(bag.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetUserDefinedStateSpName("door.state", "Door", "Text")), Is.Null);
         }
     }
 }

@@ -32,6 +32,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom {
         RemoveSp(candidate, spbag, cfac, DigitalStromSPNameHelper.GetUserDefinedStateSpName(uds.UdsName, uds.UdsDisplayName, "Text"));
         RemoveSp(candidate, spbag, cfac, DigitalStromSPNameHelper.GetUserDefinedStateSpName(uds.UdsName, uds.UdsDisplayName, "Name"));
         RemoveSp(candidate, spbag, cfac, DigitalStromSPNameHelper.GetUserDefinedStateSpName(uds.UdsName, uds.UdsDisplayName, "Value"));
+        oldList.RemoveCandidate(candidate);
       }
 
       foreach (ISharedPropertyCandidate candidate in NewCandidates) {
@@ -92,14 +93,14 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom {
             var oldState = (DigitalStromUserDefinedState)((DigitalStromUserDefinedState)oldCandidate).Clone();
             var newState = (DigitalStromUserDefinedState)((DigitalStromUserDefinedState)newCandidate).Clone();
 
-            // Renames are only checked when UdsName changes. A change of UdsDisplayName alone
-            // alters no property name here, although the name helper also takes it.
+            // Renames are checked when UdsName or UdsDisplayName changes, since the name helper
+            // takes both.
             string oldSpName = oldState.UdsName;
             string newSpName = newState.UdsName;
 
             oldCandidate.CopyFrom(newCandidate);
 
-            if (oldSpName != newSpName)
+            if (oldSpName != newSpName || oldState.UdsDisplayName != newState.UdsDisplayName)
             {
               // Old and new lists must hold the suffixes in the same order, since the loop below
               // pairs them by index.
