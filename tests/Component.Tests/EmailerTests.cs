@@ -30,12 +30,14 @@ namespace Component.Tests
             private readonly TcpListener _Listener = new TcpListener(IPAddress.Loopback, 0);
             public readonly List<string> Commands = new List<string>();
             public string Message;
+            public readonly List<string> Messages = new List<string>();
             public readonly ManualResetEvent Done = new ManualResetEvent(false);
 
             public SmtpListener(bool refuseLogin)
             {
                 _Listener.Start();
-                new Thread(() => Serve(refuseLogin)) { IsBackground = true }.Start();
+                // One session after another, until the test closes the listener.
+                new Thread(() => { while (Serve(refuseLogin)) { } }) { IsBackground = true }.Start();
             }
 
             public int Port
@@ -43,7 +45,7 @@ namespace Component.Tests
                 get { return ((IPEndPoint)_Listener.LocalEndpoint).Port; }
             }
 
-            private void Serve(bool refuseLogin)
+            private bool Serve(bool refuseLogin)
             {
                 try
                 {
@@ -93,6 +95,10 @@ namespace Component.Tests
                                     message.Append(line).Append("\r\n");
                                 }
                                 Message = message.ToString();
+                                lock (Messages)
+                                {
+                                    Messages.Add(Message);
+                                }
                                 writer.WriteLine("250 2.0.0 Ok: queued as 4711");
                             }
                             else if (line == "QUIT")
@@ -107,10 +113,12 @@ namespace Component.Tests
                             }
                         }
                     }
+                    return true;
                 }
                 catch (Exception)
                 {
                     // The test has ended and closed the listener.
+                    return false;
                 }
             }
 
@@ -193,6 +201,41 @@ namespace Component.Tests
                     string body = server.Message.Substring(server.Message.IndexOf("\r\n\r\n") + 4).Replace("\r\n", "");
                     Assert.That(Encoding.UTF8.GetString(Convert.FromBase64String(body)), Is.EqualTo("Flow temperature too high."));
                     Assert.That(sent.WaitOne(60000), Is.True, "the server's reply was not reported");
+                }
+                finally
+                {
+                    ComponentRun.Stop(emailer);
+                }
+            }
+        }
+
+        [Test]
+        public void EachMailFillsTheBodyWithItsOwnValue()
+        {
+            using (SmtpListener server = new SmtpListener(false))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore initDone = DebugSignal(facade, "Init done");
+                EmailerComponent emailer = StartEmailer(server, facade);
+                try
+                {
+                    emailer.SendValuesAfterAllComponentsAreTurnedOn();
+                    Assert.That(initDone.WaitOne(60000), Is.True, "the mail client was not set up");
+
+                    // The body is given once, with a place for the value; each mail fills it anew.
+                    ComponentRun.Receive(emailer, "MailBody", "Flow at {{0}} degrees.");
+                    ComponentRun.Receive(emailer, "MailValue", 71.6);
+                    ComponentRun.Receive(emailer, "SendMail", true);
+                    Assert.That(SpinWait.SpinUntil(() => { lock (server.Messages) { return server.Messages.Count >= 1; } }, 20000), Is.True, "the first mail did not reach the server");
+
+                    ComponentRun.Receive(emailer, "MailValue", 80.2);
+                    ComponentRun.Receive(emailer, "SendMail", false);
+                    ComponentRun.Receive(emailer, "SendMail", true);
+                    Assert.That(SpinWait.SpinUntil(() => { lock (server.Messages) { return server.Messages.Count >= 2; } }, 20000), Is.True, "the second mail did not reach the server");
+
+                    string message = server.Messages[1];
+                    string body = message.Substring(message.IndexOf("\r\n\r\n") + 4).Replace("\r\n", "");
+                    Assert.That(Encoding.UTF8.GetString(Convert.FromBase64String(body)), Is.EqualTo("Flow at 80 degrees."));
                 }
                 finally
                 {

@@ -1175,13 +1175,6 @@ namespace Sydefen.ComponentProvider.Components.Emailer
                     if (File.Exists(fileName))
                     {
                         _MailData.FileAttachements.Add(fileName);
-                        // In SendOnContentChange mode, a send is checked after each existing file
-                        // is added. A list of several files can therefore trigger more than one
-                        // send, or restart the delay only once.
-                        if (_Property_SendTrigger == EMailerSendTrigger.SendOnContentChange)
-                        {
-                            CheckSendMail();
-                        }
                     }
                     else
                     {
@@ -1190,6 +1183,11 @@ namespace Sydefen.ComponentProvider.Components.Emailer
                         _SPOutDebug.SendValue(tmpMessage);
                     }
                 }
+            }
+            // In SendOnContentChange mode, a send is checked once after the whole list is added.
+            if (_Property_SendTrigger == EMailerSendTrigger.SendOnContentChange && _MailData.FileAttachements.Count > 0)
+            {
+                CheckSendMail();
             }
         }
 
@@ -1395,6 +1393,8 @@ namespace Sydefen.ComponentProvider.Components.Emailer
                     // instead.
                     if (_MailData.ToAddresses.Count > 0)
                     {
+                        var subjectTemplate = _MailData.Subject;
+                        var bodyTemplate = _MailData.Body;
                         //Datenpunktwert im Subject?
                         try
                         {
@@ -1479,7 +1479,7 @@ namespace Sydefen.ComponentProvider.Components.Emailer
                         }
                         else
                         {
-                            newMailData.Subject = _MailData.Subject;
+                            newMailData.Subject = subjectTemplate;
                         }
                         if (!string.IsNullOrEmpty(_Property_DefaultBody))
                         {
@@ -1487,7 +1487,7 @@ namespace Sydefen.ComponentProvider.Components.Emailer
                         }
                         else
                         {
-                            newMailData.Body = _MailData.Body;
+                            newMailData.Body = bodyTemplate;
                         }
                         if (!string.IsNullOrEmpty(_Property_DefaultSignature))
                         {
