@@ -83,5 +83,56 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void AFunctionWithoutValueDoesNotStopTheOthersOfItsTelegram()
+        {
+            using (HttpPeer gateway = new HttpPeer((method, path, body) =>
+            {
+                if (path == "/system/info")
+                {
+                    return HttpPeer.Answer(200, "{\"header\":{\"httpStatus\":200,\"content\":\"systemInfo\"},\"systemInfo\":{\"version\":\"2.0\"}}");
+                }
+                if (path == "/devices/stream")
+                {
+                    return HttpPeer.Answer(200, "{\"header\":{\"httpStatus\":200,\"content\":\"telegram\"},\"telegram\":{\"deviceId\":\"0181A2B3\",\"functions\":[{\"key\":\"temperature\",\"value\":null},{\"key\":\"humidity\",\"value\":40.5}]}}\n");
+                }
+                return HttpPeer.Answer(404, "");
+            }))
+            {
+                EnOceanDevice device = new EnOceanDevice { ID = 1, Name = "sensor", EnOceanDeviceId = "0181A2B3", Eep = "A5-38-08" };
+                FunctionGroup group = Group("from", "temperature");
+                group.functions.Add(new Function { key = "humidity" });
+                device.FunctionGroups.Add(group);
+                EnOceanDeviceList devices = new EnOceanDeviceList();
+                devices.AddCandidate(device);
+
+                RecordingFacade facade = new RecordingFacade();
+                ManualResetEvent humiditySent = new ManualResetEvent(false);
+                facade.ValueSent += (name, value) =>
+                {
+                    if (name == "sensor#FunctionGroup 1#humidity") humiditySent.Set();
+                };
+                EnOceanComponent enocean = ComponentRun.Start(new EnOceanComponent(), facade, configure: c =>
+                {
+                    ComponentRun.Set(c, "Connection", new ConnectionConfig { Driver = Driver.DigitalConcepts, DigitalConceptsServer = "127.0.0.1", DigitalConceptsPort = gateway.Port, DigitalConceptsTimeout = 10000 });
+                    ComponentRun.Set(c, "Devices", devices);
+                    ComponentRun.Set(c, "PropertyDriverOnOff", true);
+                });
+                try
+                {
+                    enocean.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    // The temperature comes without a value; the humidity after it in the same
+                    // telegram is still sent.
+                    Assert.That(humiditySent.WaitOne(30000), Is.True, "humidity sent");
+                    Assert.That(facade.SentOn("sensor#FunctionGroup 1#humidity")[0], Is.EqualTo(40.5));
+                }
+                finally
+                {
+                    ComponentRun.Stop(enocean);
+                }
+            }
+        }
     }
 }

@@ -581,12 +581,12 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
 
                         // Doubles are stored with en-US formatting, so the saved key value uses
                         // '.' as decimal separator whatever the system culture is.
-                        if (receivedFunction.value.GetType() == typeof(double))
+                        if (receivedFunction.value != null && receivedFunction.value.GetType() == typeof(double))
                         {
                             Double doubleVal = Convert.ToDouble(receivedFunction.value);
                             device.AddOrUpdateKey("FunctionGroup " + groupcount.ToString(), receivedFunction.key, doubleVal.ToString(CultureInfo.CreateSpecificCulture("en-US")));
                         }
-                        else
+                        else if (receivedFunction.value != null)
                         {
                             device.AddOrUpdateKey("FunctionGroup " + groupcount.ToString(), receivedFunction.key, receivedFunction.value.ToString());
                         }
@@ -598,13 +598,13 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
 
         private void StartConnectionTimer()
         {
-            // Clears the stop flag first, so a stop from an earlier CleanUp does not keep the new
-            // timer from restarting after its first tick.
-            _StopRequestedConnectionTimer = false;
+            // Clears the stop flag after stopping any old timer, so a stop from an earlier CleanUp
+            // or from that stop does not keep the new timer from restarting after its first tick.
             if (this._CyclicCheckAndReconnectTimer != null)
             {
                 this.StopConnectionTimer();
             }
+            _StopRequestedConnectionTimer = false;
             this._CyclicCheckAndReconnectTimer = new System.Timers.Timer();
             this._CyclicCheckAndReconnectTimer.Interval = _ConnectionCheckIntervalMS;
             // Removing the handler before adding it keeps it attached exactly once.
