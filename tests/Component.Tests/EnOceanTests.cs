@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.EnOcean;
 using Sydefen.Definitions.EnOcean;
 using Sydefen.Definitions.EnOcean.DigitalConcepts;
@@ -133,6 +134,31 @@ namespace Component.Tests
                     ComponentRun.Stop(enocean);
                 }
             }
+        }
+
+        [Test]
+        public void ASwitchRenamedAndChangedToAnotherProfileKeepsItsFunctionDataPoint()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag();
+            RecordingFacade net = new RecordingFacade();
+            bag.CommunicationFacade = net;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            EnOceanDeviceList current = new EnOceanDeviceList();
+            EnOceanDeviceList edited = new EnOceanDeviceList();
+            EnOceanDevice device = new EnOceanDevice { ID = 1, Name = "Switch", Eep = "F6-02-01" };
+            device.FunctionGroups.Add(Group("from", "R1"));
+            edited.Add("1", device);
+            EnOceanDevicesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), bag, Sydefen.Definitions.EnOcean.Driver.ATTEMS, h, edited, current, net);
+            SharedProperty function = bag.GetSharedPropertyByInternalName("Switch#FunctionGroup 1#R1");
+            Assert.That(function, Is.Not.Null);
+
+            edited = new EnOceanDeviceList();
+            device = new EnOceanDevice { ID = 1, Name = "Light", Eep = "A5-02-05" };
+            device.FunctionGroups.Add(Group("from", "R1"));
+            edited.Add("1", device);
+            EnOceanDevicesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), bag, Sydefen.Definitions.EnOcean.Driver.ATTEMS, h, edited, current, net);
+            Assert.That(bag.GetSharedPropertyByInternalName("Light#FunctionGroup 1#R1"), Is.SameAs(function));
+            Assert.That(bag.GetSharedPropertyByInternalName("Light#FunctionGroup 1#R1_ValueDescription"), Is.Not.Null);
         }
     }
 }

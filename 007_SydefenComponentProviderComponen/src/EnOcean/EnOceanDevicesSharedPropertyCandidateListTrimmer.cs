@@ -222,7 +222,7 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
                                 fGroupIndex++;
                                 foreach (Function function in fg.functions)
                                 {
-                                    if (oldchanCopy.IsEepOfType(EepMainTypes.Switch))
+                                    if (oldchanCopy.IsEepOfType(EepMainTypes.Switch) && newChanCopy.IsEepOfType(EepMainTypes.Switch))
                                     {
                                         OldSPs.Add(Sydefen.Definitions.EnOcean.HelperFunctions.GetDeviceFunctionSpNameSwitchSpecific(oldchanCopy, fGroupIndex, function.key, "SpSuffixSwitchSpecificPressed"));
                                         OldSPs.Add(Sydefen.Definitions.EnOcean.HelperFunctions.GetDeviceFunctionSpNameSwitchSpecific(oldchanCopy, fGroupIndex, function.key, "SpSuffixSwitchSpecificReleased"));
@@ -231,7 +231,7 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
                                     OldSPs.Add(Sydefen.Definitions.EnOcean.HelperFunctions.GetDeviceFunctionSpName(oldchanCopy, fGroupIndex, function.key));
                                     OldSPs.Add(Sydefen.Definitions.EnOcean.HelperFunctions.GetDeviceFunctionValueMeaningSpName(oldchanCopy, fGroupIndex, function.key));
 
-                                    if (newChanCopy.IsEepOfType(EepMainTypes.Switch))
+                                    if (oldchanCopy.IsEepOfType(EepMainTypes.Switch) && newChanCopy.IsEepOfType(EepMainTypes.Switch))
                                     {
                                         NewSPs.Add(Sydefen.Definitions.EnOcean.HelperFunctions.GetDeviceFunctionSpNameSwitchSpecific(newChanCopy, fGroupIndex, function.key, "SpSuffixSwitchSpecificPressed"));
                                         NewSPs.Add(Sydefen.Definitions.EnOcean.HelperFunctions.GetDeviceFunctionSpNameSwitchSpecific(newChanCopy, fGroupIndex, function.key, "SpSuffixSwitchSpecificReleased"));
@@ -244,8 +244,8 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
                         }
 
                         // Old and new names are paired by position, so both lists need the same
-                        // length and order. A change in switch type or function count between old
-                        // and new would break this pairing.
+                        // length and order. Switch-specific names are only listed when old and new
+                        // are both switches, so a change in switch type keeps the pairing intact.
                         for (int i = 0; i < OldSPs.Count; i++)
                         {
                             if (OldSPs[i] != NewSPs[i])
