@@ -578,7 +578,7 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
                     // Reset points carry receive handlers because they accept commands, while
                     // measurement points are created with none.
                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(ctmpc.Name, "DynSpResetMaxAvgPower"), SPTypes.ResetMaxAvgPowerTypeSending, SPTypes.ResetMaxAvgPowerTypeReceiving, resetMaxAvgPowerHandler, null, false, false);
-                    spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(ctmpc.Name, "DynSpResetMaxAvgCurrent"), SPTypes.ResetMaxAvgCurrentTypeSending, SPTypes.ResetMaxAvgPowerTypeReceiving, resetMaxAvgCurrentHandler, null, false, false);
+                    spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(ctmpc.Name, "DynSpResetMaxAvgCurrent"), SPTypes.ResetMaxAvgCurrentTypeSending, SPTypes.ResetMaxAvgCurrentTypeReceiving, resetMaxAvgCurrentHandler, null, false, false);
 
                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(ctmpc.Name, "DynSpEnergy"), SPTypes.EnergyConsumptionTypeSending, SPTypes.EnergyConsumptionTypeReceiving, null, null, false, false);
                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(ctmpc.Name, "DynSpEnergyPartial"), SPTypes.EnergyConsumptionTypeSending, SPTypes.EnergyConsumptionTypeReceiving, null, null, false, false);
@@ -1207,7 +1207,7 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
 
                         // Don't try a immediate rename if the new name exists already, because this might be a cross swap. Queue the swap
                         // for proper handling after the swap phase.
-                        if (spbag.ExistSharedProperty(oldCandidate.GetName()))
+                        if (spbag.ExistSharedProperty(HelperFunctions.GetSpNameFromChannelName(newname, newREname)))
                         {
                             // The swap keeps the SPID of the candidate's primary point, so
                             // subscribers keep the same identity after the name changes.
