@@ -236,10 +236,10 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
 
                     if (oldname != newName)
                     {
-                        // Tests the data-point name with the candidate's new name after CopyFrom,
-                        // not the L1N data-point name. If that name is already in the bag, the
+                        // Tests the L1N data-point name built from the candidate's new name. If
+                        // that name is already in the bag, the
                         // rename is queued as a swap instead of being done at once.
-                        if (spbag.ExistSharedProperty(oldCandidate.GetName()))
+                        if (spbag.ExistSharedProperty(HelperFunctions.GetSpNameFromChannelName(newName, c_sp_DynSpMainPowerViltageL1N)))
                         {
                             SwapCandidate sc = SwapCandidate.Create(oldCandidate.GetSPID(), HelperFunctions.GetSpNameFromChannelName(oldname, c_sp_DynSpMainPowerViltageL1N), HelperFunctions.GetSpNameFromChannelName(newName, c_sp_DynSpMainPowerViltageL1N));
                             ht[HelperFunctions.GetSpNameFromChannelName(oldname, c_sp_DynSpMainPowerViltageL1N)] = sc;
