@@ -644,8 +644,9 @@ namespace Sydefen.ComponentProvider.Components.EspaSlave
         }
 
         /// <summary>
-        /// Changes the flag that the call inputs check right away, but neither starts nor stops the
-        /// port.
+        /// Changes only the setting; the driver takes it at its next start, and the Active input
+        /// starts or stops the running driver, so the flag the call inputs check always matches
+        /// the port.
         /// </summary>
         private bool TriggerAutostart(object Value, ref string ErrorMessage)
         {
@@ -653,7 +654,6 @@ namespace Sydefen.ComponentProvider.Components.EspaSlave
             try
             {
                 _Property_DriverOnOff = Convert.ToBoolean(Value);
-                _DriverActivated = _Property_DriverOnOff;
                 ret = true;
             }
             catch (Exception ex)
@@ -825,7 +825,13 @@ namespace Sydefen.ComponentProvider.Components.EspaSlave
                 var ch = _Property_ChannelsSender[_channelSenderMapNameToId[chnId]];
                 // Slave ids, beep code, call type, transmission count and priority are cast to
                 // byte. A value above 255 keeps only its low 8 bits, so 300 becomes 44.
-                _espa444Wrapper.InitiateCall((byte)_Property_SlaveId, (byte)ch.SlaveId, ch.CallAddress, ch.DisplayMessageBase + value.ToString(), (byte)ch.BeepCode, (byte)ch.CallType, (byte)ch.NoOfTransmissions, (byte)ch.Priority);
+                var wrapper = _espa444Wrapper;
+                if (wrapper == null)
+                {
+                    this.PrintMessageToDebugSp("Driver not initialised yet, call for channel " + ch.Name + " not sent.", true, null);
+                    return;
+                }
+                wrapper.InitiateCall((byte)_Property_SlaveId, (byte)ch.SlaveId, ch.CallAddress, ch.DisplayMessageBase + value.ToString(), (byte)ch.BeepCode, (byte)ch.CallType, (byte)ch.NoOfTransmissions, (byte)ch.Priority);
                 this.PrintMessageToDebugSp("Initiate call (add value to message) for channel " + ch.Name, false, null);
             }
 
@@ -857,8 +863,14 @@ namespace Sydefen.ComponentProvider.Components.EspaSlave
             if (_channelSenderMapNameToId.ContainsKey(chnId) && _Property_ChannelsSender.Contains(_channelSenderMapNameToId[chnId]))
             {
                 var ch = _Property_ChannelsSender[_channelSenderMapNameToId[chnId]];
+                var wrapper = _espa444Wrapper;
+                if (wrapper == null)
+                {
+                    this.PrintMessageToDebugSp("Driver not initialised yet, call for channel " + ch.Name + " not sent.", true, null);
+                    return;
+                }
                 this.PrintMessageToDebugSp("Initiate call (message as defined) for channel " + ch.Name, false, null);
-                _espa444Wrapper.InitiateCall((byte)_Property_SlaveId, (byte)ch.SlaveId, ch.CallAddress, ch.DisplayMessageBase, (byte)ch.BeepCode, (byte)ch.CallType, (byte)ch.NoOfTransmissions, (byte)ch.Priority);
+                wrapper.InitiateCall((byte)_Property_SlaveId, (byte)ch.SlaveId, ch.CallAddress, ch.DisplayMessageBase, (byte)ch.BeepCode, (byte)ch.CallType, (byte)ch.NoOfTransmissions, (byte)ch.Priority);
             }
         }
 
@@ -898,7 +910,13 @@ namespace Sydefen.ComponentProvider.Components.EspaSlave
                     msg = ch.DisplayMessageBase;
                 }
 
-                _espa444Wrapper.InitiateCall((byte)_Property_SlaveId, (byte)ch.SlaveId, ch.CallAddress, msg, (byte)ch.BeepCode, (byte)CallType.CallCancel, (byte)ch.NoOfTransmissions, (byte)ch.Priority);
+                var wrapper = _espa444Wrapper;
+                if (wrapper == null)
+                {
+                    this.PrintMessageToDebugSp("Driver not initialised yet, cancel for channel " + ch.Name + " not sent.", true, null);
+                    return;
+                }
+                wrapper.InitiateCall((byte)_Property_SlaveId, (byte)ch.SlaveId, ch.CallAddress, msg, (byte)ch.BeepCode, (byte)CallType.CallCancel, (byte)ch.NoOfTransmissions, (byte)ch.Priority);
                 this.PrintMessageToDebugSp("Cancel call for channel " + ch.Name, false, null);
             }
         }
