@@ -138,8 +138,8 @@ namespace Sydefen.ComponentProvider.Components.EspaXHost
 
         /// <summary>
         /// Syncs the bag with newList and updates oldList to match it, so oldList must be the list
-        /// the current data points were built from. The steps run in a fixed order: match and
-        /// rename, then remove, then add. Matched channels take newList's data through CopyFrom.
+        /// the current data points were built from. The steps run in a fixed order: remove, then
+        /// match and rename, then add. Matched channels take newList's data through CopyFrom.
         /// Channels only in oldList lose all 98 data points and leave oldList. Channels only in
         /// newList get 98 new data points and join oldList. If both lists are empty, nothing
         /// happens.
@@ -151,8 +151,16 @@ namespace Sydefen.ComponentProvider.Components.EspaXHost
             // Remove shared property for canditates.
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // compare all elements agains old list
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // collect old channels that are not in new list, before any data point is renamed
+            IEnumerator oldIterator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (oldIterator.MoveNext())
+            {
+                ISharedPropertyCandidate oldcan = (ISharedPropertyCandidate)oldIterator.Current;
+                if (newList.GetCandidate(oldcan) == null)
+                {
+                    RemoveCandidates.Add(oldcan);
+                }
+            }
 
             // remove all left candidates in oldlist and not in new list
             foreach (ISharedPropertyCandidate tmp in RemoveCandidates)
@@ -267,6 +275,9 @@ namespace Sydefen.ComponentProvider.Components.EspaXHost
                 // and were only traced.
                 oldList.RemoveCandidate(tmp);
             }
+
+            // compare all elements agains old list
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             // Add shared properties for all elements in new list and not in oldlist
             foreach (ISharedPropertyCandidate tmp in NewCandidates)
