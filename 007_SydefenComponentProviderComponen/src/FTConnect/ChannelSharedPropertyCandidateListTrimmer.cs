@@ -18,6 +18,23 @@ namespace Sydefen.ComponentProvider.Components.FTConnect
     /// </summary>
     public class ChannelSharedPropertyCandidateListTrimmer
     {
+        // Suffix keys of the DeviceType 1 properties, matching the add and remove blocks in Trim.
+        private static readonly string[] DeviceType1SpSuffixes = new string[]
+        {
+            "SpNameSuffixVersion", "SpNameSuffixName", "SpNameSuffixState", "SpNameSuffixStateOffline",
+            "SpNameSuffixStateOnline", "SpNameSuffixStateFaulty", "SpNameSuffixDoorBlockState",
+            "SpNameSuffixDoorBlockStateBlocked", "SpNameSuffixDoorBlockStateNotBlocked", "SpNameSuffixDoorState",
+            "SpNameSuffixDoorStateOpen", "SpNameSuffixDoorStateClosed", "SpNameSuffixDoorLock",
+            "SpNameSuffixDoorUnlock", "SpNameSuffixDoorTemporaryUnlock", "SpNameSuffixDoorLockState",
+            "SpNameSuffixDoorLockStateLocked", "SpNameSuffixDoorLockStateUnlocked",
+            "SpNameSuffixDoorLockStateTemporaryUnlocked", "SpNameSuffixResetAlert", "SpNameSuffixAlert",
+            "SpNameSuffixAlertSabotage", "SpNameSuffixAlertNotaufTerminal", "SpNameSuffixAlertLockFeedbackMissing",
+            "SpNameSuffixAlertExternalFireSystem", "SpNameSuffixAlertNotaufCentral",
+            "SpNameSuffixAlertMelderschleife", "SpNameSuffixAlertCentralRelease", "SpNameSuffixAlertBrockenUp",
+            "SpNameSuffixAlertMasterFireSystem", "SpNameSuffixAlertExtraAlarm", "SpNameSuffixAlertDoorOpenTimeout",
+            "SpNameSuffixControllerInput1", "SpNameSuffixControllerInput2", "SpNameSuffixControllerInput3",
+            "SpNameSuffixControllerInput4", "SpNameSuffixControllerInput5"
+        };
         /// <summary>
         /// Afterwards oldList holds the same set of channels as newList. Matched entries stay as
         /// the same objects, but CopyFrom has updated them in place. Only candidates with
@@ -420,17 +437,25 @@ namespace Sydefen.ComponentProvider.Components.FTConnect
                     string oldName = oldsp.GetName();
                     string newName = newsp.GetName();
                     oldsp.CopyFrom(newsp);
-                    // Only the property whose internal name equals the channel name itself is
-                    // looked up and renamed here. The suffixed properties are not touched by this
-                    // loop.
+                    // The property whose internal name equals the channel name itself is
+                    // looked up and renamed here, and for DeviceType 1 channels also every
+                    // suffixed property.
                     if(oldName != newName)
                     {
                         StringList oldspnames = new StringList();
                         StringList newspnames = new StringList();
                         oldspnames.Add(oldName);
                         newspnames.Add(newName);
-                        // The two lists always hold exactly one entry each, so this loop runs
-                        // once. It compares entries index by index, so both lists must stay the
+                        Channel renamedchannel = oldsp as Channel;
+                        if (renamedchannel != null && renamedchannel.DeviceType == 1)
+                        {
+                            foreach (string suffix in DeviceType1SpSuffixes)
+                            {
+                                oldspnames.Add(HelperFunctions.GetSpNameFromChannelName(oldName, suffix));
+                                newspnames.Add(HelperFunctions.GetSpNameFromChannelName(newName, suffix));
+                            }
+                        }
+                        // The loop compares entries index by index, so both lists must stay the
                         // same length if more names are added.
                         for (int j = 0; j < oldspnames.Count; j++)
                         {
