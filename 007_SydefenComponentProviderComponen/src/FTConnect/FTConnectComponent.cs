@@ -687,19 +687,19 @@ namespace Sydefen.ComponentProvider.Components.FTConnect
                     {
                         SharedProperty sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(ftConnectDevice.Name, "SpNameSuffixControllerInput1"));
                         if (sp != null)
-                            sp.SendValue(controlerInputs[deviceId]);
+                            sp.SendValue(IsBitSet(controlerInputs[deviceId], 0));
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(ftConnectDevice.Name, "SpNameSuffixControllerInput2"));
                         if (sp != null)
-                            sp.SendValue(controlerInputs[deviceId]);
+                            sp.SendValue(IsBitSet(controlerInputs[deviceId], 1));
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(ftConnectDevice.Name, "SpNameSuffixControllerInput3"));
                         if (sp != null)
-                            sp.SendValue(controlerInputs[deviceId]);
+                            sp.SendValue(IsBitSet(controlerInputs[deviceId], 2));
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(ftConnectDevice.Name, "SpNameSuffixControllerInput4"));
                         if (sp != null)
-                            sp.SendValue(controlerInputs[deviceId]);
+                            sp.SendValue(IsBitSet(controlerInputs[deviceId], 3));
                         sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(ftConnectDevice.Name, "SpNameSuffixControllerInput5"));
                         if (sp != null)
-                            sp.SendValue(controlerInputs[deviceId]);
+                            sp.SendValue(IsBitSet(controlerInputs[deviceId], 4));
                     }
                 }
             }
