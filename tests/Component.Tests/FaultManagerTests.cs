@@ -139,6 +139,33 @@ namespace Component.Tests
         }
 
         [Test]
+        public void ANewSmtpPasswordIsKeptOverARestart()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            FaultManagerComponent fm = Start(facade);
+            try
+            {
+                ComponentRun.Receive(fm, "SmtpAccountName", "mailer");
+                ComponentRun.Receive(fm, "SmtpAccountPwd", "new secret");
+            }
+            finally
+            {
+                ComponentRun.Stop(fm);
+            }
+
+            fm = Start(facade);
+            try
+            {
+                Assert.That(fm.EmailAccountSettings.SMTP_User, Is.EqualTo("mailer"));
+                Assert.That(fm.EmailAccountSettings.SMTP_Password, Is.EqualTo("new secret"));
+            }
+            finally
+            {
+                ComponentRun.Stop(fm);
+            }
+        }
+
+        [Test]
         public void AFaultSeenWhileDisabledIsRaisedWhenEnabledAgain()
         {
             RecordingFacade facade = new RecordingFacade();

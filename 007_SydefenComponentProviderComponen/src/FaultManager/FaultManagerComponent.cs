@@ -734,8 +734,8 @@ namespace Sydefen.ComponentProvider.Components.FaultManager
         }
 
         /// <summary>
-        /// Unlike the account name handler, this one does not call SMTPConfigDbStore, so a password
-        /// set here is not written to the config store.
+        /// Like the account name handler, this one calls SMTPConfigDbStore, so a password set here
+        /// is written to the config store.
         /// </summary>
         private void SpHandler_SmtpAccountPwd(object value, DateTime timestamp, SharedProperty sp)
         {
@@ -750,6 +750,7 @@ namespace Sydefen.ComponentProvider.Components.FaultManager
                         _SmtpClient.Dispose();
                     }
                     InitSmtpClient();
+                    SMTPConfigDbStore();
                 }
             }
             catch (Exception ex)
@@ -1036,10 +1037,9 @@ namespace Sydefen.ComponentProvider.Components.FaultManager
                     FaultManagerMessageDefinition def = null;
                     foreach (FaultManagerMessageDefinition fmmd in _MessageDefinitions.Values)
                     {
-                        // Matches using the "SpFolderAlarminput" prefix even though this property
-                        // lives in the confirmation folder. The lookup therefore finds a
-                        // definition only if that prefix strip gives the channel name.
-                        if (fmmd.Name == HelperFunctions.GetChannelNameFromSpName(sharedProperty.Name, "SpFolderAlarminput"))
+                        // Matches using the "SpFolderConfirmations" prefix, the folder this
+                        // property lives in.
+                        if (fmmd.Name == HelperFunctions.GetChannelNameFromSpName(sharedProperty.Name, "SpFolderConfirmations"))
                         {
                             def = fmmd;
                             break;
@@ -1919,9 +1919,9 @@ namespace Sydefen.ComponentProvider.Components.FaultManager
                 }
 
                 NotificationStates state = alert.GetState(definition);
-                // Indexes the definitions again without the Contains guard used just above, so a
-                // pending message whose definition was deleted throws here.
-                if (ChanelNotifications.ContainsKey(_MessageDefinitions[alert.DefinitionId].Name))
+                // Indexes the definitions again only when the Contains guard above found the
+                // definition, so a pending message whose definition was deleted is skipped here.
+                if (definition != null && ChanelNotifications.ContainsKey(_MessageDefinitions[alert.DefinitionId].Name))
                 {
                     if (ChanelNotifications[_MessageDefinitions[alert.DefinitionId].Name] < state)
                     {
