@@ -401,7 +401,7 @@ namespace Sydefen.ComponentProvider.Components.FaultManagerDisplay
                 }
             }
 
-            if (packet.Data.FaultMessageHistory != null)
+            if (faultManagerData.FaultMessageHistory != null)
             {
                 packet.Data.FaultMessageHistory = new SortedList<long, FaultManagerDBRecordPacket>();
                 foreach (KeyValuePair<long, FaultManagerDBRecord> kvp in faultManagerData.FaultMessageHistory)
