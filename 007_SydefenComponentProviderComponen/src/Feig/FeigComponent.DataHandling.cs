@@ -165,7 +165,7 @@ namespace Sydefen.ComponentProvider.Components.Feig
 			if (this._Feig != null)
 			{
 				string errorMessage;
-				if (!this._Feig.SetOutput(ch.Address, OutputTypes.TemporarelyCodeLockRelay1, OutputIndex.Default, OutputState.On, (ushort)(this._Property_RelaisOpenTime * 10), out errorMessage))
+				if (this._Feig.SetOutput(ch.Address, OutputTypes.TemporarelyCodeLockRelay1, OutputIndex.Default, OutputState.On, (ushort)(this._Property_RelaisOpenTime * 10), out errorMessage))
 				{
 					this._Feig.SetOutput(ch.Address, OutputTypes.DigitalExternalLEDOrBuzzer, OutputIndex.Default, OutputState.On, (ushort)(this._Property_RelaisOpenTime * 10), out errorMessage);
 					this._Feig.SetOutput(ch.Address, OutputTypes.SignalBeep, OutputIndex.Default, OutputState.On, (ushort)(this._Property_RelaisOpenTime * 10), out errorMessage);
