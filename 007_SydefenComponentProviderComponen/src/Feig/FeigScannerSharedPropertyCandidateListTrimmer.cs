@@ -20,10 +20,17 @@ namespace Sydefen.ComponentProvider.Components.Feig
         {
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            // Renames happen in here, before any removal or creation. History and linked actions
-            // of readers that stayed then move to their new names instead of being deleted and
-            // made again.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Readers that left are collected first, so their data points are removed before any
+            // rename and a remaining reader can take over a freed name.
+            var e = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (e.MoveNext())
+            {
+                ISharedPropertyCandidate oldCandidate = (ISharedPropertyCandidate)e.Current;
+                if (newList.GetCandidate(oldCandidate) == null)
+                {
+                    RemoveCandidates.Add(oldCandidate);
+                }
+            }
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {
                 FeigScanner scanner = (FeigScanner)candidate;
@@ -59,6 +66,11 @@ namespace Sydefen.ComponentProvider.Components.Feig
                 // the names above still use its stored name and address.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Renames happen in here, after removal and before creation. History and linked actions
+            // of readers that stayed then move to their new names instead of being deleted and
+            // made again.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
@@ -284,8 +296,8 @@ namespace Sydefen.ComponentProvider.Components.Feig
             while (e.MoveNext())
             {
                 ISharedPropertyCandidate newCandidate = (ISharedPropertyCandidate)e.Current;
-                // This runs after the renames and before Trim removes anything. Readers that
-                // stayed are still in oldList and are not created again. Only readers with no
+                // This runs after the renames and after Trim removed the readers that left. Readers
+                // that stayed are still in oldList and are not created again. Only readers with no
                 // match in oldList become new.
                 if (!oldList.Contains(newCandidate))
                 {
