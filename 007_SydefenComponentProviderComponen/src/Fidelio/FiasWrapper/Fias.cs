@@ -15,10 +15,9 @@ namespace Sydefen.ComponentProvider.Components.Fidelio.FiasWrapper
     {
         private TcpClient _tcpClient = null;
         /// <summary>
-        /// This writer is static, so every Fias instance writes through the one most recently
-        /// opened.
+        /// Each Fias instance writes through its own writer.
         /// </summary>
-        static StreamWriter _writer = null;
+        private StreamWriter _writer = null;
         private ReceiveWorker _receiver = null;
         private Thread _receiveWorkerThread = null;
         System.Text.Encoding _Encoding = System.Text.Encoding.Default;
@@ -59,9 +58,11 @@ namespace Sydefen.ComponentProvider.Components.Fidelio.FiasWrapper
 
                     }
                 }
+				if (_tcpClient != null)
+					_tcpClient.Close();
 				_tcpClient=new TcpClient(ip, port);
 				NetworkStream ns=_tcpClient.GetStream();
-				_writer=new StreamWriter(ns);
+				_writer=new StreamWriter(ns, System.Text.Encoding.GetEncoding("iso-8859-1"));
 				_writer.AutoFlush = true;
 
                 // A receiver left from an earlier Open is told to stop and unhooked before the new
@@ -239,7 +240,7 @@ namespace Sydefen.ComponentProvider.Components.Fidelio.FiasWrapper
             _threadRunning = true;
 			int read=0;
 			NetworkStream tns = ns;
-			StreamReader receivedStream=new StreamReader(tns);
+			StreamReader receivedStream=new StreamReader(tns, System.Text.Encoding.GetEncoding("iso-8859-1"));
 			string received="";
 			char[] chReceived=new char[1024];
             List<byte> tmpReceived = new List<byte>();
