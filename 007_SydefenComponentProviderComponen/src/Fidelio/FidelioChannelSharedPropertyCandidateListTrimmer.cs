@@ -28,11 +28,20 @@ namespace Sydefen.ComponentProvider.Components.Fidelio
         {
             System.Collections.Generic.List<Definitions.SharedPropertyCandidate.ISharedPropertyCandidate> NewCandidates = new System.Collections.Generic.List<Definitions.SharedPropertyCandidate.ISharedPropertyCandidate>();
             System.Collections.Generic.List<Definitions.SharedPropertyCandidate.ISharedPropertyCandidate> RemoveCandidates = new System.Collections.Generic.List<Definitions.SharedPropertyCandidate.ISharedPropertyCandidate>();
-            // The comparison runs first. It renames and resizes the points of rooms that still
-            // exist, and it fills both lists that the two loops below work through. Removal and
-            // addition wait until it returns, so oldList is never changed while its enumerator is
-            // in use.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, delcompid, SPHandlerGuestLocatorOff, SPHandlerGuestLocatorOnLocation, SPHandlerGuestLocatorRetriveRequest, cfac);
+            // Rooms that are gone from newList are collected first, and their points are removed
+            // before the comparison renames any point, so a room renamed to a removed room's name
+            // keeps its points. The comparison then renames and resizes the points of rooms that
+            // still exist and fills the list for the add loop. oldList is never changed while its
+            // enumerator is in use.
+            System.Collections.IEnumerator re = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (re.MoveNext())
+            {
+                Definitions.SharedPropertyCandidate.ISharedPropertyCandidate oldisp = (Definitions.SharedPropertyCandidate.ISharedPropertyCandidate)re.Current;
+                if (newList.GetCandidate(oldisp) == null)
+                {
+                    RemoveCandidates.Add(oldisp);
+                }
+            }
 
             //Entferne Shared Properties
             foreach (Definitions.SharedPropertyCandidate.ISharedPropertyCandidate sp in RemoveCandidates)
@@ -214,6 +223,8 @@ namespace Sydefen.ComponentProvider.Components.Fidelio
                 // The candidate leaves oldList only after all of its points are gone.
                 oldList.RemoveCandidate(sp);
             }
+
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, delcompid, SPHandlerGuestLocatorOff, SPHandlerGuestLocatorOnLocation, SPHandlerGuestLocatorRetriveRequest, cfac);
 
             //Füge neue Shared Properties hinzu
             foreach (Definitions.SharedPropertyCandidate.ISharedPropertyCandidate sp in NewCandidates)
@@ -532,16 +543,16 @@ namespace Sydefen.ComponentProvider.Components.Fidelio
                 }
                 else
                 {
-                    // Rooms that no longer appear in newList are only collected here. Their points
-                    // are deleted by Trim after the comparison ends.
+                    // Rooms that no longer appear in newList are only collected here. Trim deletes
+                    // the points of such rooms before the comparison runs.
                     RemoveCandidates.Add(oldisp);
                 }
             }
             // Deferred renames are applied here, after all rooms have been compared, so every name
             // they touch has reached its final state for this pass.
             Component.Definitions.SharedPropertyCandidateUtils.SwapNames(spbag, SwapHashTable);
-            // New rooms are found by asking oldList for each entry of newList. Candidates queued
-            // for removal are still in oldList at this point.
+            // New rooms are found by asking oldList for each entry of newList. Removed candidates
+            // have already left oldList at this point.
             System.Collections.IEnumerator enum2 = newList.GetSharedPropertyCandidateListEnumerator();
             while (enum2.MoveNext())
             {
