@@ -428,6 +428,7 @@ namespace Sydefen.ComponentProvider.Components.Fidelio
                 //turn off all timers (component off)
                 TimerMinuteTasks_Stop();
                 TimerConnectionCheck_Stop();
+                TimerLinkStart_Stop();
 
                 if (this._fiasClient != null)
                 {
@@ -1424,7 +1425,17 @@ namespace Sydefen.ComponentProvider.Components.Fidelio
                                                 newMesg.reservationNumber = mesg.ReservationNumber;
                                                 newMesg.roomNumber = ch.RoomInfo.RoomNumber;
                                                 newMesg.receiverName = guest.Name;
-                                                ShowOrQueueMessage(newMesg);
+                                                if (newMesg.confirmed)
+                                                {
+                                                    if (!this._allMessages.ContainsKey(newMesg.messageID))
+                                                    {
+                                                        this._allMessages.Add(newMesg.messageID, newMesg);
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    ShowOrQueueMessage(newMesg);
+                                                }
                                             }
                                             catch
                                             {
