@@ -1219,7 +1219,10 @@ namespace Sydefen.ComponentProvider.Components.FidelioRoomInfo
                 // waiting a full interval.
                 Sync();
 
-                StartUpdateTimer();
+                if (!_StopRequested)
+                {
+                    StartUpdateTimer();
+                }
 
 
                 PrintMessageToDebugSp("Init done.");
