@@ -92,6 +92,68 @@ namespace Component.Tests
         }
 
         /// <summary>
+        /// A line logged while another program holds the file is written once the file is free.
+        /// </summary>
+        [Test]
+        public void ALineLoggedWhileTheFileIsLockedIsWrittenOnceItIsFree()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "FileLoggerTests_" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(folder, "log.csv");
+            Directory.CreateDirectory(folder);
+            RecordingFacade net = new RecordingFacade();
+            Semaphore initDone = new Semaphore(0, 10);
+            net.ValueSent += (name, value) =>
+            {
+                if (name == "DEBUG" && "Init done.".Equals(value))
+                {
+                    initDone.Release();
+                }
+            };
+            FileLoggerComponent logger = ComponentRun.Start(new FileLoggerComponent(), net, configure: l =>
+            {
+                FileLoggerChannelList channels = new FileLoggerChannelList();
+                channels.Add("1", new FileLoggerChannel { ID = 1, Name = "Temperature", SortOrder = 1 });
+                l.SetValue("Channels", channels);
+                l.SetValue("FileName", file);
+                l.SetValue("Active", true);
+                l.SetValue("LogDate", false);
+                l.SetValue("LogTime", false);
+                l.SetValue("LogHeader", false);
+            });
+            try
+            {
+                logger.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(initDone.WaitOne(60000), Is.True, "logger started");
+
+                using (new FileStream(file, FileMode.CreateNew, FileAccess.ReadWrite, FileShare.None))
+                {
+                    ComponentRun.Receive(logger, "Temperature", new DataPoint4OctetFloatValue(21.5f));
+                    SpinWait.SpinUntil(() => net.SentOn("SP_LogLine").Any(), TimeSpan.FromSeconds(15));
+                    Thread.Sleep(1000);
+                }
+
+                string[] lines = new string[0];
+                for (int i = 0; i < 150 && lines.Length < 1; i++)
+                {
+                    Thread.Sleep(100);
+                    lines = File.ReadAllLines(file);
+                }
+                Assert.That(lines, Is.EqualTo(new[] { "1;21,5" }));
+            }
+            finally
+            {
+                ComponentRun.Stop(logger);
+                try
+                {
+                    Directory.Delete(folder, true);
+                }
+                catch (IOException)
+                {
+                }
+            }
+        }
+
+        /// <summary>
         /// A counter placed before the logger sends its start values to it when the project starts.
         /// </summary>
         [Test]

@@ -50,6 +50,7 @@ namespace Sydefen.ComponentProvider.Components.FileLogger
         private static Task _Task = null;
         private static object _Lock = new object();
         private static bool BackUpInProgress = false;
+        private static LogEntry _PendingEntry = null;
         
         public FileLoggerChannelList _Property_Channels
         {
@@ -1488,8 +1489,9 @@ namespace Sydefen.ComponentProvider.Components.FileLogger
                     {
                         if (!BackUpInProgress)
                         {
-                            while (_LogEntries.TryTake(out le))
+                            while ((le = _PendingEntry) != null || _LogEntries.TryTake(out le))
                             {
+                                _PendingEntry = le;
                                 onlyAppend = File.Exists(le.FileName);
                                 sp = le?.spDebug;
                                 using (StreamWriter file = new StreamWriter(le.FileName, le.AppendMode, System.Text.Encoding.Default))
@@ -1510,12 +1512,19 @@ namespace Sydefen.ComponentProvider.Components.FileLogger
                                     {
                                         sp.SendValue(" file.WriteLine Exception: " + ex.Message);
                                     }
+                                    _PendingEntry = null;
                                 }                                
                             }
                         }
                     }
                     catch (Exception ex)
                     {
+                        // Only a file that cannot be opened for now (locked) keeps its entry to be
+                        // tried again; an entry whose file can never be opened is dropped.
+                        if (!(ex is IOException))
+                        {
+                            _PendingEntry = null;
+                        }
                         sp.SendValue(" file.WriteLine Exception: " + ex.Message);
                     }
                     Thread.Sleep(100);
