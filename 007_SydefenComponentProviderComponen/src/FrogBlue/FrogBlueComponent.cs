@@ -44,6 +44,7 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
         private System.Timers.Timer _CyclicCheckAndReconnectTimer = null;
         private volatile bool _StopRequestedConnectionTimer = false;
         private volatile bool _ConnectionCheckTimerRunning = false;
+        private readonly object _reconnectLock = new object();
 
         private bool _DriverOn = true;
 
@@ -420,8 +421,11 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
         private void CleanUp(bool dontSetSps)
         {
 
-            this.StopConnectionTimer();
-            this.CloseFrogBlue(dontSetSps);
+            lock (_reconnectLock)
+            {
+                this.StopConnectionTimer();
+                this.CloseFrogBlue(dontSetSps);
+            }
 
         }
 
@@ -675,13 +679,13 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
 
         private void StartConnectionTimer()
         {
-            // The flag is cleared before the old timer is stopped, so a new timer started from a
-            // reconnect is not blocked by a stop request from before.
-            this._StopRequestedConnectionTimer = false;
-
             // An existing timer is stopped first so only one check timer runs at a time.
             if (this._CyclicCheckAndReconnectTimer != null)
                 this.StopConnectionTimer();
+
+            // The flag is cleared after the old timer is stopped, so a new timer started from a
+            // reconnect is not blocked by a stop request from before.
+            this._StopRequestedConnectionTimer = false;
 
             this._CyclicCheckAndReconnectTimer = new System.Timers.Timer();
             this._CyclicCheckAndReconnectTimer.Interval = 60000;
@@ -750,6 +754,12 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
 
             // This flag lets StopConnectionTimer wait for a running check before disposing the
             // timer; it is set only after the early return so quiet-time skips never block a stop.
+            Monitor.Enter(_reconnectLock);
+            if (this._StopRequestedConnectionTimer)
+            {
+                Monitor.Exit(_reconnectLock);
+                return;
+            }
             _ConnectionCheckTimerRunning = true;
 
             // The timer is stopped during the check so a slow CheckStick or reconnect cannot
@@ -819,6 +829,7 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
                 }
 
                 this._ConnectionCheckTimerRunning = false;
+                Monitor.Exit(_reconnectLock);
             }
         }
 
