@@ -190,6 +190,10 @@ namespace Sydefen.ComponentProvider.Components.Gardena
 					RemoveSp( candidate, spbag, cfac, HelperFunctions.GetSpTimestampNameFromChannelName( channel.Name, "RoboticMower_Status", channel.DeviceType ) );
 					RemoveSp( candidate, spbag, cfac, HelperFunctions.GetSpTimestampNameFromChannelName( channel.Name, "RoboticMower_TimestampNextStart", channel.DeviceType ) );
 				}
+
+				// The vanished channel leaves the old list, so a later run neither removes it
+				// again nor treats it as existing when it returns.
+				oldList.RemoveCandidate( candidate );
 			}
 
 			// Only channels that were absent from the old list arrive here, so each property is
