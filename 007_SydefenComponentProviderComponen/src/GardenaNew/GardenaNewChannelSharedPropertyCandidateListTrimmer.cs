@@ -993,9 +993,8 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                         }
 
                         // The loop runs over the old list and indexes the new list at the same
-                        // position. The new list therefore needs at least as many entries as the
-                        // old one.
-                        for (int i = 0; i < old_spinternalname_list.Count; i++)
+                        // position. It stops at the end of the shorter of the two lists.
+                        for (int i = 0; i < old_spinternalname_list.Count && i < new_spinternalname_list.Count; i++)
                         {
                             if (old_spinternalname_list[i] != new_spinternalname_list[i])
                             {
