@@ -78,7 +78,7 @@ namespace Sydefen.Editor.Tools.SemanticModifier
       {
         result.Error("Error in MasterPageModifier. " + ex.ToString());
         // Any failure ends the run, and view model files saved before it stay changed.
-        return ErrorIndicator;
+        return true;
       }
       return ErrorIndicator;
     }
