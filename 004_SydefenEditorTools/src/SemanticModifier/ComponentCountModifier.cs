@@ -59,6 +59,7 @@ namespace Sydefen.Editor.Tools.SemanticModifier
       catch (Exception ex)
       {
         result.Error("Error in ComponentCountModifier. " + ex.ToString());
+        return true;
       }
       return errorIndicator;
     }
