@@ -96,6 +96,7 @@ namespace Sydefen.Editor.Tools.SemanticModifier
       catch (Exception ex)
       {
         result.Error("Error in IsMasterPageMasterPageIDModifier. " + ex.ToString());
+        return true;
       }
       return ErrorIndicator;
     }
