@@ -258,10 +258,14 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 }
                             }
 
-                            // SortedList.Add throws on a duplicate key, so two incomplete records
-                            // with the same timestamp from different ids end in the inner catch
-                            // and only the first is kept.
-                            transactionIncompleteData.Add(timeStamp, incompleteData);
+                            // Two incomplete records with the same timestamp from different ids
+                            // are both kept: a taken key is moved on by one tick.
+                            DateTime incompleteKey = timeStamp;
+                            while (transactionIncompleteData.ContainsKey(incompleteKey))
+                            {
+                                incompleteKey = incompleteKey.AddTicks(1);
+                            }
+                            transactionIncompleteData.Add(incompleteKey, incompleteData);
 
                         }
                         catch(Exception ex)
