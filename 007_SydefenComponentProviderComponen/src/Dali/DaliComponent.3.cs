@@ -292,10 +292,9 @@ namespace Sydefen.ComponentProvider.Components.Dali
                 {
                     foreach (DaliChannel channel in _PropertyChannels.Values)
                     {
-                        // A channel is found by name prefix, and the first match wins. If one
-                        // channel name is a prefix of another, the first one enumerated may take
-                        // the trigger.
-                        if (sharedProperty.Name.StartsWith(channel.GetName()))
+                        // A channel is found by its name followed by the '#' of the suffix, so a
+                        // channel whose name is a prefix of another's does not take its trigger.
+                        if (sharedProperty.Name.StartsWith(channel.GetName() + "#"))
                         {
                             // When the debug switch is on, this trigger starts the database load
                             // loop instead of a battery check. The stop trigger ends that loop.
@@ -327,7 +326,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
                 {
                     foreach (DaliChannel channel in _PropertyChannels.Values)
                     {
-                        if (sharedProperty.Name.StartsWith(channel.GetName()))
+                        if (sharedProperty.Name.StartsWith(channel.GetName() + "#"))
                         {
                             // With the debug switch on, stop only clears the loop flag, and the
                             // channel's real test keeps running. The loop thread ends after its
@@ -402,7 +401,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
                 {
                     foreach (DaliChannel channel in _PropertyChannels.Values)
                     {
-                        if (sharedProperty.Name.StartsWith(channel.GetName()))
+                        if (sharedProperty.Name.StartsWith(channel.GetName() + "#"))
                         {
                             // Without a DeviceTestLog property for this channel, nothing is sent,
                             // not even the header.
@@ -495,7 +494,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
 
                     foreach (DaliChannel channel in _PropertyChannels.Values)
                     {
-                        if (sharedProperty.Name.StartsWith(channel.GetName()))
+                        if (sharedProperty.Name.StartsWith(channel.GetName() + "#"))
                         {
                             switch (cmdPacket.CommandType)
                             {
@@ -573,7 +572,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
                         //update test state
                         foreach (DaliChannel channel in _PropertyChannels.Values)
                         {
-                            if (sharedProperty.Name.StartsWith(channel.GetName()))
+                            if (sharedProperty.Name.StartsWith(channel.GetName() + "#"))
                             {
                                 channel.OperatingTime = val * 60;
                                 RuntimeValuesStore(RuntimeValueToStore.OperatingTimes);
