@@ -494,11 +494,11 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
         /// </summary>
         private void StartConnectionTimer()
         {
-            _StopRequestedConnectionTimer = false;
             if (_CyclicCheckAndReconnectTimer != null)
             {
                 StopConnectionTimer();
             }
+            _StopRequestedConnectionTimer = false;
             _CyclicCheckAndReconnectTimer = new System.Timers.Timer();
             _CyclicCheckAndReconnectTimer.Interval = _ConnectionCheckIntervalMS;
             _CyclicCheckAndReconnectTimer.Elapsed -= _CyclicCheckAndReconnectTimer_Elapsed;
