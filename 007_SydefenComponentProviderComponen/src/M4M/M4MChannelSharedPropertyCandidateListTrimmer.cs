@@ -79,7 +79,7 @@ namespace Sydefen.ComponentProvider.Components.M4M
 					if (oldName != newName)
 					{
 						// Rename shared properties when the channel has changed
-						if (spbag.ExistSharedProperty(oldC.GetName()))
+						if (spbag.ExistSharedProperty(newName + "#" + "CHANNEL_INFO"))
 						{
 							// Use swap since new name does already exist.
 							SwapCandidate swap = SwapCandidate.Create(oldC.GetSPID(), oldName + "#" + "CHANNEL_INFO", newName + "#" + "CHANNEL_INFO");
