@@ -31,6 +31,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom {
         DigitalStromState state = (DigitalStromState)candidate;
         // A state publishes only its "Value" property, so that is the only one to delete.
         RemoveSp(candidate, spbag, cfac, DigitalStromSPNameHelper.GetStateSpName(state.Name, "Value"));
+        oldList.RemoveCandidate(candidate);
       }
 
       foreach (ISharedPropertyCandidate candidate in NewCandidates) {
