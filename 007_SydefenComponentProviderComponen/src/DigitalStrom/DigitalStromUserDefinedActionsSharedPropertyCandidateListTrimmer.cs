@@ -29,6 +29,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom {
           // Both the callable property and its "Name" property must go, or one is left behind.
           RemoveSp(candidate, spbag, cfac, DigitalStromSPNameHelper.GetUserDefinedActionSpName(uda.UdaName, uda.UdaId, null));
           RemoveSp(candidate, spbag, cfac, DigitalStromSPNameHelper.GetUserDefinedActionSpName(uda.UdaName, uda.UdaId, "Name"));
+          oldList.RemoveCandidate(candidate);
       }
 
       foreach(ISharedPropertyCandidate candidate in NewCandidates) {
