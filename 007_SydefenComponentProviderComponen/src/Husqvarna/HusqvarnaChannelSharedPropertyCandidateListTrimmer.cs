@@ -82,7 +82,7 @@ namespace Sydefen.ComponentProvider.Components.Husqvarna
                 RemoveSp(rcandidate, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(candidate, Services.GardenaSmartMower, "SpSuffix_Command_ResumeSchedule"));
                 RemoveSp(rcandidate, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(candidate, Services.GardenaSmartMower, "SpSuffix_Command_Start"));
 
-
+                oldList.RemoveCandidate(rcandidate);
 
             }
 
