@@ -842,6 +842,7 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
 						spbag.RemoveSharedProperty(spDelete);
 					}
 				}
+				oldList.RemoveCandidate(candidate);
 			}
 			
 			
