@@ -156,6 +156,24 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
                         {
                             Sydefen.Definitions.SimpleTrace.Warning("Shared Property not found.");
                         }
+
+                        // The EmergencyMode and BlockOutput companions are named after the channel too.
+                        foreach (string suffix in new string[] { "_EmergencyMode", "_BlockOutput" })
+                        {
+                            SharedProperty companion = spbag.GetSharedPropertyByInternalName(oldname + suffix);
+                            if (companion == null)
+                            {
+                                continue;
+                            }
+                            if (spbag.ExistSharedProperty(newname + suffix))
+                            {
+                                _swaps[companion.Name] = SwapCandidate.Create(companion.SPID, companion.Name, newname + suffix);
+                            }
+                            else
+                            {
+                                spbag.ChangeSharedPropertyName(companion.SPID, companion.Name, newname + suffix);
+                            }
+                        }
                     }
                 }
                 else
