@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 using Sydefen.Definitions;
 using Sydefen.Definitions.SharedPropertyCandidate;
@@ -23,6 +24,8 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker {
             // built once, from the unchanged lists, and shared by all steps.
             Dictionary<int, DeviceProfile> newProfilesById = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)newList);
             Dictionary<int, DeviceProfile> oldProfilesById = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)oldList);
+            // Snapshot, so old names stay old while the candidates take new data.
+            oldProfilesById = oldProfilesById.ToDictionary(kv => kv.Key, kv => (DeviceProfile)kv.Value.Clone());
             Dictionary<string, DeviceProfile> newProfilesByProfileId = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)newList);
             Dictionary<string, DeviceProfile> oldProfilesByProfileId = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)oldList);
 
@@ -220,7 +223,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker {
                             if (ch.ProfileId.Equals(DevNew.ProfileId) && !DevNew.IsContainer) {
 
                                 List<string> spNamesOldProt = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(DevNew, oldProfilesById);
-                                List<string> spNamesNewProt = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(DevOld, newProfilesById);
+                                List<string> spNamesNewProt = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(devOldCloneAdjusted, oldFridgeProfilesById);
                                 DeviceProfile oldComplexProfile = (oldProfilesByProfileId.ContainsKey(DevNew.ProfileId) ? oldProfilesByProfileId[DevNew.ProfileId] : null);
                                 DeviceProfile newComplexProfile = (newProfilesByProfileId.ContainsKey(DevOld.ProfileId) ? newProfilesByProfileId[DevOld.ProfileId] : null);
 
