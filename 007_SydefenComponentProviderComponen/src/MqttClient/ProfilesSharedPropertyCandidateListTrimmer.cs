@@ -3,6 +3,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
+	using System.Linq;
 
 	using Sydefen.Component.Definitions;
 	using Sydefen.Component.Definitions.Communication;
@@ -22,6 +23,8 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
 		{
 			Dictionary<int, DeviceProfile> newProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)newList);
 			Dictionary<int, DeviceProfile> oldProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)oldList);
+			// Snapshot, so old names stay old while the candidates take new data.
+			oldProfilesById = oldProfilesById.ToDictionary(kv => kv.Key, kv => (DeviceProfile)kv.Value.Clone());
 
 			Dictionary<string, DeviceProfile> newProfilesByProfileId = CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)newList);
 			Dictionary<string, DeviceProfile> oldProfilesByProfileId = CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)oldList);
@@ -200,7 +203,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
 
 						if (holdname != hnewname)
 						{
-							// This clone is never read after this point.
+							// New name, old element count: the new names below have the old structure.
 							DeviceProfile tmpoldclone = (DeviceProfile)ncandiclone.Clone();
 
 							tmpoldclone.NumberOfElements = ocandiclone.NumberOfElements;
@@ -218,7 +221,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
 									{
 											List<string> old = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(ocandiclone, oldProfilesById);
 
-											List<string> newn = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(ncandiclone, newProfilesById);
+											List<string> newn = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(tmpoldclone, oldProfilesByIdClone);
 
 											DeviceProfile oldProf = oldProfilesByProfileId.ContainsKey(ocandiclone.ProfileId) ? oldProfilesByProfileId[ocandiclone.ProfileId] : null;
 											DeviceProfile newProf = newProfilesByProfileId.ContainsKey(ncandiclone.ProfileId) ? newProfilesByProfileId[ncandiclone.ProfileId] : null;
@@ -246,8 +249,8 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
 							}
 
 							// Old and new name lists are paired by position, so the same index
-							// must mean the same channel and field in both lists; hnewlist is
-							// assumed at least as long as holdlist.
+							// must mean the same channel and field in both lists; both are built
+							// from the old structure, so they have the same length.
 							for (int idx = 0; idx < holdlist.Count; idx++)
 							{
 								if (holdlist[idx] != hnewlist[idx])
