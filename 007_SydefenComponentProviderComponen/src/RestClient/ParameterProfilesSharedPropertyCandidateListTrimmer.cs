@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 using Sydefen.Definitions;
 using Sydefen.Definitions.RestClient;
@@ -28,6 +29,8 @@ namespace Sydefen.ComponentProvider.Components.RestClient
         {
             Dictionary<int, DeviceProfile> newProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)newList);
             Dictionary<int, DeviceProfile> oldProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)oldList);
+            // Snapshot, so old names stay old while the candidates take new data.
+            oldProfilesById = oldProfilesById.ToDictionary(kv => kv.Key, kv => (DeviceProfile)kv.Value.Clone());
 
             Dictionary<string, DeviceProfile> newProfilesByProfileId = CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)newList);
             Dictionary<string, DeviceProfile> oldProfilesByProfileId = CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)oldList);
@@ -206,8 +209,8 @@ namespace Sydefen.ComponentProvider.Components.RestClient
                         if (oldHierchicalName != newHierchicalName) // hierachical structural changed -> swap only changed sp names
                         {
                             DeviceProfile swappSpProfile = (DeviceProfile)newDeviceProfile.Clone();
-                            // Keeps the old element count, so this profile would yield as many
-                            // names as the old one and positional pairing would stay possible.
+                            // Keeps the old element count, so this profile yields as many names as
+                            // the old one for the positional pairing below.
                             swappSpProfile.NumberOfElements = oldDeviceProfile.NumberOfElements;
 
                             StringList oldSpNames = new StringList();
@@ -222,7 +225,7 @@ namespace Sydefen.ComponentProvider.Components.RestClient
                                 if (chl.ParameterProfile.Equals(oldDeviceProfile.ProfileId) && !oldDeviceProfile.IsContainer)
                                 {
                                     List<string> oldSpNamesOfProfile = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(oldDeviceProfile, oldProfilesById);
-                                    List<string> newSpNamesOfProfile = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(newDeviceProfile, newProfilesById);
+                                    List<string> newSpNamesOfProfile = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(swappSpProfile, oldProfilesByIdNewNames);
 
                                     DeviceProfile oldProf = oldProfilesByProfileId.ContainsKey(oldDeviceProfile.ProfileId) ? oldProfilesByProfileId[oldDeviceProfile.ProfileId] : null;
                                     DeviceProfile newProf = newProfilesByProfileId.ContainsKey(newDeviceProfile.ProfileId) ? newProfilesByProfileId[newDeviceProfile.ProfileId] : null;
@@ -251,8 +254,8 @@ namespace Sydefen.ComponentProvider.Components.RestClient
                             }
 
                             // Pairs old and new data point names by position, so a channel's names
-                            // must come out in matching order in both lists. If the new list is
-                            // shorter than the old one, indexing it throws out of this method.
+                            // must come out in matching order in both lists. Both are built from
+                            // the old structure, so they have the same length.
                             for (int idx = 0; idx < oldSpNames.Count; idx++)
                             {
                                 if (oldSpNames[idx] != newSpNames[idx])
