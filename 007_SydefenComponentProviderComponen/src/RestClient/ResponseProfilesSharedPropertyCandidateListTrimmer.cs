@@ -26,6 +26,8 @@ namespace Sydefen.ComponentProvider.Components.RestClient
             // string that channels refer to in ResultProfile.
             var newProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)newList);
             var oldProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)oldList);
+            // Snapshot, so old names stay old while the candidates take new data.
+            oldProfilesById = oldProfilesById.ToDictionary(kv => kv.Key, kv => (DeviceProfile)kv.Value.Clone());
             var newProfilesByProfileId = CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)newList);
             var oldProfilesByProfileId = CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId((DeviceProfileList)oldList);
 
@@ -339,7 +341,7 @@ namespace Sydefen.ComponentProvider.Components.RestClient
                                     else
                                     {
                                         List<string> HierarchicalNames1 = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(oldp, oldProfilesById);
-                                        List<string> HierarchicalNames2 = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(newp, newProfilesById);
+                                        List<string> HierarchicalNames2 = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(newProfileWithOldNumberOfElements, oldProfilesByIdWithNewName);
                                         DeviceProfile oldpRootProfile = oldProfilesByProfileId.ContainsKey(oldp.ProfileId) ? oldProfilesByProfileId[oldp.ProfileId] : null;
                                         DeviceProfile newpRootProfile = newProfilesByProfileId.ContainsKey(newp.ProfileId) ? newProfilesByProfileId[newp.ProfileId] : null;
                                         // Names are collected only when both ProfileIds resolve in
