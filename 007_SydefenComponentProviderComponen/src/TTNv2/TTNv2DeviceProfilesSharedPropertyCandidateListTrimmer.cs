@@ -1,6 +1,7 @@
 using System.Collections;
 using Sydefen.ComponentModel;
 using System.Collections.Generic;
+using System.Linq;
 
 using Sydefen.Definitions.Common;
 using Sydefen.Component.Definitions;
@@ -34,6 +35,8 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
         {
             Dictionary<int,DeviceProfile> newProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)newList);
             Dictionary<int, DeviceProfile> oldProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById((DeviceProfileList)oldList);
+            // Snapshot, so old names stay old while the candidates take new data.
+            oldProfilesById = oldProfilesById.ToDictionary(kv => kv.Key, kv => (DeviceProfile)kv.Value.Clone());
             List<ISharedPropertyCandidate> newCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removedCandidates = new List<ISharedPropertyCandidate>();
             CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removedCandidates, spbag,
