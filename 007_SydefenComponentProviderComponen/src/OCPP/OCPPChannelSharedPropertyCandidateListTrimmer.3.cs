@@ -407,7 +407,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         stringList.Add(HelperFunctions.GetSpNameFromChannelName(text, "SpNameSuffixDataTransferRequest"));
                         // Connector indices run from 0 through NumberOfConenctors inclusive, so a
                         // channel with 2 connectors has status entries for 0, 1 and 2.
-                        for (int num = 0; num <= oCPPChannel.NumberOfConenctors; num++)
+                        for (int num = 0; num <= oCPPChannel2.NumberOfConenctors; num++)
                         {
                             stringList.Add(HelperFunctions.GetStatusSpNameFromChannelName(text, num, "SpNameSuffixStatus"));
                             stringList.Add(HelperFunctions.GetStatusSpNameFromChannelName(text, num, "SpNameSuffixStatusNumber"));
@@ -451,7 +451,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         stringList.Add(HelperFunctions.GetStatusSpNameFromChannelName(text, 0, "SpNameSuffixStatusAtLeastOneError"));
                         // Connector 0 gets meter properties but skips the transaction and
                         // meter-total names.
-                        for (int num2 = 0; num2 <= oCPPChannel.NumberOfConenctors; num2++)
+                        for (int num2 = 0; num2 <= oCPPChannel2.NumberOfConenctors; num2++)
                         {
                             if (num2 > 0)
                             {
@@ -522,7 +522,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         stringList.Add(HelperFunctions.GetSpNameFromChannelName(text, "SpNameSuffixFWUpdateStatus"));
                         // Command names also include connector 0 here, while the add branch starts
                         // at old count + 1.
-                        for (int num3 = 0; num3 <= oCPPChannel.NumberOfConenctors; num3++)
+                        for (int num3 = 0; num3 <= oCPPChannel2.NumberOfConenctors; num3++)
                         {
                             stringList.Add(HelperFunctions.GetSpNameFromChannelName(text, "SpNameSuffixRequestUnlockConnector", num3));
                             stringList.Add(HelperFunctions.GetSpNameFromChannelName(text, "SpNameSuffixRequesttSetAvailable", num3));
@@ -692,10 +692,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                             stringList2.Add(HelperFunctions.GetSpNameFromChannelName(text2, "SpNameSuffixRequestTemoraryForceFreeCharge", num6));
                             stringList2.Add(HelperFunctions.GetSpNameFromChannelName(text2, "SpNameSuffixRequestCompositeSchedule", num6));
                         }
-                        // Iterates over the old list only. When the new list is shorter, for
-                        // example after a connector count drop combined with a rename, indexing
-                        // stringList2 past its end throws. When the new list is longer, its extra
-                        // entries are not visited.
+                        // Both lists are built with the new connector count (the connectors
+                        // added or removed above are already handled), so they have the same
+                        // length and pair up by index.
                         for (int num7 = 0; num7 < stringList.Count; num7++)
                         {
                             // Identical names need no change. That happens when a suffix produces
