@@ -78,8 +78,8 @@ namespace Sydefen.Editor.Tools.SemanticModifier
 			catch (Exception ex)
 			{
 				result.Error($"Error in ParentPlausibilityModifier. " + ex.ToString());
-				// The return value is true when a mismatch was found, not when the check passed.
-				return ErrorIndicator;
+				// The return value is true when a mismatch was found or the check could not finish.
+				return true;
 			}
 
 			return ErrorIndicator;
