@@ -26,9 +26,16 @@ namespace Sydefen.ComponentProvider.Components.AvmAHA
 		{
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> DeleteCandidates = new List<ISharedPropertyCandidate>();
-			// Renames happen first, so the name builders below already see the current names in
-			// oldList for matched devices.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, DeleteCandidates, spbag, cfac, delcompid);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					DeleteCandidates.Add(removedCandidate);
+				}
+			}
 
 			//Delete old SPs
 			foreach (ISharedPropertyCandidate c in DeleteCandidates)
@@ -128,6 +135,9 @@ namespace Sydefen.ComponentProvider.Components.AvmAHA
 				// and the bag in step, even when some of the single removals only logged an error.
 				oldList.RemoveCandidate(c);
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, DeleteCandidates, spbag, cfac, delcompid);
 
 			//Create new SPs
 			foreach (ISharedPropertyCandidate c in NewCandidates) {
