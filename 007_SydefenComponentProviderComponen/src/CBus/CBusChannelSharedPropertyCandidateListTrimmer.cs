@@ -51,7 +51,16 @@ namespace Sydefen.ComponentProvider.Components.CBus
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Each candidate here is cast to CBusChannel. A candidate of any other type throws,
             // and nothing in this loop catches it.
@@ -106,6 +115,9 @@ namespace Sydefen.ComponentProvider.Components.CBus
                 // The candidate leaves oldList even when some of its points were not found.
                 oldList.RemoveCandidate(removeCandidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // The candidate is only added to oldList after all its points have been created. If an
             // exception occurs, the candidate stays out of oldList. A later Trim with it still in
