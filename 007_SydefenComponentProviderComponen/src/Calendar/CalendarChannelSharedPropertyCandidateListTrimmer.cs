@@ -32,9 +32,16 @@ namespace Sydefen.ComponentProvider.Components.Calendar
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Renames and removal detection run before any point is deleted or created, so the two
-            // lists passed on hold only channels that really disappeared or were added.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             newOutputs = new List<CalendarOutput>();
             removedOutputs = new List<CalendarOutput>();
@@ -112,6 +119,9 @@ namespace Sydefen.ComponentProvider.Components.Calendar
                     SimpleTrace.Error("Calendar Channel Trimmer - Exception removing output " + candidate.GetName() + exception.Message);
                 }
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // Create new outputs
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
