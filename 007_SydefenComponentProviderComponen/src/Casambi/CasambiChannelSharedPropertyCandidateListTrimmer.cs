@@ -45,10 +45,16 @@ namespace Sydefen.ComponentProvider.Components.Casambi
    // collected first and removed later, because oldList is still being enumerated at that point.
    List <ISharedPropertyCandidate > RemoveCandidates = new List < ISharedPropertyCandidate > ();
 
-   // compare lists and update existing shared properties accordings to the changes
-   // Candidates that do not exist anymore should be removed from the new list
-   //      and candidates which do not exist in the oldlist should be added to the new list
-   CompareListsAndUpdateEqualSharedProperties( newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+   // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+   System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+   while (removedEnumerator.MoveNext())
+   {
+    ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+    if (newList.GetCandidate(removedCandidate) == null)
+    {
+     RemoveCandidates.Add(removedCandidate);
+    }
+   }
 
    // Remove the shared properties of all candidates which do not exist anymore
    foreach( ISharedPropertyCandidate candidate in RemoveCandidates)
@@ -159,6 +165,9 @@ namespace Sydefen.ComponentProvider.Components.Casambi
    //   it can be removed from the commands list
    oldList.RemoveCandidate(candidate);
   }
+
+   // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+   CompareListsAndUpdateEqualSharedProperties( newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
   // the new candidates shall be added now to the sharedpropertybag and oldlist
   // so that afterwards they can be stored in the ini file and so that they are
