@@ -25,9 +25,16 @@ namespace Sydefen.ComponentProvider.Components.Cim
         {
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            // Comparison runs first and walks oldList unchanged; removals and additions are
-            // applied afterwards.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, oldFullHirarchiecalNames, newFullHirarchiecalNames);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate entry in RemoveCandidates)
             {
@@ -58,6 +65,9 @@ namespace Sydefen.ComponentProvider.Components.Cim
                 }
                 oldList.RemoveCandidate(entry);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, oldFullHirarchiecalNames, newFullHirarchiecalNames);
             foreach (ISharedPropertyCandidate entry in NewCandidates)
             {
                 CimChannel entryChannel = (CimChannel)entry;
