@@ -28,9 +28,16 @@ namespace Sydefen.ComponentProvider.Components.Cim
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // This must run before the removals and additions below, because it decides both lists
-            // and still walks oldList unchanged.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, CimChannelList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, fullHirarchiecalNames);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Removal happens only after the comparison loop, so oldList is not changed while its
             // enumerator is in use.
@@ -61,6 +68,9 @@ namespace Sydefen.ComponentProvider.Components.Cim
                 
                 oldList.RemoveCandidate(entry);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, CimChannelList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, fullHirarchiecalNames);
             // Candidates are only added to the list here; no shared properties are created for new
             // commands.
             foreach (ISharedPropertyCandidate entry in NewCandidates)
