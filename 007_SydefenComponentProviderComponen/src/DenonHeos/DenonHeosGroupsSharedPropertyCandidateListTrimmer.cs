@@ -28,9 +28,16 @@ namespace Sydefen.ComponentProvider.Components.DenonHeos
         {
             List<ISharedPropertyCandidate> addCandidateList = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removeCandidateList = new List<ISharedPropertyCandidate>();
-            // This must run before the add and remove loops: it fills both lists and renames
-            // existing points, so a renamed group is neither removed nor added again.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, addCandidateList, removeCandidateList, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removeCandidateList.Add(removedCandidate);
+                }
+            }
 
             // Removal runs before adding, so a new group that reuses a removed group's name can
             // register its points without a name clash.
@@ -51,6 +58,9 @@ namespace Sydefen.ComponentProvider.Components.DenonHeos
                 // removeCandidateList and not oldList itself.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, addCandidateList, removeCandidateList, spbag);
 
             foreach (ISharedPropertyCandidate candidate in addCandidateList)
             {
