@@ -47,8 +47,16 @@ namespace Sydefen.ComponentProvider.Components.DenonHeos
       List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
       List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-      //*** Übernehme alle bestehenden Candidaten in die alte Liste. Füge neue Candidaten zu Candidatenliste hinzu
-      CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+      // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+      System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+      while (removedEnumerator.MoveNext())
+      {
+        ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+        if (newList.GetCandidate(removedCandidate) == null)
+        {
+          RemoveCandidates.Add(removedCandidate);
+        }
+      }
 
       //*** Entferne alle übriggebliebenen alten Candidaten
       foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
@@ -84,6 +92,9 @@ namespace Sydefen.ComponentProvider.Components.DenonHeos
 
         oldList.RemoveCandidate(candidate);
       }
+
+      // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+      CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
       //*** Neue Candidaten hinzufügen
       foreach (ISharedPropertyCandidate candidate in NewCandidates)
