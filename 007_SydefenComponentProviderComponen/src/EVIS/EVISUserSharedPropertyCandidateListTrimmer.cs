@@ -27,10 +27,16 @@ namespace Sydefen.ComponentProvider.Components.EVIS
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Removals and additions are only collected during the comparison and applied
-            // afterwards, because oldList is being enumerated there and must not change while that
-            // enumeration runs.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, readerList);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate can in RemoveCandidates)
             {
@@ -39,6 +45,9 @@ namespace Sydefen.ComponentProvider.Components.EVIS
                 // under the same identity is not removed again right after being added.
                 oldList.RemoveCandidate(can);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, readerList);
 
             foreach (ISharedPropertyCandidate can in NewCandidates) // jetzt die neuen zu hinzufügenden Kanäle holen
             {
