@@ -26,10 +26,16 @@ namespace Sydefen.ComponentProvider.Components
                 List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
 
-                // Fills NewCandidates and RemoveCandidates and renames the points of channels that
-                // are kept. This has to happen before any points are added, so that new names do
-                // not clash with renamed ones.
-                CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+                // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+                System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+                while (removedEnumerator.MoveNext())
+                {
+                    ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                    if (newList.GetCandidate(removedCandidate) == null)
+                    {
+                        RemoveCandidates.Add(removedCandidate);
+                    }
+                }
 
                 //
                 //  Removing no longer used shared property's
@@ -45,6 +51,9 @@ namespace Sydefen.ComponentProvider.Components
                     // still iterating over it.
                     oldList.RemoveCandidate(candidate);
                 }
+
+                // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+                CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
                 //
                 //  Adding new shared property's
