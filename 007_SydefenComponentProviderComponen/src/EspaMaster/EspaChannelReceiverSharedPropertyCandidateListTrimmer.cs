@@ -33,7 +33,16 @@ namespace Sydefen.ComponentProvider.Components.EspaMaster
             var NewCandidates = new List<ISharedPropertyCandidate>();
             var RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Each value is deleted from the network before it is taken out of the bag. Values
             // that are already gone are skipped.
@@ -63,6 +72,9 @@ namespace Sydefen.ComponentProvider.Components.EspaMaster
                 // that separate list and not over oldList.
                 oldList.RemoveCandidate(rcand);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             // Each new channel gets a message value of type string and two boolean values. oldList
             // then takes the candidate, so the next call treats it as existing.
