@@ -34,8 +34,16 @@ namespace Sydefen.ComponentProvider.Components.EspaMaster
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Compare the two lists and push the equal ones to another list where they can be updated to the newString.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Remove all old SP-Candidates which are not existing anymore
             foreach (ISharedPropertyCandidate curCandidate in RemoveCandidates)
@@ -54,6 +62,9 @@ namespace Sydefen.ComponentProvider.Components.EspaMaster
                 //Remove this candidate from the list which will be saved.
                 oldList.RemoveCandidate(curCandidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
            
             // Set shared properties and subscribe needed Handlers to the new candidates
             foreach (ISharedPropertyCandidate curCandidate in NewCandidates)
