@@ -29,7 +29,16 @@ namespace Sydefen.ComponentProvider.Components.EspaSlave
             UpdateGroups(delcompid, spbag, cfac, newList, oldList);
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // The three points of each removed channel are deleted from the network before they
             // leave the bag, and only those that still exist are touched.
@@ -57,6 +66,9 @@ namespace Sydefen.ComponentProvider.Components.EspaSlave
                 // configuration for the next comparison.
                 oldList.RemoveCandidate(removecandidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
             // Each new channel gets a message point as a string and active and ended points as
             // boolean values.
             foreach (EspaAlarmReceiverChannel newcandidate in NewCandidates)
