@@ -32,9 +32,16 @@ namespace Sydefen.ComponentProvider.Components.FaultManager
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Must run first, since it fills both work lists and already renames properties of
-            // channels that exist in both lists.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate rc in RemoveCandidates)
             {
@@ -78,6 +85,9 @@ namespace Sydefen.ComponentProvider.Components.FaultManager
                 // Removing from oldList here keeps it matching the properties left in the bag.
                 oldList.RemoveCandidate(rc);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             foreach (ISharedPropertyCandidate nc in NewCandidates)
             {
