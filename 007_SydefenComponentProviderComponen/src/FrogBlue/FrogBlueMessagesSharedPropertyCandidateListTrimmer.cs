@@ -33,9 +33,16 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
 
             var nc = new List<ISharedPropertyCandidate>();
             var rc = new List<ISharedPropertyCandidate>();
-            // Must run before the removals and additions below, because it fills nc and rc and
-            // already updates the channels that appear in both lists.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, nc, rc, spbag, delcompid, cfac, triggerOnOff, triggerValue);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    rc.Add(removedCandidate);
+                }
+            }
 
             foreach (var rc1 in rc)
             {
@@ -57,6 +64,9 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
                 // The candidate is removed from oldList only after its data points are gone.
                 oldList.RemoveCandidate(rc1);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, nc, rc, spbag, delcompid, cfac, triggerOnOff, triggerValue);
 
 
 
