@@ -18,9 +18,16 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Renames and swaps are applied in this call; the lists it fills are then used to
-            // delete removed codes before new codes are added.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, connectorList, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {
@@ -30,10 +37,13 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                     if (HelperFunctions.IsIr(connector.ConnectorType))
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetIrCodeSpNameFromChannelName(connector, ir));
                 }
-                // oldList is changed only here, after CompareListsAndUpdateEqualSharedProperties
+                // oldList is changed only here, after the loop above
                 // has finished enumerating it.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, connectorList, spbag);
 
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
