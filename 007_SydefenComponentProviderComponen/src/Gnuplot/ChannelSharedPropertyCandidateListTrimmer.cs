@@ -30,9 +30,16 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot
 
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Properties of kept channels are renamed here, before any removal or creation, so
-            // names freed by renames are available when new channels add theirs.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
 
             // Remove obsolote Candidates
@@ -74,6 +81,9 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot
                 oldList.RemoveCandidate(rc);
 
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             // Add new Candidates
             foreach (ISharedPropertyCandidate nc in NewCandidates)
