@@ -21,9 +21,16 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot2
             List<ISharedPropertyCandidate> newCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removeCandidates = new List<ISharedPropertyCandidate>();
 
-            // Fills the two lists and renames existing properties in the same pass; removals and
-            // additions run only afterwards, so a renamed channel keeps its data point.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removeCandidates.Add(removedCandidate);
+                }
+            }
 
             //Veraltete Shared Properties entfernen
             foreach (ISharedPropertyCandidate c in removeCandidates)
@@ -34,6 +41,9 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot2
                 // RemoveSp only traces failures.
                 oldList.RemoveCandidate(c);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, cfac, delcompid);
 
             //Neue Shared Properies anlegen
             foreach (ISharedPropertyCandidate c in newCandidates)
