@@ -49,10 +49,16 @@ namespace Sydefen.ComponentProvider.Components.HomeConnect
             // from being changed while it is being enumerated.
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Must run first. It renames properties of channels that still exist, and it decides
-            // which channels count as removed or new. The remove and add loops below depend on
-            // both results.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid); //Blocking
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            } //Blocking
 
 
             //Remove
@@ -236,6 +242,9 @@ namespace Sydefen.ComponentProvider.Components.HomeConnect
                 oldList.RemoveCandidate(candidate);
 
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
 
             //Add
