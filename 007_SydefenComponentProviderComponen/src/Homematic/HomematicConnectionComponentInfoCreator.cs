@@ -253,7 +253,16 @@ namespace Sydefen.ComponentProvider.Components.Homematic
             var NewCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
             var RemoveCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (var item in RemoveCandidates)
             {
@@ -277,6 +286,9 @@ namespace Sydefen.ComponentProvider.Components.Homematic
                 // properties failed, since RemoveSp only logs those failures.
                 oldList.RemoveCandidate(item);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             foreach (var item in NewCandidates)
             {
