@@ -25,7 +25,16 @@ namespace Sydefen.ComponentProvider.Components.Homematic
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
             // Each of the three values is removed on its own. A missing or failing one is logged
             // and does not stop the others, and the candidate is still dropped from oldList.
             foreach (ISharedPropertyCandidate item in RemoveCandidates)
@@ -36,6 +45,9 @@ namespace Sydefen.ComponentProvider.Components.Homematic
                 RemoveSp(item, spbag, cfac, HelperFunctions.GetSpNameFromProgram(hmPr, "SpNameSuffixTrigger"));
                 oldList.RemoveCandidate(item);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             foreach (ISharedPropertyCandidate item in NewCandidates)
             {
