@@ -25,10 +25,16 @@ namespace Sydefen.ComponentProvider.Components.Homematic
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // The comparison has to run first. It updates matching candidates in place and renames
-            // their shared values before any removal or addition, so that removals and additions
-            // only see names that are already up to date.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
             foreach (ISharedPropertyCandidate item in RemoveCandidates)
             {
                 HomematicSystemVariable hsv = (HomematicSystemVariable)item;
@@ -37,6 +43,9 @@ namespace Sydefen.ComponentProvider.Components.Homematic
                 RemoveSp(item, spbag, cfac, HelperFunctions.GetSpNameFromSystemVariables(hsv, "SpNameSuffixValue"));
                 oldList.RemoveCandidate(item);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             foreach (ISharedPropertyCandidate item in NewCandidates)
             {
