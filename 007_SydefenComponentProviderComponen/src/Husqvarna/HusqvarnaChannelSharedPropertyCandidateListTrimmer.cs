@@ -35,9 +35,16 @@ namespace Sydefen.ComponentProvider.Components.Husqvarna
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // This call also copies the new settings into matched old candidates and applies every
-            // rename. NewCandidates and RemoveCandidates come back filled.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Removals run before additions. A point name freed by a deleted mower is then gone
             // before a new mower asks for the same name.
@@ -85,6 +92,9 @@ namespace Sydefen.ComponentProvider.Components.Husqvarna
                 oldList.RemoveCandidate(rcandidate);
 
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // New mowers get their points and are then added to oldList. On the next call they are
             // matched as existing mowers and not created again.
