@@ -28,10 +28,16 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
 			ArrayList NewCandidates = new ArrayList();  
 			ArrayList RemoveCandidates = new ArrayList();  
 
-			// This runs first so renames and swaps of surviving channels are finished before any
-			// data point is deleted or created. A new channel can then take a name that an
-			// existing channel just gave up without clashing with it.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
 			// Each data point is deleted from the network first and then from the bag. The null
 			// checks skip data points that this channel type or product type never created.
@@ -844,6 +850,9 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
 				}
 				oldList.RemoveCandidate(candidate);
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 			
 			
 			// New data points are created only after removals and renames, so their names cannot
