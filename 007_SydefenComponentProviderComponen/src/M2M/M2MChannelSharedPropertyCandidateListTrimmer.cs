@@ -31,9 +31,16 @@ namespace Sydefen.ComponentProvider.Components.M2M
             var newCandidates = new List<ISharedPropertyCandidate>();
             var removeCandidates = new List<ISharedPropertyCandidate>();
 
-            // Fills newCandidates and removeCandidates, and renames in place the points of
-            // channels found in both lists. oldList is not changed by this call.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removeCandidates.Add(removedCandidate);
+                }
+            }
             
 
             // removeCandidates holds channels that are in oldList but have no match in newList.
@@ -571,6 +578,9 @@ namespace Sydefen.ComponentProvider.Components.M2M
                     }
                 }
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag);
 
             // newCandidates holds channels in newList for which oldList contains no match.
             foreach (var candidate in newCandidates)
