@@ -46,7 +46,16 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
             Dictionary<int, DeviceProfile> profilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById(deviceProfiles);
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, fieldValueReciveHandler, deviceProfiles, profilesById);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Removals run before additions, so a dropped channel frees its data point names
             // before a new channel with the same name and topic adds them again.
@@ -82,6 +91,9 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                 // lose dropped channels and gain new ones here.
                 oldList.RemoveCandidate(DelCandidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, fieldValueReciveHandler, deviceProfiles, profilesById);
 
             foreach (ISharedPropertyCandidate NewCandidate in NewCandidates)
             {
