@@ -25,7 +25,16 @@ public class MqttBrokerClientsSharedPropertyCandidateListTrimmer
 	{
 		List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 		List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-		CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, out userRenamings);
+		// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+		System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+		while (removedEnumerator.MoveNext())
+		{
+			ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+			if (newList.GetCandidate(removedCandidate) == null)
+			{
+				RemoveCandidates.Add(removedCandidate);
+			}
+		}
 		
 		// Removal runs only after the comparison has finished enumerating oldList. Removing inside
 		// that loop would change the list while its enumerator is still in use.
@@ -54,6 +63,9 @@ public class MqttBrokerClientsSharedPropertyCandidateListTrimmer
 			//
 			oldList.RemoveCandidate(candidate);
 		}
+
+		// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+		CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, out userRenamings);
 		
 		// Es mueassen noch die neuen Channels behandelt werden.
 		//
