@@ -30,10 +30,16 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-			// Must run before both loops because it fills NewCandidates and RemoveCandidates and
-			// does all renames. The new-user check inside it depends on the renames already being
-			// done.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, out userRenamings);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
 			// Checking whether a delete must be done
 			foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
@@ -64,6 +70,9 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
 				// not oldList.
 				oldList.RemoveCandidate(candidate);
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, out userRenamings);
 
 			// Checking whether a new SP must be defined
 			foreach (ISharedPropertyCandidate candidate in NewCandidates)
