@@ -33,7 +33,16 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
         {
             var NewCandidates = new List<ISharedPropertyCandidate>();
             var RemoveCandidates = new List<ISharedPropertyCandidate>();
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Removals run before additions. That way a new connection that reuses the name of a
             // removed one finds the name free when its properties are created.
@@ -131,6 +140,9 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
                 // failed property removal is only traced, so the candidate is still dropped.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // Each new connection receives the full property set below, the same suffix set used
             // for removal and renaming.
