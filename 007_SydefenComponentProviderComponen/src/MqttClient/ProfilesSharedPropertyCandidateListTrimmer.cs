@@ -32,7 +32,16 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, deviceChannelList, setValueReceiveHandler, delcompid, cfac, newProfilesById, oldProfilesById, newProfilesByProfileId, oldProfilesByProfileId);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
 			// Removals run before additions, so a point that is removed and then re-added under
 			// the same name does not hit a name clash.
@@ -60,6 +69,9 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
 				// enumeration at 134 is never disturbed.
 				oldList.RemoveCandidate(rc);
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, deviceChannelList, setValueReceiveHandler, delcompid, cfac, newProfilesById, oldProfilesById, newProfilesByProfileId, oldProfilesByProfileId);
 			foreach (ISharedPropertyCandidate nc in NewCandidates)
 			{
 				DeviceProfile profilecandidate = (DeviceProfile)nc;
