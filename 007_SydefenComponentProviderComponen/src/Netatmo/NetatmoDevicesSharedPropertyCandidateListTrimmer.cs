@@ -30,10 +30,16 @@ namespace Sydefen.ComponentProvider.Components.Netatmo
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // This fills both work lists and renames the points of modules that are still present.
-            // It must run before the deletions and additions below, because it reads oldList while
-            // that list is still unchanged.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // The deletions use the same suffix sets as the add loop below: the measurement groups
             // by data type, then either the base-station set or the module set. A suffix added to
@@ -109,6 +115,9 @@ namespace Sydefen.ComponentProvider.Components.Netatmo
                 // GetSpName still sees it when building the names.
                 oldList.RemoveCandidate(newcand);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // The point types must match what the value writers expect. Temperatures, pressures
             // and rain are 4-octet floats. Humidity, noise and wind strength are 2-octet unsigned.
