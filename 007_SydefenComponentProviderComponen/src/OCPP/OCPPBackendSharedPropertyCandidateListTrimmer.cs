@@ -24,8 +24,16 @@ namespace Sydefen.ComponentProvider.Components.OCPP
             List<ISharedPropertyCandidate> newCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removeCandidates = new List<ISharedPropertyCandidate>();
 
-            //Update/Rename SharedProperties with equal Names (sp renamed)
-            OCPPBackendSharedPropertyCandidateListTrimmer.CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removeCandidates.Add(removedCandidate);
+                }
+            }
 
             //Remove SharedProperties no more needed
             foreach (OCPPProxyConfig candidate in removeCandidates)
@@ -41,6 +49,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 // logged, so the candidate is dropped even if a property could not be deleted.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            OCPPBackendSharedPropertyCandidateListTrimmer.CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, cfac, delcompid);
 
             //Create SharedProperties for new channels
             foreach (OCPPProxyConfig candidate in newCandidates)
