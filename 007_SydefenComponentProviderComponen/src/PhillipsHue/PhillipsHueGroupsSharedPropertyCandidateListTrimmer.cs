@@ -26,9 +26,16 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
             // Filled by the comparison: groups in oldList that newList no longer contains.
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Renames for groups that still exist are applied inside this call, before any points
-            // are deleted or created below.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Remove CIs which are no longer present
             foreach (PhillipsHueGroup candidate in RemoveCandidates)
@@ -76,6 +83,9 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                 oldList.RemoveCandidate(candidate);
 
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // Add new IO
             foreach (PhillipsHueGroup candidate in NewCandidates)
