@@ -30,9 +30,16 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
 
-            // Renames and swaps are settled before deletions and additions, so a renamed scene is
-            // neither deleted nor added again.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             #region new_list_phase1
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
@@ -45,6 +52,9 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
 
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
             #endregion
 
             #region new_list_phase1
