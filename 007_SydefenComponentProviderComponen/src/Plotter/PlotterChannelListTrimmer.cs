@@ -33,9 +33,16 @@ namespace Sydefen.ComponentProvider.Components.Plotter
         {
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            // Must run before the removal and add loops: it fills both lists and does the renames,
-            // so unchanged channels keep their properties.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate oldCandidate in RemoveCandidates)
             {
@@ -118,6 +125,9 @@ namespace Sydefen.ComponentProvider.Components.Plotter
                     }
                 }
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // Each new channel gets a main property plus eight sub-properties named
             // "<Prefix>#<name>"; these prefixes must match the removal and rename lists.
