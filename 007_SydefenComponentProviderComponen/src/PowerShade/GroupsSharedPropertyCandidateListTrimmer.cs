@@ -23,9 +23,16 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
 			List<ISharedPropertyCandidate> newCan = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> removeCan = new List<ISharedPropertyCandidate>();
 
-			// Must run before the remove and add loops: it fills newCan and removeCan and already
-			// copies new data into matching old candidates and renames their properties.
-			CompareListsAndUpdateEqualSharedProperties( newList, oldList, newCan, removeCan, spbag, cfac, delcompid );
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while(removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if(newList.GetCandidate(removedCandidate) == null)
+				{
+					removeCan.Add(removedCandidate);
+				}
+			}
 
 			foreach( ISharedPropertyCandidate spc in removeCan )
 			{
@@ -43,6 +50,9 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
 				// the properties that still exist.
 				oldList.RemoveCandidate( spc );
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties( newList, oldList, newCan, removeCan, spbag, cfac, delcompid );
 			
 			foreach( ISharedPropertyCandidate spc in newCan )
 			{
