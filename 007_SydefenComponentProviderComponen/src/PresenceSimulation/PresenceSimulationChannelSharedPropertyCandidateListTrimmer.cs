@@ -25,7 +25,16 @@ namespace Sydefen.ComponentProvider.Components.PresenceSimulation
 			//Tupel aus alt und neu Element, falls der name geändert wurde or different (eg: reloaded Layout)
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
 			foreach (ISharedPropertyCandidate sdc in RemoveCandidates)
 			{
@@ -59,6 +68,9 @@ namespace Sydefen.ComponentProvider.Components.PresenceSimulation
 					}
 				}
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 			foreach (ISharedPropertyCandidate sdc in NewCandidates)
 			{
 				//Add Kanal SP
