@@ -35,10 +35,16 @@ namespace Sydefen.ComponentProvider.Components.PushNotificationSender
             List<ISharedPropertyCandidate> newCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removedCandidates = new List<ISharedPropertyCandidate>();
 
-            // Must run before both loops below: it fills newCandidates and removedCandidates, and
-            // it already adjusts or renames the properties of matched channels. If the loops ran
-            // first, they would work on empty lists.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removedCandidates, spbag, service, cfac, delcompid, StopEmergencyAcknowledgeReceiveHandler, MessageSourceGoneReceiveHandler, MessageAbortReceiveHandler, AttachmentHandler, oldService, newService);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removedCandidates.Add(removedCandidate);
+                }
+            }
 
             // removedCandidates is a separate list, so oldList can be changed inside this loop.
             // Removing from oldList while enumerating it during comparison would not be possible.
@@ -87,6 +93,9 @@ namespace Sydefen.ComponentProvider.Components.PushNotificationSender
                 // reached.
                 oldList.RemoveCandidate(removeCand);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removedCandidates, spbag, service, cfac, delcompid, StopEmergencyAcknowledgeReceiveHandler, MessageSourceGoneReceiveHandler, MessageAbortReceiveHandler, AttachmentHandler, oldService, newService);
 
             // add new ones
             foreach (ISharedPropertyCandidate newCand in newCandidates)
