@@ -31,9 +31,16 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             List<Definitions.SharedPropertyCandidate.ISharedPropertyCandidate> RemoveCandidates = new List<Definitions.SharedPropertyCandidate.ISharedPropertyCandidate>();
 
 
-            // This pass only sorts and renames. Deletions and additions wait until enumeration of
-            // oldList has finished, so oldList is never changed while it is being enumerated.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                Definitions.SharedPropertyCandidate.ISharedPropertyCandidate removedCandidate = (Definitions.SharedPropertyCandidate.ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Remove
             foreach(Definitions.SharedPropertyCandidate.ISharedPropertyCandidate candidate in RemoveCandidates)
@@ -44,6 +51,9 @@ namespace Sydefen.ComponentProvider.Components.Rapix
                 // be deleted, so a later Trim will not retry the removal.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
 
             // Add
