@@ -53,11 +53,16 @@ namespace Sydefen.ComponentProvider.Components.Rapix
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // This must run before the removal and creation loops. It fills both work lists,
-            // copies the new values into the candidates that are kept, and renames their points.
-            // Any channel it does not put in RemoveCandidates or NewCandidates is one whose points
-            // already exist under the right names.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate candid in RemoveCandidates)
             {
@@ -110,6 +115,9 @@ namespace Sydefen.ComponentProvider.Components.Rapix
                 // removed. Those failures only show up in the trace.
                 oldList.RemoveCandidate(candid);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             foreach (ISharedPropertyCandidate candid in NewCandidates)
             {
