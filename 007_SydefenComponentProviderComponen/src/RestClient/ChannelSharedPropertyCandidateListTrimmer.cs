@@ -51,22 +51,14 @@ namespace Sydefen.ComponentProvider.Components.RestClient {
 			Dictionary<int, DeviceProfile> parameterProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById(parameterProfiles);
 			Dictionary<int, DeviceProfile> responseProfilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById(responseProfiles);
 
-			// Renames, swaps and profile changes for channels kept in both lists happen here,
-			// before any deletions or creations below.
-			CompareListsAndUpdateEqualSharedProperties(
-				newList,
-				oldList,
-				NewCandidates,
-				RemoveCandidates,
-				spbag,
-				cfac,
-				delcompid,
-				requestFieldValueRecived,
-				parameterProfiles,
-				parameterProfilesById,
-				responseProfiles,
-				responseProfilesById
-			);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext()) {
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null) {
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
 
 			// Remove the candidates that were removed from new list
@@ -140,6 +132,22 @@ namespace Sydefen.ComponentProvider.Components.RestClient {
 				// the old list ends up matching the edited channel list.
 				oldList.RemoveCandidate(candidate);
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(
+				newList,
+				oldList,
+				NewCandidates,
+				RemoveCandidates,
+				spbag,
+				cfac,
+				delcompid,
+				requestFieldValueRecived,
+				parameterProfiles,
+				parameterProfilesById,
+				responseProfiles,
+				responseProfilesById
+			);
 
 
 			// Add new Candidates
