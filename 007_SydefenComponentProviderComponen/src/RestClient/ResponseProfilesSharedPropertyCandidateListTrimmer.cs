@@ -34,8 +34,16 @@ namespace Sydefen.ComponentProvider.Components.RestClient
             List <ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List <ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, deviceChannelList, delcompid, cfac,
-                newProfilesById, oldProfilesById, newProfilesByProfileId, oldProfilesByProfileId);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Removals run before additions, so a name freed by a dropped profile can be reused by
             // a new one in the same call.
@@ -86,6 +94,10 @@ namespace Sydefen.ComponentProvider.Components.RestClient
                 // Keeps oldList in step with the properties just removed.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, deviceChannelList, delcompid, cfac,
+                newProfilesById, oldProfilesById, newProfilesByProfileId, oldProfilesByProfileId);
 
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
