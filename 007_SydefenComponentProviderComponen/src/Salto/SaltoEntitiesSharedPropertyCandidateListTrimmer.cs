@@ -24,9 +24,16 @@ namespace Sydefen.ComponentProvider.Components.Salto
             List<ISharedPropertyCandidate> newCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removeCandidates = new List<ISharedPropertyCandidate>();
 
-            // This must run before the removals and additions below, because it decides membership
-            // by probing newList for each old candidate and oldList for each new one.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removeCandidates.Add(removedCandidate);
+                }
+            }
 
             // Remove candidates from OldList that are not on the NewList
             // Remove corresponding Shared Property from ECB
@@ -59,6 +66,9 @@ namespace Sydefen.ComponentProvider.Components.Salto
                 // removed.
                 oldList.RemoveCandidate(c);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, cfac, delcompid);
 
             // Add new candidates to OldList with handler for receiving
             // Add SP to ECB
