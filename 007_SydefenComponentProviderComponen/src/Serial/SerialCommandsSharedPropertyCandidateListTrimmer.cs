@@ -26,9 +26,16 @@ namespace Sydefen.ComponentProvider.Components.Serial
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Matching candidates are updated and renamed in place here; only unmatched ones come
-            // back in the two lists.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, delcompid, cfac);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {
                 SerialCommand serialCmd = (SerialCommand)candidate;
@@ -43,6 +50,9 @@ namespace Sydefen.ComponentProvider.Components.Serial
                 // oldList is changed only after the enumeration in the compare step has finished.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, delcompid, cfac);
 
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
