@@ -37,9 +37,16 @@ public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spb
       {
          List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
          List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-         // Fills NewCandidates and RemoveCandidates and also performs the renames of matched
-         // channels. This has to happen before anything is deleted or added.
-         CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+         // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+         System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+         while (removedEnumerator.MoveNext())
+         {
+            ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+            if (newList.GetCandidate(removedCandidate) == null)
+            {
+               RemoveCandidates.Add(removedCandidate);
+            }
+         }
 
          foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
          {
@@ -114,6 +121,9 @@ public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spb
             // The candidate is dropped from oldList only after all of its properties are gone.
             oldList.RemoveCandidate(candidate);
          }
+
+         // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+         CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
          foreach (ISharedPropertyCandidate candidate in NewCandidates)
          {
