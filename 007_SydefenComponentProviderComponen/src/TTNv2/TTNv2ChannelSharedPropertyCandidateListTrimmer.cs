@@ -35,9 +35,16 @@ public class TTNv2ChannelSharedPropertyCandidateListTrimmer
         // The lookup by id is handed to every field-name query, so that a profile's field names
         // can be resolved against the other profiles.
         var profilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById(deviceProfiles);
-        //iterate the old list
-        CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag,
-            fieldValueReciveHandler, cfac, delcompid, deviceProfiles, profilesById);
+        // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+        System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+        while (removedEnumerator.MoveNext())
+        {
+            ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+            if (newList.GetCandidate(removedCandidate) == null)
+            {
+                removeCandidates.Add(removedCandidate);
+            }
+        }
 
         //remove the removeCandidates
         foreach (var cHidden in removeCandidates)
@@ -132,6 +139,10 @@ public class TTNv2ChannelSharedPropertyCandidateListTrimmer
             // oldList is changed in place so that it mirrors the new list when Trim returns.
             oldList.RemoveCandidate(cHidden);
         }
+
+        // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+        CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag,
+            fieldValueReciveHandler, cfac, delcompid, deviceProfiles, profilesById);
 
         //add sp for new Candidates
         foreach (var channelHidden in newCandidates)
