@@ -39,8 +39,14 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
             oldProfilesById = oldProfilesById.ToDictionary(kv => kv.Key, kv => (DeviceProfile)kv.Value.Clone());
             List<ISharedPropertyCandidate> newCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removedCandidates = new List<ISharedPropertyCandidate>();
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removedCandidates, spbag,
-                deviceChannelList, setValueReceiveHandler, delcompid, cfac, newProfilesById, oldProfilesById);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext()) {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null) {
+                    removedCandidates.Add(removedCandidate);
+                }
+            }
 
 
             // Candidates with ParentId -1 are type entries and own no properties; they are only
@@ -64,6 +70,10 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
                 // because RemoveSp only logs its errors.
                 oldList.RemoveCandidate(rc);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removedCandidates, spbag,
+                deviceChannelList, setValueReceiveHandler, delcompid, cfac, newProfilesById, oldProfilesById);
 
             foreach (ISharedPropertyCandidate nc in newCandidates) {
                 DeviceProfile dp = (DeviceProfile)nc;
