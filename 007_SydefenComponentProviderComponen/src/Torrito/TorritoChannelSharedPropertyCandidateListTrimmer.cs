@@ -40,8 +40,16 @@ namespace Sydefen.ComponentProvider.Components.Torrito
             List<ISharedPropertyCandidate> NewSystemCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveSystemCandidates = new List<ISharedPropertyCandidate>();
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList,
-                NewSystemCandidates, RemoveSystemCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveSystemCandidates.Add(removedCandidate);
+                }
+            }
 
             // The removal pass tries every point name a channel could ever have, including all
             // action points whatever the channel supports. Names that were never created are only
@@ -186,6 +194,10 @@ namespace Sydefen.ComponentProvider.Components.Torrito
                 // Removal runs after the comparison has finished enumerating oldList.
                 oldList.RemoveCandidate(cand);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList,
+                NewSystemCandidates, RemoveSystemCandidates, spbag, cfac, delcompid);
 
             // New channels get every state point unconditionally. Command points and their
             // Available/NotAvailable flags are added only for actions the channel reports as
