@@ -53,8 +53,16 @@ namespace Sydefen.ComponentProvider.Components.Upnp
                 }
             }
 
-            //Compares both lists and Updates all equal shared properties, returns not equal candidates.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
             
             //Removes not equal SPs.
             foreach (ISharedPropertyCandidate rc in RemoveCandidates)
@@ -79,6 +87,9 @@ namespace Sydefen.ComponentProvider.Components.Upnp
                 // delete its property.
                 oldList.RemoveCandidate(rc);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             //Adds not equal SPs
 
