@@ -47,10 +47,16 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
 			// NewCandidates + RemoveCandidates
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-			// The comparison renames the points of groups that still exist and fills both result
-			// lists before anything is deleted or added. Deleting points of vanished groups before
-			// adding new ones frees their names, so a new group can reuse them.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
 			foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
 			{
@@ -95,6 +101,9 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
 				// oldList is updated so the next call compares against the current state.
 				oldList.RemoveCandidate(candidate);
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 			
 			foreach (ISharedPropertyCandidate candidate in NewCandidates)
 			{
