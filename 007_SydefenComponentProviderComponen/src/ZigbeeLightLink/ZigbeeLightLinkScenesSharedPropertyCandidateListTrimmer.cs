@@ -23,8 +23,16 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
         {
             List<ISharedPropertyCandidate> NewCandidates    = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, 
-                                                       spbag, newGroupList, oldGroupList);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate _candidate in RemoveCandidates)
             {
@@ -38,6 +46,10 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                 // the deletion above fails and is only traced.
                 oldList.RemoveCandidate(_candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, 
+                                                       spbag, newGroupList, oldGroupList);
 
             foreach (ISharedPropertyCandidate _candidate in NewCandidates)
             {
