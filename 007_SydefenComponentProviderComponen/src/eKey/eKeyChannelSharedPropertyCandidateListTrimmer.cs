@@ -28,10 +28,16 @@ namespace Sydefen.ComponentProvider.Components.eKey
                 List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
                 List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-                // This fills NewCandidates and RemoveCandidates and already renames the points of
-                // kept scanners. The two lists are used below rather than changing oldList while
-                // it is being enumerated.
-                CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, users, delcompid);
+                // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+                System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+                while (removedEnumerator.MoveNext())
+                {
+                    ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                    if (newList.GetCandidate(removedCandidate) == null)
+                    {
+                        RemoveCandidates.Add(removedCandidate);
+                    }
+                }
 
                 //remove old candidates
                 foreach (ISharedPropertyCandidate rcand in RemoveCandidates)
@@ -204,6 +210,9 @@ namespace Sydefen.ComponentProvider.Components.eKey
                     // RemoveCandidates.
                     oldList.RemoveCandidate(rcand);
                     }
+
+                // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+                CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, users, delcompid);
 
                 //create new candidates
                 foreach (ISharedPropertyCandidate rcand in NewCandidates)
