@@ -26,10 +26,16 @@ namespace Sydefen.ComponentProvider.Components.eKey
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-			// This must run before deletions and additions, because it decides which users are
-			// kept, which are dropped and which are new, and it renames the properties of users
-			// whose number changed.
-			CompareListsAndUpdateEqualSharedProperties( newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, scanner, delcompid );
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
 			foreach ( ISharedPropertyCandidate candidate in RemoveCandidates )
 			{
@@ -126,6 +132,9 @@ namespace Sydefen.ComponentProvider.Components.eKey
 				// name was not a number.
 				oldList.RemoveCandidate( candidate );
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties( newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, scanner, delcompid );
 
 			foreach ( ISharedPropertyCandidate candidate in NewCandidates )
 			{
