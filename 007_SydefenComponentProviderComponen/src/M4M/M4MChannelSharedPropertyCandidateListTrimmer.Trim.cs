@@ -21,7 +21,16 @@ namespace Sydefen.ComponentProvider.Components.M4M
         {
             List<ISharedPropertyCandidate> newCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removeCandidates = new List<ISharedPropertyCandidate>();
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removeCandidates.Add(removedCandidate);
+                }
+            }
 
             // The register map is the component's (GetID is its method).
             M4MComponent component = delcompid.Target as M4MComponent;
@@ -36,6 +45,9 @@ namespace Sydefen.ComponentProvider.Components.M4M
                 }
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag);
 
             foreach (ISharedPropertyCandidate candidate in newCandidates)
             {
