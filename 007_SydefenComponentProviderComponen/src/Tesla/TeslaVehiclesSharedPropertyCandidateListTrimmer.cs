@@ -89,9 +89,16 @@ namespace Sydefen.ComponentProvider.Components.Tesla
             // properties removed.
             var removedCandidates = new List<ISharedPropertyCandidate>();
 
-            // Vehicles present in both lists go into neither output list, so their properties are
-            // left registered as they are.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removedCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removedCandidates.Add(removedCandidate);
+                }
+            }
 
             // Removal runs before addition. If a vehicle shows up in both output lists, its old
             // properties are gone before the same names are added again.
@@ -362,6 +369,9 @@ namespace Sydefen.ComponentProvider.Components.Tesla
                 // never refers to a vehicle without properties.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removedCandidates, spbag);
 
             
 
