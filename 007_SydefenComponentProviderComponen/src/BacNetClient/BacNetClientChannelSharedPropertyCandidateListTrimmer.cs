@@ -61,8 +61,15 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
                 }
             }
 
-            // compare the existing candidate list with the new candidate list and collect all removed or newly added candidates
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose object type changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext()) {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((BacNetClientChannel)keptCandidate).ObjectType != ((BacNetClientChannel)removedCandidate).ObjectType) {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // now handle all the candidates, that are inside the old list, but not (or differently) in the new list - these need to be removed
             // and their corresponding shared proeprties need to be removed as well
@@ -154,6 +161,9 @@ namespace Sydefen.ComponentProvider.Components.BacNetClient
                 // finally remove the candidate: it is not part of the active list anymore (and thus removed once the new list has been assigned)
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // now handle all the new candidates: build the corresponding SPs for these
             foreach(ISharedPropertyCandidate candidate in NewCandidates)
