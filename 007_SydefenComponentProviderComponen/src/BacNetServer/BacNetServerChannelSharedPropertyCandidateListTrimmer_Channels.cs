@@ -27,7 +27,17 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
         {
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose object type changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((BacNetServerChannel)keptCandidate).ObjectType != ((BacNetServerChannel)removedCandidate).ObjectType)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {
@@ -47,6 +57,9 @@ namespace Sydefen.ComponentProvider.Components.BacNetServer
 
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
