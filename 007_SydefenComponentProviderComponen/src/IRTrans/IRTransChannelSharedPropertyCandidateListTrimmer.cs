@@ -18,9 +18,17 @@ namespace Sydefen.ComponentProvider.Components.IRTrans
 		{
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-			// Both candidate lists are filled before any shared property is touched, so removals
-			// always happen before additions in the two loops below.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+			// Channels gone from the new list, or whose receive flag changed, lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+				if (keptCandidate == null || ((IRTransChannel)keptCandidate).Receive != ((IRTransChannel)removedCandidate).Receive)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 			foreach (IRTransChannel spc in RemoveCandidates)
 			{
 				// A candidate whose shared property is already gone is skipped and also stays in
@@ -36,6 +44,9 @@ namespace Sydefen.ComponentProvider.Components.IRTrans
 				// rather than replaced.
 				oldList.RemoveCandidate(spc);
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 			foreach (IRTransChannel nc in NewCandidates)
 			{
 				// If the bag refuses the property (null result), the channel never enters the live
