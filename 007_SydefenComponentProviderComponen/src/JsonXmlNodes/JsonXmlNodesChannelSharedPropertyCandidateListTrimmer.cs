@@ -25,8 +25,17 @@ namespace Sydefen.ComponentProvider.Components.JsonXmlNodes
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Compare and Copy equal Candidates
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose sending type changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || keptCandidate.GetTypeSending() != removedCandidate.GetTypeSending())
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             //Create RemoveList und LinkedList
             foreach (ISharedPropertyCandidate c in RemoveCandidates)
@@ -50,6 +59,9 @@ namespace Sydefen.ComponentProvider.Components.JsonXmlNodes
                     }
                 }
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             //Create NewList
             foreach (ISharedPropertyCandidate c in NewCandidates)
