@@ -37,7 +37,17 @@ namespace Sydefen.ComponentProvider.Components.Lutron
             List<ISharedPropertyCandidate> Vorher = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> Nachher = new List<ISharedPropertyCandidate>();
 
-            LutronSharedPropertyCandidateListTrimmer.CompareListsAndUpdateEqualSharedProperties(newList, oldList, Vorher, Nachher, spbag);
+            // Channels gone from the new list, or whose component type changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((LutronDeviceComponent)keptCandidate).ComponentType != ((LutronDeviceComponent)removedCandidate).ComponentType)
+                {
+                    Nachher.Add(removedCandidate);
+                }
+            }
 
             // Removals run before additions. That way a channel whose type changed first loses its
             // old data points, and new data points with the same names do not collide with them.
@@ -71,6 +81,9 @@ namespace Sydefen.ComponentProvider.Components.Lutron
                 // failed removal is not retried on the next trim.
                 oldList.RemoveCandidate(item);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            LutronSharedPropertyCandidateListTrimmer.CompareListsAndUpdateEqualSharedProperties(newList, oldList, Vorher, Nachher, spbag);
 
             foreach (var item in Vorher)
             {
