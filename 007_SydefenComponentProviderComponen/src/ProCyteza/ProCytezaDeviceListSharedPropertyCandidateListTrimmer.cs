@@ -23,10 +23,17 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
 
 
 
-            // The comparison runs first. It renames the points of devices that are kept and fills
-            // both work lists, so the remove and add passes below only handle devices that are
-            // really dropped or new.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose device type changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((ProCytezaDevice)keptCandidate).DeviceType != ((ProCytezaDevice)removedCandidate).DeviceType)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Removals run before additions. A device whose type changed sits in both lists, so
             // its old points are deleted before the points for its new type are created.
@@ -74,6 +81,9 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
                 // not disturbed.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // A new device gets the points for its type, each with its value type and trigger
             // delegate. Types outside these branches get no points but are still added to oldList.
