@@ -37,9 +37,17 @@ namespace Sydefen.ComponentProvider.Components.Profibus
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // find all equal shared properties (Types are the same) ans 
-            // update these captions
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose count or bit access changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((ProfibusChannel)keptCandidate).Count != ((ProfibusChannel)removedCandidate).Count || ((ProfibusChannel)keptCandidate).BitAccess != ((ProfibusChannel)removedCandidate).BitAccess)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Remove old SharedProperties
             foreach (ISharedPropertyCandidate ispc in RemoveCandidates)
@@ -104,6 +112,9 @@ namespace Sydefen.ComponentProvider.Components.Profibus
                 // reached.
                 oldList.RemoveCandidate(ispc);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // Add New ShareProperties
             foreach (ISharedPropertyCandidate ispc in NewCandidates)
