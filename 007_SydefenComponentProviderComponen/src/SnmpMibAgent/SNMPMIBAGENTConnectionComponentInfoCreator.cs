@@ -103,7 +103,17 @@ namespace Sydefen.ComponentProvider.Components.SnmpMibAgent
 			var newCands = new List<Sydefen.Definitions.SharedPropertyCandidate.ISharedPropertyCandidate>();
 			var removeCands = new List<Sydefen.Definitions.SharedPropertyCandidate.ISharedPropertyCandidate>();
 
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCands, removeCands, spbag);
+			// Channels gone from the new list, or whose type changed, lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				Sydefen.Definitions.SharedPropertyCandidate.ISharedPropertyCandidate removedCandidate = (Sydefen.Definitions.SharedPropertyCandidate.ISharedPropertyCandidate)removedEnumerator.Current;
+				Sydefen.Definitions.SharedPropertyCandidate.ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+				if (keptCandidate == null || ((SnmpMibNode)keptCandidate).Type != ((SnmpMibNode)removedCandidate).Type)
+				{
+					removeCands.Add(removedCandidate);
+				}
+			}
 
 			// Removals run before additions, so a node whose type changed gives up its object ID
 			// before the new property is created under that ID.
@@ -118,6 +128,9 @@ namespace Sydefen.ComponentProvider.Components.SnmpMibAgent
 
 				oldList.RemoveCandidate(snmpmib);
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCands, removeCands, spbag);
 
 			foreach (Sydefen.Definitions.SharedPropertyCandidate.ISharedPropertyCandidate snmpmib in newCands)
 			{
