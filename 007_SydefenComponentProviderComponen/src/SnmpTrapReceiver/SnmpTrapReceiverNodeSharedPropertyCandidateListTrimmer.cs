@@ -22,9 +22,15 @@ namespace Sydefen.ComponentProvider.Components.SnmpTrapReceiver {
         public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spbag, ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, IComponentCommunicationFacade cfac) {
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            // Fills the add and remove lists and renames properties of channels whose type and
-            // value count are unchanged.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose type or value count changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext()) {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((SnmpTrapReceiverChannel)keptCandidate).Type != ((SnmpTrapReceiverChannel)removedCandidate).Type || ((SnmpTrapReceiverChannel)keptCandidate).NumberOfValues != ((SnmpTrapReceiverChannel)removedCandidate).NumberOfValues) {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
             foreach (ISharedPropertyCandidate innercandidate in RemoveCandidates) {
                 SnmpTrapReceiverChannel oldchan = (SnmpTrapReceiverChannel) (innercandidate);
                 // A count of one means no index suffix, so these names must match the ones created
@@ -43,6 +49,9 @@ namespace Sydefen.ComponentProvider.Components.SnmpTrapReceiver {
                 // again.
                 oldList.RemoveCandidate(innercandidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
             foreach (ISharedPropertyCandidate candidate2 in NewCandidates) {
                 // A failure while adding skips AddCandidate, so the channel stays out of oldList
                 // and comes back as new on the next trim.
