@@ -27,9 +27,15 @@ namespace Sydefen.ComponentProvider.Components.TTN {
 
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            // This call also updates and renames the channels that stay, so the two loops below
-            // handle only the channels that come or go.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list, or whose coding type changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext()) {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((TTNChannel)keptCandidate).CodingType != ((TTNChannel)removedCandidate).CodingType) {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // alles was im Alter nur der Alte kannte, weg damit
             foreach(ISharedPropertyCandidate cand in RemoveCandidates) {
@@ -154,6 +160,9 @@ namespace Sydefen.ComponentProvider.Components.TTN {
                 // longer counts it as known.
                 oldList.RemoveCandidate(cand);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             // alles was im Alten noch nicht bekannt war, wird hinzugefuegt
             foreach(ISharedPropertyCandidate candidate in NewCandidates) {
