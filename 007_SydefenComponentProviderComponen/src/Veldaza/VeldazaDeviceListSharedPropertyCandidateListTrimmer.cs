@@ -50,7 +50,17 @@ namespace Sydefen.ComponentProvider.Components.Veldaza
             List<SharedPropertyCandidate.ISharedPropertyCandidate> removeCandidates = new List<SharedPropertyCandidate.ISharedPropertyCandidate>();
 
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag);
+            // Channels gone from the new list, or whose device type changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                SharedPropertyCandidate.ISharedPropertyCandidate removedCandidate = (SharedPropertyCandidate.ISharedPropertyCandidate)removedEnumerator.Current;
+                SharedPropertyCandidate.ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((DptVeldaza.VeldazaDevice)keptCandidate).DeviceType != ((DptVeldaza.VeldazaDevice)removedCandidate).DeviceType)
+                {
+                    removeCandidates.Add(removedCandidate);
+                }
+            }
 
 
             foreach (SharedPropertyCandidate.ISharedPropertyCandidate oldc in removeCandidates)
@@ -97,6 +107,9 @@ namespace Sydefen.ComponentProvider.Components.Veldaza
                 // because that loop enumerates oldList while it runs.
                 oldList.RemoveCandidate(oldc);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag);
 
             foreach (SharedPropertyCandidate.ISharedPropertyCandidate newc in newCandidates)
             {
