@@ -34,7 +34,17 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
                 oldDeviceTypeIds.Add(candidate.ID, candidate.DeviceTypeId);
             }
 
-            CompareListsAndUpdateEqualSharedProperties(DeviceStructures, commandList, newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list, or whose device type changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((AzureIotHubServiceChannel)keptCandidate).DeviceTypeId != ((AzureIotHubServiceChannel)removedCandidate).DeviceTypeId)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {
@@ -67,6 +77,9 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
                 // again.
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(DeviceStructures, commandList, newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
