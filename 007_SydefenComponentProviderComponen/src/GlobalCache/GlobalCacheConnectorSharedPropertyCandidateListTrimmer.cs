@@ -36,9 +36,17 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
         System.Collections.Generic.List<ISharedPropertyCandidate> NewCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
         System.Collections.Generic.List<ISharedPropertyCandidate> RemoveCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
 
-        // Removals run before additions because a connector that moved between IR and serial lands
-        // in both lists and must first lose its old shared properties.
-        CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, codeList, spbag);
+        // Channels gone from the new list, or whose connector kind changed, lose their points first, before a kept channel can take over their names.
+        System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+        while (removedEnumerator.MoveNext())
+        {
+          ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+          ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+          if (keptCandidate == null || (HelperFunctions.IsSerial(((GlobalCacheConnector)removedCandidate).ConnectorType) && !HelperFunctions.IsSerial(((GlobalCacheConnector)keptCandidate).ConnectorType)) || (HelperFunctions.IsIr(((GlobalCacheConnector)removedCandidate).ConnectorType) && !HelperFunctions.IsIr(((GlobalCacheConnector)keptCandidate).ConnectorType)))
+          {
+            RemoveCandidates.Add(removedCandidate);
+          }
+        }
 
         //remove all removecandidates from shared property bag
         foreach (ISharedPropertyCandidate cand in RemoveCandidates)
@@ -65,6 +73,9 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
           // removed.
           oldList.RemoveCandidate(cand);
         }
+
+        // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+        CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, codeList, spbag);
 
         //update the sharedpropertyBag with the new candidates
         foreach (ISharedPropertyCandidate cand in NewCandidates)
