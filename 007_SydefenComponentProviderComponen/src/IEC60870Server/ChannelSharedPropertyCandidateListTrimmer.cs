@@ -32,10 +32,17 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
             // the comparison, so oldList is not changed while it is being enumerated.
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Must run before the two loops below, because it fills both lists they work on.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList,
-                    NewCandidates, RemoveCandidates,
-                    spbag, cfac, delcompid, valueReciveHandler);
+            // Channels gone from the new list, or whose receiving direction changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || (keptCandidate.GetTypeReceiving() == null) != (removedCandidate.GetTypeReceiving() == null))
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             //Remove Candidates from oldlist and spbag and cfac
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
@@ -157,6 +164,11 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                     // the removal code above can still read its settings.
                     oldList.RemoveCandidate(candidate);
                 }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList,
+                    NewCandidates, RemoveCandidates,
+                    spbag, cfac, delcompid, valueReciveHandler);
                 
                 //create SharedProperty for NewCandidates
                 foreach (ISharedPropertyCandidate candidate in NewCandidates)
