@@ -37,7 +37,17 @@ namespace Sydefen.ComponentProvider.Components.OpcDaClient
             // changed lands in both lists, so its old group is deleted first and then built again.
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose direction, data type or bit coding changed, lose their points first, before a kept channel can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((OpcDaClientNode)keptCandidate).DataDirection != ((OpcDaClientNode)removedCandidate).DataDirection || ((OpcDaClientNode)keptCandidate).DataType != ((OpcDaClientNode)removedCandidate).DataType || ((OpcDaClientNode)keptCandidate).BitCoding != ((OpcDaClientNode)removedCandidate).BitCoding)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Handle remove / changed shared properties.
             // These 
@@ -143,6 +153,9 @@ namespace Sydefen.ComponentProvider.Components.OpcDaClient
                     oldList.RemoveCandidate(candidate);
                 }
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // Handle add shared properties.
             // These 
