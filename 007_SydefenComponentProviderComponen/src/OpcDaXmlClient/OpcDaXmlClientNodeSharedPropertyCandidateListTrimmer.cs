@@ -23,9 +23,17 @@ namespace Sydefen.ComponentProvider.Components.OpcDaXmlClient
 		{
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-			// This must run before the loops below, because it fills both work lists and renames
-			// the kept properties while oldList still has its original contents.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+			// Channels gone from the new list, or whose direction, data type or bit coding changed, lose their points first, before a kept channel can take over their names.
+			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+				if (keptCandidate == null || ((OpcDaXmlClientNode)keptCandidate).DataDirection != ((OpcDaXmlClientNode)removedCandidate).DataDirection || ((OpcDaXmlClientNode)keptCandidate).DataType != ((OpcDaXmlClientNode)removedCandidate).DataType || ((OpcDaXmlClientNode)keptCandidate).BitCoding != ((OpcDaXmlClientNode)removedCandidate).BitCoding)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 			foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
 			{
 				// Every candidate here is assumed to be an OpcDaXmlClientNode; any other type
@@ -131,6 +139,9 @@ namespace Sydefen.ComponentProvider.Components.OpcDaXmlClient
 					oldList.RemoveCandidate(candidate);
 				}
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed channels.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 			foreach (ISharedPropertyCandidate candidate2 in NewCandidates)
 			{
 				OpcDaXmlClientNode node = (OpcDaXmlClientNode)candidate2;
