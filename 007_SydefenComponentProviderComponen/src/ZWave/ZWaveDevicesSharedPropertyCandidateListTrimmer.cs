@@ -29,7 +29,17 @@ namespace Sydefen.ComponentProvider.Components.ZWave
     {
       var NewCandidates = new List<ISharedPropertyCandidate>();
       var RemoveCandidates = new List<ISharedPropertyCandidate>();
-      CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, driver);
+      // Channels gone from the new list, or whose actions, interfaces or sub channel count changed, lose their points first, before a kept channel can take over their names.
+      System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+      while (removedEnumerator.MoveNext())
+      {
+        ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+        ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+        if (keptCandidate == null || ((ZWaveDevice)removedCandidate).GetActionsAsCsv().Equals(((ZWaveDevice)keptCandidate).GetActionsAsCsv()) == false || ((ZWaveDevice)removedCandidate).GetInterfacesAsCsv().Equals(((ZWaveDevice)keptCandidate).GetInterfacesAsCsv()) == false || ((ZWaveDevice)removedCandidate).NumberOfSubChannels != ((ZWaveDevice)keptCandidate).NumberOfSubChannels)
+        {
+          RemoveCandidates.Add(removedCandidate);
+        }
+      }
       // Every removed device is also dropped from oldList at the end of its iteration, so oldList
       // only holds devices that are still present.
       foreach (ZWaveDevice oldone in RemoveCandidates)
@@ -132,6 +142,9 @@ namespace Sydefen.ComponentProvider.Components.ZWave
         }
         oldList.RemoveCandidate(oldone);
       }
+
+      // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+      CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, driver);
 
       // A device from NewCandidates is added to oldList even without the Fibaro driver, so it is
       // tracked but has no data points.
