@@ -22,9 +22,16 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-			// Must run first so renames happen before adds and removes, and so the old structures
-			// still describe the old names.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, deviceChannels, deviceStructuresOld, deviceStructuresNew);
+			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
+			IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
 			foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
 			{
@@ -48,6 +55,10 @@ namespace Sydefen.ComponentProvider.Components.AzureIotHubService
 					}
 				}
 			}
+
+			// Runs after the removals, so renamed points cannot collide with the points of removed
+			// channels; the old structures still describe the old names.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, deviceChannels, deviceStructuresOld, deviceStructuresNew);
 
 			foreach (ISharedPropertyCandidate candidate in NewCandidates)
 			{
