@@ -24,9 +24,9 @@ namespace Sydefen.ComponentProvider.Components.CMS
         #region Public Methods and Operators
 
         /// <summary>
-        /// Steps run in a fixed order: group totals first, then renames and updates for channels
-        /// that stay, then deletion of removed channels, and creation of new ones last. A rename
-        /// can then free a name before a new channel takes it over.
+        /// Steps run in a fixed order: group totals first, then deletion of removed channels, then
+        /// renames and updates for channels that stay, and creation of new ones last. A removal or
+        /// a rename can then free a name before another channel takes it over.
         /// </summary>
         public static void Trim(
             GetComponentIDDelegate delcompid,
@@ -42,7 +42,16 @@ namespace Sydefen.ComponentProvider.Components.CMS
 
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
             // Each removed channel owns twenty data points, named after the channel with the
             // suffixes below. If any of those names changes, the same change is needed in the
             // creation block and in both rename lists.
@@ -197,6 +206,8 @@ namespace Sydefen.ComponentProvider.Components.CMS
                     }
                 }
             }
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
             // The new candidate joins the old list only after its main point was created. If
             // AddSharedProperty returns null, none of the other nineteen points are added, and the
             // channel shows up as new again on the next trim.
