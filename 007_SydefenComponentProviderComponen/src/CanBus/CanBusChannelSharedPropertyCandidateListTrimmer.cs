@@ -27,9 +27,18 @@ namespace Sydefen.ComponentProvider.Components.CanBus
             // The removed shared property must be removed from the framework as well.
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            // This fills both lists and, for channels whose layout is unchanged, renames their
-            // shared properties in place.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose layout changed, lose their shared properties first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                CanBusChannel removedChannel = (CanBusChannel)removedEnumerator.Current;
+                CanBusChannel keptChannel = (CanBusChannel)newList.GetCandidate(removedChannel);
+                if (keptChannel == null || removedChannel.Count != keptChannel.Count || removedChannel.BitAccess != keptChannel.BitAccess
+                    || removedChannel.Direction != keptChannel.Direction || (keptChannel.BitAccess && removedChannel.DataType != keptChannel.DataType))
+                {
+                    RemoveCandidates.Add(removedChannel);
+                }
+            }
             //
             // All shared properties for removed candidates are created in the framework, when the component is started
             // so the command DeleteSPFromNet(sp) is called to remove the shared property from the framework.
@@ -153,6 +162,10 @@ namespace Sydefen.ComponentProvider.Components.CanBus
                     }
                 }
             }
+
+            // Runs after the removals, so renamed shared properties cannot collide with those of removed channels.
+            // It fills NewCandidates and, for channels whose layout is unchanged, renames their shared properties in place.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             //
             // SharedProperties are added by calling the method AddSharedProperty in a number of combinations
