@@ -16,8 +16,8 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 	public class ChirpDevicesSharedPropertyCandidateListTrimmer
 	{
 		/// <summary>
-		/// Order of steps: compare and update existing devices, including renames and swaps; remove
-		/// the data points of vanished devices; add data points for new devices. The old list then
+		/// Order of steps: remove the data points of vanished devices; compare and update existing
+		/// devices, including renames and swaps; add data points for new devices. The old list then
 		/// matches the new one.
 		/// </summary>
 		public static void Trim(GetComponentIDDelegate delcompid
@@ -41,21 +41,17 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 			var profilesById = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetProflesById(deviceProfiles);
 			var profilesByProfileId = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId(deviceProfiles);
 
-			CompareListsAndUpdateEqualSharedProperties(newList
-				, oldList
-				, NewCandidates
-				, RemoveCandidates
-				, spbag
-				, cfac
-				, delcompid
-				, fieldValueReciveHandler
-				, triggerFieldsHandler
-				, deviceProfiles
-				, profilesById
-				, profilesByProfileId);
+			// Devices gone from the new list lose their data points first, before a kept device can take over their names.
+			IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+			while (removedEnumerator.MoveNext())
+			{
+				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+				if (newList.GetCandidate(removedCandidate) == null)
+				{
+					RemoveCandidates.Add(removedCandidate);
+				}
+			}
 
-			//FOR CAUSE OF RENAMING / SWAPING:
-			//   REMOVE MUST BE PERFORMED - AFTER CHANGING NAMES !!!
 			foreach (ChirpDevice device in RemoveCandidates)
 			{
 				// This suffix list must match the one used when adding and renaming. A suffix
@@ -131,6 +127,20 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 				// nothing in the list refers to deleted data points.
 				oldList.RemoveCandidate(device);
 			}
+
+			// Runs after the removals, so renamed data points cannot collide with the data points of removed devices.
+			CompareListsAndUpdateEqualSharedProperties(newList
+				, oldList
+				, NewCandidates
+				, RemoveCandidates
+				, spbag
+				, cfac
+				, delcompid
+				, fieldValueReciveHandler
+				, triggerFieldsHandler
+				, deviceProfiles
+				, profilesById
+				, profilesByProfileId);
 
 			foreach (ISharedPropertyCandidate isp in NewCandidates)
 			{
@@ -315,8 +325,8 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 		{
 			try
 			{
-				// The name is looked up at call time, so this must run after any rename, or it
-				// will find the wrong data point or none.
+				// The name is looked up at call time, so this must run before a kept device is
+				// renamed to it, or it will find the wrong data point.
 				Sydefen.Component.Definitions.Communication.SharedProperty sp = spbag.GetSharedPropertyByInternalName(spName);
 				if(sp != null)
 				{ 
@@ -745,7 +755,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 				}
 				else
 				{
-					// Only queued here; deletion happens in Trim after all renames and swaps.
+					// Only queued here; Trim removes vanished devices before this comparison runs.
 					RemoveCandidates.Add(tmplist);
 				}
 			}
