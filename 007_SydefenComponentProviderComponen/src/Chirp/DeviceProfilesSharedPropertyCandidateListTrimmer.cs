@@ -21,8 +21,8 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 
 
         /// <summary>
-        /// Order matters: matching profiles are updated and renamed first, then vanished profiles
-        /// are removed, then new ones added; afterwards oldList holds the same candidates as
+        /// Order matters: vanished profiles are removed first, then matching profiles are updated
+        /// and renamed, then new ones added; afterwards oldList holds the same candidates as
         /// newList.
         /// </summary>
         public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spbag, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate setValueReceiveHandler, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate triggerHandler, ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, ChirpDeviceList deviceChannelList, IComponentCommunicationFacade cfac)
@@ -46,7 +46,16 @@ namespace Sydefen.ComponentProvider.Components.Chirp
             //modified candidates for removing SPs
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, deviceChannelList, setValueReceiveHandler, triggerHandler, delcompid, cfac, newProfilesById, oldProfilesById, newProfilesByProfileId, oldProfilesByProfileId);
+            // Profiles gone from the new list lose their properties first, before a kept profile can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {
@@ -84,6 +93,8 @@ namespace Sydefen.ComponentProvider.Components.Chirp
                 oldList.RemoveCandidate(candidate);
             }
 
+            // Runs after the removals, so renamed properties cannot collide with the properties of removed profiles.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, deviceChannelList, setValueReceiveHandler, triggerHandler, delcompid, cfac, newProfilesById, oldProfilesById, newProfilesByProfileId, oldProfilesByProfileId);
 
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
