@@ -20,7 +20,7 @@ namespace Sydefen.ComponentProvider.Components.ComponentTemplate
     public class ChannelSharedPropertyCandidateListTrimmer
     {
         /// <summary>
-        /// Renames happen first, then removals, then additions. Removed candidates must be deleted
+        /// Removals happen first, then renames, then additions. Removed candidates must be deleted
         /// from the network and the bag before they leave oldList, and new candidates get a shared
         /// property before they join oldList.
         /// </summary>
@@ -35,18 +35,30 @@ namespace Sydefen.ComponentProvider.Components.ComponentTemplate
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {
                 Channel tmpChannel = (Channel)candidate;
 
-                // The shared property name is built from the channel name, so this relies on the
-                // candidate already carrying its current name after the compare step.
+                // The shared property name is built from the channel name, so this runs before a
+                // kept channel can be renamed to it in the compare step.
                 RemoveSp(candidate, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(tmpChannel.Name, "SpNameSuffixValue"));
 
                 oldList.RemoveCandidate(candidate);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
@@ -168,8 +180,8 @@ namespace Sydefen.ComponentProvider.Components.ComponentTemplate
             {
                 ISharedPropertyCandidate newCandidate = (ISharedPropertyCandidate)newListIter.Current;
 
-                // Compared against oldList, which still holds the candidates due for removal,
-                // because removal happens later in Trim.
+                // Compared against oldList, from which Trim has already removed the candidates
+                // that are gone.
                 if (oldList.Contains(newCandidate) == false)
                 {
                     NewCandidates.Add(newCandidate);
