@@ -22,8 +22,8 @@ namespace Sydefen.ComponentProvider.Components.Dali
     {
         /// <summary>
         /// Runs in a fixed order. First it notes the gateways that are already published. Then it
-        /// matches old and new channels, which handles renames and gateway type swaps and fills the
-        /// remove and add lists. Next it removes dropped channels and adds new ones, then adds
+        /// removes dropped channels. Then it matches old and new channels, which handles renames
+        /// and gateway type swaps and fills the add list. Next it adds new channels, then adds
         /// gateways that have just appeared, and last removes gateways no channel uses any more.
         /// oldList is changed in place and ends up holding the current state.
         /// </summary>
@@ -65,14 +65,16 @@ namespace Sydefen.ComponentProvider.Components.Dali
                     gateways.Add(candidate_in_old_list_cast.GatewayName);
                 }
             }
-            // Must run before the add and remove loops, because it is what fills NewCandidates and
-            // RemoveCandidates. It also copies new data into the matching old candidates, so
-            // oldList reflects the new list for the rest of the method.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates,
-                spbag, cfac,  delcompid,deviceTestTriggerReceived,
-           deviceTestResultReceived,
-            deviceTestStateReceived,
-            deviceBatteryInfoReceived);
+            // Channels gone from the new list lose their properties first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // For each dropped channel, removes the same property set that the add loop below
             // would create for it, using the same Supports* checks and gateway type branches. A
@@ -121,6 +123,14 @@ namespace Sydefen.ComponentProvider.Components.Dali
                 // of its properties threw.
                 oldList.RemoveCandidate(candidate);
             }
+            // Runs after the removals, so renamed properties cannot collide with the properties of
+            // removed channels. It fills NewCandidates and copies new data into the matching old
+            // candidates, so oldList reflects the new list for the rest of the method.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates,
+                spbag, cfac,  delcompid,deviceTestTriggerReceived,
+           deviceTestResultReceived,
+            deviceTestStateReceived,
+            deviceBatteryInfoReceived);
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
             {
                 DaliChannel candidate_cast = (DaliChannel)candidate;
