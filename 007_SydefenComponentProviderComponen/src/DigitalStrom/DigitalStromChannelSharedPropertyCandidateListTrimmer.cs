@@ -25,10 +25,10 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
         /// Applies the difference between oldList and newList to spbag. Both lists are cast to
         /// DigitalStromChannelList, so any other list type throws here. The steps run in a fixed
         /// order. First the zone and group differences are computed from the unchanged
-        /// configurations. Next CompareListsAndUpdateEqualSharedProperties renames data points.
-        /// Then removed groups and zones lose their data points and new ones gain them. Last come
-        /// the meters, the removed channels and the new channels. On return, oldList holds the
-        /// updated and the newly added candidates.
+        /// configurations. Next the removed channels lose their data points, and
+        /// CompareListsAndUpdateEqualSharedProperties renames data points. Then removed groups and
+        /// zones lose their data points and new ones gain them. Last come the meters and the new
+        /// channels. On return, oldList holds the updated and the newly added candidates.
         /// </summary>
         public static void Trim(Sydefen.Component.Definitions.Communication.GetComponentIDDelegate  delcompid,
                                 Sydefen.Component.Definitions.Communication.ISharedPropertyBag spbag,
@@ -69,8 +69,8 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                                 bool createSceneSps,
                                 bool createDeviceSpecificSceneSps)
         {
-            // Both lists start empty and are filled by CompareListsAndUpdateEqualSharedProperties.
-            // They are read only after that call.
+            // Both lists start empty. RemoveCandidates is filled before the removals, and
+            // NewCandidates by CompareListsAndUpdateEqualSharedProperties.
             List<SharedPropertyCandidate.ISharedPropertyCandidate> NewCandidates = new List<SharedPropertyCandidate.ISharedPropertyCandidate>();
             List<SharedPropertyCandidate.ISharedPropertyCandidate> RemoveCandidates = new List<SharedPropertyCandidate.ISharedPropertyCandidate>();
 
@@ -778,7 +778,121 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
 
 
 
+            // Channels gone from the new list lose their data points first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
+
+            #region REMOVE REMAINING OLD JUNK
+
+            // Deletes the data points of channels that no longer exist, using the names built from
+            // their last known settings. Channels in zone 0 have only the apartment-group sensor
+            // data point.
+            foreach (ISharedPropertyCandidate spcand in RemoveCandidates)
+            {
+                DigitalStromChannel ds = (DigitalStromChannel)spcand;
+
+                if (ds.ZoneId == 0)
+                {
+                    if (ds.ChannelType == ChannelTypes.SENSOR && ds.Groups.ContainsKey(0))
+                    {
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetAppartmentGroupSensorSpNameChannelName(ds, "_SpSuffixSensorValue")
+                               );
+                    }
+                }
+                else
+                {
+                    if (ds.ChannelType == ChannelTypes.DEVICE)
+                    {
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_ON/OFF")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_VALUE")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_UPDATE_SCENE_VALUES")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_INCREASE")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_DECREASE")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_SAVE_SCENE")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_CALL_SCENE")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_CALL_SCENE_OUT")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_UNDO_SCENE")
+                                );
+
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_Consumption[kWh]")
+                                );
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_Power[W]")
+                                );
+                        // The angle data point exists only for channels in group 2, which matches
+                        // the condition used when it is created.
+                        if (ds.Groups.ContainsKey(2))
+                        {
+                            RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_ANGLE")
+                                    );
+                        }
+                        // The sensor filter must match the one used when the data points are
+                        // created. When SensorTypes.Count differs from NoOfSensors, every index is
+                        // handled. Otherwise the indices whose type is 0xfd or 0x3e are skipped.
+                        for (int i = 0; i < ds.NoOfSensors; i++)
+                        {
+                            if (ds.SensorTypes.Count != ds.NoOfSensors || (ds.SensorTypes[i] != 0xfd && ds.SensorTypes[i] != 0x3e))
+                            {
+                                RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_Sensor_" + i.ToString())
+                                        );
+                                RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
+                                                                                                                    "_SensorAlternative_" + i.ToString())
+                                        );
+                            }
+                        }
+
+                        // All 128 scene names are tried, whatever the scene flags say. Names with
+                        // no data point are ignored by RemoveSp.
+                        for (int sceneId = 0; sceneId < 128; sceneId++)
+                        {
+                            RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSceneStateSpNameFromChannelName(ds, sceneId));
+                            RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceCallSceneSpNameFromChannelName(ds, sceneId));
+                            RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSaveSceneSpNameFromChannelName(ds, sceneId));
+                        }
+
+
+                    }
+                    else if (ds.ChannelType == ChannelTypes.SENSOR)
+                    {
+                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetZoneGroupSensorSpNameChannelName(ds, "_SpSuffixSensorValue")
+                                );
+                    }
+                    // The candidate leaves oldList only in the non-zero-zone branch.
+                    oldList.RemoveCandidate(spcand);
+                }
+            }
+
+            #endregion REMOVE REMAINING OLD JUNK
+
             // update the sharedproperties of the sharedproperty list
+            // Runs after the removals, so renamed data points cannot collide with the data points of removed channels.
             CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, slOldGroupsToRename, slNewGroupsToRename, slOldZonesToRename, slNewZonesToRename, createSceneSps, createDeviceSpecificSceneSps);
 
             #region remove the old groups
@@ -1537,110 +1651,6 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
 
 
 
-            #region REMOVE REMAINING OLD JUNK
-
-            // Deletes the data points of channels that no longer exist, using the names built from
-            // their last known settings. Channels in zone 0 have only the apartment-group sensor
-            // data point.
-            foreach (ISharedPropertyCandidate spcand in RemoveCandidates)
-            {
-                DigitalStromChannel ds = (DigitalStromChannel)spcand;
-
-                if (ds.ZoneId == 0)
-                {
-                    if (ds.ChannelType == ChannelTypes.SENSOR && ds.Groups.ContainsKey(0))
-                    {
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetAppartmentGroupSensorSpNameChannelName(ds, "_SpSuffixSensorValue")
-                               );
-                    }
-                }
-                else
-                {
-                    if (ds.ChannelType == ChannelTypes.DEVICE)
-                    {
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_ON/OFF")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_VALUE")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_UPDATE_SCENE_VALUES")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_INCREASE")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_DECREASE")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_SAVE_SCENE")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_CALL_SCENE")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_CALL_SCENE_OUT")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_UNDO_SCENE")
-                                );
-
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_Consumption[kWh]")
-                                );
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_Power[W]")
-                                );
-                        // The angle data point exists only for channels in group 2, which matches
-                        // the condition used when it is created.
-                        if (ds.Groups.ContainsKey(2))
-                        {
-                            RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_ANGLE")
-                                    );
-                        }
-                        // The sensor filter must match the one used when the data points are
-                        // created. When SensorTypes.Count differs from NoOfSensors, every index is
-                        // handled. Otherwise the indices whose type is 0xfd or 0x3e are skipped.
-                        for (int i = 0; i < ds.NoOfSensors; i++)
-                        {
-                            if (ds.SensorTypes.Count != ds.NoOfSensors || (ds.SensorTypes[i] != 0xfd && ds.SensorTypes[i] != 0x3e))
-                            {
-                                RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_Sensor_" + i.ToString())
-                                        );
-                                RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSpNameFromChannelName(ds,
-                                                                                                                    "_SensorAlternative_" + i.ToString())
-                                        );
-                            }
-                        }
-
-                        // All 128 scene names are tried, whatever the scene flags say. Names with
-                        // no data point are ignored by RemoveSp.
-                        for (int sceneId = 0; sceneId < 128; sceneId++)
-                        {
-                            RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSceneStateSpNameFromChannelName(ds, sceneId));
-                            RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceCallSceneSpNameFromChannelName(ds, sceneId));
-                            RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetDeviceSaveSceneSpNameFromChannelName(ds, sceneId));
-                        }
-
-
-                    }
-                    else if (ds.ChannelType == ChannelTypes.SENSOR)
-                    {
-                        RemoveSp(spcand, spbag, cfac, DigitalStromSPNameHelper.GetZoneGroupSensorSpNameChannelName(ds, "_SpSuffixSensorValue")
-                                );
-                    }
-                    // The candidate leaves oldList only in the non-zero-zone branch.
-                    oldList.RemoveCandidate(spcand);
-                }
-            }
-
-            #endregion REMOVE REMAINING OLD JUNK
-
-
-
             #region ADD THE NEW UNKNOWN SENSORS
 
             Dictionary<int, List<int>> dicDeviceIdByNumberOfSensors = new Dictionary<int, List<int>>();
@@ -2082,8 +2092,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
                     else
                     {
                         // An old channel with no counterpart in the new list is queued for
-                        // removal. Its data points are deleted later in Trim, in the block that
-                        // handles RemoveCandidates.
+                        // removal. Trim has already deleted its data points before this call.
                         Sydefen.Definitions.SimpleTrace.Error("Channel " + oldCandidate.GetName() + " removed.");
                         RemoveCandidates.Add(oldCandidate);
                     }
