@@ -47,13 +47,22 @@ namespace Sydefen.ComponentProvider.Components.EVIS
             IComponentCommunicationFacade                                            cfac)   //Für DeleteSP
         {
 
-            // These are filled only by CompareListsAndUpdateEqualSharedProperties and then
-            // processed by Trim. Candidates that exist in both lists appear in neither.
+            // RemoveCandidates is filled before the removals, NewCandidates by
+            // CompareListsAndUpdateEqualSharedProperties. Candidates that exist in both lists
+            // appear in neither.
             var NewCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
             var RemoveCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
 
-            // Vergleicht beide Candidaten Listen und bearbeitet die alten, sodass die in das Ergebnis sollenden geschrieben wird.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
+            // Scanners gone from the new list lose their points first, before a kept scanner can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
 
 
@@ -112,6 +121,9 @@ namespace Sydefen.ComponentProvider.Components.EVIS
                 oldList.RemoveCandidate(item);
             }
 
+            // Vergleicht beide Candidaten Listen und bearbeitet die alten, sodass die in das Ergebnis sollenden geschrieben wird.
+            // Runs after the removals, so renamed points cannot collide with the points of removed scanners.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid);
 
 
 
@@ -236,9 +248,8 @@ namespace Sydefen.ComponentProvider.Components.EVIS
                                                                        IComponentCommunicationFacade cfac, GetComponentIDDelegate delcompid)
         { 
             Hashtable map = new Hashtable();
-            // This loop reads oldList and never changes it. Candidates that have disappeared are
-            // only collected in RemoveCandidates and are removed from oldList later in Trim, so
-            // the enumerator stays valid.
+            // This loop reads oldList and never changes it, so the enumerator stays valid.
+            // Candidates that have disappeared were already removed from oldList by Trim.
             IEnumerator enumerator = oldList.GetSharedPropertyCandidateListEnumerator();
             while (enumerator.MoveNext())
             {
