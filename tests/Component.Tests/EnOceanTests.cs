@@ -160,5 +160,34 @@ namespace Component.Tests
             Assert.That(bag.GetSharedPropertyByInternalName("Light#FunctionGroup 1#R1"), Is.SameAs(function));
             Assert.That(bag.GetSharedPropertyByInternalName("Light#FunctionGroup 1#R1_ValueDescription"), Is.Not.Null);
         }
+
+        [Test]
+        public void ADeviceRenamedToADeletedDevicesNameKeepsItsOwnFunctionDataPoint()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag();
+            RecordingFacade net = new RecordingFacade();
+            bag.CommunicationFacade = net;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            EnOceanDeviceList current = new EnOceanDeviceList();
+            EnOceanDeviceList edited = new EnOceanDeviceList();
+            EnOceanDevice hall = new EnOceanDevice { ID = 1, Name = "Hall", Eep = "A5-02-05" };
+            hall.FunctionGroups.Add(Group("from", "R1"));
+            edited.Add("1", hall);
+            EnOceanDevice light = new EnOceanDevice { ID = 2, Name = "Light", Eep = "A5-02-05" };
+            light.FunctionGroups.Add(Group("from", "R1"));
+            edited.Add("2", light);
+            EnOceanDevicesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), bag, Sydefen.Definitions.EnOcean.Driver.ATTEMS, h, edited, current, net);
+            SharedProperty function = bag.GetSharedPropertyByInternalName("Light#FunctionGroup 1#R1");
+            Assert.That(function, Is.Not.Null);
+
+            // The hall device is deleted and the light takes its name in the same edit.
+            edited = new EnOceanDeviceList();
+            light = new EnOceanDevice { ID = 2, Name = "Hall", Eep = "A5-02-05" };
+            light.FunctionGroups.Add(Group("from", "R1"));
+            edited.Add("2", light);
+            EnOceanDevicesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), bag, Sydefen.Definitions.EnOcean.Driver.ATTEMS, h, edited, current, net);
+            Assert.That(bag.GetSharedPropertyByInternalName("Hall#FunctionGroup 1#R1"), Is.SameAs(function));
+            Assert.That(bag.GetSharedPropertyByInternalName("Light#FunctionGroup 1#R1"), Is.Null);
+        }
     }
 }

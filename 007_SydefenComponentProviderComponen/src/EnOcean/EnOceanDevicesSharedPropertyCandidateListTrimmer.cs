@@ -35,9 +35,16 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
             List<ISharedPropertyCandidate> removeCandidates = new List<ISharedPropertyCandidate>();
 
 
-            // Runs first so renames and swaps of surviving devices are settled before any
-            // deletions or additions, and so the remove and add lists are filled.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, driver);
+            // Devices gone from the new list lose their points first, before a kept device can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    removeCandidates.Add(removedCandidate);
+                }
+            }
 
             #region new_list_phase1
             // Deletes every point a dropped device created, using the same name builders and
@@ -73,6 +80,10 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
                 oldList.RemoveCandidate(candidate);
             }
             #endregion
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed
+            // devices; it settles renames and swaps of surviving devices and fills the add list.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, driver);
 
             #region new_list_phase1
             // Nested try blocks contain failures: a bad function skips only that function, a bad
