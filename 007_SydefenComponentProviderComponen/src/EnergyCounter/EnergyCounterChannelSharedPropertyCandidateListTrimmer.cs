@@ -39,13 +39,18 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // This fills NewCandidates and RemoveCandidates and applies in-place changes to
-            // matched channels before anything below deletes or creates points. Deletion must come
-            // first so a removed channel's names are free before new channels with the same names
-            // are created.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, delcompid, cfac, currentL1ReceiveHandler, currentL2ReceiveHandler, currentL3ReceiveHandler);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
-            // This runs after the comparison pass has ended, so oldList can be changed here
+            // This runs after the collecting pass has ended, so oldList can be changed here
             // safely.
             foreach (ISharedPropertyCandidate c in RemoveCandidates)
             {
@@ -479,6 +484,11 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
                     }
                 }
             }
+
+            // This fills NewCandidates and applies in-place changes to matched channels. It runs
+            // after the removals, so renamed points cannot collide with the points of removed
+            // channels, and a removed channel's names are free before new channels take them.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, delcompid, cfac, currentL1ReceiveHandler, currentL2ReceiveHandler, currentL3ReceiveHandler);
 
             foreach (ISharedPropertyCandidate c in NewCandidates)
             {
@@ -1418,8 +1428,8 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
                 }
                 else
                 {
-                    // Old candidates without a match are only collected here. Trim deletes their
-                    // points and takes them out of oldList after the comparison has finished.
+                    // Old candidates without a match are only collected here. Trim has already
+                    // deleted their points and taken them out of oldList before the comparison.
                     RemoveCandidates.Add(oldCandidate);
                 }
             }
