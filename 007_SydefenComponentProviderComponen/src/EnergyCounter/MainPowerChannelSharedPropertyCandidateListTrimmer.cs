@@ -37,9 +37,10 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
         private const string c_sp_DynSpMainPowerPhaseSumL3 = "DynSpMainPowerPhaseSumL3";
 
         /// <summary>
-        /// Brings spbag and oldList in line with newList. Matching channels are updated and
-        /// renamed, removed channels lose their nine data points both locally and on the network,
-        /// and new channels get all nine. oldList is changed in place so it reflects the result.
+        /// Brings spbag and oldList in line with newList. Removed channels lose their nine data
+        /// points both locally and on the network, matching channels are then updated and
+        /// renamed, and new channels get all nine. oldList is changed in place so it reflects the
+        /// result.
         /// </summary>
         public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spbag,
 
@@ -56,9 +57,16 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
             
-            // Removals and additions are only collected here and applied afterwards, so no list is
-            // changed while it is being enumerated.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             foreach (ISharedPropertyCandidate removeCandidate in RemoveCandidates)
             {
@@ -76,8 +84,8 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
                     cfac.DeleteSPFromNet(sp);
                     spbag.RemoveSharedProperty(sp);
 
-                    // The candidate is taken out of oldList here, after this method has finished
-                    // walking that list, so the enumerator is never changed while in use.
+                    // The candidate is taken out of oldList here, after the collecting pass has
+                    // finished walking that list, so the enumerator is never changed while in use.
                     oldList.RemoveCandidate(removeCandidate);
 
                     // L2N
@@ -158,6 +166,10 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
                     }
                 }
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            // Additions are only collected here and applied afterwards, so no list is changed while it is being enumerated.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             foreach (ISharedPropertyCandidate newCandidate in NewCandidates)
             {
@@ -323,8 +335,8 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
             {
                 ISharedPropertyCandidate newCandidate = (ISharedPropertyCandidate)newEnumerator.Current;
 
-                // Contains runs after renames and removals are queued but before anything is
-                // removed. A candidate that newList matched is therefore not added again.
+                // Contains runs after the removals and renames. A candidate that newList matched
+                // is therefore not added again.
                 if (!oldList.Contains(newCandidate)) NewCandidates.Add(newCandidate);
             }
         }
