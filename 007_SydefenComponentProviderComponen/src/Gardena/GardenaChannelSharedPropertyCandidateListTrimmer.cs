@@ -20,8 +20,8 @@ namespace Sydefen.ComponentProvider.Components.Gardena
 	public class GardenaChannelSharedPropertyCandidateListTrimmer
 	{
 		/// <summary>
-		/// The order of the steps matters. Matching and renaming run first, then removal of
-		/// vanished channels, then creation of new ones. Each handler is bound only to the command
+		/// The order of the steps matters. Removal of vanished channels runs first, then matching
+		/// and renaming, then creation of new ones. Each handler is bound only to the command
 		/// property of its own ability, and a handler not needed by any new channel is never used.
 		/// </summary>
 		public static void Trim( 
@@ -46,11 +46,16 @@ namespace Sydefen.ComponentProvider.Components.Gardena
 			List<ISharedPropertyCandidate>					NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate>					RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-			// This fills NewCandidates and RemoveCandidates and applies renames and updates before
-			// anything is deleted or created. Renames therefore finish before new properties are
-			// added, which matters when a new channel wants a name an existing channel just gave
-			// up.
-			CompareListsAndUpdateEqualSharedProperties( newList, oldList, NewCandidates, RemoveCandidates, spbag);
+			// Channels gone from the new list lose their properties first, before a kept channel can take over their names.
+			IEnumerator					removedCandidates = oldList.GetSharedPropertyCandidateListEnumerator();
+			while( removedCandidates.MoveNext() )
+			{
+				ISharedPropertyCandidate				removedCandidate = (ISharedPropertyCandidate)removedCandidates.Current;
+				if( newList.GetCandidate( removedCandidate ) == null )
+				{
+					RemoveCandidates.Add( removedCandidate );
+				}
+			}
 
 			// Removal runs before creation, so a name freed by a vanished channel is already gone
 			// from the bag when a new channel asks for the same name.
@@ -195,6 +200,12 @@ namespace Sydefen.ComponentProvider.Components.Gardena
 				// again nor treats it as existing when it returns.
 				oldList.RemoveCandidate( candidate );
 			}
+
+			// This fills NewCandidates and applies renames and updates after the removals and
+			// before anything is created. Renamed properties therefore cannot collide with those
+			// of removed channels, and renames finish before new properties are added, which
+			// matters when a new channel wants a name an existing channel just gave up.
+			CompareListsAndUpdateEqualSharedProperties( newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
 			// Only channels that were absent from the old list arrive here, so each property is
 			// created once per channel appearance.
