@@ -55,16 +55,22 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
             ISharedPropertyCandidateList oldList,
             IComponentCommunicationFacade cfac)
         {
-            // Both lists are filled by the comparison step. They hold channel objects that are
-            // cast to GardenaNewChannel below, so every candidate in either list must be of that
-            // type.
+            // RemoveCandidates is filled before the removals, NewCandidates by the comparison
+            // step. They hold channel objects that are cast to GardenaNewChannel below, so every
+            // candidate in either list must be of that type.
             List<ISharedPropertyCandidate> NewCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
 
-            // This must run before the removals and additions. It updates matched channels in the
-            // old list and renames their properties, and only what it leaves unmatched is removed
-            // or added below.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list lose their properties first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                if (newList.GetCandidate(removedCandidate) == null)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
 
             // The candidates here come from the old list and were not matched in the new one.
@@ -242,6 +248,10 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                 }
             }
 
+            // This runs after the removals, so renamed properties cannot collide with the
+            // properties of removed channels. It updates matched channels in the old list and
+            // renames their properties, and only what it leaves unmatched is added below.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // The new candidates come from the new list and are not yet in the old list.
             foreach (ISharedPropertyCandidate c in NewCandidates)
@@ -1034,8 +1044,8 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                 }
                 else
                 {
-                    // The old candidate is removed from the bag's properties in Trim but is not
-                    // taken out of oldList here.
+                    // The old candidate's properties were already removed from the bag in Trim;
+                    // it is not taken out of oldList here.
                     RemoveCandidates.Add(oc);
                 }
             }
