@@ -246,6 +246,10 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                     }
 
                 }
+
+                // The vanished channel leaves the old list, so a later run neither removes it
+                // again nor treats it as existing when it returns.
+                oldList.RemoveCandidate(rc);
             }
 
             // This runs after the removals, so renamed properties cannot collide with the
