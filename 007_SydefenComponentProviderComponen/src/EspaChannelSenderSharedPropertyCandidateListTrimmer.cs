@@ -27,15 +27,7 @@ namespace Sydefen.ComponentProvider.Components
 
 
                 // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-                System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-                while (removedEnumerator.MoveNext())
-                {
-                    ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                    if (newList.GetCandidate(removedCandidate) == null)
-                    {
-                        RemoveCandidates.Add(removedCandidate);
-                    }
-                }
+                RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
                 //
                 //  Removing no longer used shared property's

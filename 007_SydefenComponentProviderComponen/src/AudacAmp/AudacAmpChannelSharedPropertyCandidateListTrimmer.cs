@@ -35,15 +35,7 @@ namespace Sydefen.ComponentProvider.Components.AudacAmp
 
             // Channels without a counterpart in the new list lose their points first, before any
             // kept channel takes over their names.
-            System.Collections.IEnumerator lenuOld = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (lenuOld.MoveNext())
-            {
-                ISharedPropertyCandidate oldCandidate = (ISharedPropertyCandidate)lenuOld.Current;
-                if (newList.GetCandidate(oldCandidate) == null)
-                {
-                    RemoveCandidates.Add(oldCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // Remove no longer needed shared properties
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)

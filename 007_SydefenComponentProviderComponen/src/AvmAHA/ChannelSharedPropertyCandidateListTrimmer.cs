@@ -27,15 +27,7 @@ namespace Sydefen.ComponentProvider.Components.AvmAHA
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> DeleteCandidates = new List<ISharedPropertyCandidate>();
 			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
-			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-			while (removedEnumerator.MoveNext())
-			{
-				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-				if (newList.GetCandidate(removedCandidate) == null)
-				{
-					DeleteCandidates.Add(removedCandidate);
-				}
-			}
+			DeleteCandidates.AddRange(Sydefen.Component.Definitions.SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
 			//Delete old SPs
 			foreach (ISharedPropertyCandidate c in DeleteCandidates)

@@ -43,15 +43,7 @@ namespace Sydefen.ComponentProvider.Components.CMS
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
             // Each removed channel owns twenty data points, named after the channel with the
             // suffixes below. If any of those names changes, the same change is needed in the
             // creation block and in both rename lists.

@@ -42,15 +42,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
 			var profilesByProfileId = Sydefen.Definitions.Common.CommonHelperFunctions.DeviceProfiles_GetProflesByProfileId(deviceProfiles);
 
 			// Devices gone from the new list lose their data points first, before a kept device can take over their names.
-			IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-			while (removedEnumerator.MoveNext())
-			{
-				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-				if (newList.GetCandidate(removedCandidate) == null)
-				{
-					RemoveCandidates.Add(removedCandidate);
-				}
-			}
+			RemoveCandidates.AddRange(Sydefen.Component.Definitions.SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
 			foreach (ChirpDevice device in RemoveCandidates)
 			{

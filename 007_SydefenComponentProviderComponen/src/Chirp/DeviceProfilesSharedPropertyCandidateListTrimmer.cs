@@ -47,15 +47,7 @@ namespace Sydefen.ComponentProvider.Components.Chirp
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
             // Profiles gone from the new list lose their properties first, before a kept profile can take over their names.
-            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates)
             {

@@ -30,15 +30,7 @@ namespace Sydefen.ComponentProvider.Components.DLM
       List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
       List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-      IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-      while (removedEnumerator.MoveNext())
-      {
-        ISharedPropertyCandidate oldcandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-        if (newList.GetCandidate(oldcandidate) == null)
-        {
-          RemoveCandidates.Add(oldcandidate);
-        }
-      }
+      RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
       
       // Removed stations are handled before new ones are added. That way a new station that reuses

@@ -66,15 +66,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
                 }
             }
             // Channels gone from the new list lose their properties first, before a kept channel can take over their names.
-            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // For each dropped channel, removes the same property set that the add loop below
             // would create for it, using the same Supports* checks and gateway type branches. A

@@ -29,15 +29,7 @@ namespace Sydefen.ComponentProvider.Components.DenonHeos
             List<ISharedPropertyCandidate> addCandidateList = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removeCandidateList = new List<ISharedPropertyCandidate>();
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    removeCandidateList.Add(removedCandidate);
-                }
-            }
+            removeCandidateList.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // Removal runs before adding, so a new group that reuses a removed group's name can
             // register its points without a name clash.

@@ -779,15 +779,7 @@ namespace Sydefen.ComponentProvider.Components.DigitalStrom
 
 
             // Channels gone from the new list lose their data points first, before a kept channel can take over their names.
-            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(Sydefen.Component.Definitions.SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             #region REMOVE REMAINING OLD JUNK
 

@@ -54,15 +54,7 @@ namespace Sydefen.ComponentProvider.Components.EVIS
             var RemoveCandidates = new System.Collections.Generic.List<ISharedPropertyCandidate>();
 
             // Scanners gone from the new list lose their points first, before a kept scanner can take over their names.
-            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
 
 

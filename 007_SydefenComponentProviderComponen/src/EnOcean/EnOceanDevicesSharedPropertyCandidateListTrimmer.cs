@@ -36,15 +36,7 @@ namespace Sydefen.ComponentProvider.Components.EnOcean
 
 
             // Devices gone from the new list lose their points first, before a kept device can take over their names.
-            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    removeCandidates.Add(removedCandidate);
-                }
-            }
+            removeCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             #region new_list_phase1
             // Deletes every point a dropped device created, using the same name builders and

@@ -58,15 +58,7 @@ namespace Sydefen.ComponentProvider.Components.EnergyCounter
 
             
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             foreach (ISharedPropertyCandidate removeCandidate in RemoveCandidates)
             {

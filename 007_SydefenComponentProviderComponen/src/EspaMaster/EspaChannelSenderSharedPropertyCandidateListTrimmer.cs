@@ -35,15 +35,7 @@ namespace Sydefen.ComponentProvider.Components.EspaMaster
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(Sydefen.Component.Definitions.SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // Remove all old SP-Candidates which are not existing anymore
             foreach (ISharedPropertyCandidate curCandidate in RemoveCandidates)

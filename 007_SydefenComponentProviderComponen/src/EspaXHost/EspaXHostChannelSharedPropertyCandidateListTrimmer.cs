@@ -152,15 +152,7 @@ namespace Sydefen.ComponentProvider.Components.EspaXHost
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
             // collect old channels that are not in new list, before any data point is renamed
-            IEnumerator oldIterator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (oldIterator.MoveNext())
-            {
-                ISharedPropertyCandidate oldcan = (ISharedPropertyCandidate)oldIterator.Current;
-                if (newList.GetCandidate(oldcan) == null)
-                {
-                    RemoveCandidates.Add(oldcan);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // remove all left candidates in oldlist and not in new list
             foreach (ISharedPropertyCandidate tmp in RemoveCandidates)

@@ -34,15 +34,7 @@ namespace Sydefen.ComponentProvider.Components.FrogBlue
             var nc = new List<ISharedPropertyCandidate>();
             var rc = new List<ISharedPropertyCandidate>();
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    rc.Add(removedCandidate);
-                }
-            }
+            rc.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             foreach (var rc1 in rc)
             {

@@ -22,15 +22,7 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot2
             List<ISharedPropertyCandidate> removeCandidates = new List<ISharedPropertyCandidate>();
 
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    removeCandidates.Add(removedCandidate);
-                }
-            }
+            removeCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             //Veraltete Shared Properties entfernen
             foreach (ISharedPropertyCandidate c in removeCandidates)

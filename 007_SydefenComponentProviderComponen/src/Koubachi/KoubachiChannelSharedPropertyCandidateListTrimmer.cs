@@ -29,15 +29,7 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
 			ArrayList RemoveCandidates = new ArrayList();  
 
 			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
-			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-			while (removedEnumerator.MoveNext())
-			{
-				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-				if (newList.GetCandidate(removedCandidate) == null)
-				{
-					RemoveCandidates.Add(removedCandidate);
-				}
-			}
+			RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
 			// Each data point is deleted from the network first and then from the bag. The null
 			// checks skip data points that this channel type or product type never created.

@@ -22,15 +22,7 @@ namespace Sydefen.ComponentProvider.Components.M4M
             List<ISharedPropertyCandidate> newCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> removeCandidates = new List<ISharedPropertyCandidate>();
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    removeCandidates.Add(removedCandidate);
-                }
-            }
+            removeCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // The register map is the component's (GetID is its method).
             M4MComponent component = delcompid.Target as M4MComponent;

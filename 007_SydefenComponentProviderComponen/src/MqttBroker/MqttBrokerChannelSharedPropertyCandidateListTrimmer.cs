@@ -47,15 +47,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
             Dictionary<int, DeviceProfile> profilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById(deviceProfiles);
 
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // Removals run before additions, so a dropped channel frees its data point names
             // before a new channel with the same name and topic adds them again.

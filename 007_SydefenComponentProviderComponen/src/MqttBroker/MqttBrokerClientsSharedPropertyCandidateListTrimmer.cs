@@ -26,15 +26,7 @@ public class MqttBrokerClientsSharedPropertyCandidateListTrimmer
 		List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 		List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 		// Channels gone from the new list lose their points first, before a kept channel can take over their names.
-		System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-		while (removedEnumerator.MoveNext())
-		{
-			ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-			if (newList.GetCandidate(removedCandidate) == null)
-			{
-				RemoveCandidates.Add(removedCandidate);
-			}
-		}
+		RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 		
 		// Removal runs only after the comparison has finished enumerating oldList. Removing inside
 		// that loop would change the list while its enumerator is still in use.

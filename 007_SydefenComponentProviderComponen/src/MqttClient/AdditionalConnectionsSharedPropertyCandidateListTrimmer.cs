@@ -34,15 +34,7 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
             var NewCandidates = new List<ISharedPropertyCandidate>();
             var RemoveCandidates = new List<ISharedPropertyCandidate>();
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // Removals run before additions. That way a new connection that reuses the name of a
             // removed one finds the name free when its properties are created.

@@ -24,15 +24,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
 			List<ISharedPropertyCandidate> removeCan = new List<ISharedPropertyCandidate>();
 
 			// Channels gone from the new list lose their points first, before a kept channel can take over their names.
-			System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-			while(removedEnumerator.MoveNext())
-			{
-				ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-				if(newList.GetCandidate(removedCandidate) == null)
-				{
-					removeCan.Add(removedCandidate);
-				}
-			}
+			removeCan.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
 			foreach( ISharedPropertyCandidate spc in removeCan )
 			{

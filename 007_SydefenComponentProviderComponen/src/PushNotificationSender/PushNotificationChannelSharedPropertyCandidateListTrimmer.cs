@@ -36,15 +36,7 @@ namespace Sydefen.ComponentProvider.Components.PushNotificationSender
             List<ISharedPropertyCandidate> removedCandidates = new List<ISharedPropertyCandidate>();
 
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    removedCandidates.Add(removedCandidate);
-                }
-            }
+            removedCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // removedCandidates is a separate list, so oldList can be changed inside this loop.
             // Removing from oldList while enumerating it during comparison would not be possible.

@@ -25,15 +25,7 @@ namespace Sydefen.ComponentProvider.Components.Salto
             List<ISharedPropertyCandidate> removeCandidates = new List<ISharedPropertyCandidate>();
 
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    removeCandidates.Add(removedCandidate);
-                }
-            }
+            removeCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // Remove candidates from OldList that are not on the NewList
             // Remove corresponding Shared Property from ECB

@@ -36,15 +36,7 @@ public class TTNv2ChannelSharedPropertyCandidateListTrimmer
         // can be resolved against the other profiles.
         var profilesById = CommonHelperFunctions.DeviceProfiles_GetProflesById(deviceProfiles);
         // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-        System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-        while (removedEnumerator.MoveNext())
-        {
-            ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-            if (newList.GetCandidate(removedCandidate) == null)
-            {
-                removeCandidates.Add(removedCandidate);
-            }
-        }
+        removeCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
         //remove the removeCandidates
         foreach (var cHidden in removeCandidates)

@@ -90,15 +90,7 @@ namespace Sydefen.ComponentProvider.Components.Tesla
             var removedCandidates = new List<ISharedPropertyCandidate>();
 
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    removedCandidates.Add(removedCandidate);
-                }
-            }
+            removedCandidates.AddRange(Sydefen.Component.Definitions.SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // Removal runs before addition. If a vehicle shows up in both output lists, its old
             // properties are gone before the same names are added again.

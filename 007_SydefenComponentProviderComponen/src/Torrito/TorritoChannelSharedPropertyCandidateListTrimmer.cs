@@ -41,15 +41,7 @@ namespace Sydefen.ComponentProvider.Components.Torrito
             List<ISharedPropertyCandidate> RemoveSystemCandidates = new List<ISharedPropertyCandidate>();
 
             // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
-            while (removedEnumerator.MoveNext())
-            {
-                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
-                if (newList.GetCandidate(removedCandidate) == null)
-                {
-                    RemoveSystemCandidates.Add(removedCandidate);
-                }
-            }
+            RemoveSystemCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
             // The removal pass tries every point name a channel could ever have, including all
             // action points whatever the channel supports. Names that were never created are only

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Sydefen.Component.Definitions.Communication;
+using Sydefen.Definitions.SharedPropertyCandidate;
 
 namespace Sydefen.Component.Definitions
 {
@@ -46,6 +47,26 @@ namespace Sydefen.Component.Definitions
                 spbag.ChangeSharedPropertyName(sc.SPID, tag + sc.OldName, sc.NewName);
             }
         }
+        /// <summary>
+        /// The candidates of oldList that have no counterpart in newList. A trimmer removes their
+        /// shared properties before it renames the kept ones, so a kept candidate that takes a
+        /// removed one's name does not lose its own shared properties.
+        /// </summary>
+        public static List<ISharedPropertyCandidate> GetRemovedCandidates(ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList)
+        {
+            List<ISharedPropertyCandidate> removed = new List<ISharedPropertyCandidate>();
+            IEnumerator oldEnum = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (oldEnum.MoveNext())
+            {
+                ISharedPropertyCandidate oldCandidate = (ISharedPropertyCandidate)oldEnum.Current;
+                if (newList.GetCandidate(oldCandidate) == null)
+                {
+                    removed.Add(oldCandidate);
+                }
+            }
+            return removed;
+        }
+
         #endregion Methods
     }
 }
