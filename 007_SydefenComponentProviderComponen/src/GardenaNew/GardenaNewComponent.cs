@@ -273,6 +273,7 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                         newList,
                         _Property_Channels,
                         ComponentCommunicationFacade.Singleton);
+                    FillChannelMap();
                 }
             }
             catch (Exception ex)
@@ -2038,11 +2039,15 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                                         if (service == Services.COMMON)
                                         {
                                             int? spCommonServiceInstanceNr = GetServiceInstanceNumber(channel, service);
-                                            // One polled service is written to every numbered
-                                            // instance of this service on the channel, not only to
-                                            // the one whose id matches.
+                                            // One polled service is written only to the numbered
+                                            // instance whose id matches it.
                                             foreach (string serviceId in channel.Services[service])
                                             {
+                                                if (spCommonServiceInstanceNr != null && serviceId != included.Id)
+                                                {
+                                                    spCommonServiceInstanceNr++;
+                                                    continue;
+                                                }
                                                 if (included.Attributes.Name != null)
                                                 {
                                                     UpdateSp(channel, service, included.Attributes.Name.Value, CommonDefinitions.SpSuffix_Attribute_Name, spCommonServiceInstanceNr);
@@ -2104,6 +2109,11 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                                             int? spSensorServiceInstanceNr = GetServiceInstanceNumber(channel, service);
                                             foreach (string serviceId in channel.Services[service])
                                             {
+                                                if (spSensorServiceInstanceNr != null && serviceId != included.Id)
+                                                {
+                                                    spSensorServiceInstanceNr++;
+                                                    continue;
+                                                }
                                                 if (included.Attributes.LightIntensity != null)
                                                 {
                                                     UpdateSp(channel, service, included.Attributes.LightIntensity.Value, SensorDefinitions.SpSuffix_Attribute_LightIntensity, spSensorServiceInstanceNr);
@@ -2155,6 +2165,11 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                                             int? spMowerServiceInstanceNr = GetServiceInstanceNumber(channel, service);
                                             foreach (string serviceId in channel.Services[service])
                                             {
+                                                if (spMowerServiceInstanceNr != null && serviceId != included.Id)
+                                                {
+                                                    spMowerServiceInstanceNr++;
+                                                    continue;
+                                                }
                                                 if (included.Attributes.Activity != null)
                                                 {
                                                     UpdateSp(channel, service, included.Attributes.Activity.Value, MowerDefinitions.SpSuffix_Attribute_Activity, spMowerServiceInstanceNr);
@@ -2206,6 +2221,11 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                                             int? spPowerSocketServiceInstanceNr = GetServiceInstanceNumber(channel, service);
                                             foreach (string serviceId in channel.Services[service])
                                             {
+                                                if (spPowerSocketServiceInstanceNr != null && serviceId != included.Id)
+                                                {
+                                                    spPowerSocketServiceInstanceNr++;
+                                                    continue;
+                                                }
                                                 if (included.Attributes.Activity != null)
                                                 {
                                                     UpdateSp(channel, service, included.Attributes.Activity.Value, PowerSocketDefinitions.SpSuffix_Attribute_Activity, spPowerSocketServiceInstanceNr);
@@ -2258,6 +2278,11 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                                             int? spValveServiceInstanceNr = GetServiceInstanceNumber(channel, service);
                                             foreach (string serviceId in channel.Services[service])
                                             {
+                                                if (spValveServiceInstanceNr != null && serviceId != included.Id)
+                                                {
+                                                    spValveServiceInstanceNr++;
+                                                    continue;
+                                                }
                                                 if (included.Attributes.Name != null)
                                                 {
                                                     UpdateSp(channel, service, included.Attributes.Name.Value, ValveDefinitions.SpSuffix_Attribute_Name, spValveServiceInstanceNr);
@@ -2315,6 +2340,11 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
                                             int? spValveSetServiceInstanceNr = GetServiceInstanceNumber(channel, service);
                                             foreach (string serviceId in channel.Services[service])
                                             {
+                                                if (spValveSetServiceInstanceNr != null && serviceId != included.Id)
+                                                {
+                                                    spValveSetServiceInstanceNr++;
+                                                    continue;
+                                                }
                                                 if (included.Attributes.State != null)
                                                 {
                                                     UpdateSp(channel, service, included.Attributes.State.Value, ValveSetDefinitions.SpSuffix_Attribute_State, spValveSetServiceInstanceNr);
