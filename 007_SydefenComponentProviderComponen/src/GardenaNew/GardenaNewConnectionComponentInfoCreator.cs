@@ -310,11 +310,13 @@ namespace Sydefen.ComponentProvider.Components.GardenaNew
         if (item.IsStatic)
         {
           string sDisplayName = GetDisplayName(item.SPID, lst);
-          // Static points fill only four cells, in the order Name, DeviceName, Location, Service.
-          // The first, second and fourth values go into Name, DeviceName and Service, so the SPID
-          // value lands in the string "Service" column, while "DPType" and "SPID" are left empty.
+          // Static points fill all six cells, in the order Name, DeviceName, Location, Service,
+          // DPType, SPID. Only Name and SPID carry values; the text columns in between stay
+          // empty, and the SPID value goes into the typed "SPID" column.
           cci.DPs.Rows.Add(new object[] {
             sDisplayName,
+            "",
+            "",
             "",
             "",
             item.SPID});
