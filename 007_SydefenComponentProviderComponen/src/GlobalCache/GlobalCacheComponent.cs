@@ -22,6 +22,7 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
         private System.Timers.Timer _CyclicCheckAndReconnectTimer;
         volatile bool _StopRequestedConnectionTimer = false;
         volatile bool _Connected = false;
+        private readonly object _ConnectionLock = new object();
 
 
         private bool _DriverActivated = true;
@@ -215,8 +216,11 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
 
                 // The timer is stopped first, so no new connection check starts while the stop is
                 // being requested.
-                StopConnectionTimer();
-                _StopRequested = true;
+                lock (_ConnectionLock)
+                {
+                    StopConnectionTimer();
+                    _StopRequested = true;
+                }
 
             }
             catch (Exception err)
@@ -408,6 +412,8 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
             {
                 GlobalCacheIrCodeList newList = (GlobalCacheIrCodeList)Value;
                 success = SetDynamicSharedPropertiesIrCodes(newList);
+                if (success)
+                    FillChannelMaps();
             }
             catch (Exception err)
             {
@@ -632,9 +638,8 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                         if (connector.ConnectorType.IsIr())
                         {
                             string irCodeName = ConnectionSpName.Substring(index + 1, ConnectionSpName.Length - index - 1); ;
-                            // Both checks are needed. The name-to-ID map is filled only when all
-                            // components are turned on, while the code list can change afterwards,
-                            // so an ID from the map may no longer exist in the list.
+                            // Both checks are needed. The name-to-ID map is rebuilt separately
+                            // from the code list, so an ID from the map may no longer exist in the list.
                             if (MapCodeNameToCodeChannelId.ContainsKey(irCodeName) && _Property_IrCodes.Contains(MapCodeNameToCodeChannelId[irCodeName]))
                             {
                                 GlobalCacheIRCode code = _Property_IrCodes[MapCodeNameToCodeChannelId[irCodeName]];
@@ -757,34 +762,45 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
 
         private void _CyclicCheckAndReconnectTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            string info;
-            HostResponse r;
-            // Runs every 5000 ms on a thread-pool thread. Each tick asks the gateway for its host
-            // info, and that query is the only connection check the driver makes.
-            bool success = _GlobalCache.GetHostInfo(out info, out r);
-
-            if (!success)
+            if (!System.Threading.Monitor.TryEnter(_ConnectionLock))
+                return;
+            try
             {
-                // CleanUp stops and disposes the timer that raised this tick. InitGlobalCache then
-                // builds a new wrapper and starts a fresh timer, so every failed check replaces
-                // both the wrapper and the timer.
-                CleanUp(); //close all and establish new connection
-                InitGlobalCache();
-                // Checks once more against the newly created wrapper, so the state reported below
-                // reflects the reconnect attempt rather than the failed check.
-                if (_GlobalCache != null)
-                    success = _GlobalCache.GetHostInfo(out info, out r);
+                if (_StopRequested || _StopRequestedConnectionTimer)
+                    return;
+
+                string info;
+                HostResponse r;
+                // Runs every 5000 ms on a thread-pool thread. Each tick asks the gateway for its host
+                // info, and that query is the only connection check the driver makes.
+                bool success = _GlobalCache.GetHostInfo(out info, out r);
+
+                if (!success)
+                {
+                    // CleanUp stops and disposes the timer that raised this tick. InitGlobalCache then
+                    // builds a new wrapper and starts a fresh timer, so every failed check replaces
+                    // both the wrapper and the timer.
+                    CleanUp(); //close all and establish new connection
+                    InitGlobalCache();
+                    // Checks once more against the newly created wrapper, so the state reported below
+                    // reflects the reconnect attempt rather than the failed check.
+                    if (_GlobalCache != null)
+                        success = _GlobalCache.GetHostInfo(out info, out r);
+                }
+
+                // DriverState is sent only on a change between connected and disconnected, so the data
+                // point is not flooded with the same value every five seconds.
+                if (!_Connected && success)
+                    _spOutDriverState.SendValue(true);
+                else if (_Connected && !success)
+                    _spOutDriverState.SendValue(false);
+
+                _Connected = success;
             }
-
-            // DriverState is sent only on a change between connected and disconnected, so the data
-            // point is not flooded with the same value every five seconds.
-            if (!_Connected && success)
-                _spOutDriverState.SendValue(true);
-            else if (_Connected && !success)
-                _spOutDriverState.SendValue(false);
-
-            _Connected = success;
-            _Connected = true;
+            finally
+            {
+                System.Threading.Monitor.Exit(_ConnectionLock);
+            }
         }
 
         public override bool ShowInDataPointListWindow()
