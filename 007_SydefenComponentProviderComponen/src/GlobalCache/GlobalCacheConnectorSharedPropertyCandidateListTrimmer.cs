@@ -42,7 +42,7 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
         {
           ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
           ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
-          if (keptCandidate == null || (HelperFunctions.IsSerial(((GlobalCacheConnector)removedCandidate).ConnectorType) && !HelperFunctions.IsSerial(((GlobalCacheConnector)keptCandidate).ConnectorType)) || (HelperFunctions.IsIr(((GlobalCacheConnector)removedCandidate).ConnectorType) && !HelperFunctions.IsIr(((GlobalCacheConnector)keptCandidate).ConnectorType)))
+          if (keptCandidate == null || (HelperFunctions.IsSerial(((GlobalCacheConnector)removedCandidate).ConnectorType) != HelperFunctions.IsSerial(((GlobalCacheConnector)keptCandidate).ConnectorType)) || (HelperFunctions.IsIr(((GlobalCacheConnector)removedCandidate).ConnectorType) != HelperFunctions.IsIr(((GlobalCacheConnector)keptCandidate).ConnectorType)))
           {
             RemoveCandidates.Add(removedCandidate);
           }
@@ -148,8 +148,8 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
 
 
             // sp-names of IR-type and serial-type are different -> consider that:
-            if ((HelperFunctions.IsSerial(oldChannel.ConnectorType) && !HelperFunctions.IsSerial(newChannel.ConnectorType)) ||
-              (HelperFunctions.IsIr(oldChannel.ConnectorType) && !HelperFunctions.IsIr(newChannel.ConnectorType)))
+            if ((HelperFunctions.IsSerial(oldChannel.ConnectorType) != HelperFunctions.IsSerial(newChannel.ConnectorType)) ||
+              (HelperFunctions.IsIr(oldChannel.ConnectorType) != HelperFunctions.IsIr(newChannel.ConnectorType)))
             {
               // Moving between the IR and serial families changes how many shared properties exist
               // and how they are named, so the connector is removed and added again instead of
@@ -159,10 +159,6 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
             }
             else
             {
-              // Copies the edited settings into the instance the old list holds, so that instance
-              // stays in the old list.
-              oldCandidate.CopyFrom(NewCandidate);
-
               if (oldname != newname)
               {
                 var channel = (GlobalCacheConnector)oldCandidate;
@@ -216,6 +212,10 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                   }
                 }
               }
+
+              // Copies the edited settings into the instance the old list holds, so that instance
+              // stays in the old list.
+              oldCandidate.CopyFrom(NewCandidate);
             }
           }
           else
