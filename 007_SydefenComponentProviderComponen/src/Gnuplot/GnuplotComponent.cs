@@ -4353,11 +4353,12 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot
                         // In sweep mode the window runs from the last rollover for XRange_Plot
                         // minutes, and once now reaches its end the rollover moves to now.
                         // Example: a rollover at 10:00 with a range of 60 shows 10:00 to 11:00.
-                        // sweepTs is computed from the rollover before that move.
+                        // sweepTs is computed again from the moved rollover.
                         var sweepTs = LastRolloverTimestamp.AddMinutes(_Property_XRange.XRange_Plot);
                         if (DateTime.Now >= sweepTs)
                         {
                             LastRolloverTimestamp = DateTime.Now;
+                            sweepTs = LastRolloverTimestamp.AddMinutes(_Property_XRange.XRange_Plot);
                         }
 
                         tsMinAll = LastRolloverTimestamp;
@@ -4461,8 +4462,11 @@ namespace Sydefen.ComponentProvider.Components.Gnuplot
                     {
                         dstProgramsScript += "\\";
                     }
-                    gnuplotScript = dstProgramsScript + @"\gnuplot\scripts\template_plot_time_series.gpl";
-                    gnuplotScript = gnuplotScript.Replace(@"\\", @"\");
+                    if (string.IsNullOrEmpty(gnuplotScript))
+                    {
+                        gnuplotScript = dstProgramsScript + @"\gnuplot\scripts\template_plot_time_series.gpl";
+                        gnuplotScript = gnuplotScript.Replace(@"\\", @"\");
+                    }
 
                     // The helper receives the combined list, with the primary axis first, and a
                     // timestamp format with milliseconds for the data files.
