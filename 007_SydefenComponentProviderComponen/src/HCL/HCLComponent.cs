@@ -1392,8 +1392,8 @@ namespace Sydefen.ComponentProvider.Components.HCL
                 if (!(bool)withinActiveTime)
                     position = activeTime;
 
-                // When switching off, nothing is sent from here. The zero output comes from the
-                // presence handler, which calls CalcAndUpdateDimValues(0, 0).
+                // When switching off, zero output is sent, unless manual override is active and
+                // supplies its own values.
                 if (!switchOff)
                 {
                     float color = CalcColorTemp((uint)activeTime, (uint)position, _Property_MinFTemp,
@@ -1402,6 +1402,10 @@ namespace Sydefen.ComponentProvider.Components.HCL
                         _Property_MaxHWert, _Type);
 
                     CalcAndUpdateDimValues(color, brightness);
+                }
+                else if (!_HandwertActive)
+                {
+                    CalcAndUpdateDimValues(0, 0);
                 }
 
                 // A period that has elapsed restarts the count. A free period that is not endless
