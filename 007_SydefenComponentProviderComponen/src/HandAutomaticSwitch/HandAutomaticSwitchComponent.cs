@@ -89,9 +89,13 @@ namespace Sydefen.ComponentProvider.Components.HandAutomaticSwitch
         /// <param name="sharedProperty"></param>
         private void StateInputReceived(object value, DateTime timestamp, SharedProperty sharedProperty)
         {
-            // Each input selects its mode by the property name alone, and the received value is
-            // not read. So a false on InputIState still switches to Manual_On. Only the stored
+            // Each input selects its mode by the property name, and only a true value switches
+            // to that mode; a false is ignored. Only the stored
             // mode and the view change here; no on or off values are sent.
+            if (!Convert.ToBoolean(value))
+            {
+                return;
+            }
             switch (sharedProperty.Name)
             {
                 case "InputIState":
