@@ -84,12 +84,16 @@ namespace Sydefen.ComponentProvider.Components.HeatingClimate
         }
 
         /// <summary>
-        /// Any write on one of the four boolean inputs selects that input's mode, whatever the
-        /// value is, so a false still selects the mode. Only the stored mode and the views are
+        /// A true on one of the four boolean inputs selects that input's mode; a false is
+        /// ignored, since it only reports that mode as switched off. Only the stored mode and the views are
         /// updated; no OFF or ON values are sent to the bus.
         /// </summary>
         private void StateInputReceived(object value, DateTime timestamp, SharedProperty sharedProperty)
         {
+            if (SydefenValueChecker.IsBoolean(value) && !SydefenValueConverter.ConvertToBooleanDotNetType(value))
+            {
+                return;
+            }
             switch (sharedProperty.Name)
             {
                 case "InputComfortState":
