@@ -335,12 +335,15 @@ namespace Sydefen.ComponentProvider.Components.HomeConnect
         {
             // Only one loop runs at a time. The dedicated thread and each task started per event
             // all enter here, and whichever finds the flag already set returns straight away.
-            if(_EventHanldlerThreadWorking)
+            lock (_events)
             {
-                return;
-            }
+                if(_EventHanldlerThreadWorking)
+                {
+                    return;
+                }
 
-            _EventHanldlerThreadWorking = true;
+                _EventHanldlerThreadWorking = true;
+            }
 
             while (StopRequested == false)
             {
@@ -359,11 +362,12 @@ namespace Sydefen.ComponentProvider.Components.HomeConnect
                     catch { }
                 }
 
-                // The flag is cleared after each drained batch, so a task started for a newly
-                // queued event can take over draining while this loop sleeps for 50 ms.
-                _EventHanldlerThreadWorking = false;
+                // The loop sleeps for 50 ms after each drained batch and keeps the flag set, so
+                // tasks started for newly queued events return and leave draining to this loop.
                 Thread.Sleep(50);
             }
+
+            _EventHanldlerThreadWorking = false;
         }
         #endregion
     }
