@@ -322,5 +322,68 @@ namespace Component.Tests
                 }
             }
         }
+
+        private static HoneywellMbSecureComponent StartWithoutPanel(RecordingFacade facade, params HoneywellMbSecureChannel[] channels)
+        {
+            return ComponentRun.Start(new HoneywellMbSecureComponent(), facade, configure: c =>
+            {
+                HoneywellMbSecureChannelList list = new HoneywellMbSecureChannelList();
+                foreach (HoneywellMbSecureChannel channel in channels)
+                {
+                    list.Add(channel);
+                }
+                c._Property_Channels = list;
+                c._Property_DriverOnOff = false;
+            });
+        }
+
+        [Test]
+        public void AnInputRemovedTogetherWithItsOwnerLosesItsPoints()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            // The trimmer takes removed properties off the net through the runtime's facade.
+            Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = facade;
+            HoneywellMbSecureComponent component = StartWithoutPanel(facade,
+                new HoneywellMbSecureChannel { Name = "Area 1", ObjectID = "1", ClassType = ClassTypes.Partition, ClassName = ClassNames.Partition },
+                new HoneywellMbSecureChannel { Name = "Input 7", ObjectID = "7", Owner = "1", ClassType = ClassTypes.Device, ClassName = ClassNames.Input });
+            try
+            {
+                Assert.That(component.SharedProperties.GetSharedPropertyByInternalName("Owner 1#Input 7#SpNameSuffix_OmitState"), Is.Not.Null);
+
+                ComponentRun.Set(component, "Channels", new HoneywellMbSecureChannelList());
+
+                Assert.That(component.SharedProperties.GetSharedPropertyByInternalName("Owner 1#Input 7#SpNameSuffix_OmitState"), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(component);
+                Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
+            }
+        }
+
+        [Test]
+        public void APirWithANewObjectIdKeepsItsPointsUnderTheNewId()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = facade;
+            HoneywellMbSecureComponent component = StartWithoutPanel(facade,
+                new HoneywellMbSecureChannel { Name = "Area 1", ObjectID = "1", ClassType = ClassTypes.Partition, ClassName = ClassNames.Partition },
+                new HoneywellMbSecureChannel { Name = "Pir", ObjectID = "20", Owner = "1", ClassType = ClassTypes.Device, ClassName = ClassNames.Pir });
+            try
+            {
+                HoneywellMbSecureChannelList channels = new HoneywellMbSecureChannelList();
+                channels.Add(new HoneywellMbSecureChannel { Name = "Area 1", ObjectID = "1", ClassType = ClassTypes.Partition, ClassName = ClassNames.Partition });
+                channels.Add(new HoneywellMbSecureChannel { Name = "Pir", ObjectID = "21", Owner = "1", ClassType = ClassTypes.Device, ClassName = ClassNames.Pir });
+                ComponentRun.Set(component, "Channels", channels);
+
+                Assert.That(component.SharedProperties.GetSharedPropertyByInternalName("Owner 1#PIR 21#SpNameSuffix_OmitState"), Is.Not.Null);
+                Assert.That(component.SharedProperties.GetSharedPropertyByInternalName("Owner 1#PIR 20#SpNameSuffix_OmitState"), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(component);
+                Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
+            }
+        }
     }
 }

@@ -768,12 +768,12 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                                 RenameList.Add(HelperFunctions.GetSpNameFromPirChannelName(oldhwchan, hwParent, "SpNameSuffix_TroubleStateSingle"));
                                 RenameList.Add(HelperFunctions.GetSpNameFromPirChannelName(oldhwchan, hwParent, "SpNameSuffix_WalkTestState"));
 
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(oldhwchan, hwParent, "SpNameSuffix_ReleasesStateSingle"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(oldhwchan, hwParent, "SpNameSuffix_OmitState"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(oldhwchan, hwParent, "SpNameSuffix_BypassState"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(oldhwchan, hwParent, "SpNameSuffix_TamperState"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(oldhwchan, hwParent, "SpNameSuffix_TroubleStateSingle"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(oldhwchan, hwParent, "SpNameSuffix_WalkTestState"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(newhwchan, hwParent, "SpNameSuffix_ReleasesStateSingle"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(newhwchan, hwParent, "SpNameSuffix_OmitState"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(newhwchan, hwParent, "SpNameSuffix_BypassState"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(newhwchan, hwParent, "SpNameSuffix_TamperState"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(newhwchan, hwParent, "SpNameSuffix_TroubleStateSingle"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromPirChannelName(newhwchan, hwParent, "SpNameSuffix_WalkTestState"));
                             }
                         }
                         // As for PIR: the parent from the old Owner is required, and nothing is
@@ -793,12 +793,12 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                                 RenameList.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(oldhwchan, hwParent, "SpNameSuffix_TroubleStateSingle"));
                                 RenameList.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(oldhwchan, hwParent, "SpNameSuffix_TestState"));
 
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(oldhwchan, hwParent, "SpNameSuffix_ClearReleases"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(oldhwchan, hwParent, "SpNameSuffix_ReleasesStateSingle"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(oldhwchan, hwParent, "SpNameSuffix_OmitState"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(oldhwchan, hwParent, "SpNameSuffix_BypassState"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(oldhwchan, hwParent, "SpNameSuffix_TroubleStateSingle"));
-                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(oldhwchan, hwParent, "SpNameSuffix_TestState"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(newhwchan, hwParent, "SpNameSuffix_ClearReleases"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(newhwchan, hwParent, "SpNameSuffix_ReleasesStateSingle"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(newhwchan, hwParent, "SpNameSuffix_OmitState"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(newhwchan, hwParent, "SpNameSuffix_BypassState"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(newhwchan, hwParent, "SpNameSuffix_TroubleStateSingle"));
+                                RenameListSwap.Add(HelperFunctions.GetSpNameFromSmokeDetectorChannelName(newhwchan, hwParent, "SpNameSuffix_TestState"));
                             }
                         }
                         // Macro names are built without a parent lookup, so no idsToNames entry is
@@ -812,11 +812,11 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                             RenameList.Add(HelperFunctions.GetSpNameFromMacroChannelName(oldhwchan, "SpNameSuffix_MacrosStart"));
                             RenameList.Add(HelperFunctions.GetSpNameFromMacroChannelName(oldhwchan, "SpNameSuffix_MacrosStop"));
 
-                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(oldhwchan, "SpNameSuffix_MacrosDisable"));
-                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(oldhwchan, "SpNameSuffix_MacrosEnableForUser"));
-                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(oldhwchan, "SpNameSuffix_MacrosEnableForUserAndProcesses"));
-                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(oldhwchan, "SpNameSuffix_MacrosStart"));
-                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(oldhwchan, "SpNameSuffix_MacrosStop"));
+                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(newhwchan, "SpNameSuffix_MacrosDisable"));
+                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(newhwchan, "SpNameSuffix_MacrosEnableForUser"));
+                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(newhwchan, "SpNameSuffix_MacrosEnableForUserAndProcesses"));
+                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(newhwchan, "SpNameSuffix_MacrosStart"));
+                            RenameListSwap.Add(HelperFunctions.GetSpNameFromMacroChannelName(newhwchan, "SpNameSuffix_MacrosStop"));
                         }
                         #endregion
                         // RenameList and RenameListSwap are paired by index. Entry i of RenameList
