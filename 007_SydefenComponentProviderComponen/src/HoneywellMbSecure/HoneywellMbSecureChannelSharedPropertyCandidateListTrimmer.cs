@@ -46,8 +46,8 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
             List<ISharedPropertyCandidate> removingList = new List<ISharedPropertyCandidate>();
 
             // These two maps index channels by ObjectID so that owners and access points can be
-            // resolved by ID. newChannels resolves owners for added channels and, in several
-            // branches, for removed channels as well.
+            // resolved by ID. newChannels resolves owners for added channels, and oldChannels
+            // resolves them for removed channels.
             Dictionary<string, HoneywellMbSecureChannel> newChannels = new Dictionary<string, HoneywellMbSecureChannel>();
             Dictionary<string, HoneywellMbSecureChannel> oldChannels = new Dictionary<string, HoneywellMbSecureChannel>();
 
@@ -218,7 +218,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                         RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromPartitionMemberChannelName(ownerChn, "SpNameSuffix_AlarmStatePanic"));
                         RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromPartitionMemberChannelName(ownerChn, "SpNameSuffix_AlarmStateIntruder"));
                         RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromPartitionMemberChannelName(ownerChn, "SpNameSuffix_AlarmStateTamper"));
-                        RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromPartitionMemberChannelName(ownerChn, "SpNameSuffix_LocalAlarmStateTechnical"));
+                        RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromPartitionMemberChannelName(ownerChn, "SpNameSuffix_AlarmStateTechnical"));
                     }
 
                     // Only partition members carry the access-control trigger and grant/deny
@@ -380,11 +380,11 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
 
                 if (chnToRemove.ClassName == ClassNames.Input)
                 {
-                    // The owner here is resolved in newChannels, not oldChannels. When the owner
-                    // is not in the new configuration, none of this input's shared properties are
+                    // The owner here is resolved in oldChannels, not newChannels. When the owner
+                    // is not in the old configuration, none of this input's shared properties are
                     // removed in this pass. The Output, Pir and SmokeDetector blocks below follow
                     // the same rule.
-                    HoneywellMbSecureChannel own = GetChannel(chnToRemove.Owner, newChannels);
+                    HoneywellMbSecureChannel own = GetChannel(chnToRemove.Owner, oldChannels);
                     if (own != null)
                     {
                         RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromInputChannelName(own, "SpNameSuffix_InputClearReleases"));
@@ -403,9 +403,9 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
 
                 if (chnToRemove.ClassName == ClassNames.Output)
                 {
-                    // Same owner rule as for inputs: the lookup is in newChannels, and removal is
+                    // Same owner rule as for inputs: the lookup is in oldChannels, and removal is
                     // skipped when the owner is not found there.
-                    HoneywellMbSecureChannel own = GetChannel(chnToRemove.Owner, newChannels);
+                    HoneywellMbSecureChannel own = GetChannel(chnToRemove.Owner, oldChannels);
                     if (own != null)
                     {
                         RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromOutputChannelName(own, "SpNameSuffix_OutputReleaseStateNormal"));
@@ -417,9 +417,9 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
 
                 if (chnToRemove.ClassName == ClassNames.Pir)
                 {
-                    // Same owner rule as for inputs: the lookup is in newChannels, and removal is
+                    // Same owner rule as for inputs: the lookup is in oldChannels, and removal is
                     // skipped when the owner is not found there.
-                    HoneywellMbSecureChannel own = GetChannel(chnToRemove.Owner, newChannels);
+                    HoneywellMbSecureChannel own = GetChannel(chnToRemove.Owner, oldChannels);
                     if (own != null)
                     {
                         RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromPirChannelName(own, "SpNameSuffix_ReleasesStateSingle"));
@@ -433,9 +433,9 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
 
                 if (chnToRemove.ClassName == ClassNames.SmokeDetector)
                 {
-                    // Same owner rule as for inputs: the lookup is in newChannels, and removal is
+                    // Same owner rule as for inputs: the lookup is in oldChannels, and removal is
                     // skipped when the owner is not found there.
-                    HoneywellMbSecureChannel own = GetChannel(chnToRemove.Owner, newChannels);
+                    HoneywellMbSecureChannel own = GetChannel(chnToRemove.Owner, oldChannels);
                     if (own != null)
                     {
                         RemoveSp(candidate, spbag, cfac, chnToRemove.GetSpNameFromSmokeDetectorChannelName(own, "SpNameSuffix_ClearReleases"));
