@@ -66,6 +66,16 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
         {
             // clear these to also support config changes during runtime
             _partitionIds.Clear();
+            _idsToNames.Clear();
+            _detectorGroupIds.Clear();
+            _partitionMemberIds.Clear();
+            _accessPointIds.Clear();
+            _doorIds.Clear();
+            _peripheralIds.Clear();
+            _inputIds.Clear();
+            _outputIds.Clear();
+            _pirIds.Clear();
+            _smokeDetectorIds.Clear();
 
             // just fill all relevant maps as indexed dictonaries, so that we don't need to iterate all channels on each event
             foreach (HoneywellMbSecureChannel channel in _Property_Channels.Values)
