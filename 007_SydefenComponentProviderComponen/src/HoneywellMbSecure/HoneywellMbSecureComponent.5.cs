@@ -149,7 +149,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                     SpHandler_PartitionClearReleases, SpHandler_PartitionClearTroubles, SpHandler_PartitionSetOmitState, SpHandler_PartitionSetBypassState,
                     SpHandler_PartitionSetAlarmSilence, SpHandler_PartitionSetWalkTest, SpHandler_PartitionMemberBypassState, SpHandler_PartitionMemberOmitState,
                     SpHandler_AccessPointRangeTest, SpHandler_DoorSetBlockState, SpHandler_DoorSetLatchState, SpHandler_PeripheralStartStopLedTest, SpHandler_PeripheralStartStopWalkTest, 
-                    SpHandler_InputClearReleases, SpHandler_InputSetReleaseState, SpHandler_InputSetReleaseState, SpHandler_SmokeDetectorClearReleases, SpHandler_MacroEnableDisable, SpHandler_MacroStartStop,
+                    SpHandler_InputClearReleases, SpHandler_InputSetReleaseState, SpHandler_OutputSetReleaseState, SpHandler_SmokeDetectorClearReleases, SpHandler_MacroEnableDisable, SpHandler_MacroStartStop,
                     newList, _Property_Channels, ComponentCommunicationFacade.Singleton);
             }
             catch (Exception e)
