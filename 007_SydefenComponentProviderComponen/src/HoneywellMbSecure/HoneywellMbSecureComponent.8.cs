@@ -434,11 +434,11 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
             if (!_connected && Args.Connected)
             {
                 // connection established
-                this._spOutDriverState.SendValue(true);
-                this._spOutSystemDescription.SendValue(Args.Description);
-                this._spOutSystemSerial.SendValue(Args.Serial);
-                this._spOutSystemVersionBootloader.SendValue(Args.BootloaderVersion);
-                this._spOutSystemVersionExecutable.SendValue(Args.ExecutableVersion);
+                if (this._spOutDriverState != null) this._spOutDriverState.SendValue(true);
+                if (this._spOutSystemDescription != null) this._spOutSystemDescription.SendValue(Args.Description);
+                if (this._spOutSystemSerial != null) this._spOutSystemSerial.SendValue(Args.Serial);
+                if (this._spOutSystemVersionBootloader != null) this._spOutSystemVersionBootloader.SendValue(Args.BootloaderVersion);
+                if (this._spOutSystemVersionExecutable != null) this._spOutSystemVersionExecutable.SendValue(Args.ExecutableVersion);
                 this.PrintMessageToDebugSp("Connection established. Registering events now ... ", false, false, false);
                 // Short pause between announcing the connection and queueing registration;
                 // registration itself runs on a pool thread so this handler returns without
@@ -653,13 +653,10 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
 
         private void InitiateEventRegistration()
         {
-            // Registration is skipped entirely while a status update is flagged as running, so a
-            // connection made during a poll does not register events or start the timer.
-            if (!this.StatusUpdateInProgress)
-            {
-                WaitCallback doRegisterEventsCb = new WaitCallback(this.DoEventRegistration);
-                ThreadPool.QueueUserWorkItem(doRegisterEventsCb);
-            }
+            // Registration is queued even while a status update is flagged as running, so a
+            // connection made during a poll still registers events and starts the timer.
+            WaitCallback doRegisterEventsCb = new WaitCallback(this.DoEventRegistration);
+            ThreadPool.QueueUserWorkItem(doRegisterEventsCb);
         }
 
         /// <summary>
