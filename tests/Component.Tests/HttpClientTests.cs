@@ -59,5 +59,43 @@ namespace Component.Tests
                 listener.Dispose();
             }
         }
+
+        [Test]
+        public void ATriggerBeforeTheStartIsCompletePostsTheEventChannels()
+        {
+            RecordingFacade listenerNet = new RecordingFacade();
+            int port = HttpListenerTests.FreePort();
+            HttpListenerComponent listener = HttpListenerTests.StartListener(listenerNet, port);
+
+            HttpClientComponent client = new HttpClientComponent();
+            client.ID = new PPCID(1, 2, 6);
+            client.CommunicationFacade = new RecordingFacade();
+            client.RTValueStore = new MemoryRTValueStore();
+            client.InitStaticProperties();
+            HttpClientChannelList channels = new HttpClientChannelList();
+            channels.Add("1", new HttpClientChannel { ID = 1, Name = "Cmd", ChannelType = ChannelTypeEnum.Event });
+            channels.Add("2", new HttpClientChannel { ID = 2, Name = "Level", ChannelType = ChannelTypeEnum.Event });
+            client.HttpClientChannels = channels;
+            client.HttpServiceUrl = "http://127.0.0.1:" + port + "/";
+            client.InitDynamicProperties();
+            client.AfterLoad();
+            client.TurnOn();
+            try
+            {
+                // SendValuesAfterAllComponentsAreTurnedOn has not run yet, and "Level" has had no value.
+                client.SharedProperties.GetSharedPropertyByInternalName("Cmd").ReceiveValue(true, DateTime.Now);
+                client.SharedProperties.GetSharedPropertyByInternalName("SpInTriggerRequest").ReceiveValue(true, DateTime.Now);
+
+                Assert.That(HttpListenerTests.WaitFor(() => listenerNet.SentOn("Cmd").Count == 1), Is.True);
+                Assert.That(listenerNet.SentOn("Cmd")[0], Is.EqualTo(true));
+            }
+            finally
+            {
+                client.TurnOff();
+                client.Dispose();
+                listener.TurnOff();
+                listener.Dispose();
+            }
+        }
     }
 }

@@ -211,10 +211,11 @@ namespace Sydefen.ComponentProvider.Components.HttpClient
 
                     if (ch.ChannelType == ChannelTypeEnum.Event || ch.ChannelType == ChannelTypeEnum.Inout)
                     {
-                        // The indexer throws KeyNotFoundException if the SPID was never added.
+                        // A SPID that was never added is sent as "null".
                         // That can happen before SendValuesAfterAllComponentsAreTurnedOn or for
-                        // channels added later. The whole post then becomes empty.
-                        val = ChannelState[ch.SPID] == null ? "null" : ChannelState[ch.SPID].ToString();
+                        // channels added later.
+                        object stored;
+                        val = ChannelState.TryGetValue(ch.SPID, out stored) && stored != null ? stored.ToString() : "null";
                     }
                     // The type is mirrored for the remote side: this side's Event, an output to
                     // the service, is sent as Polling, and Polling as Event. Inout stays as it is.
