@@ -101,5 +101,44 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void CyclicUpdateSwitchedOnAtRunTimeStartsPolling()
+        {
+            using (HttpPeer cloud = new HttpPeer(Cloud))
+            {
+                HusqvarnaChannelList mowers = new HusqvarnaChannelList();
+                mowers.Add("1", new HusqvarnaChannel { ID = 1, Name = "Robo", DeviceId = "m-1", NumberOfCalendarTasks = 1 });
+                RecordingFacade facade = new RecordingFacade();
+                HusqvarnaComponent husqvarna = ComponentRun.Start(new HusqvarnaComponent(), facade, configure: c =>
+                {
+                    c.SetValue("Channels", mowers);
+                    c.SetValue("Connection", new HusqvarnaConnectionConfig
+                    {
+                        AuthenticationServer = "http://127.0.0.1:" + cloud.Port,
+                        ApiServer = "http://127.0.0.1:" + cloud.Port,
+                        User = "user@example.org",
+                        Password = "secret",
+                        ApplicationKey = "key"
+                    });
+                    c.SetValue("CyclicUpdate", false);
+                    c.SetValue("UpdateInterval", (ushort)1);
+                    c.SetValue("DriverOnOff", true);
+                });
+                try
+                {
+                    husqvarna.SendValuesAfterAllComponentsAreTurnedOn();
+                    Assert.That(cloud.Received, Has.None.StartsWith("GET /v1/mowers"), "no polling while cyclic update is off");
+
+                    ComponentRun.Receive(husqvarna, "SPCyclicUpdate", true);
+
+                    Assert.That(WaitForValue(facade, "Robo#mower#SpSuffix_Attribute_Battery"), Is.EqualTo((byte)77));
+                }
+                finally
+                {
+                    ComponentRun.Stop(husqvarna);
+                }
+            }
+        }
     }
 }

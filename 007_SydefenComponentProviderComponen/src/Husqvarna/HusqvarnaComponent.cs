@@ -601,8 +601,8 @@ public class HusqvarnaComponent : Component.Definitions.SydefenComponent
     }
 
     /// <summary>
-    /// Switching on registers a new timer without removing any existing one, so sending true twice
-    /// registers two timers.
+    /// Switching on removes any timer already registered before registering a new one, so sending
+    /// true twice leaves one timer.
     /// </summary>
     private void SPHandler_CyclicUpdate(object value, DateTime timestamp,
         Component.Definitions.Communication.SharedProperty sharedProperty)
@@ -616,11 +616,15 @@ public class HusqvarnaComponent : Component.Definitions.SydefenComponent
                 {
                     if (this._CyclicUpdate)
                     {
-                        // The provider is only created in InitHusqvarna when cyclic update was on
-                        // at init. If cyclic update is switched on later, no timer starts until
-                        // the next init.
+                        // The provider is created here if InitHusqvarna did not create one because
+                        // cyclic update was off at init.
+                        if (this._cyclicTimerProvider == null)
+                        {
+                            this._cyclicTimerProvider = new CyclicTimerProvider();
+                        }
                         if (this._cyclicTimerProvider != null)
                         {
+                            this._cyclicTimerProvider.UnregisterRegisterTimer(this._updateTimerGuid);
                             this._updateTimerGuid =
                                 this._cyclicTimerProvider.RegisterTimer(this._UpdateInterval, _updateTimerCallback);
                         }
@@ -1347,7 +1351,7 @@ public class HusqvarnaComponent : Component.Definitions.SydefenComponent
                                         UpdateCalendarSp(husqvarnaChannel, Services.mower, mower.Attributes.Calendar.Tasks[i].Start, HelperFunctions.SPSuffix_Attribute_Calendar_Start, i);
                                         UpdateCalendarSp(husqvarnaChannel, Services.mower, mower.Attributes.Calendar.Tasks[i].Duration, HelperFunctions.SPSuffix_Attribute_Calendar_Duration, i);
                                         UpdateCalendarSp(husqvarnaChannel, Services.mower, mower.Attributes.Calendar.Tasks[i].Monday, HelperFunctions.SPSuffix_Attribute_Calendar_Monday, i);
-                                        UpdateCalendarSp(husqvarnaChannel, Services.mower, mower.Attributes.Calendar.Tasks[i].Thursday, HelperFunctions.SPSuffix_Attribute_Calendar_Thuesday, i);
+                                        UpdateCalendarSp(husqvarnaChannel, Services.mower, mower.Attributes.Calendar.Tasks[i].Tuesday, HelperFunctions.SPSuffix_Attribute_Calendar_Thuesday, i);
                                         UpdateCalendarSp(husqvarnaChannel, Services.mower, mower.Attributes.Calendar.Tasks[i].Wednesday, HelperFunctions.SPSuffix_Attribute_Calendar_Wednesday, i);
                                         UpdateCalendarSp(husqvarnaChannel, Services.mower, mower.Attributes.Calendar.Tasks[i].Thursday, HelperFunctions.SPSuffix_Attribute_Calendar_Thursday, i);
                                         UpdateCalendarSp(husqvarnaChannel, Services.mower, mower.Attributes.Calendar.Tasks[i].Friday, HelperFunctions.SPSuffix_Attribute_Calendar_Friday, i);
