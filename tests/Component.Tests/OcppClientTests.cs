@@ -5,9 +5,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.OcppClient;
 using Sydefen.ComponentUtils.OCPP;
 using Sydefen.ComponentUtils.OCPP.V16.Core;
+using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.OCPP;
 using Sydefen.Definitions.OcppClient;
 
@@ -73,6 +76,37 @@ namespace Component.Tests
                 ComponentRun.Stop(client);
                 centralSystem.Close();
             }
+        }
+
+        private static PPCID GetID()
+        {
+            return new PPCID(1, 2, 3);
+        }
+
+        private static ChannelList ConnectorWithRegister(string connectorName)
+        {
+            ChannelList channels = new ChannelList();
+            channels.AddCandidate(new Channel { ID = 1, Name = connectorName });
+            channels.AddCandidate(new Channel { ID = 2, ParentId = 1, Name = "Power", UserRegister = true, Address = 10 });
+            return channels;
+        }
+
+        [Test]
+        public void RenamedConnectorRenamesItsOwnAndItsRegistersProperties()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            SharedPropertyBag bag = new SharedPropertyBag();
+            bag.CommunicationFacade = facade;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            ChannelList channels = new ChannelList();
+            ChannelSharedPropertyCandidateListTrimmer.Trim(GetID, bag, h, h, ConnectorWithRegister("Connector 1"), channels, facade);
+            Assert.That(bag.ExistSharedProperty("Connector 1#Power"), Is.True);
+
+            ChannelSharedPropertyCandidateListTrimmer.Trim(GetID, bag, h, h, ConnectorWithRegister("Connector 2"), channels, facade);
+
+            Assert.That(bag.ExistSharedProperty("Connector 2#SpNameSuffixCurrentState"), Is.True);
+            Assert.That(bag.ExistSharedProperty("Connector 2#Power"), Is.True);
+            Assert.That(bag.ExistSharedProperty("Connector 1#Power"), Is.False);
         }
     }
 }

@@ -414,7 +414,7 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                         candidateOld.CopyFrom(candidateNew);
                         // Only the Termination property depends on AutoTermination, so it is
                         // removed or added by itself here.
-                        if (channelOld.AutoTermination != channelNew.AutoTermination)
+                        if (channelOld.AutoTermination != channelNew.AutoTermination && channelOld.TypeId == channelNew.TypeId)
                         {
                             // The property is removed only if the old settings created it: a
                             // sending type and AutoTermination off.
