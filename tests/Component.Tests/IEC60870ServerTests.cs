@@ -184,5 +184,78 @@ namespace Component.Tests
                 ComponentRun.Stop(server);
             }
         }
+
+        private static IEC60870ServerComponent StartServer(int port, Channel channel)
+        {
+            return ComponentRun.Start(new IEC60870ServerComponent(), new RecordingFacade(), configure: c =>
+            {
+                ChannelList channels = new ChannelList();
+                channels.Add("1", channel);
+                ComponentRun.Set(c, "Channels", channels);
+                ComponentRun.Set(c, "Connection", new Connection { Subtype = IEC60870SubType.Slave104, st104_LocalIp = "127.0.0.1", st104_Port = port, CommonAddress = 1 });
+                ComponentRun.Set(c, "DriverOnOff", true);
+            });
+        }
+
+        /// <summary>The next ASDU of the given type and cause (the P/N bit is left in place).</summary>
+        private static byte[] ReceiveAsdu(Master master, byte type, int cause)
+        {
+            while (true)
+            {
+                byte[] asdu = master.ReceiveAsdu();
+                if (asdu[0] == type && (asdu[2] & 0x3F) == cause)
+                {
+                    return asdu;
+                }
+            }
+        }
+
+        [Test]
+        public void AStepCommandIsConfirmedPositively()
+        {
+            int port = FreePort();
+            IEC60870ServerComponent server = StartServer(port, new Channel { ID = 1, Name = "Step", IOA = 300, TypeId = TypeID.C_RC_NA_1 });
+            try
+            {
+                server.SendValuesAfterAllComponentsAreTurnedOn();
+                using (Master master = new Master(port))
+                {
+                    master.StartDataTransfer();
+                    // step command HIGHER on IOA 300
+                    master.SendAsdu(47, 0x01, 6, 0, 1, 0, 0x2C, 0x01, 0, 0x02);
+                    byte[] confirmation = ReceiveAsdu(master, 47, 7);
+                    Assert.That(confirmation[2] & 0x40, Is.EqualTo(0), "the confirmation is positive");
+                }
+            }
+            finally
+            {
+                ComponentRun.Stop(server);
+            }
+        }
+
+        [Test]
+        public void APositiveTerminationFromTheSystemReachesTheMasterAsPositive()
+        {
+            int port = FreePort();
+            IEC60870ServerComponent server = StartServer(port, new Channel { ID = 1, Name = "Switch", IOA = 200, TypeId = TypeID.C_SC_NA_1, AutoTermination = false });
+            try
+            {
+                server.SendValuesAfterAllComponentsAreTurnedOn();
+                using (Master master = new Master(port))
+                {
+                    master.StartDataTransfer();
+                    // single command ON on IOA 200
+                    master.SendAsdu(45, 0x01, 6, 0, 1, 0, 200, 0, 0, 0x01);
+                    ReceiveAsdu(master, 45, 7);
+                    ComponentRun.Receive(server, "Switch_SpNameSuffixTermination", true);
+                    byte[] termination = ReceiveAsdu(master, 45, 10);
+                    Assert.That(termination[2] & 0x40, Is.EqualTo(0), "the termination is positive");
+                }
+            }
+            finally
+            {
+                ComponentRun.Stop(server);
+            }
+        }
     }
 }

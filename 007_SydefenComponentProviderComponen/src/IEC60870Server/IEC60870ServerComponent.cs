@@ -671,7 +671,7 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                     if (channel.AwaitsTermination && channel.Connection is IMasterConnection && channel.Asdu is ASDU && channel.InformationObject is InformationObject)
                     {
                         channel.AwaitsTermination = false;
-                        _iec60870Slave.SendActivationTermination((IMasterConnection)channel.Connection, (ASDU)channel.Asdu, (InformationObject)channel.InformationObject, channel.TerminationResult);
+                        _iec60870Slave.SendActivationTermination((IMasterConnection)channel.Connection, (ASDU)channel.Asdu, (InformationObject)channel.InformationObject, !channel.TerminationResult);
                     }
                 }
                 else if (sharedProperty.Name.EndsWith("SpNameSuffixQuality_Overflow"))
@@ -1627,17 +1627,16 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
 
                                     foreach (TypeID type in pTypes)
                                     {
-                                        // This indexes each parameter type directly. A parameter
-                                        // type with no configured channel throws
-                                        // KeyNotFoundException, which the empty catch below
-                                        // swallows, and the remaining elements are skipped.
-                                        if (GroupedChannels[type].ContainsKey((uint)io.ObjectAddress))
+                                        // A parameter type with no configured channel is
+                                        // skipped.
+                                        if (GroupedChannels.ContainsKey(type) && GroupedChannels[type].ContainsKey((uint)io.ObjectAddress))
                                         {
                                             Channel channel = GroupedChannels[type][(uint)io.ObjectAddress];
                                             // The channel keeps the connection, the ASDU and the
                                             // object, so a later PerformTask, pulse end or
                                             // termination can answer on the same link.
                                             channel.ActivationReceived(Args.conenction, Args.asdu, io);
+                                            allmessageSent = false;
 
                                             // The Parameter_Active output follows the cause:
                                             // ACTIVATION sends true, DEACTIVATION sends false, and
@@ -1649,8 +1648,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                         }
                                     }
 
-                                    // For parameter activation, allmessageSent is never cleared,
-                                    // so each element processed sets success to true.
+                                    // allmessageSent stays set only when no parameter channel has
+                                    // the element's IOA, and then success is set to true.
                                     if (allmessageSent)
                                     {
                                         success = true;
@@ -1742,8 +1741,7 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                                 {
                                                     PerformTask(channel);
                                                 }
-                                                // Unlike the other command types, this case leaves
-                                                // allmessageSent set.
+                                                allmessageSent = false;
                                                 break;
                                             case TypeID.C_RC_TA_1:
                                                 StepCommandWithCP56Time2a rcct56 = (StepCommandWithCP56Time2a)io;
@@ -1915,8 +1913,8 @@ namespace Sydefen.ComponentProvider.Components.IEC60870Server
                                     {
                                         if (channel.Connection is IMasterConnection && channel.Asdu is ASDU && channel.InformationObject is InformationObject)
                                         {
-                                            // The result is negated here, while the handler for a
-                                            // late termination passes TerminationResult unchanged.
+                                            // The result is negated here, as in the handler for a
+                                            // late termination.
                                             _iec60870Slave.SendActivationTermination((IMasterConnection)channel.Connection, (ASDU)channel.Asdu, (InformationObject)channel.InformationObject, !channel.TerminationResult);
                                         }
                                     }
