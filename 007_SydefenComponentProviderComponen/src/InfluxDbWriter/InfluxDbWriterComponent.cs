@@ -227,7 +227,7 @@ namespace Sydefen.ComponentProvider.Components.InfluxDbWriter
                 //value is not a number
                 if (value == null)
                 {
-                    value = string.Format("\"{0}\"", SydefenValueConverter.ConvertToStringDotNetType(dcnp.Value));
+                    value = string.Format("\"{0}\"", EscapeStringField(SydefenValueConverter.ConvertToStringDotNetType(dcnp.Value)));
                 }
                 else
                 {
@@ -263,7 +263,7 @@ namespace Sydefen.ComponentProvider.Components.InfluxDbWriter
             string lineProtocol = string.Empty;
             // The value is wrapped in double quotes so the database stores it as a string field.
             // For example, a value of on becomes the field on quoted, as in status="on".
-            string val = "\"" + value + "\"";
+            string val = "\"" + EscapeStringField(value) + "\"";
             
 
             try
@@ -441,6 +441,15 @@ namespace Sydefen.ComponentProvider.Components.InfluxDbWriter
             return new string(s.ToCharArray()
                               .Where(c => !Char.IsWhiteSpace(c))
                               .ToArray());
+        }
+
+        private static string EscapeStringField(string s)
+        {
+            if (s == null)
+            {
+                return s;
+            }
+            return s.Replace("\\", "\\\\").Replace("\"", "\\\"");
         }
 
         /// <summary>
