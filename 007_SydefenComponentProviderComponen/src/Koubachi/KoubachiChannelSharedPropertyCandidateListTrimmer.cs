@@ -881,7 +881,7 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
 
 					spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(theChannel.Name, "DevTemperatureSiValue", theChannel.ChannelType), typeof(double), null, null, null, false, false);
 
-					spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(theChannel.Name, "DevTemperaturePollingInterval", theChannel.ChannelType), typeof(DateTime), null, null, null, false, false);
+					spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(theChannel.Name, "DevTemperaturePollingInterval", theChannel.ChannelType), typeof(int), null, null, null, false, false);
 
 					spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(theChannel.Name, "DevTemperatureReadingTime", theChannel.ChannelType), typeof(DateTime), null, null, null, false, false);
 
