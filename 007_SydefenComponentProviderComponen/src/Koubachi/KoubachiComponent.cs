@@ -665,7 +665,7 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
 					SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetSpNameFromChannelName(ch.Name, "DevSoilmoistureReadingTime", ch.ChannelType), typeof(DateTime), null, null, null, false, false);
 					SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetSpNameFromChannelName(ch.Name, "DevSoilmoistureSiValue", ch.ChannelType), typeof(Double), null, null, null, false, false);
 					SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetSpNameFromChannelName(ch.Name, "DevTemperatureSiValue", ch.ChannelType), typeof(Double), null, null, null, false, false);
-					SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetSpNameFromChannelName(ch.Name, "DevTemperaturePollingInterval", ch.ChannelType), typeof(DateTime), null, null, null, false, false);
+					SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetSpNameFromChannelName(ch.Name, "DevTemperaturePollingInterval", ch.ChannelType), typeof(Int32), null, null, null, false, false);
 					SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetSpNameFromChannelName(ch.Name, "DevTemperatureReadingTime", ch.ChannelType), typeof(DateTime), null, null, null, false, false);
 					SharedProperties.AddSharedProperty(GetID, HelperFunctions.GetSpNameFromChannelName(ch.Name, "DevVirtualBatteryLevel", ch.ChannelType), typeof(Int32), null, null, null, false, false);
 					// Soil temperature exists for HOME_PLUS and PROF, infrared only for PROF.
