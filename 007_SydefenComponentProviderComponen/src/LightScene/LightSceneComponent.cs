@@ -277,7 +277,8 @@ namespace Sydefen.ComponentProvider.Components.LightScene
 						if (value != null)
 						{
 							string sErrMsg;
-							if (!ImportSydefen1Scenes((string)value, out sErrMsg))
+							bResult = ImportSydefen1Scenes((string)value, out sErrMsg);
+							if (!bResult)
 							{
 								errorMessage = sErrMsg;
 								bResult = false;
