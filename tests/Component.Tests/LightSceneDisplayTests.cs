@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.LightScene;
 using Sydefen.ComponentProvider.Components.LightSceneDisplay;
@@ -63,6 +65,39 @@ namespace Component.Tests
                 display.Dispose();
                 scenes.TurnOff();
                 scenes.Dispose();
+            }
+        }
+
+        [Test]
+        public void AChannelRefreshKeepsTheScenesANewClientGets()
+        {
+            LightSceneDisplayComponent display = new LightSceneDisplayComponent();
+            display.ID = new PPCID(1, 2, 18);
+            display.CommunicationFacade = new RecordingFacade();
+            display.RTValueStore = new MemoryRTValueStore();
+            display.ViewCommunication = new RecordingViews();
+            display.InitStaticProperties();
+            display.AfterLoad();
+            display.TurnOn();
+            try
+            {
+                display.SharedProperties.GetSharedPropertyByInternalName("LightSceneDisplaySP").ReceiveValue(new LightSceneToEditorData
+                {
+                    Action = LightSceneToEditorData.LightSceneEditorActionRequests.UpdateAllData,
+                    LightScenes = new List<LightSceneConfig> { new LightSceneConfig("Reading", 3) }
+                }, DateTime.Now);
+                display.SharedProperties.GetSharedPropertyByInternalName("LightSceneDisplaySP").ReceiveValue(new LightSceneToEditorData
+                {
+                    Action = LightSceneToEditorData.LightSceneEditorActionRequests.PassActualChesultToConnectedElements
+                }, DateTime.Now);
+
+                LightSceneDisplayTCDP packet = (LightSceneDisplayTCDP)display.GetActualValue(1);
+                Assert.That(packet.LightScenes.Select(s => s.Name), Is.EqualTo(new[] { "Reading" }));
+            }
+            finally
+            {
+                display.TurnOff();
+                display.Dispose();
             }
         }
     }

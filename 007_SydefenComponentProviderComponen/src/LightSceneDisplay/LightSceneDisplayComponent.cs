@@ -40,16 +40,17 @@ namespace Sydefen.ComponentProvider.Components.LightSceneDisplay
         {
             try
             {
-                _LastReceivedLightSceneData = (LightSceneToEditorData)value;
+                var receivedData = (LightSceneToEditorData)value;
 
-                if (_LastReceivedLightSceneData.Action != LightSceneToEditorData.LightSceneEditorActionRequests.PassActualChesultToConnectedElements)
+                if (receivedData.Action != LightSceneToEditorData.LightSceneEditorActionRequests.PassActualChesultToConnectedElements)
                 {
+                    _LastReceivedLightSceneData = receivedData;
                     SendDataToViewModel(_LastReceivedLightSceneData);
                     _ActualStateOfChannels = _LastReceivedLightSceneData.Channels;
                 }
                 else
                 {
-                    _ActualStateOfChannels = _LastReceivedLightSceneData.Channels;
+                    _ActualStateOfChannels = receivedData.Channels;
                 }
             }
             catch (Exception ex)
