@@ -269,13 +269,17 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
                             oldList1.Add(HelperFunctions.GetInputCentricSpName(oldName, HelperFunctions.SuffixSelectOutput, null, HelperFunctions.SuffixDirectSelect));
                             oldList1.Add(HelperFunctions.GetInputCentricSpName(oldName, HelperFunctions.SuffixSelectOutput, null, HelperFunctions.SuffixSelectedChannel));
 
-                            // Input renames build old names from the old outputs but new names
-                            // from the new outputs. If an output was added or removed in the same
-                            // pass, the positions no longer match one to one.
-                            foreach (LightwareModularDevice out_dev in OutputsOfOldList)
+                            // Input renames build old and new names from the outputs of the new
+                            // list, so each entry pairs with the newList1 entry at the same index.
+                            foreach (LightwareModularDevice out_dev in OutputsOfNewList)
                             {
                                 oldList1.Add(HelperFunctions.GetInputCentricSpName(oldName, HelperFunctions.SuffixSelectOutput, out_dev.Name));
                                 oldList1.Add(HelperFunctions.GetInputCentricSpName(oldName, HelperFunctions.SuffixSelectOutput, out_dev.Name, HelperFunctions.SpSuffixIsSelected));
+                            }
+                            foreach (LightwareModularDevice out_dev in OutputsOfNewList)
+                            {
+                                oldList1.Add(HelperFunctions.GetOutputCentricSpName(out_dev.Name, HelperFunctions.SuffixSelectInput, oldName));
+                                oldList1.Add(HelperFunctions.GetOutputCentricSpName(out_dev.Name, HelperFunctions.SuffixSelectInput, oldName, HelperFunctions.SpSuffixIsSelected));
                             }
                         }
 
@@ -301,6 +305,11 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
                             {
                                 newList1.Add(HelperFunctions.GetInputCentricSpName(newName, HelperFunctions.SuffixSelectOutput, out_dev.Name));
                                 newList1.Add(HelperFunctions.GetInputCentricSpName(newName, HelperFunctions.SuffixSelectOutput, out_dev.Name, HelperFunctions.SpSuffixIsSelected));
+                            }
+                            foreach (LightwareModularDevice out_dev in OutputsOfNewList)
+                            {
+                                newList1.Add(HelperFunctions.GetOutputCentricSpName(out_dev.Name, HelperFunctions.SuffixSelectInput, newName));
+                                newList1.Add(HelperFunctions.GetOutputCentricSpName(out_dev.Name, HelperFunctions.SuffixSelectInput, newName, HelperFunctions.SpSuffixIsSelected));
                             }
                         }
 
