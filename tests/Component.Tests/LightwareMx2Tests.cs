@@ -112,5 +112,31 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void ARoutingTriggerBeforeTheDriverIsStartedIsRefused()
+        {
+            LightwareMx2Component matrix = new LightwareMx2Component();
+            matrix.ID = new PPCID(1, 2, 11);
+            matrix.CommunicationFacade = new RecordingFacade();
+            matrix.RTValueStore = new MemoryRTValueStore();
+            matrix.InitStaticProperties();
+            matrix._Property_NumberOfInputs = 2;
+            matrix._Property_NumberOfOutputs = 2;
+            matrix._Property_DriverOnOff = true;
+            matrix.InitDynamicProperties();
+            matrix.AfterLoad();
+            matrix.TurnOn();
+            try
+            {
+                // The driver is started after all components are on; a trigger may come first.
+                Assert.That(() => matrix.SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetOutputCentricSpName(2, 2, null, false)).ReceiveValue(true, DateTime.Now), Throws.Nothing);
+            }
+            finally
+            {
+                matrix.TurnOff();
+                matrix.Dispose();
+            }
+        }
     }
 }

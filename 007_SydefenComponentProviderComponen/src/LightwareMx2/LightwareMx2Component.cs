@@ -1756,6 +1756,12 @@ namespace Sydefen.ComponentProvider.Components.LightwareMx2
             String errorMessageReturned = null;
             String commandSent = null;
 
+            if (_lightware == null && switchData.SwitchCommand != SwitchCommands.SwitchInputToOutputQueued)
+            {
+                PrintMessageToDebugSp("Error sending command: driver not initialized.", true, false);
+                return;
+            }
+
             switch (switchData.SwitchCommand)
             {
                 case SwitchCommands.SwitchInputToOutput:
