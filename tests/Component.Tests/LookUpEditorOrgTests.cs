@@ -53,5 +53,47 @@ namespace Component.Tests
                 ComponentRun.Stop(editor);
             }
         }
+
+        [Test]
+        public void ARestoredSelectionIsSentWithTheDataSource()
+        {
+            MemoryRTValueStore store = new MemoryRTValueStore();
+            store.SetValue(9, "SelectedValue", "Hall");
+            RecordingViews views = new RecordingViews();
+            LookUpEditorOrgComponent editor = ComponentRun.Start(new LookUpEditorOrgComponent(), new RecordingFacade(), views, store, c => c.SetValue("StoreTableData", false));
+            try
+            {
+                editor.SendValuesAfterAllComponentsAreTurnedOn();
+
+                LookupEditorDataPacket source = views.Data.OfType<LookupEditorDataPacket>().Last();
+                Assert.That(source.ActionFromServer, Is.EqualTo(LookupDataPacketAction.SendDataSource));
+                Assert.That(source.SelectedValue, Is.EqualTo("Hall"));
+            }
+            finally
+            {
+                ComponentRun.Stop(editor);
+            }
+        }
+
+        [Test]
+        public void ANewClientGetsTheTableReceivedAsText()
+        {
+            LookUpEditorOrgComponent editor = ComponentRun.Start(new LookUpEditorOrgComponent(), new RecordingFacade(), configure: c =>
+            {
+                c.SetValue("StoreTableData", false);
+                c.SetValue("SeparatorChar", FileLoggerSepartor.Semikolon);
+            });
+            try
+            {
+                ComponentRun.Receive(editor, "SPInImportDataSourceAsText", string.Join(Environment.NewLine, "Room;Temp", "Kitchen;21", "Hall;19"));
+
+                DataTable table = ((LookupEditorDataPacket)editor.GetActualValue(1)).DataSource;
+                Assert.That(table.Rows.Cast<DataRow>().Select(r => (string)r[0]), Is.EqualTo(new[] { "Kitchen", "Hall" }));
+            }
+            finally
+            {
+                ComponentRun.Stop(editor);
+            }
+        }
     }
 }

@@ -508,9 +508,8 @@ namespace Sydefen.ComponentProvider.Components.LookUpEditorOrg
 
                 if (CytezaDiscoveryMode)
                 {
-                    // This branch sends the interface table when SelectedValue is non-null. When
-                    // it is null, _CurrentDataTable is sent instead. The data-mode branch below
-                    // attaches SelectedValue only when it is null.
+                    // This branch sends the interface table whether SelectedValue is null or not.
+                    // The data-mode branch below attaches SelectedValue only when it is non-null.
                     if (SelectedValue != null)
                     {
                         SendDataToView(new LookupEditorDataPacket(GetID())
@@ -525,7 +524,7 @@ namespace Sydefen.ComponentProvider.Components.LookUpEditorOrg
                         SendDataToView(new LookupEditorDataPacket(GetID())
                         {
                             ActionFromServer = Sydefen.DataPackets.LookupEditor.LookupDataPacketAction.SendDataSource,
-                            DataSource = _CurrentDataTable,
+                            DataSource = GetDataTableFromCytezaInterfaceList(),
                         });
                     }
                     return;
@@ -533,7 +532,7 @@ namespace Sydefen.ComponentProvider.Components.LookUpEditorOrg
 
                 else
                 {
-                    if (SelectedValue != null)
+                    if (SelectedValue == null)
                     {
                         SendDataToView(new LookupEditorDataPacket(GetID())
                         {
@@ -880,7 +879,7 @@ namespace Sydefen.ComponentProvider.Components.LookUpEditorOrg
                 ldp = new LookupEditorDataPacket(GetID())
                 {
                     ActionFromServer = LookupDataPacketAction.SendDataSource,
-                    DataSource = _DB.GetDataSource(),
+                    DataSource = StoreTableData ? _DB.GetDataSource() : _CurrentDataTable,
                     SelectedValue = SelectedValue
                 };
             }
