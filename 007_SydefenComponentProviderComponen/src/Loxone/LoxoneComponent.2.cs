@@ -321,7 +321,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                         //IRCMgrProcessed cmd=ovrdstartstop/5&pwd=pwd&value=ON(1)/OFF(0)
                         base.SharedProperties.AddSharedProperty(base.GetID, HelperFunctions.GetControlCommandsSpName(control, "SpNameCommandIRCStartStopTimer"), null, new Type[] { typeof(bool) }, SPHandler_Command);
                         //IRCMgrProcessed cmd=temperature/5&pwd=pwd&value=Override temperature [in °C]
-                        base.SharedProperties.AddSharedProperty(base.GetID, HelperFunctions.GetControlCommandsSpName(control, "SpNameCommandIRCSetTemperature"), null, new Type[] { typeof(bool) }, SPHandler_Command);
+                        base.SharedProperties.AddSharedProperty(base.GetID, HelperFunctions.GetControlCommandsSpName(control, "SpNameCommandIRCSetTemperature"), null, new Type[] { typeof(float) }, SPHandler_Command);
                     }
                     else if(control.Type.ToLower().Equals("intercom"))
                     {
