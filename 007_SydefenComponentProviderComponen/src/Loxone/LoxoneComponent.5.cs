@@ -123,6 +123,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
             {
                 PrintMessageToDebugSp("Loxone Init Exception: " + ex.Message, false, false);
                 SimpleTrace.Error("Component Init exception: " + Name + " -> " + ex.Message);
+                _Connected = false;
             }
 
             return _Connected;
