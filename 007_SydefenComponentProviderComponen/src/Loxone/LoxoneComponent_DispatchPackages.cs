@@ -270,7 +270,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                         // Only integer input is accepted here, yet the value is sent with one
                         // decimal. An input of 22 is sent as "setCoolingBoundary/22.0".
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"setCoolingBoundary/{intValue.ToString("0.0")}";
+                        command = $"setCoolingBoundary/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandClimateCotrolerSetHeatingBoundary":
@@ -278,7 +278,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                     {
                         // An input of 18 gives "setHeatingBoundary/18.0".
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"setHeatingBoundary/{intValue.ToString("0.0")}";
+                        command = $"setHeatingBoundary/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandClimateCotrolerSetServiceMode":
@@ -633,7 +633,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                         // Sent with one decimal. An input of 21.25 gives "settemp/21.3" or
                         // "settemp/21.2" depending on the rounding done by ToString.
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"settemp/{intValue.ToString("0.0")}";
+                        command = $"settemp/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandIRCStartStopTimer":
@@ -692,7 +692,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                             command += $",{(uint)(timeDiff)}";
                             // Example: mode 1, end 3700 and temperature 22 give
                             // "override/1,3700,22.0".
-                            command += $",{control.LastTemperature.ToString("0.0")}";
+                            command += $",{control.LastTemperature.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                         }
                         else
                         {
@@ -707,42 +707,42 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
                         // All temperature setpoints in this group are sent with one decimal. An
                         // input of 16 gives "setAbsentMaxTemperature/16.0".
-                        command = $"setAbsentMaxTemperature/{intValue.ToString("0.0")}";
+                        command = $"setAbsentMaxTemperature/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandIRCV2SetAbsentMinTemperature":
                     if (SydefenValueChecker.IsNumeric(value))
                     {
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"setAbsentMinTemperature/{intValue.ToString("0.0")}";
+                        command = $"setAbsentMinTemperature/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandIRCV2SetComfortModeTemperatur":
                     if (SydefenValueChecker.IsNumeric(value))
                     {
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"setComfortModeTemp/{intValue.ToString("0.0")}";
+                        command = $"setComfortModeTemp/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandIRCV2SetComfortTemperature":
                     if (SydefenValueChecker.IsNumeric(value))
                     {
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"setComfortTemperature/{intValue.ToString("0.0")}";
+                        command = $"setComfortTemperature/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandIRCV2SetComfortTolerance":
                     if (SydefenValueChecker.IsNumeric(value))
                     {
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"setComfortTolerance/{intValue.ToString("0.0")}";
+                        command = $"setComfortTolerance/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandIRCV2SetManualTemperature":
                     if (SydefenValueChecker.IsNumeric(value))
                     {
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"setManualTemperature/{intValue.ToString("0.0")}";
+                        command = $"setManualTemperature/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandIRCV2SetOperatingMode":
@@ -1024,7 +1024,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                     if (SydefenValueChecker.IsNumeric(value))
                     {
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"targetTemp/{intValue.ToString("0.0")}";
+                        command = $"targetTemp/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandPoolValvePosition":
@@ -1265,7 +1265,7 @@ namespace Sydefen.ComponentProvider.Components.Loxone
                     if (SydefenValueChecker.IsNumeric(value))
                     {
                         float intValue = Convert.ToSingle(SydefenValueConverter.ConvertToNumericDotNetType(value));
-                        command = $"temp/{intValue.ToString("0.0")}";
+                        command = $"temp/{intValue.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture)}";
                     }
                     break;
                 case "SpNameCommandSaunaStartTimer":
