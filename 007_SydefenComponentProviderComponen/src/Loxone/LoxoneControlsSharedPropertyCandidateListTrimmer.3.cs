@@ -62,10 +62,9 @@ namespace Sydefen.ComponentProvider.Components.Loxone
 
                     // Only a changed room or category triggers renaming. Controls that changed in
                     // other ways keep their shared property names. These comparisons run outside
-                    // the try, so a null old room or category UUID would end the whole method
-                    // rather than just this control.
-                    var checkRoom = !oldRoom.Equals(newRoom);
-                    var checkCategory = !oldCategory.Equals(newCategory);
+                    // the try and accept a null room or category UUID on either side.
+                    var checkRoom = !object.Equals(oldRoom, newRoom);
+                    var checkCategory = !object.Equals(oldCategory, newCategory);
 
                     // The clones are taken before CopyFrom at 64 overwrites oldCandidate. This
                     // lets oldCtrClone keep the old room and category, which the old names are
