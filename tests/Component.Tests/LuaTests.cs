@@ -1,5 +1,7 @@
 using System;
 using NUnit.Framework;
+using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.Lua;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Lua;
@@ -49,6 +51,29 @@ namespace Component.Tests
                     script.Dispose();
                     script.DisconnectFromRTConfigDataStore();
                 }
+            }
+        }
+
+        [Test]
+        public void ChannelTurnedFromInputToArrayOutputGetsSendingPropertiesInOneUpdate()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            SharedPropertyBag bag = new SharedPropertyBag();
+            bag.CommunicationFacade = facade;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            LuaChannelList channels = new LuaChannelList();
+            LuaChannelList first = new LuaChannelList();
+            first.Add("1", new LuaChannel { ID = 1, Name = "Val", Direction = Direction.Input });
+            LuaChannelSharedPropertyCandidateListTrimmer.Trim(() => new PPCID(1, 2, 3), bag, h, first, channels, facade);
+
+            LuaChannelList second = new LuaChannelList();
+            second.Add("1", new LuaChannel { ID = 1, Name = "Val", Direction = Direction.Output, NumberOfElements = 3 });
+            LuaChannelSharedPropertyCandidateListTrimmer.Trim(() => new PPCID(1, 2, 3), bag, h, second, channels, facade);
+
+            Assert.That(bag.ExistSharedProperty("Val"), Is.False);
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.That(bag.GetSharedPropertyByInternalName("Val[" + i + "]").TypeSending, Is.EqualTo(typeof(object)), "Val[" + i + "]");
             }
         }
     }

@@ -134,9 +134,9 @@ namespace Sydefen.ComponentProvider.Components.Lua
 
                     bool removeAndAdd = false;
 
-                    // A count change is handled before and instead of a direction change; if both
-                    // change in one update, the direction part is not acted on here.
-                    if (oldCount != newCount)
+                    // A count change is handled here only when the direction stays; if both
+                    // change in one update, the direction branch removes and re-adds everything.
+                    if (oldCount != newCount && oldDirection == newDirection)
                     {
                         // Count changed ...
                         if (oldCount > newCount)
