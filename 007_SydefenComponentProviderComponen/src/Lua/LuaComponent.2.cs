@@ -159,8 +159,8 @@ namespace Sydefen.ComponentProvider.Components.Lua
             return string.Join("\r\n", code);
         }
         /// <summary>
-        /// Removes everything up to the last line containing the end marker. Without a marker index
-        /// 0 is kept, so the first line is dropped; a null input gives an empty string.
+        /// Removes everything up to the last line containing the end marker. Without a marker all
+        /// lines are kept; a null input gives an empty string.
         /// </summary>
         private string GetCodeWithoutHeader(string luaCode)
         {
@@ -168,7 +168,7 @@ namespace Sydefen.ComponentProvider.Components.Lua
                 luaCode = string.Empty;
             List<string> lines = luaCode.Replace("\r\n", "\n").Split('\n').ToList<string>();
             List<string> codeWithoutHeader = new List<string>();
-            int headerEndLineIndex = 0;
+            int headerEndLineIndex = -1;
             for(int i=0; i < lines.Count; i++)
             {
                 if (lines[i].Contains(HeaderEndMarker))
@@ -705,7 +705,7 @@ namespace Sydefen.ComponentProvider.Components.Lua
 
                 sp.Stop();
                 _spOutScriptProcessDuration.SendValue(sp.Elapsed.TotalMilliseconds);
-                _spOutScriptRunning.SendValue(false);
+                _spOutScriptRunning?.SendValue(false);
                 // The error output is sent only when the result differs from the previous run, so
                 // it behaves as a state, not an event. The finished output is sent after every
                 // run.
@@ -877,9 +877,9 @@ namespace Sydefen.ComponentProvider.Components.Lua
             patchedCodeLines.Add("    _tcpclient_data_received = bool(_tcpclient_data_received)");
             // The marker matches only when "def ScriptFunc():" stands on its own line with CRLF
             // endings before and after; with other line endings or spacing nothing is inserted.
-            // The generated lines are joined without a trailing CRLF, so the script's own first
-            // body line still follows on its own line after them.
-            return code.Replace("\r\ndef ScriptFunc():\r\n", "\r\ndef ScriptFunc():\r\n" + string.Join("\r\n", patchedCodeLines));
+            // A CRLF follows the generated lines, so the script's own first body line still
+            // follows on its own line after them.
+            return code.Replace("\r\ndef ScriptFunc():\r\n", "\r\ndef ScriptFunc():\r\n" + string.Join("\r\n", patchedCodeLines) + "\r\n");
         }
         #endregion DataProcessing
     }
