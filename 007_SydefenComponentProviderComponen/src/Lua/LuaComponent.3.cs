@@ -38,6 +38,10 @@ namespace Sydefen.ComponentProvider.Components.Lua
                     return null;
 
                 // 1) Versuche verschiedene .NET-Typen
+                if (pyObj.GetPythonType().ToString() == "<class 'bool'>")
+                {
+                    try { return pyObj.As<bool>(); } catch { }
+                }
                 try { return pyObj.As<int>(); } catch { }
                 // Conversions are tried in a fixed order and the first one that succeeds wins, so
                 // a Python integer comes back as int and only spills to long when it no longer
