@@ -3,6 +3,7 @@ using NUnit.Framework;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.Lua;
+using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Lua;
 
@@ -55,6 +56,37 @@ namespace Component.Tests
         }
 
         [Test]
+        public void FirstWriteToAnArrayOutputIsStoredSoAnEqualSecondWriteIsNotSentAgain()
+        {
+            LuaChannelList channels = new LuaChannelList();
+            channels.Add("1", new LuaChannel { ID = 1, Name = "Level", Direction = Direction.Input, UseAsTriggerInput = true });
+            channels.Add("2", new LuaChannel { ID = 2, Name = "Arr", Direction = Direction.Output, NumberOfElements = 2, TriggerOutputsOnlyOnchange = true });
+            RunScript(channels, "function ScriptFunc()\n  sydefenComponent:SetOutputSpFromLua(\"Arr\", Level, 0, false)\n  sydefenComponent:SetOutputSpFromLua(\"Arr\", Level, 0, false)\nend", (script, facade) =>
+            {
+                script.SharedProperties.GetSharedPropertyByInternalName("Level").ReceiveValue(21, DateTime.Now);
+
+                Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("Finished").Count > 0), Is.True);
+                Assert.That(facade.SentOn("Arr[0]").Count, Is.EqualTo(1), string.Join("\n", facade.SentOn("Debug")));
+            });
+        }
+
+        [Test]
+        public void ThreeBitControlledValueIsBuiltFromATableOfBooleanNumberBoolean()
+        {
+            LuaChannelList channels = new LuaChannelList();
+            channels.Add("1", new LuaChannel { ID = 1, Name = "Level", Direction = Direction.Input, UseAsTriggerInput = true });
+            channels.Add("2", new LuaChannel { ID = 2, Name = "Dim", Direction = Direction.Output });
+            RunScript(channels, "function ScriptFunc()\n  sydefenComponent:SetOutputSpFromLuaAsDpt(\"Dim\", {true, 3, false}, \"DataPoint3BitControlledValue\")\nend", (script, facade) =>
+            {
+                script.SharedProperties.GetSharedPropertyByInternalName("Level").ReceiveValue(21, DateTime.Now);
+
+                Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("Dim").Count > 0), Is.True);
+                Assert.That(facade.SentOn("Dim")[0], Is.InstanceOf<DataPoint3BitControlledValue>(), string.Join("\n", facade.SentOn("Debug")));
+                Assert.That(((DataPoint3BitControlledValue)facade.SentOn("Dim")[0]).Get3BitValue(), Is.EqualTo(3));
+            });
+        }
+
+        [Test]
         public void ChannelTurnedFromInputToArrayOutputGetsSendingPropertiesInOneUpdate()
         {
             RecordingFacade facade = new RecordingFacade();
@@ -74,6 +106,42 @@ namespace Component.Tests
             for (int i = 0; i < 3; i++)
             {
                 Assert.That(bag.GetSharedPropertyByInternalName("Val[" + i + "]").TypeSending, Is.EqualTo(typeof(object)), "Val[" + i + "]");
+            }
+        }
+
+        /// <summary>
+        /// Starts a script with the given channels and code as the runtime does and runs check
+        /// once it has initialised.
+        /// </summary>
+        private static void RunScript(LuaChannelList channels, string code, Action<LuaComponent, RecordingFacade> check)
+        {
+            RecordingFacade facade = new RecordingFacade();
+            LuaComponent script = new LuaComponent();
+            script.ID = new PPCID(1, 2, 14);
+            script.AutoIncrementID = 14;
+            script.CommunicationFacade = facade;
+            script.RTValueStore = new MemoryRTValueStore();
+            using (TempConfigStore store = new TempConfigStore())
+            {
+                script.ConnectToRTConfigDataStore(store.Manager);
+                script.InitStaticProperties();
+                script._Property_Channels = channels;
+                script._Property_Code = new LuaCodeData { Code = code };
+                script.InitDynamicProperties();
+                script.AfterLoad();
+                script.TurnOn();
+                script.SendValuesAfterAllComponentsAreTurnedOn();
+                try
+                {
+                    Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("Debug").Exists(d => ((string)d).Contains("Init done"))), Is.True);
+                    check(script, facade);
+                }
+                finally
+                {
+                    script.TurnOff();
+                    script.Dispose();
+                    script.DisconnectFromRTConfigDataStore();
+                }
             }
         }
     }

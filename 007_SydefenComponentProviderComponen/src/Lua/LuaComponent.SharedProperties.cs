@@ -377,7 +377,7 @@ namespace Sydefen.ComponentProvider.Components.Lua
                     if (dpt.Equals(nameof(DataPoint1BitControlledValue)))
                     {
                         // Controlled values need exactly two booleans (two booleans and a byte in
-                        // the middle for the three-bit case); any other shape leaves dptValue null
+                        // the middle for the three-bit case, given as a number that fits a byte); any other shape leaves dptValue null
                         // and is reported as not valid.
                         if (arrByteVal.Length == 2 && arrByteVal[0].GetType() == typeof(bool) && arrByteVal[1].GetType() == typeof(bool))
                         {
@@ -387,9 +387,9 @@ namespace Sydefen.ComponentProvider.Components.Lua
                     }
                     else if (dpt.Equals(nameof(DataPoint3BitControlledValue)))
                     {
-                        if (arrByteVal.Length == 3 && arrByteVal[0].GetType() == typeof(bool) && arrByteVal[1].GetType() == typeof(byte) && arrByteVal[2].GetType() == typeof(bool))
+                        if (arrByteVal.Length == 3 && arrByteVal[0].GetType() == typeof(bool) && SydefenValueChecker.IsNumeric(arrByteVal[1]) && arrByteVal[2].GetType() == typeof(bool))
                         {
-                            DataPoint3BitControlledValue newExt = new DataPoint3BitControlledValue((bool)arrByteVal[0], (byte)arrByteVal[1], (bool)arrByteVal[2]);
+                            DataPoint3BitControlledValue newExt = new DataPoint3BitControlledValue((bool)arrByteVal[0], Convert.ToByte(arrByteVal[1]), (bool)arrByteVal[2]);
                             dptValue = newExt;
                         }
                     }
@@ -614,9 +614,7 @@ namespace Sydefen.ComponentProvider.Components.Lua
                     }
 
                     // When LastValue is not yet an object array, this fresh array is used for the
-                    // comparison only; the write into LastValue below still casts the stored
-                    // value, so a channel whose LastValue is null or not an object[] ends in the
-                    // exception handler after the value has already been sent.
+                    // comparison and is then stored as LastValue together with the new element.
                     object[] currentValues = new object[channelList[name].NumberOfElements];
                     if ((channelList[name].LastValue != null) && (channelList[name].LastValue.GetType() == typeof(object[])))
                     {
@@ -641,7 +639,8 @@ namespace Sydefen.ComponentProvider.Components.Lua
                         }
                     }
 
-                    ((object[])channelList[name].LastValue)[index] = value;
+                    currentValues[index] = value;
+                    channelList[name].LastValue = currentValues;
                     channelList[name].SetCurrentValue(value, index);
                 }
             }
