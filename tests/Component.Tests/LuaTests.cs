@@ -1,4 +1,8 @@
 using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using NUnit.Framework;
 using Sydefen.Component.Definitions;
 using Sydefen.Component.Definitions.Communication;
@@ -84,6 +88,55 @@ namespace Component.Tests
                 Assert.That(facade.SentOn("Dim")[0], Is.InstanceOf<DataPoint3BitControlledValue>(), string.Join("\n", facade.SentOn("Debug")));
                 Assert.That(((DataPoint3BitControlledValue)facade.SentOn("Dim")[0]).Get3BitValue(), Is.EqualTo(3));
             });
+        }
+
+        [Test]
+        public void ReadUntilAnEndMarkerWaitsForTheRestOfAReplyThatArrivesInParts()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            new Thread(() =>
+            {
+                try
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    {
+                        NetworkStream stream = client.GetStream();
+                        stream.ReadByte();
+                        stream.Write(Encoding.ASCII.GetBytes("part1"), 0, 5);
+                        Thread.Sleep(300);
+                        stream.Write(Encoding.ASCII.GetBytes("END"), 0, 3);
+                        Thread.Sleep(3000);
+                    }
+                }
+                catch (Exception)
+                {
+                    // listener stopped
+                }
+            }) { IsBackground = true }.Start();
+            LuaChannelList channels = new LuaChannelList();
+            channels.Add("1", new LuaChannel { ID = 1, Name = "Level", Direction = Direction.Input, UseAsTriggerInput = true });
+            channels.Add("2", new LuaChannel { ID = 2, Name = "Reply", Direction = Direction.Output });
+            string code = "function ScriptFunc()\n  if Level_triggered then\n" +
+                "    sydefenComponent:TcpClient_Connect(\"127.0.0.1\", " + port + ")\n" +
+                "    sydefenComponent:TcpClient_SendString(\"GET\", true)\n" +
+                "    Reply = sydefenComponent:TcpClient_ReadString(3000, \"END\", false)\n" +
+                "    sydefenComponent:TcpClient_Close()\n  end\nend";
+            try
+            {
+                RunScript(channels, code, (script, facade) =>
+                {
+                    script.SharedProperties.GetSharedPropertyByInternalName("Level").ReceiveValue(1, DateTime.Now);
+
+                    Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("Reply").Count > 0), Is.True, string.Join("\n", facade.SentOn("Debug")));
+                    Assert.That(facade.SentOn("Reply")[0], Is.EqualTo("part1END"));
+                });
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
 
         [Test]

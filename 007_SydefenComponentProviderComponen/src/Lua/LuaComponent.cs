@@ -281,9 +281,9 @@ namespace Sydefen.ComponentProvider.Components.Lua
             {
                 foreach (var clientId in this.tcpServerConnectedClients.Keys)
                 {
-                    // Keys.Count is used as the next index, so the first client lands at index 0,
-                    // not at Lua's usual 1.
-                    retTable[retTable.Keys.Count] = clientId;
+                    // Keys.Count + 1 is used as the next index, so the first client lands at
+                    // Lua's usual index 1.
+                    retTable[retTable.Keys.Count + 1] = clientId;
                 }
             }
             catch { }
@@ -607,9 +607,12 @@ namespace Sydefen.ComponentProvider.Components.Lua
                         // a steady stream can exceed the timeout by one pause.
                         do
                         {
-                            while (tcpClientReceivedMessages.Count > 0)
+                            lock (tcpClientReceivedMessages)
                             {
-                                retStr += tcpClientReceivedMessages.Dequeue();
+                                while (tcpClientReceivedMessages.Count > 0)
+                                {
+                                    retStr += tcpClientReceivedMessages.Dequeue();
+                                }
                             }
 
                             // wait some time for data come in
@@ -631,15 +634,18 @@ namespace Sydefen.ComponentProvider.Components.Lua
 
                         do
                         {
-                            while (tcpClientReceivedMessages.Count > 0)
+                            lock (tcpClientReceivedMessages)
                             {
-                                retStr += tcpClientReceivedMessages.Dequeue();
+                                while (tcpClientReceivedMessages.Count > 0)
+                                {
+                                    retStr += tcpClientReceivedMessages.Dequeue();
+                                }
                             }
 
                             // wait some time for data come in
                             Thread.Sleep(50);
                         }
-                        while ((!retStr.Contains(endMarker)) && (tcpClientReceivedMessages.Count > 0 && !TimeFunctions.IsTimeoutEllapsed(startEllapsed, timeout)));
+                        while ((!retStr.Contains(endMarker)) && !TimeFunctions.IsTimeoutEllapsed(startEllapsed, timeout));
 
                         // Only the text up to the first marker is kept; anything read after it is
                         // dropped, not put back into the queue. Example: "OK\r\nXY" with marker
