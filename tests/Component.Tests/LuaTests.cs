@@ -140,6 +140,25 @@ namespace Component.Tests
         }
 
         [Test]
+        public void StartOnAPortThatIsTakenFailsAfterAnEarlierStartSucceeded()
+        {
+            TcpListener taken = new TcpListener(IPAddress.Loopback, 0);
+            taken.Start();
+            TcpServer server = new TcpServer();
+            string error;
+            try
+            {
+                Assert.That(server.Start(IPAddress.Loopback, 0, out error), Is.True, error);
+                Assert.That(server.Start(IPAddress.Loopback, ((IPEndPoint)taken.LocalEndpoint).Port, out error), Is.False);
+            }
+            finally
+            {
+                server.Stop();
+                taken.Stop();
+            }
+        }
+
+        [Test]
         public void ChannelTurnedFromInputToArrayOutputGetsSendingPropertiesInOneUpdate()
         {
             RecordingFacade facade = new RecordingFacade();

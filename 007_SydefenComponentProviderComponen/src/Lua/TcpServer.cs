@@ -62,6 +62,7 @@ namespace Sydefen.ComponentProvider.Components.Lua
       }
       catch (System.Exception ex)
       {
+        _isRunning = false;
         error = ex.Message;
       }
       return _isRunning;
@@ -155,7 +156,7 @@ namespace Sydefen.ComponentProvider.Components.Lua
       }
       catch (System.Exception ex)
       {
-        Console.WriteLine($"Error sending message to {client.Client.RemoteEndPoint}: {ex.Message}");
+        Console.WriteLine($"Error sending message: {ex.Message}");
       }
     }
 
