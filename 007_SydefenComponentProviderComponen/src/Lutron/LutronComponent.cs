@@ -555,7 +555,7 @@ namespace Sydefen.ComponentProvider.Components.Lutron
                                                 SharedProperty sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(comp, "SpSuffixLedOnOff"));
                                                 bool value = true;
 
-                                                if (actionParameter[0] == "0")
+                                                if (actionParameter[0].Trim() == "0")
                                                 {
                                                     value = false;
                                                 }
