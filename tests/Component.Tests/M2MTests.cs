@@ -162,5 +162,47 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void ANewReadDelayTakesEffectWhileTheDriverRuns()
+        {
+            using (MeterPeer meter = new MeterPeer())
+            {
+                meter.Registers[4097] = 1;
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore first = new Semaphore(0, 1000);
+                Semaphore second = new Semaphore(0, 1000);
+                facade.ValueSent += (name, value) =>
+                {
+                    if (name == "Meter" + M2MNamesEntry.CHANNEL_1_3PHASE_SYSTEM_VOLTAGE && value is uint)
+                    {
+                        ((uint)value == 1 ? first : second).Release();
+                    }
+                };
+                M2MComponent m2m = ComponentRun.Start(new M2MComponent(), facade, configure: c =>
+                {
+                    M2MChannelList channels = new M2MChannelList();
+                    channels.Add("1", new M2MChannel { ID = 1, Name = "Meter", DeviceID = 1 });
+                    ComponentRun.Set(c, "Channels", channels);
+                    ComponentRun.Set(c, "Connection", new Connection { ConnectionType = ConnectionTypes.TCPUDP, TcpUdp_IpAddress = "127.0.0.1", TcpUdp_Port = (ushort)meter.Port });
+                    ComponentRun.Set(c, "UpdateInterval", 600);
+                    ComponentRun.Set(c, "DriverOnOff", true);
+                });
+                try
+                {
+                    m2m.SendValuesAfterAllComponentsAreTurnedOn();
+                    Assert.That(first.WaitOne(30000), Is.True, "first read");
+                    meter.Registers[4097] = 2;
+
+                    ComponentRun.Receive(m2m, "ReadDelay", (ushort)1);
+
+                    Assert.That(second.WaitOne(30000), Is.True, "read again after the new delay of 1 s");
+                }
+                finally
+                {
+                    ComponentRun.Stop(m2m);
+                }
+            }
+        }
     }
 }

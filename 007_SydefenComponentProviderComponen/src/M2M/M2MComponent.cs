@@ -1073,6 +1073,13 @@ namespace Sydefen.ComponentProvider.Components.M2M
         /// </summary>
         private object lockOutputList = new object();
 
+        /// <summary>
+        /// Keeps the init and cleanup started by the driver switch in the order they were
+        /// requested.
+        /// </summary>
+        private readonly object _driverOnOffLock = new object();
+        private Task _driverOnOffTask = Task.FromResult(true);
+
         #region Event Triggers and Handlers
 
         /// <summary>
@@ -1126,6 +1133,7 @@ namespace Sydefen.ComponentProvider.Components.M2M
                 if (SydefenValueChecker.IsNumeric(value))
                 {
                     _Property_UpdateDelay = Convert.ToInt32(SydefenValueConverter.ConvertToInt32(value));
+                    _UpdateDelay = _Property_UpdateDelay;
                 }
             }
             catch (Exception ex)
@@ -1147,17 +1155,23 @@ namespace Sydefen.ComponentProvider.Components.M2M
                     Boolean turnOn = SydefenValueConverter.ConvertToBooleanDotNetType(value);
                     if (turnOn && !_DriverOn)
                     {
-                        Task.Factory.StartNew(() =>
+                        lock (_driverOnOffLock)
                         {
-                            InitM2M();
-                        });
+                            _driverOnOffTask = _driverOnOffTask.ContinueWith(t =>
+                            {
+                                InitM2M();
+                            });
+                        }
                     }
                     else if (!turnOn && _DriverOn)
                     {
-                        Task.Factory.StartNew(() =>
+                        lock (_driverOnOffLock)
                         {
-                            CleanUp();
-                        });
+                            _driverOnOffTask = _driverOnOffTask.ContinueWith(t =>
+                            {
+                                CleanUp();
+                            });
+                        }
                     }
                     // The flag is set right after the task is queued, so it may change before the
                     // init or cleanup has finished.
