@@ -328,6 +328,7 @@ namespace Sydefen.ComponentProvider.Components.M4M
 				if (SydefenValueChecker.IsNumeric(value))
 				{
 					_Property_UpdateDelay = Convert.ToInt32(SydefenValueConverter.ConvertToInt32(value));
+					_UpdateDelay = _Property_UpdateDelay;
 				}
 			}
 			catch (Exception ex)
