@@ -50,5 +50,31 @@ namespace Component.Tests
                 decoder.Dispose();
             }
         }
+
+        [Test]
+        public void StoredCameraAddressGoesToTheViewAgainAfterARestart()
+        {
+            RecordingViews views = new RecordingViews();
+            LayerCommunicationFacade.Singleton.CommunicationStrategy = views;
+            MemoryRTValueStore store = new MemoryRTValueStore();
+            MJpegDecoderComponent before = ComponentRun.Start(new MJpegDecoderComponent(), new RecordingFacade(), views, store);
+            ComponentRun.Receive(before, "SPInVideoSourceUrl", "admin:secret@127.0.0.1:8080/video.mjpg");
+            ComponentRun.Stop(before);
+            MJpegDecoderComponent decoder = ComponentRun.Start(new MJpegDecoderComponent(), new RecordingFacade(), views, store);
+            try
+            {
+                decoder.SendValuesAfterAllComponentsAreTurnedOn();
+
+                MJpegDecoderTCDP shown = (MJpegDecoderTCDP)views.Data[views.Data.Count - 1];
+                Assert.That(shown.DataTypeSended, Is.EqualTo(SendedData.SendAllData));
+                Assert.That(shown.Setting, Is.Not.Null);
+                Assert.That(shown.Setting.Url, Is.EqualTo("http://127.0.0.1:8080/video.mjpg"));
+            }
+            finally
+            {
+                LayerCommunicationFacade.Singleton.CommunicationStrategy = null;
+                ComponentRun.Stop(decoder);
+            }
+        }
     }
 }

@@ -75,6 +75,7 @@ namespace Sydefen.ComponentProvider.Components.MJpegDecoder
                 if (GetRTValue("IpCamUrl") is string IpCamUrl)
                 {
                     _IpCamUrl = IpCamUrl;
+                    _currentSettings = StringToCameraSetting(IpCamUrl);
                 }
 
                 if (GetRTValue("StartStop") is bool StartStop)
@@ -147,8 +148,8 @@ namespace Sydefen.ComponentProvider.Components.MJpegDecoder
         {
             try
             {
-                // The raw string is persisted, credentials included, and is parsed again only when
-                // it is next received; restarting restores just the address text.
+                // The raw string is persisted, credentials included, and is parsed again when the
+                // stored value is loaded after a restart.
                 value = SydefenValueConverter.ConvertToStringDotNetType(value);
                 _currentSettings = StringToCameraSetting(value as String);
                 SetRTValue("IpCamUrl", value);
@@ -236,9 +237,8 @@ namespace Sydefen.ComponentProvider.Components.MJpegDecoder
             try
             {
 
-                // After a restart _currentSettings is still null, because the stored address is
-                // not parsed again in GetRunTimeData, so this packet carries no setting until a
-                // new address arrives.
+                // After a restart _currentSettings is rebuilt from the stored address in
+                // GetRunTimeData, so this packet carries that setting if an address was stored.
                 MJpegDecoderTCDP dattcdp = new MJpegDecoderTCDP(base.GetID());
                 dattcdp.DataTypeSended = SendedData.SendAllData;
 
