@@ -40,13 +40,13 @@ namespace Sydefen.ComponentProvider.Components.MakroPanel
                 {
                     if (mpc.ChannelType == Definitions.HttpListener.ChannelTypeEnum.ClientToComponent)
                     {
-                        // All three directions register the same way here, with the types taken
-                        // from the candidate itself.
+                        // Receiving directions register with the types taken from the candidate
+                        // itself; a component-to-client channel registers send-only.
                         p = spbag.AddSharedProperty(delcompid, spc.GetName(), TypeSending, TypeReceiving, vrec, vreq, delta, false);
                     }
                     else if (mpc.ChannelType == Definitions.HttpListener.ChannelTypeEnum.ComponentToClient)
                     {
-                        p = spbag.AddSharedProperty(delcompid, spc.GetName(), TypeSending, TypeReceiving, vrec, vreq, delta, false);
+                        p = spbag.AddSharedProperty(delcompid, spc.GetName(), TypeSending, null, null, vreq, delta, false);
                     }
                     else if (mpc.ChannelType == Definitions.HttpListener.ChannelTypeEnum.ClientComponentBidirectional)
                     {
