@@ -4,6 +4,7 @@ using Sydefen.ComponentProvider.Components.MarqueeText;
 using Sydefen.DataPackets;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.MarqueeText;
+using Sydefen.Layer.Communication.Facade;
 
 namespace Component.Tests
 {
@@ -45,6 +46,38 @@ namespace Component.Tests
             }
             finally
             {
+                marquee.TurnOff();
+                marquee.Dispose();
+            }
+        }
+
+        [Test]
+        public void SpeedReceivedKeepsTheShownTextAndDirection()
+        {
+            RecordingViews views = new RecordingViews();
+            LayerCommunicationFacade.Singleton.CommunicationStrategy = views;
+            MarqueeTextComponent marquee = new MarqueeTextComponent();
+            marquee.ID = new PPCID(1, 2, 9);
+            marquee.CommunicationFacade = new RecordingFacade();
+            marquee.RTValueStore = new MemoryRTValueStore();
+            marquee.ViewCommunication = views;
+            marquee.InitStaticProperties();
+            marquee.AfterLoad();
+            marquee.TurnOn();
+            try
+            {
+                marquee.SharedProperties.GetSharedPropertyByInternalName("Text").ReceiveValue("Welcome", DateTime.Now);
+                marquee.SharedProperties.GetSharedPropertyByInternalName("Direction").ReceiveValue(2, DateTime.Now);
+                marquee.SharedProperties.GetSharedPropertyByInternalName("Speed").ReceiveValue(20.0, DateTime.Now);
+
+                MarqueeTextTCDP shown = (MarqueeTextTCDP)views.Data[views.Data.Count - 1];
+                Assert.That(shown.Data.Speed, Is.EqualTo(20.0));
+                Assert.That(shown.Data.Text, Is.EqualTo("Welcome"));
+                Assert.That(shown.Data.Direction, Is.EqualTo(Directions.ScrollRight));
+            }
+            finally
+            {
+                LayerCommunicationFacade.Singleton.CommunicationStrategy = null;
                 marquee.TurnOff();
                 marquee.Dispose();
             }

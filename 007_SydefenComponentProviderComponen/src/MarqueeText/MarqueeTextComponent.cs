@@ -201,15 +201,16 @@ namespace Sydefen.ComponentProvider.Components.MarqueeText
 
         if (SydefenValueChecker.IsNumeric(value))
         {
-          // Only _Speed uses the converted value. The packet sets Speed from the raw value, and
-          // Text and Direction are left at the packet's defaults.
+          // The packet carries the converted speed together with the current text and direction.
           _Speed = Convert.ToDouble(SydefenValueConverter.ConvertToNumericDotNetType(value));
 
           MarqueeTextTCDP tcdp = new MarqueeTextTCDP(this.GetID());
           // The packet goes only to the client named on the shared property, not to every view.
           tcdp.ClientID = sharedProperty.ClientID;
 
-          tcdp.Data.Speed = Convert.ToDouble(value);
+          tcdp.Data.Speed = _Speed;
+          tcdp.Data.Text = _Text;
+          tcdp.Data.Direction = _Direction;
           LayerCommunicationFacade.Singleton.SendDataToSingleView(tcdp);
         }
 
