@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -112,6 +113,31 @@ namespace Component.Tests
             finally
             {
                 ComponentRun.Stop(editor);
+            }
+        }
+
+        [Test]
+        public void ALoadOfAPriorityGroupShedKeepsItsMinimumOffTime()
+        {
+            OutputLineList group = new OutputLineList();
+            group.Add("1", new OutputLine() { ID = 1, Name = "Pump", SwitchedPower = 5, Usage = 100, Priority = 1, MinimumOffTime = 5 });
+            group.Add("2", new OutputLine() { ID = 2, Name = "Fan", SwitchedPower = 5, Usage = 100, Priority = 1, MinimumOffTime = 5 });
+            AusgangsController controller = new AusgangsController();
+            List<object> sent = new List<object>();
+            controller.OnSendSpValue += (spID, value) => sent.Add(value);
+            try
+            {
+                controller.Ausgangsstufen = group;
+                controller.Abschalten(1, 1, 0);
+                Assert.That(sent, Is.EqualTo(new object[] { false }));
+
+                // Five minutes off are not over yet: the shed load stays off.
+                controller.Zuschalten(100, 1, 0);
+                Assert.That(sent, Is.EqualTo(new object[] { false }));
+            }
+            finally
+            {
+                controller.Dispose();
             }
         }
     }

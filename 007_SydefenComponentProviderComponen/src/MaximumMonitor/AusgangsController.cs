@@ -351,6 +351,7 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
                             // In groups the minimum-off start is always reset. For single loads
                             // below, it is reset only when min_A_ready is set.
                             ox.MinimumOffTimeStart = Time;
+                            ox.min_A_ready = false;
                         }
                     }
                 }
@@ -579,8 +580,9 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
                                         }
 
                                         // Clearing messp_Sp_ready arms the period lock again.
-                                        // PeriodsTimeoutStart is not reset here, so the lock
-                                        // counts from its last stored start.
+                                        // PeriodsTimeoutStart is reset here, so the lock
+                                        // counts from the start of this measuring period.
+                                        oo.PeriodsTimeoutStart = Time;
                                         if (oo.messp_Sp_ready == true)
                                         {
                                             oo.messp_Sp_ready = false;
@@ -621,6 +623,7 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
                                     oo.min_E_ready = false;
                                 }
 
+                                oo.PeriodsTimeoutStart = Time;
                                 if (oo.messp_Sp_ready == true)
                                 {
 
