@@ -115,7 +115,7 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
         public GeraeteparameterEditorDaten DevicesParameters
         {
             get { return (GeraeteparameterEditorDaten) GetValue("DevicesParameters"); }
-            set { SetValue("DevicesParameter", value); }
+            set { SetValue("DevicesParameters", value); }
         }
 
 
@@ -945,7 +945,11 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
                 // Parameters are reloaded from the config store, and the controller is built
                 // before the calculation, which keeps a reference to it. Timers come last because
                 // UpdateState uses all three.
-                DevicesParameters = ConfigValuesLoad("DevicesParameters") as GeraeteparameterEditorDaten;
+                var storedParameters = ConfigValuesLoad("DevicesParameters") as GeraeteparameterEditorDaten;
+                if (storedParameters != null)
+                {
+                    DevicesParameters = storedParameters;
+                }
 
                 InitOutputController();
                 InitLeistungsberechnung();
@@ -2037,14 +2041,14 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
             {
                 if (bVal == true)
                 {
-                    Max_2 = true;
-                    Max_3 = false;
-                    Max_4 = false;
                     if (Max_3|| Max_4)
                     {
                         _notbetrieb_aktive_bruecke = true;
                         Notbetrieb(true);
                     }
+                    Max_2 = true;
+                    Max_3 = false;
+                    Max_4 = false;
                     DevicesParameters.current_sollwert = DevicesParameters.sollwert_max_2;
                     _aktiver_Sollwert = "Max 2";
                     Update_Sollwert();
@@ -2068,14 +2072,14 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
             {
                 if (bVal == true)
                 {
-                    Max_3 = true;
-                    Max_2 = false;
-                    Max_4 = false;
                     if (Max_2 || Max_4)
                     {
                         _notbetrieb_aktive_bruecke = true;
                         Notbetrieb(true);
                     }
+                    Max_3 = true;
+                    Max_2 = false;
+                    Max_4 = false;
                     DevicesParameters.current_sollwert = DevicesParameters.sollwert_max_3;
                     _aktiver_Sollwert = "Max 3";
                     Update_Sollwert();
@@ -2098,14 +2102,14 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
             {
                 if (bVal == true)
                 {
-                    Max_4 = true;
-                    Max_2 = false;
-                    Max_3 = false;
                     if (Max_2 || Max_3)
                     {
                         _notbetrieb_aktive_bruecke = true;
                         Notbetrieb(true);
                     }
+                    Max_4 = true;
+                    Max_2 = false;
+                    Max_3 = false;
                     DevicesParameters.current_sollwert = DevicesParameters.sollwert_max_4;
                     _aktiver_Sollwert = "Max 4";
                     Update_Sollwert();
