@@ -471,10 +471,13 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
             SimpleTrace.Info("Start TrendleistungsAlgorithmus");
             double MomentanLeistung = 1;
             berechnungs_counter++;
-            // The elapsed seconds are taken and the counter is reset at once. Ticks that arrive
-            // during the calculation count toward the next interval.
+            // The elapsed seconds are taken. Outside energy-meter mode the counter is reset at
+            // once, so ticks that arrive during the calculation count toward the next interval.
             double ZeitInterwallInS = (this._intervall);
-            this._intervall = 1;
+            if (!this._Geraeteparameter.zaehler_arbeit)
+            {
+                this._intervall = 1;
+            }
 
             if (this._Geraeteparameter.zaehler_impuls)
             {
