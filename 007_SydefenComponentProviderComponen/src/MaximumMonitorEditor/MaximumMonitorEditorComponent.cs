@@ -75,8 +75,10 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitorEditor
         public override void TurnOn()
         {
             base.TurnOn();
-            // Only the interval is set here; the timer starts only when a StartMaximumMonitor
-            // command arrives.
+            // Only the interval and tick handler are set here; the timer starts only when a
+            // StartMaximumMonitor command arrives.
+            _RestzeitTimer.Elapsed -= RestzeitTimer_Event;
+            _RestzeitTimer.Elapsed += RestzeitTimer_Event;
             _RestzeitTimer.AutoReset = true;
             _RestzeitTimer.Interval = 1000;
         }
