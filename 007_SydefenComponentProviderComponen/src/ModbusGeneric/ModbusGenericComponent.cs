@@ -1220,11 +1220,16 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
                 else if (!channel.IsBitAccess())
                 {
                     // normal channels
+                    bool hasFactorSp = HelperFunctions.ChannelIsOutput(channel) && HelperFunctions.ChannelSupportsFactor(channel.ValueType);
                     if (channel.Count == 1)
                     {
                         if (!_spNameMapToChannelId.ContainsKey(channel.GetName()))
                         {
                             _spNameMapToChannelId.Add(channel.GetName(), channel.ID.ToString());
+                        }
+                        if (hasFactorSp && !_spNameMapToChannelId.ContainsKey(HelperFunctions.GetFactorValueSpName(channel.GetName(), 0)))
+                        {
+                            _spNameMapToChannelId.Add(HelperFunctions.GetFactorValueSpName(channel.GetName(), 0), channel.ID.ToString());
                         }
                     }
                     else
@@ -1234,6 +1239,10 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
                             if (!_spNameMapToChannelId.ContainsKey(HelperFunctions.GetMultiCountChannelName(channel.GetName(), i)))
                             {
                                 _spNameMapToChannelId.Add(HelperFunctions.GetMultiCountChannelName(channel.GetName(), i), channel.ID.ToString());
+                            }
+                            if (hasFactorSp && !_spNameMapToChannelId.ContainsKey(HelperFunctions.GetFactorValueSpName(channel.GetName(), i)))
+                            {
+                                _spNameMapToChannelId.Add(HelperFunctions.GetFactorValueSpName(channel.GetName(), i), channel.ID.ToString());
                             }
                         }
                     }
@@ -2296,7 +2305,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
                             arrayAddress = encodedValueAddress - block.StartAddress;
 
                             // copy tmpWordToWrite to encodedValues from index arrayAddress for count = tmpWordToWrite.Length
-                                Array.Copy(tmpWordToWrite, 0, arrCoils, arrayAddress, tmpWordToWrite.Length);
+                                Array.Copy(tmpWordToWrite.Select(w => w != 0).ToArray(), 0, arrCoils, arrayAddress, tmpWordToWrite.Length);
                         }
                     }
                 }
@@ -2854,17 +2863,17 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
             {
                 // special case
                 // stop after first iteration (early null = number of channels is unknown so that null is sent regardless..)
-                UpdateRegisterValue(channel, 1, null);
+                UpdateRegisterValue(channel, 0, null);
             }
             else if (channel.Count == 1)
             {
                 // just one device channel
-                UpdateRegisterValue(channel, 1, null);
+                UpdateRegisterValue(channel, 0, null);
             }
             else
             {
                 // device channel with count -> create multiple $ChannelName# sp's....
-                for (int i = 1; i <= channel.Count; i++)
+                for (int i = 0; i < channel.Count; i++)
                 {
                     UpdateRegisterValue(channel, i, null);
                 }
