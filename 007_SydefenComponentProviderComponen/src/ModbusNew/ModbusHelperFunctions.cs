@@ -292,7 +292,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
 							System.Threading.Thread.Sleep(delay);
 						}
 						// A null reading sets every bit property to null. Convert.ToUInt16(null)
-						// then gives 0, so the per-bit pass below also runs.
+						// then gives 0, and the per-bit pass below sends nothing.
 						if (value == null)
 						{
 							for (int i = 0; i < 16; i++)
@@ -341,7 +341,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
 								{
 									flag6 = true;
 								}
-								if (lastValue3 == null || flag5 != flag6)
+								if (value != null && (lastValue3 == null || flag5 != flag6))
 								{
 									string internalName2;
 									if (channel.Count == 1)
