@@ -1586,10 +1586,10 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
 
         private void SPHandler_ComPort(object value, DateTime t, SharedProperty sp)
         {
-            if (SydefenValueChecker.IsNumeric(value))
+            if (SydefenValueChecker.IsString(value) || SydefenValueChecker.IsNumeric(value))
             {
                 // The cast to string relies on ConvertToStringDotNetType returning a string for
-                // numeric input.
+                // string or numeric input.
                 string newVal = (string)SydefenValueConverter.ConvertToStringDotNetType(value);
                 //  neu initialisieren und set
                 this._Property_Connection.Serial_ComPort = newVal;
@@ -1599,8 +1599,8 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
                     Task.Factory.StartNew(() =>
                     {
                         // Same order as for the IP address: close the old master first, then build
-                        // a new one on the new port. The handler only accepts values that pass the
-                        // numeric check, then converts them to a string for the port name.
+                        // a new one on the new port. The handler accepts string or numeric values,
+                        // then converts them to a string for the port name.
                         this.CleanUp(maxWait: this._Property_Timeout + 2000, lst: this._Property_Channels);
                         this.InitModbus();
                     });
@@ -1829,8 +1829,9 @@ namespace Sydefen.ComponentProvider.Components.ModbusNew
 
                             this.PrintMessageToDebugSp("Modbus init initiated.");
                         }
-                        catch
+                        catch (Exception exc)
                         {
+                            this.PrintMessageToDebugSp("Modbus init failed: " + exc.Message, traceLog: true);
                         }
                     }
                 }
