@@ -471,7 +471,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                                     // Use mask for the bit to write and store new value
                                     if (mc.LastValue is ushort || mc.LastValue is Int16)
                                     {
-                                        ushort lastV = (ushort)mc.LastValue;
+                                        ushort lastV = mc.LastValue is Int16 ? (ushort)(Int16)mc.LastValue : (ushort)mc.LastValue;
                                         Casted = (ushort)((lastV & bitToRemove) | validBit);
                                     }
                                     else
@@ -510,10 +510,16 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                                     ushort bitToRemove = (ushort)(~(ushort)(1 << BitNumber));
 
                                     // Use mask for the bit to write and store new value
-                                    if (mc.GetLastValue(RegisterNumber).GetType() == typeof(ushort))
+                                    object lastObj = mc.GetLastValue(RegisterNumber);
+                                    if (lastObj is ushort || lastObj is Int16)
                                     {
-                                        ushort lastV = (ushort)mc.GetLastValue(RegisterNumber);
+                                        ushort lastV = lastObj is Int16 ? (ushort)(Int16)lastObj : (ushort)lastObj;
                                         Casted = (ushort)((lastV & bitToRemove) | validBit);
+                                    }
+                                    else
+                                    {
+                                        /* Last value not available */
+                                        Casted = (ushort)validBit;
                                     }
                                 }
                                 catch (Exception)
@@ -1256,17 +1262,14 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                                         UInt32 lastV = Convert.ToUInt32(channel.GetLastValue(valueInstance));
                                         channel.SetLastValue(value, valueInstance);
                                         hasChanged = newV != lastV;
-                                        // The same seconds-since-1970 rule as in GetCastedValue.
-                                        // singleValue is already a DateTime when it reaches
-                                        // GetCastedValue.
-                                        var start = new DateTime(1970, 1, 1);
-                                        singleValue = start.AddSeconds((double)newV);
+                                        // The raw seconds are kept. GetCastedValue applies the
+                                        // seconds-since-1970 rule.
+                                        singleValue = newV;
                                     }
                                     else
                                     {
                                         UInt32 newV = (UInt32)value;
-                                        var start = new DateTime(1970, 1, 1);
-                                        singleValue = start.AddSeconds((double)newV);
+                                        singleValue = newV;
                                     }
                                     break;
 
@@ -1327,7 +1330,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                                 case ModbusValueTypes.Datetime:
                                     if (channel.LastValue != null)
                                     {
-                                        UInt64 newV = ((UInt64)(value as object[])[valueInstance]);
+                                        UInt64 newV = (UInt64)value;
                                         UInt64 lastV = Convert.ToUInt64(channel.GetLastValue(valueInstance));
                                         channel.SetLastValue(value, valueInstance);
                                         hasChanged = newV != lastV;
@@ -1335,7 +1338,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                                     }
                                     else
                                     {
-                                        singleValue = ((UInt64)(value as object[])[valueInstance]);
+                                        singleValue = ((UInt64)value);
                                     }
                                     break;
 
@@ -2003,13 +2006,13 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                                     after[ai - 1] = bytes[ai - 2];
                             }
                             int si = 0;
-                            // The result is cut at the first zero byte after the swap. Only the
-                            // bytes before it are encoded into registers.
+                            // The result is cut at the first zero byte of the string, rounded up
+                            // to a whole register. Only the bytes before it are encoded into registers.
                             for (int se = 0; se < after.Length; se++)
                             {
-                                if (after[se] == '\0')
+                                if (bytes[se] == '\0')
                                 {
-                                    si = se;
+                                    si = se + se % 2;
                                     break;
                                 }
                             }
