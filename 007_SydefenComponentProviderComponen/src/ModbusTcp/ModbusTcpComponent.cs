@@ -25,6 +25,10 @@ namespace Sydefen.ComponentProvider.Components.ModbusTcp
         private System.Timers.Timer _ConnectionCheckTimer;
         private Thread _UpdateThread;
         /// <summary>
+        /// Last Init or CleanUp task started by SPHandler_DriverOnOff; the next one runs after it.
+        /// </summary>
+        private Task _DriverOnOffTask;
+        /// <summary>
         /// These flags are set by SP handlers and read by the update thread, hence volatile.
         /// </summary>
         private volatile bool _StopRequested;
@@ -340,6 +344,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusTcp
                 {
                     _UpdateThread?.Abort();
                 }
+                _UpdateThread?.Join(maxWait);
 
                 ModbusClose();
                 // InitModbusTcp starts a new thread only when this is null.
@@ -898,12 +903,12 @@ namespace Sydefen.ComponentProvider.Components.ModbusTcp
 
                     if (v && (!_DriverOn))
                     {
-                        Task.Factory.StartNew(() => InitModbusTcp());
+                        _DriverOnOffTask = (_DriverOnOffTask == null) ? Task.Factory.StartNew(() => InitModbusTcp()) : _DriverOnOffTask.ContinueWith(t => InitModbusTcp());
                     }
                     else if ((!v) && (_DriverOn))
                     {
                         _SPOutConnected.SendValue(new DataPointBooleanValue(false));
-                        Task.Factory.StartNew(() => CleanUp(_Property_Timeout + 2000));
+                        _DriverOnOffTask = (_DriverOnOffTask == null) ? Task.Factory.StartNew(() => CleanUp(_Property_Timeout + 2000)) : _DriverOnOffTask.ContinueWith(t => CleanUp(_Property_Timeout + 2000));
                     }
 
                     _DriverOn = v;
@@ -2525,11 +2530,17 @@ namespace Sydefen.ComponentProvider.Components.ModbusTcp
                         {
                             try
                             {
-                                if (channel.Count == 1)
+                                if ((channel.Count == 1) || (channel.ValueType == ModbusValueTypes.VT_STRING_8BIT) || (channel.ValueType == ModbusValueTypes.VT_STRING_16BIT))
                                 {
                                     ModbusWriteRequest req = new ModbusWriteRequest();
                                     req.channel = channel;
                                     req.value = channel.LastValue;
+                                    // A read leaves a string channel's characters as an object[];
+                                    // they are joined into one string here.
+                                    if (req.value is object[])
+                                    {
+                                        req.value = GetCastedValue(req.value, channel.ValueType);
+                                    }
 
                                     if (req.value != null)
                                     {
