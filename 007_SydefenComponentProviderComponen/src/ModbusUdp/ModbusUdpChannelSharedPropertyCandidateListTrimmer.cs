@@ -359,7 +359,12 @@ namespace Sydefen.ComponentProvider.Components.ModbusUdp
                             // ch has had CopyFrom applied, but Count is the same on both sides
                             // here, so the layout matches the old points.
                             var ch = (ModbusChannel)oldcand;
-                            if (!ch.IsBitAccess())
+                            if (ch.ValueType == ModbusValueTypes.Int64 || ch.ValueType == ModbusValueTypes.UInt64)
+                            {
+                                oldnamelist.Add(oldname);
+                                newnamelist.Add(newname);
+                            }
+                            else if (!ch.IsBitAccess())
                             {
                                 if (ch.Count == 1)
                                 {
