@@ -1878,14 +1878,14 @@ namespace Sydefen.ComponentProvider.Components.ModbusUdp
 
 							// Nul-Byte solange verschieben bis das Wort aufgefüllt ist
 							int pos = 0;
-							// The array is cut at the first zero byte, so "AB" ends as B A and
-							// goes out as register 0x4241. A zero char inside the string cuts it
-							// there too.
+							// The array is cut after the word holding the first zero byte of the
+							// string, so "AB" ends as B A and goes out as register 0x4241. A zero
+							// char inside the string cuts it there too.
 							for (int i = 0; i < tmp.Length; i++)
 							{
-								if (tmp[i] == 0)
+								if (data[i] == 0)
 								{
-									pos = i;
+									pos = i + (i % 2);
 									break;
 								}
 							}
@@ -3931,7 +3931,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusUdp
 			offset += count;
 			if (returnResultShort)
 			{
-				if (channel.Count == 1)
+				if (channel.Count == 1 && channel.ValueType != ModbusValueTypes.StringHighFirst && channel.ValueType != ModbusValueTypes.StringLowFirst)
 				{
 					retVal = ConvertValue(resultShort, channel.ValueType);
 				}
