@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -90,6 +91,44 @@ namespace Component.Tests
                 Assert.That(receivedB.Received.WaitOne(15000), Is.True, "published on B");
                 Assert.That(receivedB.Topic, Is.EqualTo(topic));
                 Assert.That(receivedB.Payload, Is.EqualTo("21.5"));
+            }
+            finally
+            {
+                ComponentRun.Stop(bridge);
+                brokerA.StopAsync().Wait();
+                brokerB.StopAsync().Wait();
+            }
+        }
+
+        [Test]
+        public void UptimesAreSentWhenBothClientsConnectTheFirstTime()
+        {
+            SubscribedHandler subscribedA = new SubscribedHandler(), subscribedB = new SubscribedHandler();
+            int portA, portB;
+            IMqttServer brokerA = StartBroker(out portA, subscribedA, new ReceivedHandler());
+            IMqttServer brokerB = StartBroker(out portB, subscribedB, new ReceivedHandler());
+
+            MqttBridgeChannelList channels = new MqttBridgeChannelList();
+            channels.Add("1", new MqttBridgeChannel { ID = 1, Name = "kitchen", Topic = "house/kitchen" });
+            RecordingFacade facade = new RecordingFacade();
+            MqttBridgeComponent bridge = ComponentRun.Start(new MqttBridgeComponent(), facade, configure: c =>
+            {
+                c.SetValue("Channels", channels);
+                c.SetValue("ConnectionA", new MqttClientConnectionConfig { Server = "127.0.0.1", Port = portA, ClientId = "bridge-a" });
+                c.SetValue("ConnectionB", new MqttClientConnectionConfig { Server = "127.0.0.1", Port = portB, ClientId = "bridge-b" });
+                c.SetValue("DriverOnOff", true);
+            });
+            try
+            {
+                bridge.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(subscribedA.Subscribed.WaitOne(15000), Is.True, "client A subscribed");
+                Assert.That(subscribedB.Subscribed.WaitOne(15000), Is.True, "client B subscribed");
+
+                // The uptimes are sent once a second after the connect; 3 s leave room for two.
+                Thread.Sleep(3000);
+                Assert.That(facade.SentOn("UptimeA").FindAll(v => v is TimeSpan), Is.Not.Empty, "uptime of client A");
+                Assert.That(facade.SentOn("UptimeB").FindAll(v => v is TimeSpan), Is.Not.Empty, "uptime of client B");
+                Assert.That(facade.SentOn("Uptime").FindAll(v => v is TimeSpan), Is.Not.Empty, "uptime of the bridge");
             }
             finally
             {

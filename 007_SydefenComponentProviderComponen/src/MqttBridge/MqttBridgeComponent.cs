@@ -611,7 +611,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBridge
                 _spOutUptime.SendValue(null);
                 _spOutUptimeA.SendValue(null);
             }
-            else if (lastConnectionStateA == false)
+            else if (lastConnectionStateA != true)
             {
                 _serverStartA = DateTime.Now;
                 _spOutUptimeA.SendValue(DateTime.Now - _serverStartA);
@@ -648,7 +648,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBridge
                 _spOutUptime.SendValue(null);
                 _spOutUptimeB.SendValue(null);
             }
-            else if (lastConnectionStateB == false)
+            else if (lastConnectionStateB != true)
             {
                 _serverStartB = DateTime.Now;
                 _spOutUptimeB.SendValue(DateTime.Now - _serverStartB);
