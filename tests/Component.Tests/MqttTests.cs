@@ -66,10 +66,10 @@ namespace Component.Tests
             _Store.Dispose();
         }
 
-        private MqttBrokerComponent StartBroker(RecordingFacade facade, int port, bool restrict)
+        private MqttBrokerComponent StartBroker(RecordingFacade facade, int port, bool restrict, BrokerCoding coding = BrokerCoding.Double_String)
         {
             MqttBrokerChannelList channels = new MqttBrokerChannelList();
-            channels.Add("1", new MqttBrokerChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = BrokerCoding.Double_String });
+            channels.Add("1", new MqttBrokerChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = coding });
             MqttUserList users = new MqttUserList();
             users.Add("1", new MqttUser { ID = 1, Name = "house", Password = "secret" });
             MqttBrokerComponent broker = ComponentRun.Start(new MqttBrokerComponent(), facade, configure: c =>
@@ -91,10 +91,10 @@ namespace Component.Tests
             return broker;
         }
 
-        private static MqttClientComponent StartClient(RecordingFacade facade, int port, string user, string password)
+        private static MqttClientComponent StartClient(RecordingFacade facade, int port, string user, string password, ClientCoding coding = ClientCoding.Double_String)
         {
             MqttClientChannelList channels = new MqttClientChannelList();
-            channels.Add("1", new MqttClientChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = ClientCoding.Double_String, Factor = 10 });
+            channels.Add("1", new MqttClientChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = coding, Factor = 10 });
             MqttClientComponent client = ComponentRun.Start(new MqttClientComponent(), facade, configure: c =>
             {
                 c.SetValue("Channels", channels);
@@ -178,6 +178,33 @@ namespace Component.Tests
             }
             finally
             {
+                ComponentRun.Stop(broker);
+            }
+        }
+
+        [Test]
+        public void BinaryBrokerChannelIsPublishedAsTheBytesOfItsValue()
+        {
+            RecordingFacade brokerFacade = new RecordingFacade(), clientFacade = new RecordingFacade();
+            int port = FreePort();
+            MqttBrokerComponent broker = StartBroker(brokerFacade, port, false, BrokerCoding.Double_BitConverter);
+            MqttClientComponent client = null;
+            try
+            {
+                client = StartClient(clientFacade, port, "", "", ClientCoding.Double_BitConverter);
+                Assert.That(WaitForValue(clientFacade, "State", v => true.Equals(v)), Is.Not.Null, "client connected");
+
+                // The broker publishes the eight bytes of 4.2; the client reads them and multiplies
+                // by its factor.
+                ComponentRun.Receive(broker, ValueSp, 4.2);
+                Assert.That(WaitForValue(clientFacade, ValueSp, v => v is double && Math.Abs((double)v - 42.0) < 1e-9), Is.Not.Null, "client channel got 42");
+            }
+            finally
+            {
+                if (client != null)
+                {
+                    ComponentRun.Stop(client);
+                }
                 ComponentRun.Stop(broker);
             }
         }

@@ -96,9 +96,9 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
         private void EncodeValue(MqttBrokerChannel channel, object value, out byte[] raw, out string valueString)
         {
             valueString = value.ToString();
-            // Coding types that are not listed, and BoolRaw, keep only raw unless valueString is
-            // non-empty. Because valueString starts as value.ToString(), it usually wins at the
-            // end.
+            // When no branch fills raw, the UTF-8 text of valueString becomes the payload. Because
+            // valueString starts as value.ToString(), coding types that are not listed publish
+            // that text.
             raw = new byte[0];
             switch (channel.CodingType)
             {
@@ -259,9 +259,9 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
 
                     break;
             }
-            // Any non-empty valueString replaces the binary raw with its UTF-8 text. This includes
-            // the initial value.ToString() left unchanged by the numeric big-endian branches.
-            if (!string.IsNullOrEmpty(valueString))
+            // Only when no branch produced binary bytes is raw taken from the UTF-8 text of a
+            // non-empty valueString.
+            if (raw.Length == 0 && !string.IsNullOrEmpty(valueString))
             {
                 raw = Encoding.UTF8.GetBytes(valueString);
             }
