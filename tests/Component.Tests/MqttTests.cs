@@ -1,11 +1,16 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.MqttBroker;
 using Sydefen.ComponentProvider.Components.MqttClient;
+using Sydefen.Definitions.Common;
+using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.MqttBroker;
 using Sydefen.Definitions.MqttClient;
 using BrokerCoding = Sydefen.Definitions.MqttBroker.CodingTypes;
@@ -207,6 +212,56 @@ namespace Component.Tests
                 }
                 ComponentRun.Stop(broker);
             }
+        }
+
+        [Test]
+        public void ChannelSwitchedToRawKeepsOnlyValueAndPayload()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            SharedPropertyBag bag = new SharedPropertyBag();
+            bag.CommunicationFacade = facade;
+            MqttClientChannelList channels = new MqttClientChannelList();
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            MqttClientChannelList doubleChannel = new MqttClientChannelList();
+            doubleChannel.Add("1", new MqttClientChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = ClientCoding.Double_String });
+            MqttClientChannelSharedPropertyCandidateListTrimmer.Trim(() => new PPCID(1, 2, 3), bag, h, h, h, h, doubleChannel, channels, new DeviceProfileList(), facade);
+            Assert.That(bag.GetSharedPropertyByInternalName("house#kitchen#temperature (Kitchen)_Timestamp"), Is.Not.Null);
+
+            MqttClientChannelList rawChannel = new MqttClientChannelList();
+            rawChannel.Add("1", new MqttClientChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = ClientCoding.Raw });
+            MqttClientChannelSharedPropertyCandidateListTrimmer.Trim(() => new PPCID(1, 2, 3), bag, h, h, h, h, rawChannel, channels, new DeviceProfileList(), facade);
+
+            List<string> names = new List<string>();
+            IEnumerator e = bag.GetEnumerator();
+            while (e.MoveNext())
+            {
+                names.Add(((SharedProperty)e.Current).Name);
+            }
+            Assert.That(names, Is.EquivalentTo(new[] { "house#kitchen#temperature (Kitchen)_Value", "house#kitchen#temperature (Kitchen)_Payload" }));
+        }
+
+        [Test]
+        public void ChannelGivenAProfileGetsTriggerAndJsonAndKeepsItsPoints()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            SharedPropertyBag bag = new SharedPropertyBag();
+            bag.CommunicationFacade = facade;
+            MqttClientChannelList channels = new MqttClientChannelList();
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            DeviceProfileList profiles = new DeviceProfileList();
+            profiles.Add("1", new DeviceProfile { ID = 1, ProfileId = "sensor", Name = "humidity" });
+            MqttClientChannelList plain = new MqttClientChannelList();
+            plain.Add("1", new MqttClientChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = ClientCoding.Double_String });
+            MqttClientChannelSharedPropertyCandidateListTrimmer.Trim(() => new PPCID(1, 2, 3), bag, h, h, h, h, plain, channels, profiles, facade);
+
+            MqttClientChannelList withProfile = new MqttClientChannelList();
+            withProfile.Add("1", new MqttClientChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = ClientCoding.Double_String, ProfileId = "sensor" });
+            MqttClientChannelSharedPropertyCandidateListTrimmer.Trim(() => new PPCID(1, 2, 3), bag, h, h, h, h, withProfile, channels, profiles, facade);
+
+            Assert.That(bag.GetSharedPropertyByInternalName("house#kitchen#temperature (Kitchen)_TriggerPayloadFileds"), Is.Not.Null);
+            Assert.That(bag.GetSharedPropertyByInternalName("house#kitchen#temperature (Kitchen)_FieldsCurrentJson"), Is.Not.Null);
+            // The channel's own points stay on their nets.
+            Assert.That(facade.DeletedFromNet, Is.Empty);
         }
     }
 }

@@ -37,7 +37,7 @@ public class MqttClientChannelSharedPropertyCandidateListTrimmer
         // Fills newCandidates and removeCandidates. It also renames or swaps points in place for
         // channels that exist in both lists.
         CompareListsAndUpdateEqualSharedProperties(newList, oldList, newCandidates, removeCandidates, spbag, cfac,
-            delcompid, fieldValueReciveHandler, deviceProfiles, profilesById);
+            delcompid, fieldValueReciveHandler, triggerFieldDownlink, deviceProfiles, profilesById);
 
         // Channels that were deleted, or whose coding type needs a full rebuild, lose all their
         // data points here.
@@ -264,7 +264,7 @@ public class MqttClientChannelSharedPropertyCandidateListTrimmer
     /// </summary>
     private static void CompareListsAndUpdateEqualSharedProperties(ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList,
         List<ISharedPropertyCandidate> NewCandidates, List<ISharedPropertyCandidate> RemoveCandidates,
-        ISharedPropertyBag spbag, IComponentCommunicationFacade cfac, GetComponentIDDelegate delcompid, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate fieldValueReciveHandler,
+        ISharedPropertyBag spbag, IComponentCommunicationFacade cfac, GetComponentIDDelegate delcompid, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate fieldValueReciveHandler, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate triggerFieldDownlink,
         DeviceProfileList deviceProfiles, Dictionary<int, DeviceProfile> profilesById)
     {
 
@@ -299,10 +299,10 @@ public class MqttClientChannelSharedPropertyCandidateListTrimmer
 
                 Boolean recreate = false;
 
-                // Leaving TheThingsNetworkV3 or Raw changes which points exist, so the channel is
-                // fully rebuilt rather than renamed.
-                if ((oldCodingType == CodingTypes.TheThingsNetworkV3 && newCodingType != CodingTypes.TheThingsNetworkV3) ||
-                    (oldCodingType == CodingTypes.Raw && newCodingType != CodingTypes.Raw))
+                // Entering or leaving TheThingsNetworkV3 or Raw changes which points exist, so the
+                // channel is fully rebuilt rather than renamed.
+                if ((oldCodingType == CodingTypes.TheThingsNetworkV3) != (newCodingType == CodingTypes.TheThingsNetworkV3) ||
+                    (oldCodingType == CodingTypes.Raw) != (newCodingType == CodingTypes.Raw))
                 {
                     recreate = true;
                 }
@@ -347,6 +347,20 @@ public class MqttClientChannelSharedPropertyCandidateListTrimmer
                             {
                             }
                         }
+                    }
+
+                    // Losing or gaining a profile removes or creates the trigger and json points.
+                    if (!string.IsNullOrEmpty(oldProfileId) && string.IsNullOrEmpty(newProfileId))
+                    {
+                        RemoveSp(oldMCC, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(oldCandidateName, oldCandidateTopic, "_TriggerPayloadFileds"));
+                        RemoveSp(oldMCC, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(oldCandidateName, oldCandidateTopic, "_FieldsCurrentJson"));
+                    }
+                    else if (string.IsNullOrEmpty(oldProfileId) && !string.IsNullOrEmpty(newProfileId))
+                    {
+                        spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(newCandidateName, AnewCandidateTopic, "_TriggerPayloadFileds"),
+                            null, new Type[] { typeof(object) }, triggerFieldDownlink, null);
+                        spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(newCandidateName, AnewCandidateTopic, "_FieldsCurrentJson"),
+                            typeof(string), null, null, null);
                     }
                 }
 
@@ -401,7 +415,7 @@ public class MqttClientChannelSharedPropertyCandidateListTrimmer
                     {
                         foreach (var profile in deviceProfiles.Values.Where(profile => !profile.IsContainer))
                         {
-                            if (!profile.ProfileId.Equals(oldMCC.ProfileId)) continue;
+                            if (oldProfileId != newProfileId || !profile.ProfileId.Equals(oldMCC.ProfileId)) continue;
                             var allFieldsSpNames = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(profile, profilesById);
                             foreach (var fieldSpName in allFieldsSpNames)
                             {
@@ -453,7 +467,7 @@ public class MqttClientChannelSharedPropertyCandidateListTrimmer
                     {
                         foreach (var profile in deviceProfiles.Values.Where(profile => !profile.IsContainer))
                         {
-                            if (!profile.ProfileId.Equals(newMCC.ProfileId)) continue;
+                            if (oldProfileId != newProfileId || !profile.ProfileId.Equals(newMCC.ProfileId)) continue;
                             var allFieldsSpNames = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(profile, profilesById);
                             foreach (var fieldSpName in allFieldsSpNames)
                             {
