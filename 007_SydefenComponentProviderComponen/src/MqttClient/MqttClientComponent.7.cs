@@ -245,10 +245,9 @@ namespace Sydefen.ComponentProvider.Components.MqttClient
                                     sp.SendValue(new DataPointByteArrayValue(resultBytes.ToArray()));
                                 }
                                 sp = SharedProperties.GetSharedPropertyByInternalName(MqttClient_HelperFunctions.GetSpNameFromChannelName(channel.Name, channel.Topic, "_TtnPayloadFields"));
-                                // This is evaluated before the null check on sp, so a message
-                                // without payload_fields throws and ends the TTN section even when
-                                // no such property exists.
-                                String payloadFields = obj.payload_fields.ToString();
+                                // This is evaluated before the null check on sp; a message
+                                // without payload_fields yields a null string.
+                                String payloadFields = obj.payload_fields?.ToString();
                                 if (sp != null)
                                 {
                                     sp.SendValue(payloadFields);
