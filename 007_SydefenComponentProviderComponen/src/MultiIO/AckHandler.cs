@@ -49,19 +49,19 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
                 {
                     Ret = AckHandlerResult.Acked;
                 }
-                else if ((baDataNACK != null) && (Ret != AckHandlerResult.Acked) && (nLengthResp >= baDataNACK.Length))
+            }
+            if ((baDataNACK != null) && (Ret != AckHandlerResult.Acked) && (nLengthResp >= baDataNACK.Length))
+            {
+                for (i = 0; i < baDataNACK.Length; i++)
                 {
-                    for (i = 0; i < baDataNACK.Length; i++)
+                    if (baResponse[i] != baDataNACK[i])
                     {
-                        if (baResponse[i] != baDataNACK[i])
-                        {
-                            break;
-                        }
+                        break;
                     }
-                    if (i == baDataNACK.Length)
-                    {
-                        Ret = AckHandlerResult.NAcked;
-                    }
+                }
+                if (i == baDataNACK.Length)
+                {
+                    Ret = AckHandlerResult.NAcked;
                 }
             }
             return Ret;
