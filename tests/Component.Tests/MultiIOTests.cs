@@ -16,7 +16,7 @@ namespace Component.Tests
     [TestFixture]
     public class MultiIOTests
     {
-        private static MultiIOComponent StartOn(LoopbackPeer peer, RecordingFacade facade, MultiIOEntry entry, MultiIOFilterEntryList filters)
+        private static MultiIOComponent StartOn(LoopbackPeer peer, RecordingFacade facade, MultiIOEntry entry, MultiIOFilterEntryList filters, params MultiIOEntry[] moreEntries)
         {
             Semaphore initDone = new Semaphore(0, 10);
             facade.ValueSent += (name, value) => { if (name == "Debug" && ((string)value).EndsWith("Init done.")) initDone.Release(); };
@@ -33,6 +33,10 @@ namespace Component.Tests
                 c._Property_Filter = filters;
                 MultiIOEntryList entries = new MultiIOEntryList();
                 entries.Add(entry.ID.ToString(), entry);
+                foreach (MultiIOEntry more in moreEntries)
+                {
+                    entries.Add(more.ID.ToString(), more);
+                }
                 c._Property_Entries = entries;
             });
             multiIO.SendValuesAfterAllComponentsAreTurnedOn();
@@ -103,6 +107,35 @@ namespace Component.Tests
                     Assert.That(peer.WaitForLines(1, 10000), Is.True, "the peer got no telegram");
                     Assert.That(peer.Received[0], Is.EqualTo("\u0002ON"));
                     Assert.That(nack.WaitOne(60000), Is.True, "the wrong acknowledge was not reported");
+                }
+                finally
+                {
+                    ComponentRun.Stop(multiIO);
+                }
+            }
+        }
+
+        [Test]
+        public void AnswerRedirectedInACycleIsSentOncePerEntry()
+        {
+            using (LoopbackPeer peer = new LoopbackPeer(0, line => "T=21.5\n"))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore copySent = new Semaphore(0, 10);
+                facade.ValueSent += (name, value) => { if (name == "Copy") copySent.Release(); };
+                MultiIOFilterEntryList filters = new MultiIOFilterEntryList();
+                filters.Add("3", new MultiIOFilterEntry { ID = 3, Name = "temperature", FilterType = MultiIOFilterTypes.MB_FILTERTYPE_REGEX, FilterExpression = "T=(?<value>[0-9.]+)", TypeToConvert = typeof(string) });
+                // Each entry redirects the answer to the other one.
+                MultiIOComponent multiIO = StartOn(peer, facade,
+                    new MultiIOEntry { ID = 1, Name = "Temperature", Request = "T?", PrePostfixID = 0, FilterID = 3, RedirectAnswerToEntryID = 2 }, filters,
+                    new MultiIOEntry { ID = 2, Name = "Copy", PrePostfixID = 0, FilterID = 3, RedirectAnswerToEntryID = 1 });
+                try
+                {
+                    ComponentRun.Receive(multiIO, "Temperature", "T?");
+
+                    Assert.That(copySent.WaitOne(60000), Is.True, "the redirected answer was not sent");
+                    Assert.That(SentOn(facade, "Temperature"), Is.EqualTo(new object[] { "21.5" }));
+                    Assert.That(SentOn(facade, "Copy"), Is.EqualTo(new object[] { "21.5" }));
                 }
                 finally
                 {

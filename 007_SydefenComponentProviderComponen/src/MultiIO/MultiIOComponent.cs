@@ -703,12 +703,15 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
 
         /// <summary>
         /// This follows RedirectAnswerToEntryID from entry to entry. -1 ends the chain. Entry 1 → 3
-        /// → -1 gives [1, 3]. A redirect cycle recurses until the stack overflows. An ID missing
+        /// → -1 gives [1, 3]. A redirect cycle ends at the first entry already in the list. An ID missing
         /// from the list gives a null entry, which throws ArgumentNullException.
         /// </summary>
         private void CreateLinkedEntryList(MultiIOEntryList EntryList, ArrayList LinkedList, MultiIOEntry CurrentEntry) {
             if ((CurrentEntry == null) || (LinkedList == null) || (EntryList == null)) {
                 throw new ArgumentNullException();
+            }
+            if (LinkedList.Contains(CurrentEntry)) {
+                return;
             }
             LinkedList.Add(CurrentEntry);
             if (CurrentEntry.RedirectAnswerToEntryID != -1) {
