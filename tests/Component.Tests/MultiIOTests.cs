@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Threading;
@@ -141,6 +142,32 @@ namespace Component.Tests
                 {
                     ComponentRun.Stop(multiIO);
                 }
+            }
+        }
+
+        [Test]
+        public void QueuedItemAfterAFailingHandlerIsStillDelivered()
+        {
+            MultiIOEventQueue queue = new MultiIOEventQueue();
+            Semaphore delivered = new Semaphore(0, 10);
+            queue.OnDataInQueue += obj =>
+            {
+                if ("first".Equals(obj))
+                {
+                    throw new InvalidOperationException("handler fails");
+                }
+                delivered.Release();
+            };
+            queue.Open();
+            try
+            {
+                queue.Send("first");
+                queue.Send("second");
+                Assert.That(delivered.WaitOne(5000), Is.True, "the second item was not delivered");
+            }
+            finally
+            {
+                queue.Close();
             }
         }
     }

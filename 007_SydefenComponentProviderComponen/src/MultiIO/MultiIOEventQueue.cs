@@ -102,13 +102,20 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
                     lock (_queue.SyncRoot)
                     {
                         nQueueLength = _queue.Count;
+                        if (nQueueLength <= 0)
+                        {
+                            _eventDataEnqueued.Reset();
+                        }
                     }
 
                     if (nQueueLength <= 0) //queue is empty
                     {
-                        // The reset happens only while the queue is empty, so a Set from Send that
-                        // comes after the count check still wakes the thread.
-                        _eventDataEnqueued.Reset();
+                        // The reset happens under the queue lock only while the queue is empty, so a Set from Send
+                        // that comes after the count check still wakes the thread.
+                        if (_bStopThread == true)
+                        {
+                            break;
+                        }
                         //wait until signaled
                         if (_eventDataEnqueued.WaitOne() == true)///an event is triggered            
                         {
@@ -135,7 +142,14 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
                             {
                                 obj = _queue.Dequeue();
                             }
-                            OnDataInQueue(obj);
+                            try
+                            {
+                                OnDataInQueue(obj);
+                            }
+                            catch (Exception ex)
+                            {
+                                SimpleTrace.Error("EventQueue.ThreadFunction():" + ex.ToString());
+                            }
                         }
                     }
 
@@ -143,7 +157,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
             }
             catch (Exception e)
             {
-                // Any exception thrown by a handler ends the worker thread; later items are no
+                // Any other exception ends the worker thread; later items are no
                 // longer delivered.
                 SimpleTrace.Error("EventQueue.ThreadFunction():" + e.ToString());
             }
