@@ -70,6 +70,11 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
                     {
                         remlist.Add(OldName);///react on the candidate, not on the shared property
                         newlist.Add(NewName);///react on the candidate, not on the shared property
+                        SharedProperty sp = spbag.GetSharedPropertyByInternalName(OldName);
+                        if (sp != null)
+                        {
+                            NameMapping[OldName] = SwapCandidate.Create(sp.SPID, sp.Name, NewName);
+                        }
                     }
                     
                 }
@@ -79,7 +84,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
                 }
             }
 
-            // NameMapping is passed as it was created, with no entries added in this method.
+            // NameMapping holds the old name to new name entries of the renamed candidates.
             SharedPropertyCandidateUtils.SwapNames(spbag, NameMapping);
 
             //2. Find candidates which are not inside the old list, update or add them
