@@ -82,6 +82,9 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
            this._workerThread.OnDataInQueue -= new MultiIOEventQueue.EventQueueCallback(OnRequest);
            this._workerThread.Close();
 
+           if (this._proxy != null)
+               this._proxy.OnAsyncDataReceived -= new AsyncDataReceivedDelegate(_proxy_OnAsyncDataReceived);
+
            // Locked so a receive callback does not see the handlers half cleared.
            lock (this)
            {
