@@ -166,9 +166,9 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
 						// Play it safe with htmls and xmls
 						if (webResponse.ContentType.Length == 0 || webResponse.ContentType.ToString().IndexOf("json",0,webResponse.ContentType.Length) != -1 || webResponse.ContentType.ToString().IndexOf("xml",0,webResponse.ContentType.Length) != -1 || webResponse.ContentType.ToString().IndexOf("text",0,webResponse.ContentType.Length) != -1 || webResponse.ContentType.ToString().IndexOf("html",0,webResponse.ContentType.Length) != -1)
 						{
-							// The text is decoded as ASCII, so bytes above 127 do not survive as
+							// The text is decoded as UTF-8, so non-ASCII characters survive as
 							// the original characters.
-							using(StreamReader readStream = new StreamReader(responseStream, System.Text.Encoding.ASCII))
+							using(StreamReader readStream = new StreamReader(responseStream, System.Text.Encoding.UTF8))
 							{
 								StringBuilder outStr = new StringBuilder(256);
 
