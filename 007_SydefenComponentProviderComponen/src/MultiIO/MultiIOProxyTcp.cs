@@ -241,8 +241,8 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
 			
 			if (ReceiveAsync)
 			{
-				// Each call subscribes the handler again, so reconnecting the same object delivers
-				// each packet once more per extra subscription.
+				// The handler is subscribed at most once per connection object, so reconnecting the
+				// same object delivers each packet once.
 				StartAsyncDataReceive(con as MultiIONetworkBinaryReceiver);
 			}
 
@@ -251,6 +251,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
 
 		private void StartAsyncDataReceive(MultiIONetworkBinaryReceiver Receiver)
 		{
+			Receiver.DataReceived -= new IncomingBinaryData(tcpReceiver_DataReceived);
 			Receiver.DataReceived += new IncomingBinaryData(tcpReceiver_DataReceived);
 			if(!Receiver.ReceiveThreadActive)
 			{
