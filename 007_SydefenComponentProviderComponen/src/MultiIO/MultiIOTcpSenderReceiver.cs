@@ -281,23 +281,45 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
 		private void AsyncBeginAcceptCallback(IAsyncResult ar)
 		{
 			byte[] buffer = new byte[RECV_BUFFER_SIZE];
-			Socket acceptedSocket = (Socket)ar.AsyncState;
-			Socket handler = acceptedSocket.EndAccept(ar);
-			// The accept loop is released right after EndAccept, so the next BeginAccept can start
-			// while this handler reads.
-			_eventEndAcceptReturned.Set();
-
-			// Only a single Receive of at most 4096 bytes is read per accepted connection before
-			// it is closed.
-			int nCount = handler.Receive(buffer,SocketFlags.None);
-			if (DataReceived != null && nCount > 0)
+			Socket handler = null;
+			bool bReleased = false;
+			try
 			{
-				byte[] recvBytes = new byte[nCount];
-				Array.Copy(buffer, 0, recvBytes, 0, nCount);
-				DataReceived(recvBytes, (IPEndPoint)_SokListening.LocalEndPoint, _RemoteHost);
-			}
+				Socket acceptedSocket = (Socket)ar.AsyncState;
+				handler = acceptedSocket.EndAccept(ar);
+				// The accept loop is released right after EndAccept, so the next BeginAccept can start
+				// while this handler reads.
+				bReleased = true;
+				_eventEndAcceptReturned.Set();
 
-			handler.Close();
+				// Only a single Receive of at most 4096 bytes is read per accepted connection before
+				// it is closed.
+				int nCount = handler.Receive(buffer,SocketFlags.None);
+				if (DataReceived != null && nCount > 0)
+				{
+					byte[] recvBytes = new byte[nCount];
+					Array.Copy(buffer, 0, recvBytes, 0, nCount);
+					DataReceived(recvBytes, (IPEndPoint)_SokListening.LocalEndPoint, _RemoteHost);
+				}
+			}
+			catch(Exception ex)
+			{
+				if (!bReleased)
+				{
+					_eventEndAcceptReturned.Set();
+				}
+				if (OnExceptionInReceiveThread != null)
+				{
+					OnExceptionInReceiveThread(ex);
+				}
+			}
+			finally
+			{
+				if (handler != null)
+				{
+					handler.Close();
+				}
+			}
 		}
 		#endregion
 
