@@ -144,6 +144,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
         {
             if (!ReceiveThreadActive)
             {
+                _eventStopThread.Reset();
                 _thread = new Thread(new ThreadStart(WorkerThreadFunc));
                 _thread.Start();
             }
@@ -162,10 +163,13 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
             {
             }
             _SrcIpPort = null;
-            _Sok.Blocking = false;
-            _eventStopThread.Set();  // Stop the Recvthread
-            _Sok.Close();
-            _Sok = null;
+            if (_Sok != null)
+            {
+                _Sok.Blocking = false;
+                _eventStopThread.Set();  // Stop the Recvthread
+                _Sok.Close();
+                _Sok = null;
+            }
             if (null != _thread)
             {
                 if (_thread.IsAlive)
@@ -184,7 +188,7 @@ namespace Sydefen.ComponentProvider.Components.MultiIO
         /// <returns>Number of bytes transmitted</returns>
         public int SendTo(byte[] bData, int nBytesToSend, IPEndPoint RemoteHost)
         {
-            return _Sok.SendTo(bData, RemoteHost);
+            return _Sok.SendTo(bData, nBytesToSend, SocketFlags.None, RemoteHost);
         }
 
         /// <summary>
