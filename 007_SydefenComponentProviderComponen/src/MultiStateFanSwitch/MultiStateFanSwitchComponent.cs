@@ -68,12 +68,16 @@ namespace Sydefen.ComponentProvider.Components.MultiStateFanSwitch
         }
 
         /// <summary>
-        /// Sets the stored level from whichever input fired and pushes it to the view. No outputs
+        /// Sets the stored level from whichever input reports true and pushes it to the view. No outputs
         /// are sent here, because this path only reports a state that already exists on the bus. A
         /// name with no matching case leaves the state unchanged.
         /// </summary>
         private void StateInputReceived(object value, DateTime timestamp, SharedProperty sharedProperty)
         {
+            if (value is bool isOn && !isOn)
+            {
+                return;
+            }
             switch (sharedProperty.Name)
             {
                 case "InputIState":
