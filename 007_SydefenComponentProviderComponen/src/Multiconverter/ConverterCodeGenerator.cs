@@ -47,7 +47,7 @@ namespace Sydefen.ComponentProvider.Components.Multiconverter
 									string rowIndex = nameParts[ nameParts.Length - 2 ];
 									// OutputNames defaults to null, and FirstOrDefault then
 									// throws, so the catch below traces it and nothing is written.
-									string outputName = System.Linq.Enumerable.FirstOrDefault( OutputNames, ( x ) => x.EndsWith( rowIndex ) );
+									string outputName = System.Linq.Enumerable.FirstOrDefault( OutputNames, ( x ) => x.EndsWith( rowIndex ) && ( x.Length == rowIndex.Length || !char.IsDigit( x[ x.Length - rowIndex.Length - 1 ] ) ) );
 									if( outputName != null && bt.State == Sydefen.Definitions.ButtonState.Pressed )
 									{
 										ht[ outputName ] = value;
@@ -235,13 +235,15 @@ namespace Sydefen.ComponentProvider.Components.Multiconverter
 				// This concerns ALL references (also Microsoft) as well as ALL custom references.
 				Assembly[] oAssemblies;
 				oAssemblies = AppDomain.CurrentDomain.GetAssemblies();
+				List<string> AddedAssemblies = new List<string>();
 				for( int i = 0; i < oAssemblies.GetLength( 0 ); i++ )
 				{
-					// Unlike the VB branch, this adds every non-dynamic assembly without checking
-					// for an empty location or duplicate names.
-					if( !( oAssemblies[ i ] is System.Reflection.Emit.AssemblyBuilder ) && oAssemblies[ i ].GetType().FullName != "System.Reflection.Emit.InternalAssemblyBuilder" )
+					// Like the VB branch, this skips assemblies with an empty location and
+					// adds each assembly name only once.
+					if( !( oAssemblies[ i ] is System.Reflection.Emit.AssemblyBuilder ) && oAssemblies[ i ].GetType().FullName != "System.Reflection.Emit.InternalAssemblyBuilder" && oAssemblies[ i ].Location != "" && !AddedAssemblies.Contains( oAssemblies[ i ].GetName().Name.ToLower() ) )
 					{
 						cp.ReferencedAssemblies.Add( oAssemblies[ i ].Location );
+						AddedAssemblies.Add( oAssemblies[ i ].GetName().Name.ToLower() );
 					}
 				}
 
