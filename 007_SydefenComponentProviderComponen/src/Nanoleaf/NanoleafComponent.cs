@@ -1233,8 +1233,8 @@ namespace Sydefen.ComponentProvider.Components.Nanoleaf
             foreach (Effect sp in candidateListCut.Values)
             {
                 // Only the trigger SP is re-added for kept or new candidates. The EffectActive SP
-                // of a kept effect is the one registered earlier, and no EffectActive SP is added
-                // here for a new effect.
+                // of a kept effect is the one registered earlier; a new effect gets its
+                // EffectActive SP in the loop below.
                 BaseSharedProperty resultSp = sharedPropertyCollection.AddSharedProperty(getComponentIDDelegate, HelperFunctions.GetSpNameFromEffectChannel(sp.Name, "EffectTrigger"), null, new[] { typeof(object) }, spHandlerTrigger);
                 exchange.InternalToExternal(resultSp.SPID, sp);
             }
@@ -1242,6 +1242,8 @@ namespace Sydefen.ComponentProvider.Components.Nanoleaf
             // Add the new ones to the Data Points component
             foreach (Effect effect in newItems.Values)
             {
+                sharedPropertyCollection.AddSharedProperty(getComponentIDDelegate, HelperFunctions.GetSpNameFromEffectChannel(effect.Name, "EffectActive"), typeof(bool));
+
                 // This runs after the loop above, so the lookup by internal name finds the trigger
                 // SP that was just added. Running it earlier would give a null SP and a
                 // NullReferenceException on .SPID.
