@@ -770,6 +770,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
         private void SendDataToChargeHistoryBridge_UpdateCurrentTransactionEnergy(string idTag, string stationName, long transactionId, double energy)
         {
             ChargeHistoryBridgeData historyBackData = null;
+            ChargeHistoryBridgeData historyBackDataStation = null;
 
             lock (this.ChargeHistoryBridgeSubscriptions)
             {
@@ -786,7 +787,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 
                     if (this.ChargeHistoryBridgeSubscriptions.ContainsKey(stationName + "*"))
                     {
-                        historyBackData = new ChargeHistoryBridgeData(ChargeHistoryBridgeDataSender.OCPP, stationName, false)
+                        historyBackDataStation = new ChargeHistoryBridgeData(ChargeHistoryBridgeDataSender.OCPP, stationName, false)
                         {
                             DataKey = ChargeHistoryBridgeDataKeys.UpdateCurrentTransactionEnergy,
                             DataValue = stationName + ";" + transactionId + ";" + energy
@@ -798,6 +799,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 
             if (historyBackData != null)
                 _spInOutChargeHistoryBridge?.SendValue(historyBackData);
+
+            if (historyBackDataStation != null)
+                _spInOutChargeHistoryBridge?.SendValue(historyBackDataStation);
         }
         #endregion
 
