@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
@@ -18,7 +19,10 @@ namespace Component.Tests
     /// with a charge point the test plays over a WebSocket: the station's boot notification is
     /// accepted, the component marks the station connected and, while the connector charges, the
     /// power of its meter values reaches the connector's shared property; a station that is not
-    /// configured is listed as unknown and marks no station connected.
+    /// configured is listed as unknown and marks no station connected; a user deleted before a
+    /// local list sync leaves the station's local list; the limits raised while a connector
+    /// prepares are restored once and stay while it charges; a reconnecting station without a local
+    /// list gets its pending transaction resumed.
     /// </summary>
     [TestFixture]
     public class OCPPComponentTests
@@ -131,6 +135,202 @@ namespace Component.Tests
             }
         }
 
+        [Test]
+        public void ATagRemovedFromTheUsersLeavesTheStationsLocalList()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            RecordingFacade facade = new RecordingFacade();
+            ManualResetEventSlim connectedSent = new ManualResetEventSlim();
+            SemaphoreSlim syncDone = new SemaphoreSlim(0);
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == Sydefen.Definitions.OCPP.HelperFunctions.GetSpNameFromChannelName("Garage", "SpNameSuffixConnected") && Equals(value, true))
+                    connectedSent.Set();
+                if (name == "SyncListWithAllStationsRunning" && Equals(value, false))
+                    syncDone.Release();
+            };
+            TempConfigStore store = new TempConfigStore();
+            OCPPComponent ocpp = Start(port, facade, store);
+            ClientWebSocket socket = null;
+            CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+            try
+            {
+                socket = Connect(port, "CP-4711", stop.Token);
+                BlockingCollection<JArray> results = new BlockingCollection<JArray>();
+                BlockingCollection<JArray> calls = new BlockingCollection<JArray>();
+                // The station reports list version 7, so every sync compares the lists.
+                Task.Run(() => Receive(socket, results, stop.Token, calls, 7));
+                Send(socket, new JArray(2, "boot-1", "BootNotification", new JObject { ["chargePointVendor"] = "Test", ["chargePointModel"] = "Wallbox", ["chargePointSerialNumber"] = "SN-1" }), stop.Token);
+                Await(results, "boot-1");
+                Assert.That(connectedSent.Wait(TimeoutMs), Is.True, "the station was not marked connected");
+                ocpp._Property_Channels.Values[0].ExtendedSettingsToUse.SyncListToStation = true;
+
+                while (syncDone.Wait(0)) { }
+                ComponentRun.Set(ocpp, "Users", Users("TAG-A", "TAG-B"));
+                ComponentRun.Receive(ocpp, "SyncListWithAllStations", true);
+                Assert.That(AwaitLocalList(calls), Is.EquivalentTo(new[] { "TAG-A", "TAG-B" }));
+                Assert.That(syncDone.Wait(TimeoutMs), Is.True, "the first sync did not end");
+
+                // TAG-B's user is deleted; the station must be sent the list without it.
+                ComponentRun.Set(ocpp, "Users", Users("TAG-A"));
+                ComponentRun.Receive(ocpp, "SyncListWithAllStations", true);
+                Assert.That(AwaitLocalList(calls), Is.EquivalentTo(new[] { "TAG-A" }));
+            }
+            finally
+            {
+                stop.Cancel();
+                socket?.Abort();
+                socket?.Dispose();
+                ComponentRun.Stop(ocpp);
+                store.Dispose();
+            }
+        }
+
+        [Test]
+        public void TheLimitsRestoredAfterPreparationStayWhileTheConnectorCharges()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            RecordingFacade facade = new RecordingFacade();
+            ManualResetEventSlim connectedSent = new ManualResetEventSlim();
+            BlockingCollection<string> statuses = new BlockingCollection<string>();
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == Sydefen.Definitions.OCPP.HelperFunctions.GetSpNameFromChannelName("Garage", "SpNameSuffixConnected") && Equals(value, true))
+                    connectedSent.Set();
+                for (int c = 0; c <= 1; c++)
+                {
+                    if (name == Sydefen.Definitions.OCPP.HelperFunctions.GetStatusSpNameFromChannelName("Garage", c, "SpNameSuffixStatus"))
+                        statuses.Add(c + ":" + value);
+                }
+            };
+            TempConfigStore store = new TempConfigStore();
+            OCPPComponent ocpp = Start(port, facade, store);
+            ClientWebSocket socket = null;
+            CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+            try
+            {
+                socket = Connect(port, "CP-4711", stop.Token);
+                BlockingCollection<JArray> results = new BlockingCollection<JArray>();
+                Task.Run(() => Receive(socket, results, stop.Token));
+                Send(socket, new JArray(2, "boot-1", "BootNotification", new JObject { ["chargePointVendor"] = "Test", ["chargePointModel"] = "Wallbox", ["chargePointSerialNumber"] = "SN-1" }), stop.Token);
+                Await(results, "boot-1");
+                Assert.That(connectedSent.Wait(TimeoutMs), Is.True, "the station was not marked connected");
+
+                // The station may take up to 32 A and is limited to 16 A; while a connector
+                // prepares, the limit is raised to 32 A and restored once it charges.
+                OCPPChannel station = ocpp._Property_Channels.Values[0];
+                station.ExtendedSettingsToUse.SendMaxCurrentOnPreperation = true;
+                station.MaxCurrent = 32;
+                station.SetMaxCurrent(0, 16);
+                station.SetMaxCurrent(1, 16);
+                // Reports are handled one after the other on tasks of their own: a report's status
+                // is published only after the report before it was handled completely.
+                string[] reports = { "1:Preparing", "1:Charging", "0:Available", "0:Unavailable" };
+                foreach (string report in reports)
+                {
+                    string[] parts = report.Split(':');
+                    Send(socket, new JArray(2, report, "StatusNotification", new JObject { ["connectorId"] = int.Parse(parts[0]), ["errorCode"] = "NoError", ["status"] = parts[1] }), stop.Token);
+                    Await(results, report);
+                    string status;
+                    do
+                    {
+                        Assert.That(statuses.TryTake(out status, TimeoutMs), Is.True, "no status published for " + report);
+                    }
+                    while (status != report);
+                }
+
+                // The station's later reports while the connector charges keep the restored limit.
+                Assert.That(station.GetMaxCurrent(0), Is.EqualTo(16.0));
+            }
+            finally
+            {
+                stop.Cancel();
+                socket?.Abort();
+                socket?.Dispose();
+                ComponentRun.Stop(ocpp);
+                store.Dispose();
+            }
+        }
+
+        [Test]
+        public void APendingTransactionIsResumedWhenTheStationReconnectsWithoutALocalList()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            RecordingFacade facade = new RecordingFacade();
+            TempConfigStore store = new TempConfigStore();
+            OCPPComponent ocpp = Start(port, facade, store);
+            ClientWebSocket socket = null;
+            CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+            try
+            {
+                // Connector 1 still had a transaction pending for TAG-A; the station reports no
+                // LocalAuthListEnabled key (its local list is off) while the component waits for
+                // its local list by default.
+                ocpp._Property_Channels.Values[0].Connectors[1].CurrentIdTag = "TAG-A";
+                socket = Connect(port, "CP-4711", stop.Token);
+                BlockingCollection<JArray> results = new BlockingCollection<JArray>();
+                BlockingCollection<JArray> calls = new BlockingCollection<JArray>();
+                Task.Run(() => Receive(socket, results, stop.Token, calls));
+
+                JArray call;
+                do
+                {
+                    Assert.That(calls.TryTake(out call, TimeoutMs), Is.True, "the transaction was not resumed");
+                }
+                while ((string)call[2] != "RemoteStartTransaction");
+                Assert.That((string)call[3]["idTag"], Is.EqualTo("TAG-A"));
+                Assert.That((int)call[3]["connectorId"], Is.EqualTo(1));
+            }
+            finally
+            {
+                stop.Cancel();
+                socket?.Abort();
+                socket?.Dispose();
+                ComponentRun.Stop(ocpp);
+                store.Dispose();
+            }
+        }
+
+        private static Sydefen.Definitions.Common.IdTagChannelList Users(params string[] idTags)
+        {
+            Sydefen.Definitions.Common.IdTagChannelList users = new Sydefen.Definitions.Common.IdTagChannelList();
+            for (int i = 0; i < idTags.Length; i++)
+            {
+                users.Add(idTags[i], new Sydefen.Definitions.Common.IdTagChannel { ID = i, Name = idTags[i], IdTag = idTags[i] });
+            }
+            return users;
+        }
+
+        /// <summary>
+        /// The id tags of the next local list the central system sends the station.
+        /// </summary>
+        private static string[] AwaitLocalList(BlockingCollection<JArray> calls)
+        {
+            JArray call;
+            while (calls.TryTake(out call, TimeoutMs))
+            {
+                if ((string)call[2] == "SendLocalList")
+                {
+                    JArray list = (JArray)call[3]["localAuthorizationList"] ?? new JArray();
+                    return list.Select(entry => (string)entry["idTag"]).ToArray();
+                }
+            }
+            Assert.Fail("no local list was sent");
+            return null;
+        }
+
         /// <summary>
         /// The component with the station "Garage" (CP-4711, one connector) listening on the port,
         /// started as the runtime starts it.
@@ -203,7 +403,7 @@ namespace Component.Tests
             }
         }
 
-        private static void Receive(ClientWebSocket socket, BlockingCollection<JArray> results, CancellationToken token)
+        private static void Receive(ClientWebSocket socket, BlockingCollection<JArray> results, CancellationToken token, BlockingCollection<JArray> calls = null, int localListVersion = 0)
         {
             byte[] buffer = new byte[65536];
             try
@@ -224,10 +424,11 @@ namespace Component.Tests
                     if ((int)frame[0] == 2)
                     {
                         // A call of the central system: GetConfiguration gets no keys, the local
-                        // list version is 0, everything else is accepted.
+                        // list version is localListVersion, everything else is accepted.
+                        calls?.Add(frame);
                         string action = (string)frame[2];
                         JObject answer = action == "GetConfiguration" ? new JObject { ["configurationKey"] = new JArray() }
-                            : action == "GetLocalListVersion" ? new JObject { ["listVersion"] = 0 }
+                            : action == "GetLocalListVersion" ? new JObject { ["listVersion"] = localListVersion }
                             : new JObject { ["status"] = "Accepted" };
                         Send(socket, new JArray(3, frame[1], answer), token);
                     }

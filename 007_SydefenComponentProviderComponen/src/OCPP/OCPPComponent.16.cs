@@ -412,8 +412,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 		{
 			if (stopRequested) { return; }
 			if ((Args == null) || (Args.Connection == null)) { return; }
-			// All connection events are serialized on this lock; the nested locks on the station
-			// lists are always taken inside it, which keeps the lock order fixed.
+			// All connection events are serialized on this lock, except while a connected station
+			// waits for its start delay (Monitor.Wait gives the lock up meanwhile); the nested locks on
+			// the station lists are always taken inside it, which keeps the lock order fixed.
 			lock (_mapSerialToWebsocketConnection)
 			{
 				try
@@ -508,7 +509,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 									catch { }
 								}
 								//doku: wait, so that all other initialization is completed
-								Thread.Sleep(station.ExtendedSettingsToUse.StartDelay);
+								Monitor.Wait(_mapSerialToWebsocketConnection, station.ExtendedSettingsToUse.StartDelay);
+								// The component may have been stopped while the lock was given up.
+								if (stopRequested) { return; }
 								//doku: initialize the station with default values
 								station.DefaultProfile(0);
 								// The loop starts at 0 again, so connector 0 receives
@@ -657,11 +660,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 				{
 					bufferHint = "\r\n\r\nSUCCESSIVE MAILS WILL BE BUFFERED AND SEND COMBINED AFTER A DELAY";
 					// The interval is ConnectionMailWindow in minutes converted to milliseconds;
-					// for a window of 5 this is 5 * 60 * 1000 = 300000 ms. The timer keeps its
-					// default AutoReset, so the callback can fire again every window.
+					// for a window of 5 this is 5 * 60 * 1000 = 300000 ms. The timer fires once
+					// and is disposed in its callback.
 					System.Timers.Timer delayTimer = new System.Timers.Timer(ConnectionMailWindow * 60 * 1000);
+					delayTimer.AutoReset = false;
 					delayTimer.Elapsed += (source, e) =>
 					{
+						delayTimer.Dispose();
 						// The first notification of a window was already sent immediately by the
 						// caller, so the combined mail is only worth sending when at least one
 						// more arrived during the delay.
@@ -678,6 +683,13 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 								station.BufferedConnectionChangedMailNotifications.Clear();
 							}
 							_mailer?.SendMail(_Property_SendMailsConfiguration.MailAddresses_Service, "Buffered conncetion change messages for station Station " + station.Name + " (" + station.StationId + ")", combinedMessage);
+						}
+						else
+						{
+							lock (station.BufferedConnectionChangedMailNotifications)
+							{
+								station.BufferedConnectionChangedMailNotifications.Clear();
+							}
 						}
 					};
 					delayTimer.Start();
@@ -736,10 +748,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 					if ((config == null) || (!config.Value.ToLower().Equals("true")))
 					{
 						PrintMessageToDebugSp(GetDebugHeader(chargePoint) + " (Parameter) Local authorization list disabled. Not supported of feature switched off.", libVerbosity: 1);
-						// Returning here also skips the transaction restart below, so stations
-						// without a local authorization list resume no transactions when a wait
-						// time is configured.
-						return;
+						// The transaction restart below still runs for stations without a local
+						// authorization list.
 					}
 					else
 					{
