@@ -103,7 +103,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 										// connector 0 uses id 1 and connector 2 uses id 3.
 										profileId = j + 1;
 										flag = _ocpp.ClearChargingProfile(chargePoint, out responseStatus2, out result2, profileId, j);
-										oCPPChannel.DefaultProfile(connector, false);
+										oCPPChannel.DefaultProfile(j, false);
 										PrintMessageToDebugSp($"{GetDebugHeader(chargePoint, j)}(ClearProfiles) Additional per-connector ClearProfiles command result for connector {j} and profileId {profileId} = {flag}. {(string.IsNullOrEmpty(result2) ? "" : (" (" + result2 + ")"))}");
 										if (oCPPChannel.ExtendedSettingsToUse.MaxCurrentProfileType == MaxCurrentProfileType.IdAndDefaultId)
 										{
@@ -135,7 +135,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 									{
 										profileId = k + 1;
 										bool flag2 = _ocpp.ClearChargingProfile(chargePoint, out var responseStatus3, out result2, profileId);
-										oCPPChannel.DefaultProfile(connector, false);
+										oCPPChannel.DefaultProfile(k, false);
 										PrintMessageToDebugSp($"{GetDebugHeader(chargePoint, k)}(ClearProfiles) Additional per-connector ClearProfiles command result for profileId {profileId} = {flag2}. {(string.IsNullOrEmpty(result2) ? "" : (" (" + result2 + ")"))}");
 										if (oCPPChannel.ExtendedSettingsToUse.MaxCurrentProfileType == MaxCurrentProfileType.IdAndDefaultId)
 										{
