@@ -226,8 +226,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                 transaction.User = GetUser(transaction.IdTag);
                 // An unset start or end time is stored as DateTime.MinValue, not null. Set times
                 // are converted to local time before being written.
-                var StartTimeTemp = transaction.Started.HasValue == true ? transaction.Started.Value.DateTime.ToLocalTime() : DateTime.MinValue;
-                var EndTimeTemp = transaction.Endet.HasValue == true ? transaction.Endet.Value.DateTime.ToLocalTime() : DateTime.MinValue;
+                var StartTimeTemp = transaction.Started.HasValue == true ? transaction.Started.Value.LocalDateTime : DateTime.MinValue;
+                var EndTimeTemp = transaction.Endet.HasValue == true ? transaction.Endet.Value.LocalDateTime : DateTime.MinValue;
 
                 // The record is written at transaction start with a MeterTransfered value copied
                 // from the transaction. The id returned here is what later lets the end of the
