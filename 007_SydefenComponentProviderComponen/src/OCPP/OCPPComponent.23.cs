@@ -474,10 +474,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                                     try
                                                     {
                                                         var dateString = trans.Started == null ? "" : trans.Started.Value.ToString("o");
-                                                        // This checks Started but reads
-                                                        // StartedSelfMeassured; if that value is null the
-                                                        // entry throws and is skipped by the inner catch.
-                                                        var dateStringTS = trans.Started == null ? "" : trans.StartedSelfMeassured.Value.ToString("o");
+                                                        // An unset StartedSelfMeassured is stored as an
+                                                        // empty field, like an unset Started.
+                                                        var dateStringTS = trans.StartedSelfMeassured == null ? "" : trans.StartedSelfMeassured.Value.ToString("o");
                                                         // Key is "StationId;ConnectorId"; value is
                                                         // "TxId;IdTag;Started;StartedSelfMeassured;MeterStart;MeterEnd",
                                                         // with dates in round-trip "o" format.
