@@ -623,16 +623,15 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                         bool copy = !System.IO.File.Exists(dfile);
                         if (!copy)
                         {
-                            // Replacement only happens when source and target carry the same
-                            // creation time; a target with a different creation time is kept as it
-                            // is. File.Copy without overwrite throws when the target already
-                            // exists, and that exception is swallowed by the empty catch, so an
-                            // existing target is never overwritten here.
-                            copy = System.IO.File.GetCreationTime(fwFile).Equals(System.IO.File.GetCreationTime(dfile));
+                            // Replacement happens when source and target carry different write
+                            // times (a copy keeps the source's write time, not its creation time);
+                            // a target with the same write time is kept as it is. An existing
+                            // target is overwritten by the copy.
+                            copy = !System.IO.File.GetLastWriteTime(fwFile).Equals(System.IO.File.GetLastWriteTime(dfile));
                         }
                         if (copy)
                         {
-                            System.IO.File.Copy(fwFile, dfile);
+                            System.IO.File.Copy(fwFile, dfile, true);
                         }
                     }
                     catch
