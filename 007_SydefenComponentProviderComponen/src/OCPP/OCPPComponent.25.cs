@@ -100,10 +100,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                     Directory.CreateDirectory(storeDir);
                 }
 
-                // This file name uses the raw StationId, while the files saved below pass it
-                // through ReplaceCharactersNotAllowedInFileSystem; the existence checks below only
-                // match those files when the id needs no replacement.
-                var storeFileName = Path.Combine(storeDir, station.StationId + ".cfg");
+                // This file name passes the StationId through ReplaceCharactersNotAllowedInFileSystem,
+                // the same as the files saved below, so the existence checks below match those files.
+                var storeFileName = Path.Combine(storeDir, StringFunctions.ReplaceCharactersNotAllowedInFileSystem(station.StationId) + ".cfg");
                 Dictionary<string, string> newConfig = null;
 
                 ComponentUtils.OCPP.V16.Core.GetConfigurationResponse configResponse;
