@@ -359,9 +359,9 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 						}
 						else
 						{
-                            // When no allowed tag is missing from the stored ids, the station is
-                            // not sent anything and only the global version is moved forward. Tags
-                            // that were removed do not count as a change here.
+                            // When no allowed tag is missing from the stored ids and no stored id
+                            // was dropped, the station is not sent anything and only the global
+                            // version is moved forward.
                             PrintMessageToDebugSp(GetDebugHeader(chargePoint) + " (LocalList) Id list not changed - skiping download. Just updating local list version", lowPriority: true);
 							channel.GlobalListVersion = ListVersion;
 							updated = true;
@@ -387,7 +387,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 
 		/// <summary>
 		/// Builds the tags this station may use, in parts ready for SendLocalList, and returns true
-		/// when any of them is not in channel.LocalIds.
+		/// when any of them is not in channel.LocalIds or any id in channel.LocalIds is no longer sent.
 		/// </summary>
 		private bool GetChangedList(OCPPChannel channel, out System.Collections.Generic.List<System.Collections.Generic.List<LocalAuthorizationList>> idLists)
 		{
@@ -408,8 +408,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 					var tag = IdTags[key];
 					if (tag.RestrictAccessToSpecificChargingPoints == false || tag.AllowedChargingPoints.Contains(channel.StationId))
 					{
-						// A change is any allowed tag that is not yet in the ids stored after the
-						// last full sync. This check comes before the cap, so a tag past the cap
+						// An allowed tag that is not yet in the ids stored after the last full
+						// sync is a change. This check comes before the cap, so a tag past the cap
 						// can still count as a change.
 						if (!channel.LocalIds.Contains(tag.IdTag))
 							changes = true;
@@ -448,10 +448,14 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                     PrintMessageToDebugSp("(LocalList) Loop Exception in the GetChangedList(): " + ExceptionHelper.GetaAllMessages(ex));
 				}
 			}
-			// The last, partly filled part is added here. With no allowed tags, idLists stays
-			// empty.
-			if(idPartList.Count > 0)
+			// The last, partly filled part is added here. With no allowed tags, one empty part
+			// is added so a Full update clears the station's list.
+			if(idPartList.Count > 0 || idLists.Count == 0)
 				idLists.Add(idPartList);
+
+			// A stored id that is no longer in the parts to send is a change too.
+			if (channel.LocalIds.Except(idLists.SelectMany(part => part.Select(entry => entry.IdTag))).Any())
+				changes = true;
 
 			return changes;
 		}
