@@ -20,7 +20,9 @@ namespace Component.Tests
     /// accepted, the component marks the station connected and, while the connector charges, the
     /// power of its meter values reaches the connector's shared property; a station that is not
     /// configured is listed as unknown and marks no station connected; a user deleted before a
-    /// local list sync leaves the station's local list.
+    /// local list sync leaves the station's local list; the limits raised while a connector
+    /// prepares are restored once and stay while it charges; a reconnecting station without a local
+    /// list gets its pending transaction resumed.
     /// </summary>
     [TestFixture]
     public class OCPPComponentTests
@@ -177,6 +179,119 @@ namespace Component.Tests
                 ComponentRun.Set(ocpp, "Users", Users("TAG-A"));
                 ComponentRun.Receive(ocpp, "SyncListWithAllStations", true);
                 Assert.That(AwaitLocalList(calls), Is.EquivalentTo(new[] { "TAG-A" }));
+            }
+            finally
+            {
+                stop.Cancel();
+                socket?.Abort();
+                socket?.Dispose();
+                ComponentRun.Stop(ocpp);
+                store.Dispose();
+            }
+        }
+
+        [Test]
+        public void TheLimitsRestoredAfterPreparationStayWhileTheConnectorCharges()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            RecordingFacade facade = new RecordingFacade();
+            ManualResetEventSlim connectedSent = new ManualResetEventSlim();
+            BlockingCollection<string> statuses = new BlockingCollection<string>();
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == Sydefen.Definitions.OCPP.HelperFunctions.GetSpNameFromChannelName("Garage", "SpNameSuffixConnected") && Equals(value, true))
+                    connectedSent.Set();
+                for (int c = 0; c <= 1; c++)
+                {
+                    if (name == Sydefen.Definitions.OCPP.HelperFunctions.GetStatusSpNameFromChannelName("Garage", c, "SpNameSuffixStatus"))
+                        statuses.Add(c + ":" + value);
+                }
+            };
+            TempConfigStore store = new TempConfigStore();
+            OCPPComponent ocpp = Start(port, facade, store);
+            ClientWebSocket socket = null;
+            CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+            try
+            {
+                socket = Connect(port, "CP-4711", stop.Token);
+                BlockingCollection<JArray> results = new BlockingCollection<JArray>();
+                Task.Run(() => Receive(socket, results, stop.Token));
+                Send(socket, new JArray(2, "boot-1", "BootNotification", new JObject { ["chargePointVendor"] = "Test", ["chargePointModel"] = "Wallbox", ["chargePointSerialNumber"] = "SN-1" }), stop.Token);
+                Await(results, "boot-1");
+                Assert.That(connectedSent.Wait(TimeoutMs), Is.True, "the station was not marked connected");
+
+                // The station may take up to 32 A and is limited to 16 A; while a connector
+                // prepares, the limit is raised to 32 A and restored once it charges.
+                OCPPChannel station = ocpp._Property_Channels.Values[0];
+                station.ExtendedSettingsToUse.SendMaxCurrentOnPreperation = true;
+                station.MaxCurrent = 32;
+                station.SetMaxCurrent(0, 16);
+                station.SetMaxCurrent(1, 16);
+                // Reports are handled one after the other on tasks of their own: a report's status
+                // is published only after the report before it was handled completely.
+                string[] reports = { "1:Preparing", "1:Charging", "0:Available", "0:Unavailable" };
+                foreach (string report in reports)
+                {
+                    string[] parts = report.Split(':');
+                    Send(socket, new JArray(2, report, "StatusNotification", new JObject { ["connectorId"] = int.Parse(parts[0]), ["errorCode"] = "NoError", ["status"] = parts[1] }), stop.Token);
+                    Await(results, report);
+                    string status;
+                    do
+                    {
+                        Assert.That(statuses.TryTake(out status, TimeoutMs), Is.True, "no status published for " + report);
+                    }
+                    while (status != report);
+                }
+
+                // The station's later reports while the connector charges keep the restored limit.
+                Assert.That(station.GetMaxCurrent(0), Is.EqualTo(16.0));
+            }
+            finally
+            {
+                stop.Cancel();
+                socket?.Abort();
+                socket?.Dispose();
+                ComponentRun.Stop(ocpp);
+                store.Dispose();
+            }
+        }
+
+        [Test]
+        public void APendingTransactionIsResumedWhenTheStationReconnectsWithoutALocalList()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            RecordingFacade facade = new RecordingFacade();
+            TempConfigStore store = new TempConfigStore();
+            OCPPComponent ocpp = Start(port, facade, store);
+            ClientWebSocket socket = null;
+            CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+            try
+            {
+                // Connector 1 still had a transaction pending for TAG-A; the station reports no
+                // LocalAuthListEnabled key (its local list is off) while the component waits for
+                // its local list by default.
+                ocpp._Property_Channels.Values[0].Connectors[1].CurrentIdTag = "TAG-A";
+                socket = Connect(port, "CP-4711", stop.Token);
+                BlockingCollection<JArray> results = new BlockingCollection<JArray>();
+                BlockingCollection<JArray> calls = new BlockingCollection<JArray>();
+                Task.Run(() => Receive(socket, results, stop.Token, calls));
+
+                JArray call;
+                do
+                {
+                    Assert.That(calls.TryTake(out call, TimeoutMs), Is.True, "the transaction was not resumed");
+                }
+                while ((string)call[2] != "RemoteStartTransaction");
+                Assert.That((string)call[3]["idTag"], Is.EqualTo("TAG-A"));
+                Assert.That((int)call[3]["connectorId"], Is.EqualTo(1));
             }
             finally
             {

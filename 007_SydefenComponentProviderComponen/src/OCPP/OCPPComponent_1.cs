@@ -16,6 +16,8 @@ namespace Sydefen.ComponentProvider.Components.OCPP;
 
 public partial class OCPPComponent : SydefenComponent, IDataConfigAccess, IDataStoreAccess
 {
+    private readonly HashSet<string> _currentsRaisedOnPreparation = new HashSet<string>();
+
     private void HandleRequestStatusNotification(ComponentUtils.OCPP.V16.Core.StatusNotificationRequest request, ComponentUtils.OCPP.ChargePoint connection)
     {
         // The whole handler runs under MeterValueLock, so status handling is serialized with the
@@ -208,8 +210,8 @@ public partial class OCPPComponent : SydefenComponent, IDataConfigAccess, IDataS
                     // are excluded so that they do not overwrite the saved per-connector value.
                     if (AtLeastOneConnectorIsInState(station, ComponentUtils.OCPP.V16.Core.StatusNotificationRequestStatus.Preparing) && request.ConnectorId > 0)
                     {
-                        station.SetTempLastCurrent(0, station.GetMaxCurrent(0)); //Store the last system wide setting
-                        station.SetTempLastCurrent(request.ConnectorId, station.GetMaxCurrent(request.ConnectorId)); //Store the last connector setting
+                        if (_currentsRaisedOnPreparation.Add(string.Format("{0}_0", station.StationId))) station.SetTempLastCurrent(0, station.GetMaxCurrent(0)); //Store the last system wide setting
+                        if (_currentsRaisedOnPreparation.Add(string.Format("{0}_{1}", station.StationId, request.ConnectorId))) station.SetTempLastCurrent(request.ConnectorId, station.GetMaxCurrent(request.ConnectorId)); //Store the last connector setting
 
                         if (SetMaxCurrent_CheckRamp(station, 0, connection, station.MaxCurrent, "SendMaxCurrentOnPreperation()", out info, true))
                             PrintMessageToDebugSp(string.Format("{0} (HandleRequest) Sucessfully set max current ({1}A) as system limit on preperation state.", GetDebugHeader(connection, request.ConnectorId), station.MaxCurrent), false, true);
@@ -224,17 +226,18 @@ public partial class OCPPComponent : SydefenComponent, IDataConfigAccess, IDataS
                     else if (AtLeastOneConnectorIsInState(station, ComponentUtils.OCPP.V16.Core.StatusNotificationRequestStatus.Charging))
                     {
                         // Once any connector charges, the limits saved during preparation are
-                        // restored. The saved values are then reset to MinCurrent, so a later
-                        // restore without a new preparation falls back to the minimum.
-                        if (SetMaxCurrent_CheckRamp(station, 0, connection, station.GetTempLastCurrent(0), "SendMaxCurrentOnPreperation()", out info, true))
+                        // restored once. The saved values are then reset to MinCurrent.
+                        bool restoreSystem = _currentsRaisedOnPreparation.Remove(string.Format("{0}_0", station.StationId));
+                        bool restoreConnector = _currentsRaisedOnPreparation.Remove(string.Format("{0}_{1}", station.StationId, request.ConnectorId));
+                        if (restoreSystem && SetMaxCurrent_CheckRamp(station, 0, connection, station.GetTempLastCurrent(0), "SendMaxCurrentOnPreperation()", out info, true))
                             PrintMessageToDebugSp(string.Format("{0} (HandleRequest) Sucessfully set last current ({1}A) as system limit on charging state.", GetDebugHeader(connection, request.ConnectorId), station.GetTempLastCurrent(0)), false, true);
                         
-                        else PrintMessageToDebugSp(string.Format("{0} (HandleRequest) Error setting max current({1}A) as system limit on preperation state.", GetDebugHeader(connection, request.ConnectorId), station.GetTempLastCurrent(0)));
+                        else if (restoreSystem) PrintMessageToDebugSp(string.Format("{0} (HandleRequest) Error setting max current({1}A) as system limit on preperation state.", GetDebugHeader(connection, request.ConnectorId), station.GetTempLastCurrent(0)));
                         
-                        if (SetMaxCurrent_CheckRamp(station, request.ConnectorId, connection, station.GetTempLastCurrent(request.ConnectorId), "SendMaxCurrentOnPreperation()", out info, true))
+                        if (restoreConnector && SetMaxCurrent_CheckRamp(station, request.ConnectorId, connection, station.GetTempLastCurrent(request.ConnectorId), "SendMaxCurrentOnPreperation()", out info, true))
                             PrintMessageToDebugSp(string.Format("{0} (HandleRequest) Sucessfully set max current ({1}A) as connector limit on preperation state.", GetDebugHeader(connection, request.ConnectorId), station.GetTempLastCurrent(request.ConnectorId)), false, true);
                         
-                        else PrintMessageToDebugSp(string.Format("{0} (HandleRequest) Error setting max current ({1}A) as connector limit on preperation state.", GetDebugHeader(connection, request.ConnectorId), station.GetTempLastCurrent(request.ConnectorId)));
+                        else if (restoreConnector) PrintMessageToDebugSp(string.Format("{0} (HandleRequest) Error setting max current ({1}A) as connector limit on preperation state.", GetDebugHeader(connection, request.ConnectorId), station.GetTempLastCurrent(request.ConnectorId)));
 
                         station.SetTempLastCurrent(0, station.MinCurrent);
                         station.SetTempLastCurrent(request.ConnectorId, station.MinCurrent);
