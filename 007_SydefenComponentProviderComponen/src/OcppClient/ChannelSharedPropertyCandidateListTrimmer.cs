@@ -189,6 +189,16 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
             // Renames whose target name is still taken are collected here and done together after
             // the loop, so two channels can swap names.
             Hashtable swapNames = new Hashtable();
+            // Old parent names are kept as strings, since the update loop copies new names into
+            // the old channels.
+            Dictionary<int, String> parentNamesOld = new Dictionary<int, String>();
+            foreach (Channel c in ((ChannelList)oldList).Values)
+            {
+                if (c.ParentId == -1)
+                {
+                    parentNamesOld.Add(c.ID, c.Name);
+                }
+            }
             IEnumerator iterator = oldList.GetSharedPropertyCandidateListEnumerator();
             Dictionary<int, Channel> parentDict = new Dictionary<int, Channel>();
             foreach (Channel c in ((ChannelList)newList).Values)
@@ -210,11 +220,11 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 
                     if (candidateNew != null)
                     {
-                        // Both names are looked up in the new list's parents. A parent of -1 or a
-                        // parent that is gone throws here, and the catch below then skips the
-                        // channel.
-                        String spNameOld = parentDict[chOld.ParentId].Name + "#" + chOld.Name;
-                        String spNameNew = parentDict[chNew.ParentId].Name + "#" + chNew.Name;
+                        // A parent's name is its own name. A child's old name uses the old parent
+                        // name, its new name the new parent name. A parent that is gone throws
+                        // here, and the catch below then skips the channel.
+                        String spNameOld = chOld.ParentId == -1 ? chOld.Name : parentNamesOld[chOld.ParentId] + "#" + chOld.Name;
+                        String spNameNew = chNew.ParentId == -1 ? chNew.Name : parentDict[chNew.ParentId].Name + "#" + chNew.Name;
                         if (chNew.ParentId != -1)
                         {
                             if (parentDict.ContainsKey(chNew.ParentId))
@@ -250,9 +260,21 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
                         {
                             StringList oldNames = new StringList();
                             StringList newNames = new StringList();
-                            // Renames only happen for user registers; otherwise both lists stay
-                            // empty and no property is renamed.
-                            if (chOld.UserRegister)
+                            // Renames only happen for connector parents and user registers;
+                            // otherwise both lists stay empty and no property is renamed.
+                            if (chNew.ParentId == -1)
+                            {
+                                if (spNameOld.StartsWith("Connector") && spNameNew.StartsWith("Connector"))
+                                {
+                                    oldNames.Add(spNameOld + "#SpNameSuffixCurrentIdTag");
+                                    newNames.Add(spNameNew + "#SpNameSuffixCurrentIdTag");
+                                    oldNames.Add(spNameOld + "#SpNameSuffixCurrentState");
+                                    newNames.Add(spNameNew + "#SpNameSuffixCurrentState");
+                                    oldNames.Add(spNameOld + "#SpNameSuffixCurrentTxId");
+                                    newNames.Add(spNameNew + "#SpNameSuffixCurrentTxId");
+                                }
+                            }
+                            else if (chOld.UserRegister)
                             {
                                 oldNames.Add(spNameOld);
                                 newNames.Add(spNameNew);
