@@ -10,6 +10,7 @@ using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.OcppClient;
 using Sydefen.ComponentUtils.OCPP;
 using Sydefen.ComponentUtils.OCPP.V16.Core;
+using Sydefen.ComponentUtils.OCPP.V16.RemoteTrigger;
 using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.OCPP;
 using Sydefen.Definitions.OcppClient;
@@ -70,6 +71,53 @@ namespace Component.Tests
                 Assert.That(centralSystem.GetConfiguration(chargePoint, new List<string> { "HeartbeatInterval", "NoSuchKey" }, out GetConfigurationResponse configuration, out info), Is.True, info);
                 Assert.That(configuration.ConfigurationKey.Single(k => k.Key == "HeartbeatInterval").Value, Is.EqualTo("77"));
                 Assert.That(configuration.UnknownKey, Is.EqualTo(new[] { "NoSuchKey" }));
+            }
+            finally
+            {
+                ComponentRun.Stop(client);
+                centralSystem.Close();
+            }
+        }
+
+        [Test]
+        public void StatusTriggerForAnUnknownConnectorIsRejected()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-4712", HeartbeatInterval = 300 };
+            OCPPLocalControllerWrapper centralSystem = new OCPPLocalControllerWrapper(
+                new Sydefen.Definitions.OCPP.ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 },
+                new List<OCPPChannel> { station });
+            ManualResetEventSlim connected = new ManualResetEventSlim();
+            ChargePoint chargePoint = null;
+            centralSystem.OnConnection += args =>
+            {
+                if (args.Connection.channel != null && args.Connection.channel.Connected)
+                {
+                    chargePoint = args.Connection;
+                    connected.Set();
+                }
+            };
+            Assert.That(centralSystem.Init(out string initError), Is.True, initError);
+
+            OcppClientComponent client = ComponentRun.Start(new OcppClientComponent(), new RecordingFacade(), configure: c =>
+            {
+                ComponentRun.Set(c, "UseModbus", false);
+                ComponentRun.Set(c, "StationId", "CP-4712");
+                ComponentRun.Set(c, "OcppConnection", new OcppConnectionConfig { BackendIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "ocpp", Timeout = 10 });
+            });
+            try
+            {
+                client.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(connected.Wait(TimeSpan.FromSeconds(30)), Is.True, "the charge point did not connect");
+
+                centralSystem.TriggerMessage(chargePoint, 9, TriggerMessageRequestRequestedMessage.StatusNotification, out TriggerMessageResponse response, out string info, true);
+
+                Assert.That(response, Is.Not.Null, info);
+                Assert.That(response.Status, Is.EqualTo(TriggerMessageResponseStatus.Rejected));
             }
             finally
             {

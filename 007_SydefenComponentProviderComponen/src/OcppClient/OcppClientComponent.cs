@@ -559,6 +559,7 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 			AddProperty("MaxPower", typeof(double), 0, 11d);
 			AddProperty("TotalMeterAvailable", typeof(bool), 0, false);
 			AddProperty("LimitDelay", typeof(int), 0, 0);
+			AddProperty("DirectSendStartTxAfterRemoteRequest", typeof(bool), 0, false);
 
 			var channels = Sydefen.Definitions.OcppClient.HelperFunctions.CreateChannelList(new Dictionary<string, List<Channel>>()
 			{
@@ -2558,10 +2559,10 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 								var index = channel.Name.LastIndexOf(" ");
 								index++;
 								var c = channel.Name.Substring(index, channel.Name.Length - index);
-								// Connector roots are accepted only up to the connector count from
-								// the previous init. The first root with a given number wins the
+								// Connector roots are accepted only up to the number of connector
+								// roots configured. The first root with a given number wins the
 								// reverse lookup.
-								if (int.TryParse(c, out connectorId) && connectorId <= ConnectorCount)
+								if (int.TryParse(c, out connectorId) && connectorId <= _Property_Channels.Values.Count(ch => ch.ParentId == -1 && ch.Name.StartsWith("Connector")))
 								{
 									RootIdsToConnectorIds.Add(channel.ID, connectorId);
 									if (!ConnectorIdsToRootIds.ContainsKey(connectorId))
@@ -2972,7 +2973,6 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				}
 			}
 
-			ModbusConnected = newCondition;
 			// The first connection event of any kind completes initialisation, so OCPP starts even
 			// if the device is still unreachable.
 			if (!InitDone)
@@ -3750,7 +3750,7 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 				// With DirectSendStartTxAfterRemoteRequest set, this call opens the ignore window.
 				// The call inside StartTransaction then returns at once instead of sending a
 				// second request.
-				if (SendStartTransactionRequest(request.ConnectorId, _Property_DirectSetChargingAfterRemoteRequest))
+				if (!_Property_DirectSetChargingAfterRemoteRequest || SendStartTransactionRequest(request.ConnectorId, true))
 				{
 					// Status will be checked afterwards after state change is recognized
 					StartTransaction(connector);
@@ -3929,12 +3929,12 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 						bool tmp = true;
 						if (request.ConnectorId == null)
 						{
-							// With no connector given, one Accepted response is sent per
-							// connector, followed by the status of every connector including
+							// With no connector given, one Accepted response is sent, followed
+							// by the status of every connector including
 							// System.
+							_ocpp?.SendResponse_TriggerMessage(request.MessageId, TriggerMessageResponseStatus.Accepted, out string errorMessage2);
 							for (int connector = 0; connector <= ConnectorCount; connector++)
 							{
-								_ocpp?.SendResponse_TriggerMessage(request.MessageId, TriggerMessageResponseStatus.Accepted, out string errorMessage2);
 								if (!_ocpp.SendRequest_StatusNotification(connector, ConnectorStates[connector], false, out string errorMessage))
 								{
 									tmp = false;
@@ -3948,6 +3948,10 @@ namespace Sydefen.ComponentProvider.Components.OcppClient
 							{
 								_ocpp?.SendResponse_TriggerMessage(request.MessageId, TriggerMessageResponseStatus.Accepted, out string errorMessage2);
 								ret = _ocpp.SendRequest_StatusNotification((int)request.ConnectorId, ConnectorStates[(int)request.ConnectorId], false, out string errorMessage);
+							}
+							else
+							{
+								bOk = false;
 							}
 						}
 					}
