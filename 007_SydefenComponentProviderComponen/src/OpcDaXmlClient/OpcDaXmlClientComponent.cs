@@ -360,6 +360,18 @@ namespace Sydefen.ComponentProvider.Components.OpcDaXmlClient
         }
 
         private CancellationTokenSource CTS;
+        private readonly object _driverSwitchLock = new object();
+        private Task _driverSwitchTask = Task.FromResult(true);
+
+        // Runs driver start and stop work one after another, in the order it was requested.
+        private void RunDriverSwitch(Action action)
+        {
+            lock (_driverSwitchLock)
+            {
+                _driverSwitchTask = _driverSwitchTask.ContinueWith(t => action(), TaskScheduler.Default);
+            }
+        }
+
         private void CleanUp()
         {
             SimpleTrace.Info("Component CleanUp started: " + this.Name);
@@ -606,7 +618,7 @@ namespace Sydefen.ComponentProvider.Components.OpcDaXmlClient
                     {
                         if (_DriverOn == false)
                         {
-                            Task.Factory.StartNew(() => InitOpcDaXmlClient());
+                            RunDriverSwitch(() => InitOpcDaXmlClient());
                         }
 
                     }
@@ -615,7 +627,7 @@ namespace Sydefen.ComponentProvider.Components.OpcDaXmlClient
                         if (_DriverOn == true)
                         {
                             _spOutConnectionState.SendValue(new DataPointBooleanValue(false));
-                            Task.Factory.StartNew(() => CleanUp());
+                            RunDriverSwitch(() => CleanUp());
                         }
                     }
                     _DriverOn = DriverOn;
