@@ -114,6 +114,21 @@ namespace Sydefen.ComponentProvider.Components.OpcUaClient
         private object _lockOutputList = new object();
 
         /// <summary>
+        /// Driver start and stop work from the driver switch runs one after another, in the order
+        /// it was requested.
+        /// </summary>
+        private readonly object _lockDriverSwitch = new object();
+        private Task _driverSwitchTask = Task.FromResult(true);
+
+        private void RunDriverSwitch(Action action)
+        {
+            lock (_lockDriverSwitch)
+            {
+                _driverSwitchTask = _driverSwitchTask.ContinueWith(t => action(), TaskScheduler.Default);
+            }
+        }
+
+        /// <summary>
         /// Set by the handler thread while it runs; CleanUp polls it for up to 500 ms before
         /// aborting the thread.
         /// </summary>
@@ -829,12 +844,12 @@ namespace Sydefen.ComponentProvider.Components.OpcUaClient
 
                     if (OnOff && !_DriverOn)
                     {
-                        Task.Factory.StartNew(() => InitOpcUaClient());
+                        RunDriverSwitch(() => InitOpcUaClient());
                     }
                     else if (!OnOff && _DriverOn)
                     {
                         OpcUaClientNodeList nodeList = (OpcUaClientNodeList)_PropertyNodes.Clone();
-                        Task.Factory.StartNew(() => CleanUp(nodeList));
+                        RunDriverSwitch(() => CleanUp(nodeList));
                         PrintDebugMessage("Cleanup initiated.");
                     }
 
@@ -1053,8 +1068,8 @@ namespace Sydefen.ComponentProvider.Components.OpcUaClient
         /// <summary>
         /// Chooses the nodes to subscribe to: all of them, or only those with at least one shared
         /// property bound on the network. It then creates a fresh queue, token and client and
-        /// connects. The startup timer and handler thread are started only when the initial connect
-        /// succeeds.
+        /// connects. The startup timer is started only when the initial connect succeeds; the
+        /// handler thread is always started.
         /// </summary>
         private void InitOpcUaClient()
         {   
@@ -1119,15 +1134,15 @@ namespace Sydefen.ComponentProvider.Components.OpcUaClient
                         deactivateStartupPhaseTimer.Enabled = true;
                         deactivateStartupPhaseTimer.Interval = 60 * 1000;
                         deactivateStartupPhaseTimer.Elapsed += new ElapsedEventHandler(DeactivateStartupPhaseTimer_Elapsed);
-
-                        _monitoredItemsChangedHandleThread = new Thread(() => monitoredItemsChangedHandleThreadFunction(CTS.Token));
-                        _monitoredItemsChangedHandleThread.Priority = ThreadPriority.Lowest;
-                        _monitoredItemsChangedHandleThread.Start();
                     }
                     else
                     {
                         PrintDebugMessage("Not connected.");
                     }
+
+                    _monitoredItemsChangedHandleThread = new Thread(() => monitoredItemsChangedHandleThreadFunction(CTS.Token));
+                    _monitoredItemsChangedHandleThread.Priority = ThreadPriority.Lowest;
+                    _monitoredItemsChangedHandleThread.Start();
                 }
                 catch (Exception ex)
                 {
