@@ -422,6 +422,7 @@ namespace Sydefen.ComponentProvider.Components.OperatingHoursMediator
                 }
                 else if (_Property_NoOfGroups == 3 & newValue == 2)
                 {
+                    _ActiveFlagGroupC = false;
                     //remove mainenance event
                     SharedProperty sp = base.SharedProperties.GetSharedPropertyByInternalName("MaintenanceIntervalResetGroupC");
                     if (sp != null)
@@ -926,7 +927,7 @@ namespace Sydefen.ComponentProvider.Components.OperatingHoursMediator
             {
                 _SPOutMainenanceIntervallReachedGroupB.SendValue(mainenanceB);
             }
-            if (mainenanceC != _MaintanenceSignalActiveFlagGroupC)
+            if (mainenanceC != _MaintanenceSignalActiveFlagGroupC && _SPOutMainenanceIntervallReachedGroupC != null)
             {
                 _SPOutMainenanceIntervallReachedGroupC.SendValue(mainenanceC);
             }
