@@ -342,13 +342,18 @@ namespace Sydefen.ComponentProvider.Components.PBX
             {
                 if (value is PBXUserAccountList)
                 {
-                    // The list is written, imported, and then the server is restarted so the new
-                    // accounts take effect. The 50 ms pause comes between Stop and Start.
+                    // The list is written, imported, and then the server is restarted when Activate
+                    // is true or it was running, so the new accounts take effect. The 50 ms pause
+                    // comes between Stop and Start.
                     UserAccountList = (PBXUserAccountList)value;
                     _DbAccessLayer.ImportDataFromComponentProperty(UserAccountList);
+                    bool wasRunning = IsRunning;
                     StopSipServer();
                     Thread.Sleep(50);
-                    StartSipServer();
+                    if (Activate == true || wasRunning)
+                    {
+                        StartSipServer();
+                    }
                 }
             }
             catch (Exception ex)
@@ -390,9 +395,15 @@ namespace Sydefen.ComponentProvider.Components.PBX
                 if (value is bool)
                 {
                     Activate = (bool)value;
-                    // StartSipServer is called whether the value is true or false, so setting
-                    // Activate to false does not stop a running server.
-                    StartSipServer();
+                    // The server is started when Activate is true and stopped when it is false.
+                    if (Activate == true)
+                    {
+                        StartSipServer();
+                    }
+                    else
+                    {
+                        StopSipServer();
+                    }
                 }
             }
             catch (Exception ex)
