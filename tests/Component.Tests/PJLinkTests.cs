@@ -171,5 +171,37 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void DriverSwitchedOnAfterTheSettingWasChangedReadsTheProjector()
+        {
+            IPAddress address = IPAddress.Parse("127.0.0.78");
+            using (ProjectorPeer projector = new ProjectorPeer(address))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                PJLinkComponent pjlink = ComponentRun.Start(new PJLinkComponent(), facade, configure: c =>
+                {
+                    ComponentRun.Set(c, "DeviceIp", address.ToString());
+                    ComponentRun.Set(c, "LocalIp", "127.0.0.1");
+                    ComponentRun.Set(c, "EnableUdpReceiver", false);
+                    ComponentRun.Set(c, "CyclicRequest", false);
+                    ComponentRun.Set(c, "CloseConnection", false);
+                    ComponentRun.Set(c, "DriverOnOff", false);
+                });
+                try
+                {
+                    pjlink.SendValuesAfterAllComponentsAreTurnedOn();
+                    ComponentRun.Set(pjlink, "DriverOnOff", true);
+
+                    ComponentRun.Receive(pjlink, "Sp_DriverOnOff", true);
+
+                    Assert.That(projector.WaitFor("%1POWR ?", 15000), Is.True, "projector read: " + string.Join(" | ", facade.SentOn("Debug")));
+                }
+                finally
+                {
+                    ComponentRun.Stop(pjlink);
+                }
+            }
+        }
     }
 }

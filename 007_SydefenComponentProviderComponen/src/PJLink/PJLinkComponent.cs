@@ -680,7 +680,6 @@ namespace Sydefen.ComponentProvider.Components.PJLink
             try
             {
                 _Property_DriverOnOff = Convert.ToBoolean(Value);
-                DriverActivated = _Property_DriverOnOff;
                 bErg = true;
             }
             catch (Exception e)
