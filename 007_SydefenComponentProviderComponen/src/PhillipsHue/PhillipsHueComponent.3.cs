@@ -9,8 +9,13 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
 {
   public partial class PhillipsHueComponent : SydefenComponent
   {
+    private Task _TurnOffCleanUp;
+
     public override void TurnOn()
     {
+      var tPendingCleanUp = _TurnOffCleanUp;
+      if (tPendingCleanUp != null)
+        tPendingCleanUp.Wait();
       base.TurnOn();
       // Takes over the configured driver on/off setting after the base has switched on.
       _DriverOn = _Property_DriverOnOff;
@@ -23,6 +28,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
       var tCleanUp = Task.Factory.StartNew(() => {
         CleanUp();
       });
+      _TurnOffCleanUp = tCleanUp;
       
       base.TurnOff();
     }
