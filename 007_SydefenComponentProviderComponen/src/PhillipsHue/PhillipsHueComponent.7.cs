@@ -78,9 +78,9 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                                     double LastReportedX = 0;
                                     double LastReportedY = 0;
                                     double LastReportedBri = 0;
-                                    // This stays 0 until it is read under the lock, so the timeout
-                                    // check further down compares against 0 and not against the
-                                    // lamp's real last send time.
+                                    // This is read from the lamp entry before the timeout check
+                                    // further down, so the check compares against the lamp's real
+                                    // last send time.
                                     int LastSendCommandTimeStamp = 0;
 
                                     // Check channel properties
@@ -310,10 +310,11 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                                             if (FirstStartLightInfos == true || CurrentLamp.LastStateSentToSp.HasValue == false || CurrentLamp.LastStateSentToSp == true || _Lamps[ChannelConfig.Number].State == true)                                                
                                             {
                                                 // This delay keeps a status report from overwriting
-                                                // values that were just commanded. Because
-                                                // LastSendCommandTimeStamp is still 0 at this point,
-                                                // the result depends on how IsTimeoutEllapsed treats
-                                                // 0 rather than on the lamp's real send time.
+                                                // values that were just commanded.
+                                                if (_Lamps.ContainsKey(ChannelConfig.Number) == true)
+                                                {
+                                                    LastSendCommandTimeStamp = _Lamps[ChannelConfig.Number]._LastSendCommandTimeStamp;
+                                                }
                                                 if (TimeFunctions.IsTimeoutEllapsed(LastSendCommandTimeStamp, MinStatusUpdateDelayAfterSendCommand) == true)
                                                 {
                                                     // lockLamps keeps the send task from reading a
@@ -808,6 +809,20 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
             // This is reset only after both phases have finished. Until then, new calls rely on
             // the running loop to pick up their entries.
             _DelayCommandTaskRunning = false;
+
+            // Entries added while the flag was still set are picked up by a new run.
+            if ((_LampsToUpdateDelayed.Count > 0) || (_GroupsToUpdateDelayed.Count > 0))
+            {
+                if (_DelayCommandTaskRunning == false)
+                {
+                    _DelayCommandTaskRunning = true;
+
+                    Task.Factory.StartNew(() =>
+                    {
+                        DelayCommandTaskFunction();
+                    });
+                }
+            }
         }
 
 
@@ -840,19 +855,19 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
         }
 
         /// <summary>
-        /// The flag is set after the task has been started and without a lock. Because of this, a
+        /// The flag is set before the task is started and without a lock. Because of this, a
         /// second task can start if two callers race here.
         /// </summary>
         private void StartCommandTask()
         {
             if (_SendTaskRunning == false)
             {
+                _SendTaskRunning = true;
+
                 Task.Factory.StartNew(() =>
                 {
                     SendCommandsTaskFunction();
                 });
-
-                _SendTaskRunning = true;
             }
 
 
