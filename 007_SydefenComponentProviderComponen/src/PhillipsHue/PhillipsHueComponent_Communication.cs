@@ -66,7 +66,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                         double lastReportedY = 0;
                         double lastReportedBri = 0;
 
-                        int ticks = 0;
+                        int ticks = _Groups.ContainsKey(AktGroupSydefen.Number) ? _Groups[AktGroupSydefen.Number]._LastSendCommandTimeStamp : 0;
 
                         // Group values are only forwarded during first start, while the group was
                         // last reported as not off, or while the mapped lamp is on.
