@@ -235,7 +235,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
                 }
                 else if (se.SensorType == SensorTypes.CLIPHumidity)
                 {
-                    AddExtraSPSensor(HelperFunctions.GetSpNameFromSensorName(se.Name, "DimmSwitchBattery"), "PhillipsHue.SpNameSuffixSensorCLIPHumidity_Humidity", component, cci, se);
+                    AddExtraSPSensor(HelperFunctions.GetSpNameFromSensorName(se.Name, "SpNameSuffixSensorCLIPHumidity_Humidity"), "PhillipsHue.SpNameSuffixSensorCLIPHumidity_Humidity", component, cci, se);
                 }
                 else if (se.SensorType == SensorTypes.Daylight)
                 {
