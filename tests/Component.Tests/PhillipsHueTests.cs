@@ -1,6 +1,9 @@
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.PhillipsHue;
+using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.PhillipsHue;
 using ComponentUtils.Tests;
 
@@ -61,6 +64,34 @@ namespace Component.Tests
                     ComponentRun.Stop(component);
                 }
             }
+        }
+
+        private static PPCID GetID()
+        {
+            return new PPCID(1, 2, 3);
+        }
+
+        private static PhillipsHueSensorList Thermometer(string name)
+        {
+            PhillipsHueSensorList sensors = new PhillipsHueSensorList();
+            sensors.AddCandidate(new PhillipsHueSensor() { ID = 5, Number = 5, Name = name, SensorType = SensorTypes.ZLLTemperature });
+            return sensors;
+        }
+
+        [Test]
+        public void RenamedSensorTakesItsCommonPointsAlong()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            SharedPropertyBag bag = new SharedPropertyBag();
+            bag.CommunicationFacade = facade;
+            PhillipsHueSensorList sensors = new PhillipsHueSensorList();
+            PhillipsHueSensorSharedPropertyCandidateListTrimmer.Trim(GetID, bag, Thermometer("Hall"), sensors, facade);
+            Assert.That(bag.ExistSharedProperty("Hall#SpNameSuffixSensorCommonModelId"), Is.True);
+
+            PhillipsHueSensorSharedPropertyCandidateListTrimmer.Trim(GetID, bag, Thermometer("Floor"), sensors, facade);
+
+            Assert.That(bag.ExistSharedProperty("Floor#SpNameSuffixSensorCommonModelId"), Is.True);
+            Assert.That(bag.ExistSharedProperty("Hall#SpNameSuffixSensorCommonModelId"), Is.False);
         }
     }
 }

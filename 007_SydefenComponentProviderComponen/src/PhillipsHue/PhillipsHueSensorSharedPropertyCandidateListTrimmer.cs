@@ -268,6 +268,12 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
 					  	else if (oldSensor.SensorType == SensorTypes.CLIPGenericStatus) {
 					      oldSPNamesFromOldName.Add(HelperFunctions.GetSpNameFromSensorName(oldName, "SpNameSuffixSensorCLIPGenericStatus_Status"));
 					  	}
+					  	if ((oldSensor.SensorType != SensorTypes.TapSwitch) && (oldSensor.SensorType != SensorTypes.DimmSwitch) && (oldSensor.SensorType != SensorTypes.GenericCLIP)) {
+					      oldSPNamesFromOldName.Add(HelperFunctions.GetSpNameFromSensorName(oldName, "SpNameSuffixSensorCommonManufacturerName"));
+					      oldSPNamesFromOldName.Add(HelperFunctions.GetSpNameFromSensorName(oldName, "SpNameSuffixSensorCommonModelId"));
+					      oldSPNamesFromOldName.Add(HelperFunctions.GetSpNameFromSensorName(oldName, "SpNameSuffixSensorCommonSwVersion"));
+					      oldSPNamesFromOldName.Add(HelperFunctions.GetSpNameFromSensorName(oldName, "SpNameSuffixSensorCommonUniqueId"));
+					  	}
 					  	
 					  	// The same suffixes in the same order under the new sensor name. Both
 					  	// lists are built from the same type, so entry i of each refers to the
@@ -329,6 +335,12 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
 					  	}
 					  	else if (newSensor.SensorType == SensorTypes.CLIPGenericStatus) {
 					      oldSPNamesFromNewName.Add(HelperFunctions.GetSpNameFromSensorName(newName, "SpNameSuffixSensorCLIPGenericStatus_Status"));
+					  	}
+					  	if ((newSensor.SensorType != SensorTypes.TapSwitch) && (newSensor.SensorType != SensorTypes.DimmSwitch) && (newSensor.SensorType != SensorTypes.GenericCLIP)) {
+					      oldSPNamesFromNewName.Add(HelperFunctions.GetSpNameFromSensorName(newName, "SpNameSuffixSensorCommonManufacturerName"));
+					      oldSPNamesFromNewName.Add(HelperFunctions.GetSpNameFromSensorName(newName, "SpNameSuffixSensorCommonModelId"));
+					      oldSPNamesFromNewName.Add(HelperFunctions.GetSpNameFromSensorName(newName, "SpNameSuffixSensorCommonSwVersion"));
+					      oldSPNamesFromNewName.Add(HelperFunctions.GetSpNameFromSensorName(newName, "SpNameSuffixSensorCommonUniqueId"));
 					  	}
 					  	
 					    // The loop runs over the old list's length. This is safe only because the
