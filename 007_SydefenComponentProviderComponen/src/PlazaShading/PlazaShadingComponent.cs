@@ -196,7 +196,7 @@ namespace Sydefen.ComponentProvider.Components.PlazaShading
             try
             {
                 // Stopping only sets the flag; the minute timer keeps running, and updates are
-                // gated by DriverActivated instead.
+                // gated by DriverActivated instead. TurnOff and Dispose stop the timer themselves.
                 StopRequested = true;
             }
             catch (Exception ex)
@@ -241,6 +241,7 @@ namespace Sydefen.ComponentProvider.Components.PlazaShading
 
         public override void Dispose()
         {
+            StopMinuteTimer();
             Task.Factory.StartNew(CleanUp);
             base.Dispose();
         }
@@ -253,6 +254,7 @@ namespace Sydefen.ComponentProvider.Components.PlazaShading
 
         public override void TurnOff()
         {
+            StopMinuteTimer();
             Task.Factory.StartNew(CleanUp);
             base.TurnOff();
         }
@@ -491,10 +493,10 @@ namespace Sydefen.ComponentProvider.Components.PlazaShading
                 for (int motorNbr = 0; motorNbr < _motorNumbers.Length; motorNbr++)
                 {
                     bool found = false;
-                    string name = motorNbr.ToString();
+                    string name = _motorNumbers[motorNbr].ToString();
                     foreach (PlazaShadingChannel channel in _Property_Channels.Values)
                     {
-                        if (channel.MotorNumber.Equals(motorNbr))
+                        if (channel.MotorNumber.Equals(_motorNumbers[motorNbr]))
                         {
                             name = channel.GroupAddress;
                             found = true;
