@@ -99,10 +99,6 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                     GlobalCacheIRCode OldIr = (GlobalCacheIRCode)candidate;
                     GlobalCacheIRCode NewIr = (GlobalCacheIRCode)updatecandidate;
 
-                    // The old candidate takes over the new data in place, so it stays in oldList;
-                    // the names and codes saved above are kept for building the old property
-                    // names.
-                    candidate.CopyFrom(updatecandidate);
                     // erstmal umbenennen
                     if (OldName != NewName)
                     {
@@ -142,6 +138,10 @@ namespace Sydefen.ComponentProvider.Components.GlobalCache
                                 SimpleTrace.Warning("Shared Property not found: " + OldSPNameList[i]);
                         }
                     }
+
+                    // The old candidate takes over the new data in place, so it stays in oldList;
+                    // this comes after the renames, which build the old property names from it.
+                    candidate.CopyFrom(updatecandidate);
                 }
                 else
                     RemoveCandidates.Add(candidate);
