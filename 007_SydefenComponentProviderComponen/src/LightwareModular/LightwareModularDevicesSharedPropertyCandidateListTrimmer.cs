@@ -262,6 +262,11 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
                                 oldList1.Add(HelperFunctions.GetOutputCentricSpName(oldName, HelperFunctions.SuffixSelectInput, in_dev.Name));
                                 oldList1.Add(HelperFunctions.GetOutputCentricSpName(oldName, HelperFunctions.SuffixSelectInput, in_dev.Name, HelperFunctions.SpSuffixIsSelected));
                             }
+                            foreach (LightwareModularDevice in_dev in InputsOfNewList)
+                            {
+                                oldList1.Add(HelperFunctions.GetInputCentricSpName(in_dev.Name, HelperFunctions.SuffixSelectOutput, oldName));
+                                oldList1.Add(HelperFunctions.GetInputCentricSpName(in_dev.Name, HelperFunctions.SuffixSelectOutput, oldName, HelperFunctions.SpSuffixIsSelected));
+                            }
                         }
                         else if (CloneOldSPC.ProductType == Types.Input)
                         {
@@ -293,6 +298,11 @@ namespace Sydefen.ComponentProvider.Components.LightwareModular
                             {
                                 newList1.Add(HelperFunctions.GetOutputCentricSpName(newName, HelperFunctions.SuffixSelectInput, in_dev.Name));
                                 newList1.Add(HelperFunctions.GetOutputCentricSpName(newName, HelperFunctions.SuffixSelectInput, in_dev.Name, HelperFunctions.SpSuffixIsSelected));
+                            }
+                            foreach (LightwareModularDevice in_dev in InputsOfNewList)
+                            {
+                                newList1.Add(HelperFunctions.GetInputCentricSpName(in_dev.Name, HelperFunctions.SuffixSelectOutput, newName));
+                                newList1.Add(HelperFunctions.GetInputCentricSpName(in_dev.Name, HelperFunctions.SuffixSelectOutput, newName, HelperFunctions.SpSuffixIsSelected));
                             }
                         }
                         else if (CloneNewSPC.ProductType == Types.Input)
