@@ -21,10 +21,10 @@ namespace Sydefen.ComponentProvider.Components.M2M
     public class M2MChannelSharedPropertyCandidateListTrimmer
     {
         /// <summary>
-        /// Runs in three steps: match the lists, delete the points of removed channels, then create
-        /// the points of new channels. Renames happen in the first step, before any deletion or
-        /// creation, so a new channel cannot collide with a name that is about to be freed. On
-        /// return, oldList holds the channels that now have points in the bag.
+        /// Runs in three steps: delete the points of removed channels, match the lists, then create
+        /// the points of new channels. Renames happen after deletion and before creation, so a
+        /// renamed channel can take a freed name and a new channel cannot collide with a name that
+        /// is about to be freed. On return, oldList holds the channels that now have points in the bag.
         /// </summary>
         public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spbag, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate idSensorReceiveHandler, ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, IComponentCommunicationFacade cfac)
         {
