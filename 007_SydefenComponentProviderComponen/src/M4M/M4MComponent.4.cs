@@ -337,6 +337,13 @@ namespace Sydefen.ComponentProvider.Components.M4M
 			}
 		}
 
+		/// <summary>
+		/// Keeps the init and cleanup started by the driver switch in the order they were
+		/// requested.
+		/// </summary>
+		private readonly object _driverOnOffLock = new object();
+		private System.Threading.Tasks.Task _driverOnOffTask = System.Threading.Tasks.Task.FromResult(true);
+
 		private void SPHandler_DriverOnOff(object value, DateTime timestamp, SharedProperty sharedProperty)
 		{
 			try
@@ -348,11 +355,17 @@ namespace Sydefen.ComponentProvider.Components.M4M
 					{
 						// Starting and stopping is handed to the thread pool, so the
 						// shared-property handler does not block during the Modbus open or close.
-						System.Threading.Tasks.Task.Factory.StartNew(() => InitM4M());
+						lock (_driverOnOffLock)
+						{
+							_driverOnOffTask = _driverOnOffTask.ContinueWith(t => InitM4M());
+						}
 					}
 					else if (!lOn && _DriverOn)
 					{
-						System.Threading.Tasks.Task.Factory.StartNew(() => CleanUp());
+						lock (_driverOnOffLock)
+						{
+							_driverOnOffTask = _driverOnOffTask.ContinueWith(t => CleanUp());
+						}
 					}
 					_DriverOn = lOn;
 				}
