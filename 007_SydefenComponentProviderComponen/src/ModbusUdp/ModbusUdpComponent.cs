@@ -138,6 +138,10 @@ namespace Sydefen.ComponentProvider.Components.ModbusUdp
 
 		private Thread _UpdateThread;
 		/// <summary>
+		/// Last Init or CleanUp task started by SPHandler_DriverOnOff; the next one runs after it.
+		/// </summary>
+		private Task _DriverOnOffTask;
+		/// <summary>
 		/// Set from SP handler threads and read by the update thread.
 		/// </summary>
 		private volatile bool _StopRequested;
@@ -367,6 +371,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusUdp
 				{
 					_UpdateThread?.Abort();
 				}
+				_UpdateThread?.Join(maxWait);
 
 				ModbusClose();
 
@@ -1073,24 +1078,13 @@ namespace Sydefen.ComponentProvider.Components.ModbusUdp
 					bool val = SydefenValueConverter.ConvertToBooleanDotNetType(value);
 					if (val && !_DriverOn)
 					{
-						Task.Factory.StartNew(
-							() =>
-							{
-								InitModbusUdp();
-							}
-						);
+						_DriverOnOffTask = (_DriverOnOffTask == null) ? Task.Factory.StartNew(() => InitModbusUdp()) : _DriverOnOffTask.ContinueWith(t => InitModbusUdp());
 					}
 					else if (!val && _DriverOn)
 					{
 						_SPOutConnected.SendValue(new DataPointBooleanValue(false));
 
-						Task.Factory.StartNew(
-							() =>
-							{
-								CleanUp(_Property_Timeout + 2000);
-							}
-
-						);
+						_DriverOnOffTask = (_DriverOnOffTask == null) ? Task.Factory.StartNew(() => CleanUp(_Property_Timeout + 2000)) : _DriverOnOffTask.ContinueWith(t => CleanUp(_Property_Timeout + 2000));
 					}
 
 					_DriverOn = val;
