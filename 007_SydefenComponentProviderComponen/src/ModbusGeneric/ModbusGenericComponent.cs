@@ -266,6 +266,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
         bool _TemporaryDisconnected = false;    // indicates if the modbus connection was temporary disconnected
 
         private Thread _UpdateThread = null;
+        private Task _DriverOnOffTask = null;   // last Init or CleanUp task started by SPHandler_DriverOnOff; the next one runs after it
         private volatile bool _StopRequested = false;
         private volatile bool _CyclicUpdate = false;
         private volatile bool _CyclicSend = false;
@@ -495,6 +496,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
                 {
                     _UpdateThread.Abort();
                 }
+                _UpdateThread?.Join(maxWait);
                 _UpdateThread = null;
 
 
@@ -1397,10 +1399,8 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
                     // Repeating the current state changes nothing.
                     if (newOnOff && !_DriverOn)
                     {
-                        Task.Factory.StartNew(() =>
-                        {
-                            InitModbus(); // run in task to prevent blocking during startup phase (because of exception)
-                        });
+                        // run in task to prevent blocking during startup phase (because of exception)
+                        _DriverOnOffTask = (_DriverOnOffTask == null) ? Task.Factory.StartNew(() => InitModbus()) : _DriverOnOffTask.ContinueWith(t => InitModbus());
                     }
                     else if (!newOnOff && _DriverOn)
                     {
@@ -1410,11 +1410,8 @@ namespace Sydefen.ComponentProvider.Components.ModbusGeneric
 
                         int _waitMilliseconds = _Property_Timeout;
 
-                        Task.Factory.StartNew(() =>
-                        {
-                            // invoke clean up function - but do it in a different thread
-                            CleanUp(_waitMilliseconds + 2000);
-                        });
+                        // invoke clean up function - but do it in a different thread
+                        _DriverOnOffTask = (_DriverOnOffTask == null) ? Task.Factory.StartNew(() => CleanUp(_waitMilliseconds + 2000)) : _DriverOnOffTask.ContinueWith(t => CleanUp(_waitMilliseconds + 2000));
                     }
 
                     // The flag is set after the tasks are queued. Handlers that check _DriverOn
