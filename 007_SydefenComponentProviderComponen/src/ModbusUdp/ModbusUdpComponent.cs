@@ -2677,11 +2677,17 @@ namespace Sydefen.ComponentProvider.Components.ModbusUdp
 						{
 							try
 							{
-								if (channel.Count == 1)
+								if (channel.Count == 1 || channel.ValueType == ModbusValueTypes.StringLowFirst || channel.ValueType == ModbusValueTypes.StringHighFirst)
 								{
 									ModbusWriteRequest wr = new ModbusWriteRequest();
 									wr.channel = channel;
 									wr.value = channel.LastValue;
+									// A read leaves a string channel's characters as an object[];
+									// they are joined into one string here.
+									if (wr.value is object[])
+									{
+										wr.value = GetCastedValue(wr.value, channel.ValueType);
+									}
 									if (wr.value != null)
 									{
 										lock (lockWriteList)
