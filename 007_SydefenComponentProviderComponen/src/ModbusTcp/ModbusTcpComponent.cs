@@ -2738,7 +2738,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusTcp
                     {
                         if (useRowResult)
                         {
-                            if (channel.Count == 1)
+                            if ((channel.Count == 1) && (channel.ValueType != ModbusValueTypes.VT_STRING_8BIT) && (channel.ValueType != ModbusValueTypes.VT_STRING_16BIT))
                             {
                                 value = ConvertValue(resultRow, channel.ValueType);
                             }
@@ -3845,7 +3845,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusTcp
             if (useRowResult)
             {
                 // For Count 1 the whole slice of 1, 2 or 4 registers is decoded as one value.
-                if (channel.Count == 1)
+                if ((channel.Count == 1) && (channel.ValueType != ModbusValueTypes.VT_STRING_8BIT) && (channel.ValueType != ModbusValueTypes.VT_STRING_16BIT))
                 {
                     ret = ConvertValue(resultRow, channel.ValueType);
                 }
