@@ -30,6 +30,16 @@ public class OpcDaClientComponent : SydefenComponent {
 
 	private Object lockOutputList = new Object();
 
+	private readonly Object lockDriverSwitch = new Object();
+	private System.Threading.Tasks.Task driverSwitchTask = System.Threading.Tasks.Task.FromResult(true);
+
+	// Runs driver start and stop work one after another, in the order it was requested.
+	private void RunDriverSwitch(Action action) {
+		lock (this.lockDriverSwitch) {
+			this.driverSwitchTask = this.driverSwitchTask.ContinueWith(t => action(), System.Threading.Tasks.TaskScheduler.Default);
+		}
+	}
+
 	private bool _monitoredItemsChangedHandleThreadWorking = false;
 
 	private Thread _monitoredItemsChangedHandleThread;
@@ -521,12 +531,12 @@ public class OpcDaClientComponent : SydefenComponent {
 			if (SydefenValueChecker.IsBoolean(value)) {
 				Boolean checkValue = SydefenValueConverter.ConvertToBooleanDotNetType(value);
 				if (checkValue && !this._DriverOn) {
-					System.Threading.Tasks.Task.Factory.StartNew(() => {
+					this.RunDriverSwitch(() => {
 						this.InitOpcDaClient();
 					});
 				} else if (!checkValue && this._DriverOn) {
 					this._spOutConnectionState.SendValue(new DataPointBooleanValue(false));
-					System.Threading.Tasks.Task.Factory.StartNew(() => {
+					this.RunDriverSwitch(() => {
 						this.CleanUp();
 					});
 				}
