@@ -419,7 +419,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
             if (DriverActivated == false) return;
 
             // The channel is found under the outputs folder text. The release state is read from
-            // the same suffixes used by the input handler.
+            // the output suffixes.
             HoneywellMbSecureChannel Channel = GetChannel(sharedProperty.Name, "SpNameFolderOutputs");
             if (Channel == null)
             {
@@ -428,9 +428,9 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
             }
 
             var releaseState = ReleaseState.Normal;
-            if (sharedProperty.Name.EndsWith("SpNameSuffix_InputReleaseStateNormal"))
+            if (sharedProperty.Name.EndsWith("SpNameSuffix_OutputReleaseStateNormal"))
             { releaseState = ReleaseState.Normal; }
-            else if (sharedProperty.Name.EndsWith("SpNameSuffix_InputReleaseStateRelease"))
+            else if (sharedProperty.Name.EndsWith("SpNameSuffix_OutputReleaseStateRelease"))
             { releaseState = ReleaseState.Release; }
             else
             {
