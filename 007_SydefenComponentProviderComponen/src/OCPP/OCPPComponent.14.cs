@@ -235,7 +235,7 @@ namespace Sydefen.ComponentProvider.Components.OCPP
 							{
 								// check if there is a configfile for heartbeat interval -> default value for cases there is no configfile yet.
 								string basePath = PathDef.SydefenServiceFolder + @"\OCPP\ConfigFiles";
-								string filenameToCheck = System.IO.Path.Combine(basePath, ch.StationId + ".cfg");
+								string filenameToCheck = System.IO.Path.Combine(basePath, Sydefen.Utils.StringFunctions.ReplaceCharactersNotAllowedInFileSystem(ch.StationId) + ".cfg");
 								// An explicit ConfigFile takes precedence over the default
 								// "<StationId>.cfg" name.
 								if (!string.IsNullOrEmpty(ch.ConfigFile))
