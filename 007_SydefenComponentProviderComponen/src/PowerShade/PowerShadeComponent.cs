@@ -774,6 +774,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
 
                 // Reflect new values from the collection as necessary -- these are new objects and need to be set.
                 _Property_Channels.Groups = _Property_Groups;
+                FillChannelMap();
             }
             catch (Exception ex)
             {
@@ -826,7 +827,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.SetEndStop((byte)channel.Channel);
+                _powershade?.SetEndStop((byte)channel.Channel);
             }
         }
 
@@ -835,7 +836,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.MoveToEndStop((byte)channel.Channel);
+                _powershade?.MoveToEndStop((byte)channel.Channel);
             }
         }
 
@@ -852,11 +853,11 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
                     // every bound JogUpDown point.
                     if (boolVal == false)
                     {
-                        _powershade.JogUp((byte)channel.Channel);
+                        _powershade?.JogUp((byte)channel.Channel);
                     }
                     else if (boolVal == true)
                     {
-                        _powershade.JogDown((byte)channel.Channel);
+                        _powershade?.JogDown((byte)channel.Channel);
                     }
                 }
                 
@@ -868,7 +869,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.Pair((byte)channel.Channel);
+                _powershade?.Pair((byte)channel.Channel);
             }
         }
 
@@ -877,7 +878,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.LinkFeedback((byte)channel.Channel);
+                _powershade?.LinkFeedback((byte)channel.Channel);
             }
         }
 
@@ -886,7 +887,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.UnPair((byte)channel.Channel);
+                _powershade?.UnPair((byte)channel.Channel);
             }
         }
 
@@ -895,7 +896,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.JogUp((byte)channel.Channel);
+                _powershade?.JogUp((byte)channel.Channel);
             }
         }
 
@@ -904,7 +905,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.JogDown((byte)channel.Channel);
+                _powershade?.JogDown((byte)channel.Channel);
             }
         }
 
@@ -913,7 +914,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.JogStop((byte)channel.Channel);
+                _powershade?.JogStop((byte)channel.Channel);
             }
         }
 
@@ -922,7 +923,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             PowerShadeChannel channel = this.GetChannel(sharedProperty);
             if (channel != null)
             {
-                _powershade.Identify((byte)channel.Channel);
+                _powershade?.Identify((byte)channel.Channel);
             }
         }
 
@@ -936,7 +937,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
                 PowerShadeChannel channel = this.GetChannel(sharedProperty);
                 if (channel != null)
                 {
-                    _powershade.SetPosition((byte)channel.Channel, position, 0);
+                    _powershade?.SetPosition((byte)channel.Channel, position, 0);
                 }
             }
         }
@@ -955,7 +956,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
                 PowerShadeChannel channel = this.GetChannel(sharedProperty);
                 if (channel != null)
                 {
-                    _powershade.SetPosition((byte)channel.Channel, position, 0);
+                    _powershade?.SetPosition((byte)channel.Channel, position, 0);
                 }
             }
         }
@@ -975,11 +976,11 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
                         // Group commands address channel 0 and select the shades through the group
                         // mask. Position 100 moves up, 0 moves down and 255 stops. False moves up,
                         // matching the per-channel JogUpDown handler.
-                        _powershade.SetPosition((byte)0, (byte)100, group.GroupMask);
+                        _powershade?.SetPosition((byte)0, (byte)100, group.GroupMask);
                     }
                     else if (boolVal == true)
                     {
-                        _powershade.SetPosition((byte)0, (byte)0, group.GroupMask);
+                        _powershade?.SetPosition((byte)0, (byte)0, group.GroupMask);
                     }
                 }
             }
@@ -990,7 +991,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             Group group = this.GetGroup(sharedProperty);
             if (group != null)
             {
-                _powershade.SetPosition((byte)0, (byte)100, group.GroupMask);
+                _powershade?.SetPosition((byte)0, (byte)100, group.GroupMask);
             }
         }
 
@@ -999,7 +1000,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             Group group = this.GetGroup(sharedProperty);
             if (group != null)
             {
-                _powershade.SetPosition((byte)0, (byte)0, group.GroupMask);
+                _powershade?.SetPosition((byte)0, (byte)0, group.GroupMask);
             }
         }
 
@@ -1010,7 +1011,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
             {
                 // 255 lies outside the 0..100 position range and is used here as the stop command
                 // for the group.
-                _powershade.SetPosition((byte)0, (byte)255, group.GroupMask);
+                _powershade?.SetPosition((byte)0, (byte)255, group.GroupMask);
             }
         }
 
@@ -1022,7 +1023,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
                 Group group = this.GetGroup(sharedProperty);
                 if (group != null)
                 {
-                    _powershade.SetPosition((byte)0, position, group.GroupMask);
+                    _powershade?.SetPosition((byte)0, position, group.GroupMask);
                 }
             }
         }
@@ -1039,7 +1040,7 @@ namespace Sydefen.ComponentProvider.Components.PowerShade
                 Group group = this.GetGroup(sharedProperty);
                 if (group != null)
                 {
-                    _powershade.SetPosition((byte)0, position, group.GroupMask);
+                    _powershade?.SetPosition((byte)0, position, group.GroupMask);
                 }
             }
         }
