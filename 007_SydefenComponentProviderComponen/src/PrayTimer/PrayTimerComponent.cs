@@ -1152,6 +1152,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
                 // The unboxing cast succeeds only for a boxed int. Any other numeric type throws,
                 // and the change is rejected with the message.
                 this.PropertyEndOffset = (int)value;
+                _endOffset = this.PropertyEndOffset;
 
                 bRetVal = true;
             }
@@ -1172,6 +1173,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
 
                 // Same rule as the end offset: only a boxed int is accepted.
                 this.PropertyStartOffset = (int)value;
+                _startOffset = this.PropertyStartOffset;
 
 
                 bRetVal = true;
@@ -1246,13 +1248,13 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
             // The calculator and timers must exist before the first update, because
             // UpdatePrayTimesSPs uses the calculator immediately.
             InitPrayTimer();
-            // The first update runs right away, so all outputs have values before the first minute
-            // tick.
-            UpdatePrayTimesSPs();
             // The working offsets start from the configured properties; shared property input can
             // later replace them.
             _startOffset = PropertyStartOffset;
             _endOffset = PropertyEndOffset;
+            // The first update runs right away, so all outputs have values before the first minute
+            // tick.
+            UpdatePrayTimesSPs();
             _spInOutStartOffset.SendValue(_endOffset); //Start & End is switched here because of an error
             _spInOutEndOffset.SendValue(_startOffset);
         }
@@ -1715,7 +1717,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
                 double dLaengengrad = GetLaengengrad();
                 double dBreitengrad = GetBreitengrad();
 
-                now = TimeZoneInfo.ConvertTime(now, PropertyTimezone.Tzi);
+                now = TimeZoneInfo.ConvertTime(DateTime.UtcNow, PropertyTimezone.Tzi);
                 int year = now.Year;
                 int month = now.Month;
                 int day = now.Day;
@@ -1742,7 +1744,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
                 // Uses today's year, month and day with Fajr's hour and minute, then adds a day.
                 // Example: Fajr 05:10 on the 14th targets 05:10 on the 15th.
                 DateTime fajr = new DateTime(year, month, day, prayTimes.Fajr.Hour, prayTimes.Fajr.Minute, prayTimes.Fajr.Second).AddDays(1);
-                fajr = TimeZoneInfo.ConvertTime(fajr, PropertyTimezone.Tzi);
+                fajr = TimeZoneInfo.ConvertTime(fajr, PropertyTimezone.Tzi, PropertyTimezone.Tzi);
                 timeDifference = fajr - now;
                 #endregion After Isha time
             }
@@ -1834,8 +1836,8 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
         /// </summary>
         private string GetNextPrayer(PrayTimes prayTimes)
         {
-            // Uses the machine's local clock, while the countdown uses the configured time zone.
-            DateTime currentTime = DateTime.Now;
+            // Uses the clock of the configured time zone, like the countdown.
+            DateTime currentTime = TimeZoneInfo.ConvertTime(DateTime.UtcNow, PropertyTimezone.Tzi);
 
             // determine the next next namaz and its time
             if (TimeBetween(currentTime, prayTimes.Fajr.TimeOfDay, prayTimes.Dhuhr.TimeOfDay))
@@ -1858,11 +1860,11 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
         private void TriggerActiveOffsetTimes(PrayTimes prayTimes)
         {
             int dur = this.PropertyDuration;
-            DateTime now = DateTime.Now;
+            DateTime now = TimeZoneInfo.ConvertTime(DateTime.UtcNow, PropertyTimezone.Tzi);
             bool isActive = false;
 
             //Asr TimeWindow
-            isActive = TimeBetween(now, TimeOffset(prayTimes.Asr.TimeOfDay, this.PropertyStartOffset), TimeOffset(prayTimes.Asr.TimeOfDay.Add(new TimeSpan(0, dur, 0)), this.PropertyEndOffset));
+            isActive = TimeBetween(now, TimeOffset(prayTimes.Asr.TimeOfDay, _startOffset), TimeOffset(prayTimes.Asr.TimeOfDay.Add(new TimeSpan(0, dur, 0)), _endOffset));
             if (_spOutAsrActiveOffset.LastValue != null)
             {
                 if (isActive)
@@ -1900,7 +1902,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
             }
 
             //Dhuhr TimeWindow
-            isActive = TimeBetween(now, TimeOffset(prayTimes.Dhuhr.TimeOfDay, this.PropertyStartOffset), TimeOffset(prayTimes.Dhuhr.TimeOfDay.Add(new TimeSpan(0, dur, 0)), this.PropertyEndOffset));
+            isActive = TimeBetween(now, TimeOffset(prayTimes.Dhuhr.TimeOfDay, _startOffset), TimeOffset(prayTimes.Dhuhr.TimeOfDay.Add(new TimeSpan(0, dur, 0)), _endOffset));
             if (_spOutDhuhrActiveOffset.LastValue != null)
             {
                 if (isActive)
@@ -1935,7 +1937,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
             }
 
             //Fajr TimeWindow
-            isActive = TimeBetween(now, TimeOffset(prayTimes.Fajr.TimeOfDay, this.PropertyStartOffset), TimeOffset(prayTimes.Fajr.TimeOfDay.Add(new TimeSpan(0, dur, 0)), this.PropertyEndOffset));
+            isActive = TimeBetween(now, TimeOffset(prayTimes.Fajr.TimeOfDay, _startOffset), TimeOffset(prayTimes.Fajr.TimeOfDay.Add(new TimeSpan(0, dur, 0)), _endOffset));
             if (_spOutFajrActiveOffset.LastValue != null)
             {
                 if (isActive)
@@ -1970,7 +1972,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
             }
 
             //Isha TimeWindow
-            isActive = TimeBetween(now, TimeOffset(prayTimes.Isha.TimeOfDay, this.PropertyStartOffset), TimeOffset(prayTimes.Isha.TimeOfDay.Add(new TimeSpan(0, dur, 0)), this.PropertyEndOffset));
+            isActive = TimeBetween(now, TimeOffset(prayTimes.Isha.TimeOfDay, _startOffset), TimeOffset(prayTimes.Isha.TimeOfDay.Add(new TimeSpan(0, dur, 0)), _endOffset));
             if (_spOutIshaActiveOffset.LastValue != null)
             {
                 if (isActive)
@@ -2005,7 +2007,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
             }
 
             //Maghrib TimeWindow
-            isActive = TimeBetween(now, TimeOffset(prayTimes.Maghrib.TimeOfDay, this.PropertyStartOffset), TimeOffset(prayTimes.Maghrib.TimeOfDay.Add(new TimeSpan(0, dur, 0)), this.PropertyEndOffset));
+            isActive = TimeBetween(now, TimeOffset(prayTimes.Maghrib.TimeOfDay, _startOffset), TimeOffset(prayTimes.Maghrib.TimeOfDay.Add(new TimeSpan(0, dur, 0)), _endOffset));
             if (_spOutMaghribActiveOffset.LastValue != null)
             {
                 if (isActive)
@@ -2040,7 +2042,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
             }
 
             //Sunrise TimeWindow
-            isActive = TimeBetween(now, TimeOffset(prayTimes.Sunrise.TimeOfDay, this.PropertyStartOffset), TimeOffset(prayTimes.Sunrise.TimeOfDay.Add(new TimeSpan(0, dur, 0)), this.PropertyEndOffset));
+            isActive = TimeBetween(now, TimeOffset(prayTimes.Sunrise.TimeOfDay, _startOffset), TimeOffset(prayTimes.Sunrise.TimeOfDay.Add(new TimeSpan(0, dur, 0)), _endOffset));
             if (_spOutSunriseActiveOffset.LastValue != null)
             {
                 if (isActive)
@@ -2075,7 +2077,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
             }
 
             //Sunset TimeWindow
-            isActive = TimeBetween(now, TimeOffset(prayTimes.Sunset.TimeOfDay, this.PropertyStartOffset), TimeOffset(prayTimes.Sunset.TimeOfDay.Add(new TimeSpan(0, dur, 0)), this.PropertyEndOffset));
+            isActive = TimeBetween(now, TimeOffset(prayTimes.Sunset.TimeOfDay, _startOffset), TimeOffset(prayTimes.Sunset.TimeOfDay.Add(new TimeSpan(0, dur, 0)), _endOffset));
             if (_spOutSunsetActiveOffset.LastValue != null)
             {
                 if (isActive)
@@ -2136,7 +2138,7 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
         private void TriggerActiveTimes(PrayTimes prayTimes)
         {
             int dur = this.PropertyDuration;
-            DateTime now = DateTime.Now;
+            DateTime now = TimeZoneInfo.ConvertTime(DateTime.UtcNow, PropertyTimezone.Tzi);
             bool isActive = false;
 
             //Asr TimeWindow
