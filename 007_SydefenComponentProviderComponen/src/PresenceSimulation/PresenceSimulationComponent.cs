@@ -498,12 +498,12 @@ namespace Sydefen.ComponentProvider.Components.PresenceSimulation
                         if (activateTimeLapse && !_TimeLapseActive)
                         {
                             _PresenceSimulationEventsTimeLapseCopy = new Queue<PresenceSimulationEvent>(_PresenceSimulationEvents);
-                            _TimeLapseTimer.Start();
 
                             //send first value
                             PresenceSimulationEvent firstEvent = _PresenceSimulationEventsTimeLapseCopy.Dequeue();
                             _PresenceSimulationEventsTimeLapseCopy.Enqueue(firstEvent);
                             PerformEventTask(firstEvent);
+                            _TimeLapseTimer.Start();
                         }
                         else if (!activateTimeLapse && _TimeLapseActive)
                         {
@@ -533,6 +533,7 @@ namespace Sydefen.ComponentProvider.Components.PresenceSimulation
                 {
                     bool performReset = SydefenValueConverter.ConvertToBooleanDotNetType(value);
 
+                    if (performReset)
                     lock (lockEventQueue)
                     {
                         _ResetTimeStamp = timestamp;   
