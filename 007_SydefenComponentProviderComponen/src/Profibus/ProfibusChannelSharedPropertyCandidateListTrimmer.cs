@@ -37,13 +37,13 @@ namespace Sydefen.ComponentProvider.Components.Profibus
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Channels gone from the new list, or whose count or bit access changed, lose their points first, before a kept channel can take over their names.
+            // Channels gone from the new list, or whose count, data type or bit access changed, lose their points first, before a kept channel can take over their names.
             System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
             while (removedEnumerator.MoveNext())
             {
                 ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
                 ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
-                if (keptCandidate == null || ((ProfibusChannel)keptCandidate).Count != ((ProfibusChannel)removedCandidate).Count || ((ProfibusChannel)keptCandidate).BitAccess != ((ProfibusChannel)removedCandidate).BitAccess)
+                if (keptCandidate == null || ((ProfibusChannel)keptCandidate).Count != ((ProfibusChannel)removedCandidate).Count || ((ProfibusChannel)keptCandidate).DataType != ((ProfibusChannel)removedCandidate).DataType || ((ProfibusChannel)keptCandidate).BitAccess != ((ProfibusChannel)removedCandidate).BitAccess)
                 {
                     RemoveCandidates.Add(removedCandidate);
                 }
