@@ -42,7 +42,7 @@ namespace Sydefen.ComponentProvider.Components.Profibus {
             // The link is opened on a task because connecting and the first connection check can
             // block on the network.
             if (_DriverActivated) {
-                Task.Factory.StartNew(() => { InitProfibus(); });
+                _DriverSwitchTask = _DriverSwitchTask.ContinueWith(_ => { InitProfibus(); });
             }
             // The cyclic settings are copied into volatile fields because the update thread reads
             // them without a lock.
@@ -402,9 +402,9 @@ namespace Sydefen.ComponentProvider.Components.Profibus {
                 // Only edges act: switching on starts the init and switching off starts CleanUp,
                 // while a repeated value does nothing.
                 if (driverActivated && !_DriverActivated) {
-                    Task.Factory.StartNew(() => { InitProfibus(); });
+                    _DriverSwitchTask = _DriverSwitchTask.ContinueWith(_ => { InitProfibus(); });
                 } else if (!driverActivated && _DriverActivated) {
-                    Task.Factory.StartNew(() => { CleanUp(); });
+                    _DriverSwitchTask = _DriverSwitchTask.ContinueWith(_ => { CleanUp(); });
                 }
                 _DriverActivated = driverActivated;
             }
@@ -746,6 +746,9 @@ namespace Sydefen.ComponentProvider.Components.Profibus {
                 // The state is captured before a possible re-init so that a change of _Connected
                 // can be reported as one edge on DriverState.
                 var connected = _Connected;
+                if (success) {
+                    _Connected = true;
+                }
                 if (!success) {
                     PrintMessageToDebugSp("Connection check failed - performing re-init.", false);
                     // CleanUp sets _StopRequested and disposes this timer, and InitProfibus clears
@@ -886,10 +889,8 @@ namespace Sydefen.ComponentProvider.Components.Profibus {
                         break;
                     case ValueTypes.DWord:
                         foreach (var d in dataDW) {
-                            // Narrowing each read DWord to 16 bits means the published value keeps
-                            // only the low word, e.g. 0x00012345 is sent as 0x2345 (9029).
-                            ushort dw = (ushort)d; // quick and dirty to avoid a problem with converting an uint value into a signed double value -.-
-                            data.Add(dw);
+                            // Each read DWord is published with its full 32 bits.
+                            data.Add(d);
                         }
                         break;
                     case ValueTypes.SDWord:
@@ -1183,6 +1184,7 @@ namespace Sydefen.ComponentProvider.Components.Profibus {
 
         System.Timers.Timer _CyclicCheckAndReconnectTimer;
         volatile bool _Connected;
+        private Task _DriverSwitchTask = Task.FromResult(0);
 
         Dictionary<string, string> _channelMapNameToId = new Dictionary<string, string>();
 
