@@ -73,7 +73,7 @@ namespace Sydefen.ComponentProvider.Components.PushNotificationSender
             foreach (var nc in component._Property_Channels.Values)
             {
                 AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(nc.Name, "SpSuffixMessage"), "PushNotificationSender.SpSuffixMessage", component, cci, nc);
-                AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(nc.Name, "SpSuffixMessage"), "PushNotificationSender.SpSuffixMessageTrigger", component, cci, nc);
+                AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(nc.Name, "SpSuffixMessageTrigger"), "PushNotificationSender.SpSuffixMessageTrigger", component, cci, nc);
                 AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(nc.Name, "SpSuffixMessageDebug"), "PushNotificationSender.SpSuffixMessageDebug", component, cci, nc);
                 AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(nc.Name, "SpSuffixError"), "PushNotificationSender.SpSuffixError", component, cci, nc);
 
