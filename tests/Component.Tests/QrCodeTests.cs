@@ -36,5 +36,35 @@ namespace Component.Tests
                 ComponentRun.Stop(qr);
             }
         }
+
+        [Test]
+        public void AServerNameWithoutTriggerIsNotKeptOverARestart()
+        {
+            MemoryRTValueStore store = new MemoryRTValueStore();
+            QrCodeComponent qr = ComponentRun.Start(new QrCodeComponent(), new RecordingFacade(), new RecordingViews(), store, c => c.SetValue("UseServerAccountSettings", true));
+            try
+            {
+                ComponentRun.Receive(qr, "SPInOutServerName", "Home");
+                ComponentRun.Receive(qr, "SPInOutTrigger", true);
+                ComponentRun.Receive(qr, "SPInOutServerName", "Other");
+            }
+            finally
+            {
+                ComponentRun.Stop(qr);
+            }
+
+            RecordingViews views = new RecordingViews();
+            QrCodeComponent restarted = ComponentRun.Start(new QrCodeComponent(), new RecordingFacade(), views, store, c => c.SetValue("UseServerAccountSettings", true));
+            try
+            {
+                restarted.SendValuesAfterAllComponentsAreTurnedOn();
+
+                Assert.That(views.Data.OfType<QRCodeDataPacket>().Last().TextToEncode, Does.StartWith("cfg:name=Home,"));
+            }
+            finally
+            {
+                ComponentRun.Stop(restarted);
+            }
+        }
     }
 }

@@ -127,9 +127,9 @@ namespace Sydefen.ComponentProvider.Components.QrCode
             base.AfterLoad();
             // copy static value for initializing runtime value
             _CurrentServerAccountSetting = ServerAccountSetting.Clone() as QRServerAccountSetting;
-            // Both fields now refer to the same object, so network fields received before any
-            // trigger also change the active settings that RunTimeValueStore persists.
-            _CurrentNetStateSetting = _CurrentServerAccountSetting;
+            // The staging object starts as a copy, so network fields received before a trigger
+            // do not change the active settings that RunTimeValueStore persists.
+            _CurrentNetStateSetting = _CurrentServerAccountSetting.Clone() as QRServerAccountSetting;
             _CurrentTextToEncode = TextToEncode;
 
             // load from runtime value
@@ -137,8 +137,8 @@ namespace Sydefen.ComponentProvider.Components.QrCode
             if (loadedAccountSettings != null)
             {
                 _CurrentServerAccountSetting = loadedAccountSettings;
-                // The same sharing applies to settings restored from the runtime store.
-                _CurrentNetStateSetting = _CurrentServerAccountSetting;
+                // The staging object again starts as a copy of the restored settings.
+                _CurrentNetStateSetting = _CurrentServerAccountSetting.Clone() as QRServerAccountSetting;
             }
             string loadedTextToEncode = RTLoadQRText();
             if (loadedTextToEncode != null)
@@ -219,10 +219,9 @@ namespace Sydefen.ComponentProvider.Components.QrCode
                 {
                     ServerAccountSetting = account;
                     _CurrentServerAccountSetting = account;
-                    // All three fields and the static property now hold the same instance, so a
-                    // later network field written into the staging object also changes the stored
-                    // static setting object.
-                    _CurrentNetStateSetting = account;
+                    // The staging object is a separate copy, so a later network field written
+                    // into it does not change the active or stored static setting object.
+                    _CurrentNetStateSetting = account.Clone() as QRServerAccountSetting;
                 }
             }
             catch (Exception e)
@@ -597,10 +596,9 @@ namespace Sydefen.ComponentProvider.Components.QrCode
                 // network may send after the pulse, does nothing.
                 if (trigger)
                 {
-                    // This copies the reference, not the values, so from here on the active
-                    // settings and the network staging object are the same instance, and later
-                    // network fields change the active settings directly.
-                    _CurrentServerAccountSetting = _CurrentNetStateSetting;
+                    // This copies the values, so later network fields change only the staging
+                    // object until the next trigger.
+                    _CurrentServerAccountSetting = _CurrentNetStateSetting.Clone() as QRServerAccountSetting;
                     // no need to restart the communication, but we need to send the new encoded text to view component
                     SendTextToEncodeToView();
                     RunTimeValueStore();
@@ -641,8 +639,7 @@ namespace Sydefen.ComponentProvider.Components.QrCode
 
         /// <summary>
         /// Persists the active settings, not the network staging object. Network edits reach the
-        /// store only while both fields share one instance, or after a trigger has made them share
-        /// one.
+        /// store only after a trigger has copied them into the active settings.
         /// </summary>
         private void RunTimeValueStore()
         {
@@ -892,7 +889,7 @@ namespace Sydefen.ComponentProvider.Components.QrCode
                 _SPInOutServerUrl.SendValue(_CurrentServerAccountSetting.ServerUrl);
                 _SPInOutServerRestPort.SendValue(_CurrentServerAccountSetting.ServerRestPort);
                 // The TLS flag comes from the staging object. The other values come from the
-                // active settings, which are the same instance once they have been linked.
+                // active settings.
                 _SPInOutServerRestPortTls.SendValue(_CurrentNetStateSetting.ServerRestPortTls);
                 _SPInOutServerWebSocketPort.SendValue(_CurrentServerAccountSetting.ServerWebsocketPort.ToString());
                 _SPInOutClientTls.SendValue(_CurrentServerAccountSetting.ClientUseTls ? "1" : "0");
