@@ -48,6 +48,7 @@ namespace Sydefen.ComponentProvider.Components.RandomGenerator
         /// </summary>
         private void InitRandomTimer()
         {
+            _RandomTimer.Elapsed -= new ElapsedEventHandler(_RandomTimer_Elapsed);
             _RandomTimer.Elapsed += new ElapsedEventHandler(_RandomTimer_Elapsed);
             // System.Timers.Timer rejects an interval of zero or less with an ArgumentException,
             // so ValueInterval must be positive.
@@ -204,10 +205,11 @@ namespace Sydefen.ComponentProvider.Components.RandomGenerator
             bool ok = false;
             try
             {
-                ValueInterval = Convert.ToInt32(Value);
+                int Interval = Convert.ToInt32(Value);
                 // The new interval is applied to the running timer at once, not only at the next
                 // TurnOn.
-                _RandomTimer.Interval = ValueInterval;
+                _RandomTimer.Interval = Interval;
+                ValueInterval = Interval;
                 ok = true;
             }
             catch (FormatException ex)
@@ -216,6 +218,11 @@ namespace Sydefen.ComponentProvider.Components.RandomGenerator
                 ErrorMessage = ex.ToString();
             }
             catch (InvalidCastException ex)
+            {
+                SimpleTrace.Error(ex.ToString());
+                ErrorMessage = ex.ToString();
+            }
+            catch (ArgumentException ex)
             {
                 SimpleTrace.Error(ex.ToString());
                 ErrorMessage = ex.ToString();
