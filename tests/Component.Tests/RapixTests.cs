@@ -52,5 +52,51 @@ namespace Component.Tests
                 ComponentRun.Stop(rapix);
             }
         }
+
+        [Test]
+        public void FadeTimesAtStartupWithTheDriverOffLeaveTheStartUndisturbed()
+        {
+            RapixComponent rapix = ComponentRun.Start(new RapixComponent(), new RecordingFacade(), configure: c =>
+            {
+                c.PropertyServer = "127.0.0.1";
+                c.PropertyEnableDriver = false;
+                c.PropertySendFadeTimeAtStartup = true;
+                RapixChannelList zones = new RapixChannelList();
+                zones.Add("1", new RapixChannel { ID = 1, Name = "Hall", RapixNumber = 4, RapixName = "Hall", RapixType = ChannelType.Zone });
+                c.SetValue("Channels", zones);
+            });
+            try
+            {
+                Assert.DoesNotThrow(() => rapix.SendValuesAfterAllComponentsAreTurnedOn());
+            }
+            finally
+            {
+                ComponentRun.Stop(rapix);
+            }
+        }
+
+        [Test]
+        public void ADriverOffInTheSettingsIsStartedByItsDriverOnOffPoint()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            Semaphore debug = new Semaphore(0, 100);
+            facade.ValueSent += (name, value) => { if (name == "Debug" && Convert.ToString(value).Contains("Error creating Rapix-Device")) debug.Release(); };
+            RapixComponent rapix = ComponentRun.Start(new RapixComponent(), facade, configure: c =>
+            {
+                c.PropertyServer = "127.0.0.1";
+                c.PropertyEnableDriver = false;
+            });
+            try
+            {
+                rapix.SendValuesAfterAllComponentsAreTurnedOn();
+                ComponentRun.Receive(rapix, "DriverOnOff", true);
+
+                Assert.That(debug.WaitOne(30000), Is.True, "the driver tries to connect and reports the missing link driver");
+            }
+            finally
+            {
+                ComponentRun.Stop(rapix);
+            }
+        }
     }
 }

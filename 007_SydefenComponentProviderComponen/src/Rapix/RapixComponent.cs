@@ -438,14 +438,18 @@ namespace Sydefen.ComponentProvider.Components.Rapix
 
       if (_driverEnabled == true)
       {
-        Task.Factory.StartNew(() => InitRapix());
+        // The fade times go out once the background init has logged in.
+        Task.Factory.StartNew(() => InitRapix()).ContinueWith(t => { if (t.Result) SendFadeTimesAtStartup(); });
       }
 
       _spInOutDriverOnOff.SendValue(_driverEnabled);
+    }
 
+    private void SendFadeTimesAtStartup()
+    {
       // Sends every zone's known fade time to the controller, one request per zone. The raw
       // request and response are echoed to SendResults.
-      if (this.PropertySendFadeTimeAtStartup)
+      if (this.PropertySendFadeTimeAtStartup && _rapix != null)
       {
         string sRaw_LastSend = "";
         string sRaw_LastResponse = "";
@@ -889,7 +893,7 @@ namespace Sydefen.ComponentProvider.Components.Rapix
       try
       {
         _stopRequested = false;
-        _driverEnabled = PropertyEnableDriver;
+        _driverEnabled = _driverEnabled || PropertyEnableDriver;
         _daliLineDeviceErrors.Clear();
         StartConnectionCheckTimer();
         StartDaliUpdateTimer();
