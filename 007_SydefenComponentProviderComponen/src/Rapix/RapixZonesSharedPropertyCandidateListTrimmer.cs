@@ -559,8 +559,10 @@ namespace Sydefen.ComponentProvider.Components.Rapix
                         RemoveCandidates.Add(candidateOld);
                     }
                 }
-                catch (Exception)
-                { }
+                catch (Exception e)
+                {
+                    SimpleTrace.Error("Rapix Channel SP Trimmer - error updating channel: " + e.Message);
+                }
             }
 
             // Points are put under temporary names and then swapped only after every kept channel
