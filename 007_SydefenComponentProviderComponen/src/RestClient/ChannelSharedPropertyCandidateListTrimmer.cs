@@ -333,8 +333,8 @@ namespace Sydefen.ComponentProvider.Components.RestClient {
 					}
 
 
-					// Unlike removal of a whole channel, only the container's top-level JSON point
-					// is removed and added here; per-element array points are not touched. New
+					// As for removal of a whole channel, the container's top-level JSON point and
+					// its per-element array points are removed and added here. New
 					// non-container fields are added without a receive handler.
 					if (oldResultProfile != newResultProfile) {
 						// remove old fields
@@ -344,6 +344,14 @@ namespace Sydefen.ComponentProvider.Components.RestClient {
 									List<string> names = new List<string>() { profile.ParentId != -1 ? profile.Name : "" };
 									CommonHelperFunctions.DeviceProfiles_AddParentToNames(profile, responseProfilesById, ref names);
 									RemoveSp(oldChannel, spbag, cfac, HelperFunctions.GetSpNameFromResponseField(oldChannel, names.First(), "SpNameSuffixJson"));
+
+									if (profile.IsArray) {
+										for (int i = 0; i < profile.NumberOfElements; i++) {
+											names = new List<string>() { profile.ParentId != -1 ? string.Format("{0}[{1}]", profile.Name, i) : "" };
+											CommonHelperFunctions.DeviceProfiles_AddParentToNames(profile, responseProfilesById, ref names);
+											RemoveSp(oldChannel, spbag, cfac, HelperFunctions.GetSpNameFromResponseField(oldChannel, names.First(), "SpNameSuffixJson"));
+										}
+									}
 								} else {
 									List<string> pfNames = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(profile, responseProfilesById);
 									foreach (string pfName in pfNames) {
@@ -359,6 +367,14 @@ namespace Sydefen.ComponentProvider.Components.RestClient {
 									List<string> names = new List<string>() { profile.ParentId != -1 ? profile.Name : "" };
 									CommonHelperFunctions.DeviceProfiles_AddParentToNames(profile, responseProfilesById, ref names);
 									spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromResponseField(newChannel, names.First(), "SpNameSuffixJson"), typeof(string), null, null, null, false, false);
+
+									if (profile.IsArray) {
+										for (int i = 0; i < profile.NumberOfElements; i++) {
+											names = new List<string>() { profile.ParentId != -1 ? string.Format("{0}[{1}]", profile.Name, i) : "" };
+											CommonHelperFunctions.DeviceProfiles_AddParentToNames(profile, responseProfilesById, ref names);
+											spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromResponseField(newChannel, names.First(), "SpNameSuffixJson"), typeof(string), null, null, null, false, false);
+										}
+									}
 								} else {
 									List<string> pfNames = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(profile, responseProfilesById);
 									foreach (string pfName in pfNames) {
