@@ -28,6 +28,11 @@ namespace Sydefen.ComponentProvider.Components.SMS
 	{
 		private bool _DriverActivated = true;
 		private SMS_Wrapper _sms = null;
+		/// <summary>
+		/// Runs the on/off init and cleanup work one after another, in the order requested.
+		/// </summary>
+		private Task _DriverTask = Task.CompletedTask;
+		private readonly object _DriverTaskLock = new object();
 		private NetworkState _NetworkState = NetworkState.unknown;
 		private bool _StopRequested = false;
 		private System.Timers.Timer _TimerCheck = null;
@@ -509,12 +514,12 @@ namespace Sydefen.ComponentProvider.Components.SMS
 				// last, after the action is chosen.
 				if (newState && !_DriverActivated)
 				{
-					Task.Factory.StartNew(() => { InitSMS(true); });
+					lock (_DriverTaskLock) { _DriverTask = _DriverTask.ContinueWith(t => { InitSMS(true); }); }
 				}
 				if (!newState && _DriverActivated)
 				{
 					CleanUpSPs();
-					Task.Factory.StartNew(() => { CleanUp(true); });
+					lock (_DriverTaskLock) { _DriverTask = _DriverTask.ContinueWith(t => { CleanUp(true); }); }
 				}
 				_DriverActivated = newState;
 			}
@@ -1158,18 +1163,20 @@ namespace Sydefen.ComponentProvider.Components.SMS
 			UpdateStateSps(hwConnectd, pinOk, networkConnected, newNetworkState);
 
 			// A change from disconnected to connected on the network forces an immediate resend of
-			// every queued entry, regardless of RetryInterval. The state fields are updated only
-			// after this check and after UpdateStateSps, because both compare against the previous
-			// values.
-			if (!_NetworkConnected && networkConnected)
-			{
-				ResendFailedSms(true);
-			}
+			// every queued entry, regardless of RetryInterval. The change is detected and
+			// UpdateStateSps runs before the state fields are updated, because both compare against
+			// the previous values. The resend runs after the update, as it checks the current state.
+			bool networkReconnected = !_NetworkConnected && networkConnected;
 
 			_HWConnected = hwConnectd;
 			_ValidPinEntered = pinOk;
 			_NetworkConnected = networkConnected;
 			_NetworkState = newNetworkState;
+
+			if (networkReconnected)
+			{
+				ResendFailedSms(true);
+			}
 
 			// Losing the hardware closes the port. The next cycle then re-runs InitSMS from the
 			// top of CheckConnection.
@@ -1298,8 +1305,9 @@ namespace Sydefen.ComponentProvider.Components.SMS
 					PrintMessageToDebugSp("Sending message to " + recipient + " ...", false, channel);
 					System.Threading.Thread.Sleep(100);
 
-					// With no wrapper the result keeps its previous value, or false for the first
-					// recipient, so the attempt is recorded and queued as failed.
+					// With no wrapper the result is false, so the attempt is recorded and queued
+					// as failed.
+					result = false;
 					if (_sms == null)
 						PrintMessageToDebugSp("Error - SMS wrapper is null.", true, channel);
 					else
@@ -1435,16 +1443,17 @@ namespace Sydefen.ComponentProvider.Components.SMS
 			bool somethingChanged = false;
 			bool foundError = false;
 			List<SmsRetryData> newList = new List<SmsRetryData>();
+			List<SmsRetryData> oldList = new List<SmsRetryData>();
 
 			lock (_SmsRetryList)
 			{
 				try
 				{
+					oldList.AddRange(_SmsRetryList);
 					foreach (SmsRetryData rowData in _SmsRetryList)
 					{
 						// A clear request that arrives during the loop empties the list and stops
-						// the pass. somethingChanged can still cause newList to be written back
-						// afterwards.
+						// the pass. Entries added afterwards are kept.
 						if (ClearResendList)
 						{
 							_SmsRetryList.Clear();
@@ -1550,19 +1559,15 @@ namespace Sydefen.ComponentProvider.Components.SMS
 			}
 			ResendRunning = false;
 
-			// The list is rebuilt from newList only when at least one send was attempted.
-			// Otherwise the current contents stay, including entries added while the loop ran.
+			// Entries dropped during the pass are removed only when at least one send was
+			// attempted. Entries added while the pass ran stay in either case.
 			if (somethingChanged)
 			{
 				lock (_SmsRetryList)
 				{
 					try
 					{
-						_SmsRetryList.Clear();
-						foreach (var tmp in newList)
-						{
-							_SmsRetryList.Add(tmp);
-						}
+						_SmsRetryList.RemoveAll(tmp => oldList.Contains(tmp) && !newList.Contains(tmp));
 						RuntimeValues_Save();
 
 						if (_DEBUG_RECONNECT)
