@@ -20,15 +20,18 @@ namespace Component.Tests
     {
         /// <summary>
         /// A SHIP server for one connection: keeps the request names and answers GetInfo (others get
-        /// an empty response) in STP frames, unless told to stay silent.
+        /// an empty response) in STP frames, unless told to stay silent. Given audit trail events,
+        /// it answers the first audit trail read with them and later ones with none.
         /// </summary>
         private sealed class ShipServer : IDisposable
         {
             private readonly TcpListener _Listener = new TcpListener(IPAddress.Loopback, 0);
             public readonly List<string> Requests = new List<string>();
+            private string _AuditTrailEvents;
 
-            public ShipServer(bool answer)
+            public ShipServer(bool answer, string auditTrailEvents = null)
             {
+                _AuditTrailEvents = auditTrailEvents;
                 _Listener.Start();
                 new Thread(() => Serve(answer)) { IsBackground = true }.Start();
             }
@@ -71,6 +74,11 @@ namespace Component.Tests
                             string xml = name == "GetInfo"
                                 ? "<RequestResponse><RequestName>GetInfo</RequestName><Params><ProtocolID>SHIP</ProtocolID><ProtocolVersion>1.21</ProtocolVersion><DateTime>2024-06-15T10:00:00</DateTime></Params></RequestResponse>"
                                 : "<RequestResponse><RequestName>" + name + "</RequestName></RequestResponse>";
+                            if (name == "SaltoDBAuditTrail.Read" && _AuditTrailEvents != null)
+                            {
+                                xml = "<RequestResponse><RequestName>" + name + "</RequestName><Params><SaltoDBAuditTrail>" + _AuditTrailEvents + "</SaltoDBAuditTrail></Params></RequestResponse>";
+                                _AuditTrailEvents = string.Empty;
+                            }
                             byte[] frame = Encoding.UTF8.GetBytes("STP/00/" + xml.Length + "/" + xml);
                             stream.Write(frame, 0, frame.Length);
                         }
@@ -88,7 +96,7 @@ namespace Component.Tests
             }
         }
 
-        private static SaltoComponent StartSalto(ShipServer server, RecordingFacade facade)
+        private static SaltoComponent StartSalto(ShipServer server, RecordingFacade facade, ushort eventPollInterval = 0)
         {
             return ComponentRun.Start(new SaltoComponent(), facade, configure: c =>
             {
@@ -96,6 +104,7 @@ namespace Component.Tests
                 connection.ShipServerIp = "127.0.0.1";
                 connection.ShipServerPort = (ushort)server.Port;
                 connection.Timeout = 2000;
+                connection.EventPollInterval = eventPollInterval;
                 c.SetValue("Connection", connection);
                 c.SetValue("CyclicUserReadInterval", 0);
                 c.SetValue("DriverOnOff", true);
@@ -147,6 +156,31 @@ namespace Component.Tests
                     salto.SendValuesAfterAllComponentsAreTurnedOn();
 
                     Assert.That(failed.WaitOne(15000), Is.True, "the missing answer was not reported");
+                }
+                finally
+                {
+                    ComponentRun.Stop(salto);
+                }
+            }
+        }
+
+        [Test]
+        public void PolledEventWithoutDoorDoesNotStopTheRestOfTheBatch()
+        {
+            string events =
+                "<SaltoDBAuditTrailEvent><EventID>1</EventID><EventDateTime>2024-06-15T10:00:00</EventDateTime><Operation>17</Operation><IsExit>0</IsExit><SubjectType>0</SubjectType><SubjectID>U1</SubjectID></SaltoDBAuditTrailEvent>" +
+                "<SaltoDBAuditTrailEvent><EventID>2</EventID><EventDateTime>2024-06-15T10:00:05</EventDateTime><Operation>17</Operation><IsExit>0</IsExit><DoorID>D1</DoorID><SubjectType>0</SubjectType><SubjectID>U1</SubjectID></SaltoDBAuditTrailEvent>";
+            using (ShipServer server = new ShipServer(true, events))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore second = new Semaphore(0, 100);
+                facade.ValueSent += (name, value) => { if (name == "Events" && value != null && value.ToString().StartsWith("PollEvent #2 ")) second.Release(); };
+                SaltoComponent salto = StartSalto(server, facade, 60);
+                try
+                {
+                    salto.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(second.WaitOne(15000), Is.True, "the event after the one without a door was not reported");
                 }
                 finally
                 {

@@ -382,7 +382,7 @@ namespace Sydefen.ComponentProvider.Components.Salto
                         // Events for doors that are not in the configured entity map still go to
                         // the Events text and the history, but they set no per-door or LastEvent
                         // datapoints.
-                        if (_entities.ContainsKey(tmpEvt.DoorID))
+                        if (tmpEvt.DoorID != null && _entities.ContainsKey(tmpEvt.DoorID))
                         {
                             SaltoEntity entity = _entities[tmpEvt.DoorID];
 
@@ -1072,11 +1072,11 @@ namespace Sydefen.ComponentProvider.Components.Salto
                 // does nothing.
                 if (activateDriver && !_DriverActivated)
                 {
-                    System.Threading.Tasks.Task.Factory.StartNew(() => { InitSalto(); });
+                    lock (_DriverTaskLock) { _DriverTask = _DriverTask.ContinueWith(t => { InitSalto(); }); }
                 }
                 else if (!activateDriver && _DriverActivated)
                 {
-                    System.Threading.Tasks.Task.Factory.StartNew(() => { CleanUp(); });
+                    lock (_DriverTaskLock) { _DriverTask = _DriverTask.ContinueWith(t => { CleanUp(); }); }
                 }
                 // The flag is set right after the task is started, not when init or cleanup has
                 // finished.
@@ -1328,6 +1328,11 @@ namespace Sydefen.ComponentProvider.Components.Salto
         private bool Verbose = false;
 
         private Salto_Wrapper _Salto;
+        /// <summary>
+        /// Runs the on/off init and cleanup work one after another, in the order requested.
+        /// </summary>
+        private System.Threading.Tasks.Task _DriverTask = System.Threading.Tasks.Task.CompletedTask;
+        private readonly object _DriverTaskLock = new object();
         private System.Timers.Timer _TimerCheck;
         
         private Dictionary<string, SaltoEntity> _entities = new Dictionary<string, SaltoEntity>();
