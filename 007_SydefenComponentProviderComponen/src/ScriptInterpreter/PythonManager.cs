@@ -207,7 +207,11 @@ namespace Sydefen.ComponentProvider.Components.ScriptInterpreter
 
                 //Wait for Initialisation done
                 //However if already initialized, because in Debug-Mode after each stop/start of the component the Python engine will not be restarted
-                bOK = PythonEngine.IsInitialized || _initDone.Wait(TimeSpan.FromSeconds(20.0));
+                bOK = PythonEngine.IsInitialized || (_initDone.Wait(TimeSpan.FromSeconds(20.0)) && PythonEngine.IsInitialized);
+                if (!bOK)
+                {
+                    error = "Python engine could not be initialized.";
+                }
             }
             else
             {
