@@ -28,7 +28,7 @@ namespace Component.Tests
             return port;
         }
 
-        private static void ServeGateway(HttpListener gateway, List<string> serialSent, Semaphore sent)
+        private static void ServeGateway(HttpListener gateway, List<string> serialSent, Semaphore sent, Func<bool> serialConnectorPresent)
         {
             while (gateway.IsListening)
             {
@@ -50,7 +50,9 @@ namespace Component.Tests
                 string path = context.Request.Url.AbsolutePath;
                 if (path == "/api/v1/connectors")
                 {
-                    answer = "[{\"address\":\"1:1\",\"type\":\"IR\"},{\"address\":\"1:2\",\"type\":\"Serial\"}]";
+                    answer = serialConnectorPresent()
+                        ? "[{\"address\":\"1:1\",\"type\":\"IR\"},{\"address\":\"1:2\",\"type\":\"Serial\"}]"
+                        : "[{\"address\":\"1:1\",\"type\":\"IR\"}]";
                 }
                 else if (path == "/api/v1/1:2/sendserial" && context.Request.HttpMethod == "POST")
                 {
@@ -79,7 +81,7 @@ namespace Component.Tests
             gateway.Start();
             List<string> serialSent = new List<string>();
             Semaphore sent = new Semaphore(0, 100);
-            new Thread(() => ServeGateway(gateway, serialSent, sent)) { IsBackground = true }.Start();
+            new Thread(() => ServeGateway(gateway, serialSent, sent, () => true)) { IsBackground = true }.Start();
 
             RecordingFacade facade = new RecordingFacade();
             Semaphore driverUp = new Semaphore(0, 100);
@@ -107,6 +109,49 @@ namespace Component.Tests
                 {
                     Assert.That(serialSent[0], Is.EqualTo("PWR ON\r\n"));
                 }
+            }
+            finally
+            {
+                ComponentRun.Stop(component);
+                gateway.Stop();
+            }
+        }
+
+        [Test]
+        public void DriverStateFollowsTheConnectorThroughAnOutageAndItsReturn()
+        {
+            int port = FreePort();
+            HttpListener gateway = new HttpListener();
+            gateway.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            gateway.Start();
+            bool present = true;
+            new Thread(() => ServeGateway(gateway, new List<string>(), new Semaphore(0, 100), () => Volatile.Read(ref present))) { IsBackground = true }.Start();
+
+            RecordingFacade facade = new RecordingFacade();
+            Semaphore up = new Semaphore(0, 100);
+            Semaphore down = new Semaphore(0, 100);
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == "DriverState" && value is bool state) (state ? up : down).Release();
+            };
+            SerialComponent component = ComponentRun.Start(new SerialComponent(), facade, configure: c =>
+            {
+                c.SetValue("Driver", new DriverAndDeviceConfig { Driver = Driver.GlobalCache, GlobalCacheIp = "127.0.0.1:" + port, GlobalCacheConnectorAddress = "1:2" });
+                c.SetValue("DriverOnOff", true);
+            });
+            try
+            {
+                component.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(up.WaitOne(60000), Is.True, "connector found");
+
+                // The connector is gone for two connection checks: each of them reports it lost.
+                Volatile.Write(ref present, false);
+                Assert.That(down.WaitOne(30000), Is.True, "loss reported");
+                Assert.That(down.WaitOne(30000), Is.True, "loss reported again by the next check");
+
+                Volatile.Write(ref present, true);
+                Assert.That(up.WaitOne(30000), Is.True, "return reported");
+                Assert.That(facade.SentOn("DriverState").FindLast(v => v != null), Is.EqualTo(true));
             }
             finally
             {

@@ -513,18 +513,12 @@ namespace Sydefen.ComponentProvider.Components.Serial
                 if (DriverActivatedNew == true && _DriverActivated == false)
                 {
                     //Device on
-                    Task.Factory.StartNew(() =>
-                    {
-                        InitSerial(false);
-                    });
+                    lock (_DriverTaskLock) { _DriverTask = _DriverTask.ContinueWith(t => { InitSerial(false); }); }
                 } 
                 else if (DriverActivatedNew == false && _DriverActivated == true)
                 {
                     //Device off
-                    Task.Factory.StartNew(() => 
-                    {
-                        CleanUp();
-                    });
+                    lock (_DriverTaskLock) { _DriverTask = _DriverTask.ContinueWith(t => { CleanUp(); }); }
                 }
 
                 _DriverActivated = DriverActivatedNew;
@@ -858,8 +852,7 @@ namespace Sydefen.ComponentProvider.Components.Serial
         /// <summary>
         /// Builds and opens a new wrapper from the Driver config. calledByConnectioncheck = true
         /// means the caller is the reconnect timer. In that case the DriverState publish and the
-        /// connection timer restart are skipped, so the timer is not recreated from inside its own
-        /// tick.
+        /// connection timer restart are skipped here; the tick restarts the timer itself.
         /// </summary>
         private void InitSerial(bool calledByConnectioncheck)
         {
@@ -905,6 +898,12 @@ namespace Sydefen.ComponentProvider.Components.Serial
         }
 
         bool _StopRequested = false;
+
+        /// <summary>
+        /// Runs the on/off init and cleanup work one after another, in the order requested.
+        /// </summary>
+        Task _DriverTask = Task.CompletedTask;
+        readonly object _DriverTaskLock = new object();
 
         #region Update timer
         System.Timers.Timer _UpdateTimer = null;
@@ -1001,12 +1000,15 @@ namespace Sydefen.ComponentProvider.Components.Serial
                 //try a reconnect
                 CleanUp();
                 // CleanUp stops and disposes this connection timer, and InitSerial(true) does not
-                // start it again. So only one reconnect attempt comes from this tick.
+                // start it again, so it is restarted here for further reconnect attempts.
                 InitSerial(true);
+                StartConnectionTimer();
                 if (_SerialWrapper != null)
                 {
                     isConnected = _SerialWrapper.Connected(out lastError);
                 }
+                // CleanUp has sent null as DriverState, so the result is sent again below.
+                _Connected = !isConnected;
             }
             if (!_Connected && isConnected == true)
             {
@@ -1018,10 +1020,6 @@ namespace Sydefen.ComponentProvider.Components.Serial
             }
 
             _Connected = isConnected;
-            // After this line _Connected is always true, whatever isConnected was. So the
-            // DriverState branches above only publish false on the first tick after a true state,
-            // and can't publish true again until _Connected is set false elsewhere.
-            _Connected = true;
         }
         #endregion
 
