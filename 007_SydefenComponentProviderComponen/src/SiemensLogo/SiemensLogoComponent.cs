@@ -175,6 +175,11 @@ namespace Sydefen.ComponentProvider.Components.SiemensLogo
         private object lockWriteList = new object();
         private bool _Connected = true;
         private bool _DriverOn = true;
+        /// <summary>
+        /// Runs the on/off init and cleanup work one after another, in the order requested.
+        /// </summary>
+        private Task _DriverTask = Task.CompletedTask;
+        private readonly object _DriverTaskLock = new object();
 
         #region SydefenComponent - Overrides
         /// <summary>
@@ -1066,13 +1071,13 @@ namespace Sydefen.ComponentProvider.Components.SiemensLogo
                     // identical values do nothing.
                     if (onOff && !_DriverOn)
                     {
-                        Task.Factory.StartNew(() => InitSiemensLogo()); // duration around 1sec
+                        lock (_DriverTaskLock) { _DriverTask = _DriverTask.ContinueWith(t => InitSiemensLogo()); } // duration around 1sec
                     }
                     else if (!onOff && _DriverOn)
                     {
                         // Disconnected is published at once, before the asynchronous cleanup runs.
                         _SPOutConnected.SendValue(new DataPointBooleanValue(false));
-                        Task.Factory.StartNew(() => CleanUp()); // duration < 100ms
+                        lock (_DriverTaskLock) { _DriverTask = _DriverTask.ContinueWith(t => CleanUp()); } // duration < 100ms
                     }
                     _DriverOn = onOff;
                 }
@@ -1364,9 +1369,11 @@ namespace Sydefen.ComponentProvider.Components.SiemensLogo
                     }
 
                     bool valueHasChanged = false;
+                    // The stored value is kept unsigned, so a signed value is stored as its word.
+                    object storedValue = dataType == DataType.Int16 ? (object)uint16Value : value;
                     // Only a real change updates the bit data points and the stored value. The
                     // write request is built either way.
-                    if ( info.LastValueAsBoolOrUint16 == null || !info.LastValueAsBoolOrUint16.Equals(value) )
+                    if ( info.LastValueAsBoolOrUint16 == null || !info.LastValueAsBoolOrUint16.Equals(storedValue) )
                     {
                         valueHasChanged = true;
                     }
@@ -1377,16 +1384,22 @@ namespace Sydefen.ComponentProvider.Components.SiemensLogo
                         // This must run before LastValueAsBoolOrUint16 is replaced, because the
                         // old value is needed to find which bits changed.
                         UpdateBitAccessSps(HelperFunctions.GetSpNameWithoutDataType(objectType, registerNr), 16, value, info.LastValueAsBoolOrUint16);
-                        info.LastValueAsBoolOrUint16 = value;
+                        info.LastValueAsBoolOrUint16 = storedValue;
                     }
                 }
                 catch
                 {
                     PrintDebugSPMessage($"Error updating SPs.");
+                    // A single byte could not be combined into the full word, so it is not written.
+                    if (value is byte)
+                    {
+                        return;
+                    }
                 }
 
-                // This stays true until PerformWriteRequests has tried the write. Until then,
-                // UpdateSPs leaves this register's data points alone.
+                // This stays true until PerformWriteRequests has tried the write, or, when the value
+                // is not sent on change, until a send-all has written it. Until then, UpdateSPs
+                // leaves this register's data points alone.
                 info.WriteRequestPending = true;
 
                 // Send a write request
@@ -2383,6 +2396,16 @@ namespace Sydefen.ComponentProvider.Components.SiemensLogo
                 if (!WriteRegisters(objectType, currentStartAddress, valuesPerRun))
                 {
                     totalSuccess = false;
+                }
+            }
+
+            // The device now holds the values of the whole area, so reads resume for registers
+            // whose write waited for this send.
+            if (totalSuccess)
+            {
+                foreach (RegisterInfo info in GetStateListToUse(objectType).Values)
+                {
+                    info.WriteRequestPending = false;
                 }
             }
 
