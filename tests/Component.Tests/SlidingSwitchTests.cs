@@ -85,5 +85,30 @@ namespace Component.Tests
                 component.Dispose();
             }
         }
+
+        [Test]
+        public void PositionChosenAfterTheActiveOneWasRemovedIsSwitchedOn()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            SlidingSwitchComponent component = Start(facade, new RecordingViews());
+            try
+            {
+                component.CommandReceivedFromViewModel(new SlidingSwitchCommandPacket { ID = component.ID, OutputName = "Low" });
+
+                SlidingSwitchOutputList outputs = new SlidingSwitchOutputList();
+                outputs.Add("High", new SlidingSwitchOutput("High") { OnValue = new DataPoint8BitUnsignedValue(90), OffValue = new DataPoint8BitUnsignedValue(1) });
+                string error = string.Empty;
+                Assert.That(component.TriggerValue("SlidingSwitchOutputs", outputs, ref error), Is.True, error);
+
+                component.CommandReceivedFromViewModel(new SlidingSwitchCommandPacket { ID = component.ID, OutputName = "High" });
+
+                Assert.That(Bytes(facade, "High"), Is.EqualTo(new[] { 90 }));
+            }
+            finally
+            {
+                component.TurnOff();
+                component.Dispose();
+            }
+        }
     }
 }

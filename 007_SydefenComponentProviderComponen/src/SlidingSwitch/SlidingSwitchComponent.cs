@@ -126,7 +126,7 @@ namespace Sydefen.ComponentProvider.Components.SlidingSwitch
                 {
                     // Choosing the same position again sends its off value and then its on value,
                     // in that order.
-                    base.SharedProperties.GetSharedProperty(_CurrentActivatedOutput.GetSPID()).SendValue(_CurrentActivatedOutput.OffValue);
+                    base.SharedProperties.GetSharedProperty(_CurrentActivatedOutput.GetSPID())?.SendValue(_CurrentActivatedOutput.OffValue);
                 }
 
                 var setOutput = _Property_Outputs[outputName];
