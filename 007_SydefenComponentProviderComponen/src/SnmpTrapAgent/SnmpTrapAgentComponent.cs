@@ -28,6 +28,12 @@ namespace Sydefen.ComponentProvider.Components.SnmpTrapAgent
 		/// </summary>
 		SnmpTrapSenderWrapper _trapSender;
 
+		/// <summary>
+		/// Runs the on/off init and cleanup work one after another, in the order requested.
+		/// </summary>
+		Task _senderTask = Task.Factory.StartNew(() => { });
+		readonly object _senderTaskLock = new object();
+
 		SharedProperty _SPOutDebug;
 		SharedProperty _SPInOutDriverOnOff;
 
@@ -586,11 +592,11 @@ namespace Sydefen.ComponentProvider.Components.SnmpTrapAgent
 					{	// Component is switched on
 						// Init runs on a separate task. _DriverOn is already true below, before
 						// the sender exists.
-						Task.Factory.StartNew(() => {InitSnmpAgent(); });
+						lock (_senderTaskLock) { _senderTask = _senderTask.ContinueWith(t => { InitSnmpAgent(); }); }
 					}
 					else if (!bOn && _DriverOn)
 					{	// Component is switched off
-						Task.Factory.StartNew(() => { CleanUp(); });
+						lock (_senderTaskLock) { _senderTask = _senderTask.ContinueWith(t => { CleanUp(); }); }
 					}
 					// Non-boolean input is ignored and keeps the previous state.
 					_DriverOn = bOn;		// Save new value
