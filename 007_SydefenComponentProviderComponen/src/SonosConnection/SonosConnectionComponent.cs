@@ -847,9 +847,9 @@ namespace Sydefen.ComponentProvider.Components.SonosConnection
                             this.SendState();
                         }
                         bDeviceOffline = false;
-                        // A successful ping also unblocks sending, even if SonosStart has not yet
-                        // set the event.
-                        if (!this._SonosInitializedEvent.WaitOne(0, false))
+                        // While already online, a successful ping also unblocks sending, even if
+                        // SonosStart has not yet set the event.
+                        if (!this.bDeviceOffline && !this._SonosInitializedEvent.WaitOne(0, false))
                         {
                             this._SonosInitializedEvent.Set();
                         }
@@ -875,13 +875,17 @@ namespace Sydefen.ComponentProvider.Components.SonosConnection
                     }
                 }
 
-                // Only the transition to offline stops the client. Coming back online relies on
-                // the InitSonos calls from earlier failed ticks.
+                // Only the transition to offline stops the client. Coming back online queues a
+                // new start.
                 if (bDeviceOffline != this.bDeviceOffline)
                 {
                     if (bDeviceOffline)
                     {
                         this.StopSonosAsync();
+                    }
+                    else if (this._DriverActivated)
+                    {
+                        this.StartSonosAsync();
                     }
                     this.bDeviceOffline = bDeviceOffline;
                 }
