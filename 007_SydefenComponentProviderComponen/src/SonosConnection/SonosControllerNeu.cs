@@ -462,7 +462,7 @@ namespace Sydefen.ComponentProvider.Components.SonosConnection
                 else if (action == "ClearPlayList")
                 {
 
-                    object[] parms = new object[2];
+                    object[] parms = new object[1];
 
                     parms[0] = 0;
 
@@ -475,7 +475,7 @@ namespace Sydefen.ComponentProvider.Components.SonosConnection
                 else if (action == "Stop")
                 {
 
-                    object[] parms = new object[2];
+                    object[] parms = new object[1];
 
                     parms[0] = 0;
 
@@ -488,9 +488,9 @@ namespace Sydefen.ComponentProvider.Components.SonosConnection
                 else if (action == "PlayRadioChannel")
                 {
 
-                    // arg becomes the DIDL title and is inserted without XML escaping, so a name
-                    // containing "<" or "&" yields metadata the player may reject.
-                    string CurrentTrackMetaData = _SenderUrlSetAVTransportMetaData.Replace("{%1}", arg.ToString());
+                    // arg becomes the DIDL title and is XML-escaped before it is inserted, so a
+                    // name containing "<" or "&" still yields well-formed metadata.
+                    string CurrentTrackMetaData = _SenderUrlSetAVTransportMetaData.Replace("{%1}", System.Security.SecurityElement.Escape(arg.ToString()));
 
                     object[] parms = new object[3];
 
