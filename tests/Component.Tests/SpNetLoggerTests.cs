@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.SpNetLogger;
 using Sydefen.DataPackets.SpNetLogger;
+using Sydefen.Utils.Database;
 
 namespace Component.Tests
 {
@@ -33,6 +36,35 @@ namespace Component.Tests
             Assert.That(((SpNetLoggerDataPacket)views.Data[3]).FilterText, Is.EqualTo("thi"));
             Assert.That(all.Action, Is.EqualTo(SpNetLoggerAction.ShowAll));
             Assert.That(all.CurrentLogText, Is.EqualTo(new[] { "2", "third" }));
+        }
+
+        [Test]
+        public void DeletedLogLeavesNoLinesForViewsThatConnectLater()
+        {
+            string dbFile = Path.Combine(Path.GetTempPath(), "SpNetLoggerTests_" + Guid.NewGuid().ToString("N") + ".EisDb");
+            IDatabaseAccess db = new SQLiteDatabaseAccess();
+            db.CreateNewDatabase(dbFile, new List<KeyValuePair<string, string>>());
+            db.InitializeConnectionToDatabase(dbFile, new List<KeyValuePair<string, string>>());
+            SpNetLoggerComponent logger = ComponentRun.Start(new SpNetLoggerComponent(), new RecordingFacade(), new RecordingViews(),
+                configure: c =>
+                {
+                    ComponentRun.Set(c, "LogWithTimeStamp", false);
+                    c.ConnectToDataStore(db);
+                });
+            try
+            {
+                ComponentRun.Receive(logger, "SpInLogText", "first");
+                ComponentRun.Receive(logger, "SpInDeleteLogText", true);
+                SpNetLoggerDataPacket all = (SpNetLoggerDataPacket)logger.GetActualValue(1);
+
+                Assert.That(all.CurrentLogText, Is.Empty);
+            }
+            finally
+            {
+                ComponentRun.Stop(logger);
+                logger.DisconnectFromDataStore();
+                File.Delete(dbFile);
+            }
         }
     }
 }

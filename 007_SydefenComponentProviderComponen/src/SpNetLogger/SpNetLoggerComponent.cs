@@ -156,9 +156,10 @@ namespace Sydefen.ComponentProvider.Components.SpNetLogger
         {
             try
             {
-                // Only the stored rows are deleted; the in-memory list keeps its lines. All views
-                // are told to clear, so a later GetActualValue shows the kept lines again.
+                // The stored rows and the in-memory list are both deleted. All views are told to
+                // clear.
                 _SpNetLoggerDbAccessLayer.DeleteLoggingFromDB();
+                _logList?.Clear();
 
                 // 2. Lokale UI leeren
                 SendDataToView(new SpNetLoggerDataPacket(GetID())
