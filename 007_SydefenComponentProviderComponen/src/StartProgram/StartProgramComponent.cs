@@ -375,7 +375,7 @@ namespace Sydefen.ComponentProvider.Components.StartProgram
                         retVal = TriggerExcecuteLocallyValue(value, ref errorMessage);
                         break;
                     case "ExecuteOnMobileDevice":
-                        this.TriggerExecuteOnMobileDevice(value, ref errorMessage);
+                        retVal = this.TriggerExecuteOnMobileDevice(value, ref errorMessage);
                         break;
                     case "CreateProcessWithUserContext":
                         retVal = TriggerCreateProcessWithUserContext(value, ref errorMessage);
