@@ -774,9 +774,9 @@ namespace Sydefen.ComponentProvider.Components.SunForecast
 
             if(triggeredChannel == null) { return; }
 
-            // The value is only taken when it passes the boolean check. It is then converted with
+            // The value is only taken when it passes the numeric check. It is then converted with
             // ConvertToInt32(...).Value, which throws if that conversion yields null.
-            if (SydefenValueChecker.IsBoolean(value))
+            if (SydefenValueChecker.IsNumeric(value))
             {
                 triggeredChannel.Power = SydefenValueConverter.ConvertToInt32(value).Value; 
                 //store new value in config valus storage
@@ -805,7 +805,7 @@ namespace Sydefen.ComponentProvider.Components.SunForecast
 
             // Same lookup and acceptance rule as the power handler. The duration is stored to
             // config right away but no re-plan is triggered here.
-            if (SydefenValueChecker.IsBoolean(value))
+            if (SydefenValueChecker.IsNumeric(value))
             {
                 triggeredChannel.Duration = SydefenValueConverter.ConvertToInt32(value).Value;
                 //store new value in config valus storage
