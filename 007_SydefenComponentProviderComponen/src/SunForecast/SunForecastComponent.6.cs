@@ -218,9 +218,10 @@ namespace Sydefen.ComponentProvider.Components.SunForecast
 
                     foreach (int day in dailyMaxima.Keys)
                     {
-                        // Indexing here throws if a day has no entry in PowerMaxDaylyForcastSps,
-                        // unlike the ContainsKey checks above.
-                        PowerMaxDaylyForcastSps[day]?.SendValue(dailyMaxima[day]);
+                        // Days without an entry in PowerMaxDaylyForcastSps are skipped, like the
+                        // ContainsKey checks above.
+                        if (PowerMaxDaylyForcastSps.ContainsKey(day))
+                            PowerMaxDaylyForcastSps[day]?.SendValue(dailyMaxima[day]);
                     }
 
                     foreach (int day in dailyRadiations.Keys)
@@ -256,7 +257,8 @@ namespace Sydefen.ComponentProvider.Components.SunForecast
 
                         // Integer division of the summed minute values by 1440 gives the mean over
                         // the whole day, e.g. a sum of 1,440,000 yields 1000.
-                        PowerMeanDaylyForcastSps[day]?.SendValue(minutesValue.Sum() / minutesValue.Count());
+                        if (PowerMeanDaylyForcastSps.ContainsKey(day))
+                            PowerMeanDaylyForcastSps[day]?.SendValue(minutesValue.Sum() / minutesValue.Count());
 
                         DateTime sunrise = dailyRadiations[day].Keys.ElementAt(0);
                         DateTime sunset = dailyRadiations[day].Keys.ElementAt(dailyRadiations[day].Keys.Count - 1);
@@ -264,7 +266,8 @@ namespace Sydefen.ComponentProvider.Components.SunForecast
                         // day, so this is the mean over the daylight span only; a day with a
                         // single point gives zero minutes and the division is by zero in double
                         // arithmetic.
-                        PowerMeanSunHoursDaylyForcastSps[day]?.SendValue(minutesValue.Sum() / (sunset - sunrise).TotalMinutes);
+                        if (PowerMeanSunHoursDaylyForcastSps.ContainsKey(day))
+                            PowerMeanSunHoursDaylyForcastSps[day]?.SendValue(minutesValue.Sum() / (sunset - sunrise).TotalMinutes);
                     }
                 }
             }
