@@ -356,11 +356,11 @@ namespace Sydefen.ComponentProvider.Components.SunForecast
         {
             get
             {
-                return (int)base.GetValue("MarginRight");
+                return (int)base.GetValue("MarginTop");
             }
             set
             {
-                base.SetValue("MarginRight", value);
+                base.SetValue("MarginTop", value);
             }
         }
 
