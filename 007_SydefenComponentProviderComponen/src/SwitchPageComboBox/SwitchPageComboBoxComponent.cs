@@ -60,14 +60,15 @@ namespace Sydefen.ComponentProvider.Components.SwitchPageComboBox
         }
 
         /// <summary>
-        /// The cast makes a non-bool value throw, and the exception is only logged. Both true and
-        /// false move to the next page, because sendValue is never read.
+        /// The cast makes a non-bool value throw, and the exception is only logged. Only true
+        /// moves to the next page; false is ignored.
         /// </summary>
         private void SpInNextPageHandler(object value, DateTime timeStamp, SharedProperty sp)
         {
             try
             {
                 var sendValue = (bool)value;
+                if (!sendValue) return;
                 SwitchPageBySpCommandPacket commandPacket = new SwitchPageBySpCommandPacket(this.GetID());
                 commandPacket.ClientID = sp.ClientID;
                 commandPacket.SwitchPageType = EnumSwitchPageType.spNext;
@@ -79,14 +80,15 @@ namespace Sydefen.ComponentProvider.Components.SwitchPageComboBox
             }
         }
         /// <summary>
-        /// Same as the next-page handler, but moves to the previous page. Any bool value triggers
-        /// it, whether true or false.
+        /// Same as the next-page handler, but moves to the previous page. Only true triggers
+        /// it; false is ignored.
         /// </summary>
         private void SpInPreviousPageHandler(object value, DateTime timeStamp, SharedProperty sp)
         {
             try
             {
                 var sendValue = (bool)value;
+                if (!sendValue) return;
                 SwitchPageBySpCommandPacket commandPacket = new SwitchPageBySpCommandPacket(this.GetID());
                 commandPacket.ClientID = sp.ClientID;
                 commandPacket.SwitchPageType = EnumSwitchPageType.spPrevious;
