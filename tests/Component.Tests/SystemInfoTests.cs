@@ -44,5 +44,37 @@ namespace Component.Tests
                 ComponentRun.Stop(info);
             }
         }
+
+        [Test]
+        public void ReportingGoesOnWhenTheCpuWindowChangesAfterTheDriverWasSwitchedOnByItsDataPoint()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            SystemInfoComponent info = ComponentRun.Start(new SystemInfoComponent(), facade, configure: c => c.SetValue("DriverOnOff", false));
+            try
+            {
+                info.SharedProperties.GetSharedPropertyByInternalName("UptimeSeconds").NETID = 2;
+                info.SendValuesAfterAllComponentsAreTurnedOn();
+                ComponentRun.Receive(info, "Sp_DriverOnOff", true);
+                Stopwatch watch = Stopwatch.StartNew();
+                while (facade.SentOn("UptimeSeconds").Count == 0 && watch.Elapsed < TimeSpan.FromSeconds(30))
+                {
+                    Thread.Sleep(200);
+                }
+                Assert.That(facade.SentOn("UptimeSeconds"), Is.Not.Empty);
+
+                ComponentRun.Set(info, "CpuWindow", 5);
+                int before = facade.SentOn("UptimeSeconds").Count;
+                watch.Restart();
+                while (facade.SentOn("UptimeSeconds").Count == before && watch.Elapsed < TimeSpan.FromSeconds(10))
+                {
+                    Thread.Sleep(200);
+                }
+                Assert.That(facade.SentOn("UptimeSeconds").Count, Is.GreaterThan(before));
+            }
+            finally
+            {
+                ComponentRun.Stop(info);
+            }
+        }
     }
 }

@@ -345,7 +345,6 @@ namespace Sydefen.ComponentProvider.Components.SystemInfo
             try
             {
                 _Property_CpuWindow = Convert.ToInt32(Value);
-                DriverActivated = _Property_DriverOnOff;
 
                 result = true;
             }
