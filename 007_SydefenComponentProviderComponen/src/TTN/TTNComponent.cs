@@ -607,13 +607,13 @@ namespace Sydefen.ComponentProvider.Components.TTN
 						// Every numeric case formats the value as text, so the else branches never
 						// run.
 						valSingle = (Single)(valSingle / channel.Factor);
-						if (channel.CodingType == Sydefen.Definitions.TTN.CodingTypes.Float) { payLoad = valSingle.ToString(); }
+						if (channel.CodingType == Sydefen.Definitions.TTN.CodingTypes.Float) { payLoad = valSingle.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 						else { raw = BitConverter.GetBytes(valSingle); }
 						break;
 					case Sydefen.Definitions.TTN.CodingTypes.Double:
 						double valDouble = Convert.ToDouble(SydefenValueConverter.ConvertToNumericDotNetType(value));
 						valDouble = (valDouble / channel.Factor);
-						if (channel.CodingType == Sydefen.Definitions.TTN.CodingTypes.Double) { payLoad = valDouble.ToString(); }
+						if (channel.CodingType == Sydefen.Definitions.TTN.CodingTypes.Double) { payLoad = valDouble.ToString(System.Globalization.CultureInfo.InvariantCulture); }
 						else { raw = BitConverter.GetBytes(valDouble); }
 						break;
 					case Sydefen.Definitions.TTN.CodingTypes.UInt32:
@@ -643,12 +643,11 @@ namespace Sydefen.ComponentProvider.Components.TTN
 						else { raw = BitConverter.GetBytes(valInt64); }
 						break;
 					case Sydefen.Definitions.TTN.CodingTypes.Int16:
-						// The Int16 channel type is handled as a single byte in both directions.
-						// Values outside 0..255 make Convert.ToByte throw.
-						byte valb = Convert.ToByte(SydefenValueConverter.ConvertToByteDotNetType(value));
-						valb = (byte)(valb / channel.Factor);
-						if (channel.CodingType == Sydefen.Definitions.TTN.CodingTypes.Int16) { payLoad = valb.ToString(); }
-						else { raw = BitConverter.GetBytes((Int16)valb); }
+						// Values outside the Int16 range make Convert.ToInt16 throw.
+						Int16 valInt16 = Convert.ToInt16(SydefenValueConverter.ConvertToNumericDotNetType(value));
+						valInt16 = (Int16)(valInt16 / channel.Factor);
+						if (channel.CodingType == Sydefen.Definitions.TTN.CodingTypes.Int16) { payLoad = valInt16.ToString(); }
+						else { raw = BitConverter.GetBytes(valInt16); }
 						break;
 					case Sydefen.Definitions.TTN.CodingTypes.Bool:
 						payLoad = Convert.ToBoolean(SydefenValueConverter.ConvertToBoolean(value)).ToString();
@@ -728,6 +727,20 @@ namespace Sydefen.ComponentProvider.Components.TTN
 				// subscribed until the driver is re-initialised.
 				List<string> topics = _mapTopicTochannel.Keys.ToList();
 
+				if (_mqtt != null)
+				{
+					_mqtt.OnDebug -= OnDebug;
+					_mqtt.OnConnectionChanged -= OnConnectionChanged;
+					_mqtt.OnMessageReceived -= OnMessage;
+					try
+					{
+						_mqtt.Close(true);
+					}
+					catch (Exception Ex)
+					{
+						SimpleTrace.Error(Ex.ToString());
+					}
+				}
 				_mqtt = new MqttClientWrapper(
 					new MqttClientConnectionConfig
 					{
@@ -841,8 +854,8 @@ namespace Sydefen.ComponentProvider.Components.TTN
 
 								var spTtnPayloadFields = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.Name, channel.Topic, "_TtnPayloadFields"));
 								// If payload_fields is missing, this throws and ends processing
-								// for this message. The catch below swallows the exception
-								// silently.
+								// for this message. The catch below reports the exception on the
+								// debug output.
 								string fields = response.payload_fields.ToString();
 								if (spTtnPayloadFields != null) { spTtnPayloadFields.SendValue(fields); }
 
@@ -917,8 +930,9 @@ namespace Sydefen.ComponentProvider.Components.TTN
 
 							}
 						}
-						catch (Exception)
+						catch (Exception Ex)
 						{
+							PrintMessageToDebugSp("Exception handling message for topic " + Args.topic + ": " + Ex.Message, true, false);
 						}
 					}
 				}
@@ -997,12 +1011,12 @@ namespace Sydefen.ComponentProvider.Components.TTN
 						}
 					case Sydefen.Definitions.TTN.CodingTypes.Int16:
 						{
-							byte b;
-							if (Byte.TryParse(args.payloadString, out b))
+							Int16 b;
+							if (Int16.TryParse(args.payloadString, out b))
 							{
-								// The product is cast back to byte and wraps past 255. For
-								// example, 30 with Factor 10 becomes (byte)300, which is 44.
-								return (byte)(b * channel.Factor);
+								// The product is cast to Int16. For example, 30 with Factor 10
+								// becomes 300.
+								return (Int16)(b * channel.Factor);
 							}
 							break;
 						}
