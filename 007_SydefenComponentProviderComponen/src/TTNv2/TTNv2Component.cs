@@ -847,6 +847,11 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
                         }
                     }
                 }
+
+                if (device != null)
+                {
+                    break;
+                }
             }
             
             if (device == null)
@@ -926,6 +931,20 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
                 // The subscriptions are fixed to the topics known at connect time. Channels added
                 // later are not subscribed until the driver is started again.
                 List<string> topicList = _mapTopicTochannel.Keys.ToList();
+                if (_mqtt != null)
+                {
+                    _mqtt.OnDebug -= OnDebug;
+                    _mqtt.OnConnectionChanged -= OnConnectionChanged;
+                    _mqtt.OnMessageReceived -= OnMessage;
+                    try
+                    {
+                        _mqtt.Close(true);
+                    }
+                    catch (Exception ex)
+                    {
+                        SimpleTrace.Error(ex.ToString());
+                    }
+                }
                 _mqtt = new MqttClientWrapper(
                 new MqttClientConnectionConfig()
                 {
@@ -1131,8 +1150,8 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
                             if (chanSp != null)
                             {
                                 // If metadata or gateways is missing from the message, this
-                                // throws. The catch below then silently skips the remaining values
-                                // for this channel.
+                                // throws. The catch below then skips the remaining values for
+                                // this channel and reports the exception on the debug output.
                                 chanSp.SendValue(res.metadata.gateways.Count);
                             }
 
@@ -1215,8 +1234,9 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
+                        PrintMessageToDebugSp("Exception handling message for topic " + Args.topic + ": " + ExceptionHelper.GetaAllMessages(ex), true, false);
                     }
                 }
             }
