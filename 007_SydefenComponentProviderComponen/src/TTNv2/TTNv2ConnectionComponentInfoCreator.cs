@@ -91,11 +91,6 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
                 AddExtraSPChannel(dev.GetSpNameFromDevice("_TTNMetaGatewaysRfChain"), "TTN.SpNameSuffix_TTN_Meta_Gateways_RfChain", component, createdConnectionComponentInfo, dev);
                 AddExtraSPChannel(dev.GetSpNameFromDevice("_TTNMetaGatewaysLatitude"), "TTN.SpNameSuffix_TTN_Meta_Gateways_Latitude", component, createdConnectionComponentInfo, dev);
                 AddExtraSPChannel(dev.GetSpNameFromDevice("_TTNMetaGatewaysLongitude"), "TTN.SpNameSuffix_TTN_Meta_Gateways_Longitude", component, createdConnectionComponentInfo, dev);
-                // These two calls repeat the ones for _TTNMetaGatewaysTime and
-                // _TTNMetaGatewaysTimestamp above. Each call that finds a property adds one more
-                // row.
-                AddExtraSPChannel(dev.GetSpNameFromDevice("_TTNMetaGatewaysTime"), "TTN.SpNameSuffix_TTN_Meta_Gateways_Time", component, createdConnectionComponentInfo, dev);
-                AddExtraSPChannel(dev.GetSpNameFromDevice("_TTNMetaGatewaysTimestamp"), "TTN.SpNameSuffix_TTN_Meta_Gateways_Timestamp", component, createdConnectionComponentInfo, dev);
 
                 // Devices without a ProfileId get no field rows. When the id is not in lst2, the
                 // Profile column shows "unknown".
