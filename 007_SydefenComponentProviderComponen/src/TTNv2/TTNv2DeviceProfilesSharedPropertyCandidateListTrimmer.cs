@@ -299,11 +299,15 @@ namespace Sydefen.ComponentProvider.Components.TTNv2
                                 if (csonspsnames.Contains(cnson) == false) {
                                     //lets add it evrywhere
                                     foreach (TTNv2Channel channel in channelList.Values) {
-                                        // Unlike the other add paths, this add has no try/catch,
-                                        // so an exception here ends the whole trim.
+                                        // As in the other add paths, a failed add is logged and
+                                        // the trim goes on.
                                         if (channel.ProfileId.Equals(cOld_DP.ProfileId)) {
                                             //ask this channel for each device
-                                            spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromDeviceField(channel, cnson), cNew_DP.GetTypeSending(), cNew_DP.GetTypeReceiving(), setValueReceiveHandler);
+                                            try {
+                                                spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromDeviceField(channel, cnson), cNew_DP.GetTypeSending(), cNew_DP.GetTypeReceiving(), setValueReceiveHandler);
+                                            }catch(Exception e) {
+                                                SimpleTrace.Error("TTNV2 Profiles Trimmer Exception adding sp " + cnson + ":" + e.Message);
+                                            }
                                         }
                                     }
                                 }
