@@ -164,9 +164,13 @@ namespace Sydefen.ComponentProvider.Components.Tesla
                         _UpdateThread.Start();
                     }
 
-                    // A new timer is built on every successful sign-in and the old one is not
-                    // disposed; the old one may still be counting down and can raise the update
-                    // flag one more time.
+                    // A new timer is built on every successful sign-in and the old one is
+                    // disposed first; a countdown still running on it is dropped, as a full
+                    // refresh is requested below anyway.
+                    if (_TimerDelaydUpdateRequest != null)
+                    {
+                        _TimerDelaydUpdateRequest.Dispose();
+                    }
                     _TimerDelaydUpdateRequest = new System.Timers.Timer();
                     _TimerDelaydUpdateRequest.Elapsed += _TimerDelaydUpdateRequest_Elapsed;
                     _TimerDelaydUpdateRequest.Interval = 5000;
