@@ -62,6 +62,50 @@ namespace Component.Tests
         }
 
         [Test]
+        public void PositionAndHeadingAreSentUnscaledWhenTheUnitIsKilometres()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "TeslaTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            ConfigDbAccessManager config = new ConfigDbAccessManager();
+            config.Initialize(Path.Combine(folder, "RTConfig.EisDB"));
+            using (HttpPeer cloud = new HttpPeer((method, path, body) => path == "/api/1/vehicles/42/vehicle_data"
+                ? HttpPeer.Answer(200, "{\"response\":{\"id\":42,\"state\":\"online\",\"drive_state\":{\"latitude\":48.137,\"longitude\":11.575,\"heading\":270,\"speed\":10.0}}}")
+                : Cloud(method, path, body)))
+            {
+                string url = "http://127.0.0.1:" + cloud.Port;
+                TeslaVehicle car = new TeslaVehicle { Name = "Car", VehicleId = 42 };
+                TeslaVehicleList vehicles = new TeslaVehicleList();
+                vehicles.Add(car.ID.ToString(), car);
+                RecordingFacade facade = new RecordingFacade();
+                TeslaComponent tesla = new TeslaComponent();
+                tesla.ConnectToRTConfigDataStore(config);
+                ComponentRun.Start(tesla, facade, configure: c =>
+                {
+                    c.SetValue("Vehicles", vehicles);
+                    c.SetValue("Connection", new TeslaConnection { ServerUrl = url, AuthUrl = url, RefreshToken = "refresh-1" });
+                    c.SetValue("DistanceUnit", DistanceUnit.Kilometer);
+                    c.SetValue("DriverOnOff", true);
+                });
+                try
+                {
+                    tesla.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(Convert.ToDouble(WaitForValue(facade, "Car#42#DriveState#SpNameSuffixSpeed")), Is.EqualTo(16.093).Within(1e-9));
+                    Assert.That(Convert.ToDouble(WaitForValue(facade, "Car#42#DriveState#SpNameSuffixLatitude")), Is.EqualTo(48.137).Within(1e-9));
+                    Assert.That(Convert.ToDouble(WaitForValue(facade, "Car#42#DriveState#SpNameSuffixLongitude")), Is.EqualTo(11.575).Within(1e-9));
+                    Assert.That(Convert.ToDouble(WaitForValue(facade, "Car#42#DriveState#SpNameSuffixHeadding")), Is.EqualTo(270));
+                }
+                finally
+                {
+                    ComponentRun.Stop(tesla);
+                    config.Dispose();
+                }
+            }
+            Thread.Sleep(200);
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        [Test]
         public void TokenRenewalAndVehicleDataReachTheCarsDataPointsAndATaskSendsItsCommand()
         {
             string folder = Path.Combine(Path.GetTempPath(), "TeslaTests_" + Guid.NewGuid().ToString("N"));

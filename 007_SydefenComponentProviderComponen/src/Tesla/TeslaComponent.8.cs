@@ -357,15 +357,15 @@ namespace Sydefen.ComponentProvider.Components.Tesla
 								// conversion is forced on it.
 								UpdateDriveStateSp(vehicle, "SpNameSuffixShiftState", response.Response.DriveState.ShiftState, fullRefresh, typeof(object));
 								UpdateDriveStateSp(vehicle, "SpNameSuffixSpeed", ConvertToMilesOrKilometers(response.Response.DriveState.Speed), fullRefresh, typeof(float));
-								UpdateDriveStateSp(vehicle, "SpNameSuffixLatitude", ConvertToMilesOrKilometers(response.Response.DriveState.Latitude), fullRefresh, typeof(double));
-								UpdateDriveStateSp(vehicle, "SpNameSuffixLongitude", ConvertToMilesOrKilometers(response.Response.DriveState.Longitude), fullRefresh, typeof(double));
+								UpdateDriveStateSp(vehicle, "SpNameSuffixLatitude", response.Response.DriveState.Latitude, fullRefresh, typeof(double));
+								UpdateDriveStateSp(vehicle, "SpNameSuffixLongitude", response.Response.DriveState.Longitude, fullRefresh, typeof(double));
 								UpdateDriveStateSp(vehicle, "SpNameSuffixnative_location_supported", response.Response.DriveState.NativeLocationSupported, fullRefresh, typeof(bool));
 								UpdateDriveStateSp(vehicle, "SpNameSuffixnative_type", response.Response.DriveState.NativeType, fullRefresh, typeof(string));
-								UpdateDriveStateSp(vehicle, "SpNameSuffixnative_latitude", ConvertToMilesOrKilometers(response.Response.DriveState.NativeLatitude), fullRefresh, typeof(double));
-								UpdateDriveStateSp(vehicle, "SpNameSuffixnative_longitude", ConvertToMilesOrKilometers(response.Response.DriveState.NativeLongitude), fullRefresh, typeof(double));
-								UpdateDriveStateSp(vehicle, "SpNameSuffixHeadding", ConvertToMilesOrKilometers(response.Response.DriveState.Heading), fullRefresh, typeof(UInt16));
-								UpdateDriveStateSp(vehicle, "SpNameSuffixGpsAsOff", ConvertToMilesOrKilometers(response.Response.DriveState.GpsAsOf), fullRefresh, typeof(UInt32));
-								UpdateDriveStateSp(vehicle, "SpNameSuffixpower", ConvertToMilesOrKilometers(response.Response.DriveState.Power), fullRefresh, typeof(ushort));
+								UpdateDriveStateSp(vehicle, "SpNameSuffixnative_latitude", response.Response.DriveState.NativeLatitude, fullRefresh, typeof(double));
+								UpdateDriveStateSp(vehicle, "SpNameSuffixnative_longitude", response.Response.DriveState.NativeLongitude, fullRefresh, typeof(double));
+								UpdateDriveStateSp(vehicle, "SpNameSuffixHeadding", response.Response.DriveState.Heading, fullRefresh, typeof(UInt16));
+								UpdateDriveStateSp(vehicle, "SpNameSuffixGpsAsOff", response.Response.DriveState.GpsAsOf, fullRefresh, typeof(UInt32));
+								UpdateDriveStateSp(vehicle, "SpNameSuffixpower", response.Response.DriveState.Power, fullRefresh, typeof(ushort));
 							}
 
 							// Climate state
