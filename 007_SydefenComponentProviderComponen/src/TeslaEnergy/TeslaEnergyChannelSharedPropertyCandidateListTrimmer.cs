@@ -21,25 +21,22 @@ namespace Sydefen.ComponentProvider.Components.TeslaEnergy
 	{
 		/// <summary>
 		/// Brings oldList, the bag and the bus in line with newList, and treats oldList as the
-		/// current state. There are three phases, and their order matters. First, matching channels
-		/// are updated and renamed. Second, channels missing from newList lose their properties and
-		/// leave oldList. Last, channels only in newList get their properties and join oldList.
+		/// current state. There are three phases, and their order matters. First, channels missing
+		/// from newList lose their properties and leave oldList. Second, matching channels are
+		/// updated and renamed. Last, channels only in newList get their properties and join oldList.
 		/// Because oldList is changed in place, a second call with the same newList finds nothing
 		/// to add or remove. If newList is empty, every old channel is removed. If oldList is
 		/// empty, every new channel is created.
 		/// </summary>
 		public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spbag, SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate writeValueReceiveHandler, ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, IComponentCommunicationFacade cfac)
 		{
-			// Both lists are filled by the comparison below and only acted on after it returns.
-			// Candidates therefore never leave or join oldList while oldList is being enumerated
-			// there.
+			// Both lists are filled while oldList is enumerated and only acted on after that
+			// enumeration ends. Candidates therefore never leave or join oldList while oldList is
+			// being enumerated.
 			List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-			// This step must run before the remove and add loops. It renames the properties of
-			// kept channels and decides which channels are new by asking oldList after the
-			// renames. Adding first would make the new channels look like existing ones.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+			RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
 			// Removal runs before creation. When a channel is dropped and another with the same
 			// name is added in the same pass, the old properties are gone before the new ones are
@@ -188,6 +185,12 @@ namespace Sydefen.ComponentProvider.Components.TeslaEnergy
 				// whether or not each removal succeeded.
 				oldList.RemoveCandidate(c);
 			}
+
+			// This step must run after the remove loop and before the add loop. It renames the
+			// properties of kept channels and decides which channels are new by asking oldList
+			// after the renames. Adding first would make the new channels look like existing ones.
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+
 			// Channels reach this list only if oldList did not contain them after the comparison,
 			// so their properties are not expected to exist yet.
 			foreach (ISharedPropertyCandidate c in NewCandidates)
@@ -354,8 +357,7 @@ namespace Sydefen.ComponentProvider.Components.TeslaEnergy
 			try
 			{
 				// The lookup is by the internal "channel#_suffix" name. It must use the channel
-				// name currently held by the candidate, which the comparison has already updated
-				// by CopyFrom.
+				// name currently held by the candidate.
 				SharedProperty sp = spbag.GetSharedPropertyByInternalName(spName);
 				if (sp != null)
 				{
@@ -748,9 +750,8 @@ namespace Sydefen.ComponentProvider.Components.TeslaEnergy
 			while (it.MoveNext())
 			{
 				ISharedPropertyCandidate newList_Candidate = (ISharedPropertyCandidate)it.Current;
-				// Contains is asked of oldList before any candidate is added or removed. A new
-				// channel therefore cannot match one that is only about to be removed, and a
-				// channel in both lists is never created twice.
+				// Contains is asked of oldList after dropped channels are removed and before any
+				// candidate is added. A channel in both lists is therefore never created twice.
 				if (!oldList.Contains(newList_Candidate))
 				{
 					NewCandidates.Add(newList_Candidate);
