@@ -1,3 +1,4 @@
+using System;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -60,6 +61,56 @@ namespace Component.Tests
                 Assert.That(blockRead.WaitOne(20000), Is.True, "configuration block read: " + string.Join(" | ", facade.SentOn("Debug")));
                 Assert.That(facade.SentOn("PW#_Config_ProtocolVersion")[0], Is.EqualTo((ushort)3));
                 Assert.That(facade.SentOn("PW#_Config_NumBlocks")[0], Is.EqualTo((ushort)2));
+            }
+            finally
+            {
+                ComponentRun.Stop(reader);
+                gateway.Close();
+            }
+        }
+
+        [Test]
+        public void ANegativeBatteryPowerIsSentAsANegativeNumber()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Connection slaveConnection = new Connection
+            {
+                ConnectionType = ConnectionTypes.TCPUDP,
+                IpMode = ModbusModesAll.MasterTCP,
+                TcpUdp_IpAddress = "127.0.0.1",
+                TcpUdp_Port = (ushort)port,
+            };
+            ModbusSlaveWrapper gateway = new ModbusSlaveWrapper(1, slaveConnection, 2000);
+            Assert.That(gateway.AddSlaveToNetwork(out string error), Is.True, error);
+            // The battery charges with 1000 W: -1000 as two words, high word first.
+            Assert.That(gateway.WriteHoldingRegister(300, new ushort[] { 0xFFFF, 0xFC18 }), Is.True);
+
+            RecordingFacade facade = new RecordingFacade();
+            Semaphore powerRead = new Semaphore(0, 1000);
+            facade.ValueSent += (name, value) => { if (name == "PW#_BatteryMeter_Power3PH") powerRead.Release(); };
+            TeslaEnergyChannelList channels = new TeslaEnergyChannelList();
+            channels.Add("PW", new TeslaEnergyChannel { Name = "PW", DeviceID = 1 });
+            TeslaEnergyComponent reader = ComponentRun.Start(new TeslaEnergyComponent(), facade, configure: c =>
+            {
+                c.SetValue("Channels", channels);
+                c.SetValue("Connection", new Connection
+                {
+                    ConnectionType = ConnectionTypes.TCPUDP,
+                    IpMode = ModbusModesAll.TCP,
+                    TcpUdp_IpAddress = "127.0.0.1",
+                    TcpUdp_Port = (ushort)port,
+                });
+                c.SetValue("DriverOnOff", true);
+            });
+            try
+            {
+                reader.SendValuesAfterAllComponentsAreTurnedOn();
+
+                Assert.That(powerRead.WaitOne(20000), Is.True, "battery meter block read: " + string.Join(" | ", facade.SentOn("Debug")));
+                Assert.That(Convert.ToInt64(facade.SentOn("PW#_BatteryMeter_Power3PH")[0]), Is.EqualTo(-1000));
             }
             finally
             {
