@@ -63,6 +63,19 @@ namespace Component.Tests
         }
 
         [Test]
+        public void LockStateFromTheNetReachesTheViews()
+        {
+            RecordingViews views = new RecordingViews();
+            TextEditComponent component = ComponentRun.Start(new TextEditComponent(), new RecordingFacade(), views);
+            ComponentRun.Receive(component, "LockUsage", true);
+            TextEditTCDP actual = (TextEditTCDP)component.GetActualValue(4);
+            ComponentRun.Stop(component);
+
+            Assert.That(views.Data.ConvertAll(p => ((TextEditTCDP)p).LockUsageValue), Is.EqualTo(new bool?[] { true }));
+            Assert.That(actual.LockUsageValue, Is.True);
+        }
+
+        [Test]
         public void TriggerAsksTheViewsForTheirTextOnlyOnTheConfiguredValue()
         {
             TextEditComponent component = ComponentRun.Start(new TextEditComponent(), new RecordingFacade(),

@@ -205,6 +205,17 @@ namespace Sydefen.ComponentProvider.Components.TextEdit
                 null,
                 true,
                 true);
+
+            // add shared property for lock usage
+            this._SPInLockUsage = this.SharedProperties.AddSharedProperty(
+                this.GetID,
+                "LockUsage",
+                null,
+                new Type[] { typeof(bool) },
+                SPHandler_LockUsageReceived,
+                null,
+                true,
+                false);
         }
 
         #region Load component
