@@ -596,7 +596,7 @@ namespace Sydefen.ComponentProvider.Components.Torrito
                         }
 
                         // This list mirrors actlist entry for entry, using the new channel's name
-                        // and action lists.
+                        // and the old channel's action lists, which match the existing points.
                         newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "SpNameSuffixDeviceName"));
                         newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "SpNameSuffixFabNumber"));
                         newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "SpNameSuffixFabIndex"));
@@ -679,56 +679,56 @@ namespace Sydefen.ComponentProvider.Components.Torrito
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "SpNameSuffixStatePlateStepRaw", i));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "SpNameSuffixStatePlateStepLocalized", i));
                         }
-                        if (newChannel.SupportsAction(Definitions.Torrito.Actions.SetDeviceName))
+                        if (oldChannel.SupportsAction(Definitions.Torrito.Actions.SetDeviceName))
                         {
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionDeviceName"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionSetDeviceNameAvailable"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionSetDeviceNameNotAvailable"));
                         }
-                        if (newChannel.SupportsAction(Definitions.Torrito.Actions.Power))
+                        if (oldChannel.SupportsAction(Definitions.Torrito.Actions.Power))
                         {
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionPower"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionPowerAvailable"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionPowerNotAvailable"));
                         }
-                        if (newChannel.SupportsAction(Definitions.Torrito.Actions.Light))
+                        if (oldChannel.SupportsAction(Definitions.Torrito.Actions.Light))
                         {
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionLight"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionLightAvailable"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionLightNotAvailable"));
                         }
-                        if (newChannel.SupportsAction(Definitions.Torrito.Actions.Ventilation))
+                        if (oldChannel.SupportsAction(Definitions.Torrito.Actions.Ventilation))
                         {
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionVentilation"));
-                            foreach (int actventilationstep in newChannel.ActionsVentilationSteps)
+                            foreach (int actventilationstep in oldChannel.ActionsVentilationSteps)
                             {
                                 newlist.Add(HelperFunctions.GetVentilationChannelName(newChannel.DeviceTypeRaw, newChannel.Name, actventilationstep));
                             }
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionVentilationAvailable"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionVentilationNotAvailable"));
                         }
-                        if (newChannel.SupportsAction(Definitions.Torrito.Actions.Process))
+                        if (oldChannel.SupportsAction(Definitions.Torrito.Actions.Process))
                         {
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionProcess"));
-                            foreach (int actprocess in newChannel.ActionsProcessActions)
+                            foreach (int actprocess in oldChannel.ActionsProcessActions)
                             {
                                 newlist.Add(HelperFunctions.GetProcessActionSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, actprocess));
                             }
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionProcessAvailable"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionProcessNotAvailable"));
                         }
-                        if (newChannel.SupportsAction(Definitions.Torrito.Actions.ProgramId))
+                        if (oldChannel.SupportsAction(Definitions.Torrito.Actions.ProgramId))
                         {
 
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionPogram"));
-                            foreach (int actprogramid in newChannel.ActionsProgramId)
+                            foreach (int actprogramid in oldChannel.ActionsProgramId)
                             {
                                 newlist.Add(HelperFunctions.GetProgramIdSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, actprogramid));
                             }
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionPogramAvailable"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionPogramNotAvailable"));
                         }
-                        if (newChannel.SupportsAction(Definitions.Torrito.Actions.TargetTemperature))
+                        if (oldChannel.SupportsAction(Definitions.Torrito.Actions.TargetTemperature))
                         {
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionTargetTemperatureZone"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionTargetTemperatureTemp"));
@@ -736,7 +736,7 @@ namespace Sydefen.ComponentProvider.Components.Torrito
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionTargetTemperatureTriggerAvailable"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionTargetTemperatureTriggerNotAvailable"));
                         }
-                        if (newChannel.SupportsAction(Definitions.Torrito.Actions.ProgramStart))
+                        if (oldChannel.SupportsAction(Definitions.Torrito.Actions.ProgramStart))
                         {
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionStartTimeHour"));
                             newlist.Add(HelperFunctions.GetSpNameFromChannelName(newChannel.DeviceTypeRaw, newChannel.Name, "<Actions>#SpNameSuffixActionStartTimeMinute"));
