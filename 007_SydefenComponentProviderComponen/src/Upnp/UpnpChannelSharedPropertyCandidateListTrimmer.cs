@@ -60,7 +60,39 @@ namespace Sydefen.ComponentProvider.Components.Upnp
             foreach (ISharedPropertyCandidate rc in RemoveCandidates)
             {
                 UpnpChannel channel = (UpnpChannel)rc;
-                if (channel.ChannelType == ChannelTypes.Action)
+                UpnpChannel service = null;
+                if ((channel.ChannelType == ChannelTypes.Action || channel.ChannelType == ChannelTypes.ActionArgument || channel.ChannelType == ChannelTypes.StateVariable) && gemoeptListe.ContainsKey(channel.Service))
+                {
+                    service = gemoeptListe[channel.Service];
+                }
+                if (service != null && service.Urn.Contains(":RenderingControl:"))
+                {
+                    // Rendering control channels own one property per instance and audio channel.
+                    string[] channelnames = service.Channels.Split(';');
+                    for (byte i = 0; i < service.InstanceCount; i++)
+                    {
+                        foreach (string channelname in channelnames)
+                        {
+                            if (channel.ChannelType == ChannelTypes.Action)
+                            {
+                                RemoveSp(rc, spbag, cfac, HelperFunctions.GetSpNameFromRenderingControlChannelName(channel.HierarchicalName, service.HierarchicalName, i, channelname, "SpNameSuffixActionTriggerWithAllArgumentsGiven"));
+                                RemoveSp(rc, spbag, cfac, HelperFunctions.GetSpNameFromRenderingControlChannelName(channel.HierarchicalName, service.HierarchicalName, i, channelname, "SpNameSuffixActionTrigger"));
+                            }
+                            else if (channel.ChannelType == ChannelTypes.ActionArgument)
+                            {
+                                if (!channel.Name.Equals("InstanceID") && !channel.Name.Equals("Channel"))
+                                {
+                                    RemoveSp(rc, spbag, cfac, HelperFunctions.GetSpNameFromRenderingControlChannelName(channel.HierarchicalName, service.HierarchicalName, i, channelname, ""));
+                                }
+                            }
+                            else if (channel.ChannelType == ChannelTypes.StateVariable)
+                            {
+                                RemoveSp(rc, spbag, cfac, HelperFunctions.GetSpNameFromRenderingControlChannelName(channel.HierarchicalName, service.HierarchicalName, i, channelname, ""));
+                            }
+                        }
+                    }
+                }
+                else if (channel.ChannelType == ChannelTypes.Action)
                 {
                     // An action owns two properties, one per trigger suffix, so both are
                     // withdrawn.
