@@ -83,7 +83,6 @@ namespace Component.Tests
 
                 string done = Request("POST", api + "devices/7", token, "{\"action\":\"Brightness\",\"value\":40}", out status);
                 Assert.That(done, Is.EqualTo("ok"));
-                // The answer goes out before the values are sent.
                 string scaled = HelperFunctions.GetSpNameFromChannelName(lamp, "_BrightnessScaled", devices);
                 string brightness = HelperFunctions.GetSpNameFromChannelName(lamp, "_Brightness", devices);
                 Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn(scaled).Count > 0 && facade.SentOn(brightness).Count > 0), Is.True, "brightness sent");
@@ -91,6 +90,45 @@ namespace Component.Tests
                 Assert.That(Convert.ToInt32(facade.SentOn(scaled)[0]), Is.EqualTo(102));
 
                 Assert.That(Request("GET", api + "devices/states/7?query=Brightness", token, null, out status), Is.EqualTo("40"));
+            }
+            finally
+            {
+                ComponentRun.Stop(veldaza);
+            }
+        }
+
+        [Test]
+        public void AnActionWithoutItsValueIsAnsweredWithTheError()
+        {
+            int port = HttpListenerTests.FreePort();
+            VeldazaDeviceList devices = new VeldazaDeviceList();
+            devices.Add("1", new VeldazaDevice { ID = 1, Name = "Ground floor", DeviceType = VeldazaDeviceTypes.Zone, ZoneId = 1 });
+            devices.Add("2", new VeldazaDevice { ID = 2, ParentId = 1, Name = "Living", DeviceType = VeldazaDeviceTypes.ROOM, ZoneId = 1, RoomId = 4 });
+            devices.Add("3", new VeldazaDevice { ID = 3, ParentId = 2, Name = "Lamp", DeviceType = VeldazaDeviceTypes.LIGHT, ZoneId = 1, RoomId = 4, DeviceId = 7 });
+
+            RecordingFacade facade = new RecordingFacade();
+            VeldazaComponent veldaza = ComponentRun.Start(new VeldazaComponent(), facade, configure: c =>
+            {
+                c._Property_Devices = devices;
+                ComponentRun.Set(c, "Port", port);
+                ComponentRun.Set(c, "UseSSL", false);
+                ComponentRun.Set(c, "User", "app");
+                ComponentRun.Set(c, "Password", "secret");
+                ComponentRun.Set(c, "DriverOnOff", true);
+            });
+            try
+            {
+                veldaza.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("DriverState").Contains(true)), Is.True, "REST server started");
+
+                string api = "http://127.0.0.1:" + port + "/veldaza/api/";
+                HttpStatusCode status;
+                string login = Request("POST", api + "login", null, "{\"user\":\"app\",\"password\":\"secret\"}", out status);
+                int start = login.IndexOf("\"token\":\"", StringComparison.Ordinal) + 9;
+                string token = login.Substring(start, login.IndexOf('"', start) - start);
+
+                string answer = Request("POST", api + "devices/7", token, "{\"action\":\"Brightness\"}", out status);
+                Assert.That(answer, Does.Contain("Missing value."));
             }
             finally
             {

@@ -1569,7 +1569,6 @@ namespace Sydefen.ComponentProvider.Components.Veldaza
                                                         {
                                                             if (actionType == action)
                                                             {
-                                                                SendResponseString(response, "ok");
                                                                 success = true;
 
                                                                 SharedProperty sp;
@@ -1770,6 +1769,10 @@ namespace Sydefen.ComponentProvider.Components.Veldaza
                                                                             success = false;
                                                                         }
                                                                         break;
+                                                                }
+                                                                if (success)
+                                                                {
+                                                                    SendResponseString(response, "ok");
                                                                 }
                                                                 found = true;
                                                                 break;
