@@ -18,6 +18,43 @@ namespace Component.Tests
         private const string RoomOnOff = "RoomAmplifier#Kitchen#SpNameSuffixRoomAmplifierOnOff";
 
         [Test]
+        public void ARoomRemovedWithASourceLosesItsPointsForThatSource()
+        {
+            const string RoomSourceSelect = "RoomAmplifier#Kitchen#Sources#Radio#SpNameSuffixSelect";
+            VoxnetResourceItemList items = new VoxnetResourceItemList();
+            items.Add("1", new VoxnetResourceItem
+            {
+                ID = 1, Name = "Kitchen", ResourceItemName = "Kitchen", ResourceItemId = "#R1",
+                ResourceItemType = ResourceItemType.Room
+            });
+            items.Add("2", new VoxnetResourceItem
+            {
+                ID = 2, Name = "Radio", ResourceItemName = "Radio", ResourceItemId = "#S1",
+                ResourceItemType = ResourceItemType.Sources
+            });
+            RecordingFacade net = new RecordingFacade();
+            // The trimmer takes removed properties off the net through the runtime's facade.
+            Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = net;
+            VoxnetComponent voxnet = ComponentRun.Start(new VoxnetComponent(), net, configure: c =>
+            {
+                ComponentRun.Set(c, "ResourceItems", items);
+            });
+            try
+            {
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName(RoomSourceSelect), Is.Not.Null);
+
+                ComponentRun.Set(voxnet, "ResourceItems", new VoxnetResourceItemList());
+
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName(RoomSourceSelect), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(voxnet);
+                Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
+            }
+        }
+
+        [Test]
         public void RoomVolumeComesFromTheServerAndGoesBack()
         {
             // The server answers a bare line (sign-in, refresh) with the room's menu entry, which

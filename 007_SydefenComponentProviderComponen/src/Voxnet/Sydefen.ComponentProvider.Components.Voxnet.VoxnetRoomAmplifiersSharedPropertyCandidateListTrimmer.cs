@@ -249,7 +249,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                     // The points for each pair of room and source are named from both items. So
                     // every source gives a removed room a group of points that must be deleted one
                     // by one.
-                    foreach (VoxnetResourceItem oldsource in newsourcelist.Values)
+                    foreach (VoxnetResourceItem oldsource in oldsourcelist.Values)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetRoomSourceSpName(item, oldsource, "SpNameSuffixSelect"));
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetRoomSourceSpName(item, oldsource, "SpNameSuffixRevertSourceIsSourceSelected"));
@@ -264,7 +264,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetRoomCurrentUserSourceSpName(item, oldsource, "SpNameSuffixPlaySourceRevoxRadio"));
                     }
                     // Each pair of room and user has four points, and each one is deleted here.
-                    foreach (VoxnetResourceItem olduser in newuserlist.Values)
+                    foreach (VoxnetResourceItem olduser in olduserlist.Values)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetRoomUserSpName(item, olduser, "SpNameSuffixSelect"));
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetRoomUserSpName(item, olduser, "SpNameSuffixRevertSourceIfUserSelected"));
@@ -273,7 +273,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                     }
                     // The refer points from one room to another are built for every room in the
                     // list, so each room has a pair for every other room.
-                    foreach (VoxnetResourceItem oldroom in newroomlist.Values)
+                    foreach (VoxnetResourceItem oldroom in oldroomlist.Values)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetRoomOtherRoomsSpName(item, oldroom, "SpNameSuffixReferToRoom"));
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetRoomOtherRoomsSpName(item, oldroom, "SpNameSuffixReferToUser"));
@@ -318,7 +318,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                     RemoveSp(candidate, spbag, cfac, HelperFunctions.GetUserPlayControlSpName(item, "SpNameSuffixPlayControlPrevious"));
                     // A removed user gives up its select, revert and play points for each source,
                     // mirroring the user creation block.
-                    foreach (VoxnetResourceItem oldsource in newsourcelist.Values)
+                    foreach (VoxnetResourceItem oldsource in oldsourcelist.Values)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetUserSourceSpName(item, oldsource, "SpNameSuffixSelect"));
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetUserSourceSpName(item, oldsource, "SpNameSuffixRevertSourceIsSourceSelected"));
@@ -329,11 +329,11 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                     }
                     // The user-to-user and user-to-room refer points use helpers without a suffix.
                     // Their names depend only on the two items.
-                    foreach (VoxnetResourceItem olduser in newuserlist.Values)
+                    foreach (VoxnetResourceItem olduser in olduserlist.Values)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetUserReferUsersSpName(item, olduser));                        
                     }
-                    foreach (VoxnetResourceItem oldroom in newroomlist.Values)
+                    foreach (VoxnetResourceItem oldroom in oldroomlist.Values)
                     {
                         RemoveSp(candidate, spbag, cfac, HelperFunctions.GetUserReferRoomsSpName(item, oldroom));
                     }
