@@ -85,9 +85,9 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                         // started when the value can be read as a number.
                         if (SydefenValueChecker.IsNumeric(value))
                         {
-                            // The value goes through the byte conversion first and is then widened
-                            // to ushort. A value of 7 therefore reaches Room_PlayStream as 7.
-                            ushort numValue = Convert.ToUInt16(SydefenValueConverter.ConvertToByteDotNetType(value));
+                            // The value is converted straight to ushort. A value of 7 therefore
+                            // reaches Room_PlayStream as 7.
+                            ushort numValue = Convert.ToUInt16(value);
                             // The room id comes first and the source id second. Swapping them
                             // would address the command to the source item instead of the room.
                             _voxnet!.Room_PlayStream(resourceItem.ResourceItemId, localSource.ResourceItemId, type, numValue);
