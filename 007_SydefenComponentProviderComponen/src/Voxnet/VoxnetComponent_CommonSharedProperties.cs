@@ -707,10 +707,9 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                     {
                         if (SydefenValueChecker.IsNumeric(value))
                         {
-                            // The value goes through the byte conversion before it is widened to
-                            // UInt16, so the stream id passed on can only lie in 0 to 255 even
-                            // though the parameter type allows more.
-                            UInt16 streamId = Convert.ToUInt16((Object)SydefenValueConverter.ConvertToByteDotNetType(value));
+                            // The value is converted straight to UInt16, so the stream id passed
+                            // on can use the full range of the parameter type.
+                            UInt16 streamId = Convert.ToUInt16(value);
                             _voxnet.Room_CurrentUserPlayStream(targetResourceItem.ResourceItemId,
                                 sourceResourceItem.ResourceItemId, sourceType, streamId);
                         }
@@ -786,10 +785,9 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                     {
                         if (SydefenValueChecker.IsNumeric(value))
                         {
-                            // The value goes through the byte conversion before it is widened to
-                            // UInt16, so the stream id passed on can only lie in 0 to 255 even
-                            // though the parameter type allows more.
-                            UInt16 streamId = Convert.ToUInt16((Object)SydefenValueConverter.ConvertToByteDotNetType(value));
+                            // The value is converted straight to UInt16, so the stream id passed
+                            // on can use the full range of the parameter type.
+                            UInt16 streamId = Convert.ToUInt16(value);
                             _voxnet.User_PlayStream(targetResourceItem.ResourceItemId, sourceResourceItem.ResourceItemId, sourceType, streamId);
                         }
                     }
