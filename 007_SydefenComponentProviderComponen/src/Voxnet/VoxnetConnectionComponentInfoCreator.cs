@@ -131,10 +131,6 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                     AddExtraSP(HelperFunctions.GetRoomSpName(val4, "SpNameSuffixLocalSourceCoaxial"), "SpNameSuffixLocalSourceCoaxial", "Voxnet.SpNameSuffixLocalSourceCoaxial", component, result, val4);
                     AddExtraSP(HelperFunctions.GetRoomSpName(val4, "SpNameSuffixLocalSourceOptical"), "SpNameSuffixLocalSourceOptical", "Voxnet.SpNameSuffixLocalSourceOptical", component, result, val4);
 
-                    AddExtraSP(HelperFunctions.GetRoomSpName(val4, "SpNameSuffixLocalSourceAnalog"), "SpNameSuffixLocalSourceAnalog", "Voxnet.SpNameSuffixLocalSourceAnalog", component, result, val4);
-                    AddExtraSP(HelperFunctions.GetRoomSpName(val4, "SpNameSuffixLocalSourceCoaxial"), "SpNameSuffixLocalSourceCoaxial", "Voxnet.SpNameSuffixLocalSourceCoaxial", component, result, val4);
-                    AddExtraSP(HelperFunctions.GetRoomSpName(val4, "SpNameSuffixLocalSourceOptical"), "SpNameSuffixLocalSourceOptical", "Voxnet.SpNameSuffixLocalSourceOptical", component, result, val4);
-
                     AddExtraSP(HelperFunctions.GetRoomSpName(val4, "SpNameSuffixPlayControlPlay"), "SpNameSuffixPlayControlPlay", "Voxnet.SpNameSuffixPlayControlPlay", component, result, val4);
                     AddExtraSP(HelperFunctions.GetRoomSpName(val4, "SpNameSuffixPlayControlNext"), "SpNameSuffixPlayControlNext", "Voxnet.SpNameSuffixPlayControlNext", component, result, val4);
                     AddExtraSP(HelperFunctions.GetRoomSpName(val4, "SpNameSuffixPlayControlPrevious"), "SpNameSuffixPlayControlPrevious", "Voxnet.SpNameSuffixPlayControlPrevious", component, result, val4);
