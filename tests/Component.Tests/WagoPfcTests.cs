@@ -1,7 +1,9 @@
 using System;
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.WagoPfc;
+using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Modbus;
 using Sydefen.Definitions.WagoPfc;
 
@@ -16,6 +18,43 @@ namespace Component.Tests
     [TestFixture]
     public class WagoPfcTests
     {
+        private static PPCID GetID()
+        {
+            return new PPCID(1, 2, 3);
+        }
+
+        private static string Bit(int bit)
+        {
+            return Sydefen.Definitions.WagoPfc.HelperFunctions.GetBitAccessChannelName("Status", bit);
+        }
+
+        private static WagoPfcChannelList Edited(Sydefen.Definitions.WagoPfc.DataType dataType)
+        {
+            WagoPfcChannelList channels = new WagoPfcChannelList();
+            channels.Add("1", new WagoPfcChannel { ID = 1, Name = "Status", ObjectType = ObjectType.PfcInputRegister, DataType = dataType });
+            return channels;
+        }
+
+        [Test]
+        public void AChannelsBitPointsFollowItsEditedDataType()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag();
+            RecordingFacade net = new RecordingFacade();
+            WagoPfcChannelList current = new WagoPfcChannelList();
+
+            WagoPfcChannelSharedPropertyCandidateListTrimmer.Trim(GetID, bag, null, Edited(Sydefen.Definitions.WagoPfc.DataType.Byte), current, net);
+            Assert.That(bag.GetSharedPropertyByInternalName(Bit(7)), Is.Not.Null);
+            Assert.That(bag.GetSharedPropertyByInternalName(Bit(8)), Is.Null);
+
+            WagoPfcChannelSharedPropertyCandidateListTrimmer.Trim(GetID, bag, null, Edited(Sydefen.Definitions.WagoPfc.DataType.Word), current, net);
+            Assert.That(bag.GetSharedPropertyByInternalName(Bit(15)), Is.Not.Null);
+
+            WagoPfcChannelSharedPropertyCandidateListTrimmer.Trim(GetID, bag, null, Edited(Sydefen.Definitions.WagoPfc.DataType.Byte), current, net);
+            Assert.That(bag.GetSharedPropertyByInternalName(Bit(7)), Is.Not.Null);
+            Assert.That(bag.GetSharedPropertyByInternalName(Bit(8)), Is.Null);
+            Assert.That(bag.GetSharedPropertyByInternalName("Status"), Is.Not.Null);
+        }
+
         [Test]
         public void ReadsTheInputRegisterAreaAndWritesAReceivedValue()
         {

@@ -16,8 +16,17 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
         {
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
+            // Channels gone from the new list, or whose bit-access count changed, lose their points first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((WagoPfcChannel)keptCandidate).GetBitAccessCount() != ((WagoPfcChannel)removedCandidate).GetBitAccessCount())
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Removals run before additions, so a new channel can reuse a name that a dropped
             // channel gave up.
