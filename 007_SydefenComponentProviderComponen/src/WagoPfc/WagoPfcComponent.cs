@@ -44,6 +44,8 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
         private          volatile int                                          _CyclicUpdateDelay      = 0;
         private          volatile int                                          _CyclicSendDelay        = 0;
         private          volatile bool                                         _UpdateThreadWorking    = false;
+        private Task                                                           _DriverTask             = Task.FromResult(0);
+        private object                                                         lockDriverTask          = new object();
         private ModbusMasterWrapper                                            _ModbusControl;
 
         private SharedProperty                                                 _SPInSingleRequest;
@@ -345,6 +347,7 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
                 {
                     _UpdateThread?.Abort();
                 }
+                _UpdateThread?.Join();
                 ModbusClose();
                 // Cleared so that InitWagoPfc starts a new thread on the next driver start.
                 _UpdateThread = null;
@@ -979,6 +982,14 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
         }
         #endregion
 
+        private void QueueDriverTask(Action action)
+        {
+            lock (lockDriverTask)
+            {
+                _DriverTask = _DriverTask.ContinueWith(t => action(), TaskScheduler.Default);
+            }
+        }
+
         #region SharedPropertyHandler
 
         /// <summary>
@@ -995,12 +1006,12 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
                     Boolean bValue = SydefenValueConverter.ConvertToBooleanDotNetType(value);
                     if(bValue && !_DriverOn)
                     {//StartDriver
-                        Task.Factory.StartNew( () => { InitWagoPfc();} );
+                        QueueDriverTask(InitWagoPfc);
                     }
                     else if(!bValue && _DriverOn)
                     {
                         _SPOutConnected.SendValue(new Sydefen.Definitions.DataPoint.DataPointBooleanValue(false));
-                        Task.Factory.StartNew( () => { CleanUp();} );
+                        QueueDriverTask(CleanUp);
                     }
                     _DriverOn = bValue;
                 }
@@ -1173,9 +1184,12 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
                                 // queue within its current loop.
                                 if(!_UpdateThreadWorking)
                                 {
-                                    this.TemporaryDisconnection_Connect();
-                                    PerformWriteRequests(false);
-                                    this.TemporaryDisconnection_Disconnect();
+                                    lock(lockOutputList)
+                                    {
+                                        this.TemporaryDisconnection_Connect();
+                                        PerformWriteRequests(false);
+                                        this.TemporaryDisconnection_Disconnect();
+                                    }
                                 }
                             }
                         }
@@ -1658,7 +1672,7 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
                             break;
                         case DataType.Int8:
                         case DataType.DptUInt16:
-                            tempUint16 = Convert.ToUInt16(data[index]);
+                            tempUint16 = Convert.ToUInt16(Convert.ToInt64(data[index]) & 0xffff);
                             // Two 8-bit channels can share one register. ByteIndex 0 takes the low
                             // byte and 1 the high byte: from 0x12AB they get 0xAB and 0x12.
                             if(Channel.ByteIndex == 0)
@@ -1774,15 +1788,15 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
 
         /// <summary>
         /// Publishes a boolean data point for each bit-access bit whose state changed, or for all
-        /// of them while the channel has no previous value. The value has to convert to UInt64; if
+        /// of them while the channel has no previous value. The value has to convert to a 64-bit integer; if
         /// it does not, the exception occurs before the loop, outside its try.
         /// </summary>
         void UpdateBitAccessSps(WagoPfcChannel channel, object value)
         {
             if(channel.GetBitAccessCount() > 0)
             {
-                UInt64 newBitValues = Convert.ToUInt64(value);
-                UInt64 lastBitValues = Convert.ToUInt64(channel.LastValue);
+                UInt64 newBitValues = ToBitPattern(value);
+                UInt64 lastBitValues = ToBitPattern(channel.LastValue);
                 for (Byte bitAccessIndex = 0; bitAccessIndex < channel.GetBitAccessCount(); bitAccessIndex++)
                 {
                     try
@@ -1816,6 +1830,14 @@ namespace Sydefen.ComponentProvider.Components.WagoPfc
                     }
                 }
             }
+        }
+        private static UInt64 ToBitPattern(object value)
+        {
+            if(value is UInt64)
+            {
+                return (UInt64)value;
+            }
+            return unchecked((UInt64)Convert.ToInt64(value));
         }
         Int32 GetArrayIndexFromAddress(UInt32 address, ObjectType objectType)
         {
