@@ -35,6 +35,7 @@ namespace Sydefen.ComponentProvider.Components.WagoPfcNew{
 		private Dictionary<string, string> _spNameMapToChannelId = new Dictionary<string, string>();
 
 		private Thread _UpdateThread = null;
+		private Task _CleanUpTask = null;
 		private volatile bool _StopRequested = false;
 		private volatile bool _CyclicUpdate = false;
 		private volatile bool _CyclicSend = false;
@@ -423,7 +424,7 @@ namespace Sydefen.ComponentProvider.Components.WagoPfcNew{
 						SharedProperties.AddSharedProperty(new GetComponentIDDelegate(this.GetID), channel.GetName(), channel.GetTypeSending(), channel.GetTypeReceiving(), new SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate(this.SPHandler_ChannelReceived), null, false, false);
 						if(HelperFunctions.ChannelSupportsFactor(channel.ValueType))
 							{
-							SharedProperties.AddSharedProperty(new GetComponentIDDelegate(this.GetID), HelperFunctions.GetFactorValueSpName(channel.GetName(), 0), channel.GetTypeSendingFactor(), channel.GetTypeReceivingFactor(), null, null, false, false);
+							SharedProperties.AddSharedProperty(new GetComponentIDDelegate(this.GetID), HelperFunctions.GetFactorValueSpName(channel.GetName(), 0), channel.GetTypeSendingFactor(), channel.GetTypeReceivingFactor(), new SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate(this.SPHandler_ChannelReceivedFactor), null, false, false);
 							}
 						SharedProperties.AddSharedProperty(new GetComponentIDDelegate(this.GetID), HelperFunctions.GetUnitSpName(channel.GetName(), 0), typeof(string), null, null, null, false, false);
 						}
@@ -434,7 +435,7 @@ namespace Sydefen.ComponentProvider.Components.WagoPfcNew{
 							SharedProperties.AddSharedProperty(new GetComponentIDDelegate(this.GetID), HelperFunctions.GetMultiCountChannelName(channel.GetName(), i), channel.GetTypeSending(), channel.GetTypeReceiving(), new SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate(this.SPHandler_ChannelReceived), null, false, false);
 							if(HelperFunctions.ChannelSupportsFactor(channel.ValueType))
 								{
-								SharedProperties.AddSharedProperty(new GetComponentIDDelegate(this.GetID), HelperFunctions.GetFactorValueSpName(channel.GetName(), i), channel.GetTypeSendingFactor(), channel.GetTypeReceivingFactor(), null, null, false, false);
+								SharedProperties.AddSharedProperty(new GetComponentIDDelegate(this.GetID), HelperFunctions.GetFactorValueSpName(channel.GetName(), i), channel.GetTypeSendingFactor(), channel.GetTypeReceivingFactor(), new SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate(this.SPHandler_ChannelReceivedFactor), null, false, false);
 								}
 							SharedProperties.AddSharedProperty(new GetComponentIDDelegate(this.GetID), HelperFunctions.GetUnitSpName(channel.GetName(), i), typeof(string), null, null, null, false, false);
 							}
@@ -1029,7 +1030,7 @@ namespace Sydefen.ComponentProvider.Components.WagoPfcNew{
 						_SPOutPingState.SendValue(new DataPointBooleanValue(false));						
 						
 						int temp = this._Property_Timeout;
-						Task.Factory.StartNew(() => { CleanUp(temp + 2000); });
+						this._CleanUpTask = Task.Factory.StartNew(() => { CleanUp(temp + 2000); });
 						}
 					this._DriverOn = newValue;
 					}
@@ -1291,6 +1292,7 @@ namespace Sydefen.ComponentProvider.Components.WagoPfcNew{
 			{
 			try
 				{
+				this._CleanUpTask?.Wait();
 				this.ModbusOpen();
 
 				List<ModbusChannel> readableChannels = this.GetChannelList(true);
