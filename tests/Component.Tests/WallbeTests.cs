@@ -127,5 +127,102 @@ namespace Component.Tests
                 cloud.Close();
             }
         }
+
+        [Test]
+        public void EachStationGetsOnlyItsOwnChargingProcessFromOneRequest()
+        {
+            const string OtherStationId = "9a8b7c6d-5e4f-4a3b-8c2d-1e0f9a8b7c6d";
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener cloud = new HttpListener();
+            cloud.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            cloud.Start();
+            List<string> requests = new List<string>();
+            Thread server = new Thread(() =>
+            {
+                try
+                {
+                    while (cloud.IsListening)
+                    {
+                        HttpListenerContext context = cloud.GetContext();
+                        string path = context.Request.Url.AbsolutePath;
+                        lock (requests)
+                        {
+                            requests.Add(context.Request.HttpMethod + " " + path);
+                        }
+                        string answer = "{}";
+                        if (path == "/oauth/token")
+                        {
+                            answer = "{\"access_token\":\"T0KEN\",\"expires_in\":3600}";
+                        }
+                        else if (path == "/charging-stations")
+                        {
+                            answer = "{\"content\":[{\"id\":\"" + StationId + "\",\"name\":\"Pro 22\",\"status\":\"CHARGING\"}," +
+                                "{\"id\":\"" + OtherStationId + "\",\"name\":\"Eco 11\",\"status\":\"AVAILABLE\"}]}";
+                        }
+                        else if (path == "/charging-processes")
+                        {
+                            answer = "{\"content\":[{\"id\":\"1b5f3a0d-6c7e-4f90-8b2c-3d4e5f6a7b81\",\"shortId\":42,\"chargingStationId\":\"" + StationId + "\",\"chargingPointId\":\"" + StationId + "\",\"startedAt\":\"2024-05-02T07:30:00Z\",\"endedAt\":\"2024-05-02T07:30:00Z\",\"statusSince\":\"2024-05-02T07:30:00Z\",\"status\":\"CHARGING\"}]}";
+                        }
+                        byte[] bytes = Encoding.UTF8.GetBytes(answer);
+                        context.Response.ContentType = "application/json";
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                    // listener closed
+                }
+            }) { IsBackground = true };
+            server.Start();
+
+            RecordingFacade facade = new RecordingFacade();
+            WallbeComponent wallbe = ComponentRun.Start(new WallbeComponent(), facade, configure: c =>
+            {
+                c._Property_Connection = new WallbeConnectionConfig
+                {
+                    AuthenticationServer = "http://127.0.0.1:" + port,
+                    ApiServer = "http://127.0.0.1:" + port,
+                    User = "fleet@example.org",
+                    Password = "pw",
+                    Tenant = "acme",
+                    ClientId = "sydefen",
+                    ClientSecret = "s3cret",
+                };
+                WallbeChannelList channels = new WallbeChannelList();
+                channels.Add(new WallbeChannel { Name = "Carport", WallbeId = StationId });
+                channels.Add(new WallbeChannel { Name = "Garage", WallbeId = OtherStationId });
+                c._Property_Channels = channels;
+                c._Property_DriverOnOff = true;
+                c._Property_UpdateInterval = 3600;
+            });
+            try
+            {
+                wallbe.SendValuesAfterAllComponentsAreTurnedOn();
+                bool read = SpinWait.SpinUntil(() => facade.SentOn("Carport#SpNameSuffixChargingProcessShortId").Any()
+                    && facade.SentOn("Garage#SpNameSuffixName").Any(), TimeSpan.FromSeconds(20));
+                Thread.Sleep(500);
+                lock (requests)
+                {
+                    Assert.That(read, Is.True, "requests: " + string.Join(", ", requests));
+                }
+
+                Assert.That(facade.SentOn("Carport#SpNameSuffixChargingProcessShortId").Last(), Is.EqualTo(42L));
+                Assert.That(facade.SentOn("Garage#SpNameSuffixChargingProcessShortId"), Is.Empty);
+                lock (requests)
+                {
+                    Assert.That(requests.Count(r => r == "GET /charging-processes"), Is.EqualTo(1));
+                }
+            }
+            finally
+            {
+                ComponentRun.Stop(wallbe);
+                Thread.Sleep(500);
+                cloud.Close();
+            }
+        }
     }
 }

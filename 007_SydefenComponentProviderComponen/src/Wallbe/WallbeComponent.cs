@@ -994,14 +994,15 @@ namespace Sydefen.ComponentProvider.Components.Wallbe
                 }
 
                 //Charging status
+                ChargingProcessesResponse chargingProcess = null;
+                const string filter = "<CHARGING_PROCESS_FILTER_ID>";
+
+                // The request is made once per poll, since only the filter, not the channel, is
+                // passed and the result is the same for every channel.
+                bool processesRequested = _Wallbe.GetChargingProcesses(ref exceptionMessage, ref chargingProcess, ref httpStatusCode, filter);
                 foreach (WallbeChannel wbCh in _Property_Channels.Values)
                 {
-                    ChargingProcessesResponse chargingProcess = null;
-                    const string filter = "<CHARGING_PROCESS_FILTER_ID>";
-
-                    // Each call returns the same filter result for every channel, since only the
-                    // filter, not the channel, is passed.
-                    if (_Wallbe.GetChargingProcesses(ref exceptionMessage, ref chargingProcess, ref httpStatusCode, filter))
+                    if (processesRequested)
                     {
                         PrintMessageToDebugSp("Sucessfully requested charging processes for station " + wbCh.Name + ".", false, true);
 
@@ -1013,6 +1014,11 @@ namespace Sydefen.ComponentProvider.Components.Wallbe
                         // values stay.
                         foreach (ChargingProcessContent cont in chargingProcess.Content)
                         {
+                            // Only the processes of this channel's station count.
+                            if (cont.ChargingStationId.ToString() != wbCh.WallbeId)
+                            {
+                                continue;
+                            }
                             if (oldestChargingProgress == null)
                             {
                                 oldestChargingProgress = cont;
