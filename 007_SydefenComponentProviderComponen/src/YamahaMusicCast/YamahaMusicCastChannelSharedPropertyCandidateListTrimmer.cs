@@ -138,6 +138,12 @@ namespace Sydefen.ComponentProvider.Components.YamahaMusicCast
 						StringList oldNames = new StringList();
 						StringList newNames = new StringList();
 
+						foreach (string sZone in Globals.Zones)
+						{
+							oldNames.Add(HelperFunctions.GetInputCommandSpNameFromZoneName(sZone, oldName));
+							newNames.Add(HelperFunctions.GetInputCommandSpNameFromZoneName(sZone, newName));
+						}
+
 						for (int i = 0; i < oldNames.Count; i++)
 						{
 							if (oldNames[i] != newNames[i])
