@@ -1053,7 +1053,7 @@ namespace Sydefen.ComponentProvider.Components.YamahaMusicCast
             {
                 if (SydefenValueChecker.IsNumeric(value))
                 {
-                    int frequencyInkHz = Convert.ToInt16(SydefenValueConverter.ConvertToNumericDotNetType(value));
+                    int frequencyInkHz = Convert.ToInt32(SydefenValueConverter.ConvertToNumericDotNetType(value));
                     if (!_yamaha.Tuner_SetFrequency("fm", frequencyInkHz, out DefaultResponse response, out string responseText, out string error))
                     {
                         PrintMessageToDebugSp("Error performing command: " + error + "\r\nRespoonse was " + responseText, false);
