@@ -1,7 +1,10 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Threading;
 using NUnit.Framework;
+using Sydefen.Component.Definitions.Communication;
 using Sydefen.ComponentProvider.Components.ZigbeeLightLink;
+using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.ZigbeeLightLink;
 using ComponentUtils.Tests;
 
@@ -67,6 +70,64 @@ namespace Component.Tests
                     ComponentRun.Stop(component);
                 }
             }
+        }
+
+        private static PPCID GetID()
+        {
+            return new PPCID(1, 2, 3);
+        }
+
+        private static List<string> Names(ISharedPropertyBag bag)
+        {
+            List<string> names = new List<string>();
+            IEnumerator e = bag.GetEnumerator();
+            while (e.MoveNext())
+            {
+                names.Add(((SharedProperty)e.Current).Name);
+            }
+            return names;
+        }
+
+        private static void TrimLamps(SharedPropertyBag bag, ZigbeeLightLinkChannelList oldList, params ZigbeeLightLinkChannel[] lamps)
+        {
+            ZigbeeLightLinkChannelList newList = new ZigbeeLightLinkChannelList();
+            foreach (ZigbeeLightLinkChannel lamp in lamps)
+            {
+                newList.AddCandidate(lamp);
+            }
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            ZigbeeLightLinkChannelSharedPropertyCandidateListTrimmer.Trim(GetID, bag, h, h, h, h, h, h, h, h, h, h, h, h, newList, oldList, bag.CommunicationFacade);
+        }
+
+        [Test]
+        public void ALampWhoseColourSupportChangesKeepsItsPointsAndGetsTheColourOnes()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag() { CommunicationFacade = new RecordingFacade() };
+            ZigbeeLightLinkChannelList lamps = new ZigbeeLightLinkChannelList();
+            TrimLamps(bag, lamps, new ZigbeeLightLinkChannel() { ID = 1, Number = 1, Name = "Desk", LampName = "Desk" });
+            Assert.That(bag.ExistSharedProperty("Desk#SpNameSuffixHue"), Is.False);
+
+            TrimLamps(bag, lamps, new ZigbeeLightLinkChannel() { ID = 1, Number = 1, Name = "Desk", LampName = "Desk", SupportColor = true });
+
+            Assert.That(bag.ExistSharedProperty("Desk#SpNameSuffixOnOff"), Is.True, string.Join(", ", Names(bag)));
+            Assert.That(bag.ExistSharedProperty("Desk#SpNameSuffixHue"), Is.True);
+        }
+
+        [Test]
+        public void ALampRenamedToTheNameOfADeletedLampTakesItsOwnPointsAlong()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag() { CommunicationFacade = new RecordingFacade() };
+            ZigbeeLightLinkChannelList lamps = new ZigbeeLightLinkChannelList();
+            TrimLamps(bag, lamps,
+                new ZigbeeLightLinkChannel() { ID = 1, Number = 1, Name = "Desk", LampName = "Desk" },
+                new ZigbeeLightLinkChannel() { ID = 2, Number = 2, Name = "Hall", LampName = "Hall" });
+            SharedProperty hallOnOff = bag.GetSharedPropertyByInternalName("Hall#SpNameSuffixOnOff");
+            int pointsOfOneLamp = Names(bag).Count / 2;
+
+            TrimLamps(bag, lamps, new ZigbeeLightLinkChannel() { ID = 2, Number = 2, Name = "Desk", LampName = "Desk" });
+
+            Assert.That(bag.GetSharedPropertyByInternalName("Desk#SpNameSuffixOnOff"), Is.SameAs(hallOnOff), string.Join(", ", Names(bag)));
+            Assert.That(Names(bag), Has.Count.EqualTo(pointsOfOneLamp).And.All.StartsWith("Desk#"));
         }
     }
 }

@@ -39,8 +39,15 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink {
             IComponentCommunicationFacade cfac) {
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
-            // Verlgeich old und new list und update die gleichen sp candidates mit dem neuen Device
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Lamps gone from the new list, or whose SupportColor changed, lose their points first, before a kept lamp can take over their names.
+            System.Collections.IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext()) {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((ZigbeeLightLinkChannel)removedCandidate).SupportColor != ((ZigbeeLightLinkChannel)keptCandidate).SupportColor) {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
             // Removal runs before creation, so points freed by a lamp that is gone are deleted
             // before points with possibly the same names are added for new lamps.
             foreach (ISharedPropertyCandidate candidate in RemoveCandidates) {
@@ -87,6 +94,9 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink {
                 // needed to build the point names.
                 oldList.RemoveCandidate(candidate);
             }
+            // Verlgeich old und new list und update die gleichen sp candidates mit dem neuen Device
+            // Runs after the removals, so renamed points cannot collide with the points of removed lamps.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
             foreach (ISharedPropertyCandidate candidate in NewCandidates) {
                 ZigbeeLightLinkChannel channel = (ZigbeeLightLinkChannel)candidate;
                 // Writable points pass null as value type plus the accepted input types and a
@@ -311,8 +321,10 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink {
                     } else {
                         // A lamp whose SupportColor changed keeps the same identity but needs a
                         // different set of points, so it is not renamed in place. It goes on the
-                        // removal list and all its points are deleted in Trim.
+                        // removal list and all its points are deleted in Trim; the new entry goes
+                        // on the new list so its points are created again.
                         RemoveCandidates.Add(candOld);
+                        NewCandidates.Add(candNew);
                     }                    
                 }else {
                     // The lamp is no longer reported in the new list, so its points are removed.
@@ -327,9 +339,8 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink {
             System.Collections.IEnumerator newListEnumerator = newList.GetSharedPropertyCandidateListEnumerator();
             while (newListEnumerator.MoveNext()) {
                 ISharedPropertyCandidate candOld = (ISharedPropertyCandidate)newListEnumerator.Current;
-                // Contains is checked while candidates marked for removal are still in oldList;
-                // Trim removes them only later. A candidate counts as new only if no entry in
-                // oldList matches it at this point.
+                // Removed lamps, and lamps whose SupportColor changed, are already gone from
+                // oldList here, so their entries from the new list count as new.
                 if (oldList.Contains(candOld) == false) {
                     NewCandidates.Add(candOld);
                 }
