@@ -67,9 +67,9 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                         sp?.SendValue(new DataPointBooleanValue(false));
                     }
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_SwitchOn", sensorTypeId, channelId));
-                    sp.SendValue(new DataPointBooleanValue(true));
+                    sp?.SendValue(new DataPointBooleanValue(true));
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_SwitchOff", sensorTypeId, channelId));
-                    sp.SendValue(new DataPointBooleanValue(false));
+                    sp?.SendValue(new DataPointBooleanValue(false));
                     // StopAngle is shared between buttons the same way, with the polarity
                     // reversed: button 1 writes false and button 2 writes true.
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_StopAngle", sensorTypeId));
@@ -82,9 +82,9 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                         sp?.SendValue(new DataPointBooleanValue(true));
                     }
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_StopAngleUp", sensorTypeId, channelId));
-                    sp.SendValue(new DataPointBooleanValue(false));
+                    sp?.SendValue(new DataPointBooleanValue(false));
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_StopAngleDown", sensorTypeId, channelId));
-                    sp.SendValue(new DataPointBooleanValue(true));
+                    sp?.SendValue(new DataPointBooleanValue(true));
                 }
                 else if (sensorSubNum == 1)
                 {
@@ -102,9 +102,9 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                         sp?.SendValue(new DataPoint3BitControlledValue(false, 1, false));
                     }
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_DimmUp", sensorTypeId, channelId));
-                    sp.SendValue(new DataPoint3BitControlledValue(true, 1, false));
+                    sp?.SendValue(new DataPoint3BitControlledValue(true, 1, false));
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_DimmDown", sensorTypeId, channelId));
-                    sp.SendValue(new DataPoint3BitControlledValue(false, 1, false));
+                    sp?.SendValue(new DataPoint3BitControlledValue(false, 1, false));
                     // MoveUpDown uses false for button 1 (up) and true for button 2 (down), the
                     // reverse of the Dimm direction flag.
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_MoveUpDown", sensorTypeId));
@@ -117,9 +117,9 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                         sp?.SendValue(new DataPointBooleanValue(true));
                     }
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_MoveUp", sensorTypeId, channelId));
-                    sp.SendValue(new DataPointBooleanValue(false));
+                    sp?.SendValue(new DataPointBooleanValue(false));
                     sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSensorSpName(sensorChannel, "SpNameSuffixSensorZhaSwitch_MoveDown", sensorTypeId, channelId));
-                    sp.SendValue(new DataPointBooleanValue(true));
+                    sp?.SendValue(new DataPointBooleanValue(true));
                 }
                 else if (sensorSubNum == 3)
                 {
