@@ -421,6 +421,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                 {
                     try
                     {
+                        lampNumbersToUpdate.Clear();
                         foreach (int key in _LampsToUpdateDelayedTimestamps.Keys)
                         {
                             // Only entries whose last change is older than _CommandDelayMS are
@@ -473,6 +474,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                 {
                     try
                     {
+                        groupNumbersToUpdate.Clear();
                         foreach (int key in _GroupsToUpdateDelayedTimestamps.Keys)
                         {
                             if (TimeFunctions.IsTimeoutEllapsed(_GroupsToUpdateDelayedTimestamps[key], _CommandDelayMS))
@@ -508,6 +510,18 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
 
             // Clearing this flag allows the next delayed call to start a new task.
             _DelayCommandTaskRunning = false;
+
+            // Lamps added while the group loop ran are picked up by a new task.
+            bool lampsPending;
+            lock (lockLampsToUpdateDelayed)
+            {
+                lampsPending = _LampsToUpdateDelayed.Count > 0;
+            }
+            if (lampsPending && !_DelayCommandTaskRunning)
+            {
+                Task.Factory.StartNew(() => DelayCommandTaskFunction());
+                _DelayCommandTaskRunning = true;
+            }
         }
 
         /// <summary>
