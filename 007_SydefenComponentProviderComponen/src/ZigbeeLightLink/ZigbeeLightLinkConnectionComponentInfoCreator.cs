@@ -234,9 +234,9 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
 				}
 				else if (kvp.SensorType == SensorTypes.CarbonMonoxide)
 				{
-					// The alarm row is translated with the ZHAAlarm tamper key, unlike its two
-					// neighbours, which use their own keys.
-					AddExtraSPSensor("SpNameSuffixSensorZhaCarbonMonixide_Alarm", "ZigbeeLightLink.SpNameSuffixSensorZhaAlarm_Tampared", component, ret, kvp);
+					// The alarm row is translated with its own carbon monoxide key, like its two
+					// neighbours.
+					AddExtraSPSensor("SpNameSuffixSensorZhaCarbonMonixide_Alarm", "ZigbeeLightLink.SpNameSuffixSensorZhaCarbonMonixide_Alarm", component, ret, kvp);
 					AddExtraSPSensor("SpNameSuffixSensorZhaCarbonMonixide_LowBat", "ZigbeeLightLink.SpNameSuffixSensorZhaCarbonMonixide_LowBat", component, ret, kvp);
 					AddExtraSPSensor("SpNameSuffixSensorZhaCarbonMonixide_Tampared", "ZigbeeLightLink.SpNameSuffixSensorZhaCarbonMonixide_Tampared", component, ret, kvp);
 				}
