@@ -99,6 +99,16 @@ namespace Component.Tests
             ZigbeeLightLinkChannelSharedPropertyCandidateListTrimmer.Trim(GetID, bag, h, h, h, h, h, h, h, h, h, h, h, h, newList, oldList, bag.CommunicationFacade);
         }
 
+        private static void TrimSensors(SharedPropertyBag bag, ZigbeeLightLinkSensorList oldList, params ZigbeeLightLinkSensor[] sensors)
+        {
+            ZigbeeLightLinkSensorList newList = new ZigbeeLightLinkSensorList();
+            foreach (ZigbeeLightLinkSensor sensor in sensors)
+            {
+                newList.AddCandidate(sensor);
+            }
+            ZigbeeLightLinkSensorSharedPropertyCandidateListTrimmer.Trim(GetID, bag, newList, oldList, bag.CommunicationFacade);
+        }
+
         [Test]
         public void ALampWhoseColourSupportChangesKeepsItsPointsAndGetsTheColourOnes()
         {
@@ -128,6 +138,51 @@ namespace Component.Tests
 
             Assert.That(bag.GetSharedPropertyByInternalName("Desk#SpNameSuffixOnOff"), Is.SameAs(hallOnOff), string.Join(", ", Names(bag)));
             Assert.That(Names(bag), Has.Count.EqualTo(pointsOfOneLamp).And.All.StartsWith("Desk#"));
+        }
+
+        [Test]
+        public void ARenamedTemperatureSensorTakesItsPointAlong()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag() { CommunicationFacade = new RecordingFacade() };
+            ZigbeeLightLinkSensorList sensors = new ZigbeeLightLinkSensorList();
+            TrimSensors(bag, sensors, new ZigbeeLightLinkSensor() { ID = 5, Number = 5, Name = "Hall", SensorType = SensorTypes.ZHATemperature });
+            SharedProperty temperature = bag.GetSharedPropertyByInternalName("Hall#SpNameSuffixSensorZhaTemperature_Temperature");
+            Assert.That(temperature, Is.Not.Null);
+
+            TrimSensors(bag, sensors, new ZigbeeLightLinkSensor() { ID = 5, Number = 5, Name = "Kitchen", SensorType = SensorTypes.ZHATemperature });
+
+            Assert.That(bag.GetSharedPropertyByInternalName("Kitchen#SpNameSuffixSensorZhaTemperature_Temperature"), Is.SameAs(temperature), string.Join(", ", Names(bag)));
+        }
+
+        [Test]
+        public void ASwitchRenamedWhileItGetsAButtonMoreHasAllItsPointsUnderTheNewName()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag() { CommunicationFacade = new RecordingFacade() };
+            ZigbeeLightLinkSensorList sensors = new ZigbeeLightLinkSensorList();
+            TrimSensors(bag, sensors, new ZigbeeLightLinkSensor() { ID = 7, Number = 7, Name = "Wall", SensorType = SensorTypes.ZHASwitch, NumberOfButtons = 1, NumberOfSwitchesPerButton = 1 });
+            int pointsWithOneButton = Names(bag).Count;
+
+            ZigbeeLightLinkSensor door = new ZigbeeLightLinkSensor() { ID = 7, Number = 7, Name = "Door", SensorType = SensorTypes.ZHASwitch, NumberOfButtons = 2, NumberOfSwitchesPerButton = 1 };
+            TrimSensors(bag, sensors, door);
+
+            Assert.That(Names(bag), Has.All.StartsWith("Door#"));
+            Assert.That(bag.ExistSharedProperty(HelperFunctions.GetSensorSpName(door, "SpNameSuffixSensorZhaSwitch_SwitchOn", 2, 1)), Is.True);
+            Assert.That(bag.ExistSharedProperty(HelperFunctions.GetSensorSpName(door, "SpNameSuffixManufacturerName")), Is.True);
+            Assert.That(Names(bag), Has.Count.EqualTo(pointsWithOneButton + 21));
+        }
+
+        [Test]
+        public void ASensorWhoseTypeChangesGetsThePointsOfItsNewType()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag() { CommunicationFacade = new RecordingFacade() };
+            ZigbeeLightLinkSensorList sensors = new ZigbeeLightLinkSensorList();
+            TrimSensors(bag, sensors, new ZigbeeLightLinkSensor() { ID = 3, Number = 3, Name = "Hall", SensorType = SensorTypes.ZHATemperature });
+
+            TrimSensors(bag, sensors, new ZigbeeLightLinkSensor() { ID = 3, Number = 3, Name = "Hall", SensorType = SensorTypes.ZHAHumidity });
+
+            Assert.That(bag.ExistSharedProperty("Hall#SpNameSuffixSensorZha_Humidity_Humidity"), Is.True, string.Join(", ", Names(bag)));
+            Assert.That(bag.ExistSharedProperty("Hall#SpNameSuffixSensorZhaTemperature_Temperature"), Is.False);
+            Assert.That(bag.ExistSharedProperty("Hall#SpNameSuffixManufacturerName"), Is.True);
         }
     }
 }

@@ -17,8 +17,8 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
     public class ZigbeeLightLinkSensorSharedPropertyCandidateListTrimmer
     {
         /// <summary>
-        /// Brings the shared points into line with the new sensor list in three steps: update
-        /// matched sensors, delete the points of removed sensors, then create points for new ones.
+        /// Brings the shared points into line with the new sensor list in three steps: delete the
+        /// points of removed sensors, update matched sensors, then create points for new ones.
         /// Deleting before creating frees the names of removed sensors before new points might
         /// reuse them. oldList is changed along the way, so afterwards it matches the sensors that
         /// have points.
@@ -29,9 +29,17 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // This must run first. It fills both work lists and also updates the matched entries
-            // of oldList in place.
-            CompareListsAndUpdateEqualSharedProperties(delcompid, newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac);
+            // Sensors gone from the new list, or whose type changed, lose their points first, before a kept sensor can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ISharedPropertyCandidate removedCandidate = (ISharedPropertyCandidate)removedEnumerator.Current;
+                ISharedPropertyCandidate keptCandidate = newList.GetCandidate(removedCandidate);
+                if (keptCandidate == null || ((ZigbeeLightLinkSensor)removedCandidate).SensorType != ((ZigbeeLightLinkSensor)keptCandidate).SensorType)
+                {
+                    RemoveCandidates.Add(removedCandidate);
+                }
+            }
 
             // Each removed sensor gets its points deleted by type, using the same suffix set that
             // was used to create them.
@@ -225,6 +233,11 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                 oldList.RemoveCandidate(candidate);
             }
 
+            // Runs after the removals, so renamed points cannot collide with the points of removed
+            // sensors. It fills NewCandidates and also updates the matched entries of oldList in
+            // place.
+            CompareListsAndUpdateEqualSharedProperties(delcompid, newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac);
+
             // NewCandidates holds sensors absent from oldList. Their full point set is created
             // here.
             foreach (ISharedPropertyCandidate candidate in NewCandidates)
@@ -290,8 +303,8 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                                 spbag.AddSharedProperty(delcompid, HelperFunctions.GetSensorSpName(dc, "SpNameSuffixSensorZhaSwitch_SwitchOn", idxButton, idxSwitch), typeof(DataPointBooleanValue), null, null, null, false, false);
                                 spbag.AddSharedProperty(delcompid, HelperFunctions.GetSensorSpName(dc, "SpNameSuffixSensorZhaSwitch_SwitchOff", idxButton, idxSwitch), typeof(DataPointBooleanValue), null, null, null, false, false);
                                 // The dimming events are 3-bit controlled values. All other
-                                // per-switch events are booleans, so the types have to stay in
-                                // step with the count-change code, which adds booleans only.
+                                // per-switch events are booleans, and the count-change code
+                                // adds the same types.
                                 spbag.AddSharedProperty(delcompid, HelperFunctions.GetSensorSpName(dc, "SpNameSuffixSensorZhaSwitch_DimmUp", idxButton, idxSwitch), typeof(DataPoint3BitControlledValue), null, null, null, false, false);
                                 spbag.AddSharedProperty(delcompid, HelperFunctions.GetSensorSpName(dc, "SpNameSuffixSensorZhaSwitch_DimmDown", idxButton, idxSwitch), typeof(DataPoint3BitControlledValue), null, null, null, false, false);
                                 spbag.AddSharedProperty(delcompid, HelperFunctions.GetSensorSpName(dc, "SpNameSuffixSensorZhaSwitch_MoveUp", idxButton, idxSwitch), typeof(DataPointBooleanValue), null, null, null, false, false);
@@ -516,6 +529,7 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                             // Remove ZHASwitch states and add remove list
                             List<string> oldStates = new List<string>();
                             List<string> newStates = new List<string>();
+                            List<string> dimmStates = new List<string>();
                             for (int idxButton = 1; idxButton <= dc1.NumberOfButtons; idxButton++)
                             {
                                 for (int idxSwitch = 1; idxSwitch <= dc1.NumberOfSwitchesPerButton; idxSwitch++)
@@ -566,6 +580,8 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                                     newStates.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_SwitchOff", idxButton, idxSwitch));
                                     newStates.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_DimmUp", idxButton, idxSwitch));
                                     newStates.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_DimmDown", idxButton, idxSwitch));
+                                    dimmStates.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_DimmUp", idxButton, idxSwitch));
+                                    dimmStates.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_DimmDown", idxButton, idxSwitch));
                                     newStates.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_MoveUp", idxButton, idxSwitch));
                                     newStates.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_MoveDown", idxButton, idxSwitch));
                                     newStates.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_StopAngleUp", idxButton, idxSwitch));
@@ -587,9 +603,10 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                             {
                                 // The check against the bag also skips a name that already exists
                                 // for some other reason, so AddSharedProperty is never called
-                                // twice for one name. Every added per-switch point is boolean.
+                                // twice for one name. Dimming points get the 3-bit controlled
+                                // type used on creation, all other per-switch points are boolean.
                                 if (!oldStates.Contains(newState) && spbag.GetSharedPropertyByInternalName(newState) == null)
-                                    spbag.AddSharedProperty(delcompid, newState, typeof(DataPointBooleanValue), null, null, null, false, false);
+                                    spbag.AddSharedProperty(delcompid, newState, dimmStates.Contains(newState) ? typeof(DataPoint3BitControlledValue) : typeof(DataPointBooleanValue), null, null, null, false, false);
                             }
                         }
 
@@ -627,9 +644,11 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                             }
                             else if (dc1.SensorType == SensorTypes.ZHASwitch)
                             {
-                                for (int idxButton = 1; idxButton <= dc1.NumberOfButtons; idxButton++)
+                                // The count-change step above already brought the points to the
+                                // new counts under the old name.
+                                for (int idxButton = 1; idxButton <= dc2.NumberOfButtons; idxButton++)
                                 {
-                                    for (int idxSwitch = 1; idxSwitch <= dc1.NumberOfSwitchesPerButton; idxSwitch++)
+                                    for (int idxSwitch = 1; idxSwitch <= dc2.NumberOfSwitchesPerButton; idxSwitch++)
                                     {
                                         oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_InitialPress", idxButton, idxSwitch));
                                         oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaSwitch_Hold", idxButton, idxSwitch));
@@ -657,116 +676,116 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAAlarm)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaAlarm_Alarm");
-                                oldSpNames.Add("SpNameSuffixSensorZhaAlarm_LowBat");
-                                oldSpNames.Add("SpNameSuffixSensorZhaAlarm_Tampared");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaAlarm_Alarm"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaAlarm_LowBat"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaAlarm_Tampared"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHACarbonMonixide)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaCarbonMonixide_Alarm");
-                                oldSpNames.Add("SpNameSuffixSensorZhaCarbonMonixide_LowBat");
-                                oldSpNames.Add("SpNameSuffixSensorZhaCarbonMonixide_Tampared");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaCarbonMonixide_Alarm"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaCarbonMonixide_LowBat"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaCarbonMonixide_Tampared"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAConsumption)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaConsumption_Consumption");
-                                oldSpNames.Add("SpNameSuffixSensorZhaConsumption_Power");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaConsumption_Consumption"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaConsumption_Power"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAFire)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaFire_Fire");
-                                oldSpNames.Add("SpNameSuffixSensorZhaFire_LowBat");
-                                oldSpNames.Add("SpNameSuffixSensorZhaFire_Tampared");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaFire_Fire"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaFire_LowBat"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaFire_Tampared"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAHumidity)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZha_Humidity_Humidity");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZha_Humidity_Humidity"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHALightLevel)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaLightLevel_Dark");
-                                oldSpNames.Add("SpNameSuffixSensorZhaLightLevel_Daylight");
-                                oldSpNames.Add("SpNameSuffixSensorZhaLightLevel_Level");
-                                oldSpNames.Add("SpNameSuffixSensorZhaLightLevel_Lux");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaLightLevel_Dark"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaLightLevel_Daylight"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaLightLevel_Level"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaLightLevel_Lux"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAOpenClose)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaOpenClose_Open");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaOpenClose_Open"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAPower)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaPower_Current");
-                                oldSpNames.Add("SpNameSuffixSensorZhaPower_Power");
-                                oldSpNames.Add("SpNameSuffixSensorZhaPower_Voltage");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaPower_Current"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaPower_Power"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaPower_Voltage"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAPresence)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaPresence_Presence");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaPresence_Presence"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAPreassure)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaPreassure_Pressure");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaPreassure_Pressure"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHATemperature)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaTemperature_Temperature");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaTemperature_Temperature"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAThermostat)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaThermostat_On");
-                                oldSpNames.Add("SpNameSuffixSensorZhaThermostat_Temperature");
-                                oldSpNames.Add("SpNameSuffixSensorZhaThermostat_Valve");
-                                oldSpNames.Add("SpNameSuffixSensorZhaThermostat_WindowOpen");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaThermostat_On"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaThermostat_Temperature"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaThermostat_Valve"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaThermostat_WindowOpen"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAVibration)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaVibration_OrientationX");
-                                oldSpNames.Add("SpNameSuffixSensorZhaVibration_OrientationY");
-                                oldSpNames.Add("SpNameSuffixSensorZhaVibration_OrientationZ");
-                                oldSpNames.Add("SpNameSuffixSensorZhaVibration_TiltAngle");
-                                oldSpNames.Add("SpNameSuffixSensorZhaVibration_Vibration");
-                                oldSpNames.Add("SpNameSuffixSensorZhaVibration_VibrationStrength");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaVibration_OrientationX"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaVibration_OrientationY"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaVibration_OrientationZ"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaVibration_TiltAngle"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaVibration_Vibration"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaVibration_VibrationStrength"));
                             }
                             else if (dc1.SensorType == SensorTypes.ZHAWater)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorZhaWater_LowBat");
-                                oldSpNames.Add("SpNameSuffixSensorZhaWater_Tampared");
-                                oldSpNames.Add("SpNameSuffixSensorZhaWater_Water");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaWater_LowBat"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaWater_Tampared"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorZhaWater_Water"));
                             }
                             else if (dc1.SensorType == SensorTypes.Daylight)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorDaylight_Dark");
-                                oldSpNames.Add("SpNameSuffixSensorDaylight_Daylight");
-                                oldSpNames.Add("SpNameSuffixSensorDaylight_Sunrise");
-                                oldSpNames.Add("SpNameSuffixSensorDaylight_Sunset");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorDaylight_Dark"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorDaylight_Daylight"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorDaylight_Sunrise"));
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorDaylight_Sunset"));
                             }
                             else if (dc1.SensorType == SensorTypes.CLIPGenericFlag)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorCLIP_Flag");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorCLIP_Flag"));
                             }
                             else if (dc1.SensorType == SensorTypes.CLIPGenericStatus)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorCLIP_Status");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorCLIP_Status"));
                             }
                             else if (dc1.SensorType == SensorTypes.CLIPHumidity)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorCLIP_Humidity");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorCLIP_Humidity"));
                             }
                             else if (dc1.SensorType == SensorTypes.CLIPOpenClose)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorCLIP_OpenClose");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorCLIP_OpenClose"));
                             }
                             else if (dc1.SensorType == SensorTypes.CLIPPresence)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorCLIP_Presence");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorCLIP_Presence"));
                             }
                             else if (dc1.SensorType == SensorTypes.CLIPSwitch)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorCLIP_ButtonEvent");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorCLIP_ButtonEvent"));
                             }
                             else if (dc1.SensorType == SensorTypes.CLIPTemperature)
                             {
-                                oldSpNames.Add("SpNameSuffixSensorCLIP_Temperature");
+                                oldSpNames.Add(HelperFunctions.GetSensorSpName(dc1, "SpNameSuffixSensorCLIP_Temperature"));
                             }
 
                             // The descriptive points come last in both lists, so they sit at the
@@ -833,116 +852,116 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAAlarm)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaAlarm_Alarm");
-                                newSpNames.Add("SpNameSuffixSensorZhaAlarm_LowBat");
-                                newSpNames.Add("SpNameSuffixSensorZhaAlarm_Tampared");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaAlarm_Alarm"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaAlarm_LowBat"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaAlarm_Tampared"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHACarbonMonixide)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaCarbonMonixide_Alarm");
-                                newSpNames.Add("SpNameSuffixSensorZhaCarbonMonixide_LowBat");
-                                newSpNames.Add("SpNameSuffixSensorZhaCarbonMonixide_Tampared");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaCarbonMonixide_Alarm"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaCarbonMonixide_LowBat"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaCarbonMonixide_Tampared"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAConsumption)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaConsumption_Consumption");
-                                newSpNames.Add("SpNameSuffixSensorZhaConsumption_Power");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaConsumption_Consumption"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaConsumption_Power"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAFire)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaFire_Fire");
-                                newSpNames.Add("SpNameSuffixSensorZhaFire_LowBat");
-                                newSpNames.Add("SpNameSuffixSensorZhaFire_Tampared");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaFire_Fire"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaFire_LowBat"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaFire_Tampared"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAHumidity)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZha_Humidity_Humidity");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZha_Humidity_Humidity"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHALightLevel)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaLightLevel_Dark");
-                                newSpNames.Add("SpNameSuffixSensorZhaLightLevel_Daylight");
-                                newSpNames.Add("SpNameSuffixSensorZhaLightLevel_Level");
-                                newSpNames.Add("SpNameSuffixSensorZhaLightLevel_Lux");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaLightLevel_Dark"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaLightLevel_Daylight"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaLightLevel_Level"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaLightLevel_Lux"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAOpenClose)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaOpenClose_Open");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaOpenClose_Open"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAPower)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaPower_Current");
-                                newSpNames.Add("SpNameSuffixSensorZhaPower_Power");
-                                newSpNames.Add("SpNameSuffixSensorZhaPower_Voltage");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaPower_Current"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaPower_Power"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaPower_Voltage"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAPresence)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaPresence_Presence");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaPresence_Presence"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAPreassure)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaPreassure_Pressure");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaPreassure_Pressure"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHATemperature)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaTemperature_Temperature");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaTemperature_Temperature"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAThermostat)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaThermostat_On");
-                                newSpNames.Add("SpNameSuffixSensorZhaThermostat_Temperature");
-                                newSpNames.Add("SpNameSuffixSensorZhaThermostat_Valve");
-                                newSpNames.Add("SpNameSuffixSensorZhaThermostat_WindowOpen");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaThermostat_On"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaThermostat_Temperature"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaThermostat_Valve"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaThermostat_WindowOpen"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAVibration)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaVibration_OrientationX");
-                                newSpNames.Add("SpNameSuffixSensorZhaVibration_OrientationY");
-                                newSpNames.Add("SpNameSuffixSensorZhaVibration_OrientationZ");
-                                newSpNames.Add("SpNameSuffixSensorZhaVibration_TiltAngle");
-                                newSpNames.Add("SpNameSuffixSensorZhaVibration_Vibration");
-                                newSpNames.Add("SpNameSuffixSensorZhaVibration_VibrationStrength");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaVibration_OrientationX"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaVibration_OrientationY"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaVibration_OrientationZ"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaVibration_TiltAngle"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaVibration_Vibration"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaVibration_VibrationStrength"));
                             }
                             else if (dc2.SensorType == SensorTypes.ZHAWater)
                             {
-                                newSpNames.Add("SpNameSuffixSensorZhaWater_LowBat");
-                                newSpNames.Add("SpNameSuffixSensorZhaWater_Tampared");
-                                newSpNames.Add("SpNameSuffixSensorZhaWater_Water");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaWater_LowBat"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaWater_Tampared"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorZhaWater_Water"));
                             }
                             else if (dc2.SensorType == SensorTypes.Daylight)
                             {
-                                newSpNames.Add("SpNameSuffixSensorDaylight_Dark");
-                                newSpNames.Add("SpNameSuffixSensorDaylight_Daylight");
-                                newSpNames.Add("SpNameSuffixSensorDaylight_Sunrise");
-                                newSpNames.Add("SpNameSuffixSensorDaylight_Sunset");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorDaylight_Dark"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorDaylight_Daylight"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorDaylight_Sunrise"));
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorDaylight_Sunset"));
                             }
                             else if (dc2.SensorType == SensorTypes.CLIPGenericFlag)
                             {
-                                newSpNames.Add("SpNameSuffixSensorCLIP_Flag");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorCLIP_Flag"));
                             }
                             else if (dc2.SensorType == SensorTypes.CLIPGenericStatus)
                             {
-                                newSpNames.Add("SpNameSuffixSensorCLIP_Status");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorCLIP_Status"));
                             }
                             else if (dc2.SensorType == SensorTypes.CLIPHumidity)
                             {
-                                newSpNames.Add("SpNameSuffixSensorCLIP_Humidity");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorCLIP_Humidity"));
                             }
                             else if (dc2.SensorType == SensorTypes.CLIPOpenClose)
                             {
-                                newSpNames.Add("SpNameSuffixSensorCLIP_OpenClose");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorCLIP_OpenClose"));
                             }
                             else if (dc2.SensorType == SensorTypes.CLIPPresence)
                             {
-                                newSpNames.Add("SpNameSuffixSensorCLIP_Presence");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorCLIP_Presence"));
                             }
                             else if (dc2.SensorType == SensorTypes.CLIPSwitch)
                             {
-                                newSpNames.Add("SpNameSuffixSensorCLIP_ButtonEvent");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorCLIP_ButtonEvent"));
                             }
                             else if (dc2.SensorType == SensorTypes.CLIPTemperature)
                             {
-                                newSpNames.Add("SpNameSuffixSensorCLIP_Temperature");
+                                newSpNames.Add(HelperFunctions.GetSensorSpName(dc2, "SpNameSuffixSensorCLIP_Temperature"));
                             }
 
                             if (dc2.SensorType != SensorTypes.NoSensor)
@@ -1002,8 +1021,8 @@ namespace Sydefen.ComponentProvider.Components.ZigbeeLightLink
             Sydefen.Component.Definitions.SharedPropertyCandidateUtils.SwapNames(spbag, hashtableOldNewNameMatch);
 
             // New sensors are those in newList that oldList does not contain. This is computed
-            // after the matched entries have been updated in place, and before Trim removes the
-            // deleted entries.
+            // after the matched entries have been updated in place; removed sensors, and sensors
+            // whose type changed, are already gone from oldList, so the latter count as new.
             IEnumerator my1 = newList.GetSharedPropertyCandidateListEnumerator();
             while (my1.MoveNext())
             {
