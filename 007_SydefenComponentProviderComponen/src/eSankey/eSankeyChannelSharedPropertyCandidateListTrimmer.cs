@@ -96,8 +96,8 @@ namespace Sydefen.ComponentProvider.Components.eSankey
           {
             StringList stringList1 = new StringList();
             StringList stringList2 = new StringList();
-            stringList1.Add(name1);
-            stringList2.Add(name2);
+            stringList1.Add(HelperFunctions.GetSpNameFromChannelName(name1, "SpNameSuffixValue"));
+            stringList2.Add(HelperFunctions.GetSpNameFromChannelName(name2, "SpNameSuffixValue"));
             for (int index = 0; index < stringList1.Count; ++index)
             {
               if (stringList1[index] != stringList2[index])
