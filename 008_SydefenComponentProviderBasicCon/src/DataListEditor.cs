@@ -291,8 +291,8 @@ namespace Sydefen.ComponentProvider.BasicControls.WPF
         }
 
         /// <summary>
-        /// Leaving edit mode only clears the text; IsEditing stays true. After this, CanAddItem
-        /// stays false and Save remains available until a save completes.
+        /// Leaving edit mode clears the text and sets IsEditing back to false, so Add becomes
+        /// available again.
         /// </summary>
         private void ResetEditState()
         {
@@ -301,12 +301,18 @@ namespace Sydefen.ComponentProvider.BasicControls.WPF
                 return;
             }
 
+            this.IsEditing = false;
             this.EditingValue = string.Empty;
             this.SaveButton.IsEnabled = !this.EditBox.HasValidationError;
         }
 
         private void RefreshButtonStates()
         {
+            if (this.EditBox == null)
+            {
+                return;
+            }
+
             this.DeleteButton.IsEnabled = this.CanDelete();
             this.DeleteButton.IsVisible = this.AllowDelete;
             this.EditButton.IsEnabled = this.CanEdit();
