@@ -29,7 +29,14 @@ namespace Selvevel.Core.TestSupport
 				{
 					m_TrackedInstances = new List<IDisposable>();
 					m_Registry = new Registry();
+					m_AssignedInstanceId = m_InstanceId;
 					ServiceRegistry.AssignInstance(m_Registry, m_InstanceId, new NullLog());
+				}
+				else
+				{
+					var first = (TestServiceRegistry)m_TrackedInstances[0];
+					m_Registry = first.m_Registry;
+					m_AssignedInstanceId = first.m_AssignedInstanceId;
 				}
 			}
 			// Runs after the lock on the thread's own list; the registry stays assigned until
@@ -66,7 +73,7 @@ namespace Selvevel.Core.TestSupport
 				if (m_TrackedInstances.Count == 0)
 				{
 					m_TrackedInstances = null;
-					ServiceRegistry.RemoveAssignedInstance(m_Registry, m_InstanceId, new NullLog());
+					ServiceRegistry.RemoveAssignedInstance(m_Registry, m_AssignedInstanceId, new NullLog());
 					m_Registry = null;
 				}
 			}
@@ -225,5 +232,6 @@ namespace Selvevel.Core.TestSupport
 		private static List<IDisposable> m_TrackedInstances;
 		private bool m_Disposed;
 		private Registry m_Registry;
+		private int m_AssignedInstanceId;
 	}
 }
