@@ -35,8 +35,8 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF.Actions
         {
             if (cntrl != null && cntrl.IsSelected)
             {
-                _StartTop = Canvas.GetTop(cntrl);
-                _StartLeft = Canvas.GetLeft(cntrl);
+                _StartTop = double.IsNaN(Canvas.GetTop(cntrl)) ? 0 : Canvas.GetTop(cntrl);
+                _StartLeft = double.IsNaN(Canvas.GetLeft(cntrl)) ? 0 : Canvas.GetLeft(cntrl);
                 _EndTop = _StartTop;
                 _EndLeft = _StartLeft;
             }
