@@ -58,8 +58,8 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF.Actions
                 _StartHeight = cntrl.Height;
                 _EndWidth = _StartWidth;
                 _EndHeight = _StartHeight;
-                _StartTop = Canvas.GetTop(cntrl);
-                _StartLeft = Canvas.GetLeft(cntrl);
+                _StartTop = double.IsNaN(Canvas.GetTop(cntrl)) ? 0 : Canvas.GetTop(cntrl);
+                _StartLeft = double.IsNaN(Canvas.GetLeft(cntrl)) ? 0 : Canvas.GetLeft(cntrl);
                 _EndTop = _StartTop;
                 _EndLeft = _StartLeft;
             }
@@ -69,9 +69,9 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF.Actions
                 _StartLeft = 0;
                 _EndTop = _StartTop;
                 _EndLeft = _StartLeft;
-                // This branch still reads cntrl.Width, so a null cntrl throws here.
-                _StartWidth = cntrl.Width;
-                _StartHeight = cntrl.Height;
+                // This branch reads cntrl.Width only when a control is given; otherwise the size resets to 0.
+                _StartWidth = cntrl != null ? cntrl.Width : 0;
+                _StartHeight = cntrl != null ? cntrl.Height : 0;
                 _EndWidth = _StartWidth;
                 _EndHeight = _StartHeight;
             }
@@ -185,8 +185,8 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF.Actions
                 // End values come from the grabbed control only, for the change properties.
                 _EndWidth = cntrl.Width;
                 _EndHeight = cntrl.Height;
-                _EndTop = Canvas.GetTop(cntrl);
-                _EndLeft = Canvas.GetLeft(cntrl);
+                _EndTop = double.IsNaN(Canvas.GetTop(cntrl)) ? 0 : Canvas.GetTop(cntrl);
+                _EndLeft = double.IsNaN(Canvas.GetLeft(cntrl)) ? 0 : Canvas.GetLeft(cntrl);
             }
         }
 
