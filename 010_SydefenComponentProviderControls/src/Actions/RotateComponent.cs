@@ -82,6 +82,10 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF.Actions
             {
                 intDiscreteValue++;
             }
+            else if (Rest <= -0.5)
+            {
+                intDiscreteValue--;
+            }
             return intDiscreteValue * StepWidth;
         }
 
