@@ -301,8 +301,6 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF
 
                     SydefenComponentVMNeighbour.TriggerValue("Y", SydefenComponentVM.Y + SydefenComponentVM.Height + oldVerticalDistance + StepSize, ref strErrorCode);
                 }
-                // The caller's list is emptied after the change.
-                ComponentList.Clear();
             }
         }
     }
