@@ -392,7 +392,7 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF
             try
             {
                 if (IsSimulationOn) return;
-                ShowResizeAndRotateAdorner(((bool) e.NewValue) && IsSelected);
+                ShowResizeAndRotateAdorner(((bool) e.NewValue) && IsSelected && !IsLocked);
             }
             catch (Exception exception)
             {
@@ -773,7 +773,12 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF
         {
             try
             {
-                if (IsLocked || IsSimulationOn) return;
+                if (IsSimulationOn) return;
+                if (IsLocked)
+                {
+                    ShowResizeAndRotateAdorner(false);
+                    return;
+                }
                 ShowResizeAndRotateAdorner((bool) args.NewValue);
                 if (IsEditMode)
                 {
