@@ -48,7 +48,14 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF
         public static bool AddAdorner(FrameworkElement elementToAdorn, FrameworkElement adorningElement, Rect? positionAndSize = null, bool syncAdorningElementToElementToAdorn = false, FrameworkElement desiredAdornerDecoratorLayer = null)
         {
             bool bret = true;
-            new OverlayAdornerService(elementToAdorn, adorningElement, positionAndSize, syncAdorningElementToElementToAdorn, desiredAdornerDecoratorLayer);
+            OverlayAdornerService adorner = new OverlayAdornerService(elementToAdorn, adorningElement, positionAndSize, syncAdorningElementToElementToAdorn, desiredAdornerDecoratorLayer);
+            if (adorner.ReferenceTargetAdornerLayer == null)
+            {
+                adorner.RemoveVisualChild(adorningElement);
+                adorner.AdorningElement = null;
+                adorner.ElementToAdorn = null;
+                bret = false;
+            }
             return bret;
         }
 
@@ -148,6 +155,10 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF
                 if (adorner.ReferenceTargetAdornerLayer != null)
                 {
                     adorner.ReferenceTargetAdornerLayer.Remove(adorner);
+                }
+                if (adorner.AdorningElement != null)
+                {
+                    adorner.RemoveVisualChild(adorner.AdorningElement);
                 }
                 AdorningElement = null;
                 adorner.AdorningElement = null;
