@@ -37,10 +37,17 @@ namespace Sydefen.ComponentProvider.ControlsBase.WPF.SelectionManager
             PPCIDList PageIDList = GetSpecificComponentsFromCurrentSelection(pi => ComponentModelFacade.Singleton.GetViewModel(pi).Parent.IsPage() && ComponentModelFacade.Singleton.GetViewModel(pi).ID.ToPageID() == PageID);
             CompIDList.AddRange(PageIDList);
 
-            // These roots come from the whole selection and are not filtered by PageID, so the
-            // result may hold components from other pages and may repeat IDs already added above.
+            // These roots come from the whole selection; only those on PageID whose parent is not
+            // the page are added, so IDs already added above are not repeated.
             PPCIDList OtherRootsOnSpecificPageIdList = GetNonPageRoots();
-            CompIDList.AddRange(OtherRootsOnSpecificPageIdList);
+            foreach (PPCID RootID in OtherRootsOnSpecificPageIdList)
+            {
+                SydefenComponentViewModel RootViewModel = ComponentModelFacade.Singleton.GetViewModel(RootID);
+                if (!RootViewModel.Parent.IsPage() && RootViewModel.ID.ToPageID() == PageID)
+                {
+                    CompIDList.Add(RootID);
+                }
+            }
 
             return CompIDList;
         }
