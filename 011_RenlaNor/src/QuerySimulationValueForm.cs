@@ -191,11 +191,14 @@ namespace RenlaNor
 			// Set OK first so a successful parse closes the dialog; the failure branches reset it
 			// to None to keep the dialog open.
 			this.DialogResult = System.Windows.Forms.DialogResult.OK;
-			// Assumes the panel holds exactly one control, the one added by
-			// CreateControlForTypeCode; for an unlisted type code the panel is empty and this
-			// index throws.
-			Control control = (panelValueControl.Controls[0] as Control);
-			if (control is ComboBox)
+			// Uses the control added by CreateControlForTypeCode; for an unlisted type code it
+			// is null, no value is entered and the dialog closes as cancelled.
+			Control control = _valueControl;
+			if (control == null)
+			{
+				this.DialogResult = DialogResult.Cancel;
+			}
+			else if (control is ComboBox)
 			{
 				_enteredValue = new Value(bool.Parse((control as ComboBox).SelectedItem as string));
 			}
