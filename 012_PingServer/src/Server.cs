@@ -82,26 +82,30 @@ namespace PingServer
         }
         private void ReadConfig()
         {
+            ushort ushortValue;
+            byte byteValue;
             portalHostname = ConfigurationManager.AppSettings["portalHostname"];
-            ushort.TryParse(ConfigurationManager.AppSettings["portalPort"], out portalPort);
+            if (ushort.TryParse(ConfigurationManager.AppSettings["portalPort"], out ushortValue)) portalPort = ushortValue;
             portalUsername = ConfigurationManager.AppSettings["portalUsername"];
             portalPassword = ConfigurationManager.AppSettings["portalPassword"];
-            byte.TryParse(ConfigurationManager.AppSettings["portalServerIndex"], out portalServerIndex);
+            if (byte.TryParse(ConfigurationManager.AppSettings["portalServerIndex"], out byteValue)) portalServerIndex = byteValue;
             
             Console.WriteLine("Portal: " + portalUsername + ":****@" +
                 portalHostname + ":" + portalPort +
                 " Index: " + portalServerIndex);
             
             sydefenIp = ConfigurationManager.AppSettings["sydefenIp"];
-            ushort.TryParse(ConfigurationManager.AppSettings["sydefenPort"], out sydefenPort);
-            ushort.TryParse(ConfigurationManager.AppSettings["websocketPort"], out websocketPort);
+            if (ushort.TryParse(ConfigurationManager.AppSettings["sydefenPort"], out ushortValue)) sydefenPort = ushortValue;
+            if (ushort.TryParse(ConfigurationManager.AppSettings["websocketPort"], out ushortValue)) websocketPort = ushortValue;
             Console.WriteLine("SydefenIP: " + sydefenIp + " Port: " + sydefenPort + " WSPort: " + websocketPort);
             
-            uint.TryParse(ConfigurationManager.AppSettings["pingInterval"], out pingInterval);
-            uint.TryParse(ConfigurationManager.AppSettings["pingWait"], out pingWait);
-            bool.TryParse(ConfigurationManager.AppSettings["useSSL"], out useSSL);
-            bool.TryParse(ConfigurationManager.AppSettings["sydefenSSL"], out sydefenSSL);
-            bool.TryParse(ConfigurationManager.AppSettings["httpSecure"], out httpSecure);
+            uint uintValue;
+            bool boolValue;
+            if (uint.TryParse(ConfigurationManager.AppSettings["pingInterval"], out uintValue)) pingInterval = uintValue;
+            if (uint.TryParse(ConfigurationManager.AppSettings["pingWait"], out uintValue)) pingWait = uintValue;
+            if (bool.TryParse(ConfigurationManager.AppSettings["useSSL"], out boolValue)) useSSL = boolValue;
+            if (bool.TryParse(ConfigurationManager.AppSettings["sydefenSSL"], out boolValue)) sydefenSSL = boolValue;
+            if (bool.TryParse(ConfigurationManager.AppSettings["httpSecure"], out boolValue)) httpSecure = boolValue;
             Console.WriteLine();
         }
         private void Init()
@@ -116,6 +120,22 @@ namespace PingServer
             restart = false;
             sendBuffer = new byte[0];
             sendList.Clear();
+            try
+            {
+                if (stream != null) stream.Close();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
+            try
+            {
+                if (tcpClient != null) tcpClient.Close();
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
             for(int i = 0; i < 256; i++)
             {
                 if(clients[i] != null)
@@ -132,8 +152,8 @@ namespace PingServer
                 Init();
                 Auth();
                 Run();
-                CleanUp();
             }
+            CleanUp();
                 
             if(terminate)
             {

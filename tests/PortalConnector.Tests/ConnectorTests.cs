@@ -58,9 +58,9 @@ namespace PortalConnector.Tests
         /// <summary>
         /// Writes the shipped config with this test's ports and password (as the server rewrites it, 027
         /// PortalPingServerProcess) and runs the connector with it. A ping goes out each second and times out after
-        /// three seconds.
+        /// three seconds. A portal port other than 0 replaces the portal's; an omitted key is taken out of the config.
         /// </summary>
-        private Task<int> StartConnector(string password)
+        private Task<int> StartConnector(string password, int portalPort = 0, string omittedKey = null)
         {
             string dir = TestContext.CurrentContext.TestDirectory;
             XmlDocument doc = new XmlDocument();
@@ -70,13 +70,15 @@ namespace PortalConnector.Tests
                 XmlAttribute value = node.Attributes["value"];
                 switch (node.Attributes["key"].Value)
                 {
-                    case "portalPort": value.Value = _Portal.ConnectorPort.ToString(); break;
+                    case "portalPort": value.Value = (portalPort != 0 ? portalPort : _Portal.ConnectorPort).ToString(); break;
                     case "portalPassword": value.Value = password; break;
                     case "sydefenPort": value.Value = ((IPEndPoint)_Echo.LocalEndpoint).Port.ToString(); break;
                     case "pingInterval": value.Value = "1"; break;
                     case "pingWait": value.Value = "3"; break;
                 }
             }
+            XmlNode omitted = doc.SelectSingleNode("//appSettings/add[@key='" + omittedKey + "']");
+            if (omitted != null) omitted.ParentNode.RemoveChild(omitted);
             doc.Save(_ConfigFile);
 
             _Domain = AppDomain.CreateDomain("connector", null,
@@ -126,6 +128,72 @@ namespace PortalConnector.Tests
             // 1 makes Main stop instead of trying again.
             Assert.IsTrue(run.Wait(10000), "the connector kept running");
             Assert.AreEqual(1, run.Result);
+        }
+
+        [Test]
+        public void Connector_UsesSsl_WhenTheConfigOmitsUseSsl()
+        {
+            TcpListener portal = new TcpListener(IPAddress.Loopback, 0);
+            portal.Start();
+            try
+            {
+                Task<int> run = StartConnector("password", ((IPEndPoint)portal.LocalEndpoint).Port, "useSSL");
+                Task<TcpClient> accept = portal.AcceptTcpClientAsync();
+                Assert.IsTrue(accept.Wait(10000), "the connector did not connect");
+                using (TcpClient link = accept.Result)
+                {
+                    NetworkStream stream = link.GetStream();
+                    stream.ReadTimeout = 10000;
+                    // 22 starts a TLS handshake; a login in clear starts with its packet length.
+                    Assert.AreEqual(22, stream.ReadByte(), "the connector sent its login without SSL");
+                }
+                Assert.IsTrue(run.Wait(10000));
+            }
+            finally
+            {
+                portal.Stop();
+            }
+        }
+
+        [Test]
+        public void Connector_ClosesItsLink_WhenThePortalStopsSending()
+        {
+            // A portal that accepts the login and then shuts its sending side: the connector reads the end.
+            TcpListener portal = new TcpListener(IPAddress.Loopback, 0);
+            portal.Start();
+            try
+            {
+                Task<int> run = StartConnector("password", ((IPEndPoint)portal.LocalEndpoint).Port);
+                Task<TcpClient> accept = portal.AcceptTcpClientAsync();
+                Assert.IsTrue(accept.Wait(10000), "the connector did not connect");
+                using (TcpClient link = accept.Result)
+                {
+                    NetworkStream stream = link.GetStream();
+                    byte[] ok = { 0, 6, 1, 0, (byte)'O', (byte)'K' };
+                    stream.Write(ok, 0, ok.Length);
+                    link.Client.Shutdown(SocketShutdown.Send);
+
+                    // A lost link ends the round with 0.
+                    Assert.IsTrue(run.Wait(10000), "the connector kept the round going");
+                    Assert.AreEqual(0, run.Result);
+
+                    // The connector has closed its end: what is left to read (the login) ends.
+                    stream.ReadTimeout = 5000;
+                    byte[] buffer = new byte[256];
+                    try
+                    {
+                        while (stream.Read(buffer, 0, buffer.Length) > 0) { }
+                    }
+                    catch (IOException)
+                    {
+                        Assert.Fail("the connector left its link open");
+                    }
+                }
+            }
+            finally
+            {
+                portal.Stop();
+            }
         }
     }
 }
