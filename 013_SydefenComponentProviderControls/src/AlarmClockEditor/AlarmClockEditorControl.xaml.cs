@@ -308,7 +308,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.AlarmClockEditor
         {
             if (_ViewModel.IsMilitaryTimeFormat)
             {
-                var text = _ViewModel.AlarmTime.ToString("hh:mm tt", CultureInfo.GetCultureInfo(TranslatorDictionary.CurrentCultureCode));
+                var text = _ViewModel.AlarmTime.ToString("hh:mm tt", CultureInfo.InvariantCulture);
 
                 // Splitting by ':' and ' ' relies on the "hh:mm tt" layout. Example: "07:05 PM"
                 // gives "07", "05" and "PM".
@@ -321,7 +321,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.AlarmClockEditor
             }
             else
             {
-                var text = _ViewModel.AlarmTime.ToString("HH:mm");
+                var text = _ViewModel.AlarmTime.ToString("HH:mm", CultureInfo.InvariantCulture);
                 _SelectedHour = text.Substring(0, text.IndexOf(':'));
                 _SelectedMinute = text.Substring(text.IndexOf(':') + 1);
 
