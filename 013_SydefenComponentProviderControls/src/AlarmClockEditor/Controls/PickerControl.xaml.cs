@@ -257,11 +257,11 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.AlarmClockEditor.Control
             // non-circular list.
             _SelectedIndex = x;
             
-            if (_ItemHeight != 0)
+            if (_ItemHeight != 0 && _EternalList != null)
             {
                 // For example, with a position of -260 and 100 px items, -(-260 - 50) / 100 is
-                // 3.1, which truncates to 3.
-                _InternalIndex = (int)((-1)*(_Position - 0.5*_ItemHeight)/ _ItemHeight);
+                // 3.1, which rounds down to 3.
+                _InternalIndex = (int)Math.Floor((-1)*(_Position - 0.5*_ItemHeight)/ _ItemHeight);
                 _InternalIndex = _EternalList.IsOverflow(_InternalIndex) ? _SelectedIndex : _InternalIndex;
             }
             if (_EternalList == null || _EternalList.Count == 0)
@@ -299,6 +299,10 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.AlarmClockEditor.Control
             Item5.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 0, 0));
             Item6.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 0, 0));
             Item7.Foreground = new SolidColorBrush(Color.FromArgb(255, 0, 0, 0));
+            if (_EternalList == null)
+            {
+                return;
+            }
 
             // The highlight is matched by label text, so with duplicate texts the topmost match is
             // coloured; if nothing matches, the centre label is coloured.
@@ -402,7 +406,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.AlarmClockEditor.Control
                 _Length = (_LastVector - _FirstVector).Length;
                 // Only a gesture shorter than 250 ms since its start or last reversal counts as a
                 // flick; its speed is in pixels per millisecond.
-                if (_Time < 250)
+                if (_Time > 0 && _Time < 250)
                 {
                     _Velocity = _Length / _Time;
                 }
