@@ -811,8 +811,8 @@ public partial class CalendarEditorControlUc_New : UserControl, IDisposable
 
     public string TriggerOutlook
     {
-        get => (string)GetValue(TriggerOutlookProperty);
-        set => SetValue(TriggerOutlookProperty, value);
+        get => GetValue(TriggerOutlookProperty)?.ToString();
+        set => SetValue(TriggerOutlookProperty, Convert.ToBoolean(value));
     }
     #endregion
 
@@ -838,7 +838,7 @@ public partial class CalendarEditorControlUc_New : UserControl, IDisposable
     {
         if (e.Key == Key.Delete)
         {
-            if (!vm.HasUsableRight(vm.Rights))
+            if (vm != null && !vm.HasUsableRight(vm.Rights))
             {
                 KeyDeleteDown = false;
                 e.Handled = true;
