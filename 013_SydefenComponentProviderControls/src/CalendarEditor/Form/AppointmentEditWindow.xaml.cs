@@ -568,11 +568,11 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.CalendarEditor.Form
                                 // of the start or end flag so that the changed occurrence differs
                                 // from the pattern and gets stored; a description "Test " becomes
                                 // "Test", and "Test" becomes "Test ".
-                                outAppItem.Description = vm.Appointment.Description.Substring(0, vm.Appointment.Description.Length - 1);
+                                outAppItem.Description = outAppItem.Description.Substring(0, outAppItem.Description.Length - 1);
                             }
                             else
                             {
-                                outAppItem.Description = vm.Appointment.Description + " ";
+                                outAppItem.Description = outAppItem.Description + " ";
                             }
                         }
                     }
@@ -651,8 +651,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.CalendarEditor.Form
                 tglBtnEndValue.IsChecked = true;
             }
 
-            // This runs after the rights check and can re-enable the restore button for a changed
-            // occurrence.
+            // This runs after the rights check and enables the restore button for a changed
+            // occurrence only when the rights allow it and the entry is not read only.
             this.SetAppointmentTypeState(appItem.Type);
         }
 
@@ -672,7 +672,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.CalendarEditor.Form
                         this.tglBtnRecurrence.IsChecked = false;
                         this.tglBtnRecurrence.IsEnabled = false;
                         this.tglBtnRecurrence.Content = ResourceCache.Instance.GetString("CALENDAREDITORCONTROL", "TglBtn_Recurrence_Content_Changed_Occ");
-                        this.btnRestoreRecurrence.IsEnabled = true;
+                        this.btnRestoreRecurrence.IsEnabled = this._CalendarEditorViewmodel.HasModifyableRight(_CalendarEditorViewmodel.Rights) && !IsReadOnly(this.vm.Appointment);
                         this.stckPanelRecType.Visibility = Visibility.Collapsed;
                         break;
                     case AppointmentType.Occurrence:
@@ -775,9 +775,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.CalendarEditor.Form
             try
             {
                 // DialogResult must be set before Close so the caller reading ShowDialog gets
-                // true; AppInfo is already filled at this point, even when errMsg reports a
-                // conflict or a missing weekday, so the caller has to check AppItem and the error
-                // text.
+                // true; when errMsg reports a conflict or a missing weekday, the error text is
+                // shown and the dialog stays open.
                 try
                 {
                     var oldRecInfo = this._OldRecurrenceInfo;
@@ -790,6 +789,12 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.CalendarEditor.Form
 
                     this.AppInfo = this.GetAppointmentFormAppItem(ref outError);
                     this.AppInfo.AppTypeOriginal = this.OriginAppType;
+
+                    if (!string.IsNullOrEmpty(outError))
+                    {
+                        MsgBoxesWpf.Error(this, outError);
+                        return;
+                    }
                     
                     this.DialogResult = true; //Muss hier aufgerufen werden.
                     this.Close();
