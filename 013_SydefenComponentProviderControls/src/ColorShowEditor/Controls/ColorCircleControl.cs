@@ -170,6 +170,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.ColorShowEditor.Controls
             if (_Image == null) return;
 
             WriteableBitmap bitmap = new WriteableBitmap(Diameter, Diameter, 96, 96, PixelFormats.Bgra32, null);
+            DrawCircle(bitmap, Diameter / 2);
 
             if (bitmap.CanFreeze)
             {
