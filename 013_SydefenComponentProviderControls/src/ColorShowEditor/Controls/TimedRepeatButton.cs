@@ -193,25 +193,35 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.ColorShowEditor.Controls
         {
             try
             {
-                ReleaseMouseCapture();
                 e.Handled = true;
                 // A press that ended on a tick in non-repeating mode has already cleared
                 // IsPressed, so releasing afterwards raises no extra click.
                 if ( !IsPressed )
                 {
+                    ReleaseMouseCapture();
                     return;
                 }
 
                 IsPressed = false;
-                // Assumes a timer exists; when Interval is zero or less none is created, _Timer
-                // stays null and the exception is only traced, so OnClick is skipped.
-                _Timer.Stop();
+                ReleaseMouseCapture();
+                // When Interval is zero or less no timer exists; stopping is then skipped.
+                UnsubscribeEvents();
                 _ClickStoped = DateTime.Now;
                 OnClick();
             }
             catch ( Exception eIn )
             {
                 SimpleTrace.Error( eIn.ToString() );
+            }
+        }
+        protected override void OnLostMouseCapture( System.Windows.Input.MouseEventArgs e )
+        {
+            base.OnLostMouseCapture( e );
+            if ( IsPressed )
+            {
+                IsPressed = false;
+                UnsubscribeEvents();
+                _ClickStoped = DateTime.Now;
             }
         }
         #endregion overrides
