@@ -27,10 +27,10 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.DaliDisplay.UcBulletGlas
             var uc = source as BulletGlass;
             if (uc != null)
             {
-                uc.State = e.NewValue as bool?;
+                uc.SetCurrentValue(StateProperty, e.NewValue as bool?);
                 if (e.NewValue == null)
                 {
-                    uc.State = null;
+                    uc.SetCurrentValue(StateProperty, null);
                 }
             }
         }
