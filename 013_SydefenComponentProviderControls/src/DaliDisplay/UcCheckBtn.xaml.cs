@@ -48,10 +48,10 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.DaliDisplay
             var uc = source as UcCheckBtn;
             if (uc != null)
             {
-                uc.State = e.NewValue as bool?;
+                uc.SetCurrentValue(StateProperty, e.NewValue as bool?);
                 if (e.NewValue == null)
                 {
-                    uc.State = null;
+                    uc.SetCurrentValue(StateProperty, null);
                 }
             }
         }
@@ -72,7 +72,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.DaliDisplay
         private static void OnTextAlignmentChanged(DependencyObject source, DependencyPropertyChangedEventArgs e)
         {
             var uc = source as UcCheckBtn;
-            if (uc != null) uc.TextHorizontalAlignment = e.NewValue as HorizontalAlignment?;
+            if (uc != null) uc.SetCurrentValue(TextHorizontalAlignmentProperty, e.NewValue as HorizontalAlignment?);
         }
 
         public UcCheckBtn()
