@@ -32,7 +32,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.DoorPhone
             this.InitializeComponent();
             this.cmbEditNoiseRedLevel.ItemsSource = Enum.GetValues(typeof(EiBNoiseReductionLevel));
             this.cmbEditVideoQuality.ItemsSource = Enum.GetValues(typeof(EiBVideoQuality));
-            this.cmbEditKeepAliveMode.ItemsSource = Enum.GetValues(typeof(KeepAliveMode));
+            this.cmbEditKeepAliveMode.ItemsSource = Enum.GetValues(typeof(EibKeepAliveMode));
             this.cmbEditLocalIP.ItemsSource = SoftPhoneFactory.GetAddressList();
             this.cmbEditSRTPMode.ItemsSource = Enum.GetValues(typeof(EibSRTPMode));
             this.cmbEditTransportType.ItemsSource = Enum.GetValues(typeof(EibTransportType));
@@ -124,11 +124,6 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.DoorPhone
                 {
                     container.RingToneBackFilePath = string.Empty;
                 }
-
-                // This overwrites the ring-back value read just above, so the ring-back combo
-                // never reaches the result; the returned ring-back path is always the ring-tone
-                // path after its "Default"/"None" mapping.
-                container.RingToneBackFilePath = container.RingToneFilePath;
 
                 container.AudioCallOnly = this.chkAudioCallOnly.IsChecked.GetValueOrDefault();
             }
