@@ -117,9 +117,9 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.FaultManagerDisplay
                 if (changeAware == null)
                 {
                     // For values without IChangeAware, a change is detected only by Equals against
-                    // the value cached when the editor was shown. A null edit value never marks
-                    // the definition as changed, even when the cached value was not null.
-                    if ((editor.EditValue != null) && !editor.EditValue.Equals(this.EditeValueCache))
+                    // the value cached when the editor was shown. A null edit value marks the
+                    // definition as changed when the cached value was not null.
+                    if (!object.Equals(editor.EditValue, this.EditeValueCache))
                     {
                         vm.IsMessageDefinitionChanged = true;
                     }
