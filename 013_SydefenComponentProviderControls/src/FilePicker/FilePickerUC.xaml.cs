@@ -36,8 +36,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.FilePicker
 
         public string SendFileContent
         {
-            set { this.SetValue( SendFileContentProperty,value); }
-            get { return (string)this.GetValue(SendFileContentProperty); }
+            set { this.SetValue( SendFileContentProperty,Convert.ToBoolean(value)); }
+            get { return ((bool)this.GetValue(SendFileContentProperty)).ToString(); }
         }
 
 
