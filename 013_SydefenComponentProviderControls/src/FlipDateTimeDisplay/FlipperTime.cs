@@ -76,8 +76,9 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.FlipDateTimeDisplay
         {
             FlipperTime component = d as FlipperTime;
             var values = e.NewValue as FlipValues;
-            // A null FlipValue or a non-FlipperTime sender throws here, because both casts use as
-            // without a check.
+            // A null FlipValue or a non-FlipperTime sender is ignored, because both casts use as.
+            if (component == null || values == null)
+                return;
             component.Flip(values.Text1, values.Text2);
         }
 
