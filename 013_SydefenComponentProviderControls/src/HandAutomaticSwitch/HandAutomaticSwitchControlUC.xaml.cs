@@ -15,12 +15,13 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.HandAutomaticSwitch
         #region Construction / Deconstruction
 
         /// <summary>
-        /// Unlike the heating control, no initial visual state is applied, so all state ellipses
-        /// stay hidden until SwitchState first changes from its default ON.
+        /// Like the heating control, an initial visual state is applied for the default ON, so a
+        /// state ellipse shows before SwitchState first changes.
         /// </summary>
         public HandAutomaticSwitchControlUC()
         {
             this.InitializeComponent();
+            this.ButtonStateChanged(this.SwitchState);
          }
 
         #endregion // Construction / Deconstruction
@@ -63,8 +64,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.HandAutomaticSwitch
         }
 
         /// <summary>
-        /// Defaults to ON. Because the change callback only runs on a change, a plain default shows
-        /// no indicator.
+        /// Defaults to ON. The change callback only runs on a change, so the constructor applies the
+        /// indicator for the default.
         /// </summary>
         public static readonly DependencyProperty SwitchStateProperty =
            DependencyProperty.Register("SwitchState",
