@@ -60,8 +60,11 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.LightSceneDisplayCompone
             : base(ecvm)
         {
             // Subscribing needs the view model already set by the base constructor; with the
-            // parameterless constructor, ViewModel being null would throw here.
-            ViewModel.PropertyChanged += ViewModel_PropertyChanged;
+            // parameterless constructor, ViewModel is null and no subscription is made.
+            if (ViewModel != null)
+            {
+                ViewModel.PropertyChanged += ViewModel_PropertyChanged;
+            }
             _createSceneCommand = new DelegateCommand<object>(
                 (s) => CreateScene(s),
                 (p) => ViewModel.IsConnected);
