@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -152,10 +153,10 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.LookUpEditorOrg
             var tes = String.Empty;
             for (int i = 0; i < dt.Columns.Count; i++)
             {
-                tes += String.Format("<TextBlock Text=\"{0}\" VerticalAlignment=\"Center\" Grid.Row=\"{1}\" Grid.Column=\"0\" Margin=\"0,0,6,4\" />", dt.Columns[i].ColumnName, i);
-                // The x:Name pattern txt plus column name must match the lookup in
+                tes += String.Format("<TextBlock Text=\"{{}}{0}\" VerticalAlignment=\"Center\" Grid.Row=\"{1}\" Grid.Column=\"0\" Margin=\"0,0,6,4\" />", SecurityElement.Escape(dt.Columns[i].ColumnName), i);
+                // The x:Name pattern txt plus column index must match the lookup in
                 // CloseAddNewRecordHandler.
-                tes += String.Format("<dxe:TextEdit x:Name=\"txt{0}\" Grid.Row=\"{1}\" {2} Grid.Column=\"1\" Margin=\"0,0,0,4\" IsReadOnly=\"False\"/>", dt.Columns[i].ColumnName, i, "EditValue=\"{Binding Path=" + dt.Columns[i].ColumnName + ", Mode=TwoWay}\"");
+                tes += String.Format("<dxe:TextEdit x:Name=\"txt{0}\" Grid.Row=\"{1}\" {2} Grid.Column=\"1\" Margin=\"0,0,0,4\" IsReadOnly=\"False\"/>", i, i, "EditValue=\"{Binding Path=" + SecurityElement.Escape("'" + dt.Columns[i].ColumnName.Replace("\\", "\\\\").Replace("'", "\\'") + "'") + ", Mode=TwoWay}\"");
             }
             return tes;
         }
@@ -204,7 +205,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.LookUpEditorOrg
                     object[] items = new object[dt.Columns.Count];
                     for (int i = 0; i < dt.Columns.Count; i++)
                     {
-                        TextEdit? txt = control.GetElementByName(string.Format("txt{0}", dt.Columns[i].ColumnName)) as TextEdit;
+                        TextEdit? txt = control.GetElementByName(string.Format("txt{0}", i)) as TextEdit;
                         if (txt != null)
                         {
                             items[i] = txt.Text;
