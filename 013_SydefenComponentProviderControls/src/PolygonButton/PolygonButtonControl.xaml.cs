@@ -621,9 +621,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.PolygonButton
         }
 
         /// <summary>
-        /// Canvas Left and Top are set to the point plus half the 5-pixel size, so (10,20) is
-        /// placed at (12.5,22.5). Lines attach to Left and Top, so they use the same shifted
-        /// position.
+        /// Canvas Left and Top are set to the point itself, so (10,20) is placed at (10,20).
+        /// Lines attach to Left and Top, so they use the same position.
         /// </summary>
         private Ellipse CreatePoint(Point p, Brush FillBrush = null)
         {
@@ -632,8 +631,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.PolygonButton
             eOne.Fill = FillBrush == null ? Brushes.Black : FillBrush;
             eOne.Height = 5;
             eOne.Width = 5;
-            Canvas.SetLeft(eOne, p.X + eOne.Width / 2);
-            Canvas.SetTop(eOne, p.Y + eOne.Height / 2);
+            Canvas.SetLeft(eOne, p.X);
+            Canvas.SetTop(eOne, p.Y);
             eOne.Cursor = Cursors.Cross;
             return eOne;
         }
@@ -730,6 +729,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.PolygonButton
                 SelectedPoint = sender as Ellipse;
                 (sender as Ellipse).Fill = Brushes.Red;
                 SelectedPointPoint = (SelectedPoint.Tag as EllipseStartAndEndLine).PointOfEllispe;
+                (sender as Ellipse).CaptureMouse();
                 e.Handled = true;
             }
             catch (Exception ex)
@@ -746,6 +746,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.PolygonButton
                 SelectedPoint = null;
                 (sender as Ellipse).Fill = Brushes.Black;
                 SelectedPointPoint = null;
+                (sender as Ellipse).ReleaseMouseCapture();
             }
             catch (Exception ex)
             {
@@ -788,6 +789,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.PolygonButton
                 CreateLine(e1, e3);
                 CreateLine(e3, (SelectedLine.Tag as LineStartAndEndPoint).EndPoint);
                 SelectedPoint = e3;
+                e3.CaptureMouse();
                 PolygonCanvas.Children.Remove(SelectedLine);
             }
             catch (Exception ex)
