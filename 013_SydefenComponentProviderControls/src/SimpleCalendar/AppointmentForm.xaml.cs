@@ -290,6 +290,7 @@ public partial class AppointmentForm : ThemeAwareWindow, System.ComponentModel.I
         catch (Exception ex)
         {
             SimpleTrace.Error(ex.ToString());
+            throw;
         }    
     }    
 
