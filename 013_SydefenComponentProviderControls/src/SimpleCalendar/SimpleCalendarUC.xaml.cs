@@ -261,7 +261,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SimpleCalendar
             Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo(TranslatorDictionary.CurrentCultureCode);
             Thread.CurrentThread.CurrentUICulture = CultureInfo.GetCultureInfo(TranslatorDictionary.CurrentCultureCode);
             // The handler is registered on a static event, so this instance stays referenced by
-            // TranslatorDictionary.
+            // TranslatorDictionary until Dispose.
             TranslatorDictionary.OnLanguageChanged += new TranslatorDictionary.LanguageChangedDelegate(this.TranslatorDictionary_OnLanguageChanged);
 
             this.InitializeComponent();
@@ -391,6 +391,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SimpleCalendar
 
         public void Dispose()
         {
+            TranslatorDictionary.OnLanguageChanged -= new TranslatorDictionary.LanguageChangedDelegate(this.TranslatorDictionary_OnLanguageChanged);
         }
     }
 }
