@@ -137,6 +137,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SimpleCalendar
                 // even when there is no appointment.
                 FillComboBox();
 
+                _Appointment = Appointment;
+
                 if (Appointment == null) return;
 
                 txtSubject.EditValue = Appointment.Subject;
@@ -148,6 +150,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SimpleCalendar
                 // Picks the item whose ID matches ResourceId. Each non-matching item resets the
                 // selection to index 0 first. The placeholder item at index 0 has no ID set, so
                 // the match depends on what CalendarOutput.ID holds by default.
+                SelectedOutput = null;
                 foreach (CalendarOutput item in cmbChannels.Items)
                 {
                     if (item.ID.Equals(Appointment.ResourceId))
@@ -773,6 +776,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SimpleCalendar
         {
             BindingOperations.ClearBinding(this, AppointmentProperty);
             RemoveBinding();
+            TranslatorDictionary.OnLanguageChanged -= TranslatorDictionary_OnLanguageChanged;
         }
 
         /// <summary>
