@@ -46,7 +46,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.WebBrowser
                     {
                         // A file address pointing at a missing file navigates to a blank page
                         // instead of showing an error page.
-                        if(uri.IsFile && !System.IO.File.Exists((string)e.NewValue) )
+                        if(uri.IsFile && !System.IO.File.Exists(uri.LocalPath) )
                         {
                             Uri.TryCreate("about:blank", UriKind.Absolute, out uri); 
                         }
