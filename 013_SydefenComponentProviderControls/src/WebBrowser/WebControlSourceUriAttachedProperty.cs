@@ -41,7 +41,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.WebBrowser
                     if (uri != null)
                     {
                         // A file address to a missing file is replaced by a blank page.
-                        if (uri.IsFile && !System.IO.File.Exists((string)e.NewValue))
+                        if (uri.IsFile && !System.IO.File.Exists(uri.LocalPath))
                         {
                             Uri.TryCreate("about:blank", UriKind.Absolute, out uri);
                         }
