@@ -338,7 +338,7 @@ namespace Sydefen.Editors.AnimatedController
                     int position = _Items.Count();
                     // A GIF is split into one item per frame. Only the path in txtPath is used,
                     // and any other selected files are ignored.
-                    if (System.IO.Path.GetExtension(chooseImage.txtPath.Text) == ".gif")
+                    if (string.Equals(System.IO.Path.GetExtension(chooseImage.txtPath.Text), ".gif", StringComparison.OrdinalIgnoreCase))
                     {
                         var images = GetImages(Image.FromFile(chooseImage.txtPath.Text));
                         foreach (Image img in images)
@@ -403,7 +403,7 @@ namespace Sydefen.Editors.AnimatedController
             if (chooseImage.ShowDialog().Value)
             {
                 // Only the first GIF frame is used to replace the selected item's image.
-                if (System.IO.Path.GetExtension(chooseImage.txtPath.Text) == ".gif")
+                if (string.Equals(System.IO.Path.GetExtension(chooseImage.txtPath.Text), ".gif", StringComparison.OrdinalIgnoreCase))
                 {
                     var img = GetImages(Image.FromFile(chooseImage.txtPath.Text)).FirstOrDefault();
                     SelectedItem.Image = img;
