@@ -79,5 +79,32 @@ namespace Editors.Tests
                 Assert.AreSame(posted, pg.Posted);
             }
         }
+
+        [Test]
+        public void PasswordEditor_AnEmptyCellOpensTheDialogAndTakesTheNewPassword()
+        {
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                EditorsProvider.Singleton.RegisterEditorDescriptor("GraphicalLogicComponent.Pwd", typeof(PwdChangeEditorDescriptor), null);
+                EditorRow row = pg.Add("GraphicalLogicComponent", "Pwd", typeof(AuthPwd), null);
+                ButtonEdit cell = (ButtonEdit)pg.Open(row);
+
+                using (AnswerWhenOpen<ChangePasswordForm>(dlg =>
+                {
+                    Find<TextEdit>(dlg, "txtPwdNew").Text = "Secret2";
+                    Find<TextEdit>(dlg, "txtRetype").Text = "Secret2";
+                    Button ok = Find<Button>(dlg, "btnOk");
+                    Assert.IsTrue(ok.Enabled);
+                    ok.PerformClick();
+                }))
+                {
+                    cell.PerformClick(cell.Properties.Buttons[0]);
+                }
+
+                AuthPwd posted = row.Properties.Value as AuthPwd;
+                Assert.IsNotNull(posted);
+                Assert.AreEqual("Secret2", posted.Pwd);
+            }
+        }
     }
 }

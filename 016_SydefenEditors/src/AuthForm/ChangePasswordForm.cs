@@ -20,7 +20,7 @@ namespace Sydefen.Editors.AuthForm
             }
             set
             {
-                _Pwd = value.Clone();
+                _Pwd = value != null ? value.Clone() : new AuthPwd();
                 InitForm();
             }
         }
