@@ -92,5 +92,40 @@ namespace Component.Tests
                 api.Close();
             }
         }
+
+        [Test]
+        public void ANewContainerUnderARenamedOneGetsItsJsonPointUnderTheNewName()
+        {
+            DeviceProfileList responses = new DeviceProfileList();
+            responses.Add("1", new DeviceProfile { ID = 1, ProfileId = "Weather", Name = "Weather", IsContainer = true });
+            responses.Add("2", new DeviceProfile { ID = 2, ParentId = 1, ProfileId = "Weather", Name = "current", IsContainer = true });
+            ChannelList channels = new ChannelList();
+            channels.Add("1", new Channel { ID = 1, Name = "Weather", Endpoint = "weather", WebRequestType = WebRequestTypes.GET, ResultProfile = "Weather" });
+
+            TempConfigStore config = new TempConfigStore();
+            RestClientComponent client = new RestClientComponent();
+            client.ConnectToRTConfigDataStore(config.Manager);
+            ComponentRun.Start(client, new RecordingFacade(), configure: c =>
+            {
+                c.SetValue("ResponseProfiles", responses);
+                c.SetValue("Channels", channels);
+            });
+            try
+            {
+                DeviceProfileList edited = new DeviceProfileList();
+                edited.Add("1", new DeviceProfile { ID = 1, ProfileId = "Weather", Name = "Weather", IsContainer = true });
+                edited.Add("2", new DeviceProfile { ID = 2, ParentId = 1, ProfileId = "Weather", Name = "now", IsContainer = true });
+                edited.Add("3", new DeviceProfile { ID = 3, ParentId = 2, ProfileId = "Weather", Name = "wind", IsContainer = true });
+                ComponentRun.Set(client, "ResponseProfiles", edited);
+
+                Assert.That(client.GetSharedPropertyByInternalName("Weather.SpNameFolderResponseFields.now.SpNameSuffixJson"), Is.Not.Null);
+                Assert.That(client.GetSharedPropertyByInternalName("Weather.SpNameFolderResponseFields.now#wind.SpNameSuffixJson"), Is.Not.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(client);
+                config.Dispose();
+            }
+        }
     }
 }

@@ -102,7 +102,7 @@ namespace Sydefen.ComponentProvider.Components.RestClient
                         if (profile.IsContainer)
                         {
                             List<string> HierarchicalNames = new List<string> { profile.ParentId != -1 ? profile.Name : "" };
-                            CommonHelperFunctions.DeviceProfiles_AddParentToNames(profile, oldProfilesById, ref HierarchicalNames);
+                            CommonHelperFunctions.DeviceProfiles_AddParentToNames(profile, newProfilesById, ref HierarchicalNames);
                             // Container properties are always typed string because they carry JSON
                             // text.
                             spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromResponseField(channel, HierarchicalNames.First(), "SpNameSuffixJson"),
@@ -112,7 +112,7 @@ namespace Sydefen.ComponentProvider.Components.RestClient
                                 for (int i = 0; i < profile.NumberOfElements; i++)
                                 {
                                     HierarchicalNames = new List<string> { profile.ParentId != -1 ? string.Format("{0}[{1}]", profile.Name, i) : "" };
-                                    CommonHelperFunctions.DeviceProfiles_AddParentToNames(profile, oldProfilesById, ref HierarchicalNames);
+                                    CommonHelperFunctions.DeviceProfiles_AddParentToNames(profile, newProfilesById, ref HierarchicalNames);
                                     spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromResponseField(channel, HierarchicalNames.First(), "SpNameSuffixJson"),
                                           typeof(string), null, null, null, false, false);
                                 }
