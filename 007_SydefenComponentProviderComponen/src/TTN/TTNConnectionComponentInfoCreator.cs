@@ -143,8 +143,6 @@ namespace Sydefen.ComponentProvider.Components.TTN
                     AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(c.Name, c.Topic, "_TtnMetaGatewaysRfChain"), "TTN.SpNameSuffix_TTN_Meta_Gateways_RfChain", component, cci, c);
                     AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(c.Name, c.Topic, "_TtnMetaGatewaysLatitude"), "TTN.SpNameSuffix_TTN_Meta_Gateways_Latitude", component, cci, c);
                     AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(c.Name, c.Topic, "_TtnMetaGatewaysLongitude"), "TTN.SpNameSuffix_TTN_Meta_Gateways_Longitude", component, cci, c);
-                    AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(c.Name, c.Topic, "_TtnMetaGatewaysTime"), "TTN.SpNameSuffix_TTN_Meta_Gateways_Time", component, cci, c);
-                    AddExtraSPChannel(HelperFunctions.GetSpNameFromChannelName(c.Name, c.Topic, "_TtnMetaGatewaysTimestamp"), "TTN.SpNameSuffix_TTN_Meta_Gateways_Timestamp", component, cci, c);
                 }
             }
 
