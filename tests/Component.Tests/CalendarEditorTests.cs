@@ -18,6 +18,23 @@ namespace Component.Tests
     public class CalendarEditorTests
     {
         [Test]
+        public void LockStateFromTheNetReachesTheViews()
+        {
+            RecordingViews views = new RecordingViews();
+            CalendarEditorComponent editor = ComponentRun.Start(new CalendarEditorComponent(), new RecordingFacade(), views);
+            try
+            {
+                ComponentRun.Receive(editor, "LockUsage", true);
+
+                Assert.That(views.Data.ConvertAll(p => ((CalendarEditorTCDP)p).LockUsage), Is.EqualTo(new bool?[] { true }));
+            }
+            finally
+            {
+                ComponentRun.Stop(editor);
+            }
+        }
+
+        [Test]
         public void AppointmentsEditedInAViewReachTheCalendar()
         {
             RecordingFacade net = new RecordingFacade();

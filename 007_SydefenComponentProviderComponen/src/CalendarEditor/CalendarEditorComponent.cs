@@ -58,6 +58,7 @@ namespace Sydefen.ComponentProvider.Components.CalendarEditor
 			_SpOutAllowConflicts = SharedProperties.AddSharedProperty(GetID, "SpOutAllowConflicts", typeof(bool), null, true);
 			SharedProperties.AddSharedProperty(GetID, "SpInShowHideRibbonGroupExtra", new Type[] { typeof(Boolean), typeof(DataPointBooleanValue) }, SpInShowHideRibbonGroupExtraReceived, null, true);
 			SharedProperties.AddSharedProperty(GetID, "SpInShowHideRibbonGroupImportExport", new Type[] { typeof(Boolean), typeof(DataPointBooleanValue) }, SpInShowHideRibbonGroupImportExport, null, true);
+			SharedProperties.AddSharedProperty(GetID, "LockUsage", null, new Type[]{typeof(Boolean)}, SPHandler_LockUsage, null, true);
 		}
 		
 		public override void SendValuesAfterAllComponentsAreTurnedOn()
