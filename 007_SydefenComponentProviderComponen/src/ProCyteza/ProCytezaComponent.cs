@@ -1487,7 +1487,6 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
                                                         {
                                                             if (action == supAction)
                                                             {
-                                                                SendResponseString(response, "ok");
                                                                 success = true;
 
 
@@ -1706,6 +1705,10 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
                                                                             success = false;
                                                                         }
                                                                         break;
+                                                                }
+                                                                if (success)
+                                                                {
+                                                                    SendResponseString(response, "ok");
                                                                 }
 
                                                                 actionFound = true;
