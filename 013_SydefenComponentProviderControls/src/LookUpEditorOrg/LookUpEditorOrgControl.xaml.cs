@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
@@ -288,18 +289,18 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.LookUpEditorOrg
         }
 
         /// <summary>
-        /// Column names go into XAML unescaped, so a name is only usable if it is valid as text, as
-        /// part of an x:Name and as a binding path.
+        /// Column names go into XAML escaped and the binding path quoted; the editor names use the
+        /// column index, so any column name gives valid XAML.
         /// </summary>
         string GetFieldEditTemplates(DataTable dt)
         {
             var tes = String.Empty;
             for (int i = 0; i < dt.Columns.Count; i++)
             {
-                tes += String.Format("<TextBlock Text=\"{0}\" VerticalAlignment=\"Center\" Grid.Row=\"{1}\" Grid.Column=\"0\" Margin=\"0,0,6,4\" />", dt.Columns[i].ColumnName, i);
-                // The name txt plus the column name is the key CloseAddNewRecordHandler uses to
+                tes += String.Format("<TextBlock Text=\"{{}}{0}\" VerticalAlignment=\"Center\" Grid.Row=\"{1}\" Grid.Column=\"0\" Margin=\"0,0,6,4\" />", SecurityElement.Escape(dt.Columns[i].ColumnName), i);
+                // The name txt plus the column index is the key CloseAddNewRecordHandler uses to
                 // find each editor again.
-                tes += String.Format("<dxe:TextEdit x:Name=\"txt{0}\" Grid.Row=\"{1}\" {2} Grid.Column=\"1\" Margin=\"0,0,0,4\" IsReadOnly=\"False\"/>", dt.Columns[i].ColumnName, i, "EditValue=\"{Binding Path=" + dt.Columns[i].ColumnName + ", Mode=TwoWay}\"");
+                tes += String.Format("<dxe:TextEdit x:Name=\"txt{0}\" Grid.Row=\"{1}\" {2} Grid.Column=\"1\" Margin=\"0,0,0,4\" IsReadOnly=\"False\"/>", i, i, "EditValue=\"{Binding Path=" + SecurityElement.Escape("'" + dt.Columns[i].ColumnName.Replace("\\", "\\\\").Replace("'", "\\'") + "'") + ", Mode=TwoWay}\"");
             }
             return tes;
         }
@@ -349,7 +350,7 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.LookUpEditorOrg
                     object[] items = new object[dt.Columns.Count];
                     for (int i = 0; i < dt.Columns.Count; i++)
                     {
-                        TextEdit? txt = control.GetElementByName(string.Format("txt{0}", dt.Columns[i].ColumnName)) as TextEdit;
+                        TextEdit? txt = control.GetElementByName(string.Format("txt{0}", i)) as TextEdit;
                         if (txt != null)
                         {
                             items[i] = txt.Text;
