@@ -183,11 +183,16 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.SimpleCalendar
         }
 
         /// <summary>
-        /// The template is disposed after the base class, then references are cleared so the view
+        /// The child calendar is disposed first, so it leaves the static language event. The
+        /// template is disposed after the base class, then references are cleared so the view
         /// model is no longer held by this control.
         /// </summary>
         public override void Dispose()
         {
+            if (this.mainGrid.Children.Count > 0 && this.mainGrid.Children[0] is IDisposable d)
+            {
+                d.Dispose();
+            }
             base.Dispose();
             this.SydefenComponentControlTemplate.Dispose();
             this.SydefenComponentControlTemplate = null;
