@@ -16,12 +16,12 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.WebBrowser
             DependencyProperty.RegisterAttached("BindableSource", typeof(int?), typeof(WebControlZoomAttachedProperty),
             new UIPropertyMetadata(0, BindableSourcePropertyChanged));
 
-        public static bool GetBindableSource(DependencyObject obj)
+        public static int? GetBindableSource(DependencyObject obj)
         {
-            return (bool)obj.GetValue(BindableSourceProperty);
+            return (int?)obj.GetValue(BindableSourceProperty);
         }
 
-        public static void SetBindableSource(DependencyObject obj, bool value)
+        public static void SetBindableSource(DependencyObject obj, int? value)
         {
             obj.SetValue(BindableSourceProperty, value);
         }
