@@ -20,6 +20,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.MultiStateFanSwitch
     public MultiStateFanSwitchControlUC()
     {
       InitializeComponent();
+      // The change callback only runs on a change, so the default AUTO is applied here.
+      ButtonStateChanged(SwitchState);
     }
     
     /// <summary>
