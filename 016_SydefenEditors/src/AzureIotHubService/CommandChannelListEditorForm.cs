@@ -609,13 +609,17 @@ namespace Sydefen.Editors.AzureIotHubService
 
                     entry.Command = Convert.ToString(nd.GetValue(tcCommand.AbsoluteIndex));
 
-                    entry.DataType = (TypeSurrogate)nd.GetValue(tcDataType.AbsoluteIndex);
+                    object dataTypeValue = nd.GetValue(tcDataType.AbsoluteIndex);
+                    string typedDataType = dataTypeValue as string;
+                    if (typedDataType != null)
+                        dataTypeValue = repositoryItemComboBoxDataType.Items.Cast<object>().FirstOrDefault(x => x != null && x.ToString() == typedDataType);
+                    entry.DataType = dataTypeValue as TypeSurrogate;
 
                     // The cell holds the ", "-joined text written by CommandChannelListToTreeList.
                     // Known device names map back to IDs and unknown numeric text is kept as an
                     // ID. Other text is dropped. For example, "Pump, 42, foo" gives [id of Pump,
                     // 42].
-                    string compatibleDevices = (string)nd.GetValue(tcCompatibleDeviceTypes.AbsoluteIndex);
+                    string compatibleDevices = Convert.ToString(nd.GetValue(tcCompatibleDeviceTypes.AbsoluteIndex));
                     string[] deviceNameList = compatibleDevices.Split(new char[] { ',' });
 
                     entry.CompatibleDeviceTypeIds.Clear();
@@ -882,6 +886,7 @@ namespace Sydefen.Editors.AzureIotHubService
                                 break;
                             }
                         }
+                        if (loadedChannel.ID >= _NextEntryID) _NextEntryID = loadedChannel.ID + 1;
                         if (currentChannel != null)
                         {
                             loadedChannel.SetSPID(currentChannel.GetSPID());
