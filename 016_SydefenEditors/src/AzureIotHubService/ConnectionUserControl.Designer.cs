@@ -55,7 +55,6 @@ namespace Sydefen.Editors.AzureIotHubService
       // 
       resources.ApplyResources(this.textEdit_ProtocolGateway, "textEdit_ProtocolGateway");
       this.textEdit_ProtocolGateway.Name = "textEdit_ProtocolGateway";
-      this.textEdit_ProtocolGateway.Properties.PasswordChar = '*';
       // 
       // labelControl1
       // 
@@ -66,6 +65,7 @@ namespace Sydefen.Editors.AzureIotHubService
       // 
       resources.ApplyResources(this.textEdit_ConnectionString, "textEdit_ConnectionString");
       this.textEdit_ConnectionString.Name = "textEdit_ConnectionString";
+      this.textEdit_ConnectionString.Properties.PasswordChar = '*';
       // 
       // labelControl2
       // 
