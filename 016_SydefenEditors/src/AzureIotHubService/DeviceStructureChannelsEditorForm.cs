@@ -611,6 +611,10 @@ namespace Sydefen.Editors.AzureIotHubService
 
                     foreach (DeviceStructureChannel importDsChannel in dsChannels.Values)
                     {
+                        if (importDsChannel.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = importDsChannel.ID + 1;
+                        }
                         DeviceStructureChannel existingChannel = null;
 
                         foreach (DeviceStructureChannel currentChannel in _DeviceStructureChannelEntryList.Values)
