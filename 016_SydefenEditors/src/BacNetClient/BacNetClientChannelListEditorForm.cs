@@ -880,14 +880,18 @@ namespace Sydefen.Editors.BacNetClient
             }
 
             List<Definitions.BacNetClient.BacNetClientChannel> removedItems = new List<Definitions.BacNetClient.BacNetClientChannel>();
+            List<Definitions.BacNetClient.BacNetClientChannel> matchedNew = new List<Definitions.BacNetClient.BacNetClientChannel>();
             foreach (Definitions.BacNetClient.BacNetClientChannel old in oldList.Values)
             {
                 bool candFound = false;
                 foreach (Definitions.BacNetClient.BacNetClientChannel newC in newList.Values)
                 {
-                    // Factor is set to 1 on each new channel as the inner loop visits it. A new
+                    // Factor is set to 1 on each new channel that has not been matched yet. A new
                     // channel that matches no old channel therefore ends with Factor 1.
-                    newC.Factor = 1;//reset factor because it is not part of EDE file
+                    if (!matchedNew.Exists(m => ReferenceEquals(m, newC)))
+                    {
+                        newC.Factor = 1;//reset factor because it is not part of EDE file
+                    }
                     if (old.DeviceID == newC.DeviceID && old.ObjectType == newC.ObjectType && old.ObjectInstance == newC.ObjectInstance)
                     {
                         // Keeping the old ID preserves the tree row identity, the tlcID column,
@@ -898,6 +902,7 @@ namespace Sydefen.Editors.BacNetClient
                             Console.WriteLine(newC.Name + " -> " + old.Factor);
                         }
                         newC.Factor = old.Factor;
+                        matchedNew.Add(newC);
                         sorted.AddCandidate((Definitions.BacNetClient.BacNetClientChannel)newC.Clone());
                         candFound = true;
                         break;
@@ -1178,6 +1183,13 @@ namespace Sydefen.Editors.BacNetClient
                     // A failed read is only traced; the user sees no message. On success the file
                     // contents replace the tree completely.
                     cil = (Definitions.BacNetClient.BacNetClientChannelList)serializer.Deserialize(reader);
+                    foreach (Definitions.BacNetClient.BacNetClientChannel ch in cil.Values)
+                    {
+                        if (ch.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = ch.ID + 1;
+                        }
+                    }
                     BacNetClientTcpChannelListToTreeList(cil, treeList1);
                 }
                 catch (Exception ex)
