@@ -171,14 +171,22 @@ namespace Sydefen.Editors.BacNetClient
                         // outside it each new device rebuilds the bound list at once.
                         if (!DiscoverRunning)
                         {
-                            Devices.Clear();
-
-                            foreach (UInt32 deviceId in _deviceLine.Devices.Keys)
+                            BacnetDeviceLine line = _deviceLine;
+                            this.BeginInvoke((Action)delegate ()
                             {
-                                string deviceLabel = string.Format("{0} - {1}", deviceId, _deviceLine.Devices[deviceId]);
-                                Devices.Add(new MyBacnetDeviceClass() { Endpoint = deviceLabel, DeviceId = deviceId, Address = _deviceLine.Devices[deviceId] });
-                            }
-                            UpdateServerList();
+                                if (DiscoverRunning || line != _deviceLine) { return; }
+                                lock (line)
+                                {
+                                    Devices.Clear();
+
+                                    foreach (UInt32 deviceId in line.Devices.Keys)
+                                    {
+                                        string deviceLabel = string.Format("{0} - {1}", deviceId, line.Devices[deviceId]);
+                                        Devices.Add(new MyBacnetDeviceClass() { Endpoint = deviceLabel, DeviceId = deviceId, Address = line.Devices[deviceId] });
+                                    }
+                                }
+                                UpdateServerList();
+                            });
                         }
                     }
                    
