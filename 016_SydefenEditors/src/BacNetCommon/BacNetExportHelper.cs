@@ -59,7 +59,7 @@ namespace Sydefen.Editors.BacNetCommon {
                     
 
                     // read object types internally
-                    BacnetObjectTypes objectType = GetBacnetObjectTypeFromInternalDictionary(Convert.ToInt32(ll[indexOf.objectType]), ObjectTypeIds);
+                    BacnetObjectTypes objectType = GetBacnetObjectTypeFromInternalDictionary(Convert.ToInt32(ll[indexOf.objectType].Replace("\"", "")), ObjectTypeIds);
 
                     // Device rows describe the remote device itself. They must not become a
                     // channel, and they use no channel ID.
