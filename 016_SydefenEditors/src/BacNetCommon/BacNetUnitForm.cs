@@ -80,7 +80,7 @@ namespace Sydefen.Editors.BacNetCommon
             treeList1.SuspendLayout();
 
             // An empty list is filled with every BacnetUnitsId enum value, so the dialog never
-            // opens blank. Note that _NextEntryID is not raised past these enum values.
+            // opens blank. _NextEntryID is raised past every id loaded here.
             if (ssel.Count == 0)
             {
                 foreach (BacnetUnitsId unitId in Enum.GetValues(typeof(BacnetUnitsId)))
@@ -89,6 +89,8 @@ namespace Sydefen.Editors.BacNetCommon
                     int unitIdValue = (int)unitId;
 
                     treeList1.AppendNode(new object[] { labelName, unitIdValue }, -1);
+                    if (unitIdValue >= _NextEntryID)
+                        _NextEntryID = unitIdValue + 1;
                 }
             }
             else
@@ -96,6 +98,8 @@ namespace Sydefen.Editors.BacNetCommon
                 foreach (SerializableStringLongKeyValuePair pair in ssel)
                 {
                     treeList1.AppendNode(new object[] { pair.Key, pair.Value }, -1);
+                    if (pair.Value >= _NextEntryID)
+                        _NextEntryID = (int)pair.Value + 1;
                 }
             }
 
