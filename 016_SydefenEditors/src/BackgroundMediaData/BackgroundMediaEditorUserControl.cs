@@ -202,7 +202,7 @@ public partial class BackgroundMediaEditorUserControl : XtraUserControl, IBackgr
         get
         {
             FillDataFromControl(ref _SydefenBackgroundMediaData);
-            return _SydefenBackgroundMediaData.Clone();
+            return _SydefenBackgroundMediaData?.Clone();
         }
 
         set
@@ -347,7 +347,7 @@ public partial class BackgroundMediaEditorUserControl : XtraUserControl, IBackgr
                 item.Tag = imageElementInfo.ID;
                 item.Text = Path.GetFileName(fileName);
                 item.ImageIndex = ilImages.Images.Count - 1;
-                lvCustomImages.Items.Add(item);
+                lvCustomImages.VirtualListSize++;
             }
         }
         fileDialog.Dispose();
@@ -451,13 +451,21 @@ public partial class BackgroundMediaEditorUserControl : XtraUserControl, IBackgr
         Exit_Cancel_Event?.Invoke(sender, e);
     }
 
+    private readonly System.Collections.Generic.Dictionary<int, ListViewItem> _VirtualImageItems = new System.Collections.Generic.Dictionary<int, ListViewItem>();
+
     /// <summary>
-    /// The list runs in virtual mode with a fixed size from the designer. Items are handed out in
-    /// the order they are requested, not by e.ItemIndex. _Counter walks media IDs upward from 1 and
+    /// The list runs in virtual mode; its size starts from the designer and grows as images are added.
+    /// A row asked for again gets the item kept for its e.ItemIndex; new rows are handed out in
+    /// the order they are first requested. _Counter walks media IDs upward from 1 and
     /// skips IDs whose element is not an image.
     /// </summary>
     private void lvCustomImages_RetrieveVirtualItem(object sender, RetrieveVirtualItemEventArgs e)
     {
+        if (_VirtualImageItems.TryGetValue(e.ItemIndex, out ListViewItem? cachedItem))
+        {
+            e.Item = cachedItem;
+            return;
+        }
         ImageElementInfo imageInfo = _GlobalMediaManager.GetMediaElementOfID(_Counter) as ImageElementInfo;
         while (imageInfo == null)
         {
@@ -474,6 +482,7 @@ public partial class BackgroundMediaEditorUserControl : XtraUserControl, IBackgr
             item.Text = Path.GetFileName(imageInfo.ImagePath);
             item.ImageIndex = ilImages.Images.Count - 1;
             e.Item = item;
+            _VirtualImageItems[e.ItemIndex] = item;
             // Moves past the ID just used, so the next request starts at the following ID.
             _Counter++;
         }
