@@ -126,8 +126,7 @@ namespace Sydefen.Editors.BrushEditor
 
         #region Interface Members
         /// <summary>
-        /// The Width argument goes to ControlHeight and Height to ControlWidth; callers passing a
-        /// non-square size see them swapped.
+        /// The Width argument goes to ControlWidth and Height to ControlHeight.
         /// </summary>
         public void Initialize(Brush brush, string ProjectImageFolder, int Width, int Height)
         {
@@ -139,8 +138,8 @@ namespace Sydefen.Editors.BrushEditor
                 this.SelectedBrush = brush;
 
                 this.imageBrush1.txtProjectImageFolder.Text = this.ProjectImageFolder;
-                this.imageBrush1.ControlHeight = Width;
-                this.imageBrush1.ControlWidth = Height;
+                this.imageBrush1.ControlHeight = Height;
+                this.imageBrush1.ControlWidth = Width;
             }
             catch (Exception ex)
             {
