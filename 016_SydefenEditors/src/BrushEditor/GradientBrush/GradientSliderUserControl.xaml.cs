@@ -80,9 +80,9 @@ namespace Sydefen.Editors.BrushEditor.GradientBrush
             GradientStopCollection gsc = new GradientStopCollection();
             while (IEnu.MoveNext())
             {
-                // Children are filtered by activeSlider's type, so label1 is skipped and only
-                // sliders become stops. This requires activeSlider to be set already.
-                if (IEnu.Current.GetType().Equals(activeSlider.GetType()))
+                // Children are filtered by type, so label1 is skipped and only sliders become
+                // stops.
+                if (IEnu.Current is Slider)
                 {
                     GradientStop gs = new GradientStop();
                     gs.Offset = ((Slider)IEnu.Current).Value;
@@ -289,7 +289,7 @@ namespace Sydefen.Editors.BrushEditor.GradientBrush
                     int counter = 0;
                     while (IEnu.MoveNext())
                     {
-                        if (IEnu.Current.GetType().Equals(activeSlider.GetType()))
+                        if (IEnu.Current is Slider)
                         {
                             Polygon poly = VisualTreeHelpers.FindChild<Polygon>((Slider)IEnu.Current, "Poly1");
                             // counter indexes gradientColors, so the number of sliders must not
@@ -301,7 +301,7 @@ namespace Sydefen.Editors.BrushEditor.GradientBrush
                     colorChange();
                 }
                 catch (Exception ex) { SimpleTrace.Error(ex.ToString()); }
-                setGradient = true;
+                setGradient = false;
             }
         }
 
