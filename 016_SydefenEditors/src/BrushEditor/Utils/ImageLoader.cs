@@ -50,6 +50,8 @@ namespace Sydefen.Editors.BrushEditor.Utils
 
                 foreach (var item in fileCollection)
                 {
+                    try
+                    {
                     using (FileStream stream = File.OpenRead(item.FullName))
                     {
                         BitmapImage bmpImage = new BitmapImage();
@@ -66,12 +68,18 @@ namespace Sydefen.Editors.BrushEditor.Utils
 
                         returnList.Add(data);
                     }
+                    }
+                    catch (Exception ItemEx)
+                    {
+                        // An unreadable file is skipped so the remaining images still load.
+                        Definitions.SimpleTrace.Error("Error loading images :" + ItemEx.Message);
+                    }
                 }
             }
             catch (Exception Ex)
             {
 
-                // One unreadable file stops the loop; images loaded before it are still returned.
+                // An error outside the per-file loading stops the loop; images loaded before it are still returned.
                 Definitions.SimpleTrace.Error("Error loading images :" + Ex.Message);
             }
             return returnList;
