@@ -289,10 +289,10 @@ namespace Sydefen.Editors.BrushEditor.Utils
                 if (gradientBrush.GetType().ToString().Equals("System.Windows.Media.LinearGradientBrush"))
                 {
                     LinearGradientBrush lgb = (LinearGradientBrush)gradientBrush;
-                    stringColor += ResizeString(lgb.StartPoint.X.ToString());
-                    stringColor += ResizeString(lgb.StartPoint.Y.ToString());
-                    stringColor += ResizeString(lgb.EndPoint.X.ToString());
-                    stringColor += ResizeString(lgb.EndPoint.Y.ToString());
+                    stringColor += ResizeCoordinate(lgb.StartPoint.X);
+                    stringColor += ResizeCoordinate(lgb.StartPoint.Y);
+                    stringColor += ResizeCoordinate(lgb.EndPoint.X);
+                    stringColor += ResizeCoordinate(lgb.EndPoint.Y);
                 }
                 else
                 {   // when a radialgradientbrush is selected these zero's are used to identify the brush type
@@ -316,6 +316,23 @@ namespace Sydefen.Editors.BrushEditor.Utils
                 // An empty line is then written to the file and later parses to a null brush.
                 return "";
             }
+        }
+
+        private static string ResizeCoordinate(double value)
+        {
+            string str = value.ToString();
+            for (int digits = 6; digits >= 0 && str.Length > 8; digits--)
+            {
+                str = Math.Round(value, digits).ToString();
+            }
+
+            string sign = NumberFormatInfo.CurrentInfo.NegativeSign;
+            if (str.StartsWith(sign, StringComparison.Ordinal))
+            {
+                return sign + str.Substring(sign.Length).PadLeft(8 - sign.Length, '0');
+            }
+
+            return ResizeString(str);
         }
 
         private static string ResizeString(string str)
