@@ -94,6 +94,9 @@ namespace Sydefen.Editors.BrushEditor.Utils
                 {
                     // recursively drill down the tree
                     foundChild = FindChild<T>(child, childName);
+
+                    // If the child is found, break so we do not overwrite the found child.
+                    if (foundChild != null) break;
                 }
                 else if (!string.IsNullOrEmpty(childName))
                 {
