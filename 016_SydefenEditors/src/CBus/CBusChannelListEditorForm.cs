@@ -428,6 +428,11 @@ namespace Sydefen.Editors.CBus
             resources.ApplyResources(this.repositoryItemSpinEdit_NetworkId, "repositoryItemSpinEdit_NetworkId");
             this.repositoryItemSpinEdit_NetworkId.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(((DevExpress.XtraEditors.Controls.ButtonPredefines)(resources.GetObject("repositoryItemSpinEdit_NetworkId.Buttons"))))});
+            this.repositoryItemSpinEdit_NetworkId.MaxValue = new decimal(new int[] {
+            255,
+            0,
+            0,
+            0});
             this.repositoryItemSpinEdit_NetworkId.Name = "repositoryItemSpinEdit_NetworkId";
             // 
             // tcApplication
@@ -881,6 +886,7 @@ namespace Sydefen.Editors.CBus
                         // to it stay valid after the import.
                         N.ID = dict[N.Name].ID;
                         N.SPID = dict[N.Name].SPID;
+                        dict.Remove(N.Name);
                     }
                     else
                     {
@@ -895,8 +901,10 @@ namespace Sydefen.Editors.CBus
                 {
                     CBusChannelListToTreeList(newCBusChannelEntryList, treeList1);
                 }
-                catch
+                catch (Exception ex)
                 {
+                    MsgBoxes.Error(ex.Message);
+                    SimpleTrace.Error(ex.ToString());
                 }
                 if (spm.IsSplashFormVisible)
                 {
