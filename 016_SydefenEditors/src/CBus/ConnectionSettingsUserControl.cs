@@ -112,18 +112,18 @@ namespace Sydefen.Editors.CBus
 
         /// <summary>
         /// Both radio buttons share RadioGroupIndex 1, so checking one unchecks the other and both
-        /// handlers fire; the handler that runs last sets the final enabled state.
+        /// handlers fire; each sets the enabled state from the checked button, so the order does not matter.
         /// </summary>
         private void radioButton_CGate_CheckedChanged(object sender, EventArgs e)
         {
-            this.groupBox_CGate.Enabled = true;
-            this.groupBox_Serial.Enabled = false;
+            this.groupBox_CGate.Enabled = this.radioButton_CGate.Checked;
+            this.groupBox_Serial.Enabled = !this.radioButton_CGate.Checked;
         }
 
         private void radioButton_Serial_CheckedChanged(object sender, EventArgs e)
         {
-            this.groupBox_CGate.Enabled = false;
-            this.groupBox_Serial.Enabled = true;
+            this.groupBox_CGate.Enabled = !this.radioButton_Serial.Checked;
+            this.groupBox_Serial.Enabled = this.radioButton_Serial.Checked;
         }
 
         private void button_OK_Click(object sender, EventArgs e)
