@@ -185,6 +185,8 @@ namespace Sydefen.Editors.CBus
                     string groupName = GetNodeInnerText(group.SelectSingleNode("TagName"));
                     byte groupAddress = GetByteValue(GetNodeInnerText(group.SelectSingleNode("Address")));
 
+                    try
+                    {
                     Dictionary<byte, string> tags = new Dictionary<byte, string>();
                     if (clockApp || trigggerApp)
                     {
@@ -208,8 +210,6 @@ namespace Sydefen.Editors.CBus
                     if (groupName == "")
                         groupName = string.Format("Unnamed Group {0}", groupAddress);
 
-                    try
-                    {
                         // Group address 0xff is not turned into a channel.
                         if (groupAddress != 0xff)
                         {
@@ -364,10 +364,10 @@ namespace Sydefen.Editors.CBus
                 foreach (string line in lines)
                 {
                     string[] sA = line.Split(';');
-                    // Lines must have exactly one ';'. The duplicate check uses the raw key while
-                    // entries are stored lower-cased, so a second line differing only in case
-                    // makes Add throw.
-                    if (sA.Length == 2 && Units.ContainsKey(sA[0]) == false)
+                    // Lines must have exactly one ';'. The duplicate check uses the lower-cased key,
+                    // as entries are stored lower-cased, so a later line differing only in case
+                    // is ignored.
+                    if (sA.Length == 2 && Units.ContainsKey(sA[0].ToLower()) == false)
                     {
                         if (sA[1].ToLower() == "shutter")
                         {
