@@ -279,7 +279,7 @@ namespace Sydefen.Editors.CanBus {
 			this.repositoryItemSpinEditIdentifier.Mask.SaveLiteral = ((bool)(resources.GetObject("repositoryItemSpinEditIdentifier.Mask.SaveLiteral")));
 			this.repositoryItemSpinEditIdentifier.Mask.ShowPlaceHolders = ((bool)(resources.GetObject("repositoryItemSpinEditIdentifier.Mask.ShowPlaceHolders")));
 			this.repositoryItemSpinEditIdentifier.MaxValue = new decimal(new int[] {
-            247,
+            2047,
             0,
             0,
             0});
