@@ -508,8 +508,8 @@ namespace Sydefen.Editors.CanBus
 			{
 				CanBusChannel canbusEntry = new CanBusChannel();
 
-				// Each node is converted on its own. A node that fails, for example an identifier
-				// or count above 255 for Convert.ToByte, is only traced and left out of the
+				// Each node is converted on its own. A node that fails, for example a count above
+				// 255 for Convert.ToByte, is only traced and left out of the
 				// result, so it disappears from EditValue and from the export.
 				try
 				{
@@ -519,9 +519,8 @@ namespace Sydefen.Editors.CanBus
 						canbusEntry.Name = name;
 					}
 
-					// Values above 255 or below 0 make Convert.ToByte throw, which drops this
-					// node.
-					canbusEntry.Identifier = Convert.ToByte(node.GetValue(tcIdentifier.AbsoluteIndex));
+					// Values below 0 make Convert.ToUInt32 throw, which drops this node.
+					canbusEntry.Identifier = Convert.ToUInt32(node.GetValue(tcIdentifier.AbsoluteIndex));
 					canbusEntry.Direction = GetDirectionEnumValue(Convert.ToString(node.GetValue(tcDirection.AbsoluteIndex)));
 					canbusEntry.DataType = GetCanBusDataTypeEnumValue(Convert.ToString(node.GetValue(tcDataType.AbsoluteIndex)));
 					canbusEntry.Count = Convert.ToByte(node.GetValue(tcNumberOf.AbsoluteIndex));
@@ -718,10 +717,10 @@ namespace Sydefen.Editors.CanBus
 					}
 
 					// Get maximum ID
-					_NextEntryID = 1;
+					_NextEntryID = Math.Max(_NextEntryID, 1);
 					foreach(CanBusChannel channel in importValues.Values)
 					{
-						// IDs below 1 never lower the counter, because it starts at 1.
+						// IDs below 1 never lower the counter, because it starts at 1 or above.
 						if (channel.ID >= _NextEntryID)
 							_NextEntryID = channel.ID+1;
 					}
