@@ -725,7 +725,7 @@ namespace Sydefen.Editors.Chirp
             {
                 // Dictionary keys cannot be null, so a gateway without an id is keyed as the empty
                 // string.
-                gateways.Add(g.GatewayId ?? "", g);
+                gateways[g.GatewayId ?? ""] = g;
             }
 
             var browserForm = new GatewayBrowserForm(Connection, gateways);
