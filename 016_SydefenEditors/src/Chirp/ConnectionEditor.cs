@@ -86,7 +86,7 @@ namespace Sydefen.Editors.Chirp
 		/// <summary>
 		/// Copies the controls into Config. Convert.ToUInt16 and Convert.ToInt16 throw
 		/// OverflowException for values outside their range. The port spins are held to 1..65535,
-		/// so they always fit.
+		/// and the timeout and local port spins to the range of their types, so they always fit.
 		/// </summary>
 		private void GetConnection()
 		{
@@ -406,11 +406,31 @@ private System.ComponentModel.IContainer components = null;
 			// 
 			resources.ApplyResources(this.spinEdit_Timeout, "spinEdit_Timeout");
 			this.spinEdit_Timeout.Name = "spinEdit_Timeout";
+			this.spinEdit_Timeout.Properties.MaxValue = new decimal(new int[] {
+            32767,
+            0,
+            0,
+            0});
+			this.spinEdit_Timeout.Properties.MinValue = new decimal(new int[] {
+            32768,
+            0,
+            0,
+            -2147483648});
 			// 
 			// spinEdit_LocalPort
 			// 
 			resources.ApplyResources(this.spinEdit_LocalPort, "spinEdit_LocalPort");
 			this.spinEdit_LocalPort.Name = "spinEdit_LocalPort";
+			this.spinEdit_LocalPort.Properties.MaxValue = new decimal(new int[] {
+            65535,
+            0,
+            0,
+            0});
+			this.spinEdit_LocalPort.Properties.MinValue = new decimal(new int[] {
+            0,
+            0,
+            0,
+            0});
 			// 
 			// textEdit_LocalIp
 			// 
