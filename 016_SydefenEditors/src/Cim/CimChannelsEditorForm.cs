@@ -760,6 +760,8 @@ namespace Sydefen.Editors.Cim
      foreach(CimChannel entry in impSsel.Values)
      {
        CimChannel existenSSel = null;
+       if (entry.ID >= _NextEntryID)
+        _NextEntryID = entry.ID + 1;
           // An imported entry reuses the SPID of an existing entry with the same name, and gets a
           // new one otherwise. The first name match wins.
           foreach (CimChannel ssel in _CimChannelEntryList.Values)
