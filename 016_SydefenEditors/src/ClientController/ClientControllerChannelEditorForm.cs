@@ -297,10 +297,9 @@ public partial class ClientControllerChannelEditorForm : DevExpress.XtraEditors.
             int id = 0;
             if ( treeList1.Nodes.Count > 0 )
             {
-                // Ids count from the node total: an empty list gives 0, otherwise count + 1. After
-                // a delete this can repeat an existing id, and the getter keys channels by id, so
-                // duplicates collide there.
-                id = treeList1.Nodes.Count + 1;
+                // Ids continue after the highest id in use: an empty list gives 0, otherwise max + 1.
+                // The getter keys channels by id, so ids must stay distinct.
+                id = treeList1.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Max(n => n.GetValue(tcID.AbsoluteIndex) is int v ? v : 0) + 1;
             }
             var n1 = treeList1.AppendNode(new object[] { name, GetCsvFromUserNames(), caenum, default(SharedPropertyID), false, id }, null);
             treeList1.FocusedNode = n1;
