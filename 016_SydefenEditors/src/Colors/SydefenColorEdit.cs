@@ -104,14 +104,13 @@ namespace Sydefen.Editors.Colors
         
         public static void RegisterSydefenColorEdit()
         {
-            // The registration names ColorEditViewInfo, not SydefenColorEditViewInfo, so the
-            // ColorInfo handling in the nested view-info class is not used by editors created
-            // through this entry.
+            // The registration names SydefenColorEditViewInfo, so the ColorInfo handling in the
+            // nested view-info class is used by editors created through this entry.
             EditorRegistrationInfo.Default.Editors.Add(new EditorClassInfo(
                     SydefenColorEditName, 
                     typeof(SydefenColorEdit), 
                     typeof(RepositoryItemSydefenColorEdit), 
-                    typeof(ColorEditViewInfo),
+                    typeof(SydefenColorEdit.SydefenColorEditViewInfo),
                     new SydefenColorEdit.SydefenColorEditPainter(), 
                     true)
             );
