@@ -1286,6 +1286,13 @@ namespace Sydefen.Editors.Common
 					textReader = new StreamReader(dlg.FileName);
 					XmlSerializer deserializer = new XmlSerializer(myList.GetType());
 					myList = (DeviceProfileList)deserializer.Deserialize(textReader);
+					foreach (DeviceProfile channel in myList.Values)
+					{
+						if (channel.ID >= _NextEntryID)
+						{
+							_NextEntryID = channel.ID + 1;
+						}
+					}
 
 					if (add)
 					{
@@ -1503,7 +1510,9 @@ namespace Sydefen.Editors.Common
 		/// </summary>
 		int GetIdOfProfileRoot(string profileId)
 		{
-			foreach (DeviceProfile entry in _DeviceProfileEntryList.Values)
+			DeviceProfileList currentProfiles = new DeviceProfileList();
+			TreeListToDeviceProfileList(this.treeList1.Nodes, currentProfiles);
+			foreach (DeviceProfile entry in currentProfiles.Values)
 			{
 				if (entry.ProfileId.Equals(profileId) && entry.ParentId == -1)
 				{
