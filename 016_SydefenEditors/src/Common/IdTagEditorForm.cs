@@ -1042,7 +1042,16 @@ namespace Sydefen.Editors.Common
                     }
 
                 }
-                var text = System.IO.File.ReadAllLines(OpenFileDialog.FileName);
+                string[] text;
+                try
+                {
+                    text = System.IO.File.ReadAllLines(OpenFileDialog.FileName);
+                }
+                catch (Exception ex)
+                {
+                    MsgBoxes.Error("Error during import: " + ex.Message);
+                    return;
+                }
 
                 Dictionary<string, IdTagData> parsed;
                 List<string> lines;
