@@ -467,6 +467,12 @@ namespace Sydefen.Editors.DLMv2
 					// SPIDs aus aktueller Liste holen und übertragen
 					foreach( Channel importedChannel in ssel.Values )
 					{
+						// Keep the ID for the next new channel above every imported ID
+						if( importedChannel.ID >= _NextEntryID )
+						{
+							_NextEntryID = importedChannel.ID + 1;
+						}
+
 						// The first existing channel with the same name supplies the SPID. Name
 						// equality is the only matching rule.
 						Channel alreadyExistendChannel = null;
@@ -774,10 +780,9 @@ namespace Sydefen.Editors.DLMv2
 							item.PreserveMinimumCurrent = false;
 
 							// The new station's minimum is queued so the parent's threshold can be
-							// recalculated. The recalculation runs on the focused node at this
-							// point, before the new node exists.
+							// recalculated. The recalculation runs once the new node is appended
+							// and focused.
 							this.newValue = item.MinCurrent;
-							UpdateParentDistributionReductionThreshold();
 
 							break;
                         case ChannelTypes.AdditionalPowerSource:
@@ -847,6 +852,7 @@ namespace Sydefen.Editors.DLMv2
 			{
 		        iNode.ImageIndex = 0;
 		        treeList1.SetFocusedNode( iNode );
+		        if( type == ChannelTypes.Station ) UpdateParentDistributionReductionThreshold();
 	        }
 		}
 
@@ -1210,6 +1216,10 @@ namespace Sydefen.Editors.DLMv2
 				// keep the regrouping.
 				sourceNode.SetValue( this.tcParentId, targetChannel.ID );
 			}
+			else
+			{
+				e.Node.SetValue( this.tcParentId, -1 );
+			}
 		}
 
 		private void repositoryItemSpinEditMaxCurrent_EditValueChanged(object sender, EventArgs e)
@@ -1273,6 +1283,7 @@ namespace Sydefen.Editors.DLMv2
             {
                 double newReductionThreshold = this.newValue;
                 this.newValue = -1;
+                if (parentNode == null) return;
                 foreach (TreeListNode allowedNodes in parentNode.Nodes)
                 {
                     Channel allowedChannel = this.GetChannelFromTreeListNode(allowedNodes);
