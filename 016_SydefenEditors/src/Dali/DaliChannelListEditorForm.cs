@@ -415,8 +415,9 @@ namespace Sydefen.Editors.Dali
             {
                 if (_Modified)
                 {
-                    // Yes discards the changes and closes with Cancel. No closes with OK, so the
-                    // caller keeps the edited list.
+                    // Yes discards the changes and closes with Cancel. No runs the same check as
+                    // OK and closes with OK when it passes, so the caller keeps the edited list;
+                    // otherwise the dialog stays open.
                     DialogResult res = DataChanged.CheckYesNo(this);
                     if (res == DialogResult.Yes)
                     {
@@ -424,7 +425,8 @@ namespace Sydefen.Editors.Dali
                     }
                     else
                     {
-                        DialogResult = DialogResult.OK;
+                        DialogResult = DialogResult.None;
+                        btnOkay_Click(sender, e);
                     }
                 }
                 else
