@@ -71,10 +71,20 @@ namespace Sydefen.Editors.DataPoint
         public object EditValue
         {
             get { return this.mEditValue; }
-            set { this.mEditValue = value; }
+            set
+            {
+                this.mEditValue = value;
+                if (!object.Equals(this.comboBoxEditTypen.EditValue, value))
+                {
+                    this.mSyncingList = true;
+                    try { this.comboBoxEditTypen.EditValue = value; }
+                    finally { this.mSyncingList = false; }
+                }
+            }
         }
 
 
+        private bool mSyncingList = false;
         public System.Windows.Forms.Form FormHandle = null;
         public bool Canceled = false;
 
@@ -84,6 +94,8 @@ namespace Sydefen.Editors.DataPoint
         {
             // Picking an entry is treated as confirming it: the value is taken and the popup
             // closes at once, with no separate OK step.
+            if (this.mSyncingList)
+                return;
             this.EditValue = this.comboBoxEditTypen.EditValue;
             ClosePopup();
         }
