@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Threading;
@@ -7,8 +8,10 @@ using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraVerticalGrid.Rows;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
+using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Snmp;
 using Sydefen.Editors;
+using Sydefen.Editors.DataPoint;
 using Sydefen.Editors.SnmpCommon;
 using TestHelpers;
 
@@ -27,6 +30,9 @@ namespace Editors.Tests
         {
             // As the SNMP MIB agent's property descriptions register its identity editor.
             EditorsProvider.Singleton.RegisterEditorDescriptor("SnmpMibAgentComponent.Identity", typeof(SnmpIdentityEditorDescriptor));
+            // As the button's editor infos register its value editors.
+            EditorsProvider.Singleton.RegisterEditorDescriptor("ButtonComponent.EIBValueOn", typeof(EditorDescriptorDataPoint));
+            EditorsProvider.Singleton.RegisterEditorDescriptor("ButtonComponent.EIBValueOff", typeof(EditorDescriptorDataPoint));
         }
 
         [Test]
@@ -61,6 +67,62 @@ namespace Editors.Tests
                 Assert.AreEqual("1.3.6.1.4.1.99", posted.objectId);
                 Assert.AreSame(posted, pg.Posted);
                 Assert.AreEqual("SYDEFEN-MIB", identity.name, "the property's old value is not changed in place");
+            }
+        }
+
+        /// <summary>Opens the data point value cell's drop-down and gives its value editor.</summary>
+        private static DataPointValueEditorForm OpenValueEditor(PropertyGrid pg, EditorRow row)
+        {
+            PopupContainerEdit cell = (PopupContainerEdit)pg.Open(row);
+            cell.ShowPopup();
+            Application.DoEvents();
+            return ((RepositoryItemPopupContainerEdit)cell.Properties).PopupControl.Controls.OfType<DataPointValueEditorForm>().Single();
+        }
+
+        private static T Find<T>(Control control, string sName) where T : Control
+        {
+            return (T)control.Controls.Find(sName, true).Single();
+        }
+
+        [Test]
+        public void DataPointValueEditor_APercentTypedAfterARawStepWithTheSamePercentIsPosted()
+        {
+            DataPointDataEdit value = new DataPointDataEdit(new DataPoint8BitUnsignedValue(128));
+            value.AllowAllTypes();
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                EditorRow row = pg.Add("ButtonComponent", "EIBValueOn", typeof(DataPointDataEdit), value);
+                DataPointValueEditorForm editor = OpenValueEditor(pg, row);
+                SpinEdit raw = Find<SpinEdit>(editor, "bit8UnsignedSpin");
+                SpinEdit percent = Find<SpinEdit>(editor, "bit8UnsignedSpinPercent");
+                Assert.AreEqual(50m, percent.Value);
+
+                // 129 is 50 % as well, so the percent box keeps its value; then the user types 60 %.
+                raw.Value = 129;
+                percent.Value = 60;
+                Find<SimpleButton>(editor, "simpleButton1").PerformClick();
+
+                DataPointDataEdit posted = (DataPointDataEdit)row.Properties.Value;
+                Assert.AreEqual(154, ((DataPoint8BitUnsignedValue)posted.DataPointValue).GetBit8UnsignedValue());
+            }
+        }
+
+        [Test]
+        public void DataPointValueEditor_TheMonthOfA31stSwitchedToFebruaryIsTakenOnceTheDayFits()
+        {
+            DataPointDataEdit value = new DataPointDataEdit(new DataPointDateValue(new DateTime(2024, 1, 31)));
+            value.AllowAllTypes();
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                EditorRow row = pg.Add("ButtonComponent", "EIBValueOff", typeof(DataPointDataEdit), value);
+                DataPointValueEditorForm editor = OpenValueEditor(pg, row);
+
+                Find<SpinEdit>(editor, "dateMonthSpin").Value = 2;
+                Find<SpinEdit>(editor, "dateDaySpin").Value = 29;
+                Find<SimpleButton>(editor, "simpleButton1").PerformClick();
+
+                DataPointDataEdit posted = (DataPointDataEdit)row.Properties.Value;
+                Assert.AreEqual(new DateTime(2024, 2, 29), ((DataPointDateValue)posted.DataPointValue).GetDate());
             }
         }
     }

@@ -137,7 +137,13 @@ namespace Sydefen.Editors.DataPoint {
 				/// stored.
 				/// </summary>
 				void SetDate(int day, int month, int year) {
-						System.DateTime date = new DateTime(2000 + year, month, day) ;
+						System.DateTime date ;
+						try {
+								date = new DateTime(2000 + year, month, day) ;
+						} catch(ArgumentOutOfRangeException ex) {
+								SimpleTrace.DebugError(ex.ToString()) ;
+								return ;
+						}
 						if(_DPEdit.IsTypeAllowed(DataPointDataEdit.DataPointType.Date)) {
 								_DPEdit.DataPointValue = new DataPointDateValue(date) ;
 								ValueChangedByUser() ;
@@ -406,6 +412,7 @@ namespace Sydefen.Editors.DataPoint {
 								// even, giving 100. 128 / 2.55 - 0.5 is about 49.7, which gives
 								// 50.
 								bit8UnsignedSpinPercent.Value = (decimal)Convert.ToInt32(((float)bit8UnsignedSpin.Value / 2.55f) - 0.5) ;
+								SpinValue = false ;
 						} else
 								SpinPercent = false ;
 						// Convert.ToByte throws if the spin ever holds more than 255.
