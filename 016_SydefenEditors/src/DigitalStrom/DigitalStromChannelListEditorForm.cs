@@ -1017,7 +1017,7 @@ namespace Sydefen.Editors.DigitalStrom
             List<int> usedIds = new List<int>();
             // Only a matched channel inherits the old ID and SPID; an unmatched one gets the next
             // free ID and a new SPID. usedIds stops two incoming channels from taking the same old
-            // ID; the second one gets a fresh ID but still copies the old SPID.
+            // ID; the second one gets a fresh ID and a new SPID.
             foreach (DigitalStromChannel csel in ssel.Values)
             {
                 DigitalStromChannel oldChannel = null;
@@ -1134,6 +1134,7 @@ namespace Sydefen.Editors.DigitalStrom
                     {
                         // assuming the current csel is a new or unique one, provide it with a new id
                         csel.ID = _NextEntryID++;
+                        csel.SetSPID(new Sydefen.Definitions.IDs.SharedPropertyID());
                     }
                 }
                 else
