@@ -406,7 +406,7 @@ namespace Sydefen.Editors.DoorPhone
             spinEditKeepAliveInterval.EditValue = VoipSettings.PhoneLineSetting.KeepAliveInterval;
             chkAutoAnswer.Checked = VoipSettings.PhoneLineSetting.AutoAnswer;
 
-            cmbLocalIP.SelectedItem = VoipSettings.NetworkSetting.LocalIP;
+            cmbLocalIP.SelectedItem = VoipSettings.NetworkSetting.LocalIP == null ? null : VoipSettings.NetworkSetting.LocalIP.ToString();
             cmbTransportType.SelectedItem = VoipSettings.NetworkSetting.TransportType;
             cmbSRTPMode.SelectedItem = VoipSettings.NetworkSetting.SRTPMode;
             chkAutoDetectNat.Checked = VoipSettings.NetworkSetting.AutoDetectNat;
@@ -442,8 +442,9 @@ namespace Sydefen.Editors.DoorPhone
             spinEditMaxGain.EditValue = VoipSettings.VoiceQualitySettings.MaxGain;
             cmbNoiseReductionLevel.SelectedItem = VoipSettings.VoiceQualitySettings.NoiseReductionLevel;
 
-            // SetDoorPhoneList adds rows without clearing the tree. A second call, such as an
-            // import after EditValue was set, appends to the door stations already shown.
+            // SetDoorPhoneList adds rows without clearing the tree, so the tree is cleared first
+            // and an import replaces the door stations already shown.
+            treeListDoorphoneProperties.Nodes.Clear();
             SetDoorPhoneList(VoipSettings.DpPropertiesList);
             txtNumber.EditValue = VoipSettings.DPSettings.DoorPhoneNumber;
             txtDtmfKey.EditValue = VoipSettings.DPSettings.KeyDtmfSignal;
