@@ -30,6 +30,7 @@ public class DropDownForm: Form
 
 		FormBorderStyle = FormBorderStyle.FixedSingle;
 		TopMost = true;
+		KeyPreview = true;
 		ControlBox = false;
 		SizeGripStyle = SizeGripStyle.Show;
 	}
