@@ -703,6 +703,15 @@ namespace Sydefen.Editors.EMailer
                         anXmlEntriesSerializer.Deserialize ( textReader );
 
                     EMailerFilterTokenChannelListToTreeList ( aEMailerFilterTokenChannels , treeList1 );
+
+                    foreach ( string aKey in aEMailerFilterTokenChannels.Keys )
+                    {
+                        int aID = aEMailerFilterTokenChannels[ aKey ].ID;
+                        if ( aID >= _NextEntryID )
+                        {
+                            _NextEntryID = aID + 1;
+                        }
+                    }
                 }
                 catch ( Exception ex )
                 {
