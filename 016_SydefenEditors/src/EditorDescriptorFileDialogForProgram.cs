@@ -166,6 +166,9 @@ namespace Sydefen.Editors
         {
             // One bad character anywhere rejects the whole new text, including pasted text; the
             // editor keeps its previous value.
+            if (e.NewValue == null) {
+                return;
+            }
             string s = e.NewValue.ToString();
             char c;
 
