@@ -76,7 +76,7 @@ namespace Sydefen.Editors
 
         /// <summary>
         /// This overload marks the descriptor for repeated creation and sets its change mode; the
-        /// editor data argument is not stored.
+        /// editor data argument is stored as well.
         /// </summary>
         public void RegisterEditorDescriptor(string sComponentPropertyName, System.Type EditorDesc, EditorData edat, bool ImmediateChange)
         {
@@ -86,6 +86,7 @@ namespace Sydefen.Editors
 
                 if (edesc != null)
                 {
+                    edesc.Data = edat;
                     edesc.CreateMultipleTimes = true;
                     edesc.ImmediateChange = ImmediateChange;
                     _Editors[sComponentPropertyName] = edesc;
