@@ -411,7 +411,7 @@ namespace Sydefen.Editors.EffectEditor
       else if (obj==null)
         return false;
       else
-        throw new ArgumentException("Value is not of type: " + this.GetType().ToString());
+        return false;
     }
 
   }
