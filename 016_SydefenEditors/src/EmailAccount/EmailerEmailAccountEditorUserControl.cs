@@ -47,8 +47,8 @@ namespace Sydefen.Editors.EmailAccount
             txtOutgoingUser.Text = EmailAccountSettings.SMTP_User;
             txtOutgoingPwd.Text = EmailAccountSettings.SMTP_Password;
             chkOutgoingSSL.Checked = EmailAccountSettings.SMTP_SSL;
-            // SMTP_FetchMailBeforeSend is not loaded here, so chkRegisterPopBeforeSend keeps
-            // whatever state it already had.
+            // SMTP_FetchMailBeforeSend is loaded into chkRegisterPopBeforeSend.
+            chkRegisterPopBeforeSend.Checked = EmailAccountSettings.SMTP_FetchMailBeforeSend;
             chkSameSettingsAsPop.Checked = EmailAccountSettings.SMTP_SameAsPOP3;
 
             txtReceiverPollingIntervall.Text = EmailAccountSettings.POP3_AutoFetchInterval.ToString();
