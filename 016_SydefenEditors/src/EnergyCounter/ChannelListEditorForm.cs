@@ -1232,6 +1232,8 @@ namespace Sydefen.Editors.EnergyCounter
                                     break;
                                 }
                             }
+                            if (import.ID >= _NextEntryID)
+                                _NextEntryID = import.ID + 1;
                             // found -> fill spid
                             if (old != null)
                                 import.SetSPID(old.GetSPID());
