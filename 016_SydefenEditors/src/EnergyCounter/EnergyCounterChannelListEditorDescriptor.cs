@@ -35,9 +35,10 @@ namespace Sydefen.Editors.EnergyCounter
 
         private void ButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e)
         {
-            // Unlike the main power editor, a null list throws on the next property access, which
-            // is not caught here.
+            // Unlike the main power editor, a null list leaves the dialog unopened.
             EnergyCounterChannelList list = (sender as DevExpress.XtraEditors.BaseEdit).EditValue as EnergyCounterChannelList;
+            if (list == null)
+                return;
             ChannelListEditorForm form = new ChannelListEditorForm();
             ReadUcPosition(form);
 
