@@ -771,8 +771,16 @@ namespace Sydefen.Editors.EspaXHost
 							entry.SetSPID(new SharedPropertyID());
 						}
 					}
-					// _NextEntryID is not raised here, so rows added after an import can receive
-					// an ID already used by an imported channel.
+					// _NextEntryID is raised past every imported ID, so rows added after an import
+					// never reuse an ID of an imported channel.
+					foreach (EspaXHostChannel entry in ssel.Values)
+					{
+						int importedID = (int)entry.ID;
+						if (importedID >= _NextEntryID)
+						{
+							_NextEntryID = importedID + 1;
+						}
+					}
 					EspaXHostChannelListToTreeList(ssel, treeList1);
 				}
 				catch (System.Exception ex) 
