@@ -47,9 +47,9 @@ namespace Sydefen.Editors.ExportSettings
                     // A null value opens the panel on default settings.
                     _ExportSettingsData = new AutomaticExportSettings();
                 }
-                // Both fields point to the same clone, so every control handler writes straight
-                // into the object EditValue returns.
-                _ExportSettingsDataTmp = _ExportSettingsData;
+                // The control handlers write into a separate working copy, which only becomes
+                // the object EditValue returns when Apply is pressed.
+                _ExportSettingsDataTmp = _ExportSettingsData.Clone() as AutomaticExportSettings;
                 FillControl(_ExportSettingsData);
             }
         }
