@@ -93,9 +93,14 @@ namespace Sydefen.Editors.FaultManager.CustomEditors
 		void Editor_Popup(object sender, System.EventArgs e)
 		{
 			DevExpress.XtraEditors.PopupContainerEdit edit = sender as DevExpress.XtraEditors.PopupContainerEdit;
-			// With a null value, the inner control keeps whatever it showed last.
-			if (edit == null || edit.EditValue == null)
+			// With a null value, the inner control is cleared so it does not show the previous cell's data.
+			if (edit == null)
 			{
+				return;
+			}
+			if (edit.EditValue == null)
+			{
+				_internalControl.EditValue = new FaultManagerMessageConfirmationEditorContainerDefinition();
 				return;
 			}
 
