@@ -98,9 +98,11 @@ namespace Sydefen.Editors.FaultManager.CustomEditors
 		void Editor_Popup(object sender, System.EventArgs e)
 		{
 			DevExpress.XtraEditors.PopupContainerEdit edit = sender as DevExpress.XtraEditors.PopupContainerEdit;
-			// With a null value, the inner control keeps whatever it showed last.
+			// With a null value, the inner control is cleared so it does not show the last row.
 			if (edit == null || edit.EditValue == null)
 			{
+				if (edit != null)
+					_internalControl.EditValue = new FaultManagerMessageMailSettings();
 				return;
 			}
 
