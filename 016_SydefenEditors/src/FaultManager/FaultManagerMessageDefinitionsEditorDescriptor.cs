@@ -60,9 +60,10 @@ namespace Sydefen.Editors.FaultManager
 
         void ButtonPressed(object sender, ButtonPressedEventArgs e)
         {
-            // GetUserManagerInfo returns null when no consumption helper is present, and reading
-            // Users then throws.
-            List<string> UserNameList = (from c in this.GetUserManagerInfo().Users select c.Name).ToList<string>();
+            // GetUserManagerInfo returns null when no consumption helper is present; the dialog
+            // then opens with no user names.
+            UserManagerInfo userInfo = this.GetUserManagerInfo();
+            List<string> UserNameList = userInfo == null ? new List<string>() : (from c in userInfo.Users select c.Name).ToList<string>();
 
             FaultManagerMessageDefinitionList mld = ((BaseEdit)sender).EditValue as FaultManagerMessageDefinitionList;
             FaultManagerMessageEditorForm _FaultManagerMessageEditorForm = new FaultManagerMessageEditorForm(UserNameList);
@@ -126,7 +127,8 @@ namespace Sydefen.Editors.FaultManager
         /// </summary>
         public override void InvokeEditorForm(object PropertyValue)
         {
-            List<string> UserNameList = (from c in GetUserManagerInfo().Users select c.Name).ToList<string>();
+            UserManagerInfo userInfo = GetUserManagerInfo();
+            List<string> UserNameList = userInfo == null ? new List<string>() : (from c in userInfo.Users select c.Name).ToList<string>();
             FaultManagerMessageDefinitionList mld = PropertyValue as FaultManagerMessageDefinitionList;
             FaultManagerMessageEditorForm _FaultManagerMessageEditorForm = new FaultManagerMessageEditorForm(UserNameList);
             _FaultManagerMessageEditorForm.EditValue = mld;
