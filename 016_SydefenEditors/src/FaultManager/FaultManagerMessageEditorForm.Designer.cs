@@ -338,6 +338,8 @@ namespace Sydefen.Editors.FaultManager
         public FaultManagerMessageEditorForm(FaultManagerMessageDefinitionList messageDefinitionList)
         {
             InitializeComponent();
+            this.InitEditors();
+            this.tlMalfunctionMessages.CustomDrawNodeCell += tlMalfunctionMessages_CustomDrawNodeCell;
             this.EditValue = messageDefinitionList;
         }
 
@@ -372,12 +374,12 @@ namespace Sydefen.Editors.FaultManager
                         {
                             _NextEntryID = id;
                         }
-                        FaultManagerMessageDefinition fmTemp = value[s];
+                        FaultManagerMessageDefinition fmTemp = value[s].Clone() as FaultManagerMessageDefinition;
                         if (IsRtf(fmTemp.MalfunctionDetailedInfo) == false)
                         {
                             fmTemp.MalfunctionDetailedInfo = RtfConverter.HtmlToRichText(fmTemp.MalfunctionDetailedInfo);
                         }
-                        _EditValue.Add(fmTemp.Clone() as FaultManagerMessageDefinition);
+                        _EditValue.Add(fmTemp);
                     }
                     _NextEntryID++;
                     _UnallowedNames.Clear();
@@ -543,15 +545,14 @@ namespace Sydefen.Editors.FaultManager
             try
             {
                 string usersFromTlString = (node.GetValue(tcUsers.AbsoluteIndex)) as string;
+                foreach (var uName in UserNameList)
+                {
+                    bool uExisting = fmd.SelectedUsers.Any(c => c.UserName.Equals(uName));
+                    if (!uExisting) { fmd.SelectedUsers.Add(new SelectedUser() { UserName = uName, Selected = false }); }
+                }
                 if (!string.IsNullOrEmpty(usersFromTlString))
                 {
                     string[] users = usersFromTlString.Split(',');
-
-                    foreach (var uName in UserNameList)
-                    {
-                        bool uExisting = fmd.SelectedUsers.Any(c => c.UserName.Equals(uName));
-                        if (!uExisting) { fmd.SelectedUsers.Add(new SelectedUser() { UserName = uName, Selected = false }); }
-                    }
 
                     for (int i = 0; i < users.Length; i++)
                     {
@@ -687,6 +688,13 @@ namespace Sydefen.Editors.FaultManager
                         }
                     }
                     FaultManagerMessageDefinitionListToTreeList(fmList, this.tlMalfunctionMessages);
+                    foreach (FaultManagerMessageDefinition item in fmList.Values)
+                    {
+                        if (item.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = item.ID + 1;
+                        }
+                    }
                 }
                 catch (Exception ex)
                 {
