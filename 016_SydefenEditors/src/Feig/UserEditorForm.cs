@@ -199,6 +199,7 @@ namespace Sydefen.Editors.Feig
                     // reader IDs can be fewer than the names shown.
                     var readerNames = Convert.ToString(node.GetValue((int)this.tcReader.AbsoluteIndex));
                     List<string> readerIDs = new List<string>();
+                    if (this._FeigChannelEntryList.Scanner != null)
                     foreach (var scannerID in readerNames.Split(',').ToList())
                     {
                         foreach (var scanner in this._FeigChannelEntryList.Scanner.Values)
@@ -213,6 +214,7 @@ namespace Sydefen.Editors.Feig
 
                     var groupNames = Convert.ToString(node.GetValue((int)this.tcGroups.AbsoluteIndex));
                     List<string> groupIDs = new List<string>();
+                    if (this._FeigChannelEntryList.Groups != null)
                     foreach (var groupID in groupNames.Split(',').ToList())
                     {
                         foreach (var group in this._FeigChannelEntryList.Groups.Values)
@@ -474,6 +476,7 @@ namespace Sydefen.Editors.Feig
                 // The tree is replaced by the imported users only. Current rows that are missing
                 // from the file are removed, not merged.
                 this.FeigChannelListToTreeList(newData, this.treeList1);
+                _Modified = true;
 
 
             }
