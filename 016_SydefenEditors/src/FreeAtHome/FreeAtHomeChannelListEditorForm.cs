@@ -604,7 +604,7 @@ namespace Sydefen.Editors.FreeAtHome
                                                     "000");
 
                 bool b = false;
-                TreeListNode node = this.treeList1.AppendNode(new object[] { name, b, default(SharedPropertyID), _NextEntryID }, null);
+                TreeListNode node = this.treeList1.AppendNode(new object[] { name, b, null, null, null, null, null, false, -1, null, null, null, null, -1, null, default(SharedPropertyID), _NextEntryID }, null);
                 // Each new entry takes the next free ID, and the counter moves on so IDs never
                 // repeat within this session.
                 _NextEntryID++;
@@ -1017,7 +1017,7 @@ namespace Sydefen.Editors.FreeAtHome
 
                 if (fahc.ChannelType == ChannelType.Device)
                 {
-                    hierarchicalName = hierarchicalName + "#" + fahc.FloorId + "#" + fahc.RoomId + "#" + input;
+                    hierarchicalName = hierarchicalName + fahc.FloorId + "#" + fahc.RoomId + "#" + input;
                 }
                 else
                 {
@@ -1106,9 +1106,15 @@ namespace Sydefen.Editors.FreeAtHome
                     textReader = new System.IO.StreamReader(dlg.FileName);
                     System.Xml.Serialization.XmlSerializer xs = new System.Xml.Serialization.XmlSerializer(ssel.GetType());
                     ssel = (FreeAtHomeChannelList)xs.Deserialize(textReader);
+                    foreach (string key in ssel.Keys)
+                    {
+                        if (ssel[key].ID >= this._NextEntryID) this._NextEntryID = ssel[key].ID + 1;
+                    }
+
                     // An imported list replaces the tree entirely. Errors are only traced, so a
                     // bad file leaves the previous tree as it was.
                     this.FreeAtHomeChannelListToTreeList(ssel, this.treeList1);
+                    this._Modified = true;
                 }
                 catch (Exception exp)
                 {
