@@ -84,11 +84,15 @@ namespace Sydefen.Editors.FrogBlue
 
         private void FillControl()
         {
-            // Only select the stored port if it still exists on this machine; otherwise the
-            // previous selection is left as it is.
+            // Only select the stored port if it still exists on this machine; otherwise no
+            // port is selected.
             if (this.comboBoxEdit_ComPort.Properties.Items.Contains(Connection.Serial_ComPort))
             {
                 comboBoxEdit_ComPort.SelectedItem = Connection.Serial_ComPort;
+            }
+            else
+            {
+                comboBoxEdit_ComPort.SelectedIndex = -1;
             }
 
             // Items are selected by string, so these helpers must produce exactly the strings
