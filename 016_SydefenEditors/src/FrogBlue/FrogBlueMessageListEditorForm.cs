@@ -631,9 +631,10 @@ namespace Sydefen.Editors.FrogBlue
         }
         else if (sNodeValue.Type == CommandType.Type)
         {
-          if (sNodeValue.Type == CommandType.Type && !oldIdb.ContainsKey(sNodeValue.Name))
+          string sKey = string.IsNullOrEmpty(sNodeValue.Room) ? sNodeValue.Name : sNodeValue.Room + "\n" + sNodeValue.Name;
+          if (sNodeValue.Type == CommandType.Type && !oldIdb.ContainsKey(sKey))
           {
-            oldIdb.Add(sNodeValue.Name, sNodeValue.ID);
+            oldIdb.Add(sKey, sNodeValue.ID);
           }
         }
       }
@@ -742,9 +743,9 @@ namespace Sydefen.Editors.FrogBlue
                     {
                       erg.Add(strRoom + type);
                       FrogBlueMessage node = new FrogBlueMessage();
-                      // IDs are looked up by name only. A known type reuses its stored ID in every
-                      // room, while an unknown one draws a fresh ID for each entry.
-                      node.ID = GetChannelId(type, oldIdb);
+                      // IDs are looked up by room and name. A known entry reuses its stored ID,
+                      // while an unknown one draws a fresh ID.
+                      node.ID = GetChannelId(strRoom + "\n" + type, oldIdb);
                       node.Name = type;
                       node.Type = CommandType.Type;
                       node.Room = strRoom;
