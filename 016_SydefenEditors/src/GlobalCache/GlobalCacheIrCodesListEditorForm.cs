@@ -808,8 +808,8 @@ namespace Sydefen.Editors.GlobalCache
                     System.Xml.Serialization.XmlSerializer x = new System.Xml.Serialization.XmlSerializer(ew.GetType());
                     ew = (GlobalCacheIrCodeList)x.Deserialize(read);
 
-                    // The next ID restarts at 1 and is then raised past the highest imported ID.
-                    // For imported IDs 2 and 5, _NextEntryID becomes 6.
+                    // The next ID restarts at 1 and is then raised past the highest imported and existing ID.
+                    // For imported IDs 2 and 5 and no higher existing ID, _NextEntryID becomes 6.
                     _NextEntryID = 1;
                     // die Eintrage mischen wir hier nicht unters Volk, denn wir nehmen stattdessen von den Importierten den Hoechstwert aller IDs
                     // und setzen dann _NextEntryID = Hoechsterwert + 1
@@ -824,6 +824,14 @@ namespace Sydefen.Editors.GlobalCache
                             _NextEntryID = entry.ID + 1;
                         }
                     }
+                    foreach (GlobalCacheIRCode entry in _GlobalCacheChannelEntryList.Values)
+                    {
+                        if (entry.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = entry.ID + 1;
+                        }
+                    }
+                    List<int> usedIDs = new List<int>();
                     // noch nicht verwendet und frei sind: die wollen wir aber bewahren, die aus gleichnamigen
                     foreach (GlobalCacheIRCode entry in ew.Values)
                     {
@@ -841,9 +849,18 @@ namespace Sydefen.Editors.GlobalCache
                         if (entryBundle != null)
                         {
                             // A name that already exists keeps its SharedPropertyID and ID, so
-                            // references to that code stay valid after the import.
+                            // references to that code stay valid after the import. A second
+                            // match gets a new ID but keeps the shared SPID.
                             entry.SetSPID(entryBundle.GetSPID());
-                            entry.ID = entryBundle.ID;
+                            if (!usedIDs.Contains(entryBundle.ID))
+                            {
+                                entry.ID = entryBundle.ID;
+                                usedIDs.Add(entryBundle.ID);
+                            }
+                            else
+                            {
+                                entry.ID = _NextEntryID++;
+                            }
                         }
                         else
                         {
@@ -854,6 +871,7 @@ namespace Sydefen.Editors.GlobalCache
                         }
                     }
                     GlobalCacheChannelListToTreeList(ew, treeList1);
+                    _Modified = true;
                 }
                 catch(Exception ex)
                 {
@@ -911,7 +929,7 @@ namespace Sydefen.Editors.GlobalCache
                 string current = "";
                 foreach (string currentLine in lines)
                 {
-                    if (!string.IsNullOrEmpty(currentLine))
+                    if (!string.IsNullOrEmpty(currentLine) && !currentLine.Trim().StartsWith("#"))
                     {
                         // Trimmed lines are joined until one ends with "}", so a single entry may
                         // span several lines. Tabs are removed, which means text with no closing
@@ -947,11 +965,9 @@ namespace Sydefen.Editors.GlobalCache
                                     {
                                         doubbletName.Add(name);
                                         faultyLines.Add(currentLine);
-                                        // Every break here ends the whole loop, so the first
-                                        // duplicate or faulty entry also stops the import of all
-                                        // entries after it. Entries parsed before it are still
-                                        // imported.
-                                        break;
+                                        // Every continue here skips only this entry, and the
+                                        // entries before and after it are still imported.
+                                        continue;
                                     }
 
                                     usedNamesInFile.Add(name);
@@ -961,9 +977,13 @@ namespace Sydefen.Editors.GlobalCache
                                     string Json1 = remaining.Replace("{", "").Replace("}", "");
                                     // The fields are taken by position, in the order frequency,
                                     // code, preamble, repeat, and the key names are not checked. A
-                                    // missing comma makes IndexOf return -1, and the Substring
-                                    // call then throws.
+                                    // missing comma marks the entry as faulty.
                                     int CurentCharIndex = Json1.IndexOf(",");
+                                    if (CurentCharIndex < 0)
+                                    {
+                                        faultyLines.Add(currentLine);
+                                        continue;
+                                    }
                                     string field1 = Json1.Substring(0, CurentCharIndex);
 
                                     int frequency;
@@ -974,14 +994,14 @@ namespace Sydefen.Editors.GlobalCache
                                     if (split1.Length != 2)
                                     {
                                         faultyLines.Add(currentLine);
-                                        break;
+                                        continue;
                                     }
                                     else
                                     {
                                         if (!int.TryParse(split1[1].Trim(), out frequency))
                                         {
                                             faultyLines.Add(currentLine);
-                                            break;
+                                            continue;
                                         }
                                     }
 
@@ -989,13 +1009,18 @@ namespace Sydefen.Editors.GlobalCache
                                     // The code field ends at a closing quote followed by a comma,
                                     // so commas inside the quoted code are kept.
                                     CurentCharIndex = Json1.IndexOf("\",");
+                                    if (CurentCharIndex < 0)
+                                    {
+                                        faultyLines.Add(currentLine);
+                                        continue;
+                                    }
                                     field1 = Json1.Substring(0, CurentCharIndex);
 
                                     split1 = field1.Split(':');
                                     if (split1.Length != 2)
                                     {
                                         faultyLines.Add(currentLine);
-                                        break;
+                                        continue;
                                     }
 
                                     string code = split1[1].Trim().Replace("\"", "");
@@ -1003,13 +1028,18 @@ namespace Sydefen.Editors.GlobalCache
                                     // The offset of 2 skips the closing quote and the comma.
                                     Json1 = Json1.Substring(CurentCharIndex+2, Json1.Length - CurentCharIndex-2);
                                     CurentCharIndex = Json1.IndexOf(",");
+                                    if (CurentCharIndex < 0)
+                                    {
+                                        faultyLines.Add(currentLine);
+                                        continue;
+                                    }
                                     field1 = Json1.Substring(0, CurentCharIndex);
 
                                     split1 = field1.Split(':');
                                     if (split1.Length != 2)
                                     {
                                        faultyLines.Add(currentLine);
-                                        break;
+                                        continue;
                                     }
 
                                     string preamble = split1[1].Trim().Replace("\"", "");
@@ -1023,7 +1053,7 @@ namespace Sydefen.Editors.GlobalCache
                                     if (split1.Length != 2)
                                     {
                                         faultyLines.Add(currentLine);
-                                        break;
+                                        continue;
 
                                     }
 
@@ -1031,7 +1061,7 @@ namespace Sydefen.Editors.GlobalCache
                                     if(!int.TryParse(split1[1].Trim(), out repeat))
                                     {
                                        faultyLines.Add(currentLine);
-                                        break;
+                                        continue;
                                     }
 
                                     GlobalCacheIRCode newChannel = new GlobalCacheIRCode();
@@ -1049,7 +1079,7 @@ namespace Sydefen.Editors.GlobalCache
                                 else
                                 {
                                     faultyLines.Add(currentLine);
-                                    break;
+                                    continue;
                                 }
                             }
                         }
@@ -1079,6 +1109,7 @@ namespace Sydefen.Editors.GlobalCache
                 // removed even when no entry could be parsed.
                 PreserveIds(channels);
                 GlobalCacheChannelListToTreeList(channels, treeList1);
+                _Modified = true;
             }
         }
 
