@@ -82,6 +82,8 @@ namespace Sydefen.Editors.GraphicalLogic
       {
         SELDATROData retobj = new SELDATROData();
         retobj.SortAutomatic = lSLGLData.SortAutomatic;
+        retobj.Pwd = lSLGLData.Pwd;
+        retobj.Sorted = lSLGLData.Sorted;
         retobj.Formula = seldatro.GetLayout();
 
         foreach (System.Collections.DictionaryEntry item in seldatro.ListOfInputs)
