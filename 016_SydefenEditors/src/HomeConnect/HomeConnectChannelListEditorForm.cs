@@ -599,7 +599,7 @@ namespace Sydefen.Editors.HomeConnect
 
                 // The new row takes the current _NextEntryID, which is then advanced so the next
                 // row gets a different ID.
-                TreeListNode node = this.treeList1.AppendNode(new object[] { name, bInUse, spid, _NextEntryID }, null);
+                TreeListNode node = this.treeList1.AppendNode(new object[] { name, "", "", "", "", "", "", bInUse, spid, _NextEntryID }, null);
                 _NextEntryID++;
 
                 treeList1.FocusedNode = node;
@@ -841,9 +841,15 @@ namespace Sydefen.Editors.HomeConnect
                     XmlSerializer x = new XmlSerializer(edi.GetType());
                     edi = (Sydefen.Definitions.HomeConnect.HomeConnectChannelList)x.Deserialize(tr);
                 
+                    foreach (string key in edi.Keys)
+                    {
+                        if (edi[key].ID >= _NextEntryID) _NextEntryID = edi[key].ID + 1;
+                    }
+
                     // A successful load replaces all rows; on any read or parse error the tree
                     // stays unchanged and the error is only logged.
                     HomeConnectChannelListToTreeList(edi, this.treeList1);
+                    _Modified = true;
                 }
 				catch (Exception ex)
 				{
