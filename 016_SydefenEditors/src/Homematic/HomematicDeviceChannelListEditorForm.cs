@@ -1122,9 +1122,8 @@ namespace Sydefen.Editors.Homematic
 				// Snapshot the current tree first, so that re-imported entries keep their ID,
 				// polling interval and master-value flag, matched by address.
 				TreeListToHomematicDeviceList(treeList1.Nodes, mangedDevList);
-				// The tree is emptied before the controller is queried. If GetDevices fails, the
-				// tree stays empty while _EntryList keeps the old entries.
-				treeList1.Nodes.Clear();
+				// The tree is emptied only after the controller returned its devices. If GetDevices
+				// fails, the tree and _EntryList keep the old entries.
 
 				// If an address occurs twice, the first entry wins for all three lookups below.
 				Dictionary<string, int> idsByAddress = new Dictionary<string, int>();
@@ -1349,13 +1348,12 @@ namespace Sydefen.Editors.Homematic
 											{
 												pentry.ID = _NextEntryID++;
 											}
-											// The polling interval is looked up by the device
-											// address, not by currentAdd. So a data point takes
-											// its device's stored interval, and falls back to the
-											// global one only when the device itself was new.
-											if (pollingIntervalByAddress.ContainsKey(dev.Address))
+											// The polling interval is looked up by currentAdd, so a
+											// data point keeps its own stored interval, and falls
+											// back to the global one only when the point was new.
+											if (pollingIntervalByAddress.ContainsKey(currentAdd))
 											{
-												pentry.PollingIntervalSeconds = pollingIntervalByAddress[dev.Address];
+												pentry.PollingIntervalSeconds = pollingIntervalByAddress[currentAdd];
 											}
 											else
 											{
@@ -1401,6 +1399,7 @@ namespace Sydefen.Editors.Homematic
 					}
 					// After a successful read, the imported list replaces _EntryList completely.
 					// Entries the controller no longer reports are dropped.
+					treeList1.Nodes.Clear();
 					_EntryList = devList;
 					HomematicDevicesToTreeList(devList, treeList1);
 				}
