@@ -659,10 +659,10 @@ namespace Sydefen.Editors.IEC60870Server
             0,
             0});
             this.repositoryItemSpinEdit_Interval.MinValue = new decimal(new int[] {
-            1,
             0,
             0,
-            -2147483648});
+            0,
+            0});
             this.repositoryItemSpinEdit_Interval.Name = "repositoryItemSpinEdit_Interval";
             this.repositoryItemSpinEdit_Interval.Leave += new System.EventHandler(this.RepositoryItem_EditValueChanged);
             // 
@@ -761,7 +761,7 @@ namespace Sydefen.Editors.IEC60870Server
             this.repositoryItemSpinEditPulseDuration.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(((DevExpress.XtraEditors.Controls.ButtonPredefines)(resources.GetObject("repositoryItemSpinEditPulseDuration.Buttons"))))});
             this.repositoryItemSpinEditPulseDuration.MaxValue = new decimal(new int[] {
-            86400,
+            65535,
             0,
             0,
             0});
@@ -1260,9 +1260,17 @@ namespace Sydefen.Editors.IEC60870Server
                     {
                         l_ChannelList = (ChannelList)deserializer.Deserialize(xmlReader);
                     }
-                    // Import replaces the grid but neither sets _Modified nor raises _NextEntryID.
-                    // A later new row may therefore reuse an imported ID.
+                    // Import replaces the grid, sets _Modified and raises _NextEntryID past the
+                    // imported IDs, so a later new row gets a fresh ID.
                     this.IEC60870ServerChannelListToTreeList(l_ChannelList, this.treeList1);
+                    foreach (string sKey in l_ChannelList.Keys)
+                    {
+                        if (l_ChannelList[sKey].ID >= _NextEntryID)
+                        {
+                            _NextEntryID = l_ChannelList[sKey].ID + 1;
+                        }
+                    }
+                    _Modified = true;
                 }
                 catch (Exception x)
                 {
