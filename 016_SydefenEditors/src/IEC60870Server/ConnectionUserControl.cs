@@ -180,9 +180,13 @@ namespace Sydefen.Editors.IEC60870Server
             //Serial Port Data
             if (comboBoxEdit_ComPort.Properties.Items.Contains(Connection.st101_ComPort))
             {
-                // A stored port that no longer exists is not added. The combo then keeps whatever
-                // it showed before, and OK writes back that shown value instead.
+                // A stored port that no longer exists is not added. The combo then shows no
+                // port, and OK writes back an empty port.
                 comboBoxEdit_ComPort.SelectedItem = Connection.st101_ComPort;
+            }
+            else
+            {
+                comboBoxEdit_ComPort.SelectedIndex = -1;
             }
             // A stored baud rate with no matching case is shown as "19200" by GetBaudRateString.
             comboBoxEdit_BaudRate.SelectedItem = this.GetBaudRateString(Connection.st101_BaudRate);
@@ -738,7 +742,7 @@ namespace Sydefen.Editors.IEC60870Server
             this.checkEdit_CotHasOa.Properties.DisplayValueGrayed = resources.GetString("checkEdit_CotHasOa.Properties.DisplayValueGrayed");
             this.checkEdit_CotHasOa.Properties.DisplayValueUnchecked = resources.GetString("checkEdit_CotHasOa.Properties.DisplayValueUnchecked");
             this.checkEdit_CotHasOa.Properties.GlyphVerticalAlignment = ((DevExpress.Utils.VertAlignment)(resources.GetObject("checkEdit_CotHasOa.Properties.GlyphVerticalAlignment")));
-            this.checkEdit_CotHasOa.Properties.RadioGroupIndex = 1;
+            this.checkEdit_CotHasOa.Properties.RadioGroupIndex = -1;
             this.checkEdit_CotHasOa.TabStop = false;
             // 
             // spinEdit_AsduAddressCA
@@ -750,7 +754,7 @@ namespace Sydefen.Editors.IEC60870Server
             this.spinEdit_AsduAddressCA.Properties.IsFloatValue = false;
             this.spinEdit_AsduAddressCA.Properties.MaskSettings.Set("mask", "N00");
             this.spinEdit_AsduAddressCA.Properties.MaxValue = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
@@ -919,7 +923,7 @@ namespace Sydefen.Editors.IEC60870Server
             this.spinEdit_LinkAddress.Properties.IsFloatValue = false;
             this.spinEdit_LinkAddress.Properties.MaskSettings.Set("mask", "N00");
             this.spinEdit_LinkAddress.Properties.MaxValue = new decimal(new int[] {
-            65536,
+            65535,
             0,
             0,
             0});
