@@ -737,10 +737,16 @@ namespace Sydefen.Editors.InfluxDbWriter
                         if (s.Factor == 0) s.Factor = 1;
                     }
 
+                    foreach (string key in ssel.Keys)
+                    {
+                        if (ssel[key].ID >= _NextEntryID) _NextEntryID = ssel[key].ID + 1;
+                    }
+
                     // A successful import replaces all rows that are shown. If reading fails, the
                     // exception is caught before this line, so the existing rows stay as they
                     // were.
                     InfluxDbWriterChannelListToTreeList(ssel, this.treeList1);
+                    _Modified = true;
                 }
 
                 catch (Exception exc)
