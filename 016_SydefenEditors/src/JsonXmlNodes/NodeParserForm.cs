@@ -253,6 +253,7 @@ namespace Sydefen.Editors.JsonXmlNodes
                 entry.TreePath = (string)node.GetValue(this.tcTreeListPath.AbsoluteIndex);
                 entry.SpTypeSending = (TypeSurrogate)node.GetValue(this.tcDataType.AbsoluteIndex);
                 entry.ID = (int)node.GetValue(this.tcID.AbsoluteIndex);
+                entry.SPID = (SharedPropertyID)node.GetValue(this.tcSPID.AbsoluteIndex);
                 if (entry.ID == -1)
                 {
                     // Nodes that never had a channel carry ID -1 from BuildTreeList; they get the
@@ -293,6 +294,16 @@ namespace Sydefen.Editors.JsonXmlNodes
                     // format.
                     jsonToParse = Newtonsoft.Json.JsonConvert.SerializeXmlNode(doc);
                 }
+                else if (_JsonXmlNodesChannelEntryList.Format == Sydefen.Definitions.QueryFormat.JSONP)
+                {
+                    int startIdx = jsonToParse.IndexOf('(');
+                    int endIdx = jsonToParse.LastIndexOf(')');
+                    if (startIdx < endIdx && startIdx >= 0)
+                    {
+                        startIdx += 1;
+                        jsonToParse = jsonToParse.Substring(startIdx, endIdx - startIdx);
+                    }
+                }
                 JsonParser.ParseJSON_DoubleValueKeyAware(jsonToParse, ref treeView);
                 // SyncNodeSelection must run before the tree list is cleared and rebuilt. It
                 // checks the nodes that match stored channels and drops channels whose path is
@@ -326,8 +337,12 @@ namespace Sydefen.Editors.JsonXmlNodes
                     InputTextForm inputTextForm = new InputTextForm();
                     if (inputTextForm.ShowDialog() == DialogResult.OK)
                     {
-                        // If the input dialog is cancelled, an empty string goes on to the parser.
+                        // If the input dialog is cancelled, the tree and the cached response are kept.
                         jsonToParse = inputTextForm.memoEdit_Text.Text;
+                    }
+                    else
+                    {
+                        return;
                     }
                 }
                 else if(this.radioButton_WebRequest.Checked)
@@ -750,15 +765,30 @@ namespace Sydefen.Editors.JsonXmlNodes
                 CheckName(this.treeList1.Nodes, StandardName);
                 // An empty name always gets a three-digit suffix. Example: two rows named with the
                 // standard name already, so the result ends in "002".
-                NewName = StandardName + _NameCounter.ToString("000");
+                int suffix = _NameCounter;
+                do
+                {
+                    NewName = StandardName + suffix.ToString("000");
+                    _NameCounter = 0;
+                    CheckName(this.treeList1.Nodes, NewName);
+                    if (UnallowedNames.Contains(NewName))
+                    {
+                        _NameCounter++;
+                    }
+                    suffix++;
+                } while (_NameCounter > 0);
 
             }
             else
             {
                 CheckName(this.treeList1.Nodes, Name);
+                if (UnallowedNames.Contains(Name))
+                {
+                    _NameCounter++;
+                }
                 // A name is kept as typed when no row has it yet; otherwise it gets the count of
                 // rows with that name as a three-digit suffix. Example: "Temp" found once becomes
-                // "Temp001". The UnallowedNames parameter is not read here.
+                // "Temp001". A name in UnallowedNames counts as one more occurrence.
                 NewName = (_NameCounter > 0) ? Name + _NameCounter.ToString("000") : Name;
             }
             return NewName;
