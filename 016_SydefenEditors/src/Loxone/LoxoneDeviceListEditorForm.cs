@@ -674,7 +674,7 @@ namespace Sydefen.Editors.Loxone
                             string roomName = control.RoomUUID;
                             // A room missing from the structure keeps its UUID as the display
                             // name. The same applies to categories further down.
-                            if(Rooms.ContainsKey(control.RoomUUID))
+                            if(Rooms != null && Rooms.ContainsKey(control.RoomUUID))
                             {
                                 roomName = Rooms[control.RoomUUID].Name;
                             }
@@ -698,7 +698,7 @@ namespace Sydefen.Editors.Loxone
                         if (!CategoryNodes.ContainsKey(category))
                         {
                             string categoryName = control.CategoryUUID;
-                            if (Categories.ContainsKey(control.CategoryUUID))
+                            if (Categories != null && Categories.ContainsKey(control.CategoryUUID))
                             {
                                 categoryName = Categories[control.CategoryUUID].Name;
                             }
