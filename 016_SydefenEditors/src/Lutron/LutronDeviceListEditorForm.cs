@@ -682,12 +682,17 @@ namespace Sydefen.Editors.Lutron
 					// deserialize our tables.
 					XmlSerializer serializer = new XmlSerializer(list.GetType());
 					list = (LutronDeviceComponentList)serializer.Deserialize(reader);
-					// The counter restarts from the imported IDs, so IDs from the previous list do
-					// not hold it up; matched rows below reuse their old IDs, which can lie at or
-					// above this counter.
+					// The counter restarts above the imported IDs and the IDs of the current list,
+					// so matched rows below can reuse their old IDs without meeting a fresh one.
 					_NextEntryID = 1;
+					ArrayList usedEntries = new ArrayList ();
 
 					foreach (LutronDeviceComponent comp in list.Values)
+					{
+						if (comp.ID>=_NextEntryID)
+							_NextEntryID = comp.ID+1;
+					}
+					foreach (LutronDeviceComponent comp in _LutronDevicesEntryList.Values)
 					{
 						if (comp.ID>=_NextEntryID)
 							_NextEntryID = comp.ID+1;
@@ -702,9 +707,9 @@ namespace Sydefen.Editors.Lutron
 						foreach (LutronDeviceComponent compExisting in _LutronDevicesEntryList.Values)
 						{
 							// Existing and imported entries are matched on device id plus
-							// component number only; the first match wins, so the imported entry
-							// keeps that entry's SPID and ID.
-							if (compData.DeviceId==compExisting.DeviceId && compData.ComponentNumber==compExisting.ComponentNumber)
+							// component number only; the first match not yet taken wins, so the
+							// imported entry keeps that entry's SPID and ID.
+							if (compData.DeviceId==compExisting.DeviceId && compData.ComponentNumber==compExisting.ComponentNumber && !usedEntries.Contains (compExisting))
 							{
 								compEntry = compExisting;
 								break;
@@ -714,6 +719,7 @@ namespace Sydefen.Editors.Lutron
 						if (compEntry != null)
 						{
 							// Use old SPID
+							usedEntries.Add (compEntry);
 							compData.SetSPID (compEntry.GetSPID());
 							compData.ID = compEntry.ID;
 						}
