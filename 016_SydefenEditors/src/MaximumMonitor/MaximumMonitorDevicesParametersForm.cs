@@ -667,9 +667,10 @@ namespace Sydefen.Editors.MaximumMonitor
 					// refreshed when the result is of that type.
 					object loadedDevicesParameters = SerializationFunctions.DeserializeObjectFromFile(XmlFileDialog.FileName, typeof(GeraeteparameterEditorDaten));
 
-					_DevicesParametersEditorData = loadedDevicesParameters as GeraeteparameterEditorDaten;
-					if (_DevicesParametersEditorData != null)
+					GeraeteparameterEditorDaten loadedData = loadedDevicesParameters as GeraeteparameterEditorDaten;
+					if (loadedData != null)
 						{
+						_DevicesParametersEditorData = loadedData;
 						FillComboBoxes();
 						InitializeForm();
 						}
