@@ -748,9 +748,14 @@ namespace Sydefen.Editors.MaximumMonitor
                // A file that does not deserialize to OutputLineList is ignored silently; the grid
                // keeps its rows.
                if(retOutputLine != null){
-                  // An import does not set _Modified or advance _NextEntryID; rows added after an
-                  // import can therefore receive an ID that an imported row already holds.
+                  // An import does not set _Modified; _NextEntryID is moved past the highest
+                  // imported ID so rows added afterwards get an unused ID.
                   this.OutputLineListToTreeList(retOutputLine, this.treeList1);
+                  foreach (string key in retOutputLine.Keys){
+                     OutputLine imported = (OutputLine)retOutputLine[key];
+                     if (imported.ID >= this._NextEntryID)
+                        this._NextEntryID = imported.ID + 1;
+                  }
                }
             }
          }catch(Exception ex){
