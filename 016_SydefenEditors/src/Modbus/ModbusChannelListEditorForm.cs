@@ -1792,7 +1792,8 @@ namespace Sydefen.Editors.Modbus
 
 		/// <summary>
 		/// Loads an imported list into the tree. Duplicate names abort the load. Known channels
-		/// keep their SPID and ID, and new ones get fresh IDs counted from the imported maximum.
+		/// keep their SPID and ID, and new ones get fresh IDs counted past the imported and
+		/// existing maximum.
 		/// </summary>
 		private void DoImport (Sydefen.Definitions.Modbus.ModbusChannelList ssel)
 		{
@@ -1837,6 +1838,16 @@ namespace Sydefen.Editors.Modbus
 			}
 			else
 			{
+				// New IDs start past every existing ID, because matched channels keep those IDs.
+				foreach (Sydefen.Definitions.Modbus.ModbusChannel lExisting in _ModbusChannelEntryList.Values)
+				{
+					if (lExisting.ID >= this._NextEntryID)
+					{
+						this._NextEntryID = lExisting.ID + 1;
+					}
+				}
+				List<long> lReusedIDs = new List<long>();
+
 				//For existing channels copy SPID
 				foreach (Sydefen.Definitions.Modbus.ModbusChannel importedChannel in ssel.Values)
 				{
@@ -1850,7 +1861,8 @@ namespace Sydefen.Editors.Modbus
 						// so references to the channel survive a re-import.
 						if (importedChannel.DeviceID == _existingChannel.DeviceID &&
 							importedChannel.Function == _existingChannel.Function &&
-							importedChannel.Address == _existingChannel.Address)
+							importedChannel.Address == _existingChannel.Address &&
+							!lReusedIDs.Contains(_existingChannel.ID))
 						{
 							if (!importedChannel.Name.Equals (_existingChannel.Name))
 							{
@@ -1866,6 +1878,7 @@ namespace Sydefen.Editors.Modbus
 					{
 						importedChannel.SetSPID (_current.GetSPID());
 						importedChannel.ID = _current.ID;
+						lReusedIDs.Add(_current.ID);
 						// The reused ID may be higher than any ID seen in the imported file, so
 						// the next ID is raised past it to keep new IDs unique.
 						if (importedChannel.ID >= _NextEntryID)
