@@ -93,11 +93,15 @@ namespace Sydefen.Editors.ModbusSlave
 			chk_Serial.Checked = (Connection.ConnectionType == ConnectionTypes.Serial);
 			chk_IP.Checked = (Connection.ConnectionType == ConnectionTypes.TCP_UDP);
 
-			// A stored port that is not currently present is not selected, so the combo keeps
-			// whatever it showed before. If nothing is selected, OK saves an empty port name.
+			// A stored port that is not currently present is not selected, so the combo is left
+			// without a selection. If nothing is selected, OK saves an empty port name.
 			if (comboBoxEdit_ComPort.Properties.Items.Contains(Connection.Serial_ComPort))
 			{
 				comboBoxEdit_ComPort.SelectedItem = Connection.Serial_ComPort;
+			}
+			else
+			{
+				comboBoxEdit_ComPort.SelectedIndex = -1;
 			}
 			this.comboBoxEdit_BaudRate.SelectedItem = GetBaudRateString(Connection.Serial_BaudRate);
 			this.comboBoxEdit_Parity.SelectedItem = GetParityString((Parity)Connection.Serial_Parity);
