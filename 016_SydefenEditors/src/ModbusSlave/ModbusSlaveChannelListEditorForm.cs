@@ -1327,9 +1327,8 @@ namespace Sydefen.Editors.ModbusSlave
                     System.Xml.Serialization.XmlSerializer xmlsIn = new System.Xml.Serialization.XmlSerializer(list.GetType());
 
                     list = (ModbusSlaveChannelList)xmlsIn.Deserialize(fileIn);
-                    // Restart the ID counter at 1 and raise it past every imported ID; the IDs
-                    // stored in the file are then replaced below, so this counter only has to stay
-                    // ahead of them.
+                    // Restart the ID counter at 1 and raise it past every imported ID and every
+                    // existing channel ID, since matched entries below take existing IDs.
                     _NextEntryID = 1;
                     foreach (var entry in list.Values)
                     {
@@ -1341,7 +1340,14 @@ namespace Sydefen.Editors.ModbusSlave
                             entry.Factor = 1.0;
                     }
 
+                    foreach (var elementOrg in this._ModbusSlaveChannelEntryList.Values)
+                    {
+                        if (elementOrg.ID >= _NextEntryID)
+                            _NextEntryID = (int)(elementOrg.ID + 1);
+                    }
+
                     // Alle importierten SPIDs und IDs prüfen
+                    List<ModbusSlaveChannel> usedChannels = new List<ModbusSlaveChannel>();
                    
                     foreach (var entry in list.Values)
                     {
@@ -1352,7 +1358,7 @@ namespace Sydefen.Editors.ModbusSlave
                             // hands its SPID and ID to the imported entry, so bindings that
                             // reference the old channel survive an import that matches by position
                             // rather than by ID or name.
-                            if (entry.RegisterType == elementOrg.RegisterType && entry.Address == elementOrg.Address) // only add SPID if same register types
+                            if (entry.RegisterType == elementOrg.RegisterType && entry.Address == elementOrg.Address && !usedChannels.Contains(elementOrg)) // only add SPID if same register types
                             {
                                 channelToGetSPIDFrom = elementOrg;
                                 break;
@@ -1361,6 +1367,7 @@ namespace Sydefen.Editors.ModbusSlave
 
                         if (channelToGetSPIDFrom != null)
                         {
+                            usedChannels.Add(channelToGetSPIDFrom);
                             entry.SetSPID(channelToGetSPIDFrom.GetSPID());
                             entry.ID = channelToGetSPIDFrom.ID;
                         }
@@ -1368,9 +1375,10 @@ namespace Sydefen.Editors.ModbusSlave
                         {
                             entry.SetSPID(new SharedPropertyID());
                             // Imported entries without a match get fresh IDs from _NextEntryID,
-                            // which the first loop has already raised above every imported ID, so
-                            // new IDs never collide with an imported one. Example: imported IDs 3
-                            // and 7 give _NextEntryID 8, and the first unmatched entry gets 8.
+                            // which has already been raised above every imported and existing ID,
+                            // so new IDs never collide with an imported or matched one. Example:
+                            // imported IDs 3 and 7 give _NextEntryID 8, and the first unmatched
+                            // entry gets 8.
                             entry.ID = this._NextEntryID++;
                         }
                     }
