@@ -505,6 +505,11 @@ namespace Sydefen.Editors.MqttBridge
             // _UnallowedNames, with "000" as the number format.
             string topicName = EditorUtils.GenerateChannelName(treeList1, tcTopic.AbsoluteIndex, "", Sydefen.Resources.InvisibleRes.MQTTCLIENT_CHANNEL_NAME_BASE, _UnallowedNames, "000");
             bool blankCandidate = false;
+            foreach (DevExpress.XtraTreeList.Nodes.TreeListNode n in treeList1.Nodes)
+            {
+               object idVal = n.GetValue(tlcID.AbsoluteIndex);
+               if (idVal is int && (int)idVal >= _NextEntryID) _NextEntryID = (int)idVal + 1;
+            }
             // A new row gets a fresh SPID and the next free ID. The ID counter is raised right
             // after, so IDs are never reused within the session.
             DevExpress.XtraTreeList.Nodes.TreeListNode tln = treeList1.AppendNode(new object[] { topicName, blankCandidate, new Sydefen.Definitions.IDs.SharedPropertyID(), _NextEntryID }, null);
@@ -699,6 +704,10 @@ namespace Sydefen.Editors.MqttBridge
             {
                Sydefen.Definitions.SimpleTrace.Error("MqttBroker Channel Editor - Error importing channels: " + ex.Message);
             }
+            finally
+            {
+               if (treader != null) treader.Close();
+            }
             if (!read)
             {
                try
@@ -724,6 +733,10 @@ namespace Sydefen.Editors.MqttBridge
                catch (Exception ex)
                {
                   Sydefen.Definitions.SimpleTrace.Error("MqttBroker Channel Editor - Error importing channels: " + ex.Message);
+               }
+               finally
+               {
+                  if (treader != null) treader.Close();
                }
             }
             if (read)
@@ -849,7 +862,11 @@ namespace Sydefen.Editors.MqttBridge
             {
                System.IO.File.WriteAllLines(sfd.FileName, lines);
             }
-            catch { }
+            catch (Exception ex)
+            {
+               Sydefen.Utils.MsgBoxes.Error(ex.Message);
+               Sydefen.Definitions.SimpleTrace.Error(ex.ToString());
+            }
          }
 
       }
