@@ -416,6 +416,7 @@ namespace Sydefen.Editors.MqttBroker
 
             foreach (TreeListNode tn in treeList1.Nodes)
             {
+                if (tn == treeList1.FocusedNode) continue;
                 string edt = Convert.ToString(tn.GetValue(tcName.AbsoluteIndex));
                 // string.Equals is ordinal and case-sensitive, so "Client1" and "client1" count as
                 // different names. Setting Cancel keeps the editor open with the rejected text.
