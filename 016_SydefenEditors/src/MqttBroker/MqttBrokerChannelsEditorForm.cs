@@ -520,6 +520,7 @@ namespace Sydefen.Editors.MqttBroker
                     treeList1.BeginUnboundLoad();
                     foreach (var node in list)
                     {
+                        _topics.Remove(Convert.ToString(node.GetValue(tcTopic.AbsoluteIndex)));
                         treeList1.DeleteNode(node);
                     }
 
@@ -614,6 +615,7 @@ namespace Sydefen.Editors.MqttBroker
         public void MqttBrokerChannelListToTreeList(MqttBrokerChannelList ssel, DevExpress.XtraTreeList.TreeList tl)
         {
             treeList1.Nodes.Clear();
+            _topics.Clear();
 
             treeList1.SuspendLayout();
             treeList1.BeginUnboundLoad();
@@ -634,9 +636,8 @@ namespace Sydefen.Editors.MqttBroker
             {
                 var branchData = (MqttBrokerChannel)sortlist[i];
 
-                // Topics are appended without a duplicate check and the list is never cleared
-                // here, so reloading the tree leaves earlier topics in _topics; the topic
-                // validator then rejects a name that is still recorded there.
+                // Topics are appended without a duplicate check; the list is cleared above, so
+                // it only holds the topics of the rows loaded here.
                 _topics.Add(branchData.Topic);
                 var clients = branchData.Clients;
                 if (clients == null)
@@ -806,6 +807,13 @@ namespace Sydefen.Editors.MqttBroker
                 {
                     SimpleTrace.Error("MqttBroker Channel Editor - Error importing channels: " + err.Message);
                 }
+                finally
+                {
+                    if (readFile != null)
+                    {
+                        readFile.Close();
+                    }
+                }
 
                 // Files that do not deserialize as broker lists are tried again as client channel
                 // lists and converted; only the fields copied below carry over, and clients are
@@ -842,6 +850,13 @@ namespace Sydefen.Editors.MqttBroker
                     catch (Exception err)
                     {
                         SimpleTrace.Error("MqttBroker Channel Editor - Error importing channels: " + err.Message);
+                    }
+                    finally
+                    {
+                        if (readFile != null)
+                        {
+                            readFile.Close();
+                        }
                     }
                 }
 
@@ -1067,12 +1082,13 @@ namespace Sydefen.Editors.MqttBroker
 
                 try
                 {
-                    // A write failure is swallowed, so the user gets no notice that the file was
-                    // not written.
+                    // A write failure is reported to the user.
                     System.IO.File.WriteAllLines(SaveFileDialog1.FileName, lines);
                 }
-                catch
+                catch (Exception err)
                 {
+                    MsgBoxes.Error(err.Message);
+                    SimpleTrace.Error(err.ToString());
                 }
             }
         }
