@@ -102,6 +102,7 @@ namespace Sydefen.Editors.MultiIO
 			get 
 			{
 				MultiIOFilterEntryList tdot = new MultiIOFilterEntryList();
+				tdot.TransportType = _DataFilterData.TransportType;
 				TreeListToDataFilterEntryList(treeList1.Nodes,tdot);
 
 				tdot.UnallowedNames = new StringList();
@@ -802,6 +803,8 @@ namespace Sydefen.Editors.MultiIO
       // kept.
       MultiIOFilterTypes newType =  (MultiIOFilterTypes)Enum.Parse(typeof(MultiIOFilterTypes),(string)((ComboBoxEdit)sender).SelectedItem);
       RepItemFilterExpressionEditValueData editValue = (RepItemFilterExpressionEditValueData)treeList1.FocusedNode.GetValue(tcFilterExpression.AbsoluteIndex);
+      if (editValue.Type == newType)
+        return;
 
       editValue.Type = newType;
       editValue.Expression = string.Empty;
