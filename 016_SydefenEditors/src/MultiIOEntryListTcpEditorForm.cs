@@ -940,20 +940,19 @@ namespace Sydefen.Editors
         }
 
         /// <summary>
-        /// Names resolve against _MultiIOEntryList as the EditValue setter loaded it, not against
-        /// the current rows. A name missing from that list, or the unselected text, yields -1. With
-        /// duplicate names the first match wins.
+        /// Names resolve against the current tree rows. A name missing from the rows, or the
+        /// unselected text, yields -1. With duplicate names the first match wins.
         /// </summary>
         private int GetIDFromEntryString(string sDataFilterName)
         {
             int ret = -1;
             if (sDataFilterName != InvisibleRes.MIO_ROUTENAME_UNSELECTED_NAME)
             {
-                foreach (MultiIOEntry pe in _MultiIOEntryList.Values)
+                foreach (TreeListNode node in treeList1.Nodes)
                 {
-                    if (pe.Name == sDataFilterName)
+                    if ((string)node.GetValue(tcName.AbsoluteIndex) == sDataFilterName)
                     {
-                        ret = pe.ID;
+                        ret = (int)node.GetValue(tcID.AbsoluteIndex);
                         break;
                     }
                 }
@@ -1254,6 +1253,7 @@ namespace Sydefen.Editors
                             // Assigning EditValue rebuilds the tree and the combo items from the
                             // imported entries and replaces the unallowed names.
                             this.EditValue = mioDataContainer.EntryList;
+                            _Modified = true;
                         }
                         else
                         {
@@ -1276,6 +1276,8 @@ namespace Sydefen.Editors
 
         private void btnExport_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
         {
+            try
+            {
             if (this._sfdExport.ShowDialog() == DialogResult.OK)
             {
                 // An existing file is overwritten. The Unicode encoding must stay in step with the
@@ -1291,6 +1293,12 @@ namespace Sydefen.Editors
                     mioDataContainer.PrePostfixList = this.PrePostfixList;
                     this._Exporter.ExportCsvFile(mioDataContainer, this._TransportType, file);
                 }
+            }
+            }
+            catch (System.Exception ex)
+            {
+                SimpleTrace.Error(ex.ToString());
+                MsgBoxes.Error(ex.Message);
             }
         }
 
