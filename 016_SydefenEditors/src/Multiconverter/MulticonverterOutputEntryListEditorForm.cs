@@ -498,6 +498,10 @@ namespace Sydefen.Editors.Multiconverter
 
         private void treeList1_ShowingEditor(object sender, CancelEventArgs e)
         {
+            if (treeList1.FocusedColumn == tcID)
+            {
+                e.Cancel = true;
+            }
         }
     }
 }
