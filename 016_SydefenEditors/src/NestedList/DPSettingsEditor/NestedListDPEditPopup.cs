@@ -197,7 +197,7 @@ namespace Sydefen.Editors.NestedList.DPSettingsEditor
             this.chkAutoAnswer.Checked             = VoipSettings.PhoneLineSetting.AutoAnswer;
             
             // Network Tab
-            this.cmbLocalIP.SelectedItem           = VoipSettings.NetworkSetting.LocalIP;
+            this.cmbLocalIP.SelectedItem           = VoipSettings.NetworkSetting.LocalIP == null ? null : VoipSettings.NetworkSetting.LocalIP.ToString();
             this.cmbTransportType.SelectedItem     = VoipSettings.NetworkSetting.TransportType;
             this.cmbSRTPMode.SelectedItem          = VoipSettings.NetworkSetting.SRTPMode;
             this.chkAutoDetectNat.Checked          = VoipSettings.NetworkSetting.AutoDetectNat;
@@ -293,6 +293,7 @@ namespace Sydefen.Editors.NestedList.DPSettingsEditor
         /// </summary>
         private void SetDoorPhoneList(DoorPhonePropertiesList DpProperties)
         {
+            this.treeListDoorphoneProperties.Nodes.Clear();
             foreach (DoorPhoneProperties properties in DpProperties)
             {
                 // The values go in column order: Number under tcDisplayName, then SIP address,
