@@ -115,9 +115,9 @@ namespace Sydefen.Editors.NestedList.DPSettingsEditor
         {
             PopupContainerEdit edit = sender as PopupContainerEdit;
 
-            // With a null EditValue, the inner control keeps whatever it held from earlier use.
-            if (edit != null && edit.EditValue != null)
-                _internalControl.EditValue = (NestedListDPSettings) edit.EditValue;
+            // With a null EditValue, the inner control gets empty settings, so no earlier value carries over.
+            if (edit != null)
+                _internalControl.EditValue = (NestedListDPSettings) edit.EditValue ?? new NestedListDPSettings();
         }
 
 
