@@ -793,6 +793,7 @@ namespace Sydefen.Editors.NestedList
             {
                 this.treeList1.PostEditor();
                 NestedListDefinitionList nestedListDef = new NestedListDefinitionList();
+                NodeId = 1;
                 // PageInfo is cloned here so that the solution info held by the form is not
                 // changed while the tree is turned into definitions.
                 TreeListToNestedListDefinitionList(nestedListDef, this.treeList1.Nodes, (Sydefen.Definitions.Info.SwitchPageSolutionInfo)this.PageInfo.Clone());
