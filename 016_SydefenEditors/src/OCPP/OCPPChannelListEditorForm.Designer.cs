@@ -1130,6 +1130,11 @@ namespace Sydefen.Editors.OCPP
                     tr = new System.IO.StreamReader(openFileDialog1.FileName);
                     System.Xml.Serialization.XmlSerializer mySerializer = new System.Xml.Serialization.XmlSerializer(ssel.GetType());
                     ssel = (Definitions.OCPP.OCPPChannelList)mySerializer.Deserialize(tr);
+                    foreach (string key in ssel.Keys)
+                    {
+                        if (ssel[key].ID >= _NextEntryID)
+                            _NextEntryID = ssel[key].ID + 1;
+                    }
                     this.OCPPChannelListToTreeList(ssel, treeList1);
                 }
                 catch (Exception ex)
