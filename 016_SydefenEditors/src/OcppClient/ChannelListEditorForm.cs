@@ -1687,6 +1687,7 @@ namespace Sydefen.Editors.OcppClient
 
                     }
 
+                    Dictionary<int, int> idMap = new Dictionary<int, int>();
                     foreach(var channel in sdevicesgroups.Values)
                     {
                         Channel matchingChannel = null;  
@@ -1703,6 +1704,7 @@ namespace Sydefen.Editors.OcppClient
                             }
                         }
 
+                        int oldId = channel.ID;
                         if(matchingChannel != null)
                         {
                             channel.SetSPID(matchingChannel.GetSPID());
@@ -1713,10 +1715,19 @@ namespace Sydefen.Editors.OcppClient
                             channel.SetSPID(new Sydefen.Definitions.IDs.SharedPropertyID());
                             channel.ID = _NextEntryID++;
                         }
+                        idMap[oldId] = channel.ID;
                         
                     }
                     
                     
+                    foreach(var channel in sdevicesgroups.Values)
+                    {
+                        if(channel.ParentId != -1 && idMap.ContainsKey(channel.ParentId))
+                        {
+                            channel.ParentId = idMap[channel.ParentId];
+                        }
+                    }
+
                     // The import replaces the tree with the imported list only; existing channels
                     // without a counterpart in the file disappear from the tree.
                     ChannelListToTreeList(sdevicesgroups, this.treeList1);
