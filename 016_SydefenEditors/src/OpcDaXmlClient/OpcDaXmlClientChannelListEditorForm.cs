@@ -119,7 +119,8 @@ namespace Sydefen.Editors.OpcDaXmlClient
                 {
                     _AlreadyImportedNames.Add(entry.Name);
                 }
-                _ServerConnection = value.ServerConnection;
+                if (value != null)
+                    _ServerConnection = value.ServerConnection;
                 if (_ServerConnection.UseCredentials)
                 {
                     OpcLabs.BaseLib.Security.NetworkSecurity ns;
