@@ -201,6 +201,7 @@ namespace Sydefen.Editors.OpcUaClient
             set 
             {
                 // A null value leaves the current rows untouched.
+                if (value == null) { return; }
                 if (value != null) 
                 {
                     this._OpcUaClientChannelEntryList.Clear();
@@ -1773,12 +1774,19 @@ namespace Sydefen.Editors.OpcUaClient
             UANodeElement n;
             OpcUaNodeDataTypes t = OpcUaNodeDataTypes.Other;
             
+            string oldId = id;
+            string oldName = (string)treeList1.FocusedNode.GetValue(this.tcName.AbsoluteIndex);
             if (ReadNodeData(ref id, out name, out direction, out t, out n))
             {
+                name = PatchName(name);
+                this._AlreadyImportedNames.Remove(oldName);
+                this._SpIdByNodeId.Remove(oldId);
+                this._AlreadyImportedNames.Add(name);
+                this._SpIdByNodeId[id] = (int)treeList1.FocusedNode.GetValue(this.tlcID.AbsoluteIndex);
                 treeList1.FocusedNode.SetValue(this.tcNodeID.AbsoluteIndex, id);
                 treeList1.FocusedNode.SetValue(this.tcName.AbsoluteIndex, name);
                 treeList1.FocusedNode.SetValue(this.tcDirection.AbsoluteIndex, direction);
-                treeList1.FocusedNode.SetValue(this.tcDataType.AbsoluteIndex, t);
+                treeList1.FocusedNode.SetValue(this.tcDataType.AbsoluteIndex, GetDataTypeStringValue(t));
             }
         }
 
@@ -2287,6 +2295,17 @@ namespace Sydefen.Editors.OpcUaClient
                         selections = (OpcUaClientNodeList)serializer.Deserialize(xmlReader);
                     }
                     this.OpcUaClientChannelListToTreeList(selections, this.treeList1);
+                    this._AlreadyImportedNames.Clear();
+                    this._SpIdByNodeId.Clear();
+                    foreach (OpcUaClientNode c in selections.Values)
+                    {
+                        this._AlreadyImportedNames.Add(c.Name);
+                        if (!this._SpIdByNodeId.ContainsKey(c.ExpandedNodeIdString))
+                        {
+                            this._SpIdByNodeId.Add(c.ExpandedNodeIdString, c.ID);
+                        }
+                        if (c.ID >= this._NextEntryID) { this._NextEntryID = c.ID + 1; }
+                    }
                 }
                 catch (Exception e)
                 {
