@@ -37,6 +37,7 @@ namespace Sydefen.Editors.OpcUaClient
 
             this._EasyUAClient = easyUaClient;
             this._epDesc = epDescriptor;
+            this._BrowseOnly = browseOnly;
 
             Shown += OPCBrowserForm_Shown;
             treeView_Nodes.AfterFocusNode += TreeView_Nodes_AfterFocusNode;
