@@ -672,6 +672,8 @@ namespace Sydefen.Editors.Plotter
           {
             if (channel.Factor == 0)
               channel.Factor = 1;
+            if (channel.ID >= _NextEntryID)
+              _NextEntryID = channel.ID + 1;
           }
           // The imported list replaces every row in the tree, because PlotterChannelListToTreeList
           // clears the nodes first.
