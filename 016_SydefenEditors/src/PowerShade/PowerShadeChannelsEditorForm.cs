@@ -460,6 +460,13 @@ namespace Sydefen.Editors.PowerShade
 							ss.SetSPID(new SharedPropertyID());
 						}
 					}
+					foreach (PowerShadeChannel ss in ssel.Values)
+					{
+						if (ss.ID >= this._NextEntryID)
+						{
+							this._NextEntryID = ss.ID + 1;
+						}
+					}
 					this.PowerShadeChannelListToTreeList(ssel, this.treeList1);
 				}
 				catch (Exception ex)
