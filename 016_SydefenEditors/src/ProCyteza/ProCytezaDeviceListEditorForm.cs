@@ -787,6 +787,13 @@ namespace Sydefen.Editors.ProCyteza
                     // was, but the counters may already be reset.
                     SimpleTrace.Error("ProCyteza Channel Editor - Error importing channels: " + exp.Message);
                 }
+                finally
+                {
+                    if (reader != null)
+                    {
+                        reader.Close();
+                    }
+                }
             }
         }
 
