@@ -1121,10 +1121,15 @@ namespace Sydefen.Editors.Profibus
 
                     // find highest channel or event entry
                     _NextEntryID = 1;
-                    // The next ID becomes one above the highest imported ID, so it is at least 1.
-                    // For example, imported IDs 3, 7 and 5 give 8. The numbering restarts from the
-                    // file, not from the list that was loaded before.
+                    // The next ID becomes one above the highest imported or loaded ID, so it is at least 1.
+                    // For example, imported IDs 3, 7 and 5 give 8. The numbering takes both the
+                    // file and the list that was loaded before into account.
                     foreach (ProfibusChannel ch in newDev.Values)
+                    {
+                        if (ch.ID >= _NextEntryID)
+                            _NextEntryID = ch.ID + 1;
+                    }
+                    foreach (ProfibusChannel ch in this._ProfibusChannelEntryList.Values)
                     {
                         if (ch.ID >= _NextEntryID)
                             _NextEntryID = ch.ID + 1;
