@@ -295,7 +295,7 @@ namespace Sydefen.Editors.PushNotificationSender
         /// </summary>
         private int GetPriorityEnumIntValue(string sValue)
         {
-            object enumValue = new object();
+            object enumValue = (ServiceType != ServiceType.RED_ONE) ? (object)NotificationPriority.NORMAL : redOneNotificationPriority.unknown;
             if (ServiceType != ServiceType.RED_ONE)
             {
                 if (sValue == InvisibleRes.ENUM_SYDEFENPRIORITY_LOWEST)
@@ -639,6 +639,7 @@ namespace Sydefen.Editors.PushNotificationSender
                                 break;
                             }
                         }
+                        if (sce.ID >= _NextEntryID) _NextEntryID = sce.ID + 1;
                         if (sceFound != null)
                         {
                             sce.SetSPID(sceFound.GetSPID());
@@ -650,7 +651,7 @@ namespace Sydefen.Editors.PushNotificationSender
                     }
 
                     // The grid is rebuilt from the imported list only. The list of loaded channels
-                    // and _NextEntryID keep the values set by EditValue.
+                    // keeps the values set by EditValue; _NextEntryID stays above the imported IDs.
                     PushNotificationSenderChannelListToTreeList(xf, treeList1);
                 }
                 catch (Exception ex)
