@@ -630,13 +630,17 @@ namespace Sydefen.Editors.Rapix
                     rapixFlagEntry.FlagId = flag.FlagId;
                     rapixFlagEntry.FlagName = flag.FlagName;
 
-                    // A known group with an unknown flag keeps the default ID; only an unknown
-                    // group gets a new ID.
+                    // A known group/flag pair keeps its ID; any other flag gets a new ID.
                     if (_FlagIdToNetIdMapping.ContainsKey(rapixFlagEntry.GroupId))
                     {
                         if (_FlagIdToNetIdMapping[rapixFlagEntry.GroupId].ContainsKey(rapixFlagEntry.FlagId))
                         {
                             rapixFlagEntry.ID = _FlagIdToNetIdMapping[rapixFlagEntry.GroupId][rapixFlagEntry.FlagId];
+                        }
+                        else
+                        {
+                            rapixFlagEntry.ID = _NextEntryID;
+                            _NextEntryID++;
                         }
                     }
                     else
