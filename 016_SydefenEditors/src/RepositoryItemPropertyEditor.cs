@@ -75,6 +75,7 @@ namespace Sydefen.Editors
 		public DialogResult ShowDialog(Form bla)
 		{
 		    DialogResult Result = bla.ShowDialog();
+		    _DialogResult = Result;
 		    return Result;
 		}
         /// <summary>
@@ -84,7 +85,8 @@ namespace Sydefen.Editors
         /// <param name="e">Eindandsparameter</param>
         public void CloseupHandler(Object ASender, CloseUpEventArgs e)
         {
-            PopupForm.FinishDropDown();
+            if (PopupForm != null)
+                PopupForm.FinishDropDown();
         }
 
         /// <summary>
