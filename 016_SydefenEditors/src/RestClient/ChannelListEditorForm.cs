@@ -1012,6 +1012,13 @@ namespace Sydefen.Editors.RestClient
                rclist = (ChannelList)reader.Deserialize(txtReader);
                // This replaces every row. The IDs come from the file as they are.
                RestClientChannelListToTreeList(rclist, treeList1);
+               foreach (Channel channel in rclist.Values)
+               {
+                  if (channel.ID >= _NextEntryID)
+                  {
+                     _NextEntryID = channel.ID + 1;
+                  }
+               }
             }
             catch (Exception ex)
             {
@@ -1044,10 +1051,10 @@ namespace Sydefen.Editors.RestClient
             System.Net.HttpStatusCode statusCode = default(System.Net.HttpStatusCode);
             String errorText = null;
 
-            // The condition short-circuits. Init runs only when AuthenticationType is None; any
-            // other type goes straight to the call. The error branch below is reached only when
+            // The condition short-circuits. Init runs only when an AuthenticationType is set; None
+            // goes straight to the call. The error branch below is reached only when
             // Init returns false.
-            if(_Connection.AuthenticationType != AuthenticationTypes.None || ( restClient.Init(out debugSrting, out errorMessage)))
+            if(_Connection.AuthenticationType == AuthenticationTypes.None || ( restClient.Init(out debugSrting, out errorMessage)))
             {
 
                String jsonForm = null;
