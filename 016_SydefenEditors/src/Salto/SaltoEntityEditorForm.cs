@@ -644,10 +644,9 @@ namespace Sydefen.Editors.Salto
                             Name = door.Name,
                             Type = Entities.Location
                         };
-                        // The lookup key for a location is the location ID with a "location_"
-                        // prefix.
-                        entity.ID = oldIds.ContainsKey("location_" + door.LocationID) 
-                            ? oldIds["location_" + door.LocationID] 
+                        // The lookup key for a location is the plain location ID.
+                        entity.ID = oldIds.ContainsKey(door.LocationID) 
+                            ? oldIds[door.LocationID] 
                             : _NextEntryID++;
 
                         if (door.Doors.Doors != null)
@@ -678,10 +677,9 @@ namespace Sydefen.Editors.Salto
                             Name = door.Name,
                             Type = Entities.Function
                         };
-                        // The lookup key for a function is the function ID with a "function_"
-                        // prefix.
-                        entity.ID = oldIds.ContainsKey("function_" + door.FunctionID) 
-                            ? oldIds["function_" + door.FunctionID] 
+                        // The lookup key for a function is the plain function ID.
+                        entity.ID = oldIds.ContainsKey(door.FunctionID) 
+                            ? oldIds[door.FunctionID] 
                             : _NextEntryID++;
 
                         if (door.Doors.Doors != null)
