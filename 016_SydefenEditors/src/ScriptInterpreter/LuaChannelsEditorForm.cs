@@ -541,6 +541,9 @@ namespace Sydefen.Editors.ScriptInterpreter
 						else
 							luaChannel.SetSPID(new SharedPropertyID());
 
+						if (luaChannel.ID >= _NextEntryID)
+							_NextEntryID = luaChannel.ID + 1;
+
 					}
 
 					// The imported list replaces every row in the tree rather than merging with
