@@ -781,14 +781,22 @@ namespace Sydefen.Editors.Serial
                     System.Xml.Serialization.XmlSerializer s = new System.Xml.Serialization.XmlSerializer(p.GetType());
                     p = (Definitions.Serial.SerialCommandList)s.Deserialize(t);
 
-                    // IDs restart just above the highest ID in the file. For example, if the file
-                    // holds IDs 3 and 7, the counter becomes 8.
+                    // IDs restart just above the highest ID in the file or in the loaded list. For
+                    // example, if the file holds IDs 3 and 7 and the loaded list holds no higher
+                    // ID, the counter becomes 8.
                     _NextEntryID = 1;
                     foreach (Definitions.Serial.SerialCommand v in p.Values)
                     {
                         if (v.ID >= _NextEntryID)
                         {
                             _NextEntryID = v.ID + 1;
+                        }
+                    }
+                    foreach (Definitions.Serial.SerialCommand known in _SerialCommandEntryList.Values)
+                    {
+                        if (known.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = known.ID + 1;
                         }
                     }
 
