@@ -855,6 +855,11 @@ namespace Sydefen.Editors.ServerChecker
                         {
                             wNewChannel.SetSPID(new SharedPropertyID()); 
                         }
+
+                        if(wNewChannel.ID >= this._NextEntryID)
+                        {
+                            this._NextEntryID = wNewChannel.ID + 1;
+                        }
                     }
 
                     this.ServerCheckerChannelListToTreeList(newExportList, this.treeList1);
