@@ -1127,6 +1127,10 @@ namespace Sydefen.Editors.Snmp
 						{
 							iAi.SetSPID(new SharedPropertyID());
 						}
+						if (iAi.ID >= _NextEntryID)
+						{
+							_NextEntryID = iAi.ID + 1;
+						}
 					}
 					// The imported list replaces the grid contents entirely.
 					// _SnmpAgentChannelEntryList is not updated, so a later import still matches
@@ -1202,7 +1206,7 @@ namespace Sydefen.Editors.Snmp
                 switch (c.Type)
                 {
                     case SnmpValueTypes.BOOL:
-                        typeStr = "TruthValue";
+                        typeStr = "INTEGER { true(1), false(2) }";
                         break;
                     case SnmpValueTypes.INT32:
                         typeStr = "Integer32";
@@ -1299,7 +1303,7 @@ namespace Sydefen.Editors.Snmp
                 switch (c.Type)
                 {
                     case SnmpValueTypes.BOOL:
-                        typeStr = "TruthValue";
+                        typeStr = "INTEGER { true(1), false(2) }";
                         break;
                     case SnmpValueTypes.INT32:
                         typeStr = "Integer32";
@@ -1320,8 +1324,8 @@ namespace Sydefen.Editors.Snmp
                 {
                     entries += c.Name + " OBJECT-TYPE" + Environment.NewLine
                             + "SYNTAX  " + typeStr + Environment.NewLine
-                            + "ACCESS  read-only" + Environment.NewLine
-                            + "STATUS  mandatory" + Environment.NewLine
+                            + "MAX-ACCESS  read-only" + Environment.NewLine
+                            + "STATUS  current" + Environment.NewLine
                             + "DESCRIPTION" + Environment.NewLine
                             + "\"\"" + Environment.NewLine;
                     entries += "::= {" + c.ObjectId.Replace(".", " ") + "}" + Environment.NewLine
