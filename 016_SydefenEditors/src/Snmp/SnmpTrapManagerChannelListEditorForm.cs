@@ -1502,6 +1502,8 @@ namespace Sydefen.Editors.Snmp
           // Erhalte die alten String ID!
           foreach (SnmpTrapReceiverChannel t in s.Values)
           {
+            if (t.ID >= this._NextEntryID)
+              this._NextEntryID = t.ID + 1;
             SnmpTrapReceiverChannel tOld = null;
             foreach (SnmpTrapReceiverChannel tNow in this._SnmpTrapReceiverChannelEntryList.Values)
             {
@@ -1559,6 +1561,11 @@ namespace Sydefen.Editors.Snmp
       f.EditValue = list;
       if (f.ShowDialog() != DialogResult.Cancel)
       {
+        foreach (SnmpTrapReceiverChannel t in f.EditValue.Values)
+        {
+          if (t.ID >= this._NextEntryID)
+            this._NextEntryID = t.ID + 1;
+        }
         this.SnmpTrapReceiverChannelListToTreeList(f.EditValue, this.treeList1);
       }
 
