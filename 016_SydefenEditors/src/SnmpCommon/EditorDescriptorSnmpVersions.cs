@@ -111,10 +111,10 @@ namespace Sydefen.Editors.SnmpCommon
 
         protected override void Initialize(System.Type AType, object value, object data)
         {
-            // Without data the list offers only "v1".
+            // Without data the list offers "v1", "v2" and "v3".
             if (data == null)
             {
-                data = new string[] { VERSION1 };
+                data = new string[] { VERSION1, VERSION2, VERSION3 };
             }
 
 
