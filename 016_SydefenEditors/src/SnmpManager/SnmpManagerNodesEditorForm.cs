@@ -818,15 +818,16 @@ namespace Sydefen.Editors.SnmpManager
 
 		/// <summary>
 		/// Imports MIB files. A clean import drops all stored MIB texts and starts from an empty
-		/// node list. Otherwise new nodes are merged into _EntryList itself, because oldEntryList
-		/// refers to that same object.
+		/// node list. Otherwise new nodes are merged into a list read from the current tree, so
+		/// the user's edits are kept.
 		/// </summary>
 		private void Import(bool cleanCompleteImport)
 		{
 			OpenFileDialog bootDialog = new OpenFileDialog();
 
 			bootDialog.Multiselect = true;
-			SnmpMibNodeList oldEntryList = _EntryList;
+			SnmpMibNodeList oldEntryList = new SnmpMibNodeList();
+			TreeListToSnmpMibChannelList(this.treeList1.Nodes, oldEntryList);
 			if (cleanCompleteImport)
 			{
 				this._Mibs.Clear();
@@ -977,7 +978,7 @@ namespace Sydefen.Editors.SnmpManager
 									else if (val.Value.ComposedSyntax.StartsWith("Gauge32"))
 										sn.Type = SnmpValueTypes.UInt32;
 									else if (val.Value.ComposedSyntax.StartsWith("TimeStamp"))
-										sn.Type = SnmpValueTypes.Int64;
+										sn.Type = SnmpValueTypes.UInt32;
 									else if (val.Value.ComposedSyntax.StartsWith("INTEGER"))
 										sn.Type = SnmpValueTypes.Int32;
 									else if (val.Value.ComposedSyntax.StartsWith("Integer"))
@@ -1050,7 +1051,7 @@ namespace Sydefen.Editors.SnmpManager
 									else if (val.Value.ComposedSyntax.StartsWith("Gauge32"))
 										sn.Type = SnmpValueTypes.UInt32;
 									else if (val.Value.ComposedSyntax.StartsWith("TimeStamp"))
-										sn.Type = SnmpValueTypes.Int64;
+										sn.Type = SnmpValueTypes.UInt32;
 									else if (val.Value.ComposedSyntax.StartsWith("INTEGER"))
 										sn.Type = SnmpValueTypes.Int32;
 									else if (val.Value.ComposedSyntax.StartsWith("Integer"))
