@@ -911,6 +911,7 @@ namespace Sydefen.Editors.SnmpMibAgent
                 treeList1.SuspendLayout();
                 treeList1.BeginUnboundLoad(); // it prevents unnecessary calculation and data sorting, filtering, and grouping. 
                 #endregion
+                treeList1.ClearNodes();
                 if (ssel.Count > 0)
                 {
                     FillList(ssel);
@@ -1214,6 +1215,11 @@ namespace Sydefen.Editors.SnmpMibAgent
                         // The imported nodes replace _EntryList only in the tree, not in
                         // _EntryList itself. Later in-use checks still look at the list that was
                         // loaded through EditValue.
+                        foreach (SnmpMibNode node in channels.Values)
+                        {
+                            if (node.ID >= _NextEntryID)
+                                _NextEntryID = node.ID + 1;
+                        }
                         SnmpNodeToTreeList(channels, treeList1);
                     }
                 }
@@ -1411,7 +1417,7 @@ namespace Sydefen.Editors.SnmpMibAgent
 
                     break;
                 case SnmpValueTypes.Bool:
-                    valuetype = "TruthValue";
+                    valuetype = "INTEGER { true(1), false(2) }";
                     break;
                 case SnmpValueTypes.Int32:
                     valuetype = "Integer32";
@@ -1432,8 +1438,8 @@ namespace Sydefen.Editors.SnmpMibAgent
                 mib +=
                     node.Name + " OBJECT-TYPE" + Environment.NewLine
                     + "SYNTAX  " + valuetype + Environment.NewLine
-                    + "ACCESS  read-only" + Environment.NewLine
-                    + "STATUS  mandatory" + Environment.NewLine
+                    + (_Version == SnmpVersion.V1 ? "ACCESS  read-only" : "MAX-ACCESS  read-only") + Environment.NewLine
+                    + (_Version == SnmpVersion.V1 ? "STATUS  mandatory" : "STATUS  current") + Environment.NewLine
                     + "DESCRIPTION" + Environment.NewLine
                     + "\"" + node.Description + "\"" + Environment.NewLine;
 
@@ -1848,8 +1854,8 @@ namespace Sydefen.Editors.SnmpMibAgent
         }
 
         /// <summary>
-        /// The focused node's own name is also in the list, so leaving the name editor unchanged is
-        /// rejected as a duplicate.
+        /// The focused node's own name is also in the list, so its current name is exempted from
+        /// the duplicate check.
         /// </summary>
         private void repItemTextEditName_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -1857,7 +1863,9 @@ namespace Sydefen.Editors.SnmpMibAgent
 
             List<string> usedNames = this.GetAllNodeNames();
 
-            if (usedNames.Contains(erep.Text))
+            string currentName = treeList1.FocusedNode != null ? (string)treeList1.FocusedNode.GetValue(tcName.AbsoluteIndex) : null;
+
+            if (usedNames.Contains(erep.Text) && erep.Text != currentName)
             {
                 e.Cancel = true;
             }
