@@ -91,6 +91,7 @@ namespace Sydefen.Editors.SwitchPage
 
             // The popup opens only when the helper is a switch-page helper and the cell holds a
             // value; it is filled by the helper before the list is shown.
+            e.Cancel = true;
             if (_EditorHelper != null && _EditorHelper is ISwitchPageEditorDescriptorHelper)
             {
                 ISwitchPageEditorDescriptorHelper iSPEDH = _EditorHelper as ISwitchPageEditorDescriptorHelper;
