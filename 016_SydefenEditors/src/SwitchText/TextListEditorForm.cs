@@ -284,7 +284,8 @@ namespace Sydefen.Editors.SwitchText
 
         /// <summary>
         /// Rejects a number already held by another row, so numbers stay unique; the focused row is
-        /// skipped so keeping its own value passes. NumbersUsed is not updated here.
+        /// skipped so keeping its own value passes. An accepted number replaces the row's old one
+        /// in NumbersUsed.
         /// </summary>
         private void repositoryItemSpinEditNumber_Validating(object sender, CancelEventArgs e)
         {
@@ -292,6 +293,8 @@ namespace Sydefen.Editors.SwitchText
                 TreeListNode TLN =  treeList1.FocusedNode;
                 SpinEdit SE = (SpinEdit)sender;
                 int NewNumber = Convert.ToInt32(SE.Value);
+                int PreviousNumber = TLN is not null ? Convert.ToInt32(TLN.GetValue(tcNumber.AbsoluteIndex)) : NewNumber;
+                bool PreviousShared = false;
 
                 foreach (TreeListNode tln in treeList1.Nodes)
                 {
@@ -305,6 +308,18 @@ namespace Sydefen.Editors.SwitchText
                         e.Cancel = true;
                         return;
                     }
+                    if (OldNumber == PreviousNumber)
+                    {
+                        PreviousShared = true;
+                    }
+                }
+                if (!PreviousShared)
+                {
+                    NumbersUsed.Remove(PreviousNumber);
+                }
+                if (!NumbersUsed.Contains(NewNumber))
+                {
+                    NumbersUsed.Add(NewNumber);
                 }
             }
         }
