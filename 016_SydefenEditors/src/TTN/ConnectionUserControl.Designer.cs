@@ -125,7 +125,7 @@ namespace Sydefen.Editors.TTN
             // 
             // simpleButton_GenerateDeviceIf
             // 
-            this.simpleButton_GenerateDeviceIf.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.simpleButton_GenerateDeviceIf.DialogResult = System.Windows.Forms.DialogResult.None;
             resources.ApplyResources(this.simpleButton_GenerateDeviceIf, "simpleButton_GenerateDeviceIf");
             this.simpleButton_GenerateDeviceIf.Name = "simpleButton_GenerateDeviceIf";
             this.simpleButton_GenerateDeviceIf.Click += new System.EventHandler(this.simpleButton_GenerateDeviceUUID_Click);
