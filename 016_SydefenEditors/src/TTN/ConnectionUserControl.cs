@@ -72,6 +72,8 @@ namespace Sydefen.Editors.TTN
             checkEdit_UseWebsocket.Checked = Config.UseWebsocket;
 
             checkEdit_UseTls.Checked = Config.UseTls;
+            // Restore the stored port, which the TLS CheckedChanged handler may have replaced.
+            spinEdit_Port.Value = Config.Port;
             checkEdit_AcceptAnyCert.Checked = Config.AcceptAnyCertificate;
             textEdit_ServerCertificate.Text = Config.ServerCertificate;
 
