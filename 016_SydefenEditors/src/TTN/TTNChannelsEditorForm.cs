@@ -536,6 +536,10 @@ namespace Sydefen.Editors.TTN
                         {
                             newChannel.SetSPID(default(SharedPropertyID));
                         }
+                        if (newChannel.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = newChannel.ID + 1;
+                        }
                     }
 
                     // The imported list replaces what the tree shows but not _TTNChannelEntryList,
@@ -608,7 +612,11 @@ namespace Sydefen.Editors.TTN
                 {
                     System.IO.File.WriteAllLines(saveFileDialog1.FileName, lines);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MsgBoxes.Error(ex.Message);
+                    SimpleTrace.Error(ex.ToString());
+                }
             }
         }
 
@@ -642,7 +650,14 @@ namespace Sydefen.Editors.TTN
                             {
                                 // With keepIds the IDs from the file are kept as they are.
                                 // Otherwise each channel gets the next free _NextEntryID.
-                                if (keepIds) { ch.ID = int.Parse(parts[0]); }
+                                if (keepIds)
+                                {
+                                    ch.ID = int.Parse(parts[0]);
+                                    if (ch.ID >= _NextEntryID)
+                                    {
+                                        _NextEntryID = ch.ID + 1;
+                                    }
+                                }
                                 else { ch.ID = _NextEntryID++; }
                                 ch.Name = parts[1];
                                 ch.Topic = parts[2];
