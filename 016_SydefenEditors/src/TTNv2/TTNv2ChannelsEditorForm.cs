@@ -412,6 +412,8 @@ namespace Sydefen.Editors.TTNv2
                             prop.SetSPID(oldProp.GetSPID());
                         else
                             prop.SetSPID(default(SharedPropertyID));
+                        if (prop.ID >= _NextEntryID)
+                            _NextEntryID = prop.ID + 1;
                     }
 
                     TTNv2ChannelListToTreeList(newList, treeList1);
@@ -533,6 +535,8 @@ namespace Sydefen.Editors.TTNv2
                                 if (keepIds)
                                 {
                                     prop.ID = Int32.Parse((string)values[0]);
+                                    if (prop.ID >= _NextEntryID)
+                                        _NextEntryID = prop.ID + 1;
                                 }
                                 else
                                 {
