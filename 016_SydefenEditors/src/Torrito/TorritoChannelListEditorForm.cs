@@ -649,7 +649,25 @@ namespace Sydefen.Editors.Torrito
                 string name = EditorUtils.GenerateChannelName(treeList1, tcName.AbsoluteIndex, "", Sydefen.Resources.InvisibleRes.TORRITO_CHANNEL_NAME_BASE, _UnallowedNames, "000");
                 ushort startPos = 1;
                 bool inuse = false;
-                TreeListNode newNode = treeList1.AppendNode(new object[] { name, inuse, default(Sydefen.Definitions.IDs.SharedPropertyID), _NextEntryID }, null);
+                TorritoChannel blank = new TorritoChannel();
+                TreeListNode newNode = treeList1.AppendNode(new object[] {
+                    name,
+                    "",
+                    "",
+                    "",
+                    0,
+                    blank.GetIntArrayString(blank.ActionsProcessActions),
+                    blank.GetIntArrayString(blank.ActionsLights),
+                    "",
+                    blank.GetIntArrayString(blank.ActionsVentilationSteps),
+                    blank.GetIntArrayString(blank.ActionsProgramId),
+                    blank.GetIntArrayString(blank.ActionsTargetTemperature),
+                    false,
+                    false,
+                    false,
+                    inuse,
+                    default(Sydefen.Definitions.IDs.SharedPropertyID),
+                    _NextEntryID }, null);
                 // Advance only after the ID is used, so each new node gets its own ID.
                 _NextEntryID++;
                 treeList1.FocusedNode = newNode;
@@ -898,9 +916,14 @@ namespace Sydefen.Editors.Torrito
                     // resources are fetched while reading.
                     settings.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
                     settings.XmlResolver = null;
-                    // The parsed list replaces the grid content; _NextEntryID is not raised from
-                    // the imported IDs.
+                    // The parsed list replaces the grid content; _NextEntryID is raised past the
+                    // imported IDs.
                     md = (TorritoChannelList)deser.Deserialize(System.Xml.XmlReader.Create(reader, settings));
+                    foreach (TorritoChannel item in md.Values)
+                    {
+                        if (item.ID >= _NextEntryID)
+                            _NextEntryID = item.ID + 1;
+                    }
 
                     TorritoChannelListToTreeList(md, treeList1);
                 }
