@@ -973,6 +973,39 @@ namespace Sydefen.Editors.Upnp
 					// errors are only traced, and no message is shown to the user.
 					tempList = (UpnpChannelList)deSerializer.Deserialize(reader);
 
+					UpnpChannelList existing = new UpnpChannelList();
+					this.TreeListToUpnpChannelList(this.treeList1.Nodes, existing);
+					Dictionary<int, int> newIds = new Dictionary<int, int>();
+
+					foreach (UpnpChannel channel in tempList.Values)
+					{
+						if (channel.ID >= _NextEntryID)
+						{
+							_NextEntryID = channel.ID + 1;
+						}
+					}
+
+					foreach (UpnpChannel channel in tempList.Values)
+					{
+						if (existing.Keys.Contains(channel.ID.ToString()) && !newIds.ContainsKey(channel.ID))
+						{
+							newIds.Add(channel.ID, _NextEntryID++);
+						}
+					}
+
+					foreach (UpnpChannel channel in tempList.Values)
+					{
+						if (newIds.ContainsKey(channel.ID))
+						{
+							channel.ID = newIds[channel.ID];
+						}
+
+						if (newIds.ContainsKey(channel.ParentId))
+						{
+							channel.ParentId = newIds[channel.ParentId];
+						}
+					}
+
 					this.UpnpChannelListToTreeList(tempList, this.treeList1);
 				}
 				catch (Exception ex)
