@@ -659,7 +659,7 @@ namespace Sydefen.Editors.Voxnet
           {
             // A published event marks the end of a list. The break leaves the switch, so that
             // event is not also stored as an entry.
-            if (Args.UserInfo.published == true)
+            if (Args.UserInfo != null && Args.UserInfo.published == true)
             {
               AllUsersReceived = true;
               break;
@@ -680,7 +680,7 @@ namespace Sydefen.Editors.Voxnet
           break;
         case Sydefen.ComponentUtils.Voxnet.VoxnetWindows.VxWndRooms:
           {
-            if (Args.RoomInfo.published == true)
+            if (Args.RoomInfo != null && Args.RoomInfo.published == true)
             {
               AllRoomDataReceived = true;
               break;
@@ -699,7 +699,7 @@ namespace Sydefen.Editors.Voxnet
           break;
         case Sydefen.ComponentUtils.Voxnet.VoxnetWindows.VxWndSources:
           {
-            if (Args.SourceInfo.published == true)
+            if (Args.SourceInfo != null && Args.SourceInfo.published == true)
             {
               AllSourcesReceived = true;
               break;
