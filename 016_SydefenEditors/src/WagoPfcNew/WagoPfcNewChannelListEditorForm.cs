@@ -1445,10 +1445,14 @@ namespace Sydefen.Editors.WagoPfcNew
                     settings.XmlResolver = null;
                     list = (ModbusChannelList)serializer.Deserialize(XmlReader.Create(reader, settings));
 
-                    // IDs restart above the highest ID found in the file. For example file IDs 3
-                    // and 8 give _NextEntryID = 9 before the matching step starts handing out new
-                    // IDs.
+                    // IDs restart above the highest ID found in the file or among the loaded
+                    // channels. For example IDs 3 and 8 give _NextEntryID = 9 before the matching
+                    // step starts handing out new IDs.
                     _NextEntryID = 1;
+                    foreach (ModbusChannel loaded in _ModbusChannelEntryList.Values)
+                    {
+                        if (loaded.ID >= _NextEntryID) _NextEntryID = (int)loaded.ID + 1;
+                    }
                     foreach (ModbusChannel mbch in list.Values)
                     {
                         if (mbch.ID >= _NextEntryID) _NextEntryID = (int)mbch.ID + 1;
