@@ -100,9 +100,6 @@ namespace Sydefen.Editors.ZWave
         {
           this.SetEditValue(dlg.EditValue);
         }
-        // Called with null arguments after every close, OK or cancel; if an editor is active,
-        // dereferencing the null sender throws and is traced.
-        GetEditValue(null, null);
       }
       GC.Collect(GC.MaxGeneration);
 
