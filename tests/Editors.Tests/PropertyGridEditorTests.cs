@@ -1,9 +1,15 @@
+using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid.Rows;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
+using Sydefen.Definitions.ZigbeeLightLink;
 using Sydefen.Editors;
+using Sydefen.Editors.ZigbeeLightLink;
+using TestHelpers;
 
 namespace Editors.Tests
 {
@@ -20,6 +26,7 @@ namespace Editors.Tests
         {
             // As the property descriptions of a component register their editors.
             EditorsProvider.Singleton.RegisterEditorDescriptor("GridTestComponent.Group", typeof(EditorDescriptorIntRangeIgs), null);
+            EditorsProvider.Singleton.RegisterEditorDescriptor("ZigbeeLightLinkComponent.Channels", typeof(ZigbeeLightLinkLampListEditorDescriptor), null);
         }
 
         [Test]
@@ -71,6 +78,38 @@ namespace Editors.Tests
                 pg.Grid.PostEditor();
 
                 Assert.AreEqual("300", text.Properties.Value);
+            }
+        }
+
+        [Test]
+        public void LampListEditor_KeysTypedIntoTheCellLeaveTheListInPlace()
+        {
+            using (PropertyGrid pg = new PropertyGrid())
+            using (XInput input = new XInput())
+            {
+                ZigbeeLightLinkChannelList lamps = new ZigbeeLightLinkChannelList();
+                EditorRow row = pg.Add("ZigbeeLightLinkComponent", "Channels", typeof(ZigbeeLightLinkChannelList), lamps);
+                BaseEdit cell = pg.Open(row);
+
+                // The user clicks into the cell's text and types.
+                TextBox text = cell.Controls.OfType<TextBox>().Single();
+                input.Click(text.PointToScreen(new Point(text.Width / 2, text.Height / 2)));
+                Pump();
+                input.Type("x", "y");
+                Pump();
+
+                Assert.AreSame(lamps, row.Properties.Value);
+                Assert.AreEqual(0, pg.PostCount);
+            }
+        }
+
+        private static void Pump()
+        {
+            Stopwatch watch = Stopwatch.StartNew();
+            while (watch.ElapsedMilliseconds < 500)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
             }
         }
     }

@@ -24,7 +24,7 @@ namespace Sydefen.Editors.ZigbeeLightLink
 
             DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit AEditor = new DevExpress.XtraEditors.Repository.RepositoryItemButtonEdit();
             DevExpress.XtraEditors.Controls.EditorButton AButton = new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis);
-            AEditor.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+            AEditor.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             AEditor.Buttons.Clear();
             AEditor.Buttons.Add(AButton);
             AEditor.ButtonClick += new DevExpress.XtraEditors.Controls.ButtonPressedEventHandler(ButtonPressed);
