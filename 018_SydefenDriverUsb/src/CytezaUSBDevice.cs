@@ -572,10 +572,7 @@ namespace Sydefen.Driver.Usb
 					{
 						SimpleTrace.Info( "Received reconnect" );
 						// Unplug-Event received
-						RealityClose();
-
-						_WantOpen = true;
-						RealityOpen( false );
+						new Thread( new ThreadStart(this.ReconnectWorker) ).Start( );
 					}
 				}
 			}
@@ -589,6 +586,14 @@ namespace Sydefen.Driver.Usb
 					WtfMaskType.Set();
 				}				
 			}
+		}
+
+		private void ReconnectWorker()
+		{
+			RealityClose();
+
+			_WantOpen = true;
+			RealityOpen( false );
 		}
 
 		private void LogTelegram(string sOperation, byte[] data)
