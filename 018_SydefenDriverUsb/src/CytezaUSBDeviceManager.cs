@@ -218,8 +218,8 @@ namespace Sydefen.Driver.Usb
 					IntPtr cdSizePtr = Marshal.AllocHGlobal(DeviceInterfaceDetailDataSize);
 					// The detail structure's cbSize must hold the size of its fixed header, a
 					// 4-byte DWORD plus one character, not the whole buffer. With Unicode this is
-					// 4 + 2 = 6.
-					Marshal.WriteInt32(cdSizePtr, 4 + Marshal.SystemDefaultCharSize);
+					// 4 + 2 = 6 in a 32-bit process and 8, with padding, in a 64-bit one.
+					Marshal.WriteInt32(cdSizePtr, IntPtr.Size == 8 ? 8 : 4 + Marshal.SystemDefaultCharSize);
 					ResultBool = DeviceManagementDeclarations.SetupDiGetDeviceInterfaceDetail(
 						DeviceInfoSet: deviceInfoSet,
 						DeviceInterfaceData: ref deviceInterfaceData,
@@ -230,7 +230,7 @@ namespace Sydefen.Driver.Usb
 						);
 					// The device path starts right after the 4-byte cbSize field of the detail
 					// structure.
-					IntPtr pDevicePathName = (IntPtr)(cdSizePtr.ToInt32() + 4);
+					IntPtr pDevicePathName = new IntPtr(cdSizePtr.ToInt64() + 4);
 					string devicePathNameXX = Marshal.PtrToStringAuto(pDevicePathName);
 					Marshal.FreeHGlobal(cdSizePtr);
 					if (devicePathNameXX == devicePathName)
@@ -283,7 +283,7 @@ namespace Sydefen.Driver.Usb
 					// The buffer is sized from the first call's RequiredSize, so the path fits in
 					// it.
 					IntPtr cdSizePtr = Marshal.AllocHGlobal(DeviceInterfaceDetailDataSize);
-					Marshal.WriteInt32(cdSizePtr, 4 + Marshal.SystemDefaultCharSize);
+					Marshal.WriteInt32(cdSizePtr, IntPtr.Size == 8 ? 8 : 4 + Marshal.SystemDefaultCharSize);
 					ResultBool = DeviceManagementDeclarations.SetupDiGetDeviceInterfaceDetail(
 						DeviceInfoSet: deviceInfoSet,
 						DeviceInterfaceData: ref deviceInterfaceData,
@@ -293,7 +293,7 @@ namespace Sydefen.Driver.Usb
 						DeviceInfoData: IntPtr.Zero
 						);
 					// The path text follows the 4-byte cbSize field.
-					IntPtr pDevicePathName = (IntPtr)(cdSizePtr.ToInt32() + 4);
+					IntPtr pDevicePathName = new IntPtr(cdSizePtr.ToInt64() + 4);
 					string XXdevicePathName = Marshal.PtrToStringAuto(pDevicePathName);
 					// Paths are stored by enumeration index, so the array passed in must have a
 					// slot for every present interface.
