@@ -39,12 +39,12 @@ namespace SELDATRO.Editor.Commands
 				// open up an undo marker:
 				_graphic.OpenUndoMarker(_label);
 				// execute
-				_impl.Execute();
+				bool altered = _impl.Execute();
 				// commit
 				_graphic.CommitUndoMarker();
 
-				// True is returned whenever no exception occurred.
-				return true;				
+				// The result of the wrapped command is returned when no exception occurred.
+				return altered;				
 			}
 			catch(Exception ex)
 			{
