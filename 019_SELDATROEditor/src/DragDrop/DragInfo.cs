@@ -10,7 +10,7 @@ namespace SELDATRO.Editor.DragDrop
 
         /// <summary>
         /// An 8x8 box centred on the press point; the drag begins only when IsDragStartedAtPoint is
-        /// given a point inside it.
+        /// given a point outside it.
         /// </summary>
         private Rectangle _rectInsensivity;     // rectangle insensivity
         private bool _bIsDragging;
@@ -70,7 +70,7 @@ namespace SELDATRO.Editor.DragDrop
 
         public bool IsDragStartedAtPoint(Point ptMouse)
         {
-            if (_rectInsensivity.Contains(ptMouse))
+            if (!_rectInsensivity.IsEmpty && !_rectInsensivity.Contains(ptMouse))
             {
                 // The starting point is moved to the point that started the drag, replacing the
                 // press point.
@@ -89,7 +89,7 @@ namespace SELDATRO.Editor.DragDrop
             _bIsDragging = false;
             _dragImage = null;
             _dragobject = null;
-            // An empty box contains no point, so after a reset no drag can start until Initialize
+            // An empty box starts no drag, so after a reset no drag can start until Initialize
             // is called again.
             _rectInsensivity = Rectangle.Empty;
         }
