@@ -455,9 +455,9 @@ using System.Runtime.InteropServices;
 
 		public void Dispose()
 		{
-			DisposeScrollHandler();
+			InternalCleanup();
 
-			// Event handlers are not removed here, only capture is released.
+			// Event handlers are removed here and capture is released.
 			m_ctrl.Capture = false;
 			if (m_buffer != null)
 			{
