@@ -83,9 +83,9 @@ namespace SELDATRO.Editor
         /// <returns>The screen coordinates of the Top-Left corner of the graphicalElement</returns>
         public Point GetGraphicElementPositionInScreenCoordinates(GraphicalElement graphicElement)
         {
-            // The element's position is converted from the scroll view's client coordinates, not
-            // the layout panel's.
-            return panel1.PointToScreen(graphicElement.Position);
+            // The element's position is converted from the layout panel's client coordinates, so
+            // the scroll offset is taken into account.
+            return _layoutPanel.PointToScreen(graphicElement.Position);
         }
 
         /// <summary>
