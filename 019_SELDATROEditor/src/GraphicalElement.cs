@@ -168,6 +168,7 @@ namespace SELDATRO.Editor
         {
             _graphicalElementContent = graphicalElementContent;
             _logicElement = logic;
+            _font = SystemFonts.DefaultFont;
             InitializeFromLogicElement();
         }
 
