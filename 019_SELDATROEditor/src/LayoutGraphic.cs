@@ -97,10 +97,9 @@ namespace SELDATRO.Editor
 				LoadLayoutFromFile();
 			}
 
-			// The router gets array copies of the collections as they are after loading. Later
-			// additions to the collections are not seen through these copies.
+			// The router works on the live collections, so later additions are seen by it.
 			_linkRouter =
-				new LinkRouter(new ArrayList((ICollection) _graphicElements), new ArrayList((ICollection) _graphicLinks));
+				new LinkRouter(_graphicElements, _graphicLinks);
 		}
 
 		/// <summary>
@@ -186,11 +185,11 @@ namespace SELDATRO.Editor
 		{
 			//initialization
 			_modified = false;
+			ILayoutLoader loader = new XmlLayoutLoader(_pathToLayoutFile);
+			_layout = loader.Load();
 			// While this is set, UpdateLinksConnectorStates does nothing, including raising
 			// Invalidated.
 			_isWhileLoading = true;
-			ILayoutLoader loader = new XmlLayoutLoader(_pathToLayoutFile);
-			_layout = loader.Load();
 			try
 			{
 				// Both collections and the router are rebuilt before the graphic loader fills
@@ -198,6 +197,7 @@ namespace SELDATRO.Editor
 				_graphicElements = new GraphicsElementCollection();
 				_graphicLinks = new GraphicsLinkCollection();
 				_linkRouter = new LinkRouter(_graphicElements, _graphicLinks);
+				_connectorController = null;
 				XMLGraphicObjectsLoader graphiLoader = new XMLGraphicObjectsLoader(_pathToLayoutFile);
 				graphiLoader.Load(this._layout, this);
 				// Elements must be filled in before links. Building a link looks up the graphical
