@@ -992,9 +992,9 @@ namespace SELDATRO.Editor
                     default:
 
                         LogService.Log.LogError("unknown dragged item type found");
-                        // An unknown data type throws on drag over. It reaches any drag that
-                        // enters the panel with foreign data.
-                        throw new ArgumentException("unknown dragged item type found", type.ToString());
+                        // An unknown data type is logged and shows no effect, so foreign data
+                        // cannot be dropped.
+                        break;
                 }
             }
             e.Effect = effect;
@@ -1106,7 +1106,7 @@ namespace SELDATRO.Editor
 
                     // DragDetect waits until the cursor leaves the system drag rectangle, so a
                     // plain click does not start a drag or a selection rectangle.
-                    if (DragDetect(this.Handle, point))
+                    if (DragDetect(this.Handle, PointToScreen(point)))
                     {
                         if (!IsPointOnAnyGraphicalObject(point))
                         {
@@ -1434,7 +1434,8 @@ namespace SELDATRO.Editor
         {
             if (_graphic.SelectedElements.Count > 0)
             {
-                // Holds a reference to the selection collection, not a snapshot of it.
+                // SelectedElements builds a new collection on each call, so this holds a snapshot
+                // of the selection.
                 _elementsInClipBoard = _graphic.SelectedElements;
             }
         }
