@@ -32,6 +32,7 @@ namespace SELDATRO.Editor
 		{
 			// Links are checked in collection order, so whether a link collides can depend on
 			// which links earlier in the pass were already turned into connectors.
+			ArrayList linksConnectedInThisPass = new ArrayList();
 			foreach (GraphicalLink link in _graphicalLinks)
 			{
 				// Links sharing this out point are excluded from the crossing test, so branches of
@@ -41,10 +42,12 @@ namespace SELDATRO.Editor
 				if (LinkCrossesAnyElement(link) || LinkCrossesAnyOtherLinkButExcludeAllLinksLinkedToSameOutPoint(link, linksWithSameOutPoint))
 				{
 					SetConnectorForAllLinksLinkedToSameOutPoint(link);
+					linksConnectedInThisPass.AddRange(linksWithSameOutPoint);
 				}
-				else
+				else if (!linksConnectedInThisPass.Contains(link))
 				{
-					// A link that no longer collides loses its connector, and any number it held
+					// A link that no longer collides, and whose out point was not given connectors
+					// earlier in this pass, loses its connector, and any number it held
 					// becomes free for reuse.
 					link.Connector = null;
 				}

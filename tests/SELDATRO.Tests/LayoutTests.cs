@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Xml;
 using NUnit.Framework;
 using LorviTor;
@@ -38,6 +39,50 @@ namespace SELDATRO.Tests
             Assert.IsTrue(loadedTimer.GetInPoint("In").IsLinked());
             Assert.AreEqual(builder.Graphic.GetGraphicalElementFromLogicElement(timer).Position,
                 loaded.GetGraphicalElementFromLogicElement(loadedTimer).Position);
+        }
+
+        [Test]
+        public void LayoutLoadedOverAnother_DrawsItsCrossingLinkAsConnector()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement input = builder.Add(TemplateDefinitions.TemplateIdInput, 40, 40);
+            IElement output = builder.Add(TemplateDefinitions.TemplateIdOutput, 440, 40);
+            builder.Add(TemplateDefinitions.TemplateIdTimer, 220, 20);
+            builder.Link(input, "Out", output, "In");
+            string crossing = Path.GetTempFileName();
+            File.WriteAllText(crossing, builder.SaveToXml());
+            string empty = Path.GetTempFileName();
+            File.WriteAllText(empty, new LayoutBuilder().SaveToXml());
+
+            // The layout as the overwriting import loads it: over the one already loaded.
+            LayoutGraphic graphic = new LayoutGraphic((string)null, new GraphicElementContent());
+            graphic.LoadLayoutFromFile(empty);
+            graphic.LoadLayoutFromFile(crossing);
+            LayoutGraphic fresh = new LayoutGraphic((string)null, new GraphicElementContent());
+            fresh.LoadLayoutFromFile(crossing);
+            File.Delete(crossing);
+            File.Delete(empty);
+
+            Assert.IsTrue(fresh.GraphicLinks.Cast<GraphicalLink>().Single().IsShownAsConnector, "loaded alone");
+            Assert.IsTrue(graphic.GraphicLinks.Cast<GraphicalLink>().Single().IsShownAsConnector);
+        }
+
+        [Test]
+        public void LinksOfOneOutPoint_AreAllDrawnAsConnectors_WhenOneOfThemCrossesAnElement()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement input = builder.Add(TemplateDefinitions.TemplateIdInput, 40, 40);
+            IElement crossed = builder.Add(TemplateDefinitions.TemplateIdOutput, 440, 40);
+            IElement free = builder.Add(TemplateDefinitions.TemplateIdOutput, 200, 400);
+            // The timer stands on the way to the first output only.
+            builder.Add(TemplateDefinitions.TemplateIdTimer, 250, 20);
+            builder.Link(input, "Out", crossed, "In");
+            builder.Link(input, "Out", free, "In");
+
+            GraphicalLink[] links = builder.Graphic.GraphicLinks.Cast<GraphicalLink>().ToArray();
+            Assert.IsTrue(links[0].IsShownAsConnector);
+            Assert.IsTrue(links[1].IsShownAsConnector);
+            Assert.AreEqual(links[0].Connector.Number, links[1].Connector.Number);
         }
     }
 }
