@@ -383,7 +383,22 @@ namespace SELDATRO.Editor
 		{
 			// The interval is read from the controls before each step, so a changed value applies
 			// to that step.
-			this._simulator.Interval = GetTimeSpanFromControls();
+			TimeSpan interval;
+			try
+			{
+				interval = GetTimeSpanFromControls();
+			}
+			catch (OverflowException ex)
+			{
+				MessageBox.Show(this, ex.Message);
+				return;
+			}
+			catch (ArgumentOutOfRangeException ex)
+			{
+				MessageBox.Show(this, ex.Message);
+				return;
+			}
+			this._simulator.Interval = interval;
 			this._simulator.PerformSimulationStep();
 			this.panelContent.LayoutGraphic.EnforceRedraw();
 			this.panelContent.Refresh();
