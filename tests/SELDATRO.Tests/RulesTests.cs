@@ -5,6 +5,8 @@ using NUnit.Framework;
 using LorviTor;
 using Definitions;
 using GarroNix.SELDATROLoader;
+using RenlaNor;
+using SELDATRO.Editor;
 
 namespace SELDATRO.Tests
 {
@@ -54,6 +56,20 @@ namespace SELDATRO.Tests
             builder.Graphic.RedoLastAction();
             Assert.AreEqual(2, layout.GetElements().Count);
             Assert.IsTrue(output.GetInPoint("In").IsLinked());
+        }
+
+        [Test]
+        public void AddingAnElementWhoseDefaultNameIsTaken_LeavesNoLogicElementWithoutItsGraphic()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            builder.Add(TemplateDefinitions.TemplateIdInput, 20, 20);
+            // A layout made afterwards (as the import dialog or a second editor makes one) is the one
+            // the default names are made unique against, so the next input gets the taken name.
+            new LayoutGraphic((string)null, new GraphicElementContent());
+
+            Assert.Throws<ComandResultException>(() => builder.Add(TemplateDefinitions.TemplateIdInput, 20, 120));
+            Assert.AreEqual(1, builder.Graphic.GraphicElements.Count);
+            Assert.AreEqual(1, builder.Graphic.LogicLayout.GetElements().Count);
         }
 
         [Test]

@@ -93,6 +93,13 @@ namespace SELDATRO.Editor.UndoableActions
 					// Push this action onto the Undo/Redo stack
 					_controller.LogicLayout.UndoManager.Push(this);
 				}
+				else
+				{
+					// The rename is invalid: take the already added element out of the layout again.
+					IComand deleteCommand = LogicRegistry.LogicComandFactory.CreateDeleteElementComand(newElement);
+					deleteCommand.Validate();
+					deleteCommand.Do();
+				}
 			}
 
 			return ret;
