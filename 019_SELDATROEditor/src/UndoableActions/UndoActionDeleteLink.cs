@@ -20,7 +20,7 @@ namespace SELDATRO.Editor.UndoableActions
 		}
 
 		/// <summary>
-		/// The graphical link is removed before validation. If validation fails, it is not restored
+		/// The graphical link is removed before validation. If validation fails, it is restored
 		/// and no undo entry is pushed.
 		/// </summary>
 		public ComandResult Do()
@@ -40,6 +40,11 @@ namespace SELDATRO.Editor.UndoableActions
 					//now fill in the stack
 					_controller.LogicLayout.UndoManager.Push(this);
 					_controller.UpdateLinksConnectorStates();
+				}
+				else
+				{
+					//validation failed: reestablish the graphical link
+					_controller.Populate(_deletedLink);
 				}
 				return result;
 			}
