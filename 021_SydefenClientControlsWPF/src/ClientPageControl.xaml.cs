@@ -141,9 +141,9 @@ namespace Sydefen.Client.Controls.WPF
 
         public void Clear(bool MasterPagePart)
         {
-            // Each RemoveControl call can shrink Children while the index keeps climbing, so the
-            // loop can step over the element that moves into slot i.
-            for (int i = 0; i < pageCanvas.Children.Count; i++)
+            // Each RemoveControl call can shrink Children, so the loop walks the index downwards
+            // and no element shifts into a slot that is still to be visited.
+            for (int i = pageCanvas.Children.Count - 1; i >= 0; i--)
             {
                 Control ctrl = pageCanvas.Children[i] as Control;
                 this.pageCanvas.RemoveControl(ctrl);
