@@ -234,6 +234,7 @@ namespace Sydefen.Client.Controls.WPF
             this.IsVisibleChanged += EditorWrapperControl_IsVisibleChanged;
             this.Loaded += EditorWrapperControl_Loaded;
             this.PreviewMouseLeftButtonDown += EditorWrapperControl_PreviewMouseLeftButtonDown;
+            this.PreviewMouseLeftButtonUp += DragControl_MouseLeftButtonUpEvent;
         }
 
         private void RemoveAttachedEventsHandler()
@@ -245,6 +246,7 @@ namespace Sydefen.Client.Controls.WPF
             this.IsVisibleChanged -= EditorWrapperControl_IsVisibleChanged;
             this.Loaded -= EditorWrapperControl_Loaded;
             this.PreviewMouseLeftButtonDown -= EditorWrapperControl_PreviewMouseLeftButtonDown;
+            this.PreviewMouseLeftButtonUp -= DragControl_MouseLeftButtonUpEvent;
         }
 
         public void LockComponentForEdit(bool LockComp)
@@ -286,6 +288,11 @@ namespace Sydefen.Client.Controls.WPF
                 if (!((sender as EditorWrapperControl).Content is SydefenContainerControl) && !this.IsSimulationOn)
                 {
                     TriggerComponentSeletion(sender as EditorWrapperControl, e);
+                }
+                else if ((sender as EditorWrapperControl).Content is SydefenContainerControl)
+                {
+                    // A container selects on mouse-up only at the point recorded here.
+                    _MouseDownStartPoint = e.GetPosition((sender as EditorWrapperControl).Content as SydefenContainerControl);
                 }
             }
             catch (System.Exception Ex)
