@@ -205,7 +205,7 @@ namespace Sydefen.Client.Controls.WPF {
                 // Before layout the actual size is 0, so a 0/0 ratio is NaN and no transform is
                 // applied. Converting NaN or infinity to an int then throws; that is caught, and
                 // the result stays at 100.
-                if (!double.IsNaN(dZoom)) {
+                if (!double.IsNaN(dZoom) && !double.IsInfinity(dZoom)) {
                     ScaleTransform st = new ScaleTransform(dZoom, dZoom);
                     this.LayoutTransform = st;
                 }
