@@ -517,8 +517,8 @@ namespace Sydefen.Editor.UI.ApplicationController
                 {
                     XmlAttribute attrVersion= rootnode.LastChild?.Attributes["VERSION"];
 
-                    // The loop visits every attribute, and each one overwrites the result. The
-                    // attribute visited last therefore decides what is returned.
+                    // The loop visits the attributes up to SERIALVER, and each one overwrites the
+                    // result. SERIALVER decides what is returned and ends the loop.
                     foreach (XmlAttribute attrib in rootnode.LastChild.Attributes)
                     {
 
@@ -549,6 +549,7 @@ namespace Sydefen.Editor.UI.ApplicationController
                                         // a conflict next time.
                                         attrib.Value = iActualEisVersion.ToString();
                                         doc.Save(sFile);
+                                        bIsActualVersion = true;
                                     }
                                     else
                                         bIsActualVersion = false;
@@ -562,6 +563,7 @@ namespace Sydefen.Editor.UI.ApplicationController
                             }
                             else
                                 bIsActualVersion = true;
+                            break;
                         }
                         else
                             bIsActualVersion = true;
