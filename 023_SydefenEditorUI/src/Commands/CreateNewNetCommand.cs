@@ -54,9 +54,8 @@ namespace Sydefen.Editor.UI.Commands
 		}
 		public bool Redo()
 		{
-			// The ID that Redo gets back is discarded, so a later Undo deletes the net with the ID
-			// from Do.
-			Sydefen.ComponentModel.Facade.ComponentModelFacade.Singleton.CreateNet(_Source, _Destination);
+			// The ID that Redo gets back is stored, so a later Undo deletes the net created here.
+			_NetID = Sydefen.ComponentModel.Facade.ComponentModelFacade.Singleton.CreateNet(_Source, _Destination);
 			_CmdFacade.OnNotifyApplicationControllerAfterCommand(EditorCommandSender.Command, this, false);
 			return true;
 		}
