@@ -128,10 +128,10 @@ namespace Sydefen.Editor.UI.Commands
 		public bool Redo()
 		{
 			_CmdFacade.OnNotifyApplicationController(EditorCommandSender.EditorShare, this, false);
-			// The mapping is cleared so that it holds only this move. Note that the new ID
-			// returned here is not stored in _NewID.
+			// The mapping is cleared so that it holds only this move. The new ID
+			// returned here is stored in _NewID.
 			_NewIDsToOldIDs.Clear();
-			ComponentModelFacade.Singleton.MoveComponentTo(_ID, ParentID, NewParentID, _NewIDsToOldIDs);
+			_NewID = ComponentModelFacade.Singleton.MoveComponentTo(_ID, ParentID, NewParentID, _NewIDsToOldIDs);
 			_CmdFacade.OnNotifyApplicationControllerAfterCommand(EditorCommandSender.EditorShare, this, false);
 			return true;
 		}
