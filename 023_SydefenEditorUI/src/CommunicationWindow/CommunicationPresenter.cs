@@ -787,7 +787,7 @@ namespace Sydefen.Editor.UI.CommunicationWindow
             {
                 this.UpdateSharedProperty(cmd.Source, leftSpi);
             }
-            SharedPropertyInfo rightSpi = ComponentModelFacade.Singleton.GetSharedPropertyInfo(cmd.Source.ComponentID, cmd.Source.SPID);
+            SharedPropertyInfo rightSpi = ComponentModelFacade.Singleton.GetSharedPropertyInfo(cmd.Destination.ComponentID, cmd.Destination.SPID);
             if (rightSpi != null)
             {
                 this.UpdateSharedProperty(cmd.Destination, rightSpi);
