@@ -124,7 +124,6 @@ namespace Sydefen.Editor.UI.CommunicationWindow
             this.Controls.Add(this.tlComponentsView);
             this.Name = "CommunicationTreelistOKCancelUserControl";
             this.Size = new System.Drawing.Size(277, 194);
-            this.Click += new System.EventHandler(this.btnOK_Click);
             ((System.ComponentModel.ISupportInitialize)(this.tlComponentsView)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.riReadOnlyTextEditor)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.riSelectedCheckEdit)).EndInit();
