@@ -191,7 +191,7 @@ namespace Sydefen.Editor.UI.CommunicationWindow
                             }
                             else
                             {
-                                obj = new object[] { spi.Name, spi.SPType };
+                                obj = new object[] { spi.Name, spi.SPType, string.Empty };
                             }
                             DevExpress.XtraTreeList.Nodes.TreeListNode tlnSPNode = null;
                             // An existing datapoint node is matched by the SPID in its Tag. Its
@@ -213,7 +213,7 @@ namespace Sydefen.Editor.UI.CommunicationWindow
                             else
                             {
                                 // Only as many columns as obj holds are written. When NETID is 0,
-                                // an existing network column value is left untouched.
+                                // the network column value is cleared.
                                 for (int i = 0; i < obj.Length; i++)
                                 {
                                     tlnSPNode.SetValue(i, obj[i]);
@@ -226,6 +226,10 @@ namespace Sydefen.Editor.UI.CommunicationWindow
                             if (spi.NETID != 0)
                             {
                                 CreateNetworkSharedPropertyInfo(tl, tlnSPNode, spi);
+                            }
+                            else
+                            {
+                                tlnSPNode.Nodes.Clear();
                             }
                         }
                     }
@@ -817,10 +821,11 @@ namespace Sydefen.Editor.UI.CommunicationWindow
         {
             try
             {
-                // The component is taken from the left tree's focused node, but the recursion
-                // starts at the focused node of the active tree.
-                PPCID id = this.GetComponentID(this.tlCommunication.FocusedNode);
-                this.DeleteEmptyNetsRecursive(this.GetActiveTreeList().FocusedNode, id);
+                // The component and the start of the recursion are both taken from the focused
+                // node of the active tree.
+                TreeListNode focusedNode = this.GetActiveTreeList().FocusedNode;
+                PPCID id = this.GetComponentID(focusedNode);
+                this.DeleteEmptyNetsRecursive(focusedNode, id);
                 this.OnUpdateSingleComponent?.Invoke(id);
             }
             catch(Exception Ex)
@@ -843,9 +848,10 @@ namespace Sydefen.Editor.UI.CommunicationWindow
 
         private void SetNetNameToChannelWithSubFolder()
         {
-            PPCID id = GetComponentID(this.tlCommunication.FocusedNode);
-            string componentName = this.GetComponentName(this.tlCommunication.FocusedNode);
-            SetNetNameToChannelNameRecursive(this.GetActiveTreeList().FocusedNode, id, componentName);
+            TreeListNode focusedNode = this.GetActiveTreeList().FocusedNode;
+            PPCID id = GetComponentID(focusedNode);
+            string componentName = this.GetComponentName(focusedNode);
+            SetNetNameToChannelNameRecursive(focusedNode, id, componentName);
             this.OnUpdateSingleComponent?.Invoke(id);
         }
 
@@ -1166,9 +1172,10 @@ namespace Sydefen.Editor.UI.CommunicationWindow
 
         private void CreateEmptyNetsWithsubFolder()
         {
-            PPCID id = this.GetComponentID(this.tlCommunication.FocusedNode);
-            string componentName = this.GetComponentName(this.tlCommunication.FocusedNode);
-            CreateEmptyNetsRecursive(this.GetActiveTreeList().FocusedNode, id, componentName);
+            TreeListNode focusedNode = this.GetActiveTreeList().FocusedNode;
+            PPCID id = this.GetComponentID(focusedNode);
+            string componentName = this.GetComponentName(focusedNode);
+            CreateEmptyNetsRecursive(focusedNode, id, componentName);
             this.OnUpdateSingleComponent?.Invoke(id);
         }
 
@@ -1513,9 +1520,9 @@ namespace Sydefen.Editor.UI.CommunicationWindow
             }
         }
         /// <summary>
-        /// Collects, anywhere below parentNode, datapoint nodes tagged with spid and children
-        /// tagged with spid under nodes tagged with nspi.SPID. It recurses into every child, so a
-        /// single node can be added more than once.
+        /// Collects, anywhere below parentNode, datapoint nodes tagged with spid that are connected
+        /// to nspi's component, and children tagged with spid under nspi's own datapoint node. It
+        /// recurses into every child, so a single node can be added more than once.
         /// </summary>
         private List<TreeListNode> SearchIDInNode(TreeListNode parentNode,
                                          NetworkSharedPropertyInfo nspi,
@@ -1528,14 +1535,14 @@ namespace Sydefen.Editor.UI.CommunicationWindow
                 {
                     if (tln.Tag.Equals(nspi.SPID) || tln.Tag.Equals(spid))
                     {
-                        if (tln.Tag.Equals(spid))
+                        if (tln.Tag.Equals(spid) && this.IsConnectedToComponent(tln, nspi))
                         {
                             retList.Add(tln);
                             continue;
                         }
                         foreach (TreeListNode child in tln.Nodes)
                         {
-                            if (child.Tag.Equals(spid))
+                            if (child.Tag.Equals(spid) && this.GetComponentID(tln).Equals(nspi.ComponentID))
                             {
                                 retList.Add(child);
                             }
@@ -1548,6 +1555,19 @@ namespace Sydefen.Editor.UI.CommunicationWindow
                 }
             }
             return retList;
+        }
+
+        private bool IsConnectedToComponent(TreeListNode tlnSP, NetworkSharedPropertyInfo nspi)
+        {
+            foreach (TreeListNode child in tlnSP.Nodes)
+            {
+                DummyConnectedComponentID dcc = child.Tag as DummyConnectedComponentID;
+                if (dcc != null && dcc.ComponentID.Equals(nspi.ComponentID))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         /// <summary>
