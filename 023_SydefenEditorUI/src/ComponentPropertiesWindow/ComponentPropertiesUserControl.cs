@@ -128,8 +128,10 @@ namespace Sydefen.Editor.UI.ComponentPropertiesWindow
                             // The editor and value are detached from the row before its
                             // PropertyDescription may be disposed, so the grid no longer refers to
                             // it.
+                            _LockCellValueChangedEvent = true;
                             eRow.Properties.RowEdit = null;
                             eRow.Properties.Value = null;
+                            _LockCellValueChangedEvent = false;
                             PropertyDescription pd = (PropertyDescription)eRow.Tag;
 
                             if (pd.Value as SydefenID == null) // Values holding an SydefenID are not disposed.
