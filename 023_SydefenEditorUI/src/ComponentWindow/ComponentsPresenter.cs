@@ -74,13 +74,13 @@ namespace Sydefen.Editor.UI.ComponentWindow
 
             NavBarGroup bgc = null;
             // Starting from the undefined group ID means the first active type always opens a
-            // group, unless it is itself in the undefined group; then bgc would still be null.
+            // group, also when it is itself in the undefined group, because bgc is still null then.
             byte lastgid = eip.GetUndefinedGroupIdentifier();
             foreach (Sydefen.Component.Definitions.TypeInfo.IComponentTypeInfo ctp in ctil)
             {
                 if (ctp.Active)
                 {
-                    if (lastgid != ctp.GroupID)
+                    if (bgc == null || lastgid != ctp.GroupID)
                     {
                         bgc = new NavBarGroup(eip.GetGroup(ctp.GroupID).Name);
                         bgc.Expanded = true;
