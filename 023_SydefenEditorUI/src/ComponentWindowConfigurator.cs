@@ -50,16 +50,15 @@ namespace Sydefen.Editor.UI
         {
             System.Collections.IEnumerator ItemList = eip.GetComponentTypeList();
             NavBarGroup GroupObject = null;
-            // Starting from the undefined group ID forces a header for the first item. An item
-            // whose GroupID equals that ID would get no group, and GroupObject would still be
-            // null.
+            // Starting from the undefined group ID forces a header for the first item. A header
+            // is also created whenever no group exists yet.
             byte currentGroupID = eip.GetUndefinedGroupIdentifier();
 			while (ItemList.MoveNext())
 			{
 				IComponentTypeInfo actListItem = (IComponentTypeInfo)ItemList.Current;
 
                 // create tab header
-                if (currentGroupID != actListItem.GroupID)
+                if (GroupObject == null || currentGroupID != actListItem.GroupID)
                 {
                     GroupObject = new NavBarGroup(eip.GetGroup(actListItem.GroupID).Name);
                     navbarctrl.Groups.Add(GroupObject);
