@@ -671,7 +671,7 @@ namespace Sydefen.Editor.UI.Diagnosis
       }
       else
       {
-        sb.AppendLine("namespace Sydefen.ComponentProvider.ViewModelInvisible." + ComponentName);
+        sb.AppendLine("namespace Sydefen.ComponentProvider.ViewModelInvisible");
       }
       sb.AppendLine( "{" );
       if ( IsVisibleComponent )
