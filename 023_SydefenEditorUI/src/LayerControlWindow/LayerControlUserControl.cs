@@ -689,7 +689,7 @@ namespace Sydefen.Editor.UI.LayerControlWindow
                     {
                         foreach(TreeListNode toDelete in nodesToDelete)
                         {
-                            tlLayersTreeList.Nodes.Remove(toDelete);
+                            tln.Nodes.Remove(toDelete);
                         }
                     }
                 }
@@ -703,7 +703,7 @@ namespace Sydefen.Editor.UI.LayerControlWindow
         public TreeListNode CreateLayer(PPCID PageID, byte LayerID, string LayerName, byte LayerState)
         {
             this.tlLayersTreeList.BeginUpdate();
-            TreeListNode tlnNode = this.tlLayersTreeList.AppendNode(new object[] { LayerName, true, false, LayerID }, null);
+            TreeListNode tlnNode = this.tlLayersTreeList.AppendNode(new object[] { LayerName, GetVisibleStateFromByte(LayerState), GetLockedStateFromByte(LayerState), LayerID }, null);
             tlnNode.ImageIndex = _LayerImageIndex;
             tlnNode.SelectImageIndex = _LayerImageIndex;
             tlnNode.Tag = PageID;
@@ -959,7 +959,7 @@ namespace Sydefen.Editor.UI.LayerControlWindow
         public void DeselectComponent(PPCID compID)
         {
 
-            foreach (TreeListNode node in this.tlLayersTreeList.Selection)
+            foreach (TreeListNode node in this.tlLayersTreeList.Selection.Cast<TreeListNode>().ToList())
                 try
                 {
                     if (node.Tag == null)
