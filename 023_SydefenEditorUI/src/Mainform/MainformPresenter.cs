@@ -669,8 +669,14 @@ namespace Sydefen.Editor.UI.Mainform
             if (ForceDefaultLayout)
             {
                 dm.BeginUpdate();
-                dm.RestoreLayoutFromRegistry(@"Software\Alexander Cyvelix GmbH\EisBär SCADA 3.0\DefaultSettings\");
-                dm.EndUpdate();
+                try
+                {
+                    dm.RestoreLayoutFromRegistry(@"Software\Alexander Cyvelix GmbH\EisBär SCADA 3.0\DefaultSettings\");
+                }
+                finally
+                {
+                    dm.EndUpdate();
+                }
             }
             else
             {
@@ -956,13 +962,16 @@ namespace Sydefen.Editor.UI.Mainform
         }
 
         /// <summary>
-        /// Margins are rescaled after the dialog closes. Math.Round is applied before the int cast,
+        /// Margins are rescaled after the dialog is confirmed with OK. Math.Round is applied before the int cast,
         /// so for example a margin of 100 becomes 256 and 39 becomes 100 (99.84 rounded).
         /// </summary>
         public void OnPageSetup()
         {
             _MainUI.GetPageSetupDialog().Document = _MainUI.GetPrintDocument();
-            _MainUI.GetPageSetupDialog().ShowDialog();
+            if (_MainUI.GetPageSetupDialog().ShowDialog() != DialogResult.OK)
+            {
+                return;
+            }
             //Die Einstellungen unter Windows7 und UFRII-Drucker (86.6mm pro inch) rechnen wir aus.
             _MainUI.GetPrintDocument().DefaultPageSettings.Margins.Left = (int)Math.Round(_MainUI.GetPrintDocument().DefaultPageSettings.Margins.Left * (2.56));
             _MainUI.GetPrintDocument().DefaultPageSettings.Margins.Top = (int)Math.Round(_MainUI.GetPrintDocument().DefaultPageSettings.Margins.Top * (2.56));
