@@ -409,11 +409,17 @@ namespace Sydefen.Editor.UI.Mainform
             // the current layout instead of stopping startup.
             try
             {
-                // BeginUpdate/EndUpdate batch the layout changes into one redraw. If the restore
-                // throws, EndUpdate is skipped.
+                // BeginUpdate/EndUpdate batch the layout changes into one redraw. EndUpdate also
+                // runs if the restore throws.
                 dockManager1.BeginUpdate();
-                dockManager1.RestoreFromRegistry("Software\\VellaFen GmbH\\EisBär SCADA 3.0\\DefaultSettings\\");
-                dockManager1.EndUpdate();
+                try
+                {
+                    dockManager1.RestoreFromRegistry("Software\\VellaFen GmbH\\EisBär SCADA 3.0\\DefaultSettings\\");
+                }
+                finally
+                {
+                    dockManager1.EndUpdate();
+                }
             }
             catch (Exception ex)
             {
@@ -432,8 +438,14 @@ namespace Sydefen.Editor.UI.Mainform
             try
             {
                 dockManager1.BeginUpdate();
-                dockManager1.RestoreFromXml(sConfigFile);
-                dockManager1.EndUpdate();
+                try
+                {
+                    dockManager1.RestoreFromXml(sConfigFile);
+                }
+                finally
+                {
+                    dockManager1.EndUpdate();
+                }
             }
             catch (Exception ex)
             {
@@ -484,11 +496,15 @@ namespace Sydefen.Editor.UI.Mainform
                 // out repeatedly; it must be resumed before the button states are updated below.
                 SuspendLayout();
                 ribbon.SuspendLayout();
-
-                _Presenter.OnLoadMainForm();
-
-                ribbon.ResumeLayout();
-                ResumeLayout();
+                try
+                {
+                    _Presenter.OnLoadMainForm();
+                }
+                finally
+                {
+                    ribbon.ResumeLayout();
+                    ResumeLayout();
+                }
 
                 // These run after ResumeLayout because they depend on the dock windows the
                 // presenter has created.
@@ -719,11 +735,15 @@ namespace Sydefen.Editor.UI.Mainform
                 // again.
                 SuspendLayout();
                 ribbon.SuspendLayout();
-
-                _Presenter.OnRestoreMainFormDefaultSettings();
-
-                ribbon.ResumeLayout();
-                ResumeLayout();
+                try
+                {
+                    _Presenter.OnRestoreMainFormDefaultSettings();
+                }
+                finally
+                {
+                    ribbon.ResumeLayout();
+                    ResumeLayout();
+                }
 
                 UpdateAllButtonStatesForTogglingVisibility();
                 BindDockWindowIDsToAccordingButtons();
