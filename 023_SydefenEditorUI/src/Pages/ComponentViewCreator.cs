@@ -56,6 +56,10 @@ namespace Sydefen.Editor.UI.Pages
 		public static Control CreateComponentView(IComponentTypeInfo ctpi, SydefenComponentViewModel ecvm)
 		{
 			Control myCtrl = CreateControl(ctpi, ecvm);
+			if (myCtrl == null)
+			{
+				return null;
+			}
 			EditorWrapperControl ewc = new EditorWrapperControl(ecvm, myCtrl);
 			
 			// The wrapper and the inner control both carry the component ID in Tag, so either one
