@@ -369,8 +369,8 @@ namespace Sydefen.Editor.UI.ProjectWindow
                 DevExpress.XtraTreeList.Nodes.TreeListNode tlnPageNodeToDelete = GetNodeByID(PageID);
                 if (tlnPageNodeToDelete != null)
                 {
-                    // The removal goes through the solution node's child collection.
-                    _SolutionNodeRoot.Nodes.Remove(tlnPageNodeToDelete);
+                    // The removal goes through the tree list, wherever the page node sits.
+                    treeList1.DeleteNode(tlnPageNodeToDelete);
 
                     if (treeList1.FocusedNode.Tag is PPCID)
                     {
@@ -412,7 +412,7 @@ namespace Sydefen.Editor.UI.ProjectWindow
         #region Components
         /// <summary>
         /// The node-based overload writes MakroID into ComponentID.MakroPanelID before storing it
-        /// as the tag. The other overloads call it without MakroID, so it defaults to 0 there.
+        /// as the tag. The other overloads pass their MakroID on when they call it.
         /// </summary>
         public DevExpress.XtraTreeList.Nodes.TreeListNode AddComponentNode(DevExpress.XtraTreeList.Nodes.TreeListNode tlnPage, PPCID
             ComponentID, string sComponentName, string sComponentType, int nIndex, uint MakroID = 0)
@@ -454,7 +454,7 @@ namespace Sydefen.Editor.UI.ProjectWindow
                     // A page parent gets the component directly. Any other parent is searched
                     // below the page, and the new node is appended to that container.
                     if (ParentID.IsPage())
-                        newComponent = AddComponentNode(tlnPage, ComponentID, sComponentName, sComponentType, nIndex);
+                        newComponent = AddComponentNode(tlnPage, ComponentID, sComponentName, sComponentType, nIndex, MakroID);
                     else
                     {
                         DevExpress.XtraTreeList.Nodes.TreeListNode tlnContainerNode = GetChildNode(tlnPage, ParentID);
@@ -521,7 +521,7 @@ namespace Sydefen.Editor.UI.ProjectWindow
                     DevExpress.XtraTreeList.Nodes.TreeListNode tlnPage = this.GetChildNode(tlnProject, ComponentID.ToPageID());
                     if (tlnPage != null)
                     {
-                        AddComponentNode(tlnPage, ComponentID, sComponentName, sComponentType, nIndex);
+                        AddComponentNode(tlnPage, ComponentID, sComponentName, sComponentType, nIndex, MakroID);
                     }
                     else
                     {
@@ -1988,7 +1988,6 @@ namespace Sydefen.Editor.UI.ProjectWindow
                 }
                 e.Handled = true;
             }
-            e.Handled = true;
         }
 
         private void treeList1_HiddenEditor(object sender, EventArgs e)
