@@ -251,7 +251,10 @@ namespace Sydefen.Editor.UI.TranslatorDictionaryControl
                     // If file could not be successfully loaded which means it got corrupted or user has done any modifications then
                     // delete the file and create a new one; it is time to make a fresh copy of the file.
                     if (LanguageFile == null)
+                    {
                         WriteNewLanguageXmlFile(fileName, CultureInfo.GetCultureInfo(cultureName));
+                        LanguageFile = XmlDocumentHelper.LoadAndValidateXmlDocument(fileName);
+                    }
 
                     //Find node with the id
 
@@ -307,7 +310,10 @@ namespace Sydefen.Editor.UI.TranslatorDictionaryControl
                     // If file could not be successfully loaded which means it got corrupted or user has done any modifications then
                     // delete the file and create a new one; it is time to make a fresh copy of the file.
                     if (LanguageFile == null)
+                    {
                         WriteNewLanguageXmlFile(fileName, CultureInfo.GetCultureInfo(cultureName));
+                        LanguageFile = XmlDocumentHelper.LoadAndValidateXmlDocument(fileName);
+                    }
 
                     //Find node with the id
                     bool bVariableExisting = false;
@@ -366,9 +372,10 @@ namespace Sydefen.Editor.UI.TranslatorDictionaryControl
                 Directory.CreateDirectory(_TranslationFolder);
             }
 
-            // Once en-US.xml exists, every new language file is copied from it, so all languages
+            // Once a valid en-US.xml exists, every new language file is copied from it, so all languages
             // share its Ids and keys. Otherwise the file is built from the table rows.
-            if (File.Exists(Path.Combine(_TranslationFolder, "en-US.xml")) == false)
+            if (File.Exists(Path.Combine(_TranslationFolder, "en-US.xml")) == false
+                || XmlDocumentHelper.LoadAndValidateXmlDocument(Path.Combine(_TranslationFolder, "en-US.xml")) == null)
             {
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;
@@ -473,7 +480,10 @@ namespace Sydefen.Editor.UI.TranslatorDictionaryControl
                 // If file could not be successfully loaded which means it got corrupted or user has done any modifications then
                 // delete the file and create a new one; it is time to make a fresh copy of the file.
                 if (LanguageFile == null)
+                {
                     WriteNewLanguageXmlFile(fileName, CultureInfo.GetCultureInfo(cultureName));
+                    LanguageFile = XmlDocumentHelper.LoadAndValidateXmlDocument(fileName);
+                }
 
                 XmlNodeList variablesNodes = LanguageFile.GetElementsByTagName("CUSTOMVARIABLES");
                 if (variablesNodes.Count == 1)
