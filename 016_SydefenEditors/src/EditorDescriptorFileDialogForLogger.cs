@@ -230,6 +230,10 @@ namespace Sydefen.Editors
         {
             // Every character of the proposed text is checked, so pasting text with one blocked
             // character rejects the whole change; "C:\log?.txt" is refused because of '?'.
+            if (e.NewValue == null)
+            {
+                return;
+            }
             String i_new_file_edit_text = e.NewValue.ToString();
             for (int i = 0; i < i_new_file_edit_text.Length; i++)
             {
