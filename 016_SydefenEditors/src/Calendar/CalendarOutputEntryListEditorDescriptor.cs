@@ -44,8 +44,8 @@ namespace Sydefen.Editors.Calendar
 
         private void ButtonPressed(object sender, ButtonPressedEventArgs e)
         {
-            // GetUserManagerInfo returns null when the helper cannot supply user info, so this
-            // line throws in that case.
+            // GetUserManagerInfo returns no users when the helper cannot supply user info; the
+            // dialog then opens with no user names.
             List<string> UserNames = GetUserManagerInfo().Users.Select(c => c.Name).ToList();
             object o = ((BaseEdit)sender).EditValue;
             CalendarOutputList outputEntries = (o as CalendarOutputList);
@@ -69,7 +69,7 @@ namespace Sydefen.Editors.Calendar
 
         private Definitions.Info.UserManagerInfo GetUserManagerInfo()
         {
-            Definitions.Info.UserManagerInfo umi = null;
+            Definitions.Info.UserManagerInfo umi = new Definitions.Info.UserManagerInfo();
             if (this._EditorHelper != null && this._EditorHelper is IConsumptionValueEditorDescriptorHelper)
             {
                 IConsumptionValueEditorDescriptorHelper ch = this._EditorHelper as IConsumptionValueEditorDescriptorHelper;
