@@ -167,12 +167,12 @@ namespace Sydefen.Editors.ConsumptionValue
         }
 
         /// <summary>
-        /// Returns null when no consumption-value helper is attached, so the user lookups above
-        /// would then fail.
+        /// Returns no users when no consumption-value helper is attached, so the dialogs above
+        /// then open with no user names.
         /// </summary>
         private UserManagerInfo GetUserManagerInfo()
         {
-            UserManagerInfo userManagerInfo = null;
+            UserManagerInfo userManagerInfo = new UserManagerInfo();
 
             if (this._EditorHelper != null && this._EditorHelper is IConsumptionValueEditorDescriptorHelper)
             {
