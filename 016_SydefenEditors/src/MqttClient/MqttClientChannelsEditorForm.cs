@@ -905,6 +905,10 @@ namespace Sydefen.Editors.MqttClient
                         {
                             channel.SetSPID(new SharedPropertyID());
                         }
+                        if (channel.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = channel.ID + 1;
+                        }
                     }
 
                     MqttClientChannelListToTreeList(tmp, treeList1);
