@@ -444,6 +444,10 @@ namespace Sydefen.Editors.MqttConnection
                         {
                             chansel.SetSPID(new SharedPropertyID());
                         }
+                        if (chansel.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = chansel.ID + 1;
+                        }
 
                     }
 
