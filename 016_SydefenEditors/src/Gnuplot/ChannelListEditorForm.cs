@@ -1170,6 +1170,13 @@ namespace Sydefen.Editors.Gnuplot
                     // A file that does not match the ChannelList layout throws here. It is only
                     // logged, and the tree keeps its previous rows.
                     sl = (Sydefen.Definitions.Gnuplot.ChannelList)ss.Deserialize(tr);
+                    foreach (Sydefen.Definitions.Gnuplot.Channel channel in sl.Values)
+                    {
+                        if (channel.ID >= this._NextEntryID)
+                        {
+                            this._NextEntryID = channel.ID + 1;
+                        }
+                    }
 
                     // A successful import replaces all rows with the imported channels, sorted the
                     // same way as on open.
