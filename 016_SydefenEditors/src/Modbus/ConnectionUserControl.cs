@@ -94,10 +94,14 @@ namespace Sydefen.Editors.Modbus
             this.chk_IP.Checked = Connection.ConnectionType == ConnectionTypes.TCP_UDP;
 
             // The port is selected only if it is in the current list. A saved port that is now
-            // missing leaves the combo as it was.
+            // missing leaves the combo without a selection.
             if (this.comboBoxEdit_ComPort.Properties.Items.Contains(Connection.Serial_ComPort))
             {
                 this.comboBoxEdit_ComPort.SelectedItem = Connection.Serial_ComPort;
+            }
+            else
+            {
+                this.comboBoxEdit_ComPort.SelectedIndex = -1;
             }
 
             this.comboBoxEdit_BaudRate.SelectedItem = this.GetBaudRateString(Connection.Serial_BaudRate);
