@@ -563,6 +563,7 @@ namespace Sydefen.Editors.MqttClient
                     treeList1.BeginUnboundLoad();
                     foreach (TreeListNode node in nodesToDelete)
                     {
+                        _topics.Remove(Convert.ToString(node.GetValue(tcTopic.AbsoluteIndex)));
                         treeList1.DeleteNode(node);
                     }
                     treeList1.EndUnboundLoad();
@@ -648,6 +649,7 @@ namespace Sydefen.Editors.MqttClient
         public void MqttClientChannelListToTreeList( MqttClientChannelList ssel, TreeList tl )
         {
             treeList1.Nodes.Clear();
+            _topics.Clear();
             treeList1.SuspendLayout();
             treeList1.BeginUnboundLoad();
 
@@ -843,6 +845,13 @@ namespace Sydefen.Editors.MqttClient
                 {
                     SimpleTrace.Error("MqttClient Channel Editor - Error importing channels: " + ex.Message);
                 }
+                finally
+                {
+                    if (tr != null)
+                    {
+                        tr.Close();
+                    }
+                }
 
                 if (!readOk)
                 {
@@ -874,6 +883,13 @@ namespace Sydefen.Editors.MqttClient
                     catch (Exception ex)
                     {
                         SimpleTrace.Error("MqttClient Channel Editor - Error importing channels: " + ex.Message);
+                    }
+                    finally
+                    {
+                        if (tr != null)
+                        {
+                            tr.Close();
+                        }
                     }
 
                 }
@@ -1165,7 +1181,11 @@ namespace Sydefen.Editors.MqttClient
                 {
                     File.WriteAllLines(fd.FileName, lines);
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MsgBoxes.Error(ex.Message);
+                    SimpleTrace.Error(ex.ToString());
+                }
             }
 
         }
