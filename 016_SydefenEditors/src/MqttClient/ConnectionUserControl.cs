@@ -287,7 +287,7 @@ namespace Sydefen.Editors.MqttClient
             // simpleButton_GenerateDeviceIf
             // 
             resources.ApplyResources(this.simpleButton_GenerateDeviceIf, "simpleButton_GenerateDeviceIf");
-            this.simpleButton_GenerateDeviceIf.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.simpleButton_GenerateDeviceIf.DialogResult = System.Windows.Forms.DialogResult.None;
             this.simpleButton_GenerateDeviceIf.Name = "simpleButton_GenerateDeviceIf";
             this.simpleButton_GenerateDeviceIf.Click += new System.EventHandler(this.simpleButton_GenerateDeviceUUID_Click);
             // 
