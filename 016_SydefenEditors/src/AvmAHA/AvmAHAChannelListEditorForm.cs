@@ -738,8 +738,15 @@ namespace Sydefen.Editors.AvmAHA
                     // A file that fails to deserialize only reaches the trace; the user sees no
                     // message and the tree keeps its previous rows.
                     _AvmAHAChannelEntryList = (ChannelList)ser.Deserialize(reader);
-                    // A successful import replaces every row in the tree. _NextEntryID is not
-                    // raised for the imported IDs.
+                    // A successful import replaces every row in the tree. _NextEntryID is raised
+                    // past the imported IDs, so channels added later get an unused ID.
+                    foreach (Channel ch in _AvmAHAChannelEntryList.Values)
+                    {
+                        if (ch.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = ch.ID + 1;
+                        }
+                    }
                     this.AvmAHAChannelListToTreeList(_AvmAHAChannelEntryList, this.treeList1);
                 }
                 catch (Exception ex)
