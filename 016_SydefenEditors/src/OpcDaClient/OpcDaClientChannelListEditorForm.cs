@@ -188,8 +188,11 @@ namespace Sydefen.Editors.OpcDaClient
                     this._AlreadyImportedNames.Add(node.Name);
                 }
 
-                // A null value throws here, after the tree has already been left as it was.
-                this._ServerConnection = value!.ServerConnection;
+                // A null value keeps the current server connection.
+                if (value != null)
+                {
+                    this._ServerConnection = value.ServerConnection;
+                }
 
             }
         }
