@@ -125,8 +125,8 @@ namespace Sydefen.Editors.MasterPage
           popupControl.Size = valueEditorControl.Size;
           popupControl.Controls.Add(valueEditorControl);
         }
-        // Without an IMasterPageEditorDescriptorHelper, or with a null current value, the control
-        // keeps whatever it showed last.
+        // The popup opens only with an IMasterPageEditorDescriptorHelper and a current value.
+        e.Cancel = true;
         if ((_EditorHelper != null) && (_EditorHelper is EditorDescriptorHelper.IMasterPageEditorDescriptorHelper))
         {
           EditorDescriptorHelper.IMasterPageEditorDescriptorHelper mpEditorHelper = _EditorHelper as EditorDescriptorHelper.IMasterPageEditorDescriptorHelper;
