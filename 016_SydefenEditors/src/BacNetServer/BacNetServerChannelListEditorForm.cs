@@ -2159,6 +2159,10 @@ namespace Sydefen.Editors.BacNetServer
                         {
                             channel.SetSPID(new SharedPropertyID());
                         }
+                        if (channel.ID >= _NextEntryID)
+                        {
+                            _NextEntryID = channel.ID + 1;
+                        }
                     }
 
                     // The imported list fully replaces the tree rows.
