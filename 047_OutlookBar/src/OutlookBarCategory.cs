@@ -525,7 +525,7 @@ namespace OutlookBar
 					// DragDetect, from user32, holds the mouse until it leaves the system drag
 					// rectangle or the button is released. It returns true only for a real drag,
 					// so a plain click still reaches OnControlClick.
-					if(OutlookBarCategory.DragDetect(_control.Handle, ptMouse))
+					if(OutlookBarCategory.DragDetect(_control.Handle, _control.PointToScreen(ptMouse)))
 					{
 						OutlookBarCategoryItem itemToDrag = GetItemFromPoint(ptMouse);
 						
@@ -591,7 +591,7 @@ namespace OutlookBar
 			
 				// Activate drag-drop.
 				if(_outlookBar.CategoryDragEnabled &&
-					OutlookBarCategory.DragDetect(_button.Handle, ptMouse))
+					OutlookBarCategory.DragDetect(_button.Handle, _button.PointToScreen(ptMouse)))
 				{
 					FireButtonDrag(_button);
 				}
