@@ -28,11 +28,11 @@ typedef int (*XQueryPointerFn)(void *, unsigned long, unsigned long *, unsigned 
 static void *s_display;
 static XQueryPointerFn s_queryPointer;
 
-/* The pointer in the window's coordinates and the button mask; false when there is no X display. */
+/* The pointer in screen (root window) coordinates and the button mask; false when there is no X display. */
 static int query_pointer(unsigned long window, int *x, int *y, unsigned int *mask)
 {
     unsigned long root, child;
-    int rootX, rootY;
+    int winX, winY;
     if (s_display == NULL) {
         void *x11 = dlopen("libX11.so.6", RTLD_NOW);
         XOpenDisplayFn openDisplay = x11 ? (XOpenDisplayFn)dlsym(x11, "XOpenDisplay") : NULL;
@@ -41,12 +41,12 @@ static int query_pointer(unsigned long window, int *x, int *y, unsigned int *mas
         s_display = openDisplay(NULL);
         if (s_display == NULL) return 0;
     }
-    return s_queryPointer(s_display, window, &root, &child, &rootX, &rootY, x, y, mask);
+    return s_queryPointer(s_display, window, &root, &child, x, y, &winX, &winY, mask);
 }
 
 /* As in Windows: waits while the left button is held; true as soon as the pointer leaves the drag rectangle
- * around pt (4 x 4 pixels, SM_CXDRAG/SM_CYDRAG), false when the button is released first. Under Mono a
- * control's handle is its X window, so pt and the pointer are in the same coordinates. */
+ * around pt (4 x 4 pixels, SM_CXDRAG/SM_CYDRAG), false when the button is released first. pt is in screen
+ * coordinates, as user32's DragDetect takes it. */
 BOOL DragDetect(void *hwnd, POINT pt)
 {
     int x, y;
