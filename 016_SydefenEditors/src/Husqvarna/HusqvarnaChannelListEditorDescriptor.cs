@@ -42,7 +42,7 @@ namespace Sydefen.Editors.Husqvarna
 
             button = new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis);
 
-            ne.TextEditStyle = TextEditStyles.Standard;
+            ne.TextEditStyle = TextEditStyles.DisableTextEditor;
             // Removes the default button so only the ellipsis button opens the dialog.
             ne.Buttons.Clear();
             ne.Buttons.Add(button);
