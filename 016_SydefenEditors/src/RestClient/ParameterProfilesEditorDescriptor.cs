@@ -37,7 +37,7 @@ namespace Sydefen.Editors.RestClient
 
             RepositoryItemButtonEdit Edit = new RepositoryItemButtonEdit();
             EditorButton but = new EditorButton(ButtonPredefines.Ellipsis);
-            Edit.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.Standard;
+            Edit.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             Edit.Buttons.Clear();
             Edit.Buttons.Add(but);
             // The click handler is attached before the item is handed to the grid as Editor;
