@@ -21,7 +21,7 @@ namespace Sydefen.Editors.OpcDaXmlClient
 
       var editor = new RepositoryItemButtonEdit();
       var btn = new EditorButton(ButtonPredefines.Ellipsis);
-      editor.TextEditStyle = TextEditStyles.Standard;
+      editor.TextEditStyle = TextEditStyles.DisableTextEditor;
       editor.Buttons.Clear();
       editor.Buttons.Add(btn);
       editor.ButtonClick += ButtonPressed;
