@@ -58,6 +58,8 @@ namespace Editors.Tests
 
             public FileChooser(Form form, string sPath)
             {
+                // Mono's file dialog opens on the desktop folder and stops on a message box where that folder is missing.
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
                 _Timer.Tick += (s, e) =>
                 {
                     Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form && f.Visible);
