@@ -10,11 +10,13 @@ using DevExpress.XtraVerticalGrid.Rows;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
 using Sydefen.ComponentUtils.PushNotificationSender.redOne;
+using Sydefen.Definitions.Modbus;
 using Sydefen.Definitions.Profibus;
 using Sydefen.Definitions.PushNotificationSender;
 using Sydefen.Definitions.ServerChecker;
 using Sydefen.Editors;
 using Sydefen.Editors.Profibus;
+using Sydefen.Editors.WagoPfcNew;
 using Sydefen.Editors.PushNotificationSender;
 using Sydefen.Editors.ServerChecker;
 using OcppChannel = Sydefen.Definitions.OcppClient.Channel;
@@ -67,6 +69,8 @@ namespace Editors.Tests
         /// </summary>
         private static Timer ChooseFileWhenAsked(string sPath)
         {
+            // Mono's file dialog opens on the desktop folder and stops on a message box where that folder is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
@@ -252,6 +256,29 @@ namespace Editors.Tests
             finally
             {
                 File.Delete(sFile);
+            }
+        }
+
+        [Test]
+        public void WagoPfcNewChannels_TheStoredChannelsComeBackOnOk()
+        {
+            EditorsProvider.Singleton.RegisterEditorDescriptor("WagoPfcNewComponent.Channels", typeof(WagoPfcNewChannelListEditorDescriptor), null);
+            ModbusChannelList channels = new ModbusChannelList();
+            channels.Add("1", new ModbusChannel { ID = 1, Name = "Pump", Address = 10 });
+            channels.Add("2", new ModbusChannel { ID = 2, Name = "Valve", Address = 11 });
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                EditorRow row = pg.Add("WagoPfcNewComponent", "Channels", typeof(ModbusChannelList), channels);
+                ButtonEdit cell = (ButtonEdit)pg.Open(row);
+
+                using (AnswerWhenOpen<WagoPfcNewChannelListEditorForm>(dlg => Find<SimpleButton>(dlg, "btnOkay").PerformClick()))
+                {
+                    cell.PerformClick(cell.Properties.Buttons[0]);
+                }
+
+                ModbusChannelList posted = (ModbusChannelList)row.Properties.Value;
+                Assert.AreEqual(new[] { "Pump", "Valve" }, posted.Values.Select(c => c.Name).OrderBy(n => n).ToArray());
+                Assert.AreEqual(11, posted["2"].Address);
             }
         }
     }

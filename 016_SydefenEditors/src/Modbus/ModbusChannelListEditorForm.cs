@@ -1385,10 +1385,10 @@ namespace Sydefen.Editors.Modbus
 					lComChans.TriggerWriteAll = System.Convert.ToBoolean(pNode.GetValue(tcTriggerWriteAll.AbsoluteIndex));
 					lComChans.MinValidValue = System.Convert.ToDouble(System.Convert.ToString(pNode.GetValue(tcMinValidValue.AbsoluteIndex)));
 					lComChans.MaxValidValue = System.Convert.ToDouble(System.Convert.ToString(pNode.GetValue(tcMaxValidValue.AbsoluteIndex)));
-					// These are direct casts, so the SPID and ID cells must hold exactly these
-					// types. Any other type drops the row through the catch below.
+					// The SPID cell must hold a SharedPropertyID; any other type drops the row
+					// through the catch below.
 					lComChans.SPID = ((Sydefen.Definitions.IDs.SharedPropertyID)(pNode.GetValue(tcSPID.AbsoluteIndex)));
-					lComChans.ID = ((int)(pNode.GetValue(tlcID.AbsoluteIndex)));
+					lComChans.ID = System.Convert.ToInt64(pNode.GetValue(tlcID.AbsoluteIndex));
 
 					System.Console.WriteLine (lComChans.Name + " - " + lComChans.ID.ToString());
 

@@ -1031,7 +1031,7 @@ namespace Sydefen.Editors.ModbusSlave
                     entry.BitAccess= Convert.ToBoolean(node.GetValue(this.tcBitAccess.AbsoluteIndex));
                     entry.Factor = Convert.ToDouble(System.Convert.ToString(node.GetValue(this.tcFactor.AbsoluteIndex)));
                     entry.SPID = (SharedPropertyID)node.GetValue(this.tcSPID.AbsoluteIndex);
-                    entry.ID = (int)node.GetValue(this.tlcID.AbsoluteIndex);
+                    entry.ID = Convert.ToInt64(node.GetValue(this.tlcID.AbsoluteIndex));
                     // Rows are keyed by their ID as text, the same form the EditValue setter
                     // parses back with Convert.ToInt32.
                     ssel.Add(entry.ID.ToString(), entry);

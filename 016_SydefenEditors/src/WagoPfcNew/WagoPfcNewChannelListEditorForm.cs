@@ -1250,9 +1250,7 @@ namespace Sydefen.Editors.WagoPfcNew
                     sdce.Factor = Convert.ToDouble(Convert.ToString(tln.GetValue(tcFactor.AbsoluteIndex)));
                     sdce.Unit = Convert.ToString(tln.GetValue(tcUnit.AbsoluteIndex));
                     sdce.SPID = (SharedPropertyID)tln.GetValue(tcSPID.AbsoluteIndex);
-                    // Needs a boxed int in the ID column. A row holding another numeric type fails
-                    // the cast and is skipped.
-                    sdce.ID = (int)tln.GetValue(tlcID.AbsoluteIndex);
+                    sdce.ID = Convert.ToInt64(tln.GetValue(tlcID.AbsoluteIndex));
 
                     ssel.Add(sdce.ID.ToString(), sdce);
                 }
