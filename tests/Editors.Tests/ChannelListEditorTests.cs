@@ -281,5 +281,18 @@ namespace Editors.Tests
                 Assert.AreEqual(11, posted["2"].Address);
             }
         }
+
+        [Test]
+        public void ZWaveRooms_TheShowChannelEditorCommandOpensTheRoomDialog()
+        {
+            // The editor's show-channel-editor command calls the descriptor through the base type.
+            bool bOpened = false;
+            using (Sydefen.Definitions.EditorDescriptor descriptor = new Sydefen.Editors.ZWave.ZWaveRoomListEditorDescriptor())
+            using (AnswerWhenOpen<Sydefen.Editors.ZWave.ZWaveRoomListEditorForm>(dlg => { bOpened = true; dlg.Close(); }))
+            {
+                descriptor.InvokeEditorForm(new Sydefen.Definitions.ZWave.ZWaveRoomList());
+            }
+            Assert.IsTrue(bOpened);
+        }
     }
 }

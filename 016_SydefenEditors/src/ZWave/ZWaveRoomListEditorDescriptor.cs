@@ -89,7 +89,7 @@ namespace Sydefen.Editors.ZWave
     /// Opens the room dialog outside the grid's button path, without restoring the dialog position;
     /// OK stores the result via SetEditValue.
     /// </summary>
-    public void InvokeEditorForm(object PropertyValue)
+    public override void InvokeEditorForm(object PropertyValue)
     {
       ZWaveRoomList roomList = PropertyValue as ZWaveRoomList;
 
