@@ -32,33 +32,6 @@ namespace Editors.Tests
     [IntegrationTest]
     public class ChannelListEditorTests
     {
-        /// <summary>
-        /// Answers the next modal dialog of type T once it is open.
-        /// </summary>
-        private static Timer AnswerWhenOpen<T>(Action<T> answer) where T : Form
-        {
-            Timer timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (dlg != null && dlg.Visible)
-                {
-                    timer.Stop();
-                    try
-                    {
-                        answer(dlg);
-                    }
-                    finally
-                    {
-                        // A failed answer must not leave the dialog open (the run would hang).
-                        if (dlg.Visible) dlg.Close();
-                    }
-                }
-            };
-            timer.Start();
-            return timer;
-        }
-
         private static T Find<T>(Control form, string sName) where T : Control
         {
             return (T)form.Controls.Find(sName, true).Single();
@@ -132,7 +105,7 @@ namespace Editors.Tests
                     EditorRow row = pg.Add("OcppClientComponent", "Channels", typeof(OcppChannelList), channels);
                     ButtonEdit cell = (ButtonEdit)pg.Open(row);
 
-                    using (AnswerWhenOpen<Sydefen.Editors.OcppClient.ChannelListEditorForm>(dlg =>
+                    using (FormEditorTests.AnswerWhenOpen<Sydefen.Editors.OcppClient.ChannelListEditorForm>(dlg =>
                     {
                         using (ChooseFileWhenAsked(sFile))
                             ClickBarItem(dlg, "barButtonItem1");
@@ -174,7 +147,7 @@ namespace Editors.Tests
                     EditorRow row = pg.Add("ProfibusComponent", "Channels", typeof(ProfibusChannelList), channels);
                     ButtonEdit cell = (ButtonEdit)pg.Open(row);
 
-                    using (AnswerWhenOpen<ProfibusChannelListEditorForm>(dlg =>
+                    using (FormEditorTests.AnswerWhenOpen<ProfibusChannelListEditorForm>(dlg =>
                     {
                         using (ChooseFileWhenAsked(sFile))
                             ClickBarItem(dlg, "barButtonItem1");
@@ -207,7 +180,7 @@ namespace Editors.Tests
                 EditorRow row = pg.Add("PushNotificationSenderComponent", "Channels", typeof(PushNotificationSenderChannelList), channels);
                 ButtonEdit cell = (ButtonEdit)pg.Open(row);
 
-                using (AnswerWhenOpen<PushNotificationSenderChannelEditorForm>(dlg => Find<SimpleButton>(dlg, "btnOkay").PerformClick()))
+                using (FormEditorTests.AnswerWhenOpen<PushNotificationSenderChannelEditorForm>(dlg => Find<SimpleButton>(dlg, "btnOkay").PerformClick()))
                 {
                     cell.PerformClick(cell.Properties.Buttons[0]);
                 }
@@ -236,7 +209,7 @@ namespace Editors.Tests
                     EditorRow row = pg.Add("ServerCheckerComponent", "Channels", typeof(ServerCheckerChannelList), channels);
                     ButtonEdit cell = (ButtonEdit)pg.Open(row);
 
-                    using (AnswerWhenOpen<ServerCheckerChannelListEditorForm>(dlg =>
+                    using (FormEditorTests.AnswerWhenOpen<ServerCheckerChannelListEditorForm>(dlg =>
                     {
                         using (ChooseFileWhenAsked(sFile))
                             ClickBarItem(dlg, "barButtonItem1");
@@ -271,7 +244,7 @@ namespace Editors.Tests
                 EditorRow row = pg.Add("WagoPfcNewComponent", "Channels", typeof(ModbusChannelList), channels);
                 ButtonEdit cell = (ButtonEdit)pg.Open(row);
 
-                using (AnswerWhenOpen<WagoPfcNewChannelListEditorForm>(dlg => Find<SimpleButton>(dlg, "btnOkay").PerformClick()))
+                using (FormEditorTests.AnswerWhenOpen<WagoPfcNewChannelListEditorForm>(dlg => Find<SimpleButton>(dlg, "btnOkay").PerformClick()))
                 {
                     cell.PerformClick(cell.Properties.Buttons[0]);
                 }
@@ -288,7 +261,7 @@ namespace Editors.Tests
             // The editor's show-channel-editor command calls the descriptor through the base type.
             bool bOpened = false;
             using (Sydefen.Definitions.EditorDescriptor descriptor = new Sydefen.Editors.ZWave.ZWaveRoomListEditorDescriptor())
-            using (AnswerWhenOpen<Sydefen.Editors.ZWave.ZWaveRoomListEditorForm>(dlg => { bOpened = true; dlg.Close(); }))
+            using (FormEditorTests.AnswerWhenOpen<Sydefen.Editors.ZWave.ZWaveRoomListEditorForm>(dlg => { bOpened = true; dlg.Close(); }))
             {
                 descriptor.InvokeEditorForm(new Sydefen.Definitions.ZWave.ZWaveRoomList());
             }

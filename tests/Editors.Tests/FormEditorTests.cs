@@ -31,7 +31,7 @@ namespace Editors.Tests
         /// <summary>
         /// Answers the next modal dialog of type T once it is open.
         /// </summary>
-        private static Timer AnswerWhenOpen<T>(Action<T> answer) where T : Form
+        internal static Timer AnswerWhenOpen<T>(Action<T> answer) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
