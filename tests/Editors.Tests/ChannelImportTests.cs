@@ -48,6 +48,17 @@ namespace Editors.Tests
         }
 
         /// <summary>
+        /// Types the path into Mono's open-file dialog form and presses Open.
+        /// </summary>
+        internal static void TypeFileAndOpen(Form dlg, string sPath)
+        {
+            FileDialog fd = (FileDialog)dlg.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                .First(f => typeof(CommonDialog).IsAssignableFrom(f.FieldType)).GetValue(dlg);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).Text = sPath;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).PerformClick();
+        }
+
+        /// <summary>
         /// Answers the next open-file dialog with the given file, as a user typing its path and pressing Open; a
         /// message box opening over the form afterwards is closed and counted.
         /// </summary>
@@ -68,10 +79,7 @@ namespace Editors.Tests
                     if (!_Chosen && dlg.GetType().Name == "DialogForm")
                     {
                         _Chosen = true;
-                        FileDialog fd = (FileDialog)dlg.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                            .First(f => typeof(CommonDialog).IsAssignableFrom(f.FieldType)).GetValue(dlg);
-                        ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).Text = sPath;
-                        ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).PerformClick();
+                        TypeFileAndOpen(dlg, sPath);
                     }
                     else if (dlg.GetType().Name != "DialogForm")
                     {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using DevExpress.XtraBars;
@@ -51,10 +50,7 @@ namespace Editors.Tests
                 if (dlg != null)
                 {
                     timer.Stop();
-                    FileDialog fd = (FileDialog)dlg.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
-                        .First(f => typeof(CommonDialog).IsAssignableFrom(f.FieldType)).GetValue(dlg);
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).Text = sPath;
-                    ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).PerformClick();
+                    ChannelImportTests.TypeFileAndOpen(dlg, sPath);
                 }
             };
             timer.Start();
