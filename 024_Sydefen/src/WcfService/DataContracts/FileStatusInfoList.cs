@@ -7,7 +7,7 @@ namespace Sydefen.WcfService.DataContracts
     /// With no namespace given, this list uses the default data contract namespace rather than the
     /// one used by its items.
     /// </summary>
-    [DataContract]
+    [CollectionDataContract]
     public class FileStatusInfoList : List<FileStatusInfo>
     {
         public FileStatusInfoList() : base()
