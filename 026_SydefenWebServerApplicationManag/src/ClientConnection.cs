@@ -254,8 +254,8 @@ namespace Sydefen.WebServer.ApplicationManager
             }
             else if (data.StartsWith("mouse_click;"))
             {
-                int i_X = (int)System.Convert.ToDouble(arrStrings[1].Replace(".", ","));
-                int i_Y = (int)System.Convert.ToDouble(arrStrings[2].Replace(".", ","));
+                int i_X = (int)System.Convert.ToDouble(arrStrings[1].Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
+                int i_Y = (int)System.Convert.ToDouble(arrStrings[2].Replace(",", "."), System.Globalization.CultureInfo.InvariantCulture);
                 Point point = new Point(i_X, i_Y);
 
                 HandleMouseInput(point, MouseDef.eMouseAction.Click);
@@ -554,10 +554,18 @@ namespace Sydefen.WebServer.ApplicationManager
                     int DiffPixel = 0;
 
                     // Check against null
-                    if (_ForegroundCapture != null)
+                    _MutexCaptureForeground.WaitOne();
+                    try
                     {
-                        // Combine images
-                        _WindowCapture = CombineImages(_WindowCapture, _ForegroundCapture, 0, 0);
+                        if (_ForegroundCapture != null)
+                        {
+                            // Combine images
+                            _WindowCapture = CombineImages(_WindowCapture, _ForegroundCapture, 0, 0);
+                        }
+                    }
+                    finally
+                    {
+                        _MutexCaptureForeground.ReleaseMutex();
                     }
 
 
@@ -620,12 +628,20 @@ namespace Sydefen.WebServer.ApplicationManager
 
         private void CaptureForeground(List<IntPtr> WindowHandles)
         {
-            if (_ForegroundCapture != null)
+            _MutexCaptureForeground.WaitOne();
+            try
             {
-                _ForegroundCapture.Dispose();
-            }
+                if (_ForegroundCapture != null)
+                {
+                    _ForegroundCapture.Dispose();
+                }
 
-            _ForegroundCapture = CaptureForegroundWindows(WindowHandles);
+                _ForegroundCapture = CaptureForegroundWindows(WindowHandles);
+            }
+            finally
+            {
+                _MutexCaptureForeground.ReleaseMutex();
+            }
         }
 
         private void StartUpStreamingProcess()
