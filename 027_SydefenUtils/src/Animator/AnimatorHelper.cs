@@ -106,9 +106,9 @@ namespace Sydefen.Utils.Animator
 
         private void SetNullValue()
         {
-            // The null point is where speed is zero. Min -10, Max 10 gives (10-10)/2 = 0; Min 0,
-            // Max 10 gives (10-0)/2 = 5.
-            _NullValue = (_MaxValue - Math.Abs(_MinValue)) / 2;
+            // The null point is where speed is zero. Min -10, Max 10 gives (10+(-10))/2 = 0; Min 0,
+            // Max 10 gives (10+0)/2 = 5.
+            _NullValue = (_MaxValue + _MinValue) / 2;
         }
 
         /// <summary>
