@@ -352,8 +352,8 @@ namespace Sydefen.Utils.CertificateHelper
 
             if (exportWithPrivateKey)
             {
-                // With a null privateKeyFile this passes an empty quoted -sk argument.
-                options = options + " -sk \"" + EscapeArgument(privateKeyFile) + "\"";
+                // With a null privateKeyFile this passes an empty quoted -sv argument.
+                options = options + " -sv \"" + EscapeArgument(privateKeyFile) + "\"";
             }
 
             try
@@ -522,7 +522,7 @@ namespace Sydefen.Utils.CertificateHelper
         public static void CheckAndExport(X509ContentType type = X509ContentType.Cert, string IssuerName = "SydefenCA" , string FileName = "SydefenCA.cer")
         {
             // GetCertificate matches by issuer DN "cn=IssuerName"; if nothing is found, cert is
-            // null and the thumbprint comparison throws.
+            // null and an existing file is kept.
             X509Certificate2 cert = GetCertificate(IssuerName);
             string sPath = string.Format("{0}{1}", Sydefen.Utils.Registries.RegistryFunctions.GetInstallLocation(), FileName);
             if (File.Exists(sPath))
@@ -530,7 +530,7 @@ namespace Sydefen.Utils.CertificateHelper
                 X509Certificate2 ExportedCert = new X509Certificate2(X509Certificate2.CreateFromCertFile(sPath));
                 // The file on disk is replaced only when its thumbprint differs from the store
                 // copy, so repeated calls do not rewrite an up-to-date file.
-                if (!ExportedCert.Thumbprint.Equals(cert.Thumbprint))
+                if (cert != null && !ExportedCert.Thumbprint.Equals(cert.Thumbprint))
                 {
                     File.Delete(sPath);
                     ExportCertificate(cert, sPath, type);
