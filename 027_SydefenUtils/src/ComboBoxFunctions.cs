@@ -9,12 +9,10 @@ namespace Sydefen.Utils
         public static EnumEntry GetEntryById(ComboBoxEdit cbe, int nID)
         {
             EnumEntry myEe= new EnumEntry("GEByID", -1);
-            // If no ID matches, myEe ends as the last item in the list. It stays the placeholder
-            // only when the list is empty.
+            // If no ID matches, myEe stays the placeholder.
             foreach (EnumEntry ee in cbe.Properties.Items)
             {
-                myEe = ee;
-                if (ee.ID == nID) break;
+                if (ee.ID == nID) { myEe = ee; break; }
             }
 
             if (myEe.Name == "GetEntryById")
