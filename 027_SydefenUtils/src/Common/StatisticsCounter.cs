@@ -536,7 +536,8 @@ namespace Sydefen.Utils.Common
                             CounterInstance counterInstance = Counters[instanceKey];
 
                             // If the stored time falls in the previous period, that span elapses.
-                            // Otherwise the whole instance is reset, every span including Total.
+                            // Otherwise a stale Hour clears only the Hour span, and a stale longer
+                            // span resets the whole instance, every span including Total.
                             if (!TimeFunctions.IsCurrentHour(lastTimeStamp))
                             {
                                 if (TimeFunctions.IsLastHour(lastTimeStamp))
@@ -545,7 +546,7 @@ namespace Sydefen.Utils.Common
                                 }
                                 else
                                 {
-                                    counterInstance.Reset();
+                                    counterInstance.GetValues(SpanType.Hour).Reset();
                                 }
                             }
 
