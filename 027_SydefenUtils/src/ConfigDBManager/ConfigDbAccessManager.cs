@@ -107,11 +107,12 @@ namespace Sydefen.Utils.ConfigDBManager
 
 
         /// <summary>
-        /// Copies nothing unless an earlier call has already opened the database, because this
-        /// method does not open it itself.
+        /// Copies the value of sName from the old to the new AutoIncrementID, opening the
+        /// database first if no earlier call has opened it.
         /// </summary>
         public void CopyConfigValue(String sName, uint OldAutoIncrementID, uint NewAutoIncrementID)
         {
+            InitRTConfigDatabase();
             if(_RTConfigDatabase != null)
             {
                 Object value = _RTConfigDatabase.GetValue(OldAutoIncrementID, sName);
