@@ -48,7 +48,7 @@ namespace Sydefen.Utils.Conversion
             // Convert value1 to a Double.
             try
             {
-                dblValue1 = Convert.ToDouble(value1);
+                dblValue1 = value1 is BigInteger ? (double)(BigInteger)value1 : Convert.ToDouble(value1);
             }
             catch (OverflowException)
             {
@@ -57,7 +57,7 @@ namespace Sydefen.Utils.Conversion
             // Convert value2 to a Double.
             try
             {
-                dblValue2 = Convert.ToDouble(value2);
+                dblValue2 = value2 is BigInteger ? (double)(BigInteger)value2 : Convert.ToDouble(value2);
             }
             catch (OverflowException)
             {
@@ -163,6 +163,7 @@ namespace Sydefen.Utils.Conversion
                 value is DataPoint8BitSignedValue ||
                 value is DataPointStatusWithModeValue ||
                 value is DataPoint2OctetUnsignedValue ||
+                value is DataPoint2OctetSignedValue ||
                 value is DataPoint2OctetFloatValue ||
                 value is DataPointTimeValue ||
                 value is DataPointDateValue ||
