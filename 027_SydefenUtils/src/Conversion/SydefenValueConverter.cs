@@ -127,7 +127,7 @@ namespace Sydefen.Utils.Conversion
             {
                 retVal = ((DataPointValue)value).ToByte();
             }
-            else if (value is float)
+            else if (value is float && !float.IsNaN((float)value))
             {
                 float retByte = ((float)value);
                 if (retByte < byte.MinValue)
@@ -143,7 +143,7 @@ namespace Sydefen.Utils.Conversion
                 retVal = Convert.ToByte(retByte);
 
             }
-            else if (value is double)
+            else if (value is double && !double.IsNaN((double)value))
             {
                 double retByte = ((double)value);
                 if (retByte < byte.MinValue)
@@ -197,7 +197,7 @@ namespace Sydefen.Utils.Conversion
                 // any machine locale. A text with both separators, such as "1,234.5", becomes
                 // "1.234.5", does not parse and gives null.
                 var bWert = double.TryParse(value.ToString().Replace(",", "."), NumberStyles.Number, CultureInfo.CreateSpecificCulture("en-US"), out dWert);
-                if (bWert)
+                if (bWert && !double.IsNaN(dWert))
                 {
                     if (dWert < byte.MinValue)
                     {
@@ -528,6 +528,10 @@ namespace Sydefen.Utils.Conversion
                     retVal = Convert.ToUInt32(val);
 
                 }
+                catch (FormatException ex)
+                {
+                    SimpleTrace.Warning(ex.ToString());
+                }
                 catch (ArgumentException ex)
                 {
                     SimpleTrace.Warning(ex.ToString());
@@ -567,6 +571,10 @@ namespace Sydefen.Utils.Conversion
                     retVal = Convert.ToInt32(val);
 
                 }
+                catch (FormatException ex)
+                {
+                    SimpleTrace.Warning(ex.ToString());
+                }
                 catch (ArgumentException ex)
                 {
                     SimpleTrace.Warning(ex.ToString());
@@ -602,6 +610,10 @@ namespace Sydefen.Utils.Conversion
                 {
                     // The same rounding and overflow rules apply within the Int64 range.
                     retVal = Convert.ToInt64(val);
+                }
+                catch (FormatException ex)
+                {
+                    SimpleTrace.Warning(ex.ToString());
                 }
                 catch (ArgumentException ex)
                 {
