@@ -12,7 +12,7 @@ namespace Sydefen.Utils
             Point gridLocation = ((dynamic)DevExpressGrid).PointToScreen(((dynamic)DevExpressGrid).ActiveEditor.Location);
 
             // Get grid position in screen coordinates
-            Point screenGridLocation = (Point)((dynamic)DevExpressGrid).PointToScreen(((dynamic)DevExpressGrid).Location);
+            Point screenGridLocation = (Point)((dynamic)DevExpressGrid).PointToScreen(Point.Empty);
 
             // Rechts überlauf?
             gridLocation.X = screenGridLocation.X;
