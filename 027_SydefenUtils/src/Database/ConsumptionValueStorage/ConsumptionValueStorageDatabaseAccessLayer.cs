@@ -256,13 +256,13 @@ namespace Sydefen.Utils.Database.ConsumptionValueStorage
         /// <returns></returns>
         private List<KeyValuePair<DateTime, double>> DeleteNonValidLines(IEnumerable<string[]> Lines)
         {
-            DateTime dt;
+            DateTime dt = DateTime.MinValue;
             double val = double.NaN;
             List<KeyValuePair<DateTime, double>> linelist = new List<KeyValuePair<DateTime, double>>();
 
             foreach (string[] line in Lines)
             {
-                bool IsOk = DateTime.TryParse(line[0], out dt) && double.TryParse(line[1], out val);
+                bool IsOk = line.Length > 1 && DateTime.TryParse(line[0], out dt) && double.TryParse(line[1], out val);
                 if (IsOk)
                 {
                     linelist.Add(new KeyValuePair<DateTime, double>(dt, val));
@@ -534,9 +534,9 @@ namespace Sydefen.Utils.Database.ConsumptionValueStorage
 
                                 if (Data.Rows.Count > 0)
                                 {
-                                    // Headers are included on every page, so every 250000 rows
-                                    // repeat the header line in the file.
-                                    SB = ExportDataTableToStringBuilder(Data, true, ";", false);
+                                    // Headers are written only on the first page of a new file,
+                                    // never when appending to an existing one.
+                                    SB = ExportDataTableToStringBuilder(Data, Run == 0 && !saveData, ";", false);
                                     if (SB.Length > 0)
                                     {
                                         File.AppendAllText(FileName, SB.ToString());
