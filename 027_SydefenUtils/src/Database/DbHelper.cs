@@ -229,16 +229,16 @@ namespace Sydefen.Utils.Database
                 {
                     string[] items = WithQuotes ? items = row.ItemArray.Select(o => QuoteValue(o.ToString())).ToArray() :
                                                   items = row.ItemArray.Select(o => o.ToString()).ToArray();
-                    PlotterChannel chan = PlotterChannels.GetPlotterChannelCollection().FirstOrDefault(x => x.ChannelID.ToString().ToLower().Equals(items[0].ToLower()));
+                    PlotterChannel chan = PlotterChannels.GetPlotterChannelCollection().FirstOrDefault(x => x.ChannelID.ToString().ToLower().Equals(row.ItemArray[0].ToString().ToLower()));
                     if (chan != null)
                     {
                         items[0] = chan.Name;
-                        // The second column must hold DateTime ticks as Int64 text. With quoting
-                        // on, the parse throws because of the quotes.
-                        items[1] = new DateTime(Int64.Parse(items[1])).ToString();
+                        // The second column must hold DateTime ticks as Int64 text. It is read
+                        // from the raw row value, so quoting does not affect the parse.
+                        items[1] = new DateTime(Int64.Parse(row.ItemArray[1].ToString())).ToString();
                         // Example: a raw 12.5 with Factor 2 becomes 25, formatted in the current
                         // culture. That could contain the separator character.
-                        items[2] = (Double.Parse(items[2]) * chan.Factor).ToString(CultureInfo.CurrentCulture);
+                        items[2] = (Double.Parse(row.ItemArray[2].ToString()) * chan.Factor).ToString(CultureInfo.CurrentCulture);
                         sb.AppendLine(string.Join(SeperateChar, items));
                     }
                 }
