@@ -280,9 +280,9 @@ namespace Sydefen.Utils.Database.EVIS
 				aDBRecord.UserId = Convert.ToInt32(row[row_id++]);
 
 				aDBRecord.InternalUserId = Convert.ToInt32(row[row_id++]);
-				aDBRecord.InternalName = (string)row[row_id++];
+				aDBRecord.InternalName = row[row_id++] as string;
 
-				aDBRecord.ReaderName = (string)row[row_id++];
+				aDBRecord.ReaderName = row[row_id++] as string;
 				aDBRecord.ReaderAddress = Convert.ToInt32(row[row_id++]);
 
 				aDBRecord.AccessGranted = Convert.ToBoolean(row[row_id++]);
