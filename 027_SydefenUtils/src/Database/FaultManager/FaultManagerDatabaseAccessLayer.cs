@@ -148,14 +148,27 @@ namespace Sydefen.Utils.Database.FaultManager
                     {
                         // Only messages whose finish has been confirmed are saved. All other
                         // messages stay in the dictionary and can still be updated.
-                        IEnumerable<KeyValuePair<long, FaultManagerMessage>> SavableMessages = _FaultMessageHistory.Where(item => { return item.Value.FinishConfirmedTimeStamp != FaultManagerMisc.NULL_DATE_TIME; });
+                        IEnumerable<KeyValuePair<long, FaultManagerMessage>> SavableMessages = _FaultMessageHistory.Where(item => { return item.Value.FinishConfirmedTimeStamp != FaultManagerMisc.NULL_DATE_TIME; }).ToList();
                         foreach (KeyValuePair<long, FaultManagerMessage> kvp in SavableMessages)
                         {
                             // TryRemove makes sure each message is inserted at most once, even if
                             // the enumeration sees it more than once.
                             if (_FaultMessageHistory.TryRemove(kvp.Key, out FaultManagerMessage message))
                             {
-                                InsertHistoryEntry(message);
+                                bool inserted = false;
+                                try
+                                {
+                                    inserted = InsertHistoryEntry(message);
+                                }
+                                catch (Exception insertEx)
+                                {
+                                    SimpleTrace.Error(insertEx.ToString());
+                                }
+                                if (!inserted)
+                                {
+                                    // Keep the message queued so a later pass can write it.
+                                    _FaultMessageHistory.TryAdd(kvp.Key, message);
+                                }
                             }
                         }                         
                         // The cancel check comes after the save pass, so messages already
@@ -214,12 +227,12 @@ namespace Sydefen.Utils.Database.FaultManager
             }
         }
 
-        public void InsertHistoryEntry(FaultManagerMessage message)
+        public bool InsertHistoryEntry(FaultManagerMessage message)
         {
             // Fills the shared _Values array and then inserts it. Because the array is shared,
             // calls from more than one thread at once would mix rows.
             this.PrepareValues(message, message.DBID);
-            _DatabaseAccess.InsertRow(_TableName, this._Columns, this._Values);
+            return _DatabaseAccess.InsertRow(_TableName, this._Columns, this._Values);
         }
 
         public long AddNewHistoryEntryQueued(FaultManagerMessage message, string MessageDefName)
@@ -269,8 +282,8 @@ namespace Sydefen.Utils.Database.FaultManager
             string condition = "ID = " + id.ToString();
 
             FaultManagerDBRecordList rows = this.QueryData(this._TableName, condition);
-            // With no matching row, nothing is written. The method returns false whatever the
-            // outcome, because bSuccess is never set.
+            // With no matching row, nothing is written. The method returns true only after the
+            // row has been updated.
             if (rows.Count == 1)
             {
                 row = rows[0];
@@ -281,6 +294,7 @@ namespace Sydefen.Utils.Database.FaultManager
                 List<KeyValuePair<string, object>> updateValues = new List<KeyValuePair<string, object>>();
                 updateValues.Add(new KeyValuePair<string, object>("UserLog", GetUserLogString(row.UserLogEntries)) );
                 this._DatabaseAccess.UpdateRow(this._TableName, updateValues, condition);
+                bSuccess = true;
             }
             else if (rows.Count > 1)
             {
