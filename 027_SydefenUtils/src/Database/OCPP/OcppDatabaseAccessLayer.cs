@@ -228,10 +228,9 @@ namespace Sydefen.Utils.Database.OCPP
                             {
                                 OcppDBRecord entry = ParseRow(row.ItemArray);
 
-                                // Dictionary.ContainsKey throws on a null key. A row without a
-                                // StationName therefore raises an exception, and the catch below
-                                // stops the whole scan, keeping only what was collected so far.
-                                if (result.ContainsKey(entry.StationName) == false)
+                                // Dictionary.ContainsKey throws on a null key, so a row without a
+                                // StationName is skipped.
+                                if (entry.StationName != null && result.ContainsKey(entry.StationName) == false)
                                     result.Add(entry.StationName, entry.StationId);
                             }
                         }
@@ -247,8 +246,7 @@ namespace Sydefen.Utils.Database.OCPP
         }
 
         /// <summary>
-        /// Maps IdTag to the User of the first row seen for that tag. A null IdTag aborts the scan
-        /// in the same way as a null name does in GetStationNames.
+        /// Maps IdTag to the User of the first row seen for that tag. A null IdTag aborts the scan.
         /// </summary>
         public Dictionary<string, string> GetIdTags()
         {
@@ -556,7 +554,7 @@ namespace Sydefen.Utils.Database.OCPP
                         {
                             condition = "Id = " + dbId.ToString();
 
-                            UpdateDbEntry(_TableName_History, condition, fieldsToUpdate);
+                            _DatabaseAccess.UpdateRow(_TableName_History, fieldsToUpdate, condition);
 
                             result = true;
                         }
@@ -595,7 +593,7 @@ namespace Sydefen.Utils.Database.OCPP
 
                                 condition = "Id = " + dbId.ToString();
 
-                                UpdateDbEntry(_TableName_History, condition, fieldsToUpdate);
+                                _DatabaseAccess.UpdateRow(_TableName_History, fieldsToUpdate, condition);
 
                                 result = true;
                             }
