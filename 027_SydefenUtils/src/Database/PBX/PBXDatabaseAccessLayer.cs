@@ -91,11 +91,28 @@ namespace Sydefen.Utils.Database.PBX
                             namevalues.Add(values);
                         }
                     }
+                    DBInsertList previousValues = new DBInsertList();
                     if (namevalues.Count > 0)
                     {
+                        DataTable existingTable = _DatabaseAccess.QuerySqlStatement(string.Format("SELECT * FROM [{0}]", _TableName));
+                        foreach (DataRow row in existingTable.Rows)
+                        {
+                            previousValues.Add(new object[] { row.ItemArray[1], row.ItemArray[2] });
+                        }
                         _DatabaseAccess.ExecuteSQLStatement(string.Format("DELETE FROM [{0}]", _TableName));
                     }
-                    _DatabaseAccess.InsertRowsIntoTableTransaction(_TableName, columnFields, namevalues);
+                    try
+                    {
+                        _DatabaseAccess.InsertRowsIntoTableTransaction(_TableName, columnFields, namevalues);
+                    }
+                    catch
+                    {
+                        if (previousValues.Count > 0)
+                        {
+                            _DatabaseAccess.InsertRowsIntoTableTransaction(_TableName, columnFields, previousValues);
+                        }
+                        throw;
+                    }
                 }
             }
             catch (System.Exception ex)
