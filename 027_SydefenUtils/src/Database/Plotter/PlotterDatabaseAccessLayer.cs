@@ -75,7 +75,7 @@ namespace Sydefen.Utils.Database.Plotter
                                 // writes 101 rows per transaction.
                                 if (rows.Count > BufferSize)
                                 {
-                                    _DatabaseAccess.InsertRowsIntoTableTransaction(_TableName, cols, rows);
+                                    FlushRows(cols, rows);
                                     rows.Clear();
                                 }
 
@@ -83,7 +83,7 @@ namespace Sydefen.Utils.Database.Plotter
                                 // while a record was still taken in this loop.
                                 if (PlotterChannelDataQueue.IsCompleted && rows.Count > 0)
                                 {
-                                    _DatabaseAccess.InsertRowsIntoTableTransaction(_TableName, cols, rows);
+                                    FlushRows(cols, rows);
                                     rows.Clear();
                                 }
                             }
@@ -93,6 +93,12 @@ namespace Sydefen.Utils.Database.Plotter
                         // noticed within about half a second once the queue is empty.
                         Thread.Sleep(500);
                     } while (PlotterChannelDataQueue.IsCompleted == false);
+
+                    if (rows.Count > 0)
+                    {
+                        FlushRows(cols, rows);
+                        rows.Clear();
+                    }
                 }
                 catch (ThreadAbortException)
                 {
@@ -124,6 +130,18 @@ namespace Sydefen.Utils.Database.Plotter
         public void StopConsumerThreads()
         {
             PlotterChannelDataQueue.CompleteAdding();
+        }
+
+        private void FlushRows(string[] cols, DBInsertList rows)
+        {
+            try
+            {
+                _DatabaseAccess.InsertRowsIntoTableTransaction(_TableName, cols, rows);
+            }
+            catch (Exception ex)
+            {
+                SimpleTrace.Error(ex.ToString());
+            }
         }
 
         public void Initialize(string ComponentIdentifier)
@@ -197,8 +215,8 @@ namespace Sydefen.Utils.Database.Plotter
         public void InsertPlotterDataIntoTable(string Kanal, DateTime TimeStamp, double Value)
         {
             string[] Columns = new string[] { "ChannelID", "Channel", "TimeStamp", "Value" };
-            // Three values are supplied for four column names.
-            var data = new object[] { Kanal, TimeStamp, Value };
+            // No channel ID is known here, so the channel is stored by name.
+            var data = new object[] { Guid.Empty, Kanal, TimeStamp.Ticks, Value };
 
             var rows = new DBInsertList { data };
 
@@ -239,7 +257,7 @@ namespace Sydefen.Utils.Database.Plotter
                 // differs, and the error is only logged, returning the rows added so far.
                 foreach (object[] row in queryResult)
                 {
-                    PlotterDataRecord pdr = new PlotterDataRecord((Guid)row[0], ((DateTime)row[2]).Ticks, (double)row[3]);
+                    PlotterDataRecord pdr = new PlotterDataRecord((Guid)row[0], (long)row[2], (double)row[3]);
                     result.Add(pdr);
                 }
 
