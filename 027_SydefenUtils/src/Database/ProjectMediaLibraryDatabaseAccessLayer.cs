@@ -125,8 +125,8 @@ namespace Sydefen.Utils.Database {
         }
 
         /// <summary>
-        /// Inserts the row, then moves the counter row to this element's ID. The counter is set,
-        /// not raised, so adding an element with a lower ID lowers the stored maximum.
+        /// Inserts the row, then moves the counter row to this element's ID when that ID is higher
+        /// than the stored maximum, so adding an element with a lower ID keeps the maximum.
         /// </summary>
         public void AddNewMediaElement(Definitions.MediaManager.AMediaElement me) {
             _Values[0] = me.ID;
@@ -139,7 +139,9 @@ namespace Sydefen.Utils.Database {
                 new string[] {ID_FIELD_NAME, HASH_FIELD_NAME, VALUE_FIELD_NAME, TYPE_FIELD_NAME, REFERENCE_COUNT_FIELD_NAME },
                 _Values);
 
-            UpdateMaxIdValue(me.ID);
+            if (me.ID > GetMaxID()) {
+                UpdateMaxIdValue(me.ID);
+            }
         }
 
         /// <summary>
@@ -300,7 +302,7 @@ namespace Sydefen.Utils.Database {
         }
 
         public Sydefen.Definitions.Lists.MediaElementList GetAllMediaElements() {
-            string sCondition = null;
+            string sCondition = ID_FIELD_NAME + " <> 0";
             return QueryData(_TableName, sCondition);
         }
 
