@@ -154,9 +154,9 @@ namespace Sydefen.Utils.Database
         }
 
         /// <summary>
-        /// Replaces only the read connection, with a plain data source and none of the original
-        /// connection settings. _WriteCon, _CounterConnection and _ConnectionString still point at
-        /// the previous file, so writes keep going to the previous database.
+        /// Disposes all connections and points the read and write connections at the new file,
+        /// with a plain data source and none of the original connection settings;
+        /// _CounterConnection is created again on next use.
         /// </summary>
         public override bool ChangeDatabase(string DatabaseName)
         {
@@ -164,7 +164,11 @@ namespace Sydefen.Utils.Database
 
             if (System.IO.File.Exists(DatabaseName))
             {
-                _ReadCon = new SQLiteConnection("Data Source=" + DatabaseName);
+                DisposeDatabaseConnection();
+                _ConnectionString = "Data Source=" + DatabaseName;
+                _ReadCon = new SQLiteConnection(_ConnectionString);
+                _WriteCon = new SQLiteConnection(_ConnectionString);
+                _DatabaseName = Path.GetFileNameWithoutExtension(DatabaseName);
                 bRet = true;
             }
 
@@ -184,10 +188,9 @@ namespace Sydefen.Utils.Database
             {
                 if (File.Exists(DatabaseName) == false)
                 {
-                    // ConnectionSettings defaults to null, and GetConnectionString iterates it, so
-                    // a call without settings throws; the catch turns that into false without
-                    // creating the file.
-                    connection = GetConnectionString(DatabaseName, ConnectionSettings);
+                    // ConnectionSettings defaults to null; GetConnectionString iterates it, so an
+                    // empty list is used then.
+                    connection = GetConnectionString(DatabaseName, ConnectionSettings ?? new List<KeyValuePair<string, string>>());
                     using (SQLiteConnection conn = new SQLiteConnection(connection))
                     {
                         conn.Open();
@@ -623,7 +626,7 @@ namespace Sydefen.Utils.Database
 
         /// <summary>
         /// The insert runs once per row, all in one transaction, so either all rows commit or none
-        /// do. Errors are only traced; the caller gets no sign of failure.
+        /// do. Errors are traced and rethrown to the caller.
         /// </summary>
         public override void InsertRowsIntoTableTransaction(string TableName, string[] Columns, DBInsertList al)
         {
@@ -660,6 +663,7 @@ namespace Sydefen.Utils.Database
             catch (Exception Exc)
             {
                 SimpleTrace.Error(Exc.ToString());
+                throw;
             }
             finally
             {
@@ -1374,9 +1378,9 @@ namespace Sydefen.Utils.Database
         }
 
         /// <summary>
-        /// Upsert keyed on ID and Name, built on GetRowCount, UpdateRow and InsertRow, each with
-        /// its own open and close, so the count and the write are not atomic. UpdateRow swallows
-        /// its errors, so true does not prove the update happened. A null Value throws at GetType
+        /// Upsert keyed on ID and Name, built on GetRowCount, UpdateRowEx and InsertRow, each with
+        /// its own open and close, so the count and the write are not atomic. An update that
+        /// fails or changes no row gives false. A null Value throws at GetType
         /// before the try.
         /// </summary>
         public override bool SetValue(string TableName, UInt32 ID, string Name, object Value)
@@ -1395,8 +1399,9 @@ namespace Sydefen.Utils.Database
                 if (rows > 0)
                 {
 
-                    UpdateRow(TableName, new List<KeyValuePair<string, object>>() { new KeyValuePair<string, object>("Value", SerializedValue) },
-                    string.Format("ID = {0} AND Name = '{1}'", ID, EscapeSqlString(Name)));
+                    if (UpdateRowEx(TableName, new List<KeyValuePair<string, object>>() { new KeyValuePair<string, object>("Value", SerializedValue) },
+                    string.Format("ID = {0} AND Name = '{1}'", ID, EscapeSqlString(Name))) == 0)
+                        bRet = false;
                 }
                 else
                 {
@@ -1451,8 +1456,9 @@ namespace Sydefen.Utils.Database
                 if (rows > 0)
                 {
 
-                    UpdateRow(TableName, new List<KeyValuePair<string, object>>() { new KeyValuePair<string, object>("Value", Value) },
-                    string.Format("ID = {0} AND Name = '{1}'", ID, EscapeSqlString(Name)));
+                    if (UpdateRowEx(TableName, new List<KeyValuePair<string, object>>() { new KeyValuePair<string, object>("Value", Value) },
+                    string.Format("ID = {0} AND Name = '{1}'", ID, EscapeSqlString(Name))) == 0)
+                        bRet = false;
                 }
                 else
                 {
@@ -1746,12 +1752,13 @@ namespace Sydefen.Utils.Database
 
 
         /// <summary>
-        /// Always returns false, whether or not rows were removed.
+        /// Returns true once the delete has run; errors from DeleteRow reach the caller.
         /// </summary>
         public override bool RemoveStoreData(string TableName, UInt32 ID)
         {
             bool bRet = false;
             DeleteRow(TableName, "ID=" + ID.ToString());
+            bRet = true;
             return bRet;
         }
 
@@ -1833,13 +1840,12 @@ namespace Sydefen.Utils.Database
         }
 
         /// <summary>
-        /// Returns the scalar as long, but it passes through int, so values outside the Int32 range
-        /// throw OverflowException, which the catch traces and returns 0. A NULL scalar also gives
+        /// Returns the scalar as long. An error is traced and gives 0; a NULL scalar also gives
         /// 0.
         /// </summary>
         public override long GetAggregateValue(string SQL)
         {
-            int iRet = 0;
+            long iRet = 0;
 
             try
             {
@@ -1852,7 +1858,7 @@ namespace Sydefen.Utils.Database
                 _ReadCon.Open();
                 using (SQLiteCommand command = new SQLiteCommand( SQL, _ReadCon ))
                 {
-                    iRet = Convert.ToInt32(command.ExecuteScalar());
+                    iRet = Convert.ToInt64(command.ExecuteScalar());
                 }
             }
             catch (Exception ex)
