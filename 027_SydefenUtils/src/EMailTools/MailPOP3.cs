@@ -91,6 +91,7 @@ namespace Sydefen.Utils.EMailTools
                     if (_AutoFetchTimer == null)
                     {
                         _AutoFetchTimer = new System.Timers.Timer();
+                        _AutoFetchTimer.Elapsed += new ElapsedEventHandler(AutoFetchTimer_Elapsed);
                     }
 
                     // Minutes to milliseconds, e.g. 5 minutes gives 300000 ms. This is int
