@@ -59,7 +59,7 @@ namespace Sydefen.Utils.EMailTools
         private int _Timeout = 60000;
 
         /// <summary>
-        /// Written by callers and read by the send thread without a lock.
+        /// Written by callers and read by the send thread; access is locked on the list itself.
         /// </summary>
         private List<MailData> _MessageQueue = new List<MailData>();
 
@@ -119,6 +119,7 @@ namespace Sydefen.Utils.EMailTools
             // Only start the sending thread once
             if (!_Initialized)
             {
+                _SendThreadStopRequested = false;
                 _SendThread = new Thread(SendThreadFunction);
                 _SendThread.Priority = ThreadPriority.Lowest;
                 _SendThread.Start();
@@ -162,7 +163,10 @@ namespace Sydefen.Utils.EMailTools
                     }
                 }
             }
-            _MessageQueue.Add(mailData);
+            lock (_MessageQueue)
+            {
+                _MessageQueue.Add(mailData);
+            }
         }
 
         #endregion
@@ -181,7 +185,11 @@ namespace Sydefen.Utils.EMailTools
                     {
                         try
                         {
-                            MailData mailData = _MessageQueue[0];
+                            MailData mailData;
+                            lock (_MessageQueue)
+                            {
+                                mailData = _MessageQueue[0];
+                            }
 
                             mail = PrepareMail(mailData);
 
@@ -204,7 +212,10 @@ namespace Sydefen.Utils.EMailTools
 
 
                             // Now we can remove the message from the queue
-                            _MessageQueue.RemoveAt(0);
+                            lock (_MessageQueue)
+                            {
+                                _MessageQueue.RemoveAt(0);
+                            }
                         }
                         catch (Exception ex)
                         {
