@@ -156,7 +156,10 @@ namespace Sydefen.Utils.EMailTools
                     }
                 }
             }
-            _MessageQueue.Add(mailData);
+            lock (_MessageQueue)
+            {
+                _MessageQueue.Add(mailData);
+            }
         }
 
         #endregion
@@ -202,7 +205,10 @@ namespace Sydefen.Utils.EMailTools
                                                     try
                                                     {
                                                         // NOTE That we have to hold the file attachment until the mail is send, otherwise we get an exception
-                                                        lstAttachements = _MessageQueue[0].FileAttachements;
+                                                        if (_Settings.DeleteAttachmentAfterSend && _MessageQueue[0].FileAttachements != null)
+                                                        {
+                                                            lstAttachements.AddRange(_MessageQueue[0].FileAttachements);
+                                                        }
 
                                                         _Client.Send(mailMessage);
 
@@ -216,7 +222,7 @@ namespace Sydefen.Utils.EMailTools
 
                                                 // Always remove mail entry in queue to prevent endless restart loop - 
                                                 // including clean up of possible attachment files
-                                                _MessageQueue.RemoveAt(0);
+                                                lock (_MessageQueue) { _MessageQueue.RemoveAt(0); }
                                             }
                                             catch (Exception ex)
                                             {
@@ -258,7 +264,7 @@ namespace Sydefen.Utils.EMailTools
                         // one bad mail cannot block the queue forever.
                         if (_MessageQueue.Count > 0)
                         {
-                            _MessageQueue.RemoveAt(0);
+                            lock (_MessageQueue) { _MessageQueue.RemoveAt(0); }
                         }
 
                         string msg = "Mailer: SMTP-Error (" + ex.Message + ")";
@@ -414,8 +420,8 @@ namespace Sydefen.Utils.EMailTools
 
 
         /// <summary>
-        /// Configures the current _Client. Credentials and EnableSsl are set only when SmtpAuth is
-        /// true, so without auth, TLS or SSL is never turned on.
+        /// Configures the current _Client. Credentials are set only when SmtpAuth is true;
+        /// EnableSsl follows UseTlsOrSsl in every case.
         /// </summary>
         private bool PrepareSmtpConnection()
         {
@@ -431,13 +437,14 @@ namespace Sydefen.Utils.EMailTools
 
                     _Client.Port = _Settings.Port;
 
+                    _Client.EnableSsl = _Settings.UseTlsOrSsl;
+
                     // Authentication
                     if (_Settings.SmtpAuth == true)
                     {
                         NetworkCredential credentials = new NetworkCredential(_Settings.UserName, _Settings.UserPassword);
 
                         _Client.UseDefaultCredentials = false;
-                        _Client.EnableSsl = _Settings.UseTlsOrSsl;
                         _Client.Credentials = credentials;
                     }
 
