@@ -66,8 +66,8 @@ namespace Sydefen.Utils.EVIS
     }
 
     /// <summary>
-    /// Implicit numbering from 0; the suffix shows the intended code, but ResetStatistics_255
-    /// actually has the value 6.
+    /// Implicit numbering from 0; the suffix shows the intended code, and ResetStatistics_255
+    /// is set explicitly to 0xff.
     /// </summary>
     public enum ReaderDataMode : int
     {
@@ -77,7 +77,7 @@ namespace Sydefen.Utils.EVIS
         PressedButtons_3,
         OutputBuffer_4,
         AlarmStrings_5,
-        ResetStatistics_255
+        ResetStatistics_255 = 0xff
     }
 
     /// <summary>
