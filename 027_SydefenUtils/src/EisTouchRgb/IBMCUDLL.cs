@@ -109,8 +109,7 @@ namespace Sydefen.Utils.EisTouchRgb
 
         /// <summary>
         /// Waits 150 ms, then reads until the input buffer stays empty across a 50 ms pause. The
-        /// checks use the size of the last read, not the total ibytes, so a reply split over two
-        /// reads is checked on its last chunk only.
+        /// checks use the total ibytes, so a reply split over several reads is checked as a whole.
         /// </summary>
         private int GetReply(byte[] recbuf)
         {
@@ -128,21 +127,21 @@ namespace Sydefen.Utils.EisTouchRgb
                 System.Threading.Thread.Sleep(50);
             }
             while (this.m_SerialPort.BytesToRead > 0);
-            if (readCount == 0)
+            if (ibytes == 0)
             {
                 return -1;
             }
-            if (readCount < 3)
+            if (ibytes < 3)
             {
                 return -3;
             }
             // Checks the last byte against the checksum of the bytes before it.
-            byte bcc = this.WE_BCC_Encode(recbuf, readCount - 1);
-            if (bcc != recbuf[readCount - 1])
+            byte bcc = this.WE_BCC_Encode(recbuf, ibytes - 1);
+            if (bcc != recbuf[ibytes - 1])
             {
                 return -2;
             }
-            return readCount;
+            return ibytes;
         }
 
         private int GetReply(byte[] recbuf, int time)
@@ -161,20 +160,20 @@ namespace Sydefen.Utils.EisTouchRgb
                 System.Threading.Thread.Sleep(50);
             }
             while (this.m_SerialPort.BytesToRead > 0);
-            if (readCount == 0)
+            if (ibytes == 0)
             {
                 return -1;
             }
-            if (readCount < 3)
+            if (ibytes < 3)
             {
                 return -3;
             }
-            byte bcc = this.WE_BCC_Encode(recbuf, readCount - 1);
-            if (bcc != recbuf[readCount - 1])
+            byte bcc = this.WE_BCC_Encode(recbuf, ibytes - 1);
+            if (bcc != recbuf[ibytes - 1])
             {
                 return -2;
             }
-            return readCount;
+            return ibytes;
         }
 
         /// <summary>
