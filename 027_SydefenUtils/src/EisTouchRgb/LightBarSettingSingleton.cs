@@ -55,16 +55,14 @@ namespace Sydefen.Utils.EisTouchRgb
                                                 if (!bIBMDllInited)
                                                 {
                                                         // Up to three further attempts, each after releasing
-                                                        // the port and waiting 50 ms; note the result of
-                                                        // these retries is never copied into bIBMDllInited,
-                                                        // so the method still reports false even when a
-                                                        // retry succeeds.
+                                                        // the port and waiting 50 ms; the result of the
+                                                        // last attempt is what the method reports.
                                                         for (int i = 0; i < 3; i++)
                                                         {
                                                                 ibmcuActive.DisposeSerialPort();
                                                                 Thread.Sleep(50);
-                                                                bool bStatus = ibmcuActive.Init(_ComPort, _Baud);
-                                                                if (bStatus)
+                                                                bIBMDllInited = ibmcuActive.Init(_ComPort, _Baud);
+                                                                if (bIBMDllInited)
                                                                         break;
                                                         }
                                                 }
@@ -79,12 +77,11 @@ namespace Sydefen.Utils.EisTouchRgb
 
     /// <summary>
     /// Expects at least three bytes, red, green and blue in that order; shorter arrays change
-    /// nothing. bStatus is only set by the lazy Init, so once the link is open the method returns
-    /// false even when all three writes succeed.
+    /// nothing. The method returns false only when the lazy Init fails or an exception is thrown.
     /// </summary>
     public bool SetColor(byte[] rgb)
     {
-        bool bStatus = false;
+        bool bStatus = true;
         try
         {
             if (ibmcuActive == null)
