@@ -41,6 +41,7 @@ namespace Sydefen.Utils
             }
 
             BaseTimeSpan = BaseTimeSpan + TimerDifference;
+            StartTime = DateTime.MinValue;
         }
 
         public void PositiveKorrektur()

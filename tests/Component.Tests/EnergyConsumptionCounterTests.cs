@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.EnergyConsumptionCounter;
 using Sydefen.Definitions.DataPoint;
@@ -66,6 +67,35 @@ namespace Component.Tests
 
                 Assert.That(facade.SentOn("DirectValueSum"), Is.EqualTo(new object[] { 4d, 11d }));
                 Assert.That(facade.SentOn("ThresholdReached"), Is.EqualTo(new object[] { false, true }));
+            }
+            finally
+            {
+                counter.TurnOff();
+                counter.Dispose();
+            }
+        }
+
+        [Test]
+        public void TheOnHoursStopGrowingOnceSwitchedOff()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            EnergyConsumptionCounterComponent counter = Start(facade);
+            try
+            {
+                DateTime on = DateTime.Now;
+                Receive(counter, "Input", new DataPointBooleanValue(true));
+                System.Threading.Thread.Sleep(500);
+                Receive(counter, "Input", new DataPointBooleanValue(false));
+                TimeSpan onTime = DateTime.Now - on;
+                int sent = facade.SentOn("OnHours").Count;
+                DateTime until = DateTime.Now.AddSeconds(10);
+                while (facade.SentOn("OnHours").Count < sent + 2 && DateTime.Now < until)
+                {
+                    System.Threading.Thread.Sleep(50);
+                }
+
+                Assert.That(facade.SentOn("OnHours").Count, Is.GreaterThanOrEqualTo(sent + 2));
+                Assert.That((TimeSpan)facade.SentOn("OnHours").Last(), Is.LessThanOrEqualTo(onTime));
             }
             finally
             {
