@@ -38,6 +38,10 @@ namespace Component.Tests
             private DateTime _LastWrite = DateTime.MinValue;
             private uint _DatagramNumber;
             public readonly List<XElement> Requests = new List<XElement>();
+            /// <summary>Sends the first 4 bytes of each datagram 200 ms before the rest.</summary>
+            public bool SplitHeader;
+            /// <summary>Sent in the same write right after the next datagram.</summary>
+            public XElement Follower;
 
             public EspaXServer()
             {
@@ -108,8 +112,6 @@ namespace Component.Tests
 
             public void Send(XElement message)
             {
-                string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + new XElement(XName.Get("ESPA-X", Ns), new XAttribute("version", "1.00"), message).ToString(SaveOptions.DisableFormatting);
-                byte[] body = Encoding.UTF8.GetBytes(xml);
                 lock (_WriteLock)
                 {
                     TimeSpan sinceLast = DateTime.Now - _LastWrite;
@@ -117,14 +119,33 @@ namespace Component.Tests
                     {
                         Thread.Sleep(TimeSpan.FromMilliseconds(300) - sinceLast);
                     }
-                    int length = body.Length + 10;
-                    uint number = _DatagramNumber++;
-                    byte[] header = { (byte)'E', (byte)'X', 0, 0, (byte)(length >> 8), (byte)length,
-                        (byte)(number >> 24), (byte)(number >> 16), (byte)(number >> 8), (byte)number };
-                    _Stream.Write(header, 0, header.Length);
-                    _Stream.Write(body, 0, body.Length);
+                    List<byte> data = Datagram(message);
+                    if (Follower != null)
+                    {
+                        data.AddRange(Datagram(Follower));
+                        Follower = null;
+                    }
+                    int first = SplitHeader ? 4 : data.Count;
+                    _Stream.Write(data.ToArray(), 0, first);
+                    if (first < data.Count)
+                    {
+                        Thread.Sleep(200);
+                        _Stream.Write(data.ToArray(), first, data.Count - first);
+                    }
                     _LastWrite = DateTime.Now;
                 }
+            }
+
+            private List<byte> Datagram(XElement message)
+            {
+                string xml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + new XElement(XName.Get("ESPA-X", Ns), new XAttribute("version", "1.00"), message).ToString(SaveOptions.DisableFormatting);
+                byte[] body = Encoding.UTF8.GetBytes(xml);
+                int length = body.Length + 10;
+                uint number = _DatagramNumber++;
+                List<byte> data = new List<byte> { (byte)'E', (byte)'X', 0, 0, (byte)(length >> 8), (byte)length,
+                    (byte)(number >> 24), (byte)(number >> 16), (byte)(number >> 8), (byte)number };
+                data.AddRange(body);
+                return data;
             }
 
             private byte[] ReadExactly(int count)
@@ -218,6 +239,52 @@ namespace Component.Tests
                     SpinWait.SpinUntil(() => facade.SentOn(queued).Any(v => v != null), TimeSpan.FromSeconds(20));
                     Assert.That(facade.SentOn(HelperFunctions.GetSpNameFromChannelName("Call001", "_FolderProcessStarted_", "SpSuffixProcessStartedProcessName")).Last(), Is.EqualTo("Fire alarm"));
                     Assert.That(facade.SentOn(HelperFunctions.GetSpNameFromChannelName("Call001", "_FolderProcessStarted_", "SpSuffixProcessStartedStateQueued")).Last(), Is.EqualTo(false));
+                }
+                finally
+                {
+                    ComponentRun.Stop(host);
+                }
+            }
+        }
+
+        [Test]
+        public void AnAnswerWhoseHeaderArrivesInTwoPartsIsRead()
+        {
+            using (EspaXServer server = new EspaXServer { SplitHeader = true })
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore connected = Signal(facade, "DriverState", v => true.Equals(v));
+                EspaXHostComponent host = StartHost(server, facade, "secret");
+                try
+                {
+                    host.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(connected.WaitOne(20000), Is.True, "the host did not log in");
+                }
+                finally
+                {
+                    ComponentRun.Stop(host);
+                }
+            }
+        }
+
+        [Test]
+        public void AnAnswerAndAnIndicationInOneReadAreBothHandled()
+        {
+            using (EspaXServer server = new EspaXServer())
+            {
+                server.Follower = new XElement(XName.Get("IND.P-ENDED", Ns), new XAttribute("invokeID", "9"),
+                    new XElement(XName.Get("P-REF", Ns), "none"));
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore connected = Signal(facade, "DriverState", v => true.Equals(v));
+                Semaphore indicated = Signal(facade, "DebugMessageLog", v => v is string && ((string)v).Contains("IND.P-ENDED"));
+                EspaXHostComponent host = StartHost(server, facade, "secret");
+                try
+                {
+                    host.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(connected.WaitOne(20000), Is.True, "the host did not log in");
+                    Assert.That(indicated.WaitOne(20000), Is.True, "the indication was not received");
                 }
                 finally
                 {

@@ -310,9 +310,13 @@ namespace Sydefen.Utils.EspaXHost
                                 do
                                 {
                                     // The first read is a blocking read. Later reads append after
-                                    // the bytes already received, and the buffer holds at most
-                                    // 65536 bytes.
-                                    length += _NetworkStream.Read(byteBuf, length, byteBuf.Length - length);
+                                    // the bytes already received. Reads stop at the 10-byte header
+                                    // until it is parsed, and then at the end of the frame.
+                                    length += _NetworkStream.Read(byteBuf, length, (validHeaderRecived ? datagramLength : 10) - length);
+                                    if (timeoutTracker == 0)
+                                    {
+                                        timeoutTracker = Environment.TickCount;
+                                    }
 
                                     // The header is 10 bytes: "EX", two compatibility bytes, a
                                     // 2-byte big-endian total length and a 4-byte big-endian
@@ -341,15 +345,14 @@ namespace Sydefen.Utils.EspaXHost
                                         }
                                     }
                                 }
-                                while (length < datagramLength && TimeFunctions.IsTimeoutEllapsed(timeoutTracker, 1000) == false);
+                                while (length > 0 && (length < 10 || length < datagramLength) && TimeFunctions.IsTimeoutEllapsed(timeoutTracker, 1000) == false);
 
                                 if (length > 0)
                                 {
                                     System.Text.UTF8Encoding utf8 = new System.Text.UTF8Encoding();
-                                    // The header is skipped. Bytes past datagramLength from a
-                                    // following frame end up in this same string, and a frame
-                                    // shorter than 10 bytes makes this call throw, which is caught
-                                    // below and marks the connection as lost.
+                                    // The header is skipped. Only the bytes of this frame are
+                                    // decoded, and a frame shorter than 10 bytes makes this call
+                                    // throw, which is caught below and marks the connection as lost.
                                     string response = utf8.GetString(byteBuf, 10, length - 10);
 
                                     // messages are not complain, so we dont work with them here
@@ -767,9 +770,8 @@ namespace Sydefen.Utils.EspaXHost
                             ret = true;
                             if (OnConnectionChanged != null)
                             {
-                                // ConnectedAndLoggedIn is reported as true on a successful logout
-                                // as well.
-                                EspaXHost.EspaXHostConnectionChangedEventArgs eventArgs = new EspaXHostConnectionChangedEventArgs() { ConnectedAndLoggedIn = true, info = "Logout succeed." };
+                                // ConnectedAndLoggedIn is reported as false on a successful logout.
+                                EspaXHost.EspaXHostConnectionChangedEventArgs eventArgs = new EspaXHostConnectionChangedEventArgs() { ConnectedAndLoggedIn = false, info = "Logout succeed." };
                                 this.OnConnectionChanged.Invoke(eventArgs);
                             }
                         }
