@@ -418,6 +418,10 @@ namespace Sydefen.Utils.ExceptionDialogExt
                     // ResetAbort lets the thread end normally instead of rethrowing the abort.
                     System.Threading.Thread.ResetAbort();
                 }
+                catch (Exception ex)
+                {
+                    SimpleTrace.Error(ex.ToString());
+                }
             }
         }
 
