@@ -167,12 +167,13 @@ namespace Sydefen.Utils.FTP
             }
         }
         /// <summary>
-        /// e.Result stays null when bw_DoWork throws before setting it, and ToString then throws
-        /// inside this handler.
+        /// e.Result stays null when the upload fails or bw_DoWork throws before setting it, and
+        /// OnUploadFinished is then not raised.
         /// </summary>
         void OnUploadCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            OnUploadFinished?.Invoke(e.Result.ToString());
+            if (e.Result != null)
+                OnUploadFinished?.Invoke(e.Result.ToString());
         }
 
         void bw_DoWork(object sender, DoWorkEventArgs e)
@@ -184,10 +185,13 @@ namespace Sydefen.Utils.FTP
 
                 bool b1 = input["FileName"].Contains("Guid") == true ? true : false;
                 bool tmp;
-                UploadFile(input["remotePath"], input["localFile"], b1, out tmp,out error);
-                // The remote path is returned whether or not the upload succeeded; the upload's
-                // result and error are dropped.
-                e.Result = input["remotePath"];
+                bool uploaded = UploadFile(input["remotePath"], input["localFile"], b1, out tmp,out error);
+                // The remote path is returned only when the upload succeeded; a failure is traced
+                // and leaves the result null.
+                if (uploaded)
+                    e.Result = input["remotePath"];
+                else
+                    SimpleTrace.Error("FTP Client: Upload failed (" + error + ")");
             }
             catch
             {
