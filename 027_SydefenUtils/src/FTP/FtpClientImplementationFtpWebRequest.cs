@@ -85,9 +85,10 @@ namespace Sydefen.Utils.FTP
                 request.Method = "MKD";
                 request.Timeout = 15000;
 
-                // The response is never closed, so the control connection stays open until garbage
-                // collection.
+                // The response is closed at once so the control connection does not stay open
+                // until garbage collection.
                 FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                response.Close();
             }
             catch (WebException webException)
             {
@@ -246,7 +247,9 @@ namespace Sydefen.Utils.FTP
 
                     // The size is read in a separate SIZE request because the download response
                     // does not supply it reliably; it is the divisor for the percentage.
-                    long fileLength = ftpRequest.GetResponse().ContentLength;
+                    FtpWebResponse sizeResponse = (FtpWebResponse)ftpRequest.GetResponse();
+                    long fileLength = sizeResponse.ContentLength;
+                    sizeResponse.Close();
 
                     ftpRequest = WebRequest.Create(
                         String.Format("ftp://{0}:{1}/{2}/{3}", _host, _port, url, filename))
