@@ -856,6 +856,7 @@ namespace Sydefen.Utils.Formatting
                       (dpt is DataPointDateValue) ||
                       (dpt is DataPointAccessValue) ||
                       (dpt is DataPointStringValue) ||
+                      (dpt is DataPointStringExtendedValue) ||
                       (dpt is DataPoint3x16BitSignedFloatValue) ||
                       (dpt is DataPointPSCValue)
                       );
