@@ -7,10 +7,10 @@ namespace Sydefen.Utils.Formatting
     public class FormatTransfoming
     {
         /// <summary>
-        /// Static and never cleared, so every call to BuildNewFormatString adds to the output of
-        /// earlier calls, and concurrent calls share one buffer.
+        /// Held per thread and replaced at the start of every call to BuildNewFormatString.
         /// </summary>
-        private static StringBuilder sb = new StringBuilder();
+        [ThreadStatic]
+        private static StringBuilder sb;
 
         public static string TransformFormatAccordingToDPT(string formatString, Type TypeOfObject)
         {
@@ -78,27 +78,29 @@ namespace Sydefen.Utils.Formatting
             ArrayList alDoubleQuotes = GetAllIndicesOfDoubleHighComma(formatString);
             ArrayList alSingleQuotes = GetAllIndicesOfHighComma(formatString);
             int nStart = 0;
+            sb = new StringBuilder();
 
             for (int nIndex = 0; nIndex < alPlaceholders.Count; nIndex++)
             {
                 int nPlaceholder = (int)alPlaceholders[nIndex];
-                // Reads the quote lists with the placeholder index, so all three lists need at
-                // least nIndex + 1 entries.
-                int nDoubleQuote = (int)alDoubleQuotes[nIndex];
+                // Reads the quote lists with the placeholder index; a missing entry counts as no
+                // quote.
+                int nDoubleQuote = nIndex < alDoubleQuotes.Count ? (int)alDoubleQuotes[nIndex] : int.MaxValue;
+                int nSingleQuote = nIndex < alSingleQuotes.Count ? (int)alSingleQuotes[nIndex] : int.MaxValue;
 
-                if (nDoubleQuote < nPlaceholder && nDoubleQuote < (int)alSingleQuotes[nIndex])
+                if (nDoubleQuote < nPlaceholder && nDoubleQuote < nSingleQuote)
                 {
                     // text in double quotes comes first
                     int nNextPos = nDoubleQuote;
-                    if (nIndex + 1 <= alDoubleQuotes.Count)
+                    if (nIndex + 1 < alDoubleQuotes.Count)
                     {
                         nNextPos = (int)alDoubleQuotes[nIndex + 1];
                     }
                     nNextPos++;
 
-                    // Substring's second argument is a length: the text taken runs from nStart for
-                    // nNextPos characters, not up to nNextPos.
-                    AddPartToString(formatString.Substring(nStart, nNextPos));
+                    // Substring's second argument is a length: the text taken runs from nStart up
+                    // to nNextPos.
+                    AddPartToString(formatString.Substring(nStart, nNextPos - nStart));
                     alPlaceholders = removeObsoleteEntriesFromALs(alPlaceholders, nNextPos);
                     alDoubleQuotes = removeObsoleteEntriesFromALs(alDoubleQuotes, nNextPos);
                     alSingleQuotes = removeObsoleteEntriesFromALs(alSingleQuotes, nNextPos);
@@ -107,17 +109,17 @@ namespace Sydefen.Utils.Formatting
                     // the loop increments it.
                     nIndex = -1;
                 }
-                else if ((int)alSingleQuotes[nIndex] < nPlaceholder && (int)alSingleQuotes[nIndex] < nDoubleQuote)
+                else if (nSingleQuote < nPlaceholder && nSingleQuote < nDoubleQuote)
                 {
                     // text in single quotes comes first
-                    int nNextPos = (int)alSingleQuotes[nIndex];
-                    if (nIndex + 1 <= alSingleQuotes.Count)
+                    int nNextPos = nSingleQuote;
+                    if (nIndex + 1 < alSingleQuotes.Count)
                     {
                         nNextPos = (int)alSingleQuotes[nIndex + 1];
                     }
                     nNextPos++;
 
-                    AddPartToString(formatString.Substring(nStart, nNextPos));
+                    AddPartToString(formatString.Substring(nStart, nNextPos - nStart));
                     alPlaceholders = removeObsoleteEntriesFromALs(alPlaceholders, nNextPos);
                     alDoubleQuotes = removeObsoleteEntriesFromALs(alDoubleQuotes, nNextPos);
                     alSingleQuotes = removeObsoleteEntriesFromALs(alSingleQuotes, nNextPos);
@@ -127,13 +129,17 @@ namespace Sydefen.Utils.Formatting
                 else
                 {
                     // placeholder comes first
+                    AddPartToString(formatString.Substring(nStart, nPlaceholder - nStart));
                     AddPartToString("##########.##########");
-                    // Removing the entry moves the next placeholder to this index, which the loop
-                    // increment then skips.
+                    nStart = nPlaceholder + 1;
+                    // Removing the entry moves the next placeholder to this index, so the index is
+                    // stepped back to read it next.
                     alPlaceholders.RemoveAt(nIndex);
+                    nIndex--;
                 }
             }
 
+            AddPartToString(formatString.Substring(nStart));
             return sb.ToString();
         }
 
@@ -144,9 +150,8 @@ namespace Sydefen.Utils.Formatting
                 if ((int)input[nIndex] < nextPos)
                 {
                     input.RemoveAt(nIndex);
-                    // Resetting to 0 before the increment restarts the scan at index 1, so index 0
-                    // is not checked again.
-                    nIndex = 0;
+                    // Resetting to -1 before the increment restarts the scan at index 0.
+                    nIndex = -1;
                 }
             }
 
