@@ -51,5 +51,44 @@ namespace Utils.Tests
                 Directory.Delete(folder, true);
             }
         }
+
+        [Test]
+        public void TwoLabelledSeriesOfABarChartArePlottedWithOnePlotCommand()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "GnuPlotTests_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string template = Path.Combine(folder, "template.gpl");
+                File.WriteAllLines(template, new[] { "#SPECIFIC_PLOT_LINES#" });
+                string firstFile = Path.Combine(folder, "first.csv");
+                string secondFile = Path.Combine(folder, "second.csv");
+                GraphData first = new GraphData
+                {
+                    Name = "Monday", DataFile = firstFile,
+                    LabledFloatFloatValues = new SortedDictionary<float, ValueData> { { 1f, new ValueData { Label = "Mon", Value = 2f } } }
+                };
+                GraphData second = new GraphData
+                {
+                    Name = "Tuesday", DataFile = secondFile,
+                    LabledFloatFloatValues = new SortedDictionary<float, ValueData> { { 2f, new ValueData { Label = "Tue", Value = 3f } } }
+                };
+                string componentId = Guid.NewGuid().ToString("N");
+
+                string info;
+                bool plotted = GnuPlotHelper.PlotMultipleGraphs(new List<GraphData> { first, second }, new DiagramInfo { BarChart = true }, componentId, Path.Combine(folder, "plot.png"), template, "test", out info);
+
+                Assert.That(plotted, Is.False, info);
+                string scriptFile = Path.Combine(Path.GetTempPath(), "temp_run_script_plot_series_" + componentId + "_test.gpl");
+                string script = File.ReadAllText(scriptFile);
+                Assert.That(script, Does.Contain("plot '" + firstFile + "' every ::0::0 using 1:3:xtic(2) with boxes ls 1, \\\r\n'" + secondFile + "' every ::0::0 using 1:3:xtic(2) with boxes ls 1"));
+                Assert.That(File.Exists(firstFile) || File.Exists(secondFile), Is.False, "data files are removed after the run");
+                File.Delete(scriptFile);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }

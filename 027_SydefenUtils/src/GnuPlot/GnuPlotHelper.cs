@@ -125,10 +125,15 @@ namespace Sydefen.Utils.GnuPlot
                     }
                     if (info.BarChart)
                     {
-                        // Add throws if a second labelled series or a time series also sets
-                        // #SPECIFIC_PLOT_LINES#. The exception escapes the method uncaught,
-                        // because this part is outside the try block.
-                        enableDptions.Add("#SPECIFIC_PLOT_LINES#", "plot " + string.Join(", \\\r\n", boxxes));
+                        // A later labelled series appends its boxes to the same plot command.
+                        if (enableDptions.ContainsKey("#SPECIFIC_PLOT_LINES#"))
+                        {
+                            enableDptions["#SPECIFIC_PLOT_LINES#"] += ", \\\r\n" + string.Join(", \\\r\n", boxxes);
+                        }
+                        else
+                        {
+                            enableDptions.Add("#SPECIFIC_PLOT_LINES#", "plot " + string.Join(", \\\r\n", boxxes));
+                        }
                         // Mutates the caller's DiagramInfo, so reusing the same info for another
                         // call repeats these style lines.
                         info.AdditionalLines.AddRange(styles);
