@@ -13,6 +13,7 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
+using System.Xml;
 
 namespace Sydefen.Utils.Graphic
 {
@@ -644,6 +645,10 @@ namespace Sydefen.Utils.Graphic
 							case BrushType.Unknown:
 								{
 									String sValue = BinaryStringConverter.ReadString(_BinaryReader);
+									if (!IsMediaXaml(sValue))
+									{
+										throw new ArgumentException();
+									}
 									_Brush = (Brush)XamlReader.Parse(sValue);
 									break;
 								}
@@ -657,6 +662,54 @@ namespace Sydefen.Utils.Graphic
 			}
 
 			return _Brush;
+		}
+
+		/// <summary>
+		/// Checks that the XAML only contains System.Windows.Media freezables without markup extensions.
+		/// </summary>
+		private static bool IsMediaXaml(string sXaml)
+		{
+			const string sPresentationNs = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+			const string sXmlnsNs = "http://www.w3.org/2000/xmlns/";
+			XmlReaderSettings settings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
+			using (XmlReader reader = XmlReader.Create(new StringReader(sXaml), settings))
+			{
+				while (reader.Read())
+				{
+					if (reader.NodeType != XmlNodeType.Element)
+					{
+						continue;
+					}
+					if (reader.NamespaceURI != sPresentationNs)
+					{
+						return false;
+					}
+					string sTypeName = reader.LocalName.Split('.')[0];
+					Type type = typeof(Brush).Assembly.GetType("System.Windows.Media." + sTypeName, false);
+					if (type == null || !typeof(Freezable).IsAssignableFrom(type))
+					{
+						return false;
+					}
+					while (reader.MoveToNextAttribute())
+					{
+						if (reader.NamespaceURI == sXmlnsNs)
+						{
+							continue;
+						}
+						if (reader.NamespaceURI.Length > 0)
+						{
+							return false;
+						}
+						string sAttr = reader.Value.TrimStart();
+						if (sAttr.StartsWith("{") && !sAttr.StartsWith("{}"))
+						{
+							return false;
+						}
+					}
+					reader.MoveToElement();
+				}
+			}
+			return true;
 		}
 
 		/// <summary>
