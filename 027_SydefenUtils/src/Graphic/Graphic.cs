@@ -52,7 +52,7 @@ namespace Sydefen.Utils.Graphic
         {
             using (MemoryStream ms = new MemoryStream(byData))
             {
-                PngBitmapDecoder bitmapDecoder = (PngBitmapDecoder)BitmapDecoder.Create(ms, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
+                BitmapDecoder bitmapDecoder = BitmapDecoder.Create(ms, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                 BitmapFrame bitmapFrame = bitmapDecoder.Frames.First();
                 bitmapFrame.Freeze();
                 return bitmapFrame;
@@ -181,6 +181,11 @@ namespace Sydefen.Utils.Graphic
             /// Used for Serialization Deserialization
             /// </summary>
             public GraphicContainer() { ;}
+
+            /// <summary>
+            /// Used for Deserialization
+            /// </summary>
+            protected GraphicContainer(SerializationInfo info, StreamingContext context) : base(info, context) { }
 
             /// <summary>
             /// Ads Image to collection
@@ -709,7 +714,7 @@ namespace Sydefen.Utils.Graphic
                 EncoderParameters encParams = null;
 
                 // CREATE PARAMETER ENCODER QUALITY
-                if (pNewQuality > 0 && pNewQuality < 100)
+                if (pNewQuality > 0 && pNewQuality <= 100)
                 {
                     encParam_Quality = new EncoderParameter(Encoder.Quality, pNewQuality);
                     nCountParameters++;
