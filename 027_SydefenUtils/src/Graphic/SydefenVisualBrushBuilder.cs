@@ -57,10 +57,11 @@ namespace Sydefen.Utils.Graphic
 						((Image)element).Source = bmp;
 					}
 
-					if (bmp != null)
+					ImageSource shown = ((Image)element).Source;
+					if (shown != null)
 					{
-						_ImageWidth = bmp.Width;
-						_ImageHeight = bmp.Height;
+						_ImageWidth = shown.Width;
+						_ImageHeight = shown.Height;
 					}
 
 					break;
