@@ -406,11 +406,16 @@ namespace Sydefen.Utils.HoneywellMbSecure
                 //}
                 Partition_GetSetStateResponse resp = (Partition_GetSetStateResponse)GetResponseObject(typeof(Partition_GetSetStateResponse), response);
 
-                // Enum.TryParse is case-sensitive here, so "unSet" does not match Disarmed. Only
-                // names that match a PartitionStates member exactly succeed.
+                // "unSet" maps to Disarmed; other names are matched to PartitionStates members
+                // ignoring case.
                 if ((resp != null) && (!string.IsNullOrEmpty(resp.state)))
                 {
-                    if (Enum.TryParse(resp.state, out state))
+                    if (string.Equals(resp.state, "unSet", StringComparison.OrdinalIgnoreCase))
+                    {
+                        state = PartitionStates.Disarmed;
+                        ret = true;
+                    }
+                    else if (Enum.TryParse(resp.state, true, out state))
                     {
                         ret = true;
                     }
@@ -712,8 +717,8 @@ namespace Sydefen.Utils.HoneywellMbSecure
 
         static public bool Input_ClearReleases(string objectId, IsomHelper.IsomHelper isom, out string uri, out string response, out int returnCode)
         {
-            // The segment sent is "release", while the smoke-detector version uses "clear".
-            uri = "/ISOM/DeviceMgmt/Inputs/" + objectId + "/releaseState/release";
+            // The segment sent is "clear", as in the smoke-detector version.
+            uri = "/ISOM/DeviceMgmt/Inputs/" + objectId + "/releaseState/clear";
 
             string info = "Clear input releases";
             return PerformSetCommand(uri, info, isom, out response, out returnCode);
