@@ -64,6 +64,7 @@ namespace Sydefen.Utils.HoneywellMbSecure
     private DateTime LastOutOfOrderOrSentData = DateTime.MinValue;
     private bool _shouldBeConnected;
     private System.Timers.Timer KeepAliveTimer;
+    private readonly object _timerLock = new object();
 
     private int _connectionCheckAndKeepAliveInterval = 30;
 
@@ -262,6 +263,10 @@ namespace Sydefen.Utils.HoneywellMbSecure
       if (_isom == null)
         return;
 
+      if (!Monitor.TryEnter(_timerLock))
+        return;
+      try
+      {
       if (TimeFunctions.IsTimeoutEllapsed(_lastConnectionCheck, _connectionCheckAndKeepAliveInterval * 1000))
       {
         SendDebugMessage("Connection check:", true);
@@ -317,6 +322,7 @@ namespace Sydefen.Utils.HoneywellMbSecure
             {
               reconnected = true;
               SendDebugMessage("Connection check - Reconnection succeed.", false);
+              OnConnection?.Invoke(new HoneywellMbSecureConnectionStateReceivedEventArgs { Connected = _connected });
             }
             else
             {
@@ -339,6 +345,11 @@ namespace Sydefen.Utils.HoneywellMbSecure
       if (_isom.IsWebSocketActive)
       {
         _isom.CheckForAsyncData();
+      }
+      }
+      finally
+      {
+        Monitor.Exit(_timerLock);
       }
     }
 
