@@ -36,6 +36,7 @@ namespace Sydefen.Utils.HoneywellMbSecure.IsomHelper
 
         private Socket m_Socket;
         private Stream m_WorkStream;
+        private readonly object m_WriteLock = new object();
 
         public const string ContentLengthStr = "Content-Length:";
         public const string HeaderLineEndStr = "\r\n";
@@ -274,6 +275,8 @@ namespace Sydefen.Utils.HoneywellMbSecure.IsomHelper
             m_Port = port;
             WebSocketCloseData = null;
             m_RxQueue.Clear();
+            RxDataFrame = new IQWebSocketRxDataHandler();
+            m_LastStr = string.Empty;
 
             IPAddress IP = null;
             if(!IPAddress.TryParse(HostName, out IP))
@@ -413,7 +416,7 @@ namespace Sydefen.Utils.HoneywellMbSecure.IsomHelper
                         segStm.Dispose();
                 }
             }
-            RspStr = Encoding.ASCII.GetString(ms.GetBuffer());
+            RspStr = Encoding.ASCII.GetString(ms.ToArray());
             return RspStr;
         }
 
@@ -593,7 +596,10 @@ namespace Sydefen.Utils.HoneywellMbSecure.IsomHelper
             {
                 try
                 {
-                    m_WorkStream.Write(bData, 0, (int)bData.Length);
+                    lock (m_WriteLock)
+                    {
+                        m_WorkStream.Write(bData, 0, (int)bData.Length);
+                    }
                     if(!DontSetLastSent)
                         _LastSent = System.DateTime.Now;
                     ret = true;
