@@ -601,12 +601,18 @@ namespace Sydefen.Utils.HoneywellMbSecure.IsomHelper
                         // logged message is the text node after the first child of html/body.
                         XmlDocument doc = new XmlDocument();
                         doc.XmlResolver = null;
-                        doc.LoadXml(Text);
-                        XmlNode node = doc.SelectSingleNode("html/body");
-                        if (node != null)
+                        try
                         {
-                            string message = node.FirstChild.NextSibling.Value;
-                            Log(message);
+                            doc.LoadXml(Text);
+                            XmlNode node = doc.SelectSingleNode("html/body");
+                            if (node != null && node.FirstChild != null && node.FirstChild.NextSibling != null)
+                            {
+                                string message = node.FirstChild.NextSibling.Value;
+                                Log(message);
+                            }
+                        }
+                        catch (XmlException)
+                        {
                         }
 
                     }
