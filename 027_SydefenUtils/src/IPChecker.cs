@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Globalization;
 
 namespace Sydefen.Utils
 {
@@ -48,6 +49,15 @@ namespace Sydefen.Utils
 
                     // quad section
                     bValid = (sa.Length == 4);
+
+                    foreach (string s in sa)
+                    {
+                        byte b;
+                        if (!byte.TryParse(s, NumberStyles.None, CultureInfo.InvariantCulture, out b))
+                        {
+                            bValid = false;
+                        }
+                    }
                 }
             }
             catch (ArgumentNullException)
