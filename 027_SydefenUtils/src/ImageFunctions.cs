@@ -19,9 +19,9 @@ namespace Sydefen.Utils
         public static Image ScaleImage(Image img, Int32 nWidth, Int32 nHeight, InterpolationMode im)
         {
             // The target keeps the source pixel format and resolution. A width or height of 0 or
-            // less throws here, outside the try. An indexed pixel format makes Graphics.FromImage
-            // throw; that is traced, and the blank bitmap is returned.
-            Bitmap b = new Bitmap(nWidth, nHeight, img.PixelFormat);
+            // less throws here, outside the try. An indexed source gets a 32bpp ARGB target,
+            // because Graphics.FromImage cannot draw onto an indexed pixel format.
+            Bitmap b = new Bitmap(nWidth, nHeight, (img.PixelFormat & PixelFormat.Indexed) != 0 ? PixelFormat.Format32bppArgb : img.PixelFormat);
             try
             {
                 b.SetResolution(img.HorizontalResolution, img.VerticalResolution);
