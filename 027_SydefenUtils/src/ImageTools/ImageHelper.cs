@@ -40,7 +40,7 @@ namespace Sydefen.Utils.ImageTools
             System.Windows.Media.ImageBrush imageBrush = null;
             if (File.Exists(ImagePath))
             {
-                System.Windows.Media.Imaging.BitmapImage img = new System.Windows.Media.Imaging.BitmapImage(new Uri(ImagePath));
+                System.Windows.Media.Imaging.BitmapImage img = new System.Windows.Media.Imaging.BitmapImage(new Uri(Path.GetFullPath(ImagePath)));
                 imageBrush = new System.Windows.Media.ImageBrush(img);
             }
             return imageBrush;
@@ -59,10 +59,9 @@ namespace Sydefen.Utils.ImageTools
         public static System.Drawing.Image ByteArrayToImage(byte[] byteArrayIn)
         {
             System.Drawing.Image image = null;
-            using (MemoryStream ms = new MemoryStream(byteArrayIn))
-            {
-                image = System.Drawing.Image.FromStream(ms);
-            }
+            // The stream must stay open for the lifetime of the image.
+            MemoryStream ms = new MemoryStream(byteArrayIn);
+            image = System.Drawing.Image.FromStream(ms);
             return image;
         }
 
@@ -143,7 +142,8 @@ namespace Sydefen.Utils.ImageTools
                 using (System.Net.WebClient client = new System.Net.WebClient())
                 {
 
-                    System.IO.Stream mystream = client.OpenRead(url);
+                    using (System.IO.Stream mystream = client.OpenRead(url))
+                    {
                     image = System.Drawing.Image.FromStream(mystream);
 
                     using (MemoryStream memory = new MemoryStream())
@@ -155,6 +155,7 @@ namespace Sydefen.Utils.ImageTools
                         img.StreamSource = memory;
                         img.CacheOption = BitmapCacheOption.OnLoad;
                         img.EndInit();
+                    }
                     }
 
 
