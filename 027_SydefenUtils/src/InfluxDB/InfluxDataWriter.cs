@@ -26,6 +26,7 @@ public class InfluxDataWriter
     WriteApiAsync? _WriteApiAsync;
     DeleteApi? _DelApi;
     private BlockingCollection<string> LineProtocolDataQueue = null;
+    private Task _ConsumerTask = null;
 
     public event DebugOutput? ResultEvent;
 
@@ -202,10 +203,12 @@ public class InfluxDataWriter
         {
             if (LineProtocolDataQueue != null)
             {
-                // Marks the queue complete so the consumer's outer loop can end. The queue is then
-                // disposed and nulled at once, so a consumer still running can fail on it, and
-                // AddData throws until Initialize runs again.
+                // Marks the queue complete so the consumer's outer loop can end. The consumer is
+                // awaited before the queue is disposed and nulled, and AddData throws until
+                // Initialize runs again.
                 LineProtocolDataQueue.CompleteAdding();
+                _ConsumerTask?.Wait();
+                _ConsumerTask = null;
                 LineProtocolDataQueue.Dispose();
                 LineProtocolDataQueue = null;
             }
@@ -219,7 +222,7 @@ public class InfluxDataWriter
     private void StartConsumerThread(int BufferSize)
     {
         LineProtocolDataQueue = new BlockingCollection<string>();
-        Task.Factory.StartNew((Size) =>
+        _ConsumerTask = Task.Factory.StartNew((Size) =>
         {
             var BufferList = new List<string>();
             try
@@ -246,9 +249,8 @@ public class InfluxDataWriter
                             }
                         }
 
-                        // Flushes the remaining records once adding is complete. This only runs
-                        // while items are still being taken, so records left after the last
-                        // TryTake are not sent.
+                        // Flushes the remaining records once adding is complete. Records left
+                        // after the last TryTake are sent by the flush after this loop.
                         if (LineProtocolDataQueue.IsCompleted && BufferList.Count > 0)
                         {
                             if (DbOk)
@@ -257,6 +259,11 @@ public class InfluxDataWriter
                                 BufferList.Clear();
                             }
                         }
+                    }
+                    if (BufferList.Count > 0 && DbOk)
+                    {
+                        _WriteApi.WriteRecords(TimePrecision, BufferList);
+                        BufferList.Clear();
                     }
                     System.Threading.Thread.Sleep(500);
                 } while (!LineProtocolDataQueue.IsCompleted);
