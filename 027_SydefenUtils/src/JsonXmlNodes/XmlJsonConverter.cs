@@ -145,9 +145,10 @@ namespace Sydefen.Utils.JsonXmlNodes
         {
             if (xmlDocument == null)
                 return null;
-            // Drops the document's first node, expected to be the XML declaration, before
-            // serializing. A file without one loses its root element here instead.
-            xmlDocument.RemoveChild(xmlDocument.FirstChild);
+            // Drops the document's first node when it is the XML declaration, before
+            // serializing. A file without one keeps all its nodes.
+            if (xmlDocument.FirstChild is XmlDeclaration)
+                xmlDocument.RemoveChild(xmlDocument.FirstChild);
 
             XmlJsonConverter.ElementifyAllAttributes(xmlDocument);
             // The last argument omits the root object, so the JSON starts at the root's content.
