@@ -228,6 +228,7 @@ namespace Sydefen.Utils.Keba
             catch (Exception ex)
             {
                 error = "KebaWrapper Connect() Exception: " + ex.Message;
+                initOk = false;
             }
 
             return initOk;
