@@ -12,7 +12,7 @@ namespace Sydefen.Utils.MediaManager
         public ImageElementInfo(byte[] data, byte[] thumbnail)
         {
             _Thumbnail = ImageHelper.ByteArrayToImage(thumbnail);
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding enc = new System.Text.UTF8Encoding();
             _ImagePath  = enc.GetString(data);
         }
 
@@ -42,7 +42,7 @@ namespace Sydefen.Utils.MediaManager
         
         public override byte[] GetValueAsByteArray()
         {
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding enc = new System.Text.UTF8Encoding();
             return enc.GetBytes(_ImagePath);
         }
 
