@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using Sydefen.Definitions.MediaManager;
@@ -40,6 +41,7 @@ namespace Sydefen.Utils.MediaManager.Media
             {
                 ms = new MemoryStream(arr);
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new ImageElementBinder();
                 ImageElement img = (ImageElement)bf.Deserialize(ms);
                 this.Image = img.Image;
             }
@@ -70,6 +72,19 @@ namespace Sydefen.Utils.MediaManager.Media
         private ImageElement(System.Drawing.Image image)
         {
             this.Image = image;
+        }
+
+        private sealed class ImageElementBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type t = Type.GetType(typeName + ", " + assemblyName, false);
+                if (t != null && (t == typeof(Bitmap) || t == typeof(Metafile)
+                    || t.Assembly == typeof(ImageElement).Assembly
+                    || t.Assembly == typeof(AMediaElement).Assembly))
+                    return t;
+                throw new SerializationException("Type not allowed: " + typeName);
+            }
         }
 
         public static ImageElement Create(string path)
