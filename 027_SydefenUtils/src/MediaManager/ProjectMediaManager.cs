@@ -69,7 +69,9 @@ namespace Sydefen.Utils.MediaManager
             {
                 foreach (DictionaryEntry dictionary in Container)
                 {
-                    (dictionary.Value as BrushElement).Dispose();
+                    BrushElement be = dictionary.Value as BrushElement;
+                    if (be != null)
+                        be.Dispose();
                 }
                 Container.Clear();
 
@@ -236,6 +238,7 @@ namespace Sydefen.Utils.MediaManager
                     lRet = _nLastAssignedId;
 
                     me.ID = lRet;
+                    Container[lRet] = me;
 
                     MediaLibraryDatabaseAccessLayer.AddNewMediaElement(me);
                     AddMediaElementToGlobalDict(me);
