@@ -65,6 +65,54 @@ namespace Utils.Tests
         }
 
         [Test]
+        public void AddingAnElementWithALowerIdKeepsTheHighestIdHandedOut()
+        {
+            Directory.CreateDirectory(_Folder);
+            new SQLiteDatabaseAccess().CreateNewDatabase(LibraryFile, new List<KeyValuePair<string, string>>());
+            ProjectMediaLibraryDatabaseAccessLayer library = new ProjectMediaLibraryDatabaseAccessLayer();
+            library.Initialize(LibraryFile, DatabaseDef.DatabaseType.SqliteDb);
+            try
+            {
+                AudioElement bell = AudioElement.Create("sounds/bell.wav");
+                bell.ID = library.GetMaxID() + 5;
+                library.AddNewMediaElement(bell);
+                AudioElement gong = AudioElement.Create("sounds/gong.wav");
+                gong.ID = bell.ID - 3;
+                library.AddNewMediaElement(gong);
+
+                Assert.That(library.GetMaxID(), Is.EqualTo(bell.ID));
+            }
+            finally
+            {
+                library.Uninitialize();
+            }
+        }
+
+        [Test]
+        public void VideoPathWithUmlautsIsBuiltAgainUnchanged()
+        {
+            Directory.CreateDirectory(_Folder);
+            new SQLiteDatabaseAccess().CreateNewDatabase(LibraryFile, new List<KeyValuePair<string, string>>());
+            ProjectMediaLibraryDatabaseAccessLayer library = new ProjectMediaLibraryDatabaseAccessLayer();
+            library.Initialize(LibraryFile, DatabaseDef.DatabaseType.SqliteDb);
+            try
+            {
+                VideoElement video = VideoElement.Create("videos/Begr\u00fc\u00dfung.mp4");
+                video.ID = library.GetMaxID() + 1;
+                library.AddNewMediaElement(video);
+
+                AMediaElement read = library.GetMediaElementOfID(video.ID, _Folder);
+
+                Assert.That(read, Is.InstanceOf<VideoElement>());
+                Assert.That(((VideoElement)read).VideoPath, Is.EqualTo("videos/Begr\u00fc\u00dfung.mp4"));
+            }
+            finally
+            {
+                library.Uninitialize();
+            }
+        }
+
+        [Test]
         public void OutsideEditorAndServerConsoleAMissingLibraryIsNotCreated()
         {
             ProjectMediaLibraryDatabaseAccessLayer library = new ProjectMediaLibraryDatabaseAccessLayer();

@@ -19,7 +19,7 @@ namespace Sydefen.Utils.MediaManager
         /// <param name="sSolutionTempPath">Pfad SolutionTemp</param>
         public VideoElement(long lID, byte[] arr, string sSolutionTempPath)
         {
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding enc = new System.Text.UTF8Encoding();
             _VideoPath = enc.GetString(arr);
         }
 
@@ -59,7 +59,7 @@ namespace Sydefen.Utils.MediaManager
         /// </summary>
         public override byte[] GetValueAsByteArray()
         {
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding enc = new System.Text.UTF8Encoding();
             return enc.GetBytes(_VideoPath);
         }
     }
