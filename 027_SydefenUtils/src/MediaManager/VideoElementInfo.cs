@@ -11,7 +11,7 @@ namespace Sydefen.Utils.MediaManager
         public VideoElementInfo(byte[] data, byte[] thumbnail)
         {
             _Thumbnail = ImageHelper.ByteArrayToImage(thumbnail);
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+            System.Text.Encoding enc = System.Text.Encoding.UTF8;
             _VideoPath = enc.GetString(data);
         }
 
@@ -39,7 +39,7 @@ namespace Sydefen.Utils.MediaManager
 
         public override byte[] GetValueAsByteArray()
         {
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+            System.Text.Encoding enc = System.Text.Encoding.UTF8;
             return enc.GetBytes(_VideoPath);
         }
 
