@@ -160,10 +160,9 @@ namespace Sydefen.Utils.MultiIO
             }
             else if(TypeToConvert == typeof(DataPoint1BitControlledValue))
 			{
-				// The outer test requires at least two bytes, so the one-byte padding case below
-				// is never reached; only exactly two bytes produce a value and longer input gives
-				// null.
-				if(bData.Length >= 2)
+				// One byte is padded with a leading 0; exactly two bytes are taken as they are and
+				// longer input gives null.
+				if(bData.Length >= 1)
 				{
 					switch(bData.Length)
 					{
@@ -182,7 +181,7 @@ namespace Sydefen.Utils.MultiIO
             }
 			else if(TypeToConvert == typeof(DataPoint3BitControlledValue))
 			{
-				if(bData.Length >= 2)
+				if(bData.Length >= 1)
 				{
 					switch(bData.Length)
 					{
@@ -201,8 +200,9 @@ namespace Sydefen.Utils.MultiIO
             }
 			else if(TypeToConvert == typeof(DataPoint2OctetSignedValue))
 			{
-				// Same pattern for two-octet types: only exactly three bytes produce a value.
-				if(bData.Length >= 3)
+				// Same pattern for two-octet types: two bytes are padded, exactly three are taken as
+				// they are.
+				if(bData.Length >= 2)
 				{
 					switch(bData.Length)
 					{
@@ -222,7 +222,7 @@ namespace Sydefen.Utils.MultiIO
             }
 			else if(TypeToConvert == typeof(DataPoint2OctetUnsignedValue))
 			{
-				if(bData.Length >= 3)
+				if(bData.Length >= 2)
 				{
 					switch(bData.Length)
 					{
@@ -242,7 +242,7 @@ namespace Sydefen.Utils.MultiIO
             }
 			else if(TypeToConvert == typeof(DataPoint2OctetFloatValue))
 			{
-				if(bData.Length >= 3)
+				if(bData.Length >= 2)
 				{
 					switch(bData.Length)
 					{
@@ -262,7 +262,7 @@ namespace Sydefen.Utils.MultiIO
             }
 			else if(TypeToConvert == typeof(DataPoint8BitSignedValue))
 			{
-				if(bData.Length >= 2)
+				if(bData.Length >= 1)
 				{
 					switch(bData.Length)
 					{
@@ -281,7 +281,7 @@ namespace Sydefen.Utils.MultiIO
             }
 			else if(TypeToConvert == typeof(DataPoint8BitUnsignedValue))
 			{
-				if(bData.Length >= 2)
+				if(bData.Length >= 1)
 				{
 					switch(bData.Length)
 					{
@@ -387,16 +387,18 @@ namespace Sydefen.Utils.MultiIO
             }
 			else if(TypeToConvert == typeof(DataPointByteArrayValue))
 			{
-				// Input shorter than the requested count lowers that count, yet the whole array is
-				// still handed on.
+				// Input shorter than the requested count lowers that count, and only that many
+				// bytes are handed on.
 				if(bData.Length > 0 && nNumberBytesFromToUse > 0)
 				{
 					if(bData.Length < nNumberBytesFromToUse)
 					{
 						nNumberBytesFromToUse = bData.Length;
 					}
+					baConvert = new byte[nNumberBytesFromToUse];
+					Array.Copy(bData, 0, baConvert, 0, nNumberBytesFromToUse);
 					objRet = new DataPointByteArrayValue();
-					((DataPointByteArrayValue)objRet).SetDataPointByteArrayValue(bData);
+					((DataPointByteArrayValue)objRet).SetDataPointByteArrayValue(baConvert);
                 }
             }
 			else if(TypeToConvert == typeof(DataPointStringValue))
@@ -450,7 +452,7 @@ namespace Sydefen.Utils.MultiIO
 			}
 			else if(TypeToConvert == typeof(DataPointPSCValue))
 			{
-				if(bData.Length >= 2)
+				if(bData.Length >= 1)
 				{
 					switch(bData.Length)
 					{
@@ -505,11 +507,10 @@ namespace Sydefen.Utils.MultiIO
 			else if(TypeToConvert == typeof(bool))
 			{
                 // Accepts "true"/"false" in any case or an integer where only values above 0 mean
-                // true; this branch yields a DataPointBooleanValue for words but a plain bool for
-                // numbers.
+                // true; this branch yields a plain bool for both words and numbers.
                 if(sValue.ToLower() == "true" || sValue.ToLower() == "false")
                 {
-                    objRet = new DataPointBooleanValue(System.Convert.ToBoolean(sValue));
+                    objRet = System.Convert.ToBoolean(sValue);
                 }
                 else
                 {
