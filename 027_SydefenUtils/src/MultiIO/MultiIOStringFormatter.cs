@@ -151,7 +151,7 @@ namespace Sydefen.Utils.MultiIO
                 {
                     if(s[index-1] == '\\')
                     {
-                        s = s.Remove(index, 1);
+                        s = s.Remove(index-1, 1);
                     }
                     else
                     {
