@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.IO.Pipes;
 
 namespace Sydefen.Utils.NamedPipeCommunication
@@ -30,9 +31,20 @@ namespace Sydefen.Utils.NamedPipeCommunication
 
         protected void PipeConnected(IAsyncResult ar)
         {
-            // Completes the wait and rethrows any failure from it, such as the stream having been
-            // disposed.
-            serverPipeStream.EndWaitForConnection(ar);
+            // Completes the wait; if it failed, such as the stream having been disposed, no client
+            // is connected and nothing further is done.
+            try
+            {
+                serverPipeStream.EndWaitForConnection(ar);
+            }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
+            catch (IOException)
+            {
+                return;
+            }
             Connected?.Invoke(this, new());
 
             // The reader starts only after Connected has been raised, so handlers run before any
