@@ -297,6 +297,7 @@ namespace Sydefen.Utils.NetworkAndWebClasses
                     }
                 }
 
+                Close();
                 if (OnListeningState != null)
                 {
                     UdpReceiverListeningStateReceivedEventArgs args = new UdpReceiverListeningStateReceivedEventArgs();
