@@ -326,6 +326,7 @@ namespace Sydefen.Utils.NetworkAndWebClasses
                             }
                             catch
                             {
+                                throw;
                             }
                         }
 
@@ -344,7 +345,7 @@ namespace Sydefen.Utils.NetworkAndWebClasses
                 {
                     if (webex != null)
                     {
-                        if (webex.Status == WebExceptionStatus.SecureChannelFailure || webex.Status == WebExceptionStatus.ReceiveFailure)
+                        if (webex.Status == WebExceptionStatus.SecureChannelFailure || (webex.Status == WebExceptionStatus.ReceiveFailure && reqType != WebRequestTypes.POST && reqType != WebRequestTypes.PUT))
                         {
                             error = "WebRequest Exception with secure error: " + ExceptionHelper.GetaAllMessages(webex);
                             SimpleTrace.Error("WebRequest Secure Channel Exception: " + ExceptionHelper.GetaAllMessages(webex));
