@@ -31,8 +31,7 @@ namespace Sydefen.Utils.NetworkTools
             public string sshkey;
             public bool useOpenSsh;
             /// <summary>
-            /// Lock this list when reading or changing it; CreateTunnel and CloseTunnel change it
-            /// from callers outside the Tunnels lock.
+            /// Lock this list when reading or changing it; CreateTunnel and CloseTunnel change it.
             /// </summary>
             public List<Guid> subscribers = new List<Guid>();
         }
@@ -41,6 +40,9 @@ namespace Sydefen.Utils.NetworkTools
         /// Shared by every caller in the process; guard each access with lock (Tunnels).
         /// </summary>
         private static List<TunnelData> Tunnels = new List<TunnelData>();
+
+        // Serialises CreateTunnel so the lookup, the process start and the add happen as one step.
+        private static readonly object CreateSync = new object();
 
         public static bool GetSshKey(string remoteIp, string user, out string key, out string outMessage, bool useOpenSsh = false)
         {
@@ -66,6 +68,8 @@ namespace Sydefen.Utils.NetworkTools
         /// </summary>
         public static bool CreateTunnel(string remoteIp, int remotePort, string localIp, int localPort, string user, string password, string sshHostKey, Guid subscriber, out string outMessage, out TunnelData tunnel, bool useOpenSsh = false)
         {
+            lock (CreateSync)
+            {
             tunnel = null;
             outMessage = "";
             bool tunnelAlreadyExists = false;
@@ -155,6 +159,7 @@ namespace Sydefen.Utils.NetworkTools
             }
 
             return success;
+            }
         }
 
         /// <summary>
@@ -190,7 +195,8 @@ namespace Sydefen.Utils.NetworkTools
                 // The new tunnel starts with Guid.Empty as its only subscriber; the next line
                 // replaces that list with the saved one.
                 success = CreateTunnel(remoteIp, remotePort, localIp, localPort, recreateData.user, recreateData.password, recreateData.sshkey, Guid.Empty, out string _, out recreateData, recreateData.useOpenSsh);
-                recreateData.subscribers = subscribers;
+                if (recreateData != null)
+                    recreateData.subscribers = subscribers;
             }
 
             return success;
@@ -221,6 +227,7 @@ namespace Sydefen.Utils.NetworkTools
 
             if (recreateData != null)
             {
+                lock (Tunnels)
                 lock (recreateData.subscribers)
                 {
                     try
@@ -243,8 +250,8 @@ namespace Sydefen.Utils.NetworkTools
 
                             }
 
-                            // The Tunnels lock is taken while the subscribers lock is held;
-                            // CreateTunnel takes them in the same order, so keep this order.
+                            // The Tunnels lock is already held outside the subscribers lock,
+                            // the same order CreateTunnel uses, so keep this order.
                             lock (Tunnels)
                             {
                                 try
