@@ -179,7 +179,7 @@ namespace Sydefen.Utils.Paths {
             // left as it is.
             if (sRelativePath.IndexOf("..\\") >= 0) {
                 while (sRelativePath.IndexOf("..\\") >= 0) {
-                    Regex re = new Regex(@"\\[^\\\.]+\\\.\.\\");
+                    Regex re = new Regex(@"\\(?!\.{1,2}\\)[^\\]+\\\.\.\\");
                     string ret = re.Replace(sRelativePath, @"\");
                     if (ret != sRelativePath) {
                         // a point was replaced
