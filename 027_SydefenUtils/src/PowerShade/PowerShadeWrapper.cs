@@ -31,6 +31,7 @@ namespace Sydefen.Utils.PowerShade
         /// land in a newer wait slot.
         /// </summary>
         private byte _sequenceNumber = 0;
+        private readonly object _sequenceLock = new object();
 
         private UdpClient _udpClient = null;
         private bool _isConnected = false;
@@ -191,7 +192,7 @@ namespace Sydefen.Utils.PowerShade
             if (!_isConnected)
                 {
                 _isConnected = true;
-                OnConnection?.Invoke(new ConnectionStateReceivedEventArgs() { gatewayConnected = _isConnected });
+                OnConnection?.Invoke(new ConnectionStateReceivedEventArgs() { gatewayConnected = _isConnected, shadesConnectionStates = _knownShadesConnectionStates });
                 }
 
             try
@@ -485,7 +486,10 @@ namespace Sydefen.Utils.PowerShade
 
             try
                 {
-				packet.Sequence = ++_sequenceNumber;
+                byte sequence;
+                lock (_sequenceLock)
+                    sequence = ++_sequenceNumber;
+				packet.Sequence = sequence;
 
                 byte[] packetBytes = PowerShadeFrame.RawSerializeWBM(packet);
                 // The CRC covers Len + 4 bytes of the serialised frame, computed while the CRC
@@ -504,12 +508,12 @@ namespace Sydefen.Utils.PowerShade
                     // The wait slot is registered after the send. A reply that arrives before
                     // registration is raised through OnPacket instead, and the wait then times
                     // out.
-                    if (_awaitedReplies.ContainsKey(_sequenceNumber))
-                        _awaitedReplies[_sequenceNumber] = null;
+                    if (_awaitedReplies.ContainsKey(sequence))
+                        _awaitedReplies[sequence] = null;
                     else
-                        _awaitedReplies.TryAdd(_sequenceNumber, null);
+                        _awaitedReplies.TryAdd(sequence, null);
 
-                    reply = WaitForReply(_sequenceNumber, waitTimeout);
+                    reply = WaitForReply(sequence, waitTimeout);
                     if (reply == null)
                         retVal = false;
                     }
@@ -523,7 +527,7 @@ namespace Sydefen.Utils.PowerShade
 
         /// <summary>
         /// Spins without sleeping until the slot holds a reply or the timeout elapses. It returns
-        /// null on timeout, and the slot stays in the dictionary.
+        /// null on timeout, and the slot is then removed from the dictionary.
         /// </summary>
         private PowerShadeFrame.WB_MSG WaitForReply(byte sequenceNumber, int timeout)
             {
@@ -542,6 +546,9 @@ namespace Sydefen.Utils.PowerShade
                         }
                     }
                 }
+
+            if (msg == null)
+                _awaitedReplies.TryRemove(sequenceNumber, out msg);
 
             return msg;
             }
