@@ -55,6 +55,36 @@ namespace Utils.Tests
         }
 
         [Test]
+        public void ANationalNumberGoesOutAsLengthTypeAndDigitsAfterTheMessageReference()
+        {
+            SMSSubmit submit = new SMSSubmit();
+            submit.MessageToSend = new TextMessage { DataEncoding = DataEncoding.Data7BitUmlautPatchForGSMCodepage, Text = "hellohello" };
+            submit.ValidityPeriod = new TimeSpan(4, 0, 0, 0);
+            submit.PhoneNumber = "0170 12345678";
+
+            string pdu = Hex(submit.GetPDUList()[0]);
+            // Message reference 00, then 12 digits (0C), the unknown-numbering type 81 and the digit pairs.
+            Assert.That(pdu, Is.EqualTo("003100" + "0C81100721436587" + "0000AA0AE8329BFD4697D9EC37"));
+        }
+
+        [Test]
+        public void ALongTextGoesOutInConsecutivePiecesOf134Characters()
+        {
+            SMSSubmit submit = new SMSSubmit();
+            submit.MessageToSend = new TextMessage { DataEncoding = DataEncoding.Data7BitUmlautPatchForGSMCodepage, Text = new string('a', 134) + new string('b', 134) + new string('c', 32) };
+            submit.ValidityPeriod = new TimeSpan(4, 0, 0, 0);
+            submit.PhoneNumber = "+491701234567";
+
+            List<byte[]> pdus = submit.GetPDUList();
+
+            Assert.That(pdus.Count, Is.EqualTo(3));
+            // Each PDU carries only its own piece, packed from its first character.
+            Assert.That(Hex(pdus[0]), Does.EndWith(Hex(SevenBitData.Encode(Encoding.ASCII.GetBytes(new string('a', 134))))));
+            Assert.That(Hex(pdus[1]), Does.EndWith(Hex(SevenBitData.Encode(Encoding.ASCII.GetBytes(new string('b', 134))))));
+            Assert.That(Hex(pdus[2]), Does.EndWith(Hex(SevenBitData.Encode(Encoding.ASCII.GetBytes(new string('c', 32))))));
+        }
+
+        [Test]
         public void AReceivedPduGivesServiceCentreSenderAndText()
         {
             SMS sms = new SMS();

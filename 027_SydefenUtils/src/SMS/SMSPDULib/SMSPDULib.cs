@@ -193,17 +193,10 @@ namespace Sydefen.Utils.SMS.SMSPDULib
                     }
                 }
 
-                if (this.IEPosition > 0 && (this.MessageToSend.MessageLength - this.IEPosition) < 134)
+                if (this.MessageToSend.MessageLength > 140)
                 {
-                    // Bytes for the remaining septets, rounded up. For example, 100 septets are
-                    // 700 bits, which is 87 bytes plus 4 bits, so 88. That many bytes are dropped
-                    // from the start.
-                    int leftSize = ((this.MessageToSend.MessageLength - this.IEPosition) * 7) / 8;
-                    if (((this.MessageToSend.MessageLength - this.IEPosition) * 7) % 8 != 0)
-                        ++leftSize;
-                    var skipBuffer = new byte[encoded7Bit.Length - leftSize];
-                    Array.Copy(encoded7Bit, leftSize, skipBuffer, 0, skipBuffer.Length);
-                    encoded7Bit = skipBuffer;
+                    // Only the septets of this chunk are encoded: up to 134 starting at IEPosition.
+                    encoded7Bit = SevenBitData.Encode(this.MessageToSend.ByteArray.Skip(this.IEPosition).Take(134).ToArray());
                 }
 
                 buffer.AddRange(encoded7Bit);
@@ -211,7 +204,7 @@ namespace Sydefen.Utils.SMS.SMSPDULib
             else
             {
                 // 8-bit encoding
-                var encodedData = System.Text.Encoding.Convert(Encoding.Unicode, Encoding.GetEncoding("iso-8859-1"), this.MessageToSend.ByteArray);
+                var encodedData = this.MessageToSend.ByteArray;
                 
                 if (this.MessageToSend.HeaderLength <= 0)
                 {
@@ -225,12 +218,10 @@ namespace Sydefen.Utils.SMS.SMSPDULib
                         encodedData = this.IEList[0].ByteArray.Concat(encodedData).ToArray();
                     }
                 }
-                if (this.IEPosition > 0 && (this.MessageToSend.MessageLength - this.IEPosition) < 134)
+                if (this.MessageToSend.MessageLength > 140)
                 {
-                    // In 8-bit data one unit is one byte, so the remaining count is used directly.
-                    var skipBuffer = new byte[encodedData.Length - (this.MessageToSend.MessageLength - this.IEPosition)];
-                    Array.Copy(encodedData, (this.MessageToSend.MessageLength - this.IEPosition), skipBuffer, 0, skipBuffer.Length);
-                    encodedData = skipBuffer;
+                    // In 8-bit data one unit is one byte, so the chunk is taken directly from IEPosition.
+                    encodedData = encodedData.Skip(this.IEPosition).Take(134).ToArray();
                 }
                 buffer.AddRange(encodedData);
             }
@@ -247,7 +238,11 @@ namespace Sydefen.Utils.SMS.SMSPDULib
                 retVal = new byte[1] { 0x00 };
             else
             {
-                retVal = GetAddressArray(smsc);
+                var smscAddress = new List<byte>(GetAddressArray(smsc));
+                if (smsc[0] != '+')
+                    smscAddress.Insert(0, 0x81);
+                smscAddress.Insert(0, (byte)smscAddress.Count);
+                retVal = smscAddress.ToArray();
             }
 
             return retVal;
@@ -258,18 +253,14 @@ namespace Sydefen.Utils.SMS.SMSPDULib
             // This parameter contains the Destination Address (this is the Phone Number
             // of the receiver of the SMS).
 
-            // Start with a zero
             List<byte> retVal = new List<byte>();
-            retVal.Add(0x00);
 
             // Get the phone number in string form
             byte[] phoneNrArr = GetAddressArray(address);
 
-            // Length in digits: the raw string length minus a leading "+", e.g. "+491701234567"
-            // gives 12. A null or empty address throws here.
-            byte length = (byte)(address.Length);
-            if (address[0] == '+')
-                --length;
+            // Length in digits: only the digits are counted, e.g. "+491701234567"
+            // gives 12. A null or empty address throws.
+            byte length = (byte)(address.Count(c => char.IsDigit(c)));
 
             // Field 1: specifies the type of phone number of the destination phone, paired with the
             // field 2 addressLen. This field calculates as follows:
@@ -278,15 +269,16 @@ namespace Sydefen.Utils.SMS.SMSPDULib
             // 1 0 0 1 0  0 0 1
             // Type of Network International numbering
             // Numbering Plan ISDN numbering plan
-            retVal.Add(phoneNrArr[0]);
+            // It is written after field 2. Without a leading "+" the type 0x81 is used.
 
             // Field 2: Destination address length in number of semi-octets (1 byte). This is
             // the real length of the destination phone number in number format (without
             // take into account that they represent a hexadecimal number)
             retVal.Add(length);
+            retVal.Add(address[0] == '+' ? phoneNrArr[0] : (byte)0x81);
 
             // The rest of PhoneNumber.. 
-            for (int i = 1; i < phoneNrArr.Length; i++)
+            for (int i = address[0] == '+' ? 1 : 0; i < phoneNrArr.Length; i++)
                 retVal.Add(phoneNrArr[i]);
 
             return retVal.ToArray();
@@ -303,7 +295,7 @@ namespace Sydefen.Utils.SMS.SMSPDULib
             byte remainder;
 
             // Examples: 12 hours gives 720 / 5 - 1 = 143, and 18 hours gives 144 + 360 / 30 = 156.
-            // 5 days gives 5 + 166 = 171, and 37 days gives 1 + 192 = 193. Seconds are ignored.
+            // 5 days gives 5 + 166 = 171, and 37 days gives 5 + 192 = 197. Seconds are ignored.
             if (validityPeriod.TotalMinutes <= 720)
             {
                 // 1 to 12 hours is sent to the server in 5 minute increments (max 720 minutes/12 hours)
@@ -322,8 +314,7 @@ namespace Sydefen.Utils.SMS.SMSPDULib
             }
             else
             {
-                // Anything over 30 days has 30 days substracted then is sent to the server in 7 day increments(max 441 datys = 23 weeks = ~5.5 months)
-                totalRemainingMinutes -= 43200;
+                // Anything over 30 days is sent to the server in 7 day increments(max 441 datys = 23 weeks = ~5.5 months)
                 remainder = (byte)((byte)((double)(totalRemainingMinutes / 10080.0)) + 192);
             }
 
