@@ -99,8 +99,8 @@ namespace Sydefen.Utils.Settings
       _SettingsManager.SetConfigValue("PropertyGroupState/PropertyGroupRightsElapsed", false);
 
       //Server
-      _SettingsManager.SetConfigValue("Common/ServerDiscovery/Download", new List<DiscoveryDataPacket>());
-      _SettingsManager.SetConfigValue("Common/ServerDiscovery/Upload", new List<DiscoveryDataPacket>());
+      _SettingsManager.SetConfigValue("Common/ServerDiscovery/Download", new List<WindowDiscoveryData>());
+      _SettingsManager.SetConfigValue("Common/ServerDiscovery/Upload", new List<WindowDiscoveryData>());
 
       _SettingsManager.SetConfigValue("Startup/SaveNetValues", true);
       _SettingsManager.SetConfigValue("SolutionInfoFileUpload", true);
@@ -695,9 +695,8 @@ namespace Sydefen.Utils.Settings
           //List of the last connected download servers
           try
           {
-            // The list is read as WindowDiscoveryData while the default holds a list of
-            // DiscoveryDataPacket; the getters cast to List<WindowDiscoveryData>, so they fail if
-            // the default list was never replaced by this read.
+            // The list is read as WindowDiscoveryData, the same element type as the default list
+            // and the getters' cast to List<WindowDiscoveryData>.
             List<WindowDiscoveryData> downloadServerList = (List<WindowDiscoveryData>)_SettingsManager.ReadObjectValueFromFile("Common/ServerDiscovery/Download", typeof(List<WindowDiscoveryData>));
             _SettingsManager.SetConfigValue("Common/ServerDiscovery/Download", downloadServerList);
           }
