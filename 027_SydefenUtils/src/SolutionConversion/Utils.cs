@@ -320,7 +320,7 @@ namespace Sydefen.Utils.SolutionConversion
 
                     // patch the current version from Daisy or newer (whereever I missed it 3.x.x) to DaisyV2 or newer (whereever I missed it 3.x.x) 
                     XmlNode xCurVNode = doc.SelectSingleNode("//CurV");
-                    string sCurV = xCurVNode.InnerText;
+                    string sCurV = (xCurVNode != null) ? xCurVNode.InnerText : string.Empty;
                     if (xCurVNode != null)
                     {
                         // CurV receives the current serialization version. The previous text was
