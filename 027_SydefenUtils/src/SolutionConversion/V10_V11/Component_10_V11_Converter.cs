@@ -31,9 +31,9 @@ namespace Sydefen.Utils.SolutionConversion.V10_V11
       XmlNodeList cytezaComponents = node.SelectNodes("//COMP[@Type='Sydefen.ComponentProvider.Components.CYTEZA.CYTEZAComponent']");
       foreach (XmlNode cytezaComponent in cytezaComponents)
       {
-        // "//" searches the whole document, so every iteration hits the first configuration
-        // element, and a missing one leaves nodeInterface null and fails.
-        XmlNode nodeInterface = cytezaComponent.SelectSingleNode("//CYTEZAInterfaceConfigurationData");
+        // ".//" searches below this component only, so every component gets its own
+        // configuration element; a missing one leaves nodeInterface null and fails.
+        XmlNode nodeInterface = cytezaComponent.SelectSingleNode(".//CYTEZAInterfaceConfigurationData");
 
         XmlAttribute moduleAttribute = xdoc.CreateAttribute("TunnelingUseNAT");
         // Added without checking for an existing attribute; rerunning creates a duplicate.
