@@ -42,10 +42,10 @@ namespace Sydefen.Utils.SolutionConversion.V12_V13
         else
           combineMeteringsNode = chargingStation.SelectSingleNode("EP[@Name='CombineConnectorMeassurements']");
 
-        // Read before the node is removed; a station without this property makes the lookup return
-        // null and the conversion fails.
-        string combiMeasure = combineMeteringsNode.FirstChild.InnerText;
-        chargingStation.RemoveChild(combineMeteringsNode);
+        // Read before the node is removed; a station without this property keeps the flag false.
+        string combiMeasure = combineMeteringsNode != null ? combineMeteringsNode.FirstChild.InnerText : null;
+        if (combineMeteringsNode != null)
+          chargingStation.RemoveChild(combineMeteringsNode);
 
         if (combiMeasure != null)
         {
