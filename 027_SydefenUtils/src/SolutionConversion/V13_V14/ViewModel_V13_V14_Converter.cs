@@ -98,8 +98,10 @@ namespace Sydefen.Utils.SolutionConversion.V13_V14
               newAttribute.Value = "false";
               newOutputNode.Attributes.Append(newAttribute);
 
-              // Inserted as raw markup, so the copied text must be valid XML content.
-              newOutputNode.InnerXml = @"<ButtonBaseOutput>" + outPutValue + "</ButtonBaseOutput>";
+              // Inserted as text content, so the copied value is escaped when written.
+              XmlNode buttonBaseOutputNode = xdoc.CreateElement("ButtonBaseOutput");
+              buttonBaseOutputNode.InnerText = outPutValue;
+              newOutputNode.AppendChild(buttonBaseOutputNode);
 
               viewModelNode.AppendChild(newOutputNode);
             }
