@@ -54,10 +54,10 @@ namespace Sydefen.Utils.SolutionConversion.V15_V16
     private void ConvertGnuplotComponent(XmlDocument xDoc, XmlNode node, bool ScadaComp = false)
     {
       XmlNodeList chargingStationList = null;
-      // The first plot type's SCADA path stops at the packet, not EPROPLIST, unlike the second
-      // type and Digitalstrom, so the new properties go to a different parent there.
+      // The first plot type's SCADA path goes down to EPROPLIST, like the second
+      // type and Digitalstrom, so the new properties go to the same parent there.
       if (ScadaComp)
-        chargingStationList = xDoc.DocumentElement.SelectNodes("//ComponentPacket[@CompType='Sydefen.ComponentProvider.Components.Gnuplot.GnuplotComponent']");
+        chargingStationList = xDoc.DocumentElement.SelectNodes("//ComponentPacket[@CompType='Sydefen.ComponentProvider.Components.Gnuplot.GnuplotComponent']/EPROPLIST");
       else
         chargingStationList = node.SelectNodes("//COMP[@Type='Sydefen.ComponentProvider.Components.Gnuplot.GnuplotComponent']");
 
