@@ -95,32 +95,32 @@ namespace Sydefen.Utils.SolutionConversion.V18_V19
 					// The value is read from the first child of the EP, so an EP without children
 					// throws here.
 					value_SendMailToUsers= epNode_SendMailToUsers.FirstChild.InnerText;
-					ocppNode.RemoveChild(epNode_SendMailToUsers);
+					epNode_SendMailToUsers.ParentNode.RemoveChild(epNode_SendMailToUsers);
 				}
 				if (epNode_SendMailOnEvSuspend != null)
 				{
 					value_SendMailOnEvSuspend = epNode_SendMailOnEvSuspend.FirstChild.InnerText;
-					ocppNode.RemoveChild(epNode_SendMailOnEvSuspend);
+					epNode_SendMailOnEvSuspend.ParentNode.RemoveChild(epNode_SendMailOnEvSuspend);
 				}
 				if (epNode_EMailSendTo != null)
 				{
 					value_EMailSendTo = epNode_EMailSendTo.FirstChild.InnerText;
-					ocppNode.RemoveChild(epNode_EMailSendTo);
+					epNode_EMailSendTo.ParentNode.RemoveChild(epNode_EMailSendTo);
 				}
 				if (epNode_EMailSendToService != null)
 				{
 					value_EMailSendToService = epNode_EMailSendToService.FirstChild.InnerText;
-					ocppNode.RemoveChild(epNode_EMailSendToService);
+					epNode_EMailSendToService.ParentNode.RemoveChild(epNode_EMailSendToService);
 				}
 				if (epNode_EMailSendToUnknownUser != null)
 				{
 					value_EMailSendToUnknownUser = epNode_EMailSendToUnknownUser.FirstChild.InnerText;
-					ocppNode.RemoveChild(epNode_EMailSendToUnknownUser);
+					epNode_EMailSendToUnknownUser.ParentNode.RemoveChild(epNode_EMailSendToUnknownUser);
 				}
 				if (epNode_AutoSummaryMails != null)
 				{
                     value_AutoSummaryMails = epNode_AutoSummaryMails.FirstChild.InnerText;
-					ocppNode.RemoveChild(epNode_AutoSummaryMails);
+					epNode_AutoSummaryMails.ParentNode.RemoveChild(epNode_AutoSummaryMails);
 				}
 				// evaluate data types
 				bool SendToUsersTxSummary = false;
@@ -194,7 +194,7 @@ namespace Sydefen.Utils.SolutionConversion.V18_V19
 				// string.Format writes the bools as "True" or "False".
 				newSendMailsConfigurationNode.InnerXml = newSendMailsConfigurationNode_innerXml;
 				// add property
-				ocppNode.AppendChild(newSendMailsConfigurationNode);
+				(ScadaComp ? ocppNode.SelectSingleNode("EPROPLIST") : ocppNode).AppendChild(newSendMailsConfigurationNode);
 			}
 		}
 
@@ -248,27 +248,27 @@ namespace Sydefen.Utils.SolutionConversion.V18_V19
 					// The value is read from the first child of the EP, so an EP without children
 					// throws here.
 					value_SendMailToUsers = epNode_SendMailToUsers.FirstChild.InnerText;
-					dlmNode.RemoveChild(epNode_SendMailToUsers);
+					epNode_SendMailToUsers.ParentNode.RemoveChild(epNode_SendMailToUsers);
 				}
 				if (epNode_SendMailOnEvSuspend != null)
 				{
 					value_SendMailOnEvSuspend = epNode_SendMailOnEvSuspend.FirstChild.InnerText;
-					dlmNode.RemoveChild(epNode_SendMailOnEvSuspend);
+					epNode_SendMailOnEvSuspend.ParentNode.RemoveChild(epNode_SendMailOnEvSuspend);
 				}
 				if (epNode_EMailSendTo != null)
 				{
 					value_EMailSendTo = epNode_EMailSendTo.FirstChild.InnerText;
-					dlmNode.RemoveChild(epNode_EMailSendTo);
+					epNode_EMailSendTo.ParentNode.RemoveChild(epNode_EMailSendTo);
 				}
 				if (epNode_EMailSendToUnknownUser != null)
 				{
 					value_EMailSendToUnknownUser = epNode_EMailSendToUnknownUser.FirstChild.InnerText;
-					dlmNode.RemoveChild(epNode_EMailSendToUnknownUser);
+					epNode_EMailSendToUnknownUser.ParentNode.RemoveChild(epNode_EMailSendToUnknownUser);
 				}
 				if (epNode_AutoSummaryMails != null)
 				{
 					value_AutoSummaryMails = epNode_AutoSummaryMails.FirstChild.InnerText;
-					dlmNode.RemoveChild(epNode_AutoSummaryMails);
+					epNode_AutoSummaryMails.ParentNode.RemoveChild(epNode_AutoSummaryMails);
 				}
 				// evaluate data types
 				bool SendToUsersTxSummary = false;
@@ -328,7 +328,7 @@ namespace Sydefen.Utils.SolutionConversion.V18_V19
 					MailAddresses_Admin, MailAddresses_UnknownUserAlternative, SendSummaryToAdmin_Interval);
 				newSendMailsConfigurationNode.InnerXml = newSendMailsConfigurationNode_innerXml;
 				// add new EP mit Daten
-				dlmNode.AppendChild(newSendMailsConfigurationNode);
+				(ScadaComp ? dlmNode.SelectSingleNode("EPROPLIST") : dlmNode).AppendChild(newSendMailsConfigurationNode);
 				// add new EP ohne Daten
 				XmlNode newMeasurementNode = xDoc.CreateNode(XmlNodeType.Element, "EP", null);
 				newAttribute = xDoc.CreateAttribute("Name");
@@ -346,7 +346,7 @@ namespace Sydefen.Utils.SolutionConversion.V18_V19
 
 				newMeasurementNode.InnerXml = newMeasurementNode_innerXml;
 				// add new EP ohne Daten
-				dlmNode.AppendChild(newMeasurementNode);
+				(ScadaComp ? dlmNode.SelectSingleNode("EPROPLIST") : dlmNode).AppendChild(newMeasurementNode);
 			}
 		}
 
