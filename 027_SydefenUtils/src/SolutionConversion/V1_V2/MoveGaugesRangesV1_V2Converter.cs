@@ -60,9 +60,6 @@ namespace Sydefen.Utils.SolutionConversion.V1_V2
                         }
                     }
 
-                    // Speichern der konvertierten Quelle
-                    xmlTarget.Save(pathViewModel);
-
                     // Node's zum Verschieben eintragen
                     XmlNodeList viewComponentList = xmlSource.SelectNodes(XPathTarget);
                     foreach (XmlNode node in viewComponentList)
@@ -86,6 +83,7 @@ namespace Sydefen.Utils.SolutionConversion.V1_V2
 
                     // Speichern der konvertierten Quelle
                     xmlSource.Save(pathView);
+                    xmlTarget.Save(pathViewModel);
                 }
                 catch (Exception ex)
                 {
