@@ -39,7 +39,7 @@ namespace Sydefen.Utils.SolutionConversion.V1_V2
             projectImageFolder.Attributes["Name"].Value = "ProjectImageFolder";
             projectImageFolder.Attributes.Append(projectImageFolder.OwnerDocument.CreateAttribute("Type"));
             projectImageFolder.Attributes["Type"].Value = "System.String";
-            projectImageFolder.InnerXml = String.Format("<string>{0}</string>", GlobalMediaDirectories.GetImagesCustomDirectory());
+            projectImageFolder.AppendChild(xDoc.CreateElement("string")).InnerText = GlobalMediaDirectories.GetImagesCustomDirectory();
 
 
             XmlNode xpfTheme = xDoc.SelectSingleNode("PRJ/EP[@Name='XpfTheme']");
