@@ -1,6 +1,7 @@
 using Sydefen.Definitions;
 using Sydefen.Definitions.SolutionConversion;
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace Sydefen.Utils.SolutionConversion.V6_V7
@@ -97,9 +98,9 @@ namespace Sydefen.Utils.SolutionConversion.V6_V7
                 double dMaxAvailCurrent = 60;
                 if (node_maxavailablecurrent != null)
                 {
-                    // TryParse and the format below both use the current culture, so a value such
-                    // as "32,5" round-trips on a German system.
-                    if (double.TryParse(node_maxavailablecurrent.InnerText, out double d))
+                    // TryParse and the format below both use the invariant culture, so a value such
+                    // as "32.5" round-trips on any system.
+                    if (double.TryParse(node_maxavailablecurrent.InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double d))
                         dMaxAvailCurrent = dMaxAvailCurrent = d;
                 }
 
@@ -115,7 +116,7 @@ namespace Sydefen.Utils.SolutionConversion.V6_V7
                 a.Value = "false";
                 EP.Attributes.Append(a);
 
-                EP.InnerXml = String.Format("<double>{0}</double>", dMaxAvailCurrent);
+                EP.InnerXml = String.Format(CultureInfo.InvariantCulture, "<double>{0}</double>", dMaxAvailCurrent);
                 // Appended without checking for an existing entry, so a second run would add a
                 // duplicate setting.
                 node_comp.AppendChild(EP);
