@@ -11,15 +11,15 @@ namespace Sydefen.Utils.Sorting
         public int Compare(FrameworkElement x, FrameworkElement y)
         {
             int iReturn = 0;
-            if ((Canvas.GetTop(x) - x.ActualHeight) < (Canvas.GetTop(y) - y.ActualHeight))
+            if ((Canvas.GetTop(x) + x.ActualHeight) < (Canvas.GetTop(y) + y.ActualHeight))
             {
                 iReturn = 1;
             }
-            if ((Canvas.GetTop(x) - x.ActualHeight) > (Canvas.GetTop(y) - y.ActualHeight))
+            else if ((Canvas.GetTop(x) + x.ActualHeight) > (Canvas.GetTop(y) + y.ActualHeight))
             {
                 iReturn = -1;
             }
-            else if (Convert.ToInt32(Canvas.GetTop(x) - x.ActualHeight) == Convert.ToInt32(Canvas.GetTop(y) - y.ActualHeight))
+            else if (Convert.ToInt32(Canvas.GetTop(x) + x.ActualHeight) == Convert.ToInt32(Canvas.GetTop(y) + y.ActualHeight))
             {
                 iReturn = 0;
             }
