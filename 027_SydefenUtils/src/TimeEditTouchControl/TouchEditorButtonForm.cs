@@ -127,7 +127,7 @@ namespace TimeEditTouchControl
 				rbPM.Visible = true;
 				// 3600 * 12 = 43200 seconds, which is noon. Earlier times start on AM, and noon or
 				// later starts on PM.
-				if (((DateTime)_OldValue).TimeOfDay.TotalSeconds < (3600 * 12))
+				if (_OldValue == null || ((DateTime)_OldValue).TimeOfDay.TotalSeconds < (3600 * 12))
 				{
 					rbAM.Checked = true;
 					rbPM.Checked = false;
@@ -630,6 +630,11 @@ namespace TimeEditTouchControl
 					else
 					{
 						strTime = "00:00:00";
+					}
+					// Pads a one-digit hour so every slot has a fixed offset.
+					if (strTime.IndexOf(":") == 1)
+					{
+						strTime = strTime.Insert(0, "0");
 					}
 
 					LastSelection = timeEdit1.SelectionStart;	// derzeit ausgewählter Versatz auslesen
