@@ -51,6 +51,10 @@ namespace TimeEditTouchControl
 				{
 					components.Dispose();
 				}
+				if (tebf != null)
+				{
+					tebf.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}
@@ -116,11 +120,16 @@ namespace TimeEditTouchControl
         /// </summary>
         private void popupContainerEdit1_QueryPopUp(object sender, CancelEventArgs e)
         {
+            TouchEditorButtonForm oldForm = tebf;
             tebf = new TouchEditorButtonForm(this);
             tebf.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle; // weil sonst das popup-Fenster kaum zu sehen ist
             popupContainerEdit1.Properties.PopupSizeable = false;
             popupContainerEdit1.Properties.ShowPopupCloseButton = false;
             popupContainerEdit1.Properties.PopupControl = tebf.popupContainerControl2;
+            if (oldForm != null)
+            {
+                oldForm.Dispose();
+            }
         }
 
         /// <summary>
