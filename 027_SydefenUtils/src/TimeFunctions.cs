@@ -38,8 +38,8 @@ namespace Sydefen.Utils
             return false;
         }
 
-        public const string PRECISION_TIME_FORMAT = "yyy.MM.dd hh:mm:ss:fffffff";
-        public const string PRECISION_TIME_FORMAT_WITHOUT_FRACTIONS = "yyy.MM.dd hh:mm:ss";
+        public const string PRECISION_TIME_FORMAT = "yyy.MM.dd HH:mm:ss:fffffff";
+        public const string PRECISION_TIME_FORMAT_WITHOUT_FRACTIONS = "yyy.MM.dd HH:mm:ss";
 
         public static bool IsLastYear(DateTime timeStamp)
         {
@@ -225,10 +225,10 @@ namespace Sydefen.Utils
         {
             if (dt.Minute < 30)
             {
-                return dt;
+                return new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, 0, 0, dt.Kind);
             }
 
-            return dt.AddMinutes(60 - dt.Minute);
+            return new DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, 0, 0, dt.Kind).AddHours(1);
         }
 
 
