@@ -176,7 +176,8 @@ namespace Sydefen.Utils.TimeTools
 
         public void Stop()
         {
-            stopWatch.Stop();
+            stopWatch.Reset();
+            this.InitialDate = DateTime.MinValue;
             timer.Dispose();
 
             _IsRunning = false;
