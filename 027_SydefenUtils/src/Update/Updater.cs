@@ -92,7 +92,12 @@ namespace Sydefen.Utils.Update
                 }
                 else
                 {
-                    DownloadLatestVersion(ref filename, ref errorMessage);
+                    if (!DownloadLatestVersion(ref filename, ref errorMessage))
+                    {
+                        args.updateEvent = UpdaterEvents.UPDATE_DOWNLOAD_FAILED;
+                        args.info = errorMessage;
+                        if (OnUpdaterEvent != null) OnUpdaterEvent(args);
+                    }
                 }
             }
             catch (Exception ex)
@@ -202,7 +207,7 @@ namespace Sydefen.Utils.Update
                     if (!bSucess)
                         bSucess = DownLoadFileHttp("http://update-mirror.example/online-update3/", "changelog.txt", DownloadType.DIRECT_TO_DISK, ref dummy, _DownloadPath, ref errorMessage, false);
 
-                    filePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "changelog.txt");
+                    filePath = System.IO.Path.Combine(_DownloadPath, "changelog.txt");
                 }
                 catch (Exception ex)
                 {
@@ -414,8 +419,8 @@ namespace Sydefen.Utils.Update
                     {
                         client.DownloadProgressChanged -= client_DownloadProgressChanged;
                         client.DownloadProgressChanged += client_DownloadProgressChanged;
-                        client.DownloadDataCompleted -= client_DownloadDataCompleted;
-                        client.DownloadDataCompleted += client_DownloadDataCompleted;
+                        client.DownloadFileCompleted -= client_DownloadFileCompleted;
+                        client.DownloadFileCompleted += client_DownloadFileCompleted;
                     }
                     if (bAsync)
                     {
@@ -442,15 +447,23 @@ namespace Sydefen.Utils.Update
         private static void client_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             SendDownloadState(e.ProgressPercentage);
+        }
 
-            if (e.ProgressPercentage == 100)
+        private static void client_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
+        {
+            UpdaterEventArgs args = new UpdaterEventArgs();
+            if (e.Error != null || e.Cancelled)
             {
-                UpdaterEventArgs args = new UpdaterEventArgs();
+                args.updateEvent = UpdaterEvents.UPDATE_DOWNLOAD_FAILED;
+                args.info = e.Error != null ? e.Error.Message : "Download cancelled";
+            }
+            else
+            {
                 args.updateEvent = UpdaterEvents.UPDATE_DOWNLOAD_COMPLETED;
                 args.info = tmpFileName;
-                if (OnUpdaterEvent != null)
-                    OnUpdaterEvent(args);
             }
+            if (OnUpdaterEvent != null)
+                OnUpdaterEvent(args);
         }
 
         private static void client_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
