@@ -34,7 +34,14 @@ namespace Sydefen.Utils.Updater
             service.Start();
 
             TimeSpan timeOut = new TimeSpan(0, 0, 3);
-            service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, timeOut);
+            try
+            {
+                service.WaitForStatus(System.ServiceProcess.ServiceControllerStatus.Running, timeOut);
+            }
+            catch (System.ServiceProcess.TimeoutException ex)
+            {
+                SimpleTrace.DebugError(ex.ToString());
+            }
             var state = service.Status;
 
             if (state == System.ServiceProcess.ServiceControllerStatus.Running)
