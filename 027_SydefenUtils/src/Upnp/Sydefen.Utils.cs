@@ -224,8 +224,8 @@ namespace Sydefen.Utils.Upnp
                     connected = true
                 });
 
-                // Runs every time the device is reported as added, so services already in the list
-                // get their handlers attached again.
+                // Runs every time the device is reported as added; SubscripeToService removes a
+                // service's handlers before attaching them, so they are never attached twice.
                 AddAllServicesToList(_device, _subscripeServices, _subscriptionTimeout);
             }
         }
@@ -353,6 +353,10 @@ namespace Sydefen.Utils.Upnp
 
             // The invoke and event handlers are attached even when subscribe is false, so
             // InvokeAsync results are still reported.
+            service.OnInvokeError -= Service_OnInvokeError;
+            service.OnInvokeResponse -= Service_OnInvokeResponse;
+            service.OnServiceReset -= Service_OnServiceReset;
+            service.OnUPnPEvent -= Service_OnUPnPEvent;
             service.OnInvokeError += Service_OnInvokeError;
             service.OnInvokeResponse += Service_OnInvokeResponse;
             service.OnServiceReset += Service_OnServiceReset;
@@ -375,6 +379,8 @@ namespace Sydefen.Utils.Upnp
                 // Subscribe to the service
                 service.Subscribe(subscriptionTimeout, new OpenSource.UPnP.UPnPService.UPnPEventSubscribeHandler(serviceSubscripeHandler));
 
+                service.OnSubscriptionAdded -= Service_OnSubscriptionAdded;
+                service.OnSubscriptionRemoved -= Service_OnSubscriptionRemoved;
                 service.OnSubscriptionAdded += Service_OnSubscriptionAdded;
                 service.OnSubscriptionRemoved += Service_OnSubscriptionRemoved;
 
@@ -382,6 +388,7 @@ namespace Sydefen.Utils.Upnp
                 {
                     try
                     {
+                        v.OnModified -= Variable_OnModified;
                         v.OnModified += Variable_OnModified;
                     }
                     catch
