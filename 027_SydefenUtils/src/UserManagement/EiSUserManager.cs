@@ -915,7 +915,23 @@ namespace Sydefen.Utils.UserManagement
                     bRet = (this._Users.Count == param.Users.Count);
                 }
             }
+            if (bRet == true)
+            {
+                bRet = SerializeToString(this._Users, typeof(EiSUserList)) == SerializeToString(param.Users, typeof(EiSUserList))
+                    && SerializeToString(this._UserRights, typeof(EiSUserRightList)) == SerializeToString(param.UserRights, typeof(EiSUserRightList))
+                    && SerializeToString(this._UserGroups, typeof(EiSUserGroupList)) == SerializeToString(param.UserGroups, typeof(EiSUserGroupList));
+            }
             return bRet;
+        }
+
+        private static string SerializeToString(object obj, Type type)
+        {
+            XmlSerializer xs = XmlSerializerProvider.Singleton.GetSerializer(type);
+            using (System.IO.StringWriter sw = new System.IO.StringWriter())
+            {
+                xs.Serialize(sw, obj);
+                return sw.ToString();
+            }
         }
 
         public bool ExistUser(string sPackage)
@@ -998,7 +1014,7 @@ namespace Sydefen.Utils.UserManagement
                             {
                                 if (AdminOnly)
                                 {
-                                    if (GetGroupName(u.ID) != "Administratoren")
+                                    if (IsAdmin(u) == false)
                                     {
                                         group = GetGroupName(u.ID);
                                         break;
