@@ -882,7 +882,7 @@ namespace Sydefen.Utils
       try
       {
         String sFile = System.IO.Path.GetDirectoryName( ConfigFile );
-        if( System.IO.Directory.Exists( sFile ) == false )
+        if( !String.IsNullOrEmpty( sFile ) && System.IO.Directory.Exists( sFile ) == false )
         {
           System.IO.Directory.CreateDirectory( sFile );
         }
@@ -902,7 +902,12 @@ namespace Sydefen.Utils
     /// <returns>Sprache</returns>
     public System.Int32 GetConfigLanguage()
     {
-      return ( System.Int32 )this.GetConfigValue( "UserInterface/Language" );
+      System.Object oLanguage = this.GetConfigValue( "UserInterface/Language" );
+      if( oLanguage is System.String )
+      {
+        return StringFunctions.ConvertToInt32( ( System.String )oLanguage );
+      }
+      return ( System.Int32 )oLanguage;
     }
 
     /// <summary>
@@ -940,7 +945,7 @@ namespace Sydefen.Utils
     /// <returns>Voip aktiviert</returns>
     public System.Boolean GetVoipActive()
     {
-      return ( System.Boolean )_ConfigValues[ "Common/VoIP/Active" ];
+      return Convert.ToBoolean( _ConfigValues[ "Common/VoIP/Active" ] );
     }
 
     /// <summary>

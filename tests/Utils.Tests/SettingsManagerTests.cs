@@ -64,5 +64,24 @@ namespace Utils.Tests
             Assert.That(xml, Does.Contain("<PortalServerIndex>1</PortalServerIndex>"));
             Assert.That(next.GetPingServerIndex(), Is.EqualTo(1));
         }
+
+        [Test]
+        public void AConfigFileNamedWithoutAFolderIsWrittenToTheCurrentFolder()
+        {
+            string oldFolder = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(_ConfigFile));
+            try
+            {
+                ServerConfigSettingsManager settings = new ServerConfigSettingsManager();
+                settings.ConfigFile = Path.GetFileName(_ConfigFile);
+                settings.Initialize();
+
+                Assert.That(File.Exists(_ConfigFile), "the first start writes the defaults");
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(oldFolder);
+            }
+        }
     }
 }
