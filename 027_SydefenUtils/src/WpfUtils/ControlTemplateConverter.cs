@@ -19,7 +19,7 @@ namespace Sydefen.Utils.WpfUtils
             var templateKey = values[1] as string;
 
             // A key that is missing or not a string yields no template.
-            if (templateKey == null)
+            if (element == null || templateKey == null)
                 return null;
 
             // TryFindResource returns null for an unknown key; the cast then also yields null.
