@@ -39,8 +39,8 @@ namespace Sydefen.Utils.WpfUtils
 
         public override object ProvideValue(IServiceProvider serviceProvider)
         {
-            // Enum.GetValues throws for a Nullable type, so only plain enum types work here.
-            var enumValues = Enum.GetValues(EnumType);
+            // Enum.GetValues throws for a Nullable type, so the underlying enum type is used here.
+            var enumValues = Enum.GetValues(Nullable.GetUnderlyingType(EnumType) ?? EnumType);
 
             return (from object enumValue in enumValues
                     select new EnumerationMember
@@ -55,7 +55,7 @@ namespace Sydefen.Utils.WpfUtils
         /// </summary>
         private string GetDescription(object enumValue)
         {
-            var descriptionAttribute = EnumType
+            var descriptionAttribute = (Nullable.GetUnderlyingType(EnumType) ?? EnumType)
                 .GetField(enumValue.ToString())
                 .GetCustomAttributes(typeof(DescriptionAttribute), false)
                 .FirstOrDefault() as DescriptionAttribute;
