@@ -70,9 +70,9 @@ namespace Sydefen.Utils.WpfUtils
                     item.PropertyChanged += this.ChildPropertyChanged;
                     this.Add(item);
                 }
-                // One Add event carries the whole range, so listeners see a single change instead
+                // One Reset event covers the whole range, so listeners see a single change instead
                 // of one per item.
-                base.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list));
+                base.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                 _suppressNotifications = false;
             }
             catch (Exception ex)
