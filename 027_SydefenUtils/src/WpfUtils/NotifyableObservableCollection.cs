@@ -68,7 +68,7 @@ namespace Sydefen.Utils.WpfUtils
             _suppressNotifications = false;
             // A multi-item Add event makes CollectionView based controls throw; those need a Reset
             // instead.
-            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, list));
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
         }
     }
 }
