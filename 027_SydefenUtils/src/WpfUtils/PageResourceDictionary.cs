@@ -61,15 +61,23 @@ namespace Sydefen.Utils.WpfUtils
                     return;
                 }
 
-                // Looked up by stored index, so a shifted list returns whichever dictionary now
-                // sits at that position.
-                ResourceDictionary dd = Application.Current.Resources.MergedDictionaries[PageDictIndex[PageName]];
+                // Looked up by stored index; the indexes of later pages are moved down after the
+                // removal, so they keep pointing at their own dictionaries.
+                int removedIndex = PageDictIndex[PageName];
+                ResourceDictionary dd = Application.Current.Resources.MergedDictionaries[removedIndex];
 
                 Application.Current.Resources.MergedDictionaries.Remove(dd);
                 dd.Clear();
                 dd = null;
 
                 PageDictIndex.Remove(PageName);
+                foreach (string key in PageDictIndex.Keys.ToList())
+                {
+                    if (PageDictIndex[key] > removedIndex)
+                    {
+                        PageDictIndex[key]--;
+                    }
+                }
             }
             catch (Exception ex)
             {
