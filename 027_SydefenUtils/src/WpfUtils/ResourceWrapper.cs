@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Sydefen.Components.Resources;
 using Sydefen.Definitions;
 using System.Windows;
@@ -13,11 +14,37 @@ namespace Sydefen.Utils.WpfUtils
         private String _ControlName;
         public String ControlName { get { return _ControlName; } set { _ControlName = value; } }
 
+        private static readonly List<WeakReference> _Instances = new List<WeakReference>();
+
+        static ResourceWrapper()
+        {
+            TranslatorDictionary.OnLanguageChanged += RefreshAll;
+        }
+
+        private static void RefreshAll(string currentCultureCode)
+        {
+            List<ResourceWrapper> alive = new List<ResourceWrapper>();
+            lock (_Instances)
+            {
+                _Instances.RemoveAll(w => !w.IsAlive);
+                foreach (WeakReference w in _Instances)
+                {
+                    ResourceWrapper r = w.Target as ResourceWrapper;
+                    if (r != null) alive.Add(r);
+                }
+            }
+            foreach (ResourceWrapper r in alive) r.UpdateAllBindings(currentCultureCode);
+        }
+
         public ResourceWrapper()
         {
-            // The static event holds a reference to this object, so the finalizer cannot run while
-            // subscribed.
-            TranslatorDictionary.OnLanguageChanged += this.UpdateAllBindings;
+            // Only a weak reference to this object is kept, so it can be collected while registered
+            // for language changes.
+            lock (_Instances)
+            {
+                _Instances.RemoveAll(w => !w.IsAlive);
+                _Instances.Add(new WeakReference(this));
+            }
 
         }
         ~ResourceWrapper()
