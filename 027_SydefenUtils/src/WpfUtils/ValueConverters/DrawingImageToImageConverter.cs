@@ -18,8 +18,8 @@ namespace Sydefen.Utils.WpfUtils.ValueConverters
                 if (sourceImage != null)
                 {
                     System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
-                    // Only JPEG, PNG and GIF sources are written. Any other format leaves the
-                    // stream empty, and EndInit then fails into the catch, returning null.
+                    // JPEG, PNG and GIF sources keep their format. Any other format, including
+                    // bitmaps made in memory, is written as PNG.
                     if (sourceImage.RawFormat.Guid == System.Drawing.Imaging.ImageFormat.Jpeg.Guid)
                     {
                         sourceImage.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -31,6 +31,10 @@ namespace Sydefen.Utils.WpfUtils.ValueConverters
                     else if (sourceImage.RawFormat.Guid == System.Drawing.Imaging.ImageFormat.Gif.Guid)
                     {
                         sourceImage.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Gif);
+                    }
+                    else
+                    {
+                        sourceImage.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Png);
                     }
 
                     // Rewinds the stream because BitmapImage reads from the current position,
