@@ -165,5 +165,68 @@ namespace Component.Tests
                 device.Close();
             }
         }
+
+        [Test]
+        public void TheNextDabServiceIsSelectedOnTheDevice()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener device = new HttpListener();
+            device.Prefixes.Add("http://127.0.0.1:" + port + "/YamahaExtendedControl/");
+            device.Start();
+            List<string> requests = new List<string>();
+            Semaphore requested = new Semaphore(0, 10000);
+            Thread server = new Thread(() =>
+            {
+                try
+                {
+                    while (device.IsListening)
+                    {
+                        HttpListenerContext context = device.GetContext();
+                        lock (requests)
+                        {
+                            requests.Add(context.Request.Url.PathAndQuery);
+                        }
+                        byte[] answer = Encoding.UTF8.GetBytes("{\"response_code\":0}");
+                        context.Response.ContentType = "application/json";
+                        context.Response.OutputStream.Write(answer, 0, answer.Length);
+                        context.Response.Close();
+                        requested.Release();
+                    }
+                }
+                catch (Exception)
+                {
+                    // listener closed
+                }
+            }) { IsBackground = true };
+            server.Start();
+
+            YamahaMusicCastComponent musicCast = ComponentRun.Start(new YamahaMusicCastComponent(), new RecordingFacade(), configure: c =>
+            {
+                ComponentRun.Set(c, "Device", "127.0.0.1:" + port);
+                ComponentRun.Set(c, "CyclicStatusUpdate", false);
+                ComponentRun.Set(c, "DriverOnOff", true);
+            });
+            try
+            {
+                musicCast.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(WaitForRequest(requests, requested, "/YamahaExtendedControl/v1/system/getNetworkStatus"), Is.True, "connected");
+
+                ComponentRun.Receive(musicCast, "Function_DabService_Next", true);
+
+                Assert.That(WaitForRequest(requests, requested, "/YamahaExtendedControl/v1/tuner/setDabService?dir=next"), Is.True,
+                    "next DAB service requested: " + string.Join(", ", requests));
+            }
+            finally
+            {
+                ComponentRun.Stop(musicCast);
+                while (requested.WaitOne(1000))
+                {
+                }
+                device.Close();
+            }
+        }
     }
 }

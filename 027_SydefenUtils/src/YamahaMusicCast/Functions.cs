@@ -323,9 +323,9 @@ namespace Sydefen.Utils.YamahaMusicCast
         {
             bool result = false;
             resp = null;
-            // This path has no "tuner/" group segment, unlike the other tuner calls in this
+            // This path uses the "tuner/" group segment, like the other tuner calls in this
             // region.
-            string url = "http://" + server + UrlBase + "setDabService?dir=" + nextOrPrevious;
+            string url = "http://" + server + UrlBase + "tuner/setDabService?dir=" + nextOrPrevious;
             if (NetworkAndWebClasses.WebRequests.Request(url, null, null, null, timeout, WebRequestTypes.GET, QueryFormat.RawString, out response, out statusCode, out error))
             {
                 resp = (DefaultResponse)GetResponseObject(typeof(DefaultResponse), response);
