@@ -45,6 +45,10 @@ namespace Utils.Tests
                 {
                     context.Response.StatusCode = 401;
                 }
+                else if (context.Request.Url.AbsolutePath == "/api/settings/info")
+                {
+                    answer = "{\"serialNumber\":\"HC2-000001\",\"softVersion\":\"4.600\"}";
+                }
                 else if (context.Request.Url.AbsolutePath == "/api/devices")
                 {
                     answer = "[{\"id\":12,\"name\":\"Kitchen light\",\"roomID\":3,\"type\":\"com.fibaro.binarySwitch\",\"baseType\":\"com.fibaro.actor\",\"enabled\":true,\"visible\":true,"
@@ -88,6 +92,35 @@ namespace Utils.Tests
             }
             finally
             {
+                homeCenter.Stop();
+            }
+        }
+
+        [Test]
+        public void TheStatesAreStillPolledAfterASecondInit()
+        {
+            int port = FreePort();
+            HttpListener homeCenter = new HttpListener();
+            homeCenter.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            homeCenter.Start();
+            new Thread(() => ServeHomeCenter(homeCenter)) { IsBackground = true }.Start();
+            ConnectionConfig connection = new ConnectionConfig { FibaroServer = "127.0.0.1:" + port, FibaroUser = "admin", FibaroPassword = "geheim", FibaroTimeout = 10000 };
+            FibaroWrapper fibaro = new FibaroWrapper(connection);
+            int updates = 0;
+            fibaro.OnDevicesUpdate += args => Interlocked.Increment(ref updates);
+            try
+            {
+                Assert.That(fibaro.Init(200, -1, out string response, out string error, out HttpStatusCode status), Is.True, error);
+                Assert.That(fibaro.Init(200, -1, out response, out error, out status), Is.True, error);
+                int afterInit = Volatile.Read(ref updates);
+
+                Thread.Sleep(2000);
+
+                Assert.That(Volatile.Read(ref updates) - afterInit, Is.GreaterThan(2), "state updates in 2 s at a 200 ms interval");
+            }
+            finally
+            {
+                fibaro.Close();
                 homeCenter.Stop();
             }
         }

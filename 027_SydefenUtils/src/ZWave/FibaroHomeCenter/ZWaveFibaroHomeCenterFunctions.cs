@@ -329,6 +329,7 @@ namespace Sydefen.Utils.ZWave.FibaroHomeCenter
             if (_StateRequestTimer != null)
             {   //timer already running
                 StopStateUpdateTimer();
+                _StopRequested = false;
             }
             if (interval > 0)
             {
