@@ -253,6 +253,7 @@ namespace Sydefen.Utils.ZipTools
             catch (Exception ex)
             {
                 Sydefen.Definitions.SimpleTrace.Error(ex.ToString());
+                throw;
             }
             finally
             {
@@ -357,6 +358,7 @@ namespace Sydefen.Utils.ZipTools
             catch (Exception ex)
             {
                 Sydefen.Definitions.SimpleTrace.Error(ex.ToString());
+                throw;
             }
             finally
             {
@@ -407,8 +409,9 @@ namespace Sydefen.Utils.ZipTools
             }
             catch (Exception ex)
             {
-                // Failures are only traced at debug level, and the update may be left uncommitted.
+                // Failures are traced at debug level and passed on to the caller; the update may be left uncommitted.
                 Sydefen.Definitions.SimpleTrace.DebugError(ex.ToString());
+                throw;
             }
             finally
             {
