@@ -476,6 +476,7 @@ namespace Sydefen.Client.UI.ApplicationController
             // 5:00 and 5:30 of idle time. The timer is started only when the load succeeded and
             // the timeout is above 0.
             AutoLogoffTimer.Interval = new TimeSpan(0, 0, 30); //timer check every 30 sec.
+            AutoLogoffTimer.Tick -= new EventHandler(AutoLogoffTimer_Tick);
             AutoLogoffTimer.Tick += new EventHandler(AutoLogoffTimer_Tick);
             // The logoff timer starts only after a successful load with a positive timeout.
             if (bRet && ClientConfigSettingsManager.Singleton.GetAutoLogoffTimeOut() > 0)
