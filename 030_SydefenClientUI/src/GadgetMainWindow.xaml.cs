@@ -120,7 +120,12 @@ namespace Sydefen.Client.UI
         private void GlobalEvents_AlarmIndicatorAlarm()
         {
             // The event can be raised on any thread. Visibility can only be set on the UI thread,
-            // so a call from another thread throws here.
+            // so a call from another thread is passed on to the dispatcher.
+            if (!Dispatcher.CheckAccess())
+            {
+                Dispatcher.BeginInvoke(new Action(GlobalEvents_AlarmIndicatorAlarm));
+                return;
+            }
             if (IsTrayMode)
                 ShowWindow();
             else
