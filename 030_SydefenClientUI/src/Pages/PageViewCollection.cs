@@ -53,7 +53,12 @@ namespace Sydefen.Client.UI.Pages
             }
             // Keyed by add time, so the same page can be added more than once; lookups and removal
             // then take the first match.
-            dictionary.Add(System.DateTime.Now, epv);
+            System.DateTime key = System.DateTime.Now;
+            while (dictionary.ContainsKey(key))
+            {
+                key = key.AddTicks(1);
+            }
+            dictionary.Add(key, epv);
             // Stores a new group; for an existing group this writes back the same reference.
             _Projects[proj] = dictionary;
         }
