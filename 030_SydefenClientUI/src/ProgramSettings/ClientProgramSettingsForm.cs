@@ -209,7 +209,7 @@ namespace Sydefen.Client.UI.ProgramSettings
             // 
             resources.ApplyResources(nbgDesigner, "nbgDesigner");
             nbgDesigner.Expanded = true;
-            nbgDesigner.GroupStyle = DevExpress.XtraNavBar.NavBarGroupStyle.ControlContainer;
+            nbgDesigner.GroupStyle = DevExpress.XtraNavBar.NavBarGroupStyle.Default;
             nbgDesigner.ItemLinks.AddRange(new DevExpress.XtraNavBar.NavBarItemLink[] { new DevExpress.XtraNavBar.NavBarItemLink(nbiAutostart), new DevExpress.XtraNavBar.NavBarItemLink(nbiLanguage), new DevExpress.XtraNavBar.NavBarItemLink(nbiDiagnostics), new DevExpress.XtraNavBar.NavBarItemLink(nbiOptimization), new DevExpress.XtraNavBar.NavBarItemLink(nbiClientExtraSettings) });
             nbgDesigner.Name = "nbgDesigner";
             nbgDesigner.SelectedLinkIndex = 4;
