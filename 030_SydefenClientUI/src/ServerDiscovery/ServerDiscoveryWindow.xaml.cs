@@ -137,6 +137,7 @@ namespace Sydefen.Client.UI.ServerDiscovery
 			{
 				string msg = string.Format( "An error occurred: {0}", args.Error.Message );
 				SimpleTrace.Error( msg );
+				BusyStateEnd();
 			}
 		}
 
@@ -279,7 +280,9 @@ namespace Sydefen.Client.UI.ServerDiscovery
 
               foreach ( SydefenServerInfo esi in val )
               {
-                  var serverVersion = esi?.DiscoveryPacket.ServerVersion;
+                  if ( esi?.DiscoveryPacket?.DownloadServerAddress == null )
+                      continue;
+                  var serverVersion = esi.DiscoveryPacket.ServerVersion;
 
                   WindowDiscoveryData tmpWdd = new WindowDiscoveryData
                   {
@@ -298,7 +301,7 @@ namespace Sydefen.Client.UI.ServerDiscovery
 
                   var d = DdpList.FirstOrDefault( x => x.Equals( tmpWdd ) );
 
-                  if ( d == null && serverVersion.StartsWith( "3" ) )
+                  if ( d == null && serverVersion != null && serverVersion.StartsWith( "3" ) )
                       DdpList.Add( tmpWdd );
               }
 
