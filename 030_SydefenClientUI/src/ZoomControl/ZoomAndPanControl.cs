@@ -52,6 +52,7 @@ namespace Sydefen.Client.UI.ZoomControl
 
         private Grid msPageContainer = null;
         private Grid userPageContainer = null;
+        private Brush MasterPageBrush = null;
 
         private FrameworkElement content;
         private ScaleTransform contentScaleTransform;
@@ -141,10 +142,11 @@ namespace Sydefen.Client.UI.ZoomControl
                 if (IsMasterPage)
                 {
                     BckgrndBrush = LoadMasterPage(PageID, IsMasterPage, bShow);
+                    MasterPageBrush = BckgrndBrush;
                 }
                 else
                 {
-                    bAlreadyOnCache = LoadUserPage(PageID, IsMasterPage, bShow, BckgrndBrush);
+                    bAlreadyOnCache = LoadUserPage(PageID, IsMasterPage, bShow, MasterPageBrush);
                 }
 
                 // While fit-to-size is on, every load re-fits the view to the page.
@@ -230,6 +232,9 @@ namespace Sydefen.Client.UI.ZoomControl
 
                         (userPageContainer.Children[ix] as ClientPageControl).Visibility = Visibility.Visible;
                         ((userPageContainer.Children[ix] as ClientPageControl)).LastAccess = DateTime.Now;
+
+                        PageWidth = ((SydefenPageViewModel)(userPageContainer.Children[ix] as ClientPageControl).DataContext).Width;
+                        PageHeight = ((SydefenPageViewModel)(userPageContainer.Children[ix] as ClientPageControl).DataContext).Height;
                     }
                     else
                     {
@@ -257,7 +262,7 @@ namespace Sydefen.Client.UI.ZoomControl
                 if (!bShow)
                     newView.Visibility = Visibility.Hidden;
 
-                CheckBackground(newView);
+                CheckBackground(newView, MsBgBrush);
 
                 SimpleTrace.DebugError(String.Format("PAGE {0} - ERZEUGT", (newView.DataContext as SydefenPageViewModel).Name));
 
@@ -269,8 +274,8 @@ namespace Sydefen.Client.UI.ZoomControl
 
                 userPageContainer.Children.Add(newView);
 
-                // Page size is taken only from a newly created page. ScaleToFit and the
-                // empty-rectangle zoom use these values.
+                // Page size is taken from a newly created page or a shown cached page. ScaleToFit
+                // and the empty-rectangle zoom use these values.
                 PageWidth = ((SydefenPageViewModel)newView.DataContext).Width;
                 PageHeight = ((SydefenPageViewModel)newView.DataContext).Height;
             }
