@@ -38,7 +38,9 @@ namespace GarroNix
                     return new LorviTor.ComandResult(LorviTor.ComandResult.ResultEnum.Error, vr.Description);
                 case ValidationResult.ResultEnum.Warning:
                     return new LorviTor.ComandResult(LorviTor.ComandResult.ResultEnum.Warning, vr.Description);
-                // Any result not mapped above, for example InValid, is reported as Success.
+                case ValidationResult.ResultEnum.InValid:
+                    return new LorviTor.ComandResult(LorviTor.ComandResult.ResultEnum.Error, vr.Description);
+                // Any result not mapped above is reported as Success.
                 default:
                     return new LorviTor.ComandResult(LorviTor.ComandResult.ResultEnum.Success, vr.Description);
             }
