@@ -298,9 +298,8 @@ namespace GarroNix.SELDATROLoader
 									// iterate through all child nodes
 				if(childNode.Name == s_sElementPropertyID)
 					{
-					// Saved ids are ulong but are read back as 32-bit unsigned values. An id above
-					// 4294967295 throws OverflowException on load.
-					return XmlConvert.ToUInt32(childNode.InnerText);
+					// Saved ids are ulong and are read back as 64-bit unsigned values.
+					return XmlConvert.ToUInt64(childNode.InnerText);
 					}
 				}
 
