@@ -125,9 +125,11 @@ namespace GarroNix.SELDATROLoader
             idNode.InnerText = template.GetId().ToString();
             templateNode.AppendChild(idNode);
 
-            // Only name, ID and points are written here; parameters and sub-templates are not
+            // Name, ID, points and parameters are written here; sub-templates are not
             // emitted by this path.
             SavePoints(xDoc, template, templateNode);
+
+            SaveParameters(xDoc, (IElementTemplateInternal)template, templateNode);
         }
         #endregion
 
