@@ -17,6 +17,7 @@ namespace GarroNix
 		private IElementPoint _point;
 		private ICollection _rememberLinks;
 		private bool _invert;
+		private bool _wasInverted;
 
 		/// <summary>
 		/// Links are taken when the command is built, so later redo conflict checks use the links
@@ -40,7 +41,7 @@ namespace GarroNix
 
 		public override void Undo()
 		{
-			(_point as IPointInternal).Inverted = !_invert;
+			(_point as IPointInternal).Inverted = _wasInverted;
 		}
 
 		public override void Redo()
@@ -100,6 +101,7 @@ namespace GarroNix
 
 		protected override object SpecializedDo()
 		{
+			_wasInverted = (_point as IPointInternal).Inverted;
 			(_point as IPointInternal).Inverted = _invert;
 			return null;
 		}

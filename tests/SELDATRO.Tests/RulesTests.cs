@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using NUnit.Framework;
 using LorviTor;
+using LorviTor.SELDATROUndoInterfaces;
 using Definitions;
 using GarroNix.SELDATROLoader;
 using RenlaNor;
@@ -93,6 +94,42 @@ namespace SELDATRO.Tests
                 File.Delete(file);
             }
             Assert.Throws<FileNotFoundException>(() => new XmlTemplateLoader(file).Load());
+        }
+
+        [Test]
+        public void PointInversionSetToTheStateThePointHas_IsKeptByUndo()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement and = builder.Add(TemplateDefinitions.TemplateIdAnd2Input, 200, 60);
+            IInPoint inPoint = and.GetInPoint("In01");
+            bool inverted = inPoint.Inverted;
+
+            IComand invert = LogicRegistry.LogicComandFactory.CreateSetPointInversionComand(inPoint, inverted);
+            Assert.AreEqual(ComandResult.ResultEnum.ok, invert.Validate().Result);
+            invert.Do();
+            ((IUndoable)invert).Undo();
+
+            Assert.AreEqual(inverted, inPoint.Inverted);
+        }
+
+        [Test]
+        public void TemplateLoader_SavedTemplatesLoadAgainWithTheirParameters()
+        {
+            new LayoutBuilder();
+            IElementTemplate timer = LogicRegistry.BuildingBlocks.GetTemplate(TemplateDefinitions.TemplateIdTimer);
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                new XmlTemplateLoader(file).Save(LogicRegistry.BuildingBlocks);
+                IElementTemplate loaded = new XmlTemplateLoader(file).Load().GetTemplate(TemplateDefinitions.TemplateIdTimer);
+
+                Assert.That(timer.GetParameterTemplates().Count, Is.GreaterThan(0));
+                Assert.AreEqual(timer.GetParameterTemplates().Count, loaded.GetParameterTemplates().Count);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }
