@@ -55,7 +55,7 @@ namespace Sydefen.WcfService.Implementation
           item.MachineName = MachineName;
           item.ClientWindowsIdentity = UserId;
           item.dvc = client;
-          _Clients.Add(item);
+          lock (_ClientsLock) _Clients.Add(item);
         }
       }
       else
@@ -149,6 +149,7 @@ namespace Sydefen.WcfService.Implementation
 
     private void RemoveClient(IDeliverValueToClientCallback dvc)
     {
+      lock (_ClientsLock)
       for (int i = 0; i < _Clients.Count; ++i)
       {
         if (_Clients[i].dvc == dvc)
@@ -505,7 +506,14 @@ namespace Sydefen.WcfService.Implementation
         {
             foreach (var client in _Clients)
             {
-                client.dvc.SendDataListToView(new List<SydefenDataPacket> { value });
+                try
+                {
+                    client.dvc.SendDataListToView(new List<SydefenDataPacket> { value });
+                }
+                catch (Exception ex)
+                {
+                    SimpleTrace.Error(ex.ToString());
+                }
             }
         }
         catch (Exception ex)
@@ -520,7 +528,7 @@ namespace Sydefen.WcfService.Implementation
       {
         IDeliverValueToClientCallbackList lst = new IDeliverValueToClientCallbackList();
 
-        foreach (IDeliverValueToClientCallbackItem client in _Clients)
+        foreach (IDeliverValueToClientCallbackItem client in GetClientsSnapshot())
         {
           try
           {
@@ -642,8 +650,17 @@ namespace Sydefen.WcfService.Implementation
     }
 
 
+    private List<IDeliverValueToClientCallbackItem> GetClientsSnapshot()
+    {
+      lock (_ClientsLock)
+      {
+        return _Clients.ToList();
+      }
+    }
+
     private void RemoveFaultyClients(IDeliverValueToClientCallbackList lst, IDeliverValueToClientCallbackList ActualClientList)
     {
+      lock (_ClientsLock)
       if (lst.Count > 0)
       {
         foreach (var client in lst)
