@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Xml.Linq;
 using NUnit.Framework;
 using Sydefen.Component.Definitions.TypeInfo;
@@ -10,6 +12,7 @@ using Sydefen.Definitions.IDs;
 using Sydefen.Definitions.Serialization;
 using Sydefen.Layer.Communication.Facade;
 using SydeFenServerConsole;
+using SydefenWebServerService;
 
 namespace Server.Tests
 {
@@ -126,6 +129,25 @@ namespace Server.Tests
         {
             Assert.That(_Runtime.Start(Path.Combine(_Folder, "Missing"), false), Is.False);
             Assert.That(_Runtime.Layer, Is.Null);
+        }
+
+        [Test]
+        public void WebSocketServerStartsOnAnIPv6Address()
+        {
+            int port = CommunicationServiceTests.FreePort();
+            WebServerHost.Singleton.Initialize("::1:" + port, false, string.Empty, true, string.Empty);
+            try
+            {
+                using (TcpClient client = new TcpClient(AddressFamily.InterNetworkV6))
+                {
+                    client.Connect(IPAddress.IPv6Loopback, port);
+                    Assert.That(client.Connected, Is.True);
+                }
+            }
+            finally
+            {
+                WebServerHost.Singleton.Stop();
+            }
         }
     }
 }

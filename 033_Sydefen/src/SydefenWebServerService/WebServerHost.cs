@@ -60,17 +60,16 @@ namespace SydefenWebServerService
             // caller cannot tell whether the server started.
             try
             {
-                // Splitting on ':' only fits host:port for IPv4. An IPv6 literal holds several
-                // colons, so split[0] would be a fragment of the address, and StartServer would
-                // fail to parse it.
+                // The port follows the last ':', so an IPv6 literal, bracketed or not, keeps all of
+                // its colons in the address part.
                 string[] split = EndPoint.Split(':');
 
                 // With no colon, _IP and _ServerPort keep their previous values, which are empty
                 // on first use. IPAddress.Parse then throws in StartServer.
                 if (split.Length > 1)
                 {
-                    _IP = split[0];
-                    _ServerPort = split[1];
+                    _IP = EndPoint.Substring(0, EndPoint.LastIndexOf(':')).Trim('[', ']');
+                    _ServerPort = split[split.Length - 1];
                 }
 
                 SimpleTrace.Info("Websocket Start ");
