@@ -293,6 +293,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.AlarmClockEditor
                     appTcdp.SetAlarmClockOutputPacketList(_OutputList);
                     break;
                 case AlarmClockEditorActionRequests.SetActive:
+                    appTcdp.Active = Active;
+                    appTcdp.AlarmTime = DateTimeToString(AlarmTime);
                     break;
                 default: 
                     break;
@@ -322,9 +324,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.AlarmClockEditor
             string dateString = "";
             try
             {
-                // Formats hour as 24h plus the AM/PM designator, e.g. 18:30 in en-US gives "18:30
-                // PM"; empty string on failure.
-                dateString = date.ToString("HH:mm tt", CultureInfo.GetCultureInfo(TranslatorDictionary.CurrentCultureCode));
+                // Formats hour as 24h, e.g. 18:30 gives "18:30"; empty string on failure.
+                dateString = date.ToString("HH:mm", CultureInfo.GetCultureInfo(TranslatorDictionary.CurrentCultureCode));
             }
             catch
             {
