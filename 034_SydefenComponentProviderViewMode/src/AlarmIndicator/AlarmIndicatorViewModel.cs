@@ -159,6 +159,11 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.AlarmIndicator
             _ConfirmationRequiredTimer.Stop();
             _ConfirmationRequiredTimer.Dispose();
 
+            if (_IsPlayingErrorSound)
+            {
+                _AlarmIndicatorsPlayingErrorSoundCounter--;
+                _IsPlayingErrorSound = false;
+            }
             _ErrorSoundPlayer.Stop();
             _ErrorSoundPlayer.Dispose();
         }
@@ -244,6 +249,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.AlarmIndicator
             // The timer is only configured here. It is started by SetAlarmState when a blinking
             // state is entered.
             _ConfirmationRequiredTimer.Interval = BlinkingFrequency;
+            _ConfirmationRequiredTimer.Elapsed -= new ElapsedEventHandler(timer_Elapsed);
             _ConfirmationRequiredTimer.Elapsed += new ElapsedEventHandler(timer_Elapsed);
         }
 
