@@ -412,8 +412,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.AnimatedController
                     // state.
                     if (dp.Action == AnimatedControllerAction.LockInput || dp.IsGetLVRequest)
                     {
-                        IsEnabled = dp.LockInput;
-                        if (IsEnabled)
+                        IsEnabled = !dp.LockInput;
+                        if (!IsEnabled)
                         {
                             IsLockedBySp = Visibility.Visible;
                         }
