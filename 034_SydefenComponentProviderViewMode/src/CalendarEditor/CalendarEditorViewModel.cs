@@ -828,7 +828,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.CalendarEditor
 		{
 			try
 			{
-				if (string.IsNullOrEmpty(e.Appointment.Id.ToString()))
+				if (string.IsNullOrEmpty(e.Appointment.Id?.ToString()))
 				{
 					e.Appointment.Id = Guid.NewGuid().ToString();
 				}
@@ -1065,7 +1065,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.CalendarEditor
 		{
 			try
 			{
-				if (string.IsNullOrEmpty(e.Appointment.Id.ToString()))
+				if (string.IsNullOrEmpty(e.Appointment.Id?.ToString()))
 				{
 					e.Appointment.Id = Guid.NewGuid().ToString();
 				}
@@ -1323,7 +1323,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.CalendarEditor
 					{
 						// An empty id marks a copy created by the drop; it is added as a new
 						// appointment with a fresh Guid name.
-						if (vModel.Appointment.Id.ToString().Length == 0)
+						if (string.IsNullOrEmpty(vModel.Appointment.Id?.ToString()))
 						{
 							SydefenAppointment app = GetSydefenAppFromAppItem(vModel.Appointment);
 							_SydefenAppointments.Add(app);
@@ -1641,13 +1641,13 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.CalendarEditor
 
 			lock (_lockDataRecieved)
 			{
-				// Set before the type check, and the early return still passes through no finally,
-				// so a packet of another type leaves this flag true and blocks all later sends
-				// until a calendar packet arrives.
+				// Set before the type check; the early return passes through no finally, so it
+				// resets the flag itself for a packet of another type.
 				SuppressUpdateFromComponent = true;
 				CalendarEditorTCDP eval = value as CalendarEditorTCDP;
 				if (eval == null)
 				{
+					SuppressUpdateFromComponent = false;
 					return;
 				}
 				try
