@@ -226,7 +226,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ChangeCulture
             // list.
             if ((int)this._CarouselPanelSkinVisiblity == (int)Visibility.Visible)
             {
-                // AddFlags appends to aList on every call, so each TurnOn adds the codes again.
+                // AddFlags rebuilds aList on every call, so each TurnOn lists every code once.
                 AddFlags();
                 this.ApplyFlag(this._CurrentCultureCode);
                 SetFlag(this._CurrentCultureCode);
@@ -416,6 +416,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ChangeCulture
         {
             try
             {
+                this.aList.Clear();
                 foreach (string Code in _AvailableCultureCodes)
                 {
                     this.aList.Add(GetLanguageContainer(Code));
@@ -432,12 +433,12 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ChangeCulture
 
         public void SetFlag(string countryName)
         {
-            // The parameter is compared with Name, the three-letter language name, so a culture
-            // code such as "de-DE" matches no entry and nothing changes.
+            // The parameter is compared with Phrase, the lowercased culture code, so "de-DE"
+            // finds the entry "de-de".
             Array ay = FlagList.ToArray();
             for (int i=0; i< ay.Length; i++)
             {
-                if (((LanguageContainer)ay.GetValue(i)).Name.Equals(countryName.ToLower()))
+                if (((LanguageContainer)ay.GetValue(i)).Phrase.Equals(countryName.ToLower()))
                 {
                     FlagActiveItemIndex = i;
 
