@@ -224,9 +224,13 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ChangeUser
 
        public void ChangeUserControl_MouseDoubleClick(System.Object sender, MouseButtonEventArgs e)
        {
+            if (AppFunctions.IsEditor()) return;
+
             PPCID PageID = this.UserLogin();
            
             this.UpdateUserInfo();
+
+            ComponentModelFacade.Singleton.FireUserChangedEvent();
            
             this.SwitchPage(PageID);
           
