@@ -122,12 +122,12 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.CircularGauge
             }
             set
             {
-                // Lowering the maximum pulls Range3EndValue down, and that setter pulls the lower
-                // bounds after it. With the defaults, setting 60 gives Range3End 60, then
-                // Range3Start 60, then Range2End 60, leaving 50–60 and 60–60.
-                if (value < Range3EndValue) // Limit setting within bounds
+                // Lowering the maximum pulls Range5EndValue down, and that setter pulls the lower
+                // bounds after it. With the defaults, setting 60 brings ranges 4 and 5 to 60–60,
+                // then Range3End 60, Range3Start 60 and Range2End 60, leaving 50–60 and 60–60.
+                if (value < Range5EndValue) // Limit setting within bounds
                 {
-                    Range3EndValue = value;
+                    Range5EndValue = value;
                 }
                 SetValue(nameof(MaxValueScale), value);
                 OnPropertyChanged(nameof(MaxValueScale));
