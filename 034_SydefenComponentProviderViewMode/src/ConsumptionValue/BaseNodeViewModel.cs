@@ -189,9 +189,9 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
                     }
                     else
                     { // vorhandenes aufaddieren
-                        // A negative amount in the existing point blocks adding both amount and
-                        // cost to it.
-                        if (!(vobj.AmountValue < 0))
+                        // A negative amount in the existing point or in the added point blocks
+                        // adding both amount and cost to it.
+                        if (!(vobj.AmountValue < 0) && !(item.AmountValue < 0))
                         {
                             vobj.AmountValue = vobj.AmountValue + item.AmountValue;
                             vobj.CostValue = vobj.CostValue + item.CostValue;
