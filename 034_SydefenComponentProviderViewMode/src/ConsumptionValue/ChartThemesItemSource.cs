@@ -50,14 +50,18 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
         }
 
         /// <summary>
-        /// Only a PresetCommand with the same translation key compares equal; another
-        /// ChartThemesItemSource never does.
+        /// A PresetCommand or another ChartThemesItemSource with the same translation key
+        /// compares equal.
         /// </summary>
         public override bool Equals(object obj)
         {
             if (obj is PresetCommand)
             {
                 return (TranslationKey as string).Equals((obj as PresetCommand).TranslationKey);
+            }
+            if (obj is ChartThemesItemSource)
+            {
+                return string.Equals(TranslationKey, (obj as ChartThemesItemSource).TranslationKey);
             }
             return false;
         }
