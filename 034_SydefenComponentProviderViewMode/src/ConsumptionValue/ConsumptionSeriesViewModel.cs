@@ -208,6 +208,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
                     {
                         (CostChartSeries as XyScatterRenderableSeriesViewModel).PointMarker.Height = Thickness;
                         (CostChartSeries as XyScatterRenderableSeriesViewModel).PointMarker.Width = Thickness;
+                        this.CostChartSeriesStyle.StrokeThickness = Thickness;
                     }
                     else
                     {
