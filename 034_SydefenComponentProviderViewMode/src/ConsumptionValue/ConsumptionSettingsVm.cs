@@ -298,7 +298,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue {
 
 
         /// <summary>
-        /// Reads attributes only, by name, from the current element, and never advances the reader.
+        /// Reads attributes only, by name, from the current element, then moves the reader past that element.
         /// Every attribute name here must match the one used in WriteXml. Channel configurations,
         /// series styles, StartDate, FinishDate and SelectedDataSourceInfo are neither written nor
         /// read, so they keep their defaults after loading.
@@ -335,6 +335,9 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue {
 
             ChannelPanelVisibility = XMLRWTools.ReadBooleanAttribute(reader, "ChannelPanelVisibility");
             ChartSettingsPanelVisibility = XMLRWTools.ReadBooleanAttribute(reader, "ChartSettingsPanelVisibility");
+
+            reader.MoveToElement();
+            reader.Skip();
         }
 
 
