@@ -1315,11 +1315,10 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
         {
             try
             {
-                // dtTmp is set once, before the loop over all lists, so it is not reset for each
-                // list.
-                DateTime dtTmp = dtRange.Min;
+                // dtTmp is reset to the start of the range for each list.
                 foreach (List<ConsumptionValueDataPoint> plst in ChannelDataPointListDict.Values)
                 {
+                    DateTime dtTmp = dtRange.Min;
                     while (dtTmp <= dtRange.Max)
                     {
                         // Matching is by calendar date only. Any point on the same day counts as
@@ -1332,7 +1331,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
 
                         // Day charts step by 15 minutes, and all other chart types step by one
                         // day.
-                        if (this.SelectedDataSourceInfo.ChartType != ConsumptionValueChartType.Day)
+                        if (this.SelectedDataSourceInfo.ChartType == ConsumptionValueChartType.Day)
                         {
                             dtTmp = dtTmp.AddMinutes(15);
                         }
