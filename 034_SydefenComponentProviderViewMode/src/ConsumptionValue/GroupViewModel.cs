@@ -346,10 +346,10 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
                 IRenderableSeriesViewModel AmountChartSeries = SeriesViewModelList.Find(x => x.Name == this.DisplayName).AmountChartSeries;
                 IRenderableSeriesViewModel CostChartSeries = SeriesViewModelList.Find(x => x.Name == this.DisplayName).CostChartSeries;
 
-                // -1 marks a missing value; points are dropped by amount here but by cost below,
-                // so the time stamps line up with the amounts and only line up with the costs when
-                // both omit the same points.
+                // -1 marks a missing value; amounts and costs each keep their own time stamps,
+                // so each value is paired with the time of its own point.
                 IEnumerable<DateTime> dateTimes = DataPointList.Where(tStamp => tStamp.AmountValue != -1).Select(tStamp => tStamp.TimeStamp);
+                IEnumerable<DateTime> costDateTimes = DataPointList.Where(tStamp => tStamp.CostValue != -1).Select(tStamp => tStamp.TimeStamp);
                 IEnumerable<double> AmountValues = DataPointList.Where(AmountValue => AmountValue.AmountValue != -1).Select(AmountValue => (double)AmountValue.AmountValue);
                 IEnumerable<double> CostValues = DataPointList.Where(CostValue => CostValue.CostValue != -1).Select(CostValue => (double)CostValue.CostValue);
 
@@ -387,7 +387,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
                 }
                 if (CostValues.Count() > 0)
                 {
-                    ((IXyDataSeries<DateTime, double>)CostChartSeries.DataSeries).InsertRange(0, dateTimes, CostValues);
+                    ((IXyDataSeries<DateTime, double>)CostChartSeries.DataSeries).InsertRange(0, costDateTimes, CostValues);
                 }
 
             }
