@@ -717,11 +717,14 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Controller
                     // Stop before sending so that no timer tick overlaps the final value sent on
                     // release.
                     _SendTimer.Stop();
-                    if (!this.ShowOnlyOnState)
+                    if (!CDisplayOnly)
                     {
-                        ValueDefined = true;
+                        if (!this.ShowOnlyOnState)
+                        {
+                            ValueDefined = true;
+                        }
+                        SendActualValue();
                     }
-                    SendActualValue();
 
                 }
 
