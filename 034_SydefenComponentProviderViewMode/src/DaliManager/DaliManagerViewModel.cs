@@ -478,7 +478,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DaliManager
             _RestorePendingGridLayoutCommand = new DelegateCommand<GridControl>(HandleRestorePendingGridLayoutCommand);
             _TriggerBatchTestStop = new DelegateCommand<TriggerBatchTestModel>(HandleBatchTestStop);
             // The handler is attached to a static event, so the event keeps this instance
-            // reachable.
+            // reachable until Dispose detaches it.
             TranslatorDictionary.OnLanguageChanged += new TranslatorDictionary.LanguageChangedDelegate(TranslatorDictionary_OnLanguageChanged);
         }
 
@@ -920,6 +920,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DaliManager
             // 30 seconds.
             this.busyResetTimer.AutoReset = false;
             this.busyResetTimer.Interval = 30000;
+            this.busyResetTimer.Elapsed += (sender, e) => IsBusy = false;
         }
 
         public override void AfterLoad()
@@ -1271,6 +1272,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DaliManager
         public override void Dispose()
         {
             base.Dispose();
+            TranslatorDictionary.OnLanguageChanged -= new TranslatorDictionary.LanguageChangedDelegate(TranslatorDictionary_OnLanguageChanged);
             AddUserLogEntryCommand = null;
         }
 
