@@ -369,8 +369,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DaliManager
 				_FailureBatteryInsufficient = DaliRecord.Result.FailureBatteryInsufficient;
 				_FailureBatteryError = DaliRecord.Result.FailureBatteryError;
 				_FailureEmergencyLightingError = DaliRecord.Result.FailureEmergencyLightingError;
-				// _FailureFunctionTestNotStarted is not copied here, so it keeps its false
-				// default.
+				_FailureFunctionTestNotStarted = DaliRecord.Result.FailureFunctionTestNotStarted;
 				_FailureDurationTestNotStarted = DaliRecord.Result.FailureDurationTestNotStarted;
 				_FailureFunctionTestFailed = DaliRecord.Result.FailureFunctionTestFailed;
 				_FailureDurationTestFailed = DaliRecord.Result.FailureDurationTestFailed;
