@@ -29,9 +29,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DaliManager
 				Add(DaliBatchHistoryModel.Import(record));
 
 			_suppressNotifications = false;
-			// The event carries the whole collection as its one changed item, not the added
-			// models.
-			OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, this));
+			// The event reports a reset so bound views reload the whole collection once.
+			OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 		}
 	}
 }
