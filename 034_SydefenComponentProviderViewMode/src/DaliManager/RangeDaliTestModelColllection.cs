@@ -31,9 +31,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DaliManager
 				Add(DaliTestModel.Import(record));
 
 			_suppressNotifications = false;
-			// The event carries the whole collection as its one changed item, not the added
-			// models.
-			OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, this));
+			// A single Reset event tells bound views to reload the whole collection.
+			OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
 		}
 	}
 }
