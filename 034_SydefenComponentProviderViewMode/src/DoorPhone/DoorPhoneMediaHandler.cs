@@ -162,9 +162,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhone
                 outgoingDataMixer = new AudioMixerMediaHandler();
 
                 // Both tone players must exist before the connections below, which hand them to
-                // the connector. If a tone fails to load, the player stays null and the connect
-                // call raises an exception that the catch at the end of InitAudio logs, so the
-                // later wiring is skipped.
+                // the connector. If a tone fails to load, the player stays null and its connection
+                // below is skipped, so the rest of the wiring still completes.
                 SetRingTone(_RingtoneFilePath);
                 SetRingBackTone(_RingtoneBackFilePath);
 
@@ -185,8 +184,10 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhone
                 // Incoming path: the call audio, ring tone, ringback tone and keypad tones are all
                 // mixed into one stream for the speaker.
                 audioConnector.Connect(phoneCallAudioReceiver, speakerMixer);
-                audioConnector.Connect(ringtonePlayer, speakerMixer);
-                audioConnector.Connect(ringbackPlayer, speakerMixer);
+                if (ringtonePlayer != null)
+                    audioConnector.Connect(ringtonePlayer, speakerMixer);
+                if (ringbackPlayer != null)
+                    audioConnector.Connect(ringbackPlayer, speakerMixer);
                 audioConnector.Connect(dtmfPlayer, speakerMixer);
 
                 if (Speaker != null)
