@@ -1448,9 +1448,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhone
         {
             if (call != null)
             {
-                // The door station is looked up by DisplayName here, while the light and camera
-                // lookups use UserName.
-                DoorPhoneProperties dpp = DpPropertiesList.FirstOrDefault(x => x.Number == call.OtherParty.DisplayName);
+                // The door station is looked up by UserName, as in the light and camera lookups.
+                DoorPhoneProperties dpp = DpPropertiesList.FirstOrDefault(x => x.Number == call.OtherParty.UserName);
 
                 if (dpp != null)
                 {
