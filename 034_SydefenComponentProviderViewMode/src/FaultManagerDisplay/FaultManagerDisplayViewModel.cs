@@ -393,7 +393,6 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
                         {
                             _MessageDefinitionList.Add(FaultManagerMessageDefinitionModel.Import(def, this));
                         }
-                        _MessageDefinitionList.CollectionChanged += HandleMessageDefinitionListChanged;
                     }
                         
                 }
@@ -401,14 +400,21 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
                 {
                     SimpleTrace.Error(ex.ToString());
                 }
+                finally
+                {
+                    _MessageDefinitionList.CollectionChanged += HandleMessageDefinitionListChanged;
+                }
 
                 // new FaultManagerMessages
                 try
                 {
-                    _NewList.Clear();
                     if (faultManagerDisplayTCDP.Data != null)
                     {
                         LoadNewsList(faultManagerDisplayTCDP.Data.FaultMessagesConfirmationPending);
+                    }
+                    else
+                    {
+                        _NewList.Clear();
                     }
                 }
                 catch (Exception ex)
