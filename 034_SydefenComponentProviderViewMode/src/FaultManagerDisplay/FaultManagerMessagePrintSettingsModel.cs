@@ -310,7 +310,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
             string newPrinters = string.Join(";", checkedPrinters);
             // An unchanged selection returns early, so the settings are not rewritten and the
             // check boxes are not refreshed again.
-            if (string.Join(";", this.PrintSettings.Printers).Equals(newPrinters))
+            if (this.PrintSettings == null || string.Join(";", this.PrintSettings.Printers).Equals(newPrinters))
             {
                 return;
             }
