@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.FaultManagerDisplay;
+using Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay;
 using Sydefen.DataPackets;
 using Sydefen.Definitions.FaultManager;
 using Sydefen.Definitions.FaultManagerDisplay;
@@ -43,6 +44,22 @@ namespace Component.Tests
             {
                 ComponentRun.Stop(display);
             }
+        }
+
+        /// <summary>
+        /// The summary a definition row shows is read again when its range limit is edited.
+        /// </summary>
+        [Test]
+        public void TheRowsSummaryIsReadAgainWhenTheRangeLimitChanges()
+        {
+            RangeEditorAdapter range = new RangeEditorAdapter(new FaultManagerMessageDefinition { AllowedValueType = AllowedValueType.Range, AllowedIntervalValueTo = 10 });
+            List<string> changed = new List<string>();
+            range.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+            range.AllowedIntervalValueFrom = 5;
+
+            Assert.That(changed, Does.Contain("CellDisplayInformation"));
+            Assert.That(range.CellDisplayInformation, Does.Contain("Min: 5"));
         }
     }
 }

@@ -86,6 +86,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
                     OnPropertyChanged("AllowedIntervalValueFrom");
                     OnPropertyChanged("AllowedIntervalValueTo");
                     OnPropertyChanged("AllowedValueType");
+                    OnPropertyChanged("CellDisplayInformation");
                 }
             }
         }
@@ -160,6 +161,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
                     // against the new To.
                     OnPropertyChanged("AllowedIntervalValueFrom");
                     OnPropertyChanged("AllowedValueType");
+                    OnPropertyChanged("CellDisplayInformation");
                 }
             }
         }
@@ -182,6 +184,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FaultManagerDisplay
                 {
                     _FaultManagerMessageDefinition.AllowedValueBool = value;
                     OnPropertyChanged("AllowedValueBool");
+                    OnPropertyChanged("CellDisplayInformation");
                 }
             }
         }
