@@ -244,6 +244,14 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.HardwareMonitor
 			{
 				// Runs even if stopping the clock throws, so the next Init always builds and opens
 				// a new Computer.
+				try
+				{
+					computer?.Close();
+				}
+				catch (System.Exception ex)
+				{
+					SimpleTrace.Error(ex.ToString());
+				}
 				computer = null;
 			}
 		}
