@@ -216,22 +216,28 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.LightSceneDisplayViewModel
         }
 
         /// <summary>
-        /// Async void: callers cannot await it, and an exception thrown after the await is not
-        /// caught by any caller.
+        /// Async void: callers cannot await it, so a failed request is caught and logged here.
         /// </summary>
         private async void GetActualChannelState()
         {
-            var request = new LightSceneDisplayPackets.LightSceneChannelStateRequestPacket(ID);
-
-            var answerPacket = await LayerCommunicationFacade.Singleton.SendDataToModelWithReturn(request);
-
-            var result = answerPacket as LightSceneDisplayPackets.LightSceneChannelStateRequestPacket;
-
-            if (result != null)
+            try
             {
-                // This runs on whatever context resumes the await, and raises no change
-                // notification for IsConnected.
-                _Channels = result.Channels;
+                var request = new LightSceneDisplayPackets.LightSceneChannelStateRequestPacket(ID);
+
+                var answerPacket = await LayerCommunicationFacade.Singleton.SendDataToModelWithReturn(request);
+
+                var result = answerPacket as LightSceneDisplayPackets.LightSceneChannelStateRequestPacket;
+
+                if (result != null)
+                {
+                    // This runs on whatever context resumes the await, and raises no change
+                    // notification for IsConnected.
+                    _Channels = result.Channels;
+                }
+            }
+            catch (Exception ex)
+            {
+                SimpleTrace.Error(ex.ToString());
             }
         }
 
