@@ -3,8 +3,10 @@ using System.Data;
 using System.Linq;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.LookUpEditorOrg;
+using Sydefen.ComponentProvider.ViewModelVisible.LookUpEditorOrg;
 using Sydefen.DataPackets.LookupEditor;
 using Sydefen.Definitions.FileLogger;
+using Sydefen.Definitions.IDs;
 
 namespace Component.Tests
 {
@@ -94,6 +96,26 @@ namespace Component.Tests
             {
                 ComponentRun.Stop(editor);
             }
+        }
+
+        /// <summary>
+        /// A data source whose keys (its last column) are numbers: the row of the value the
+        /// component names is selected in the view.
+        /// </summary>
+        [Test]
+        public void TheNamedValueIsSelectedInTheViewAlsoWhenTheKeysAreNumbers()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("Room", typeof(string));
+            table.Columns.Add("Number", typeof(int));
+            table.Rows.Add("Kitchen", 21);
+            table.Rows.Add("Hall", 19);
+            LookUpEditorOrgViewModel view = new LookUpEditorOrgViewModel();
+            view.InitStaticProperties();
+
+            view.DataReceivedFromComponentModel(new LookupEditorDataPacket(new PPCID(1, 2, 9)) { ActionFromServer = LookupDataPacketAction.NewDataSource, DataSource = table, SelectedValue = "19" });
+
+            Assert.That(view.SelectedIndex, Is.EqualTo(1));
         }
     }
 }

@@ -415,7 +415,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.LookUpEditorOrg
 
                             if (DataSource.Rows.Count > 0)
                             {
-                                Parameter = SelectedItem?.Row.ItemArray[DataSource.Rows[0].ItemArray.Count() - 1];
+                                Parameter = DataSource.Rows[0].ItemArray[DataSource.Rows[0].ItemArray.Count() - 1];
                             }
 
                             // Rows are matched on their last column as a string. The loop does not
@@ -424,7 +424,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.LookUpEditorOrg
                             {
                                 for (int i = 0; i < DataSource.Rows.Count; i++)
                                 {
-                                    if ((DataSource.Rows[i].ItemArray[DataSource.Rows[i].ItemArray.Count() - 1] as string).Equals(dataPacket.SelectedValue))
+                                    if (string.Equals(Convert.ToString(DataSource.Rows[i].ItemArray[DataSource.Rows[i].ItemArray.Count() - 1]), dataPacket.SelectedValue))
                                     {
                                         this.SelectedIndex = i;
                                         this.OnPropertyChanged("SelectedIndex");
@@ -472,7 +472,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.LookUpEditorOrg
                         {
                             for (int i = 0; i < DataSource.Rows.Count; i++)
                             {
-                                if ((DataSource.Rows[i].ItemArray[DataSource.Rows[i].ItemArray.Count() - 1] as string).Equals(dataPacket.SelectedValue))
+                                if (string.Equals(Convert.ToString(DataSource.Rows[i].ItemArray[DataSource.Rows[i].ItemArray.Count() - 1]), dataPacket.SelectedValue))
                                 {
                                     this.SelectedIndex = i;
                                     this.OnPropertyChanged("SelectedIndex");
