@@ -1,6 +1,7 @@
 using System;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.LookupEditor;
+using Sydefen.ComponentProvider.ViewModelVisible.LookupEditor;
 using Sydefen.DataPackets.LookupEditor;
 using Sydefen.Definitions.IDs;
 using Sydefen.Layer.Communication.Facade;
@@ -48,6 +49,23 @@ namespace Component.Tests
                 editor.TurnOff();
                 editor.Dispose();
             }
+        }
+
+        /// <summary>
+        /// A field configured as editable stays editable for a user who may use it once the
+        /// views are turned on.
+        /// </summary>
+        [Test]
+        public void AnEditableFieldStaysEditableForAUserWithTheRight()
+        {
+            LookupEditorViewModel view = new LookupEditorViewModel();
+            view.InitStaticProperties();
+            string error = string.Empty;
+            Assert.That(view.TriggerValue("ReadOnly", false, ref error), Is.True, error);
+
+            view.TurnOn();
+
+            Assert.That(view.IsReadOnly, Is.False);
         }
     }
 }

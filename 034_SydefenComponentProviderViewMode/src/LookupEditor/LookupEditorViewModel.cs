@@ -94,17 +94,17 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.LookupEditor
             // authorization.
             if (AppFunctions.IsClient() && !bReadOnly)
             {
-                IsReadOnly = UsableAuthorization(Rights);
+                IsReadOnly = !UsableAuthorization(Rights);
             }
         }
 
         /// <summary>
-        /// Overwrites IsReadOnly from the rights alone, even when ReadOnly is configured as true.
+        /// Applies the configured ReadOnly and, on a client, the user's rights, as after loading.
         /// </summary>
         public override void ApplyUserRights()
         {
             base.ApplyUserRights();
-            IsReadOnly = UsableAuthorization(Rights);
+            SetReadOnlyState(ReadOnly);
         }
 
         public override void DataReceivedFromComponentModel(SydefenDataPacket value)
