@@ -1,6 +1,7 @@
 using System;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.MJpegDecoder;
+using Sydefen.ComponentProvider.ViewModelVisible.MJpegDecoder;
 using Sydefen.DataPackets;
 using Sydefen.DataPackets.MJpegDecoder;
 using Sydefen.Definitions.IDs;
@@ -75,6 +76,25 @@ namespace Component.Tests
                 LayerCommunicationFacade.Singleton.CommunicationStrategy = null;
                 ComponentRun.Stop(decoder);
             }
+        }
+
+        /// <summary>
+        /// A video running when its page was left runs again on return, also when other pages
+        /// were shown in between.
+        /// </summary>
+        [Test]
+        public void AVideoRunningWhenItsPageWasLeftRunsAgainAfterTwoOtherPages()
+        {
+            MJpegDecoderViewModel view = new MJpegDecoderViewModel();
+            view.InitStaticProperties();
+            view.ID = new PPCID(1, 2, 12);
+            view.IsPaused = false;
+
+            view.PageSwitchOccurs(new PPCID(1, 3, 0), false);
+            view.PageSwitchOccurs(new PPCID(1, 4, 0), false);
+            view.PageSwitchOccurs(new PPCID(1, 2, 0), false);
+
+            Assert.That(view.IsPaused, Is.False);
         }
     }
 }

@@ -201,7 +201,10 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MJpegDecoder
             {
                 // Remember the pause state before forcing a stop, so the return path can tell
                 // whether to resume.
-                _PageSwitchRunningState = this.IsPaused;
+                if (!bStoppedByPageSwitch)
+                {
+                    _PageSwitchRunningState = this.IsPaused;
+                }
                 StopVideo();
                 bStoppedByPageSwitch = true;
             }
