@@ -1148,7 +1148,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MaximumMonitorEditor
         /// <summary>
         /// Later matches overwrite Message, so with several alarms set, the last matching check
         /// wins. This method is reached only from SetMaximumMonitorState, i.e. with Command
-        /// UpdateAllData, so the three checks on data.Command below do not match on that path. The
+        /// UpdateAllData, so every check below tests the packet's alarm flags. The
         /// message is cleared only when none of the seven alarm flags is set.
         /// </summary>
         private void SetAlarmState(MaxWaechterData data)
@@ -1165,17 +1165,17 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MaximumMonitorEditor
                 Message = EDITOR_SYNCHRONIMPULS;
             }
 
-            if (MaxWaechterDataCommandType.Alarm_Tarifbruecke == data.Command && data.Alarm == true)
+            if (data.Alarm_Tarifbruecke == true && data.Alarm == true)
             {
                 Message = EDITOR_TARIFBRUECKE;
             }
 
-            if (MaxWaechterDataCommandType.Alarm_Extern == data.Command && data.Alarm == true)
+            if (data.Alarm_Extern == true && data.Alarm == true)
             {
                 Message = EDITOR_EXTERN_NOTBETRIEB;
             }
 
-            if (MaxWaechterDataCommandType.Alarm_Sollwertueberschreitung == data.Command && data.Alarm == true)
+            if (data.AlarmSollwertueberschreitung == true && data.Alarm == true)
             {
                 Message = EDITOR_SOLLWERTÜBERSCHREITUNG;
             }
