@@ -151,7 +151,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MediaViewer
 
                 // Entries whose URL cannot be parsed are ignored; the menu still closes in the
                 // finally block.
-                if (!Uri.TryCreate(Item.Url, UriKind.RelativeOrAbsolute, out Uri validatedUri))
+                if (!Uri.TryCreate(Item.Url, UriKind.Absolute, out Uri validatedUri))
                     return;
 
                 await ChangeMediaAsync(Item.Url);
@@ -507,6 +507,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MediaViewer
 
             // Media is created and started on the UI dispatcher, after the player has been stopped
             // and given a short extra delay.
+            try
+            {
             await GetCurrentDispatcher().InvokeAsync(() =>
             {
                 // The previous Media is released only after Stop, so the player no longer plays it
@@ -526,6 +528,13 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MediaViewer
 
                 _mediaPlayer.Play(_CurrentMedia);
             });
+            }
+            catch
+            {
+                _isMediaLoading = false;
+                _IsChanging = false;
+                throw;
+            }
 
 
             // _IsChanging stays true until playback starts or the 5 second wait ends.
