@@ -2,8 +2,10 @@ using Sydefen.Definitions;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Security;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Windows.Markup;
 
@@ -27,6 +29,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MediaViewer
                 bool bExists = CheckEntry(uri);
                 if (!bExists)
                 {
+                    publicKey = string.Empty;
                     GetPublicKey(uri);
                     int iCounter = 0;
                     while (++iCounter < 10)
@@ -90,11 +93,36 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MediaViewer
 
         private bool ValidateServerCertificate(HttpRequestMessage request, X509Certificate2 certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
-            byte[] rawByteData = certificate.PublicKey.EncodedKeyValue.RawData;
+            byte[] algorithm = DerWrap(0x30, CryptoConfig.EncodeOID(certificate.PublicKey.Oid.Value).Concat(certificate.PublicKey.EncodedParameters.RawData).ToArray());
+            byte[] bitString = DerWrap(0x03, new byte[] { 0 }.Concat(certificate.PublicKey.EncodedKeyValue.RawData).ToArray());
+            byte[] rawByteData = DerWrap(0x30, algorithm.Concat(bitString).ToArray());
             publicKey = Convert.ToBase64String(rawByteData, Base64FormattingOptions.None);         
 
             
             return false;
+        }
+
+        private static byte[] DerWrap(byte tag, byte[] content)
+        {
+            int len = content.Length;
+            List<byte> der = new List<byte> { tag };
+            if (len < 0x80)
+            {
+                der.Add((byte)len);
+            }
+            else if (len < 0x100)
+            {
+                der.Add(0x81);
+                der.Add((byte)len);
+            }
+            else
+            {
+                der.Add(0x82);
+                der.Add((byte)(len >> 8));
+                der.Add((byte)len);
+            }
+            der.AddRange(content);
+            return der.ToArray();
         }
 
         private bool CheckEntry( Uri uri )
