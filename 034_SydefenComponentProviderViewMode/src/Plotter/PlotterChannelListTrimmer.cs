@@ -73,15 +73,15 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
                 {
                     OldList.Remove(itemToRemove);
 
-                    // Matches on ChannelID, and First throws when no live series has that tag. A
-                    // group entry is tagged with its GroupID, so removing one depends on both IDs
-                    // producing the same tag.
-                    IRenderableSeriesViewModel removeSeries = ChartSeries.First(x => x.DataSeries.Tag.ToString() == itemToRemove.ChannelID.ToString());
+                    // Matches on GroupID for a group entry and on ChannelID otherwise, and First
+                    // throws when no live series has that tag.
+                    string removeTag = itemToRemove.IsGroupViewModel ? itemToRemove.GroupID.ToString() : itemToRemove.ChannelID.ToString();
+                    IRenderableSeriesViewModel removeSeries = ChartSeries.First(x => x.DataSeries.Tag.ToString() == removeTag);
                     ChartSeries.Remove(removeSeries);
 
                     // The history series may be absent, so a missing match is skipped rather than
                     // thrown.
-                    removeSeries = DbChartSeries.FirstOrDefault(x => x.DataSeries.Tag.ToString() == itemToRemove.ChannelID.ToString());
+                    removeSeries = DbChartSeries.FirstOrDefault(x => x.DataSeries.Tag.ToString() == removeTag);
                     if (removeSeries != null)
                     {
                         DbChartSeries.Remove(removeSeries);
@@ -227,13 +227,13 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
                 }
             }
             #region group
-            // A channel or group entry whose group no longer appears in NewList is also marked, so
-            // the same entry can be listed twice.
+            // A channel or group entry whose group no longer appears in NewList is also marked,
+            // unless it is already listed.
             foreach (PlotterChannelViewModel OldItem in OldList)
             {
                 if (!OldItem.GroupID.Equals(Guid.Empty))
                 {
-                    if (!NewList.Any(x => x.GroupID.Equals(OldItem.GroupID)))
+                    if (!NewList.Any(x => x.GroupID.Equals(OldItem.GroupID)) && !ItemsToRemove.Contains(OldItem))
                     {
                         ItemsToRemove.Add(OldItem);
                     }
