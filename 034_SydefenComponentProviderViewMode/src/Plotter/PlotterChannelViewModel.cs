@@ -135,8 +135,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
         {
             get
             {
-                // Group entries show the group name, but the setter always writes the channel
-                // name.
+                // Group entries show and edit the group name.
                 if (IsGroupViewModel)
                 {
                     return BaseObject.GroupName;
@@ -149,12 +148,19 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
             }
             set
             {
-                if (BaseObject.Name == value)
+                if (Name == value)
                 {
                     return;
                 }
 
-                BaseObject.Name = value;
+                if (IsGroupViewModel)
+                {
+                    BaseObject.GroupName = value;
+                }
+                else
+                {
+                    BaseObject.Name = value;
+                }
                 OnPropertyChanged("Name");
             }
         }
@@ -207,8 +213,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
 
         public Color ChannelColor
         {
-            // Group entries read the group colour, but the setter always writes the channel
-            // colour.
+            // Group entries read and write the group colour.
             get 
             {
                 if (IsGroupViewModel)
@@ -222,12 +227,19 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
             }
             set 
             {
-                if (BaseObject.ChannelColor == value)
+                if (ChannelColor == value)
                 {
                     return;
                 }
 
-                BaseObject.ChannelColor = value;
+                if (IsGroupViewModel)
+                {
+                    BaseObject.GroupColor = value;
+                }
+                else
+                {
+                    BaseObject.ChannelColor = value;
+                }
                 OnPropertyChanged("ChannelColor");
             }
         }
