@@ -492,9 +492,10 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
             _DiagrammTypeAreaIsActive = reader.ReadBooleanAttribute("DiagrammTypeAreaIsActive");
             _DiagrammTypePointIsActive = reader.ReadBooleanAttribute("DiagrammTypePointIsActive");
             _DiagrammTypeStripesIsActive = reader.ReadBooleanAttribute("DiagrammTypeStripesIsActive");
-            // This reads the Db attribute into the live field, and no attribute is read into
-            // _DbDiagrammTypeLineIsActive, so that field keeps its default after loading.
+            // WriteXml writes no live line attribute, so the live flag is taken from the Db
+            // attribute.
             _DiagrammTypeLineIsActive = reader.ReadBooleanAttribute("DbDiagrammTypeLineIsActive");
+            _DbDiagrammTypeLineIsActive = reader.ReadBooleanAttribute("DbDiagrammTypeLineIsActive");
 
             _DbDiagrammTypeAreaIsActive = reader.ReadBooleanAttribute("DbDiagrammTypeAreaIsActive");
             _DbDiagrammTypePointIsActive = reader.ReadBooleanAttribute("DbDiagrammTypePointIsActive");
