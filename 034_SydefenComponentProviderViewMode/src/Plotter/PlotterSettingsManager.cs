@@ -59,8 +59,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
         /// </summary>
         public override void UpdateConfigValuesFromFile()
         {
-            // Both branches below store plSettings, so when the read returns null, null is stored
-            // under the key and GetPlotterSettings will return null.
+            // When the read returns null, the default settings are stored under the key, so
+            // GetPlotterSettings will not return null.
             base.UpdateConfigValuesFromFile();
 
             try
@@ -85,7 +85,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
                         else
                         {
                             _SettingsManager.SetConfigValue("Plotter/PlotterSettings",
-                                plSettings);
+                                GetDefaultPlotterSettings());
                         }
                     }
 
