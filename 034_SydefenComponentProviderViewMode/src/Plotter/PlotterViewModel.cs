@@ -575,9 +575,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.Plotter
             SetDbYAxisProperties(PlotterSettingsViewModel.YDbScaleLogarithmic);
 
             XVisibleRange = new DateRange(DateTime.Now, DateTime.Now.AddMinutes(PlotterSettingsViewModel.XWindowSize));
-            // XDbChartVisibleRange must already be set here. On first use it is null and reading
-            // Min throws; InitPlotter catches and logs that.
-            var min = XDbChartVisibleRange.Min;
+            // On first use XDbChartVisibleRange is null; the database window then starts now.
+            var min = XDbChartVisibleRange?.Min ?? DateTime.Now;
             XDbChartVisibleRange = new DateRange(min, min.AddMinutes(PlotterSettingsViewModel.XWindowSize));
             SetCurveThickness(PlotterSettingsViewModel.CurveThickness);
         }
