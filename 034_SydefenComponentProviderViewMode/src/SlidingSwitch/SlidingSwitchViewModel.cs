@@ -148,14 +148,13 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.SlidingSwitch
     /// <summary>
     /// Spreads the space left after the labels evenly as bottom margin. Example: SliderSize 200,
     /// three switches (NumberOfSwitches 2), LastLabelSize 40 gives 200 - 3*40 = 80, so the margin
-    /// is 80/2 = 40. With one switch (NumberOfSwitches 0) and a non-negative remainder, the
-    /// division is by zero and gives infinity or NaN.
+    /// is 80/2 = 40. With one switch (NumberOfSwitches 0) no margin is used.
     /// </summary>
     public System.Windows.Thickness CellMargin
     {
       get
       {
-        if ( NumberOfSwitches > -1 )
+        if ( NumberOfSwitches > 0 )
         {
           double tmpMargin = Convert.ToDouble(SliderSize) - Convert.ToDouble(NumberOfSwitches + 1) * LastLabelSize;
           // When the labels need more room than the slider has, no margin is used.
@@ -203,14 +202,14 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.SlidingSwitch
       {
         return _CurrentSwitch;
       }
-      // The output at index 0 is never sent, and an index out of range such as -1 from a missing
+      // An index out of range such as -1 from a missing
       // name is stored but not sent.
       set
       {
         if ( _CurrentSwitch != value )
         {
           _CurrentSwitch = value;
-          if ( Outputs.Count > _CurrentSwitch && _CurrentSwitch != 0 )
+          if ( Outputs.Count > _CurrentSwitch && _CurrentSwitch >= 0 )
             SendSelectedOutputToComponent(Outputs[_CurrentSwitch]);
 
           OnPropertyChanged("CurrentSwitch");
@@ -269,6 +268,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.SlidingSwitch
         _NumberOfSwitches = value;
 
         OnPropertyChanged("NumberOfSwitches");
+        OnPropertyChanged("CellMargin");
       }
     }
     private Orientation _Orientation = Orientation.Horizontal;
