@@ -295,9 +295,8 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.TextEdit
 				}
 				else
 				{
-					// A failed login sets the Lock property itself, which disables the box until
-					// it is changed again.
-					_Property_LockValue = true;
+					// A failed login swallows the key, so the text is not changed by this keystroke.
+					e.Handled = true;
 				}
             }
             catch (Exception Ex)
