@@ -246,7 +246,8 @@ namespace Sydefen.Utils.Database.OCPP
         }
 
         /// <summary>
-        /// Maps IdTag to the User of the first row seen for that tag. A null IdTag aborts the scan.
+        /// Maps IdTag to the User of the first row seen for that tag. A row without an IdTag is
+        /// skipped.
         /// </summary>
         public Dictionary<string, string> GetIdTags()
         {
@@ -271,7 +272,7 @@ namespace Sydefen.Utils.Database.OCPP
                             {
                                 OcppDBRecord entry = ParseRow(row.ItemArray);
 
-                                if (result.ContainsKey(entry.IdTag) == false)
+                                if (entry.IdTag != null && result.ContainsKey(entry.IdTag) == false)
                                     result.Add(entry.IdTag, entry.User);
                             }
                         }
