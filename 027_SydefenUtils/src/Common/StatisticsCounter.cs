@@ -536,8 +536,7 @@ namespace Sydefen.Utils.Common
                             CounterInstance counterInstance = Counters[instanceKey];
 
                             // If the stored time falls in the previous period, that span elapses.
-                            // Otherwise a stale Hour clears only the Hour span, and a stale longer
-                            // span resets the whole instance, every span including Total.
+                            // Otherwise only that span is cleared; Total is kept.
                             if (!TimeFunctions.IsCurrentHour(lastTimeStamp))
                             {
                                 if (TimeFunctions.IsLastHour(lastTimeStamp))
@@ -558,7 +557,7 @@ namespace Sydefen.Utils.Common
                                 }
                                 else
                                 {
-                                    counterInstance.Reset();
+                                    counterInstance.GetValues(SpanType.Day).Reset();
                                 }
                             }
 
@@ -570,7 +569,7 @@ namespace Sydefen.Utils.Common
                                 }
                                 else
                                 {
-                                    counterInstance.Reset();
+                                    counterInstance.GetValues(SpanType.Week).Reset();
                                 }
                             }
 
@@ -582,7 +581,7 @@ namespace Sydefen.Utils.Common
                                 }
                                 else
                                 {
-                                    counterInstance.Reset();
+                                    counterInstance.GetValues(SpanType.Month).Reset();
                                 }
                             }
 
@@ -594,7 +593,7 @@ namespace Sydefen.Utils.Common
                                 }
                                 else
                                 {
-                                    counterInstance.Reset();
+                                    counterInstance.GetValues(SpanType.Year).Reset();
                                 }
                             }
 
