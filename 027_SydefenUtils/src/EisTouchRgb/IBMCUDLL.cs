@@ -196,16 +196,16 @@ namespace Sydefen.Utils.EisTouchRgb
                 System.Threading.Thread.Sleep(50);
             }
             while (this.m_SerialPort.BytesToRead > 0);
-            if (readCount == 0)
+            if (ibytes == 0)
             {
                 return -1;
             }
-            if (readCount < 3)
+            if (ibytes < 3)
             {
                 return -3;
             }
-            byte bcc = this.WE_BCC_Encode(recbuf, readCount - 1);
-            return readCount;
+            byte bcc = this.WE_BCC_Encode(recbuf, ibytes - 1);
+            return ibytes;
         }
 
         /// <summary>
@@ -228,13 +228,13 @@ namespace Sydefen.Utils.EisTouchRgb
                 System.Threading.Thread.Sleep(50);
             }
             while (this.m_SerialPort.BytesToRead > 0);
-            if (readCount == 0)
+            if (ibytes == 0)
             {
                 return -1;
             }
-            if (readCount > 11 && recbuf[0] > 48 && recbuf[0] < 127)
+            if (ibytes > 11 && recbuf[0] > 48 && recbuf[0] < 127)
             {
-                return readCount;
+                return ibytes;
             }
             return -3;
         }
