@@ -297,7 +297,7 @@ namespace Sydefen.Utils.Database {
         /// filter matches exact types only, not derived ones.
         /// </summary>
         public Sydefen.Definitions.Lists.MediaElementList GetAllMediaElementsOfTheSameType(Type tp) {
-            string sCondition = "Type = '" + tp.ToString().Replace("'", "''") + "'";
+            string sCondition = ID_FIELD_NAME + " <> 0 AND Type = '" + tp.ToString().Replace("'", "''") + "'";
             return QueryData(_TableName, sCondition);
         }
 
