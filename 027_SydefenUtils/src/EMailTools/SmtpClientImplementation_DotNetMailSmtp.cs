@@ -113,6 +113,7 @@ namespace Sydefen.Utils.EMailTools
             // Only start the sending thread once
             if (!_Initialized)
             {
+                _SendThreadStopRequested = false;
                 _SendThread = new Thread(SendThreadFunction);
                 _SendThread.Priority = ThreadPriority.Lowest;
                 _SendThread.Start();
