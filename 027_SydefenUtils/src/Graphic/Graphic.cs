@@ -37,9 +37,8 @@ namespace Sydefen.Utils.Graphic
             using (MemoryStream ms = new MemoryStream(byData))
             {
                 // Decodes with BitmapCacheOption.OnLoad so the pixels are read before the using
-                // block disposes the stream; the cast throws InvalidCastException when the bytes
-                // hold any format other than PNG.
-                PngBitmapDecoder bitmapDecoder = (PngBitmapDecoder)BitmapDecoder.Create(ms, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
+                // block disposes the stream; the decoder matches the format of the bytes.
+                BitmapDecoder bitmapDecoder = BitmapDecoder.Create(ms, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                 BitmapFrame bitmapFrame = bitmapDecoder.Frames.First();
                 // Freezing makes the frame read-only, so it can be handed to other threads,
                 // including the UI dispatcher.
