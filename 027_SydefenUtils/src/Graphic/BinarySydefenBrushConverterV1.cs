@@ -622,12 +622,20 @@ namespace Sydefen.Utils.Graphic
 							case BrushType.LinearGradientBrush:
 								{
 									String sValue = BinaryStringConverter.ReadString(_BinaryReader);
+									if (!IsMediaXaml(sValue))
+									{
+										throw new ArgumentException();
+									}
 									_Brush = ((LinearGradientBrush)XamlReader.Parse(sValue));
 									break;
 								}
 							case BrushType.RadialGradientBrush:
 								{
 									String sValue = BinaryStringConverter.ReadString(_BinaryReader);
+									if (!IsMediaXaml(sValue))
+									{
+										throw new ArgumentException();
+									}
 									_Brush = (RadialGradientBrush)XamlReader.Parse(sValue);
 									break;
 								}
