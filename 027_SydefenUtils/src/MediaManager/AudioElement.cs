@@ -20,7 +20,7 @@ namespace Sydefen.Utils.MediaManager
         /// <param name="sSolutionTempPath">Pfad SolutionTemp</param>
         public AudioElement(long lID, byte[] arr, string sSolutionTempPath)
         {
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding enc = new System.Text.UTF8Encoding();
             _AudioPath = enc.GetString(arr);
         }
 
@@ -60,7 +60,7 @@ namespace Sydefen.Utils.MediaManager
         /// </summary>
         public override byte[] GetValueAsByteArray()
         {
-            System.Text.ASCIIEncoding enc = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding enc = new System.Text.UTF8Encoding();
             return enc.GetBytes(_AudioPath);
         }
     }
