@@ -6,8 +6,7 @@ using Sydefen.Utils.ImageTools;
 namespace Sydefen.Utils.MediaManager
 {
 	/// <summary>
-	/// Holds only a file path, not audio content. Its byte form is the path in ASCII, so non-ASCII
-	/// characters come back as '?'.
+	/// Holds only a file path, not audio content. Its byte form is the path in UTF-8.
 	/// </summary>
 	public class AudioElementInfo : AMediaElementInfo
 	{
@@ -17,7 +16,7 @@ namespace Sydefen.Utils.MediaManager
         {
             _Thumbnail = ImageHelper.ByteArrayToImage(thumbnail);
 
-            System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
             _AudioPath = encoding.GetString(data);
         }
 
@@ -50,7 +49,7 @@ namespace Sydefen.Utils.MediaManager
         }
         public override byte[] GetValueAsByteArray()
         {
-            System.Text.ASCIIEncoding encoding = new System.Text.ASCIIEncoding();
+            System.Text.UTF8Encoding encoding = new System.Text.UTF8Encoding();
             return encoding.GetBytes(_AudioPath);
         }
         public override System.Drawing.Image GetThumbnail()
