@@ -4,6 +4,7 @@ using System.Xml;
 using NUnit.Framework;
 using Sydefen.Definitions.Common;
 using Sydefen.Utils.SolutionConversion;
+using Sydefen.Utils.SolutionConversion.V18_V19;
 
 namespace Utils.Tests
 {
@@ -84,6 +85,57 @@ namespace Utils.Tests
             Exception ex = Assert.Throws<Exception>(() => ConvertFrom10To11(page));
 
             Assert.That(ex.Message, Does.Contain("Component_V10_V11_Converter"));
+        }
+
+        [Test]
+        public void EveryCytezaComponentGetsTheNatFlagOnItsOwnInterface()
+        {
+            string page = Write(Path.Combine("PRJ0001", "Page.SydefenComponents"), "<COMPS>" + CytezaComponent + CytezaComponent + "</COMPS>");
+
+            ConvertFrom10To11(page);
+
+            XmlDocument comps = new XmlDocument();
+            comps.Load(page);
+            XmlNodeList interfaces = comps.SelectNodes("//CYTEZAInterfaceConfigurationData");
+            Assert.That(interfaces.Count, Is.EqualTo(2));
+            Assert.That(interfaces[0].Attributes["TunnelingUseNAT"]?.Value, Is.EqualTo("False"));
+            Assert.That(interfaces[1].Attributes["TunnelingUseNAT"]?.Value, Is.EqualTo("False"));
+        }
+
+        [Test]
+        public void ScadaDlmMailPropertiesBecomeOneConfigurationInThePropertyList()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<ArrayOfComponentPacket><ComponentPacket CompType='Sydefen.ComponentProvider.Components.DLMv2.DLMv2Component'><EPROPLIST>" +
+                "<EP Name='SendMailToUsers' Type='System.Boolean'><boolean>true</boolean></EP>" +
+                "<EP Name='EMailSendTo' Type='System.String'><string>admin@example.com</string></EP>" +
+                "</EPROPLIST></ComponentPacket></ArrayOfComponentPacket>");
+
+            new Component_V18_V19_Converter().ConvertScadaComp(doc);
+
+            XmlNode properties = doc.SelectSingleNode("//ComponentPacket/EPROPLIST");
+            Assert.That(properties.SelectSingleNode("EP[@Name='SendMailToUsers']"), Is.Null);
+            Assert.That(properties.SelectSingleNode("EP[@Name='EMailSendTo']"), Is.Null);
+            XmlNode config = properties.SelectSingleNode("EP[@Name='SendMailsConfiguration']/SendMailsConfiguration");
+            Assert.That(config, Is.Not.Null);
+            Assert.That(config.Attributes["SendToUsersTxSummary"].Value, Is.EqualTo("True"));
+            Assert.That(config.Attributes["MailAddresses_Admin"].Value, Is.EqualTo("admin@example.com"));
+            Assert.That(properties.SelectSingleNode("EP[@Name='ExternalMeasurementValiation']"), Is.Not.Null);
+        }
+
+        [Test]
+        public void ScadaGnuplotRangeMovesIntoAnXRangeInThePropertyList()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.LoadXml("<ArrayOfComponentPacket><ComponentPacket CompType='Sydefen.ComponentProvider.Components.Gnuplot.GnuplotComponent'><EPROPLIST>" +
+                "<EP Name='XRangeMinutes' Type='System.Int32'><int>120</int></EP>" +
+                "</EPROPLIST></ComponentPacket></ArrayOfComponentPacket>");
+
+            new Component_V18_V19_Converter().ConvertScadaComp(doc);
+
+            XmlNode properties = doc.SelectSingleNode("//ComponentPacket/EPROPLIST");
+            Assert.That(properties.SelectSingleNode("EP[@Name='XRangeMinutes']"), Is.Null);
+            Assert.That(properties.SelectSingleNode("EP[@Name='XRange']/XRange/@XRange_Plot")?.Value, Is.EqualTo("120"));
         }
     }
 }

@@ -389,7 +389,7 @@ namespace Sydefen.Utils.SolutionConversion.V18_V19
 				{
 					string value_xrangeplot = epNode_xrangeplot.FirstChild.InnerText;
 					// altes EP mit altem Wert entfernen
-					gnuplotNode.RemoveChild(epNode_xrangeplot);
+					epNode_xrangeplot.ParentNode.RemoveChild(epNode_xrangeplot);
 					if (value_xrangeplot != null)
 					{
 						// On parse failure TryParse overwrites the out value with 0, so "abc"
@@ -401,7 +401,7 @@ namespace Sydefen.Utils.SolutionConversion.V18_V19
 				{
 					string value_linewidth = epNode_linewidth.FirstChild.InnerText;
 					// altes EP mit altem Wert entfernen
-					gnuplotNode.RemoveChild(epNode_linewidth);
+					epNode_linewidth.ParentNode.RemoveChild(epNode_linewidth);
 					if (value_linewidth != null)
 					{
 						// On parse failure TryParse overwrites the out value with 0, so "abc"
@@ -432,7 +432,7 @@ namespace Sydefen.Utils.SolutionConversion.V18_V19
 					);
 				newnode.InnerXml = xRangeInnerXml;
 				// add new ep (EP indicates an xml formatted string!)
-				gnuplotNode.AppendChild(newnode);
+				(ScadaComp ? gnuplotNode.SelectSingleNode("EPROPLIST") : gnuplotNode).AppendChild(newnode);
 
 				// ChannelList
 				XmlNodeList gnuplotChannelNodes = gnuplotNode.SelectNodes("EP[@Type='Sydefen.Definitions.Gnuplot.ChannelList']/ChannelList/Channel");
