@@ -963,7 +963,7 @@ namespace Sydefen.Utils
     /// <returns>VoIP-Babyphone aktiv?</returns>
     public System.Boolean GetVoipBabyphoneActive()
     {
-      return ( System.Boolean )_ConfigValues[ "Common/VoIP/BabyphoneActive" ];
+      return Convert.ToBoolean( _ConfigValues[ "Common/VoIP/BabyphoneActive" ] );
     }
 
     /// <summary>
