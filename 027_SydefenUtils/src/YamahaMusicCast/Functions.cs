@@ -424,8 +424,8 @@ namespace Sydefen.Utils.YamahaMusicCast
 
         #region unbekannt
         /// <summary>
-        /// Despite the System_ prefix, this sits in its own region, and its path has no "system/"
-        /// segment, unlike the other System_ calls.
+        /// Despite the System_ prefix, this sits in its own region; its path uses the "system/"
+        /// segment, like the other System_ calls.
         /// </summary>
         public static bool System_SetAutoPowerStandby(bool enable, string server, int timeout, out DefaultResponse resp, out string response, out string error, out HttpStatusCode statusCode)
         {
@@ -435,7 +435,7 @@ namespace Sydefen.Utils.YamahaMusicCast
             if (!enable)
                 enableP = "false";
 
-            string url = "http://" + server + UrlBase + "setAutoPowerStandby?enable=" + enableP ;
+            string url = "http://" + server + UrlBase + "system/setAutoPowerStandby?enable=" + enableP ;
             if (NetworkAndWebClasses.WebRequests.Request(url, null, null, null, timeout, WebRequestTypes.GET, QueryFormat.RawString, out response, out statusCode, out error))
             {
                 resp = (DefaultResponse)GetResponseObject(typeof(DefaultResponse), response);
