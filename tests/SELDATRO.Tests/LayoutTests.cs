@@ -1,9 +1,12 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Xml;
 using NUnit.Framework;
 using LorviTor;
 using Definitions;
+using GarroNix.SELDATROLoader;
+using GarroNixInternalInterfaces;
 using RenlaNor;
 using SELDATRO.Editor;
 
@@ -83,6 +86,51 @@ namespace SELDATRO.Tests
             Assert.IsTrue(links[0].IsShownAsConnector);
             Assert.IsTrue(links[1].IsShownAsConnector);
             Assert.AreEqual(links[0].Connector.Number, links[1].Connector.Number);
+        }
+
+        [Test]
+        public void SavedElementWithAnIdAbove32Bits_LoadsAgain()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            ILayout layout = builder.Graphic.LogicLayout;
+            ((ILayoutInternal)layout).Populate(LogicRegistry.LogicFactory.CreateElement(
+                LogicRegistry.BuildingBlocks.GetTemplate(TemplateDefinitions.TemplateIdInput), 5000000000UL));
+
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                new XmlLayoutLoader(file).Save(layout);
+                Assert.IsTrue(new XmlLayoutLoader(file).Load().HasElement(5000000000UL));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Test]
+        public void SavedLinkBetweenElementsWithIdsAbove32Bits_LoadsAgain()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            ILayoutInternal layout = (ILayoutInternal)builder.Graphic.LogicLayout;
+            IElement input = LogicRegistry.LogicFactory.CreateElement(
+                LogicRegistry.BuildingBlocks.GetTemplate(TemplateDefinitions.TemplateIdInput), 5000000000UL);
+            IElement output = LogicRegistry.LogicFactory.CreateElement(
+                LogicRegistry.BuildingBlocks.GetTemplate(TemplateDefinitions.TemplateIdOutput), 5000000001UL);
+            layout.Populate(input);
+            layout.Populate(output);
+            layout.AddNewLink(input.GetOutPoint("Out"), output.GetInPoint("In"));
+
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            try
+            {
+                new XmlLayoutLoader(file).Save((ILayout)layout);
+                Assert.AreEqual(1, new XmlLayoutLoader(file).Load().GetLinks().Count);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }

@@ -154,9 +154,7 @@ namespace GarroNix.SELDATROLoader
 				if(childNode.Name == s_sLinkPropertyElementFrom)
 					{
 					XmlAttribute	att = (XmlAttribute)childNode.Attributes.GetNamedItem(s_sLinkElementAttributeId);
-					// Saved element ids are ulong but are parsed as 32-bit, so larger ids overflow
-					// when loading.
-					return XmlConvert.ToUInt32(att.Value);
+					return XmlConvert.ToUInt64(att.Value);
 					}
 				}
 
@@ -173,7 +171,7 @@ namespace GarroNix.SELDATROLoader
 				if(childNode.Name == s_sLinkPropertyElementTo)
 					{
 					XmlAttribute	att = (XmlAttribute)childNode.Attributes.GetNamedItem(s_sLinkElementAttributeId);
-					return XmlConvert.ToUInt32(att.Value);
+					return XmlConvert.ToUInt64(att.Value);
 					}
 				}
 
@@ -189,7 +187,7 @@ namespace GarroNix.SELDATROLoader
 									// iterate through all child nodes
 				if(childNode.Name == s_sLinkPropertyId)
 				{
-					return XmlConvert.ToUInt32(childNode.InnerText);
+					return XmlConvert.ToUInt64(childNode.InnerText);
 				}
 			}
 
