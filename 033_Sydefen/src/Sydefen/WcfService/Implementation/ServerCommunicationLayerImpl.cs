@@ -504,7 +504,7 @@ namespace Sydefen.WcfService.Implementation
     {
         try
         {
-            foreach (var client in _Clients)
+            foreach (var client in GetClientsSnapshot())
             {
                 try
                 {
@@ -594,7 +594,7 @@ namespace Sydefen.WcfService.Implementation
         {
           IDeliverValueToClientCallbackList lst = new IDeliverValueToClientCallbackList();
 
-          foreach (IDeliverValueToClientCallbackItem client in _Clients)
+          foreach (IDeliverValueToClientCallbackItem client in GetClientsSnapshot())
           {
             try
             {
