@@ -323,7 +323,10 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.MediaViewer
             }
             else
             {
-                _PageSwitchMediaViewerState = _ViewModelMediaViewerState;
+                if (!bStoppedByPageSwitch)
+                {
+                    _PageSwitchMediaViewerState = _ViewModelMediaViewerState;
+                }
                 if (!OpenInWindow)
                 {
                     StopCurrentMedia();
