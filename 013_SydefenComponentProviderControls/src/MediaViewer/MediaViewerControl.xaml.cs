@@ -607,9 +607,8 @@ namespace Sydefen.ComponentProvider.ControlsVisible.WPF.MediaViewer
                 if (item == null || item.Url == null) return;
                 Uri uri;
 
-                // Relative URIs pass this check, but in ChangeMediaAsync new Uri only accepts
-                // absolute ones.
-                if (!System.Uri.TryCreate(item.Url, UriKind.RelativeOrAbsolute, out uri)) return;
+                // Only absolute URIs pass, as ChangeMediaAsync builds an absolute Uri.
+                if (!System.Uri.TryCreate(item.Url, UriKind.Absolute, out uri)) return;
                 await ChangeMediaAsync(item.Url);
             }
             catch (Exception ex)
