@@ -917,21 +917,11 @@ namespace Sydefen.Utils.UserManagement
             }
             if (bRet == true)
             {
-                bRet = SerializeToString(this._Users, typeof(EiSUserList)) == SerializeToString(param.Users, typeof(EiSUserList))
-                    && SerializeToString(this._UserRights, typeof(EiSUserRightList)) == SerializeToString(param.UserRights, typeof(EiSUserRightList))
-                    && SerializeToString(this._UserGroups, typeof(EiSUserGroupList)) == SerializeToString(param.UserGroups, typeof(EiSUserGroupList));
+                bRet = XMLRWTools.SerializeToString(this._Users, false) == XMLRWTools.SerializeToString(param.Users, false)
+                    && XMLRWTools.SerializeToString(this._UserRights, false) == XMLRWTools.SerializeToString(param.UserRights, false)
+                    && XMLRWTools.SerializeToString(this._UserGroups, false) == XMLRWTools.SerializeToString(param.UserGroups, false);
             }
             return bRet;
-        }
-
-        private static string SerializeToString(object obj, Type type)
-        {
-            XmlSerializer xs = XmlSerializerProvider.Singleton.GetSerializer(type);
-            using (System.IO.StringWriter sw = new System.IO.StringWriter())
-            {
-                xs.Serialize(sw, obj);
-                return sw.ToString();
-            }
         }
 
         public bool ExistUser(string sPackage)
