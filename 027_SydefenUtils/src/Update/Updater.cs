@@ -466,11 +466,6 @@ namespace Sydefen.Utils.Update
                 OnUpdaterEvent(args);
         }
 
-        private static void client_DownloadDataCompleted(object sender, DownloadDataCompletedEventArgs e)
-        {
-            byte[] d = e.Result;
-        }
-
         /// <summary>
         /// update listeners who have registered on the interface about the download progress
         /// </summary>

@@ -47,10 +47,6 @@ namespace Sydefen.Utils.WpfUtils
             }
 
         }
-        ~ResourceWrapper()
-        {
-            TranslatorDictionary.OnLanguageChanged -= this.UpdateAllBindings;
-        }
         public String this[String key]
         {
             get
