@@ -109,7 +109,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ThemeSelector
         {
             // Known themes get fixed slots 0..22. Others are appended from 23 onward. Any unused
             // fixed slot stays null and is still listed as "i - ".
-            string[] _temp = new string[XpfThemeManager.AvailableThemes.Count];
+            string[] _temp = new string[23 + XpfThemeManager.AvailableThemes.Count];
             int OtherIndex = 23;
             foreach (Theme item in XpfThemeManager.AvailableThemes) 
             {
@@ -191,7 +191,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ThemeSelector
                 }
             }
 
-            for (int i = 0; i < _temp.Length; i++)
+            for (int i = 0; i < OtherIndex; i++)
             {
                 // The position number is part of the item text; GetThemeNameFromItem strips it
                 // again.
