@@ -585,7 +585,7 @@ using Sydefen.ComponentModel.Facade;
             try
             {
 
-                System.Text.RegularExpressions.Regex rx = new Regex(@"^https://|^http://|^[a-zA-z]:\\|^\\|^file:///|^ftp://|^HTTP://|^FILE:///|^FTP://|^HTTPS://");
+                System.Text.RegularExpressions.Regex rx = new Regex(@"^[a-zA-Z][a-zA-Z0-9+.\-]*://|^[a-zA-Z]:\\|^\\|^about:|^data:|^mailto:", RegexOptions.IgnoreCase);
                 // A null URL makes IsMatch throw; the error is only traced and the address stays
                 // unchanged.
                 if (!rx.IsMatch(URL))
