@@ -142,6 +142,11 @@ namespace Sydefen.DMX
                 }
                 else
                 {
+                    // No receiver on this connection: let a running read thread leave its loop.
+                    _StopRequested = true;
+                    _ReadThread = null;
+                    // Closing the old client wakes a Receive blocked on it, so the thread ends.
+                    this.UDPClient.Close();
                     this.UDPClient = new UdpClient();
                 }
             }
