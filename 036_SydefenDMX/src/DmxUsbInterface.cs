@@ -174,6 +174,7 @@ namespace Sydefen.DMX
             {
                 buffer[i + 1] = data[i];
             }
+            length = Math.Min(length, 512);
             IntPtr ptrData = Marshal.AllocHGlobal(length + 1);
             uint bytesWritten = 0;
             try
