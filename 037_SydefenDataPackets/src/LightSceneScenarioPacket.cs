@@ -31,7 +31,10 @@ namespace Sydefen.DataPackets
 		public string									Name		 { get; set; }
 
         [DataMember]	
-		public List<LightSceneScenarioChannelPacket>	Channels	 { get { return _Channels.OrderBy(x => x.SortOrder).ToList(); }
+		public List<LightSceneScenarioChannelPacket>	Channels	 { get { if (_Channels == null) _Channels = new List<LightSceneScenarioChannelPacket>();
+																	 var sorted = _Channels.OrderBy(x => x.SortOrder).ToList();
+																	 _Channels.Clear(); _Channels.AddRange(sorted);
+																	 return _Channels; }
 																       set { _Channels = value; } }
 	}
 }
