@@ -53,6 +53,30 @@ namespace Component.Tests
         }
 
         [Test]
+        public void PasswordWithAnAtSignGoesOutEscaped()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            RecordingViews views = new RecordingViews();
+            LayerCommunicationFacade.Singleton.CommunicationStrategy = views;
+            MJpegDecoderComponent decoder = ComponentRun.Start(new MJpegDecoderComponent(), facade, views, new MemoryRTValueStore());
+            try
+            {
+                ComponentRun.Receive(decoder, "SPInVideoSourceUrl", "admin:p%40ss@127.0.0.1:8080/video.mjpg");
+
+                MJpegDecoderTCDP shown = (MJpegDecoderTCDP)views.Data[views.Data.Count - 1];
+                Assert.That(shown.Setting.Password, Is.EqualTo("p@ss"));
+
+                decoder.DataReceivedFromViewModel(shown);
+                Assert.That(facade.SentOn("SPOutCameraUrl"), Is.EqualTo(new object[] { "http://admin:p%40ss@127.0.0.1:8080/video.mjpg" }));
+            }
+            finally
+            {
+                LayerCommunicationFacade.Singleton.CommunicationStrategy = null;
+                ComponentRun.Stop(decoder);
+            }
+        }
+
+        [Test]
         public void StoredCameraAddressGoesToTheViewAgainAfterARestart()
         {
             RecordingViews views = new RecordingViews();

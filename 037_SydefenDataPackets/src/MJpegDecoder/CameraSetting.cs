@@ -74,9 +74,9 @@ namespace Sydefen.DataPackets.MJpegDecoder
 
                     if (!String.IsNullOrEmpty(this.Username))
                     {
-                        // Username and password are put in the URL without escaping, so ":" or "@"
-                        // in them changes its meaning.
-                        user = String.Format("{0}:{1}@", this.Username, this.Password);
+                        // Username and password are escaped before going in the URL, so ":" or "@"
+                        // in them does not change its meaning.
+                        user = String.Format("{0}:{1}@", Uri.EscapeDataString(this.Username), Uri.EscapeDataString(this.Password ?? String.Empty));
                     }
                     res = String.Format("{0}{1}{2}{3}:{4}{5}", Uri.UriSchemeHttp, Uri.SchemeDelimiter, user, uri.Host, uri.Port, uri.PathAndQuery);
                 }
