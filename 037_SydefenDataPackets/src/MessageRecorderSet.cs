@@ -12,21 +12,21 @@ namespace Sydefen.DataPackets
     public struct MsgEntryStruct 
     { 
         /// <summary>
-        /// Public fields without DataMember; whether they serialize depends on the serializer used.
+        /// Public fields marked DataMember so the data contract serializer keeps them.
         /// </summary>
-        public string MessageTitle;
-        public int Status;
-        public int MessageType;
-        public DateTime MessageRecordingTime;
-        public byte[] Data;
-        public string FileName;
+        [DataMember] public string MessageTitle;
+        [DataMember] public int Status;
+        [DataMember] public int MessageType;
+        [DataMember] public DateTime MessageRecordingTime;
+        [DataMember] public byte[] Data;
+        [DataMember] public string FileName;
         /// <summary>
         /// Tells what the recorder did with this entry; MRActionTime records when that happened.
         /// </summary>
-        public MessageRecorderAction MRAction;
-        public DateTime ReceivedTimeByMessageRecorder;
-        public DateTime MRActionTime;
-        public AttachmentWithContent[] Attachments;
+        [DataMember] public MessageRecorderAction MRAction;
+        [DataMember] public DateTime ReceivedTimeByMessageRecorder;
+        [DataMember] public DateTime MRActionTime;
+        [DataMember] public AttachmentWithContent[] Attachments;
     }
 
     /// <summary> 

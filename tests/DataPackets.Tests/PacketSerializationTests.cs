@@ -64,5 +64,38 @@ namespace DataPackets.Tests
             // Set on the server for addressing only: not a data member.
             Assert.That(command.ClientMachineName, Is.Null);
         }
+
+        [Test]
+        public void MessageEntryKeepsItsFields()
+        {
+            MsgEntryStruct sent = new MsgEntryStruct { MessageTitle = "Door open", Status = 2, FileName = "door.wav" };
+            DataContractSerializer serializer = new DataContractSerializer(typeof(MsgEntryStruct));
+            MsgEntryStruct received;
+            using (MemoryStream stream = new MemoryStream())
+            {
+                serializer.WriteObject(stream, sent);
+                stream.Position = 0;
+                received = (MsgEntryStruct)serializer.ReadObject(stream);
+            }
+
+            Assert.That(received.MessageTitle, Is.EqualTo("Door open"));
+            Assert.That(received.Status, Is.EqualTo(2));
+            Assert.That(received.FileName, Is.EqualTo("door.wav"));
+        }
+
+        [Test]
+        public void LightSceneScenarioWithoutChannelsReadsAsEmpty()
+        {
+            DataContractSerializer serializer = new DataContractSerializer(typeof(LightSceneScenarioPacket));
+            string xml = "<LightSceneScenarioPacket xmlns=\"http://schemas.datacontract.org/2004/07/Sydefen.DataPackets\"><ID>4</ID><Name>Evening</Name></LightSceneScenarioPacket>";
+            LightSceneScenarioPacket received;
+            using (MemoryStream stream = new MemoryStream(System.Text.Encoding.UTF8.GetBytes(xml)))
+            {
+                received = (LightSceneScenarioPacket)serializer.ReadObject(stream);
+            }
+
+            Assert.That(received.ID, Is.EqualTo(4));
+            Assert.That(received.Channels, Is.Empty);
+        }
     }
 }
