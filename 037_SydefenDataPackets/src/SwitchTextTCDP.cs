@@ -79,9 +79,9 @@ namespace Sydefen.DataPackets
             // added here, or clones silently lose it.
             SwitchTextTCDP theClone = new SwitchTextTCDP();
             theClone.ID = this.ID;
-            // Requires ValueReceived to be non-null. The "as" cast yields null if Clone returns
+            // A null ValueReceived stays null in the clone. The "as" cast yields null if Clone returns
             // another type.
-            theClone.ValueReceived = this.ValueReceived.Clone() as ObjectSurrogate;
+            theClone.ValueReceived = this.ValueReceived == null ? null : this.ValueReceived.Clone() as ObjectSurrogate;
             theClone.State = this.State;
             theClone.VoiceTriggered = this.VoiceTriggered;
             // Base-class members are copied explicitly as well, because the new instance starts
