@@ -39,45 +39,44 @@ namespace Sydefen.ComponentProvider.Descriptions.BacNetClient
                 PDRes.GetPropertyDescription("BacNetClient.Devices"),
                 8,
                 dependendProperties: _DependentProperties);
-            // These entries are registered under the BacNetServerComponent type name although the
-            // resource keys use the BacNetClient prefix, so they attach to that type and not to
-            // BacNetClientComponent.
+            // These entries are registered under the BacNetClientComponent type name and their
+            // resource keys use the BacNetClient prefix, so they attach to BacNetClientComponent.
             this.AddPropertyDescription(
-                "BacNetServerComponent",
+                "BacNetClientComponent",
                 "ResubscriptionInterval",
                 PDRes.GetPropertyName("BacNetClient.ResubscriptionInterval"),
                 PDRes.GetPropertyDescription("BacNetClient.ResubscriptionInterval"),
                 validationRule: new IntegerRangeValidationRule(0, 1440));
             this.AddPropertyDescription(
-                "BacNetServerComponent",
+                "BacNetClientComponent",
                 "ExpectingReply",
                 PDRes.GetPropertyName("BacNetClient.ExpectingReply"),
                 PDRes.GetPropertyDescription("BacNetClient.ExpectingReply"));
             this.AddPropertyDescription(
-                "BacNetServerComponent",
+                "BacNetClientComponent",
                 "Timeout",
                 PDRes.GetPropertyName("BacNetClient.Timeout"),
                 PDRes.GetPropertyDescription("BacNetClient.Timeout"),
                 validationRule: new IntegerRangeValidationRule(100, 5000));
             this.AddPropertyDescription(
-                "BacNetServerComponent",
+                "BacNetClientComponent",
                 "Retries",
                 PDRes.GetPropertyName("BacNetClient.Retries"),
                 PDRes.GetPropertyDescription("BacNetClient.Retries"),
                 validationRule: new IntegerRangeValidationRule(1, 5));
             this.AddPropertyDescription(
-                "BacNetServerComponent",
+                "BacNetClientComponent",
                 "DeviceId",
                 PDRes.GetPropertyName("BacNetClient.DeviceId"),
                 PDRes.GetPropertyDescription("BacNetClient.DeviceId"),
                 validationRule: new IntegerRangeValidationRule(1, 2000000000));
             this.AddPropertyDescription(
-                "BacNetServerComponent",
+                "BacNetClientComponent",
                 "PropertyUnits",
                 PDRes.GetPropertyName("BacNetClient.PropertyUnits"),
                 PDRes.GetPropertyDescription("BacNetClient.PropertyUnits"));
             this.AddPropertyDescription(
-                "BacNetServerComponent",
+                "BacNetClientComponent",
                 "PropertyTextStrings",
                 PDRes.GetPropertyName("BacNetClient.PropertyTextStrings"),
                 PDRes.GetPropertyDescription("BacNetClient.PropertyTextStrings"));
