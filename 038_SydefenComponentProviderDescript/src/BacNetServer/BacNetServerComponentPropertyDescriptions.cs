@@ -68,8 +68,8 @@ namespace Sydefen.ComponentProvider.Descriptions.BacNetServer {
    
             AddPropertyDescription("BacNetClientComponent", "StartDelay", PDRes.GetPropertyName("BacNetServer.StartDelay"), PDRes.GetPropertyDescription("BacNetServer.StartDelay"));
             // Timeout accepts 100 to 5000 and Retries 1 to 5.
-            AddPropertyDescription("BacNetClientComponent", "Timeout", PDRes.GetPropertyName("BacNetServer.Timeout"), PDRes.GetPropertyDescription("BacNetServer.Timeout"),0,new IntegerRangeValidationRule(100,5000));
-            AddPropertyDescription("BacNetClientComponent", "Retries", PDRes.GetPropertyName("BacNetServer.Retries"), PDRes.GetPropertyDescription("BacNetServer.Retries"),0,new IntegerRangeValidationRule(1,5));
+            AddPropertyDescription("BacNetServerComponent", "Timeout", PDRes.GetPropertyName("BacNetServer.Timeout"), PDRes.GetPropertyDescription("BacNetServer.Timeout"),0,new IntegerRangeValidationRule(100,5000));
+            AddPropertyDescription("BacNetServerComponent", "Retries", PDRes.GetPropertyName("BacNetServer.Retries"), PDRes.GetPropertyDescription("BacNetServer.Retries"),0,new IntegerRangeValidationRule(1,5));
             AddPropertyDescription("BacNetServerComponent", "Debug", PDRes.GetPropertyName("BacNetServer.Debug"), PDRes.GetPropertyDescription("BacNetServer.Debug"));
             AddPropertyDescription("BacNetClientComponent", "DebugVerbose", PDRes.GetPropertyName("BacNetServer.DebugVerbose"), PDRes.GetPropertyDescription("BacNetServer.DebugVerbose"));
             // From here to CovStatsMaxReset the entries are queue and COV or ReadProperty
