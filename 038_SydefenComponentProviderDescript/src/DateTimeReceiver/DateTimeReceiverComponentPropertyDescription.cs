@@ -26,22 +26,22 @@ namespace Sydefen.ComponentProvider.Descriptions.DateTimeReceiver
             base.InitPropertyDescriptions();
 
             // To add a PropertyDescription for a properety of a component, take this.
-            AddPropertyDescription("DateTimeSenderComponent", "DateTimeReceiver_Property_Interval",
+            AddPropertyDescription("DateTimeReceiverComponent", "DateTimeReceiver_Property_Interval",
                                             PDRes.GetPropertyName("DateTimeReceiver.Interval"),
                                             PDRes.GetPropertyDescription("DateTimeReceiver.Interval"),
                                             0, null, null);
 
-            AddPropertyDescription("DateTimeSenderComponent", "DateTimeReceiver_Property_Type",
+            AddPropertyDescription("DateTimeReceiverComponent", "DateTimeReceiver_Property_Type",
                                             PDRes.GetPropertyName("DateTimeReceiver.Type"),
                                             PDRes.GetPropertyDescription("DateTimeReceiver.Type"),
                                             0, null, null);
 
-            AddPropertyDescription("DateTimeSenderComponent", "DateTimeReceiver_SP_Date",
+            AddPropertyDescription("DateTimeReceiverComponent", "DateTimeReceiver_SP_Date",
                                             PDRes.GetPropertyName("DateTimeReceiver.Date"),
                                             PDRes.GetPropertyDescription("DateTimeReceiver.Date"),
                                             0, null, null);
 
-            AddPropertyDescription("DateTimeSenderComponent", "DateTimeReceiver_SP_Time",
+            AddPropertyDescription("DateTimeReceiverComponent", "DateTimeReceiver_SP_Time",
                                             PDRes.GetPropertyName("DateTimeReceiver.Time"),
                                             PDRes.GetPropertyDescription("DateTimeReceiver.Time"),
                                             0, null, null);
