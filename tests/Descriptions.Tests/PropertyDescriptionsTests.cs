@@ -50,5 +50,16 @@ namespace Descriptions.Tests
             Assert.IsNotNull(button);
             Assert.AreEqual(DevExpress.XtraEditors.Controls.ButtonPredefines.Ellipsis, button.Buttons.Single().Kind);
         }
+
+        [Test]
+        public void DateTimeReceiversEditorInfos_GiveItsTypeRowTheDateTimeTypeEditor()
+        {
+            Sydefen.ComponentProvider.Descriptions.DateTimeReceiver.DateTimeReceiverPropertyEditorInfos.InitPropertyEditorInfos();
+            PropertyDescription type = new PropertyDescription { CleanComponentTypeName = "DateTimeReceiverComponent", InternalName = "DateTimeReceiver_Property_Type", PropertyType = typeof(DateTimeType), Value = DateTimeType.Local };
+
+            EditorDescriptor edit = new EditorCreator().GetEditorDescriptor(null, type);
+
+            Assert.IsInstanceOf<Sydefen.Editors.DateTimeReceiver.EditorDescriptorDateTimeType>(edit);
+        }
     }
 }

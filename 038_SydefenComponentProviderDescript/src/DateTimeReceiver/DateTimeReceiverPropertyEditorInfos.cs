@@ -12,7 +12,7 @@ namespace Sydefen.ComponentProvider.Descriptions.DateTimeReceiver
         public static void InitPropertyEditorInfos()
         {
             // A double click on the property matching this key opens the given editor descriptor.
-            EditorsProvider.Singleton.RegisterEditorDescriptor("MarqueeTextComponent.DateTimeReceiver_Property_Type", typeof(EditorDescriptorDateTimeType));
+            EditorsProvider.Singleton.RegisterEditorDescriptor("DateTimeReceiverComponent.DateTimeReceiver_Property_Type", typeof(EditorDescriptorDateTimeType));
         }
     }
 }
