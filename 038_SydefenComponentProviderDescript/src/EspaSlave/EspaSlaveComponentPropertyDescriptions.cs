@@ -3,8 +3,7 @@ using Sydefen.Resources.PropertyGroup;
 namespace Sydefen.ComponentProvider.Descriptions.EspaSlave
 {
     /// <summary>
-    /// Registers grid texts and order for the ESPA slave link, including one entry for the master
-    /// component's sender channels.
+    /// Registers grid texts and order for the ESPA slave link, including its sender channels.
     /// </summary>
     public class EspaSlaveComponentPropertyDescriptions : ComponentTypePropertyDescriptions
     {
@@ -14,9 +13,9 @@ namespace Sydefen.ComponentProvider.Descriptions.EspaSlave
         {
             base.InitPropertyDescriptions();
 
-            // This entry is keyed by "EspaMasterComponent", not the slave, while the sort order
-            // and editor registration below use the slave's key for ChannelsAlarmSender.
-            AddPropertyDescription("EspaMasterComponent", "ChannelsAlarmSender", PDRes.GetPropertyName("Espa.ChannelsAlarmSender"), PDRes.GetPropertyDescription("Espa.ChannelsAlarmSender"), 0x408);
+            // This entry is keyed by "EspaSlaveComponent", matching the sort order and editor
+            // registration below for ChannelsAlarmSender.
+            AddPropertyDescription("EspaSlaveComponent", "ChannelsAlarmSender", PDRes.GetPropertyName("Espa.ChannelsAlarmSender"), PDRes.GetPropertyDescription("Espa.ChannelsAlarmSender"), 0x408);
             // Receiver channels pass 0x008 where sender channels pass 0x408; the value is handed
             // on to the base class unchanged.
             AddPropertyDescription("EspaSlaveComponent", "ChannelsAlarmReceiver", PDRes.GetPropertyName("Espa.ChannelsAlarmReceiver"), PDRes.GetPropertyDescription("Espa.ChannelsAlarmReceiver"), 0x008);
