@@ -83,10 +83,9 @@ namespace Sydefen.ComponentProvider.Descriptions.MqttClient
                 PropertyDescriptionFlags.None, 
                 new IntegerRangeValidationRule(0, 1000));
 
-            // This entry is keyed to "MqttBrokerComponent", not "MqttClientComponent", although
-            // its name and description resources come from the MqttClient set. Its range limits
-            // come from MiscValues.
-            AddPropertyDescription("MqttBrokerComponent", "StartIgnoreMessagesDelay", PDRes.GetPropertyName("MqttClient.StartIgnoreMessagesDelay"),
+            // This entry is keyed to "MqttClientComponent", and its name and description
+            // resources come from the MqttClient set. Its range limits come from MiscValues.
+            AddPropertyDescription("MqttClientComponent", "StartIgnoreMessagesDelay", PDRes.GetPropertyName("MqttClient.StartIgnoreMessagesDelay"),
                 PDRes.GetPropertyDescription("MqttClient.StartIgnoreMessagesDelay"), PropertyDescriptionFlags.None, 
                 new IntegerRangeValidationRule(MiscValues.StartupIgnoreDuration_Min, MiscValues.StartupIgnoreDuration_Max));
 
@@ -282,8 +281,8 @@ namespace Sydefen.ComponentProvider.Descriptions.MqttClient
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "AddNameToTopic");
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "DisableCyclicHeartbeat");
 
-            // StartIgnoreMessagesDelay is placed in this list even though its description is
-            // registered under "MqttBrokerComponent".
+            // StartIgnoreMessagesDelay is placed in this list, and its description is registered
+            // under "MqttClientComponent".
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "StartIgnoreMessagesDelay");
 
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "DisableSubscriptionDebugMessages");
