@@ -68,11 +68,11 @@ namespace Sydefen.ComponentProvider.Descriptions.OCPP
             AddPropertyDescription("OCPPComponent", "UserPublishUrlBase", PDRes.GetPropertyName("OCPP.UserPublishUrlBase"), PDRes.GetPropertyDescription("OCPP.UserPublishUrlBase"), ePropertyRights.None);
 
             // MQTT related
-            AddPropertyDescription("DLMv2Component", "MqttConnection", PDRes.GetPropertyName("OCPP.MqttConnection"), PDRes.GetPropertyDescription("OCPP.MqttConnection"), ePropertyRights.None);
-            AddPropertyDescription("DLMv2Component", "MqttBaseTopic", PDRes.GetPropertyName("OCPP.MqttBaseTopic"), PDRes.GetPropertyDescription("OCPP.MqttBaseTopic"), ePropertyRights.None);
-            AddPropertyDescription("DLMv2Component", "MqttRetain", PDRes.GetPropertyName("OCPP.MqttRetain"), PDRes.GetPropertyDescription("OCPP.MqttRetain"), ePropertyRights.None);
-            // From here the type name is "OCPPComponent" again, though this is still an MQTT
-            // value.
+            AddPropertyDescription("OCPPComponent", "MqttConnection", PDRes.GetPropertyName("OCPP.MqttConnection"), PDRes.GetPropertyDescription("OCPP.MqttConnection"), ePropertyRights.None);
+            AddPropertyDescription("OCPPComponent", "MqttBaseTopic", PDRes.GetPropertyName("OCPP.MqttBaseTopic"), PDRes.GetPropertyDescription("OCPP.MqttBaseTopic"), ePropertyRights.None);
+            AddPropertyDescription("OCPPComponent", "MqttRetain", PDRes.GetPropertyName("OCPP.MqttRetain"), PDRes.GetPropertyDescription("OCPP.MqttRetain"), ePropertyRights.None);
+            // MqttConnected is also an MQTT value, registered under the same type name as the
+            // entries above.
             AddPropertyDescription("OCPPComponent", "MqttConnected", PDRes.GetPropertyName("OCPP.MqttConnected"), PDRes.GetPropertyDescription("OCPP.MqttConnected"), ePropertyRights.None);
 
             AddPropertyDescription("OCPPComponent", "Running", PDRes.GetPropertyName("OCPP.Running"), PDRes.GetPropertyDescription("OCPP.Running"), ePropertyRights.None);
@@ -206,8 +206,7 @@ namespace Sydefen.ComponentProvider.Descriptions.OCPP
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "EMailSettings");
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "SendMailsConfiguration");
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "StopTransactionIfCalendarBecomeInvalid");
-            // The MQTT settings are ordered by name only, even though they were registered under a
-            // different type name above.
+            // The MQTT settings are ordered by name only.
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "MqttConnection");
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "MqttBaseTopic");
             AddToSortOrder(PropertyGroupRes.SETTINGS_CATEGORY_NAME, "MqttRetain");
