@@ -88,13 +88,13 @@ namespace Sydefen.ComponentProvider.Descriptions.SnmpManager
             AddPropertyDescription("SnmpManagerComponent", "DebugVerbose", PDRes.GetPropertyName("SnmpManager.DebugVerbose"), PDRes.GetPropertyDescription("SnmpManager.DebugVerbose"), 0, null, null);
 
 
-            AddPropertyDescription("ModbusNewComponent", "LastReadTime", PDRes.GetPropertyName("SnmpManager.LastReadTime"), PDRes.GetPropertyDescription("SnmpManager.LastReadTime"), 0, null, null);
+            AddPropertyDescription("SnmpManagerComponent", "LastReadTime", PDRes.GetPropertyName("SnmpManager.LastReadTime"), PDRes.GetPropertyDescription("SnmpManager.LastReadTime"), 0, null, null);
 
-            AddPropertyDescription("ModbusNewComponent", "UpdateInProgress", PDRes.GetPropertyName("SnmpManager.UpdateInProgress"), PDRes.GetPropertyDescription("SnmpManager.UpdateInProgress"), 0, null, null);
+            AddPropertyDescription("SnmpManagerComponent", "UpdateInProgress", PDRes.GetPropertyName("SnmpManager.UpdateInProgress"), PDRes.GetPropertyDescription("SnmpManager.UpdateInProgress"), 0, null, null);
 
-            AddPropertyDescription("ModbusNewComponent", "NextUpdate", PDRes.GetPropertyName("SnmpManager.NextUpdate"), PDRes.GetPropertyDescription("SnmpManager.NextUpdate"), 0, null, null);
+            AddPropertyDescription("SnmpManagerComponent", "NextUpdate", PDRes.GetPropertyName("SnmpManager.NextUpdate"), PDRes.GetPropertyDescription("SnmpManager.NextUpdate"), 0, null, null);
 
-            AddPropertyDescription("ModbusNewComponent", "ConnectionState", PDRes.GetPropertyName("SnmpManager.ConnectionState"), PDRes.GetPropertyDescription("SnmpManager.ConnectionState"), 0, null, null);
+            AddPropertyDescription("SnmpManagerComponent", "ConnectionState", PDRes.GetPropertyName("SnmpManager.ConnectionState"), PDRes.GetPropertyDescription("SnmpManager.ConnectionState"), 0, null, null);
 
             // Sorting runs after every description is added, so new entries should be placed above
             // this call.
