@@ -25,9 +25,9 @@ namespace Sydefen.ComponentProvider.Descriptions.StartProgram
             AddPropertyDescription("StartProgramComponent", "ExecuteOnMobileDevice", PDRes.GetPropertyName("StartProgram.ExecuteOnMobileDevice"), PDRes.GetPropertyDescription("StartProgram.ExecuteOnMobileDevice"), PropertyDescriptionFlags.SecurityRelevant, null, null);
             AddPropertyDescription("StartProgramComponent", "ShutDownOnClose", PDRes.GetPropertyName("StartProgramComponent.ShutDownOnClose"), PDRes.GetPropertyDescription("StartProgramComponent.ShutDownOnClose"), PropertyDescriptionFlags.SecurityRelevant, null, null);
             AddPropertyDescription("StartProgramComponent", "AutoStart", PDRes.GetPropertyName("StartProgramComponent.AutoStart"), PDRes.GetPropertyDescription("StartProgramComponent.AutoStart"), PropertyDescriptionFlags.SecurityRelevant, null, null);
-            // The user-context setting is added without the SecurityRelevant flag, unlike the
+            // The user-context setting carries the SecurityRelevant flag, like the
             // other launch settings around it.
-            AddPropertyDescription("StartProgramComponent", "CreateProcessWithUserContext", PDRes.GetPropertyName("StartProgramComponent.CreateProcessWithUserContext"), PDRes.GetPropertyDescription("StartProgramComponent.CreateProcessWithUserContext"));
+            AddPropertyDescription("StartProgramComponent", "CreateProcessWithUserContext", PDRes.GetPropertyName("StartProgramComponent.CreateProcessWithUserContext"), PDRes.GetPropertyDescription("StartProgramComponent.CreateProcessWithUserContext"), PropertyDescriptionFlags.SecurityRelevant, null, null);
 
             AddPropertyDescription("StartProgramComponent", "SPInParameter", PDRes.GetPropertyName("StartProgram.SPInParameter"), PDRes.GetPropertyDescription("StartProgram.SPInParameter"), PropertyDescriptionFlags.SecurityRelevant, null, null);
             AddPropertyDescription("StartProgramComponent", "SPInTrigger", PDRes.GetPropertyName("StartProgram.SPInTrigger"), PDRes.GetPropertyDescription("StartProgram.SPInTrigger"), PropertyDescriptionFlags.SecurityRelevant, null, null);
