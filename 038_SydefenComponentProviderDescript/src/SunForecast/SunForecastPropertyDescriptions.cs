@@ -66,9 +66,9 @@ namespace Sydefen.ComponentProvider.Descriptions.SunForecast
             AddPropertyDescription("SunForecastComponent", "OffsetLableY", PDRes.GetPropertyName("SunForecast.OffsetLableY"), PDRes.GetPropertyDescription("SunForecast.OffsetLableY"), PropertyClusterTypeEnum.GENERAL_EDITABLE, new IntegerRangeValidationRule(0, 10));
             // The margins accept 0 to 50.
             AddPropertyDescription("SunForecastComponent", "MarginLeft", PDRes.GetPropertyName("SunForecast.MarginLeft"), PDRes.GetPropertyDescription("SunForecast.MarginLeft"), PropertyClusterTypeEnum.GENERAL_EDITABLE, new IntegerRangeValidationRule(0, 50));
-            AddPropertyDescription("GnuplotComponent", "MarginRight", PDRes.GetPropertyName("SunForecast.MarginRight"), PDRes.GetPropertyDescription("SunForecast.MarginRight"), PropertyClusterTypeEnum.GENERAL_EDITABLE, new IntegerRangeValidationRule(0, 50));
-            AddPropertyDescription("GnuplotComponent", "MarginBottom", PDRes.GetPropertyName("SunForecast.MarginBottom"), PDRes.GetPropertyDescription("SunForecast.MarginBottom"), PropertyClusterTypeEnum.GENERAL_EDITABLE, new IntegerRangeValidationRule(0, 50));
-            AddPropertyDescription("GnuplotComponent", "MarginTop", PDRes.GetPropertyName("SunForecast.MarginTop"), PDRes.GetPropertyDescription("SunForecast.MarginTop"), PropertyClusterTypeEnum.GENERAL_EDITABLE, new IntegerRangeValidationRule(0, 50));
+            AddPropertyDescription("SunForecastComponent", "MarginRight", PDRes.GetPropertyName("SunForecast.MarginRight"), PDRes.GetPropertyDescription("SunForecast.MarginRight"), PropertyClusterTypeEnum.GENERAL_EDITABLE, new IntegerRangeValidationRule(0, 50));
+            AddPropertyDescription("SunForecastComponent", "MarginBottom", PDRes.GetPropertyName("SunForecast.MarginBottom"), PDRes.GetPropertyDescription("SunForecast.MarginBottom"), PropertyClusterTypeEnum.GENERAL_EDITABLE, new IntegerRangeValidationRule(0, 50));
+            AddPropertyDescription("SunForecastComponent", "MarginTop", PDRes.GetPropertyName("SunForecast.MarginTop"), PDRes.GetPropertyDescription("SunForecast.MarginTop"), PropertyClusterTypeEnum.GENERAL_EDITABLE, new IntegerRangeValidationRule(0, 50));
             // Template takes its editor from the descriptor registered under
             // "SunForecastComponent.Template".
             AddPropertyDescription("SunForecastComponent", "Template", PDRes.GetPropertyName("SunForecast.Template"), PDRes.GetPropertyDescription("SunForecast.Template"));
