@@ -87,6 +87,57 @@ namespace Component.Tests
         }
 
         [Test]
+        public void TwoStatusLinesInOneBurstBothComeOut()
+        {
+            LoopbackPeer amp;
+            try
+            {
+                amp = new LoopbackPeer(AmpPort, Amplifier);
+            }
+            catch (SocketException)
+            {
+                Assert.Ignore("The amplifier's port is in use on this machine.");
+                return;
+            }
+
+            RecordingFacade facade = new RecordingFacade();
+            AudacAmpComponent component = new AudacAmpComponent();
+            component.ID = new PPCID(1, 2, 12);
+            component.CommunicationFacade = facade;
+            component.RTValueStore = new MemoryRTValueStore();
+            component.InitStaticProperties();
+            AudacAmpChannelList zones = new AudacAmpChannelList();
+            zones.Add(1, new AudacAmpChannel { ID = 1, Name = "Bar", OutputNumber = 3 });
+            component.SetValue("Channels", zones);
+            component.SetValue("IpAddress", "127.0.0.1");
+            component.SetValue("DriverOnOff", true);
+            component.InitDynamicProperties();
+            component.AfterLoad();
+            component.TurnOn();
+            try
+            {
+                component.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(amp.WaitForLines(1), Is.True, "version query");
+
+                amp.Send("#|F001|R001|V03|20|U|\r\n#|F001|R001|B03|5|U|\r\n");
+                DateTime until = DateTime.Now.AddSeconds(5);
+                string bass = HelperFunctions.GetSpNameFromChannelName("Bar", "SpNameSuffix_Bass_Status ");
+                while (facade.SentOn(bass).Count == 0 && DateTime.Now < until)
+                {
+                    System.Threading.Thread.Sleep(20);
+                }
+                Assert.That(facade.SentOn(HelperFunctions.GetSpNameFromChannelName("Bar", "SpNameSuffix_Volume_Status ")), Is.EqualTo(new object[] { -20 }));
+                Assert.That(facade.SentOn(bass), Is.EqualTo(new object[] { 5 }));
+            }
+            finally
+            {
+                component.TurnOff();
+                component.Dispose();
+                amp.Dispose();
+            }
+        }
+
+        [Test]
         public void ZoneRenamedToADeletedZoneKeepsItsOwnPoints()
         {
             RecordingFacade net = new RecordingFacade();

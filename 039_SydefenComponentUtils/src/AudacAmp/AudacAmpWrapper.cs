@@ -53,6 +53,9 @@ namespace Sydefen.ComponentUtils.AudacAmp {
         /// </summary>
         public bool Connect(out string swVersion, out string error, bool disableCyclicCheck = false) {
             error = swVersion = "";
+            if (this._stopRequested) {
+                this._tcpClient = new TcpClient();
+            }
             this._stopRequested = false;
             if (this._tcpClient == null) {
                 error = "tcp client not created.";
@@ -103,7 +106,7 @@ namespace Sydefen.ComponentUtils.AudacAmp {
             // A version query is only sent when nothing was read for more than two timer periods;
             // with 10000 ms that is any reply older than 20 seconds. Any received line counts as a
             // sign of life.
-            if (this._lastReplyTimestamp < System.Environment.TickCount - (2 * this._cyclicTimer.Interval)) {
+            if (unchecked((uint)(System.Environment.TickCount - this._lastReplyTimestamp)) > (2 * this._cyclicTimer.Interval)) {
                 newConState = this.GetSoftwareVersion(out string version, out string error);
             }
             else {
@@ -134,6 +137,10 @@ namespace Sydefen.ComponentUtils.AudacAmp {
             if (this._tcpClient != null) {
                 this._tcpClient.Close();
             }
+            if (this._readThread != null && this._readThread != Thread.CurrentThread) {
+                this._readThread.Join();
+            }
+            this._readThread = null;
         }
         public bool SetBassForOutput(int outputNumber, int bass, out string error) {
             error = "";
@@ -391,9 +398,9 @@ namespace Sydefen.ComponentUtils.AudacAmp {
             StreamReader reader = new StreamReader(_tcpClient.GetStream(), Encoding.ASCII);
             while (!this._stopRequested) {
                 try {
-                    // The loop polls every 100 ms and only reads when data is waiting, so ReadLine
-                    // seldom blocks.
-                    if (this._tcpClient.Available > 0) {
+                    // The loop polls every 100 ms and only reads when data is waiting in the socket
+                    // or the reader's buffer, so ReadLine seldom blocks.
+                    if (this._tcpClient.Available > 0 || reader.Peek() >= 0) {
                         string readData = reader.ReadLine();
                         this._lastReplyTimestamp = System.Environment.TickCount;
                         // Expected line layout: field 1 is the target, field 3 the command and
