@@ -87,9 +87,10 @@ namespace Sydefen.ComponentUtils.AvmAHA
         {
             _stopRequestd = true;
            
-            // Raised unconditionally, even if never connected. _connected keeps its value, so a
-            // later Init raises the event only on a difference from that value.
+            // Raised unconditionally, even if never connected. _connected is reset to false, so a
+            // later Init raises the event when it connects again.
             OnConnectionChaned?.Invoke(new ConnectionChanedEventArgs(){connected = false});
+            this._connected = false;
 
             if(_cyclicTimerProvider != null)
             { 
