@@ -300,7 +300,7 @@ namespace Sydefen.ComponentUtils.AvmAHA
 
       string suffix = "";
       // Unlike SetSwitch, this command sends the state as a number, and success means the router
-      // echoed exactly the value sent.
+      // echoed exactly the value sent, or for toggle either resulting state.
       if (cmd == SwitchCmd.On)
         suffix = "1";
       else if (cmd == SwitchCmd.Off)
@@ -313,7 +313,7 @@ namespace Sydefen.ComponentUtils.AvmAHA
         url = "http://" + connection.Server + @"/webservices/homeautoswitch.lua?ain=" + ain + @"&switchcmd=setsimpleonoff&onoff="+suffix+"&sid=" + connection.SessionId;
         WebRequests.Request(url, null, null, null, connection.Timeout * 1000, WebRequestTypes.GET, QueryFormat.Text, out response, out string responseInfo, false, null, null, false);
 
-        result = response.Equals(suffix);
+        result = response.Equals(suffix) || (cmd == SwitchCmd.Toggle && (response.Equals("0") || response.Equals("1")));
       }
       catch (Exception)
       { }
