@@ -93,13 +93,14 @@ namespace Sydefen.ComponentUtils.AzureIotHub.Service
             }
             else
             {
+                _devicesCancellationTokens[deviceId].Cancel();
                 _devicesCancellationTokens[deviceId] = cancellationTokenSource;
             }
 
             // This call is not awaited: Monitor returns true before the receiver exists, and setup
-            // errors only reach OnDebugMessage. Starting at DateTime.Now means only events
+            // errors only reach OnDebugMessage. Starting at DateTime.UtcNow means only events
             // enqueued from now on are read.
-            MonitorEventHubAsync(DateTime.Now, cancellationTokenSource.Token, deviceId, "$Default");
+            MonitorEventHubAsync(DateTime.UtcNow, cancellationTokenSource.Token, deviceId, "$Default");
 
             return success;
         }
