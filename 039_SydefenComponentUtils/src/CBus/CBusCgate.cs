@@ -88,13 +88,15 @@ namespace Sydefen.ComponentUtils.CBus
 						{
 							byte[] data = new byte[client.ReceiveBufferSize];
 							CBusStatusReportEventArgs eventArgs = new CBusStatusReportEventArgs();
-							// A failing line (bad format, closed socket) is logged and the loop
-							// continues, so the loop only ends through _StopRequested.
+							// A failing line (bad format) is logged and the loop continues. The
+							// loop ends through _StopRequested or when the link is closed.
 							while (!_StopRequested)
 							{
 								try
 								{
 									string receivedLine = reader.ReadLine();
+									if (receivedLine == null)
+										break;
 									string[] receivedMsg = receivedLine.Split(" ".ToCharArray());
 									if (receivedMsg[0].Equals("lighting"))
 									{
@@ -260,6 +262,8 @@ namespace Sydefen.ComponentUtils.CBus
 								try
 								{
 									String receivedMsgLIne = reader.ReadLine();
+									if (receivedMsgLIne == null)
+										break;
 
 									// Every control line counts as traffic, so the reply to a
 									// "noop" probe restores _connectedTmp.
@@ -272,13 +276,16 @@ namespace Sydefen.ComponentUtils.CBus
 									// its trailing ':' removed and the value has its "level="
 									// prefix stripped. For example, "300 //P/254/56/10: level=128"
 									// gives group 10 and value 128.
-									if (receivedMsg[0].Equals("300"))
+									if (receivedMsg[0].Equals("300") && receivedMsg.Length > 2)
 									{
 										string[] groupAddr = receivedMsg[1].Split("/".ToCharArray());
-										eventArgs.network = Convert.ToByte(groupAddr[3]);
-										eventArgs.application = Convert.ToByte(groupAddr[4]);
-										eventArgs.group = Convert.ToByte(groupAddr[5].Replace(":", ""));
-										eventArgs.value = Convert.ToByte(receivedMsg[2].Replace("level=", ""));
+										if (groupAddr.Length > 5)
+										{
+											eventArgs.network = Convert.ToByte(groupAddr[3]);
+											eventArgs.application = Convert.ToByte(groupAddr[4]);
+											eventArgs.group = Convert.ToByte(groupAddr[5].Replace(":", ""));
+											eventArgs.value = Convert.ToByte(receivedMsg[2].Replace("level=", ""));
+										}
 									}
 
 									// Lines starting with "200" are not forwarded. All other lines
