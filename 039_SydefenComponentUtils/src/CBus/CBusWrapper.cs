@@ -19,12 +19,13 @@ namespace Sydefen.ComponentUtils.CBus
         public bool IsConnected { get { return (_CBus != null) ? _CBus.IsConnected() : false; } }
         
         /// <summary>
-        /// Each call replaces _CBus without closing the previous connection. Events are hooked only
+        /// Each call closes the previous connection before replacing _CBus. Events are hooked only
         /// if Open succeeds.
         /// </summary>
         public bool OpenCom(string comPort, int baudRate)
         {
             bool bRes = false;
+            Close();
             _CBus = new CbusComPort();
             if (_CBus != null)
             {
@@ -45,6 +46,7 @@ namespace Sydefen.ComponentUtils.CBus
         {
             bool bRes = false;
             // Unlike OpenCom, events are hooked even if Open fails.
+            Close();
             _CBus = new CBusCgate();
             if (_CBus != null)
             {
