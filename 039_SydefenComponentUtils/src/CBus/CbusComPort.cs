@@ -21,6 +21,7 @@ namespace Sydefen.ComponentUtils.CBus
         SerialPort _ComPort = null;
         volatile bool _connected = false;
         volatile bool _connectedTmp = false;
+        volatile bool _handlerAttached = false;
         /// <summary>
         /// Environment.TickCount values, compared by the connection check timer to decide whether
         /// the link has been silent.
@@ -103,6 +104,7 @@ namespace Sydefen.ComponentUtils.CBus
                 _ComPort.Close();
                 _ComPort.Dispose();
                 _ComPort = null;
+                _handlerAttached = false;
             }
         }
         /// <summary>
@@ -135,6 +137,7 @@ namespace Sydefen.ComponentUtils.CBus
             {
                 _ComPort.DataReceived -= new SerialDataReceivedEventHandler(serialPort_DataReceived);
                 _ComPort.DataReceived += new SerialDataReceivedEventHandler(serialPort_DataReceived);
+                _handlerAttached = true;
                 _connected = bRes;
                 StartConnectionCheckTimer(checkInterval);
             }
@@ -258,6 +261,7 @@ namespace Sydefen.ComponentUtils.CBus
             }
             catch
             {
+                receivedData = "";
             }
         }
 
@@ -278,13 +282,14 @@ namespace Sydefen.ComponentUtils.CBus
                 // are dispatched inside this check as well.
                 if (OnMessageReceived != null)
                 {
-                    // A first byte of 0xE0 or higher marks a level status report. The byte count
-                    // is derived from it, for example 0xE9 gives (9-1)/2 = 4.
+                    // A first byte of 0xE0 or higher marks a level status report. Its low bits
+                    // count the coding byte, application, start group and the level bytes, so
+                    // 0xE9 gives (9-3)/2 = 3 levels.
                     if (values[0] >= 0xE0) // level status report
                     {
                         CBusStatusReportEventArgs report = new CBusStatusReportEventArgs();
                         report.receivedString = l;
-                        int levelCount = (values[0] - 0xE0 - 1) / 2;
+                        int levelCount = (values[0] - 0xE0 - 3) / 2;
                         report.application = values[2];
                         byte startGroup = values[3];
                         report.startGroup = startGroup;
@@ -292,7 +297,7 @@ namespace Sydefen.ComponentUtils.CBus
                         byte lowNibble = 0;
                         // Each level takes two bytes, and each byte encodes one nibble through the
                         // table below. For example, bytes 0x55 and 0xAA give 0xF0 + 0x00 = 0xF0.
-                        for (byte pos = 4; pos < levelCount * 2; pos += 2)
+                        for (byte pos = 4; pos < 4 + levelCount * 2; pos += 2)
                         {
                             byte groupNumber = (byte)((pos - 4) / 2 + startGroup);
                             bool invalid = false;
@@ -344,7 +349,8 @@ namespace Sydefen.ComponentUtils.CBus
                         }
                         // A report returns from ProcessData, so any lines after it in the same
                         // batch are not handled.
-                        OnStatusReportReceived(report);
+                        if (OnStatusReportReceived != null)
+                            OnStatusReportReceived(report);
                         return;
                     }
 
@@ -383,7 +389,8 @@ namespace Sydefen.ComponentUtils.CBus
                             // Byte arithmetic wraps past group 255.
                             blockGroup += 4;
                         }
-                        OnStatusReportReceived(binaryReport);
+                        if (OnStatusReportReceived != null)
+                            OnStatusReportReceived(binaryReport);
                         return;
                     }
 
@@ -455,14 +462,15 @@ namespace Sydefen.ComponentUtils.CBus
             string cmdString = GetCommandString(msg);
             // The leading backslash is replaced by "@".
             cmdString = cmdString.Replace("\\", "@");
+            _connectedTmp = false;
             SendString(cmdString + Environment.NewLine);
             int timestamp = Environment.TickCount;
             do
             {
             }
             while (!_connectedTmp && !TimeFunctions.IsTimeoutEllapsed(timestamp, timeout));
-            // _connectedTmp is never reset to false in the shown code, so after the first received
-            // data this check cannot report a lost link.
+            // _connectedTmp is cleared before the echo is sent, so a link that stays silent is
+            // reported as lost.
             _connected = _connectedTmp;
         }
 
@@ -472,14 +480,22 @@ namespace Sydefen.ComponentUtils.CBus
         /// </summary>
         public bool SetMMI(bool enable)
         {
+            bool attached = _handlerAttached;
+            if (attached)
+                _ComPort.DataReceived -= new SerialDataReceivedEventHandler(serialPort_DataReceived);
             SendCommandAndCheckAnswer("~~~" + Environment.NewLine + "A3210038g", 1000);
             SendCommandAndCheckAnswer("A3420002g", 1000);
+            bool bRes;
             if (enable)
             {
-                return SendCommandAndCheckAnswer("A3300079g", 1000);
+                bRes = SendCommandAndCheckAnswer("A3300079g", 1000);
             }
+            else
+                bRes = SendCommandAndCheckAnswer("A3300059g", 1000);
 
-            return SendCommandAndCheckAnswer("A3300059g", 1000);
+            if (attached)
+                _ComPort.DataReceived += new SerialDataReceivedEventHandler(serialPort_DataReceived);
+            return bRes;
         }
 
         /// <summary>
