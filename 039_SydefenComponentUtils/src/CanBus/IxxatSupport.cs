@@ -272,7 +272,7 @@ namespace Sydefen.ComponentUtils.CanBus
                         // arrive.
                         if (mRxEvent.WaitOne(100, false))
                         {
-                            if (mReader.ReadMessage(out msg))
+                            while (mReader.ReadMessage(out msg))
                             {
                                 // Relies on MsgFrameType using the same numbers as the VCI frame
                                 // types for Data, Info and Error.
