@@ -214,6 +214,15 @@ namespace Sydefen.ComponentUtils.Casambi
             catch (Exception ex)
             {
                 error += "Error opening web socket: " + ex.Message;
+                if (sock != null)
+                {
+                    sock.OnMessage -= _wss_OnMessage;
+                    sock.OnError -= _wss_OnError;
+                    sock.OnOpen -= _wss_OnOpen;
+                    sock.OnClose -= _wss_OnClose;
+                    try { ((IDisposable)sock).Dispose(); } catch { }
+                }
+                sock = null!;
             }
             return sock;
         }
