@@ -34,7 +34,7 @@ namespace Sydefen.ComponentUtils.Chirp
 		private ChirpDeviceList _deviceList;
 		/// <summary>
 		/// Confirmed downlinks still waiting for an ACK; every access locks this list, and
-		/// PerformSecondTask replaces it with a new list, so the lock object changes after each
+		/// PerformSecondTask refills it in place, so the lock object stays the same after each
 		/// pass.
 		/// </summary>
 		private List<MessageData> SendMessagesWaitingForAck = new List<MessageData>();
@@ -100,9 +100,9 @@ namespace Sydefen.ComponentUtils.Chirp
 							MessageData foundMessage = null;
 							foreach (MessageData messageData in SendMessagesWaitingForAck)
 							{
-								// Matching uses only the frame counter, so the first queued
-								// message with that fCnt wins, whichever device it was sent to.
-								if (messageData.FrameCounter == fCnt)
+								// Matching uses the frame counter and the device from the topic,
+								// so the first queued message for that device with that fCnt wins.
+								if (messageData.FrameCounter == fCnt && string.Equals(Convert.ToString(messageData.Device.DeviceEuid), Convert.ToString(Args.deviceId), StringComparison.OrdinalIgnoreCase))
 								{
 									foundMessage = messageData;
 									break;
@@ -249,7 +249,8 @@ namespace Sydefen.ComponentUtils.Chirp
 					}
 					// If an exception occurs before this assignment, the catch leaves the old list
 					// untouched and any resends already made are not recorded.
-					SendMessagesWaitingForAck = remaining;
+					SendMessagesWaitingForAck.Clear();
+					SendMessagesWaitingForAck.AddRange(remaining);
 				}
 				catch (Exception ex) { }
 			}
@@ -356,6 +357,7 @@ namespace Sydefen.ComponentUtils.Chirp
 					Dictionary<String, String> organizationsDictonary = new Dictionary<string, string>();
 					// Reaching this point needs connectedApi, yet organizations may still be null
 					// if the repeated request after login failed.
+					if (organizations != null && organizations.Result != null)
 					foreach (OrganizationsResponse.Result result in organizations.Result)
 					{
 						// Duplicate organization ids are skipped, because Dictionary.Add would
