@@ -293,7 +293,7 @@ namespace Sydefen.ComponentUtils.Chirp
                 data = "\"data\":\"" + Convert.ToBase64String(dataBytes) + "\"";
             }else if(dataBytes == null && !string.IsNullOrEmpty(dataJson))
             {
-                data = "\"jsonObject\":\"" + dataJson.Replace("\"", "\\\"") + "\"";
+                data = "\"jsonObject\":\"" + HttpUtility.JavaScriptStringEncode(dataJson) + "\"";
             }
             else
             {
