@@ -102,6 +102,9 @@ namespace Sydefen.ComponentUtils.Clage
                 }
             }
 
+            _cyclicTimerProvider?.UnregisterRegisterTimer(_updateTimerGuid);
+            _cyclicTimerProvider?.UnregisterRegisterTimer(_updateFastTimerGuid);
+            _cyclicTimerProvider?.UnregisterRegisterTimer(_updateMinuteTimerGuid);
             _cyclicTimerProvider = new CyclicTimerProvider();
             // An interval of zero or less disables both the regular timer and the 60-second setup
             // timer.
