@@ -167,6 +167,13 @@ namespace Sydefen.ComponentUtils.CommeoCcuHV
                 }
                 catch (Exception e1)
                 {
+                    if (!_StopRequested)
+                    {
+                        OnDebug?.Invoke(new DebugEventArgs { message = "Receive failed: " + e1.Message });
+                        _ApiConnected = false;
+                        OnConnection?.Invoke(new ConnectionEventArgs { Connected = false });
+                    }
+                    break;
                 }
             }
         }
@@ -242,29 +249,29 @@ namespace Sydefen.ComponentUtils.CommeoCcuHV
             else if (filteredCanId == 0x250)
 
             {
-                // Bytes 13-14 go into bits 16-31 and bytes 11-12 and 15-16 go into the lower bits.
-                ulong errCrit = ((ulong)singleFrame[11] << 8) + (ulong)singleFrame[12] + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
+                // Bytes 11-12 go into bits 32-47, bytes 13-14 into bits 16-31 and bytes 15-16 into bits 0-15.
+                ulong errCrit = ((ulong)singleFrame[11] << 40) + ((ulong)singleFrame[12] << 32) + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
 
                 OnState?.Invoke(new StateEventArgs(ccuHvId, States.Errors_Crit, errCrit));
             }
             else if (filteredCanId == 0x260)
 
             {
-                ulong errOp = ((ulong)singleFrame[11] << 8) + (ulong)singleFrame[12] + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
+                ulong errOp = ((ulong)singleFrame[11] << 40) + ((ulong)singleFrame[12] << 32) + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
 
                 OnState?.Invoke(new StateEventArgs(ccuHvId, States.Errors_Op, errOp));
             }
             else if (filteredCanId == 0x270)
 
             {
-                ulong warn =  ((ulong)singleFrame[11] << 8) + (ulong)singleFrame[12] + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
+                ulong warn =  ((ulong)singleFrame[11] << 40) + ((ulong)singleFrame[12] << 32) + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
 
                 OnState?.Invoke(new StateEventArgs(ccuHvId, States.Warnings, warn));
             }
             else if (filteredCanId == 0x280)
 
             {
-                ulong nr = ((ulong)singleFrame[11] << 8) + (ulong)singleFrame[12] + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
+                ulong nr = ((ulong)singleFrame[11] << 40) + ((ulong)singleFrame[12] << 32) + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
 
                 OnState?.Invoke(new StateEventArgs(ccuHvId, States.Warnings, nr));
             }
@@ -319,6 +326,8 @@ namespace Sydefen.ComponentUtils.CommeoCcuHV
             _StopRequested = true;
 
             _cyclicTimerProvider?.UnregisterRegisterTimer(_updateTimerGuid);
+
+            _client?.Close();
         }
 
         
