@@ -1134,6 +1134,13 @@ namespace Sydefen.ComponentUtils.DLMv2
 
                                 }
 
+                                double startCurrentForChild = unasignedShareableCurrentForChild;
+                                // TryActivate below may already take this child's current from
+                                // both pools; the pools as they stand here are the base for the
+                                // consumption taken at the end, so it is taken once.
+                                double startShareableCurrent = unasignedShareableCurrent;
+                                double startSelfProducedCurrent = unasignedSelfProducedCurrent;
+
                                 this.AddToDebug($"Check child {childData.Channel.Name} (Prio={childData.Channel.Priority_Effective}, EnergyInSession={energyInSession/1000}kWh) available={unasignedShareableCurrentForChild}:", true);
 
                                 // remaining current available  distribution the current for all types of devices
@@ -1298,9 +1305,9 @@ namespace Sydefen.ComponentUtils.DLMv2
                                 {
 
                                     // current consumption of this child - decrement from current sum of total_current (which is not yet updated)
-                                    double actualCurrentConsumption = System.Math.Max(0, unasignedSelfProducedCurrent - unasignedShareableCurrentForChild);
-                                    unasignedShareableCurrent -= actualCurrentConsumption;
-                                    unasignedSelfProducedCurrent = System.Math.Max(0, unasignedShareableCurrentForChild);
+                                    double actualCurrentConsumption = System.Math.Max(0, startCurrentForChild - unasignedShareableCurrentForChild);
+                                    unasignedShareableCurrent = startShareableCurrent - actualCurrentConsumption;
+                                    unasignedSelfProducedCurrent = System.Math.Max(0, startSelfProducedCurrent - actualCurrentConsumption);
                                 }
                                 else
                                 {
@@ -1410,6 +1417,8 @@ namespace Sydefen.ComponentUtils.DLMv2
 
 
 
+            double startCurrentForChild = unasignedShareableCurrentForChild;
+
             if (unasignedShareableCurrentForChild >= cd.Channel.MinCurrent)
             {
                 this.AddToDebug($"Enough current ({System.Math.Round(unasignedShareableCurrentForChild, 3)}A) - Min required {cd.Channel.MinCurrent}A", true);
@@ -1451,8 +1460,9 @@ namespace Sydefen.ComponentUtils.DLMv2
             if (cd.Channel.OnlySelfProducedCurrent_Effective)
             {
                 // current consumption of this child - decrement from current sum of total_current
-                unasignedShareableCurrent -= unasignedSelfProducedCurrent - unasignedShareableCurrentForChild;
-                unasignedSelfProducedCurrent = unasignedShareableCurrentForChild;
+                double consumptionOfChild = startCurrentForChild - unasignedShareableCurrentForChild;
+                unasignedShareableCurrent -= consumptionOfChild;
+                unasignedSelfProducedCurrent -= consumptionOfChild;
             }
             else
             {
