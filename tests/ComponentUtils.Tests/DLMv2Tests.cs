@@ -63,5 +63,43 @@ namespace ComponentUtils.Tests
             Assert.That(middle.Channel.TmpCurrentToSet, Is.EqualTo(6).Within(0.01));
             Assert.That(high.Channel.TmpCurrentToSet, Is.EqualTo(9).Within(0.01), "the 3 A left go to the highest priority");
         }
+
+        [Test]
+        public void APvOnlyStationTakesOnlyItsOwnCurrentFromTheDistribution()
+        {
+            DlmChannelData pv = Station(2, "PV", 3), other = Station(3, "Other", 1);
+            pv.Channel.OnlySelfProducedCurrent = true;
+            DlmChannelData root = new DlmChannelData(new Channel { ID = 1, Name = "Garage", Type = ChannelTypes.Distribution, MaxCurrent = 14 });
+            root.Channel.SetCurrent(CurrentValues.SelfProduced, Phases.All, 20);
+            root.AddChild(pv);
+            root.AddChild(other);
+            Dlm_Algo_Standard dlm = new Dlm_Algo_Standard(60, 2, false, 0, false);
+            dlm.Init(new List<DlmChannelData> { root });
+            dlm.Update();
+            dlm.Close();
+
+            Assert.That(pv.Channel.TmpCurrentToSet, Is.EqualTo(6).Within(0.01));
+            Assert.That(other.Channel.IsEnabled, Is.True, "14 A - 6 A for the PV station leave 8 A, enough for the minimum of 6 A");
+            Assert.That(other.Channel.TmpCurrentToSet, Is.EqualTo(6).Within(0.01));
+        }
+
+        [Test]
+        public void TheAlternativeAlgorithmTakesOnlyThePvOnlyStationsOwnCurrentFromTheDistribution()
+        {
+            DlmChannelData pv = Station(2, "PV", 3), other = Station(3, "Other", 1);
+            pv.Channel.OnlySelfProducedCurrent = true;
+            DlmChannelData root = new DlmChannelData(new Channel { ID = 1, Name = "Garage", Type = ChannelTypes.Distribution, MaxCurrent = 14 });
+            root.Channel.SetCurrent(CurrentValues.SelfProduced, Phases.All, 20);
+            root.AddChild(pv);
+            root.AddChild(other);
+            Dlm_Algo_Standard_alt dlm = new Dlm_Algo_Standard_alt(60, 2);
+            dlm.Init(new List<DlmChannelData> { root });
+            dlm.Update();
+            dlm.Close();
+
+            Assert.That(pv.Channel.IsEnabled, Is.True);
+            Assert.That(other.Channel.IsEnabled, Is.True, "14 A - 6 A for the PV station leave 8 A, enough for the minimum of 6 A");
+            Assert.That(pv.Channel.TmpCurrentToSet + other.Channel.TmpCurrentToSet, Is.EqualTo(14).Within(0.01));
+        }
     }
 }

@@ -386,8 +386,9 @@ namespace Sydefen.ComponentUtils.DLMv2
                         // budget. Others carry the leftover forward as the new budget.
                         if (child.Channel.OnlySelfProducedCurrent)
                         {
-                            currentToShare -= (unasignedSelfProducedCurrent - availableCurrent);
-                            unasignedSelfProducedCurrent = availableCurrent;
+                            double usedCurrent = Math.Min(unasignedSelfProducedCurrent, currentToShare) - availableCurrent;
+                            currentToShare -= usedCurrent;
+                            unasignedSelfProducedCurrent -= usedCurrent;
                         }
                         else
                         {
