@@ -239,7 +239,8 @@ namespace Sydefen.ComponentUtils.DenonHeos
             _ReadThreadRunning = true;
             if (_Client != null)
             {
-                while (!_StopRequested && _Client != null && _Client.IsConnected)
+                TelnetConnection client;
+                while (!_StopRequested && (client = _Client) != null && client.IsConnected)
                 {
                     try
                     {
