@@ -891,9 +891,10 @@ namespace Sydefen.ComponentUtils.DigitalStrom
     }
 
     /// <summary>
-    /// This type carries DataMember attributes but no DataContract attribute on the class. The
+    /// This type carries DataMember attributes and a DataContract attribute on the class. The
     /// nested result types below carry no attributes at all.
     /// </summary>
+    [DataContract]
     public class GetSensorValuesResponse : IResponse
     {
         /// <summary>
