@@ -134,8 +134,7 @@ namespace Sydefen.ComponentUtils.DigitalStrom
 
             SimpleTrace.DebugError("DigitalStromWrapper - Close() done.");
             // The reference is dropped right away. The thread keeps running until it sees
-            // _StopRequested, so a later Init can start a second thread while the old one is still
-            // exiting.
+            // _StopRequested, so a later Init waits until the old one has finished exiting.
             _EventCheckThread = null;
             // Marks the wrapper disconnected immediately, even if the polling thread is still
             // finishing.
@@ -209,6 +208,12 @@ namespace Sydefen.ComponentUtils.DigitalStrom
                 {
                     // All four subscriptions share _SubscriptionId. EventCheckFunction polls,
                     // re-subscribes and unsubscribes these same four names.
+                    // A thread stopped by Close shares the stop flag and the subscription id, so
+                    // it must finish unsubscribing and exit before the new subscriptions are made.
+                    while (_StopRequested && _EventThreadRunning)
+                    {
+                        Thread.Sleep(100);
+                    }
                     EventFunctions.Subscribe("callScene", _SubscriptionId, _Session, out response);
                     EventFunctions.Subscribe("undoScene", _SubscriptionId, _Session, out response);
                     EventFunctions.Subscribe("buttonClick", _SubscriptionId, _Session, out response);
@@ -220,6 +225,7 @@ namespace Sydefen.ComponentUtils.DigitalStrom
                     // Polling is background work and runs below normal priority so it does not
                     // compete with the caller's threads.
                     _EventCheckThread.Priority = ThreadPriority.BelowNormal;
+                    _EventThreadRunning = true;
                     _EventCheckThread.Start();
                 }
                 _Connected = true;
