@@ -60,9 +60,10 @@ namespace Sydefen.ComponentUtils.DigitalStrom
                 EventGetResponse actionResponse = (EventGetResponse)DigitalStromCommon.GetResponseObject(typeof(EventGetResponse), response);
                 if (DigitalStromCommon.CheckSuccsess(actionResponse))
                 {
-                    // This is the deserialized list itself, not a copy, and it can be null if the
-                    // server omits "events".
-                    events = actionResponse.Data.Events;
+                    // This is the deserialized list itself, not a copy; the empty list is kept if
+                    // the server omits "result" or "events".
+                    if (actionResponse.Data != null && actionResponse.Data.Events != null)
+                        events = actionResponse.Data.Events;
                     result = true;
                 }
             }
