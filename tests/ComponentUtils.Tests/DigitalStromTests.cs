@@ -70,5 +70,58 @@ namespace ComponentUtils.Tests
                 Assert.That(peer.Received.Last(), Does.StartWith("GET /json/apartment/getName?token=S2"));
             }
         }
+
+        [Test]
+        public void APasswordWithSpecialCharactersLogsIn()
+        {
+            Func<string, string, string, Tuple<int, string>> dss = (method, path, body) =>
+            {
+                if (path == "/json/system/login?user=dssadmin&password=a%26b%23c%20d%2B") return Tuple.Create(200, "{\"ok\":true,\"result\":{\"token\":\"S1\"}}");
+                return Tuple.Create(200, "{\"ok\":false,\"message\":\"wrong login\"}");
+            };
+            int port = FreePort();
+            using (HttpPeer peer = new HttpPeer("http://127.0.0.1:" + port + "/", dss))
+            {
+                DigitalStromSessionConnection session = new DigitalStromSessionConnection("http://127.0.0.1", port, 5000, false);
+
+                Assert.That(SystemFunctions.LogIn("dssadmin", "a&b#c d+", ref session, out string response), Is.True, response);
+                Assert.That(session.SessionToken, Is.EqualTo("S1"));
+            }
+        }
+
+        [Test]
+        public void AnOkSensorValuesReplyIsASuccess()
+        {
+            Func<string, string, string, Tuple<int, string>> dss = (method, path, body) =>
+            {
+                if (path == "/json/apartment/getSensorValues?token=S1") return Tuple.Create(200, "{\"ok\":true,\"result\":{\"zones\":[]}}");
+                return Tuple.Create(404, "");
+            };
+            int port = FreePort();
+            using (HttpPeer peer = new HttpPeer("http://127.0.0.1:" + port + "/", dss))
+            {
+                DigitalStromSessionConnection session = new DigitalStromSessionConnection("http://127.0.0.1", port, 5000, false) { SessionToken = "S1" };
+
+                Assert.That(ApartmentFunctions.GetSensorValues(out var devices, session, out string response), Is.True, response);
+            }
+        }
+
+        [Test]
+        public void AnOkEventPollWithoutEventsGivesAnEmptyList()
+        {
+            Func<string, string, string, Tuple<int, string>> dss = (method, path, body) =>
+            {
+                if (path.StartsWith("/json/event/get?subscriptionID=7")) return Tuple.Create(200, "{\"ok\":true}");
+                return Tuple.Create(404, "");
+            };
+            int port = FreePort();
+            using (HttpPeer peer = new HttpPeer("http://127.0.0.1:" + port + "/", dss))
+            {
+                DigitalStromSessionConnection session = new DigitalStromSessionConnection("http://127.0.0.1", port, 5000, false) { SessionToken = "S1" };
+
+                Assert.That(EventFunctions.GetEvent(7, 0, out var events, session, out string response, out HttpStatusCode status), Is.True, response);
+                Assert.That(events, Is.Empty);
+            }
+        }
     }
 }

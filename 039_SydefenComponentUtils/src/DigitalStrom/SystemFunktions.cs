@@ -212,12 +212,12 @@ namespace Sydefen.ComponentUtils.DigitalStrom
 			//---
 			bool Ok = false;
 			//---
-			string path = "system/login?user=" + user + "&password=" + password;
+			string path = "system/login?user=" + Uri.EscapeDataString(user ?? "") + "&password=" + Uri.EscapeDataString(password ?? "");
 			//---
 			if (DigitalStromCommon.Request(session.Connection, path, out response))
 			{
-				// The password is sent in the query string as given, unescaped, so characters such
-				// as '&' or '#' alter the request.
+				// The user name and password are escaped into the query string, so characters such
+				// as '&' or '#' reach the server as given.
 				SystemSessionTokenResponse sysSessionTokenResponse = (SystemSessionTokenResponse)DigitalStromCommon.GetResponseObject(typeof(SystemSessionTokenResponse), response);
 				//---
 				if (DigitalStromCommon.CheckSuccsess(sysSessionTokenResponse) && sysSessionTokenResponse.Data != null && sysSessionTokenResponse.Data.SessionToken != null)
