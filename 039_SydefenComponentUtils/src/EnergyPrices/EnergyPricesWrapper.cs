@@ -42,10 +42,11 @@ namespace Sydefen.ComponentUtils.EnergyPrices
 
       bool ret = Smard.Functions.GetAvailableTimestamps(this.Filter, this.Region, this.Resolution, out response, out TimestampsResponse timestamps, out HttpStatusCode statusCode);
 
+      ret = ret && timestamps.Timestamps.Any();
+
       if (ret)
       {
-        // Takes the last entry as the newest block. An empty timestamp list makes Last() throw
-        // instead of returning false.
+        // Takes the last entry as the newest block. An empty timestamp list returns false above.
         long ts = timestamps.Timestamps.Last();
         // Reuses the response and status outputs, so on failure the caller sees the second
         // request's result, not the first.
