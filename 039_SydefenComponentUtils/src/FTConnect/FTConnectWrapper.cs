@@ -276,8 +276,11 @@ namespace Sydefen.ComponentUtils.FTConnect
                     else
                         Thread.Sleep(500);
                 }
-                catch
+                catch (Exception e)
                 {
+                    Sydefen.Definitions.SimpleTrace.Info("Exception in FTConnect update thread -> " + e.Message);
+                    if (!_StopRequested)
+                        Thread.Sleep(_UpdatePause > 0 ? _UpdatePause * 1000 : 500);
                 }
             }
             Console.WriteLine(String.Format("FtConnect thread stopped ({0})", Guid));
