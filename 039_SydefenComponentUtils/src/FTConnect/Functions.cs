@@ -423,11 +423,10 @@ namespace Sydefen.ComponentUtils.FTConnect
         {
           var sp = zeile.Split('=');
 
-          if (sp.Length == 2)
+          if (sp.Length == 2 && sp[1].Length >= 4)
           {
             // Alert values are hex text of at least four characters, with the first two as the
-            // high byte. A shorter value throws ArgumentOutOfRangeException, which is not caught
-            // here.
+            // high byte. Lines with a shorter value are skipped.
             var lowbyte = sp[1].Substring(2, 2);
             var highbyte = sp[1].Substring(0, 2);
 
