@@ -371,6 +371,7 @@ namespace Sydefen.ComponentUtils.Feig
 				catch (FeException)
 				{
 					//connection error happened
+					rd.connected = false;
 				}
 				catch (Exception e)
 				{
@@ -493,13 +494,14 @@ namespace Sydefen.ComponentUtils.Feig
 
 				#region Thread stop
 				//signal connection closed to outside
+				bool wasListening = rd.listening;
 				rd.connected = false;
 				rd.listening = false;
 				if (OnReaderConnection != null)
 					OnReaderConnection(new ReaderConnectionEventArgs() { readerData = rd});
 
 				//close connection
-				if ((rd != null) && (rd.listening))
+				if ((rd != null) && (wasListening) && (reader != null))
 				{
 					reader.IAsync.Stop();
 				}
