@@ -79,5 +79,56 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void TheEventsQueryAsksForEventsOverlappingTheSyncPeriod()
+        {
+            using (HttpPeer hotel = new HttpPeer((method, path, body) =>
+            {
+                string id = Regex.Match(body, "Id=\"(\\d+)\"").Groups[1].Value;
+                return HttpPeer.Answer(200,
+                    "<?xml version=\"1.0\" encoding=\"utf-8\"?><GetResponse><Response Id=\"" + id + "\"><QueryResponse><Rows><Row><Fields>" +
+                    "<Field Name=\"EventID\">77</Field><Field Name=\"EventName\">Gala</Field>" +
+                    "<Field Name=\"EventStartDate\">10.03.2024</Field><Field Name=\"EventStartTime\">18:30</Field>" +
+                    "<Field Name=\"EventEndDate\">11.03.2024</Field><Field Name=\"EventEndTime\">01:15</Field>" +
+                    "<Field Name=\"EventRoomID\">R1</Field>" +
+                    "</Fields></Row></Rows></QueryResponse></Response></GetResponse>");
+            }))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                ManualResetEvent calendarSent = new ManualResetEvent(false);
+                facade.ValueSent += (name, value) =>
+                {
+                    if (name == "Calendar" && !string.IsNullOrEmpty(value as string))
+                    {
+                        calendarSent.Set();
+                    }
+                };
+                FidelioRoomInfoComponent component = ComponentRun.Start(new FidelioRoomInfoComponent(), facade, configure: c =>
+                {
+                    FidelioRoomInfoMappingList mappings = new FidelioRoomInfoMappingList();
+                    mappings.Add("R1", new FidelioRoomInfoMapping { Name = "R1", CalendarOutputBaseName = "Hall" });
+                    ComponentRun.Set(c, "RoomMappings", mappings);
+                    ComponentRun.Set(c, "Url", "http://127.0.0.1:" + hotel.Port + "/roominfo");
+                    ComponentRun.Set(c, "SyncPeriod", 7);
+                    ComponentRun.Set(c, "ResponseCulture", Cultures.DE_DE);
+                });
+                try
+                {
+                    component.SendValuesAfterAllComponentsAreTurnedOn();
+                    Assert.That(calendarSent.WaitOne(30000), Is.True, "the calendar line was sent");
+
+                    string request = hotel.Received[0];
+                    string today = DateTime.Now.ToString("dd.MM.yyyy");
+                    string lastDay = DateTime.Now.AddDays(7).ToString("dd.MM.yyyy");
+                    Assert.That(request, Does.Contain("Field=\"EventStartDate\" Operation=\"LessOrEqualThan\" Value=\"" + lastDay + "\""), "events starting up to the end of the period");
+                    Assert.That(request, Does.Contain("Field=\"EventEndDate\" Operation=\"GreaterOrEqualThan\" Value=\"" + today + "\""), "events ending today or later");
+                }
+                finally
+                {
+                    ComponentRun.Stop(component);
+                }
+            }
+        }
     }
 }

@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Text;
+using System.Threading;
 using System.Xml.Serialization;
 
 
@@ -26,8 +27,8 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
 
         /// <summary>
         /// Returns true only when the call succeeded, the reply parsed and its Id matches the
-        /// current CommId. On false, events stays null; a parse exception after a successful
-        /// request leaves the result true with events null.
+        /// Id sent by this call. On false, events stays null, also when parsing fails after a
+        /// successful request.
         /// </summary>
         public static bool GetEvents(int period, out List<FidelioRoomInfoEvent> events, out string requestString, out string response, out string error, FidelioRoomInfoConnection connection, out HttpStatusCode httpCode)
         {
@@ -43,13 +44,12 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
             DateTime toDate = fromDate.AddDays(period);
 
             ComplexCondition status = new ComplexCondition(new Condition(EventElements.EventStatusIsDEF, ConditionOperations.EqualTo, "1"), null);
-            // Event must end on or after today plus period. With today 10.03.2024 and period 3,
-            // EventEndDate >= 13.03.2024.
-            ComplexCondition fromD = new ComplexCondition(new Condition(EventElements.EventEndDate, ConditionOperations.GreaterOrEqualThan, toDate.ToString("dd.MM.yyyy")), new ConditionLink(ConditionLinkOperators.And, status));
-            // The conditions form a chain: start date <= today AND end date >= today plus period
-            // AND status flag equals "1". So only events covering the whole window are returned,
-            // not events that merely overlap it.
-            ComplexCondition toD = new ComplexCondition(new Condition(EventElements.EventStartDate, ConditionOperations.LessOrEqualThan, fromDate.ToString("dd.MM.yyyy")), new ConditionLink(ConditionLinkOperators.And, fromD));
+            // Event must end on or after today. With today 10.03.2024,
+            // EventEndDate >= 10.03.2024.
+            ComplexCondition fromD = new ComplexCondition(new Condition(EventElements.EventEndDate, ConditionOperations.GreaterOrEqualThan, fromDate.ToString("dd.MM.yyyy")), new ConditionLink(ConditionLinkOperators.And, status));
+            // The conditions form a chain: start date <= today plus period AND end date >= today
+            // AND status flag equals "1". So events that overlap the window are returned.
+            ComplexCondition toD = new ComplexCondition(new Condition(EventElements.EventStartDate, ConditionOperations.LessOrEqualThan, toDate.ToString("dd.MM.yyyy")), new ConditionLink(ConditionLinkOperators.And, fromD));
             List<string> fields = new List<string>()
             {
                 EventElements.EventID,
@@ -73,11 +73,12 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
                 return false;
             }
 
+            int commId = Interlocked.Increment(ref CommId);
             string request = "";
             try
             {
                 // Create Request/Query
-                GetRequestObject request1 = new GetRequestObject(++CommId, connection.User, connection.Password
+                GetRequestObject request1 = new GetRequestObject(commId, connection.User, connection.Password
                             , QueryTypes.Events, toD, fields);
 
 
@@ -160,14 +161,12 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
                         }
                         else
                         {
-                            // The reply Id is compared with the shared CommId, not with the Id
-                            // sent by this call. Another request made in between changes CommId
-                            // and causes a mismatch.
-                            if (result.Response.Id.ToString().Equals(CommId.ToString()))
+                            // The reply Id is compared with the Id sent by this call.
+                            if (result.Response.Id.ToString().Equals(commId.ToString()))
                             {
                                 events = new List<FidelioRoomInfoEvent>();
                                 // Null QueryResponse, Rows or RowElements throw here. This is
-                                // caught below, leaving retVal true and events null.
+                                // caught below, leaving retVal false and events null.
                                 foreach (RowElement le in result.Response.QueryResponse.Rows.RowElements)
                                 {
                                     // Rows without fields are skipped. Missing single fields
@@ -195,7 +194,7 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
                             }
                             else
                             {
-                                SimpleTrace.Error("FidelioRoomInfo GetEvents() result. Response ID don't match. Sent " + CommId.ToString() + " Received " + result.Response.Id.ToString());
+                                SimpleTrace.Error("FidelioRoomInfo GetEvents() result. Response ID don't match. Sent " + commId.ToString() + " Received " + result.Response.Id.ToString());
                                 retVal = false;
                             }
                         }
@@ -205,6 +204,8 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
                 catch (Exception ex)
                 {
                     SimpleTrace.DebugError("FidelioRoomInfoFunctions.cs - GetEvents() Exception during parsing: " + ex.Message);
+                    events = null;
+                    retVal = false;
                 }
             }
             return retVal;
@@ -224,10 +225,10 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
             DateTime fromDate = DateTime.Now;
             DateTime toDate = fromDate.AddDays(period);
 
-            ComplexCondition toD = new ComplexCondition(new Condition(ReservationElements.GuestDeparture, ConditionOperations.GreaterOrEqualThan, toDate.ToString("dd.MM.yyyy")), null);
-            // Arrival <= today AND departure >= today plus period. So only stays covering the
-            // whole window are returned. There is no status filter here, unlike events.
-            ComplexCondition fromD = new ComplexCondition(new Condition(ReservationElements.GuestArrival, ConditionOperations.LessOrEqualThan, fromDate.ToString("dd.MM.yyyy")), new ConditionLink(ConditionLinkOperators.And, toD));
+            ComplexCondition toD = new ComplexCondition(new Condition(ReservationElements.GuestDeparture, ConditionOperations.GreaterOrEqualThan, fromDate.ToString("dd.MM.yyyy")), null);
+            // Arrival <= today plus period AND departure >= today. So stays that overlap the
+            // window are returned. There is no status filter here, unlike events.
+            ComplexCondition fromD = new ComplexCondition(new Condition(ReservationElements.GuestArrival, ConditionOperations.LessOrEqualThan, toDate.ToString("dd.MM.yyyy")), new ConditionLink(ConditionLinkOperators.And, toD));
             List<string> fields = new List<string>()
             {
                 ReservationElements.RoomNumber,
@@ -246,11 +247,12 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
                 return false;
             }
 
+            int commId = Interlocked.Increment(ref CommId);
             string request = "";
             try
             {
                 // Create Request/Query
-                GetRequestObject request1 = new GetRequestObject(++CommId, connection.User, connection.Password
+                GetRequestObject request1 = new GetRequestObject(commId, connection.User, connection.Password
                             , QueryTypes.Reservations, fromD, fields);
 
 
@@ -325,9 +327,8 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
                         }
                         else
                         {
-                            // Same shared-CommId comparison as in GetEvents, with the same problem
-                            // under concurrent calls.
-                            if (result.Response.Id.ToString().Equals(CommId.ToString()))
+                            // Same per-call Id comparison as in GetEvents.
+                            if (result.Response.Id.ToString().Equals(commId.ToString()))
                             {
                                 reservations = new List<FidelioRoomInfoReservation>();
                                 foreach (RowElement le in result.Response.QueryResponse.Rows.RowElements)
@@ -354,7 +355,7 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
                             }
                             else
                             {
-                                SimpleTrace.Error("FidelioRoomInfo GetReserevtions() result. Response ID don't match. Sent " + CommId.ToString() + " Received " + result.Response.Id.ToString());
+                                SimpleTrace.Error("FidelioRoomInfo GetReserevtions() result. Response ID don't match. Sent " + commId.ToString() + " Received " + result.Response.Id.ToString());
                                 retVal = false;
                             }
                         }
@@ -364,6 +365,8 @@ namespace Sydefen.ComponentUtils.FidelioRoomInfo
                 catch (Exception ex)
                 {
                     SimpleTrace.DebugError("FidelioRoomInfoFunctions.cs - GetReserevtions() Exception during parsing: " + ex.Message);
+                    reservations = null;
+                    retVal = false;
                 }
             }
             return retVal;
