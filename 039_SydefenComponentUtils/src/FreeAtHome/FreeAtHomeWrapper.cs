@@ -195,9 +195,8 @@ namespace Sydefen.ComponentUtils.FreeAtHome
 					};
 
 					webSocket.SslConfiguration.EnabledSslProtocols = 
-						System.Security.Authentication.SslProtocols.Ssl2 | 
 						System.Security.Authentication.SslProtocols.Tls11
-						| System.Security.Authentication.SslProtocols.Tls12 | System.Security.Authentication.SslProtocols.Default;
+						| System.Security.Authentication.SslProtocols.Tls12;
 
 				}
 				webSocket.WaitTime = TimeSpan.FromSeconds(this.Connection.Timeout);
