@@ -90,7 +90,8 @@ namespace Sydefen.ComponentUtils.FreeAtHome.Structure
 					JObject jFloorplan = (JObject)Common.GetJObject("floorplan", jValue, out _);
 					JObject jDevices = (JObject)Common.GetJObject("devices", jValue, out _);
 
-					foreach (JProperty jPropertyFloor in ((JObject)Common.GetJObject("floors", jFloorplan, out _)).Children())
+					if (jFloorplan != null && Common.GetJObject("floors", jFloorplan, out _) is JObject jFloors)
+					foreach (JProperty jPropertyFloor in jFloors.Children())
 					{
 						JObject jFloor = (JObject)jPropertyFloor.Value;
 						string floorId = jPropertyFloor.Name;
@@ -100,7 +101,8 @@ namespace Sydefen.ComponentUtils.FreeAtHome.Structure
 							floorName = (string)jFloorName.Value;
 
 						Floor floor = new Floor { Id = floorId, Name = floorName, Rooms = new List<Room>() };
-						foreach (JProperty jPropertyRoom in ((JObject)Common.GetJObject("rooms", jFloor, out _)).Children())
+						if (Common.GetJObject("rooms", jFloor, out _) is JObject jRooms)
+						foreach (JProperty jPropertyRoom in jRooms.Children())
 						{
 							JObject jRoom = (JObject)jPropertyRoom.Value;
 							string roomId = jPropertyRoom.Name;
@@ -116,6 +118,7 @@ namespace Sydefen.ComponentUtils.FreeAtHome.Structure
 						sysApp.Floors.Add(floor);
 					}
 
+					if (jDevices != null)
 					foreach (JProperty jPropertyDevice in jDevices.Children())
 					{
 						JObject jDevice = (JObject)jPropertyDevice.Value;
