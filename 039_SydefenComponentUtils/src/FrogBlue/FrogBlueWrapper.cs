@@ -127,11 +127,16 @@ namespace Sydefen.ComponentUtils.FrogBlue
         private void _communicationPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             string responseData = "";
-            while (_communicationPort.BytesToRead > 0)
+            SerialPort port = (SerialPort)sender;
+            try
             {
-                responseData += _communicationPort.ReadExisting();
-                System.Threading.Thread.Sleep(50);
+                while (port.BytesToRead > 0)
+                {
+                    responseData += port.ReadExisting();
+                    System.Threading.Thread.Sleep(50);
+                }
             }
+            catch { }
             // Each line is meant to be one JSON object; stray CR is removed later by Trim.
             string[] lines = responseData.Split('\n');
             
@@ -172,7 +177,7 @@ namespace Sydefen.ComponentUtils.FrogBlue
                             if (responseHeaderIdentified)
                             {
                                 processed = true;
-                                buildUpReceivedData += line;
+                                buildUpReceivedData += line.TrimEnd('\r');
                                 if (trimmedString.EndsWith("}"))
                                 {
                                     // The whole joined reply goes to SendCommand, but only the
@@ -322,7 +327,7 @@ namespace Sydefen.ComponentUtils.FrogBlue
             {
                 // Exact, case-sensitive match on the whole reply, including key case and the
                 // absence of spaces.
-                result = response.Equals("{\"msgEnabled\":" + enableString + "}");
+                result = !Connection.WaitForCommandResponse || response.Equals("{\"msgEnabled\":" + enableString + "}");
             }
 
             if (!result)
@@ -349,7 +354,7 @@ namespace Sydefen.ComponentUtils.FrogBlue
 
             if (SendCommand("{\"cmd\":\"statusenable\",\"enable\":" + enableString + "}", Connection.WaitForCommandResponse, "{\"statusEnabled\"", out response, out error))
             {
-                result = response.Equals("{\"statusEnabled\":" + enableString + "}");
+                result = !Connection.WaitForCommandResponse || response.Equals("{\"statusEnabled\":" + enableString + "}");
             }
 
             if (!result)
