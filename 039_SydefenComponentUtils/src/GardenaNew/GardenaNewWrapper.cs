@@ -71,6 +71,21 @@ namespace Sydefen.ComponentUtils.GardenaNew
                                 // The map is rebuilt from LocationIds on every Init. A location
                                 // whose channel could not be created is simply left out, and error
                                 // keeps only the last failing location's message.
+                                foreach (WebSocket old in this.WebSockets.Values)
+                                {
+                                    try
+                                    {
+                                        old.OnMessage -= this._wss_OnMessage;
+                                        old.OnError -= this._wss_OnError;
+                                        old.OnOpen -= this._wss_OnOpen;
+                                        old.OnClose -= this._wss_OnClose;
+                                        if (old.IsAlive)
+                                        {
+                                            old.CloseAsync(CloseStatusCode.Normal, "Application closed");
+                                        }
+                                    }
+                                    catch { }
+                                }
                                 this.WebSockets.Clear();
 
                                 foreach (string location in this.LocationIds)
@@ -89,6 +104,12 @@ namespace Sydefen.ComponentUtils.GardenaNew
 
                         // The keep-alive check runs every 150,000 ms (2.5 minutes). Each Init with
                         // channels creates a new timer.
+                        if (this.KeepAliveTimer != null)
+                        {
+                            this.KeepAliveTimer.Elapsed -= KeepAliveTimer_Elapsed;
+                            this.KeepAliveTimer.Stop();
+                            this.KeepAliveTimer.Dispose();
+                        }
                         this.KeepAliveTimer = new System.Timers.Timer();
                         this.KeepAliveTimer.Interval = 150000;
                         this.KeepAliveTimer.Elapsed += KeepAliveTimer_Elapsed;
