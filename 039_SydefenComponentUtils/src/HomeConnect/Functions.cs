@@ -2,6 +2,7 @@ using Sydefen.Utils;
 using Sydefen.Utils.NetworkAndWebClasses;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Web;
 using System.Net;
 
@@ -820,10 +821,9 @@ namespace Sydefen.ComponentUtils.HomeConnect
 			}
 			else
 			{
-				// All other types go through ToString under the current culture. For example, 1.5
-				// becomes "1.5" under an invariant or English culture but "1,5" under a German
-				// one.
-				tmpValue = String.Format("{0}", value);
+				// All other types are formatted with the invariant culture. For example, 1.5
+				// becomes "1.5" whatever the current culture is.
+				tmpValue = String.Format(CultureInfo.InvariantCulture, "{0}", value);
 			}
 
 			// Request-Body erstellen
@@ -914,7 +914,7 @@ namespace Sydefen.ComponentUtils.HomeConnect
 			}
 			else
 			{
-				tmpValue = String.Format("{0}", value);
+				tmpValue = String.Format(CultureInfo.InvariantCulture, "{0}", value);
 			}
 
 			// Request-Body erstellen
@@ -1087,7 +1087,7 @@ namespace Sydefen.ComponentUtils.HomeConnect
 			}
 			else
 			{
-				tmpValue = String.Format("{0}", value);
+				tmpValue = String.Format(CultureInfo.InvariantCulture, "{0}", value);
 			}
 
 			// Request-Body erstellen
@@ -1201,7 +1201,7 @@ namespace Sydefen.ComponentUtils.HomeConnect
 						}
 						else
 						{
-							tmpValue = String.Format("{0}", options[key]);
+							tmpValue = String.Format(CultureInfo.InvariantCulture, "{0}", options[key]);
 						}
 
 						// The flag starts true, so the first entry gets no leading comma. This
