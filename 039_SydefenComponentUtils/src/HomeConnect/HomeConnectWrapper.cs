@@ -273,9 +273,9 @@ namespace Sydefen.ComponentUtils.HomeConnect
                     System.Threading.Thread.Sleep(Timeout);
                 FirstLoop = false;
 
+                WebResponse pResponse = null;
                 try
                 {
-                    WebResponse pResponse = null;
 
                     var request = WebRequest.Create(new Uri($"{Connection.Server}/api/homeappliances/events"));
                     // The token is read on every attempt, so a token renewed in the meantime is
@@ -466,6 +466,8 @@ namespace Sydefen.ComponentUtils.HomeConnect
                     {
                         OnEventStreamConnection?.Invoke(new HomeConnectEventStreamConnectionEventArgs() { Connected = false });
                     }
+
+                    try { e.Response?.Close(); } catch { }
                 }
                 catch (Exception e)
                 {
@@ -473,6 +475,11 @@ namespace Sydefen.ComponentUtils.HomeConnect
                     OnDebug?.Invoke(new HomeConnectDebugEventArgs() { info = $"Event stream exception: {e.Message}", Verbose = false });
                     OnEventStreamConnection?.Invoke(new HomeConnectEventStreamConnectionEventArgs() { Connected = false });
 
+                }
+                finally
+                {
+                    try { _EventStream?.Close(); } catch { }
+                    try { pResponse?.Close(); } catch { }
                 }
             }
 
