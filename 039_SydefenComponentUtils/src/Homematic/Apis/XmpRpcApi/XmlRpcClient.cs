@@ -47,7 +47,7 @@ namespace Sydefen.ComponentUtils.Homematic.Apis.XmpRpcApi
 
             if (_trheadRunning && ctThread != null)
             {
-                ctThread.Abort();
+                clientSocket?.Close();
             }
         }
 
