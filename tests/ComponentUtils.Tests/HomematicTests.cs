@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentUtils.Homematic;
 using Sydefen.Definitions.Homematic;
@@ -78,6 +80,42 @@ namespace ComponentUtils.Tests
                 Assert.That(state.Operations, Is.EqualTo("7"));
                 // The wired interface refused: its error is kept, the radio's devices still count.
                 Assert.That(error, Does.Contain("wired"));
+            }
+        }
+
+        [Test]
+        public void ATokenAnswerWithoutItsTokenIsNoSuccess()
+        {
+            using (HttpPeer unit = new HttpPeer((method, path, body) => HttpPeer.Answer(200, "<?xml version=\"1.0\"?><tokenRegister></tokenRegister>")))
+            {
+                HomematicWrapper wrapper = new HomematicWrapper(Api.Xml, "127.0.0.1", unit.Port, "", 5);
+
+                bool ok = wrapper.RegisterToken(out string token, out string error);
+
+                Assert.That(ok, Is.False);
+                Assert.That(token, Is.Empty);
+            }
+        }
+
+        [Test]
+        public void ADecimalValueIsSentWithAPointUnderAGermanCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                using (HttpPeer unit = new HttpPeer((method, path, body) => HttpPeer.Answer(200, "<?xml version=\"1.0\"?><result><changed id=\"1234\" new_value=\"1.5\"/></result>")))
+                {
+                    HomematicWrapper wrapper = new HomematicWrapper(Api.Xml, "127.0.0.1", unit.Port, "", 5);
+
+                    wrapper.SetValue("LEQ0123456:1", "1234", 1.5, out string error);
+
+                    Assert.That(unit.Received.Single(), Does.Contain("statechange.cgi?ise_id=1234&new_value=1.5 "));
+                }
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
             }
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using Sydefen.ComponentUtils.Homematic.Apis;
@@ -132,11 +133,11 @@ namespace Sydefen.ComponentUtils.Homematic.XmlApi
 
           if (tokenRegisterResponse != null)
           {
-            returnValue = true;
-
             // Throws if the answer has no Token element. The catch below turns that into an error
             // message and the method returns false.
             newToken = tokenRegisterResponse.Token.Text;
+
+            returnValue = true;
           }
           else
             error = "Error parsing response";
@@ -513,9 +514,9 @@ namespace Sydefen.ComponentUtils.Homematic.XmlApi
 
       error = "";
 
-      // The value is inserted with its ToString() result and is not URL-encoded. Because of that,
-      // values containing "&" or spaces change the query string.
-      string req = string.Format("http://{0}:{1}{2}statechange.cgi?ise_id={3}&new_value={4}", _ip, _port, _urlBase, datapointId, value);
+      // The value is formatted with the invariant culture and URL-encoded, so values containing
+      // "&" or spaces keep the query string intact.
+      string req = string.Format("http://{0}:{1}{2}statechange.cgi?ise_id={3}&new_value={4}", _ip, _port, _urlBase, datapointId, Uri.EscapeDataString(Convert.ToString(value, CultureInfo.InvariantCulture) ?? ""));
 
       if (!string.IsNullOrEmpty(_sid))
         req += req.IndexOf("?") > 0 ? "&sid=" + _sid : "?sid=" + _sid;
