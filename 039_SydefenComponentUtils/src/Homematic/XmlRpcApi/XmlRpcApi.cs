@@ -304,6 +304,7 @@ namespace Sydefen.ComponentUtils.Homematic.XmlRpcApi
                     ChannelServices.RegisterChannel(xmlRpcChannel, false);
                     RemotingConfiguration.RegisterWellKnownServiceType(typeof(XmlRxpService), "rpc", WellKnownObjectMode.Singleton);
 
+                    XmlRxpService.OnEvent -= XmlRxpService_OnEvent;
                     XmlRxpService.OnEvent += XmlRxpService_OnEvent;
 
                     // Fresh GUIDs per Init let XmlRxpService_OnEvent drop callbacks meant for
@@ -371,6 +372,8 @@ namespace Sydefen.ComponentUtils.Homematic.XmlRpcApi
         /// </summary>
         public void Close()
         {
+            XmlRxpService.OnEvent -= XmlRxpService_OnEvent;
+
             try
             {
                 if (xmlRpcChannel != null)
