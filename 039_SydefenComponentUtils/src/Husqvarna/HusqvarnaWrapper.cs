@@ -94,8 +94,27 @@ namespace Sydefen.ComponentUtils.Husqvarna
                         {
                             try
                             {
-                                // Old sockets are dropped from the dictionary without being closed
-                                // or unhooked.
+                                // Old sockets are unhooked and closed before the dictionary is
+                                // emptied.
+                                foreach( WebSocket oldSocket in WebSockets.Values )
+                                {
+                                    try
+                                    {
+                                        oldSocket.OnMessage -= _wss_OnMessage;
+                                        oldSocket.OnError -= _wss_OnError;
+                                        oldSocket.OnOpen -= _wss_OnOpen;
+                                        oldSocket.OnClose -= _wss_OnClose;
+
+                                        if( oldSocket.IsAlive == true )
+                                        {
+                                            oldSocket.CloseAsync( CloseStatusCode.Normal, "Socket renewed" );
+                                        }
+                                    }
+                                    catch
+                                    {
+
+                                    }
+                                }
                                 WebSockets.Clear();
 
                                 foreach( string sLocationId in LocationIds )
@@ -391,12 +410,16 @@ namespace Sydefen.ComponentUtils.Husqvarna
                         {
                             if(WebSockets[location] != null )
                             {
-                                // The old socket is unhooked but not closed, so its callbacks stop
+                                // The old socket is unhooked and closed, so its callbacks stop
                                 // reaching this wrapper.
                                 WebSockets[location].OnMessage -= _wss_OnMessage;
                                 WebSockets[location].OnError -= _wss_OnError;
                                 WebSockets[location].OnOpen -= _wss_OnOpen;
                                 WebSockets[location].OnClose -= _wss_OnClose;
+                                if( WebSockets[location].IsAlive == true )
+                                {
+                                    WebSockets[location].CloseAsync( CloseStatusCode.Normal, "Socket renewed" );
+                                }
                             }
                             WebSockets[location] = newSocket;
                         }
