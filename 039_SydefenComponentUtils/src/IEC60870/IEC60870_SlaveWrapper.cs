@@ -318,6 +318,12 @@ namespace Sydefen.ComponentUtils.IEC60870
                 _SerialPort.Close();
                 _SerialPort = null;
             }
+
+            if (_ProcessThread != null)
+            {
+                _ProcessThread.Join();
+                _ProcessThread = null;
+            }
         }
 
         public void Dispose()
@@ -612,10 +618,9 @@ namespace Sydefen.ComponentUtils.IEC60870
                             {
                                 if (SydefenValueChecker.IsUnsignedInteger(info.value))
                                 {
-                                    // This cast unboxes info.value as UInt16, so it throws for any
-                                    // other boxed type. The value must be 0..3 to map to a
-                                    // DoublePointValue.
-                                    if ((UInt16)info.value <= 3)
+                                    // The unsigned value is widened to UInt64 for the range check.
+                                    // The value must be 0..3 to map to a DoublePointValue.
+                                    if (Convert.ToUInt64(info.value) <= 3)
                                     {
                                         byte? value = SydefenValueConverter.ConvertToByteDotNetType(info.value);
 
