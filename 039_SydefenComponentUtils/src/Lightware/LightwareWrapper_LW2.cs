@@ -84,8 +84,8 @@ namespace Sydefen.ComponentUtils.Lightware
             {
                 _tcpClient.Connect(_ipRemote, _portRemote);
 
-                // The reader is created once per instance; a second Connect() reuses the existing
-                // thread even though it was bound to the first stream.
+                // The reader is created once per connection; Close() ends it so the next
+                // Connect() starts a fresh one bound to the new stream.
                 if (_readThread == null)
                 {
                     _stopRequested = false;
@@ -104,10 +104,14 @@ namespace Sydefen.ComponentUtils.Lightware
                     //Issue switcher to tell all current states.
                     RequestAllOutputStates();
                 }
+                else
+                {
+                    Close();
+                }
 
                 // Disabling the cyclic check lets the device close its control block, which other
                 // clients need before they can connect.
-                if (!disableCyclicCheck)
+                if (success && !disableCyclicCheck)
                 {
                     _cyclicTimer = new System.Timers.Timer();
                     if (_cyclicStatusCheckInterval > 0)
@@ -212,6 +216,16 @@ namespace Sydefen.ComponentUtils.Lightware
             if (_tcpClient != null)
             {
                 _tcpClient.Close();
+                _tcpClient = new TcpClient();
+            }
+
+            if (_readThread != null)
+            {
+                if (_readThread != Thread.CurrentThread)
+                {
+                    _readThread.Join();
+                }
+                _readThread = null;
             }
         }
         /// <summary>
@@ -436,7 +450,7 @@ namespace Sydefen.ComponentUtils.Lightware
                 try
                 {
                     //only if there is data!
-                    while (_tcpClient.Available > 0)
+                    while (_tcpClient.Available > 0 || theReader.Peek() >= 0)
                     {
                         //Read
                         string line = theReader.ReadLine();
@@ -478,7 +492,7 @@ namespace Sydefen.ComponentUtils.Lightware
 
                 Dictionary<int, OutputStates> mutes = new Dictionary<int, OutputStates>();
                 //(ALL 2 LU 1 MLU LU LU)
-                string[] states = message.Replace("(ALL ", "").Replace(" )", "").Split(' ');
+                string[] states = message.Replace("(ALL ", "").Replace(" )", "").Replace(")", "").Split(' ');
 
                 int output = 1;
 
