@@ -304,10 +304,12 @@ namespace Sydefen.ComponentUtils.Lightware
             {
                 try
                 {
-                    // ReadLine returns null when the stream ends. StartsWith then throws, the
-                    // empty catch swallows it, and the loop repeats until Close sets
-                    // _stopRequested.
+                    // ReadLine returns null when the stream ends, and the loop then ends.
                     line = _reader.ReadLine();
+                    if (line == null)
+                    {
+                        break;
+                    }
                     // The timestamp of any received line, including change notifications, lets the
                     // cyclic check skip an explicit poll while the device is talking.
                     _lastReplyTimestamp = Environment.TickCount;
@@ -417,7 +419,9 @@ namespace Sydefen.ComponentUtils.Lightware
                     Thread.Sleep(100);
                 }
                 catch
-                { }
+                {
+                    Thread.Sleep(100);
+                }
             }
         }
 
@@ -519,10 +523,11 @@ namespace Sydefen.ComponentUtils.Lightware
                 }
             }
 
-            if (success)
+            if (success && type != CommandType.GetAll)
             {
-                // Only a raw reply that CheckResponse accepts counts as success. On an error
-                // reply, response and error both hold the text starting at the "%" error code.
+                // Apart from GETALL, whose multi-line reply is returned raw, only a raw reply that
+                // CheckResponse accepts counts as success. On an error reply, response and error
+                // both hold the text starting at the "%" error code.
                 success = CheckResponse(response, out string nd, out response);
                 if (!success)
                 {
@@ -642,6 +647,11 @@ namespace Sydefen.ComponentUtils.Lightware
             childs = new List<string>();
             error = "";
             success = SendCommand(CommandType.GetAll, node, out string response, out error, out sentCommand, out string signature, true, DefaultTimeout_ms);
+            if (success && !CheckResponse(response, out string nd, out string res) && res.StartsWith("%"))
+            {
+                success = false;
+                error = res;
+            }
             if (success)
             {
                 // Child lines are split on CR after turning CRLF into CR, so both line-ending
