@@ -170,8 +170,8 @@ namespace Sydefen.ComponentUtils.Loxone
             {
                 _refreshTokenTimer = new System.Timers.Timer();
                 // Interval is in milliseconds. An interval above about 24.8 days (int.MaxValue /
-                // 1000 seconds) overflows this product.
-                _refreshTokenTimer.Interval = 1000 * intervallSeconds;
+                // 1000 seconds) is capped at int.MaxValue milliseconds, the timer's upper limit.
+                _refreshTokenTimer.Interval = Math.Min(1000.0 * intervallSeconds, int.MaxValue);
                 _refreshTokenTimer.Elapsed += _refreshTokenTimer_Elapsed;
                 _refreshTokenTimer.Start();
             }
