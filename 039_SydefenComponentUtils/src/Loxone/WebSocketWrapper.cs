@@ -22,6 +22,9 @@ namespace Sydefen.ComponentUtils.Loxone
         private readonly Uri _uri;
         private readonly CancellationToken _cancellationToken;
         private readonly CancellationTokenSource _cancellationTokenSource = new CancellationTokenSource();
+        private readonly SemaphoreSlim _sendLock = new SemaphoreSlim(1, 1);
+        private readonly object _callbackLock = new object();
+        private Task _callbackChain = Task.FromResult(0);
         private Action<WebSocketWrapper> _onConnected;
         private Action<string, WebSocketWrapper> _onTextMessage;
         private Action<byte[], WebSocketWrapper> _onBinaryMessage;
@@ -232,12 +235,15 @@ namespace Sydefen.ComponentUtils.Loxone
                 if (_ws == null) return;
                 if (_ws.State != WebSocketState.Open) return;
             }
+            var locked = false;
             try
             {
 
                 if (UseWebsocketSharp) _wss.SendAsync(message, null);
                 else
                 {
+                    await _sendLock.WaitAsync(_cancellationToken);
+                    locked = true;
                     var messageBuffer = Encoding.UTF8.GetBytes(message);
                     var messagesCount = (int)Math.Ceiling((double)messageBuffer.Length / SendChunkSize);
 
@@ -261,6 +267,10 @@ namespace Sydefen.ComponentUtils.Loxone
             catch (Exception)
             {
                 // Do nothing
+            }
+            finally
+            {
+                if (locked) _sendLock.Release();
             }
         }
 
@@ -299,6 +309,7 @@ namespace Sydefen.ComponentUtils.Loxone
                 {
                     var stringResult = new StringBuilder();
                     var binaryData = new byte[] { };
+                    var decoder = Encoding.UTF8.GetDecoder();
 
                     WebSocketReceiveResult result;
                     do
@@ -311,8 +322,9 @@ namespace Sydefen.ComponentUtils.Loxone
                         }
                         else if (result.MessageType == WebSocketMessageType.Text)
                         {
-                            var str = Encoding.UTF8.GetString(buffer, 0, result.Count);
-                            stringResult.Append(str);
+                            var chars = new char[decoder.GetCharCount(buffer, 0, result.Count, result.EndOfMessage)];
+                            var charCount = decoder.GetChars(buffer, 0, result.Count, chars, 0, result.EndOfMessage);
+                            stringResult.Append(chars, 0, charCount);
                         }
                         else if (result.MessageType == WebSocketMessageType.Binary)
                         {
@@ -404,9 +416,12 @@ namespace Sydefen.ComponentUtils.Loxone
             }
         }
 
-        private static void RunInTask(Action action)
+        private void RunInTask(Action action)
         {
-            Task.Factory.StartNew(action);
+            lock (_callbackLock)
+            {
+                _callbackChain = _callbackChain.ContinueWith(_ => action(), TaskScheduler.Default);
+            }
         }
     }
 }
