@@ -873,6 +873,7 @@ namespace Sydefen.ComponentUtils.Modbus
                                 else
                                 {
                                     PrintMessageToDebugSp("PerformWriteRequests() Error (no encoding) while writing single register value " + request.value + " of channel " + request.channel.Name + " (close component): " + Environment.NewLine);
+                                    tcpComposerWriteIgnoreResult = true;
                                 }
                             }
                             else if (request.channel.Function == ModbusFunction.WriteMultipleCoils || request.channel.Function == ModbusFunction.InvertedWriteMulitpleCoils)
@@ -919,6 +920,7 @@ namespace Sydefen.ComponentUtils.Modbus
                                 else
                                 {
                                     PrintMessageToDebugSp("PerformWriteRequests() Error (no encoding) while writing multi register value " + request.value + " of channel " + request.channel.Name + " (close component): " + Environment.NewLine);
+                                    tcpComposerWriteIgnoreResult = true;
                                 }
                             }
                             else if (request.channel.Function == ModbusFunction.WriteHoldingRegisterBits)
@@ -988,9 +990,10 @@ namespace Sydefen.ComponentUtils.Modbus
                                         SimpleTrace.DebugError("Modbus  - PerformWriteRequests() Error (device=" + request.channel.DeviceID.ToString() + " address=" + request.channel.Address.ToString() + " value=" + ValueText + "): " + Ret.ToString());
                                         PrintMessageToDebugSp("PerformWriteRequests() Error writing channel (device=" + request.channel.DeviceID.ToString() + " address=" + request.channel.Address.ToString() + " value=" + ValueText + "): " + Ret.ToString());
                                         // A closed or demo-timeout result closes the connection.
-                                        // The loop still goes on, and later requests then fail
-                                        // against the missing wrapper.
+                                        // The loop then stops, and the remaining requests stay
+                                        // queued for the next cycle.
                                         ModbusClose("PerformAssynchronousWriteRequests - ISCLOSED");
+                                        writeFailed = true;
                                         break;
                                     case Result.RESPONSE_TIMEOUT:
                                         SimpleTrace.DebugError("Modbus PerformWriteRequests() ResponseTimeout writing register (device=" + request.channel.DeviceID.ToString() + " address=" + request.channel.Address.ToString() + " value=" + ValueText + " (maybe register with the given address does not exist)");
@@ -1002,6 +1005,11 @@ namespace Sydefen.ComponentUtils.Modbus
                                     default:
                                         PrintMessageToDebugSp("PerformWriteRequests() other error writing register (device=" + request.channel.DeviceID.ToString() + " address=" + request.channel.Address.ToString() + " value=" + ValueText + ")");
                                         break;
+                                }
+
+                                if (writeFailed)
+                                {
+                                    break;
                                 }
                             }
                         }
@@ -1933,19 +1941,18 @@ namespace Sydefen.ComponentUtils.Modbus
 
             if (channel.ValueType == ModbusValueTypes.StringASCII || channel.ValueType == ModbusValueTypes.StringUTF16)
             {
-                // Positions passed here start at 1, while UpdateChannels passes positions starting
-                // at 0.
-                UpdateRegisterValue(channel, 1, null);
+                // Strings take their whole value from position 0, as in UpdateChannels.
+                UpdateRegisterValue(channel, 0, null);
                 return;
             }
 
             if (channel.Count == 1)
             {
-                UpdateRegisterValue(channel, 1, null);
+                UpdateRegisterValue(channel, 0, null);
             }
             else
             {
-                for (int i = 1; i <= channel.Count; i++)
+                for (int i = 0; i < channel.Count; i++)
                 {
                     UpdateRegisterValue(channel, i, null);
                 }
