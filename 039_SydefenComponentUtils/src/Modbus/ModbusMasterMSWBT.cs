@@ -28,8 +28,8 @@ namespace Sydefen.ComponentUtils.Modbus
         private object SubscriberLock = new object();
 
         /// <summary>
-        /// Requests take RequestLock, not ModbusLock, so they are not serialized against Open,
-        /// Close or Dispose.
+        /// Requests take RequestLock, which the constructor sets to ModbusLock, so they are
+        /// serialized against Open, Close and Dispose.
         /// </summary>
         private object RequestLock = new object();
         private object ModbusLock = new object();
@@ -42,6 +42,7 @@ namespace Sydefen.ComponentUtils.Modbus
         private ModbusMasterMSWBT(IPConnection connection)
         {
             this.ConnectionSettings = connection;
+            RequestLock = ModbusLock;
             InstanceId = NextInstanceId;
             NextInstanceId++;
         }
@@ -178,8 +179,8 @@ namespace Sydefen.ComponentUtils.Modbus
         }
         /// <summary>
         /// Close(null) returns at once because Unsubscribe ignores a null guid. This therefore
-        /// neither unsubscribes nor raises an event; it only disposes the control, which stays
-        /// referenced.
+        /// neither unsubscribes nor raises an event; it disposes and releases the control, clears
+        /// Connected and removes this instance from the registry.
         /// </summary>
         public void Dispose()
         {
@@ -191,9 +192,18 @@ namespace Sydefen.ComponentUtils.Modbus
                     if (ModbusControl != null)
                     {
                         ModbusControl.Dispose();
+                        ModbusControl = null;
                     }
                 }
                 catch { }
+            }
+            Connected = false;
+            lock (ModbusControlsLock)
+            {
+                var key = GetIdentifier(ConnectionSettings);
+                ModbusMasterMSWBT registered;
+                if (ModbusControls.TryGetValue(key, out registered) && registered == this)
+                    ModbusControls.Remove(key);
             }
         }
 
