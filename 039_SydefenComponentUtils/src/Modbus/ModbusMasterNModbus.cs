@@ -155,6 +155,18 @@ namespace Sydefen.ComponentUtils.Modbus
                 {
                     if ((_modbusMaster != null))
                     {
+                        try
+                        {
+                            _modbusMaster.Dispose();
+                            if (SerialPort != null) SerialPort.Close();
+                            if (SslStream != null) SslStream.Close();
+                            if (TcpClient != null) TcpClient.Close();
+                        }
+                        catch
+                        { }
+                        SerialPort = null;
+                        SslStream = null;
+                        TcpClient = null;
                         _modbusMaster = null;
                     }
                     switch (_mode)
@@ -430,7 +442,8 @@ namespace Sydefen.ComponentUtils.Modbus
             {
                 try
                 {
-                    _modbusMaster?.WriteSingleCoil(unitId, address, coil);
+                    if (_modbusMaster != null) _modbusMaster.WriteSingleCoil(unitId, address, coil);
+                    else result = Result.ISCLOSED;
                 }
                 catch (System.IO.IOException)
                 {
@@ -466,7 +479,8 @@ namespace Sydefen.ComponentUtils.Modbus
             {
                 try
                 {
-                    _modbusMaster?.WriteSingleRegister(unitId, address, (ushort)register);
+                    if (_modbusMaster != null) _modbusMaster.WriteSingleRegister(unitId, address, (ushort)register);
+                    else result = Result.ISCLOSED;
                 }
                 catch (System.IO.IOException )
                 {
@@ -504,7 +518,8 @@ namespace Sydefen.ComponentUtils.Modbus
             {
                 try
                 {
-                    _modbusMaster?.WriteMultipleCoils(unitId, address, coils.Skip(offset).Take(quantity).ToArray());
+                    if (_modbusMaster != null) _modbusMaster.WriteMultipleCoils(unitId, address, coils.Skip(offset).Take(quantity).ToArray());
+                    else result = Result.ISCLOSED;
                 }
                 catch (System.IO.IOException)
                 {
@@ -541,7 +556,8 @@ namespace Sydefen.ComponentUtils.Modbus
             {
                 try
                 {
-                    _modbusMaster?.WriteMultipleCoils(unitId, address, coils.Take(quantity).ToArray());
+                    if (_modbusMaster != null) _modbusMaster.WriteMultipleCoils(unitId, address, coils.Take(quantity).ToArray());
+                    else result = Result.ISCLOSED;
                 }
                 catch (System.IO.IOException)
                 {
@@ -580,7 +596,8 @@ namespace Sydefen.ComponentUtils.Modbus
                 try
                 {
                     ushort[] usregisters = ConvertToUShortArray(registers);
-                    _modbusMaster?.WriteMultipleRegisters(unitId, address, usregisters.Skip(offset).Take(quantity).ToArray());
+                    if (_modbusMaster != null) _modbusMaster.WriteMultipleRegisters(unitId, address, usregisters.Skip(offset).Take(quantity).ToArray());
+                    else result = Result.ISCLOSED;
                 }
                 catch (System.IO.IOException )
                 {
@@ -618,7 +635,8 @@ namespace Sydefen.ComponentUtils.Modbus
                 try
                 {
                     ushort[] usregisters = ConvertToUShortArray(registers);
-                    _modbusMaster?.WriteMultipleRegisters(unitId, address, usregisters.Take(quantity).ToArray());
+                    if (_modbusMaster != null) _modbusMaster.WriteMultipleRegisters(unitId, address, usregisters.Take(quantity).ToArray());
+                    else result = Result.ISCLOSED;
                 }
                 catch (System.IO.IOException )
                 {
