@@ -190,6 +190,10 @@ namespace Sydefen.ComponentUtils.Modbus
                             PingCheckTimer.Elapsed += PingCheckTimer_Elapsed;
                             PingCheckTimer.Start();
                         }
+                        else
+                        {
+                            PingCheckTimer.Start();
+                        }
                     }
                 }
             }
