@@ -24,6 +24,7 @@ namespace Sydefen.ComponentUtils.Modbus
         IModbusConnection _connectionSettings;
         byte _slaveId;
         string _networkId;
+        bool _added;
 
         /// <summary>
         /// Static so that every slave on the same port finds the same network; shared by all
@@ -102,6 +103,8 @@ namespace Sydefen.ComponentUtils.Modbus
                 }
                 net.Slaves = new Dictionary<byte, IModbusSlave>();
 
+                try
+                {
                 switch (_mode)
                 {
                     case ModbusModesAll.MasterRTU:
@@ -143,6 +146,7 @@ namespace Sydefen.ComponentUtils.Modbus
                         catch (Exception)
                         {
                             comPorError = true;
+                            RemoveFailedNetwork(net);
                         }
                         break;
 
@@ -154,14 +158,14 @@ namespace Sydefen.ComponentUtils.Modbus
 
                         if (_mode == ModbusModesAll.MasterTcpClientRTU)
                         {
-                            // The client modes bind a local TcpClient to the configured endpoint
-                            // rather than connecting to a remote one.
-                            net.TcpClient = new System.Net.Sockets.TcpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Parse(ipConnTCP.Ip), ipConnTCP.Port));
+                            // The client modes connect a TcpClient to the configured remote
+                            // endpoint.
+                            net.TcpClient = new System.Net.Sockets.TcpClient(ipConnTCP.Ip, ipConnTCP.Port);
                             net.Network = _slaveFactory.CreateSlaveNetwork(_slaveFactory.CreateRtuTransport(new TcpClientAdapter(net.TcpClient)));
                         }
                         else if (_mode == ModbusModesAll.MasterTcpClientASCII)
                         {
-                            net.TcpClient = new System.Net.Sockets.TcpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Parse(ipConnTCP.Ip), ipConnTCP.Port));
+                            net.TcpClient = new System.Net.Sockets.TcpClient(ipConnTCP.Ip, ipConnTCP.Port);
                             net.Network = _slaveFactory.CreateSlaveNetwork(_slaveFactory.CreateAsciiTransport(new TcpClientAdapter(net.TcpClient)));
                         }
                         else
@@ -202,6 +206,12 @@ namespace Sydefen.ComponentUtils.Modbus
 
                     default:
                         break;
+                }
+                }
+                catch
+                {
+                    RemoveFailedNetwork(net);
+                    throw;
                 }
             }
 
@@ -258,6 +268,7 @@ namespace Sydefen.ComponentUtils.Modbus
 
                         IModbusSlave slave = _slaveFactory.CreateSlave(_slaveId, dataStore);
                         _slaveNetworkCollection[_networkId].Slaves.Add(_slaveId, slave);
+                        _added = true;
                         _slaveNetworkCollection[_networkId].Network.AddSlave(slave);
                         // Runs each time a slave joins; whether a network that is already running
                         // restarts is decided in SlaveNetwork.
@@ -271,9 +282,21 @@ namespace Sydefen.ComponentUtils.Modbus
                 }
             }
 
-            // A failed COM port makes the result false even though the slave may have been added
-            // to the network.
+            // A failed COM port removes the network again, so the result is false and no slave is
+            // added.
             return (ret && !comPorError);
+        }
+
+        private void RemoveFailedNetwork(SlaveNetwork net)
+        {
+            lock (_slaveNetworkCollectionLock)
+            {
+                SlaveNetwork stored;
+                if (_slaveNetworkCollection.TryGetValue(_networkId, out stored) && stored == net)
+                {
+                    _slaveNetworkCollection.Remove(_networkId);
+                }
+            }
         }
 
         private void ModbusSlave_OnListenThread(ModbusSlaveNetworkListenThreadEventArgs Args)
@@ -390,17 +413,18 @@ namespace Sydefen.ComponentUtils.Modbus
                 {
                     if (_slaveNetworkCollection.ContainsKey(_networkId))
                     {
-                        if (_slaveNetworkCollection[_networkId].Network != null)
+                        if (_added && _slaveNetworkCollection[_networkId].Network != null)
                         {
                             _slaveNetworkCollection[_networkId].Network.RemoveSlave(_slaveId);
                         }
 
                         if (_slaveNetworkCollection[_networkId].Slaves != null)
                         {
-                            if (_slaveNetworkCollection[_networkId].Slaves.ContainsKey(_slaveId))
+                            if (_added && _slaveNetworkCollection[_networkId].Slaves.ContainsKey(_slaveId))
                             {
                                 _slaveNetworkCollection[_networkId].Slaves.Remove(_slaveId);
                             }
+                            _added = false;
 
                             // The port or socket is stopped only after the last slave leaves, so
                             // closing one slave keeps the others on the same port running.
