@@ -75,6 +75,106 @@ namespace ComponentUtils.Tests
             }
         }
 
+        [Test]
+        public void WriteBeforeOpenReportsTheConnectionClosed()
+        {
+            IPConnection connection = new IPConnection { Ip = "127.0.0.1", Port = FreePort(), Mode = ModbusModesAll.TCP, Timeout = 1000 };
+            ModbusMasterNModbus master = ModbusMasterNModbus.GetControl(ModbusModesAll.TCP, connection, out int instanceId, out Guid subscriber);
+            try
+            {
+                Assert.That(master.WriteSingleRegister(1, 10, 5), Is.EqualTo(Result.ISCLOSED));
+                Assert.That(master.IsConnected(), Is.False);
+            }
+            finally
+            {
+                master.Close(subscriber);
+            }
+        }
+
+        [Test]
+        public void ClosingARefusedDuplicateSlaveKeepsTheFirstOne()
+        {
+            Connection connection = new Connection
+            {
+                ConnectionType = ConnectionTypes.TCPUDP,
+                IpMode = ModbusModesAll.MasterTCP,
+                TcpUdp_IpAddress = "127.0.0.1",
+                TcpUdp_Port = (ushort)FreePort(),
+            };
+            ModbusSlaveWrapper first = new ModbusSlaveWrapper(7, connection, 2000);
+            ModbusSlaveWrapper duplicate = new ModbusSlaveWrapper(7, connection, 2000);
+            try
+            {
+                Assert.That(first.AddSlaveToNetwork(out string error), Is.True, error);
+                Assert.That(duplicate.AddSlaveToNetwork(out error), Is.False);
+                duplicate.Close();
+                Assert.That(first.WriteHoldingRegister(10, new ushort[] { 1 }), Is.True);
+            }
+            finally
+            {
+                first.Close();
+            }
+        }
+
+        [Test]
+        public void ClientSlaveConnectsOnceItsMasterListens()
+        {
+            int port = FreePort();
+            Connection connection = new Connection
+            {
+                ConnectionType = ConnectionTypes.TCPUDP,
+                IpMode = ModbusModesAll.ClientSlave,
+                TcpUdp_IpAddress = "127.0.0.1",
+                TcpUdp_Port = (ushort)port,
+            };
+            Assert.That(() => new ModbusSlaveWrapper(7, connection, 2000).AddSlaveToNetwork(out string refusedError), Throws.InstanceOf<SocketException>(), "no master listens yet");
+
+            TcpListener master = new TcpListener(IPAddress.Loopback, port);
+            master.Start();
+            ModbusSlaveWrapper slave = new ModbusSlaveWrapper(7, connection, 2000);
+            try
+            {
+                Assert.That(slave.AddSlaveToNetwork(out string error), Is.True, error);
+                using (TcpClient accepted = master.AcceptTcpClient())
+                {
+                    Assert.That(accepted.Connected, Is.True);
+                }
+            }
+            finally
+            {
+                slave.Close();
+                master.Stop();
+            }
+        }
+
+        [Test]
+        public void PackedStringOfOddLengthKeepsItsLastCharacter()
+        {
+            short[] words = ModbusWrapperHelperFunctions.EncodeValue("abc", ModbusValueTypes.MODBUS_PACKED_STRING);
+
+            // The characters as a read builds them: two per word, high byte first.
+            object[] chars = new object[words.Length * 2];
+            for (int i = 0; i < words.Length; i++)
+            {
+                chars[i * 2] = (char)((words[i] & 0xFF00) >> 8);
+                chars[i * 2 + 1] = (char)(words[i] & 0x00FF);
+            }
+            Assert.That(ModbusWrapperHelperFunctions.GetCastedValue(chars, ModbusValueTypes.MODBUS_PACKED_STRING), Is.EqualTo("abc"));
+        }
+
+        [Test]
+        public void PlainStringForAStringChannelIsKept()
+        {
+            Assert.That(ModbusWrapperHelperFunctions.GetCastedValue("hello", ModbusValueTypes.MODBUS_STRING), Is.EqualTo("hello"));
+        }
+
+        [Test]
+        public void Real64ValueKeepsItsDoublePrecision()
+        {
+            Assert.That(ModbusWrapperHelperFunctions.GetCastedValue(0.1, ModbusValueTypes.MODBUS_REAL64_BA), Is.EqualTo(0.1));
+            Assert.That(ModbusWrapperHelperFunctions.GetCastedValue(-1e300, ModbusValueTypes.MODBUS_REAL64_BA), Is.EqualTo(-1e300));
+        }
+
         private static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

@@ -520,9 +520,9 @@ namespace Sydefen.ComponentUtils.Modbus
 						}
 						bytes[valueString.Length] = (byte)0;
 
-						// Packed strings swap each byte pair and are then cut at the first zero
-						// byte; the resulting odd tail byte is lost in the word conversion below
-						// because only bytes.Length / 2 words are built.
+						// Packed strings swap each byte pair and are then cut at the first word
+						// made of two zero bytes, so the byte count stays even for the word
+						// conversion below.
 						if (modbusValueType == ModbusValueTypes.MODBUS_PACKED_STRING)
 						{
 							byte[] tempBytes = new byte[bytes.Length];
@@ -537,10 +537,10 @@ namespace Sydefen.ComponentUtils.Modbus
 									tempBytes[i - 1] = bytes[i - 2];
 								}
 							}
-							int gap = 0;
-							for (int i = 0; i < tempBytes.Length; i++)
+							int gap = tempBytes.Length;
+							for (int i = 0; i < tempBytes.Length - 1; i += 2)
 							{
-								if (tempBytes[i] == 0)
+								if (tempBytes[i] == 0 && tempBytes[i + 1] == 0)
 								{
 									gap = i;
 									break;
@@ -1349,8 +1349,9 @@ namespace Sydefen.ComponentUtils.Modbus
 					case ModbusValueTypes.MODBUS_STRING:
 					case ModbusValueTypes.MODBUS_PACKED_STRING:
 						string result = "";
-						// Only object[] of chars (as built by GetRegisterDataFromBlock) is
-						// converted; any other value leaves the result null.
+						// An object[] of chars (as built by GetRegisterDataFromBlock) is
+						// converted and a plain string is kept; any other value leaves the
+						// result null.
 						if (value.GetType() == typeof(object[]))
 						{
 							object[] chars = (object[])value;
@@ -1403,6 +1404,10 @@ namespace Sydefen.ComponentUtils.Modbus
 							}
 							// never overwrite oRetVal with null when converting invalid string---> exception
 						}
+						else if (value.GetType() == typeof(string))
+						{
+							oRetVal = value;
+						}
 						break;
 					case ModbusValueTypes.BOOLEAN:
 						 oRetVal = new DataPointBooleanValue(Convert.ToBoolean(value));
@@ -1416,7 +1421,7 @@ namespace Sydefen.ComponentUtils.Modbus
 						{
 							oRetVal = null;
 						}
-						else if (vDouble <= Single.MaxValue) // check for identity mapping to 32bit
+						else if ((double)Convert.ToSingle(vDouble) == vDouble) // check for identity mapping to 32bit
 						{ oRetVal = new DataPoint4OctetFloatValue(Convert.ToSingle(value)); }
 						else // map to 64bit
 						{ oRetVal = Convert.ToDouble(value); }
