@@ -157,6 +157,7 @@ namespace Sydefen.ComponentUtils.Modbus
             }
             else
             {
+                lock (RequestLock)
                 lock (ModbusLock)
                 {
                     try
@@ -191,7 +192,7 @@ namespace Sydefen.ComponentUtils.Modbus
                         }
                         catch (Exception)
                         {
-
+                            result = WSMBS.Result.ISCLOSED;
                         }
                         // Taken from the control even on success, so resultString carries the
                         // library's last error text rather than an empty value.
@@ -233,6 +234,7 @@ namespace Sydefen.ComponentUtils.Modbus
         /// </summary>
         private void Close()
         {
+            lock (RequestLock)
             lock (ModbusLock)
             {
                 try
@@ -329,6 +331,7 @@ namespace Sydefen.ComponentUtils.Modbus
         /// </summary>
         public void Dispose()
         {
+            lock (RequestLock)
             lock (ModbusLock)
             {
                 try
@@ -408,7 +411,7 @@ namespace Sydefen.ComponentUtils.Modbus
 
         /// <summary>
         /// Every request takes this lock, so only one request is on the line at a time. It is
-        /// separate from ModbusLock, so requests are not serialized against Open, Close or Dispose.
+        /// also taken by Open, Close and Dispose, so requests are serialized against them.
         /// </summary>
         private object RequestLock = new object();
         #region IModbusMaster
