@@ -6,8 +6,8 @@ using System.Threading;
 namespace Sydefen.ComponentUtils.Modbus
 {
     /// <summary>
-    /// Exposes a SerialPort to NModbus; read and write exceptions are swallowed and never reach the
-    /// library.
+    /// Exposes a SerialPort to NModbus; read exceptions reach the library, write exceptions are
+    /// swallowed.
     /// </summary>
     public class SerialPortAdapter : IStreamResource
     {
@@ -66,11 +66,10 @@ namespace Sydefen.ComponentUtils.Modbus
             }
             catch (Exception e)
             {
-
+                throw;
             }
 
-            // -1 is returned in place of an exception, for example on a read timeout; callers have
-            // to treat a negative count as a failure.
+            // Not reached: read failures, for example a read timeout, propagate to the caller.
             return -1;
         }
 
