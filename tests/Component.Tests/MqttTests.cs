@@ -215,6 +215,27 @@ namespace Component.Tests
         }
 
         [Test]
+        public void JsonFloatKeepsItsDecimalPointAndABinaryByteIsOneByte()
+        {
+            System.Globalization.CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            // A host whose culture writes a decimal comma.
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Sydefen.ComponentUtils.Mqtt.Helper.EncodeValue(new MqttClientChannel { Topic = Topic, CodingType = ClientCoding.FloatJSON, Factor = 1 }, 21.5, out byte[] json, out string text);
+                Assert.That(text, Is.EqualTo("21.5"));
+                Assert.That(System.Text.Encoding.UTF8.GetString(json), Is.EqualTo("21.5"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            Sydefen.ComponentUtils.Mqtt.Helper.EncodeValue(new MqttClientChannel { Topic = Topic, CodingType = ClientCoding.ByteBinary, Factor = 1 }, 200, out byte[] raw, out _);
+            Assert.That(raw, Is.EqualTo(new byte[] { 200 }));
+        }
+
+        [Test]
         public void ChannelSwitchedToRawKeepsOnlyValueAndPayload()
         {
             RecordingFacade facade = new RecordingFacade();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.MqttClient;
@@ -31,9 +32,9 @@ namespace Sydefen.ComponentUtils.Mqtt
 
                     if (channel.CodingType == CodingTypes.FloatJSON)
                     {
-                        // ToString uses the current culture, so the decimal separator may be a
-                        // comma rather than a dot.
-                        valueString = pFloat.ToString();
+                        // ToString uses the invariant culture, so the decimal separator is always
+                        // a dot.
+                        valueString = pFloat.ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -52,7 +53,7 @@ namespace Sydefen.ComponentUtils.Mqtt
 
                     if (channel.CodingType == CodingTypes.DoubleJSON)
                     {
-                        valueString = pDouble.ToString();
+                        valueString = pDouble.ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -145,7 +146,7 @@ namespace Sydefen.ComponentUtils.Mqtt
                     }
                     else
                     {
-                        raw = BitConverter.GetBytes(pByte);
+                        raw = new byte[] { pByte };
                     }
 
 
