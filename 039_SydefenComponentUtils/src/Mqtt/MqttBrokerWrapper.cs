@@ -171,6 +171,9 @@ namespace Sydefen.ComponentUtils.Mqtt
         private Dictionary<string, List<string>> _topicSubscribeRestrictions;
         private Dictionary<string, List<string>> _topicPublishRestrictions;
 
+        private readonly object _definedUsersLock = new object();
+        private readonly object _aclLock = new object();
+
         private BrokerStatistics _BrokerStatistics = new BrokerStatistics();
 
         private System.Timers.Timer _minuteTimer = null;
@@ -748,7 +751,7 @@ namespace Sydefen.ComponentUtils.Mqtt
                                    #region accessByClientID
                                    if (!connectionAccepted)
                                    {
-                                       if ((_definedClients.ContainsKey(c.ClientId)) && (_definedClients[c.ClientId].AllowAny))
+                                       if ((_definedClients != null) && (_definedClients.ContainsKey(c.ClientId)) && (_definedClients[c.ClientId].AllowAny))
                                        {
                                            OnDebug?.Invoke(new DebugEventArgs()
                                            {
@@ -770,7 +773,7 @@ namespace Sydefen.ComponentUtils.Mqtt
                                        {
                                            Sydefen.Definitions.MqttBroker.MqttUser user = null;
 
-                                           lock (_definedUsers)
+                                           lock (_definedUsersLock)
                                            {
                                                try
                                                {
@@ -913,7 +916,7 @@ namespace Sydefen.ComponentUtils.Mqtt
                      {
                          if (config.CheckAuthoriztation && _topicSubscribeRestrictions != null)
                          {
-                             lock (_topicSubscribeRestrictions)
+                             lock (_aclLock)
                              {
                                  try
                                  {
@@ -925,7 +928,7 @@ namespace Sydefen.ComponentUtils.Mqtt
                                          user = (_connectedClientUsers.ContainsKey(context.ClientId)) ? _connectedClientUsers[context.ClientId].User : "";
                                      }
 
-                                     if (!user.Equals(config.AdminUser))
+                                     if (string.IsNullOrEmpty(config.AdminUser) || !user.Equals(config.AdminUser))
                                      {
                                          foreach (string topicEntry in _topicSubscribeRestrictions.Keys)
                                          {
@@ -1017,7 +1020,7 @@ namespace Sydefen.ComponentUtils.Mqtt
                             int Quota = -1;
                             int MaxTopics = -1;
 
-                            lock (_definedUsers)
+                            lock (_definedUsersLock)
                             {
                                 try
                                 {
@@ -1155,14 +1158,14 @@ namespace Sydefen.ComponentUtils.Mqtt
                             //Authorisation check
                             if (config.CheckAuthoriztation && _topicPublishRestrictions != null)
                             {
-                                lock (_topicPublishRestrictions)
+                                lock (_aclLock)
                                 {
                                     try
                                     {
                                         string restriction = "";
                                         bool topicMatch = true;
 
-                                        if (!userName.Equals(config.AdminUser))
+                                        if (string.IsNullOrEmpty(config.AdminUser) || !userName.Equals(config.AdminUser))
                                         {
                                             foreach (string topicEntry in _topicPublishRestrictions.Keys)
                                             {
@@ -1876,7 +1879,7 @@ namespace Sydefen.ComponentUtils.Mqtt
 
         public void UpdateUserList(Dictionary<string, MqttUser> users)
         {
-            lock (_definedUsers)
+            lock (_definedUsersLock)
             {
                 try
                 {
@@ -1890,7 +1893,7 @@ namespace Sydefen.ComponentUtils.Mqtt
 
         public void UpdateAcl(Dictionary<string, List<string>> topicRestrictionsSubscribe, Dictionary<string, List<string>> topicRestrictionsPublish)
         {
-            lock (_topicSubscribeRestrictions)
+            lock (_aclLock)
             {
                 try
                 {
@@ -1898,7 +1901,7 @@ namespace Sydefen.ComponentUtils.Mqtt
                 }
                 catch { }
             }
-            lock (_topicPublishRestrictions)
+            lock (_aclLock)
             {
                 try
                 {
