@@ -53,7 +53,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       string destination = connection.BaseUrl + "/oauth2/token";
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
-      string payload = HttpUtility.UrlEncode( $"grant_type=password&client_id={connection.ClientId}&client_secret={connection.ClientSecret}&username={connection.User}&password={connection.Password}&scope=read_station read_thermostat write_thermostat read_camera read_presence read_homecoach" ).Replace( "%3d", "=" ).Replace( "%26", "&" );
+      string payload = $"grant_type=password&client_id={HttpUtility.UrlEncode( connection.ClientId )}&client_secret={HttpUtility.UrlEncode( connection.ClientSecret )}&username={HttpUtility.UrlEncode( connection.User )}&password={HttpUtility.UrlEncode( connection.Password )}&scope={HttpUtility.UrlEncode( "read_station read_thermostat write_thermostat read_camera read_presence read_homecoach" )}";
       if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, null, payload, connection.Timeout,Sydefen.Definitions.WebRequestTypes.POST, Sydefen.Definitions.QueryFormat.Json, out response, out errorMessage ) )
       {
         answerObject = (SessionTokenResponse)Common.GetResponseObject( typeof( SessionTokenResponse ), response );
