@@ -136,7 +136,7 @@ namespace Sydefen.ComponentUtils.OCPP
                 baseUrl += _connection.BaseUrl;
 
                 IPAddress ipAddress = IPAddress.Parse(_connection.LocalIp);
-                _wsServer = new WebSocketServer(ipAddress, (int)_connection.Port, location, "", false);
+                _wsServer = new WebSocketServer(ipAddress, int.Parse(port), location, "", false);
                 _wsServer.OnDebug += _ws_onDebug;
 
                 _wsServer.SupportedSubProtocols = new[] { "ocpp1.6" };
@@ -1440,7 +1440,7 @@ namespace Sydefen.ComponentUtils.OCPP
                                 SendEventDebug(string.Format("Station try to connect with path {0} from ip {1} with serial {2} -> (ComGuid={3})", socket.ConnectionInfo.Path, socket.ConnectionInfo.ClientIpAddress, ocppClient.Serial, ocppClient.Guid), ocppClient);
 
                                 //verify authentication
-                                if (CheckAuthentication(ocppClient, socket.ConnectionInfo.Headers))
+                                if (CheckAuthentication(tmp, socket.ConnectionInfo.Headers))
                                 {
                                     SendEventDebug("OnOpen() Authentication ok", ocppClient);
                                 }
