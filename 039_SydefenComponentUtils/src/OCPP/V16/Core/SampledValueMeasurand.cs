@@ -1,47 +1,48 @@
 using Newtonsoft.Json;
+using System.Runtime.Serialization;
 
 namespace Sydefen.ComponentUtils.OCPP.V16.Core
 {
     /// <summary>
-    /// The JsonProperty strings hold the dotted protocol names, since C# identifiers cannot contain
+    /// The EnumMember values hold the dotted protocol names, since C# identifiers cannot contain
     /// dots. Member order matches Measurand, so numeric casts between the two keep their meaning.
     /// Add new members at the same position in both.
     /// </summary>
     public enum SampledValueMeasurand
     {
-        [JsonProperty("Energy.Active.Export.Register")]
+        [EnumMember(Value = "Energy.Active.Export.Register")]
         Energy_Active_Export_Register,
-        [JsonProperty("Energy.Active.Import.Register")]
+        [EnumMember(Value = "Energy.Active.Import.Register")]
         Energy_Active_Import_Register,
-        [JsonProperty("Energy.Reactive.Export.Register")]
+        [EnumMember(Value = "Energy.Reactive.Export.Register")]
         Energy_Reactive_Export_Register,
-        [JsonProperty("Energy.Reactive.Import.Register")]
+        [EnumMember(Value = "Energy.Reactive.Import.Register")]
         Energy_Reactive_Import_Register,
-        [JsonProperty("Energy.Active.Export.Interval")]
+        [EnumMember(Value = "Energy.Active.Export.Interval")]
         Energy_Active_Export_Interval,
-        [JsonProperty("Energy.Active.Import.Interval")]
+        [EnumMember(Value = "Energy.Active.Import.Interval")]
         Energy_Active_Import_Interval,
-        [JsonProperty("Energy.Reactive.Export.Interval")]
+        [EnumMember(Value = "Energy.Reactive.Export.Interval")]
         Energy_Reactive_Export_Interval,
-        [JsonProperty("Energy.Reactive.Import.Interval")]
+        [EnumMember(Value = "Energy.Reactive.Import.Interval")]
         Energy_Reactive_Import_Interval,
-        [JsonProperty("Power.Active.Export")]
+        [EnumMember(Value = "Power.Active.Export")]
         Power_Active_Export,
-        [JsonProperty("Power.Active.Import")]
+        [EnumMember(Value = "Power.Active.Import")]
         Power_Active_Import,
-        [JsonProperty("Power.Offered")]
+        [EnumMember(Value = "Power.Offered")]
         Power_Offered,
-        [JsonProperty("Power.Reactive.Export")]
+        [EnumMember(Value = "Power.Reactive.Export")]
         Power_Reactive_Export,
-        [JsonProperty("Power.Reactive.Import")]
+        [EnumMember(Value = "Power.Reactive.Import")]
         Power_Reactive_Import,
-        [JsonProperty("Power.Factor")]
+        [EnumMember(Value = "Power.Factor")]
         Power_Factor,
-        [JsonProperty("Current.Import")]
+        [EnumMember(Value = "Current.Import")]
         Current_Import,
-        [JsonProperty("Current.Export")]
+        [EnumMember(Value = "Current.Export")]
         Current_Export,
-        [JsonProperty("Current.Offered")]
+        [EnumMember(Value = "Current.Offered")]
         Current_Offered,
         /// <summary>
         /// Single-word measurands use the same text for the member and its JsonProperty string.
