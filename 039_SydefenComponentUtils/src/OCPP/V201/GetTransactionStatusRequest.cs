@@ -5,7 +5,7 @@ namespace Sydefen.ComponentUtils.OCPP.V201
     /// <summary>
     /// Request for the status of a transaction, which may name a specific transaction.
     /// </summary>
-    public class GetTransactionStatusRequest : Core.RequestBase<GetReportRequest>
+    public class GetTransactionStatusRequest : Core.RequestBase<GetTransactionStatusRequest>
     {
         [JsonProperty("customData", Required = Required.Default)]
         public CustomData CustomData { get; }
