@@ -113,7 +113,7 @@ namespace Sydefen.ComponentUtils.OPC
           {
             ret = SydefenValueConverter.ConvertToStringDotNetType(value);
           }
-          else if (SydefenValueChecker.IsNumeric(value))
+          else if (SydefenValueChecker.IsNumeric(value) || type == OpcUaNodeDataTypes.DateTime)
           {
             switch (type)
             {
@@ -156,8 +156,7 @@ namespace Sydefen.ComponentUtils.OPC
                 ret = Convert.ToString(SydefenValueConverter.ConvertToStringDotNetType(value));
                 break;
               case OpcUaNodeDataTypes.DateTime: // DateTime
-                // Only reached after IsNumeric accepted the value, so a string gets here only if
-                // that check allows it.
+                // Reached for any non-null value when the target type is DateTime.
                 if (value.GetType() == typeof(string))
                 {
                   // special case: convert string to datetime
