@@ -76,6 +76,22 @@ namespace Sydefen.ComponentUtils.OPC
       skipCount = 0;
       skipCounter = 0;
 
+      if (Client != null)
+      {
+        Client.OnDebug -= Client_OnDebug;
+        Client.OnItemChanged -= Client_OnItemChanged;
+        Client.OnConnection -= Client_OnConnection;
+        // A failing close of the lost connection must not stop the reinitialisation.
+        try
+        {
+          Client.Close();
+        }
+        catch (Exception)
+        {
+        }
+        Client = null;
+      }
+
       if (Implementation == OpcImplementation.OpcLabs)
       {
         switch (Type)
