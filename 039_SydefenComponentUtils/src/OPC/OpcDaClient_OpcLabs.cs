@@ -109,7 +109,7 @@ namespace Sydefen.ComponentUtils.OPC
 
         // Subscribing comes before the optional read, so changes arriving during the read are not
         // lost.
-        SubscribeAllEndpoints(SubscripedNodes);
+        ret = SubscribeAllEndpoints(SubscripedNodes);
         if (readOnInit)
         {
           ReadAllObjects(SubscripedNodes);
@@ -120,7 +120,7 @@ namespace Sydefen.ComponentUtils.OPC
         SendDebugMessage("Init Exception: " + ExceptionHelper.GetaAllMessages(ex));
       }
 
-      // Always returns false, whatever the subscription result.
+      // Returns the subscription result.
       return ret;
     }
 
