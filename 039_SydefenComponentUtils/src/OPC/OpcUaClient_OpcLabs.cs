@@ -61,6 +61,7 @@ namespace Sydefen.ComponentUtils.OPC
                 }
 
                 _opcUaClient.DataChangeNotification -= OpcUaClient_MonitoredItemChanged;
+                _opcUaClient.Dispose();
             }
 
             _opcUaClient = new EasyUAClient();
