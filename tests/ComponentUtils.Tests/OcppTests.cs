@@ -124,6 +124,116 @@ namespace ComponentUtils.Tests
             }
         }
 
+        /// <summary>
+        /// A sampled value's measurand goes on the wire, and is read from it, by its dotted
+        /// protocol name.
+        /// </summary>
+        [Test]
+        public void SampledValueMeasurandUsesTheDottedProtocolName()
+        {
+            JObject written = JObject.FromObject(new SampledValue { Value = "230", Measurand = SampledValueMeasurand.Power_Active_Import });
+            Assert.That((string)written["measurand"], Is.EqualTo("Power.Active.Import"));
+
+            SampledValue read = JsonConvert.DeserializeObject<SampledValue>("{\"value\":\"16\",\"measurand\":\"Current.Import\"}");
+            Assert.That(read.Measurand, Is.EqualTo(SampledValueMeasurand.Current_Import));
+        }
+
+        /// <summary>
+        /// A sampled value's phase goes on the wire, and is read from it, with the protocol's
+        /// hyphen.
+        /// </summary>
+        [Test]
+        public void SampledValuePhaseUsesTheHyphenatedProtocolName()
+        {
+            JObject written = JObject.FromObject(new SampledValue { Value = "230", Measurand = SampledValueMeasurand.Voltage, Phase = SampledValuePhase.L1N });
+            Assert.That((string)written["phase"], Is.EqualTo("L1-N"));
+
+            SampledValue read = JsonConvert.DeserializeObject<SampledValue>("{\"value\":\"400\",\"measurand\":\"Voltage\",\"phase\":\"L2-L3\"}");
+            Assert.That(read.Phase, Is.EqualTo(SampledValuePhase.L2L3));
+        }
+
+        /// <summary>
+        /// A station configured with a user and password at the local controller is only taken
+        /// when the charge point logs in with them.
+        /// </summary>
+        [Test]
+        public void LocalControllerTakesAStationWithAPasswordOnlyWithItsCredentials()
+        {
+            int port = FreePort();
+            OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-0815" };
+            station.ExtendedSettings.User = "garage";
+            station.ExtendedSettings.PasswordStored = "secret";
+            var controller = new OCPPLocalControllerWrapper(
+                new Sydefen.Definitions.OCPP.ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 },
+                new List<OCPPChannel> { station });
+            var connected = new ManualResetEventSlim();
+            controller.OnConnection += args => { if (args.Connection.channel != null && args.Connection.channel.Connected) connected.Set(); };
+            var withoutLogin = new OcppClientWrapper(
+                new OcppConnectionConfig { BackendIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "ocpp", Timeout = 10 },
+                new BootInfo { ChargePointVendor = "Vendor", ChargePointModel = "Wallbox 22" });
+            var withLogin = new OcppClientWrapper(
+                new OcppConnectionConfig { BackendIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "ocpp", Timeout = 10, Authentication = true, User = "garage", Password = "secret" },
+                new BootInfo { ChargePointVendor = "Vendor", ChargePointModel = "Wallbox 22" });
+            try
+            {
+                Assert.That(controller.Init(out string initError), Is.True, initError);
+                withoutLogin.Connect("CP-0815", 0, 0, 0, out _);
+                Assert.That(connected.Wait(TimeSpan.FromSeconds(3)), Is.False, "the controller took a charge point without its password");
+                withoutLogin.Close();
+
+                Assert.That(withLogin.Connect("CP-0815", 0, 0, 0, out string connectError), Is.True, connectError);
+                Assert.That(connected.Wait(TimeSpan.FromSeconds(20)), Is.True, "the controller did not take the charge point with its password");
+            }
+            finally
+            {
+                withoutLogin.Close();
+                withLogin.Close();
+                controller.Close();
+            }
+        }
+
+        /// <summary>
+        /// The central system answers a StopTransaction without the optional idTagInfo; the
+        /// charge point counts the stop as done.
+        /// </summary>
+        [Test]
+        public void StopTransactionAnsweredWithoutIdTagInfoSucceeds()
+        {
+            int port = FreePort();
+            OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-0815" };
+            var controller = new OCPPLocalControllerWrapper(
+                new Sydefen.Definitions.OCPP.ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 },
+                new List<OCPPChannel> { station });
+            var connected = new ManualResetEventSlim();
+            controller.OnConnection += args => { if (args.Connection.channel != null && args.Connection.channel.Connected) connected.Set(); };
+            // The central system answers the stop with an empty payload, which the protocol allows.
+            controller.OnMessage += args =>
+            {
+                if (args.action is StopTransactionRequest stop)
+                {
+                    controller.Backend_ForwardRequest(args.connection, "[3,\"" + stop.MessageId + "\",{}]", true);
+                }
+            };
+            var client = new OcppClientWrapper(
+                new OcppConnectionConfig { BackendIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "ocpp", Timeout = 10 },
+                new BootInfo { ChargePointVendor = "Vendor", ChargePointModel = "Wallbox 22" });
+            try
+            {
+                Assert.That(controller.Init(out string initError), Is.True, initError);
+                Assert.That(client.Connect("CP-0815", 0, 0, 0, out string connectError), Is.True, connectError);
+                Assert.That(connected.Wait(TimeSpan.FromSeconds(20)), Is.True, "the controller did not take the charge point");
+
+                bool stopped = client.SendRequest_StopTransaction(7, 1500, StopTransactionRequestReason.Local, true, out StopTransactionResponse response, out string info);
+                Assert.That(stopped, Is.True, info);
+                Assert.That(response.IdTagInfo, Is.Null);
+            }
+            finally
+            {
+                client.Close();
+                controller.Close();
+            }
+        }
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

@@ -1106,8 +1106,8 @@ namespace Sydefen.ComponentUtils.OcppClient
           {
             IAction Action = message.Parse<StopTransactionResponse>(true);
             response = Action as StopTransactionResponse;
-            // Same rule as StartTransaction: only an Accepted IdTagInfo counts as success.
-            result = response.IdTagInfo.Status == IdTagInfoStatus.Accepted;
+            // A missing IdTagInfo (optional in the protocol) or an Accepted one counts as success.
+            result = response.IdTagInfo == null || response.IdTagInfo.Status == IdTagInfoStatus.Accepted;
           }
           else
           {
