@@ -74,14 +74,16 @@ namespace Sydefen.ComponentUtils.Plotter {
                 this.Minimum = dFactval;
             }
  
-            // True whenever Count is at least 0; with Count 0 the std-dev step divides by zero, so
-            // the first sample's mean is kept as computed.
+            // True whenever Count is above 0; with Count 0 the std-dev step divides by zero, so
+            // the first sample only sets the mean.
             if (this.Count + 1 > 1) {
                 double dMeanAlt = this.Mean;
                 this.Mean = GetNewMeanFromOldMean(this.Count, this.Mean, dFactval);
                 // Must run after Mean is updated, since it needs both the old and the new mean;
                 // Variance is read from the still-old StandardDeviation.
                 this.StandardDeviation = GetStdDevNeuFromStdDevAlt(this.Count, this.Variance, this.Mean, dMeanAlt, dFactval);
+            } else {
+                this.Mean = dFactval;
             }
             this.TimeRange.DtTo = dt;
             // Count is incremented last because both helpers expect n to be the number of samples
