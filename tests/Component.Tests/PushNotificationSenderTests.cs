@@ -1,8 +1,14 @@
 using System;
 using System.Collections.Specialized;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using System.Web;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.PushNotificationSender;
+using Sydefen.ComponentUtils.PushNotificationSender.redOne;
 using Sydefen.Definitions.PushNotificationSender;
 using ComponentUtils.Tests;
 
@@ -59,6 +65,43 @@ namespace Component.Tests
                 {
                     ComponentRun.Stop(sender);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The redOne paging server reports an event before it answers the Check command of a
+        /// connection with the read thread; the check still gets its answer.
+        /// </summary>
+        [Test]
+        public void RedOneCheckFindsItsAnswerAfterAnEventLine()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            int port = ((IPEndPoint)server.LocalEndpoint).Port;
+            Thread peer = new Thread(() =>
+            {
+                using (TcpClient connection = server.AcceptTcpClient())
+                using (StreamReader reader = new StreamReader(connection.GetStream(), Encoding.UTF8))
+                using (StreamWriter writer = new StreamWriter(connection.GetStream(), Encoding.UTF8) { AutoFlush = true })
+                {
+                    reader.ReadLine();
+                    writer.WriteLine("<PageEvent Name=\"CallState\"><CallId>17</CallId><CurrentState>2</CurrentState></PageEvent>");
+                    Thread.Sleep(500);
+                    writer.WriteLine("<PageResult Name=\"Check\"><Active>1</Active></PageResult>");
+                }
+            });
+            peer.IsBackground = true;
+            peer.Start();
+            redOne client = new redOne("127.0.0.1", port, 3000, "", false, new UTF8Encoding(false));
+            try
+            {
+                Assert.That(client.Connect(out string error, true), Is.True, error);
+                Assert.That(client.CheckServer(out string info), Is.True, info);
+            }
+            finally
+            {
+                client.Close();
+                server.Stop();
             }
         }
     }

@@ -139,6 +139,7 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
                         if (enableReadThread)
                         {
                             _ReadThread = new Thread(ReadDataThread);
+                            _ReadThreadRunning = true;
                             _ReadThread.Start();
                         }
                         connected = true;
@@ -230,8 +231,8 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
                         // receiving response in read thread, step through result
                         while (!TimeFunctions.IsTimeoutEllapsed(tss, _Timeout))
                         {
-                            // Lines that are not a Check result are not cleared here, so one
-                            // unrelated line blocks the wait until the timeout.
+                            // Lines that are not a Check result are cleared so the read thread
+                            // can store the next one.
                             if (!string.IsNullOrEmpty(_LastResponse))
                             {
                                 bool isCheckResponse;
@@ -244,6 +245,7 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
                                     timeout = false;
                                     break;
                                 }
+                                else _LastResponse = null;
                             }
                             Thread.Sleep(100);
                         }
@@ -420,7 +422,7 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
                                         else _LastResponse = null;
                                     }
                                 }
-                                if (timeout) errorInfo = "Timeout receiving response";
+                                if (timeout) { errorInfo = "Timeout receiving response"; success = false; }
                             }
                         }
                     }
@@ -488,7 +490,7 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
                                         else _LastResponse = null;
                                     }
                                 }
-                                if (timeout) errorInfo = "Timeout receiving response";
+                                if (timeout) { errorInfo = "Timeout receiving response"; success = false; }
                             }
                         }
                     }
@@ -568,6 +570,7 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
                                             timeout = false;
                                             break;
                                         }
+                                        else _LastResponse = null;
                                     }
                                     Thread.Sleep(100);
                                 }
