@@ -94,6 +94,7 @@ namespace Sydefen.ComponentUtils.Rapix
         /// </summary>
         public void StartReadThread()
         {
+            _stopRequested = false;
             _readThreadRunning = true;
 
             _receiveThread = new Thread(receiveThreadFunction);
@@ -125,6 +126,7 @@ namespace Sydefen.ComponentUtils.Rapix
                 // Last resort if the loop did not leave on its own. The loop catches
                 // ThreadAbortException itself and leaves cleanly.
                 _receiveThread.Abort();
+                _readThreadRunning = false;
                 SimpleTrace.Info("RapixWrapper: StopReadThread() done.");
             }
         }
@@ -167,9 +169,12 @@ namespace Sydefen.ComponentUtils.Rapix
                             // A replyid of 0 marks an unsolicited message. Those only go to the
                             // event. Ids not registered by SendCommand are ignored so the table
                             // does not grow.
-                            if (parsedResponse.replyid != 0 && _responsesAwaited.ContainsKey(parsedResponse.replyid))
+                            lock (_responsesAwaited)
                             {
-                                _responsesAwaited[parsedResponse.replyid] = response;
+                                if (parsedResponse.replyid != 0 && _responsesAwaited.ContainsKey(parsedResponse.replyid))
+                                {
+                                    _responsesAwaited[parsedResponse.replyid] = response;
+                                }
                             }
 
                         }
@@ -1030,12 +1035,15 @@ namespace Sydefen.ComponentUtils.Rapix
             // starts is still captured by the receiver.
             if (waitForAnswer)
             {
-                // Remove first, because Add would throw on an id already present.
-                if (_responsesAwaited.ContainsKey(id))
+                lock (_responsesAwaited)
                 {
-                    _responsesAwaited.Remove(id);
+                    // Remove first, because Add would throw on an id already present.
+                    if (_responsesAwaited.ContainsKey(id))
+                    {
+                        _responsesAwaited.Remove(id);
+                    }
+                    _responsesAwaited.Add(id, null);
                 }
-                _responsesAwaited.Add(id, null);
 
             }
 
@@ -1045,11 +1053,21 @@ namespace Sydefen.ComponentUtils.Rapix
                 {
                     if (waitForAnswer)
                     {
-                        // Without a read thread, the next message from Receive is taken as the
-                        // answer. Its replyid is not compared to id.
+                        // Without a read thread, messages from Receive are read until one whose
+                        // replyid equals id arrives or _timeout ms pass.
                         if (!_readThreadRunning)
                         {
+                            int receiveTickCount = Environment.TickCount;
                             byte[] byteResponse = _dgcm.Receive();
+                            while (byteResponse != null && !IsReplyTo(byteResponse, id))
+                            {
+                                if (TimeFunctions.IsTimeoutEllapsed(receiveTickCount, _timeout))
+                                {
+                                    byteResponse = null;
+                                    break;
+                                }
+                                byteResponse = _dgcm.Receive();
+                            }
                             if (byteResponse != null)
                             {
                                 try
@@ -1076,10 +1094,15 @@ namespace Sydefen.ComponentUtils.Rapix
                             // pass. For example, with 2000 the loop runs about 20 times.
                             while (!TimeFunctions.IsTimeoutEllapsed(tickCount, _timeout))
                             {
-                                if (_responsesAwaited.ContainsKey(id) && _responsesAwaited[id] != null)
+                                string awaited = null;
+                                lock (_responsesAwaited)
+                                {
+                                    _responsesAwaited.TryGetValue(id, out awaited);
+                                }
+                                if (awaited != null)
                                 {
                                     timedOut = false;
-                                    response = _responsesAwaited[id];
+                                    response = awaited;
                                     try
                                     {
                                         parsedResponse = (RapixResponse)GetResponseObject(typeof(RapixResponse), response);
@@ -1116,12 +1139,21 @@ namespace Sydefen.ComponentUtils.Rapix
 
             // Cleanup on every path, including timeout and failure, so unanswered ids do not stay
             // in the table.
-            if (_responsesAwaited.ContainsKey(id))
+            lock (_responsesAwaited)
             {
-                _responsesAwaited.Remove(id);
+                if (_responsesAwaited.ContainsKey(id))
+                {
+                    _responsesAwaited.Remove(id);
+                }
             }
 
             return success;
+        }
+
+        private static bool IsReplyTo(byte[] byteResponse, long id)
+        {
+            RapixResponse parsed = (RapixResponse)GetResponseObject(typeof(RapixResponse), GetString(byteResponse));
+            return parsed != null && parsed.replyid == id;
         }
 
         /// <summary>
