@@ -101,7 +101,7 @@ namespace Sydefen.ComponentUtils.RestClient
             Authentication basicAuth = new Authentication();
             basicAuth.AuthenticationType = AuthenticationTypes.none;
 
-            string httpBody = HttpUtility.UrlEncode("grant_type=authorization_code&client_id=" + connection.ClientId + "&client_secret=" + connection.ClientSecret + "&code=" + code + "&redirect_uri=" + connection.RedirectUrl + "&scope=" + connection.Scopes).Replace("%3d", "=").Replace("%26", "&");
+            string httpBody = "grant_type=authorization_code&client_id=" + HttpUtility.UrlEncode(connection.ClientId) + "&client_secret=" + HttpUtility.UrlEncode(connection.ClientSecret) + "&code=" + HttpUtility.UrlEncode(code) + "&redirect_uri=" + HttpUtility.UrlEncode(connection.RedirectUrl) + "&scope=" + HttpUtility.UrlEncode(connection.Scopes);
 
             if (WebRequests.Request(url,
                 basicAuth, null, httpBody,
@@ -197,16 +197,16 @@ namespace Sydefen.ComponentUtils.RestClient
             string url = connection.ApiUrl + tokenEndpoint;
             Authentication basicAuth = new Authentication();
             basicAuth.AuthenticationType = AuthenticationTypes.none;
-            string content = "grant_type=password&client_id=" + connection.ClientId + "&username=" + connection.User + "&password=" + connection.Password;
+            string content = "grant_type=password&client_id=" + HttpUtility.UrlEncode(connection.ClientId) + "&username=" + HttpUtility.UrlEncode(connection.User) + "&password=" + HttpUtility.UrlEncode(connection.Password);
             if (!string.IsNullOrEmpty(connection.ClientSecret))
             {
-                content += "&client_secret=" + connection.ClientSecret;
+                content += "&client_secret=" + HttpUtility.UrlEncode(connection.ClientSecret);
             }
             if (!string.IsNullOrEmpty(connection.Scopes))
             {
-                content += "&scope=" + connection.Scopes;
+                content += "&scope=" + HttpUtility.UrlEncode(connection.Scopes);
             }
-            string httpBody = HttpUtility.UrlEncode(content).Replace("%3d", "=").Replace("%26", "&");
+            string httpBody = content;
 
             if (WebRequests.Request(url,
                 basicAuth, null, httpBody,
