@@ -30,9 +30,13 @@ namespace Sydefen.ComponentUtils.RestClient
                     if (property.Value.ValueKind == JsonValueKind.Object)
                     {
 
-                        // The nested result is appended without an "&" separator, so a nested
-                        // object that follows an earlier field runs straight into it.
-                        result.Append(ToUrlEncoded(property.Value, key));
+                        // The nested result is joined to any earlier fields with an "&" separator.
+                        var nested = ToUrlEncoded(property.Value, key);
+                        if (result.Length > 0 && nested.Length > 0)
+                        {
+                            result.Append('&');
+                        }
+                        result.Append(nested);
                     }
                     else
                     {
