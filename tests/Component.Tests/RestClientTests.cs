@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Web;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.RestClient;
 using Sydefen.Definitions;
@@ -125,6 +126,51 @@ namespace Component.Tests
             {
                 ComponentRun.Stop(client);
                 config.Dispose();
+            }
+        }
+
+        [Test]
+        public void AuthorizationCodeGrantSendsARedirectUrlWithQueryParametersWhole()
+        {
+            using (ComponentUtils.Tests.HttpPeer server = new ComponentUtils.Tests.HttpPeer((method, path, body) => ComponentUtils.Tests.HttpPeer.Answer(200, "{\"access_token\":\"t1\"}")))
+            {
+                Connection connection = new Connection { ApiUrl = "http://127.0.0.1:" + server.Port, TokenEndpoint = "token", ClientId = "app",
+                    ClientSecret = "s1", RedirectUrl = "https://example.com/cb?site=2&lang=de", Timeout = 5000 };
+
+                Assert.That(Sydefen.ComponentUtils.RestClient.Functions.GetSessionToken_AuthCodeGrant(connection, "c1", out string response, out _, out _), Is.True, response);
+                string body = server.Received[0].Substring("POST /token ".Length);
+                Assert.That(HttpUtility.ParseQueryString(body)["redirect_uri"], Is.EqualTo("https://example.com/cb?site=2&lang=de"));
+            }
+        }
+
+        [Test]
+        public void AConfiguredHeaderWhoseValueHoldsAnEqualsSignIsSent()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener api = new HttpListener();
+            api.Prefixes.Add("http://127.0.0.1:" + port + "/api/");
+            api.Start();
+            string apiKey = null;
+            api.BeginGetContext(ar =>
+            {
+                HttpListenerContext context = api.EndGetContext(ar);
+                apiKey = context.Request.Headers["X-Api-Key"];
+                context.Response.Close();
+            }, null);
+            try
+            {
+                Sydefen.ComponentUtils.RestClient.RestClientWrapper wrapper = new Sydefen.ComponentUtils.RestClient.RestClientWrapper(
+                    new Connection { ApiUrl = "http://127.0.0.1:" + port + "/api", Timeout = 5000, Header = "X-Api-Key=c2VjcmV0==" });
+                wrapper.CallEndpoint("status", null, WebRequestTypes.GET, QueryFormat.PostJson, out string response, out HttpStatusCode status, out string error);
+
+                Assert.That(apiKey, Is.EqualTo("c2VjcmV0=="), error);
+            }
+            finally
+            {
+                api.Close();
             }
         }
     }

@@ -367,13 +367,13 @@ namespace Sydefen.ComponentUtils.RestClient
 				header = new Dictionary<string, string>();
 
 				// Header lines are "name=value". Splitting on both CR and LF leaves empty entries,
-				// which are skipped. A value that contains '=' yields more than two parts and is
-				// dropped, and a repeated name makes Dictionary.Add throw.
+				// which are skipped. Only the first '=' separates name from value, and a repeated
+				// name makes Dictionary.Add throw.
 				foreach (string p in Connection.Header.Split(Environment.NewLine.ToCharArray()))
 				{
 					if (string.IsNullOrEmpty(p) == false)
 					{
-						string[]	parts = p.Split('=');
+						string[]	parts = p.Split(new char[] { '=' }, 2);
 
 						if (parts.Length == 2)
 						{
