@@ -112,7 +112,8 @@ namespace Sydefen.ComponentUtils.Salto
                         {
                             // Only bytes already buffered are read. A message that arrives in
                             // pieces is joined by waiting 50 ms and looping while more bytes are
-                            // available.
+                            // available or a started message is still incomplete on an open
+                            // connection.
                             int available = tcpClient.Available;
                             if (available > 0)
                             {
@@ -133,7 +134,8 @@ namespace Sydefen.ComponentUtils.Salto
 
                             Thread.Sleep(50);
                         }
-                        while (tcpClient.Available > 0);
+                        while (tcpClient.Available > 0 ||
+                               (recv.Length > 0 && !(tcpClient.Client.Poll(0, SelectMode.SelectRead) && tcpClient.Available == 0)));
 
                         // remote side closed the connection
                         if (recv.Length == 0 && tcpClient.Client.Poll(0, SelectMode.SelectRead) && tcpClient.Available == 0)
