@@ -188,5 +188,30 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void UnreadableAuditTrailAnswerIsReportedAndNotAskedForAgain()
+        {
+            using (ShipServer server = new ShipServer(true))
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore failed = DebugSignal(facade, "Error polling events");
+                SaltoComponent salto = StartSalto(server, facade, 60);
+                try
+                {
+                    salto.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(failed.WaitOne(15000), Is.True, "the audit trail answer without events was not reported");
+                    lock (server.Requests)
+                    {
+                        Assert.That(server.Requests.FindAll(name => name == "SaltoDBAuditTrail.Read"), Has.Count.EqualTo(1));
+                    }
+                }
+                finally
+                {
+                    ComponentRun.Stop(salto);
+                }
+            }
+        }
     }
 }

@@ -474,6 +474,7 @@ namespace Sydefen.ComponentUtils.Salto
                     catch (Exception ex)
                     {
                         error = $"Error parsing {cmd} response: {respone}";
+                        break;
                     }
                 }
                 else
@@ -554,6 +555,7 @@ namespace Sydefen.ComponentUtils.Salto
                     catch (Exception ex)
                     {
                         error = $"Error parsing {cmd} response: {respone}";
+                        break;
                     }
                 }
                 else
@@ -611,6 +613,7 @@ namespace Sydefen.ComponentUtils.Salto
                     catch (Exception ex)
                     {
                         error = $"Error parsing {cmd} response: {respone}";
+                        break;
                     }
                 }
                 else
@@ -837,18 +840,23 @@ namespace Sydefen.ComponentUtils.Salto
             System.IO.StreamReader Reader = new System.IO.StreamReader(client.GetStream(), encoding);
 
             bool clientConnected = true;
+            byte[] accumulatedData = new byte[0];  // Declare accumulatedData outside the do-while loop to accumulate data over multiple reads
             using (System.Net.Sockets.NetworkStream stream = client.GetStream())
             {
                 while (client != null && clientConnected && _isRunning)
                 {
                     string message = "";
-                    byte[] accumulatedData = new byte[0];  // Declare accumulatedData outside the do-while loop to accumulate data over multiple reads
 
                     try
                     {
                         do
                         {
                             int size = client.Available;
+                            if (size == 0 && client.Client.Poll(0, System.Net.Sockets.SelectMode.SelectRead) && client.Available == 0)
+                            {
+                                clientConnected = false;
+                                break;
+                            }
                             if (size > 0)  // Proceed only if there is data available
                             {
                                 byte[] newData = new byte[size];
@@ -871,10 +879,11 @@ namespace Sydefen.ComponentUtils.Salto
                             System.Threading.Thread.Sleep(50);  // Sleep to wait for more data
                         } while (client.Available > 0);  // Continue reading if more data is available
 
-                        if (!String.IsNullOrEmpty(message))
+                        if (!String.IsNullOrEmpty(message) && message.EndsWith("\r\n]"))
                         {
                             
 
+                            accumulatedData = new byte[0];
                             string patchedRequest = PatchJson(message);
                             OnEvent?.Invoke(new EventReceivedEventArgs(EventStream.EventStream.FromJson(patchedRequest))
                             {
