@@ -48,6 +48,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
             {
                 // Convert.ToUInt16 throws for ports outside 0..65535, which lands in the catch
                 // below and leaves the receiver unstarted.
+                if (_Snmp != null) _Snmp.Close();
                 _LocalEndpoint = new IPEndPoint(managerIp, Convert.ToUInt16(managerPort));
                 _Snmp = new Manager();
 
@@ -183,7 +184,8 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
 
         public void Close()
         {
-
+            _Snmp?.Close();
+            _Snmp = null;
         }
 
         void SendDebugMessage(string message, bool verboseOnly = false)
