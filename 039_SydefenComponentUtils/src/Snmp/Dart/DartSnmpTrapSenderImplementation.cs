@@ -20,6 +20,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
         private AgentModel _SnmpAgentModel;
 
         private IPEndPoint ManagerEndPoint;
+        private string SnmpCommunity;
 
         private SnmpVersionAndSecurityInfo VersionAndSecurityInfo;
         private ProjectInfo ProjectInfo;
@@ -43,13 +44,14 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
 
         /// <summary>
         /// Returns false even when setup fails; errors only appear in info. The community argument
-        /// is never used.
+        /// is applied to v1 and v2 traps.
         /// </summary>
         public bool Init(string agentIp, int agentPort, string managerIp, int managerPort, string comunity, out string info)
         {
 
             bool isError = false;
             info = "";
+            SnmpCommunity = comunity;
 
             // info is reset inside CreateSnmpAgent and then extended here, so messages from both
             // steps end up together.
@@ -219,7 +221,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                             case SnmpVersion.Ver3:
                                 break;
                             case SnmpVersion.Ver1:
-                                _SnmpAgent.Send(new Trap1.linkUp(enterpriseOid, _SnmpAgent.SysUpTime), ManagerEndPoint);
+                                _SnmpAgent.Send(new Trap1.linkUp(enterpriseOid, _SnmpAgent.SysUpTime) { Community = SnmpCommunity }, ManagerEndPoint);
                                 break;
                         }
                         break;
@@ -233,7 +235,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                             case SnmpVersion.Ver3:
                                 break;
                             case SnmpVersion.Ver1:
-                                _SnmpAgent.Send(new Trap1.linkDown(enterpriseOid, _SnmpAgent.SysUpTime), ManagerEndPoint);
+                                _SnmpAgent.Send(new Trap1.linkDown(enterpriseOid, _SnmpAgent.SysUpTime) { Community = SnmpCommunity }, ManagerEndPoint);
                                 break;
                         }
                         break;
@@ -247,10 +249,10 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                             case SnmpVersion.Ver3:
                                 break;
                             case SnmpVersion.Ver1:
-                                _SnmpAgent.Send(new Trap1.warmStart(enterpriseOid, _SnmpAgent.SysUpTime), ManagerEndPoint);
+                                _SnmpAgent.Send(new Trap1.warmStart(enterpriseOid, _SnmpAgent.SysUpTime) { Community = SnmpCommunity }, ManagerEndPoint);
                                 break;
                             case SnmpVersion.Ver2:
-                                _SnmpAgent.Send(new global::Dart.Snmp.Trap2.warmStart(_SnmpAgent.SysUpTime), ManagerEndPoint);
+                                _SnmpAgent.Send(new global::Dart.Snmp.Trap2.warmStart(_SnmpAgent.SysUpTime) { Community = SnmpCommunity }, ManagerEndPoint);
                                 break;
                         }
                         break;
@@ -262,10 +264,10 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                             case SnmpVersion.Ver3:
                                 break;
                             case SnmpVersion.Ver1:
-                                _SnmpAgent.Send(new Trap1.coldStart(enterpriseOid, _SnmpAgent.SysUpTime), ManagerEndPoint);
+                                _SnmpAgent.Send(new Trap1.coldStart(enterpriseOid, _SnmpAgent.SysUpTime) { Community = SnmpCommunity }, ManagerEndPoint);
                                 break;
                             case SnmpVersion.Ver2:
-                                _SnmpAgent.Send(new global::Dart.Snmp.Trap2.coldStart(_SnmpAgent.SysUpTime), ManagerEndPoint);
+                                _SnmpAgent.Send(new global::Dart.Snmp.Trap2.coldStart(_SnmpAgent.SysUpTime) { Community = SnmpCommunity }, ManagerEndPoint);
                                 break;
                         }
                         break;
@@ -345,6 +347,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                                 t1.Variables.Add(v2);
                                 t1.Variables.Add(v3);
                                 t1.Variables.Add(v4);
+                                t1.Community = SnmpCommunity;
                                 _SnmpAgent.Send(
                                     t1,
                                 ManagerEndPoint);
@@ -357,6 +360,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                                 t2.Variables.Add(v2);
                                 t2.Variables.Add(v3);
                                 t2.Variables.Add(v4);
+                                t2.Community = SnmpCommunity;
                                 _SnmpAgent.Send(t2, ManagerEndPoint);
 
                                 break;
@@ -594,6 +598,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                             // constructor's enterprise OID; ObjectId only names the variable.
                             var t1 = new Trap1.SpecificTrap(trapInfo.V1TrapNumber, sydefenOid, _SnmpAgent.SysUpTime);
                             t1.Variables.Add(v1);
+                            t1.Community = SnmpCommunity;
                             _SnmpAgent.Send(
                                 t1,
                             ManagerEndPoint);
@@ -605,6 +610,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                             // and as the OID of its single variable.
                             var t2 = new Trap2Message(trapInfo.ObjectId, trapInfo.Name, _SnmpAgent.SysUpTime);
                             t2.Variables.Add(v1);
+                            t2.Community = SnmpCommunity;
                             _SnmpAgent.Send(t2, ManagerEndPoint);
                             break;
 
