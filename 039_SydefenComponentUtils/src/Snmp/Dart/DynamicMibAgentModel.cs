@@ -97,15 +97,14 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
 
                         string Fqn = "";
 
-                        // sysUpTime is answered from the tick counter instead of a node. The break
-                        // also ends the loop, so any variables after it in the same request keep
-                        // their default values.
+                        // sysUpTime is answered from the tick counter instead of a node, and the
+                        // loop then moves on to any variables after it in the same request.
                         if (var.Id == "1.3.6.1.2.1.1.3.0")
                         {
                             // TickCount is in milliseconds and sysUpTime in hundredths of a
                             // second, hence /10; e.g. 12,340 ms after start gives 1234.
                             var.Value = new global::Dart.Snmp.SimpleType.Integer(((Environment.TickCount - this.StartTick) / 10));
-                            break;
+                            continue;
                         }
 
                         // The first pass matches the id as requested. The second pass tries the
@@ -335,7 +334,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
             }
             inform.Community = Manager.Community;
             inform.Security.User = Manager.User;
-            inform.Variables.Add(AgentEntity.Mib.CreateVariable(NodeName.sysUpTime, "Sid"));
+            inform.Variables.Add(AgentEntity.Mib.CreateVariable(NodeName.sysUpTime, ((Environment.TickCount - this.StartTick) / 10).ToString()));
 
             socket.GetResponse(inform, Manager.EndPoint);
 
