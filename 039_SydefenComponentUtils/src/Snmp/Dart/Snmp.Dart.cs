@@ -55,6 +55,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                 // Starts signalled so the first request in a sequential update does not wait. Each
                 // later request waits until the previous callback calls Set in its finally block.
                 ObjectRequestDone = new AutoResetEvent( true );
+                StopRequested = false;
                 SnmpCommunicationLock = new object();
                 //  init Snmp Component
                 SnmpManager = new Manager();
@@ -192,7 +193,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                 if ( ConnectionCheckNode != null )
                 {
                     global::Dart.Snmp.MibNode mibNode = SnmpManager.Mib[ConnectionCheckNode.Name];
-                    if ( mibNode.Usage == global::Dart.Snmp.Usage.Node )
+                    if ( mibNode.Usage == global::Dart.Snmp.Usage.Node || mibNode.Usage == global::Dart.Snmp.Usage.Variable )
                     {
                         if ( ConnectionCheckNode.IsSingleTableObject )
                         {
@@ -291,7 +292,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                     // On failure no Table event follows, so the outstanding count is decremented
                     // here. When it reaches zero, the update-time and progress-finished events are
                     // still raised.
-                    if ( --RequestedObjectCounts == 0 )
+                    if ( Interlocked.Decrement( ref RequestedObjectCounts ) == 0 )
                     {
                         int updateTimeMS = Environment.TickCount - UpdateStartTimestamp;
                         OnInfo?.Invoke( new InfoEventArgs() { UpdateTime = updateTimeMS } );
@@ -378,8 +379,8 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                                             }
                                             global::Dart.Snmp.Variable requestedVariable = new global::Dart.Snmp.Variable( mibNode );
                                             IPEndPoint requestManagerEndpoint = new IPEndPoint();
+                                            Interlocked.Increment( ref RequestedObjectCounts );
                                             SnmpManager.Start( SendGetObjectRequest, requestManagerEndpoint, requestedVariable );
-                                            RequestedObjectCounts++;
                                             break;
                                         case global::Dart.Snmp.Usage.Table:
                                             if ( Settings.SequentialUpdate )
@@ -393,8 +394,8 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                                                 numberOfRows = node.NoOfEntries,
                                             };
                                             IPEndPoint requestManagerEndpoint2 = new IPEndPoint();
+                                            Interlocked.Increment( ref RequestedObjectCounts );
                                             SnmpManager.Start( _Snmp_Callback_SendGetTableRequest, requestManagerEndpoint2, stateObject );
-                                            RequestedObjectCounts++;
                                             break;
                                     }
                                     // exit on close
@@ -456,7 +457,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                         SnmpManager.Marshal( e );
                     }
                     SendDebugMessage( "_Snmp_Callback_SendGetObjectRequest() Exception for " + ( state as Variable ).Id + ": " + e.Message );
-                    if ( --RequestedObjectCounts == 0 )
+                    if ( Interlocked.Decrement( ref RequestedObjectCounts ) == 0 )
                     {
                         int updateTimeMS = Environment.TickCount - UpdateStartTimestamp;
                         OnInfo?.Invoke( new InfoEventArgs() { UpdateTime = updateTimeMS } );
@@ -527,7 +528,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                             // Decremented only when the reply maps to a known node. Unmapped
                             // replies leave the count above zero, so the finished events are not
                             // raised for that update.
-                            if ( --RequestedObjectCounts == 0 )
+                            if ( Interlocked.Decrement( ref RequestedObjectCounts ) == 0 )
                             {
                                 int updateTimeMS = Environment.TickCount - UpdateStartTimestamp;
                                 OnInfo?.Invoke( new InfoEventArgs() { UpdateTime = updateTimeMS } );
@@ -732,7 +733,7 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                 OnConnection?.Invoke( new ConnectionEventArgs() { Connected = Connected } );
             }
 
-            if ( --RequestedObjectCounts == 0 )
+            if ( Interlocked.Decrement( ref RequestedObjectCounts ) == 0 )
             {
                 int updateTimeMS = Environment.TickCount - UpdateStartTimestamp;
                 OnInfo?.Invoke( new InfoEventArgs() { UpdateTime = updateTimeMS } );
