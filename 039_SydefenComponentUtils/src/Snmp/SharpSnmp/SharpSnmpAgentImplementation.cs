@@ -310,9 +310,9 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                         obj = ObjectStore.GetObject(new ObjectIdentifier(oidWithIndex0)) as GenericScalarObject<Counter64>;
                         if (obj != null)
                         {
-                            // The value passes through uint first, so counters above 4294967295
-                            // cannot be carried into Counter64.
-                            obj = new GenericScalarObject<Counter64>(oidWithIndex0, new Counter64((UInt64)(uint)SydefenValueConverter.ConvertToNumericDotNetType(value)));
+                            // The value is converted straight to 64 bits, so counters above 4294967295
+                            // are carried into Counter64.
+                            obj = new GenericScalarObject<Counter64>(oidWithIndex0, new Counter64(Convert.ToUInt64(SydefenValueConverter.ConvertToNumericDotNetType(value))));
                         }
                     }
                     break;
