@@ -78,6 +78,92 @@ namespace ComponentUtils.Tests
             }
         }
 
+        [Test]
+        public void AgentAnswersACounter64AboveTheUInt32Range()
+        {
+            SnmpMibNode octets = new SnmpMibNode { ObjectId = "1.3.6.1.4.1.44301.2.4", Fqn = "octets", Type = SnmpValueTypes.COUNTER64 };
+            SnmpMibNodeList nodes = new SnmpMibNodeList { { octets.Fqn, octets } };
+            SharpSnmpAgentImplementation agent = new SharpSnmpAgentImplementation(nodes, new SnmpVersionAndSecurityInfo { Version = SnmpVersion.Ver2 }, new Settings { ManagerAdds0ToOid = true });
+            int port = FreeUdpPort();
+            try
+            {
+                Assert.That(agent.Init("127.0.0.1", port, "public", "private", new ProjectInfo("", "", "", ""), out string info), Is.True, info);
+                agent.Update(octets, 5000000000UL);
+
+                IList<Variable> result = Messenger.Get(VersionCode.V2, new IPEndPoint(IPAddress.Loopback, port), new OctetString("public"),
+                    new List<Variable> { new Variable(new ObjectIdentifier(octets.ObjectId + ".0")) }, 2000);
+                Assert.That(((Counter64)result[0].Data).ToUInt64(), Is.EqualTo(5000000000UL));
+            }
+            finally
+            {
+                agent.Close();
+            }
+        }
+
+        [Test]
+        public void ManagerWritesAnIntegerNodeWithItsNumber()
+        {
+            SnmpMibNode setpoint = new SnmpMibNode { ObjectId = "1.3.6.1.4.1.44301.2.5", Fqn = "setpoint", Type = SnmpValueTypes.INTEGER, Access = SnmpAccess.ReadWrite };
+            SnmpMibNodeList nodes = new SnmpMibNodeList { { setpoint.Fqn, setpoint } };
+            Settings settings = new Settings { Timeout = 2000, ManagerAdds0ToOid = true };
+            SnmpVersionAndSecurityInfo version = new SnmpVersionAndSecurityInfo { Version = SnmpVersion.Ver2 };
+            SharpSnmpAgentImplementation agent = new SharpSnmpAgentImplementation(nodes, version, settings);
+            SharpSnmpManagerImplementation manager = new SharpSnmpManagerImplementation(nodes, new Dictionary<string, string>(), version, settings);
+            int port = FreeUdpPort();
+            try
+            {
+                Assert.That(agent.Init("127.0.0.1", port, "public", "private", new ProjectInfo("", "", "", ""), out string info), Is.True, info);
+                Assert.That(manager.Init("127.0.0.1", port, "public", "private", new Dictionary<string, string>(), out info), Is.True, info);
+
+                manager.WriteNode(setpoint, 42);
+
+                IList<Variable> result = Messenger.Get(VersionCode.V2, new IPEndPoint(IPAddress.Loopback, port), new OctetString("public"),
+                    new List<Variable> { new Variable(new ObjectIdentifier(setpoint.ObjectId + ".0")) }, 2000);
+                Assert.That(((Integer32)result[0].Data).ToInt32(), Is.EqualTo(42));
+            }
+            finally
+            {
+                manager.Close();
+                agent.Close();
+            }
+        }
+
+        [Test]
+        public void ManagerNamesTableRowsAlikeInSequentialAndBatchReads()
+        {
+            // The agent holds the two rows of a table column; the manager reads that column with
+            // FirstTableIndex 1.
+            SnmpMibNode row1 = new SnmpMibNode { ObjectId = "1.3.6.1.4.1.44301.4.1", Fqn = "row1", Type = SnmpValueTypes.INTEGER };
+            SnmpMibNode row2 = new SnmpMibNode { ObjectId = "1.3.6.1.4.1.44301.4.2", Fqn = "row2", Type = SnmpValueTypes.INTEGER };
+            SnmpMibNode column = new SnmpMibNode { ObjectId = "1.3.6.1.4.1.44301.4", Fqn = "column", Type = SnmpValueTypes.INTEGER, ObjectType = SnmpObjectType.TableEntryColumnScalar, NoOfEntries = 2, Access = SnmpAccess.ReadOnly };
+            SnmpVersionAndSecurityInfo version = new SnmpVersionAndSecurityInfo { Version = SnmpVersion.Ver2 };
+            SharpSnmpAgentImplementation agent = new SharpSnmpAgentImplementation(new SnmpMibNodeList { { row1.Fqn, row1 }, { row2.Fqn, row2 } }, version, new Settings { ManagerAdds0ToOid = false });
+            int port = FreeUdpPort();
+            try
+            {
+                Assert.That(agent.Init("127.0.0.1", port, "public", "private", new ProjectInfo("", "", "", ""), out string info), Is.True, info);
+                agent.Update(row1, 10);
+                agent.Update(row2, 20);
+
+                foreach (bool sequential in new[] { false, true })
+                {
+                    Settings settings = new Settings { Timeout = 2000, FirstTableIndex = 1, SequentialUpdate = sequential };
+                    SharpSnmpManagerImplementation manager = new SharpSnmpManagerImplementation(new SnmpMibNodeList { { column.Fqn, column } }, new Dictionary<string, string>(), version, settings);
+                    Dictionary<string, object> values = new Dictionary<string, object>();
+                    manager.OnUpdateSp += args => values[args.SpName] = args.Value;
+                    Assert.That(manager.Init("127.0.0.1", port, "public", "private", new Dictionary<string, string>(), out info), Is.True, info);
+                    manager.UpdateChannels(true);
+                    manager.Close();
+
+                    Assert.That(values, Is.EquivalentTo(new Dictionary<string, object> { { "column#0", 10 }, { "column#1", 20 } }), sequential ? "sequential" : "batch");
+                }
+            }
+            finally
+            {
+                agent.Close();
+            }
+        }
+
         private static int FreeUdpPort()
         {
             using (UdpClient client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))

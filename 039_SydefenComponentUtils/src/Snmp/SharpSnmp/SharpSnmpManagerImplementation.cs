@@ -260,13 +260,13 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
 
                                         if (node.ObjectType == SnmpObjectType.TableEntryColumnScalar)
                                         {
-                                            // In sequential mode the raw OID suffix becomes the
-                                            // "#" index. For example, ".3" gives "name#3", with no
-                                            // FirstTableIndex offset applied.
+                                            // In sequential mode the OID suffix minus
+                                            // FirstTableIndex becomes the "#" index. For example,
+                                            // FirstTableIndex 1 and ".3" give "name#2".
                                             int start = request.LastIndexOf(".");
                                             string index = request.Substring(start + 1, request.Length - start - 1);
 
-                                            name += "#" + index;
+                                            name += string.Format("#{0}", int.Parse(index) - this.Settings.FirstTableIndex);
                                         }
 
                                         if (retValue != null && retValue.Count > 0)
@@ -341,7 +341,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                                         int index;
                                         // In batch mode, FirstTableIndex is subtracted from the
                                         // OID suffix. For example, FirstTableIndex 1 and suffix .3
-                                        // give "name#2". This is not the same naming as in
+                                        // give "name#2". This is the same naming as in
                                         // sequential mode.
                                         if (int.TryParse(key.Substring(start + 1, key.Length - start - 1), out index))
                                         {
@@ -759,8 +759,9 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
         }
 
         /// <summary>
-        /// A row index is used only for table columns given a non-negative tableIndex. In every
-        /// other case the scalar instance ".0" is written.
+        /// A row index is used only for table columns given a non-negative tableIndex; it is the
+        /// zero-based "#" index of the reads, so FirstTableIndex is added for the OID suffix. In
+        /// every other case the scalar instance ".0" is written.
         /// </summary>
         public void WriteNode(SnmpMibNode node, Object value, int tableIndex = -1)
         {
@@ -770,7 +771,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
 
                 if ((node.ObjectType == SnmpObjectType.TableEntryColumnScalar) && (tableIndex >= 0))
                 {
-                    request += String.Format(".{0}", tableIndex);
+                    request += String.Format(".{0}", tableIndex + this.Settings.FirstTableIndex);
                 }
                 else
                 {
@@ -786,7 +787,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                     case SnmpValueTypes.Boolean:
                         if (SydefenValueChecker.IsBoolean(value))
                         {
-                            v = Convert.ToInt32(SydefenValueConverter.ConvertToBooleanDotNetType(value));
+                            v = Convert.ToBoolean(SydefenValueConverter.ConvertToBooleanDotNetType(value)) ? 1 : 2;
                             // LastValue is set before the write is sent, so it holds the requested
                             // value even if the Set then fails.
                             node.LastValue = v;
@@ -803,11 +804,11 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                         break;
 
                     case SnmpValueTypes.SignedInteger32:
-                        // A numeric value is also passed through the Boolean converter before the
-                        // Int32 conversion.
+                        // A numeric value goes through the numeric converter, and any other value
+                        // through the Boolean converter, before the Int32 conversion.
                         if (SydefenValueChecker.IsNumeric(value) || SydefenValueChecker.IsBoolean(value))
                         {
-                            v = Convert.ToInt32(SydefenValueConverter.ConvertToBooleanDotNetType(value));
+                            v = Convert.ToInt32(SydefenValueChecker.IsNumeric(value) ? (object)SydefenValueConverter.ConvertToNumericDotNetType(value) : (object)SydefenValueConverter.ConvertToBooleanDotNetType(value));
                             node.LastValue = v;
 
                             newValue = new Integer32((int)v);
