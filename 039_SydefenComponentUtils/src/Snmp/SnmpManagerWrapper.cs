@@ -130,10 +130,10 @@ namespace Sydefen.ComponentUtils.Snmp
 				{
 					_UpdateThread?.Abort();
 				}
-				// Cleared so a later Init starts a new update thread.
-				_UpdateThread = null;
 			}
 			catch { }
+			// Cleared so a later Init starts a new update thread.
+			_UpdateThread = null;
 
 			Manager?.Close();
 		}
@@ -215,8 +215,8 @@ namespace Sydefen.ComponentUtils.Snmp
 
 		public void WriteNode(SnmpMibNode node, object value, int tableIndex = -1)
 		{
-			// The tableIndex argument is not passed on; -1 is always used.
-			Manager.WriteNode(node, value, -1);
+			// The tableIndex argument is passed on to the manager.
+			Manager.WriteNode(node, value, tableIndex);
 		}
 	}
 }
