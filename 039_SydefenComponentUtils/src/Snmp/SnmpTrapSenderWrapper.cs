@@ -128,16 +128,21 @@ namespace Sydefen.ComponentUtils.Snmp
 			HeartbeatTimerWorking = true;
 			_HeartbeatTimer.Stop();
 
-			SendInfo();
-
-			// No restart after Close has set StopRequested, so a close during a send is not
-			// undone.
-			if(!StopRequested)
+			try
 			{
-				_HeartbeatTimer.Start();
+				SendInfo();
 			}
+			finally
+			{
+				// No restart after Close has set StopRequested, so a close during a send is not
+				// undone.
+				if(!StopRequested)
+				{
+					_HeartbeatTimer.Start();
+				}
 
-			HeartbeatTimerWorking = false;
+				HeartbeatTimerWorking = false;
+			}
 		}
 		#endregion HeartbeatTimer
 
