@@ -26,8 +26,8 @@ namespace Sydefen.ComponentUtils.SunForecast
         {
             // One slot per minute. Example: additionalDays = 1 gives 2880 slots.
             int minutesPerPeriod = 1440 * (additionalDays + 1);
-            // Any exception in placement is swallowed, so appointments already added to channels
-            // stay and the rest are skipped with no signal to the caller.
+            // Any exception in placement is passed on to the caller; appointments already added to
+            // channels stay and the rest are skipped.
             try
             { 
                 long[] forecastPowerPerMinute = new long[minutesPerPeriod];
@@ -118,6 +118,7 @@ namespace Sydefen.ComponentUtils.SunForecast
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
