@@ -119,8 +119,8 @@ public static class SunForecastWrapper
                 {
                     ForecastResponse.ForecastResponse current = forecasts[panelId];
 
-                    // A panel whose result lacks one of the dictionaries throws here; the empty
-                    // catch then returns true with only the panels summed so far.
+                    // A panel whose result lacks one of the dictionaries throws here; the catch
+                    // below then reports the failure and returns false.
                     foreach (KeyValuePair<string, long> item in current.Result.WattHours!)
                     {
                         if (!forecast.Result.WattHours.ContainsKey(item.Key))
@@ -158,8 +158,11 @@ public static class SunForecastWrapper
                     }
                 }
             }
-            catch
+            catch (Exception e)
             {
+                forecast = null;
+                error = "Exception summing panel forecasts: " + e.Message;
+                return false;
             }
         }
         else
