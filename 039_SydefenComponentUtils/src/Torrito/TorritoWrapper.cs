@@ -244,6 +244,10 @@ namespace Sydefen.ComponentUtils.Torrito
 
                     //do a connection check, using GetDevices...
                     res = ConnectionCheck(out response, out answerObject, out statusCode);
+                    if (res && answerObject == null)
+                    {
+                        res = Functions.GetDevices(Connection, out response, out answerObject, out statusCode);
+                    }
                 }
             }
             else
