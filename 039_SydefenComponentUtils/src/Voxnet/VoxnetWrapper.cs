@@ -107,6 +107,7 @@ namespace Sydefen.ComponentUtils.Voxnet
                     _StopRequested = false;
                     _ReadThread = new Thread(ReadThreadFunction);
                     _ReadThread.Priority = ThreadPriority.BelowNormal;
+                    _ReadThread.IsBackground = true;
                     _ReadThread.Start();
                     // The short pause gives the reader thread time to start, so replies to the
                     // sign-in below are not sent before anything is listening for them.
