@@ -450,8 +450,8 @@ namespace Sydefen.ComponentUtils.ZigbeeLightLink
 		/// <param name="timeMilli">time int milliseconds</param>
 		public void SetTransitionTime(int timeMilli)
 		{
-			// Stored unconverted and sent as "transitiontime", so the gateway receives whatever
-			// unit the caller gives.
+			// Stored unconverted and sent as "transitiontime": the caller gives the gateway's unit,
+			// tenths of a second (the component's property ranges 0 to 20).
 			this.TransitionTime = timeMilli;
 		}
 		/// <summary>
@@ -490,7 +490,7 @@ namespace Sydefen.ComponentUtils.ZigbeeLightLink
 				double valCt = 1000000.0 / (double)(this.ColorTemperature);
 				parameters.Add("\"ct\": " + ((UInt32)(valCt)).ToString());
 			}
-			if (CIEx != null && CIExyChanged)
+			if ((CIEx != null && CIExyChanged) || HueChanged || SatChanged)
 			{
 				if (CIEx != null && CIEy != null && CIExyChanged)
 				{
