@@ -145,7 +145,7 @@ namespace Sydefen.UI.AutoScrollableListView
 		        {
 		            var item = (ListViewCommandItem) lbcHistoryList.Items[i];
 
-		            cmds.Add(item.CommandID);
+		            cmds.Insert(0, item.CommandID);
                     lbcHistoryList.Items.RemoveAt(i);
 		        }
 		        // Marks that rows were removed, so the next time the control becomes visible the
