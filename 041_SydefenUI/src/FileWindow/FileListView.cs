@@ -266,16 +266,18 @@ namespace Sydefen.UI.FileWindow
 		private void ClearList()
 		{
             // delete large icon images
-            for (int i = IMAGE_IMAGE_INDEX; i < this.LargeImageList.Images.Count; i++)
+            for (int i = this.LargeImageList.Images.Count - 1; i >= IMAGE_IMAGE_INDEX; i--)
             {
                 Image image = this.LargeImageList.Images[i];
                 image.Dispose();
+                this.LargeImageList.Images.RemoveAt(i);
             }
             // delete small icon images
-            for (int i = IMAGE_IMAGE_INDEX; i < this.SmallImageList.Images.Count; i++)
+            for (int i = this.SmallImageList.Images.Count - 1; i >= IMAGE_IMAGE_INDEX; i--)
             {
                 Image image = this.SmallImageList.Images[i];
                 image.Dispose();
+                this.SmallImageList.Images.RemoveAt(i);
             }
             this.Items.Clear();
 		}
@@ -338,6 +340,10 @@ namespace Sydefen.UI.FileWindow
         private void ShowRegularFiles(string sDirectory, List<string> slFilters, int nImageIndex)
         {
             this.View = View.List;
+            if (!sDirectory.EndsWith("\\"))
+            {
+                sDirectory += "\\";
+            }
             DirectoryInfo directory = new DirectoryInfo(sDirectory);
 
             this.Items.Add("..", DIRECTORY_IMAGE_INDEX);
