@@ -83,6 +83,27 @@ namespace EditorUI.Tests
         }
 
         [Test]
+        public void Wizard_RefusesAPageNamedLikeAPageWithSubPages()
+        {
+            Find<TextEdit>(_Wizard, "txtFolderName").Text = "Building";
+            Next();
+            AddProject("Floor1");
+            Next();
+            AddPage("Start", 1280, 800);
+            AddPage("Lights", 1024, 768);
+            AddPage("Start", 800, 600);
+            Next();
+            Next();
+
+            ProjectInfo project = _Info.Projects[0];
+            Assert.AreEqual(1, project.Pages.Count);
+            PageInfo start = project.Pages[0];
+            Assert.AreEqual(1, start.SubPages.Count);
+            Assert.AreEqual("Lights", start.SubPages[0].Name);
+            Assert.AreEqual(0, start.SubPages[0].SubPages.Count);
+        }
+
+        [Test]
         public void Wizard_RefusesEmptyAndExistingSolutionFoldersAndGoesOnOnlyWithOneProject()
         {
             BaseWizardPage solutionPage = _Control.SelectedPage;

@@ -220,7 +220,8 @@ namespace Sydefen.UI.InputDialogs
                 }
                 else
                 {
-                    DoExits = ExistPageInTreeList(tlnode.Nodes, sPageName);
+                    DoExits = (String.Compare(((PageInfo)tlnode.Tag).Name, sPageName) == 0) ||
+                              ExistPageInTreeList(tlnode.Nodes, sPageName);
                 }
                 if (DoExits)
                 {
@@ -248,7 +249,7 @@ namespace Sydefen.UI.InputDialogs
                     PageInfo pin = (PageInfo)tlPages.FocusedNode.ParentNode.Tag;
                     pin.SubPages.Remove(pi);
                 }
-                tlPages.Nodes.Remove(tlPages.FocusedNode);
+                tlPages.FocusedNode.ParentNode.Nodes.Remove(tlPages.FocusedNode);
             }
         }
         #endregion
