@@ -116,12 +116,14 @@ namespace Sydefen.UI.Rights
           tlcRightsViewModifiableBy.Visible = false;
         }
 
-        // With full access the rights tab stays disabled and the trees are not refilled, so their
-        // check boxes keep whatever they showed before.
+        // With full access the rights tab stays disabled; the trees are still filled from the
+        // configuration so they show its rights if full access is cleared later.
         if (val.FullAccess)
         {
           beiFullAccess.EditValue = true;
           xtcRightsView.Enabled = false;
+          UpdateUserViewRights(tlUserView.Nodes, val);
+          UpdateRightsViewRights(tlRightsView.Nodes, val);
         }
         else
         {
