@@ -117,6 +117,11 @@ namespace Sydefen.UI.UIElementTranslation
 
                 if (cultureName.ToLower() == culture.Name.ToLower())
                 {
+                    string currentValue = stringBuilder.ToString().TrimEnd();
+                    if (currentValue.Length > 0 && !currentValue.EndsWith(","))
+                    {
+                        stringBuilder.Append(",");
+                    }
                     stringBuilder.Append(culture.Name);
                     stringBuilder.Append(",");
                 }
