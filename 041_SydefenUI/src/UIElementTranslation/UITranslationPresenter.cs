@@ -181,7 +181,7 @@ namespace Sydefen.UI.UIElementTranslation
                                 {
                                     _View.UpdateTreeListNode(node, _View.GetColumnIDForLanguage(cultureName), kvPair[1]);
 
-                                    WriteOrUpdateXmlLanguageFile(CultureInfo.GetCultureInfo(cultureName), kvPair[0], kvPair[1], node);
+                                    WriteOrUpdateXmlLanguageFile(CultureInfo.GetCultureInfo(cultureName), kvPair[0], kvPair[1], node.ParentNode);
                                     importedSuccessfully = true;
 
                                 }
