@@ -351,6 +351,9 @@ namespace Sydefen.UI.UpdateForm
         {
             try
             {
+                if (string.IsNullOrEmpty(_InstallFile))
+                    return;
+
                 this.Invoke(new MethodInvoker(delegate()
                 {
                     this.lbUpdateAvailableText.Text = Sydefen.Resources.UserMessages.DOWNLOAD_STARTED;
@@ -556,6 +559,14 @@ namespace Sydefen.UI.UpdateForm
 
                         }
                     }
+                    else
+                    {
+                        btnShowChangeSet.Enabled = true;
+                        btnCheckForUpdates.Enabled = true;
+                        btnDownloadUpdate.Enabled = false;
+                        btnInstall.Enabled = false;
+                        this.lblMessage.Visible = false;
+                    }
                 }
                 else
                 {
@@ -626,7 +637,7 @@ namespace Sydefen.UI.UpdateForm
                     }
                     else if (s.ToLower().Contains("file"))
                     {
-                        filename = s.Split(':')[1];
+                        filename = Path.GetFileName(s.Split(':')[1]);
                     }
                 }
 
