@@ -53,8 +53,8 @@ namespace Sydefen.UI.UserManagementControl.Helper
 
         private Point? _InitialMousePosition;
         /// <summary>
-        /// Static and shared by every source control; a ListBox sets it on selection change, other
-        /// ItemsControls set it on mouse down.
+        /// Static and shared by every source control; a ListBox sets it on selection change and on
+        /// mouse down, other ItemsControls set it on mouse down.
         /// </summary>
         private static IDragAbleItem _DraggedData;
         private ItemsControl _SourceItemsControl;
@@ -146,15 +146,14 @@ namespace Sydefen.UI.UserManagementControl.Helper
         }
 
         /// <summary>
-        /// Reads _SourceItemsControl, not sender. If mouse down has not yet set it, the cast yields
-        /// null, the call throws and the error is only traced.
+        /// Reads the selection of the sending ListBox; e is not used and may be null.
         /// </summary>
         private void DragAndDropHelper_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             DragableIList dragableItem = new DragableIList();
             try
             {
-                dragableItem.Add((_SourceItemsControl as ListBox).SelectedItems);
+                dragableItem.Add((sender as ListBox).SelectedItems);
                 _DraggedData = dragableItem;
             }
             catch (Exception excep)
@@ -340,6 +339,10 @@ namespace Sydefen.UI.UserManagementControl.Helper
                     {
                         _DraggedData = _SourceItemContainer.DataContext as IDragAbleItem;
                     }
+                }
+                else
+                {
+                    DragAndDropHelper_SelectionChanged(_SourceItemsControl, null);
                 }
 
                 _Window = Window.GetWindow(_SourceItemsControl);
