@@ -236,7 +236,7 @@ namespace Sydefen.UI.UserManagementControl.Model
           if (right == null)
           {
             var rightList = draggedItem as DragableIList;
-            if (rightList == null) return false;
+            if (rightList == null || rightList.FirstOrDefault() == null) return false;
             if (rightList[0].RightType == RightType.PageRight) { return item.GroupItemsSource == Pages; }
             else if (rightList[0].RightType == RightType.Right) { return item.GroupItemsSource == Rights; }
           }
