@@ -49,7 +49,7 @@ namespace Sydefen.UI.UserManagementControl.Model
           var sortDescriptiom = new SortDescription
           {
             Direction = ListSortDirection.Descending,
-            PropertyName = Name
+            PropertyName = "Name"
           };
           _CollectionViewSource.SortDescriptions.Add(sortDescriptiom);
         }
