@@ -51,11 +51,17 @@ namespace SELDATRO.RuntimeEngine
 
 		public void StartEngine()
 		{
-			// A Thread object can be started only once, so restarting after a completed run throws
-			// ThreadStateException.
+			// A Thread object can be started only once, so a fresh thread is created after a
+			// completed run.
 			StopEngine();
 			_newOutSignals.Clear();
 			_simulator.ResetState();
+			if (_thread.ThreadState != ThreadState.Unstarted)
+			{
+				_stopEvent.Reset();
+				_thread = new Thread(new ThreadStart(ThreadStart));
+				_thread.Name = "ActiveSimulator";
+			}
 			_thread.Start();
 		}
 
@@ -157,11 +163,12 @@ namespace SELDATRO.RuntimeEngine
 			get { return _interval; } 
 			set
 			{
-				// Changing the interval of a running loop is refused; the value only affects the
-				// simulator on a later construction.
+				// Changing the interval of a running loop is refused; the value applies to both the
+				// loop and the simulator's clock on the next start.
 				if (_thread.IsAlive)
 					throw new NotSupportedException("Can change interval while engine is running");
 
+				_simulator.Interval = value;
 				_interval = value;
 			}
 		}
