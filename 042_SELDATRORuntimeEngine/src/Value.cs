@@ -249,9 +249,13 @@ namespace SELDATRO.RuntimeEngine
             {
                 throw new NotSupportedException("Division of different types");
             }
-            // Integer types are not truncated, so Int32 7 / 2 stores 3.5, and AsInt32 then rounds
-            // it to 4.
-            return new Value(leftSide._type, leftSide._theValue / rightSide._theValue);
+            // Integer types are truncated toward zero, so Int32 7 / 2 stores 3.
+            double quotient = leftSide._theValue / rightSide._theValue;
+            if (leftSide._type != TypeCode.Single && leftSide._type != TypeCode.Double)
+            {
+                quotient = Math.Truncate(quotient);
+            }
+            return new Value(leftSide._type, quotient);
         }
 
         public override string ToString()

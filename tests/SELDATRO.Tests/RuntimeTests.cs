@@ -130,5 +130,13 @@ namespace SELDATRO.Tests
             _access.TriggerValue(_in2.GetId(), new Value(true));
             Assert.IsTrue(_callback.WaitFor(_out.GetId(), true, 5000));
         }
+
+        [Test]
+        public void IntegerDivision_DropsTheRemainder()
+        {
+            Assert.AreEqual(3, (new Value(TypeCode.Int32, 7) / new Value(TypeCode.Int32, 2)).AsInt32);
+            Assert.AreEqual(-3, (new Value(TypeCode.Int32, -7) / new Value(TypeCode.Int32, 2)).AsInt32);
+            Assert.AreEqual(3.5, (new Value(TypeCode.Double, 7) / new Value(TypeCode.Double, 2)).AsDouble);
+        }
     }
 }
