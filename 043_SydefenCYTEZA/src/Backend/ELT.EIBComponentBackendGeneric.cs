@@ -50,18 +50,25 @@ namespace Sydefen.CYTEZA.Backend
         {
             // Configuration must be set before Start, which reads it.
             _EIBWrapper.ConfigurationData = ConfigurationData;
+            _EIBWrapper.BCUStateChangedEvent -= new BCUStateChangedHandler(_EIBWrapper_BCUStateChangedEvent);
             _EIBWrapper.BCUStateChangedEvent += new BCUStateChangedHandler(_EIBWrapper_BCUStateChangedEvent);
+            _EIBWrapper.BusmonPacketEvent -= new BusmonPacketHandler(_EIBWrapper_BusmonPacketEvent);
             _EIBWrapper.BusmonPacketEvent += new BusmonPacketHandler(_EIBWrapper_BusmonPacketEvent);
+            _EIBWrapper.eisDataEvent -= new eisDataHandler(_EIBWrapper_eisDataEvent);
             _EIBWrapper.eisDataEvent += new eisDataHandler(_EIBWrapper_eisDataEvent);
             // Removing first keeps exactly one debug handler attached, even if this runs
             // repeatedly.
             _EIBWrapper.OnDebugMessage -= new EIBDebugMessageHandler(_EIBWrapper_eisDebugMessageEvent);
             _EIBWrapper.OnDebugMessage += new EIBDebugMessageHandler(_EIBWrapper_eisDebugMessageEvent);
 
+            _EIBWrapper.L_Data_conEvent -= new L_Data_Handler(_EIBWrapper_L_Data_conEvent);
             _EIBWrapper.L_Data_conEvent += new L_Data_Handler(_EIBWrapper_L_Data_conEvent);
+            _EIBWrapper.L_Data_indEvent -= new L_Data_Handler(_EIBWrapper_L_Data_indEvent);
             _EIBWrapper.L_Data_indEvent += new L_Data_Handler(_EIBWrapper_L_Data_indEvent);
+            _EIBWrapper.L_Data_reqEvent -= new L_Data_Handler(_EIBWrapper_L_Data_reqEvent);
             _EIBWrapper.L_Data_reqEvent += new L_Data_Handler(_EIBWrapper_L_Data_reqEvent);
 
+            _EIBWrapper.RequestValueExecutedEvent -= new EIBRequestValueExecutedHandler(_EIBWrapper_RequestValueExecutedEvent);
             _EIBWrapper.RequestValueExecutedEvent += new EIBRequestValueExecutedHandler(_EIBWrapper_RequestValueExecutedEvent);
 
             // _Started is set only after Start returns. If Start throws, the component stays
