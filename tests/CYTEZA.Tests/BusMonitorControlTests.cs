@@ -70,5 +70,22 @@ namespace CYTEZA.Tests
                     Assert.That(rows.ClientRectangle.Contains(row.Bounds), row.Bounds.ToString());
             }
         }
+
+        [Test]
+        public void AnAddressFilterThatIsNoRegularExpressionIsMatchedAsText()
+        {
+            using (EIBBusMonitorControl monitor = new EIBBusMonitorControl(new EIBBusMonitorComponent()))
+            {
+                // 1.1.5 writes 1 to group 1/2/3.
+                BusmonitorMessageEibnet telegram = new BusmonitorMessageEibnet(true, new byte[] { 0x11, 0x05 }, new byte[] { 0x0A, 0x03 }, new byte[] { 0x01 });
+                EIBBusmonitorMessageImpl msg = new EIBBusmonitorMessageImpl(telegram);
+
+                // "(" opens a group that is never closed: the filter is taken as text.
+                monitor.Settings.SourceFilter = "01.01.(";
+                Assert.That(monitor.PacketVisible(msg), Is.False);
+                monitor.Settings.SourceFilter = "01.01.*";
+                Assert.That(monitor.PacketVisible(msg), Is.True);
+            }
+        }
     }
 }

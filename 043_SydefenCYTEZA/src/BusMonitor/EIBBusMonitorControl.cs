@@ -644,6 +644,8 @@ namespace Sydefen.CYTEZA.BusMonitor
             beSourceFilter.EditValue = Settings.SourceFilter;
             beDestinationFilter.EditValue = Settings.DestinationFilter;
             bcScroll.Checked = Settings.ScrollActivated;
+            bcColumnAutoWidth.Checked = Settings.ColumnsAutoWidth;
+            treeList1.OptionsView.AutoWidth = Settings.ColumnsAutoWidth;
 
             // Toolbar layout is stored as a serialized stream. When it is null, the designer
             // layout stays in place.
@@ -749,7 +751,17 @@ namespace Sydefen.CYTEZA.BusMonitor
         /// </summary>
         private string FilterToRegEx(string filter)
         {
-            return ELT_EIBBusMonitor_EIBBusMonitorControl_888_0 + filter.Replace(ELT_EIBBusMonitor_EIBBusMonitorControl_888_1_, ELT_EIBBusMonitor_EIBBusMonitorControl_888_2_) + ELT_EIBBusMonitor_EIBBusMonitorControl_888_3_;
+            string pattern = ELT_EIBBusMonitor_EIBBusMonitorControl_888_0 + filter.Replace(ELT_EIBBusMonitor_EIBBusMonitorControl_888_1_, ELT_EIBBusMonitor_EIBBusMonitorControl_888_2_) + ELT_EIBBusMonitor_EIBBusMonitorControl_888_3_;
+            // A pattern that is not a valid regular expression is matched as literal text instead.
+            try
+            {
+                new Regex(pattern);
+            }
+            catch (ArgumentException)
+            {
+                pattern = ELT_EIBBusMonitor_EIBBusMonitorControl_888_0 + Regex.Escape(filter).Replace(Regex.Escape(ELT_EIBBusMonitor_EIBBusMonitorControl_888_1_), ELT_EIBBusMonitor_EIBBusMonitorControl_888_2_) + ELT_EIBBusMonitor_EIBBusMonitorControl_888_3_;
+            }
+            return pattern;
         }
 
         public bool PacketVisible(EIBBusmonitorMessage msg)
