@@ -943,7 +943,7 @@ namespace Sydefen.CYTEZA
 					catch(Exception e)
 					{
 						SimpleTrace.Error("Connection: ConfigReceiveThread: " + e.ToString());
-						throw new System.ApplicationException("Unexpected exception",e);
+						Log.ErrorLog("(ConfigReceiveThread) Unexpected exception: " + e.ToString());
 					}	// catch Exception
 				}	// while
 			}   // ConfigReceiveThread
@@ -1571,7 +1571,7 @@ namespace Sydefen.CYTEZA
 						}
 						// don't wait unless send is active
 						hbRespWhileSending = m_HeartbeatResponseEvent.WaitOne(Timeouts.CONNECTIONSTATE_REQUEST_TIMEOUT * 1000, true);
-						if (hbRespWhileSending) //wait for heartbeat response arrival
+						if (hbRespWhileSending && (m_LastConnectionStateResponseBody != null)) //wait for heartbeat response arrival
 						{
 							// check if response was OK
 							byte nStatus = m_LastConnectionStateResponseBody.Status;
