@@ -550,9 +550,9 @@ namespace Sydefen.CYTEZA.Configuration
             XMLRWTools.WriteStringAttribute(writer, "TunnelSecurityKey", _TunnelSecurityKey);
             XMLRWTools.WriteEncrytedStringAttribute(writer, "TunnelingKeyExportPwd", _TunnelingKeyExportPwd);
             XMLRWTools.WriteStringAttribute(writer, "TunnelingIndividualAddress", _TunnelingIndividualAddress);
-            // TunnelingConnectorString, TunnelingConnectorString_2, IAString, CytezaComponentName and
-            // IsGeneric are not written. After a save and load they keep their defaults. ReadXml
-            // does read "IAString", which this method does not emit.
+            // TunnelingConnectorString, TunnelingConnectorString_2, CytezaComponentName and
+            // IsGeneric are not written. After a save and load they keep their defaults.
+            XMLRWTools.WriteStringAttribute(writer, "IAString", _IAString);
             XMLRWTools.WriteBooleanAttribute(writer, "TunnelingUseNAT", TunnelingUseNAT);
             XMLRWTools.WriteInt32Attribute(writer, "TunnelingHeartBeatInterval", _TunnelingHeartBeatInterval);
             XMLRWTools.WriteStringAttribute(writer, "TestGrpAddress", _TestGrpAddress);
