@@ -14,6 +14,8 @@ namespace Sydefen.CYTEZA.Configuration
         public static CYTEZAInterfaceItems Scan()
         {
             CYTEZAInterfaceItems CYTEZAInterfaces = new CYTEZAInterfaceItems();
+            object sync = new object();
+            bool accepting = true;
 
             try
             {
@@ -35,7 +37,11 @@ namespace Sydefen.CYTEZA.Configuration
                             displayName,
                             connection.ToConnectionString()
                         );
-                        CYTEZAInterfaces.Add(item);
+                        lock (sync)
+                        {
+                            if (accepting)
+                                CYTEZAInterfaces.Add(item);
+                        }
                     }
 
                     // Routing is offered only when the device reports routing service version 1.
@@ -51,15 +57,22 @@ namespace Sydefen.CYTEZA.Configuration
 
                         // Several devices can report the same multicast address on the same local
                         // IP, so routing entries are de-duplicated by display name.
-                        bool exists = CYTEZAInterfaces.Any(x => x.DisplayName == displayName);
-                        if (!exists)
-                            CYTEZAInterfaces.Add(item);
+                        lock (sync)
+                        {
+                            bool exists = CYTEZAInterfaces.Any(x => x.DisplayName == displayName);
+                            if (!exists && accepting)
+                                CYTEZAInterfaces.Add(item);
+                        }
                     }
                 });
 
                 // Discovery is given at most 10 seconds; whatever was found by then is kept and
                 // the scan moves on to USB.
                 task.Wait(10000);
+                lock (sync)
+                {
+                    accepting = false;
+                }
 
                 foreach (var usbDevice in CytezaBus.GetAttachedUsbDevices())
                 {
@@ -94,6 +107,11 @@ namespace Sydefen.CYTEZA.Configuration
                 // returned.
                 SimpleTrace.DebugError(exc.ToString());
             };
+
+            lock (sync)
+            {
+                accepting = false;
+            }
 
             return CYTEZAInterfaces;
         }
