@@ -174,12 +174,11 @@ namespace Sydefen.CYTEZA
 		/// </summary>
 		public void Start( bool bReconnect = false)
 		{
+			// Cleared first so the reconnect loop in OnGwDisconnect is not cut short by an
+			// earlier Stop.
+			_StopEvent.Reset();
 			System.Threading.Tasks.Task.Run(() =>
 			{
-				// Cleared first so the reconnect loop in OnGwDisconnect is not cut short by an
-				// earlier Stop.
-				_StopEvent.Reset();
-
 				if (!_useRouting)
 				{
 					CIpv4Hpai hpai = new CIpv4Hpai(_IpAddress, _Port);
@@ -206,6 +205,7 @@ namespace Sydefen.CYTEZA
 						_lLocalIndividualAddress = Convert.ToInt32(_conGateway.IndividualAddress);
 
 						_started = true;
+						if (_StopEvent.WaitOne(0, false)) { Stop(); return; }
 
 						// inform embedding application that connection attempt succeeded
 						_log.LogInfo("EibnetConnector::EstablishConnection Sending lifetime info");
@@ -255,12 +255,13 @@ namespace Sydefen.CYTEZA
 
 						_conRouting.Enable();
 						_started = true;
+						if (_StopEvent.WaitOne(0, false)) { Stop(); return; }
 
 						// inform embedding application that connection attempt succeeded
 						SimpleTrace.Info("EstablishConnection - Sending lifetime info");
 						this.SendLifeTimeInfo(true);
 					}
-					catch (ApplicationException e)
+					catch (Exception e)
 					{
 						Definitions.SimpleTrace.Error("EibnetConnector::EstablishConnection Caught application exception on disconnect: " +e.ToString());
 						_conRouting.OnRoutingInd -= new Sydefen.CYTEZA.Eibnet.CRoutingConnection.cEmiDataHandler(OnRoutingInd);
@@ -368,9 +369,9 @@ namespace Sydefen.CYTEZA
 		{
 			// Set before the lock so a running reconnect loop exits at its next check.
 			_StopEvent.Set();
-			if (_started)
+			lock (this)
 			{
-				lock (this)
+				if (_started)
 				{
 					if (!_useRouting)
 					{
