@@ -327,7 +327,7 @@ namespace Sydefen.CYTEZA
                     var value = GetGroupValueFromEisData(data);
 
                     // Send by queue
-                    if (AppFunctions.IsServer() && ServerConfigSettingsManager.Singleton.GetCYTEZAQueueTelegramsToSend())
+                    if (_FalconTelegramQueue != null && AppFunctions.IsServer() && ServerConfigSettingsManager.Singleton.GetCYTEZAQueueTelegramsToSend())
                     {
                         // Queued sends return at once. The consumer applies the delay and does the
                         // write later.
@@ -393,7 +393,7 @@ namespace Sydefen.CYTEZA
 
             // Returns false without sending when not connected. When connected, it returns true
             // even if EISSendData failed internally.
-            if (_CytezaBus.ConnectionState == BusConnectionState.Connected)
+            if (_CytezaBus?.ConnectionState == BusConnectionState.Connected)
             {
                 RawTelegram = EISSendData(grpAddr, data);
             }
@@ -691,12 +691,13 @@ namespace Sydefen.CYTEZA
 
                     // Disposal runs on a background task. Stop reports UNITIALIZED right away,
                     // without waiting for the disconnect.
+                    var bus = _CytezaBus;
                     Task.Run(() =>
                     {
-                        if (_CytezaBus.ConnectionState != BusConnectionState.Disconnected)
+                        if (bus.ConnectionState != BusConnectionState.Disconnected)
                         {
-                            _CytezaBus.DisposeAsync();
-                            _CytezaBus = null;                            
+                            bus.DisposeAsync();
+                            Interlocked.CompareExchange(ref _CytezaBus, null, bus);
                         }
                     });
                 }
