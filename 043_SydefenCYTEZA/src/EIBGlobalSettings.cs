@@ -2,14 +2,13 @@ namespace Sydefen.CYTEZA
 {
     public class EIBGlobalSettings
     {
-        private static int _ConnectionAnswerTimeout = 1000;
+        private static int _ConnectionAnswerTimeout = 2000;
         public static int ConnectionAnswerTimeout
         {
             get
             {
-                // The getter always returns 2000 ms; the value stored by the setter is never read
-                // here.
-                return 2000;
+                // The getter returns the value stored by the setter (2000 ms by default).
+                return _ConnectionAnswerTimeout;
             }
             set
             {
