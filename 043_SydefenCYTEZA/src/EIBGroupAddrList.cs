@@ -108,9 +108,9 @@ namespace Sydefen.CYTEZA
                 while (value.EndsWith(" ") || value.EndsWith(",") || value.EndsWith(";"))
                     value = value.Remove(value.Length - 1, 1);
 
-                // Inner runs such as ", " still produce empty parts; each part becomes an address
-                // via SetGroupAddr.
-                string[] gaStrings = value.Split(ListDividerChar);
+                // Inner runs such as ", " produce empty parts, which are dropped; each part becomes
+                // an address via SetGroupAddr.
+                string[] gaStrings = value.Split(ListDividerChar, StringSplitOptions.RemoveEmptyEntries);
 
                 foreach (string gaString in gaStrings)
                 {
