@@ -40,9 +40,9 @@ namespace Sydefen.CYTEZA
 			if (priority < ((grpEntry)obj).priority) 
 				return 1;
 
-			// A missing address sorts first; two missing addresses both answer -1.
+			// A missing address sorts first; two missing addresses compare equal.
 			if (grpAddr == null) 
-				return -1;
+				return (((grpEntry)obj).grpAddr == null) ? 0 : -1;
 
 			if (((grpEntry)obj).grpAddr == null) 
 				return 1;
