@@ -99,8 +99,8 @@ namespace Sydefen.CYTEZA
             }
         }
         /// <summary>
-        /// Starts a new worker without cancelling an earlier one; the earlier task and its source
-        /// are only put in _WorkerTasks.
+        /// Starts a new worker and cancels an earlier one; the earlier task and its source
+        /// are put in _WorkerTasks.
         /// </summary>
         public void Initialize(grpEntry[] entries, int nTelegramDelay)
         {
@@ -119,15 +119,17 @@ namespace Sydefen.CYTEZA
                     
                     if(_WorkerTask != null)
                     {
+                        _Cts?.Cancel();
                         _WorkerTasks.Add(new TaskTokens() { t = _WorkerTask, cts = _Cts});
                     }
-                    _Cts = new CancellationTokenSource();
-                    // The worker reads _Cts itself, so swapping _Cts above makes the earlier
-                    // worker watch the new token.
+                    var cts = new CancellationTokenSource();
+                    _Cts = cts;
+                    // Each worker is handed its own source, so the earlier worker keeps
+                    // watching its own, now cancelled, token.
                     _WorkerTask = Task.Run(() =>
                     {
-                        InitializeWorker();
-                    }, _Cts.Token);
+                        InitializeWorker(cts);
+                    }, cts.Token);
                 }
                 catch (Exception e)
                 {
@@ -207,6 +209,11 @@ namespace Sydefen.CYTEZA
         /// </summary>
         private void InitializeWorker()
         {
+            InitializeWorker(_Cts);
+        }
+
+        private void InitializeWorker(CancellationTokenSource cts)
+        {
             SimpleTrace.Log("CYTEZA EIBInitializer->InitializeWorker startet");
 
             try
@@ -215,7 +222,7 @@ namespace Sydefen.CYTEZA
                 
                 // A stop requested before the worker starts still raises
                 // EIBInitializationFinished.
-                if (_Cts == null || _Cts.Token.IsCancellationRequested)
+                if (cts == null || cts.Token.IsCancellationRequested)
                 {
                     SimpleTrace.Log("CYTEZA EIBInitializer->InitializeWorker canceled");
                     EIBInitializationFinished?.Invoke();
@@ -231,7 +238,7 @@ namespace Sydefen.CYTEZA
 
                 foreach (grpEntry entry in entries)
                 {
-                    if (_Cts.Token.IsCancellationRequested)
+                    if (cts.Token.IsCancellationRequested)
                     {
                         EIBInitializationFinished?.Invoke();
                         _IsFinished = true;
