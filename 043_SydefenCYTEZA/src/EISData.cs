@@ -106,8 +106,8 @@ namespace Sydefen.CYTEZA
 		}
 		public sbyte AsSByte()
 		{
-			// Convert.ToSByte throws OverflowException for bytes above 127 instead of wrapping.
-			return Convert.ToSByte(bytes[1]);
+			// Bytes above 127 wrap to negative values.
+			return unchecked((sbyte)bytes[1]);
 		}
 
 		public byte AsByte()
@@ -121,8 +121,8 @@ namespace Sydefen.CYTEZA
 		public Int16 AsInt16()
 		{
 			// Little-endian: bytes[1] is the low byte, e.g. {0,0x10,0x02} gives 0x0210 = 528;
-			// results above 32767 throw OverflowException.
-			return Convert.ToInt16(bytes[2]*256 + bytes[1]);
+			// results above 32767 wrap to negative values.
+			return unchecked((Int16)(bytes[2]*256 + bytes[1]));
 		}
 
 		// 6bit values for percentages

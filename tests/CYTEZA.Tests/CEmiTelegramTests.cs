@@ -21,5 +21,13 @@ namespace CYTEZA.Tests
 			Assert.AreEqual(cEmiTelegram.CControlField2.eAddressType.Group, telegram.Ctrl2.AddressType);
 			Assert.AreEqual(new byte[] { 0x09, 0x11, 0xBC, 0x11, 0x01, 0x0A, 0x03, 0xE1, 0x00, 0x81 }, telegram.GetEmi2Frame());
 		}
+
+		[Test]
+		public void EisData_ReadsSignedValuesAboveTheirPositiveRangeAsNegative()
+		{
+			Assert.AreEqual((sbyte)-1, new EISData(new byte[] { 0x00, 0xFF }).AsSByte());
+			Assert.AreEqual((short)-32768, new EISData(new byte[] { 0x00, 0x00, 0x80 }).AsInt16());
+			Assert.AreEqual((short)528, new EISData(new byte[] { 0x00, 0x10, 0x02 }).AsInt16());
+		}
 	}
 }
