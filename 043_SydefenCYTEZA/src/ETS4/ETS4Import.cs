@@ -1638,6 +1638,9 @@ namespace Sydefen.CYTEZA.ETS4
 
             ed.GroupAddr.Clear();
 
+            if (xmlnCO.Attributes["Links"] == null)
+                return;
+
             string sLinks = xmlnCO.Attributes["Links"].Value;
 
             string[] aLinks = sLinks.Split(' ');
@@ -2099,7 +2102,7 @@ namespace Sydefen.CYTEZA.ETS4
                 ed.PhysAddr=(EIBPhysAddr)pa.Clone();
 
                 Devices.Add(ed.Name, ed);
-                Devices.SetDeviceByPhysicalAddress(ed.PhysAddr,edOrig);
+                Devices.SetDeviceByPhysicalAddress(ed.PhysAddr,ed);
 
                 if(Devices.AddressStructure!=GroupAddressStructure.eFree)
                     ed.GroupAddr.SetGroupAdress(sKey);
