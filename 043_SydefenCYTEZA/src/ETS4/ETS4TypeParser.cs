@@ -11,9 +11,9 @@ namespace Sydefen.CYTEZA.ETS4
 
         /// <summary>
         /// Splits a space-separated type string such as "DPT 1.xxx" or "DPST-6-0" into main type
-        /// and subtype. Any piece that contains neither "DPT" nor "DPST" throws, so a string with
-        /// extra words fails. Stops once two pieces have been parsed; sSubType is left untouched
-        /// when only a DPT piece is found.
+        /// and subtype. Any piece that contains neither "DPT" nor "DPST" (other than the number
+        /// after a lone "DPT") throws, so a string with extra words fails. Stops once two pieces
+        /// have been parsed; sSubType is left untouched when only a DPT piece is found.
         /// </summary>
         public static void GetETS4TypeSubtype(string sETS4Type, ref string sType, ref string sSubType)
         {
@@ -22,15 +22,25 @@ namespace Sydefen.CYTEZA.ETS4
             // DPST-6-0 
             string[] pieces = sETS4Type.Split(' ');
             int iCount = 0;
+            bool bNumberFollows = false;
             foreach (var piece in pieces)
             {
                 int iIndex = piece.IndexOf("DPT");
                 if (iIndex != -1)
                 {
                     // Skips the first four characters of the piece, so "DPT-1" gives "1"; a piece
-                    // of exactly "DPT" gives an empty type.
-                    sType = piece.Substring(4, piece.Length - 4);
+                    // of exactly "DPT" takes the main number from the next piece, so "DPT 1.xxx"
+                    // gives "1".
+                    if (piece.Length > 4)
+                        sType = piece.Substring(4, piece.Length - 4);
+                    else
+                        bNumberFollows = true;
                     iCount++;
+                }
+                else if (bNumberFollows)
+                {
+                    sType = piece.Split('.')[0];
+                    bNumberFollows = false;
                 }
                 else
                 {
