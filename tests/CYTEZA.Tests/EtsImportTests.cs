@@ -3,6 +3,7 @@ using NUnit.Framework;
 using Selvevel.Core.TestSupport;
 using Sydefen.CYTEZA;
 using Sydefen.CYTEZA.ETSImport;
+using Sydefen.CYTEZA.ETS4;
 
 namespace CYTEZA.Tests
 {
@@ -40,6 +41,58 @@ namespace CYTEZA.Tests
 			finally
 			{
 				File.Delete(file);
+			}
+		}
+
+		[Test]
+		public void GroupAddressList_CommaAndSpaceBetweenAddresses_GivesOneEntryPerAddress()
+		{
+			EIBGroupAddrList list = new EIBGroupAddrList();
+			list.SetGroupAdress("1/0/6, 0/0/6");
+
+			Assert.AreEqual(2, list.Count);
+			Assert.IsTrue(list[0] == new EIBGroupAddr(1, 0, 6));
+			Assert.IsTrue(list[1] == new EIBGroupAddr(0, 0, 6));
+		}
+
+		[Test]
+		public void Ets4Type_DptWordApartFromItsNumber_GivesTheMainType()
+		{
+			string type = null;
+			string subType = null;
+			ETS4TypeParser.GetETS4TypeSubtype("DPT 1.xxx", ref type, ref subType);
+
+			Assert.AreEqual("1", type);
+			Assert.IsNull(subType);
+		}
+
+		[Test]
+		public void Ets3CsvImport_ListeningAddressPointIsFoundByItsOwnPhysicalAddress()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllLines(file, new[]
+			{
+				"Parent;Number;Name;Object Function;Description;Group Addresses;Length;C;R;W;T;U;Data Type;Priority;Product",
+				"1.1.5 Aktor;42;Lampe;Ein/Aus;;1/0/6, 0/0/6;1 bit;C;R;W;;;;Low;Aktor",
+			});
+			try
+			{
+				EIBDeviceList devices = new EIBDeviceList();
+				new ETS3CSVImporter().Import(devices, file, null, false, true);
+
+				Assert.AreEqual(2, devices.Count);
+				EIBDevice lamp = devices["01.01.005.042"];
+				EIBDevice listening = null;
+				foreach (EIBDevice device in devices.Values)
+					if (device != lamp)
+						listening = device;
+				Assert.IsTrue(listening.GroupAddr[0] == new EIBGroupAddr(0, 0, 6));
+				Assert.AreSame(listening, devices.GetDeviceByPhysicalAddress(listening.PhysAddr));
+			}
+			finally
+			{
+				File.Delete(file);
+				File.Delete(file + ".importlog");
 			}
 		}
 	}

@@ -541,7 +541,7 @@ namespace Sydefen.CYTEZA.ETSImport
 
 				Device.PhysAddr = PhysAddr;
 				Devices.Add(Device.Name, Device);
-				Devices.SetDeviceByPhysicalAddress(Device.PhysAddr, dev);
+				Devices.SetDeviceByPhysicalAddress(Device.PhysAddr, Device);
 				if (Devices.AddressStructure != ETSDef.GroupAddressStructure.eFree)
 					Device.GroupAddr.SetGroupAdress(sKey);
 				else
