@@ -285,7 +285,7 @@ namespace Sydefen.CYTEZA.ETSImport
             projInfo.Initialize();
 
             //Setup directory
-            projInfo.Directory = Path.GetPathRoot(sExtractedFile);
+            projInfo.Directory = Path.GetDirectoryName(sExtractedFile);
 
             //Determine root node
             XmlNode xnRoot = xmlProj.DocumentElement;
