@@ -182,13 +182,13 @@ namespace Sydefen.ComponentProvider.Components.MJpegDecoder
                     camSet.changedProperty = ChangedPropertyEnum.Hole_Setting_changed;
                     if (!string.IsNullOrEmpty(SourceUri.UserInfo))
                     {
-                        // Everything after the first colon goes to the password; a colon inside
-                        // the password cuts off the rest, since only the second element is kept.
-                        var user = SourceUri.UserInfo.Split(':');
+                        // Everything after the first colon goes to the password. Both parts are
+                        // unescaped, since CameraSetting escapes them when it builds the address.
+                        var user = SourceUri.UserInfo.Split(new char[] { ':' }, 2);
                         if (user.Length > 0)
-                            camSet.Username = user[0];
+                            camSet.Username = Uri.UnescapeDataString(user[0]);
                         if (user.Length > 1)
-                            camSet.Password = user[1];
+                            camSet.Password = Uri.UnescapeDataString(user[1]);
                     }
                     camSet.Url = string.Format("{0}{1}{2}:{3}{4}", SourceUri.Scheme, Uri.SchemeDelimiter, SourceUri.Host, SourceUri.Port.ToString(), SourceUri.PathAndQuery);
                 }
