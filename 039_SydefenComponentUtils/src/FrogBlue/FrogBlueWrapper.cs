@@ -234,10 +234,11 @@ namespace Sydefen.ComponentUtils.FrogBlue
 
 
             string response;
-            // When no wait is configured, the placeholder "not waiting for answer" fails to parse
-            // and the catch swallows it, so the result is false even though the write succeeded.
+            // When no wait is configured, there is no reply to check, so the written command
+            // counts as success.
             if (SendCommand(sentMessage, Connection.WaitForCommandResponse, "{\"msg\"", out response, out error))
             {
+                result = !Connection.WaitForCommandResponse;
                 try
                 {
                     CommandResponse_Old answer = CommandResponse_Old.FromJson(response);
@@ -291,6 +292,7 @@ namespace Sydefen.ComponentUtils.FrogBlue
             string response;
             if (SendCommand(sentMessage, Connection.WaitForCommandResponse, "{\"msg\"", out response, out error))
             {
+                result = !Connection.WaitForCommandResponse;
                 try
                 {
                     CommandResponse_Old answer = CommandResponse_Old.FromJson(response);
