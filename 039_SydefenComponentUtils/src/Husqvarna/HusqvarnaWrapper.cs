@@ -133,8 +133,14 @@ namespace Sydefen.ComponentUtils.Husqvarna
 
                             }
                         }
-                        // A new keep-alive timer is made on each Init with sockets, and any
-                        // earlier timer is not stopped here.
+                        // A new keep-alive timer is made on each Init with sockets; an earlier
+                        // timer is stopped and released first.
+                        if( KeepAliveTimer != null )
+                        {
+                            KeepAliveTimer.Elapsed -= KeepAliveTimer_Elapsed;
+                            KeepAliveTimer.Stop();
+                            KeepAliveTimer.Dispose();
+                        }
                         KeepAliveTimer = new System.Timers.Timer();
                         // 150000 ms is 2.5 minutes between keep-alive checks.
                         KeepAliveTimer.Interval = 150000;
