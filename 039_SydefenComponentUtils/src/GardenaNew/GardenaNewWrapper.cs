@@ -370,7 +370,7 @@ namespace Sydefen.ComponentUtils.GardenaNew
         /// <summary>
         /// A new channel is requested and connected before the old entry is touched, so a failure
         /// leaves the previous channel in place. Handlers are detached from the replaced channel so
-        /// its late events no longer reach subscribers; it is not closed here.
+        /// its late events no longer reach subscribers, and it is closed.
         /// </summary>
         private void RefreshWebsocket(string location)
         {
@@ -390,6 +390,10 @@ namespace Sydefen.ComponentUtils.GardenaNew
                                 this.WebSockets[location].OnError -= this._wss_OnError;
                                 this.WebSockets[location].OnOpen -= this._wss_OnOpen;
                                 this.WebSockets[location].OnClose -= this._wss_OnClose;
+                                if (this.WebSockets[location].IsAlive)
+                                {
+                                    this.WebSockets[location].CloseAsync(CloseStatusCode.Normal, "Socket renewed");
+                                }
                             }
                             this.WebSockets[location] = wss;
                         }
