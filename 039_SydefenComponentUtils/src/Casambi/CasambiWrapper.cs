@@ -205,7 +205,7 @@ namespace Sydefen.ComponentUtils.Casambi
                         //bypass check
                         return true;
                     };
-                    sock.SslConfiguration.EnabledSslProtocols = System.Security.Authentication.SslProtocols.Ssl2 | System.Security.Authentication.SslProtocols.Tls11 | System.Security.Authentication.SslProtocols.Tls12 | System.Security.Authentication.SslProtocols.Default;
+                    sock.SslConfiguration.EnabledSslProtocols = System.Security.Authentication.SslProtocols.Tls11 | System.Security.Authentication.SslProtocols.Tls12;
                 }
 
                 sock.WaitTime = TimeSpan.FromSeconds(Connection.Timeout);
