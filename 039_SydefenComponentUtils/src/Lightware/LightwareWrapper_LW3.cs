@@ -143,8 +143,9 @@ namespace Sydefen.ComponentUtils.Lightware
             try
             {
                 _tcpClient.Connect(_ipRemote, _portRemote);
-                // The read thread is created once. A second Connect call reuses it but makes a new
-                // cyclic timer, and the earlier timer is not stopped.
+                // The read thread is created once per connection; Close ends it. A second Connect
+                // without Close reuses it but makes a new cyclic timer, and the earlier timer is
+                // not stopped.
                 if (_readThread == null)
                 {
                     _stopRequested = false;
@@ -251,8 +252,8 @@ namespace Sydefen.ComponentUtils.Lightware
         }
 
         /// <summary>
-        /// Close stops the loop and the timer and releases the socket. The TcpClient is disposed
-        /// and never recreated, so this instance cannot connect again after Close.
+        /// Close stops the loop, the read thread and the timer and releases the socket. A fresh
+        /// TcpClient takes its place, so this instance can connect again after Close.
         /// </summary>
         public void Close()
         {
@@ -279,10 +280,20 @@ namespace Sydefen.ComponentUtils.Lightware
                 {
                     _tcpClient.Close();
                     _tcpClient.Dispose();
+                    _tcpClient = new TcpClient();
                 }
             }
             catch
             { }
+
+            if (_readThread != null)
+            {
+                if (_readThread != Thread.CurrentThread)
+                {
+                    _readThread.Join();
+                }
+                _readThread = null;
+            }
         }
 
         public void Dispose()
