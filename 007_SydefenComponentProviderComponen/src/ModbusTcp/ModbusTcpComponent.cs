@@ -2436,9 +2436,9 @@ namespace Sydefen.ComponentProvider.Components.ModbusTcp
                 case ModbusValueTypes.VT_REAL_NUMBER_64BIT_REV:
                 case ModbusValueTypes.VT_REAL_NUMBER_32BIT:
                 case ModbusValueTypes.VT_REAL_NUMBER_32BIT_REV:
-                    // Only the upper bound is checked. Values up to float.MaxValue go out as a
-                    // 4-octet float with single precision; larger ones stay double.
-                    if ((double)value <= float.MaxValue)
+                    // Values a 4-octet float holds exactly go out as one; all others stay
+                    // double.
+                    if ((double)Convert.ToSingle(value) == (double)value)
                     {
                         ret = new DataPoint4OctetFloatValue(Convert.ToSingle(value));
                     }
