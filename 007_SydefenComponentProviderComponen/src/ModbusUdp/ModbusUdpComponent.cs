@@ -2587,9 +2587,9 @@ namespace Sydefen.ComponentProvider.Components.ModbusUdp
 				case ModbusValueTypes.Float64BitSwap:
 				case ModbusValueTypes.Float64WordSwap:
 				case ModbusValueTypes.Float64Both:
-					// Doubles up to float.MaxValue are narrowed to a 4-octet float and lose
-					// precision. Larger ones stay double.
-					if ((double)value <= float.MaxValue)
+					// Doubles a 4-octet float holds exactly are sent as one; all others stay
+					// double.
+					if ((double)Convert.ToSingle(value) == (double)value)
 					{
 						castedValue = new DataPoint4OctetFloatValue(Convert.ToSingle(value));
 					}
