@@ -42,6 +42,9 @@ namespace Sydefen.ComponentUtils.Modbus
         {
             _mode = mode;
             _connectionSettings = connection;
+            // Requests share ModbusLock, so a reconnect or close cannot dispose the master
+            // during a request of another subscriber.
+            RequestLock = ModbusLock;
             InstanceId = NextInstanceId;
             NextInstanceId++;
         }
@@ -419,7 +422,15 @@ namespace Sydefen.ComponentUtils.Modbus
                     }
                     catch
                     { }
+                    _modbusMaster = null;
                 }
+            }
+            Connected = false;
+            lock (ModbusControls)
+            {
+                string id = GetIdentifier(_mode, _connectionSettings);
+                ModbusMasterNModbus registered;
+                if (ModbusControls.TryGetValue(id, out registered) && registered == this) ModbusControls.Remove(id);
             }
         }
 
