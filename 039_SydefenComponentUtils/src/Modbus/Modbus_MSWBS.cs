@@ -326,8 +326,8 @@ namespace Sydefen.ComponentUtils.Modbus
         }
 
         /// <summary>
-        /// Releases the library control only. Connected, the subscriber list and the shared
-        /// dictionary entry stay as they were, and ModbusControl keeps its reference.
+        /// Releases the library control, clears Connected and removes this instance from the
+        /// shared dictionary; the subscriber list stays as it was.
         /// </summary>
         public void Dispose()
         {
@@ -339,9 +339,17 @@ namespace Sydefen.ComponentUtils.Modbus
                     if (ModbusControl != null)
                     {
                         ModbusControl.Dispose();
+                        ModbusControl = null;
                     }
                 }
                 catch { }
+            }
+            Connected = false;
+            lock (ModbusControlsLock)
+            {
+                ModbusMasterMSWBS registered;
+                if (ModbusControls.TryGetValue(ConnectionSettings.ComPort, out registered) && registered == this)
+                    ModbusControls.Remove(ConnectionSettings.ComPort);
             }
         }
 
