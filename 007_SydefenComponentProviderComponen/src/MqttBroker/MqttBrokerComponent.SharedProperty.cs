@@ -111,7 +111,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                         valueToWork = (Single)(valueToWork / channel.Factor);
                         if (channel.CodingType == CodingTypes.DecimalString)
                         {
-                            valueString = valueToWork.ToString();
+                            valueString = valueToWork.ToString(System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
@@ -128,7 +128,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                         valueToWork = (double)(valueToWork / channel.Factor);
                         if (channel.CodingType == CodingTypes.DoubleString)
                         {
-                            valueString = valueToWork.ToString();
+                            valueString = valueToWork.ToString(System.Globalization.CultureInfo.InvariantCulture);
                         }
                         else
                         {
