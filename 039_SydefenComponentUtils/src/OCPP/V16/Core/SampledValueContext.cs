@@ -1,25 +1,25 @@
-using Newtonsoft.Json;
+using System.Runtime.Serialization;
 
 namespace Sydefen.ComponentUtils.OCPP.V16.Core
 {
     /// <summary>
-    /// Type of detail value of a sampled value; the JsonProperty strings hold the dotted protocol
+    /// Type of detail value of a sampled value; the EnumMember values hold the dotted protocol
     /// names. Member order matches ReadingContext, so numeric casts between the two keep their
     /// meaning.
     /// </summary>
     public enum SampledValueContext
     {
-        [JsonProperty("Interruption.Begin")]
+        [EnumMember(Value = "Interruption.Begin")]
         Interruption_Begin,
-        [JsonProperty("Interruption.End")]
+        [EnumMember(Value = "Interruption.End")]
         Interruption_End,
-        [JsonProperty("Sample.Clock")]
+        [EnumMember(Value = "Sample.Clock")]
         Sample_Clock,
-        [JsonProperty("Sample.Periodic")]
+        [EnumMember(Value = "Sample.Periodic")]
         Sample_Periodic,
-        [JsonProperty("Transaction.Begin")]
+        [EnumMember(Value = "Transaction.Begin")]
         Transaction_Begin,
-        [JsonProperty("Transaction.End")]
+        [EnumMember(Value = "Transaction.End")]
         Transaction_End,
         Trigger,
         Other
