@@ -574,7 +574,7 @@ namespace Sydefen.ComponentUtils.PushNotificationSender.redOne
                                     }
                                     Thread.Sleep(100);
                                 }
-                                if (timeout) errorInfo = "Timeout receiving response";
+                                if (timeout) { errorInfo = "Timeout receiving response"; success = false; }
                             }
                         }
                     }
