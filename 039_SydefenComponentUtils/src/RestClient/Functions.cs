@@ -143,16 +143,16 @@ namespace Sydefen.ComponentUtils.RestClient
             basicAuth.AuthenticationType = AuthenticationTypes.none;
             // Client secret and scope are optional for this grant and are appended only when
             // configured.
-            string content = "grant_type=device_code&client_id=" + connection.ClientId + "&device_code=" + code;
+            string content = "grant_type=device_code&client_id=" + HttpUtility.UrlEncode(connection.ClientId) + "&device_code=" + HttpUtility.UrlEncode(code);
             if (!string.IsNullOrEmpty(connection.ClientSecret))
             {
-                content += "&client_secret=" + connection.ClientSecret;
+                content += "&client_secret=" + HttpUtility.UrlEncode(connection.ClientSecret);
             }
             if (!string.IsNullOrEmpty(connection.Scopes))
             {
-                content += "&scope=" + connection.Scopes;
+                content += "&scope=" + HttpUtility.UrlEncode(connection.Scopes);
             }
-            string httpBody = HttpUtility.UrlEncode(content).Replace("%3d", "=").Replace("%26", "&");
+            string httpBody = content;
 
             if (WebRequests.Request(url,
                 basicAuth, null, httpBody,
@@ -248,12 +248,12 @@ namespace Sydefen.ComponentUtils.RestClient
             Authentication basicAuth = new Authentication();
             basicAuth.AuthenticationType = AuthenticationTypes.none;
            
-            string content = "grant_type=client_credentials&client_id=" + connection.ClientId + "&client_secret=" + connection.ClientSecret;
+            string content = "grant_type=client_credentials&client_id=" + HttpUtility.UrlEncode(connection.ClientId) + "&client_secret=" + HttpUtility.UrlEncode(connection.ClientSecret);
             if (!string.IsNullOrEmpty(connection.Scopes))
             {
-                content += "&scope=" + connection.Scopes;
+                content += "&scope=" + HttpUtility.UrlEncode(connection.Scopes);
             }
-            string httpBody = HttpUtility.UrlEncode(content).Replace("%3d", "=").Replace("%26", "&");
+            string httpBody = content;
 
             if (WebRequests.Request(url,
                 basicAuth, null, httpBody,
@@ -294,7 +294,7 @@ namespace Sydefen.ComponentUtils.RestClient
             Authentication basicAuth = new Authentication();
             basicAuth.AuthenticationType = AuthenticationTypes.none;
 
-            string httpBody = HttpUtility.UrlEncode("grant_type=refresh_token&refresh_token=" + connection.RefreshToken + "&client_id=" + connection.ClientId + "&client_secret=" + connection.ClientSecret).Replace("%3d", "=").Replace("%26", "&");
+            string httpBody = "grant_type=refresh_token&refresh_token=" + HttpUtility.UrlEncode(connection.RefreshToken) + "&client_id=" + HttpUtility.UrlEncode(connection.ClientId) + "&client_secret=" + HttpUtility.UrlEncode(connection.ClientSecret);
 
             if (WebRequests.Request(url,
                 basicAuth, null, httpBody,
