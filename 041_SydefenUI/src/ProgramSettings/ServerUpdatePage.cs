@@ -583,7 +583,7 @@ public partial class ServerUpdatePage : DevExpress.XtraEditors.XtraUserControl, 
                 if(s.ToLower().Contains("version")) {
                     version = s.Split(new char[] { ':' })[1];
                 } else if(s.ToLower().Contains("file")) {
-                    filename = s.Split(new char[] { ':' })[1];
+                    filename = System.IO.Path.GetFileName(s.Split(new char[] { ':' })[1]);
                 }
             }
         } catch {
