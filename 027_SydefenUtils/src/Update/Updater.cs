@@ -303,7 +303,7 @@ namespace Sydefen.Utils.Update
                         }
                         else if (line.ToLower().Contains("file"))
                         {
-                            filename = line.Split(':')[1];
+                            filename = System.IO.Path.GetFileName(line.Split(':')[1]);
                         }
                     }
                     if (filename != "" && version != "")
