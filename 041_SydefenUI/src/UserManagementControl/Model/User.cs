@@ -140,7 +140,7 @@ namespace Sydefen.UI.UserManagementControl.Model
 
     /// <summary>
     /// Only a page right other than the current start page is accepted; for a list only the first
-    /// entry counts and an empty list is refused.
+    /// entry counts, and an empty list or one whose first entry is not a right is refused.
     /// </summary>
     public bool CanDrop(IDragAbleItem draggedItem)
     {
@@ -149,7 +149,7 @@ namespace Sydefen.UI.UserManagementControl.Model
       {
         DragableIList rightList = draggedItem as DragableIList;
         if (rightList == null) return false;
-        if (rightList.Count > 0)
+        if (rightList.Count > 0 && rightList[0] != null)
           right = rightList[0];
         else return false;
       }
