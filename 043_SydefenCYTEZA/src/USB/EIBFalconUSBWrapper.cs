@@ -57,8 +57,8 @@ namespace Sydefen.CYTEZA.USB
 
         /// <summary>
         /// The queue and consumer task are created only when QueueTelegramsToSend holds at this
-        /// point; EISSendData reads the same setting again, so if it changes afterwards Add is
-        /// called on a null queue.
+        /// point; without a queue EISSendData writes directly, even if the setting is turned on
+        /// afterwards.
         /// </summary>
         public EIBFalconUSBWrapper(GroupAddressStructure grpAddressStructure)
         {
@@ -216,7 +216,7 @@ namespace Sydefen.CYTEZA.USB
                 var grpAddr4Falcon = new GroupAddress(grpAddrString);
                 
                 var gv = GetGroupValueFromEisData(data);
-                if (AppFunctions.IsServer() && ServerConfigSettingsManager.Singleton.GetCYTEZAQueueTelegramsToSend()) {
+                if (_FalconTelegramQueue != null && AppFunctions.IsServer() && ServerConfigSettingsManager.Singleton.GetCYTEZAQueueTelegramsToSend()) {
                     _FalconTelegramQueue.Add(new FalconTelegram(grpAddr4Falcon, gv));
                 }
                 else  { 
