@@ -26,9 +26,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       string destination = connection.BaseUrl + "/oauth2/token";
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
-      // Encodes the whole string, then restores '=' and '&' so the pairs stay separate while
-      // values are escaped.
-      string payload = HttpUtility.UrlEncode( $"grant_type=authorization_code&client_id={connection.ClientId}&client_secret={connection.ClientSecret}&code={code}&redirect_uri={connection.RedirectUrl}&scope={connection.Scope}" ).Replace( "%3d", "=" ).Replace( "%26", "&" );
+      string payload = $"grant_type=authorization_code&client_id={HttpUtility.UrlEncode( connection.ClientId )}&client_secret={HttpUtility.UrlEncode( connection.ClientSecret )}&code={HttpUtility.UrlEncode( code )}&redirect_uri={HttpUtility.UrlEncode( connection.RedirectUrl )}&scope={HttpUtility.UrlEncode( connection.Scope )}";
       if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, null, payload, connection.Timeout, Sydefen.Definitions.WebRequestTypes.POST, Sydefen.Definitions.QueryFormat.Json, out response, out errorMessage ) )
       {
         answerObject = (SessionTokenResponse)Common.GetResponseObject( typeof( SessionTokenResponse ), response );
@@ -79,7 +77,7 @@ namespace Sydefen.ComponentUtils.Netatmo
       Sydefen.Definitions.Authentication authentication = new Sydefen.Definitions.Authentication();
       authentication.AuthenticationType = Sydefen.Definitions.AuthenticationTypes.None;
       // Same encoding as the auth-code request.
-      string payload = HttpUtility.UrlEncode( $"grant_type=refresh_token&refresh_token={connection.RefreshToken}&client_id={connection.ClientId}&client_secret={connection.ClientSecret}" ).Replace( "%3d", "=" ).Replace( "%26", "&" );
+      string payload = $"grant_type=refresh_token&refresh_token={HttpUtility.UrlEncode( connection.RefreshToken )}&client_id={HttpUtility.UrlEncode( connection.ClientId )}&client_secret={HttpUtility.UrlEncode( connection.ClientSecret )}";
       if ( Sydefen.Utils.NetworkAndWebClasses.WebRequests.Request( destination, authentication, null, payload, connection.Timeout, Sydefen.Definitions.WebRequestTypes.POST, Sydefen.Definitions.QueryFormat.Json, out response, out errorMessage ) )
       {
         answerObject = (SessionTokenResponse)Common.GetResponseObject( typeof( SessionTokenResponse ), response );
