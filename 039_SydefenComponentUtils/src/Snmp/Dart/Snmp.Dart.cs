@@ -948,8 +948,8 @@ namespace Sydefen.ComponentUtils.Snmp.Dart
                         {
                             break;
                         }
-                        // Booleans are sent as an unsigned integer, 1 for true and 0 for false.
-                        convertedValue = Convert.ToInt32( SydefenValueConverter.ConvertToBooleanDotNetType( value ) );
+                        // Booleans are sent as an unsigned integer, 1 for true and 2 for false, as they are read.
+                        convertedValue = Convert.ToBoolean( SydefenValueConverter.ConvertToBooleanDotNetType( value ) ) ? 1 : 2;
                         node.LastValue = convertedValue;
                         variable.Value = new global::Dart.Snmp.SimpleType.UInteger( Convert.ToInt32( convertedValue ) );
                         SnmpManager.Start( SendSetObjectRequest, requestManagerEndpoint, variable );
