@@ -299,7 +299,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                         obj = ObjectStore.GetObject(new ObjectIdentifier(oidWithIndex0)) as GenericScalarObject<Counter32>;
                         if (obj != null)
                         {
-                            obj = new GenericScalarObject<Counter32>(oidWithIndex0, new Counter32((uint)SydefenValueConverter.ConvertToNumericDotNetType(value)));
+                            obj = new GenericScalarObject<Counter32>(oidWithIndex0, new Counter32(Convert.ToUInt32(SydefenValueConverter.ConvertToNumericDotNetType(value))));
                         }
 
                     }
