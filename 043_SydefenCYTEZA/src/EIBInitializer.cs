@@ -207,11 +207,6 @@ namespace Sydefen.CYTEZA
         /// <summary>
         /// Runs on a pool thread; _IsFinished stays false when an exception escapes the loop.
         /// </summary>
-        private void InitializeWorker()
-        {
-            InitializeWorker(_Cts);
-        }
-
         private void InitializeWorker(CancellationTokenSource cts)
         {
             SimpleTrace.Log("CYTEZA EIBInitializer->InitializeWorker startet");

@@ -60,17 +60,8 @@ namespace Sydefen.ComponentUtils.Modbus
         /// <returns>The number of bytes that were read. The return value can be less than the number of bytes requested.</returns>
         public int Read(byte[] buffer, int offset, int count)
         {
-            try
-            {
-                return _serialPort.Read(buffer, offset, count);
-            }
-            catch (Exception e)
-            {
-                throw;
-            }
-
-            // Not reached: read failures, for example a read timeout, propagate to the caller.
-            return -1;
+            // Read failures, for example a read timeout, propagate to the caller.
+            return _serialPort.Read(buffer, offset, count);
         }
 
         /// <summary>
