@@ -216,10 +216,7 @@ namespace Sydefen.ComponentUtils.Casambi
                 error += "Error opening web socket: " + ex.Message;
                 if (sock != null)
                 {
-                    sock.OnMessage -= _wss_OnMessage;
-                    sock.OnError -= _wss_OnError;
-                    sock.OnOpen -= _wss_OnOpen;
-                    sock.OnClose -= _wss_OnClose;
+                    DetachHandlers(sock);
                     try { ((IDisposable)sock).Dispose(); } catch { }
                 }
                 sock = null!;
@@ -267,10 +264,7 @@ namespace Sydefen.ComponentUtils.Casambi
                     {
                         if (this.WebSocket != null)
                         {
-                            this.WebSocket.OnMessage -= _wss_OnMessage;
-                            this.WebSocket.OnError -= _wss_OnError;
-                            this.WebSocket.OnOpen -= _wss_OnOpen;
-                            this.WebSocket.OnClose -= _wss_OnClose;
+                            DetachHandlers(this.WebSocket);
                         }
                         this.WebSocket = newSocket;
 
@@ -298,10 +292,7 @@ namespace Sydefen.ComponentUtils.Casambi
                     if (this.WebSocket != null)
                     {
                         //deleget registration
-                        WebSocket.OnMessage -= _wss_OnMessage;
-                        WebSocket.OnError -= _wss_OnError;
-                        WebSocket.OnOpen -= _wss_OnOpen;
-                        WebSocket.OnClose -= _wss_OnClose;
+                        DetachHandlers(WebSocket);
 
                         //close if open and alive
                         if (this.WebSocket != null && this.WebSocket.IsAlive) this.WebSocket.CloseAsync(WebSocketSharp.CloseStatusCode.Normal, "Application closed");
@@ -309,6 +300,17 @@ namespace Sydefen.ComponentUtils.Casambi
                 }
                 catch { }
             }
+        }
+
+        /// <summary>
+        /// Removes this wrapper's event handlers from a socket
+        /// </summary>
+        private void DetachHandlers(WebSocketSharp.WebSocket socket)
+        {
+            socket.OnMessage -= _wss_OnMessage;
+            socket.OnError -= _wss_OnError;
+            socket.OnOpen -= _wss_OnOpen;
+            socket.OnClose -= _wss_OnClose;
         }
 
         #region WebSocket Event notification Callbacks

@@ -75,14 +75,7 @@ namespace Sydefen.ComponentUtils.GardenaNew
                                 {
                                     try
                                     {
-                                        old.OnMessage -= this._wss_OnMessage;
-                                        old.OnError -= this._wss_OnError;
-                                        old.OnOpen -= this._wss_OnOpen;
-                                        old.OnClose -= this._wss_OnClose;
-                                        if (old.IsAlive)
-                                        {
-                                            old.CloseAsync(CloseStatusCode.Normal, "Application closed");
-                                        }
+                                        DetachAndClose(old, "Application closed");
                                     }
                                     catch { }
                                 }
@@ -386,14 +379,7 @@ namespace Sydefen.ComponentUtils.GardenaNew
                         {
                             if (this.WebSockets[location] != null)
                             {
-                                this.WebSockets[location].OnMessage -= this._wss_OnMessage;
-                                this.WebSockets[location].OnError -= this._wss_OnError;
-                                this.WebSockets[location].OnOpen -= this._wss_OnOpen;
-                                this.WebSockets[location].OnClose -= this._wss_OnClose;
-                                if (this.WebSockets[location].IsAlive)
-                                {
-                                    this.WebSockets[location].CloseAsync(CloseStatusCode.Normal, "Socket renewed");
-                                }
+                                DetachAndClose(this.WebSockets[location], "Socket renewed");
                             }
                             this.WebSockets[location] = wss;
                         }
@@ -475,30 +461,33 @@ namespace Sydefen.ComponentUtils.GardenaNew
             {
                 lock (this.WebSockets)
                 {
-                    // Handlers are detached before closing so the close event of each channel does
-                    // not trigger the auth-token reconnect.
                     foreach (WebSocket wss in this.WebSockets.Values)
                     {
                         try
                         {
-                            wss.OnMessage -= this._wss_OnMessage;
-                            wss.OnError -= this._wss_OnError;
-                            wss.OnOpen -= this._wss_OnOpen;
-                            wss.OnClose -= this._wss_OnClose;
-
-                            if (wss != null)
-                            {
-                                if (wss.IsAlive)
-                                {
-                                    wss.CloseAsync(CloseStatusCode.Normal, "Application closed");
-                                }
-                            }
+                            DetachAndClose(wss, "Application closed");
                         }
                         catch { }
                     }
 
                     this.WebSockets.Clear();
                 }
+            }
+        }
+
+        /// <summary>
+        /// Handlers are detached before closing so the close event of the channel does not trigger
+        /// the auth-token reconnect; the channel is closed while it is alive.
+        /// </summary>
+        private void DetachAndClose(WebSocket wss, string reason)
+        {
+            wss.OnMessage -= this._wss_OnMessage;
+            wss.OnError -= this._wss_OnError;
+            wss.OnOpen -= this._wss_OnOpen;
+            wss.OnClose -= this._wss_OnClose;
+            if (wss.IsAlive)
+            {
+                wss.CloseAsync(CloseStatusCode.Normal, reason);
             }
         }
 

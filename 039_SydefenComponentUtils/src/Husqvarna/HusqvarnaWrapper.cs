@@ -100,15 +100,7 @@ namespace Sydefen.ComponentUtils.Husqvarna
                                 {
                                     try
                                     {
-                                        oldSocket.OnMessage -= _wss_OnMessage;
-                                        oldSocket.OnError -= _wss_OnError;
-                                        oldSocket.OnOpen -= _wss_OnOpen;
-                                        oldSocket.OnClose -= _wss_OnClose;
-
-                                        if( oldSocket.IsAlive == true )
-                                        {
-                                            oldSocket.CloseAsync( CloseStatusCode.Normal, "Socket renewed" );
-                                        }
+                                        ReleaseSocket( oldSocket, "Socket renewed" );
                                     }
                                     catch
                                     {
@@ -418,14 +410,7 @@ namespace Sydefen.ComponentUtils.Husqvarna
                             {
                                 // The old socket is unhooked and closed, so its callbacks stop
                                 // reaching this wrapper.
-                                WebSockets[location].OnMessage -= _wss_OnMessage;
-                                WebSockets[location].OnError -= _wss_OnError;
-                                WebSockets[location].OnOpen -= _wss_OnOpen;
-                                WebSockets[location].OnClose -= _wss_OnClose;
-                                if( WebSockets[location].IsAlive == true )
-                                {
-                                    WebSockets[location].CloseAsync( CloseStatusCode.Normal, "Socket renewed" );
-                                }
+                                ReleaseSocket( WebSockets[location], "Socket renewed" );
                             }
                             WebSockets[location] = newSocket;
                         }
@@ -509,17 +494,8 @@ namespace Sydefen.ComponentUtils.Husqvarna
                     {
                         try
                         {
-                            socket.OnMessage -= _wss_OnMessage;
-                            socket.OnError -= _wss_OnError;
-                            socket.OnOpen -= _wss_OnOpen;
-                            socket.OnClose -= _wss_OnClose;
-
-                            // The null check comes after the handlers are removed, so a null entry
-                            // throws first and is skipped by the catch.
-                            if( socket != null && socket.IsAlive == true )
-                            {
-                                socket.CloseAsync( CloseStatusCode.Normal, "Application closed" );
-                            }
+                            // A null entry throws and is skipped by the catch.
+                            ReleaseSocket( socket, "Application closed" );
                         }
                         catch
                         {
@@ -528,6 +504,20 @@ namespace Sydefen.ComponentUtils.Husqvarna
                     }
                     WebSockets.Clear();
                 }
+            }
+        }
+        /// <summary>
+        /// Unhooks a socket, so its callbacks stop reaching this wrapper, and closes it while it is alive.
+        /// </summary>
+        private void ReleaseSocket( WebSocket socket, string reason )
+        {
+            socket.OnMessage -= _wss_OnMessage;
+            socket.OnError -= _wss_OnError;
+            socket.OnOpen -= _wss_OnOpen;
+            socket.OnClose -= _wss_OnClose;
+            if( socket.IsAlive == true )
+            {
+                socket.CloseAsync( CloseStatusCode.Normal, reason );
             }
         }
         void _wss_OnClose( object sender, CloseEventArgs e )
