@@ -246,7 +246,7 @@ namespace Sydefen.ComponentUtils.DenonHeos
                     {
                         // A null read means the server closed the connection; an empty string only
                         // means no data yet.
-                        string data = _Client.Read();
+                        string data = client.Read();
                         if (data == null)
                         {
                             if (OnDebugInfo != null)
