@@ -217,7 +217,7 @@ namespace Sydefen.CYTEZA
                 
                 // A stop requested before the worker starts still raises
                 // EIBInitializationFinished.
-                if (cts == null || cts.Token.IsCancellationRequested)
+                if (cts.Token.IsCancellationRequested)
                 {
                     SimpleTrace.Log("CYTEZA EIBInitializer->InitializeWorker canceled");
                     EIBInitializationFinished?.Invoke();

@@ -188,12 +188,8 @@ namespace Sydefen.ComponentUtils.Modbus
                             // resend pings all configured seconds
                             PingCheckTimer = new System.Timers.Timer(TimeSpan.FromSeconds(Connection.TcpUdp_PingCheckInterval).TotalMilliseconds);
                             PingCheckTimer.Elapsed += PingCheckTimer_Elapsed;
-                            PingCheckTimer.Start();
                         }
-                        else
-                        {
-                            PingCheckTimer.Start();
-                        }
+                        PingCheckTimer.Start();
                     }
                 }
             }

@@ -122,16 +122,14 @@ namespace Sydefen.UI.Rights
         {
           beiFullAccess.EditValue = true;
           xtcRightsView.Enabled = false;
-          UpdateUserViewRights(tlUserView.Nodes, val);
-          UpdateRightsViewRights(tlRightsView.Nodes, val);
         }
         else
         {
           beiFullAccess.EditValue = false;
           xtcRightsView.Enabled = true;
-          UpdateUserViewRights(tlUserView.Nodes, val);
-          UpdateRightsViewRights(tlRightsView.Nodes, val);
         }
+        UpdateUserViewRights(tlUserView.Nodes, val);
+        UpdateRightsViewRights(tlRightsView.Nodes, val);
 
       }
       finally

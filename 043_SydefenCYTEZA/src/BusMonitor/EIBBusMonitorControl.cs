@@ -755,7 +755,7 @@ namespace Sydefen.CYTEZA.BusMonitor
             // A pattern that is not a valid regular expression is matched as literal text instead.
             try
             {
-                new Regex(pattern);
+                Regex.IsMatch(string.Empty, pattern);
             }
             catch (ArgumentException)
             {
