@@ -137,13 +137,13 @@ namespace Sydefen.CYTEZA.ETSImport
 
 // Hauptgruppe:;Alles;0;/;/;Schalten;0;0;
 // Hauptgruppe:; Allgemein ;0;/;/; unbenutzt ;0;0;Ein/Ausschalten;
-			new ETSTokenDesc(ETSTokens.Maingroup, "^\\s*Hauptgruppe:;([^;]*);(\\d+);[^;]*;[^;]*$" ),
+			new ETSTokenDesc(ETSTokens.Maingroup, "^\\s*Hauptgruppe:;([^;]*);(\\d+);[^;]*;[^;]*(?:;.*)?$" ),
 		
 // Mittelgruppe:;Alles;0;/;0;Schalten;0;0;
-			new ETSTokenDesc(ETSTokens.Middlegroup, "^\\s*Mittelgruppe:;([^;]*);(\\d+);[^;]*;[^;]*$" ),
+			new ETSTokenDesc(ETSTokens.Middlegroup, "^\\s*Mittelgruppe:;([^;]*);(\\d+);[^;]*;[^;]*(?:;.*)?$" ),
 
 // Untergruppe:; Allgemein ;; unbenutzt ;; ;0;0;Ein/Ausschalten;;0/0/6
-			new ETSTokenDesc(ETSTokens.Subgroup, "^\\s*Untergruppe:;([^;]*);([^;]*);[^;]*;[^;]*;[^;]*;[^;]*$" ),
+			new ETSTokenDesc(ETSTokens.Subgroup, "^\\s*Untergruppe:;([^;]*);([^;]*);[^;]*;[^;]*;[^;]*;[^;]*(?:;.*)?$" ),
 
 // Bereich:;[0];ST2014;/;0;Ein/Ausschalten;0;0;|
 			new ETSTokenDesc(ETSTokens.Area, "^\\s*Bereich:;\\[(\\d+)\\];([^;^-^~]*);\\/;.*\\/.*$" ),
