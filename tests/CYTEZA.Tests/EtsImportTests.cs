@@ -45,6 +45,60 @@ namespace CYTEZA.Tests
 		}
 
 		[Test]
+		public void EtsTextTokenize_GroupLinesWithAllTheirFieldsAreRecognised()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllLines(file, new[]
+			{
+				"Hauptgruppe:; Allgemein ;0;/;/; unbenutzt ;0;0;Ein/Ausschalten;",
+				"Mittelgruppe:;Alles;0;/;0;Schalten;0;0;",
+				"Untergruppe:; Allgemein ;; unbenutzt ;; ;0;0;Ein/Ausschalten;;0/0/6",
+			});
+			try
+			{
+				ETSLine[] lines = new ETSImporter().Tokenize(file, null);
+
+				Assert.AreEqual(3, lines.Length);
+				Assert.AreEqual(ETSTokens.Maingroup, lines[0].TokenDesc.Token);
+				Assert.AreEqual(" Allgemein ", lines[0].Values[1]);
+				Assert.AreEqual("0", lines[0].Values[2]);
+				Assert.AreEqual(ETSTokens.Middlegroup, lines[1].TokenDesc.Token);
+				Assert.AreEqual("Alles", lines[1].Values[1]);
+				Assert.AreEqual(ETSTokens.Subgroup, lines[2].TokenDesc.Token);
+				Assert.AreEqual(" Allgemein ", lines[2].Values[1]);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
+		[Test]
+		public void GaXmlImport_AddressesDirectlyUnderTheRootWithANamespace_AreImported()
+		{
+			string file = Path.GetTempFileName();
+			File.WriteAllText(file,
+				"<?xml version=\"1.0\" encoding=\"utf-8\"?>" +
+				"<GroupAddress-Export xmlns=\"http://knx.org/xml/ga-export/01\">" +
+				"<GroupAddress Name=\"Lampe\" Address=\"1/0/6\" />" +
+				"<GroupAddress Name=\"Zentral\" Address=\"0/0/6\" />" +
+				"</GroupAddress-Export>");
+			try
+			{
+				EIBDeviceList devices = new EIBDeviceList();
+				new GAXmlImport().Import(file, devices, devices.AddressStructure);
+
+				Assert.AreEqual(2, devices.Count);
+				Assert.IsNotNull(devices["1/0/6"]);
+				Assert.IsNotNull(devices["0/0/6"]);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
+
+		[Test]
 		public void GroupAddressList_CommaAndSpaceBetweenAddresses_GivesOneEntryPerAddress()
 		{
 			EIBGroupAddrList list = new EIBGroupAddrList();

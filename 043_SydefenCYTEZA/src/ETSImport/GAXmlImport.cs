@@ -330,9 +330,9 @@ namespace Sydefen.CYTEZA.ETSImport
         /// <param name="l">Liste, die die Informationen zurückgibt.</param>
         private static void GetName(XmlNode node, List<string> l)
         {
-            // Only nodes with at least one attribute contribute a name. The walk stops at the
+            // Only nodes with a Name attribute contribute a name. The walk stops at the
             // first ancestor that is not a GroupRange.
-            if (node.Attributes.Count > 0)
+            if (node.Attributes.Count > 0 && node.Attributes["Name"] != null)
             {
                 l.Add(node.Attributes["Name"].Value);
             }
