@@ -380,10 +380,15 @@ namespace Sydefen.CYTEZA
                 {
                     dlg.EtsDatabasePath = sETS;
                     dlg.ShowDialog();
-                    // The file name is read after the dialog closes, before disposal. The dialog
-                    // result is not checked, so the caller gets true even if the user cancelled.
-                    sFile1 = dlg.GetExportFileName();
-                    bRet = true;
+                    // The file name is read after the dialog closes, before disposal. Only a file
+                    // that exists counts as exported, however the dialog was closed; without one
+                    // the file name stays untouched and the result false.
+                    string sExportFile = dlg.GetExportFileName();
+                    if (File.Exists(sExportFile))
+                    {
+                        sFile1 = sExportFile;
+                        bRet = true;
+                    }
                 }
             }
             else
