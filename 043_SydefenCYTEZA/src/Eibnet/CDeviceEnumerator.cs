@@ -342,7 +342,7 @@ namespace Sydefen.CYTEZA.Eibnet
 
 			int deviceCount			= EnumerateDevices();
 
-			if (deviceCount > 0)
+			if (deviceCount > 0 && GetDeviceInfo(0).IpAddress.Equals(ipaddr))
 			{
 				retVal				= GetDeviceInfo(0).RemoteConfigEP;
 			}
@@ -359,7 +359,7 @@ namespace Sydefen.CYTEZA.Eibnet
 
 			int deviceCount			= EnumerateDevices();
 
-			if (deviceCount > 0)
+			if (deviceCount > 0 && GetDeviceInfo(0).DeviceInformation.MacAddress.CompareTo(MacAddress))
 			{
 				retVal				= GetDeviceInfo(0).RemoteConfigEP;
 			}
@@ -374,7 +374,10 @@ namespace Sydefen.CYTEZA.Eibnet
 		protected int EnumerateDevices()
 		{
             bool terminateOnDeviceFound = false;
-            m_DeviceList.Clear();
+            lock (m_DeviceList.SyncRoot)
+            {
+                m_DeviceList.Clear();
+            }
             m_SpecificDeviceFound.Reset();
             m_AddressList.Clear();
             m_ThreadList.Clear();
@@ -544,7 +547,10 @@ namespace Sydefen.CYTEZA.Eibnet
 
                     // bind to the interface and the port I want to receive incoming search responses
                     sck.Bind(new IPEndPoint(LocalInterfaceAddress, Constants.EibnetMCPort));
-                    m_SocketList.Add(sck);
+                    lock (m_SocketList.SyncRoot)
+                    {
+                        m_SocketList.Add(sck);
+                    }
 
                     MulticastOption mcOpt = new MulticastOption(Constants.EibnetMCAddr, LocalInterfaceAddress);
 
@@ -646,22 +652,31 @@ namespace Sydefen.CYTEZA.Eibnet
                                     && !m_SpecificDevice.Equals(new IPAddress((long)0))
                                     && m_SpecificDevice.Equals(sresp.Body.ControlEndpoint.IpAddress))
                                 {
-                                    m_DeviceList.Clear();
-                                    m_DeviceList.Add(sresp);
+                                    lock (m_DeviceList.SyncRoot)
+                                    {
+                                        m_DeviceList.Clear();
+                                        m_DeviceList.Add(sresp);
+                                    }
                                     m_SpecificDeviceFound.Set();
                                     break;
                                 }
                                 else if (m_SpecificMacAddress != null
                                     && sresp.Body.DeviceHardware.MacAddress.CompareTo(m_SpecificMacAddress))
                                 {
-                                    m_DeviceList.Clear();
-                                    m_DeviceList.Add(sresp);
+                                    lock (m_DeviceList.SyncRoot)
+                                    {
+                                        m_DeviceList.Clear();
+                                        m_DeviceList.Add(sresp);
+                                    }
                                     m_SpecificDeviceFound.Set();
                                     break;
                                 }
                                 // m_DeviceList is shared by all worker threads and is written here
-                                // without a lock.
-                                m_DeviceList.Add(sresp);
+                                // under its lock.
+                                lock (m_DeviceList.SyncRoot)
+                                {
+                                    m_DeviceList.Add(sresp);
+                                }
                             }
                         }
                         else
@@ -796,9 +811,13 @@ namespace Sydefen.CYTEZA.Eibnet
 		public DeviceInfo GetDeviceInfo(int Index)
 		{
 			// Valid indexes run from 0 to Count - 1. With an empty list, any index throws.
-			if (Index > Count - 1 || Index < 0) throw new IndexOutOfRangeException("Index=" + Index.ToString() + ", Range=0.." + (Count - 1).ToString());
+			CSearchResponse			sresp;
+			lock (m_DeviceList.SyncRoot)
+			{
+				if (Index > Count - 1 || Index < 0) throw new IndexOutOfRangeException("Index=" + Index.ToString() + ", Range=0.." + (Count - 1).ToString());
 
-			CSearchResponse			sresp		= (CSearchResponse) m_DeviceList[Index];
+				sresp		= (CSearchResponse) m_DeviceList[Index];
+			}
 			DeviceInfo				di			= new DeviceInfo(sresp);
 
 			return di;
@@ -823,7 +842,10 @@ namespace Sydefen.CYTEZA.Eibnet
         {
             get
             {
-                return m_DeviceList.Count;
+                lock (m_DeviceList.SyncRoot)
+                {
+                    return m_DeviceList.Count;
+                }
             }
         }
 
