@@ -21,6 +21,7 @@ namespace Sydefen.CYTEZA.Eibnet
         /// </summary>
         public CLostMessageInfo()
         {
+            m_byStructureLength = (byte)m_ConstStructureLength;
         }
 
         /// <summary>
