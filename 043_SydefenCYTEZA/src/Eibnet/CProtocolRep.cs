@@ -176,7 +176,12 @@ namespace Sydefen.CYTEZA.Eibnet
             }
             // The first byte read is the least significant, so 01 02 read with size 2 gives 0x0201
             // = 513.
-            return Convert.ToUInt32(nByte3) + 256 * Convert.ToUInt32(nByte2) + 65536 * Convert.ToUInt32(nByte1) + 16777216 * Convert.ToUInt32(nByte0);
+            uint dwResult = Convert.ToUInt32(nByte3) + 256 * Convert.ToUInt32(nByte2) + 65536 * Convert.ToUInt32(nByte1) + 16777216 * Convert.ToUInt32(nByte0);
+            if ((nSize != -1) && (nSize < 4))
+            {
+                dwResult >>= 8 * (4 - nSize);
+            }
+            return dwResult;
         }
 
         public static UInt16 GetUshort(ref ArrayList Packet, int nSize)
