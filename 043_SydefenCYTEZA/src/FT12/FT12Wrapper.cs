@@ -146,7 +146,10 @@ namespace Sydefen.CYTEZA.FT12
 		#region"Destructor"
 		public void Dispose()
 		{
-			applLayer.Dispose();
+			if(applLayer!=null)
+			{
+				applLayer.Dispose();
+			}
 		}
 		#endregion
 
@@ -201,7 +204,8 @@ namespace Sydefen.CYTEZA.FT12
 			this._ConfirmationWorkerThread=new Thread(new ThreadStart(this.ConfirmationWorker));
 			this._ConfirmationWorkerThread.Name="EIBWrapper";
 			// The confirmation thread only runs while terminated is false; Stop sets it, and Start
-			// does not reset it, so a restarted wrapper's worker exits at once.
+			// resets it.
+			this.terminated=false;
 			this._ConfirmationWorkerThread.Start();
 		}
 
@@ -646,9 +650,11 @@ namespace Sydefen.CYTEZA.FT12
 					{
 						BusmonitorMessage msg = new BusmonitorMessage();
 						msg.destination=grpAddr;
-						// Raised without a null check, so the request throws if no busmonitor
-						// handler is subscribed.
-						this.BusmonPacketEvent(msg);
+						// Raised only when a busmonitor handler is subscribed.
+						if(this.BusmonPacketEvent!=null)
+						{
+							this.BusmonPacketEvent(msg);
+						}
 					}
 
 					this.applLayer.requestValue(grpAddr);
