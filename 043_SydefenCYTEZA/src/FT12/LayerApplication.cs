@@ -76,7 +76,8 @@ namespace Sydefen.CYTEZA.FT12
         {
             // The new address travels in the two bytes after the 0xC0 command byte; newAddr must
             // hold at least two bytes.
-            networkLayer.syncedOutputFrame(new byte[] { 0x11, 0xB0, 0x00, 0x00, 0x00, 0x00, 0xE3, 0x00, 0xC0, newAddr[0], newAddr[1] });
+            if (!networkLayer.syncedOutputFrame(new byte[] { 0x11, 0xB0, 0x00, 0x00, 0x00, 0x00, 0xE3, 0x00, 0xC0, newAddr[0], newAddr[1] }))
+                return false;
             // Sends an LED write to the device at its new address straight after the address
             // write, which assumes the device already answers there.
             blinkLEDoff(new byte[] { newAddr[0], newAddr[1] });
@@ -181,7 +182,10 @@ namespace Sydefen.CYTEZA.FT12
 
             byte[] maskResponse = conn.readOnePackage();
             if (maskResponse == null)
+            {
+                conn.close();
                 return null;
+            }
             // The four bit APCI spans the two low bits of byte 7 and the two high bits of byte 8.
             // For example, 0x03 and 0x40 give (3<<2)|1 = 13, the only value accepted here.
             int apci = ((maskResponse[7] & (byte)3) << 2) | ((maskResponse[8] & 192) >> 6);
@@ -192,8 +196,8 @@ namespace Sydefen.CYTEZA.FT12
                 conn.close();
                 return ret;
             }
-            // The connection is closed only on the success path; on a null or mismatched response
-            // it is left open.
+            // The connection is also closed on a null or mismatched response.
+            conn.close();
             return null;
         }
 
@@ -264,9 +268,8 @@ namespace Sydefen.CYTEZA.FT12
         }
         public bool blinkLED(byte[] addr)
         {
-            // The connection goes to a fixed address, while the memory frames are addressed to
-            // addr.
-            LayerNetworkConnection conn = networkLayer.openConnection(new byte[] { 0x82, 0x33 });
+            // The connection and the memory frames both go to addr.
+            LayerNetworkConnection conn = networkLayer.openConnection(addr);
             if (conn == null)
                 return false;
 
@@ -276,7 +279,10 @@ namespace Sydefen.CYTEZA.FT12
             System.Threading.Thread.Sleep(300);
             byte[] val = readMemory(conn, addr, new byte[] { 0x00, 0x60 }, 1);
             if (val == null)
+            {
+                conn.close();
                 return false;
+            }
             System.Threading.Thread.Sleep(300);
             writeMemory(conn, addr, new byte[] { 0x00, 0x60 }, (byte)0x0F);
             conn.close();
