@@ -338,18 +338,18 @@ namespace Sydefen.CYTEZA.FT12
         }
 
         /// <summary>
-        /// Stores user data without the control byte, L-1 bytes from index 5; a frame identical to
-        /// the previous accepted one is counted as a repeat and not queued.
+        /// Stores the L user bytes from index 4, control byte included; a frame identical to the
+        /// previous accepted one, frame count bit included, is counted as a repeat and not queued.
         /// </summary>
         protected void ACCEPT_VAR_LENGTH()
         {
             bool doubled = true;
 
-            if ((byte)this.buffer[1] - 1 == this.lastAcceptedFrame.Count)
+            if ((byte)this.buffer[1] == this.lastAcceptedFrame.Count)
             {
                 for (int i = 0; i < this.lastAcceptedFrame.Count; i++)
                 {
-                    if ((byte)this.buffer[5 + i] != (byte)this.lastAcceptedFrame[i])
+                    if ((byte)this.buffer[4 + i] != (byte)this.lastAcceptedFrame[i])
                     {
                         doubled = false;
                         break;
@@ -365,9 +365,9 @@ namespace Sydefen.CYTEZA.FT12
             // are dropped.
             this.lastAcceptedFrame.Clear();
 
-            for (int i = 0; i < (byte)this.buffer[1] - 1; i++)
+            for (int i = 0; i < (byte)this.buffer[1]; i++)
             {
-                this.lastAcceptedFrame.Add(this.buffer[5 + i]);
+                this.lastAcceptedFrame.Add(this.buffer[4 + i]);
             }
 
             if (!doubled)
