@@ -100,7 +100,8 @@ namespace Sydefen.CYTEZA.FT12
 		/// </summary>
 		public void Dispose()
 		{
-			this.Stop();
+			if(this.serialstate == SerialState.OPEN)
+				this.Stop();
 		}
 
 		public void RxReceived(byte[] b)
@@ -163,8 +164,7 @@ namespace Sydefen.CYTEZA.FT12
 		/// </summary>
 		public void Stop()
 		{
-			// Stopping a closed port throws, so Dispose on a never-started or already-stopped
-			// layer also throws.
+			// Stopping a closed port throws; Dispose only stops an open port.
 			if(this.serialstate == SerialState.CLOSED)
 			{
 				throw new Exception(ELT_LayerSerialDesktop_LayerSerialDesktop_85_0_port_is_not_open);
