@@ -15,10 +15,14 @@ namespace Sydefen.CYTEZA.FT12
 
 		private LayerSerialDesktop.GenericTimeoutHandler handler;
 		/// <summary>
-		/// Once set, stopped is never cleared, so after the first stopWaiting no later timeout of
-		/// this instance fires.
+		/// Set by stopWaiting and cleared again by startWaiting.
 		/// </summary>
 		private bool stopped;
+		/// <summary>
+		/// Counts the waits started; only the latest one may fire, so a wait still sleeping from
+		/// before a stopWaiting does not end a later one early.
+		/// </summary>
+		private int waitNumber;
 		private string pseudoObjectForBoolLocking=ELT_LayerSerialDesktop_LayerSerialTimeoutThread_224_0_arghhhh_dotnet;
 
 		static LayerSerialTimeoutThread()
@@ -39,13 +43,19 @@ namespace Sydefen.CYTEZA.FT12
 		}
 
 		/// <summary>
-		/// The timeout value is passed to the pool callback but not waited on; the handler runs as
-		/// soon as the work item is scheduled unless stopped was already set.
+		/// The timeout value and the wait's number are passed to the pool callback, which waits for
+		/// the timeout; the handler then runs unless stopped was set or a later wait started in the
+		/// meantime.
 		/// </summary>
 		public void startWaiting(int TimeoutInMs)
 		{
-			WaitCallback wc = new WaitCallback (waitForTimeout);
-			ThreadPool.QueueUserWorkItem(wc, TimeoutInMs);
+			lock(pseudoObjectForBoolLocking)
+			{
+				this.stopped = false;
+				this.waitNumber++;
+				WaitCallback wc = new WaitCallback (waitForTimeout);
+				ThreadPool.QueueUserWorkItem(wc, new int[] { TimeoutInMs, this.waitNumber });
+			}
 		}
 
 		public void stopWaiting()
@@ -58,12 +68,13 @@ namespace Sydefen.CYTEZA.FT12
 
 		public void waitForTimeout(object timeout)
 		{
-			int nTimeout = (int)timeout;
+			int nTimeout = ((int[])timeout)[0];
+			Thread.Sleep(nTimeout);
 			// The handler runs while holding the lock, so stopWaiting blocks until the handler
 			// returns; an exception in handler skips Monitor.Exit.
 			Monitor.Enter(pseudoObjectForBoolLocking);
 			{
-				if(this.stopped==false)
+				if(this.stopped==false && ((int[])timeout)[1]==this.waitNumber)
 				{
 					handler();
 				}
