@@ -26,15 +26,16 @@ namespace Sydefen.CYTEZA.FT12
 		/// </summary>
 		public bool WaitOne(int timeoutMs)
 		{
-			TimeoutWatcher timeWatcher = new TimeoutWatcher(autoResetEvent, timeoutMs);
+			AutoResetEvent watcherEvent = new AutoResetEvent(false);
+			TimeoutWatcher timeWatcher = new TimeoutWatcher(watcherEvent, timeoutMs);
 			// Starts a new thread on every wait; the watcher thread sleeps for the full timeout
 			// even after an early Set.
 			Thread tatWatcher = new Thread(new ThreadStart(timeWatcher.timeoutWatch));
 			tatWatcher.Start();
-			autoResetEvent.WaitOne();
+			bool timedOut = WaitHandle.WaitAny(new WaitHandle[] { autoResetEvent, watcherEvent }) == 1;
 			if (timeWatcher != null)
 				timeWatcher.stopped = true;
-			return timeWatcher.timeout;
+			return timedOut;
 		}
 	}
 }
