@@ -1,8 +1,11 @@
 using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
 using Sydefen.CYTEZA;
 using Sydefen.CYTEZA.Eibnet;
+using Sydefen.CYTEZA.IGS;
 
 namespace CYTEZA.Tests
 {
@@ -65,6 +68,74 @@ namespace CYTEZA.Tests
 				Assert.AreEqual(0x24, refused.ErrorCode);
 				Assert.AreNotEqual(CEibnetIpConnection.ConnectionState.Connected, connection.State);
 			}
+		}
+
+		// IGS multicasts on port 51000 plus the project id.
+		private const int IgsProjectId = 83;
+
+		[Test]
+		public void IgsWrapper_ReportsAGroupWriteOfAnotherParticipantWithItsSenderAndGroup()
+		{
+			EIBIGSWrapper wrapper = new EIBIGSWrapper();
+			wrapper.ProjectID = IgsProjectId;
+			byte[] sender = null, group = null;
+			ManualResetEvent received = new ManualResetEvent(false);
+			// only the data event is subscribed, none of the L_Data events
+			wrapper.eisDataEvent += (pa, data, destGroupAddr, bIntern, rawTelegram, eventType) =>
+			{
+				sender = pa;
+				group = destGroupAddr;
+				received.Set();
+			};
+			wrapper.Start();
+			try
+			{
+				// a group write "1" from 1.1.5 to 1/2/3
+				byte[] packet = new EIBIGSPacket(false, new byte[] { 0x11, 0x05 }, new byte[] { 0x0A, 0x03 }, new byte[] { 0x01 }).Buffer;
+				using (UdpClient participant = new UdpClient())
+				{
+					participant.Send(packet, packet.Length, new IPEndPoint(IPAddress.Parse("239.192.39.238"), 51000 + IgsProjectId));
+				}
+
+				Assert.IsTrue(received.WaitOne(10000), "group write reported");
+				Assert.AreEqual(new byte[] { 0x11, 0x05 }, sender);
+				Assert.AreEqual(new byte[] { 0x0A, 0x03 }, group);
+			}
+			finally
+			{
+				wrapper.Stop();
+			}
+		}
+
+		[Test]
+		public void IgsWrapper_SendsAGroupReadWithoutABusMonitor()
+		{
+			EIBIGSWrapper wrapper = new EIBIGSWrapper();
+			wrapper.ProjectID = IgsProjectId;
+			ManualResetEvent readSeen = new ManualResetEvent(false);
+			// the wrapper hears its own multicast read as an L_Data.req
+			wrapper.L_Data_reqEvent += () => readSeen.Set();
+			wrapper.Start();
+			try
+			{
+				string rawTelegram = null;
+				wrapper.requestValue(new byte[] { 0x0A, 0x03 }, ref rawTelegram);
+				Assert.IsTrue(readSeen.WaitOne(10000), "group read sent");
+			}
+			finally
+			{
+				wrapper.Stop();
+			}
+		}
+
+		[Test]
+		public void IgsWrapper_DisposedAfterStop()
+		{
+			EIBIGSWrapper wrapper = new EIBIGSWrapper();
+			wrapper.ProjectID = IgsProjectId;
+			wrapper.Start();
+			wrapper.Stop();
+			Assert.DoesNotThrow(() => wrapper.Dispose());
 		}
 	}
 }

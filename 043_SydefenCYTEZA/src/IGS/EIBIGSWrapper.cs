@@ -148,8 +148,8 @@ namespace Sydefen.CYTEZA.IGS
 		}
 
 		/// <summary>
-		/// Byte 14 carries the command bits in its top two bits, bytes 8-9 the destination and
-		/// 10-11 the source address.
+		/// Byte 14 carries the command bits in its top two bits, bytes 8-9 the source and 10-11
+		/// the destination (group) address.
 		/// </summary>
 		private void processReceivedData(byte[] data)
 		{
@@ -159,16 +159,16 @@ namespace Sydefen.CYTEZA.IGS
 			// Debug stuff
 			if( (data[14]&0xc0) == 0)
 			{
-				L_Data_reqEvent();
+				if(L_Data_reqEvent!=null) L_Data_reqEvent();
 			}
 			else if( (data[14]&0xc0) == 0x40)
 			{
-				L_Data_conEvent();
+				if(L_Data_conEvent!=null) L_Data_conEvent();
 			}
 			else if( ((data[14]&0xc0) == 0x80) &&
 				(data[8]!=0xff) && (data[9]!=0x0f) )
 			{
-				L_Data_indEvent();
+				if(L_Data_indEvent!=null) L_Data_indEvent();
 			}
 
 			// hey, we have data!
@@ -198,27 +198,27 @@ namespace Sydefen.CYTEZA.IGS
 
 							// create new EISData object with the data from the telegram
 							EISData e = new EISData(eis_data);
-							byte[] srcAddr = new byte[] {data[10],data[11]};
-							byte[] grpAddr = new byte[] {data[8],data[9]};
+							byte[] srcAddr = new byte[] {data[8],data[9]};
+							byte[] grpAddr = new byte[] {data[10],data[11]};
 
 							lock(valueWaiters)
 							{
 								foreach(valueWaiter v in valueWaiters)
 								{
-									// Waiters are matched against the source bytes 10-11, while
-									// the event below reports bytes 8-9 as the group address.
-									if( (v.grpAddr[0]==srcAddr[0]) && (v.grpAddr[1]==srcAddr[1]))
+									// Waiters are matched against the group bytes 10-11, which
+									// the event below also reports as the group address.
+									if( (v.grpAddr[0]==grpAddr[0]) && (v.grpAddr[1]==grpAddr[1]))
 									{
 										v.SetData(e);
 									}
 								}
 							}
 
-							// A destination equal to PA_ADDRESS marks the telegram as one sent by
+							// A source equal to PA_ADDRESS marks the telegram as one sent by
 							// this driver itself.
 							bool eIntern = ((data[8] == PA_ADDRESS[0]) && (data[9] == PA_ADDRESS[1]));
 
-							eisDataEvent(grpAddr, e, srcAddr, eIntern, GetRawIncomingTelegram(data), null);
+							if(eisDataEvent!=null) eisDataEvent(srcAddr, e, grpAddr, eIntern, GetRawIncomingTelegram(data), null);
 						}
 					}
 				}
@@ -254,6 +254,7 @@ namespace Sydefen.CYTEZA.IGS
 				// server client while it is closed and cleared.
 				lock(this)
 				{
+					this._started=false;
 					this.udpClient_server.Close();
 					this.udpClient_server=null;
 					this.multicastaddress_server=null;
@@ -349,9 +350,11 @@ namespace Sydefen.CYTEZA.IGS
 					byte[] buffer = packet.Buffer ;
 
 					BusmonitorMessageIGS requestPacket = new BusmonitorMessageIGS(packet.Buffer);
-					// Raised without a null check, so a request throws if no busmonitor handler is
-					// subscribed.
-					BusmonPacketEvent(requestPacket);
+					// Raised only if a busmonitor handler is subscribed.
+					if(BusmonPacketEvent!=null)
+					{
+						BusmonPacketEvent(requestPacket);
+					}
 
 					SimpleTrace.Info("IGS Send: " + (int)((grpAddr[0] & 0x7f)/8) + "." + (int)(grpAddr[0] & 0x07) + "." + ((int)grpAddr[1]));
 					udpClient_server.Send(buffer, buffer.Length, remote_server);
