@@ -414,11 +414,11 @@ namespace Sydefen.CYTEZA.USB
 
                     if (!string.IsNullOrEmpty(_ConfigurationData.USBSecurityKey))
                     {
-                        // This load is started but not awaited, so Connect may run before it has
-                        // finished; StartAsync awaits the same call.
-                        UsbParams.LoadSecurityDataAsync(
+                        // This load is waited for here, so it has finished before Connect runs;
+                        // StartAsync awaits the same call.
+                        Task.Run(() => UsbParams.LoadSecurityDataAsync(
                             CytezaFalconHelper.GetStreamFromString(_ConfigurationData.USBSecurityKey),
-                            CytezaFalconHelper.GetSecureStringFromString(_ConfigurationData.USBKeyExportPwd));
+                            CytezaFalconHelper.GetSecureStringFromString(_ConfigurationData.USBKeyExportPwd))).GetAwaiter().GetResult();
                     }
                 }
                 OnDebugMessage?.Invoke(bReconnect ? "Reconnect to CYTEZA Usb Devcie - " + UsbParams.ToConnectionString()
