@@ -19,6 +19,12 @@ namespace Sydefen.CYTEZA
 		public void ReInitializeWithGrpAddr(byte [] grpAddr) 
 		{
 			this.grpAddr = grpAddr;
+			lock (dataLocker) 
+			{
+				data = null;
+			}
+			// Consumes a signal left over from the previous use.
+			waiter.Wait(0);
 		}
 
 		private ResetEventInterface waiter = PlatformAbstractionFactory.CreateNewAutoResetEvent(false);

@@ -1,7 +1,9 @@
+using System.Collections;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
 using Sydefen.CYTEZA;
 using Sydefen.CYTEZA.Eibnet;
+using Sydefen.CYTEZA.FT12;
 
 namespace CYTEZA.Tests
 {
@@ -28,6 +30,73 @@ namespace CYTEZA.Tests
 			Assert.AreEqual((sbyte)-1, new EISData(new byte[] { 0x00, 0xFF }).AsSByte());
 			Assert.AreEqual((short)-32768, new EISData(new byte[] { 0x00, 0x00, 0x80 }).AsInt16());
 			Assert.AreEqual((short)528, new EISData(new byte[] { 0x00, 0x10, 0x02 }).AsInt16());
+		}
+
+		[Test]
+		public void RoutingLostMessageBody_StartsWithAStructureLengthOfFour()
+		{
+			CRoutingLostMessageBody body = new CRoutingLostMessageBody();
+			body.LostMessageInfo.LostMessageCount = 3;
+
+			Assert.AreEqual(new byte[] { 0x04, 0x00, 0x00, 0x03 }, body.ToProtocolRep());
+		}
+
+		[Test]
+		public void ProtocolRep_ReadsTwoLittleEndianBytesAsTheirValue()
+		{
+			ArrayList packet = new ArrayList { (byte)0x01, (byte)0x02 };
+
+			Assert.AreEqual(0x0201u, CProtocolRep.GetUintLE(ref packet, 2));
+			Assert.AreEqual(0, packet.Count);
+		}
+
+		[Test]
+		public void Ft12Wrapper_DisposesWithoutHavingStarted()
+		{
+			// as the bus component's Dispose does for a component that was never switched on
+			FT12Wrapper wrapper = new FT12Wrapper();
+			Assert.DoesNotThrow(() => wrapper.Dispose());
+		}
+
+		[Test]
+		public void Ft12StateMachine_QueuesANewFrameWhoseUserDataRepeatsThePreviousOne()
+		{
+			// L_Data.ind of a group write "1" to 1/2/3, sent twice as new FT1.2 frames (control byte
+			// 0xF3, then 0xD3 with the frame count bit toggled), then the second frame repeated.
+			byte[] indication = { 0x29, 0xBC, 0x11, 0x01, 0x0A, 0x03, 0xE1, 0x00, 0x81 };
+			LayerFT12StateMachine machine = new LayerFT12StateMachine();
+			foreach (byte control in new byte[] { 0xF3, 0xD3, 0xD3 })
+			{
+				byte sum = control;
+				foreach (byte b in indication)
+					sum += b;
+				machine.processIncomingByte(0x68);
+				machine.processIncomingByte((byte)(indication.Length + 1));
+				machine.processIncomingByte((byte)(indication.Length + 1));
+				machine.processIncomingByte(0x68);
+				machine.processIncomingByte(control);
+				foreach (byte b in indication)
+					machine.processIncomingByte(b);
+				machine.processIncomingByte(sum);
+				machine.processIncomingByte(0x16);
+			}
+
+			Assert.AreEqual(indication, machine.getNextFrameOnQueue(), "first frame");
+			Assert.AreEqual(indication, machine.getNextFrameOnQueue(), "second frame");
+			Assert.IsFalse(machine.framesOnQueue(), "the repeated frame is dropped");
+		}
+
+		[Test]
+		public void ValueWaiter_ReusedForAnotherAddress_GivesNoValueOfTheFormerRequest()
+		{
+			valueWaiter waiter = new valueWaiter();
+			waiter.ReInitializeWithGrpAddr(new byte[] { 0x0A, 0x03 });
+			waiter.SetData(new EISData(new byte[] { 0x01 }));
+			Assert.IsNotNull(waiter.WaitForData(0));
+
+			// a request for 1/2/4 that gets no answer
+			waiter.ReInitializeWithGrpAddr(new byte[] { 0x0A, 0x04 });
+			Assert.IsNull(waiter.WaitForData(0));
 		}
 	}
 }
