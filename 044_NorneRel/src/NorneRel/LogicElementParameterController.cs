@@ -342,11 +342,12 @@ namespace NorneRel
 
         protected void ExchangeElementIfNecessary()
         {
-            // Rebuilding only happens if the staged input count or type differs from the real
-            // element.
+            // Rebuilding only happens if the staged input count, type or linked slots differ from
+            // the real element.
             if (
                 this._logicElement.GetInPoints().Count != _faker.GetNumberOfUsedInPoints() ||
-                TemplateDefinitions.GetElementTypeFromTemplateId(_logicElement.TemplateId) != _faker.GetElementType())
+                TemplateDefinitions.GetElementTypeFromTemplateId(_logicElement.TemplateId) != _faker.GetElementType() ||
+                LinkedInPointsMoved())
             {
                 SortedList linksByDestinationName = GetOldLinkIdsSortedByInPointIds();
 
@@ -461,6 +462,23 @@ namespace NorneRel
             }
         }
 
+
+        private bool LinkedInPointsMoved()
+        {
+            for (int i = 0; i < MaxInPoints; ++i)
+            {
+                if (this._faker.IsInPointInUse(i) == true)
+                {
+                    string inPointName = string.Format("In{0}", (i + 1).ToString("d2"));
+                    if (this._logicElement.GetInPoint(inPointName).IsLinked() != this._faker.IsInPointLinked(i))
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            return false;
+        }
 
         private void SetToMustBeCommited()
         {
@@ -763,7 +781,7 @@ namespace NorneRel
                 CheckValidIndex(number);
 
                 // Shifts every later slot one place left; the last slot is then marked unused,
-                // with its Linked and Negated flags left as they were.
+                // with its Linked and Negated flags cleared.
                 for (int j = number + 1; j < MaxInPoints; ++j)
                 {
                     InPoint fromPoint = (InPoint)(this._inPoints[j]);
@@ -775,6 +793,8 @@ namespace NorneRel
                 }
 
                 ((InPoint)(this._inPoints[MaxInPoints - 1])).InUse = false;
+                ((InPoint)(this._inPoints[MaxInPoints - 1])).Linked = false;
+                ((InPoint)(this._inPoints[MaxInPoints - 1])).Negated = false;
             }
 
             public void AddInPoint()
