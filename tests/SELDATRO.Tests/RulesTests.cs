@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Xml;
 using NUnit.Framework;
 using LorviTor;
@@ -110,6 +112,51 @@ namespace SELDATRO.Tests
             ((IUndoable)invert).Undo();
 
             Assert.AreEqual(inverted, inPoint.Inverted);
+        }
+
+        [Test]
+        public void LogicElementDialog_InputRemovedBelowALinkedNegatedOneAndOneAdded_KeepsTheNegationOnTheLinkedInput()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement input = builder.Add(TemplateDefinitions.TemplateIdInput, 20, 20);
+            IElement and = builder.Add(TemplateDefinitions.TemplateIdAnd2Input, 200, 60);
+            builder.Link(input, "Out", and, "In02");
+            IComand invert = LogicRegistry.LogicComandFactory.CreateSetPointInversionComand(and.GetInPoint("In02"), true);
+            invert.Validate();
+            invert.Do();
+
+            // As the dialog does: the unlinked In01 is removed and a new input added, so type and
+            // count stay the same.
+            NorneRel.LogicElementParameterController controller = new NorneRel.LogicElementParameterController(and, builder.Graphic);
+            controller.RemoveInput(0);
+            controller.AddInput();
+            controller.CommitChanges();
+
+            IElement element = controller.LogicElement;
+            Assert.IsTrue(element.GetInPoint("In01").IsLinked());
+            Assert.IsTrue(element.GetInPoint("In01").Inverted);
+            Assert.IsFalse(element.GetInPoint("In02").IsLinked());
+            Assert.IsFalse(element.GetInPoint("In02").Inverted);
+        }
+
+        [Test]
+        public void ConverterDialog_UnderACommaCulture_ReadsTheStoredFractionalOutValue()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement converter = builder.Add(TemplateDefinitions.TemplateIdConverter, 200, 60);
+            builder.Set(converter, ParameterDefinitions.Converter.ParameterDataTypeOutName, "Double");
+            builder.Set(converter, ParameterDefinitions.Converter.ParameterOutValueTrue, XmlConvert.ToString(1.5));
+
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.AreEqual(1.5, new NorneRel.ConverterParameterController(converter).OutValueTrue);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Test]

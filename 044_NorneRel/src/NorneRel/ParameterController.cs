@@ -482,8 +482,8 @@ namespace NorneRel
             _dataTypeOutController = new DataTypeParameterController(theElement, ParameterDefinitions.Converter.ParameterDataTypeOutName);
 
             _overflowOutInverted = theElement.GetOutPoint(ParameterDefinitions.Converter.NameOfOverflowOut).Inverted;
-            _outValueTrue = Double.Parse(theElement.GetParameter(ParameterDefinitions.Converter.ParameterOutValueTrue).Value);
-            _outValueFalse = Double.Parse(theElement.GetParameter(ParameterDefinitions.Converter.ParameterOutValueFalse).Value);
+            _outValueTrue = XmlConvert.ToDouble(theElement.GetParameter(ParameterDefinitions.Converter.ParameterOutValueTrue).Value);
+            _outValueFalse = XmlConvert.ToDouble(theElement.GetParameter(ParameterDefinitions.Converter.ParameterOutValueFalse).Value);
         }
 
         /// <summary>
