@@ -98,7 +98,7 @@ namespace NorneRel.Runtime
             // false.
             if (_pulseWidth == 0)
             {
-                Signal sig = new Signal(new Value(false), isNew);
+                Signal sig = new Signal(new Value(false), isNew || _lastOutputSent);
                 _lastOutputSent = false;
                 outSignals.Add(new PointSignal(sig, _out));
                 outSignals.Add(new PointSignal(sig.Inverted, _outInverted));
@@ -107,7 +107,7 @@ namespace NorneRel.Runtime
             {
                 // dauerhaft 1 ausgeben weil für die Zykluszeit, die Pulsdauer länger als die Zykluszeit ist.
                 // Im wirklichen Sinne zeugt das von übler Programmierung eines Anwendungsprogramms
-                Signal sig = new Signal(new Value(true), isNew);
+                Signal sig = new Signal(new Value(true), isNew || !_lastOutputSent);
                 // A pulse at least as long as the cycle, or a zero cycle, gives a constant true
                 // output.
                 _lastOutputSent = true;
@@ -138,7 +138,7 @@ namespace NorneRel.Runtime
                 outSignals.Add(new PointSignal(sig.Inverted, _outInverted));
             }
             // Set in every branch. The constant-level branches also mark their output new only on
-            // the first call.
+            // the first call or when the level flips.
             _lastOutputSentValid = true;
 
             _signals = outSignals;
