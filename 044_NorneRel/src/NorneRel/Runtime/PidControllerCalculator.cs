@@ -191,7 +191,7 @@ namespace NorneRel.Runtime
       get
       {
         var signals = new PointSignals();
-        signals.Add(new PointSignal(new Signal(new Value(_dataType, _lastValueSentOut), false), _outPoint));
+        signals.Add(new PointSignal(new Signal(new Value(_dataType, ClampToDataType(_lastValueSentOut)), false), _outPoint));
         return signals;
       }
     }
@@ -201,9 +201,23 @@ namespace NorneRel.Runtime
       get
       {
         var signals = new PointSignals();
-        signals.Add(new PointSignal(new Signal(new Value(_dataType, _lastValueSentOut), false), _outPoint));
+        signals.Add(new PointSignal(new Signal(new Value(_dataType, ClampToDataType(_lastValueSentOut)), false), _outPoint));
         return signals;
       }
+    }
+
+    private double ClampToDataType(double value)
+    {
+      Value val = Value.CreateDefault(_dataType);
+      if (value > val.MaxValue.AsDouble)
+      {
+        return val.MaxValue.AsDouble;
+      }
+      if (value < val.MinValue.AsDouble)
+      {
+        return val.MinValue.AsDouble;
+      }
+      return value;
     }
 
     private double GetInputSignal(PointSignals inputSignals)
