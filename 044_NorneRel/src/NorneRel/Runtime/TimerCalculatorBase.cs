@@ -294,6 +294,10 @@ namespace NorneRel.Runtime
             public override void ResetState()
             {
                 _timer.Stop();
+                lock (this)
+                {
+                    _timedOut = false;
+                }
             }
 
             public bool DelayActivated
@@ -326,7 +330,12 @@ namespace NorneRel.Runtime
 
             public override bool IsTimedOut(Clock clock)
             {
-                return _timedOut;
+                lock (this)
+                {
+                    bool timedOut = _timedOut;
+                    _timedOut = false;
+                    return timedOut;
+                }
             }
 
             public override void ActivateTimer()
