@@ -37,9 +37,9 @@ namespace NorneRel.Sorting
 				{
 					if(NewNumberIsUsed(elementNumber,element))
 					{
-						// Passes the element that is being renumbered, not the one that holds the
-						// target number.
-						MoveElementToHighestFreeNumber(element);
+						// Passes the element that holds the target number, not the one that is
+						// being renumbered.
+						MoveElementToHighestFreeNumber(GetElementHoldingNumber(elementNumber,element));
 					}
 					SetElementToNumber(element,elementNumber);
 				}
@@ -66,6 +66,18 @@ namespace NorneRel.Sorting
 				}
 			}
 			return false;
+		}
+
+		private IElement GetElementHoldingNumber(ulong number,IElement except)
+		{
+			foreach (IElement layoutElement in _layout.GetElements())
+			{
+				if(layoutElement != except && GetElementNumber(layoutElement) == number)
+				{
+					return layoutElement;
+				}
+			}
+			return null;
 		}
 
 		/// <summary>
