@@ -147,13 +147,14 @@ namespace SELDATRO.RuntimeEngine
                 }
 
             /// <summary>
-            /// Only stops the timer and clears the pending "new" flag. CurrentValue keeps its
-            /// value, because this override does not call the base reset.
+            /// Stops the timer, clears the pending "new" flag and, through the base reset, puts
+            /// CurrentValue back to the type default.
             /// </summary>
             public override void ResetState()
                 {
                 _timer.Stop();
                 _firstCalculationAfterTimeout = false;
+                base.ResetState();
                 }
 
             /// <summary>
@@ -257,10 +258,13 @@ namespace SELDATRO.RuntimeEngine
 
             public override void ResetState()
                 {
+                base.ResetState();
                 _delayActivated = false;
-                // This call acts on a copy if Clock is a struct, and on a shared instance if it is
-                // a class.
-                _timedOutAt.Reset();
+                // Clock is a class; it stays null until the first delay starts.
+                if (_timedOutAt != null)
+                    {
+                    _timedOutAt.Reset();
+                    }
                 }
 
             public PointSignals CalculateSignals(Clock clock, PointSignals inputSignals)
