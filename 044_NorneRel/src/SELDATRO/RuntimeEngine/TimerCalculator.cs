@@ -381,6 +381,7 @@ namespace SELDATRO.RuntimeEngine
       public override void ResetState()
       {
         _timer.Stop();
+        base.ResetState();
       }
 
       public bool DelayActivated
@@ -482,7 +483,7 @@ namespace SELDATRO.RuntimeEngine
 
       public override void ResetState()
       {
-        //nothing to do
+        base.ResetState();
       }
 
 
