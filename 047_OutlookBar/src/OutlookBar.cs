@@ -73,6 +73,8 @@ namespace OutlookBar
                 if (category.Active)
                     ActiveNewCategoryAfterCurrentActiveIsRemoved(indexOfRemovedCategory);
 
+                RepositionCategories();
+
                 FireItemRemoved(category);
             }
         }
@@ -117,7 +119,7 @@ namespace OutlookBar
         {
             get{return _animationSpeed;}
             set{
-                if(value < 0 && value > s_maxAnimationSpeed)
+                if(value < 0 || value > s_maxAnimationSpeed)
                     throw new ArgumentOutOfRangeException(_animationSpeed.ToString(), value,"Valid value are in the range of 0 to " + s_maxAnimationSpeed);
                 _animationSpeed = value;
             }
@@ -301,8 +303,8 @@ namespace OutlookBar
         {
             OutlookBarCategory current = GetCurrentActiveCategory();
             // Clicking the already open category does nothing. AnimateSelectionChange would throw
-            // for equal categories.
-            if(current != category)
+            // for equal categories. A click while an animation still runs is ignored too.
+            if(current != category && _animationController == null)
             {
                 this.FireSelectionChanging(category, current);
                 this.AnimateSelectionChange(category, current);
@@ -375,6 +377,11 @@ namespace OutlookBar
 
         private void OnAnimationControllerFinished(AnimationController sender, AnimationController.AnimationEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new AnimationController.FinishedEventHandler(OnAnimationControllerFinished), sender, e);
+                return;
+            }
 
 
             // The active flags are only switched once the animation ends, and the layout is then
@@ -394,6 +401,11 @@ namespace OutlookBar
 
         private void OnAnimationControllerNextStep(AnimationController sender, AnimationController.AnimationEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new AnimationController.NextStepEventHandler(OnAnimationControllerNextStep), sender, e);
+                return;
+            }
             //the down shrinking category (old category) is the one that will get shifted up
             //this way the heated category is still the one under the curser
 

@@ -66,6 +66,41 @@ namespace SELDATRO.Tests
             StringAssert.Contains(TemplateDefinitions.TemplateIdInput.ToString(), access.GetLayout());
         }
 
+        [Test]
+        public void TwoCategoriesClickedInQuickSuccession_LeaveOneCategoryOpen()
+        {
+            using (Form form = new Form())
+            {
+                form.ClientSize = new Size(200, 400);
+                OutlookBar.OutlookBar bar = new OutlookBar.OutlookBar();
+                bar.Dock = DockStyle.Fill;
+                form.Controls.Add(bar);
+                form.Show();
+                OutlookBarCategory[] categories = { new OutlookBarCategory("A", null), new OutlookBarCategory("B", null), new OutlookBarCategory("C", null) };
+                foreach (OutlookBarCategory category in categories)
+                    bar.AddCategory(category);
+
+                // C, added last, is open; the second click comes while the first one's animation still runs.
+                CategoryButton(categories[0]).PerformClick();
+                CategoryButton(categories[1]).PerformClick();
+                // Each animation takes a few steps of 40 ms.
+                Stopwatch watch = Stopwatch.StartNew();
+                while (watch.ElapsedMilliseconds < 2000)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+
+                Assert.AreEqual(1, categories.Count(c => c.Active));
+            }
+        }
+
+        private static Button CategoryButton(OutlookBarCategory category)
+        {
+            object control = typeof(OutlookBarCategory).GetField("_control", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(category);
+            return (Button)control.GetType().GetProperty("Button").GetValue(control);
+        }
+
         /// <summary>
         /// Presses on the toolbox's input item, moves a few pixels (the drag starts), moves onto the layout and
         /// releases there; once the element is on the layout, presses OK.
