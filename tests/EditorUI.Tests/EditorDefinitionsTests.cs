@@ -55,6 +55,19 @@ namespace EditorUI.Tests
         }
 
         [Test]
+        public void MacroCommand_UndoesItsStepsInReverseOrder()
+        {
+            var log = new List<string>();
+            var macro = new MacroCommand("Delete Layer");
+            macro.Add(new RecordingCommand(log, "A", true));
+            macro.Add(new RecordingCommand(log, "B", true));
+            macro.Add(new RecordingCommand(log, "C", true));
+
+            Assert.IsTrue(macro.Undo());
+            CollectionAssert.AreEqual(new[] { "Undo C", "Undo B", "Undo A" }, log);
+        }
+
+        [Test]
         public void EditorItems_IconsOfConnectedVariantsAndUnknownTypes_GroupsRegisteredOnce()
         {
             var provider = new EditorItemsProvider();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 
 
@@ -74,13 +75,18 @@ namespace Sydefen.Editor.Definitions.Commands
         }
 
         /// <summary>
-        /// Undoes the children in insertion order, not in reverse, and stops at the first failure.
+        /// Undoes the children in reverse insertion order and stops at the first failure.
         /// An empty list yields false.
         /// </summary>
         public bool Undo()
         {
             bool bReturnValue = false;
+            List<IEditorCommand> undoList = new List<IEditorCommand>();
             foreach (IEditorCommand cmd in _CmdList)
+            {
+                undoList.Insert(0, cmd);
+            }
+            foreach (IEditorCommand cmd in undoList)
             {
                 bReturnValue = cmd.Undo();
                 if (!bReturnValue)
