@@ -39,12 +39,12 @@ namespace Sydefen.Editor.Definitions.DragAndDrop
             _ScadaCompInfoPresentation = (ScadaCompInfo)info.GetValue("ScadaCompInfoPresentation", typeof(ScadaCompInfo));
         }
         /// <summary>
-        /// Base data is not added here. The base constructor reads its own values, so they must be
+        /// Base data is added by the base class first. The base constructor reads its own values, so they must be
         /// written by a matching path.
         /// </summary>
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-          
+            base.GetObjectData(info, context);
             info.AddValue("ComponentTypeInfo", _ComponentTypePresentation, typeof(IComponentTypeInfo));
             info.AddValue("MakroComponentPresentation", _MakroComponentPresentation, typeof(MakroComponentInfo));
             info.AddValue("ScadaCompInfoPresentation", _ScadaCompInfoPresentation, typeof(ScadaCompInfo));
