@@ -175,6 +175,8 @@ namespace Sydefen.Editor.WpfControls.ColorGradient
                 }
             }
 
+            _GradientColors = collection.Select(stop => stop.Color).ToArray();
+
             if (_GradientBrushType == GradientBrushType.RADIAL_GRADIENT)
             {
                 RadialGradientBrush radialGradBrush = new RadialGradientBrush(collection);
