@@ -470,20 +470,21 @@ namespace Sydefen.Editor.WpfControls.ConsumptionValueChannelEditor
                 {
                     try
                     {
-                        // The tree is cleared before the file is read. If deserialization then
-                        // fails, the editor is left empty instead of keeping the old channels.
-                        this._rootNode.Clear();
+                        // The tree is cleared only after the file is read. If deserialization
+                        // fails, the editor keeps the old channels and the error is shown.
                         using (var reader = new StreamReader(dlg.FileName))
                         {
                             var x = new ConsumptionValueStorageChannelList();
                             XmlSerializer s = new XmlSerializer(x.GetType());
                             x = (ConsumptionValueStorageChannelList)s.Deserialize(reader);
+                            this._rootNode.Clear();
                             this.Initialize(x);
                         }
                     }
                     catch (Exception x)
                     {
                         SimpleTrace.Error(x.ToString());
+                        MsgBoxesWpf.Error((System.Windows.FrameworkElement)null, x.Message);
                     }
                 }
             }
@@ -541,8 +542,7 @@ namespace Sydefen.Editor.WpfControls.ConsumptionValueChannelEditor
         }
 
         /// <summary>
-        /// Unlike the import handler, this one has no catch. An exception from the export leaves
-        /// IsBusy true.
+        /// An exception from the export is traced and IsBusy is reset.
         /// </summary>
         private async void ChannelDataExportCommandHandler(object param)
         {
@@ -557,7 +557,14 @@ namespace Sydefen.Editor.WpfControls.ConsumptionValueChannelEditor
                     {
                         BusyMessage = this.DataExportTooltip;
                         IsBusy = true;
-                        await ConsumptionValueViewModel.HandleChannelDataExport(((ChannelViewModel)item).Channel);
+                        try
+                        {
+                            await ConsumptionValueViewModel.HandleChannelDataExport(((ChannelViewModel)item).Channel);
+                        }
+                        catch (Exception ex)
+                        {
+                            SimpleTrace.Error(ex.ToString());
+                        }
                         IsBusy = false;
                     }
                 }
