@@ -1685,9 +1685,12 @@ namespace Sydefen.Editor.WpfControls.DataPointEditor
                 else if (_DataPoint is DataPoint1BitControlledValue)
                 {
                     TypeName = "DataPoint1BitControlledValue";
-                    // Only one flag is set true here and the others are not cleared. The
-                    // precedence in `UpdateDataPoint1BitControlledValue` decides when earlier
-                    // flags are still set.
+                    // All four flags are cleared first, so only the one set true here reaches
+                    // `UpdateDataPoint1BitControlledValue`.
+                    _DataPoint1BitControlledValue_FreeOn = false;
+                    _DataPoint1BitControlledValue_FreeOff = false;
+                    _DataPoint1BitControlledValue_PrioritizedOn = false;
+                    _DataPoint1BitControlledValue_PrioritizedOff = false;
                     Boolean isBoolTtem = (value as DataPoint1BitControlledValue).GetBit1ControlledIsBool();
                     if ((value as DataPoint1BitControlledValue).GetBit1ControlledIsControlled() == true)
                     {
@@ -1710,6 +1713,9 @@ namespace Sydefen.Editor.WpfControls.DataPointEditor
                     TypeName = "DataPoint3BitControlledValue";
                     Byte b = (value as DataPoint3BitControlledValue).Get3BitValue();
                     Boolean isC = (value as DataPoint3BitControlledValue).GetBit3ControlledIsControlled();
+                    _DataPoint3BitControlledValue_Brighter = false;
+                    _DataPoint3BitControlledValue_Darker = false;
+                    _DataPoint3BitControlledValue_Stop = false;
                     // A step of 0 means Stop. Any other step sets a direction and then the step.
                     if (b == 0)
                     {
