@@ -280,6 +280,8 @@ namespace Sydefen.Editor.WpfControls
 
         private void UpdateZoomValue(int ZoomValue)
         {
+            ZoomAndPanControl.ContentScale = ZoomValue / 100.0;
+
             if (OnNotifyZoomValueChanged != null)
             {
                 // ContentScale is reported as a rounded percentage, for example 1.25 gives 125.
