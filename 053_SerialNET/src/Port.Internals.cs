@@ -352,7 +352,7 @@ namespace SerialNET
             // this is for reading a fixed number of incoming bytes
             bufSize = (int)m_buf_string.Length;
             // if no triggers defined then just return any available data
-            if (m_end_trigger == null && bufSize >= 1)
+            if (m_end_trigger == null && bufSize >= 1 && (m_start_trigger == null || m_start_found == true))
             {
                 if (m_buffer_size == 0)
                 {
