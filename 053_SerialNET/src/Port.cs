@@ -517,6 +517,7 @@ namespace SerialNET
                 Enabled = false;
             }
             m_disposed = true;
+            base.Dispose(disposing);
         }
 
         private void m_check_disposed()
