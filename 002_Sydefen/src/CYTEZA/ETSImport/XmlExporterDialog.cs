@@ -885,7 +885,7 @@ namespace Sydefen.CYTEZA.ETSImport {
         }
         // Save settings to tempfile
         string pathTransfer = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ETS3Import.Transfer");
-        if (string.IsNullOrEmpty(this.exportFilename.Text) == false) {
+        if (File.Exists(this.exportFilename.Text)) {
           Utils.Files.FileWriter.WriteLine(pathTransfer, "true");
           Utils.Files.FileWriter.AppendLine(pathTransfer, exportFilename.Text);
           Utils.Files.FileWriter.AppendLine(pathTransfer, this.GetThreeLevelGAStructure().ToString());
