@@ -118,8 +118,9 @@ namespace Sydefen.CYTEZA
                         _RouteSecureConfigParams = new IpRoutingConnectorParameters(System.Net.IPAddress.Parse(sMulticastIPAdress), sourceAddress, LocalIP);
                         _RouteSecureConfigParams.IpPort = 3671;
 
-                        var retTask = _RouteSecureConfigParams.LoadSecurityDataAsync(Sydefen.Utils.Cyteza.CytezaFalconHelper.GetStreamFromString(value.RoutingSecurityKey),
-                            Sydefen.Utils.Cyteza.CytezaFalconHelper.GetSecureStringFromString(value.RoutingKeyExportPwd));
+                        // Waited for, so the keys are loaded before Start connects.
+                        Task.Run(() => _RouteSecureConfigParams.LoadSecurityDataAsync(Sydefen.Utils.Cyteza.CytezaFalconHelper.GetStreamFromString(value.RoutingSecurityKey),
+                            Sydefen.Utils.Cyteza.CytezaFalconHelper.GetSecureStringFromString(value.RoutingKeyExportPwd))).GetAwaiter().GetResult();
 
                         _BusConfigParams = (ConnectorParameters)_RouteSecureConfigParams;
                     }
@@ -179,7 +180,9 @@ namespace Sydefen.CYTEZA
                     ((IpTunnelingConnectorParameters)_BusConfigParams).IndividualAddress = Cyteza.Falcon.IndividualAddress.Parse(sIndividualAddress);
                     ((IpTunnelingConnectorParameters)_BusConfigParams).AutoReconnect = _AutoReconnect;
                     ((IpTunnelingConnectorParameters)_BusConfigParams).PromiscuousMode = bPromiscousMode;
-                    var tetstask = ((IpTunnelingConnectorParameters)_BusConfigParams).LoadSecurityDataAsync(Sydefen.Utils.Cyteza.CytezaFalconHelper.GetStreamFromString(value.TunnelSecurityKey), Sydefen.Utils.Cyteza.CytezaFalconHelper.GetSecureStringFromString(value.TunnelingKeyExportPwd ?? string.Empty));
+                    // Waited for, so the keys are loaded before Start connects.
+                    if (string.IsNullOrEmpty(value.TunnelSecurityKey) == false)
+                        Task.Run(() => ((IpTunnelingConnectorParameters)_BusConfigParams).LoadSecurityDataAsync(Sydefen.Utils.Cyteza.CytezaFalconHelper.GetStreamFromString(value.TunnelSecurityKey), Sydefen.Utils.Cyteza.CytezaFalconHelper.GetSecureStringFromString(value.TunnelingKeyExportPwd ?? string.Empty))).GetAwaiter().GetResult();
                 }
             }
         }
