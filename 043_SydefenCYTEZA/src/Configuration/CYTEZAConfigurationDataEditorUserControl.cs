@@ -846,6 +846,8 @@ namespace Sydefen.CYTEZA.Configuration
                     (_RetVal as Cyteza.Falcon.Configuration.IpRoutingConnectorParameters).IpPort = Convert.ToUInt16(spinRoutingPort.EditValue);
 
                     Task<bool> _Load =(_RetVal as Cyteza.Falcon.Configuration.IpRoutingConnectorParameters).LoadSecurityDataAsync(Sydefen.Utils.Cyteza.CytezaFalconHelper.GetStreamFromString(RoutingKeyRingXml), Sydefen.Utils.Cyteza.CytezaFalconHelper.GetSecureStringFromString(this.txtRoutingExportPassword.Text));
+                    // A keyring's load is waited for, so its keys are there before the test connects.
+                    if (!String.IsNullOrEmpty(this.RoutingKeyRingXml)) _Load.Wait();
                 }
               
             }
