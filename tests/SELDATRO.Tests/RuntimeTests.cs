@@ -132,6 +132,63 @@ namespace SELDATRO.Tests
         }
 
         [Test]
+        public void SimulationReset_AfterAValuePassedTheDelay_SendsTheDefaultAgain()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement input = builder.Add(TemplateDefinitions.TemplateIdInput, 20, 20);
+            IElement delay = builder.Add(TemplateDefinitions.TemplateIdDelay, 200, 20);
+            builder.Set(delay, ParameterDefinitions.Delay.ParameterDelayTypeName, "Milliseconds");
+            builder.Set(delay, ParameterDefinitions.Delay.ParameterDelayValueName, "10");
+            builder.Link(input, "Out", delay, "In");
+
+            // The simulator as the layout editor's simulator dialog composes it: each step moves
+            // its clock on by one second.
+            Simulator simulator = new Composer(builder.Graphic.LogicLayout, null).CreateSimulator(false);
+            simulator.ResetState();
+            IComponent delayComponent = null;
+            foreach (IComponent component in simulator.Components)
+                if (component.Element == delay)
+                    delayComponent = component;
+
+            ((IInputComponent)simulator.InElementComponents[input.GetId()]).Trigger(new Value(true));
+            for (int i = 0; i < 3; i++)
+                simulator.PerformSimulationStep();
+            Assert.IsTrue(delayComponent.GetSignalFor("Out").Value.AsBoolean);
+
+            simulator.ResetState();
+            Assert.IsFalse(delayComponent.GetSignalFor("Out").Value.AsBoolean);
+            simulator.Dispose();
+        }
+
+        [Test]
+        public void EventDrivenPidController_IntegratesOncePerPeriod()
+        {
+            LayoutBuilder builder = new LayoutBuilder();
+            IElement pid = builder.Add(TemplateDefinitions.TemplateIdPidController, 200, 20);
+            builder.Set(pid, ParameterDefinitions.PidController.ParameterControllerTypeName, "Integrate");
+            NorneRel.Runtime.PidControllerCalculator calculator = new NorneRel.Runtime.PidControllerCalculator(pid, true);
+            try
+            {
+                // E = 1, TTC = 1, no proportional part: the output grows by 1 each period (1 s).
+                PointSignals inputs = new PointSignals();
+                inputs.Add(new PointSignal(new Signal(new Value(1.0), true), pid.GetInPoint("E")));
+                inputs.Add(new PointSignal(new Signal(new Value(0.0), true), pid.GetInPoint("PFAK")));
+                inputs.Add(new PointSignal(new Signal(new Value(1.0), true), pid.GetInPoint("TTC")));
+                Clock clock = new Clock();
+
+                calculator.CalculateSignals(clock, inputs);
+                Thread.Sleep(1500);
+                Assert.AreEqual(1.0, calculator.CalculateSignals(clock, inputs).Get("A").Signal.Value.AsDouble);
+                // A further step within the same period leaves the output as it is.
+                Assert.AreEqual(1.0, calculator.CalculateSignals(clock, inputs).Get("A").Signal.Value.AsDouble);
+            }
+            finally
+            {
+                calculator.Dispose();
+            }
+        }
+
+        [Test]
         public void IntegerDivision_DropsTheRemainder()
         {
             Assert.AreEqual(3, (new Value(TypeCode.Int32, 7) / new Value(TypeCode.Int32, 2)).AsInt32);

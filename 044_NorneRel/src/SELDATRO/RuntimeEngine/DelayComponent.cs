@@ -69,6 +69,14 @@ namespace SELDATRO.RuntimeEngine
             {
             get { return this.Signals; }
             }
+        /// <summary>
+        /// Resets the wrapped calculator before its initial signals are taken over.
+        /// </summary>
+        void IComponent.ResetState()
+            {
+            (Strategy as IComponent).ResetState();
+            base.ResetState();
+            }
                 
         #endregion
         #region IDisposable Members
