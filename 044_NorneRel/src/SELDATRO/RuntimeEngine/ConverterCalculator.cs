@@ -1,4 +1,5 @@
 using System;
+using System.Xml;
 
 using LorviTor;
 using Definitions;
@@ -27,10 +28,9 @@ namespace SELDATRO.RuntimeEngine
             _outPoint = element.GetOutPoint(ParameterDefinitions.Converter.NameOfOut);
             _datatypeIn = (TypeCode)Enum.Parse(typeof(TypeCode), element.GetParameter(ParameterDefinitions.Converter.ParameterDataTypeInName).Value);
             _datatypeOut = (TypeCode)Enum.Parse(typeof(TypeCode), element.GetParameter(ParameterDefinitions.Converter.ParameterDataTypeOutName).Value);
-            // Values use Double.Parse with the current culture, so the decimal separator depends
-            // on the machine.
-            _outValueFalse = new Value(_datatypeOut, Double.Parse(element.GetParameter(ParameterDefinitions.Converter.ParameterOutValueFalse).Value));
-            _outValueTrue = new Value(_datatypeOut, Double.Parse(element.GetParameter(ParameterDefinitions.Converter.ParameterOutValueTrue).Value));
+            // Values are stored invariant (XmlConvert), whatever the machine's culture.
+            _outValueFalse = new Value(_datatypeOut, XmlConvert.ToDouble(element.GetParameter(ParameterDefinitions.Converter.ParameterOutValueFalse).Value));
+            _outValueTrue = new Value(_datatypeOut, XmlConvert.ToDouble(element.GetParameter(ParameterDefinitions.Converter.ParameterOutValueTrue).Value));
 
             // Order matters: same types pass through, then Boolean input, then Boolean output,
             // otherwise a numeric clamp.
