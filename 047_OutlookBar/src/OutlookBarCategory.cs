@@ -590,7 +590,7 @@ namespace OutlookBar
 				Point ptMouse = new Point(e.X, e.Y);
 			
 				// Activate drag-drop.
-				if(_outlookBar.CategoryDragEnabled &&
+				if(_outlookBar.CategoryDragEnabled && (e.Button & MouseButtons.Left) != 0 &&
 					OutlookBarCategory.DragDetect(_button.Handle, _button.PointToScreen(ptMouse)))
 				{
 					FireButtonDrag(_button);
@@ -823,10 +823,9 @@ namespace OutlookBar
 			if(top > _control.ItemControl.Height)
 			{
 				_control.ItemControl.Size = new Size(_control.ItemControl.Width, top - _itemDistance);
-				// The scroll position is set to top minus the panel's new client height, so it
-				// comes out as the item distance or larger, not a negative offset like the one the
-				// scroll methods keep.
-				_control.ScrollPosition = top - _control.ItemControl.ClientRectangle.Height;
+				// The panel has just grown to hold every item, so the scroll position goes back to
+				// zero, the top; the scroll methods keep it at zero or below.
+				_control.ScrollPosition = 0;
 			}
 
 			gr.Dispose();
