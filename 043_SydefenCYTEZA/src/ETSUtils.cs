@@ -380,13 +380,12 @@ namespace Sydefen.CYTEZA
                 {
                     dlg.EtsDatabasePath = sETS;
                     dlg.ShowDialog();
-                    // The file name is read after the dialog closes, before disposal. Only a file
-                    // that exists counts as exported, however the dialog was closed; without one
-                    // the file name stays untouched and the result false.
-                    string sExportFile = dlg.GetExportFileName();
-                    if (File.Exists(sExportFile))
+                    // The file name is read after the dialog closes, before disposal. Only an
+                    // export that ran counts, however the dialog was closed; without one the file
+                    // name stays untouched and the result false.
+                    if (dlg.IsExported())
                     {
-                        sFile1 = sExportFile;
+                        sFile1 = dlg.GetExportFileName();
                         bRet = true;
                     }
                 }

@@ -85,12 +85,13 @@ namespace SELDATRO.Tests
                 CategoryButton(categories[1]).PerformClick();
                 // Each animation takes a few steps of 40 ms.
                 Stopwatch watch = Stopwatch.StartNew();
-                while (watch.ElapsedMilliseconds < 2000)
+                while (watch.ElapsedMilliseconds < 2000 || (!categories[0].Active && watch.ElapsedMilliseconds < 10000))
                 {
                     Application.DoEvents();
                     Thread.Sleep(20);
                 }
 
+                Assert.IsTrue(categories[0].Active, "the first click's category is open");
                 Assert.AreEqual(1, categories.Count(c => c.Active));
             }
         }

@@ -155,9 +155,15 @@ namespace SELDATRO.Tests
                 simulator.PerformSimulationStep();
             Assert.IsTrue(delayComponent.GetSignalFor("Out").Value.AsBoolean);
 
-            simulator.ResetState();
-            Assert.IsFalse(delayComponent.GetSignalFor("Out").Value.AsBoolean);
-            simulator.Dispose();
+            try
+            {
+                simulator.ResetState();
+                Assert.IsFalse(delayComponent.GetSignalFor("Out").Value.AsBoolean);
+            }
+            finally
+            {
+                simulator.Dispose();
+            }
         }
 
         [Test]
@@ -177,8 +183,14 @@ namespace SELDATRO.Tests
                 Clock clock = new Clock();
 
                 calculator.CalculateSignals(clock, inputs);
-                Thread.Sleep(1500);
-                Assert.AreEqual(1.0, calculator.CalculateSignals(clock, inputs).Get("A").Signal.Value.AsDouble);
+                // Waits for the first period's end; steps taken meanwhile do not arm the timer again.
+                double output = 0.0;
+                for (int i = 0; i < 200 && output == 0.0; i++)
+                {
+                    Thread.Sleep(50);
+                    output = calculator.CalculateSignals(clock, inputs).Get("A").Signal.Value.AsDouble;
+                }
+                Assert.AreEqual(1.0, output);
                 // A further step within the same period leaves the output as it is.
                 Assert.AreEqual(1.0, calculator.CalculateSignals(clock, inputs).Get("A").Signal.Value.AsDouble);
             }

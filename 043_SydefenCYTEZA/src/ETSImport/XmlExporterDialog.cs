@@ -72,6 +72,7 @@ namespace Sydefen.CYTEZA.ETSImport
 
         public string EtsDatabasePath;
         private bool _CloseAfterExport;
+        private bool _Exported;
         private string DatabaseFilename = string.Empty;
 
         private PictureBox pictureBox1;
@@ -522,6 +523,7 @@ namespace Sydefen.CYTEZA.ETSImport
                                     ExportProjectToXml(prj, textWriter);
                                     // close the XmlTextWriter
                                     textWriter.Close();
+                                    _Exported = true;
 
                                     ResourceManager rm = new ResourceManager("Sydefen.Resources.Sydefen.Shared.Tools", ResUtil.GetAssembly());
                                     MsgBoxes.Info(rm.GetString("EXPORTSUCCEEDED"));
@@ -555,6 +557,7 @@ namespace Sydefen.CYTEZA.ETSImport
                                     ExportGroupsToStream(prj, writer);
                                     // close the StreamWriter
                                     writer.Close();
+                                    _Exported = true;
 
                                     ResourceManager rm = new ResourceManager("Sydefen.Resources.Sydefen.Shared.Tools", ResUtil.GetAssembly());
                                     MsgBoxes.Info(rm.GetString("EXPORTSUCCEEDED"));
@@ -575,6 +578,11 @@ namespace Sydefen.CYTEZA.ETSImport
         public string GetExportFileName()
         {
             return exportFilename.Text;
+        }
+
+        public bool IsExported()
+        {
+            return _Exported;
         }
 
         public bool GetThreeLevelGAStructure()

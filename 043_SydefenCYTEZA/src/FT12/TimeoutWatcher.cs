@@ -20,8 +20,8 @@ namespace Sydefen.CYTEZA.FT12
 		public void timeoutWatch()
 		{
 			Thread.Sleep(timeInMs);
-			// If the event was already signalled, a late check of stopped can still Set it,
-			// leaving a stale signal for the next WaitOne.
+			// A late check of stopped can still Set the event; TimeOutWaiter gives each wait its
+			// own event, so no later WaitOne sees that signal.
 			if (!stopped)
 			{
 				timeout = true;

@@ -342,8 +342,8 @@ namespace NorneRel
 
         protected void ExchangeElementIfNecessary()
         {
-            // Rebuilding only happens if the staged input count, type or linked slots differ from
-            // the real element.
+            // Links are redone if the staged input count, type or linked slots differ from the
+            // real element; the element itself is replaced only when count or type differ.
             if (
                 this._logicElement.GetInPoints().Count != _faker.GetNumberOfUsedInPoints() ||
                 TemplateDefinitions.GetElementTypeFromTemplateId(_logicElement.TemplateId) != _faker.GetElementType() ||

@@ -34,6 +34,7 @@ namespace Sydefen.CYTEZA.ETSImport {
             using (StreamWriter writer = new StreamWriter(sFilename.Substring(0, sFilename.Length - 9) + ".grps.csv", false, Encoding.UTF8)) {
               this.ExportGroupsToStream(prj, writer);
             }
+            _Exported = true;
             this.Cursor = Cursors.Default;
             Utils.MsgBoxes.Info(CommonRes.EXPORTSUCCEEDED);
           }

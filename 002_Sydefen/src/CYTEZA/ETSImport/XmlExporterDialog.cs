@@ -39,6 +39,7 @@ namespace Sydefen.CYTEZA.ETSImport {
     private RadioButton radioButtonLevel2;
     private RadioButton radioButtonLevel3;
     private bool _CloseAfterExport = false;
+    private bool _Exported = false;
     public string EtsDatabasePath;
 
     public XmlExporterDialog() {
@@ -885,7 +886,7 @@ namespace Sydefen.CYTEZA.ETSImport {
         }
         // Save settings to tempfile
         string pathTransfer = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ETS3Import.Transfer");
-        if (File.Exists(this.exportFilename.Text)) {
+        if (_Exported) {
           Utils.Files.FileWriter.WriteLine(pathTransfer, "true");
           Utils.Files.FileWriter.AppendLine(pathTransfer, exportFilename.Text);
           Utils.Files.FileWriter.AppendLine(pathTransfer, this.GetThreeLevelGAStructure().ToString());

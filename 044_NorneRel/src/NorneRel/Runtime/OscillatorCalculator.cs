@@ -281,6 +281,7 @@ namespace NorneRel.Runtime
 
         public void ResetState()
         {
+            _lastOutputSentValid = false;
         }
 
         #endregion

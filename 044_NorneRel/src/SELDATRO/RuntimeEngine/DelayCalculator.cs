@@ -152,9 +152,12 @@ namespace SELDATRO.RuntimeEngine
             /// </summary>
             public override void ResetState()
                 {
-                _timer.Stop();
-                _firstCalculationAfterTimeout = false;
-                base.ResetState();
+                lock (this)
+                    {
+                    _timer.Stop();
+                    _firstCalculationAfterTimeout = false;
+                    base.ResetState();
+                    }
                 }
 
             /// <summary>
