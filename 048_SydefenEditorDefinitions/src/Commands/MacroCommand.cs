@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 
 
@@ -81,14 +80,9 @@ namespace Sydefen.Editor.Definitions.Commands
         public bool Undo()
         {
             bool bReturnValue = false;
-            List<IEditorCommand> undoList = new List<IEditorCommand>();
-            foreach (IEditorCommand cmd in _CmdList)
+            for (int i = _CmdList.Count - 1; i >= 0; i--)
             {
-                undoList.Insert(0, cmd);
-            }
-            foreach (IEditorCommand cmd in undoList)
-            {
-                bReturnValue = cmd.Undo();
+                bReturnValue = _CmdList[i].Undo();
                 if (!bReturnValue)
                 {
                     break;

@@ -136,19 +136,7 @@ namespace NorneRel.Runtime
 
       // The clamp limits come from the default Value of the configured type; the stored
       // _lastValueSentOut stays unclamped.
-      Value val = Value.CreateDefault(_dataType);
-      if (dirtySendValue > val.MaxValue.AsDouble)
-      {
-        outputSignals.Add(new PointSignal(new Signal(new Value(_dataType, val.MaxValue.AsDouble), isNew), _outPoint));
-      }
-      else if (dirtySendValue < val.MinValue.AsDouble)
-      {
-        outputSignals.Add(new PointSignal(new Signal(new Value(_dataType, val.MinValue.AsDouble), isNew), _outPoint));
-      }
-      else
-      {
-        outputSignals.Add(new PointSignal(new Signal(new Value(_dataType, dirtySendValue), isNew), _outPoint));
-      }
+      outputSignals.Add(new PointSignal(new Signal(new Value(_dataType, ClampToDataType(dirtySendValue)), isNew), _outPoint));
 
       return outputSignals;
     }

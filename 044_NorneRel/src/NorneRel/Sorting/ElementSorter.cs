@@ -35,11 +35,12 @@ namespace NorneRel.Sorting
 				element = (IElement)entry.Value;
 				if(NumberHasChanged(elementNumber,element))
 				{
-					if(NewNumberIsUsed(elementNumber,element))
+					// Moves the element that holds the target number, not the one that is being
+					// renumbered.
+					IElement holder = GetElementHoldingNumber(elementNumber,element);
+					if(holder != null)
 					{
-						// Passes the element that holds the target number, not the one that is
-						// being renumbered.
-						MoveElementToHighestFreeNumber(GetElementHoldingNumber(elementNumber,element));
+						MoveElementToHighestFreeNumber(holder);
 					}
 					SetElementToNumber(element,elementNumber);
 				}
@@ -54,18 +55,6 @@ namespace NorneRel.Sorting
 		private bool NumberHasChanged(ulong newNumber,IElement element)
 		{
 			return newNumber != GetElementNumber(element);
-		}
-
-		private bool NewNumberIsUsed(ulong newNumber,IElement wantsToGetTheNumber)
-		{
-			foreach (IElement layoutElement in _layout.GetElements())
-			{
-				if(layoutElement != wantsToGetTheNumber && GetElementNumber(layoutElement) == newNumber)
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		private IElement GetElementHoldingNumber(ulong number,IElement except)
