@@ -24,7 +24,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
 {
 	public partial class DaliComponent : SydefenComponent, IDataStoreAccess, IDataConfigAccess
 	{
-#if REPEATED_DEFINITIONS // an older form of the properties and fields that DaliComponent.cs and DaliComponent.8.cs hold
+#if REPEATED_DEFINITIONS // an older form of the properties and fields that DaliComponent.cs and DaliComponent.BatchLogAndDisplayData.cs hold
 		#region Property and Properties handling
 		public EmailAccountData _PropertyEmailAccountSettings { get; set; }
 		public string _PropertyEmailSendTo { get; set; }

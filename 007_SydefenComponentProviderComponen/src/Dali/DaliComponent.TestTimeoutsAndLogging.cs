@@ -24,7 +24,7 @@ namespace Sydefen.ComponentProvider.Components.Dali
     {
         #region variables
 
-#if REPEATED_DEFINITIONS // DaliComponent.8.cs holds this enum
+#if REPEATED_DEFINITIONS // DaliComponent.BatchLogAndDisplayData.cs holds this enum
         private enum RuntimeValueToStore { OperatingTimes, FirstDurationTestFlags };
 #endif
 
