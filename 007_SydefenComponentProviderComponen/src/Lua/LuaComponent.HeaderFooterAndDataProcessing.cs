@@ -225,7 +225,7 @@ namespace Sydefen.ComponentProvider.Components.Lua
 
         #region DataProcessing
 #if REPEATED_DEFINITIONS
-        // These two repeat the classes of LuaComponent.4.cs, whose one-argument SpecialTriggerData
+        // These two repeat the classes of LuaComponent.ChannelMapAndConfigAccess.cs, whose one-argument SpecialTriggerData
         // is the form the component creates; the repeat stays out of the build.
         struct SpTriggerData
         {
