@@ -194,7 +194,7 @@ namespace Sydefen.Component.Communication.Interfaces { }
 namespace Sydefen.Component.Definitions.Communication.ComparisonConditions { }
 namespace Sydefen.Component.Definitions.Communication.StringFormat { }
 namespace Sydefen.Utilities.ErrorHandling { }
-// Imported by the fault manager, nothing used from them (helper logic).
+// Imported by the fault manager, nothing used from them.
 namespace Sydefen.Utils.Mailer { internal static class NamespaceMarker { } }
 namespace Sydefen.Utils.CommunicationFacade { internal static class NamespaceMarker { } }
 namespace Sydefen.Layer.Communication.Definitions.ComponentMessage { internal static class NamespaceMarker { } }
@@ -369,11 +369,11 @@ namespace CircuitCalculator { }
 namespace PD_Language.Resources.Language { }
 namespace Sydefen.Definitions.DataPoint.Common { }
 
-// Imported by the Plaza shading component (helper lighting2), nothing used from them.
+// Imported by the Plaza shading component, nothing used from them.
 namespace Sydefen.Component.Definitions.Worker { }
 namespace Sydefen.CYTEZA.Datapoint { }
 
-// Imported by the Modbus slave and the WAGO PFC (first version) info creator (helper buses2), nothing used from them.
+// Imported by the Modbus slave and the WAGO PFC (first version) info creator, nothing used from them.
 namespace Sydefen.OalData.Components.Base { }
 namespace Sydefen.Component.WagoPfc { }
 // Imported by the Tesla component.
@@ -514,10 +514,10 @@ namespace Sydefen.Utils.Converter { }
 namespace Sydefen.Utils.FileIO { }
 namespace Sydefen.Utils.Ftp { }
 namespace Sydefen.Utils.ResHandler { }
-// Imported by the Fidelio room info component (helper devices2), nothing used from it.
+// Imported by the Fidelio room info component, nothing used from it.
 namespace Sydefen.Component.Communication.Facade.Communication { }
 
-// Imported by the M4M component (helper buses2), nothing used from them.
+// Imported by the M4M component, nothing used from them.
 namespace Sydefen.ComponentProvider.CommonGDFTypes { }
 namespace Sydefen.Component.Attributes { }
 namespace Sydefen.ComponentUtils.Modbus.WSM4M_11 { }
@@ -532,9 +532,9 @@ namespace Sydefen.Layer.Communication.DMX { }
 namespace Sydefen.Layer.Communication.EnOcean { }
 namespace Sydefen.Resources.DataPackets { }
 
-// Imported by the Rapix connection info creator (helper devices2), nothing used from it.
+// Imported by the Rapix connection info creator, nothing used from it.
 namespace Sydefen.Component.Definitions.Communication.CommunicationProperties { }
-// Imported by the BACnet client and server components (helper buses2).
+// Imported by the BACnet client and server components.
 namespace Sydefen.Component.Definitions.Json { }
 namespace Sydefen.Component.Definitions.Json.JsonNode { }
 namespace Sydefen.Component.Definitions.Json.UIPoint { }
@@ -561,7 +561,7 @@ namespace Sydefen.DataPackets.BacNetClient { }
 namespace Sydefen.Definitions.BACnetDatabase { }
 namespace Sydefen.Definitions.BacNet.Codec { }
 
-// Imported by the Voxnet component (helper visuals), nothing used from them.
+// Imported by the Voxnet component, nothing used from them.
 namespace Sydefen.Component.Definitions.Runlevel { }
 namespace Sydefen.Component.Definitions.Module { }
 namespace Sydefen.Component.Definitions.ItemRelated { }
@@ -569,20 +569,20 @@ namespace Sydefen.Component.Definitions.Datapoint { }
 namespace Sydefen.Component.Definitions.ControlDefinition { }
 namespace Sydefen.ComponentModel.Extensions { }
 namespace Sydefen.Utils.Random { }
-// Imported by the PBX component (helper visuals), nothing used from it.
+// Imported by the PBX component, nothing used from it.
 namespace Sydefen.ComponentProvider.ViewModelInvisible.PBX { }
 
 // Imported by the Veldaza and ProCyteza components and the trimmer, nothing used from them.
 namespace Sydefen.Properties { }
 namespace Sydefen.Utils.LogViewer { }
 namespace Sydefen.Component.Definitions.Communication.ComponentHeader { }
-// Imported by the FrogBlue component (helper devices2), nothing used from them.
+// Imported by the FrogBlue component, nothing used from them.
 namespace Sydefen.Component.Definitions.Communication.ComponentInfo { }
 namespace Sydefen.Component.Definitions.Communication.ComponentInfo.Visu { }
 namespace Sydefen.Definitions.Info.Shutter { }
 namespace Sydefen.Definitions.DataPoint.CommandCollection { }
 
-// Imported by the digitalSTROM component (helper cloud), nothing used from them.
+// Imported by the digitalSTROM component, nothing used from them.
 namespace DigitalStrom { }
 namespace Sydefen.Communication.HTTP { }
 namespace Sydefen.Communication.TCP { }
@@ -615,12 +615,12 @@ namespace Sydefen.Component.Definitions.Communication.Callback { }
 
 // Imported by the Casambi component, nothing used from it.
 namespace Sydefen.Resources.Resx { }
-// Imported by the EnOcean trimmer (helper devices2), nothing used from it.
+// Imported by the EnOcean trimmer, nothing used from it.
 namespace Sydefen.Component.Definitions.Component { }
 // Imported by the push notification sender, nothing used from them.
 namespace Sydefen.DataPackets.TelegramFormat { }
 namespace Sydefen.Component.Definitions.Converter { }
-// Imported by the BACnet server (helper buses2), nothing used from them.
+// Imported by the BACnet server, nothing used from them.
 namespace Sydefen.Classes { }
 namespace Sydefen.Containers { }
 namespace Sydefen.DevicePortMapManagers.FullComponents { }

@@ -63,9 +63,9 @@ namespace Sydefen.ComponentUtils.DataModelling.TypeDatabase { internal static cl
 // Imported by the Rapix operating properties editor; nothing of it is used.
 namespace Sydefen.ProgressBar { }
 
-// Imported by the digitalSTROM editors (helper cloud), nothing used from it.
+// Imported by the digitalSTROM editors, nothing used from it.
 namespace Sydefen.UI.EditorControls { internal static class NamespaceMarker { } }
 // Imported by the ProCyteza editors, nothing used from it.
 namespace Sydefen.UI.Forms { }
-// Imported by the BACnet editors (helper buses2); nothing of it is used.
+// Imported by the BACnet editors; nothing of it is used.
 namespace Sydefen.ComponentUtils.Utility { internal static class NamespaceMarker { } }
