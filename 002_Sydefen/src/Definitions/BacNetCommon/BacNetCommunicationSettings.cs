@@ -31,7 +31,7 @@ namespace Sydefen.Definitions.BacNetCommon
         public object Clone()
         {
             BacNetCommunicationSettings copy = (BacNetCommunicationSettings)MemberwiseClone();
-            copy.SecureConnectionConfig = (SecureConnectionConfig)SecureConnectionConfig.MemberwiseCopy();
+            copy.SecureConnectionConfig = SecureConnectionConfig.MemberwiseCopy();
             return copy;
         }
     }
