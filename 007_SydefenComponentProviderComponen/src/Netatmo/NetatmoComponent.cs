@@ -64,11 +64,11 @@ namespace Sydefen.ComponentProvider.Components.Netatmo
             AddProperty("UpdateInterval", typeof(int), ComponentObjectPropertyAttribute.PropertyGroup_Default, 10);
             AddProperty("DriverOnOff", typeof(bool), ComponentObjectPropertyAttribute.PropertyGroup_Default, true);
 
-            _SPOutDebug = (SharedProperty)SharedProperties.AddSharedProperty(GetID, "Debug", typeof(string), null);
-            _SPOutDriverState = (SharedProperty)SharedProperties.AddSharedProperty(GetID, "DriverState", typeof(bool), null);
-            _SPInOutDriverOnOff = (SharedProperty)SharedProperties.AddSharedProperty(GetID, "SpDriverOnOff",
+            _SPOutDebug = SharedProperties.AddSharedProperty(GetID, "Debug", typeof(string), null);
+            _SPOutDriverState = SharedProperties.AddSharedProperty(GetID, "DriverState", typeof(bool), null);
+            _SPInOutDriverOnOff = SharedProperties.AddSharedProperty(GetID, "SpDriverOnOff",
                 typeof(DataPointBooleanValue), new[] { typeof(bool), typeof(DataPointBooleanValue) }, new SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate(SPHandler_DriverOnOff), null);
-            _SPInUpdate = (SharedProperty)SharedProperties.AddSharedProperty(GetID, "Update",
+            _SPInUpdate = SharedProperties.AddSharedProperty(GetID, "Update",
                 new[] { typeof(object) }, new SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate(SPHandler_Update), null);
         }
 
