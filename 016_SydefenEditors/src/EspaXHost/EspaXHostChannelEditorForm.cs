@@ -775,7 +775,7 @@ namespace Sydefen.Editors.EspaXHost
 					// never reuse an ID of an imported channel.
 					foreach (EspaXHostChannel entry in ssel.Values)
 					{
-						int importedID = (int)entry.ID;
+						int importedID = entry.ID;
 						if (importedID >= _NextEntryID)
 						{
 							_NextEntryID = importedID + 1;

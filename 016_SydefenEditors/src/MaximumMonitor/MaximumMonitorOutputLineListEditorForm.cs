@@ -752,7 +752,7 @@ namespace Sydefen.Editors.MaximumMonitor
                   // imported ID so rows added afterwards get an unused ID.
                   this.OutputLineListToTreeList(retOutputLine, this.treeList1);
                   foreach (string key in retOutputLine.Keys){
-                     OutputLine imported = (OutputLine)retOutputLine[key];
+                     OutputLine imported = retOutputLine[key];
                      if (imported.ID >= this._NextEntryID)
                         this._NextEntryID = imported.ID + 1;
                   }
