@@ -598,7 +598,7 @@ namespace Sydefen.Utils.HoneywellMbSecure.IsomHelper
                 {
                     lock (m_WriteLock)
                     {
-                        m_WorkStream.Write(bData, 0, (int)bData.Length);
+                        m_WorkStream.Write(bData, 0, bData.Length);
                     }
                     if(!DontSetLastSent)
                         _LastSent = System.DateTime.Now;
