@@ -424,7 +424,7 @@ namespace Sydefen.Utils.SMS.SMSPDULib
     }
 
     /// <summary>
-    /// The kinds of a received PDU; StatusReport is the name SMSPDULib.2.cs gave the fifth.
+    /// The kinds of a received PDU; StatusReport is the name SMSPDULib.Enums.cs gave the fifth.
     /// </summary>
     public enum SMSType
     {
