@@ -47,7 +47,7 @@ namespace Sydefen.ComponentUtils.Torrito.DevicesResponse
         public static Dictionary<string, DevicesResponse> FromJson(string json) => JsonConvert.DeserializeObject<Dictionary<string, DevicesResponse>>(json, Sydefen.ComponentUtils.Torrito.DevicesResponse.Converter.Settings);
     }
 
-#if REPEATED_DEFINITIONS // Converter is built from DevicesResponse.2.cs, which repeats it
+#if REPEATED_DEFINITIONS // Converter is built from DevicesResponse.DeviceStateAndConverters.cs, which repeats it
     internal static class Converter
     {
         public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
