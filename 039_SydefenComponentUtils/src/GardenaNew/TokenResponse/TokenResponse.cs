@@ -7,7 +7,7 @@ namespace Sydefen.ComponentUtils.GardenaNew.TokenResponse
 
     public partial class TokenResponse
     {
-#if REPEATED_DEFINITIONS // repeated in TokenResponse.2.cs, which is built with this file
+#if REPEATED_DEFINITIONS // repeated in TokenResponse.TokensAndConverter.cs, which is built with this file
         /// <summary>
         /// Include keeps a JSON null as null, so the AccessToken null check detects a missing
         /// token.
@@ -28,7 +28,7 @@ namespace Sydefen.ComponentUtils.GardenaNew.TokenResponse
 #endif
         [JsonProperty("husqvarna_group_id", NullValueHandling = NullValueHandling.Ignore)]
         public string HusqvarnaGroupId { get; set; }
-#if REPEATED_DEFINITIONS // repeated in TokenResponse.2.cs, which is built with this file
+#if REPEATED_DEFINITIONS // repeated in TokenResponse.TokensAndConverter.cs, which is built with this file
 
         /// <summary>
         /// Lifetime in seconds; a null value here fails deserialization because the type is long.
@@ -47,7 +47,7 @@ namespace Sydefen.ComponentUtils.GardenaNew.TokenResponse
 #endif
     }
 
-#if REPEATED_DEFINITIONS // repeated in TokenResponse.2.cs, which is built with this file
+#if REPEATED_DEFINITIONS // repeated in TokenResponse.TokensAndConverter.cs, which is built with this file
     public partial class TokenResponse
     {
         public static TokenResponse FromJson(string json) => JsonConvert.DeserializeObject<TokenResponse>(json, Converter.Settings);
