@@ -5,7 +5,7 @@ namespace Sydefen.ComponentUtils.GardenaNew.WebSocketResponse
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
 
-#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.2.cs, which is built with this file
+#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.DataAndConverter.cs, which is built with this file
     public partial class WebSocketResponse
     {
         [JsonProperty("data")]
@@ -33,7 +33,7 @@ namespace Sydefen.ComponentUtils.GardenaNew.WebSocketResponse
         [JsonProperty("validUntil")]
         public string ValidUntil { get; set; }
 
-#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.2.cs, which is built with this file
+#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.DataAndConverter.cs, which is built with this file
         /// <summary>
         /// Websocket address to connect to for live updates of the location.
         /// </summary>
@@ -45,7 +45,7 @@ namespace Sydefen.ComponentUtils.GardenaNew.WebSocketResponse
         public string ConnectorSessionId { get; set; }
     }
 
-#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.2.cs, which is built with this file
+#if REPEATED_DEFINITIONS // repeated in WebSocketResponse.DataAndConverter.cs, which is built with this file
     public partial class WebSocketResponse
     {
         public static WebSocketResponse FromJson(string json) => JsonConvert.DeserializeObject<WebSocketResponse>(json, Converter.Settings);
