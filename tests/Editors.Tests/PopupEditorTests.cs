@@ -46,7 +46,7 @@ namespace Editors.Tests
 
                 cell.ShowPopup();
                 Application.DoEvents();
-                SnmpIdentityUserControl control = ((RepositoryItemPopupContainerEdit)cell.Properties).PopupControl.Controls.OfType<SnmpIdentityUserControl>().Single();
+                SnmpIdentityUserControl control = cell.Properties.PopupControl.Controls.OfType<SnmpIdentityUserControl>().Single();
                 TextEdit name = (TextEdit)control.Controls.Find("textBox_Name", true).Single();
                 Assert.AreEqual("SYDEFEN-MIB", name.Text, "the drop-down shows the cell's identity");
 
@@ -76,7 +76,7 @@ namespace Editors.Tests
             PopupContainerEdit cell = (PopupContainerEdit)pg.Open(row);
             cell.ShowPopup();
             Application.DoEvents();
-            return ((RepositoryItemPopupContainerEdit)cell.Properties).PopupControl.Controls.OfType<DataPointValueEditorForm>().Single();
+            return cell.Properties.PopupControl.Controls.OfType<DataPointValueEditorForm>().Single();
         }
 
         private static T Find<T>(Control control, string sName) where T : Control
