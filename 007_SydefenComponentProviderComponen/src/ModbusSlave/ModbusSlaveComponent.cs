@@ -477,7 +477,7 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                                     else
                                     {
                                         /* Last value not available */
-                                        Casted = (ushort)validBit;
+                                        Casted = validBit;
                                     }
                                 }
                                 catch (Exception)
