@@ -42,10 +42,10 @@ namespace Component.Tests
         }
 
         /// <summary>
-        /// A listener on the given port with the input channel "Temp" (net to HTTP) and the output
-        /// channel "Cmd" (HTTP to net), started as the runtime starts it.
+        /// A listener on the given port (of the given host, "*" for any) with the input channel "Temp"
+        /// (net to HTTP) and the output channel "Cmd" (HTTP to net), started as the runtime starts it.
         /// </summary>
-        internal static HttpListenerComponent StartListener(RecordingFacade facade, int port, HttpServiceAcceptedUrlList accepted = null)
+        internal static HttpListenerComponent StartListener(RecordingFacade facade, int port, HttpServiceAcceptedUrlList accepted = null, string host = "127.0.0.1")
         {
             HttpListenerComponent listener = new HttpListenerComponent();
             listener.ID = new PPCID(1, 2, 4);
@@ -58,7 +58,7 @@ namespace Component.Tests
             listener.HttpServiceChannels = channels;
             if (accepted != null)
                 listener.AcceptedUrls = accepted;
-            listener.Prefixes = "http://127.0.0.1:" + port + "/";
+            listener.Prefixes = "http://" + host + ":" + port + "/";
             listener.StartAutomatic = true;
             listener.InitDynamicProperties();
             listener.AfterLoad();
@@ -163,6 +163,29 @@ namespace Component.Tests
                     Assert.That(((HttpWebResponse)refused.Response).StatusCode, Is.EqualTo(HttpStatusCode.Forbidden));
                 }
                 Assert.That(facade.SentOn("Cmd"), Is.Empty);
+            }
+            finally
+            {
+                Stop(listener);
+            }
+        }
+
+        [Test]
+        public void RequestFromAnAcceptedAddressIsAnsweredWhateverHostItNames()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            int port = FreePort();
+            HttpServiceAcceptedUrlList accepted = new HttpServiceAcceptedUrlList { AcceptAllRequests = false };
+            accepted.Add("127.0.0.1");
+            HttpListenerComponent listener = StartListener(facade, port, accepted, "*");
+            try
+            {
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + port + "/set?Cmd=5");
+                request.Host = "localhost";
+                using (request.GetResponse())
+                {
+                }
+                Assert.That(WaitFor(() => facade.SentOn("Cmd").Count == 1), Is.True);
             }
             finally
             {

@@ -325,7 +325,7 @@ namespace Sydefen.ComponentProvider.Components.HttpListener
                 HttpListenerResponse response = context.Response;
 
                 
-                if (AcceptedUrls.AcceptAllRequests == false && !CheckUrl(request.Url))
+                if (AcceptedUrls.AcceptAllRequests == false && !CheckUrl(request.RemoteEndPoint))
                 {
                     SendNotAllowedResponse(response);
                     return;
@@ -370,11 +370,12 @@ namespace Sydefen.ComponentProvider.Components.HttpListener
             }
         }
 
-        private bool CheckUrl(Uri url)
+        private bool CheckUrl(IPEndPoint remoteEndPoint)
         {
             bool acceptUrl = false;
 
-            string hostLower = url.Host;
+            // The requesting host's address, not the Host header the client writes itself.
+            string hostLower = remoteEndPoint == null ? string.Empty : remoteEndPoint.Address.ToString();
 
             string acceptedUrl = AcceptedUrls.FirstOrDefault(x => x.Equals(hostLower.ToLowerInvariant()));
             if (acceptedUrl != null)
