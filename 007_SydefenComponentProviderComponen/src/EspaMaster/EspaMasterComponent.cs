@@ -834,9 +834,8 @@ namespace Sydefen.ComponentProvider.Components.EspaMaster
             try
             {
                 _Property_DriverOnOff = Convert.ToBoolean(Value);
-                // The running flag follows Autostart at once. This does not start or stop the
-                // link; only the Active data point does that.
-                _DriverActivated = _Property_DriverOnOff;
+                // Autostart takes effect at the next start; the running flag stays with the link,
+                // which only the Active data point starts or stops.
                 bErg = true;
             }
             catch (Exception e)
