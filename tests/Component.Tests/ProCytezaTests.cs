@@ -92,5 +92,27 @@ namespace Component.Tests
                 ComponentRun.Stop(component);
             }
         }
+
+        [Test]
+        public void OnOffPointStartsTheServerAfterDriverOnOffIsSwitchedOnAtRuntime()
+        {
+            int port = HttpListenerTests.FreePort();
+            RecordingFacade facade = new RecordingFacade();
+            ProCytezaComponent component = ComponentRun.Start(new ProCytezaComponent(), facade, configure: c =>
+            {
+                c._Property_Port = port;
+                c._Property_UseSSL = false;
+            });
+            try
+            {
+                ComponentRun.Set(component, "DriverOnOff", true);
+                ComponentRun.Receive(component, "SpDriverOnOff", true);
+                Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("DriverState").Contains(true)), Is.True, "REST server started");
+            }
+            finally
+            {
+                ComponentRun.Stop(component);
+            }
+        }
     }
 }

@@ -135,5 +135,27 @@ namespace Component.Tests
                 ComponentRun.Stop(veldaza);
             }
         }
+
+        [Test]
+        public void OnOffPointStartsTheServerAfterDriverOnOffIsSwitchedOnAtRuntime()
+        {
+            int port = HttpListenerTests.FreePort();
+            RecordingFacade facade = new RecordingFacade();
+            VeldazaComponent veldaza = ComponentRun.Start(new VeldazaComponent(), facade, configure: c =>
+            {
+                ComponentRun.Set(c, "Port", port);
+                ComponentRun.Set(c, "UseSSL", false);
+            });
+            try
+            {
+                ComponentRun.Set(veldaza, "DriverOnOff", true);
+                ComponentRun.Receive(veldaza, "SpDriverOnOff", true);
+                Assert.That(HttpListenerTests.WaitFor(() => facade.SentOn("DriverState").Contains(true)), Is.True, "REST server started");
+            }
+            finally
+            {
+                ComponentRun.Stop(veldaza);
+            }
+        }
     }
 }

@@ -527,9 +527,8 @@ namespace Sydefen.ComponentProvider.Components.ProCyteza
             try
             {
                 _Property_DriverOnOff = Convert.ToBoolean(Value);
-                // The runtime flag follows the property at once. The listener itself only starts
-                // or stops through the shared on/off point.
-                _DriverActivated = _Property_DriverOnOff;
+                // The property takes effect at the next start; the runtime flag stays with the
+                // listener, which only the shared on/off point starts or stops.
                 success = true;
             }
             catch (Exception ex)

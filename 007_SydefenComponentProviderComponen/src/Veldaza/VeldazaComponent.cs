@@ -587,7 +587,6 @@ namespace Sydefen.ComponentProvider.Components.Veldaza
             try
             {
                 _Property_DriverOnOff = Convert.ToBoolean(Value);
-                _DriverActivated = _Property_DriverOnOff;
                 bRetVal = true;
             }
             catch (Exception exp)
