@@ -368,18 +368,6 @@ namespace Sydefen.Utils.NetworkAndWebClasses
                                 correctSecProt = SecurityProtocolType.Tls12;
                                 retry = true;
                             }
-                            else if (secProt == SecurityProtocolType.Tls12)
-                            {
-                                // Test TLS 11
-                                correctSecProt = SecurityProtocolType.Tls11;
-                                retry = true;
-                            }
-                            else if (secProt == SecurityProtocolType.Tls11)
-                            {
-                                // Test TLS
-                                correctSecProt = SecurityProtocolType.Tls;
-                                retry = true;
-                            }
                         }
                         else if(webex.Response != null)
                         {
