@@ -160,5 +160,40 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void ARenamedNetworkVariableWithANewTagGetsAllItsPointsUnderTheNewName()
+        {
+            RecordingFacade net = new RecordingFacade();
+            // The trimmer takes removed points off the net through the runtime's facade.
+            Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = net;
+            CBusComponent cbus = ComponentRun.Start(new CBusComponent(), net);
+            try
+            {
+                CBusChannelList channels = new CBusChannelList();
+                CBusChannel variable = new CBusChannel { ID = 1, Name = "Var", ApplicationAddress = 0xCA, GroupType = GroupTypes.NetworkVariable };
+                variable.Tags.Add(1, "Low");
+                channels.Add("1", variable);
+                ComponentRun.Set(cbus, "Channels", channels);
+
+                // The channel is renamed and gets a second tag in the same edit.
+                CBusChannelList edited = new CBusChannelList();
+                CBusChannel level = new CBusChannel { ID = 1, Name = "Level", ApplicationAddress = 0xCA, GroupType = GroupTypes.NetworkVariable };
+                level.Tags.Add(1, "Low");
+                level.Tags.Add(2, "High");
+                edited.Add("1", level);
+                ComponentRun.Set(cbus, "Channels", edited);
+
+                Assert.That(cbus.SharedProperties.GetSharedPropertyByInternalName("Level#Tags_Low(1)"), Is.Not.Null);
+                Assert.That(cbus.SharedProperties.GetSharedPropertyByInternalName("Level#Tags_High(2)"), Is.Not.Null);
+                Assert.That(cbus.SharedProperties.GetSharedPropertyByInternalName("Var#Tags_Low(1)"), Is.Null);
+                Assert.That(cbus.SharedProperties.GetSharedPropertyByInternalName("Var#SetNetworkVariable"), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(cbus);
+                Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
+            }
+        }
     }
 }

@@ -51,8 +51,17 @@ namespace Sydefen.ComponentProvider.Components.CBus
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // Channels gone from the new list lose their points first, before a kept channel can take over their names.
-            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
+            // Channels gone from the new list, or whose group type or tags changed, lose their points first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                CBusChannel removedChannel = (CBusChannel)removedEnumerator.Current;
+                CBusChannel keptChannel = (CBusChannel)newList.GetCandidate(removedChannel);
+                if (keptChannel == null || keptChannel.GroupType != removedChannel.GroupType || keptChannel.Tags.Count != removedChannel.Tags.Count || keptChannel.Tags.Except(removedChannel.Tags).Any())
+                {
+                    RemoveCandidates.Add(removedChannel);
+                }
+            }
 
             // Each candidate here is cast to CBusChannel. A candidate of any other type throws,
             // and nothing in this loop catches it.
