@@ -165,5 +165,23 @@ namespace Component.Tests
             Assert.That(bag.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetUserDefinedStateSpName("door.state", "Gate", "Text")), Is.Not.Null);
             Assert.That(bag.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetUserDefinedStateSpName("door.state", "Door", "Text")), Is.Null);
         }
+
+        [Test]
+        public void AStateRemovedAndAddedBackGetsItsDataPointAgain()
+        {
+            SharedPropertyBag bag = new SharedPropertyBag();
+            RecordingFacade net = new RecordingFacade();
+            bag.CommunicationFacade = net;
+            SharedProperty.ReceivedValueFromCommunicationFrameworkDelegate h = (value, timestamp, sp) => { };
+            DigitalStromStateList current = new DigitalStromStateList();
+            DigitalStromStateList edited = new DigitalStromStateList();
+            edited.AddCandidate(new DigitalStromState { Name = "presence" });
+            DigitalStromStatesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), h, bag, edited, current, net);
+            DigitalStromStatesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), h, bag, new DigitalStromStateList(), current, net);
+            Assert.That(bag.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetStateSpName("presence", "Value")), Is.Null);
+
+            DigitalStromStatesSharedPropertyCandidateListTrimmer.Trim(() => new Sydefen.Definitions.IDs.PPCID(1, 2, 3), h, bag, edited, current, net);
+            Assert.That(bag.GetSharedPropertyByInternalName(DigitalStromSPNameHelper.GetStateSpName("presence", "Value")), Is.Not.Null);
+        }
     }
 }
