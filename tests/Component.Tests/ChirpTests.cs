@@ -117,10 +117,12 @@ namespace Component.Tests
                     broker.PublishAsync(new MqttApplicationMessage
                     {
                         Topic = "application/7/device/" + DeviceEui + "/event/up",
-                        Payload = Encoding.UTF8.GetBytes("{\"fCnt\":12,\"fPort\":2,\"data\":\"AQI=\"}")
+                        Payload = Encoding.UTF8.GetBytes("{\"fCnt\":12,\"fPort\":2,\"data\":\"AQI=\",\"txInfo\":{\"dr\":5}}")
                     }).Wait();
 
                     Assert.That(Convert.ToInt32(WaitForValue(facade, "Soil_SpNameSuffixFrameCounter")), Is.EqualTo(12));
+                    // DR5 (SF7, 125 kHz) sends with the rate 4/5, as DR4 does.
+                    Assert.That(Convert.ToInt32(WaitForValue(facade, "Soil_SpNameSuffixTxInfoCodeRate")), Is.EqualTo(5));
                     DataPointByteArrayValue raw = (DataPointByteArrayValue)WaitForValue(facade, "Soil_SpNameSuffixDataRaw");
                     Assert.That(raw, Is.Not.Null);
                     Assert.That(raw.Data, Is.EqualTo(new byte[] { 0, 1, 2 }));

@@ -678,9 +678,11 @@ namespace Sydefen.ComponentProvider.Components.Chirp
             return newValue;
         }
         /// <summary>
-        /// Derives the code rate from the data rate tables as 4000·SF·BW / (bitrate·2^SF), using
-        /// integer arithmetic. For DR5 this is 4000·7·125 / (5470·128) = 3500000 / 700160 = 4. Here
-        /// 4 stands for the rate 4/5. DR7 returns null because its SF and BW are strings.
+        /// Derives the code rate from the data rate tables as 4000·bits·BW / (bitrate·2^SF),
+        /// rounded to the nearest whole number, the denominator of the rate: for DR5 this is
+        /// 4000·7·125 / (5470·128) = 4.999, so 5 for the rate 4/5. A symbol longer than 16 ms
+        /// (SF11 and SF12 at 125 kHz) carries SF - 2 bits, as the bitrates of DR0 and DR1 show.
+        /// DR7 returns null because its SF and BW are strings.
         /// </summary>
         private dynamic GetCodeRateFromDatarate(dynamic dr)
         {
@@ -689,7 +691,8 @@ namespace Sydefen.ComponentProvider.Components.Chirp
             int? br = GetBitrateFromDatarate(dr);
             if (sf != null && bw != null && br != null && sf.GetType() == typeof(int) && bw.GetType() == typeof(int))
             {
-                return ((4000) * sf * bw) / (br * (int)Math.Pow(2, sf));
+                int bits = Math.Pow(2, sf) / bw > 16 ? sf - 2 : sf;
+                return (int)Math.Round((4000d * bits * bw) / (br * Math.Pow(2, sf)));
             }
             return null;
         }
