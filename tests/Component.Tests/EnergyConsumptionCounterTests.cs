@@ -3,13 +3,14 @@ using System.Linq;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.EnergyConsumptionCounter;
 using Sydefen.Definitions.DataPoint;
+using Sydefen.Definitions.EnergyConsumptionCounter;
 using Sydefen.Definitions.IDs;
 
 namespace Component.Tests
 {
     /// <summary>
     /// The energy consumption counter as the runtime drives it: switch telegrams counted by kind,
-    /// direct values summed against the threshold.
+    /// the energy of each measurement summed, direct values summed against the threshold.
     /// </summary>
     [TestFixture]
     public class EnergyConsumptionCounterTests
@@ -67,6 +68,26 @@ namespace Component.Tests
 
                 Assert.That(facade.SentOn("DirectValueSum"), Is.EqualTo(new object[] { 4d, 11d }));
                 Assert.That(facade.SentOn("ThresholdReached"), Is.EqualTo(new object[] { false, true }));
+            }
+            finally
+            {
+                counter.TurnOff();
+                counter.Dispose();
+            }
+        }
+
+        [Test]
+        public void AMeasurementEndedBySwitchingOffSendsTheEnergySum()
+        {
+            RecordingFacade facade = new RecordingFacade();
+            EnergyConsumptionCounterComponent counter = Start(facade);
+            try
+            {
+                counter.SetValue("Settings", new EnergyConsumptionCounterSettings { EffectivePower = 1.5 });
+                Receive(counter, "Input", new DataPointBooleanValue(true));
+                counter.SharedProperties.GetSharedPropertyByInternalName("Input").ReceiveValue(new DataPointBooleanValue(false), DateTime.Now.AddHours(2));
+
+                Assert.That((double)facade.SentOn("EnergySum").Single(), Is.EqualTo(3.0).Within(0.01));
             }
             finally
             {

@@ -600,6 +600,9 @@ namespace Sydefen.ComponentProvider.Components.EnergyConsumptionCounter
 						break;
 					}
 			}
+
+			RuntimeValues.EnergySum += calcEnergyConsume;
+			_SPOutEnergySum.SendValue(RuntimeValues.EnergySum);
 			
 			CreateLogEntry();
 		}

@@ -22,6 +22,8 @@ namespace Sydefen.Definitions.EnergyConsumptionCounter
 
         public double DirectGivenValueSum { get; set; }
 
+        public double EnergySum { get; set; }
+
         public uint CounterAllEvents { get; set; }
 
         public uint CounterStateChangeEvents { get; set; }
