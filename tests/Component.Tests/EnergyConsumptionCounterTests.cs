@@ -84,6 +84,8 @@ namespace Component.Tests
             try
             {
                 counter.SetValue("Settings", new EnergyConsumptionCounterSettings { EffectivePower = 1.5 });
+                // A first Off ends no measurement, as none ran.
+                Receive(counter, "Input", new DataPointBooleanValue(false));
                 Receive(counter, "Input", new DataPointBooleanValue(true));
                 counter.SharedProperties.GetSharedPropertyByInternalName("Input").ReceiveValue(new DataPointBooleanValue(false), DateTime.Now.AddHours(2));
 

@@ -46,7 +46,7 @@ namespace Sydefen.ComponentProvider.Components.CBus
             IComponentCommunicationFacade cfac)
         {
 
-            // Both lists are filled only by CompareListsAndUpdateEqualSharedProperties. That call
+            // NewCandidates is filled by CompareListsAndUpdateEqualSharedProperties, RemoveCandidates by the scan below; that call
             // also renames the points of channels present in both the old and the new list.
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();

@@ -350,9 +350,11 @@ namespace Sydefen.ComponentProvider.Components.EnergyConsumptionCounter
 
 					// Only a change of state counts as a new event. A repeated telegram with the
 					// same value raises only the All counter. LastSwitchState starts as Unknown,
-					// so the first On or Off always counts as a change.
+					// so the first On or Off always counts as a change; as no measurement ran
+					// before it, the first one ends none.
 					if (RuntimeValues.LastSwitchState != newState)   // it is a new event
 					{
+						bool measurementRan = RuntimeValues.LastSwitchState != EnergyConsumptionCounterSwitchState.Unknown;
 						RuntimeValues.LastSwitchState = newState;
 						// StateChange is raised once per real On/Off transition. NewMeassurement
 						// below is raised only on the start half of it.
@@ -389,7 +391,7 @@ namespace Sydefen.ComponentProvider.Components.EnergyConsumptionCounter
 							IncrementEventCounter(EnergyConsumptionCounterEventCounterType.NewMeassurement);
 							StartNewMeassurement();
 						}
-						else
+						else if (measurementRan)
 						{
 							// End
 							EndMeassurement(timestamp);

@@ -7,7 +7,7 @@ using System.Xml.Serialization;
 namespace Sydefen.Definitions.HttpListener
 {
     /// <summary>
-    /// The hosts (lower case) the HTTP listener takes requests from, unless it takes all. Written
+    /// The addresses (lower case) of the hosts the HTTP listener takes requests from, unless it takes all. Written
     /// as XML (solution files) with AcceptAllRequests as attribute and one element a host, under
     /// the element name of a plain list of texts (a list saved without the attribute takes false).
     /// </summary>
