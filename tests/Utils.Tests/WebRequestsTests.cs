@@ -30,9 +30,10 @@ namespace Utils.Tests
                         {
                             // The client version of the ClientHello follows the 5 byte record and 4 byte handshake header.
                             byte[] hello = new byte[11];
-                            int read = 0;
-                            while (read < hello.Length && (read += client.GetStream().Read(hello, read, hello.Length - read)) > 0)
+                            int read = 0, got;
+                            while (read < hello.Length && (got = client.GetStream().Read(hello, read, hello.Length - read)) > 0)
                             {
+                                read += got;
                             }
                             lock (versions)
                             {
