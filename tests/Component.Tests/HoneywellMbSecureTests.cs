@@ -79,6 +79,12 @@ namespace Component.Tests
             private readonly string _Authorization;
             public readonly List<string> Requests = new List<string>();
 
+            /// <summary>
+            /// An event list the panel pushes once on the event stream, after its answer to the
+            /// first request for the partitions' states.
+            /// </summary>
+            public string Event;
+
             public IsomPanel(X509Certificate2 certificate, string user, string password)
             {
                 _Certificate = certificate;
@@ -109,6 +115,11 @@ namespace Component.Tests
                         {
                             string request = Encoding.ASCII.GetString(payload);
                             string firstLine = request.Substring(0, request.IndexOf("\r\n", StringComparison.Ordinal));
+                            if (firstLine.StartsWith("HTTP/", StringComparison.Ordinal))
+                            {
+                                // the client's acknowledgement of a pushed event
+                                continue;
+                            }
                             lock (Requests)
                             {
                                 Requests.Add(firstLine);
@@ -119,6 +130,11 @@ namespace Component.Tests
                             answer = answer ?? "{}";
                             loggedIn |= authorized;
                             Write(tls, Frame(Encoding.ASCII.GetBytes(head + "Content-Type:application/json\r\nContent-Length:" + answer.Length + "\r\n\r\n" + answer)));
+                            if (Event != null && firstLine.Contains(" /ISOM/AC/Partitions/state"))
+                            {
+                                Write(tls, Frame(Encoding.ASCII.GetBytes("POST /ISOM/EventMgmt/EventStreams/1/ HTTP/1.1\r\nContent-Type:application/json\r\nContent-Length:" + Event.Length + "\r\n\r\n" + Event)));
+                                Event = null;
+                            }
                         }
                     }
                 }
@@ -315,6 +331,31 @@ namespace Component.Tests
                     Assert.That(failed.WaitOne(30000), Is.True, "the refused login was not reported");
                     Assert.That(facade.SentOn("Debug"), Has.Member("Init failed: (-778) Login-Error."));
                     Assert.That(facade.SentOn("System_Description"), Is.Empty);
+                }
+                finally
+                {
+                    ComponentRun.Stop(component);
+                }
+            }
+        }
+
+        [Test]
+        public void ALocalSounderEventIsSentOnTheSounderPoint()
+        {
+            using (IsomPanel panel = new IsomPanel(_Certificate, "operator", "secret"))
+            {
+                panel.Event = "{\"eventList\":[{\"id\":1,\"eventType\":\"/isom/custom/1/ccEVAPPPartitionSignalling.estLocalSounderOn\"}]}";
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore sounder = Signal(facade, "Partition 1#SpNameSuffix_SounderLocal", v => true);
+                Semaphore silentFire = Signal(facade, "Partition 1#SpNameSuffix_SilentAlarmStateFire", v => true);
+                HoneywellMbSecureComponent component = StartComponent(panel, facade, "secret");
+                try
+                {
+                    component.SendValuesAfterAllComponentsAreTurnedOn();
+
+                    Assert.That(WaitHandle.WaitAny(new WaitHandle[] { sounder, silentFire }, 60000), Is.Not.EqualTo(WaitHandle.WaitTimeout), "the event was not handled");
+                    Assert.That(facade.SentOn("Partition 1#SpNameSuffix_SounderLocal"), Is.EqualTo(new object[] { true }));
+                    Assert.That(facade.SentOn("Partition 1#SpNameSuffix_SilentAlarmStateFire"), Is.Empty);
                 }
                 finally
                 {

@@ -528,7 +528,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                     {
                         eventHandled = true;
                         sp = this.SharedProperties.GetSharedPropertyByInternalName(
-                            HelperFunctions.GetSpNameFromPartitionsChannelName(channel, "SpNameSuffix_SilentAlarmStateFire"));
+                            HelperFunctions.GetSpNameFromPartitionsChannelName(channel, "SpNameSuffix_SounderLocal"));
                         if (sp != null)
                         {
                             sp.SendValue(eventSubType.Equals("estLocalSounderOn"));
@@ -538,7 +538,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                     {
                         eventHandled = true;
                         sp = this.SharedProperties.GetSharedPropertyByInternalName(
-                            HelperFunctions.GetSpNameFromPartitionsChannelName(channel, "SpNameSuffix_SilentAlarmStateFire"));
+                            HelperFunctions.GetSpNameFromPartitionsChannelName(channel, "SpNameSuffix_SounderExternal"));
                         if (sp != null)
                         {
                             sp.SendValue(eventSubType.Equals("estExternalSounderOn"));
@@ -548,7 +548,7 @@ namespace Sydefen.ComponentProvider.Components.HoneywellMbSecure
                     {
                         eventHandled = true;
                         sp = this.SharedProperties.GetSharedPropertyByInternalName(
-                            HelperFunctions.GetSpNameFromPartitionsChannelName(channel, "SpNameSuffix_SilentAlarmStateFire"));
+                            HelperFunctions.GetSpNameFromPartitionsChannelName(channel, "SpNameSuffix_FlasherExternal"));
                         if (sp != null)
                         {
                             sp.SendValue(eventSubType.Equals("estExternalFlasherOn"));
