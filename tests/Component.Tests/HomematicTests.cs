@@ -91,5 +91,48 @@ namespace Component.Tests
                 }
             }
         }
+
+        [Test]
+        public void AProgramIsSwitchedWithTheVisibilityTheCentralUnitReports()
+        {
+            int port = FreePort();
+            HomematicProgramList programs = new HomematicProgramList();
+            programs.AddCandidate(new HomematicProgram { ID = 4, Name = "Night", IseId = "2001" });
+            Func<string, string, string, Tuple<int, string>> centralUnit = (method, path, body) =>
+            {
+                string xml = "<?xml version=\"1.0\" encoding=\"ISO-8859-1\" ?>";
+                if (path.StartsWith("/config/xmlapi/programlist.cgi"))
+                    return Tuple.Create(200, xml + "<programList><program id=\"2001\" active=\"true\" timestamp=\"1700000000\" name=\"Night\" description=\"\" visible=\"false\" operate=\"true\"/></programList>");
+                if (path.StartsWith("/config/xmlapi/programactions.cgi"))
+                    return Tuple.Create(200, xml + "<result><changed id=\"2001\"/></result>");
+                return CentralUnit(method, path, body);
+            };
+
+            RecordingFacade facade = new RecordingFacade();
+            Semaphore activeStateSent = new Semaphore(0, 100);
+            facade.ValueSent += (name, value) => { if (name == "SpNameFolderPrograms#Night (2001)#SpNameSuffixActiveState") activeStateSent.Release(); };
+            using (ComponentUtils.Tests.HttpPeer peer = new ComponentUtils.Tests.HttpPeer("http://127.0.0.1:" + port + "/", centralUnit))
+            {
+                HomematicComponent homematic = ComponentRun.Start(new HomematicComponent(), facade, configure: c =>
+                {
+                    c._Property_Connection = new ConnectionConfig { Api = Api.Xml, Ip = "127.0.0.1", Port = port, Timeout = 5 };
+                    c._Property_Programs = programs;
+                    c._Property_DriverOnOff = true;
+                });
+                try
+                {
+                    homematic.SendValuesAfterAllComponentsAreTurnedOn();
+                    Assert.That(activeStateSent.WaitOne(30000), Is.True, "the programs were read");
+
+                    ComponentRun.Receive(homematic, "SpNameFolderPrograms#Night (2001)#SpNameSuffixActive", false);
+
+                    Assert.That(peer.Received, Has.Member("GET /config/xmlapi/programactions.cgi?program_id=2001&active=false&visible=false "));
+                }
+                finally
+                {
+                    ComponentRun.Stop(homematic);
+                }
+            }
+        }
     }
 }

@@ -1404,11 +1404,11 @@ namespace Sydefen.ComponentProvider.Components.Homematic
 
                                         {
                                             bool? visible = null;
-                                            // Visible is parsed from the Active field here as
-                                            // well. SpHandler_ProgramActive refuses to act while
+                                            // Visible is parsed from the Visible field.
+                                            // SpHandler_ProgramActive refuses to act while
                                             // Visible is null, so a program can only be switched
                                             // after at least one successful program poll.
-                                            if (Boolean.TryParse(_programs[localProgram.IseId].Active, out bool _value2))
+                                            if (Boolean.TryParse(_programs[localProgram.IseId].Visible, out bool _value2))
                                             {
                                                 visible = _value2;
                                             }
