@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -94,6 +95,94 @@ namespace Component.Tests
             {
                 ComponentRun.Stop(keba);
                 charger.Close();
+            }
+        }
+
+        [Test]
+        public void AWrittenHistorySessionClearsTheExportError()
+        {
+            int componentPort = FreeUdpPort();
+            UdpClient charger = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            int chargerPort = ((IPEndPoint)charger.Client.LocalEndPoint).Port;
+            IPEndPoint replyTo = new IPEndPoint(IPAddress.Loopback, componentPort);
+            string historyFile = Path.Combine(Path.GetTempPath(), "KebaHistory" + Guid.NewGuid().ToString("N") + ".csv");
+            Thread peer = new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+                        string command = Encoding.ASCII.GetString(charger.Receive(ref from));
+                        string answer = "TCH-OK :done";
+                        if (command == "i")
+                        {
+                            answer = "\"Firmware\":\"P30 v 3.10.16 (test)\"";
+                        }
+                        else if (command == "report 2")
+                        {
+                            answer = "{\"ID\": \"2\",\"State\": 2,\"Error1\": 0,\"Error2\": 0,\"Plug\": 7,\"AuthON\": 0,\"Authreq\": 0,\"Enable sys\": 1,\"Enable user\": 1,\"Max curr\": 16000,\"Max curr %\": 266}";
+                        }
+                        else if (command == "report 101")
+                        {
+                            // the last finished session
+                            answer = "{\"ID\": \"101\",\"Session ID\": 7,\"Curr HW\": 16000,\"E start\": 100000,\"E pres\": 50000,\"started[s]\": 1000,\"ended[s]\": 4600,\"started\": \"2024-06-15 10:00:00.000\",\"ended\": \"2024-06-15 11:00:00.000\",\"reason\": 1,\"timeQ\": 3,\"RFID tag\": \"e3f76b8d00000000\",\"RFID class\": \"01010400000000000000\",\"Serial\": \"12345678\",\"Sec\": 5000}";
+                        }
+                        else if (command == "report 100")
+                        {
+                            // the session running now, which is not written yet
+                            answer = "{\"ID\": \"100\",\"Session ID\": 8,\"Curr HW\": 16000,\"E start\": 150000,\"E pres\": 0,\"started[s]\": 5000,\"ended[s]\": 0,\"started\": \"2024-06-15 12:00:00.000\",\"ended\": \"1970-01-01 00:00:00.000\",\"reason\": 0,\"timeQ\": 3,\"RFID tag\": \"e3f76b8d00000000\",\"RFID class\": \"01010400000000000000\",\"Serial\": \"12345678\",\"Sec\": 6000}";
+                        }
+                        byte[] bytes = Encoding.ASCII.GetBytes(answer);
+                        charger.Send(bytes, bytes.Length, replyTo);
+                    }
+                }
+                catch (SocketException)
+                {
+                    // closed at the end of the test
+                }
+                catch (ObjectDisposedException)
+                {
+                }
+            });
+            peer.IsBackground = true;
+            peer.Start();
+
+            RecordingFacade facade = new RecordingFacade();
+            Semaphore reportSent = new Semaphore(0, 100);
+            Semaphore lastSessionRead = new Semaphore(0, 100);
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == "Report2EnableSys") reportSent.Release();
+                // The reports are handled one after the other: the last one's first point comes
+                // after the export of the one before.
+                if (name == "History#History 0#ReportHistorySessionId") lastSessionRead.Release();
+            };
+            KebaComponent keba = ComponentRun.Start(new KebaComponent(), facade, configure: c =>
+            {
+                ComponentRun.Set(c, "LocalIpAddress", "127.0.0.1");
+                ComponentRun.Set(c, "RemoteIpAddress", "127.0.0.1");
+                ComponentRun.Set(c, "LocalPort", componentPort);
+                ComponentRun.Set(c, "RemotePort", chargerPort);
+                ComponentRun.Set(c, "HistoryExortFile", historyFile);
+            });
+            try
+            {
+                keba.SendValuesAfterAllComponentsAreTurnedOn();
+                ComponentRun.Receive(keba, "SpDriverOnOff", true);
+                Assert.That(reportSent.WaitOne(20000), Is.True, "report 2 sent");
+
+                ComponentRun.Receive(keba, "SpUpdateReportHistory", true);
+
+                Assert.That(lastSessionRead.WaitOne(30000), Is.True, "the history was read");
+                Assert.That(File.ReadAllLines(historyFile)[1], Does.StartWith("7;"));
+                Assert.That(facade.SentOn("HistoryExportError"), Is.EqualTo(new object[] { false }));
+            }
+            finally
+            {
+                ComponentRun.Stop(keba);
+                charger.Close();
+                File.Delete(historyFile);
             }
         }
     }

@@ -1882,14 +1882,20 @@ namespace Sydefen.ComponentProvider.Components.Keba
                     else
                         PrintMessageToDebugSp($"Error saving history - History file is not defined.", true);
                 }
+                else
+                {
+                    // A session left out by its reason is no failed export, so it leaves the
+                    // export-error output as it is, like a skipped session.
+                    allEntriesExported = false;
+                }
                 #endregion
             }
 
-            // exported is false when the reason filter, a missing file path or a write failure
-            // stopped the export. That false value is sent on the output named HistoryExportError.
+            // exported is false when a missing file path or a write failure stopped the export.
+            // The output named HistoryExportError then gets true, and false after a written session.
             if(allEntriesExported && _spOutHistoryFileExportError != null)
             {
-                _spOutHistoryFileExportError.SendValue(exported);
+                _spOutHistoryFileExportError.SendValue(!exported);
             }
         }
 
