@@ -18,9 +18,9 @@ namespace Sydefen.ComponentProvider.Components.M4M
 	{
         private string TranslateDynSPName(string SPName, string suffix, string ResKey)
         {
-            // Stays empty when the resource text is null or empty, so a missing translation
-            // returns an empty string, not SPName.
-            string RetVal = string.Empty;
+            // Stays SPName when the resource text is null or empty, so a missing translation
+            // returns the untranslated name.
+            string RetVal = SPName;
             try
             {
                 string Trans = PDRes.GetString(ResKey);

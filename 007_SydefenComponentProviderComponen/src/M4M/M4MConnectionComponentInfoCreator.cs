@@ -827,9 +827,9 @@ namespace Sydefen.ComponentProvider.Components.M4M
         /****************************************************************************/
         private static string TranslateDynSPName(string SPName, string suffix, string ResKey)
         {
-            // If the resource is missing or empty, the result stays String.Empty and the row gets
-            // a blank name rather than the untranslated one.
-            string sResult = string.Empty;
+            // If the resource is missing or empty, the result stays SPName and the row gets the
+            // untranslated name.
+            string sResult = SPName;
 
             string sEnum = PDRes.GetString(ResKey);
 
