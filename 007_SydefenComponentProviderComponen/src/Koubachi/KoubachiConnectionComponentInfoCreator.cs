@@ -140,10 +140,10 @@ namespace Sydefen.ComponentProvider.Components.Koubachi
                     AddExtraSPChannel(sCh, component, cci, channel, PDRes.GetString("Koubachi.SP_SUFFIX_DEV_LAST_TRANSMISSION"));
                     sCh = HelperFunctions.GetSpNameFromChannelName(channel.Name, "DevLightPollingInterval", channel.ChannelType);
                     AddExtraSPChannel(sCh, component, cci, channel, PDRes.GetString("Koubachi.SP_SUFFIX_DEV_LIGHT_POLLING_INTERVAL"));
-                    sCh = HelperFunctions.GetSpNameFromChannelName(channel.Name, "DevLightPollingInterval", channel.ChannelType);
-                    AddExtraSPChannel(sCh, component, cci, channel, PDRes.GetString("Koubachi.SP_SUFFIX_DEV_LIGHT_POLLING_INTERVAL"));
-                    sCh = HelperFunctions.GetSpNameFromChannelName(channel.Name, "DevLightPollingInterval", channel.ChannelType);
-                    AddExtraSPChannel(sCh, component, cci, channel, PDRes.GetString("Koubachi.SP_SUFFIX_DEV_LIGHT_POLLING_INTERVAL"));
+                    sCh = HelperFunctions.GetSpNameFromChannelName(channel.Name, "DevLightReadingTime", channel.ChannelType);
+                    AddExtraSPChannel(sCh, component, cci, channel, PDRes.GetString("Koubachi.SP_SUFFIX_DEV_LIGHT_READING_TIME"));
+                    sCh = HelperFunctions.GetSpNameFromChannelName(channel.Name, "DevLightSiValue", channel.ChannelType);
+                    AddExtraSPChannel(sCh, component, cci, channel, PDRes.GetString("Koubachi.SP_SUFFIX_DEV_LIGHT_SI_VALUE"));
                     sCh = HelperFunctions.GetSpNameFromChannelName(channel.Name, "DevNextTransmission", channel.ChannelType);
                     AddExtraSPChannel(sCh, component, cci, channel, PDRes.GetString("Koubachi.SP_SUFFIX_DEV_NEXT_TRANSMISSION"));
                     sCh = HelperFunctions.GetSpNameFromChannelName(channel.Name, "DevProductType", channel.ChannelType);
