@@ -998,13 +998,13 @@ namespace Sydefen.ComponentProvider.Components.Torrito
 						{
 							SharedProperty sp = null;
 
-							sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.DeviceTypeRaw, channel.Name, "<Actions>#SpNameSuffixActionTargetTemperatureTriggerAvailable"));
+							sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.DeviceTypeRaw, channel.Name, "<Actions>#SpNameSuffixActionStartTimeTriggerAvailable"));
 							if (sp != null)
 							{
 								sp.SendValue(actions.StartTime.Length > 0 ? true : false);
 							}
 
-							sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.DeviceTypeRaw, channel.Name, "<Actions>#SpNameSuffixActionTargetTemperatureTriggerNotAvailable"));
+							sp = SharedProperties.GetSharedPropertyByInternalName(HelperFunctions.GetSpNameFromChannelName(channel.DeviceTypeRaw, channel.Name, "<Actions>#SpNameSuffixActionStartTimeTriggerNotAvailable"));
 							if (sp != null)
 							{
 								sp.SendValue(actions.StartTime.Length > 0 ? false : true);
