@@ -14,7 +14,7 @@ namespace Component.Tests
     /// The Z-Wave component as the runtime drives it, against a Fibaro Home Center played on
     /// loopback: the Home Center's information and a listed device's value and chosen property
     /// are sent on their data points, and false on the device's on/off point calls its turnOff
-    /// action.
+    /// action; the data point list shows each button of a scene controller.
     /// </summary>
     [TestFixture]
     public class ZWaveTests
@@ -80,6 +80,33 @@ namespace Component.Tests
                 {
                     ComponentRun.Stop(zwave);
                 }
+            }
+        }
+
+        [Test]
+        public void TheDataPointListShowsEachButtonOfASceneController()
+        {
+            ZWaveComponent zwave = ComponentRun.Start(new ZWaveComponent(), new RecordingFacade(), configure: c =>
+            {
+                ZWaveDeviceList devices = new ZWaveDeviceList();
+                ZWaveDevice remote = new ZWaveDevice { ID = 1, Name = "Remote", HierarchicalName = "Remote", ZWaveDeviceId = 20, NumberOfSubChannels = 2 };
+                remote.CommandClassList.Add(CommandClasses.CentralScene);
+                devices.Add("1", remote);
+                c._Property_Devices = devices;
+            });
+            try
+            {
+                Sydefen.Definitions.Info.ConnectionComponentInfo info = ZWaveConnectionComponentInfoCreator.Create(zwave,
+                    new Lazy<Sydefen.Definitions.Info.SharedPropertyInfoList>(() => new Sydefen.Definitions.Info.SharedPropertyInfoList()));
+                List<object> listed = info.DPs.Rows.Cast<System.Data.DataRow>().Select(row => row["SPID"]).ToList();
+                foreach (string name in new[] { "Remote#1#SpSuffixSceneControlerButtonPressed", "Remote#2#SpSuffixSceneControlerButtonPressed", "Remote#2#SpSuffixSceneControlerButtonHeldDown" })
+                {
+                    Assert.That(listed, Has.Member(zwave.SharedProperties.GetSharedPropertyByInternalName(name).SPID), name);
+                }
+            }
+            finally
+            {
+                ComponentRun.Stop(zwave);
             }
         }
     }

@@ -284,9 +284,9 @@ namespace Sydefen.ComponentProvider.Components.ZWave
                         // When the count is zero or negative, no button rows are added.
                         for (int j = 1; j <= device.NumberOfSubChannels; j++)
                         {
-                            AddExtraSPChannel(HelperFunctions.GetDeviceSpName(device, "SpSuffixSceneControlerButtonPressed"), "ZWave.SpSuffixSceneControlerButtonPressed", component, cci, device);
-                            AddExtraSPChannel(HelperFunctions.GetDeviceSpName(device, "SpSuffixSceneControlerButtonReleased"), "ZWave.SpSuffixSceneControlerButtonReleased", component, cci, device);
-                            AddExtraSPChannel(HelperFunctions.GetDeviceSpName(device, "SpSuffixSceneControlerButtonHeldDown"), "ZWave.SpSuffixSceneControlerButtonHeldDown", component, cci, device);
+                            AddExtraSPChannel(HelperFunctions.GetDeviceCentralSceneSpName(device, j, "SpSuffixSceneControlerButtonPressed"), "ZWave.SpSuffixSceneControlerButtonPressed", component, cci, device);
+                            AddExtraSPChannel(HelperFunctions.GetDeviceCentralSceneSpName(device, j, "SpSuffixSceneControlerButtonReleased"), "ZWave.SpSuffixSceneControlerButtonReleased", component, cci, device);
+                            AddExtraSPChannel(HelperFunctions.GetDeviceCentralSceneSpName(device, j, "SpSuffixSceneControlerButtonHeldDown"), "ZWave.SpSuffixSceneControlerButtonHeldDown", component, cci, device);
                         }
                     }
 
