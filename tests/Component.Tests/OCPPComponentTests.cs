@@ -22,7 +22,8 @@ namespace Component.Tests
     /// configured is listed as unknown and marks no station connected; a user deleted before a
     /// local list sync leaves the station's local list; the limits raised while a connector
     /// prepares are restored once and stay while it charges; a reconnecting station without a local
-    /// list gets its pending transaction resumed.
+    /// list gets its pending transaction resumed; a DC station's measured inlet voltages give its
+    /// grid current.
     /// </summary>
     [TestFixture]
     public class OCPPComponentTests
@@ -89,6 +90,66 @@ namespace Component.Tests
                 Await(results, "meter-1");
                 Assert.That(powerSent.Wait(TimeoutMs), Is.True, "the meter value did not reach " + powerSp);
                 Assert.That(Convert.ToDouble(facade.SentOn(powerSp).Find(v => v != null && Convert.ToDouble(v) != 0)), Is.EqualTo(3680.0));
+            }
+            finally
+            {
+                stop.Cancel();
+                socket?.Abort();
+                socket?.Dispose();
+                ComponentRun.Stop(ocpp);
+                store.Dispose();
+            }
+        }
+
+        [Test]
+        public void ADcStationsMeasuredInletVoltagesGiveTheGridCurrent()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            string voltageSp = Sydefen.Definitions.OCPP.HelperFunctions.GetMeterSpNameFromChannelName("Garage", 1, "L1N", "Voltage");
+            string currentSp = Sydefen.Definitions.OCPP.HelperFunctions.GetMeterSpNameFromChannelName("Garage", 1, "N", "Current_Import");
+            RecordingFacade facade = new RecordingFacade();
+            ManualResetEventSlim currentSent = new ManualResetEventSlim();
+            facade.ValueSent += (name, value) =>
+            {
+                if (name == currentSp && value != null && Convert.ToDouble(value) != 0)
+                    currentSent.Set();
+            };
+            TempConfigStore store = new TempConfigStore();
+            OCPPComponent ocpp = Start(port, facade, store, station => station.ExtendedSettings = new OcppExtendedSettings { ConvertDC2AC = true });
+            ClientWebSocket socket = null;
+            CancellationTokenSource stop = new CancellationTokenSource(TimeSpan.FromMinutes(3));
+            try
+            {
+                socket = Connect(port, "CP-4711", stop.Token);
+                BlockingCollection<JArray> results = new BlockingCollection<JArray>();
+                Task.Run(() => Receive(socket, results, stop.Token));
+                Send(socket, new JArray(2, "boot-1", "BootNotification", new JObject { ["chargePointVendor"] = "Test", ["chargePointModel"] = "DC", ["chargePointSerialNumber"] = "SN-1" }), stop.Token);
+                Await(results, "boot-1");
+                Send(socket, new JArray(2, "status-1", "StatusNotification", new JObject
+                {
+                    ["connectorId"] = 1, ["errorCode"] = "NoError", ["status"] = "Charging",
+                }), stop.Token);
+                Await(results, "status-1");
+
+                // The car takes 10000 W DC; the grid side measures 240 V on each phase.
+                JArray sampled = new JArray(new JObject { ["value"] = "10000", ["measurand"] = "Power.Active.Import", ["unit"] = "W", ["location"] = "EV" });
+                foreach (string phase in new[] { "L1", "L2", "L3" })
+                    sampled.Add(new JObject { ["value"] = "240", ["measurand"] = "Voltage", ["unit"] = "V", ["location"] = "Inlet", ["phase"] = phase });
+                Send(socket, new JArray(2, "meter-1", "MeterValues", new JObject
+                {
+                    ["connectorId"] = 1,
+                    ["meterValue"] = new JArray(new JObject { ["timestamp"] = DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ"), ["sampledValue"] = sampled }),
+                }), stop.Token);
+                Await(results, "meter-1");
+                Assert.That(currentSent.Wait(TimeoutMs), Is.True, "no grid current reached " + currentSp);
+
+                // 10000 W / 0.95 / 240 V / 3 phases = 14.6 A; the measured voltage stays.
+                Assert.That(Convert.ToDouble(facade.SentOn(currentSp).Last(v => v != null && Convert.ToDouble(v) != 0)), Is.EqualTo(14.6));
+                Assert.That(Convert.ToDouble(facade.SentOn(voltageSp).Last()), Is.EqualTo(240.0));
             }
             finally
             {
@@ -332,15 +393,16 @@ namespace Component.Tests
         }
 
         /// <summary>
-        /// The component with the station "Garage" (CP-4711, one connector) listening on the port,
-        /// started as the runtime starts it.
+        /// The component with the station "Garage" (CP-4711, one connector, set up further by setUp)
+        /// listening on the port, started as the runtime starts it.
         /// </summary>
-        private static OCPPComponent Start(int port, RecordingFacade facade, TempConfigStore store)
+        private static OCPPComponent Start(int port, RecordingFacade facade, TempConfigStore store, Action<OCPPChannel> setUp = null)
         {
             OCPPComponent ocpp = ComponentRun.Start(new OCPPComponent(), facade, configure: c =>
             {
                 c.ConnectToRTConfigDataStore(store.Manager);
                 OCPPChannel station = new OCPPChannel { Name = "Garage", StationId = "CP-4711", NumberOfConenctors = 1, SupportsTriggerMessage = false };
+                setUp?.Invoke(station);
                 c._Property_Channels.Add(station.GetIdentifier().ToString(), station);
                 c._Property_Connection = new ConnectionConfig { LocalIp = "127.0.0.1", Port = (ushort)port, BaseUrl = "/ocpp", Timeout = 10 };
                 c._Property_EnableMailer = false;

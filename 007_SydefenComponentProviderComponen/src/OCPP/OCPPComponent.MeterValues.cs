@@ -438,14 +438,14 @@ namespace Sydefen.ComponentProvider.Components.OCPP
                                 // The grid voltage is the average of the three inlet phase
                                 // voltages, and only when all three are present. Otherwise the
                                 // configured ACVoltage is used, and it is also written as the
-                                // L1N..L3N inlet voltage. The lookups use phase names L1..L3, but
-                                // voltages are stored as L1N..L3N after normalisation.
+                                // L1N..L3N inlet voltage. The lookups use the phase names L1N..L3N
+                                // under which voltages are stored after normalisation.
                                 double? gridVoltage = channel.ExtendedSettingsToUse.ACVoltage;
-                                double? power_l1 = (double?)channel.GetMeassurement(request.ConnectorId, (int)SampledValuePhase.L1,
+                                double? power_l1 = (double?)channel.GetMeassurement(request.ConnectorId, (int)SampledValuePhase.L1N,
                                     (int)SampledValueMeasurand.Voltage, (int)SampledValueLocation.Inlet, null);
-                                double? power_l2 = (double?)channel.GetMeassurement(request.ConnectorId, (int)SampledValuePhase.L2,
+                                double? power_l2 = (double?)channel.GetMeassurement(request.ConnectorId, (int)SampledValuePhase.L2N,
                                     (int)SampledValueMeasurand.Voltage, (int)SampledValueLocation.Inlet, null);
-                                double? power_l3 = (double?)channel.GetMeassurement(request.ConnectorId, (int)SampledValuePhase.L3,
+                                double? power_l3 = (double?)channel.GetMeassurement(request.ConnectorId, (int)SampledValuePhase.L3N,
                                     (int)SampledValueMeasurand.Voltage, (int)SampledValueLocation.Inlet, null);
 
                                 if (power_l1 != null && power_l2 != null && power_l3 != null)
