@@ -140,5 +140,55 @@ namespace Component.Tests
                 controller.Dispose();
             }
         }
+
+        [Test]
+        public void OutputsAssignedWhileTheSecondTimerForcesLoadsBackOnLeaveTheTickWhole()
+        {
+            OutputLineList lines = new OutputLineList();
+            lines.Add("1", new OutputLine() { ID = 1, Name = "Pump", SwitchedPower = 5, Usage = 100, Priority = 2, MaximumOffTime = 0.001, SwitchOffImpulsIs = "False" });
+            lines.Add("2", new OutputLine() { ID = 2, Name = "Fan", SwitchedPower = 5, Usage = 100, Priority = 1, MaximumOffTime = 0.001, SwitchOffImpulsIs = "False" });
+            AusgangsController controller = new AusgangsController();
+            List<object> sent = new List<object>();
+            ManualResetEvent inTick = new ManualResetEvent(false);
+            ManualResetEvent assigned = new ManualResetEvent(false);
+            controller.OnSendSpValue += (spID, value) =>
+            {
+                lock (sent)
+                {
+                    sent.Add(value);
+                }
+                // The first load the one-second timer forces back on holds that tick while the
+                // outputs are assigned again.
+                if (value.Equals(true) && !inTick.WaitOne(0))
+                {
+                    inTick.Set();
+                    assigned.WaitOne(5000);
+                }
+            };
+            try
+            {
+                controller.Ausgangsstufen = lines;
+                controller.Abschalten(100, 1, 0);
+
+                Assert.That(inTick.WaitOne(5000), Is.True);
+                Thread assign = new Thread(() => controller.Ausgangsstufen = lines);
+                assign.Start();
+                assign.Join(500);
+                assigned.Set();
+                assign.Join(5000);
+                Thread.Sleep(2500);
+
+                // Both loads come back on once, in that tick; none is forced on a second time.
+                lock (sent)
+                {
+                    Assert.That(sent, Is.EqualTo(new object[] { false, false, true, true }));
+                }
+            }
+            finally
+            {
+                assigned.Set();
+                controller.Dispose();
+            }
+        }
     }
 }

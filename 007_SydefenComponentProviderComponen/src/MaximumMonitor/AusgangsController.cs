@@ -39,6 +39,8 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
         private IComparer myComparer = new myReverserClass();
         private ArrayList PrioritätsList = new ArrayList();
         private ArrayList mySyncd_PrioritätsList = new ArrayList();
+        // Held while the priority list is rebuilt or walked; the timers walk it on other threads.
+        private readonly object PrioritätsListLock = new object();
         private System.Timers.Timer Zeit_Erzeuger = new System.Timers.Timer();
         public AutoResetEvent Time_erzeuger_Ende_Event = new AutoResetEvent(false);
         public AutoResetEvent Prio_check_Ende_Event = new AutoResetEvent(false);
@@ -49,21 +51,24 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
             get { return _Ausgangsstufen; }
             set
             {
-                // oldList is the list being replaced. It is cleared only after its flags have been
-                // copied into the new entries.
-                OutputLineList oldList = _Ausgangsstufen;
+                lock (PrioritätsListLock)
+                {
+                    // oldList is the list being replaced. It is cleared only after its flags have been
+                    // copied into the new entries.
+                    OutputLineList oldList = _Ausgangsstufen;
 
-                // Runtime flags are taken from the current priority list, not from the old
-                // Ausgangsstufen. The priority list holds clones and only those clones are
-                // switched.
-                copy_Parameter(_Ausgangsstufen, value, mySyncd_PrioritätsList);
-                _Ausgangsstufen = (OutputLineList)value.Clone();
+                    // Runtime flags are taken from the current priority list, not from the old
+                    // Ausgangsstufen. The priority list holds clones and only those clones are
+                    // switched.
+                    copy_Parameter(_Ausgangsstufen, value, mySyncd_PrioritätsList);
+                    _Ausgangsstufen = (OutputLineList)value.Clone();
 
-                // This rebuilds the priority list from clones of the new lines. Any switching
-                // state copied into the new lines carries over.
-                sort_nach_prioritaet(_Ausgangsstufen);
-                // Dict aktuell löschen
-                oldList.Clear();
+                    // This rebuilds the priority list from clones of the new lines. Any switching
+                    // state copied into the new lines carries over.
+                    sort_nach_prioritaet(_Ausgangsstufen);
+                    // Dict aktuell löschen
+                    oldList.Clear();
+                }
             }
         }
 
@@ -98,32 +103,35 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
                 {
                     OutputLine ox;
                     //prüfen ob Gruppe (ArrayList) oder einzelne OutputLine
-                    for (int i = 0; i <= mySyncd_PrioritätsList.Count - 1; i++)
+                    lock (PrioritätsListLock)
                     {
-                        if (mySyncd_PrioritätsList[i] is ArrayList)
+                        for (int i = 0; i <= mySyncd_PrioritätsList.Count - 1; i++)
                         {
-                            ArrayList ol = (ArrayList)mySyncd_PrioritätsList[i];
-                            for (int ii = 0; ii <= ol.Count - 1; ii++)
+                            if (mySyncd_PrioritätsList[i] is ArrayList)
                             {
-                                if (ol[ii] is OutputLine)
+                                ArrayList ol = (ArrayList)mySyncd_PrioritätsList[i];
+                                for (int ii = 0; ii <= ol.Count - 1; ii++)
                                 {
-                                    ox = (OutputLine)ol[ii];
-                                    if (ox.EmergencyMode == true)
+                                    if (ol[ii] is OutputLine)
                                     {
-                                        ox.CutIn = false;
-                                        ox.SwitchedOff = true;
-                                        ol[ii] = ox;
+                                        ox = (OutputLine)ol[ii];
+                                        if (ox.EmergencyMode == true)
+                                        {
+                                            ox.CutIn = false;
+                                            ox.SwitchedOff = true;
+                                            ol[ii] = ox;
+                                        }
                                     }
                                 }
                             }
-                        }
-                        else if (mySyncd_PrioritätsList[i] is OutputLine)
-                        {
-                            ox = (OutputLine)mySyncd_PrioritätsList[i];
-                            if (ox.EmergencyMode == true)
+                            else if (mySyncd_PrioritätsList[i] is OutputLine)
                             {
-                                ox.CutIn = false;
-                                ox.SwitchedOff = true;
+                                ox = (OutputLine)mySyncd_PrioritätsList[i];
+                                if (ox.EmergencyMode == true)
+                                {
+                                    ox.CutIn = false;
+                                    ox.SwitchedOff = true;
+                                }
                             }
                         }
                     }
@@ -290,100 +298,103 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
 
             // Shedding stops once the accumulated energy reaches Korrekturleistung plus hysterese,
             // or when the list ends. Only one load per priority group is tried in each call.
-            for (int i = 0; ((buffer < (Korrekturleistung + hysterese)) && (i != mySyncd_PrioritätsList.Count)); i++)
+            lock (PrioritätsListLock)
             {
-                if (this.mySyncd_PrioritätsList[i] is ArrayList)
+                for (int i = 0; ((buffer < (Korrekturleistung + hysterese)) && (i != mySyncd_PrioritätsList.Count)); i++)
                 {
-                    ol = (ArrayList)this.mySyncd_PrioritätsList[i];
-
-                    // ol[1] is the shed pointer. It is read before the advance, so this call acts
-                    // on load zz and the next call on a load of this priority starts at the
-                    // following one.
-                    int zz = (int)ol[1];
-
-                    // wenn Zähler < Anz_Outputs auf die nächste Zeit:
-                    // Ausgangsstufe soll zyklisch nach Zeit abgeschaltet werden.
-                    // wenn Zähler geleich Anz_Outputs auf erste Zeitleitung:
-                    // alle Ausgangsstufen mit gleicher Priorität wurden aus- bzw.
-                    // eingeschaltet. die Ausagngsstufe nach Zeit soll wieder von vorn beginnen
-                    if (zz < ol.Count - 1)
+                    if (this.mySyncd_PrioritätsList[i] is ArrayList)
                     {
-                        ol[1] = zz + 1;
+                        ol = (ArrayList)this.mySyncd_PrioritätsList[i];
+
+                        // ol[1] is the shed pointer. It is read before the advance, so this call acts
+                        // on load zz and the next call on a load of this priority starts at the
+                        // following one.
+                        int zz = (int)ol[1];
+
+                        // wenn Zähler < Anz_Outputs auf die nächste Zeit:
+                        // Ausgangsstufe soll zyklisch nach Zeit abgeschaltet werden.
+                        // wenn Zähler geleich Anz_Outputs auf erste Zeitleitung:
+                        // alle Ausgangsstufen mit gleicher Priorität wurden aus- bzw.
+                        // eingeschaltet. die Ausagngsstufe nach Zeit soll wieder von vorn beginnen
+                        if (zz < ol.Count - 1)
+                        {
+                            ol[1] = zz + 1;
+                        }
+                        else
+                        {
+                            // Wrapping back to 2 skips the two counter slots. In a group of three
+                            // (Count 5), the pointer cycles 2, 3, 4, 2 and so on.
+                            ol[1] = 2;
+                        }
+
+                        if (ol[zz] is OutputLine)
+                        {
+                            ox = (OutputLine)ol[zz];
+                            if (bereit_Abschalten(ox))
+                            {
+                                // The energy credited is rated power times usage percent times zeit.
+                                // For example, 10 kW at 50 % usage over 0.25 gives 1.25.
+                                buffer += ((ox.SwitchedPower * ox.Usage / 100.0) * zeit);
+                                ox.CutIn = false;
+                                ox.SwitchedOff = true;
+                                // SwitchOffImpulsIs is compared to the text "True" and decides the
+                                // polarity. With "True", true sends a shed and false a reconnect;
+                                // otherwise the polarity is reversed.
+                                if (ox.SwitchOffImpulsIs.Equals("True"))
+                                {
+                                    OnSendSpValue((ox).GetSPID(), true);
+                                    SimpleTrace.Info("Abschalten1: " + ox.Name + " Wert: true");
+                                }
+                                else
+                                {
+                                    OnSendSpValue((ox).GetSPID(), false);
+                                    SimpleTrace.Info("Abschalten1: " + ox.Name + " Wert: false");
+                                }
+
+                                // The maximum-off timer starts only when it is not already running. A
+                                // load shed again before it was reconnected keeps its original start.
+                                if (ox.max_A_ready == true)
+                                {
+                                    ox.MaximumOffTimeStart = Time;
+                                    ox.max_A_ready = false;
+                                }
+                                // In groups the minimum-off start is always reset. For single loads
+                                // below, it is reset only when min_A_ready is set.
+                                ox.MinimumOffTimeStart = Time;
+                                ox.min_A_ready = false;
+                            }
+                        }
                     }
-                    else
+                    else if (this.mySyncd_PrioritätsList[i] is OutputLine)
                     {
-                        // Wrapping back to 2 skips the two counter slots. In a group of three
-                        // (Count 5), the pointer cycles 2, 3, 4, 2 and so on.
-                        ol[1] = 2;
-                    }
-
-                    if (ol[zz] is OutputLine)
-                    {
-                        ox = (OutputLine)ol[zz];
+                        ox = (OutputLine)this.mySyncd_PrioritätsList[i];
                         if (bereit_Abschalten(ox))
                         {
-                            // The energy credited is rated power times usage percent times zeit.
-                            // For example, 10 kW at 50 % usage over 0.25 gives 1.25.
                             buffer += ((ox.SwitchedPower * ox.Usage / 100.0) * zeit);
                             ox.CutIn = false;
                             ox.SwitchedOff = true;
-                            // SwitchOffImpulsIs is compared to the text "True" and decides the
-                            // polarity. With "True", true sends a shed and false a reconnect;
-                            // otherwise the polarity is reversed.
                             if (ox.SwitchOffImpulsIs.Equals("True"))
                             {
                                 OnSendSpValue((ox).GetSPID(), true);
-                                SimpleTrace.Info("Abschalten1: " + ox.Name + " Wert: true");
+                                SimpleTrace.Info("Abschalten2 " + ox.Name + " Wert:true");
                             }
                             else
                             {
-                                OnSendSpValue((ox).GetSPID(), false);
-                                SimpleTrace.Info("Abschalten1: " + ox.Name + " Wert: false");
+                                // This branch sends ox.SPID where the other branches use GetSPID().
+                                OnSendSpValue((ox).SPID, false);
+                                SimpleTrace.Info("Abschalten2: " + ox.Name + " Wert:false");
                             }
 
-                            // The maximum-off timer starts only when it is not already running. A
-                            // load shed again before it was reconnected keeps its original start.
                             if (ox.max_A_ready == true)
                             {
                                 ox.MaximumOffTimeStart = Time;
                                 ox.max_A_ready = false;
                             }
-                            // In groups the minimum-off start is always reset. For single loads
-                            // below, it is reset only when min_A_ready is set.
-                            ox.MinimumOffTimeStart = Time;
-                            ox.min_A_ready = false;
-                        }
-                    }
-                }
-                else if (this.mySyncd_PrioritätsList[i] is OutputLine)
-                {
-                    ox = (OutputLine)this.mySyncd_PrioritätsList[i];
-                    if (bereit_Abschalten(ox))
-                    {
-                        buffer += ((ox.SwitchedPower * ox.Usage / 100.0) * zeit);
-                        ox.CutIn = false;
-                        ox.SwitchedOff = true;
-                        if (ox.SwitchOffImpulsIs.Equals("True"))
-                        {
-                            OnSendSpValue((ox).GetSPID(), true);
-                            SimpleTrace.Info("Abschalten2 " + ox.Name + " Wert:true");
-                        }
-                        else
-                        {
-                            // This branch sends ox.SPID where the other branches use GetSPID().
-                            OnSendSpValue((ox).SPID, false);
-                            SimpleTrace.Info("Abschalten2: " + ox.Name + " Wert:false");
-                        }
-
-                        if (ox.max_A_ready == true)
-                        {
-                            ox.MaximumOffTimeStart = Time;
-                            ox.max_A_ready = false;
-                        }
-                        if (ox.min_A_ready == true)
-                        {
-                            ox.MinimumOffTimeStart = Time;
-                            ox.min_A_ready = false;
+                            if (ox.min_A_ready == true)
+                            {
+                                ox.MinimumOffTimeStart = Time;
+                                ox.min_A_ready = false;
+                            }
                         }
                     }
                 }
@@ -399,39 +410,73 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
 
             // Reconnection walks from the end of the list, lowest priority first, which reverses
             // the shedding order.
-            for (int i = mySyncd_PrioritätsList.Count - 1; ((buffer < Korrekturleistung) && (i != -1)); i--)
+            lock (PrioritätsListLock)
             {
-                if (this.mySyncd_PrioritätsList[i] is ArrayList)
+                for (int i = mySyncd_PrioritätsList.Count - 1; ((buffer < Korrekturleistung) && (i != -1)); i--)
                 {
-                    ol = (ArrayList)this.mySyncd_PrioritätsList[i];
-
-                    // ol[0] is the reconnect pointer. It is separate from the shed pointer, so the
-                    // two rotations move independently.
-                    int zzz = (int)ol[0];
-
-                    // wenn Zähler < Anz_Outputs auf die nächste Zeitleitung:
-                    // Ausgangsstufe soll zyklisch nach Zeit zugeschaltet werden.
-                    // wenn Zähler geleich Anz_Outputs auf erste Zeitleitung:
-                    // alle Ausgangsstufen mit gleicher Priorität wurden aus- bzw.
-                    // eingeschaltet. die AUsagngsstufe nach Zeit soll wieder von vorn beginnen
-                    if (zzz < ol.Count - 1)
+                    if (this.mySyncd_PrioritätsList[i] is ArrayList)
                     {
-                        ol[0] = zzz + 1;
+                        ol = (ArrayList)this.mySyncd_PrioritätsList[i];
+
+                        // ol[0] is the reconnect pointer. It is separate from the shed pointer, so the
+                        // two rotations move independently.
+                        int zzz = (int)ol[0];
+
+                        // wenn Zähler < Anz_Outputs auf die nächste Zeitleitung:
+                        // Ausgangsstufe soll zyklisch nach Zeit zugeschaltet werden.
+                        // wenn Zähler geleich Anz_Outputs auf erste Zeitleitung:
+                        // alle Ausgangsstufen mit gleicher Priorität wurden aus- bzw.
+                        // eingeschaltet. die AUsagngsstufe nach Zeit soll wieder von vorn beginnen
+                        if (zzz < ol.Count - 1)
+                        {
+                            ol[0] = zzz + 1;
+                        }
+                        else
+                        {
+                            ol[0] = 2;
+                        }
+
+                        if (ol[zzz] is OutputLine)
+                        {
+                            ox = (OutputLine)ol[zzz];
+                            if (bereit_Zuschalten(ox))
+                            {
+                                buffer += ((ox.SwitchedPower * ox.Usage / 100.0) * zeit);
+                                // Power is added before this check, so a load that would push past the
+                                // target plus hysterese is not reconnected and the loop ends. Loads of
+                                // lower rank are not tried either.
+                                if (buffer > (Korrekturleistung + hysterese))
+                                {
+                                    break;
+                                }
+                                ox.CutIn = true;
+                                ox.SwitchedOff = false;
+                                if (ox.SwitchOffImpulsIs.Equals("True"))
+                                {
+                                    OnSendSpValue((ox).GetSPID(), false);
+                                    SimpleTrace.Info("Zuschalten1: " + ox.Name + " Wert:false");
+                                }
+                                else
+                                {
+                                    OnSendSpValue((ox).GetSPID(), true);
+                                    SimpleTrace.Info("Zuschalten1: " + ox.Name + " Wert:true");
+                                }
+
+                                if (ox.min_E_ready == true)
+                                {
+                                    ox.MinimumCycleDurationStart = Time;
+                                    ox.min_E_ready = false;
+                                }
+                            }
+                        }
                     }
-                    else
+                    else if (this.mySyncd_PrioritätsList[i] is OutputLine)
                     {
-                        ol[0] = 2;
-                    }
-
-                    if (ol[zzz] is OutputLine)
-                    {
-                        ox = (OutputLine)ol[zzz];
+                        ox = (OutputLine)this.mySyncd_PrioritätsList[i];
                         if (bereit_Zuschalten(ox))
                         {
                             buffer += ((ox.SwitchedPower * ox.Usage / 100.0) * zeit);
-                            // Power is added before this check, so a load that would push past the
-                            // target plus hysterese is not reconnected and the loop ends. Loads of
-                            // lower rank are not tried either.
+
                             if (buffer > (Korrekturleistung + hysterese))
                             {
                                 break;
@@ -441,12 +486,12 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
                             if (ox.SwitchOffImpulsIs.Equals("True"))
                             {
                                 OnSendSpValue((ox).GetSPID(), false);
-                                SimpleTrace.Info("Zuschalten1: " + ox.Name + " Wert:false");
+                                SimpleTrace.Info("Zuschalten2: " + ox.Name + " Wert:false");
                             }
                             else
                             {
                                 OnSendSpValue((ox).GetSPID(), true);
-                                SimpleTrace.Info("Zuschalten1: " + ox.Name + " Wert:true");
+                                SimpleTrace.Info("Zuschalten2: " + ox.Name + " Wert:true");
                             }
 
                             if (ox.min_E_ready == true)
@@ -454,37 +499,6 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
                                 ox.MinimumCycleDurationStart = Time;
                                 ox.min_E_ready = false;
                             }
-                        }
-                    }
-                }
-                else if (this.mySyncd_PrioritätsList[i] is OutputLine)
-                {
-                    ox = (OutputLine)this.mySyncd_PrioritätsList[i];
-                    if (bereit_Zuschalten(ox))
-                    {
-                        buffer += ((ox.SwitchedPower * ox.Usage / 100.0) * zeit);
-
-                        if (buffer > (Korrekturleistung + hysterese))
-                        {
-                            break;
-                        }
-                        ox.CutIn = true;
-                        ox.SwitchedOff = false;
-                        if (ox.SwitchOffImpulsIs.Equals("True"))
-                        {
-                            OnSendSpValue((ox).GetSPID(), false);
-                            SimpleTrace.Info("Zuschalten2: " + ox.Name + " Wert:false");
-                        }
-                        else
-                        {
-                            OnSendSpValue((ox).GetSPID(), true);
-                            SimpleTrace.Info("Zuschalten2: " + ox.Name + " Wert:true");
-                        }
-
-                        if (ox.min_E_ready == true)
-                        {
-                            ox.MinimumCycleDurationStart = Time;
-                            ox.min_E_ready = false;
                         }
                     }
                 }
@@ -535,99 +549,102 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
             OutputLine oo;
             ArrayList ol;
 
-            IEnumerator ie = mySyncd_PrioritätsList.GetEnumerator();
-
-            while (ie.MoveNext())
+            lock (PrioritätsListLock)
             {
-                if (ie.Current is ArrayList)
+                IEnumerator ie = mySyncd_PrioritätsList.GetEnumerator();
+
+                while (ie.MoveNext())
                 {
-                    ol = (ArrayList)ie.Current;
-                    IEnumerator ie2 = ol.GetEnumerator();
-
-                    while (ie2.MoveNext())
+                    if (ie.Current is ArrayList)
                     {
-                        if (ie2.Current is OutputLine)
+                        ol = (ArrayList)ie.Current;
+                        IEnumerator ie2 = ol.GetEnumerator();
+
+                        while (ie2.MoveNext())
                         {
-                            oo = (OutputLine)ie2.Current;
-                            // Only loads with a period lock are reconnected at the start of a
-                            // measuring period. The same condition is tested twice.
-                            if (oo.PeriodsTimeout > 0 && oo.PeriodsTimeout > 0)
+                            if (ie2.Current is OutputLine)
                             {
-                                if ((oo.MinimumOffTime == 0) || (oo.MinimumOffTime > 0 && (oo.min_A_ready == true)))
+                                oo = (OutputLine)ie2.Current;
+                                // Only loads with a period lock are reconnected at the start of a
+                                // measuring period. The same condition is tested twice.
+                                if (oo.PeriodsTimeout > 0 && oo.PeriodsTimeout > 0)
                                 {
-                                    if (oo.BlockOutput == false)
+                                    if ((oo.MinimumOffTime == 0) || (oo.MinimumOffTime > 0 && (oo.min_A_ready == true)))
                                     {
-                                        oo.CutIn = true;
-                                        oo.SwitchedOff = false;
-
-                                        if (oo.SwitchOffImpulsIs.Equals("True"))
+                                        if (oo.BlockOutput == false)
                                         {
-                                            OnSendSpValue((oo).GetSPID(), false);
-                                            SimpleTrace.Info("Messperiode_Start1: " + oo.Name + " Wert:false");
-                                        }
-                                        else
-                                        {
-                                            OnSendSpValue((oo).GetSPID(), true);
-                                            SimpleTrace.Info("Messperiode_Start1: " + oo.Name + " Wert:true");
-                                        }
+                                            oo.CutIn = true;
+                                            oo.SwitchedOff = false;
 
-                                        oo.min_A_ready = true;
+                                            if (oo.SwitchOffImpulsIs.Equals("True"))
+                                            {
+                                                OnSendSpValue((oo).GetSPID(), false);
+                                                SimpleTrace.Info("Messperiode_Start1: " + oo.Name + " Wert:false");
+                                            }
+                                            else
+                                            {
+                                                OnSendSpValue((oo).GetSPID(), true);
+                                                SimpleTrace.Info("Messperiode_Start1: " + oo.Name + " Wert:true");
+                                            }
 
-                                        if (oo.min_E_ready == true)
-                                        {
-                                            oo.MinimumCycleDurationStart = Time;
-                                            oo.min_E_ready = false;
-                                        }
+                                            oo.min_A_ready = true;
 
-                                        // Clearing messp_Sp_ready arms the period lock again.
-                                        // PeriodsTimeoutStart is reset here, so the lock
-                                        // counts from the start of this measuring period.
-                                        oo.PeriodsTimeoutStart = Time;
-                                        if (oo.messp_Sp_ready == true)
-                                        {
-                                            oo.messp_Sp_ready = false;
+                                            if (oo.min_E_ready == true)
+                                            {
+                                                oo.MinimumCycleDurationStart = Time;
+                                                oo.min_E_ready = false;
+                                            }
+
+                                            // Clearing messp_Sp_ready arms the period lock again.
+                                            // PeriodsTimeoutStart is reset here, so the lock
+                                            // counts from the start of this measuring period.
+                                            oo.PeriodsTimeoutStart = Time;
+                                            if (oo.messp_Sp_ready == true)
+                                            {
+                                                oo.messp_Sp_ready = false;
+                                            }
                                         }
                                     }
                                 }
                             }
                         }
                     }
-                }
-                else if (ie.Current is OutputLine)
-                {
-                    oo = (OutputLine)ie.Current;
-                    if (oo.PeriodsTimeout > 0 && oo.PeriodsTimeout > 0)
+                    else if (ie.Current is OutputLine)
                     {
-                        if ((oo.MinimumOffTime == 0) || (oo.MinimumOffTime > 0 && (oo.min_A_ready == true)))
+                        oo = (OutputLine)ie.Current;
+                        if (oo.PeriodsTimeout > 0 && oo.PeriodsTimeout > 0)
                         {
-                            if (oo.BlockOutput == false)
+                            if ((oo.MinimumOffTime == 0) || (oo.MinimumOffTime > 0 && (oo.min_A_ready == true)))
                             {
-                                oo.CutIn = true;
-                                oo.SwitchedOff = false;
-
-                                if (oo.SwitchOffImpulsIs.Equals("True"))
+                                if (oo.BlockOutput == false)
                                 {
-                                    OnSendSpValue((oo).GetSPID(), false);
-                                    SimpleTrace.Info("Messperiode_Start2: " + oo.Name + " Wert:false");
-                                }
-                                else
-                                {
-                                    OnSendSpValue((oo).GetSPID(), true);
-                                    SimpleTrace.Info("Messperiode_Start2: " + oo.Name + " Wert:true");
-                                }
-                                oo.min_A_ready = true;
+                                    oo.CutIn = true;
+                                    oo.SwitchedOff = false;
 
-                                if (oo.min_E_ready == true)
-                                {
-                                    oo.MinimumCycleDurationStart = Time;
-                                    oo.min_E_ready = false;
-                                }
+                                    if (oo.SwitchOffImpulsIs.Equals("True"))
+                                    {
+                                        OnSendSpValue((oo).GetSPID(), false);
+                                        SimpleTrace.Info("Messperiode_Start2: " + oo.Name + " Wert:false");
+                                    }
+                                    else
+                                    {
+                                        OnSendSpValue((oo).GetSPID(), true);
+                                        SimpleTrace.Info("Messperiode_Start2: " + oo.Name + " Wert:true");
+                                    }
+                                    oo.min_A_ready = true;
 
-                                oo.PeriodsTimeoutStart = Time;
-                                if (oo.messp_Sp_ready == true)
-                                {
+                                    if (oo.min_E_ready == true)
+                                    {
+                                        oo.MinimumCycleDurationStart = Time;
+                                        oo.min_E_ready = false;
+                                    }
 
-                                    oo.messp_Sp_ready = false;
+                                    oo.PeriodsTimeoutStart = Time;
+                                    if (oo.messp_Sp_ready == true)
+                                    {
+
+                                        oo.messp_Sp_ready = false;
+                                    }
                                 }
                             }
                         }
@@ -653,168 +670,171 @@ namespace Sydefen.ComponentProvider.Components.MaximumMonitor
             double differenz_aus, differenz_ein, differenz_aus_min;
             double differenz_messp;
 
-            IEnumerator ie = mySyncd_PrioritätsList.GetEnumerator();
-
-            // In emergency mode no timers advance and no forced reconnection happens. The end
-            // event is still signalled so waiting threads are released.
-            if (_notbetrieb == false)
+            lock (PrioritätsListLock)
             {
-                while (ie.MoveNext())
+                IEnumerator ie = mySyncd_PrioritätsList.GetEnumerator();
+
+                // In emergency mode no timers advance and no forced reconnection happens. The end
+                // event is still signalled so waiting threads are released.
+                if (_notbetrieb == false)
                 {
-                    if (ie.Current is ArrayList)
+                    while (ie.MoveNext())
                     {
-                        ol = (ArrayList)ie.Current;
-                        IEnumerator iee = ol.GetEnumerator();
-                        while (iee.MoveNext())
+                        if (ie.Current is ArrayList)
                         {
-                            if (iee.Current is OutputLine)
+                            ol = (ArrayList)ie.Current;
+                            IEnumerator iee = ol.GetEnumerator();
+                            while (iee.MoveNext())
                             {
-                                ox = (OutputLine)iee.Current;
-                                // The maximum off-time forces a reconnect once the load has been
-                                // off longer than allowed, with 60 s per unit. It is skipped while
-                                // the load is blocked.
-                                if (ox.MaximumOffTime > 0)
+                                if (iee.Current is OutputLine)
                                 {
-                                    // Time and the Start fields subtract as unsigned values. If a
-                                    // start is ever later than Time, the difference wraps to a
-                                    // very large number rather than going negative.
-                                    differenz_aus = (Time - ox.MaximumOffTimeStart) / 60.0;
-                                    differenz_aus_min = (Time - ox.MinimumOffTimeStart) / 60.0;
-
-                                    if (ox.MaximumOffTime < differenz_aus && ox.max_A_ready == false && ox.BlockOutput == false)
+                                    ox = (OutputLine)iee.Current;
+                                    // The maximum off-time forces a reconnect once the load has been
+                                    // off longer than allowed, with 60 s per unit. It is skipped while
+                                    // the load is blocked.
+                                    if (ox.MaximumOffTime > 0)
                                     {
-                                        ox.CutIn = true;
-                                        ox.SwitchedOff = false;
-                                        if (ox.SwitchOffImpulsIs.Equals("True"))
-                                        {
-                                            OnSendSpValue((ox).GetSPID(), false);
-                                            SimpleTrace.Info("Zeit_ErzeugerEvent1: " + ox.Name + " Wert:false");
-                                        }
-                                        else
-                                        {
-                                            OnSendSpValue((ox).GetSPID(), true);
-                                            SimpleTrace.Info("Zeit_ErzeugerEvent1: " + ox.Name + " Wert:true");
-                                        }
-
-                                        ox.min_A_ready = true;
-                                        ox.max_A_ready = true;
-
-                                        if (ox.min_E_ready == true)
-                                        {
-                                            ox.MinimumCycleDurationStart = Time;
-                                            ox.min_E_ready = false;
-                                        }
-                                    }
-                                }
-
-                                if (ox.MinimumCycleDuration > 0)
-                                {
-                                    if (!ox.min_E_ready)
-                                    {
-                                        double value = (Time - ox.MinimumCycleDurationStart) / 60.0;
-
-                                        // The comparisons are strict. With MinimumCycleDuration 2,
-                                        // the flag is set at 121 s, not at 120 s.
-                                        if (value > ox.MinimumCycleDuration)
-                                        {
-                                            ox.min_E_ready = true;
-                                        }
-                                    }
-                                }
-
-                                if (ox.MinimumOffTime > 0)
-                                {
-                                    if (!ox.min_A_ready)
-                                    {
+                                        // Time and the Start fields subtract as unsigned values. If a
+                                        // start is ever later than Time, the difference wraps to a
+                                        // very large number rather than going negative.
+                                        differenz_aus = (Time - ox.MaximumOffTimeStart) / 60.0;
                                         differenz_aus_min = (Time - ox.MinimumOffTimeStart) / 60.0;
-                                        if (differenz_aus_min > ox.MinimumOffTime)
+
+                                        if (ox.MaximumOffTime < differenz_aus && ox.max_A_ready == false && ox.BlockOutput == false)
                                         {
+                                            ox.CutIn = true;
+                                            ox.SwitchedOff = false;
+                                            if (ox.SwitchOffImpulsIs.Equals("True"))
+                                            {
+                                                OnSendSpValue((ox).GetSPID(), false);
+                                                SimpleTrace.Info("Zeit_ErzeugerEvent1: " + ox.Name + " Wert:false");
+                                            }
+                                            else
+                                            {
+                                                OnSendSpValue((ox).GetSPID(), true);
+                                                SimpleTrace.Info("Zeit_ErzeugerEvent1: " + ox.Name + " Wert:true");
+                                            }
+
                                             ox.min_A_ready = true;
+                                            ox.max_A_ready = true;
+
+                                            if (ox.min_E_ready == true)
+                                            {
+                                                ox.MinimumCycleDurationStart = Time;
+                                                ox.min_E_ready = false;
+                                            }
                                         }
                                     }
-                                }
 
-                                if (ox.PeriodsTimeout > 0)
-                                {
-                                    if (!ox.messp_Sp_ready)
+                                    if (ox.MinimumCycleDuration > 0)
                                     {
-                                        differenz_messp = (Time - ox.PeriodsTimeoutStart) / 60.0;
-                                        if (differenz_messp > ox.PeriodsTimeout)
+                                        if (!ox.min_E_ready)
                                         {
-                                            ox.messp_Sp_ready = true;
+                                            double value = (Time - ox.MinimumCycleDurationStart) / 60.0;
+
+                                            // The comparisons are strict. With MinimumCycleDuration 2,
+                                            // the flag is set at 121 s, not at 120 s.
+                                            if (value > ox.MinimumCycleDuration)
+                                            {
+                                                ox.min_E_ready = true;
+                                            }
+                                        }
+                                    }
+
+                                    if (ox.MinimumOffTime > 0)
+                                    {
+                                        if (!ox.min_A_ready)
+                                        {
+                                            differenz_aus_min = (Time - ox.MinimumOffTimeStart) / 60.0;
+                                            if (differenz_aus_min > ox.MinimumOffTime)
+                                            {
+                                                ox.min_A_ready = true;
+                                            }
+                                        }
+                                    }
+
+                                    if (ox.PeriodsTimeout > 0)
+                                    {
+                                        if (!ox.messp_Sp_ready)
+                                        {
+                                            differenz_messp = (Time - ox.PeriodsTimeoutStart) / 60.0;
+                                            if (differenz_messp > ox.PeriodsTimeout)
+                                            {
+                                                ox.messp_Sp_ready = true;
+                                            }
                                         }
                                     }
                                 }
                             }
                         }
-                    }
-                    else if (ie.Current is OutputLine)
-                    {
-                        ox = (OutputLine)ie.Current;
-                        if (ox.MaximumOffTime > 0)
+                        else if (ie.Current is OutputLine)
                         {
-                            differenz_aus = (Time - ox.MaximumOffTimeStart) / 60.0;
-                            differenz_aus_min = (Time - ox.MinimumOffTimeStart) / 60.0;
-
-                            if (ox.MaximumOffTime < differenz_aus && ox.max_A_ready == false && ox.BlockOutput == false)
+                            ox = (OutputLine)ie.Current;
+                            if (ox.MaximumOffTime > 0)
                             {
-                                ox.CutIn = true;
-                                ox.SwitchedOff = false;
-                                if (ox.SwitchOffImpulsIs.Equals("True"))
-                                {
-                                    OnSendSpValue((ox).GetSPID(), false);
-                                    SimpleTrace.Info("Zeit_ErzeugerEvent2: " + ox.Name + " Wert:false");
-                                }
-                                else
-                                {
-                                    OnSendSpValue((ox).GetSPID(), true);
-                                    SimpleTrace.Info("Zeit_ErzeugerEvent2: " + ox.Name + " Wert:true");
-                                }
-
-                                ox.min_A_ready = true;
-                                ox.max_A_ready = true;
-
-                                if (ox.min_E_ready == true)
-                                {
-                                    ox.MinimumCycleDurationStart = Time;
-                                    ox.min_E_ready = false;
-                                }
-                            }
-                        }
-
-                        if (ox.MinimumCycleDuration > 0)
-                        {
-                            if (!ox.min_E_ready)
-                            {
-                                double value = (Time - ox.MinimumCycleDurationStart) / 60.0;
-
-                                if (value > ox.MinimumCycleDuration)
-                                {
-                                    ox.min_E_ready = true;
-                                }
-                            }
-                        }
-
-                        if (ox.MinimumOffTime > 0)
-                        {
-                            if (!ox.min_A_ready)
-                            {
+                                differenz_aus = (Time - ox.MaximumOffTimeStart) / 60.0;
                                 differenz_aus_min = (Time - ox.MinimumOffTimeStart) / 60.0;
-                                if (differenz_aus_min > ox.MinimumOffTime)
+
+                                if (ox.MaximumOffTime < differenz_aus && ox.max_A_ready == false && ox.BlockOutput == false)
                                 {
+                                    ox.CutIn = true;
+                                    ox.SwitchedOff = false;
+                                    if (ox.SwitchOffImpulsIs.Equals("True"))
+                                    {
+                                        OnSendSpValue((ox).GetSPID(), false);
+                                        SimpleTrace.Info("Zeit_ErzeugerEvent2: " + ox.Name + " Wert:false");
+                                    }
+                                    else
+                                    {
+                                        OnSendSpValue((ox).GetSPID(), true);
+                                        SimpleTrace.Info("Zeit_ErzeugerEvent2: " + ox.Name + " Wert:true");
+                                    }
+
                                     ox.min_A_ready = true;
+                                    ox.max_A_ready = true;
+
+                                    if (ox.min_E_ready == true)
+                                    {
+                                        ox.MinimumCycleDurationStart = Time;
+                                        ox.min_E_ready = false;
+                                    }
                                 }
                             }
-                        }
 
-                        if (ox.PeriodsTimeout > 0)
-                        {
-                            if (!ox.messp_Sp_ready)
+                            if (ox.MinimumCycleDuration > 0)
                             {
-                                differenz_messp = (Time - ox.PeriodsTimeoutStart) / 60.0;
-                                if (differenz_messp > ox.PeriodsTimeout)
+                                if (!ox.min_E_ready)
                                 {
-                                    ox.messp_Sp_ready = true;
+                                    double value = (Time - ox.MinimumCycleDurationStart) / 60.0;
+
+                                    if (value > ox.MinimumCycleDuration)
+                                    {
+                                        ox.min_E_ready = true;
+                                    }
+                                }
+                            }
+
+                            if (ox.MinimumOffTime > 0)
+                            {
+                                if (!ox.min_A_ready)
+                                {
+                                    differenz_aus_min = (Time - ox.MinimumOffTimeStart) / 60.0;
+                                    if (differenz_aus_min > ox.MinimumOffTime)
+                                    {
+                                        ox.min_A_ready = true;
+                                    }
+                                }
+                            }
+
+                            if (ox.PeriodsTimeout > 0)
+                            {
+                                if (!ox.messp_Sp_ready)
+                                {
+                                    differenz_messp = (Time - ox.PeriodsTimeoutStart) / 60.0;
+                                    if (differenz_messp > ox.PeriodsTimeout)
+                                    {
+                                        ox.messp_Sp_ready = true;
+                                    }
                                 }
                             }
                         }
