@@ -567,14 +567,14 @@ namespace Sydefen.ComponentProvider.Components.SIB
         //-----------------------------------------------------------------------------
         private void StartConnectionCheckTimer()
         {
-            // The flag is cleared before the old timer is stopped, so a restart leaves it false
-            // once the new timer is running.
-            _StopConnectionTimerRequested = false;
-
             if (_CyclicCheckAndReconnectTimer != null)
             {
                 StopConnectionCheckTimer();
             }
+
+            // The flag is cleared after the old timer is stopped, which sets it, so the new timer
+            // re-arms after each tick.
+            _StopConnectionTimerRequested = false;
 
             _CyclicCheckAndReconnectTimer = new System.Timers.Timer();
             // Connection check and reconnect every 10 s.
