@@ -7,9 +7,11 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid.Rows;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
+using Sydefen.Definitions.BacNetCommon;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Snmp;
 using Sydefen.Editors;
+using Sydefen.Editors.BacNet;
 using Sydefen.Editors.DataPoint;
 using Sydefen.Editors.SnmpCommon;
 using TestHelpers;
@@ -122,6 +124,31 @@ namespace Editors.Tests
 
                 DataPointDataEdit posted = (DataPointDataEdit)row.Properties.Value;
                 Assert.AreEqual(new DateTime(2024, 2, 29), ((DataPointDateValue)posted.DataPointValue).GetDate());
+            }
+        }
+
+        [Test]
+        public void BacNetCommunicationSettings_TheStoredMaxPayloadIsShownAndAnEditedOneIsPosted()
+        {
+            // As CommunicationSettingsEditorDescriptor fills its drop-down (its QueryPopUp reads the editor's
+            // settings, which hold WPF types that Mono does not load): the control in the drop-down of the cell's
+            // editor gets the cell's value, and what it holds when OK closes the drop-down is the cell's new value.
+            using (Form form = new Form())
+            using (PopupContainerEdit cell = new PopupContainerEdit())
+            {
+                CommunicationSettingsUC control = new CommunicationSettingsUC { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                control.OwnerEdit = cell;
+                control.EditValue = new BacNetCommunicationSettings();
+                SpinEdit payload = Find<SpinEdit>(control, "spinEdit_MaxPayload");
+                Assert.AreEqual(1472m, payload.Value, "the drop-down shows the stored payload");
+
+                payload.Value = 480;
+                Find<SimpleButton>(control, "button_OK").PerformClick();
+
+                Assert.AreEqual(480, control.EditValue.MaxPayload);
             }
         }
     }

@@ -201,12 +201,12 @@ namespace Sydefen.Editors.BacNet
             this.spinEdit_MaxPayload.Properties.EditFormat.FormatType = DevExpress.Utils.FormatType.Numeric;
             this.spinEdit_MaxPayload.Properties.IsFloatValue = false;
             this.spinEdit_MaxPayload.Properties.MaxValue = new decimal(new int[] {
-            2000,
+            1472,
             0,
             0,
             0});
             this.spinEdit_MaxPayload.Properties.MinValue = new decimal(new int[] {
-            2000,
+            100,
             0,
             0,
             0});

@@ -74,8 +74,8 @@ namespace Sydefen.Editors.BacNet
             // enum items added in the constructor.
             comboBoxEdit_MaxSegments.SelectedItem = (BacnetMaxSegments)(Byte)Config.BacnetMaxSegments;
             textEdit_IPAddress.Text = Config.IPAddress;
-            // The designer limits the port spin to 47808..47823 and the payload spin to exactly
-            // 2000.
+            // The designer limits the port spin to 47808..47823 and the payload spin to
+            // 100..1472.
             spinEdit_Port.Value = Config.Port;
             checkEdit_ExclusivePort.Checked = Config.ExclusivePort;
             checkEdit_DirectedBroadcadsts.Checked = Config.DirectedBroadCasts;
