@@ -9,12 +9,15 @@ using DevExpress.XtraBars;
 using DevExpress.XtraTreeList;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
+using Sydefen.Definitions;
 using Sydefen.Definitions.AzureIotHubService;
 using Sydefen.Definitions.BacNet;
 using Sydefen.Definitions.BacNetClient;
 using Sydefen.Definitions.CanBus;
+using Sydefen.Definitions.SerializableKeyValuePairs;
 using Sydefen.Editors.AzureIotHubService;
 using Sydefen.Editors.BacNetClient;
+using Sydefen.Editors.BacNetCommon;
 using Sydefen.Editors.CanBus;
 
 namespace Editors.Tests
@@ -267,6 +270,38 @@ namespace Editors.Tests
                     Assert.AreEqual(2, read.Count);
                     Assert.AreEqual(10, read["1"].Factor, "Flow keeps its factor");
                     Assert.AreEqual(0.5, read["2"].Factor, "Power keeps its factor");
+                }
+            }
+            finally
+            {
+                File.Delete(sFile);
+            }
+        }
+
+        [Test]
+        public void BacNetMultiStateTexts_ANewRowAfterImportingTheNextFreeIdGetsAnotherId()
+        {
+            SerializableIntStringListKeyValuePairList list = new SerializableIntStringListKeyValuePairList();
+            list.Add(new SerializableIntStringListKeyValuePair(new KeyValuePair<int, List<string>>(1, new List<string> { "Off", "On" })));
+            // Reference id 2 is the one a new row would take after the stored id 1.
+            string sFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".csv");
+            File.WriteAllLines(sFile, new[] { "2;Closed;Open" });
+            try
+            {
+                using (BacNetMultiStateValueForm form = new BacNetMultiStateValueForm())
+                {
+                    form.EditValue = list;
+                    form.Show();
+                    Application.DoEvents();
+
+                    using (FileChooser chooser = new FileChooser(form, sFile))
+                    {
+                        Click(form, "barButton_Import");
+                        Assert.AreEqual(0, chooser.Messages, "the import reports no error");
+                    }
+                    Click(form, "barButtonItem1");
+
+                    Assert.That(form.EditValue.Select(pair => pair.Key), Is.EquivalentTo(new[] { 2, 3 }));
                 }
             }
             finally

@@ -383,10 +383,10 @@ namespace Sydefen.Editors.BacNetCommon
                                         ssel.Add(new Sydefen.Definitions.SerializableKeyValuePairs.SerializableIntStringListKeyValuePair(new KeyValuePair<int, List<string>>(iRefId, texts)));
 
                                         // This only advances the counter when an imported id
-                                        // exceeds it. It then jumps to id + 1. For example, with a
-                                        // counter of 5 and an imported 9, the counter becomes 10.
-                                        // An imported id equal to the counter leaves it unchanged.
-                                        if (iRefId > _NextEntryID)
+                                        // is at or above it. It then jumps to id + 1. For example,
+                                        // with a counter of 5, an imported 9 makes it 10 and an
+                                        // imported 5 makes it 6.
+                                        if (iRefId >= _NextEntryID)
                                         {
                                             _NextEntryID = iRefId + 1;
                                         }
