@@ -13,11 +13,13 @@ using Sydefen.Definitions;
 using Sydefen.Definitions.AzureIotHubService;
 using Sydefen.Definitions.BacNet;
 using Sydefen.Definitions.BacNetClient;
+using Sydefen.Definitions.BacNetServer;
 using Sydefen.Definitions.CanBus;
 using Sydefen.Definitions.SerializableKeyValuePairs;
 using Sydefen.Editors.AzureIotHubService;
 using Sydefen.Editors.BacNetClient;
 using Sydefen.Editors.BacNetCommon;
+using Sydefen.Editors.BacNetServer;
 using Sydefen.Editors.CanBus;
 
 namespace Editors.Tests
@@ -307,6 +309,43 @@ namespace Editors.Tests
             finally
             {
                 File.Delete(sFile);
+            }
+        }
+
+        [Test]
+        public void BacNetServerSpecialImport_ACancelledFileDialogKeepsTheChannels()
+        {
+            BacNetServerChannelList list = new BacNetServerChannelList();
+            list.Add("1", new BacNetServerChannel { ID = 1, Name = "Temp", BacNetObjectName = "Temp", ObjectType = BacnetObjectTypes.OBJECT_ANALOG_VALUE, ObjectInstanceNumber = 1 });
+            using (BacNetServerChannelListEditorForm form = new BacNetServerChannelListEditorForm())
+            {
+                form.EditValue = list;
+                form.Show();
+                Application.DoEvents();
+
+                // The user picks the Modbus source in the tool bar's combo, then cancels the file dialog.
+                DevExpress.XtraEditors.BaseEdit source = (DevExpress.XtraEditors.BaseEdit)Descendants(form).OfType<ToolStrip>()
+                    .SelectMany(bar => bar.Items.OfType<ToolStripControlHost>())
+                    .First(host => host.Tag is BarItemLink link && link.Item.Name == "barEditItem_ComboBoxSpecialImport").Control;
+                source.EditValue = "Modbus";
+                Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
+                using (Timer cancel = new Timer { Interval = 50 })
+                {
+                    cancel.Tick += (s, e) =>
+                    {
+                        Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                        if (dlg == null)
+                            return;
+                        cancel.Stop();
+                        FileDialog fd = (FileDialog)dlg.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                            .First(f => typeof(CommonDialog).IsAssignableFrom(f.FieldType)).GetValue(dlg);
+                        ((Button)typeof(FileDialog).GetField("cancelButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fd)).PerformClick();
+                    };
+                    cancel.Start();
+                    Click(form, "barButtonItem_SpecialImport");
+                }
+
+                Assert.That(form.EditValue.Values.Select(c => c.Name), Is.EquivalentTo(new[] { "Temp" }));
             }
         }
     }

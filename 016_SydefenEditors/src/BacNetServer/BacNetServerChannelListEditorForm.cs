@@ -2486,7 +2486,12 @@ namespace Sydefen.Editors.BacNetServer
                 channels = ImportModbus();
             }
 
-            // A null result means the user cancelled, and the tree is left unchanged.
+            // An empty import (the file dialog cancelled, or nothing read) and a null result (the
+            // user cancelled the keep question) leave the tree unchanged.
+            if (channels.Count == 0)
+            {
+                return;
+            }
             channels = PreserveExistingChannels(channels);
 
             if (channels != null)
