@@ -216,5 +216,36 @@ namespace Component.Tests
                 ComponentRun.Stop(slave);
             }
         }
+
+        [Test]
+        public void AChannelRenamedToTheNameOfADeletedChannelKeepsItsPoints()
+        {
+            RecordingFacade net = new RecordingFacade();
+            // The trimmer takes removed points off the net through the runtime's facade.
+            Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = net;
+            ModbusSlaveChannelList channels = new ModbusSlaveChannelList();
+            channels.Add("1", new ModbusSlaveChannel { ID = 1, Name = "Level", Address = 10, Count = 2, ValueType = ModbusValueTypes.UInt16 });
+            channels.Add("2", new ModbusSlaveChannel { ID = 2, Name = "Setpoint", Address = 20, Count = 2, ValueType = ModbusValueTypes.UInt16 });
+            ModbusSlaveComponent slave = ComponentRun.Start(new ModbusSlaveComponent(), net, configure: c => ComponentRun.Set(c, "Channels", channels));
+            try
+            {
+                var setpoint1 = slave.SharedProperties.GetSharedPropertyByInternalName("Setpoint[1]").SPID;
+                var setpoint2 = slave.SharedProperties.GetSharedPropertyByInternalName("Setpoint[2]").SPID;
+
+                // Level is deleted and Setpoint takes its name in the same edit.
+                ModbusSlaveChannelList edited = new ModbusSlaveChannelList();
+                edited.Add("2", new ModbusSlaveChannel { ID = 2, Name = "Level", Address = 20, Count = 2, ValueType = ModbusValueTypes.UInt16 });
+                ComponentRun.Set(slave, "Channels", edited);
+
+                Assert.That(slave.SharedProperties.GetSharedPropertyByInternalName("Level[1]")?.SPID, Is.EqualTo(setpoint1));
+                Assert.That(slave.SharedProperties.GetSharedPropertyByInternalName("Level[2]")?.SPID, Is.EqualTo(setpoint2));
+                Assert.That(slave.SharedProperties.GetSharedPropertyByInternalName("Setpoint[1]"), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(slave);
+                Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
+            }
+        }
     }
 }

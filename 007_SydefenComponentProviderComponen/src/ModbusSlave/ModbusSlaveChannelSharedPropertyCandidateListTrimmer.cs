@@ -21,9 +21,18 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // compare and keep removed sp - remove from net - rename changed sp's
-
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Channels gone from the new list, or whose bit access, count, value type or register
+            // type changed, lose their points first, before a kept channel can take over their names.
+            IEnumerator removedEnumerator = oldList.GetSharedPropertyCandidateListEnumerator();
+            while (removedEnumerator.MoveNext())
+            {
+                ModbusSlaveChannel removedChannel = (ModbusSlaveChannel)removedEnumerator.Current;
+                ModbusSlaveChannel keptChannel = (ModbusSlaveChannel)newList.GetCandidate(removedChannel);
+                if (keptChannel == null || keptChannel.BitAccess != removedChannel.BitAccess || keptChannel.Count != removedChannel.Count || keptChannel.ValueType != removedChannel.ValueType || keptChannel.RegisterType != removedChannel.RegisterType)
+                {
+                    RemoveCandidates.Add(removedChannel);
+                }
+            }
 
             // first remove the old ones from sp bag
             // do this before add new because name can be the same
@@ -75,6 +84,9 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                 // or failed to delete; RemoveSp only traces those.
                 oldList.RemoveCandidate(cand);
             }
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed channels.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             // now add the new candidates to sp bag
 
