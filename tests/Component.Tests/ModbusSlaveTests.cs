@@ -247,5 +247,29 @@ namespace Component.Tests
                 Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
             }
         }
+
+        [Test]
+        public void ARenamedSingleValueChannelKeepsItsPointUnderTheNewName()
+        {
+            RecordingFacade net = new RecordingFacade();
+            ModbusSlaveChannelList channels = new ModbusSlaveChannelList();
+            channels.Add("1", new ModbusSlaveChannel { ID = 1, Name = "Level", Address = 10, Count = 1, ValueType = ModbusValueTypes.UInt16 });
+            ModbusSlaveComponent slave = ComponentRun.Start(new ModbusSlaveComponent(), net, configure: c => ComponentRun.Set(c, "Channels", channels));
+            try
+            {
+                var level = slave.SharedProperties.GetSharedPropertyByInternalName("Level").SPID;
+
+                ModbusSlaveChannelList edited = new ModbusSlaveChannelList();
+                edited.Add("1", new ModbusSlaveChannel { ID = 1, Name = "Height", Address = 10, Count = 1, ValueType = ModbusValueTypes.UInt16 });
+                ComponentRun.Set(slave, "Channels", edited);
+
+                Assert.That(slave.SharedProperties.GetSharedPropertyByInternalName("Height")?.SPID, Is.EqualTo(level));
+                Assert.That(slave.SharedProperties.GetSharedPropertyByInternalName("Level"), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(slave);
+            }
+        }
     }
 }

@@ -277,15 +277,15 @@ namespace Sydefen.ComponentProvider.Components.ModbusSlave
                             ModbusSlaveChannel channel_new = (ModbusSlaveChannel)Old_cand;
                             if (channel_new.ValueType == ModbusValueTypes.DT_String16 || channel_new.ValueType == ModbusValueTypes.DT_String32)
                             {
-                                lstToChange.Add(OldChannelName);
-                                lstNewName.Add(NewChannelName);
+                                lstToChange.Add(HelperFunctions.Slave_GetChannelSpName(channel_old));
+                                lstNewName.Add(HelperFunctions.Slave_GetChannelSpName(chan_new));
                             }
                             else if (!channel_new.IsBitAccess())
                             {
                                 if (channel_new.Count == 1)
                                 {
-                                    lstToChange.Add(OldChannelName);
-                                    lstNewName.Add(NewChannelName);
+                                    lstToChange.Add(HelperFunctions.Slave_GetChannelSpName(channel_old));
+                                    lstNewName.Add(HelperFunctions.Slave_GetChannelSpName(chan_new));
                                 }
                                 else
                                 {
