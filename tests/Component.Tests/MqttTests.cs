@@ -284,5 +284,43 @@ namespace Component.Tests
             // The channel's own points stay on their nets.
             Assert.That(facade.DeletedFromNet, Is.Empty);
         }
+
+        [Test]
+        public void BrokerChannelRenamedOntoAnotherProfileKeepsItsTriggerAndJsonPoints()
+        {
+            RecordingFacade net = new RecordingFacade();
+            // The trimmer takes removed field points off the net through the runtime's facade.
+            ComponentCommunicationFacade.Singleton = net;
+            DeviceProfileList profiles = new DeviceProfileList();
+            profiles.Add("1", new DeviceProfile { ID = 1, ProfileId = "sensor", Name = "humidity" });
+            profiles.Add("2", new DeviceProfile { ID = 2, ProfileId = "meter", Name = "power" });
+            profiles.Add("3", new DeviceProfile { ID = 3, ProfileId = "meter", Name = "energy" });
+            MqttBrokerChannelList channels = new MqttBrokerChannelList();
+            channels.Add("1", new MqttBrokerChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = BrokerCoding.Json, ProfileId = "sensor" });
+            MqttBrokerComponent broker = ComponentRun.Start(new MqttBrokerComponent(), net, configure: c =>
+            {
+                c.ConnectToRTConfigDataStore(_Store.Manager);
+                c.SetValue("PayloadProfiles", profiles);
+                c.SetValue("Channels", channels);
+            });
+            try
+            {
+                var trigger = broker.SharedProperties.GetSharedPropertyByInternalName("house#kitchen#temperature (Kitchen)_TriggerPayloadFileds").SPID;
+                var json = broker.SharedProperties.GetSharedPropertyByInternalName("house#kitchen#temperature (Kitchen)_FieldsCurrentJson").SPID;
+
+                // The channel is renamed and gets a profile of two fields in the same edit.
+                MqttBrokerChannelList edited = new MqttBrokerChannelList();
+                edited.Add("1", new MqttBrokerChannel { ID = 1, Name = "Hall", Topic = Topic, CodingType = BrokerCoding.Json, ProfileId = "meter" });
+                ComponentRun.Set(broker, "Channels", edited);
+
+                Assert.That(broker.SharedProperties.GetSharedPropertyByInternalName("house#kitchen#temperature (Hall)_TriggerPayloadFileds")?.SPID, Is.EqualTo(trigger));
+                Assert.That(broker.SharedProperties.GetSharedPropertyByInternalName("house#kitchen#temperature (Hall)_FieldsCurrentJson")?.SPID, Is.EqualTo(json));
+            }
+            finally
+            {
+                ComponentRun.Stop(broker);
+                ComponentCommunicationFacade.Singleton = null;
+            }
+        }
     }
 }

@@ -241,15 +241,14 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                         swaplistOld.Add(HelperFunctions.GetSpNameFromChannelName(oldCandName, oldTopic, "_Timestamp"));
                         swaplistOld.Add(HelperFunctions.GetSpNameFromChannelName(oldCandName, oldTopic, "_Qos"));
 
-                        // The profile part of each list depends on that side's own ProfileId, so
-                        // after a profile change the two lists can differ in length or pair
-                        // unrelated fields; any index past the end of swaplistNew throws and is
-                        // swallowed by the catch below.
+                        // On a profile change the field points were already removed and created
+                        // under the new name above, so the field names go into both lists only
+                        // when the profile stayed the same; the two lists then pair the same fields.
                         if (!string.IsNullOrEmpty(oldMqttBrokerChannel.ProfileId))
                         {
                             foreach (DeviceProfile p in deviceProfiles.Values)
                             {
-                                if (!p.IsContainer && p.ProfileId.Equals(oldMqttBrokerChannel.ProfileId))
+                                if (oldProfileId == newProfileId && !p.IsContainer && p.ProfileId.Equals(oldMqttBrokerChannel.ProfileId))
                                 {
                                     List<string> spNames = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(p, profilesById);
                                     foreach (string s in spNames)
@@ -272,7 +271,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                         {
                             foreach (DeviceProfile p in deviceProfiles.Values)
                             {
-                                if (!p.IsContainer && p.ProfileId.Equals(newMqttBrokerChannel.ProfileId))
+                                if (oldProfileId == newProfileId && !p.IsContainer && p.ProfileId.Equals(newMqttBrokerChannel.ProfileId))
                                 {
                                     List<string> spNames = CommonHelperFunctions.DeviceProfiles_GetAllSpNamesForProfileChannel(p, profilesById);
                                     foreach (string s in spNames)
