@@ -322,5 +322,34 @@ namespace Component.Tests
                 ComponentCommunicationFacade.Singleton = null;
             }
         }
+
+        [Test]
+        public void BrokerChannelGivenAProfileGetsTriggerAndJson()
+        {
+            RecordingFacade net = new RecordingFacade();
+            DeviceProfileList profiles = new DeviceProfileList();
+            profiles.Add("1", new DeviceProfile { ID = 1, ProfileId = "sensor", Name = "humidity" });
+            MqttBrokerChannelList channels = new MqttBrokerChannelList();
+            channels.Add("1", new MqttBrokerChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = BrokerCoding.Json });
+            MqttBrokerComponent broker = ComponentRun.Start(new MqttBrokerComponent(), net, configure: c =>
+            {
+                c.ConnectToRTConfigDataStore(_Store.Manager);
+                c.SetValue("PayloadProfiles", profiles);
+                c.SetValue("Channels", channels);
+            });
+            try
+            {
+                MqttBrokerChannelList edited = new MqttBrokerChannelList();
+                edited.Add("1", new MqttBrokerChannel { ID = 1, Name = "Kitchen", Topic = Topic, CodingType = BrokerCoding.Json, ProfileId = "sensor" });
+                ComponentRun.Set(broker, "Channels", edited);
+
+                Assert.That(broker.SharedProperties.GetSharedPropertyByInternalName("house#kitchen#temperature (Kitchen)_TriggerPayloadFileds"), Is.Not.Null);
+                Assert.That(broker.SharedProperties.GetSharedPropertyByInternalName("house#kitchen#temperature (Kitchen)_FieldsCurrentJson"), Is.Not.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(broker);
+            }
+        }
     }
 }

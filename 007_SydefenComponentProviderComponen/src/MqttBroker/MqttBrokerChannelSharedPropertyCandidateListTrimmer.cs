@@ -85,7 +85,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
             }
 
             // Runs after the removals, so renamed points cannot collide with the points of removed channels.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, fieldValueReciveHandler, deviceProfiles, profilesById);
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, cfac, delcompid, fieldValueReciveHandler, triggerFieldDownlink, deviceProfiles, profilesById);
 
             foreach (ISharedPropertyCandidate NewCandidate in NewCandidates)
             {
@@ -159,7 +159,7 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
         /// </summary>
         /// <param name="NewCandidates">In dieser Liste werden die neuen Kandidaten verfügbar gemacht</param>
         /// <param name="RemoveCandidates">Die nicht mehr vorhandenen alten Kandidaten werden hier verfügbar gemacht</param>
-        private static void CompareListsAndUpdateEqualSharedProperties(ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, List<ISharedPropertyCandidate> NewCandidates, List<ISharedPropertyCandidate> RemoveCandidates, ISharedPropertyBag spbag, IComponentCommunicationFacade cfac, GetComponentIDDelegate delcompid, ReceivedValueFromCommunicationFrameworkDelegate fieldValueReciveHandler, DeviceProfileList deviceProfiles, Dictionary<int, DeviceProfile> profilesById)
+        private static void CompareListsAndUpdateEqualSharedProperties(ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, List<ISharedPropertyCandidate> NewCandidates, List<ISharedPropertyCandidate> RemoveCandidates, ISharedPropertyBag spbag, IComponentCommunicationFacade cfac, GetComponentIDDelegate delcompid, ReceivedValueFromCommunicationFrameworkDelegate fieldValueReciveHandler, ReceivedValueFromCommunicationFrameworkDelegate triggerFieldDownlink, DeviceProfileList deviceProfiles, Dictionary<int, DeviceProfile> profilesById)
         {
             var swapList = new Hashtable();
             IEnumerator oldEnum = oldList.GetSharedPropertyCandidateListEnumerator();
@@ -185,9 +185,10 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                     var newTopic = ((MqttBrokerChannel)newcand).Topic;
                     var oldProfileId = oldMqttBrokerChannel.ProfileId;
                     var newProfileId = newMqttBrokerChannel.ProfileId;
-                    // A profile change only swaps the device-field data points; the fixed channel
-                    // points (_Payload, _Value, _Timestamp, _Qos) are untouched here and only
-                    // renamed further down if name or topic changed.
+                    // A profile change swaps the device-field data points, and gaining or losing a
+                    // profile adds or removes the trigger and JSON points; the fixed channel points
+                    // (_Payload, _Value, _Timestamp, _Qos) are untouched here and only renamed
+                    // further down if name or topic changed.
                     if (oldProfileId != newProfileId)
                     {
                         foreach (DeviceProfile p in deviceProfiles.Values)
@@ -222,6 +223,18 @@ namespace Sydefen.ComponentProvider.Components.MqttBroker
                                     catch { }
                                 }
                             }
+                        }
+
+                        // Losing or gaining a profile removes or creates the trigger and json points.
+                        if (!string.IsNullOrEmpty(oldProfileId) && string.IsNullOrEmpty(newProfileId))
+                        {
+                            RemoveSp(oldMqttBrokerChannel, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(oldCandName, oldTopic, "_TriggerPayloadFileds"));
+                            RemoveSp(oldMqttBrokerChannel, spbag, cfac, HelperFunctions.GetSpNameFromChannelName(oldCandName, oldTopic, "_FieldsCurrentJson"));
+                        }
+                        else if (string.IsNullOrEmpty(oldProfileId) && !string.IsNullOrEmpty(newProfileId))
+                        {
+                            spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(newCandName, newTopic, "_TriggerPayloadFileds"), null, new[] { typeof(object) }, triggerFieldDownlink, null, false, false);
+                            spbag.AddSharedProperty(delcompid, HelperFunctions.GetSpNameFromChannelName(newCandName, newTopic, "_FieldsCurrentJson"), typeof(string), null, null, null, false, false);
                         }
                     }
                     // The old candidate takes over the new settings here, and later code reads the
