@@ -55,6 +55,54 @@ namespace Component.Tests
         }
 
         [Test]
+        public void ARenamedRoomKeepsItsPointsUnderTheNewName()
+        {
+            VoxnetResourceItemList items = new VoxnetResourceItemList();
+            items.Add("1", new VoxnetResourceItem
+            {
+                ID = 1, Name = "Kitchen", ResourceItemName = "Kitchen", ResourceItemId = "#R1",
+                ResourceItemType = ResourceItemType.Room
+            });
+            items.Add("2", new VoxnetResourceItem
+            {
+                ID = 2, Name = "Radio", ResourceItemName = "Radio", ResourceItemId = "#S1",
+                ResourceItemType = ResourceItemType.Sources
+            });
+            RecordingFacade net = new RecordingFacade();
+            VoxnetComponent voxnet = ComponentRun.Start(new VoxnetComponent(), net, configure: c =>
+            {
+                ComponentRun.Set(c, "ResourceItems", items);
+            });
+            try
+            {
+                var volume = voxnet.SharedProperties.GetSharedPropertyByInternalName(RoomVolume).SPID;
+                var select = voxnet.SharedProperties.GetSharedPropertyByInternalName("RoomAmplifier#Kitchen#Sources#Radio#SpNameSuffixSelect").SPID;
+
+                // The room keeps its ID on the server and gets a new name.
+                VoxnetResourceItemList edited = new VoxnetResourceItemList();
+                edited.Add("1", new VoxnetResourceItem
+                {
+                    ID = 1, Name = "Dining", ResourceItemName = "Dining", ResourceItemId = "#R1",
+                    ResourceItemType = ResourceItemType.Room
+                });
+                edited.Add("2", new VoxnetResourceItem
+                {
+                    ID = 2, Name = "Radio", ResourceItemName = "Radio", ResourceItemId = "#S1",
+                    ResourceItemType = ResourceItemType.Sources
+                });
+                ComponentRun.Set(voxnet, "ResourceItems", edited);
+
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName("RoomAmplifier#Dining#SpNameSuffixVolumeSet")?.SPID, Is.EqualTo(volume));
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName("RoomAmplifier#Dining#Sources#Radio#SpNameSuffixSelect")?.SPID, Is.EqualTo(select));
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName(RoomVolume), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(voxnet);
+            }
+        }
+
+        [Test]
         public void RoomVolumeComesFromTheServerAndGoesBack()
         {
             // The server answers a bare line (sign-in, refresh) with the room's menu entry, which

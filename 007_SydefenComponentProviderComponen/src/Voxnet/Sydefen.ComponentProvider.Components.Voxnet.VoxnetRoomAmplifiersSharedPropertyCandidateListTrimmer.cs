@@ -609,6 +609,173 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                         StringList oldNames = new StringList();
                         StringList newNames = new StringList();
 
+                        // The suffixes the creation in Trim gives the points of rooms and users.
+                        string[] settingSuffixes = { "SpNameSuffixSystemOff", "SpNameSuffixVolumeSet", "SpNameSuffixVolumeSave", "SpNameSuffixVolumeLoad", "SpNameSuffixVolumePlus", "SpNameSuffixVolumeMinus",
+                            "SpNameSuffixBalanceSet", "SpNameSuffixBalanceSave", "SpNameSuffixBalanceLoad", "SpNameSuffixBalancePlus", "SpNameSuffixBalanceMinus",
+                            "SpNameSuffixBassSet", "SpNameSuffixBassSave", "SpNameSuffixBassLoad", "SpNameSuffixBassPlus", "SpNameSuffixBassMinus",
+                            "SpNameSuffixTrebleSet", "SpNameSuffixTrebleSave", "SpNameSuffixTrebleLoad", "SpNameSuffixTreblePlus", "SpNameSuffixTrebleMinus",
+                            "SpNameSuffixMute", "SpNameSuffixMuteToggle", "SpNameSuffixRevertSource", "SpNameSuffixSelectByText", "SpNameSuffixRevertByText",
+                            "SpNameSuffixReferRoomByText", "SpNameSuffixReferUserByText" };
+                        string[] localSourceSuffixes = { "SpNameSuffixLocalSourceAnalog", "SpNameSuffixLocalSourceCoaxial", "SpNameSuffixLocalSourceOptical" };
+                        string[] playControlSuffixes = { "SpNameSuffixPlayControlPlay", "SpNameSuffixPlayControlNext", "SpNameSuffixPlayControlPrevious" };
+                        string[] sourceSuffixes = { "SpNameSuffixSelect", "SpNameSuffixRevertSourceIsSourceSelected", "SpNameSuffixPlaySourceFavorite",
+                            "SpNameSuffixPlaySourceInternetRadio", "SpNameSuffixPlaySourceMusicServer", "SpNameSuffixPlaySourceRevoxRadio" };
+                        string[] currentUserSourceSuffixes = { "SpNameSuffixSelect", "SpNameSuffixPlaySourceFavorite", "SpNameSuffixPlaySourceInternetRadio",
+                            "SpNameSuffixPlaySourceMusicServer", "SpNameSuffixPlaySourceRevoxRadio" };
+                        string[] roomUserSuffixes = { "SpNameSuffixSelect", "SpNameSuffixRevertSourceIfUserSelected", "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" };
+                        string[] otherRoomSuffixes = { "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" };
+
+                        // The item's own points without a second item.
+                        if (oldItem.ResourceItemType == ResourceItemType.Room)
+                        {
+                            oldNames.Add(HelperFunctions.GetRoomSpName(oldItem, "SpNameSuffixRoomAmplifierOnOff"));
+                            newNames.Add(HelperFunctions.GetRoomSpName(newItem, "SpNameSuffixRoomAmplifierOnOff"));
+                            foreach (string suffix in settingSuffixes)
+                            {
+                                oldNames.Add(HelperFunctions.GetRoomSpName(oldItem, suffix));
+                                newNames.Add(HelperFunctions.GetRoomSpName(newItem, suffix));
+                            }
+                            foreach (string suffix in localSourceSuffixes)
+                            {
+                                oldNames.Add(HelperFunctions.GetRoomLocalSourceSpName(oldItem, suffix));
+                                newNames.Add(HelperFunctions.GetRoomLocalSourceSpName(newItem, suffix));
+                                oldNames.Add(HelperFunctions.GetRoomCurrentUserLocalSourceSpName(oldItem, suffix));
+                                newNames.Add(HelperFunctions.GetRoomCurrentUserLocalSourceSpName(newItem, suffix));
+                            }
+                            foreach (string suffix in playControlSuffixes)
+                            {
+                                oldNames.Add(HelperFunctions.GetRoomPlayControlSpName(oldItem, suffix));
+                                newNames.Add(HelperFunctions.GetRoomPlayControlSpName(newItem, suffix));
+                            }
+                        }
+                        else if (oldItem.ResourceItemType == ResourceItemType.User)
+                        {
+                            oldNames.Add(HelperFunctions.GetUserSpName(oldItem, "SpNameSuffixUserOff"));
+                            newNames.Add(HelperFunctions.GetUserSpName(newItem, "SpNameSuffixUserOff"));
+                            foreach (string suffix in settingSuffixes)
+                            {
+                                oldNames.Add(HelperFunctions.GetUserSpName(oldItem, suffix));
+                                newNames.Add(HelperFunctions.GetUserSpName(newItem, suffix));
+                            }
+                            foreach (string suffix in playControlSuffixes)
+                            {
+                                oldNames.Add(HelperFunctions.GetUserPlayControlSpName(oldItem, suffix));
+                                newNames.Add(HelperFunctions.GetUserPlayControlSpName(newItem, suffix));
+                            }
+                        }
+                        else if (oldItem.ResourceItemType == ResourceItemType.Sources)
+                        {
+                            foreach (string suffix in playControlSuffixes)
+                            {
+                                oldNames.Add(HelperFunctions.GetSourcesPlayControlSpName(oldItem, suffix));
+                                newNames.Add(HelperFunctions.GetSourcesPlayControlSpName(newItem, suffix));
+                            }
+                        }
+
+                        // The points that pair the item with another item, its own and those of the
+                        // other item. The other items are taken from oldList, where those already
+                        // walked carry their new names, so a point named by two renamed items is
+                        // renamed in two steps. The item itself already carries its new name there,
+                        // so for it the clones give the old and the new name.
+                        foreach (VoxnetResourceItem listed in ((VoxnetResourceItemList)oldList).Values)
+                        {
+                            VoxnetResourceItem oldListed = listed == oldCandidate ? oldItem : listed;
+                            VoxnetResourceItem newListed = listed == oldCandidate ? newItem : listed;
+                            if (oldItem.ResourceItemType == ResourceItemType.Room)
+                            {
+                                if (listed.ResourceItemType == ResourceItemType.Sources)
+                                {
+                                    foreach (string suffix in sourceSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetRoomSourceSpName(oldItem, oldListed, suffix));
+                                        newNames.Add(HelperFunctions.GetRoomSourceSpName(newItem, newListed, suffix));
+                                    }
+                                    foreach (string suffix in currentUserSourceSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetRoomCurrentUserSourceSpName(oldItem, oldListed, suffix));
+                                        newNames.Add(HelperFunctions.GetRoomCurrentUserSourceSpName(newItem, newListed, suffix));
+                                    }
+                                }
+                                else if (listed.ResourceItemType == ResourceItemType.User)
+                                {
+                                    foreach (string suffix in roomUserSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetRoomUserSpName(oldItem, oldListed, suffix));
+                                        newNames.Add(HelperFunctions.GetRoomUserSpName(newItem, newListed, suffix));
+                                    }
+                                    oldNames.Add(HelperFunctions.GetUserReferRoomsSpName(oldListed, oldItem));
+                                    newNames.Add(HelperFunctions.GetUserReferRoomsSpName(newListed, newItem));
+                                }
+                                else if (listed.ResourceItemType == ResourceItemType.Room)
+                                {
+                                    foreach (string suffix in otherRoomSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetRoomOtherRoomsSpName(oldItem, oldListed, suffix));
+                                        newNames.Add(HelperFunctions.GetRoomOtherRoomsSpName(newItem, newListed, suffix));
+                                        if (listed != oldCandidate)
+                                        {
+                                            oldNames.Add(HelperFunctions.GetRoomOtherRoomsSpName(oldListed, oldItem, suffix));
+                                            newNames.Add(HelperFunctions.GetRoomOtherRoomsSpName(newListed, newItem, suffix));
+                                        }
+                                    }
+                                }
+                            }
+                            else if (oldItem.ResourceItemType == ResourceItemType.User)
+                            {
+                                if (listed.ResourceItemType == ResourceItemType.Sources)
+                                {
+                                    foreach (string suffix in sourceSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetUserSourceSpName(oldItem, oldListed, suffix));
+                                        newNames.Add(HelperFunctions.GetUserSourceSpName(newItem, newListed, suffix));
+                                    }
+                                }
+                                else if (listed.ResourceItemType == ResourceItemType.User)
+                                {
+                                    oldNames.Add(HelperFunctions.GetUserReferUsersSpName(oldItem, oldListed));
+                                    newNames.Add(HelperFunctions.GetUserReferUsersSpName(newItem, newListed));
+                                    if (listed != oldCandidate)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetUserReferUsersSpName(oldListed, oldItem));
+                                        newNames.Add(HelperFunctions.GetUserReferUsersSpName(newListed, newItem));
+                                    }
+                                }
+                                else if (listed.ResourceItemType == ResourceItemType.Room)
+                                {
+                                    oldNames.Add(HelperFunctions.GetUserReferRoomsSpName(oldItem, oldListed));
+                                    newNames.Add(HelperFunctions.GetUserReferRoomsSpName(newItem, newListed));
+                                    foreach (string suffix in roomUserSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetRoomUserSpName(oldListed, oldItem, suffix));
+                                        newNames.Add(HelperFunctions.GetRoomUserSpName(newListed, newItem, suffix));
+                                    }
+                                }
+                            }
+                            else if (oldItem.ResourceItemType == ResourceItemType.Sources)
+                            {
+                                if (listed.ResourceItemType == ResourceItemType.Room)
+                                {
+                                    foreach (string suffix in sourceSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetRoomSourceSpName(oldListed, oldItem, suffix));
+                                        newNames.Add(HelperFunctions.GetRoomSourceSpName(newListed, newItem, suffix));
+                                    }
+                                    foreach (string suffix in currentUserSourceSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetRoomCurrentUserSourceSpName(oldListed, oldItem, suffix));
+                                        newNames.Add(HelperFunctions.GetRoomCurrentUserSourceSpName(newListed, newItem, suffix));
+                                    }
+                                }
+                                else if (listed.ResourceItemType == ResourceItemType.User)
+                                {
+                                    foreach (string suffix in sourceSuffixes)
+                                    {
+                                        oldNames.Add(HelperFunctions.GetUserSourceSpName(oldListed, oldItem, suffix));
+                                        newNames.Add(HelperFunctions.GetUserSourceSpName(newListed, newItem, suffix));
+                                    }
+                                }
+                            }
+                        }
 
                         // oldNames and newNames are walked by position. Entry i of one list must
                         // describe the same point as entry i of the other, and both lists must
