@@ -103,6 +103,50 @@ namespace Component.Tests
         }
 
         [Test]
+        public void ARoomRenamedToTheNameOfARemovedRoomKeepsItsPoints()
+        {
+            VoxnetResourceItemList items = new VoxnetResourceItemList();
+            items.Add("1", new VoxnetResourceItem
+            {
+                ID = 1, Name = "Kitchen", ResourceItemName = "Kitchen", ResourceItemId = "#R1",
+                ResourceItemType = ResourceItemType.Room
+            });
+            items.Add("2", new VoxnetResourceItem
+            {
+                ID = 2, Name = "Hall", ResourceItemName = "Hall", ResourceItemId = "#R2",
+                ResourceItemType = ResourceItemType.Room
+            });
+            RecordingFacade net = new RecordingFacade();
+            // The trimmer takes removed properties off the net through the runtime's facade.
+            Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = net;
+            VoxnetComponent voxnet = ComponentRun.Start(new VoxnetComponent(), net, configure: c =>
+            {
+                ComponentRun.Set(c, "ResourceItems", items);
+            });
+            try
+            {
+                var volume = voxnet.SharedProperties.GetSharedPropertyByInternalName("RoomAmplifier#Hall#SpNameSuffixVolumeSet").SPID;
+
+                // Kitchen is removed and Hall takes its name in the same edit.
+                VoxnetResourceItemList edited = new VoxnetResourceItemList();
+                edited.Add("2", new VoxnetResourceItem
+                {
+                    ID = 2, Name = "Kitchen", ResourceItemName = "Kitchen", ResourceItemId = "#R2",
+                    ResourceItemType = ResourceItemType.Room
+                });
+                ComponentRun.Set(voxnet, "ResourceItems", edited);
+
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName(RoomVolume)?.SPID, Is.EqualTo(volume));
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName("RoomAmplifier#Hall#SpNameSuffixVolumeSet"), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(voxnet);
+                Sydefen.Component.Definitions.Communication.ComponentCommunicationFacade.Singleton = null;
+            }
+        }
+
+        [Test]
         public void RoomVolumeComesFromTheServerAndGoesBack()
         {
             // The server answers a bare line (sign-in, refresh) with the room's menu entry, which

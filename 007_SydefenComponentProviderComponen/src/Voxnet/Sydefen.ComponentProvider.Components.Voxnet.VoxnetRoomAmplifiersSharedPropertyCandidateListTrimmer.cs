@@ -21,8 +21,8 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
         /// <summary>
         /// This brings the network points of the amplifier into line with the new configuration.
         /// Handlers are passed in one by one, and each is attached to the matching point as it is
-        /// created. The run order is fixed: first compare and rename, then delete the points of
-        /// removed items, then create the points of new ones. At the end, oldList matches the new
+        /// created. The run order is fixed: first delete the points of removed items, then compare
+        /// and rename, then create the points of new ones. At the end, oldList matches the new
         /// configuration.
         /// </summary>
         public static void Trim(GetComponentIDDelegate delcompid, ISharedPropertyBag spbag,
@@ -123,16 +123,14 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
         // End
             ISharedPropertyCandidateList newList, ISharedPropertyCandidateList oldList, IComponentCommunicationFacade cfac)
         {
-            // These two lists are filled by the comparison below. They drive the removal and
-            // creation sections.
+            // These two lists drive the removal and creation sections.
             List<ISharedPropertyCandidate> NewCandidates = new List<ISharedPropertyCandidate>();
             List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 
-            // This must run before anything else in Trim. It splits the two lists into new and
-            // removed candidates, and it copies fresh data into the old candidates that still
-            // exist. Everything below relies on NewCandidates and RemoveCandidates being filled,
-            // and on oldList still holding every old candidate, removed ones included.
-            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+            // Items gone from the new list lose their points first, before a kept item can take over
+            // their names. The old lists of sources, users and rooms below are read from oldList
+            // before any rename, so they hold the names the existing points were made with.
+            RemoveCandidates.AddRange(SharedPropertyCandidateUtils.GetRemovedCandidates(newList, oldList));
 
 
             // new sources
@@ -352,6 +350,10 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                 oldList.RemoveCandidate(candidate);
             }
             #endregion
+
+            // Runs after the removals, so renamed points cannot collide with the points of removed
+            // items. It fills NewCandidates and copies fresh data into the kept items.
+            CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
 
             #region init all new shared properties
 
@@ -816,9 +818,8 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                 }
                 else
                 {
-                    // Old candidates without a match are only collected here. Their points are
-                    // deleted later in Trim, where the current lists of sources, users and rooms
-                    // are known.
+                    // Old candidates without a match are only collected here. Trim deletes the
+                    // points of such items and takes them out of oldList before it calls this.
                     RemoveCandidates.Add(oldCandidate);
                 }
             } while (true);
