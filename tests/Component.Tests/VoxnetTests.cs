@@ -147,6 +147,41 @@ namespace Component.Tests
         }
 
         [Test]
+        public void ARenamedZoneKeepsItsPointsUnderTheNewName()
+        {
+            VoxnetResourceItemList items = new VoxnetResourceItemList();
+            items.Add("1", new VoxnetResourceItem
+            {
+                ID = 1, Name = "Kitchen", ResourceItemName = "Kitchen", ResourceItemId = "#R1",
+                ResourceItemType = ResourceItemType.Room
+            });
+            VoxnetZoneList zones = new VoxnetZoneList();
+            zones.Add("1", new VoxnetZone { ID = 1, Name = "Ground", ZoneNumber = 1 });
+            VoxnetComponent voxnet = ComponentRun.Start(new VoxnetComponent(), new RecordingFacade(), configure: c =>
+            {
+                ComponentRun.Set(c, "ResourceItems", items);
+                ComponentRun.Set(c, "Zones", zones);
+            });
+            try
+            {
+                var volume = voxnet.SharedProperties.GetSharedPropertyByInternalName("Zones#Ground#SpNameSuffixVolumeSet").SPID;
+                var referRoom = voxnet.SharedProperties.GetSharedPropertyByInternalName("Zones#Ground#ReferRooms#Kitchen#SpNameSuffixReferToRoom").SPID;
+
+                VoxnetZoneList edited = new VoxnetZoneList();
+                edited.Add("1", new VoxnetZone { ID = 1, Name = "Floor", ZoneNumber = 1 });
+                ComponentRun.Set(voxnet, "Zones", edited);
+
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName("Zones#Floor#SpNameSuffixVolumeSet")?.SPID, Is.EqualTo(volume));
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName("Zones#Floor#ReferRooms#Kitchen#SpNameSuffixReferToRoom")?.SPID, Is.EqualTo(referRoom));
+                Assert.That(voxnet.SharedProperties.GetSharedPropertyByInternalName("Zones#Ground#SpNameSuffixVolumeSet"), Is.Null);
+            }
+            finally
+            {
+                ComponentRun.Stop(voxnet);
+            }
+        }
+
+        [Test]
         public void RoomVolumeComesFromTheServerAndGoesBack()
         {
             // The server answers a bare line (sign-in, refresh) with the room's menu entry, which

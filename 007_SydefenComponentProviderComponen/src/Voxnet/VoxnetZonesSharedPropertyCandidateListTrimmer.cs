@@ -76,7 +76,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
 			List<ISharedPropertyCandidate> RemoveCandidates = new List<ISharedPropertyCandidate>();
 			// This must run before any removal or addition. It reads oldList as it was, so it can
 			// work out which entries are new and which are gone.
-			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag);
+			CompareListsAndUpdateEqualSharedProperties(newList, oldList, NewCandidates, RemoveCandidates, spbag, newResourceItemList);
 
 			VoxnetResourceItemList newResourceItemSrcList = new VoxnetResourceItemList();
 			VoxnetResourceItemList oldResourceItemSrcList = new VoxnetResourceItemList();
@@ -203,6 +203,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
 			, List<ISharedPropertyCandidate> NewCandidates
 			, List<ISharedPropertyCandidate> RemoveCandidates
 			, ISharedPropertyBag spbag
+			, VoxnetResourceItemList resourceItemList
 		)
 		{
 			// Keyed by the current shared property name. A second entry for the same name replaces
@@ -237,6 +238,49 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
 					{
 						StringList newSharedPropertyNames = new StringList();
 						StringList oldSharedPropertyNames = new StringList();
+
+						// newspzone is the entry of oldList and oldspzone the one of the new list, so
+						// newSharedPropertyNames holds the names the zone's points have now and
+						// oldSharedPropertyNames the names they get, both as Trim creates them.
+						string[] zoneSuffixes = { "SpNameSuffixRoomAmplifierOnOff", "SpNameSuffixVolumeSet", "SpNameSuffixVolumeSave", "SpNameSuffixVolumeLoad", "SpNameSuffixVolumePlus", "SpNameSuffixVolumeMinus",
+							"SpNameSuffixBalanceSet", "SpNameSuffixBalanceSave", "SpNameSuffixBalanceLoad", "SpNameSuffixBalancePlus", "SpNameSuffixBalanceMinus",
+							"SpNameSuffixBassSet", "SpNameSuffixBassSave", "SpNameSuffixBassLoad", "SpNameSuffixBassPlus", "SpNameSuffixBassMinus",
+							"SpNameSuffixTrebleSet", "SpNameSuffixTrebleSave", "SpNameSuffixTrebleLoad", "SpNameSuffixTreblePlus", "SpNameSuffixTrebleMinus",
+							"SpNameSuffixMute", "SpNameSuffixMuteToggle", "SpNameSuffixRevertSource", "SpNameSuffixSelectByText", "SpNameSuffixRevertByText",
+							"SpNameSuffixReferRoomByText", "SpNameSuffixReferUserByText" };
+						foreach (string suffix in zoneSuffixes)
+						{
+							newSharedPropertyNames.Add(HelperFunctions.GetZoneSpName(newspzone_clone, suffix));
+							oldSharedPropertyNames.Add(HelperFunctions.GetZoneSpName(oldspzone_clone, suffix));
+						}
+						foreach (VoxnetResourceItem resitem in resourceItemList.Values)
+						{
+							if ((int)(resitem.ResourceItemType) == (int)(ResourceItemType.UriSource))
+							{
+								newSharedPropertyNames.Add(HelperFunctions.GetZoneSourceSpName(newspzone_clone, resitem, "SpNameSuffixSelect"));
+								oldSharedPropertyNames.Add(HelperFunctions.GetZoneSourceSpName(oldspzone_clone, resitem, "SpNameSuffixSelect"));
+								newSharedPropertyNames.Add(HelperFunctions.GetZoneSourceSpName(newspzone_clone, resitem, "SpNameSuffixRevertSourceIsSourceSelected"));
+								oldSharedPropertyNames.Add(HelperFunctions.GetZoneSourceSpName(oldspzone_clone, resitem, "SpNameSuffixRevertSourceIsSourceSelected"));
+								newSharedPropertyNames.Add(HelperFunctions.GetZoneCurrentUserSourceSpName(newspzone_clone, resitem));
+								oldSharedPropertyNames.Add(HelperFunctions.GetZoneCurrentUserSourceSpName(oldspzone_clone, resitem));
+							}
+							else if ((int)(resitem.ResourceItemType) == (int)(ResourceItemType.User))
+							{
+								foreach (string suffix in new string[] { "SpNameSuffixSelect", "SpNameSuffixRevertSourceIfUserSelected", "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" })
+								{
+									newSharedPropertyNames.Add(HelperFunctions.GetZoneUserSpName(newspzone_clone, resitem, suffix));
+									oldSharedPropertyNames.Add(HelperFunctions.GetZoneUserSpName(oldspzone_clone, resitem, suffix));
+								}
+							}
+							else if ((int)(resitem.ResourceItemType) == (int)(ResourceItemType.Room))
+							{
+								foreach (string suffix in new string[] { "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" })
+								{
+									newSharedPropertyNames.Add(HelperFunctions.GetZoneRoomsSpName(newspzone_clone, resitem, suffix));
+									oldSharedPropertyNames.Add(HelperFunctions.GetZoneRoomsSpName(oldspzone_clone, resitem, suffix));
+								}
+							}
+						}
 
 						for (int i = 0; i < newSharedPropertyNames.Count; i++)
 						{
