@@ -1880,7 +1880,12 @@ namespace Sydefen.ComponentProvider.Components.Keba
                         }
                     }
                     else
+                    {
                         PrintMessageToDebugSp($"Error saving history - History file is not defined.", true);
+                        // Without a history file nothing is exported, and the export-error output
+                        // is left as it is.
+                        allEntriesExported = false;
+                    }
                 }
                 else
                 {
@@ -1891,8 +1896,8 @@ namespace Sydefen.ComponentProvider.Components.Keba
                 #endregion
             }
 
-            // exported is false when a missing file path or a write failure stopped the export.
-            // The output named HistoryExportError then gets true, and false after a written session.
+            // exported is false when a write failure stopped the export. The output named
+            // HistoryExportError then gets true, and false after a written session.
             if(allEntriesExported && _spOutHistoryFileExportError != null)
             {
                 _spOutHistoryFileExportError.SendValue(!exported);

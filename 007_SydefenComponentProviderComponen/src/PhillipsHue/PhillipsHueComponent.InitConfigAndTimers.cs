@@ -490,7 +490,7 @@ namespace Sydefen.ComponentProvider.Components.PhillipsHue
             }
         }
         /// <summary>
-        /// The stop request is cleared first, so ticks of the new timer are not told to stop.
+        /// The stop request is cleared after the old timer is stopped, so ticks of the new timer are not told to stop.
         /// </summary>
         private void StartConnectionTimer()
         {
