@@ -18,6 +18,18 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
 {
     public class VoxnetRoomAmplifiersSharedPropertyCandidateListTrimmer
     {
+        // The suffixes of the sound setting points that Trim gives rooms and users, and the zones
+        // trimmer zones, in the order they are created; the renames walk them.
+        internal static readonly string[] SoundSettingSuffixes = { "SpNameSuffixVolumeSet", "SpNameSuffixVolumeSave", "SpNameSuffixVolumeLoad", "SpNameSuffixVolumePlus", "SpNameSuffixVolumeMinus",
+            "SpNameSuffixBalanceSet", "SpNameSuffixBalanceSave", "SpNameSuffixBalanceLoad", "SpNameSuffixBalancePlus", "SpNameSuffixBalanceMinus",
+            "SpNameSuffixBassSet", "SpNameSuffixBassSave", "SpNameSuffixBassLoad", "SpNameSuffixBassPlus", "SpNameSuffixBassMinus",
+            "SpNameSuffixTrebleSet", "SpNameSuffixTrebleSave", "SpNameSuffixTrebleLoad", "SpNameSuffixTreblePlus", "SpNameSuffixTrebleMinus",
+            "SpNameSuffixMute", "SpNameSuffixMuteToggle", "SpNameSuffixRevertSource", "SpNameSuffixSelectByText", "SpNameSuffixRevertByText",
+            "SpNameSuffixReferRoomByText", "SpNameSuffixReferUserByText" };
+        // The suffixes of a room's or zone's points for each user, and for each other room.
+        internal static readonly string[] UserSuffixes = { "SpNameSuffixSelect", "SpNameSuffixRevertSourceIfUserSelected", "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" };
+        internal static readonly string[] OtherRoomSuffixes = { "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" };
+
         /// <summary>
         /// This brings the network points of the amplifier into line with the new configuration.
         /// Handlers are passed in one by one, and each is attached to the matching point as it is
@@ -611,28 +623,22 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                         StringList oldNames = new StringList();
                         StringList newNames = new StringList();
 
-                        // The suffixes the creation in Trim gives the points of rooms and users.
-                        string[] settingSuffixes = { "SpNameSuffixSystemOff", "SpNameSuffixVolumeSet", "SpNameSuffixVolumeSave", "SpNameSuffixVolumeLoad", "SpNameSuffixVolumePlus", "SpNameSuffixVolumeMinus",
-                            "SpNameSuffixBalanceSet", "SpNameSuffixBalanceSave", "SpNameSuffixBalanceLoad", "SpNameSuffixBalancePlus", "SpNameSuffixBalanceMinus",
-                            "SpNameSuffixBassSet", "SpNameSuffixBassSave", "SpNameSuffixBassLoad", "SpNameSuffixBassPlus", "SpNameSuffixBassMinus",
-                            "SpNameSuffixTrebleSet", "SpNameSuffixTrebleSave", "SpNameSuffixTrebleLoad", "SpNameSuffixTreblePlus", "SpNameSuffixTrebleMinus",
-                            "SpNameSuffixMute", "SpNameSuffixMuteToggle", "SpNameSuffixRevertSource", "SpNameSuffixSelectByText", "SpNameSuffixRevertByText",
-                            "SpNameSuffixReferRoomByText", "SpNameSuffixReferUserByText" };
+                        // The other suffixes the creation in Trim gives the points of rooms, users and sources.
                         string[] localSourceSuffixes = { "SpNameSuffixLocalSourceAnalog", "SpNameSuffixLocalSourceCoaxial", "SpNameSuffixLocalSourceOptical" };
                         string[] playControlSuffixes = { "SpNameSuffixPlayControlPlay", "SpNameSuffixPlayControlNext", "SpNameSuffixPlayControlPrevious" };
                         string[] sourceSuffixes = { "SpNameSuffixSelect", "SpNameSuffixRevertSourceIsSourceSelected", "SpNameSuffixPlaySourceFavorite",
                             "SpNameSuffixPlaySourceInternetRadio", "SpNameSuffixPlaySourceMusicServer", "SpNameSuffixPlaySourceRevoxRadio" };
                         string[] currentUserSourceSuffixes = { "SpNameSuffixSelect", "SpNameSuffixPlaySourceFavorite", "SpNameSuffixPlaySourceInternetRadio",
                             "SpNameSuffixPlaySourceMusicServer", "SpNameSuffixPlaySourceRevoxRadio" };
-                        string[] roomUserSuffixes = { "SpNameSuffixSelect", "SpNameSuffixRevertSourceIfUserSelected", "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" };
-                        string[] otherRoomSuffixes = { "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" };
 
                         // The item's own points without a second item.
                         if (oldItem.ResourceItemType == ResourceItemType.Room)
                         {
                             oldNames.Add(HelperFunctions.GetRoomSpName(oldItem, "SpNameSuffixRoomAmplifierOnOff"));
                             newNames.Add(HelperFunctions.GetRoomSpName(newItem, "SpNameSuffixRoomAmplifierOnOff"));
-                            foreach (string suffix in settingSuffixes)
+                            oldNames.Add(HelperFunctions.GetRoomSpName(oldItem, "SpNameSuffixSystemOff"));
+                            newNames.Add(HelperFunctions.GetRoomSpName(newItem, "SpNameSuffixSystemOff"));
+                            foreach (string suffix in SoundSettingSuffixes)
                             {
                                 oldNames.Add(HelperFunctions.GetRoomSpName(oldItem, suffix));
                                 newNames.Add(HelperFunctions.GetRoomSpName(newItem, suffix));
@@ -654,7 +660,9 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                         {
                             oldNames.Add(HelperFunctions.GetUserSpName(oldItem, "SpNameSuffixUserOff"));
                             newNames.Add(HelperFunctions.GetUserSpName(newItem, "SpNameSuffixUserOff"));
-                            foreach (string suffix in settingSuffixes)
+                            oldNames.Add(HelperFunctions.GetUserSpName(oldItem, "SpNameSuffixSystemOff"));
+                            newNames.Add(HelperFunctions.GetUserSpName(newItem, "SpNameSuffixSystemOff"));
+                            foreach (string suffix in SoundSettingSuffixes)
                             {
                                 oldNames.Add(HelperFunctions.GetUserSpName(oldItem, suffix));
                                 newNames.Add(HelperFunctions.GetUserSpName(newItem, suffix));
@@ -700,7 +708,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                                 }
                                 else if (listed.ResourceItemType == ResourceItemType.User)
                                 {
-                                    foreach (string suffix in roomUserSuffixes)
+                                    foreach (string suffix in UserSuffixes)
                                     {
                                         oldNames.Add(HelperFunctions.GetRoomUserSpName(oldItem, oldListed, suffix));
                                         newNames.Add(HelperFunctions.GetRoomUserSpName(newItem, newListed, suffix));
@@ -710,7 +718,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                                 }
                                 else if (listed.ResourceItemType == ResourceItemType.Room)
                                 {
-                                    foreach (string suffix in otherRoomSuffixes)
+                                    foreach (string suffix in OtherRoomSuffixes)
                                     {
                                         oldNames.Add(HelperFunctions.GetRoomOtherRoomsSpName(oldItem, oldListed, suffix));
                                         newNames.Add(HelperFunctions.GetRoomOtherRoomsSpName(newItem, newListed, suffix));
@@ -746,7 +754,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
                                 {
                                     oldNames.Add(HelperFunctions.GetUserReferRoomsSpName(oldItem, oldListed));
                                     newNames.Add(HelperFunctions.GetUserReferRoomsSpName(newItem, newListed));
-                                    foreach (string suffix in roomUserSuffixes)
+                                    foreach (string suffix in UserSuffixes)
                                     {
                                         oldNames.Add(HelperFunctions.GetRoomUserSpName(oldListed, oldItem, suffix));
                                         newNames.Add(HelperFunctions.GetRoomUserSpName(newListed, newItem, suffix));

@@ -242,13 +242,9 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
 						// newspzone is the entry of oldList and oldspzone the one of the new list, so
 						// newSharedPropertyNames holds the names the zone's points have now and
 						// oldSharedPropertyNames the names they get, both as Trim creates them.
-						string[] zoneSuffixes = { "SpNameSuffixRoomAmplifierOnOff", "SpNameSuffixVolumeSet", "SpNameSuffixVolumeSave", "SpNameSuffixVolumeLoad", "SpNameSuffixVolumePlus", "SpNameSuffixVolumeMinus",
-							"SpNameSuffixBalanceSet", "SpNameSuffixBalanceSave", "SpNameSuffixBalanceLoad", "SpNameSuffixBalancePlus", "SpNameSuffixBalanceMinus",
-							"SpNameSuffixBassSet", "SpNameSuffixBassSave", "SpNameSuffixBassLoad", "SpNameSuffixBassPlus", "SpNameSuffixBassMinus",
-							"SpNameSuffixTrebleSet", "SpNameSuffixTrebleSave", "SpNameSuffixTrebleLoad", "SpNameSuffixTreblePlus", "SpNameSuffixTrebleMinus",
-							"SpNameSuffixMute", "SpNameSuffixMuteToggle", "SpNameSuffixRevertSource", "SpNameSuffixSelectByText", "SpNameSuffixRevertByText",
-							"SpNameSuffixReferRoomByText", "SpNameSuffixReferUserByText" };
-						foreach (string suffix in zoneSuffixes)
+						newSharedPropertyNames.Add(HelperFunctions.GetZoneSpName(newspzone_clone, "SpNameSuffixRoomAmplifierOnOff"));
+						oldSharedPropertyNames.Add(HelperFunctions.GetZoneSpName(oldspzone_clone, "SpNameSuffixRoomAmplifierOnOff"));
+						foreach (string suffix in VoxnetRoomAmplifiersSharedPropertyCandidateListTrimmer.SoundSettingSuffixes)
 						{
 							newSharedPropertyNames.Add(HelperFunctions.GetZoneSpName(newspzone_clone, suffix));
 							oldSharedPropertyNames.Add(HelperFunctions.GetZoneSpName(oldspzone_clone, suffix));
@@ -266,7 +262,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
 							}
 							else if ((int)(resitem.ResourceItemType) == (int)(ResourceItemType.User))
 							{
-								foreach (string suffix in new string[] { "SpNameSuffixSelect", "SpNameSuffixRevertSourceIfUserSelected", "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" })
+								foreach (string suffix in VoxnetRoomAmplifiersSharedPropertyCandidateListTrimmer.UserSuffixes)
 								{
 									newSharedPropertyNames.Add(HelperFunctions.GetZoneUserSpName(newspzone_clone, resitem, suffix));
 									oldSharedPropertyNames.Add(HelperFunctions.GetZoneUserSpName(oldspzone_clone, resitem, suffix));
@@ -274,7 +270,7 @@ namespace Sydefen.ComponentProvider.Components.Voxnet
 							}
 							else if ((int)(resitem.ResourceItemType) == (int)(ResourceItemType.Room))
 							{
-								foreach (string suffix in new string[] { "SpNameSuffixReferToRoom", "SpNameSuffixReferToUser" })
+								foreach (string suffix in VoxnetRoomAmplifiersSharedPropertyCandidateListTrimmer.OtherRoomSuffixes)
 								{
 									newSharedPropertyNames.Add(HelperFunctions.GetZoneRoomsSpName(newspzone_clone, resitem, suffix));
 									oldSharedPropertyNames.Add(HelperFunctions.GetZoneRoomsSpName(oldspzone_clone, resitem, suffix));
