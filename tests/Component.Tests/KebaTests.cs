@@ -25,12 +25,11 @@ namespace Component.Tests
             }
         }
 
-        [Test]
-        public void StatusReportOfTheChargerIsSent()
+        // A charger on a free loopback port: it answers each command the component sends with what
+        // answer gives for it (nothing for null) until the client is closed.
+        private static UdpClient StartCharger(int componentPort, Func<string, string> answer)
         {
-            int componentPort = FreeUdpPort();
             UdpClient charger = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
-            int chargerPort = ((IPEndPoint)charger.Client.LocalEndPoint).Port;
             IPEndPoint replyTo = new IPEndPoint(IPAddress.Loopback, componentPort);
             Thread peer = new Thread(() =>
             {
@@ -39,23 +38,10 @@ namespace Component.Tests
                     while (true)
                     {
                         IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
-                        string command = Encoding.ASCII.GetString(charger.Receive(ref from));
-                        string answer = null;
-                        if (command == "i")
+                        string reply = answer(Encoding.ASCII.GetString(charger.Receive(ref from)));
+                        if (reply != null)
                         {
-                            answer = "\"Firmware\":\"P30 v 3.10.16 (test)\"";
-                        }
-                        else if (command == "report 2")
-                        {
-                            answer = "{\"ID\": \"2\",\"State\": 3,\"Error1\": 0,\"Error2\": 0,\"Plug\": 7,\"AuthON\": 0,\"Authreq\": 0,\"Enable sys\": 1,\"Enable user\": 1,\"Max curr\": 16000,\"Max curr %\": 266}";
-                        }
-                        else if (command.StartsWith("report"))
-                        {
-                            answer = "TCH-OK :done";
-                        }
-                        if (answer != null)
-                        {
-                            byte[] bytes = Encoding.ASCII.GetBytes(answer);
+                            byte[] bytes = Encoding.ASCII.GetBytes(reply);
                             charger.Send(bytes, bytes.Length, replyTo);
                         }
                     }
@@ -70,6 +56,31 @@ namespace Component.Tests
             });
             peer.IsBackground = true;
             peer.Start();
+            return charger;
+        }
+
+        [Test]
+        public void StatusReportOfTheChargerIsSent()
+        {
+            int componentPort = FreeUdpPort();
+            UdpClient charger = StartCharger(componentPort, command =>
+            {
+                string answer = null;
+                if (command == "i")
+                {
+                    answer = "\"Firmware\":\"P30 v 3.10.16 (test)\"";
+                }
+                else if (command == "report 2")
+                {
+                    answer = "{\"ID\": \"2\",\"State\": 3,\"Error1\": 0,\"Error2\": 0,\"Plug\": 7,\"AuthON\": 0,\"Authreq\": 0,\"Enable sys\": 1,\"Enable user\": 1,\"Max curr\": 16000,\"Max curr %\": 266}";
+                }
+                else if (command.StartsWith("report"))
+                {
+                    answer = "TCH-OK :done";
+                }
+                return answer;
+            });
+            int chargerPort = ((IPEndPoint)charger.Client.LocalEndPoint).Port;
 
             RecordingFacade facade = new RecordingFacade();
             Semaphore reportSent = new Semaphore(0, 100);
@@ -102,51 +113,31 @@ namespace Component.Tests
         public void AWrittenHistorySessionClearsTheExportError()
         {
             int componentPort = FreeUdpPort();
-            UdpClient charger = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
-            int chargerPort = ((IPEndPoint)charger.Client.LocalEndPoint).Port;
-            IPEndPoint replyTo = new IPEndPoint(IPAddress.Loopback, componentPort);
             string historyFile = Path.Combine(Path.GetTempPath(), "KebaHistory" + Guid.NewGuid().ToString("N") + ".csv");
-            Thread peer = new Thread(() =>
+            UdpClient charger = StartCharger(componentPort, command =>
             {
-                try
+                string answer = "TCH-OK :done";
+                if (command == "i")
                 {
-                    while (true)
-                    {
-                        IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
-                        string command = Encoding.ASCII.GetString(charger.Receive(ref from));
-                        string answer = "TCH-OK :done";
-                        if (command == "i")
-                        {
-                            answer = "\"Firmware\":\"P30 v 3.10.16 (test)\"";
-                        }
-                        else if (command == "report 2")
-                        {
-                            answer = "{\"ID\": \"2\",\"State\": 2,\"Error1\": 0,\"Error2\": 0,\"Plug\": 7,\"AuthON\": 0,\"Authreq\": 0,\"Enable sys\": 1,\"Enable user\": 1,\"Max curr\": 16000,\"Max curr %\": 266}";
-                        }
-                        else if (command == "report 101")
-                        {
-                            // the last finished session
-                            answer = "{\"ID\": \"101\",\"Session ID\": 7,\"Curr HW\": 16000,\"E start\": 100000,\"E pres\": 50000,\"started[s]\": 1000,\"ended[s]\": 4600,\"started\": \"2024-06-15 10:00:00.000\",\"ended\": \"2024-06-15 11:00:00.000\",\"reason\": 1,\"timeQ\": 3,\"RFID tag\": \"e3f76b8d00000000\",\"RFID class\": \"01010400000000000000\",\"Serial\": \"12345678\",\"Sec\": 5000}";
-                        }
-                        else if (command == "report 100")
-                        {
-                            // the session running now, which is not written yet
-                            answer = "{\"ID\": \"100\",\"Session ID\": 8,\"Curr HW\": 16000,\"E start\": 150000,\"E pres\": 0,\"started[s]\": 5000,\"ended[s]\": 0,\"started\": \"2024-06-15 12:00:00.000\",\"ended\": \"1970-01-01 00:00:00.000\",\"reason\": 0,\"timeQ\": 3,\"RFID tag\": \"e3f76b8d00000000\",\"RFID class\": \"01010400000000000000\",\"Serial\": \"12345678\",\"Sec\": 6000}";
-                        }
-                        byte[] bytes = Encoding.ASCII.GetBytes(answer);
-                        charger.Send(bytes, bytes.Length, replyTo);
-                    }
+                    answer = "\"Firmware\":\"P30 v 3.10.16 (test)\"";
                 }
-                catch (SocketException)
+                else if (command == "report 2")
                 {
-                    // closed at the end of the test
+                    answer = "{\"ID\": \"2\",\"State\": 2,\"Error1\": 0,\"Error2\": 0,\"Plug\": 7,\"AuthON\": 0,\"Authreq\": 0,\"Enable sys\": 1,\"Enable user\": 1,\"Max curr\": 16000,\"Max curr %\": 266}";
                 }
-                catch (ObjectDisposedException)
+                else if (command == "report 101")
                 {
+                    // the last finished session
+                    answer = "{\"ID\": \"101\",\"Session ID\": 7,\"Curr HW\": 16000,\"E start\": 100000,\"E pres\": 50000,\"started[s]\": 1000,\"ended[s]\": 4600,\"started\": \"2024-06-15 10:00:00.000\",\"ended\": \"2024-06-15 11:00:00.000\",\"reason\": 1,\"timeQ\": 3,\"RFID tag\": \"e3f76b8d00000000\",\"RFID class\": \"01010400000000000000\",\"Serial\": \"12345678\",\"Sec\": 5000}";
                 }
+                else if (command == "report 100")
+                {
+                    // the session running now, which is not written yet
+                    answer = "{\"ID\": \"100\",\"Session ID\": 8,\"Curr HW\": 16000,\"E start\": 150000,\"E pres\": 0,\"started[s]\": 5000,\"ended[s]\": 0,\"started\": \"2024-06-15 12:00:00.000\",\"ended\": \"1970-01-01 00:00:00.000\",\"reason\": 0,\"timeQ\": 3,\"RFID tag\": \"e3f76b8d00000000\",\"RFID class\": \"01010400000000000000\",\"Serial\": \"12345678\",\"Sec\": 6000}";
+                }
+                return answer;
             });
-            peer.IsBackground = true;
-            peer.Start();
+            int chargerPort = ((IPEndPoint)charger.Client.LocalEndPoint).Port;
 
             RecordingFacade facade = new RecordingFacade();
             Semaphore reportSent = new Semaphore(0, 100);
