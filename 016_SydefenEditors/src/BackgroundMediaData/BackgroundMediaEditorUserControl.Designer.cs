@@ -301,7 +301,7 @@ namespace Sydefen.Editors.BackgroundMediaData {
             this.lvCustomImages.MultiSelect = false;
             this.lvCustomImages.Name = "lvCustomImages";
             this.lvCustomImages.UseCompatibleStateImageBehavior = false;
-            this.lvCustomImages.VirtualListSize = 1000000;
+            this.lvCustomImages.VirtualListSize = 0;
             this.lvCustomImages.VirtualMode = true;
             this.lvCustomImages.RetrieveVirtualItem += new System.Windows.Forms.RetrieveVirtualItemEventHandler(this.lvCustomImages_RetrieveVirtualItem);
             // 

@@ -230,6 +230,8 @@ public partial class BackgroundMediaEditorUserControl : XtraUserControl, IBackgr
         {
             _Initializing = true;
             _GlobalMediaManager = gmm;
+            // The image list has one row per image of the media library.
+            lvCustomImages.VirtualListSize = gmm?.GetAllMediaElementsOfTheSameType(typeof(ImageElementInfo)).Count ?? 0;
             _CurrentBrush = brush;
             if (_CurrentBrush == null)
             {
@@ -454,7 +456,7 @@ public partial class BackgroundMediaEditorUserControl : XtraUserControl, IBackgr
     private readonly System.Collections.Generic.Dictionary<int, ListViewItem> _VirtualImageItems = new System.Collections.Generic.Dictionary<int, ListViewItem>();
 
     /// <summary>
-    /// The list runs in virtual mode; its size starts from the designer and grows as images are added.
+    /// The list runs in virtual mode; its size is the library's image count, set in Initialize, and grows as images are added.
     /// A row asked for again gets the item kept for its e.ItemIndex; new rows are handed out in
     /// the order they are first requested. _Counter walks media IDs upward from 1 and
     /// skips IDs whose element is not an image.
