@@ -13,6 +13,7 @@ using Sydefen.Definitions.Snmp;
 using Sydefen.Editors;
 using Sydefen.Editors.BacNet;
 using Sydefen.Editors.DataPoint;
+using Sydefen.Editors.Loxone;
 using Sydefen.Editors.SnmpCommon;
 using TestHelpers;
 
@@ -149,6 +150,28 @@ namespace Editors.Tests
                 Find<SimpleButton>(control, "button_OK").PerformClick();
 
                 Assert.AreEqual(480, control.EditValue.MaxPayload);
+            }
+        }
+
+        [Test]
+        public void LoxoneConnection_APortAbove32767IsTakenOnOk()
+        {
+            // As EditorDescriptorConnection fills its drop-down (its QueryPopUp reads the editor's settings too).
+            using (Form form = new Form())
+            using (PopupContainerEdit cell = new PopupContainerEdit())
+            {
+                ConnectionUserControl control = new ConnectionUserControl { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                control.OwnerEdit = cell;
+                control.EditValue = new Sydefen.Definitions.Loxone.ConnectionConfig { Server = "192.168.1.77" };
+
+                Find<SpinEdit>(control, "spinEdit_Port").Value = 50000;
+                // The OK button (simpleButton1, its click is button_OK_Click).
+                Find<SimpleButton>(control, "simpleButton1").PerformClick();
+
+                Assert.AreEqual(50000, control.EditValue.Port);
             }
         }
     }

@@ -71,9 +71,8 @@ namespace Sydefen.Editors.Loxone
             ConnectionConfig config = new ConnectionConfig();
 
             config.Server = Convert.ToString(this.textEdit_Server.Text);
-            // Convert.ToInt16 throws OverflowException for values above 32767, although the port
-            // spinner allows up to 65535.
-            config.Port = Convert.ToInt16(this.spinEdit_Port.Value);
+            // The port spinner allows up to 65535.
+            config.Port = Convert.ToInt32(this.spinEdit_Port.Value);
             config.User = Convert.ToString(this.textEdit_User.Text);
             config.Password = Convert.ToString(this.textEdit_Password.Text);
             // The timeout spinner is limited to 1000..20000, which fits in a short.
