@@ -70,8 +70,7 @@ namespace Sydefen.Editors
     }
 
     /// <summary>
-    /// Shared by all instances; Dispose clears it and sets it to null, so later lookups or
-    /// registrations throw.
+    /// Shared by all instances for the whole process.
     /// </summary>
     private static Hashtable RegisteredEditors = new Hashtable();
     public static void RegisterEditorForType(Type AType, Type EditorDescriptorType)
@@ -128,11 +127,8 @@ namespace Sydefen.Editors
     }
     public void Dispose()
     {
-      // Disposes the process-wide provider singleton.
-      EditorsProvider.Singleton.Dispose();
-
-      RegisteredEditors.Clear();
-      RegisteredEditors = null;
+      // The type table and the provider singleton are shared by every instance (the provider is
+      // disposed by the editor's provider initializer), so one instance has nothing of its own to release.
     }
     #endregion
   }

@@ -53,5 +53,16 @@ namespace Editors.Tests
 
             Assert.Throws<Exception>(() => provider.RegisterEditorDescriptor("LoggerComponent.Mode", typeof(EditorDescriptorInt), null));
         }
+
+        [Test]
+        public void DisposingOneCreator_LeavesTheOtherCreatorsAndTheProviderTheirEditors()
+        {
+            EditorsProvider.Singleton.RegisterEditorDescriptor("LoggerComponent.Folder", typeof(EditorDescriptorText));
+
+            new EditorCreator().Dispose();
+
+            Assert.IsInstanceOf<EditorDescriptorText>(PropertyGrid.Creator.GetEditorDescriptor(null, Property("LoggerComponent", "Folder", typeof(Guid), Guid.Empty)));
+            Assert.IsInstanceOf<EditorDescriptorBool>(new EditorCreator().GetEditorDescriptor(null, Property("LoggerComponent", "Active", typeof(bool), true)));
+        }
     }
 }
