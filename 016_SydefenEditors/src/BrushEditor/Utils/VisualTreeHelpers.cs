@@ -43,8 +43,8 @@ namespace Sydefen.Editors.BrushEditor.Utils
         }
 
         /// <summary>
-        /// Any ancestor of type T is returned whatever its name, so the name has no effect; with an
-        /// empty name the walk finds nothing and returns null.
+        /// Walks up from current itself to the first element of type T with the given name; an
+        /// empty name returns the first T found.
         /// </summary>
         public static T FindAncestor<T>(DependencyObject current, string parentName)
             where T : DependencyObject
@@ -58,10 +58,10 @@ namespace Sydefen.Editors.BrushEditor.Utils
                     {
                         return (T)current;
                     }
-                    else if (current is T)
-                    {
-                        return (T)current;
-                    }
+                }
+                else if (current is T)
+                {
+                    return (T)current;
                 }
                 current = VisualTreeHelper.GetParent(current);
             }
