@@ -45,6 +45,8 @@ namespace Sydefen.Editors.Loxone
         void FillControl()
         {
             this.textEdit_Server.Text = Config.Server;
+            // The TLS box first: its change sets the port to 443 or 80, which the stored port replaces.
+            this.checkEdit_Tls.Checked = Config.UseTls;
             this.spinEdit_Port.Value = Config.Port;
             this.textEdit_User.Text = Config.User;
             this.textEdit_Password.Text = Config.Password;
@@ -54,7 +56,6 @@ namespace Sydefen.Editors.Loxone
             this.checkEdit_EncryptCommunication.Checked = Config.EncryptCommunication;
             this.checkEdit_UseToken.Checked = Config.UseTokens;
             this.checkEdit_CLoud.Checked = Config.CloudConnection;
-            this.checkEdit_Tls.Checked = Config.UseTls;
             this.textEdit_Serial.Text = Config.Serial;
         }
 
@@ -100,9 +101,7 @@ namespace Sydefen.Editors.Loxone
 
         private void checkEdit_Tls_CheckedChanged(object sender, EventArgs e)
         {
-            // Setting the port also fires when FillControl sets the TLS box, so a loaded config
-            // with UseTls gets its port overwritten to 443 (or 80 when cleared) whenever the
-            // checked state actually changes during load.
+            // This also fires when FillControl sets the TLS box, before it sets the stored port.
             this.spinEdit_Port.Value = this.checkEdit_Tls.Checked ? 443 : 80;
         }
 
