@@ -114,10 +114,9 @@ public class SequenceEditorControl : DevExpress.XtraEditors.XtraUserControl
 
 				for (int i = 0; i < 10; i++)
 				{
-					// Stores the DataPointBooleanValue object itself, not a bool. The getter reads
-					// cells back only when they are bool, so a row loaded here and never edited
-					// comes back as false unless that type is a bool.
-					data[i] = Command.Values[i];
+					// Stored as the bool that the check edit shows and the getter reads back; a
+					// missing value is false.
+					data[i] = Convert.ToBoolean(Command.Values[i]);
 				}
 				data[10] = Command.TimeFactor;
 

@@ -3,10 +3,12 @@ using System.Drawing;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
+using System.Windows.Forms.Design;
 using DevExpress.XtraEditors;
 using DevExpress.XtraVerticalGrid.Rows;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
+using Sydefen.Definitions;
 using Sydefen.Definitions.BacNetCommon;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Snmp;
@@ -14,6 +16,7 @@ using Sydefen.Editors;
 using Sydefen.Editors.BacNet;
 using Sydefen.Editors.DataPoint;
 using Sydefen.Editors.Loxone;
+using Sydefen.Editors.Sequence;
 using Sydefen.Editors.SnmpCommon;
 using TestHelpers;
 
@@ -173,6 +176,47 @@ namespace Editors.Tests
 
                 Assert.AreEqual(50000, control.EditValue.Port);
             }
+        }
+
+        /// <summary>The property grid's drop-down service: shows the control in a window and hands it to the user.</summary>
+        private sealed class DropDownService : IServiceProvider, IWindowsFormsEditorService
+        {
+            private readonly Action<Control> _User;
+
+            public DropDownService(Action<Control> user) { _User = user; }
+
+            public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : null;
+
+            public void DropDownControl(Control control)
+            {
+                using (Form form = new Form())
+                {
+                    control.Dock = DockStyle.Fill;
+                    form.Controls.Add(control);
+                    form.Show();
+                    Application.DoEvents();
+                    _User(control);
+                    form.Controls.Remove(control);
+                }
+            }
+
+            public void CloseDropDown() { }
+
+            public DialogResult ShowDialog(Form dialog) => dialog.ShowDialog();
+        }
+
+        [Test]
+        public void SequenceEditor_OutputsLeftAsTheyWereComeBackAsTheyWere()
+        {
+            SequenceCommandSimple command = new SequenceCommandSimple();
+            for (int i = 0; i < 10; i++)
+                command.Values[i] = new DataPointBooleanValue(i < 3);
+
+            // The user closes the drop-down without an edit.
+            SequenceCommandSimpleList result = (SequenceCommandSimpleList)new SequenceEditor().EditValue(null, new DropDownService(control => { }), new SequenceCommandSimpleList { command });
+
+            Assert.AreEqual(new[] { true, true, true, false, false, false, false, false, false, false },
+                result.Single().Values.Select(value => ((DataPointBooleanValue)value).GetBoolean()));
         }
     }
 }
