@@ -88,12 +88,13 @@ public class SequenceEditorControl : DevExpress.XtraEditors.XtraUserControl
 
 				{
 					object o = Node.GetValue(treeList1.Columns[10].AbsoluteIndex);
-					// Defaults to 1.0 when the cell is empty or not a double.
+					// Defaults to 1.0 when the cell is empty or not a number; an edited cell holds
+					// the calc edit's decimal.
 					ASequenceLineData.TimeFactor = 1.0;
 
-					if (o is double)
+					if (o is double || o is decimal)
 					{
-						ASequenceLineData.TimeFactor = (double)o;
+						ASequenceLineData.TimeFactor = Convert.ToDouble(o);
 					}
 				}
 

@@ -218,5 +218,24 @@ namespace Editors.Tests
             Assert.AreEqual(new[] { true, true, true, false, false, false, false, false, false, false },
                 result.Single().Values.Select(value => ((DataPointBooleanValue)value).GetBoolean()));
         }
+
+        [Test]
+        public void SequenceEditor_ATimeFactorTypedIntoItsCellComesBack()
+        {
+            SequenceCommandSimpleList list = new SequenceCommandSimpleList { new SequenceCommandSimple() };
+
+            SequenceCommandSimpleList result = (SequenceCommandSimpleList)new SequenceEditor().EditValue(null, new DropDownService(control =>
+            {
+                // The user opens the step's time factor cell, types 2.5 and leaves the cell.
+                DevExpress.XtraTreeList.TreeList tree = control.Controls.OfType<DevExpress.XtraTreeList.TreeList>().Single();
+                tree.FocusedNode = tree.Nodes[0];
+                tree.FocusedColumn = tree.Columns[10];
+                tree.ShowEditor();
+                tree.ActiveEditor.Text = 2.5m.ToString();
+                tree.CloseEditor();
+            }), list);
+
+            Assert.AreEqual(2.5, result.Single().TimeFactor);
+        }
     }
 }
