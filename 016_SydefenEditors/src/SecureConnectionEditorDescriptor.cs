@@ -56,12 +56,12 @@ namespace Sydefen.Editors
             }
 
             /// <summary>
-            /// Runs when the popup closes; copies the control's value into both the result and the
-            /// editor, then commits.
+            /// Runs when the popup closes; copies the secure connection settings of the control's
+            /// value into both the result and the editor, then commits.
             /// </summary>
             private void ne_QueryResultValue(object sender, DevExpress.XtraEditors.Controls.QueryResultValueEventArgs e)
             {
-                object v = WinFormsControl.EditValue;
+                object v = WinFormsControl.EditValue.SecureConnectionConfig;
                 e.Value = v;
                 ((BaseEdit)sender).EditValue = v;
                 ((BaseEdit)sender).IsModified = true;
@@ -96,9 +96,9 @@ namespace Sydefen.Editors
                 // Rebound on every opening because one repository item can serve several editor
                 // instances; the control must write back to the editor that opened it.
                 WinFormsControl.OwnerEdit = ((BaseEdit)sender as PopupContainerEdit);
-                // The cast throws if the edit value is not a BacNetCommunicationSettings; a null
-                // value passes through as null.
-                WinFormsControl.EditValue = (BacNetCommunicationSettings)((BaseEdit)sender).EditValue;
+                // The control edits communication settings: the edit value is handed over as their
+                // secure connection settings, shown on the secure page; a null value gets defaults.
+                WinFormsControl.EditValue = new BacNetCommunicationSettings { CommunicationType = CommunicationType.Secure, SecureConnectionConfig = (SecureConnectionConfig)((BaseEdit)sender).EditValue ?? new SecureConnectionConfig() };
                 e.Cancel = false;
             }
 
