@@ -11,10 +11,12 @@ using DevExpress.XtraVerticalGrid.Rows;
 using NUnit.Framework;
 using Selvevel.Core.TestSupport;
 using Sydefen.Definitions.Multiconverter;
+using Sydefen.Definitions.MultiIO;
 using Sydefen.Definitions.Snmp;
 using Sydefen.Definitions.SwitchText;
 using Sydefen.Editors;
 using Sydefen.Editors.AuthForm;
+using Sydefen.Editors.MultiIO;
 using Sydefen.Editors.SnmpMibAgent;
 using Sydefen.Editors.SwitchText;
 using TestHelpers;
@@ -230,6 +232,30 @@ namespace Editors.Tests
                 Assert.IsNotNull(posted);
                 Assert.AreEqual(3, posted.Count);
                 CollectionAssert.AllItemsAreUnique(posted.Values.Select(t => t.Number), "every text has its own number");
+            }
+        }
+
+        [Test]
+        public void MultiIOSettingsEditor_AnEmptyCellOpensTheDialogAndTakesItsSettings()
+        {
+            using (PropertyGrid pg = new PropertyGrid())
+            {
+                EditorsProvider.Singleton.RegisterEditorDescriptor("MultiIOComponent.Settings", typeof(MultiIOEditorDescriptorSettings), null);
+                EditorRow row = pg.Add("MultiIOComponent", "Settings", typeof(MultiIOSettings), null);
+                ButtonEdit cell = (ButtonEdit)pg.Open(row);
+
+                using (AnswerWhenOpen<MultiIOTcpUdpSettingsForm>(dlg =>
+                {
+                    Find<TextBox>(dlg, "_tbDestIpPort").Text = "192.168.1.20:5000";
+                    Find<SimpleButton>(dlg, "btnOkay").PerformClick();
+                }))
+                {
+                    cell.PerformClick(cell.Properties.Buttons[0]);
+                }
+
+                MultiIOSettings posted = row.Properties.Value as MultiIOSettings;
+                Assert.IsNotNull(posted);
+                Assert.AreEqual("192.168.1.20:5000", posted.Destination);
             }
         }
     }

@@ -42,11 +42,10 @@ namespace Sydefen.Editors.MultiIO {
         }
        
         /// <summary>
-        /// The edit value is cast without a null check, so a property value that is null or is not
-        /// a MultiIOSettings throws here.
+        /// A property value that is null or is not a MultiIOSettings is edited as new settings.
         /// </summary>
         private void ButtonPressed(object sender, DevExpress.XtraEditors.Controls.ButtonPressedEventArgs e) {
-            MultiIOSettings value = (sender as DevExpress.XtraEditors.BaseEdit).EditValue as MultiIOSettings;
+            MultiIOSettings value = (sender as DevExpress.XtraEditors.BaseEdit).EditValue as MultiIOSettings ?? new MultiIOSettings();
 
             Form editorForm;
 
