@@ -589,7 +589,7 @@ namespace Sydefen.Editor.UI.Commands
 
         /// <summary>
         /// Before a layer is removed, this moves the removed layer's components into the layer
-        /// below. It also shifts every page-level component on a higher layer down by one layer.
+        /// below. It also shifts every component on a higher layer down by one layer.
         /// </summary>
         public static void CreateCommandForUpdateZIndexAfterRemoveLayer(IModelFacade mfac, byte DeletedLayerID, PPCID PageID, MacroCommand cmdmacro)
         {
@@ -632,20 +632,20 @@ namespace Sydefen.Editor.UI.Commands
             // Check all components of the pages - > Layer - 1
             foreach (SydefenComponentViewModel ecvm in vmPage.ViewModels.Values)
             {
-                // Only components placed directly on the page are renumbered. Nested components
-                // keep their relative Z.
-                if (PageID == ecvm.Parent)
+                if (ecvm.LayerID > DeletedLayerID)
                 {
-                    if (ecvm.LayerID > DeletedLayerID)
+                    // Only components placed directly on the page are renumbered. Nested components
+                    // keep their relative Z and only change layer.
+                    if (PageID == ecvm.Parent)
                     {
                         // One layer down means one Z range down. Example: 40012 on layer 4 becomes
                         // 30012 on layer 3.
                         PropertyChangeCommand cmd = new PropertyChangeCommand(ecvm.ID, "Z", ecvm.Z - 10000);
                         cmdmacro.Add(cmd);
-
-                        PropertyChangeCommand cmd1 = new PropertyChangeCommand(ecvm.ID, "LayerID", ecvm.LayerID - 1);
-                        cmdmacro.Add(cmd1);
                     }
+
+                    PropertyChangeCommand cmd1 = new PropertyChangeCommand(ecvm.ID, "LayerID", ecvm.LayerID - 1);
+                    cmdmacro.Add(cmd1);
                 }
             }
 
