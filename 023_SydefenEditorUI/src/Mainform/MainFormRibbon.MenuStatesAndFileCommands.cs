@@ -546,11 +546,14 @@ namespace Sydefen.Editor.UI.Mainform
         {
             try
             {
-                // The presenter is disposed before Close, so the FormClosing handler then calls
-                // OnCloseMainForm on a presenter that has already been disposed.
-                _Presenter.Dispose();
-
                 Close();
+
+                // The presenter is disposed only once the form has closed; a cancelled close keeps
+                // it working.
+                if (IsDisposed)
+                {
+                    _Presenter.Dispose();
+                }
             }
             catch (Exception ex)
             {
