@@ -145,9 +145,9 @@ namespace Sydefen.Editor.UI.ApplicationController
 				}
 			}
 			else {
-				// An edit that came from the page designer is not written back to the property
-				// grid here.
-				if (sender != EditorCommandSender.IPageDesigner) {
+				// When the property grid itself sent the change it already shows the new value, so
+				// it is not written back here.
+				if (sender != EditorCommandSender.COMPONENT_PROPERTIES_WINDOW) {
 					_CompPropsPresenter.ChangePropertyValue(cmd.PropertyName, cmd.Value);
 				}
 
