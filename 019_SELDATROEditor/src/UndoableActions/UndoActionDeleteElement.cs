@@ -32,17 +32,17 @@ namespace SELDATRO.Editor.UndoableActions
 		{
 			if(!AlreadyExecuted())
 			{
-				RemoveAffectedLinks();
-				_controller.RemoveWithoutCommand(_elementToDelete);
-				_controller.UpdateLinksConnectorStates();
-
-				//connect to the undo mechanism
-				_controller.LogicLayout.UndoManager.Push(this);
-
 				IComand deleteComand = LogicRegistry.LogicComandFactory.CreateDeleteElementComand(_elementToDelete.LogicElement);
 				ComandResult cr = deleteComand.Validate();
 				if(cr.Result == ComandResult.ResultEnum.OK)
 				{
+					RemoveAffectedLinks();
+					_controller.RemoveWithoutCommand(_elementToDelete);
+					_controller.UpdateLinksConnectorStates();
+
+					//connect to the undo mechanism
+					_controller.LogicLayout.UndoManager.Push(this);
+
 					deleteComand.Do();
 					_alreadyExecuted = true;
 				}
