@@ -204,12 +204,10 @@ namespace Sydefen.Utils.FTP
 
                                                 try
                                                 {
-                                                        // FileMode.Open needs the target to already exist;
-                                                        // it does for BUFFER_IN_MEMORY because GetTempFileName creates
-                                                        // it, but a DIRECT_TO_DISK path must exist
-                                                        // beforehand. Existing bytes beyond the downloaded
-                                                        // length are not truncated.
-                                                        using (var fileStream = new FileStream(pathToStore, FileMode.Open))
+                                                        // FileMode.Create makes a missing DIRECT_TO_DISK
+                                                        // target and empties an existing one, so no old
+                                                        // bytes remain beyond the downloaded length.
+                                                        using (var fileStream = new FileStream(pathToStore, FileMode.Create))
                                                         {
                                                                 _client.BufferSize = 4 * 1024;
                                                                 _client.DownloadFile(filename, fileStream);
