@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Xml;
 using Sydefen.Definitions;
 using Sydefen.Definitions.AlarmClock;
@@ -151,9 +152,10 @@ namespace Sydefen.Utils.AlarmClock
                     }
 
                     // Nine fields plus a trailing separator, e.g.
-                    // "Name;15;60;<start>;<type>;<end>;<type>;true;false;". Split gives ten parts,
-                    // and the column order must match ParseAlarmClockOutputLine.
-                    string line = ao.Name + CSV_SEPARATOR_CHAR +
+                    // "\"Name\";15;60;<start>;<type>;<end>;<type>;true;false;". Split gives ten
+                    // parts, and the column order must match ParseAlarmClockOutputLine. The name is
+                    // quoted like string values, so a separator inside it does not split it.
+                    string line = "\"" + ao.Name + "\"" + CSV_SEPARATOR_CHAR +
                         ao.TimeOffsetMinutes + CSV_SEPARATOR_CHAR +
                         ao.ActiveTimeMinutes + CSV_SEPARATOR_CHAR +
                         startValueAsString + CSV_SEPARATOR_CHAR +
@@ -425,7 +427,9 @@ namespace Sydefen.Utils.AlarmClock
             if (sLine != null && sLine != string.Empty)
             {
                 AlarmClockOutput ao = new AlarmClockOutput();
-                string[] split = sLine.Split(CSV_SEPARATOR_CHAR);
+                // Splits only at separators outside double quotes, so a quoted name or string
+                // value keeps the separators it holds.
+                string[] split = Regex.Split(sLine, CSV_SEPARATOR_CHAR + "(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
 
                 // Any failure skips this line and records its 1-based number. This includes fewer
                 // than nine fields, which causes an index error.
@@ -434,7 +438,8 @@ namespace Sydefen.Utils.AlarmClock
                     // Name
                     if (split[0] != null)
                     {
-                        ao.Name = split[0];
+                        // Removes the pair of quotes added on export; an unquoted name is kept.
+                        ao.Name = split[0].StartsWith("\"") ? split[0].Substring(1, split[0].Length - 2) : split[0];
                     }
                     // TimeOffsetMinutes
                     if (split[1] != null)
