@@ -112,10 +112,17 @@ namespace Sydefen.Utils.EspaXHost
         {
             StopHeartbeatTimer();
             
-            _StopRequested = true;
-            
             String error, response;
             LogoutResponse answerObject;
+
+            // The logout is sent while the reader still runs, so its response is stored and
+            // read. Without a connection SendRequest fails at once.
+            if (_LoggedIn)
+            {
+                Communication_RequestLogout(LogoutReason.Normal, out response, out answerObject, out error);
+            }
+
+            _StopRequested = true;
 
             // Waits up to 2000 ms for the reader loop to notice _StopRequested. The loop sleeps
             // 100 ms per pass but can stay blocked in a stream read, hence the cap.
@@ -132,13 +139,6 @@ namespace Sydefen.Utils.EspaXHost
                 {
                     if (_NetworkStream != null)
                     {
-                        // The logout request is sent after the reader has stopped, so its response
-                        // can no longer be stored and SendRequest waits the full connection
-                        // timeout before reporting failure.
-                        if (_LoggedIn)
-                        {
-                            Communication_RequestLogout(LogoutReason.Normal, out response, out answerObject, out error);
-                        }                        
                         _NetworkStream.Close();
                     }
                     _TcpClient.Close();
