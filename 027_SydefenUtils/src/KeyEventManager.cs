@@ -11,18 +11,25 @@ namespace Sydefen.Utils
     }
 
     /// <summary>
-    /// Union layout: mi, ki and hi share offset 4, and type selects which one is valid.
+    /// type, then the union u of mi, ki and hi; type selects which one is valid. The union is
+    /// aligned to the pointer size, so it starts at offset 4 in a 32-bit process and at 8 in a
+    /// 64-bit one.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit)]
+    [StructLayout(LayoutKind.Sequential)]
     public struct INPUT
     {
-        [FieldOffset(0)]
         public int type;
-        [FieldOffset(4)]
+        public INPUTUNION u;
+    }
+
+    [StructLayout(LayoutKind.Explicit)]
+    public struct INPUTUNION
+    {
+        [FieldOffset(0)]
         public MOUSEINPUT mi;
-        [FieldOffset(4)]
+        [FieldOffset(0)]
         public KEYBDINPUT ki;
-        [FieldOffset(4)]
+        [FieldOffset(0)]
         public HARDWAREINPUT hi;
     }
 }
