@@ -163,15 +163,15 @@ namespace Sydefen.Utils.FTP
                         }
 
                         Action<FtpProgress> progress = p => {
-                            // An exact 1 is mapped to 100 explicitly; other fractions are
-                            // truncated, so 0.999 reports 99.
-                            if (p.Progress == 1)
+                            // Progress is already a percentage (0 to 100). An exact 100 is mapped
+                            // to 100 explicitly; other values are truncated, so 99.9 reports 99.
+                            if (p.Progress == 100)
                             {
                                 SendDownloadState(100);
                             }
                             else
                             {
-                                SendDownloadState((int)(p.Progress * 100));
+                                SendDownloadState((int)p.Progress);
                             }
                         };
 
