@@ -33,5 +33,21 @@ namespace Editors.Tests
             Assert.AreEqual("\"end\"", p.Postfix);
             Assert.AreEqual(new IPEndPoint(IPAddress.Loopback, 5020), read.Settings.TcpUdpDestination);
         }
+
+        [Test]
+        public void ABackslashBeforeNOrRComesBackAsTextBesideRealLineBreaks()
+        {
+            MultiIODataContainer data = new MultiIODataContainer();
+            data.PrePostfixList.AddCandidate(new MultiIOPrePostfix { ID = 4, Name = "Path", Prefix = @"C:\new\rows", Postfix = "\r\n" });
+            StringWriter sw = new StringWriter();
+            new MultiIOExportImport().ExportCsvFile(data, MultiIOTransportTypes.Udp, sw);
+
+            MultiIODataContainer read = new MultiIODataContainer();
+            MultiIOTransportTypes transport;
+            new MultiIOExportImport().ImportCsvFile(read, out transport, new StringReader(sw.ToString()));
+
+            Assert.AreEqual(@"C:\new\rows", read.PrePostfixList["4"].Prefix);
+            Assert.AreEqual("\r\n", read.PrePostfixList["4"].Postfix);
+        }
     }
 }

@@ -96,8 +96,8 @@ namespace Sydefen.Utils.MultiIO
         }
         
 		/// <summary>
-		/// Reverse of Substitute for the same four characters; existing backslashes are not
-		/// doubled, so a literal "\n" in the input reads back as a control character.
+		/// Reverse of Substitute for the same four characters; a backslash already before the
+		/// escape letter is doubled first, so a literal "\n" in the input reads back as "\n".
 		/// </summary>
 		public string SubstituteCtrlCharsToEscapeSequence(string s, char[] EscapeChars)
 		{
@@ -110,25 +110,25 @@ namespace Sydefen.Utils.MultiIO
 					{
 						case '\r':
 						{
-							ret = ret.Replace(c.ToString(), "\\r");
+							ret = ret.Replace("\\r", "\\\\r").Replace(c.ToString(), "\\r");
 						}
 						break;
 						
 						case '\n':
 						{
-							ret = ret.Replace(c.ToString(), "\\n");
+							ret = ret.Replace("\\n", "\\\\n").Replace(c.ToString(), "\\n");
 						}
 						break;
 
 						case '\t':
 						{
-							ret = ret.Replace(c.ToString(), "\\t");
+							ret = ret.Replace("\\t", "\\\\t").Replace(c.ToString(), "\\t");
 						}
 						break;
 
 						case '\0':
 						{
-							ret = ret.Replace(c.ToString(), "\\0");
+							ret = ret.Replace("\\0", "\\\\0").Replace(c.ToString(), "\\0");
 						}
 						break;
 					}
