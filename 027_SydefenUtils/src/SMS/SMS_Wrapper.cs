@@ -205,6 +205,7 @@ namespace Sydefen.Utils.SMS
                         Thread.Sleep(500);
                     }
                     attempt++;
+                    result = true;    // each attempt is judged on its own reply
 
 
                     // Drops unsent bytes and any leftover reply, so the response read below
