@@ -235,9 +235,9 @@ namespace Sydefen.Utils.Serial
                         // The handler runs while _dataReceivedArgsLock is held, so new data waits
                         // until it returns.
                         OnDataReceived(_dataReceivedArgs);
-                        _dataReceivedArgs = null;
                     }
-                    
+                    // Cleared with or without a handler, so the next reply starts a new block.
+                    _dataReceivedArgs = null;
                 }
                 catch
                 {
