@@ -157,7 +157,7 @@ namespace Editors.Tests
         }
 
         [Test]
-        public void LoxoneConnection_APortAbove32767IsTakenOnOk()
+        public void LoxoneAndMqttBridgeConnections_APortAbove32767IsTakenOnOk()
         {
             // As EditorDescriptorConnection fills its drop-down (its QueryPopUp reads the editor's settings too).
             using (Form form = new Form())
@@ -169,6 +169,23 @@ namespace Editors.Tests
                 Application.DoEvents();
                 control.OwnerEdit = cell;
                 control.EditValue = new Sydefen.Definitions.Loxone.ConnectionConfig { Server = "192.168.1.77" };
+
+                Find<SpinEdit>(control, "spinEdit_Port").Value = 50000;
+                // The OK button (simpleButton1, its click is button_OK_Click).
+                Find<SimpleButton>(control, "simpleButton1").PerformClick();
+
+                Assert.AreEqual(50000, control.EditValue.Port);
+            }
+
+            using (Form form = new Form())
+            using (PopupContainerEdit cell = new PopupContainerEdit())
+            {
+                var control = new Sydefen.Editors.MqttBroker.BridgeClientConnectionUserControl { Dock = DockStyle.Fill };
+                form.Controls.Add(control);
+                form.Show();
+                Application.DoEvents();
+                control.OwnerEdit = cell;
+                control.EditValue = new Sydefen.Definitions.MqttClient.MqttClientConnectionConfig { Server = "192.168.1.77", EnableClient = true };
 
                 Find<SpinEdit>(control, "spinEdit_Port").Value = 50000;
                 // The OK button (simpleButton1, its click is button_OK_Click).

@@ -52,7 +52,7 @@ namespace Sydefen.Editors.MqttBroker
         private void FillConfigFromControl()
         {
             Config.Server = Convert.ToString(textEdit_Server.Text);
-            Config.Port = Convert.ToInt16(spinEdit_Port.Value);
+            Config.Port = Convert.ToInt32(spinEdit_Port.Value);
             Config.User = Convert.ToString(textEdit_User.Text);
             Config.Password = Convert.ToString(textEdit_Password.Text);
             Config.ResponseTimeout = Convert.ToInt16(spinEdit_Timeout.Value);
