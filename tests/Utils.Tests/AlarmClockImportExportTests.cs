@@ -21,7 +21,7 @@ namespace Utils.Tests
             AlarmClockOutputList outputs = new AlarmClockOutputList();
             outputs.AddCandidate(new AlarmClockOutput
             {
-                ID = 1, Name = "Hall; lamp", ValueActive = new DataPointStringValue("on; bright"), ValueNotActive = new DataPointStringValue("off"),
+                ID = 1, Name = "Hall; lamp", ValueActive = new DataPointStringValue("on; bright"), ValueNotActive = new DataPointStringValue("5\" display"),
                 TimeOffsetMinutes = 15, ActiveTimeMinutes = 60, ActiveInSummer = true, ActiveInWinter = false
             });
             ArrayList errors = new ArrayList();
@@ -37,7 +37,7 @@ namespace Utils.Tests
                 AlarmClockOutput output = read["Hall; lamp"];
                 Assert.That(output, Is.Not.Null);
                 Assert.That(output.ValueActive.ToStringNonLocalized(), Is.EqualTo("on; bright"));
-                Assert.That(output.ValueNotActive.ToStringNonLocalized(), Is.EqualTo("off"));
+                Assert.That(output.ValueNotActive.ToStringNonLocalized(), Is.EqualTo("5\" display"));
                 Assert.That(output.TimeOffsetMinutes, Is.EqualTo(15));
                 Assert.That(output.ActiveTimeMinutes, Is.EqualTo(60));
                 Assert.That(output.ActiveInSummer, Is.True);

@@ -427,9 +427,11 @@ namespace Sydefen.Utils.AlarmClock
             if (sLine != null && sLine != string.Empty)
             {
                 AlarmClockOutput ao = new AlarmClockOutput();
-                // Splits only at separators outside double quotes, so a quoted name or string
-                // value keeps the separators it holds.
-                string[] split = Regex.Split(sLine, CSV_SEPARATOR_CHAR + "(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)");
+                // Splits only at separators that end a field: a quoted field (a quoted name or
+                // string value) ends at a quote before the separator or the line end, so it keeps
+                // the separators and quotes it holds.
+                string field = string.Format("(?:\"(?:[^\"]|\"(?!{0}|$))*\"|[^\"{0}][^{0}]*)?", CSV_SEPARATOR_CHAR);
+                string[] split = Regex.Split(sLine, string.Format("(?<=^(?:{0}{1})*{0}){1}", field, CSV_SEPARATOR_CHAR));
 
                 // Any failure skips this line and records its 1-based number. This includes fewer
                 // than nine fields, which causes an index error.
