@@ -137,13 +137,10 @@ namespace Editors.Tests
             // As CommunicationSettingsEditorDescriptor fills its drop-down (its QueryPopUp reads the editor's
             // settings, which hold WPF types that Mono does not load): the control in the drop-down of the cell's
             // editor gets the cell's value, and what it holds when OK closes the drop-down is the cell's new value.
-            using (Form form = new Form())
             using (PopupContainerEdit cell = new PopupContainerEdit())
+            using (CommunicationSettingsUC control = new CommunicationSettingsUC())
+            using (ShowOnForm(control))
             {
-                CommunicationSettingsUC control = new CommunicationSettingsUC { Dock = DockStyle.Fill };
-                form.Controls.Add(control);
-                form.Show();
-                Application.DoEvents();
                 control.OwnerEdit = cell;
                 control.EditValue = new BacNetCommunicationSettings();
                 SpinEdit payload = Find<SpinEdit>(control, "spinEdit_MaxPayload");
@@ -160,13 +157,10 @@ namespace Editors.Tests
         public void LoxoneAndMqttBridgeConnections_APortAbove32767IsTakenOnOk()
         {
             // As EditorDescriptorConnection fills its drop-down (its QueryPopUp reads the editor's settings too).
-            using (Form form = new Form())
             using (PopupContainerEdit cell = new PopupContainerEdit())
+            using (ConnectionUserControl control = new ConnectionUserControl())
+            using (ShowOnForm(control))
             {
-                ConnectionUserControl control = new ConnectionUserControl { Dock = DockStyle.Fill };
-                form.Controls.Add(control);
-                form.Show();
-                Application.DoEvents();
                 control.OwnerEdit = cell;
                 control.EditValue = new Sydefen.Definitions.Loxone.ConnectionConfig { Server = "192.168.1.77" };
 
@@ -177,13 +171,10 @@ namespace Editors.Tests
                 Assert.AreEqual(50000, control.EditValue.Port);
             }
 
-            using (Form form = new Form())
             using (PopupContainerEdit cell = new PopupContainerEdit())
+            using (Sydefen.Editors.MqttBroker.BridgeClientConnectionUserControl control = new Sydefen.Editors.MqttBroker.BridgeClientConnectionUserControl())
+            using (ShowOnForm(control))
             {
-                var control = new Sydefen.Editors.MqttBroker.BridgeClientConnectionUserControl { Dock = DockStyle.Fill };
-                form.Controls.Add(control);
-                form.Show();
-                Application.DoEvents();
                 control.OwnerEdit = cell;
                 control.EditValue = new Sydefen.Definitions.MqttClient.MqttClientConnectionConfig { Server = "192.168.1.77", EnableClient = true };
 
@@ -193,6 +184,17 @@ namespace Editors.Tests
 
                 Assert.AreEqual(50000, control.EditValue.Port);
             }
+        }
+
+        /// <summary>Shows the control filling a window, as a cell's drop-down shows it.</summary>
+        private static Form ShowOnForm(Control control)
+        {
+            Form form = new Form();
+            control.Dock = DockStyle.Fill;
+            form.Controls.Add(control);
+            form.Show();
+            Application.DoEvents();
+            return form;
         }
 
         /// <summary>The property grid's drop-down service: shows the control in a window and hands it to the user.</summary>
