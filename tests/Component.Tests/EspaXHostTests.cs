@@ -294,6 +294,29 @@ namespace Component.Tests
         }
 
         [Test]
+        public void StoppingLogsOutWithTheServersAnswer()
+        {
+            using (EspaXServer server = new EspaXServer())
+            {
+                RecordingFacade facade = new RecordingFacade();
+                Semaphore connected = Signal(facade, "DriverState", v => true.Equals(v));
+                Semaphore loggedOut = Signal(facade, "DebugInfo", v => v is string && ((string)v).Contains("Logout succeed."));
+                EspaXHostComponent host = StartHost(server, facade, "secret");
+                host.SendValuesAfterAllComponentsAreTurnedOn();
+                Assert.That(connected.WaitOne(20000), Is.True, "the host did not log in");
+
+                // The server keeps sending its system state, so the client's reader is not left
+                // waiting in a read while the host stops (which closes the connection in the background).
+                using (new Timer(_ => { try { server.Send(new XElement(XName.Get("IND.S-STATE", Ns))); } catch (Exception) { } }, null, 0, 200))
+                {
+                    ComponentRun.Stop(host);
+
+                    Assert.That(loggedOut.WaitOne(20000), Is.True, "the logout was not answered");
+                }
+            }
+        }
+
+        [Test]
         public void RefusedLoginIsReported()
         {
             using (EspaXServer server = new EspaXServer())
