@@ -208,12 +208,8 @@ namespace Editors.Tests
 
             public void DropDownControl(Control control)
             {
-                using (Form form = new Form())
+                using (Form form = ShowOnForm(control))
                 {
-                    control.Dock = DockStyle.Fill;
-                    form.Controls.Add(control);
-                    form.Show();
-                    Application.DoEvents();
                     _User(control);
                     form.Controls.Remove(control);
                 }
