@@ -8,6 +8,7 @@ using System.Threading;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.Weather;
 using Sydefen.Definitions.Weather;
+using Sydefen.Utils.Weather.CurrentWeather;
 
 namespace Component.Tests
 {
@@ -63,6 +64,16 @@ namespace Component.Tests
                 }
                 proxy.Stop();
             }
+        }
+
+        [Test]
+        public void FractionalCoordinatesOfTheCurrentWeatherAreRead()
+        {
+            CurrentWeatherData current = CurrentWeatherData.FromJson("{\"coord\":{\"lon\":9.7,\"lat\":47.5}," + CURRENT.Substring(1));
+
+            Assert.That(current.Coord.Lon, Is.EqualTo(9.7));
+            Assert.That(current.Coord.Lat, Is.EqualTo(47.5));
+            Assert.That(current.Main.Temp, Is.EqualTo(20.0));
         }
 
         /// <summary>

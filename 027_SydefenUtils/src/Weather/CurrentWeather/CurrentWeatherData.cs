@@ -66,15 +66,11 @@ namespace Sydefen.Utils.Weather.CurrentWeather
 
     public class Coord
     {
-        /// <summary>
-        /// Declared as long, so a fractional coordinate such as 13.4 fails to deserialize and the
-        /// whole parse throws.
-        /// </summary>
         [Newtonsoft.Json.JsonProperty("lon", Required = Newtonsoft.Json.Required.Default)]
-        public long Lon { get; set; }
+        public double Lon { get; set; }
 
         [Newtonsoft.Json.JsonProperty("lat", Required = Newtonsoft.Json.Required.Default)]
-        public long Lat { get; set; }
+        public double Lat { get; set; }
     }
 
     public class Main
