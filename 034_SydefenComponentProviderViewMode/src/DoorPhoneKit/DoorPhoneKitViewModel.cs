@@ -473,16 +473,16 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DoorPhoneKit
                     StopDtmfSignal(Convert.ToInt32(cmd.Data));
                     break;
                 case DoorPhoneKitCommandType.SetMicroMute:
-                    this.doorPhoneMediaHandler.Microphone.Muted = false;
-                    break;
-                case DoorPhoneKitCommandType.SetMicroUnmute:
                     this.doorPhoneMediaHandler.Microphone.Muted = true;
                     break;
+                case DoorPhoneKitCommandType.SetMicroUnmute:
+                    this.doorPhoneMediaHandler.Microphone.Muted = false;
+                    break;
                 case DoorPhoneKitCommandType.SetSpeakerMute:
-                    this.doorPhoneMediaHandler.Speaker.Muted = false;
+                    this.doorPhoneMediaHandler.Speaker.Muted = true;
                     break;
                 case DoorPhoneKitCommandType.SetSpeakerUnmute:
-                    this.doorPhoneMediaHandler.Speaker.Muted = true;
+                    this.doorPhoneMediaHandler.Speaker.Muted = false;
                     break;
                 case DoorPhoneKitCommandType.CallOrAccept:
                     CallOrAccept();
