@@ -51,6 +51,7 @@ namespace Sydefen.Client.UI.ServerDiscovery
 				this.txtDownloadPort.EditValue = ClientConfigSettingsManager.Singleton.GetServerDiscoveryDownloadPort();
 				this.txtCommunicationPort.EditValue = ClientConfigSettingsManager.Singleton.GetServerDiscoveryCommunicationPort();
 				this.txtMasterPing.EditValue = ClientConfigSettingsManager.Singleton.GetPingPort();
+				this.chkHttpSecure.IsChecked = ClientConfigSettingsManager.Singleton.GetHttpSecure();
 			}
 			catch (Exception exception)
 			{
