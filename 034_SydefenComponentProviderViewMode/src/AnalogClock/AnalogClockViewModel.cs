@@ -437,11 +437,16 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.AnalogClock
             bool bResult = false;
             try
             {
-                // A value that is not a TimeZoneInfo leaves the zone unchanged, but the method
+                // A TimeZoneInfo or a surrogate (the property's own type, as an undo gives it
+                // back) sets the zone. Any other value leaves the zone unchanged, but the method
                 // still reports success.
                 if (Value is TimeZoneInfo)
                 {
                     TimeZoneSurrogate.Tzi = Value as TimeZoneInfo;
+                }
+                else if (Value is TimeZoneInfoSurrogate)
+                {
+                    TimeZoneSurrogate.Tzi = (Value as TimeZoneInfoSurrogate).Tzi;
                 }
                 bResult = true;
             }

@@ -742,8 +742,9 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FlipDateTimeDisplay
 
 
         /// <summary>
-        /// A value that is not a TimeZoneInfo is ignored but still reported as handled.
-        /// ErrorMessage is never set here.
+        /// A TimeZoneInfo or a surrogate (the property's own type, as an undo gives it back) sets
+        /// the zone. Any other value is ignored but still reported as handled. ErrorMessage is
+        /// never set here.
         /// </summary>
         private bool TriggerTimeZoneSurrogate(object Value, ref string ErrorMessage)
             {
@@ -755,6 +756,10 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.FlipDateTimeDisplay
                     // This mutates the surrogate held in the property store in place. The next
                     // tick picks it up through ConvertTime.
                     this.TimeZoneSurrogate.Tzi = Value as TimeZoneInfo;
+                    }
+                else if (Value is TimeZoneInfoSurrogate)
+                    {
+                    this.TimeZoneSurrogate.Tzi = (Value as TimeZoneInfoSurrogate).Tzi;
                     }
                 bOk = true;
                 }
