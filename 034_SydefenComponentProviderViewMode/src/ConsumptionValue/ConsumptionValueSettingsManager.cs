@@ -111,10 +111,9 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.ConsumptionValue
         }
 
         /// <summary>
-        /// Stores the old type. GetConsumptionSettings then converts it on every call, and all
-        /// values except theme, title and drag flag come back as defaults.
+        /// Stores the current type, which GetConsumptionSettings returns as it is.
         /// </summary>
-        public void SetConsumptionSettings(ConsumptionSettingsViewModel ChartSettings)
+        public void SetConsumptionSettings(ConsumptionSettingsVm ChartSettings)
         {
             _SettingsManager.SetConfigValue("ConsumptionValue/ChartSettingsViewModel", ChartSettings);
         }
