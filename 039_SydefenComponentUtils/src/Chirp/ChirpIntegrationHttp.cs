@@ -259,6 +259,19 @@ namespace Sydefen.ComponentUtils.Chirp
                                 try
                                 {
                                     JObject json = JObject.Parse(rawPostData);
+                                    // The event goes on as the MQTT integration gives it: the ids
+                                    // come from the body (v4 in deviceInfo, v3 at the top level),
+                                    // the event type from the query.
+                                    JObject deviceInfo = json["deviceInfo"] as JObject ?? json;
+                                    string appId = (string)(deviceInfo["applicationId"] ?? deviceInfo["applicationID"]);
+                                    string deviceId = (string)(deviceInfo["devEui"] ?? deviceInfo["devEUI"]);
+                                    OnDeviceEvent?.Invoke(new ChirpDeviceMessageEventArgs()
+                                    {
+                                        topic = "application/" + appId + "/device/" + deviceId + "/event/" + queryString.Get("event"),
+                                        message = rawPostData,
+                                        deviceId = deviceId,
+                                        appId = appId
+                                    });
                                     returnCode = HttpStatusCode.OK;
                                 }
                                 catch (Exception exc)
