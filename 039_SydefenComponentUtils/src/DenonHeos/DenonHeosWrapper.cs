@@ -565,13 +565,9 @@ namespace Sydefen.ComponentUtils.DenonHeos
                     }
                 }
 
-                // The second argument is passed as true; according to the parameter description
-                // the '\r' line end is appended for us.
-                returnValue = this._TelnetConnection.SendMessage(request, true, out error);
-
-                // The wait entry is only created after a successful send, so a failed send leaves
-                // nothing behind and WaitForResponse returns false at once for that key.
-                if ((addToAwaitResponseList == true) && (returnValue == true))
+                // The wait entry is created before the send, so a reply that arrives at once
+                // already finds it.
+                if (addToAwaitResponseList == true)
                 {
                     if (this._AwaitedResponses.ContainsKey(usedKey) == false)
                     {
@@ -583,6 +579,17 @@ namespace Sydefen.ComponentUtils.DenonHeos
                         // stored for an earlier request of the same command but never collected.
                         this._AwaitedResponses[usedKey] = null;
                     }
+                }
+
+                // The second argument is passed as true; according to the parameter description
+                // the '\r' line end is appended for us.
+                returnValue = this._TelnetConnection.SendMessage(request, true, out error);
+
+                // A failed send leaves nothing behind, so WaitForResponse returns false at once
+                // for that key.
+                if ((addToAwaitResponseList == true) && (returnValue == false))
+                {
+                    this._AwaitedResponses.Remove(usedKey);
                 }
             }
             else
