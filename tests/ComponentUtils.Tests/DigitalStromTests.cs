@@ -123,5 +123,16 @@ namespace ComponentUtils.Tests
                 Assert.That(events, Is.Empty);
             }
         }
+
+        [Test]
+        public void AHalfDegreeSetpointIsReadAsItIs()
+        {
+            var status = Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlStatus.ZoneHeatingControlStatus.FromJson("{\"ok\":true,\"result\":{\"ControlMode\":1,\"TemperatureValue\":20.7,\"NominalValue\":21.5}}");
+            var values = Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlValues.ZoneHeatingControlValues.FromJson("{\"ok\":true,\"result\":{\"Comfort\":21.5,\"Night\":17.5}}");
+
+            Assert.That(status.Result.NominalValue, Is.EqualTo(21.5));
+            Assert.That(values.Result.Comfort, Is.EqualTo(21.5));
+            Assert.That(values.Result.Night, Is.EqualTo(17.5));
+        }
     }
 }

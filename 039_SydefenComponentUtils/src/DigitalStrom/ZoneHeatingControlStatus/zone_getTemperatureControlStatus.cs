@@ -39,8 +39,8 @@ namespace Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlStatus
         public long? OperationMode { get; set; }
 
         /// <summary>
-        /// The temperature is a double, while the nominal and control values are whole numbers; a
-        /// fractional nominal value would make parsing fail.
+        /// The temperature and the nominal value are doubles, so a setpoint such as 21.5 is kept;
+        /// the control value is a whole number.
         /// </summary>
         [JsonProperty("TemperatureValue")]
         public double? TemperatureValue { get; set; }
@@ -49,7 +49,7 @@ namespace Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlStatus
         public DateTimeOffset? TemperatureValueTime { get; set; }
 
         [JsonProperty("NominalValue")]
-        public long? NominalValue { get; set; }
+        public double? NominalValue { get; set; }
 
         [JsonProperty("NominalValueTime")]
         public DateTimeOffset? NominalValueTime { get; set; }

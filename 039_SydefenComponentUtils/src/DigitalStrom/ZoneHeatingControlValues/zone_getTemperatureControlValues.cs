@@ -24,34 +24,34 @@ namespace Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlValues
     }
 
     /// <summary>
-    /// Every mode is nullable because the server may omit modes; numbers are read as whole values,
-    /// so a reply with decimals would fail to deserialize.
+    /// Every mode is nullable because the server may omit modes; the setpoints are doubles, so a
+    /// value such as 21.5 is kept.
     /// </summary>
     public class Result
     {
         [JsonProperty("Off")]
-        public long? Off { get; set; }
+        public double? Off { get; set; }
 
         [JsonProperty("Comfort")]
-        public long? Comfort { get; set; }
+        public double? Comfort { get; set; }
 
         [JsonProperty("Economy")]
-        public long? Economy { get; set; }
+        public double? Economy { get; set; }
 
         [JsonProperty("NotUsed")]
-        public long? NotUsed { get; set; }
+        public double? NotUsed { get; set; }
 
         [JsonProperty("Night")]
-        public long? Night { get; set; }
+        public double? Night { get; set; }
 
         [JsonProperty("Holiday")]
-        public long? Holiday { get; set; }
+        public double? Holiday { get; set; }
 
         [JsonProperty("Cooling")]
-        public long? Cooling { get; set; }
+        public double? Cooling { get; set; }
 
         [JsonProperty("CoolingOff")]
-        public long? CoolingOff { get; set; }
+        public double? CoolingOff { get; set; }
     }
 
     public static class Serialize
