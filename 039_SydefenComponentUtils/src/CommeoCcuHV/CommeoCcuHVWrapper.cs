@@ -273,7 +273,7 @@ namespace Sydefen.ComponentUtils.CommeoCcuHV
             {
                 ulong nr = ((ulong)singleFrame[11] << 40) + ((ulong)singleFrame[12] << 32) + ((ulong)(singleFrame[13]) << 24) + ((ulong)(singleFrame[14]) << 16) + ((ulong)singleFrame[15] << 8) + (ulong)singleFrame[16];
 
-                OnState?.Invoke(new StateEventArgs(ccuHvId, States.Warnings, nr));
+                OnState?.Invoke(new StateEventArgs(ccuHvId, States.Infos, nr));
             }
         }
 
