@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
+using Lextm.SharpSnmpLib.Security;
 using NUnit.Framework;
 using Sydefen.ComponentUtils.Snmp;
 using Sydefen.ComponentUtils.Snmp.SharpSnmp;
@@ -125,6 +127,52 @@ namespace ComponentUtils.Tests
             {
                 manager.Close();
                 agent.Close();
+            }
+        }
+
+        [Test]
+        public void ManagerEncryptsAV3ReadWithTheConfiguredAesPrivacy()
+        {
+            // A v3 agent on loopback: it answers the discovery with its engine id and decodes the
+            // read that follows with the user's SHA-1/AES-128 keys.
+            SnmpMibNode counter = new SnmpMibNode { ObjectId = "1.3.6.1.4.1.44301.2.6", Fqn = "counter", Type = SnmpValueTypes.INTEGER };
+            SnmpVersionAndSecurityInfo version = new SnmpVersionAndSecurityInfo { Version = SnmpVersion.Ver3, User = "operator",
+                AuthProt = AuthenticationProtocol.SHA1, AuthPass = "authpass1", PrivProt = PrivacyProtocol.AES128, PrivPass = "privpass1" };
+            UserRegistry users = new UserRegistry().Add(new OctetString("operator"),
+                new AESPrivacyProvider(new OctetString("privpass1"), new SHA1AuthenticationProvider(new OctetString("authpass1"))));
+            string decoded = null;
+            using (UdpClient agent = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                Thread thread = new Thread(() =>
+                {
+                    IPEndPoint from = null;
+                    ISnmpMessage discovery = MessageFactory.ParseMessages(agent.Receive(ref from), users)[0];
+                    OctetString engineId = new OctetString(new byte[] { 0x80, 0x00, 0x1F, 0x88, 0x80 });
+                    byte[] report = new Sequence(new ISnmpData[] { new Integer32(3),
+                        new Sequence(new ISnmpData[] { new Integer32(discovery.Header.MessageId), new Integer32(65507), new OctetString(new byte[] { 0 }), new Integer32(3) }),
+                        new OctetString(new Sequence(new ISnmpData[] { engineId, new Integer32(1), new Integer32(100), OctetString.Empty, OctetString.Empty, OctetString.Empty }).ToBytes()),
+                        new Sequence(new ISnmpData[] { engineId, OctetString.Empty, new SnmpPdu(SnmpType.ReportPdu, discovery.RequestId(), 0, 0,
+                            new List<Variable> { new Variable(new ObjectIdentifier("1.3.6.1.6.3.15.1.1.4.0"), new Counter32(1)) }) }) }).ToBytes();
+                    agent.Send(report, report.Length, from);
+                    try
+                    {
+                        decoded = MessageFactory.ParseMessages(agent.Receive(ref from), users)[0].Pdu().Variables[0].Id.ToString();
+                    }
+                    catch (Exception e)
+                    {
+                        decoded = e.Message;
+                    }
+                }) { IsBackground = true };
+                thread.Start();
+                SharpSnmpManagerImplementation manager = new SharpSnmpManagerImplementation(new SnmpMibNodeList { { counter.Fqn, counter } },
+                    new Dictionary<string, string>(), version, new Settings { Timeout = 1000, ManagerAdds0ToOid = true });
+                Assert.That(manager.Init("127.0.0.1", ((IPEndPoint)agent.Client.LocalEndPoint).Port, "public", "private", new Dictionary<string, string>(), out string info), Is.True, info);
+
+                manager.UpdateChannels(true);
+                manager.Close();
+
+                Assert.That(thread.Join(2000), Is.True, "the agent got no read");
+                Assert.That(decoded, Is.EqualTo(counter.ObjectId + ".0"));
             }
         }
 

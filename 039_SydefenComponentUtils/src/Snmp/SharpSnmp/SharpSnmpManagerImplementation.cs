@@ -589,11 +589,8 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
 
                         if ((SecurityLevel & Levels.Privacy) == Levels.Privacy)
                         {
-                            if (DESPrivacyProvider.IsSupported)
-                            {
-                                privacy = new DESPrivacyProvider(new OctetString(VersionAndSecurityInfo.PrivPass), aunthentication);
-                            }
-                            else
+                            privacy = CreatePrivacyProvider(aunthentication);
+                            if (privacy == null)
                             {
                                 SendDebugMessage("DES (ECB) is not supported by .NET Core.");
                                 return retValue;
@@ -690,11 +687,8 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
 
                         if ((SecurityLevel & Levels.Privacy) == Levels.Privacy)
                         {
-                            if (DESPrivacyProvider.IsSupported)
-                            {
-                                privacy = new DESPrivacyProvider(new OctetString(VersionAndSecurityInfo.PrivPass), aunthentication);
-                            }
-                            else
+                            privacy = CreatePrivacyProvider(aunthentication);
+                            if (privacy == null)
                             {
                                 SendDebugMessage("DES (ECB) is not supported by .NET Core.");
                                 return false;
@@ -850,6 +844,29 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                 }
                 // This runs even when no case produced a value, so newValue can be null here.
                 WriteVariables(new List<Variable> { new Variable(new ObjectIdentifier(request), newValue) }, Settings.Timeout);
+            }
+        }
+
+        /// <summary>
+        /// Called only when the Privacy flag is set. DES and any unmapped protocol fall to the last
+        /// case and give null where DES is unsupported.
+        /// </summary>
+        private IPrivacyProvider CreatePrivacyProvider(IAuthenticationProvider authProvider)
+        {
+            var privPass = new OctetString(VersionAndSecurityInfo.PrivPass);
+            switch (VersionAndSecurityInfo.PrivProt)
+            {
+                case PrivacyProtocol._3DES:
+                    return new TripleDESPrivacyProvider(privPass, authProvider);
+                case PrivacyProtocol.AES128:
+                    return new AESPrivacyProvider(privPass, authProvider);
+                case PrivacyProtocol.AES192:
+                    return new AES192PrivacyProvider(privPass, authProvider);
+                case PrivacyProtocol.AES256:
+                    return new AES256PrivacyProvider(privPass, authProvider);
+                case PrivacyProtocol.DES:
+                default:
+                    return DESPrivacyProvider.IsSupported ? new DESPrivacyProvider(privPass, authProvider) : null;
             }
         }
 
