@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Xml.Serialization;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.Salto;
 using ConnectionConfig = Sydefen.Definitions.Salto.ConnectionConfig;
+using RequestResponse = Sydefen.ComponentUtils.Salto.SaltoDBUserListReadResponse.RequestResponse;
 
 namespace Component.Tests
 {
@@ -187,6 +190,18 @@ namespace Component.Tests
                     ComponentRun.Stop(salto);
                 }
             }
+        }
+
+        [Test]
+        public void UserListAnswerWithGroupMembershipsIsRead()
+        {
+            string xml = "<RequestResponse><RequestName>SaltoDBUserList.Read</RequestName><Params><SaltoDBUserList><SaltoDBUser><ExtUserID>U1</ExtUserID>"
+                + "<SaltoDB.MembershipList.User_Group><SaltoDB.Membership.User_Group><ExtUserID>U1</ExtUserID><ExtGroupID>G1</ExtGroupID></SaltoDB.Membership.User_Group>"
+                + "</SaltoDB.MembershipList.User_Group></SaltoDBUser></SaltoDBUserList><EOF>1</EOF></Params></RequestResponse>";
+            RequestResponse response = (RequestResponse)new XmlSerializer(typeof(RequestResponse)).Deserialize(new StringReader(xml));
+
+            Assert.That(response.Params.SaltoDBUserList.SaltoDBUser[0].ExtUserID, Is.EqualTo("U1"));
+            Assert.That(response.Params.EOF, Is.EqualTo("1"));
         }
 
         [Test]

@@ -136,14 +136,30 @@ namespace Sydefen.ComponentUtils.Salto.SaltoDBUserListReadResponse
         public string PictureFileName { get; set; }
 
         /// <summary>
-        /// AuthorizationCodeList and the group membership list are mapped to single strings, not to
-        /// list models like the zone, location and function memberships.
+        /// AuthorizationCodeList is mapped to a single string; the group membership list is a list
+        /// model like the zone, location and function memberships.
         /// </summary>
         [XmlElement(ElementName = "AuthorizationCodeList")]
         public string AuthorizationCodeList { get; set; }
 
         [XmlElement(ElementName = "SaltoDB.MembershipList.User_Group")]
-        public string SaltoDB_MembershipList_User_Group { get; set; }
+        public SaltoDB_MembershipList_User_Group SaltoDB_MembershipList_User_Group { get; set; }
+    }
+
+    [XmlRoot(ElementName = "SaltoDB.Membership.User_Group")]
+    public class SaltoDB_Membership_User_Group
+    {
+        [XmlElement(ElementName = "ExtUserID")]
+        public string ExtUserID { get; set; }
+        [XmlElement(ElementName = "ExtGroupID")]
+        public string ExtGroupID { get; set; }
+    }
+
+    [XmlRoot(ElementName = "SaltoDB.MembershipList.User_Group")]
+    public class SaltoDB_MembershipList_User_Group
+    {
+        [XmlElement(ElementName = "SaltoDB.Membership.User_Group")]
+        public List<SaltoDB_Membership_User_Group> Groups { get; set; }
     }
 
     [XmlRoot(ElementName = "SaltoDBUserList")]
