@@ -177,6 +177,26 @@ namespace ComponentUtils.Tests
         }
 
         [Test]
+        public void TrapSenderSendsV1StandardTrapsWithTheirOwnGenericCodes()
+        {
+            using (UdpClient receiver = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+            {
+                receiver.Client.ReceiveTimeout = 2000;
+                SharpSnmpTrapSenderImplementation sender = new SharpSnmpTrapSenderImplementation("1.3.6.1.4.1.44301", new ProjectInfo("", "", "", ""), new SnmpVersionAndSecurityInfo { Version = SnmpVersion.Ver1 });
+                sender.Init("127.0.0.1", 161, "127.0.0.1", ((IPEndPoint)receiver.Client.LocalEndPoint).Port, "public", out string info);
+                List<GenericCode> received = new List<GenericCode>();
+                foreach (TrapTypes type in new[] { TrapTypes.ColdStart, TrapTypes.WarmStart, TrapTypes.LinkDown, TrapTypes.AuthenticationFailure })
+                {
+                    sender.SendTrap(type);
+                    IPEndPoint from = null;
+                    received.Add(((TrapV1Message)MessageFactory.ParseMessages(receiver.Receive(ref from), null)[0]).Generic);
+                }
+
+                Assert.That(received, Is.EqualTo(new[] { GenericCode.ColdStart, GenericCode.WarmStart, GenericCode.LinkDown, GenericCode.AuthenticationFailure }), info);
+            }
+        }
+
+        [Test]
         public void ManagerNamesTableRowsAlikeInSequentialAndBatchReads()
         {
             // The agent holds the two rows of a table column; the manager reads that column with

@@ -129,12 +129,12 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                             switch (VersionAndSecurityInfo.Version)
                             {
                                 case SnmpVersion.Ver1:
-                                    // Each TrapTypes case sends a different GenericCode from its
-                                    // own name, e.g. ColdStart sends LinkUp. Receivers see the
-                                    // generic code.
+                                    // Each TrapTypes case sends the GenericCode of its own name,
+                                    // e.g. ColdStart sends ColdStart. Receivers see the generic
+                                    // code.
                                     Messenger.SendTrapV1(ReceiverEndpoint, AgentEndpoint.Address, new OctetString(Community),
                                         new ObjectIdentifier(EnterpriseOid),
-                                        GenericCode.LinkUp, 0, 0, new List<Variable>() { });
+                                        GenericCode.ColdStart, 0, 0, new List<Variable>() { });
                                     break;
                                 case SnmpVersion.Ver2:
                                 case SnmpVersion.Ver3:
@@ -150,7 +150,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                                 case SnmpVersion.Ver1:
                                     Messenger.SendTrapV1(ReceiverEndpoint, AgentEndpoint.Address, new OctetString(Community),
                                         new ObjectIdentifier(EnterpriseOid),
-                                        GenericCode.LinkDown, 0, 0, new List<Variable>() { });
+                                        GenericCode.WarmStart, 0, 0, new List<Variable>() { });
                                     break;
                                 case SnmpVersion.Ver2:
                                 case SnmpVersion.Ver3:
@@ -167,7 +167,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                                 case SnmpVersion.Ver1:
                                     Messenger.SendTrapV1(ReceiverEndpoint, AgentEndpoint.Address, new OctetString(Community),
                                         new ObjectIdentifier(EnterpriseOid),
-                                        GenericCode.WarmStart, 0, 0, new List<Variable>() { });
+                                        GenericCode.LinkDown, 0, 0, new List<Variable>() { });
                                     break;
                                 case SnmpVersion.Ver2:
                                 case SnmpVersion.Ver3:
@@ -183,7 +183,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                                 case SnmpVersion.Ver1:
                                     Messenger.SendTrapV1(ReceiverEndpoint, AgentEndpoint.Address, new OctetString(Community),
                                         new ObjectIdentifier(EnterpriseOid),
-                                        GenericCode.ColdStart, 0, 0, new List<Variable>() { });
+                                        GenericCode.AuthenticationFailure, 0, 0, new List<Variable>() { });
                                     break;
                                 case SnmpVersion.Ver2:
                                 case SnmpVersion.Ver3:
