@@ -7,6 +7,7 @@ using Sydefen.ComponentProvider.Components.Netatmo;
 using Sydefen.Definitions.DataPoint;
 using Sydefen.Definitions.Netatmo;
 using ComponentUtils.Tests;
+using Sydefen.ComponentUtils.Netatmo.HomesStatusResponse;
 
 namespace Component.Tests
 {
@@ -84,6 +85,16 @@ namespace Component.Tests
                     ComponentRun.Stop(netatmo);
                 }
             }
+        }
+
+        [Test]
+        public void HomeStatusKeepsFractionalRainfall()
+        {
+            HomesStatusResponse status = HomesStatusResponse.FromJson("{\"status\":\"ok\",\"body\":{\"home\":{\"id\":\"h1\",\"modules\":["
+                + "{\"id\":\"05:00:00:00:00:03\",\"type\":\"NAModule3\",\"Rain\":0.3,\"sum_rain_1\":0.6,\"sum_rain_24\":2.4}]}}}");
+
+            Module gauge = status.Body.Home.Modules[0];
+            Assert.That(new object[] { gauge.Rain, gauge.SumRain1, gauge.SumRain24 }, Is.EqualTo(new object[] { 0.3, 0.6, 2.4 }));
         }
     }
 }

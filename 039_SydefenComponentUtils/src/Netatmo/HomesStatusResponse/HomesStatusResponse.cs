@@ -126,13 +126,13 @@ namespace Sydefen.ComponentUtils.Netatmo.HomesStatusResponse {
         public bool? Reachable { get; set; }
 
         [JsonProperty("Rain", NullValueHandling = NullValueHandling.Ignore)]
-        public long? Rain { get; set; }
+        public double? Rain { get; set; }
 
         [JsonProperty("sum_rain_1", NullValueHandling = NullValueHandling.Ignore)]
-        public long? SumRain1 { get; set; }
+        public double? SumRain1 { get; set; }
 
         [JsonProperty("sum_rain_24", NullValueHandling = NullValueHandling.Ignore)]
-        public long? SumRain24 { get; set; }
+        public double? SumRain24 { get; set; }
 
         [JsonProperty("bridge", NullValueHandling = NullValueHandling.Ignore)]
         public string? Bridge { get; set; }
