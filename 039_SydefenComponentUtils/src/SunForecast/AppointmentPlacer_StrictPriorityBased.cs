@@ -113,6 +113,16 @@ namespace Sydefen.ComponentUtils.SunForecast
                 channelData.endTime = lastTime;
                 channelsToPlacw.Add(channelData);
             }
+
+            // Each collected run becomes an appointment of its channel
+            foreach (ChannelData channelData in channelsToPlacw)
+            {
+                Channel channel = channelData.channel;
+                channel.NewAppointments.Add(new SimpleAppointment(channelData.startTime, channelData.endTime, Guid.NewGuid().ToString(),
+                    string.Format("{0} ({1}W / {2}min)", channel.Name, channel.Power, channel.Duration),
+                    string.Format("Appointment for channel {0}. Power={1}W Duration={2}min", channel.Name, channel.Power, channel.Duration))
+                    { Forced = channel.ForcePlacement });
+            }
         }
 
         /// <summary>
