@@ -250,10 +250,9 @@ namespace Sydefen.CYTEZA.Configuration
                 val.AutoReconnect = _AutoReconnect;
                 val.IpProtocolType = this._IpProtocolType;
                 val.PromiscousMode = this._PromiscousMode;
-                // The unboxing cast requires EditValue to hold a decimal. Any other boxed type or
-                // null throws, and the catch then discards the whole result.
-                val.TunnelingHeartBeatInterval = decimal.ToInt32((decimal)this.spinHeartbeatInterval.EditValue);
-                val.AutoTunnelingSwitch = decimal.ToInt32((decimal)this.spinSwitchToFallback.EditValue);
+                // Value is the editor's decimal, whatever type the loaded EditValue was boxed as.
+                val.TunnelingHeartBeatInterval = decimal.ToInt32(this.spinHeartbeatInterval.Value);
+                val.AutoTunnelingSwitch = decimal.ToInt32(this.spinSwitchToFallback.Value);
 
                 val.TunnelingIndividualAddress_2 = this.txtIndividualAddress_2.Text;
                 val.TunnelingIPAddress_2 = this.teIPAddress_2.Text;
