@@ -159,7 +159,7 @@ namespace Sydefen.ComponentUtils.Wallbe.ChargingProcessesResponse {
         public string Cause { get; set; }
 
         [JsonProperty("command")]
-        public Command Command { get; set; }
+        public Command? Command { get; set; }
     }
 
     public class Page {
