@@ -429,10 +429,10 @@ namespace Sydefen.CYTEZA
                         datapointtype = DatapointType.String;
                         break;
                     case 29:
-                        datapointtype = DatapointType.e3x16BitSignedFloat;
+                        datapointtype = DatapointType.Octet8Signed;
                         break;
                     case 212:
-                        datapointtype = DatapointType.Octet8Signed;
+                        datapointtype = DatapointType.e3x16BitSignedFloat;
                         break;
                     case 236:
                         datapointtype = DatapointType.PSCValue;
@@ -608,12 +608,12 @@ namespace Sydefen.CYTEZA
                                 break;
                             case 29:
                                 {
-                                    datapointtype = DatapointType.e3x16BitSignedFloat;
+                                    datapointtype = DatapointType.Octet8Signed;
                                 }
                                 break;
                             case 212:
                                 {
-                                    datapointtype = DatapointType.Octet8Signed;
+                                    datapointtype = DatapointType.e3x16BitSignedFloat;
                                 }
                                 break;
                             case 236:

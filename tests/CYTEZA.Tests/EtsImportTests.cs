@@ -121,6 +121,15 @@ namespace CYTEZA.Tests
 		}
 
 		[Test]
+		public void DptIdentifiers_29IsTheEightOctetSignedValueAnd212TheThreeFloats()
+		{
+			Assert.AreEqual(DatapointType.Octet8Signed, EISTypeConverter.DptStringToDatapointTypeII("DPST-29-10"));
+			Assert.AreEqual(DatapointType.e3x16BitSignedFloat, EISTypeConverter.DptStringToDatapointTypeII("DPST-212-100"));
+			Assert.AreEqual(DatapointType.Octet8Signed, EISTypeConverter.DptStringToDatapointType("DPT29.010="));
+			Assert.AreEqual(DatapointType.e3x16BitSignedFloat, EISTypeConverter.DptStringToDatapointType("DPT212.100="));
+		}
+
+		[Test]
 		public void Ets3CsvImport_ListeningAddressPointIsFoundByItsOwnPhysicalAddress()
 		{
 			string file = Path.GetTempFileName();
