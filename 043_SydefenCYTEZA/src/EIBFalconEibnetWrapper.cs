@@ -861,7 +861,8 @@ namespace Sydefen.CYTEZA
 
         /// <summary>
         /// Returns false only when the write throws ConnectorException or SocketException. Other
-        /// exceptions are logged and still count as success. bNoAck is always false on return.
+        /// exceptions are logged and still count as success. bNoAck is true exactly when it returns
+        /// false, so the caller reconnects even while the bus still reports Connected.
         /// </summary>
         private bool AliveTestWrite(string testGrpAddress, out bool bNoAck)
         {
@@ -903,6 +904,7 @@ namespace Sydefen.CYTEZA
                 }
             }
 
+            bNoAck = !succ;
             return succ;
         }
 
