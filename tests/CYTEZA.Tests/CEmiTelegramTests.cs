@@ -25,6 +25,16 @@ namespace CYTEZA.Tests
 		}
 
 		[Test]
+		public void CEmiTelegram_BusmonitorFramesWithAdditionalInfo_CompareTheirWholePayload()
+		{
+			// L_Busmon.ind with a two-byte info field, group writes of 20.84 and 20.86 (DPT 9) to 1/2/3
+			cEmiTelegram lower = new cEmiTelegram(new byte[] { 0x2B, 0x02, 0x03, 0x00, 0xBC, 0xE0, 0x11, 0x01, 0x0A, 0x03, 0x03, 0x00, 0x80, 0x0C, 0x12 });
+			cEmiTelegram higher = new cEmiTelegram(new byte[] { 0x2B, 0x02, 0x03, 0x00, 0xBC, 0xE0, 0x11, 0x01, 0x0A, 0x03, 0x03, 0x00, 0x80, 0x0C, 0x13 });
+
+			Assert.AreEqual(-1, lower.CompareDataTo(higher));
+		}
+
+		[Test]
 		public void EisData_ReadsSignedValuesAboveTheirPositiveRangeAsNegative()
 		{
 			Assert.AreEqual((sbyte)-1, new EISData(new byte[] { 0x00, 0xFF }).AsSByte());

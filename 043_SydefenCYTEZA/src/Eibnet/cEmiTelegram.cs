@@ -777,11 +777,11 @@ namespace Sydefen.CYTEZA.Eibnet
 				}
 				// Lengths are compared without the additional info, so frames differing only in
 				// info fields can still be equal.
-				if ((Data.Length-this.AddIL) < (other.Data.Length-other.AddIL))
+				if ((Data.Length-nCompareOffsetThis) < (other.Data.Length-nCompareOffsetOther))
 					return -1;
-				if ((Data.Length-this.AddIL) > (other.Data.Length-other.AddIL))
+				if ((Data.Length-nCompareOffsetThis) > (other.Data.Length-nCompareOffsetOther))
 					return 1;
-				for ( int i=nCompareOffsetThis; i<Data.Length-this.AddIL; i++)
+				for ( int i=nCompareOffsetThis; i<Data.Length; i++)
 				{
 					// The shift between the two offsets lets frames with different info lengths
 					// line up byte for byte.
