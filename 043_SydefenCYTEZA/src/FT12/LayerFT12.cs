@@ -277,19 +277,19 @@ namespace Sydefen.CYTEZA.FT12
 
 		private void ClearOutputQueue()
 		{
-			// The queue is read without its lock, so a packet enqueued during the loop can throw
-			// or be cleared without having its waiter signalled.
-			foreach (queuedDataPacket p in outputQueue)
-			{
-				if (p.informAboutAck)
-					if (p.waiter != null)
-					{
-						p.successfull = false;
-						p.waiter.Set();
-					}
-			}
+			// The queue is read and cleared under its lock, so no packet is enqueued during the
+			// loop and every cleared packet has its waiter signalled.
 			lock (outputQueue)
 			{
+				foreach (queuedDataPacket p in outputQueue)
+				{
+					if (p.informAboutAck)
+						if (p.waiter != null)
+						{
+							p.successfull = false;
+							p.waiter.Set();
+						}
+				}
 				outputQueue.Clear();
 			}
 
