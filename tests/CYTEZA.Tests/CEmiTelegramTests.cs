@@ -97,6 +97,47 @@ namespace CYTEZA.Tests
 		}
 
 		[Test]
+		public void NetworkConnection_TakesAPeerAcknowledgementThatArrivesWhileTheFrameIsSent()
+		{
+			// the coupler reports the peer 1.1.5's answer before the send call returns
+			LayerNetwork network = new LayerNetwork(new LayerBCU2(new AnsweringFt12()));
+			LayerNetworkConnection connection = network.openConnection(new byte[] { 0x11, 0x05 });
+			Assert.IsNotNull(connection);
+
+			// memory read of one byte at 0x0100
+			Assert.IsTrue(connection.writeAndWaitForRemoteACK(new byte[] { 0x11, 0x0C, 0x00, 0x00, 0x11, 0x05, 0x63, 0x42, 0x01, 0x01, 0x00 }));
+		}
+
+		private class AnsweringFt12 : ILayerFT12
+		{
+			public event Sydefen.CYTEZA.FT12.VariableLengthFrameHandler VariableLengthFrameEvent;
+			public event genericEvent BCUConnectionLostEvent { add { } remove { } }
+			public event genericEvent BCUConnectionGainedEvent { add { } remove { } }
+			public event genericEvent FT12ByteRejectedEvent { add { } remove { } }
+			public event genericEvent FT12FrameReceivedEvent { add { } remove { } }
+
+			public bool syncedOutputFrame(byte[] bytes)
+			{
+				// a connect gets the coupler's local confirmation, a numbered data frame the peer's ACK
+				byte[] answer = bytes[7] == 0x80
+					? new byte[] { 0x2E, 0xB0, 0x00, 0x00, 0x11, 0x05, 0x60, 0x80 }
+					: new byte[] { 0x29, 0xB0, 0x11, 0x05, 0x00, 0xFF, 0x60, (byte)(0xC2 | (bytes[7] & 0x3C)) };
+				VariableLengthFrameEvent(new ArrayList(answer));
+				return true;
+			}
+
+			public void processIncomingByte(byte b) { }
+			public void processTimeout() { }
+			public void Dispose() { }
+			public void outputFrame(byte[] bytes) { }
+			public void outputReset() { }
+			public void outputKeepAlivePacket() { }
+			public void Start() { }
+			public void Stop() { }
+			public void Deactivate() { }
+		}
+
+		[Test]
 		public void ValueWaiter_ReusedForAnotherAddress_GivesNoValueOfTheFormerRequest()
 		{
 			valueWaiter waiter = new valueWaiter();

@@ -263,10 +263,10 @@ namespace Sydefen.CYTEZA.FT12
             // caller's array is modified.
             bytes[7] = (byte)((bytes[7] & 0xC3) | (sequenceNumber << 2));
 
-            this.netLayer.syncedOutputFrame(bytes);
-            // State is set after the send, so an acknowledgement handled before this point is not
+            // State is set before the send, so an acknowledgement handled while sending is
             // recognised.
             this.state = ConnectionState.WAITING_FOR_ACK;
+            this.netLayer.syncedOutputFrame(bytes);
 
             this.remoteACKReceived.Wait(EIBGlobalSettings.ConnectionAnswerTimeout);
 
