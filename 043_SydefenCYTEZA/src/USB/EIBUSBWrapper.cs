@@ -685,17 +685,16 @@ namespace Sydefen.CYTEZA.USB
 			{
 				if (data[11] == 0x03)
 				{
-					// A feature 0x03 reply gives the bus status. Only the offline case sets
-					// WtfBusStatus, so IsEIBBusOnline waits out its full timeout when the bus is
-					// online.
+					// A feature 0x03 reply gives the bus status and sets WtfBusStatus either way,
+					// so IsEIBBusOnline returns it at once.
 					_BusStatus = (data[12] > 0);
 					if (_BusStatus)
 						OnBCUStateChangedEvent(Sydefen.CYTEZA.BCUState.SERVER);
 					else
 					{
 						OnBCUStateChangedEvent(Sydefen.CYTEZA.BCUState.UNITIALIZED);
-						WtfBusStatus.Set();
 					}
+					WtfBusStatus.Set();
 				}
 			}
 			else if ((data[7] == 0x01) && (data[11] == 0xa0))
