@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using NUnit.Framework;
 using Sydefen.ComponentProvider.Components.PrayTimer;
+using Sydefen.Definitions;
 using Sydefen.Definitions.PrayTimer;
 
 namespace Component.Tests
@@ -57,7 +58,8 @@ namespace Component.Tests
             PrayTimerComponent timer = ComponentRun.Start(new PrayTimerComponent(), facade, configure: c =>
             {
                 ComponentRun.Set(c, "Position", new LocationSettings { Latitude = "0", Longitude = (hours * 15).ToString(CultureInfo.InvariantCulture) });
-                ComponentRun.Set(c, "Timezone", zone);
+                // The zone comes as the property's own type, as a stored value or an undo gives it.
+                ComponentRun.Set(c, "Timezone", new TimeZoneInfoSurrogate { Tzi = zone });
                 ComponentRun.Set(c, "CalculationMethod", CalculationMethod.MuslimWorldLeague);
             });
             try

@@ -852,10 +852,11 @@ namespace Sydefen.ComponentProvider.Components.PrayTimer
             try
             {
                 // Replaces the zone inside the existing surrogate instead of storing a new one. A
-                // null value is accepted without change.
+                // null value is accepted without change. The editor sends a TimeZoneInfo; a stored
+                // value, as an undo gives it back, is a TimeZoneInfoSurrogate.
                 if (value != null)
                 {
-                    this.PropertyTimezone.Tzi = (TimeZoneInfo)value;
+                    this.PropertyTimezone.Tzi = value is TimeZoneInfoSurrogate ? ((TimeZoneInfoSurrogate)value).Tzi : (TimeZoneInfo)value;
                 }
 
                 bRetVal = true;

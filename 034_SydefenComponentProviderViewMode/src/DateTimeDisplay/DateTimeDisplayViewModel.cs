@@ -149,8 +149,9 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DateTimeDisplay
         }
 
         /// <summary>
-        /// A null value keeps the current zone but still counts as handled. Any failure, such as a
-        /// value that is not a TimeZoneInfo, is traced and reported as not handled.
+        /// A null value keeps the current zone but still counts as handled. A TimeZoneInfo or a
+        /// surrogate (the property's own type, as an undo gives it back) sets the zone. Any failure,
+        /// such as a value of another type, is traced and reported as not handled.
         /// </summary>
         private bool TriggerTimeZoneInfoSurrogate(object Value, ref string ErrorMessage)
         {
@@ -159,7 +160,7 @@ namespace Sydefen.ComponentProvider.ViewModelVisible.DateTimeDisplay
             {
                 if (Value != null)
                 {
-                    TimeZoneSurrogate.Tzi = (TimeZoneInfo)Value;
+                    TimeZoneSurrogate.Tzi = Value is TimeZoneInfoSurrogate ? ((TimeZoneInfoSurrogate)Value).Tzi : (TimeZoneInfo)Value;
                 }
                 FoundItInBaseClass = true;
             }
