@@ -129,10 +129,12 @@ namespace ComponentUtils.Tests
         {
             var status = Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlStatus.ZoneHeatingControlStatus.FromJson("{\"ok\":true,\"result\":{\"ControlMode\":1,\"TemperatureValue\":20.7,\"NominalValue\":21.5}}");
             var values = Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingControlValues.ZoneHeatingControlValues.FromJson("{\"ok\":true,\"result\":{\"Comfort\":21.5,\"Night\":17.5}}");
+            var config = Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingData.ZoneHeatingConfiguration.FromJson("{\"ok\":true,\"result\":{\"mode\":\"heating\",\"targetTemperatures\":{\"0\":21.5}}}");
 
             Assert.That(status.Result.NominalValue, Is.EqualTo(21.5));
             Assert.That(values.Result.Comfort, Is.EqualTo(21.5));
             Assert.That(values.Result.Night, Is.EqualTo(17.5));
+            Assert.That(config.Result.TargetTemperatures["0"], Is.EqualTo(21.5));
         }
     }
 }

@@ -29,10 +29,10 @@ namespace Sydefen.ComponentUtils.DigitalStrom.ZoneHeatingData
         public string Mode { get; set; }
 
         /// <summary>
-        /// Keys are mode names from the server; the values must be integers, or parsing fails.
+        /// Keys are mode names from the server; the values are temperatures, such as 21.5.
         /// </summary>
         [JsonProperty("targetTemperatures")]
-        public Dictionary<string, long> TargetTemperatures { get; set; }
+        public Dictionary<string, double> TargetTemperatures { get; set; }
 
         [JsonProperty("fixedValues")]
         public Dictionary<string, long> FixedValues { get; set; }
