@@ -18,7 +18,8 @@ namespace Sydefen.ComponentUtils.Salto.SaltoDBUserListReadResponse
     }
 
     /// <summary>
-    /// Every user field except CurrentKeyPeriod is a string: flags, dates, periods and codes alike.
+    /// Every user field except CurrentKeyPeriod and the group membership list is a string: flags,
+    /// dates, periods and codes alike.
     /// Deserialization therefore never fails on their format, and any conversion is left to the
     /// caller.
     /// </summary>
@@ -88,7 +89,8 @@ namespace Sydefen.ComponentUtils.Salto.SaltoDBUserListReadResponse
         public string CurrentKeyExists { get; set; }
 
         /// <summary>
-        /// The only nested object on a user. Its StartDate and EndDate are also plain text.
+        /// One of the two nested objects on a user, with the group membership list. Its StartDate
+        /// and EndDate are also plain text.
         /// </summary>
         [XmlElement(ElementName = "CurrentKeyPeriod")]
         public CurrentKeyPeriod CurrentKeyPeriod { get; set; }
