@@ -38,6 +38,9 @@ namespace Sydefen.CYTEZA.FT12
                 queuedDataPacket packet;
                 lock (ft12Layer.outputQueue)
                 {
+                    // The queue may have been cleared (a broken link, Stop) since it was seen filled.
+                    if (ft12Layer.outputQueue.Count == 0)
+                        continue;
                     packet = (queuedDataPacket)ft12Layer.outputQueue.Dequeue();
                 }
                 
