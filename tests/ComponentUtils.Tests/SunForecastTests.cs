@@ -19,17 +19,9 @@ namespace ComponentUtils.Tests
         public void SolarChannelsShareTheSurplusByPriority()
         {
             DateTime day = DateTime.Today.AddDays(1);
-            SortedDictionary<DateTime, long> forecast = new SortedDictionary<DateTime, long>
-            {
-                { day, 0 },
-                { day.AddHours(12), 3000 },
-                { day.AddHours(14), 0 },
-            };
-            ChannelList channels = new ChannelList();
-            Channel pump = new Channel { ID = 1, Name = "Pump", Power = 2000, Duration = 60, Priority = 2 };
-            Channel heater = new Channel { ID = 2, Name = "Heater", Power = 2000, Duration = 60, Priority = 1 };
-            channels.Add("Pump", pump);
-            channels.Add("Heater", heater);
+            SortedDictionary<DateTime, long> forecast;
+            Channel pump, heater;
+            ChannelList channels = PumpAndHeaterUnderAMiddaySurplus(day, out forecast, out pump, out heater);
 
             new AppointmentPlacer_PlaceExactDurations().PlaceChannels(channels, forecast, day, 0, day, 0, null,
                 new SortedDictionary<DateTime, double>(), new SortedDictionary<DateTime, double>());
@@ -47,17 +39,9 @@ namespace ComponentUtils.Tests
         public void StrictPriorityPlacementGivesTheChannelItsRunAsAnAppointment()
         {
             DateTime day = DateTime.Today.AddDays(1);
-            SortedDictionary<DateTime, long> forecast = new SortedDictionary<DateTime, long>
-            {
-                { day, 0 },
-                { day.AddHours(12), 3000 },
-                { day.AddHours(14), 0 },
-            };
-            ChannelList channels = new ChannelList();
-            Channel pump = new Channel { ID = 1, Name = "Pump", Power = 2000, Duration = 60, Priority = 2 };
-            Channel heater = new Channel { ID = 2, Name = "Heater", Power = 2000, Duration = 60, Priority = 1 };
-            channels.Add("Pump", pump);
-            channels.Add("Heater", heater);
+            SortedDictionary<DateTime, long> forecast;
+            Channel pump, heater;
+            ChannelList channels = PumpAndHeaterUnderAMiddaySurplus(day, out forecast, out pump, out heater);
 
             new AppointmentPlacer_StrictPriorityBased().PlaceChannels(channels, forecast, day, 0, day);
 
@@ -66,6 +50,26 @@ namespace ComponentUtils.Tests
             Assert.That(pump.NewAppointments[0].Start, Is.EqualTo(day.AddHours(12)));
             Assert.That(pump.NewAppointments[0].End, Is.EqualTo(day.AddHours(14)));
             Assert.That(heater.NewAppointments, Is.Empty);
+        }
+
+        /// <summary>
+        /// Two 2000 W channels of an hour each, the pump first, and 3000 W of surplus from 12:00 to
+        /// 14:00 of the given day.
+        /// </summary>
+        private static ChannelList PumpAndHeaterUnderAMiddaySurplus(DateTime day, out SortedDictionary<DateTime, long> forecast, out Channel pump, out Channel heater)
+        {
+            forecast = new SortedDictionary<DateTime, long>
+            {
+                { day, 0 },
+                { day.AddHours(12), 3000 },
+                { day.AddHours(14), 0 },
+            };
+            ChannelList channels = new ChannelList();
+            pump = new Channel { ID = 1, Name = "Pump", Power = 2000, Duration = 60, Priority = 2 };
+            heater = new Channel { ID = 2, Name = "Heater", Power = 2000, Duration = 60, Priority = 1 };
+            channels.Add("Pump", pump);
+            channels.Add("Heater", heater);
+            return channels;
         }
     }
 }
