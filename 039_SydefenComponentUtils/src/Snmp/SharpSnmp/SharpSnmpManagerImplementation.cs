@@ -589,7 +589,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
 
                         if ((SecurityLevel & Levels.Privacy) == Levels.Privacy)
                         {
-                            privacy = CreatePrivacyProvider(aunthentication);
+                            privacy = SharpSnmpTrapSenderImplementation.CreatePrivacyProvider(VersionAndSecurityInfo, aunthentication);
                             if (privacy == null)
                             {
                                 SendDebugMessage("DES (ECB) is not supported by .NET Core.");
@@ -687,7 +687,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
 
                         if ((SecurityLevel & Levels.Privacy) == Levels.Privacy)
                         {
-                            privacy = CreatePrivacyProvider(aunthentication);
+                            privacy = SharpSnmpTrapSenderImplementation.CreatePrivacyProvider(VersionAndSecurityInfo, aunthentication);
                             if (privacy == null)
                             {
                                 SendDebugMessage("DES (ECB) is not supported by .NET Core.");
@@ -844,29 +844,6 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                 }
                 // This runs even when no case produced a value, so newValue can be null here.
                 WriteVariables(new List<Variable> { new Variable(new ObjectIdentifier(request), newValue) }, Settings.Timeout);
-            }
-        }
-
-        /// <summary>
-        /// Called only when the Privacy flag is set. DES and any unmapped protocol fall to the last
-        /// case and give null where DES is unsupported.
-        /// </summary>
-        private IPrivacyProvider CreatePrivacyProvider(IAuthenticationProvider authProvider)
-        {
-            var privPass = new OctetString(VersionAndSecurityInfo.PrivPass);
-            switch (VersionAndSecurityInfo.PrivProt)
-            {
-                case PrivacyProtocol._3DES:
-                    return new TripleDESPrivacyProvider(privPass, authProvider);
-                case PrivacyProtocol.AES128:
-                    return new AESPrivacyProvider(privPass, authProvider);
-                case PrivacyProtocol.AES192:
-                    return new AES192PrivacyProvider(privPass, authProvider);
-                case PrivacyProtocol.AES256:
-                    return new AES256PrivacyProvider(privPass, authProvider);
-                case PrivacyProtocol.DES:
-                default:
-                    return DESPrivacyProvider.IsSupported ? new DESPrivacyProvider(privPass, authProvider) : null;
             }
         }
 

@@ -251,7 +251,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
                                         : DefaultAuthenticationProvider.Instance;
 
                                     IPrivacyProvider privProvider = (SecurityLevel & Levels.Privacy) == Levels.Privacy
-                                        ? CreatePrivacyProvider(authProvider)
+                                        ? CreatePrivacyProvider(VersionAndSecurityInfo, authProvider)
                                         : (IPrivacyProvider)new DefaultPrivacyProvider(authProvider);
 
                                     // Null comes only from CreatePrivacyProvider when DES is
@@ -344,7 +344,7 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
 
 
                             IPrivacyProvider privProvider = (SecurityLevel & Levels.Privacy) == Levels.Privacy
-                                ? CreatePrivacyProvider(authProvider)
+                                ? CreatePrivacyProvider(VersionAndSecurityInfo, authProvider)
                                 : (IPrivacyProvider)new DefaultPrivacyProvider(authProvider);
 
                             if (privProvider == null)
@@ -382,10 +382,10 @@ namespace Sydefen.ComponentUtils.Snmp.SharpSnmp
         }
 
         /// <summary>
-        /// Called only when the Privacy flag is set. DES and any unmapped protocol fall to the last
-        /// case and give null where DES is unsupported.
+        /// Called only when the Privacy flag is set, here and by the manager. DES and any unmapped
+        /// protocol fall to the last case and give null where DES is unsupported.
         /// </summary>
-        private IPrivacyProvider CreatePrivacyProvider(IAuthenticationProvider authProvider)
+        internal static IPrivacyProvider CreatePrivacyProvider(SnmpVersionAndSecurityInfo VersionAndSecurityInfo, IAuthenticationProvider authProvider)
         {
             var privPass = new OctetString(VersionAndSecurityInfo.PrivPass);
             switch (VersionAndSecurityInfo.PrivProt)
