@@ -1,6 +1,5 @@
 using System;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using NUnit.Framework;
 using Sydefen.ComponentUtils.Chirp;
@@ -18,10 +17,7 @@ namespace ComponentUtils.Tests
         [Test]
         public void APostedUplinkIsRaisedAsADeviceEvent()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = ClageTests.FreePort();
 
             Type type = typeof(ChirpWrapper).Assembly.GetType("Sydefen.ComponentUtils.Chirp.ChirpIntegrationHttp");
             object http = Activator.CreateInstance(type, new Connection { LocalPort = port });

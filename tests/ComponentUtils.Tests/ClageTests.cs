@@ -16,7 +16,7 @@ namespace ComponentUtils.Tests
     [TestFixture]
     public class ClageTests
     {
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
